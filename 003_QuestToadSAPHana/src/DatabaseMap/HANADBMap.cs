@@ -1,0 +1,161 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+
+using Quest.Toad.DatabaseMap.ViewModel;
+using Quest.Toad.DatabaseMap.ViewModel.SearchAndFilters;
+using Quest.Toad.DatabaseMap.ViewModel.Template;
+using Quest.Toad.Trl;
+
+namespace Quest.Toad.SAPHana.DatabaseMap
+{
+    /// <summary>
+    /// Builds the dependency map for HANA objects from reloaded object references.
+    /// </summary>
+    public class HANADBMap : DBMapCore
+    {
+        /// <summary>
+        /// data holds two entries per object in order: what it uses, then what uses it. At least
+        /// two entries are needed, otherwise nothing is built. The pairs are matched by position to
+        /// the reloaded list, which drops objects that no longer exist.
+        /// </summary>
+        protected override bool BuildVisualGraph(TrlCollection trls, bool replace, object[] data)
+        {
+            if (data == null || data.Length < 2)
+            {
+                return false;
+            }
+
+            VisualGraphBuilder graph = new VisualGraphBuilder(this, replace);
+
+            if (replace)
+            {
+                LegendItems.Clear();
+                SearchViewModel.AvailableVertexes.Clear();
+            }
+
+            int i = 0;
+
+            foreach (ITrl trl in ReloadTrls(trls))
+            {
+                // Keeps the object the user dragged up to date when it is reloaded with a
+                // different Location.
+                int idx = draggedTrls.FindIndex(x => CompareTrls(x, trl) && x.Location != trl.Location);
+                if (idx != -1)
+                {
+                    draggedTrls[idx] = trl;
+                }
+                graph.AddVertex(trl);
+
+                TrlCollection usesTrls = data[i] as TrlCollection;
+
+                if (usesTrls != null)
+                {
+                    foreach (ITrl usesTrl in usesTrls)
+                    {
+                        graph.AddVertex(usesTrl);
+                        graph.AddEdge(trl.Location, usesTrl.Location);
+                    }
+                }
+
+                TrlCollection usedByTrls = data[i + 1] as TrlCollection;
+
+                if (usedByTrls != null)
+                {
+                    foreach (ITrl usedByTrl in usedByTrls)
+                    {
+                        graph.AddVertex(usedByTrl);
+                        graph.AddEdge(usedByTrl.Location, trl.Location);
+                    }
+                }
+
+                i += 2;
+            }
+
+            UpdateDisplayNames(graph.Vertices.Select(x => x.Value));
+
+            graph.ApplyGraphChanges();
+
+            return true;
+        }
+
+        /// <summary>
+        /// Matches objects by type, schema and name only, leaving out the connection and location.
+        /// </summary>
+        protected override bool CompareTrls(ITrl trl1, ITrl trl2)
+        {
+            return trl1.Parser.Type == trl2.Parser.Type &&
+                   trl1.Parser.Schema == trl2.Parser.Schema &&
+                   trl1.Parser.DatabaseObject == trl2.Parser.DatabaseObject;
+        }
+
+        protected override bool VerifyTrlDropped(ITrl trl)
+        {
+            return ReloadTrl(trl) == null;
+        }
+
+        protected override bool VerifyTrlRenamed(ITrl oldTrl, ITrl newTrl)
+        {
+            return ReloadTrl(newTrl) != null;
+        }
+
+        private void UpdateDisplayNames(IEnumerable<VisualVertex> vertexes)
+        {
+            foreach (VisualVertex vertex in vertexes)
+            {
+                vertex.PrintName = vertex.Trl.Connection.Scheme.GetObjectName(vertex.Trl, vertex.Trl.Connection.Scheme);
+            }
+        }
+        
+        /// <summary>
+        /// Loads the current object list for the type and finds the matching object; null means it
+        /// no longer exists. The cache, keyed by type, makes a full reload faster, but it ignores
+        /// schema, so objects of one type in different schemas share the first list loaded.
+        /// </summary>
+        private ITrl ReloadTrl(ITrl trl, Dictionary<string, TrlCollection> cache = null)
+        {
+            TrlCollection results;
+
+            if (cache == null || !cache.TryGetValue(trl.Parser.Type, out results))
+            {
+                ITrlList trlList = TrlScheme.CreateTrl(trl.Parser.Type, trl.Parser.Schema, null, null,
+                    trl.Parser.Extra != null ? trl.Parser.Extra[0] : null, trl.Connection) as ITrlList;
+                results = trlList != null ? trlList.GetTrls() : null;
+            
+                if (cache != null)
+                {
+                    cache[trl.Parser.Type] = results;
+                }
+            }
+            
+            if (results != null)
+            {
+                return results.FirstOrDefault(x => CompareTrls(x, trl));
+            }
+
+            return null;
+        }
+
+        private TrlCollection ReloadTrls(TrlCollection trls)
+        {
+            var cache = new Dictionary<string, TrlCollection>();
+
+            // The buffer is sized for every input, so dropped objects leave null slots at the end
+            // that are passed on to the new collection.
+            ITrl[] buffer = new ITrl[trls.Count];
+            int tempCount = 0;
+
+            foreach (ITrl trl in trls)
+            {
+                ITrl newTrl = ReloadTrl(trl, cache);
+
+                if (newTrl != null)
+                {
+                    buffer[tempCount++] = newTrl;
+                }
+            }
+
+            return new TrlCollection(buffer);
+        }
+    }
+}

@@ -1,0 +1,16 @@
+namespace Quest.Toad.DB2.ProviderCommon
+{
+    /// <summary>
+    /// None is the default value of this enum, so an unassigned field reads as no installation
+    /// found.
+    /// </summary>
+    public enum DB2InstallationType
+    {
+        None,
+        DataServerClient,
+        DataServerDriverPackage,
+        DataServerDriverForJDBC,
+        DataServerDriverForODBC,
+        DataServerRuntimeClient
+    }
+}

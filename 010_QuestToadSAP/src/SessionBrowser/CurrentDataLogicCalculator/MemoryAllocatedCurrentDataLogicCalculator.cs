@@ -1,0 +1,30 @@
+using System;
+
+// Toad namespaces
+using Quest.Toad.SAP.SessionBrowser.Interfaces;
+
+namespace Quest.Toad.SAP.SessionBrowser.CurrentDataLogicCalculator
+{
+    public class MemoryAllocatedCurrentDataLogicCalculator : CurrentDataLogicCalculatorBase
+    {
+        /// <summary>
+        /// The text between the first ':' and the first 'm' is read. For example, "Alloca:512m;..."
+        /// gives 512, the thread allocation. Convert.ToSingle parses it with the current culture.
+        /// </summary>
+        protected override float ParseValueString(string valueString)
+        {
+            //Alloca:512m;Cat:512m:256m;Thr:...
+            //where 512 is the amount of private memory allocated to threads, 512m is the maximum amount and 256m is the used amount of memory of the catalog cache
+
+            if (string.IsNullOrEmpty(valueString)) return 0.0F;
+
+            int idx = valueString.IndexOf(':');
+            int idxm = valueString.IndexOf('m');
+
+            string tmp = valueString.Substring(idx + 1, idxm - idx - 1);
+            Single intValue = Convert.ToSingle(tmp);
+
+            return intValue;
+        }
+    }
+}

@@ -1,0 +1,38 @@
+using System;
+
+namespace Quest.Toad.SAP.SessionBrowser
+{
+    [Serializable]
+    public class MainCachePinnedPercentageStatisticDataCalculator : StatisticDataCalculatorBase
+    {
+
+        /// <summary>
+        /// A cache percentage that is not time relative, so its current value is read with
+        /// DateTime.MaxValue and not the sample time.
+        /// </summary>
+        public MainCachePinnedPercentageStatisticDataCalculator()
+            : base("Main Cache Pinned Percentage", "Percentage of main cache pinned.")
+        {
+
+        }
+
+
+        protected override string DisSuffix
+        {
+            get { return " %"; }
+        }
+
+        public override string Category
+        {
+            get { return "Cache Statistics"; }
+        }
+
+        protected override bool IsTimeRelative
+        {
+            get
+            {
+                return false;
+            }
+        }
+    }
+}

@@ -1,0 +1,39 @@
+namespace Quest.Toad
+{
+    /// <summary>
+    /// Provider name keys. The values are matched as strings, so changing one breaks any lookup by
+    /// the old name.
+    /// </summary>
+    internal static class DbProviders
+    {
+        internal const string Access = "Access"; 
+        internal const string CloudDB = "Cloud Database"; 
+        internal const string TeamServer = "TeamServer"; 
+        internal const string DB2 = "DB2"; 
+        internal const string DB2ZOS = "DB2ZOS"; 
+        internal const string Excel = "Excel"; 
+        /// <summary>
+        /// The value differs from the constant's name, so match by the value.
+        /// </summary>
+        internal const string LocalDB = "Local Storage"; 
+        internal const string MySQL = "MySQL"; 
+        internal const string Odbc = "Odbc"; 
+        internal const string Oracle = "Oracle"; 
+        internal const string PostgreSQL = "PostgreSQL"; 
+        internal const string Sybase = "Sybase"; 
+        /// <summary>
+        /// The Sybase variants use short values rather than their constant names.
+        /// </summary>
+        internal const string SybaseASE = "ASE"; 
+        internal const string SybaseIQ = "IQ"; 
+        internal const string SybaseSqlAnywhere = "SQLAnywhere"; 
+        internal const string SapHana = "SAP Hana"; 
+        internal const string SqlServer = "SqlServer"; 
+        internal const string SqlAzure = "SqlAzure"; 
+        internal const string SqlAzureDW = "SqlAzureDW"; 
+        internal const string SqlAzureManagedInstance = "SqlAzureManagedInstance"; 
+        internal const string SqlServerPDW = "PDW"; 
+        internal const string Teradata = "Teradata"; 
+        internal const string TextCsv = "TextCsv"; 
+    }
+}

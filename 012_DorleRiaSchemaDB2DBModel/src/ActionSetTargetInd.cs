@@ -1,0 +1,15 @@
+using Quest.Toad.GlobalizedProperties;
+
+namespace DorleRia.Schema.DB2.DBModel
+{
+    /// <summary>
+    /// Members after Database = 0 follow in declaration order.
+    /// </summary>
+    public enum ActionSetTargetInd
+    {
+        Database = 0,
+        [GlobalizedName("Service Class")]
+        ServiceClass,
+        Workload
+    }
+}

@@ -1,0 +1,101 @@
+using System;
+using System.Collections.Generic;
+using System.Runtime.CompilerServices;
+using DorleRia.General.SysInterfaces;
+using DorleRia.Schema.Common.PlInterfaces;
+using DorleRia.Schema.Common.Pl;
+
+namespace DorleRia.Schema.DB2.DBModel
+{
+	/// <summary>
+	/// A column-like child node whose datatype or position change forces recreation of the target.
+	/// </summary>
+	public class CNS2Field : CNS2Node, IHasDatatype, IOrdered
+	{
+		public override bool NeedRecreateTo(ICNSNode newState)
+		{
+			if (base.NeedRecreateTo(newState))
+				return true;
+			// The cast throws InvalidCastException if newState is not a CNS2Field.
+			return NeedRecreateTo((CNS2Field) newState);
+		}
+
+		private bool NeedRecreateTo(CNS2Field oTarget)
+		{
+			// Any datatype difference under the root mapper, or a changed position, means the
+			// object must be recreated rather than altered.
+			return !Datatype.IsEquals(oTarget.Datatype, RootManager.Mapper, true)
+				|| SeqNo != oTarget.SeqNo;
+		}
+
+		private CNS2Datatype m_Datatype;
+
+		public CNS2Datatype Datatype
+		{
+			// Created on first read, so the getter never returns null. The backing field itself
+			// can still be null.
+			get { return m_Datatype ?? (m_Datatype = new CNS2Datatype(this)); }
+			set { m_Datatype = value; }
+		}
+
+		public bool HasUDT
+		{
+			get { return Datatype.TypeInd == DataTypeInd.UserDefined; }
+		}
+		public ICNSNode GetUDT()
+		{
+			if (HasUDT)
+			{
+				CNS2Schema udtholder;
+				// With no Custom owner the user-defined type is looked up in this field's own
+				// schema. Otherwise the owner's schema is created or obtained from the database.
+				if (Datatype.Custom == null)
+					udtholder = ParentSchema;
+				else
+					udtholder = ((CNS2Database)ParentSchema.Parent).CreateSchema(Datatype.Custom.Owner);
+				if (Datatype.TypeInd == DataTypeInd.UserDefined)
+					return udtholder.DatatypesDistinct[Datatype.Custom.Name];
+			}
+			return null;
+		}
+
+		public override SQLObject ItemType
+		{
+			get { return SQLObject.Field; }
+		}
+		public override DBInd DBType
+		{
+			get { return DBInd.UDB; }
+		}
+
+		#region COPYING
+		public override void CopyTo(ICNSNode iNodeTarget)
+		{
+			base.CopyTo(iNodeTarget);
+			CNS2Field oTarget = iNodeTarget as CNS2Field;
+			if (oTarget == null)
+				return;
+			// The datatype is cloned so the source and target do not share one mutable datatype.
+			// If it was never created, the target keeps its own.
+			if (m_Datatype != null)
+				oTarget.m_Datatype = m_Datatype.Clone();
+		}
+		#endregion
+
+		#region CheckProperties
+		public override void CheckProperties(List<string> lMessages)
+		{
+			base.CheckProperties(lMessages);
+			var cfg = AssertConfig.SwitchOn;
+
+			// Uses the backing field directly, so this throws if Datatype was never accessed or
+			// assigned.
+			m_Datatype.CheckProperties(this);
+		}
+		#endregion
+
+		public int SeqNo { get; set; }
+
+		public long PlaneID { get; set; }
+	}
+}

@@ -1,0 +1,16 @@
+namespace Quest.Analytics.Model.Enums
+{
+    /// <summary>
+    /// Names the kinds of calculated or derived column; None marks a column with no calculation.
+    /// </summary>
+    public enum CalculationTypes
+    {
+        FactConfiguredColumn,
+        ViewCalculatedColumn,
+        ValueGroupColumn,
+        CustomHiearachyColumn,
+        TransposeColumn,
+        UnboundGridColumn,
+        None
+    }
+}

@@ -1,0 +1,22 @@
+using System;
+
+namespace Quest.Analytics.Model.Enums
+{
+    /// <summary>
+    /// Bit flags, so each value must stay a distinct power of two and modes combine with OR, e.g.
+    /// 1|4 = 5.
+    /// </summary>
+    [Flags]
+    public enum ColumnCacheMode
+    {
+        /// <summary>
+        /// Zero means no flag set; it is not a mode of its own.
+        /// </summary>
+        dummyNeverUse = 0,
+        dimkeylookup = 1,    //1 dimension key to actual value lookup used in column selector mode
+        dimvaluelookup = 2,    //2 actual value to dimension key lookup for faster multidatasetmerge
+        fmrrowlookup = 4,    //3 fmrrow data caching for faster serial dataaccesed data used in pivot-chart mode
+        fmrvaluelookup = 8,    //4 actual value to completly loaded fmr lookup baed on fmrrowindex number and can be used for faster merge
+        fmronlykeys = 16    //5 flag to tell only fmr keys to extract during column extraction from fmr fact cache
+    }
+}

@@ -1,0 +1,14 @@
+namespace Quest.Analytics.Model.Enums
+{
+    /// <summary>
+    /// Role a column plays in analysis; Undefined covers a column that has not been classified.
+    /// </summary>
+    public enum ColumnType
+    {
+        Dimension,
+        Calculated,
+        Aggregated,
+        Measure,
+        Undefined
+    }
+}

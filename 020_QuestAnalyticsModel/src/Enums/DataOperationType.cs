@@ -1,0 +1,11 @@
+namespace Quest.Analytics.Model.Enums
+{
+    /// <summary>
+    /// Operation applied to existing data, either edit or delete.
+    /// </summary>
+    public enum DataOperationType
+    {
+        Edit,
+        Delete
+    }
+}

@@ -1,0 +1,30 @@
+namespace Quest.Analytics.Model.Enums
+{
+    /// <summary>
+    /// Column data types; Unknown follows Decimal and so takes the value 10.
+    /// </summary>
+    public enum DataType
+    {
+        String = 0,
+
+        Float = 1,
+
+        Tinyint = 2,
+
+        Smallint = 3,
+
+        Numeric = 4,
+
+        Date = 5,
+
+        Time = 6,
+
+        Timestamp = 7,
+
+        Memo = 8,
+
+        Decimal = 9,
+
+        Unknown
+    }
+}

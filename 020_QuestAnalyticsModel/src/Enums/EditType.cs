@@ -1,0 +1,12 @@
+namespace Quest.Analytics.Model.Enums
+{
+    /// <summary>
+    /// Kind of change made to a row: edit, add new or delete.
+    /// </summary>
+    public enum EditType
+    {
+        Edit,
+        AddNew,
+        Delete
+    }
+}

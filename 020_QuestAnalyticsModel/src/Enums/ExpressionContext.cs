@@ -1,0 +1,17 @@
+namespace Quest.Analytics.Model.Enums
+{
+    /// <summary>
+    /// Places where an expression is written, which decides what it may reference.
+    /// </summary>
+    public enum ExpressionContext
+    {
+        CalculatedField,
+        DomainField,
+        CrossDSCalculations,
+        FilterCondition,
+        Internal,
+        GlobalVariable,
+        UnboundGridColumn,
+        ValueMapping
+    }
+}

@@ -1,0 +1,11 @@
+namespace Quest.Analytics.Model.Enums
+{
+    /// <summary>
+    /// Whether an expression uses one dataset or several.
+    /// </summary>
+    public enum ExpressionMode
+    {
+        SingleDS = 0,
+        MultipleDS = 1
+    }
+}

@@ -1,0 +1,12 @@
+namespace Quest.Analytics.Model.Enums
+{
+    /// <summary>
+    /// What an expression slot holds: a plain value, a global, or an expression.
+    /// </summary>
+    public enum ExpressionType
+    {
+        Value,
+        Global,
+        Expression
+    }
+}

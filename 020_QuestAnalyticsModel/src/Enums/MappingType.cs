@@ -1,0 +1,12 @@
+namespace Quest.Analytics.Model.Enums
+{
+    /// <summary>
+    /// Whether values are mapped one by one, by rule, or not at all.
+    /// </summary>
+    public enum MappingType
+    {
+        None,
+        ValueMapped,
+        RuleMapped
+    }
+}

@@ -1,0 +1,11 @@
+namespace Quest.Analytics.Model.Enums
+{
+    /// <summary>
+    /// Whether a resource is opened read-only or for reading and writing.
+    /// </summary>
+    public enum OpenMode
+    {
+        Read,
+        ReadWrite
+    }
+}

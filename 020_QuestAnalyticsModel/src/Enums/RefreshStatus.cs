@@ -1,0 +1,13 @@
+namespace Quest.Analytics.Model.Enums
+{
+    /// <summary>
+    /// StaleDataInIMDB marks data that is present but out of date.
+    /// </summary>
+    public enum RefreshStatus
+    {
+        NotRefreshed = 0,
+        FailedToRefresh = 1,
+        RefreshedSuccessfully = 2,
+        StaleDataInIMDB = 3,
+    }
+}

@@ -1,0 +1,15 @@
+namespace Quest.Analytics.Model.Enums
+{
+    /// <summary>
+    /// Kinds of trend line that can be fitted.
+    /// </summary>
+    public enum TrendOption
+    {
+        Linear,
+        Logarithmic,
+        Polynomial,
+        MovingAverage,
+        WeightedMovingAverage,
+        LinearRegression
+    }
+}

@@ -1,0 +1,14 @@
+namespace Quest.Analytics.Model.Enums
+{
+    /// <summary>
+    /// Set operations for merging datasets; NotExist keeps only rows missing from the other set.
+    /// </summary>
+    public enum UnionType
+    {
+        Union,
+        UnionAll,
+        Intersect,
+        Minus,
+        NotExist
+    }
+}

@@ -1,0 +1,11 @@
+namespace Quest.Analytics.Model.Enums
+{
+    /// <summary>
+    /// Whether validation runs on columns or on rows.
+    /// </summary>
+    public enum Validatelevel
+    {
+        ColumnValidation = 0,
+        RowValidation = 1
+    }
+}

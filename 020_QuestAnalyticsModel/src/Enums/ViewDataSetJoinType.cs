@@ -1,0 +1,11 @@
+namespace Quest.Analytics.Model.Enums
+{
+    /// <summary>
+    /// Whether a view joins its datasets dynamically or by a fixed join.
+    /// </summary>
+    public enum ViewDatasetJoinType
+    {
+        Dynamic = 0,
+        Fixed = 1
+    }
+}

@@ -1,0 +1,11 @@
+namespace Quest.Analytics.Model.Enums
+{
+    /// <summary>
+    /// Whether a new workbook starts with a dataset.
+    /// </summary>
+    public enum WorkbookCreateMode
+    {
+        WithDataSet,
+        WithoutDataSet
+    }
+}

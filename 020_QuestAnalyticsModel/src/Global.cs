@@ -1,0 +1,43 @@
+using Quest.Analytics.Utils;
+
+namespace Quest.Analytics.Model
+{
+	/// <summary>
+	/// OnlyAlter changes values only; AlterAndAggregate also aggregates them.
+	/// </summary>
+	public enum TransformType
+	{
+		OnlyAlter,
+		AlterAndAggregate
+	}
+
+    public enum ChartLegendOrientation
+    {
+        Vertical,
+        Horizontal
+    }
+
+    public enum ChartLegendPosition
+    {
+        Top,
+        Right,
+        Bottom,
+        InChart,
+        Left
+    }
+
+    public enum SortBy
+    {
+        Text,
+        Column
+    }
+}
+
+namespace Quest.Analytics.Model.Enums
+{
+    public enum AutoRefreshToggle
+    {
+        OFF,
+        ON
+    }
+}

@@ -1,0 +1,74 @@
+namespace Quest.Toad
+{
+    /// <summary>
+    /// Plugin folders given relative to the install folder, with backslash separators. Nested
+    /// folders build on their parent's path, so moving a parent means changing every child.
+    /// SSMSInstallation sits outside the Plugins folder. ModuleDirectory_64bit is empty, so joining
+    /// it onto a path leaves that path as it was.
+    /// </summary>
+    internal static class ToadWideDirectories
+    {
+        internal const string ModuleDirectory_Plugins = @"Plugins";
+        internal const string ModuleDirectory_Core = @"Plugins\Core";
+        internal const string ModuleDirectory_JobManagement = @"Plugins\Core\JobManagement";
+        internal const string ModuleDirectory_SQLTuning = @"Plugins\Core\SQL Tuning";
+        internal const string ModuleDirectory_64bit = @"";
+
+        /// <summary>
+        /// The folder name is TDP2Analytics, not Analytics, so use this constant and do not build
+        /// the name from the member name.
+        /// </summary>
+        internal const string ModuleDirectory_Analytics = @"Plugins\TDP2Analytics";
+        internal const string ModuleDirectory_Automation = @"Plugins\Automation";
+        internal const string ModuleDirectory_Dashboard = @"Plugins\Dashboard";
+        internal const string ModuleDirectory_DataCompare = @"Plugins\DataCompare";
+        internal const string ModuleDirectory_DataGenerator = @"Plugins\DataGenerator";
+        internal const string ModuleDirectory_DatabaseMap = @"Plugins\DatabaseMap";
+        internal const string ModuleDirectory_Developer = @"Plugins\Developer";
+        internal const string ModuleDirectory_Diff = @"Plugins\Diff";
+        internal const string ModuleDirectory_ServerDiscovery = @"Plugins\ServerDiscovery";
+        internal const string ModuleDirectory_SmartGrid = @"Plugins\SmartGrid";
+        internal const string ModuleDirectory_SSMSInstallation = @"SSMSInstallation";
+        internal const string ModuleDirectory_Testing = @"Plugins\Testing";
+        internal const string ModuleDirectory_VersionControl = @"Plugins\VersionControl";
+        internal const string ModuleDirectory_Workflow = @"Plugins\Workflow";
+
+        // Database directories
+        internal const string ModuleDirectory_SchemaCompare = @"Plugins\SchemaCompare";
+        /// <summary>
+        /// Smoke tests sit under the SchemaCompare folder and move with it.
+        /// </summary>
+        internal const string ModuleDirectory_SchemaCompare_SmokeTests = @"Plugins\SchemaCompare\SmokeTests";
+
+        internal const string ModuleDirectory_DB2 = @"Plugins\DB2";
+        internal const string ModuleDirectory_DB2_Compare = @"Plugins\DB2\Compare";
+        internal const string ModuleDirectory_DB2_Compare_Smoke = @"Plugins\DB2\Compare\Smoke";
+        /// <summary>
+        /// DB2 data generator, migration and schema folders all sit under Compare, not directly
+        /// under DB2.
+        /// </summary>
+        internal const string ModuleDirectory_DB2_DataGenerator = @"Plugins\DB2\Compare\DataGenerator";
+        internal const string ModuleDirectory_DB2_Migration = @"Plugins\DB2\Compare\Migration";
+        internal const string ModuleDirectory_DB2_SchemaCompare = @"Plugins\DB2\Compare\Schema";
+
+        internal const string ModuleDirectory_CloudDB = @"Plugins\CloudDB";
+        internal const string ModuleDirectory_LocalDB = @"Plugins\LocalDB";
+
+        internal const string ModuleDirectory_MySQL = @"Plugins\MySQL";
+        internal const string ModuleDirectory_MySQL_Compare = @"Plugins\MySQL\Compare";
+
+        internal const string ModuleDirectory_Odbc = @"Plugins\Odbc";
+
+        internal const string ModuleDirectory_Oracle = @"Plugins\Oracle";
+
+        internal const string ModuleDirectory_Postgres = @"Plugins\Postgres";
+
+        internal const string ModuleDirectory_SAP = @"Plugins\SAP";
+
+        internal const string ModuleDirectory_SqlServer = @"Plugins\SqlServer";
+        internal const string ModuleDirectory_SqlServer_ServerCompare = @"Plugins\SqlServer\ServerCompare";
+        internal const string ModuleDirectory_SqlServer_LogReader = @"Plugins\SqlServer\LogReader";
+
+        internal const string ModuleDirectory_Teradata = @"Plugins\Teradata";
+    }
+}

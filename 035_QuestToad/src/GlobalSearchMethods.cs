@@ -1,0 +1,193 @@
+namespace Quest.Toad
+{
+	/// <summary>
+	/// Provider type names; several match a provider's Type value, e.g. Access matches "Access".
+	/// </summary>
+	internal static class DbProviders
+	{
+		internal const string Odbc = "Odbc";
+
+    internal const string Access = "Access";
+
+		internal const string Sybase = "Sybase";
+
+		internal const string Oracle = "Oracle";
+
+    internal const string SapHana = "SAP Hana";
+
+		internal const string TeamServer = "TeamServer";
+
+		internal const string SqlServer = "SqlServer";
+
+		internal const string Teradata = "Teradata";
+
+		internal const string MySQL = "MySQL";
+
+		internal const string PostgreSQL = "PostgreSQL";
+
+		internal const string SqlAzure = "SqlAzure";
+
+		internal const string CloudDB = "Cloud Database";
+
+		internal const string LocalDB = "Local Storage";
+
+		internal const string DB2 = "DB2";
+
+    internal const string DB2ZOS = "DB2ZOS";
+
+		internal const string TextCsv = "TextCsv";
+
+    internal const string Excel = "Excel";
+
+    internal const string SqlAzureManagedInstance = "SqlAzureManagedInstance";
+
+    internal const string SqlAzureDW = "SqlAzureDW";
+
+    internal const string SqlServerPDW = "PDW";
+
+		// Item providers
+		internal const string SybaseASE = "ASE";
+
+    internal const string SybaseSqlAnywhere = "SQLAnywhere";
+
+    internal const string SybaseIQ = "IQ";
+	}
+	internal static class ToadWideConstants
+	{
+		internal const bool IsBeta = false;
+
+		internal const long BetaDate = 0L;
+
+		internal const string BranchBuild = "360";
+
+		internal const string DevExpressVersion = "v18.2";
+	}
+	/// <summary>
+	/// Module folders relative to the application directory, with backslash separators for Windows
+	/// paths.
+	/// </summary>
+	internal static class ToadWideDirectories
+	{
+		internal const string ModuleDirectory_Plugins = "Plugins";
+
+		internal const string ModuleDirectory_Core = "Plugins\\Core";
+
+		internal const string ModuleDirectory_JobManagement = "Plugins\\Core\\JobManagement";
+
+		internal const string ModuleDirectory_SQLTuning = "Plugins\\Core\\SQL Tuning";
+
+		/// <summary>
+		/// Empty, so combining it with a base path leaves the path unchanged.
+		/// </summary>
+		internal const string ModuleDirectory_64bit = "";
+
+		internal const string ModuleDirectory_Analytics = "Plugins\\TDP2Analytics";
+
+		internal const string ModuleDirectory_Automation = "Plugins\\Automation";
+
+		internal const string ModuleDirectory_Dashboard = "Plugins\\Dashboard";
+
+		internal const string ModuleDirectory_DataCompare = "Plugins\\DataCompare";
+
+		internal const string ModuleDirectory_DataGenerator = "Plugins\\DataGenerator";
+
+		internal const string ModuleDirectory_DatabaseMap = "Plugins\\DatabaseMap";
+
+		internal const string ModuleDirectory_Developer = "Plugins\\Developer";
+
+		internal const string ModuleDirectory_Diff = "Plugins\\Diff";
+
+		internal const string ModuleDirectory_ServerDiscovery = "Plugins\\ServerDiscovery";
+
+		internal const string ModuleDirectory_SmartGrid = "Plugins\\SmartGrid";
+
+		internal const string ModuleDirectory_SSMSInstallation = "SSMSInstallation";
+
+		internal const string ModuleDirectory_Testing = "Plugins\\Testing";
+
+		internal const string ModuleDirectory_VersionControl = "Plugins\\VersionControl";
+
+		internal const string ModuleDirectory_Workflow = "Plugins\\Workflow";
+
+		internal const string ModuleDirectory_SchemaCompare = "Plugins\\SchemaCompare";
+
+		internal const string ModuleDirectory_SchemaCompare_SmokeTests = "Plugins\\SchemaCompare\\SmokeTests";
+
+		internal const string ModuleDirectory_DB2 = "Plugins\\DB2";
+
+		internal const string ModuleDirectory_DB2_Compare = "Plugins\\DB2\\Compare";
+
+		internal const string ModuleDirectory_DB2_Compare_Smoke = "Plugins\\DB2\\Compare\\Smoke";
+
+		internal const string ModuleDirectory_DB2_DataGenerator = "Plugins\\DB2\\Compare\\DataGenerator";
+
+		internal const string ModuleDirectory_DB2_Migration = "Plugins\\DB2\\Compare\\Migration";
+
+		internal const string ModuleDirectory_DB2_SchemaCompare = "Plugins\\DB2\\Compare\\Schema";
+
+		internal const string ModuleDirectory_CloudDB = "Plugins\\CloudDB";
+
+		internal const string ModuleDirectory_LocalDB = "Plugins\\LocalDB";
+
+		internal const string ModuleDirectory_MySQL = "Plugins\\MySQL";
+
+		internal const string ModuleDirectory_MySQL_Compare = "Plugins\\MySQL\\Compare";
+
+		internal const string ModuleDirectory_Odbc = "Plugins\\Odbc";
+
+		internal const string ModuleDirectory_Oracle = "Plugins\\Oracle";
+
+		internal const string ModuleDirectory_Postgres = "Plugins\\Postgres";
+
+		internal const string ModuleDirectory_SAP = "Plugins\\SAP";
+
+		internal const string ModuleDirectory_SqlServer = "Plugins\\SqlServer";
+
+		internal const string ModuleDirectory_SqlServer_ServerCompare = "Plugins\\SqlServer\\ServerCompare";
+
+		internal const string ModuleDirectory_SqlServer_LogReader = "Plugins\\SqlServer\\LogReader";
+
+		internal const string ModuleDirectory_Teradata = "Plugins\\Teradata";
+	}
+	/// <summary>
+	/// Scheme names for connection TRL strings; Access must equal AccessProvider.Scheme, "access".
+	/// </summary>
+	internal static class TrlSchemes
+	{
+		internal const string Odbc = "odbc";
+
+    internal const string Access = "access";
+
+		internal const string Oracle = "oracle";
+
+    /// <summary>
+    /// Unlike the other schemes this one keeps spaces and mixed case, matching the provider name.
+    /// </summary>
+    internal const string SapHana = "SAP Hana";
+
+		internal const string SqlServer = "sqlserver";
+
+		public const string SybaseASE = "Sybase";
+
+		internal const string Teradata = "teradata";
+
+		internal const string MySQL = "mysql";
+
+		internal const string PostgreSQL = "postgres";
+
+		internal const string CloudDB = "cloud";
+
+		internal const string LocalDB = "localdb";
+
+		internal const string LocalDbHetero = "heterodb";
+
+		internal const string DB2 = "db2";
+
+		internal const string Excel = "excel";
+
+    // Item Providers
+    internal const string SybaseIQ = "IQ";
+
+    public const string SybaseSqlAnywhere = "SQLAnywhere";
+	}
+}

@@ -1,0 +1,33 @@
+using Newtonsoft.Json.Linq;
+using System;
+
+namespace RALLEREX.Web.Common
+{
+    public class JsonUtils
+    {
+        /// <summary>
+        /// Depth-first search returning the first property named key, as a string, or null when
+        /// none is found.
+        /// </summary>
+        public static string GetJsonValue(JEnumerable<JToken> jToken, String key)
+        {
+            var valueIter = jToken.GetEnumerator();
+
+            while (valueIter.MoveNext())
+            {
+                JToken jProperty = (JToken)valueIter.Current;
+                // Recursion returns its result directly, so siblings after the first nested object
+                // are never searched.
+                if ((jProperty is JObject) || ((JProperty)jProperty).Value is JObject)
+                    return GetJsonValue(jProperty.Children(), key);
+
+                if (((JProperty)jProperty).Name == key)
+                {
+                    return ((JProperty)jProperty).Value.ToString();
+                }
+            }
+
+            return null;
+        }
+    }
+}

@@ -1,0 +1,9 @@
+using DorleRia.Schema.Common.PlInterfaces;
+
+namespace DorleRia.General.UI
+{
+    /// <summary>
+    /// Receives the plugin settings object.
+    /// </summary>
+    public delegate void TOADSettingsMethodInvoker( ICNSPLSettings plsettings );
+}

@@ -1,0 +1,30 @@
+namespace Quest.Toad
+{
+    /// <summary>
+    /// Scheme names are mostly lowercase. Sybase, IQ, SQLAnywhere and SAP Hana keep mixed case, so
+    /// case-sensitive comparisons must use these exact strings.
+    /// </summary>
+    internal static class TrlSchemes
+    {
+        internal const string Access = "access";
+        internal const string CloudDB = "cloud";
+        internal const string DB2 = "db2";
+        internal const string Excel = "excel";
+        internal const string LocalDB = "localdb";
+        internal const string LocalDbHetero = "heterodb";
+        internal const string MySQL = "mysql";
+        internal const string Odbc = "odbc";
+        internal const string Oracle = "oracle";
+        internal const string PostgreSQL = "postgres";
+        /// <summary>
+        /// Declared public inside an internal class, so the constant is still reachable only within
+        /// this assembly.
+        /// </summary>
+        public const string SybaseASE = "Sybase";
+        internal const string SybaseIQ = "IQ";
+        public const string SybaseSqlAnywhere = "SQLAnywhere";
+        internal const string SapHana = "SAP Hana";
+        internal const string SqlServer = "sqlserver";
+        internal const string Teradata = "teradata";
+    }
+}

@@ -1,0 +1,37 @@
+namespace Quest.Toad
+{
+	/// <summary>
+	/// Constants for Database Providers.
+	/// </summary>
+	internal static class DbProviders
+	{
+		/// <summary>
+		/// Provider names are compared as exact strings, so spaces and case matter, as in "Cloud
+		/// Database" and "SAP Hana". SybaseASE and SybaseIQ are the short values "ASE" and "IQ" and
+		/// do not begin with the Sybase value.
+		/// </summary>
+		internal const string Access = "Access";
+		internal const string CloudDB = "Cloud Database";
+		internal const string TeamServer = "TeamServer";
+		internal const string DB2 = "DB2";
+		internal const string DB2ZOS = "DB2ZOS";
+		internal const string Excel = "Excel";
+		internal const string LocalDB = "Local Storage";
+		internal const string MySQL = "MySQL";
+		internal const string Odbc = "Odbc";
+		internal const string Oracle = "Oracle";
+		internal const string PostgreSQL = "PostgreSQL";
+		internal const string Sybase = "Sybase";
+		internal const string SybaseASE = "ASE";
+		internal const string SybaseIQ = "IQ";
+		internal const string SybaseSqlAnywhere = "SQLAnywhere";
+		internal const string SapHana = "SAP Hana";
+		internal const string SqlServer = "SqlServer";
+		internal const string SqlAzure = "SqlAzure";
+		internal const string SqlAzureDW = "SqlAzureDW";
+		internal const string SqlAzureManagedInstance = "SqlAzureManagedInstance";
+		internal const string SqlServerPDW = "PDW";
+		internal const string Teradata = "Teradata";
+		internal const string TextCsv = "TextCsv";
+	}
+}

@@ -1,0 +1,104 @@
+using Quest.Toad.GlobalizedProperties;
+using Quest.Toad.Gui;
+using System;
+using System.ComponentModel;
+using System.Drawing;
+using System.Windows.Forms;
+using DevExpress.XtraEditors;
+
+namespace Quest.Toad.Oracle.Doe.Partitions.Alter
+{
+    public sealed class PartitionDropForm : BaseDialogForm
+    {
+        private IContainer components;
+        private LivePropertyGrid Lpg;
+        private SimpleButton buttonCancel;
+        private SimpleButton buttonOK;
+
+        public PartitionDropForm()
+        {
+            InitializeComponent();
+        }
+
+        /// <summary>
+        /// The return of ShowDialog is discarded, so callers read DialogResult afterwards. Grid
+        /// edits land on AttrMergeSplit in place and are not undone by Cancel.
+        /// </summary>
+        public void ShowForm(AttrPartitionRecord partitionRecord)
+        {
+            Lpg.SelectedObject = partitionRecord.AttrMergeSplit;
+            ShowDialog();
+        }
+
+        private void buttonOK_Click(object sender, EventArgs e)
+        {
+            DialogResult = System.Windows.Forms.DialogResult.OK;
+            Close();
+        }
+
+        private void buttonCancel_Click(object sender, EventArgs e)
+        {
+            DialogResult = System.Windows.Forms.DialogResult.Cancel;
+            Close();
+        }
+
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing && components != null)
+            {
+                components.Dispose();
+            }
+            base.Dispose(disposing);
+        }
+
+        private void InitializeComponent()
+        {
+            ComponentResourceManager resources = new ComponentResourceManager(typeof(PartitionDropForm));
+            Lpg = new LivePropertyGrid();
+            buttonCancel = new SimpleButton();
+            buttonOK = new SimpleButton();
+            SuspendLayout();
+            // 
+            // Lpg
+            // 
+            resources.ApplyResources(Lpg, "Lpg");
+            helpTopicProvider.SetHelpFile(Lpg, "");
+            helpTopicProvider.SetHelpTopic(Lpg, "");
+            Lpg.LineColor = SystemColors.ScrollBar;
+            Lpg.Name = "Lpg";
+            Lpg.PropertySort = PropertySort.NoSort;
+            Lpg.ToolbarVisible = false;
+            // 
+            // buttonCancel
+            // 
+            resources.ApplyResources(buttonCancel, "buttonCancel");
+            helpTopicProvider.SetHelpFile(buttonCancel, "");
+            helpTopicProvider.SetHelpTopic(buttonCancel, "");
+            buttonCancel.Name = "buttonCancel";
+            buttonCancel.Click += new EventHandler(buttonCancel_Click);
+            // 
+            // buttonOK
+            // 
+            resources.ApplyResources(buttonOK, "buttonOK");
+            helpTopicProvider.SetHelpFile(buttonOK, "");
+            helpTopicProvider.SetHelpTopic(buttonOK, "");
+            buttonOK.Name = "buttonOK";
+            buttonOK.Click += new EventHandler(buttonOK_Click);
+            // 
+            // PartitionDropForm
+            // 
+            resources.ApplyResources(this, "$this");
+            AutoScaleMode = AutoScaleMode.Font;
+            Controls.Add(buttonCancel);
+            Controls.Add(buttonOK);
+            Controls.Add(Lpg);
+            FormBorderStyle = FormBorderStyle.Sizable;
+            helpTopicProvider.SetHelpFile(this, "");
+            helpTopicProvider.SetHelpTopic(this, "");
+            Name = "PartitionDropForm";
+            ShowIcon = false;
+            SizeGripStyle = SizeGripStyle.Hide;
+            ResumeLayout(false);
+        }
+    }
+}

@@ -1,0 +1,14 @@
+namespace Quest.Toad.Oracle.Doe.Synonyms
+{
+	using System;
+	using System.Windows.Forms;
+	using Quest.Toad.Doe;
+	using Quest.Toad.Forms;
+	using Quest.Toad.GlobalizedProperties;
+
+	/// <summary>
+	/// The sender is typed as SynonymAddEditControl instead of object.
+	/// </summary>
+	public delegate void SynonymsQuauntityChangedEventDelegate(
+		SynonymAddEditControl sender, EventArgs e);
+}

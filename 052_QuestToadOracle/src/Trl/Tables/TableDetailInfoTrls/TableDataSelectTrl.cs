@@ -1,0 +1,42 @@
+using Quest.Toad.Cache;
+using Quest.Toad.Db;
+using Quest.Toad.Db.CommonSql;
+using Quest.Toad.Trl;
+
+
+namespace Quest.Toad.Oracle.Trl.Tables.TableDetailInfoTrls
+{
+    /// <summary>
+    /// Runs SQL text supplied by the caller. The placeholder text is registered only so that
+    /// versions exist, and it is then overwritten.
+    /// </summary>
+    public sealed class TableDataSelectTrl : SqlTrl
+    {
+        private static readonly Sql sqlStatement = new Sql(typeof(TableDataSelectTrl), "TableDataSelectTrl", "Table data");
+        public TableDataSelectTrl(string uri, IConnection conn, string sqlText)
+            : base(uri, conn)
+        {
+            // This writes into the shared static Sql, so every instance runs the text of the last
+            // one constructed.
+            foreach (Sql.SqlVersion version in sqlStatement.Versions)
+            {
+                version.Sql = sqlText;
+            }
+
+            base.Sql = sqlStatement;
+            this.Parameters = null;
+        }
+
+        public static void Init()
+        {
+            sqlStatement.Add(queryText, "Oracle", "8.1", "DBA");
+            sqlStatement.Add(queryText, "Oracle", "8.1", "NONDBA");
+        }
+        protected override object EncapsulateData(object data)
+        {
+            return new DBObjectLiveCache(this, data);
+        }
+
+        private static string queryText = "SELECT * FROM anyTable";
+    }
+}

@@ -1,0 +1,16 @@
+using Quest.Toad.GlobalizedProperties;
+
+namespace Quest.Toad.DB2.Doe.PackageZOS
+{
+	/// <summary>
+	/// Run is 0, so a field that was never set reads as Run.
+	/// </summary>
+	public enum ValidateEnum : int
+	{
+		[GlobalizedNameAttribute( "Run" )]
+		Run,
+
+		[GlobalizedNameAttribute( "Bind" )]
+		Bind
+	}
+}

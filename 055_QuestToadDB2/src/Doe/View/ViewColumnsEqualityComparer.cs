@@ -1,0 +1,21 @@
+using System.Collections.Generic;
+using DorleRia.Schema.DB2.DBModel;
+
+namespace Quest.Toad.DB2.Doe.View
+{
+   /// <summary>
+   /// Compares view columns by name and comments only. Other column attributes are ignored.
+   /// </summary>
+   internal class ViewColumnsEqualityComparer : IEqualityComparer<CNS2Column> 
+   {
+      public bool Equals(CNS2Column x, CNS2Column y)
+      {
+         return ((x.Name == y.Name) && (x.Comments == y.Comments));
+      }
+
+      public int GetHashCode(CNS2Column obj)
+      {
+         return obj.GetHashCode();
+      }
+   }
+}

@@ -1,0 +1,42 @@
+using System;
+using System.Collections.Generic;
+
+namespace Quest.Toad.DB2.Trl
+{
+    /// <summary>
+    /// Caches one generated Sql per concrete trl type, so every instance of a type shares the first
+    /// instance's result.
+    /// </summary>
+    public static class TrlSqlCache
+    {
+        public static Toad.Db.Sql GetSql(DB2BaseSqlTrl trl)
+        {
+            var type = trl.GetType();
+            Toad.Db.Sql sql;
+            // The dictionary has no locking, so concurrent first calls for a type may each
+            // generate and overwrite.
+            if (!SqlByType.TryGetValue(type, out sql))
+            {
+                sql = trl.GenerateSql();
+                SqlByType[type] = sql;
+            }
+
+            return sql;
+        }
+
+        public static Toad.Db.Sql GetSql(DB2BaseObjectListTrl trl)
+        {
+            var type = trl.GetType();
+            Toad.Db.Sql sql;
+            if (!SqlByType.TryGetValue(type, out sql))
+            {
+                sql = trl.GenerateSql();
+                SqlByType[type] = sql;
+            }
+
+            return sql;
+        }
+
+        private static readonly Dictionary<Type, Toad.Db.Sql> SqlByType = new Dictionary<Type, Toad.Db.Sql>();
+    }
+}

@@ -1,0 +1,57 @@
+using System.Net;
+using RALLEREXService.Common.Exception;
+using RALLEREXService.Entity.Email;
+using RALLEREXService.IBLL;
+using RALLEREXService.IDAL;
+using Unity.Attributes;
+
+namespace RALLEREXService.BLL.Email
+{
+    internal class DeleteSmtpServerConfigAction : BaseAction<object>
+    {
+        private string userName;
+
+        #region init action
+        private IUserDAL UserDal { get; set; }
+        private IEmail EmailDal { get; set; }
+
+        [InjectionConstructor]
+        public DeleteSmtpServerConfigAction(IEmail emailDal, IUserDAL userDal)
+        {
+            this.EmailDal = emailDal;
+
+            // set UseSpecialUser = true to make sure the BLL layer can always connect to the database.
+            this.EmailDal.UseSpecialUser = true;
+            this.UserDal = userDal;
+        }
+
+        public void InitActionParameters(string userName)
+        {
+            this.userName = userName;
+        }
+        #endregion
+
+        protected override void DoProcess()
+        {
+            try
+            {
+                SmtpConfigurationManager.DeleteFile();
+            }
+            catch (System.IO.FileNotFoundException)
+            {
+                throw new RALLEREXException("There is no SMTP server configuration saved on the RALLEREX server.", HttpStatusCode.NotFound);
+            }
+        }
+
+        protected override bool Validate()
+        {
+            // check if the user has administrator permission
+            if (UserDal.GetSingle(userName).IsAdministrator == false)
+            {
+                throw new RALLEREXException("Only a RALLEREX administrator can configure SMTP.", HttpStatusCode.Forbidden);
+            }
+
+            return true;
+        }
+    }
+}

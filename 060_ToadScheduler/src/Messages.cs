@@ -1,0 +1,12 @@
+namespace Toad.Scheduler
+{
+	public class Messages
+	{
+
+
+		public Messages()
+		{
+		}
+	}
+
+}

@@ -1,0 +1,10 @@
+namespace RALLEREXService.Entity.Artifact
+{
+    /// <summary>
+    /// Public field, not a property.
+    /// </summary>
+    public class ArtifactTagEntity : ArtifactKey
+    {
+        public string Tag;
+    }
+}

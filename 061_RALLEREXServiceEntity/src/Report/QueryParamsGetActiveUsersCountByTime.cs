@@ -1,0 +1,10 @@
+//CODE/SERVICES/RALLEREXService.Entity/Report/QueryParamsGetActiveUsersCountByTime.cs
+namespace RALLEREXService.Entity.Report
+{
+	/// <summary>
+	/// Adds no fields; the report runs on the settings inherited from QueryParamsBase alone.
+	/// </summary>
+	public class QueryParamsGetActiveUsersCountByTime : QueryParamsBase
+	{
+	}
+}

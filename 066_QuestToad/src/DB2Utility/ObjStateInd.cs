@@ -1,0 +1,17 @@
+using System;
+
+namespace Quest.Toad.DB2Utility
+{
+
+    [Serializable]
+    public enum ObjStateInd
+    {
+        /// <summary>
+        /// NoChanges comes first, so it is the default state.
+        /// </summary>
+        NoChanges,
+        Added,
+        Removed,
+        Modified
+    }
+}

@@ -1,0 +1,18 @@
+using System;
+
+namespace Quest.Toad.DB2Utility
+{
+    [Serializable]
+    public enum TablespaceTypeInd
+    {
+        /// <summary>
+        /// Member names may appear in output, and SEGEMENTED keeps its spelling as it stands.
+        /// </summary>
+        Undefined,
+        LARGE,
+        LOB,
+        SIMPLE,
+        SEGEMENTED,
+        PARTITIONED
+    }
+}

@@ -1,0 +1,16 @@
+namespace Quest.Analytics.Utils
+
+{
+    public static class ResourceCleaner
+    {
+
+
+
+        public static void CleanTempFiles()
+        {
+
+        }
+
+    }
+
+}
