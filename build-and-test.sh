@@ -1,0 +1,30 @@
+#!/usr/bin/env bash
+# Builds the root solution, then runs every test project in it: net48 tests under Mono with the
+# xunit console runner, net10 tests with `dotnet test`. Ends with one "N passed, N failed" line.
+set -uo pipefail
+cd "$(dirname "$0")"
+export MONO_IOMAP=all
+dotnet build All.sln -nologo -v q -clp:ErrorsOnly || exit 1
+runner=$(ls ~/.nuget/packages/xunit.runner.console/2.9.3/tools/net462/xunit.console.exe)
+passed=0; failed=0; broken=0
+for proj in $(dotnet sln All.sln list | grep -E '^tests[/\\]' | tr '\\' '/'); do
+  dir=$(dirname "$proj"); name=$(basename "$proj" .csproj)
+  if grep -q '<TargetFramework>net48<' "$proj"; then
+    out=$(cd "$dir/bin/Debug/net48" && mono "$runner" "$name.dll" -noshadow -parallel none 2>&1); rc=$?
+    echo "$out"
+    line=$(echo "$out" | grep -oE 'Total: [0-9]+, Errors: [0-9]+, Failed: [0-9]+' | tail -1)
+    total=$(echo "$line" | sed -E 's/Total: ([0-9]+).*/\1/'); err=$(echo "$line" | sed -E 's/.*Errors: ([0-9]+).*/\1/'); fail=$(echo "$line" | sed -E 's/.*Failed: ([0-9]+)/\1/')
+    [ -n "$line" ] || { total=0; err=1; fail=0; }
+    passed=$((passed + total - fail)); failed=$((failed + fail + err))
+  else
+    out=$(dotnet test "$proj" --no-build -nologo 2>&1); rc=$?
+    echo "$out"
+    line=$(echo "$out" | grep -oE 'Failed: +[0-9]+, Passed: +[0-9]+' | tail -1)
+    [ -n "$line" ] || { broken=1; line="Failed: 1, Passed: 0"; }
+    fail=$(echo "$line" | sed -E 's/Failed: +([0-9]+).*/\1/'); pass=$(echo "$line" | sed -E 's/.*Passed: +([0-9]+)/\1/')
+    passed=$((passed + pass)); failed=$((failed + fail))
+  fi
+  [ $rc -eq 0 ] || broken=1
+done
+echo "$passed passed, $failed failed"
+[ $failed -eq 0 ] && [ $broken -eq 0 ]
