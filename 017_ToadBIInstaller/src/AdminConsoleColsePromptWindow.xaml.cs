@@ -1,4 +1,3 @@
-using BootstrapperCore;
 using System;
 using System.Windows;
 using System.Windows.Controls;

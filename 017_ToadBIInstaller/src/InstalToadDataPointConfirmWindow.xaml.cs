@@ -1,4 +1,3 @@
-using BootstrapperCore;
 using System.Windows;
 using System.Windows.Controls;
 namespace ToadBIInstaller

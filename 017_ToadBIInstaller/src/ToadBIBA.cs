@@ -155,6 +155,9 @@ namespace ToadBIInstaller
                 // installed/removed" flags, so most passes do nothing.
                 RemoveOldVersionWebServer();
                 InstallTDP();
+                InstallRALLEREX();
+                InstallWebServer();
+                InstallToadForOracle();
                 // ResizeUI acts only on its first call, because m_resize_ui is created once. A
                 // variant chosen on a later detect pass does not change the layout.
                 BootstrapperDispatcher.Invoke(DispatcherPriority.Normal, new Action<InstallerType.INSTALLER_TYPE>(this.ResizeUI), InstallerType.GetInstallerType());
