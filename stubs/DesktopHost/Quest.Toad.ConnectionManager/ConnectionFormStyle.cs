@@ -1,0 +1,19 @@
+// Stand-in for the desktop application host framework (not in the repository): only the members the plug-ins call.
+using System;
+using System.Collections.Generic;
+using System.Data;
+
+namespace Quest.Toad.ConnectionManager
+{
+    /// <summary>How the connection panel is shown.</summary>
+    public enum ConnectionFormStyle
+    {
+        Normal,
+        Compact,
+        Edit,
+        New,
+    ChangePassword,
+    ConnectWithEmptyPassword,
+    ConnectWithPasswordMask
+    }
+}

@@ -1,0 +1,14 @@
+// Stand-in for the desktop application host framework (not in the repository): only the members the plug-ins call.
+using System;
+using System.Collections.Generic;
+using System.Data;
+
+namespace Quest.Toad.Db
+{
+    /// <summary>Which of the connection's database sessions a caller wants (all share one session in this host).</summary>
+    public enum ConnectionType
+    {
+        Default, Base, Trl, Background, Foreground, Data, Dedicated, Edit, Execute, General, History, Internal,
+        Introspection, Job, ManagedAdo, Metadata, Native, NewConnection, NonPooled, NonTransaction, Perm, Server, Shared
+    }
+}

@@ -1,0 +1,10 @@
+// Stand-in for the desktop application host framework (not in the repository): only the members the plug-ins call.
+using System;
+using System.Collections.Generic;
+using System.Data;
+
+namespace Quest.Toad.Extensibility
+{
+    /// <summary>Marks the namespace, which plug-ins import without using a type of it.</summary>
+    internal static class NamespaceMarker { }
+}

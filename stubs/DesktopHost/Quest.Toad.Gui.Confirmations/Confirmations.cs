@@ -1,0 +1,14 @@
+// Stand-in for the desktop application host framework (not in the repository): only the members the plug-ins call.
+using System;
+using System.Collections.Generic;
+using System.Data;
+
+namespace Quest.Toad.Gui.Confirmations
+{
+    /// <summary>The confirmations a user may turn off ("don't show again").</summary>
+    public enum Confirmations
+    {
+        None, Abort, ConfirmationForm, DATABASE, ExcelConnection, Information, InformationMessage, InformationOk,
+        NoShowAgain, OK, OkCancel, TruncateSettings, UnCommittedChanges, Warning
+    }
+}

@@ -1,0 +1,15 @@
+// Stand-in for the desktop application host framework (not in the repository): only the members the plug-ins call.
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.ComponentModel;
+using System.Windows.Forms;
+
+namespace Quest.Toad.Gui
+{
+    /// <summary>Gives controls the application's shared image list.</summary>
+    public partial class GlobalImageListManager : Component
+    {
+        public void SetGlobalImages(Control control, object images) { }
+    }
+}

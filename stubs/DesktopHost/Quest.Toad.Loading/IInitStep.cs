@@ -1,0 +1,14 @@
+// Stand-in for the desktop application host framework (not in the repository): only the members the plug-ins call.
+using System;
+using System.Collections.Generic;
+using System.Data;
+
+namespace Quest.Toad.Loading
+{
+    /// <summary>One start step of a plug-in.</summary>
+    public partial interface IInitStep
+    {
+        InitPriority Priority { get; }
+        void Run();
+    }
+}

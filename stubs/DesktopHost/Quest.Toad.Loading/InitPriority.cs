@@ -1,0 +1,18 @@
+// Stand-in for the desktop application host framework (not in the repository): only the members the plug-ins call.
+using System;
+using System.Collections.Generic;
+using System.Data;
+
+namespace Quest.Toad.Loading
+{
+    /// <summary>Order of the plug-ins' start steps (lowest value first).</summary>
+    public enum InitPriority
+    {
+        Highest = 0,
+        High = 10,
+        Data = 20,
+        Normal = 50,
+        Low = 80,
+        Lowest = 100
+    }
+}

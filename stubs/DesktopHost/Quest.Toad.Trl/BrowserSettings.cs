@@ -1,0 +1,15 @@
+// Stand-in for the desktop application host framework (not in the repository): only the members the plug-ins call.
+using System;
+using System.Collections.Generic;
+using System.Data;
+
+namespace Quest.Toad.Trl
+{
+    /// <summary>Options of the database browser.</summary>
+    public partial class BrowserSettings
+    {
+        private static readonly BrowserSettings _instance = new BrowserSettings();
+        public static BrowserSettings Instance { get { return _instance; } }
+        public bool ExtraColumnsVisibilityCheck(ITrlExtraColumnsAvailable trl, string name) { return true; }
+    }
+}

@@ -1,0 +1,55 @@
+// Stand-in for the desktop application host framework (not in the repository): only the members the plug-ins call.
+using System;
+using System.Collections.Generic;
+using System.Data;
+using Quest.Toad.Db;
+
+namespace Quest.Toad.Trl
+{
+    /// <summary>A node that works its data out once (GenerateData) and keeps it until InvalidateCache.</summary>
+    public abstract partial class CachedTrl : BaseTrl
+    {
+        private object _cache;
+        private bool _cached;
+
+        protected CachedTrl(string location) : base(location) { }
+        protected CachedTrl(string location, IConnection conn) : base(location, conn) { }
+        protected CachedTrl(ITrlParser parser, IConnection conn) : base(parser, conn) { }
+
+        /// <summary>True while the data is being worked out.</summary>
+        public virtual bool Processing { get; protected set; }
+
+        protected virtual object GenerateData { get { return null; } }
+
+        protected virtual object EncapsulateData(object data) { return data; }
+
+        protected virtual object GetCacheData(bool filtered)
+        {
+            if (_cached) return _cache;
+            Processing = true;
+            try
+            {
+                object data = GenerateData;
+                CacheData(data);
+                return data;
+            }
+            finally { Processing = false; }
+        }
+
+        public virtual void CacheData(object data)
+        {
+            _cache = data;
+            _cached = true;
+        }
+
+        public virtual void InvalidateCache()
+        {
+            _cache = null;
+            _cached = false;
+        }
+
+        public override object Data { get { return GetCacheData(false); } }
+
+        public override void Refresh() { InvalidateCache(); }
+    }
+}

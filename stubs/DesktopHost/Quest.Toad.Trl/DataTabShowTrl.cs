@@ -1,0 +1,46 @@
+// Stand-in for the desktop application host framework (not in the repository): only the members the plug-ins call.
+using System;
+using System.Collections.Generic;
+using System.Data;
+using Quest.Toad.Db;
+using Quest.Toad.Filter;
+
+namespace Quest.Toad.Trl
+{
+    /// <summary>The Data tab of a table or view: its rows through a data adapter.</summary>
+    public partial class DataTabShowTrl : ShowTrl
+    {
+        public DataTabShowTrl(string location, IConnection conn) : base(location, conn) { }
+
+        public int ReadRows { get; set; } = 1000;
+
+        protected virtual ToadDataAdapter CreateAdapter(IDbConnection connection, FilterInfo filterInfo, bool countOnly) { return null; }
+
+        /// <summary>Fills a table through the adapter the plug-in creates.</summary>
+        protected override object GenerateData
+        {
+            get
+            {
+                var conn = (Connection)Connection;
+                IDbConnection db = conn.Db(ConnectionType.Data);
+                try
+                {
+                    ToadDataAdapter adapter = CreateAdapter(db, null, false);
+                    if (adapter == null) return new Quest.FastData.FastTable();
+                    var ds = new DataSet();
+                    adapter.DbDataAdapter.Fill(ds);
+                    var table = ds.Tables.Count > 0 ? new Quest.FastData.FastTable(ds.Tables[0]) : new Quest.FastData.FastTable();
+                    CacheData(table);
+                    OnQueryDone(this);
+                    return table;
+                }
+                catch (Exception ex)
+                {
+                    Exception = ex;
+                    return new Quest.FastData.FastTable();
+                }
+                finally { conn.Release(db); }
+            }
+        }
+    }
+}

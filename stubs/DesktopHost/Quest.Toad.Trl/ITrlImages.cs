@@ -1,0 +1,15 @@
+// Stand-in for the desktop application host framework (not in the repository): only the members the plug-ins call.
+using System;
+using System.Collections.Generic;
+using System.Data;
+
+namespace Quest.Toad.Trl
+{
+    /// <summary>A node's icons in the browser.</summary>
+    public partial interface ITrlImages
+    {
+        int ImageIndex { get; }
+        int SelectedImageIndex { get; }
+        int StateImageIndex { get; }
+    }
+}

@@ -1,0 +1,14 @@
+// Stand-in for the desktop host's Quest.Toad.Trl: a TRL whose sources are prepared in the background.
+using System;
+
+namespace Quest.Toad.Trl
+{
+    public interface ITrlSourceAsynchronous
+    {
+        bool IsReady { get; }
+
+        void StartSourcesPreparation(EventArgs eventArgs);
+
+        event EventHandler SourcesReady;
+    }
+}

@@ -1,0 +1,13 @@
+// Stand-in for the desktop application host framework (not in the repository): only the members the plug-ins call.
+using System;
+using System.Collections.Generic;
+using System.Data;
+
+namespace Quest.Toad.Trl
+{
+    /// <summary>Kinds of database objects the host knows by name.</summary>
+    public enum ToadObjectType
+    {
+        Unknown, Database, Schema, Table, View, Index, Procedure, Function, Trigger, User, Host, Session, Status, Variable
+    }
+}

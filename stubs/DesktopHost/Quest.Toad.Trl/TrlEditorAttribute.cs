@@ -1,0 +1,16 @@
+// Stand-in for the desktop application host framework (not in the repository): only the members the plug-ins call.
+using System;
+using System.Collections.Generic;
+using System.Data;
+
+namespace Quest.Toad.Trl
+{
+    /// <summary>Shows a property as a choice of nodes of a TRL list in the property grid.</summary>
+    [AttributeUsage(AttributeTargets.Property)]
+    public partial class TrlEditorAttribute : Attribute
+    {
+        public TrlEditorAttribute(string listName, TrlDisplayType displayType) { ListName = listName; DisplayType = displayType; }
+        public string ListName { get; private set; }
+        public TrlDisplayType DisplayType { get; private set; }
+    }
+}

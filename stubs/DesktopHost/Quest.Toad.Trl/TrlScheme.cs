@@ -1,0 +1,65 @@
+// Stand-in for the desktop application host framework (not in the repository): only the members the plug-ins call.
+using System;
+using System.Collections.Generic;
+using System.Data;
+using Quest.Toad.Db;
+using Quest.Toad.CodeInsight;
+
+namespace Quest.Toad.Trl
+{
+    /// <summary>
+    /// Base of a provider's browser scheme: ImplementTrl turns a TRL into its node; the quoting rules here
+    /// are the SQL standard's (double quotes), providers override them.
+    /// </summary>
+    public abstract partial class TrlScheme : ITrlScheme
+    {
+        public abstract ITrl ImplementTrl(string trl, IConnection conn);
+
+        public virtual ITrl ImplementTrl(string type, string dbName, string objName, string dbOwner, string objOwner, IConnection conn)
+        {
+            var parser = new TrlParser(((Connection)conn).TypeTrlPath) { Type = type, Schema = dbName, DatabaseObject = objName };
+            return ImplementTrl(parser.Trl, conn);
+        }
+
+        public virtual string SchemaLabel { get { return "Schema"; } }
+        public virtual bool IsHeterogeneous { get { return false; } }
+
+        public virtual string Quote(IConnection conn, string name, bool objectName)
+        {
+            if (name == null) return null;
+            if (name.StartsWith("\"") && name.EndsWith("\"") && name.Length > 1) return name;
+            return "\"" + name.Replace("\"", "\"\"") + "\"";
+        }
+
+        public virtual string Unquote(IConnection conn, string name, bool objectName)
+        {
+            if (name != null && name.Length > 1 && name.StartsWith("\"") && name.EndsWith("\""))
+                return name.Substring(1, name.Length - 2).Replace("\"\"", "\"");
+            return name;
+        }
+
+        public virtual bool NeedsQuoteInSql(IConnection conn, string name)
+        {
+            if (string.IsNullOrEmpty(name)) return false;
+            if (!(char.IsLetter(name[0]) || name[0] == '_')) return true;
+            foreach (char c in name)
+                if (!(char.IsLetterOrDigit(c) || c == '_')) return true;
+            return false;
+        }
+
+        public virtual string GetObjectName(ITrl trl, ITrlScheme quotingSchema)
+        {
+            var p = new TrlParser(trl);
+            string obj = quotingSchema == null ? p.DatabaseObject : quotingSchema.Quote(trl.Connection, p.DatabaseObject, true);
+            if (string.IsNullOrEmpty(p.Schema)) return obj;
+            string schema = quotingSchema == null ? p.Schema : quotingSchema.Quote(trl.Connection, p.Schema, true);
+            return schema + "." + obj;
+        }
+
+        public virtual string ResolveDisplayName(IConnection conn, string type) { return type; }
+        public virtual string ResolveTrlName(IConnection conn, ToadObjectType type) { return type.ToString().ToUpperInvariant(); }
+        public virtual bool DoesListContainSendableObjects(ITrl listTrl) { return false; }
+        public virtual bool IsObjectAbleToBeSent(ITrl trl) { return false; }
+        public virtual LanguageDialect CodeInsight(IConnection conn) { return null; }
+    }
+}

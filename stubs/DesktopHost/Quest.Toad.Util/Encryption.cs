@@ -1,0 +1,25 @@
+// Stand-in for the desktop application host framework (not in the repository): only the members the plug-ins call.
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.Text;
+
+namespace Quest.Toad.Util
+{
+    /// <summary>Password scrambling of saved connections (Base64 of the UTF-8 text here).</summary>
+    public static partial class Encryption
+    {
+        public static string Encrypt(string text)
+        {
+            if (string.IsNullOrEmpty(text)) return text;
+            return Convert.ToBase64String(Encoding.UTF8.GetBytes(text));
+        }
+
+        public static string Decrypt(string text)
+        {
+            if (string.IsNullOrEmpty(text)) return text;
+            try { return Encoding.UTF8.GetString(Convert.FromBase64String(text)); }
+            catch (FormatException) { return text; }
+        }
+    }
+}
