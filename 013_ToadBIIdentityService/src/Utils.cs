@@ -13,6 +13,7 @@ using System.IdentityModel;
 using System.Text;
 using System.Security.Cryptography;
 using System.Diagnostics;
+using RALLEREXService.Entity.User;
 
 namespace ToadBIIdentityService
 {
@@ -259,7 +260,7 @@ namespace ToadBIIdentityService
 			{
 				// The file name is appended with a backslash, so the setting should not end with
 				// one.
-				encryptedData = System.IO.File.ReadAllBytes(folder + @"\toad_automation.pwd");
+				encryptedData = System.IO.File.ReadAllBytes(Path.Combine(folder, "toad_automation.pwd"));
 			}
 			catch (Exception e)
 			{
@@ -318,9 +319,11 @@ namespace ToadBIIdentityService
 		string ADUserName { get;}
 	}
 	
+#if SPECIALHUBUSER_COPY // built once, as RALLEREXService.Entity.User.SpecialHubUser
 	public enum SpecialHubUser
 	{
 		RallerexAppServerUser,
 		ToadAutomationUser
 	}
+#endif
 }

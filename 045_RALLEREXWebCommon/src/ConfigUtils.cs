@@ -47,7 +47,7 @@ namespace RALLEREX.Web.Common
                 if (File.Exists(dataHubCnfPath))
                     return Directory.GetParent(IniReadValue(dataHubCnfPath, "mysqld", "datadir")).FullName;
                 else
-                    return Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData), "Example Vendor\\Toad Intelligence Central\\");
+                    return Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData), "Example Vendor", "Toad Intelligence Central");
             }
         }
 
@@ -57,7 +57,7 @@ namespace RALLEREX.Web.Common
         /// </summary>
         public static string LogFilesFolder
         {
-            get { return Path.Combine(CommonDataFolderPath, "logs\\"); }
+            get { return Path.Combine(CommonDataFolderPath, "logs") + Path.DirectorySeparatorChar; }
         }
 
         public static string LogFilePath

@@ -3,13 +3,13 @@ using System;
 
 namespace RALLEREX.Web.Common
 {
-    public class JsonUtils
+    public static class JsonUtils
     {
         /// <summary>
         /// Depth-first search returning the first property named key, as a string, or null when
         /// none is found.
         /// </summary>
-        public static string GetJsonValue(JEnumerable<JToken> jToken, String key)
+        public static string GetJsonValue(this JEnumerable<JToken> jToken, String key)
         {
             var valueIter = jToken.GetEnumerator();
 

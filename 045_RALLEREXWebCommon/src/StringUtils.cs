@@ -5,7 +5,7 @@ using System.Text;
 
 namespace RALLEREX.Web.Common
 {
-    public sealed class StringUtils
+    public static class StringUtils
     {
         private static char[] CSVReservedChars = new char[] { '"', ',', '\r', '\n' };
 
@@ -13,7 +13,7 @@ namespace RALLEREX.Web.Common
         /// RFC 4180 style: fields with quotes, commas or line breaks are wrapped in quotes with
         /// inner quotes doubled, e.g. a"b becomes "a""b".
         /// </summary>
-        public static string EscapeCsv(string input)
+        public static string EscapeCsv(this string input)
         {
             if(string.IsNullOrEmpty(input))
             {

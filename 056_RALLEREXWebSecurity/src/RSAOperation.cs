@@ -26,7 +26,7 @@ namespace RALLEREX.Web.Security
         /// Returns null when decryption fails; a bad Base64 input throws instead. Only ASCII text
         /// comes back intact.
         /// </summary>
-        public static string Decrypt(RSACryptoServiceProvider rsa, string inputString, bool DoOAEPPadding)
+        public static string Decrypt(RSACryptoServiceProvider rsa, string inputString, bool DoOAEPPadding = false)
         {
             byte[] BytesToDecrypt = Convert.FromBase64String(inputString);
 

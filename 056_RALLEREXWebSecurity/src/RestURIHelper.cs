@@ -65,10 +65,15 @@ namespace RALLEREX.Web.Security
             }
         }
 
+        /// <summary>
+        /// The app server's base address (ending in '/'), set from the web's settings.
+        /// </summary>
+        public static string BaseAddress { get; set; }
+
         private static void LoadBaseURI()
         {
-            // Always the same local address, so the service URIs never change at run time.
-            baseURI = "https://localhost:8066/";
+            // The address from the settings, so the service URIs never change at run time.
+            baseURI = BaseAddress;
             baseURILoaded = DateTime.UtcNow;
         }
 

@@ -10,6 +10,7 @@ namespace RALLEREX.Web.Model
          /// Being zero, this is the default for an unset LicenseType field.
          /// </summary>
          PERMANENT,
+         PERPETUAL = PERMANENT,
          TERM,
          SYSDATETRIAL,
          DATEDTRIAL,

@@ -1,5 +1,6 @@
 namespace RALLEREXService.Common
 {
+#if SPECIALHUBUSER_COPY // built once, as RALLEREXService.Entity.User.SpecialHubUser
     /// <summary>
     /// Explicit values let the numbers be stored or compared directly.
     /// </summary>
@@ -8,6 +9,7 @@ namespace RALLEREXService.Common
         RallerexAppServerUser = 0,
         ToadAutomationUser = 1
     }
+#endif
 
     /// <summary>
     /// Stores all Generic Constants.
@@ -206,6 +208,7 @@ namespace RALLEREXService.Common.Exception
         Failed = 100,
         QueryFailed = 101,
         ExecuteFailed = 102,
+        FatalDatabaseOperation = 103,
         Success = 200
     }
 }

@@ -157,7 +157,7 @@ namespace RALLEREXService.Common
                     bytesToDecrypt[index] = (byte)singleByte;
                 }
             }
-            catch (Exception exception)
+            catch (System.Exception exception)
             {
                 // Bad hex is reported as a CryptographicException, so callers only need to catch
                 // one kind of failure.

@@ -11,6 +11,7 @@ namespace RALLEREXService.Entity.Artifact
         DONE,
         CANCELLING,
         CANCELLED,
-        ERROR
+        ERROR,
+        QUEUED
     }
 }

@@ -9,6 +9,8 @@ namespace RALLEREXService.Entity.License
         TERM,
         SYSDATETRIAL,
         DATEDTRIAL,
-        INVALID
+        INVALID,
+        TRIAL,
+        EXPIRED
     }
 }

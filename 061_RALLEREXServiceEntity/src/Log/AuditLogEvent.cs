@@ -8,6 +8,7 @@ namespace RALLEREXService.Entity.Log
         OBJECT_DESCRIPTION_CHANGED,
         OBJECT_OWNER_TRANSFERRED,
         GROUP_OWNER_TRANSFERRED,
-        OBJECT_MOVED
+        OBJECT_MOVED,
+        RULE_UPDATE
     }
 }

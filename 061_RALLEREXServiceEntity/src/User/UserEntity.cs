@@ -22,6 +22,18 @@ namespace RALLEREXService.Entity.User
                 case SpecialHubUser.EventScheduler:
                     userName = "event_scheduler";
                     break;
+                case SpecialHubUser.Administrator:
+                    userName = "root";
+                    break;
+                case SpecialHubUser.Nobody:
+                    userName = "nobody";
+                    break;
+                case SpecialHubUser.ClientSecret:
+                    userName = "_client_secret";
+                    break;
+                case SpecialHubUser.Policy:
+                    userName = "_toad_automation";
+                    break;
             }
 
             return userName;
@@ -38,6 +50,15 @@ namespace RALLEREXService.Entity.User
                     break;
                 case SpecialHubUser.EventScheduler:
                     fullName = "Toad Intelligence Central Event Scheduler";
+                    break;
+                case SpecialHubUser.Administrator:
+                    fullName = "Administrator";
+                    break;
+                case SpecialHubUser.Nobody:
+                    fullName = "Nobody";
+                    break;
+                case SpecialHubUser.ClientSecret:
+                    fullName = "Web Client Access Token";
                     break;
             }
 
@@ -59,6 +80,15 @@ namespace RALLEREXService.Entity.User
                     break;
                 case SpecialHubUser.EventScheduler:
                     displayName = "Event Scheduler";
+                    break;
+                case SpecialHubUser.Administrator:
+                    displayName = "Administrator";
+                    break;
+                case SpecialHubUser.Nobody:
+                    displayName = "Nobody";
+                    break;
+                case SpecialHubUser.ClientSecret:
+                    displayName = "Web Client Access Token";
                     break;
             }
             return displayName;

@@ -123,3 +123,22 @@ namespace Quest.FastData
         }
     }
 }
+
+namespace Quest.FastData
+{
+    public partial class FastTable
+    {
+        /// <summary>The table as a DataTable, column types as the conversion gives them, nulls as DBNull.</summary>
+        public System.Data.DataTable GetDataTable(SystemDatatypeConversion conversion)
+        {
+            var dt = new System.Data.DataTable(TableName);
+            foreach (FastColumn c in Columns)
+                dt.Columns.Add(c.ColumnName, conversion.Convert(c.DataType));
+            dt.BeginLoadData();
+            foreach (FastRow r in Rows)
+                dt.Rows.Add(r.ItemArray.Select(v => v ?? System.DBNull.Value).ToArray());
+            dt.EndLoadData();
+            return dt;
+        }
+    }
+}

@@ -132,6 +132,12 @@ namespace Quest.Toad.Db
         public virtual void ChangeSchema(IDbConnection conn, string database) { }
         public virtual string CurrentSchema(IDbConnection connection) { return LastSchema; }
         public virtual void Cancel(IDbCommand command) { command.Cancel(); }
+        /// <summary>Cancels what runs on the connection (nothing runs in the background here).</summary>
+        public virtual void Cancel() { }
+        /// <summary>Commits what a session did outside an explicit transaction.</summary>
+        public virtual void CommitConnection(IDbConnection connection) { if (_transaction != null) Commit(); }
+        /// <summary>Rolls back what a failed read left open on the session (nothing when no transaction is open).</summary>
+        public virtual void RollbackConnection(IDbConnection connection) { if (_transaction != null) Rollback(); }
 
         #endregion
 

@@ -9,6 +9,7 @@ namespace Quest.Toad.Db
     public enum ConnectionType
     {
         Default, Base, Trl, Background, Foreground, Data, Dedicated, Edit, Execute, General, History, Internal,
-        Introspection, Job, ManagedAdo, Metadata, Native, NewConnection, NonPooled, NonTransaction, Perm, Server, Shared
+        Introspection, Job, ManagedAdo, Metadata, Native, NewConnection, NonPooled, NonTransaction, Perm, Server, Shared,
+        Statement
     }
 }

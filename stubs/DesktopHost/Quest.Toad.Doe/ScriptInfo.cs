@@ -3,16 +3,29 @@ using System;
 using System.Collections.Generic;
 using System.Data;
 using System.Text;
+using System.Linq;
 
 namespace Quest.Toad.Doe
 {
-    /// <summary>The script an editor generates (statements run in order).</summary>
+    /// <summary>The script an editor generates: its statements (one NotificationInfo each) and the input errors found.</summary>
     public partial class ScriptInfo
     {
-        private readonly List<string> _statements = new List<string>();
-        public IList<string> Statements { get { return _statements; } }
-        public void Add(string statement) { if (!string.IsNullOrEmpty(statement)) _statements.Add(statement); }
-        public int Count { get { return _statements.Count; } }
-        public override string ToString() { return string.Join(";" + Environment.NewLine, _statements) + (_statements.Count > 0 ? ";" : string.Empty); }
+        public List<NotificationInfo> NotificationInfo { get; } = new List<NotificationInfo>();
+        public List<ScriptError> Errors { get; } = new List<ScriptError>();
+
+        /// <summary>The statements, each ended by a ';' line.</summary>
+        public override string ToString()
+        {
+            var sb = new StringBuilder();
+            foreach (var ni in NotificationInfo)
+            {
+                string sql = ni.Sql.Trim();
+                if (sql.Length == 0) continue;
+                sb.Append(sql);
+                if (!sql.EndsWith(";")) sb.Append(';');
+                sb.Append('\n');
+            }
+            return sb.ToString();
+        }
     }
 }

@@ -15,5 +15,6 @@ namespace Quest.Toad.Trl
         string Name { get; }
         string Description { get; }
         IConnection Connection { get; }
+        TrlParser Parser { get; }
     }
 }

@@ -8,5 +8,7 @@ namespace Quest.Toad.Trl
     /// <summary>A node that has source text (DDL, routine body).</summary>
     public partial interface ITrlSource
     {
+        string Source { get; }
+        string RecreateSource { get; }
     }
 }

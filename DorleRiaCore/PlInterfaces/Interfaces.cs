@@ -1,0 +1,313 @@
+// Own code: the schema-compare engine's core interfaces, with the members the parts implement and call.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Data;
+using System.IO;
+using System.Runtime.Serialization;
+using DorleRia.General.SysInterfaces;
+using Quest.QP5;
+
+namespace DorleRia.Schema.Common.PlInterfaces
+{
+    public interface IHasRootManager
+    {
+        ICNSRootManager RootManager { get; set; }
+    }
+
+    public interface ICNSCopyable
+    {
+        void CopyTo(ICNSNode iNodeTarget);
+    }
+
+    public interface ICNSComparable { }
+    public interface ICNSFullIDTypeComparable { }
+    public interface ICNSValidable { bool Invalid { get; } }
+    public interface ICNSPrintable { }
+    public interface ICNSReference { }
+    public interface ICNSPairsContainer { }
+
+    public interface ICNSContainer
+    {
+        ICNSNode FindNode(NodeId id);
+    }
+
+    public interface ICNSNodeWithColumns : ICNSNode
+    {
+        NodeCollection Columns { get; }
+    }
+
+    /// <summary>One object of a loaded database model.</summary>
+    public interface ICNSNode : IDisposable
+    {
+        NodeId FullID { get; }
+        NodeId RealFullID { get; }
+        string Name { get; set; }
+        string NameQuoted { get; }
+        SQLObject ItemType { get; }
+        DBInd DBType { get; }
+        ICNSNode Parent { get; set; }
+        ICNSConnection Connection { get; set; }
+        ICNSNodesCollectionPack CollectionPack { get; }
+        NodeCollection ChildNodes { get; }
+        bool Phantom { get; set; }
+        bool NeedReferences { get; }
+        string Comments { get; set; }
+        int Level { get; }
+        IEnumerable<ICNSNode> References { get; }
+        IEnumerable<ICNSNode> ReferencedBy { get; }
+        IEnumerable<ICNSNode> ReferencesPlain { get; }
+        bool NeedAlterTo(ICNSNode newState);
+        bool NeedRecreateTo(ICNSNode newState);
+        bool NeedLoadReferencesTo(ICNSNode newState);
+        bool IsReference(ICNSNode node);
+        IDictionary<SQLObject, ICollection<ICNSNode>> GetItems();
+        string ScriptFullName();
+        string ScriptFullName(string sSchemaName);
+        ICNSNode GetParent(SQLObject indTypeParent);
+        void CopyTo(ICNSNode iNodeTarget);
+        void LoadFromDDL(PiItem item, ICollection<NodeId> nodesIdsInDDL);
+        void FillReferenceGraph(IReferenceGraph rg);
+        void OnCreated();
+        void SetFullID(NodeId value);
+    }
+
+    public interface ICNSItemsList : IList<ICNSPair> { }
+
+    /// <summary>A pair of compared objects (source and target); either may be missing.</summary>
+    public interface ICNSPair
+    {
+        NodeId FullID { get; }
+        SQLObject ItemType { get; }
+        ICNSNode NodeFirst { get; }
+        ICNSNode NodeSecond { get; }
+        ICNSPair Parent { get; }
+        ICNSPairsCollectionPack CollectionPack { get; }
+        CheckStatus CheckStatus { get; set; }
+        bool WillDropped { get; set; }
+        bool WillOmitDropped { get; set; }
+        bool WillOmitCreated { get; set; }
+        bool WillCreated { get; set; }
+        bool WillAltered { get; set; }
+        bool WillRebind { get; set; }
+        Converter<string, string> ChangeBody { get; set; }
+        ICNSNode GetSource(bool Direction);
+        ICNSNode GetTarget(bool Direction);
+        ICNSNode GetSourceSchema(bool Direction);
+        ICNSNode GetTargetSchema(bool Direction);
+        ICNSVersion GetSourceServerVersion(bool Direction);
+        ICNSVersion GetTargetServerVersion(bool Direction);
+        List<ICNSSyncMessage> GetSyncMessages(bool Direction);
+        ICNSItemsList GetItems();
+        ICNSPair NewPairNode(Type Type, ICNSNode oNodeFirst, ICNSNode oNodeSecond);
+        CompareStatus GetCompareStatus();
+        CompareStatus GetCompareStatusCurrentOnly();
+        void ClearCompareStatus();
+        bool CanCheck();
+        bool IsMappedByUser();
+        bool RecreateNeedToAlter(bool Direction);
+        bool RecreateReferencesNeedToAlter(bool Direction);
+        bool SpecificRecreationNeedsToAlter(bool Direction);
+        string GetFriendlyName();
+        string GetFriendlyName(bool bNoExtensions);
+        void Fill();
+        void Refresh();
+        string Script(IScriptBuilder iSB);
+        string ScriptCreate(IScriptBuilder iSB);
+        string ScriptCreate(IScriptBuilder iSB, bool full);
+        string ScriptDrop(IScriptBuilder iSB);
+        string ScriptAlter(IScriptBuilder iSB);
+        string ScriptMigrate(IScriptBuilder iSB);
+        string ScriptRefresh(IScriptBuilder iSB);
+        string ScriptRebind(IScriptBuilder iSB);
+        void ScriptDDLSynch(IScriptBuilder iSB);
+        void ScriptRestoreSource(IScriptBuilder iSB);
+        void ScriptRecreateSource(IScriptBuilder iSB);
+    }
+
+    public interface ICNSPairsCollectionPack : IDictionary<SQLObject, PairCollection> { }
+    public interface ICNSNodesCollectionPack : IDictionary<SQLObject, NodeCollection> { }
+
+    /// <summary>Owns both models, the pairs tree, settings and the script machine of one compare.</summary>
+    public interface ICNSRootManager
+    {
+        ICNSPLSettings PLSettings { get; }
+        ICNSMapper Mapper { get; }
+        ICNSNode ServerFirst { get; }
+        ICNSNode ServerSecond { get; }
+        ICNSNode ServerForExecute { get; }
+        ICNSPLLogger PLLogger { get; }
+        DBInd DBType { get; }
+        ManageModeInd ManageMode { get; set; }
+        IFilterComponent FilterComponent { get; }
+        ISnapshotPackage Snapshot { get; }
+        HashSet<SQLObject> TypeList { get; }
+        IReferenceGraph References { get; }
+        Predicate<ICNSPair> IsForObjectCompareReport { get; }
+        ICNSPair GetRootPair();
+        IList<ICNSPair> GetFullPairList();
+        bool IsItemSelectedForMigration(NodeId iNode);
+        bool IsItemSelectedForMigration(ICNSNode iNode);
+        string GetResString(string sKey);
+        void RaiseExecuting();
+        void RaiseExecuting(CommandExecutingEventArgs.CallbackFlagInd indFlag);
+        void RaiseExecuting(CommandExecutingEventArgs ea);
+        ICNSNode SetServerFirst(ICNSConnection connection);
+        ICNSNode SetServerSecond(ICNSConnection connection);
+        string ScriptExecute(bool Direction, ICNSScript Script);
+        void LoadProject(string path, ICommandProgress iProgress);
+    }
+
+    public interface ICNSVersion : IComparable
+    {
+        int Major { get; }
+        int Minor { get; }
+    }
+
+    public interface ICNSPLSettings
+    {
+        void SetOption(PlOptionIdx index, object value);
+        object GetOption(PlOptionIdx index);
+        bool GetBoolean(PlOptionIdx index);
+        void LogOptions(ICNSPLLogger logger);
+    }
+
+    /// <summary>An open (or fake, for DDL and snapshot models) connection of a model.</summary>
+    public interface ICNSConnection
+    {
+        IDbConnection Connection { get; }
+        ConnectionOptions Parameters { get; }
+        ICNSVersion ServerVersion { get; }
+        ICNSVersion CompatibleVersion { get; }
+        void Connect();
+        void Disconnect();
+        bool TestConnection();
+        IDataReader ExecuteReader(string sCommand);
+        int ExecuteNonQuery(string sCommand);
+        void UpdateCompatibleVersion();
+    }
+
+    public interface ICNSMapper
+    {
+        void Add(NodeId first, NodeId second);
+        NodeId GetMapped(NodeId id);
+        NodeId GetMappedOrEqual(NodeId id);
+        bool AreMappedOrEqual(NodeId first, NodeId second);
+        bool HasMapping(NodeId id);
+        bool TypeMapped(SQLObject type);
+        bool AreNamesEqual(string first, string second);
+    }
+
+    public interface ICNSAutoMapper { }
+
+    public interface ICNSSyncMessage
+    {
+        SyncMessageType Type { get; }
+        string Message { get; }
+    }
+
+    public interface IFilterComponent
+    {
+        void AfterDeserilization();
+        void RefreshList();
+        ICollection<IFilterColumn> FilterColumnCollection { get; }
+    }
+
+    public interface IFilterColumn
+    {
+        string FieldName { get; }
+        string ColumnCaption { get; }
+        Type ColumnType { get; }
+        object ClauseClass { get; }
+        IList ColumnItems { get; }
+        object Image { get; }
+    }
+
+    public interface IReferenceGraphNode
+    {
+        NodeId Id { get; }
+        List<IReferenceGraphNode> References { get; }
+        List<IReferenceGraphNode> ReferencedBy { get; }
+    }
+
+    public interface IReferenceGraph
+    {
+        IDictionary<NodeId, IReferenceGraphNode> Nodes { get; }
+        void AddReference(NodeId from, NodeId to);
+    }
+
+    public interface IScriptAction
+    {
+        IList<string> GetScript();
+    }
+
+    public interface INodeMigrationInfo
+    {
+        bool HasData { get; }
+        bool MigrateData { get; set; }
+        bool HasStatistics { get; }
+        bool MigrateStatistics { get; set; }
+        bool MigrateStructure { get; set; }
+    }
+
+    public interface ICNSOffsetBlocks
+    {
+        void AddBlock(int offset, int length, ICNSOffsetBlock_States state);
+    }
+
+    public interface ICNSComparedDocs { }
+
+    /// <summary>A generated script: its text and the blocks it was built from.</summary>
+    public interface ICNSScript
+    {
+        string Text { get; }
+        IList<ScriptBlock> Blocks { get; }
+    }
+
+    public interface ICNSPLLogger
+    {
+        ILogger Logger { get; }
+        void Init(ILogger logger);
+        void LogInfo(string text);
+        void LogInfoRes(string key);
+        void LogTrace(string text);
+        void LogError(string text);
+        void LogException(Exception ex);
+    }
+
+    public interface ISnapshotPackage : IDisposable
+    {
+        string Path { get; }
+        bool ForRead { get; }
+        void Delete(string parts);
+    }
+
+    public interface ICNSSwitcher
+    {
+        void Init(DBInd dbType);
+        string GetTypeName(SQLObject type);
+    }
+
+    public interface ICNSFullIDPair
+    {
+        NodeId FirstID { get; }
+        NodeId SecondID { get; }
+        string Description { get; }
+    }
+    public interface ICNSFullName { string Name { get; } string Schema { get; } }
+    public interface IDB2SqlObjPair { }
+
+    public interface ICNSProject
+    {
+        ConnectionOptions Connection1 { get; }
+        ConnectionOptions Connection2 { get; }
+        CNSProjectOptions ProjectOptions { get; }
+    }
+
+    public interface ICNSExecuteScriptInToad
+    {
+        void ExecuteScript(string script);
+    }
+
+    public interface IQuerieDetails { }
+}

@@ -1,0 +1,114 @@
+// Own code: the identity of a model object (its name and type under its parent's id).
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Runtime.Serialization;
+using System.Text;
+
+namespace DorleRia.Schema.Common.PlInterfaces
+{
+    /// <summary>
+    /// Immutable hierarchical id: a name and object type, an optional qualifier (package version,
+    /// alias type, ...) and the parent's id. Two ids are equal when every level matches.
+    /// </summary>
+    [Serializable, DataContract]
+    public sealed class NodeId : IComparable, IComparable<NodeId>, IEquatable<NodeId>
+    {
+        [DataMember] private readonly string m_name;
+        [DataMember] private readonly SQLObject m_type;
+        [DataMember] private readonly NodeId m_parent;
+        [DataMember] private readonly object m_extra;
+
+        private NodeId(NodeId parent, string name, SQLObject type, object extra)
+        {
+            m_parent = parent; m_name = name ?? string.Empty; m_type = type; m_extra = extra;
+        }
+
+        public string Name { get { return m_name; } }
+        public SQLObject Type { get { return m_type; } }
+        public NodeId Parent { get { return m_parent; } }
+        /// <summary>The qualifier given at creation (a package version, an alias type...).</summary>
+        public object Extra { get { return m_extra; } }
+        public string Version { get { return m_extra as string; } }
+        /// <summary>This level alone, without the parent.</summary>
+        public NodeId Current { get { return m_parent == null ? this : new NodeId(null, m_name, m_type, m_extra); } }
+        /// <summary>Name of the owning object (the parent), null at the top.</summary>
+        public string Owner { get { return m_parent == null ? null : m_parent.Name; } }
+
+        /// <summary>Name of the nearest schema above (or of this id when it is a schema).</summary>
+        public string SchemaName
+        {
+            get
+            {
+                for (var id = this; id != null; id = id.m_parent)
+                    if (id.m_type == SQLObject.Schema) return id.m_name;
+                return null;
+            }
+        }
+
+        public NodeId GetParent(SQLObject type)
+        {
+            for (var id = m_parent; id != null; id = id.m_parent)
+                if (id.m_type == type) return id;
+            return null;
+        }
+
+        public NodeId GetRenamed(string newName) { return new NodeId(m_parent, newName, m_type, m_extra); }
+        public NodeId GetWithParent(NodeId parent) { return new NodeId(parent, m_name, m_type, m_extra); }
+
+        public IEnumerable<NodeId> Levels()
+        {
+            var list = new List<NodeId>();
+            for (var id = this; id != null; id = id.m_parent) list.Insert(0, id);
+            return list;
+        }
+
+        public static NodeId Create(string name, SQLObject type) { return new NodeId(null, name, type, null); }
+        public static NodeId Create(string name, SQLObject type, object extra) { return new NodeId(null, name, type, extra); }
+        public static NodeId Create(NodeId parent, string name, SQLObject type) { return new NodeId(parent, name, type, null); }
+        public static NodeId Create(NodeId parent, string name, SQLObject type, object extra) { return new NodeId(parent, name, type, extra); }
+        public static NodeId Create(string parentName, SQLObject parentType, string name, SQLObject type) { return Create(Create(parentName, parentType), name, type); }
+        public static NodeId Create(string n1, SQLObject t1, string n2, SQLObject t2, string n3, SQLObject t3) { return Create(Create(Create(n1, t1), n2, t2), n3, t3); }
+
+        /// <summary>Hangs <paramref name="child"/> (all its levels) under <paramref name="parent"/>.</summary>
+        public static NodeId Create(NodeId parent, NodeId child)
+        {
+            if (child == null) return parent;
+            var result = parent;
+            foreach (var level in child.Levels()) result = new NodeId(result, level.m_name, level.m_type, level.m_extra);
+            return result;
+        }
+
+        public bool Equals(NodeId other)
+        {
+            if (ReferenceEquals(this, other)) return true;
+            if (ReferenceEquals(other, null)) return false;
+            return m_type == other.m_type && m_name == other.m_name && Equals(m_extra, other.m_extra) && Equals(m_parent, other.m_parent);
+        }
+
+        public override bool Equals(object obj) { return Equals(obj as NodeId); }
+
+        public override int GetHashCode()
+        {
+            unchecked { return (m_name.GetHashCode() * 397) ^ (int)m_type ^ (m_parent == null ? 0 : m_parent.GetHashCode() * 31); }
+        }
+
+        public static bool operator ==(NodeId a, NodeId b) { return ReferenceEquals(a, null) ? ReferenceEquals(b, null) : a.Equals(b); }
+        public static bool operator !=(NodeId a, NodeId b) { return !(a == b); }
+
+        public int CompareTo(NodeId other)
+        {
+            if (ReferenceEquals(other, null)) return 1;
+            int c = string.CompareOrdinal(ToString(), other.ToString());
+            return c != 0 ? c : m_type.CompareTo(other.m_type);
+        }
+
+        public int CompareTo(object obj) { return CompareTo(obj as NodeId); }
+
+        /// <summary>The names of all levels joined with dots, e.g. SCHEMA.TABLE.COLUMN.</summary>
+        public override string ToString()
+        {
+            return m_parent == null ? m_name : m_parent + "." + m_name;
+        }
+    }
+}

@@ -1,0 +1,19 @@
+// Own code: event data carrying one object (Tag), used by the engine's UI and the workflow activities.
+using System;
+
+namespace DorleRia.General.SysInterfaces
+{
+    public class EventArgsAdv : EventArgs
+    {
+        public EventArgsAdv()
+        {
+        }
+
+        public EventArgsAdv(object tag)
+        {
+            Tag = tag;
+        }
+
+        public object Tag { get; set; }
+    }
+}

@@ -1,0 +1,58 @@
+// Own code: the engine's general system interfaces (progress, logging, naming, binding).
+using System;
+using System.Linq;
+using System.Reflection;
+using System.Runtime.Serialization;
+
+namespace DorleRia.General.SysInterfaces
+{
+    /// <summary>Progress of a long operation, reported to a progress window.</summary>
+    public interface ICommandProgress
+    {
+        void SetCaption(string caption);
+        void SetDescription(string description);
+        void SetMessage(string message);
+        void SetCurrentStep(int step);
+        void SetCurrentIndex(int index);
+        void SetIndexInterval(int min, int max);
+        int GetIndexInterval();
+    }
+
+    public interface ILogger
+    {
+        void Log(string text);
+    }
+
+    public interface INamedObject
+    {
+        string Name { get; set; }
+    }
+}
+
+namespace DorleRia.General.Sys
+{
+    /// <summary>Binds the types of a saved model only to the assemblies a subclass names.</summary>
+    public abstract class DeserializationBinderAbstract : SerializationBinder
+    {
+        protected abstract Assembly[] Assemblies { get; }
+
+        public override Type BindToType(string assemblyName, string typeName)
+        {
+            foreach (var a in Assemblies)
+            {
+                var t = a.GetType(typeName, false);
+                if (t != null) return t;
+            }
+            return Type.GetType(typeName + ", " + assemblyName, false);
+        }
+    }
+}
+
+namespace DorleRia.Schema.Common
+{
+    /// <summary>Names shared by the engine's parts.</summary>
+    public static class CommonConstants
+    {
+        public const string DefaultStatementDelimiter = ";";
+    }
+}

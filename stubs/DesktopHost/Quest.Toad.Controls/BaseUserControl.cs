@@ -1,0 +1,18 @@
+// Stand-in for the desktop application host framework (not in the repository): only the members the plug-ins call.
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.Windows.Forms;
+using System.ComponentModel;
+
+namespace Quest.Toad.Controls
+{
+    /// <summary>Base of the application's user controls (help, tooltips and shared images for the designer code).</summary>
+    public partial class BaseUserControl : UserControl
+    {
+        protected IContainer components;
+        protected Quest.Toad.Gui.HelpTopicProvider helpTopicProvider = new Quest.Toad.Gui.HelpTopicProvider();
+        protected DevExpress.Utils.ToolTipController toolTip = new DevExpress.Utils.ToolTipController();
+        protected Quest.Toad.Gui.GlobalImageListManager globalImageListManager = new Quest.Toad.Gui.GlobalImageListManager();
+    }
+}

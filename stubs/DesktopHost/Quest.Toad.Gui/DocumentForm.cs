@@ -1,0 +1,23 @@
+// Stand-in for the desktop application host framework (not in the repository): only the members the plug-ins call.
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.Windows.Forms;
+using System.ComponentModel;
+using Quest.Toad.Db;
+
+namespace Quest.Toad.Gui
+{
+    /// <summary>A document window of the main window (an editor or viewer), shown as its own window here.</summary>
+    public partial class DocumentForm : Form
+    {
+        protected Quest.Toad.Gui.HelpTopicProvider helpTopicProvider = new Quest.Toad.Gui.HelpTopicProvider();
+        protected DevExpress.Utils.ToolTipController toolTip = new DevExpress.Utils.ToolTipController();
+        protected Quest.Toad.Gui.GlobalImageListManager globalImageListManager = new Quest.Toad.Gui.GlobalImageListManager();
+
+        public virtual Connection Connection { get; set; }
+        public virtual void DoFileOpen(string file) { }
+        public virtual void DoFileSave(string file) { }
+        public virtual void DoFileSaveAs(string file) { }
+    }
+}

@@ -1,0 +1,14 @@
+// Stand-in for DevExpress.Data (not served): binary comparison kinds of a criteria expression.
+namespace DevExpress.Data.Filtering
+{
+    public enum BinaryOperatorType
+    {
+        Equal,
+        NotEqual,
+        Greater,
+        Less,
+        LessOrEqual,
+        GreaterOrEqual,
+        Like
+    }
+}

@@ -1,0 +1,13 @@
+// Stand-in for DevExpress (not served): only the members the parts call, over the WinForms control that does the job.
+using System;
+using System.Collections.Generic;
+using System.Data;
+
+namespace DevExpress.Spreadsheet
+{
+    public partial class Worksheet
+    {
+        public string Name { get; set; }
+        public Range GetDataRange() { throw new ArgumentException("The worksheet has no cells."); }
+    }
+}

@@ -1,0 +1,13 @@
+// Stand-in for DevExpress (not served): only the members the parts call, over the WinForms control that does the job.
+using System;
+using System.Collections.Generic;
+using System.Data;
+
+namespace DevExpress.XtraEditors.Controls
+{
+    public partial class ButtonPressedEventArgs : EventArgs
+    {
+        public ButtonPressedEventArgs(EditorButton button) { Button = button; }
+        public EditorButton Button { get; private set; }
+    }
+}

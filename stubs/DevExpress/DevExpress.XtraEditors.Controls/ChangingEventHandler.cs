@@ -1,0 +1,10 @@
+// Stand-in for DevExpress (not served): only the members the parts call, over the WinForms control that does the job.
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.ComponentModel;
+
+namespace DevExpress.XtraEditors.Controls
+{
+    public delegate void ChangingEventHandler(object sender, ChangingEventArgs e);
+}

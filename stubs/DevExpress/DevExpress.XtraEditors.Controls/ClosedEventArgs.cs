@@ -1,0 +1,13 @@
+// Stand-in for DevExpress (not served): only the members the parts call, over the WinForms control that does the job.
+using System;
+using System.Collections.Generic;
+using System.Data;
+
+namespace DevExpress.XtraEditors.Controls
+{
+    public partial class ClosedEventArgs : EventArgs
+    {
+        public ClosedEventArgs(DevExpress.XtraEditors.PopupCloseMode closeMode) { CloseMode = closeMode; }
+        public DevExpress.XtraEditors.PopupCloseMode CloseMode { get; private set; }
+    }
+}

@@ -1,0 +1,14 @@
+// Stand-in for DevExpress (not served): only the members the parts call, over the WinForms control that does the job.
+using System;
+using System.Collections.Generic;
+using System.Data;
+
+namespace DevExpress.XtraEditors.Controls
+{
+    public partial class ConvertEditValueEventArgs : EventArgs
+    {
+        public ConvertEditValueEventArgs(object value) { Value = value; }
+        public object Value { get; set; }
+        public bool Handled { get; set; }
+    }
+}

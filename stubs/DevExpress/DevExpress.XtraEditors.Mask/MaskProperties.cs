@@ -1,0 +1,14 @@
+// Stand-in for DevExpress (not served): only the members the parts call, over the WinForms control that does the job.
+using System;
+using System.Collections.Generic;
+using System.Data;
+
+namespace DevExpress.XtraEditors.Mask
+{
+    public partial class MaskProperties
+    {
+        public MaskType MaskType { get; set; }
+        public string EditMask { get; set; }
+        public bool UseMaskAsDisplayFormat { get; set; }
+    }
+}

@@ -1,0 +1,68 @@
+// Stand-in for DevExpress (not served): only the members the parts call, over the WinForms control that does the job.
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.Windows.Forms;
+using System.ComponentModel;
+using DevExpress.Utils;
+using DevExpress.XtraEditors.Repository;
+using DevExpress.XtraEditors.Controls;
+
+namespace DevExpress.XtraEditors
+{
+    /// <summary>A combo box editor (a WinForms ComboBox); EditValue is the selected item or the typed text.</summary>
+    public partial class ComboBoxEdit : ComboBox
+    {
+        public ComboBoxEdit()
+        {
+            Properties = new RepositoryItemComboBox();
+            Properties.Items.Target = Items;
+        }
+
+        [DesignerSerializationVisibility(DesignerSerializationVisibility.Content)]
+        public RepositoryItemComboBox Properties { get; private set; }
+
+        public event EventHandler EditValueChanged;
+        public event ButtonPressedEventHandler ButtonClick { add { Properties.ButtonClick += value; } remove { Properties.ButtonClick -= value; } }
+        public ToolTipController ToolTipController { get; set; }
+        public string ToolTip { get; set; }
+
+        public object EditValue
+        {
+            get { return SelectedItem ?? (string.IsNullOrEmpty(Text) ? null : Text); }
+            set
+            {
+                if (value == null || value == DBNull.Value) { SelectedIndex = -1; Text = string.Empty; return; }
+                int i = Items.IndexOf(value);
+                if (i < 0) i = FindStringExact(Convert.ToString(value));
+                if (i >= 0) SelectedIndex = i;
+                else
+                {
+                    if (DropDownStyle == ComboBoxStyle.DropDownList) DropDownStyle = ComboBoxStyle.DropDown;
+                    Text = Convert.ToString(value);
+                }
+            }
+        }
+
+        protected override void OnSelectedIndexChanged(EventArgs e) { base.OnSelectedIndexChanged(e); EditValueChanged?.Invoke(this, EventArgs.Empty); }
+        protected override void OnTextUpdate(EventArgs e) { base.OnTextUpdate(e); EditValueChanged?.Invoke(this, EventArgs.Empty); }
+
+        protected override void OnDropDown(EventArgs e)
+        {
+            var args = new CancelEventArgs();
+            Properties.RaiseQueryPopUp(args);
+            base.OnDropDown(e);
+        }
+
+        protected override void OnHandleCreated(EventArgs e)
+        {
+            base.OnHandleCreated(e);
+            if (Properties.TextEditStyle == TextEditStyles.DisableTextEditor && DropDownStyle != ComboBoxStyle.DropDownList && string.IsNullOrEmpty(Text))
+                DropDownStyle = ComboBoxStyle.DropDownList;
+            if (Properties.Sorted) Sorted = true;
+        }
+
+        public void ShowPopup() { DroppedDown = true; }
+        public void ClosePopup() { DroppedDown = false; }
+    }
+}

@@ -1,0 +1,52 @@
+// Stand-in for DevExpress (not served): only the members the parts call, over the WinForms control that does the job.
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.Windows.Forms;
+using System.ComponentModel;
+using DevExpress.Utils;
+using DevExpress.XtraEditors.Repository;
+
+namespace DevExpress.XtraEditors
+{
+    /// <summary>A number editor (a WinForms NumericUpDown); MinValue = MaxValue = 0 means no limits.</summary>
+    public partial class SpinEdit : NumericUpDown
+    {
+        public SpinEdit()
+        {
+            Properties = new RepositoryItemSpinEdit();
+            Minimum = decimal.MinValue;
+            Maximum = decimal.MaxValue;
+            Properties.RangeChanged += (s, e) => ApplyRange();
+        }
+
+        [DesignerSerializationVisibility(DesignerSerializationVisibility.Content)]
+        public RepositoryItemSpinEdit Properties { get; private set; }
+        public event EventHandler EditValueChanged;
+        public ToolTipController ToolTipController { get; set; }
+        public string ToolTip { get; set; }
+
+        private void ApplyRange()
+        {
+            bool limited = Properties.MinValue != 0 || Properties.MaxValue != 0;
+            Minimum = limited ? Properties.MinValue : decimal.MinValue;
+            Maximum = limited ? Properties.MaxValue : decimal.MaxValue;
+            Increment = Properties.Increment == 0 ? 1 : Properties.Increment;
+            DecimalPlaces = Properties.IsFloatValue ? 2 : 0;
+        }
+
+        public object EditValue
+        {
+            get { return Value; }
+            set
+            {
+                decimal d = value == null || value == DBNull.Value ? 0 : Convert.ToDecimal(value);
+                if (d < Minimum) Minimum = d;
+                if (d > Maximum) Maximum = d;
+                Value = d;
+            }
+        }
+
+        protected override void OnValueChanged(EventArgs e) { base.OnValueChanged(e); EditValueChanged?.Invoke(this, EventArgs.Empty); }
+    }
+}

@@ -1,0 +1,104 @@
+// Stand-in for DevExpress (not served): only the members the parts call, over the WinForms control that does the job.
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.Windows.Forms;
+using System.Linq;
+using DevExpress.XtraGrid.Columns;
+using DevExpress.XtraGrid.Views.Base;
+
+namespace DevExpress.XtraGrid.Views.Grid
+{
+    /// <summary>The table view of a grid: its columns and options; the rows shown are the grid control's data source.</summary>
+    public partial class GridView : BaseView
+    {
+        public const int InvalidRowHandle = -2147483648;
+
+        public GridView()
+        {
+            Columns = new GridColumnCollection();
+            OptionsView = new GridOptionsView();
+            OptionsSelection = new GridOptionsSelection();
+            OptionsNavigation = new GridOptionsNavigation();
+            OptionsMenu = new GridOptionsMenu();
+            OptionsCustomization = new GridOptionsCustomization();
+            OptionsBehavior = new GridOptionsBehavior();
+        }
+
+        public GridView(GridControl grid) : this() { GridControl = grid; }
+
+        public GridColumnCollection Columns { get; private set; }
+        public GridOptionsView OptionsView { get; private set; }
+        public GridOptionsSelection OptionsSelection { get; private set; }
+        public GridOptionsNavigation OptionsNavigation { get; private set; }
+        public GridOptionsMenu OptionsMenu { get; private set; }
+        public GridOptionsCustomization OptionsCustomization { get; private set; }
+        public GridOptionsBehavior OptionsBehavior { get; private set; }
+        public DrawFocusRectStyle FocusRectStyle { get; set; }
+
+        public event FocusedRowChangedEventHandler FocusedRowChanged;
+        public event CellValueChangedEventHandler CellValueChanged;
+        public event RowCellCustomDrawEventHandler CustomDrawCell;
+        public event MasterRowGetRelationCountEventHandler MasterRowGetRelationCount;
+        public event MouseEventHandler MouseDown;
+
+        private DataGridView Grid { get { return GridControl == null ? null : GridControl.InnerGrid; } }
+
+        public int RowCount { get { return Grid == null ? 0 : Grid.Rows.Count; } }
+
+        public int FocusedRowHandle
+        {
+            get { return Grid == null || Grid.CurrentRow == null ? InvalidRowHandle : Grid.CurrentRow.Index; }
+            set
+            {
+                if (Grid == null || value < 0 || value >= Grid.Rows.Count) return;
+                int col = Grid.CurrentCell == null ? FirstVisibleColumn() : Grid.CurrentCell.ColumnIndex;
+                if (col >= 0) Grid.CurrentCell = Grid.Rows[value].Cells[col];
+            }
+        }
+
+        private int FirstVisibleColumn()
+        {
+            foreach (DataGridViewColumn c in Grid.Columns) if (c.Visible) return c.Index;
+            return -1;
+        }
+
+        public object GetRow(int rowHandle)
+        {
+            if (Grid == null || rowHandle < 0 || rowHandle >= Grid.Rows.Count) return null;
+            return Grid.Rows[rowHandle].DataBoundItem;
+        }
+
+        public object GetFocusedRow() { return GetRow(FocusedRowHandle); }
+
+        public object GetRowCellValue(int rowHandle, GridColumn column)
+        {
+            object row = GetRow(rowHandle);
+            if (row == null || column == null) return null;
+            var p = System.ComponentModel.TypeDescriptor.GetProperties(row)[column.FieldName];
+            return p == null ? null : p.GetValue(row);
+        }
+
+        public object GetRowCellValue(int rowHandle, string fieldName) { return GetRowCellValue(rowHandle, Columns.ColumnByFieldName(fieldName) ?? new GridColumn { FieldName = fieldName }); }
+
+        /// <summary>Takes over the column layout of another view (null leaves this view as it is).</summary>
+        public void SynchronizeData(BaseView view)
+        {
+            var other = view as GridView;
+            if (other == null || ReferenceEquals(other, this)) return;
+            Columns.Clear();
+            foreach (var c in other.Columns) Columns.Add(c);
+            if (GridControl != null) GridControl.ApplyColumns();
+        }
+
+        public void PostEditor() { if (Grid != null) Grid.EndEdit(); }
+        public bool CloseEditor() { return Grid == null || Grid.EndEdit(); }
+        public void ShowEditor() { if (Grid != null) Grid.BeginEdit(true); }
+        public void BestFitColumns() { if (Grid != null) Grid.AutoResizeColumns(); }
+        public void ExpandAllGroups() { }
+
+        internal void RaiseFocusedRowChanged(int prev, int now) { FocusedRowChanged?.Invoke(this, new FocusedRowChangedEventArgs(prev, now)); }
+        internal void RaiseCellValueChanged(int row, GridColumn column, object value) { CellValueChanged?.Invoke(this, new CellValueChangedEventArgs(row, column, value)); }
+        internal void RaiseMouseDown(MouseEventArgs e) { MouseDown?.Invoke(this, e); }
+    }
+}

@@ -1,0 +1,14 @@
+// Stand-in for DevExpress (not served): only the members the parts call, over the WinForms control that does the job.
+using System;
+using System.Collections.Generic;
+using System.Data;
+
+namespace DevExpress.XtraGrid.Views.Grid
+{
+    public partial class MasterRowGetRelationCountEventArgs : EventArgs
+    {
+        public MasterRowGetRelationCountEventArgs(int rowHandle) { RowHandle = rowHandle; }
+        public int RowHandle { get; private set; }
+        public int RelationCount { get; set; }
+    }
+}

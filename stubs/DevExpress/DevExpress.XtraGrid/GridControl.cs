@@ -1,0 +1,111 @@
+// Stand-in for DevExpress (not served): only the members the parts call, over the WinForms control that does the job.
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.Windows.Forms;
+using System.ComponentModel;
+using System.Linq;
+using DevExpress.XtraGrid.Views.Base;
+using DevExpress.XtraGrid.Views.Grid;
+using DevExpress.XtraGrid.Columns;
+
+namespace DevExpress.XtraGrid
+{
+    /// <summary>A data grid (a WinForms DataGridView) showing its DataSource through its MainView's columns.</summary>
+    public partial class GridControl : UserControl
+    {
+        private readonly DataGridView _grid;
+        private object _dataSource;
+        private BaseView _mainView;
+        private int _lastRow = -1;
+
+        public GridControl()
+        {
+            _grid = new DataGridView
+            {
+                Dock = DockStyle.Fill,
+                AllowUserToAddRows = false,
+                AllowUserToDeleteRows = false,
+                SelectionMode = DataGridViewSelectionMode.RowHeaderSelect,
+                AutoGenerateColumns = true
+            };
+            Controls.Add(_grid);
+            MainView = new GridView(this);
+            _grid.CurrentCellChanged += (s, e) =>
+            {
+                int now = _grid.CurrentRow == null ? GridView.InvalidRowHandle : _grid.CurrentRow.Index;
+                if (now != _lastRow) { int prev = _lastRow; _lastRow = now; var v = MainView as GridView; if (v != null) v.RaiseFocusedRowChanged(prev, now); }
+            };
+            _grid.CellValueChanged += (s, e) =>
+            {
+                var v = MainView as GridView;
+                if (v == null || e.RowIndex < 0 || e.ColumnIndex < 0) return;
+                var col = _grid.Columns[e.ColumnIndex].Tag as GridColumn;
+                v.RaiseCellValueChanged(e.RowIndex, col, _grid.Rows[e.RowIndex].Cells[e.ColumnIndex].Value);
+            };
+            _grid.MouseDown += (s, e) => { var v = MainView as GridView; if (v != null) v.RaiseMouseDown(e); };
+            _grid.DataError += (s, e) => { e.ThrowException = false; };
+        }
+
+        internal DataGridView InnerGrid { get { return _grid; } }
+
+        public BaseView MainView
+        {
+            get { return _mainView; }
+            set { _mainView = value; if (value != null) value.GridControl = this; ApplyColumns(); }
+        }
+
+        public BaseView DefaultView { get { return _mainView; } }
+        public List<BaseView> ViewCollection { get; } = new List<BaseView>();
+        public bool UseEmbeddedNavigator { get; set; }
+
+        public object DataSource
+        {
+            get { return _dataSource; }
+            set
+            {
+                _dataSource = value;
+                _grid.DataSource = null;
+                _grid.AutoGenerateColumns = !(MainView is GridView) || ((GridView)MainView).Columns.Count == 0;
+                _grid.DataSource = ToBindable(value);
+                ApplyColumns();
+            }
+        }
+
+        private static object ToBindable(object value)
+        {
+            var list = value as System.Collections.IList;
+            if (list != null && !(value is System.ComponentModel.IBindingList)) return new BindingSource { DataSource = value };
+            return value;
+        }
+
+        public void RefreshDataSource()
+        {
+            var bs = _grid.DataSource as BindingSource;
+            if (bs != null) bs.ResetBindings(false);
+            else { object v = _grid.DataSource; _grid.DataSource = null; _grid.DataSource = v; ApplyColumns(); }
+        }
+
+        /// <summary>Makes the DataGridView columns from the view's columns (bound by FieldName, in VisibleIndex order).</summary>
+        internal void ApplyColumns()
+        {
+            var view = MainView as GridView;
+            if (view == null || view.Columns.Count == 0) return;
+            _grid.AutoGenerateColumns = false;
+            _grid.Columns.Clear();
+            foreach (var c in view.Columns.Where(c => c.Visible).OrderBy(c => c.VisibleIndex))
+            {
+                DataGridViewColumn dc = c.ColumnEdit is DevExpress.XtraEditors.Repository.RepositoryItemCheckEdit
+                    ? (DataGridViewColumn)new DataGridViewCheckBoxColumn()
+                    : new DataGridViewTextBoxColumn();
+                dc.DataPropertyName = c.FieldName;
+                dc.HeaderText = c.GetTextCaption();
+                dc.Name = string.IsNullOrEmpty(c.Name) ? c.FieldName : c.Name;
+                dc.Width = c.Width;
+                dc.ReadOnly = !c.OptionsColumn.AllowEdit || c.OptionsColumn.ReadOnly;
+                dc.Tag = c;
+                _grid.Columns.Add(dc);
+            }
+        }
+    }
+}

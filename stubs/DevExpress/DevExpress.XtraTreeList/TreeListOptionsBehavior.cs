@@ -1,0 +1,13 @@
+// Stand-in for DevExpress (not served): only the members the parts call, over the WinForms control that does the job.
+using System;
+using System.Collections.Generic;
+using System.Data;
+
+namespace DevExpress.XtraTreeList
+{
+    public partial class TreeListOptionsBehavior
+    {
+        public bool Editable { get; set; } = true;
+        public bool DragNodes { get; set; }
+    }
+}

@@ -1,0 +1,13 @@
+// Stand-in for DevExpress (not served): only the members the parts call, over the WinForms control that does the job.
+using System;
+using System.Collections.Generic;
+using System.Data;
+
+namespace DevExpress.XtraTreeList
+{
+    public partial class TreeListOptionsMenu
+    {
+        public bool EnableFooterMenu { get; set; } = true;
+        public bool EnableColumnMenu { get; set; } = true;
+    }
+}

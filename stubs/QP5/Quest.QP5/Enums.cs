@@ -1,0 +1,41 @@
+// Replacement for the SQL parser library QP5 (not served): only the members the parts call.
+namespace Quest.QP5
+{
+    public enum Language : uint { Plain = 0, SQL, DB2, UDB_DB2, SQLDB2, SQLZOS, DB2LUW, DB2ZOS, UDB, SQL_DB2,
+        // ODBC/PostgreSQL/MySQL parts:
+        Oracle, Impala, JetSQL, Netezza, PostgreSQL, SqlServer, TextCsv, MySQL }
+    public enum ParseInfoVersion { None = 0, V2010, V11_4, Version_3_2, DB2_V9_7, Current }
+    public enum LanguageExtensions { None = 0, DB2_V9_7, ParseTable, Ext_SQLPL_7,
+        // ODBC/PostgreSQL parts:
+        PIVOT, Placeholders, PostgreSQL_Native, TableQuestionMarkColumn }
+    public enum Severity { Info = 0, Warning, Error }
+    public enum ChunkTypes
+    {
+        Unknown = 0,
+        Text = 1,
+        Comment = 2,
+        COMMENT = 3,
+        COMMENT_BLOCK = 4,
+        COMMENT_LINE = 5,
+        DashComment = 6,
+        BEGINNING_TOKEN = 7,
+        CreateTable = 10, CREATE_TABLE_STATEMENT = CreateTable,
+        AlterTable = 11,
+        CreateTablespace = 12,
+        CreateIndex = 13,
+        CreateView = 14,
+        CreateStructType = 15,
+        CreateComment = 16, CommentOn = CreateComment,
+        Set = 17,
+        CreateTrigger = 18,
+        CreateSchema = 19,
+        CreateAlias = 20, AliasClause = CreateAlias,
+        CreateProcedure = 21, ChunkCreateProcedureBody = CreateProcedure,
+        CreateFunction = 22, ChunkCreateFunctionBody = CreateFunction,
+        ConnectionContext = 23,
+        CHUNK_TABLE = 100, CHUNK_TABLE_HIERARCHY, CHUNK_FUNCTION, CHUNK_FUNCTION_CREATE, CHUNK_VIEW, CHUNK_INDEX, CHUNK_ALTER_TABLE,
+        CHUNK_TABLESPACE, CHUNK_COMMENT, CHUNK_SET, CHUNK_TRIGGER, CHUNK_SCHEMA, CHUNK_ALIAS, CHUNK_PROCEDURE, CHUNK_TYPE, CHUNK_OTHER,
+        // ODBC/PostgreSQL/MySQL parts:
+        Command = 200, Select, Insert, Update, Delete, Empty, Blank, CREATE_BODY, CREATE_STATEMENT
+    }
+}
