@@ -3,6 +3,7 @@ using System.Net;
 using System.ServiceModel;
 using System.ServiceModel.Web;
 using System.Text;
+using RALLEREXService.Common.Exception;
 using RALLEREXService.Entity.User;
 
 namespace ToadBIIdentityService
@@ -10,7 +11,8 @@ namespace ToadBIIdentityService
 	/// <summary>
 	/// The user the current request runs for. The name comes from the security context WCF made
 	/// for the call, or else from the request's Basic authorization header, whose password is
-	/// checked against the hub (HubCredentialsValidator) before the name is handed out.
+	/// checked against the hub (HubCredentialsValidator) before the name is handed out; without
+	/// valid credentials it throws a RALLEREXException with status 401.
 	/// </summary>
 	public class UserContext : IUserContext
 	{
@@ -40,13 +42,12 @@ namespace ToadBIIdentityService
 					}
 					catch (FaultException e)
 					{
-						Utils.ThrowUnauthorizedException(e.Message);
+						throw new RALLEREXException(e.Message, HttpStatusCode.Unauthorized);
 					}
 					return user;
 				}
 
-				Utils.ThrowUnauthorizedException("The request carries no user credentials");
-				return null;
+				throw new RALLEREXException("The request carries no user credentials", HttpStatusCode.Unauthorized);
 			}
 		}
 

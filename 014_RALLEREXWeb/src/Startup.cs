@@ -39,6 +39,9 @@ namespace RALLEREX.Web
         public Startup(IConfiguration config)
         {
             _config = config;
+            // The app server's address (no registry to find its install off Windows).
+            Repository.Repository.AppServerAddress = _config["AppServer"];
+            RALLEREX.Web.Security.RestURIHelper.BaseAddress = _config["AppServer"];
         }
 
         public static IHubContext<NotificationHub> NotificationHub;

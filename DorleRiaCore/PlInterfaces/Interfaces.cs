@@ -294,6 +294,22 @@ namespace DorleRia.Schema.Common.PlInterfaces
         NodeId SecondID { get; }
         string Description { get; }
     }
+    /// <summary>An object type of a DBMS model and the node classes that stand for it.</summary>
+    public interface ICNSObjType
+    {
+        SQLObject TypeCode { get; }
+        Type SingleNodeType { get; }
+        Type PairNodeType { get; }
+        DBInd DBType { get; }
+    }
+
+    /// <summary>An object that can force how its schema is written.</summary>
+    public interface IHasSchema
+    {
+        string ForcedSchemaName { get; set; }
+        SchemaStateInd ForcedState { get; set; }
+    }
+
     public interface ICNSFullName { string Name { get; } string Schema { get; } }
     public interface IDB2SqlObjPair { }
 

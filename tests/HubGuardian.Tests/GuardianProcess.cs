@@ -1,6 +1,7 @@
 using System;
 using System.Diagnostics;
 using System.IO;
+using System.Net.Sockets;
 using System.Text.RegularExpressions;
 using System.Threading;
 
@@ -46,11 +47,31 @@ namespace HubGuardian.Tests
                 {
                     ProxyPort = int.Parse(m.Groups[1].Value);
                     MysqlPort = int.Parse(m.Groups[2].Value);
+                    WaitForProxy();
                     return;
                 }
             }
             Dispose();
             throw new InvalidOperationException("the guardian printed no ports; see " + Path.Combine(Root, "logs"));
+        }
+
+        // the guardian prints the ports once it has started the proxy, which listens a moment later
+        private void WaitForProxy()
+        {
+            for (int i = 0; i < 60; i++)
+            {
+                try
+                {
+                    using (new TcpClient("127.0.0.1", ProxyPort))
+                    {
+                        return;
+                    }
+                }
+                catch (SocketException)
+                {
+                    Thread.Sleep(250);
+                }
+            }
         }
 
         public static string RepoDir()
@@ -75,8 +96,9 @@ namespace HubGuardian.Tests
             {
                 Directory.Delete(Root, true);
             }
-            catch (IOException)
+            catch (Exception)
             {
+                // a file still held by a stopping server: left for the system's temp cleaning
             }
         }
     }

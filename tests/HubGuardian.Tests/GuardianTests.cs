@@ -1,3 +1,4 @@
+using System.Diagnostics;
 using System.IO;
 using CommandLine;
 using HubGuardian.Model;
@@ -56,6 +57,43 @@ namespace HubGuardian.Tests
                 }
             }
             Assert.False(File.Exists(lockFile));
+        }
+
+        [Fact]
+        public void ConfigureHubAppliesTheHubSchema()
+        {
+            string schema = Path.Combine(GuardianProcess.RepoDir(), "025_ToadBI", "conf", "hub_information_schema");
+            using (var guardian = new GuardianProcess("--configure-hub", "--source-conf-dir", "'" + schema + "'"))
+            using (var conn = new MySqlConnection(string.Format("server=127.0.0.1;port={0};user=root;SslMode=None", guardian.ProxyPort)))
+            {
+                conn.Open();
+                var tables = new MySqlCommand("SELECT COUNT(*) FROM information_schema.tables WHERE table_schema IN ('hub_information_schema', '_toad_automation')", conn).ExecuteScalar();
+                Assert.True(System.Convert.ToInt32(tables) > 0);
+            }
+        }
+
+        [Fact]
+        public void SecondLaunchSharesTheRunningGuardian()
+        {
+            using (var guardian = new GuardianProcess())
+            {
+                string bin = System.AppDomain.CurrentDomain.BaseDirectory;
+                var info = new ProcessStartInfo("/bin/sh", string.Format(
+                    "-c \"mono '{0}' --data-dir '{1}' --conf-dir '{2}' --proxy-path '{3}' --mysql-path '{4}'\"",
+                    Path.Combine(bin, "HubGuardian.exe"), Path.Combine(guardian.Root, "data"), Path.Combine(guardian.Root, "conf"), bin,
+                    Path.Combine(GuardianProcess.RepoDir(), "stubs", "HubMySqlBin")))
+                {
+                    UseShellExecute = false,
+                    RedirectStandardOutput = true
+                };
+                using (var second = Process.Start(info))
+                {
+                    string output = second.StandardOutput.ReadToEnd();
+                    Assert.True(second.WaitForExit(60000));
+                    Assert.Contains(string.Format("proxy={0};mysqld={1}", guardian.ProxyPort, guardian.MysqlPort), output);
+                }
+                Assert.Contains("\"parents\"", File.ReadAllText(guardian.LockFile));
+            }
         }
     }
 }

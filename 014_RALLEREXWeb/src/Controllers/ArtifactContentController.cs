@@ -20,11 +20,11 @@ namespace RALLEREX.Web.Controllers
 {
 	public class ArtifactContentController : BaseController
 	{
-		public static string ApplicationDataPath { get { return Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData) + @"\Northwind Labs\Toad Intelligence Central Web Server"; } }
+		public static string ApplicationDataPath { get { return Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData), "Northwind Labs", "Toad Intelligence Central Web Server"); } }
 
-		public static string TDMReportsPath { get { return ApplicationDataPath + @"\ArtifactContent\TDMReports"; } }
+		public static string TDMReportsPath { get { return Path.Combine(ApplicationDataPath, "ArtifactContent", "TDMReports"); } }
 
-		public static string RawDataPath { get { return ApplicationDataPath + @"\ArtifactContent\RawData"; } }
+		public static string RawDataPath { get { return Path.Combine(ApplicationDataPath, "ArtifactContent", "RawData"); } }
 
 		private ArtifactRepository _artifactRepository = new ArtifactRepository();
 		private readonly object thisLock = new object();
@@ -430,11 +430,11 @@ namespace RALLEREX.Web.Controllers
 			int tmpIndexPoint = key.LastIndexOf("+") + 1;
 			string fileId = key.Substring(tmpIndexPoint);
 			string filename = Path.Combine(RawDataPath, fileId + ".csv");
-			if (File.Exists(filename))
+			if (System.IO.File.Exists(filename))
 			{
 				try
 				{
-					File.Delete(filename);
+					System.IO.File.Delete(filename);
 				}
 				catch (Exception ex)
 				{

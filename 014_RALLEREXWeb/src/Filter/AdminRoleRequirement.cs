@@ -33,7 +33,7 @@ namespace RALLEREX.Web.Filter {
             bool flag = false;
             // Null or empty roles are never treated as admin.
             if (!string.IsNullOrEmpty(role)) {
-                if (role.Equals(UserRole.Administrator.ToString(), StringComparison.OrdinalIgnoreCase)) {
+                if (role.Equals(UserRole.ADMIN.ToString(), StringComparison.OrdinalIgnoreCase)) {
                     flag = true;
                 }
             }

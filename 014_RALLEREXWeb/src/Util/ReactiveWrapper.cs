@@ -165,7 +165,7 @@ namespace RALLEREX.Web.Util
             try
             {
                 // Events are dropped, and only logged, until Activate has started the queue.
-                if (_reactive.GetQueueState() == QueueState.InActive)
+                if (_reactive.GetQueueState() == QueueState.Offline)
                 {
                     throw new ApplicationException("Reactive transmit queue is not activated. Call Activate() first.");
                 }
@@ -185,7 +185,7 @@ namespace RALLEREX.Web.Util
         {
             try
             {
-                if (_reactive.GetQueueState() == QueueState.InActive)
+                if (_reactive.GetQueueState() == QueueState.Offline)
                 {
                     throw new ApplicationException("Reactive transmit queue is not activated. Call Activate() first.");
                 }

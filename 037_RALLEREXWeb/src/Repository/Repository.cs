@@ -10,7 +10,7 @@ namespace RALLEREX.Web.Repository
     /// Base class for service access. It resolves the hub's REST base address from the hub's
     /// app-server config and caches it for all instances.
     /// </summary>
-    public class Repository
+    public partial class Repository
     {
         /// <summary>
         /// Static fields are shared by every repository. All reads and writes happen under
@@ -26,6 +26,8 @@ namespace RALLEREX.Web.Repository
             {
                 lock (thisLock)
                 {
+                    if (AppServerAddress != null)
+                        return AppServerAddress;
                     // Reloads when the config file was written after the last load. This checks
                     // the file's timestamp on every access, so an address change takes effect
                     // without restarting.

@@ -7,7 +7,7 @@ namespace Quest.FastData
         public FastRow Insert(int index, object[] values)
         {
             var row = new FastRow(Table, values);
-            Insert(index, row);
+            base.Insert(index, row);
             return row;
         }
     }

@@ -13,7 +13,7 @@ namespace Quest.FastData
         public FastRow Add(params object[] values)
         {
             var row = new FastRow(Table, values);
-            Add(row);
+            base.Add(row);
             return row;
         }
     }

@@ -13,7 +13,7 @@ namespace Quest.Toad.ConnectionManager
 
         protected Quest.Toad.Gui.HelpTopicProvider helpTopicProvider = new Quest.Toad.Gui.HelpTopicProvider();
     protected DevExpress.Utils.ToolTipController toolTip = new DevExpress.Utils.ToolTipController();
-    protected Quest.Toad.Gui.GlobalImageListManager globalImageListManager = new Quest.Toad.Gui.GlobalImageListManager();
+    protected Quest.Toad.Controls.GlobalImageListManager globalImageListManager = new Quest.Toad.Controls.GlobalImageListManager();
 
     public event EventHandler ConnectionChanged;
 

@@ -157,9 +157,11 @@ namespace Quest.Toad.Db
         #region Running SQL
 
         public virtual string PrepareSqlText(string sql, Quest.QP5.ChunkTypes chunkType) { return sql; }
-        public virtual string StatementTerminator { get { return ";"; } }
+        public virtual string StatementTerminator { get { return _statementTerminator; } set { _statementTerminator = value; } }
+        private string _statementTerminator = ";";
         public virtual bool BatchSupported { get { return false; } }
-        public virtual string BatchTerminator { get { return null; } }
+        public virtual string BatchTerminator { get { return _batchTerminator; } set { _batchTerminator = value; } }
+        private string _batchTerminator;
         public virtual string ParameterMarker { get { return "?"; } }
         public virtual string ParameterName(string fieldName) { return fieldName; }
         public virtual string BindingString(string fieldName) { return ParameterMarker; }

@@ -12,7 +12,7 @@ namespace Quest.Toad.Gui
     {
         protected Quest.Toad.Gui.HelpTopicProvider helpTopicProvider = new Quest.Toad.Gui.HelpTopicProvider();
         protected DevExpress.Utils.ToolTipController toolTip = new DevExpress.Utils.ToolTipController();
-        protected Quest.Toad.Gui.GlobalImageListManager globalImageListManager = new Quest.Toad.Gui.GlobalImageListManager();
+        protected Quest.Toad.Controls.GlobalImageListManager globalImageListManager = new Quest.Toad.Controls.GlobalImageListManager();
         public BaseDialogForm() { StartPosition = FormStartPosition.CenterParent; }
     }
 }

@@ -13,9 +13,11 @@ namespace Quest.Toad.Gui
     {
         protected Quest.Toad.Gui.HelpTopicProvider helpTopicProvider = new Quest.Toad.Gui.HelpTopicProvider();
         protected DevExpress.Utils.ToolTipController toolTip = new DevExpress.Utils.ToolTipController();
-        protected Quest.Toad.Gui.GlobalImageListManager globalImageListManager = new Quest.Toad.Gui.GlobalImageListManager();
+        protected Quest.Toad.Controls.GlobalImageListManager globalImageListManager = new Quest.Toad.Controls.GlobalImageListManager();
 
         public virtual Connection Connection { get; set; }
+        /// <summary>Whether the document can work with the connection (the main window offers it for the current connection).</summary>
+        public virtual bool CanHandle(IConnection connection) { return true; }
         public virtual void DoFileOpen(string file) { }
         public virtual void DoFileSave(string file) { }
         public virtual void DoFileSaveAs(string file) { }

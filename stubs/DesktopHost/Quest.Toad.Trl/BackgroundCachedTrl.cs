@@ -15,6 +15,10 @@ namespace Quest.Toad.Trl
 
         protected virtual object BackgroundData { get { return null; } }
 
+        /// <summary>Raised when the node's data was worked out again.</summary>
+        public event EventHandler Updated;
+        public void DoUpdated() { Updated?.Invoke(this, EventArgs.Empty); }
+
         protected override object GenerateData { get { return BackgroundData; } }
     }
 }

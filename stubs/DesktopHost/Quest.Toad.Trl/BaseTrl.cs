@@ -47,6 +47,11 @@ namespace Quest.Toad.Trl
         public Exception Exception { get; set; }
 
         public virtual TrlCollection GetTrls() { return new TrlCollection(); }
+        /// <summary>Progress of working out the data (-1: unknown).</summary>
+        public virtual int TotalSteps { get { return -1; } }
+        public virtual int FinishedSteps { get { return 0; } }
+        public virtual bool CanCancel { get { return false; } }
+        public virtual void Cancel() { }
         public virtual int GetTrlCount() { return -1; }
         public virtual void Refresh() { }
         public virtual object Clone() { return MemberwiseClone(); }

@@ -51,5 +51,9 @@ namespace Quest.Toad.Trl
         public override object Data { get { return GetCacheData(false); } }
 
         public override void Refresh() { InvalidateCache(); }
+
+        /// <summary>True once the node was disposed (its data is no longer worked out).</summary>
+        public bool Disposed { get; protected set; }
+        public virtual void Dispose() { Disposed = true; InvalidateCache(); }
     }
 }

@@ -6,7 +6,7 @@ using System.Data;
 namespace Quest.Toad.Trl
 {
     /// <summary>An object folder whose objects have columns.</summary>
-    public partial interface ITrlHasColumnList : ITrlType
+    public partial interface ITrlHasColumnList
     {
         bool HasColumnList { get; }
     }

@@ -9,6 +9,6 @@ namespace Quest.Toad.Trl
     /// <summary>A node shown as a control (an object's detail tab).</summary>
     public partial interface ITrlShow
     {
-        Control Show(Control previous);
+        Control Show();
     }
 }

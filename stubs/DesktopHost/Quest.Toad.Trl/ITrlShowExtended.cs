@@ -7,5 +7,6 @@ namespace Quest.Toad.Trl
 {
     public partial interface ITrlShowExtended
     {
+        System.Windows.Forms.Control Show(System.Windows.Forms.Control previous);
     }
 }

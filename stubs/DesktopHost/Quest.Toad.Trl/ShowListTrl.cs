@@ -7,7 +7,7 @@ using Quest.FastData;
 
 namespace Quest.Toad.Trl
 {
-    /// <summary>A tab node whose rows may open child nodes (CreateChildTrl).</summary>
+    /// <summary>A tab node whose rows may open child nodes (CreateTrlCallback).</summary>
     public partial class ShowListTrl : ShowTrl
     {
         public ShowListTrl(string location, IConnection conn) : base(location, conn) { }
@@ -15,14 +15,14 @@ namespace Quest.Toad.Trl
         public ShowListTrl(string location, IConnection conn, ShowTrlCallback showCallback, CreateTrlCallback createChild)
             : base(location, conn, showCallback)
         {
-            CreateChildCallback = createChild;
+            CreateTrlCallback = createChild;
         }
 
-        public CreateTrlCallback CreateChildCallback { get; set; }
+        public CreateTrlCallback CreateTrlCallback { get; set; }
 
         protected override ITrl CreateTrl(FastRow row)
         {
-            return CreateChildCallback == null ? null : CreateChildCallback(this, row);
+            return CreateTrlCallback == null ? null : CreateTrlCallback(this, row);
         }
     }
 }

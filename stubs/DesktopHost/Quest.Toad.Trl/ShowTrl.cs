@@ -18,6 +18,8 @@ namespace Quest.Toad.Trl
         }
 
         public ShowTrlCallback ShowCallback { get; set; }
+        public string HelpFile { get; set; }
+        public string HelpTopic { get; set; }
 
         public virtual Control Show(Control previous)
         {

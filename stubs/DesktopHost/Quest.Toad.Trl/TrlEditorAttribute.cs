@@ -10,6 +10,14 @@ namespace Quest.Toad.Trl
     public partial class TrlEditorAttribute : Attribute
     {
         public TrlEditorAttribute(string listName, TrlDisplayType displayType) { ListName = listName; DisplayType = displayType; }
+        public TrlEditorAttribute(string listName, TrlDisplayType displayType, string type, string filter, bool allowNull)
+            : this(listName, displayType)
+        {
+            Type = type; Filter = filter; AllowNull = allowNull;
+        }
+        public string Type { get; private set; }
+        public string Filter { get; private set; }
+        public bool AllowNull { get; private set; }
         public string ListName { get; private set; }
         public TrlDisplayType DisplayType { get; private set; }
     }

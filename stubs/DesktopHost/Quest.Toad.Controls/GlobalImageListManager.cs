@@ -5,11 +5,14 @@ using System.Data;
 using System.ComponentModel;
 using System.Windows.Forms;
 
-namespace Quest.Toad.Gui
+namespace Quest.Toad.Controls
 {
     /// <summary>Gives controls the application's shared image list.</summary>
     public partial class GlobalImageListManager : Component
     {
+        public GlobalImageListManager() { }
+        public GlobalImageListManager(IContainer container) { container.Add(this); }
+        public static ImageList ImageList { get { return Quest.Toad.Util.Global.ImageList; } }
         public void SetGlobalImages(Control control, object images) { }
     }
 }

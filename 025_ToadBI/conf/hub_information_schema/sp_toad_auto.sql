@@ -1,0 +1,147 @@
+-- The automation scripts' store (_toad_automation): scripts, their runs, schedules, variables
+-- and connections. Used by the app server and by the scheduler plug-in.
+DELIMITER $
+
+DROP PROCEDURE IF EXISTS _toad_automation.toad_auto_add_artifact $
+CREATE PROCEDURE _toad_automation.toad_auto_add_artifact(IN ownerName VARCHAR(80), IN scriptName VARCHAR(255), IN scriptFileName VARCHAR(255), IN fileDescription VARCHAR(4096), IN file LONGBLOB, IN fileType VARCHAR(32), IN productName VARCHAR(128), IN productVer VARCHAR(64))
+  SQL SECURITY DEFINER
+BEGIN
+  INSERT INTO _toad_automation.toad_auto_scripts (owner, script_id, object_type) VALUES (ownerName, scriptName, UPPER(fileType))
+    ON DUPLICATE KEY UPDATE object_type = VALUES(object_type);
+  INSERT IGNORE INTO _toad_automation.toad_auto_artifacts (owner, script_id, artifact_name) VALUES (ownerName, scriptName, scriptFileName);
+END $
+
+DROP PROCEDURE IF EXISTS _toad_automation.toad_auto_drop_artifact $
+CREATE PROCEDURE _toad_automation.toad_auto_drop_artifact(IN ownerName VARCHAR(80), IN objectName VARCHAR(255), IN fileType VARCHAR(32))
+  SQL SECURITY DEFINER
+BEGIN
+  DELETE FROM _toad_automation.toad_auto_artifacts WHERE owner = ownerName AND script_id = objectName;
+  DELETE FROM _toad_automation.toad_auto_scripts WHERE owner = ownerName AND script_id = objectName;
+END $
+
+DROP PROCEDURE IF EXISTS _toad_automation.toad_auto_drop_script $
+CREATE PROCEDURE _toad_automation.toad_auto_drop_script(IN ownerName VARCHAR(80), IN objectName VARCHAR(255))
+  SQL SECURITY DEFINER
+BEGIN
+  DELETE FROM _toad_automation.toad_auto_script_schedules WHERE owner = ownerName AND script_id = objectName;
+  DELETE FROM _toad_automation.toad_auto_script_variables WHERE owner = ownerName AND script_id = objectName;
+  DELETE FROM _toad_automation.toad_auto_script_connections WHERE script_owner = ownerName AND script_id = objectName;
+  DELETE FROM _toad_automation.toad_auto_scripts WHERE owner = ownerName AND script_id = objectName;
+END $
+
+DROP PROCEDURE IF EXISTS _toad_automation.toad_auto_add_connection $
+CREATE PROCEDURE _toad_automation.toad_auto_add_connection(IN ownerName VARCHAR(80), IN connectionName VARCHAR(255), IN mediatorInfo TEXT, IN encryptionKey TEXT)
+  SQL SECURITY DEFINER
+BEGIN
+  REPLACE INTO _toad_automation.toad_auto_connections (owner, connection_id, mediator, connection_info) VALUES (ownerName, connectionName, mediatorInfo, encryptionKey);
+END $
+
+DROP PROCEDURE IF EXISTS _toad_automation.toad_auto_associate_script_with_connection $
+CREATE PROCEDURE _toad_automation.toad_auto_associate_script_with_connection(IN ownerName VARCHAR(80), IN connectionName VARCHAR(255), IN scriptName VARCHAR(255))
+  SQL SECURITY DEFINER
+BEGIN
+  INSERT IGNORE INTO _toad_automation.toad_auto_script_connections (script_owner, script_id, connection_owner, connection_id) VALUES (ownerName, scriptName, ownerName, connectionName);
+END $
+
+DROP PROCEDURE IF EXISTS _toad_automation.toad_auto_add_variable $
+CREATE PROCEDURE _toad_automation.toad_auto_add_variable(IN ownerName VARCHAR(80), IN scriptName VARCHAR(255), IN varName VARCHAR(128), IN VarDescription VARCHAR(1024), IN varType VARCHAR(64), IN varDefaultValue VARCHAR(4096), IN varValue VARCHAR(4096))
+  SQL SECURITY DEFINER
+BEGIN
+  REPLACE INTO _toad_automation.toad_auto_script_variables (owner, script_id, var_name, var_description, var_type, var_default_value, var_value)
+    VALUES (ownerName, scriptName, varName, VarDescription, varType, varDefaultValue, varValue);
+END $
+
+DROP PROCEDURE IF EXISTS _toad_automation.toad_auto_update_script_credential $
+CREATE PROCEDURE _toad_automation.toad_auto_update_script_credential(IN ownerName VARCHAR(80), IN objectName VARCHAR(255), IN userId VARCHAR(255), IN userPassword TEXT, IN userDomain VARCHAR(128), IN encryptionKey TEXT)
+  SQL SECURITY DEFINER
+BEGIN
+  UPDATE _toad_automation.toad_auto_scripts SET user_id = userId, user_password = userPassword, user_domain = userDomain, encryption_key = encryptionKey
+    WHERE owner = ownerName AND script_id = objectName;
+END $
+
+DROP PROCEDURE IF EXISTS _toad_automation.toad_auto_update_script_max_execution $
+CREATE PROCEDURE _toad_automation.toad_auto_update_script_max_execution(IN ownerName VARCHAR(80), IN objectName VARCHAR(255), IN max_execution INT)
+  SQL SECURITY DEFINER
+BEGIN
+  UPDATE _toad_automation.toad_auto_scripts s SET s.max_execution = max_execution WHERE s.owner = ownerName AND s.script_id = objectName;
+END $
+
+DROP PROCEDURE IF EXISTS _toad_automation.toad_auto_enable_script $
+CREATE PROCEDURE _toad_automation.toad_auto_enable_script(IN p_owner VARCHAR(80), IN p_script VARCHAR(255))
+  SQL SECURITY DEFINER
+BEGIN
+  UPDATE _toad_automation.toad_auto_scripts SET enabled = 1 WHERE owner = p_owner AND script_id = p_script;
+  CALL _toad_automation.toad_auto_set_script_schedule(p_owner, p_script);
+END $
+
+DROP PROCEDURE IF EXISTS _toad_automation.toad_auto_disable_script $
+CREATE PROCEDURE _toad_automation.toad_auto_disable_script(IN p_owner VARCHAR(80), IN p_script VARCHAR(255))
+  SQL SECURITY DEFINER
+BEGIN
+  UPDATE _toad_automation.toad_auto_scripts SET enabled = 0, next_execution = NULL WHERE owner = p_owner AND script_id = p_script;
+END $
+
+DROP PROCEDURE IF EXISTS _toad_automation.toad_auto_reset_schedule $
+CREATE PROCEDURE _toad_automation.toad_auto_reset_schedule(IN p_owner VARCHAR(80), IN p_script VARCHAR(255))
+  SQL SECURITY DEFINER
+BEGIN
+  UPDATE _toad_automation.toad_auto_scripts SET next_execution = NULL, status = 'INITIAL' WHERE owner = p_owner AND script_id = p_script;
+END $
+
+DROP PROCEDURE IF EXISTS _toad_automation.toad_auto_set_script_schedule $
+CREATE PROCEDURE _toad_automation.toad_auto_set_script_schedule(IN p_owner VARCHAR(80), IN p_script VARCHAR(255))
+  SQL SECURITY DEFINER
+BEGIN
+  UPDATE _toad_automation.toad_auto_scripts s SET s.next_execution =
+    (SELECT MIN(IF(sc.start_at > NOW(), sc.start_at, NULL)) FROM _toad_automation.toad_auto_script_schedules sc WHERE sc.owner = p_owner AND sc.script_id = p_script
+       AND (sc.end_at IS NULL OR sc.end_at > NOW())),
+    s.status = IF(s.status = 'RUNNING', s.status, 'SCHEDULED')
+    WHERE s.owner = p_owner AND s.script_id = p_script AND s.enabled = 1;
+END $
+
+DROP PROCEDURE IF EXISTS _toad_automation.toad_auto_set_script_schedule_initial $
+CREATE PROCEDURE _toad_automation.toad_auto_set_script_schedule_initial(IN p_owner VARCHAR(80), IN p_script VARCHAR(255), IN p_run_time DATETIME, IN p_run_now TINYINT(1))
+  SQL SECURITY DEFINER
+BEGIN
+  UPDATE _toad_automation.toad_auto_scripts SET next_execution = IFNULL(p_run_time, NOW()), status = 'INITIAL', last_executed = IFNULL(last_executed, NOW(6))
+    WHERE owner = p_owner AND script_id = p_script;
+END $
+
+DROP PROCEDURE IF EXISTS _toad_automation.toad_auto_add_script_location $
+CREATE PROCEDURE _toad_automation.toad_auto_add_script_location(IN ownerName VARCHAR(80), IN objectName VARCHAR(255), IN location VARCHAR(1024))
+  SQL SECURITY DEFINER
+BEGIN
+  UPDATE _toad_automation.toad_auto_scripts SET script_location = location WHERE owner = ownerName AND script_id = objectName;
+END $
+
+DROP PROCEDURE IF EXISTS _toad_automation.toad_auto_update_script_status $
+CREATE PROCEDURE _toad_automation.toad_auto_update_script_status(IN ownerName VARCHAR(80), IN objectName VARCHAR(255), IN newStatus VARCHAR(32))
+  SQL SECURITY DEFINER
+BEGIN
+  UPDATE _toad_automation.toad_auto_scripts SET status = newStatus WHERE owner = ownerName AND script_id = objectName;
+END $
+
+DROP PROCEDURE IF EXISTS _toad_automation.toad_auto_set_script_status_interrupted $
+CREATE PROCEDURE _toad_automation.toad_auto_set_script_status_interrupted()
+  SQL SECURITY DEFINER
+BEGIN
+  UPDATE _toad_automation.toad_auto_script_executions SET status = 'ERROR', execution_end = NOW(6), exit_code = 333 WHERE status = 'RUNNING';
+  UPDATE _toad_automation.toad_auto_scripts SET status = 'INITIAL' WHERE status = 'RUNNING';
+END $
+
+DROP PROCEDURE IF EXISTS _toad_automation.toad_auto_set_script_status $
+CREATE PROCEDURE _toad_automation.toad_auto_set_script_status(IN ownerName VARCHAR(80), IN objectName VARCHAR(255), IN startTime DATETIME(6), IN endTime DATETIME(6), IN newStatus VARCHAR(32), IN code INT, IN newLog LONGTEXT)
+  SQL SECURITY DEFINER
+BEGIN
+  INSERT INTO _toad_automation.toad_auto_script_executions (owner, script_id, execution_start, execution_end, status, exit_code, log)
+    VALUES (ownerName, objectName, startTime, endTime, newStatus, code, newLog)
+    ON DUPLICATE KEY UPDATE execution_end = VALUES(execution_end), status = VALUES(status), exit_code = VALUES(exit_code), log = VALUES(log);
+  UPDATE _toad_automation.toad_auto_scripts SET status = newStatus, last_executed = startTime WHERE owner = ownerName AND script_id = objectName;
+END $
+
+DROP PROCEDURE IF EXISTS _toad_automation.toad_auto_save_script_log $
+CREATE PROCEDURE _toad_automation.toad_auto_save_script_log(IN ownerName VARCHAR(80), IN objectName VARCHAR(255), IN startTime DATETIME(6), IN newLog LONGTEXT)
+  SQL SECURITY DEFINER
+BEGIN
+  UPDATE _toad_automation.toad_auto_script_executions SET log = newLog WHERE owner = ownerName AND script_id = objectName AND execution_start = startTime;
+END $

@@ -1,0 +1,29 @@
+#!/usr/bin/env bash
+# Starts the app server (ToadBIAppServer.exe) as a service under mono-service, in its own folder,
+# with a virtual X display for its hidden window when none is set.
+#
+#   start-appserver.sh [APP_DIR]     APP_DIR: the server's folder (default: the build output)
+#   stop:  kill "$(cat APP_DIR/../hubdata/appserver.lock)"
+set -euo pipefail
+
+here="$(cd "$(dirname "$0")" && pwd)"
+app="$(cd "${1:-$here/../bin/Debug/net48}" && pwd)"
+lock="$app/../hubdata/appserver.lock"
+mkdir -p "$app/../hubdata/logs"
+
+if [ -z "${DISPLAY:-}" ]; then
+  display=":$(( 90 + RANDOM % 400 ))"
+  Xvfb "$display" -nolisten tcp >/dev/null 2>&1 &
+  echo $! > "$app/../hubdata/xvfb.pid"
+  export DISPLAY="$display"
+  for _ in $(seq 1 20); do [ -S "/tmp/.X11-unix/X${display#:}" ] && break; sleep 0.5; done
+fi
+
+cd "$app"
+rm -f "$lock"
+mono-service -l:"$lock" -d:"$app" ToadBIAppServer.exe
+for _ in $(seq 1 30); do
+  curl -s -o /dev/null "http://127.0.0.1:8066/rallerex/v1/version" && break
+  sleep 1
+done
+echo "app server started (pid $(cat "$lock")); log: $app/../hubdata/logs/ToadBIAppServer.log"

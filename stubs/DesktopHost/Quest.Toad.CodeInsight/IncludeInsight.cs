@@ -1,0 +1,14 @@
+// Stand-in for the desktop application host framework (not in the repository): only the members the plug-ins call.
+using System;
+using System.Collections.Generic;
+using System.Data;
+
+namespace Quest.Toad.CodeInsight
+{
+    /// <summary>An object included in code completion.</summary>
+    public partial class IncludeInsight
+    {
+        public string Name { get; set; }
+        public string Type { get; set; }
+    }
+}

@@ -1,0 +1,59 @@
+// Stand-in for the desktop application host framework (not in the repository): only the members the plug-ins call.
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.Windows.Forms;
+using Quest.Toad.Db;
+using DevExpress.XtraGrid;
+using DevExpress.XtraGrid.Views.Grid;
+
+namespace Quest.Toad.Grid
+{
+    /// <summary>The application's data grid: a grid control with the application's options.</summary>
+    public partial class ToadGridControl : UserControl
+    {
+        public ToadGridControl()
+        {
+            GridControl = new GridControl { Dock = DockStyle.Fill };
+            Controls.Add(GridControl);
+        }
+
+        public GridControl GridControl { get; private set; }
+        public GridView GridView { get { return GridControl.MainView as GridView; } }
+        public object DataSource { get { return GridControl.DataSource; } set { GridControl.DataSource = value is Quest.FastData.FastTable ? ((Quest.FastData.FastTable)value).ToDataTable() : value; } }
+        public Connection Connection { get; set; }
+        public bool UseEmbeddedNavigator { get; set; }
+        public bool ShowRowState { get; set; }
+        public bool ShowPreview { get; set; }
+        public bool ShowNotNullIndicator { get; set; }
+        public bool ShowNavigatorPanelEditButtons { get; set; }
+        public bool ShowNavigatorPanel { get; set; }
+        public bool ShowLineNumbers { get; set; }
+        public bool ShowContextMenu { get; set; }
+        public bool ShowBatchPanel { get; set; }
+        public bool ForceSingleClickEditing { get; set; }
+        public bool ForceReadAll { get; set; }
+        public bool Editable { get; set; } = true;
+        public bool DisposeOldSource { get; set; }
+        public bool CommitButtonBatchPanel { get; set; }
+        public bool ColumnHints { get; set; }
+        public bool ColumnAutoWidth { get; set; }
+        public bool AutoPopulateColumns { get; set; } = true;
+        public bool AutoBestFit { get; set; }
+        public bool AllowSort { get; set; } = true;
+        public bool AllowSaveToXSD { get; set; }
+        public bool AllowPreview { get; set; }
+        public bool AllowOpenInTableBrowser { get; set; }
+        public bool AllowOpenInReportDesigner { get; set; }
+        public bool AllowOpenInPivotGrid { get; set; }
+        public bool AllowOpenAsChart { get; set; }
+        public bool AllowInsertRow { get; set; }
+        public bool AllowGroup { get; set; }
+        public bool AllowGridView { get; set; } = true;
+        public bool AllowFooter { get; set; }
+        public bool AllowFilter { get; set; }
+        public bool AllowDeleteRow { get; set; }
+        public bool AllowCompare { get; set; }
+        public bool AllowCardView { get; set; }
+    }
+}
