@@ -9,5 +9,7 @@ namespace Quest.FastData
     public partial class FastReadOptions
     {
         public int MaxRows { get; set; }
+        /// <summary>Whether large values (LOBs) are read with the rows.</summary>
+        public bool ReadLobs { get; set; } = true;
     }
 }

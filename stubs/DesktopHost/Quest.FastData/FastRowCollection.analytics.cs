@@ -3,6 +3,12 @@ namespace Quest.FastData
 {
     public partial class FastRowCollection
     {
+        /// <summary>Adds the row itself (not as the single value of a new row).</summary>
+        public new void Add(FastRow row)
+        {
+            base.Add(row);
+        }
+
         /// <summary>Inserts a row holding the values at the index.</summary>
         public FastRow Insert(int index, object[] values)
         {

@@ -9,5 +9,7 @@ namespace Quest.FastData
     public partial interface IFastDataAdapter : IDisposable
     {
         void Fill(FastTable table);
+        /// <summary>Rows to read before pausing (0: all).</summary>
+        int ReadRows { get; set; }
     }
 }

@@ -9,6 +9,5 @@ namespace Quest.Toad.CodeInsight
     public partial class IncludeInsight
     {
         public string Name { get; set; }
-        public string Type { get; set; }
     }
 }

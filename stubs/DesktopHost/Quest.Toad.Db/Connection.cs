@@ -49,6 +49,12 @@ namespace Quest.Toad.Db
         public virtual string DbType { get { return Type; } }
         public string TrlBase { get { return Provider.Trl(ConnectOptions); } }
         public virtual string ServerDescription { get { return Name; } }
+        public virtual string Description { get { return ConnectOptions == null ? Name : ConnectOptions.DescriptionLong; } }
+        /// <summary>Values the connection keeps about itself (e.g. the ODBC database type).</summary>
+        public Dictionary<string, object> ExtendedProperties { get; } = new Dictionary<string, object>();
+        /// <summary>Whether the editor parses scripts without splitting them into statements.</summary>
+        public virtual bool UseUnChunkParser { get { return false; } }
+        protected virtual string GetPublishingPrefix() { return ConnectOptions == null ? string.Empty : (ConnectOptions.Host ?? string.Empty); }
         public virtual string SupportBundleInfo { get { return string.Empty; } }
         public virtual string DefaultSchema { get { return ConnectOptions == null ? null : ConnectOptions.Schema; } }
         public string LastSchema { get; set; }
@@ -116,6 +122,41 @@ namespace Quest.Toad.Db
 
         public object SyncObject(IDbConnection connection) { return connection ?? _sync; }
 
+        /// <summary>Locks every session of the connection (the one shared session here) and hands them back.</summary>
+        protected List<IDbConnection> LockAllConnections()
+        {
+            var list = new List<IDbConnection>();
+            if (_db != null) { System.Threading.Monitor.Enter(SyncObject(_db)); list.Add(_db); }
+            return list;
+        }
+
+        protected void UnlockAllConnections(List<IDbConnection> connections)
+        {
+            foreach (var c in connections) System.Threading.Monitor.Exit(SyncObject(c));
+        }
+
+        /// <summary>Opens the session again when it was closed (lost connection).</summary>
+        protected virtual void EnsureOpenConnection(IDbConnection connection, bool autoCommit)
+        {
+            if (connection != null && connection.State != ConnectionState.Open) OpenConnection(connection);
+        }
+
+        /// <summary>Whether an error means the session must be opened again (then it reopens it when asked).</summary>
+        protected virtual bool CheckRestartConnectionException(bool restart, Exception exception, IDbConnection connection)
+        {
+            if (connection == null || connection.State == ConnectionState.Open) return false;
+            EnsureOpenConnection(connection, AutoCommit);
+            return true;
+        }
+
+        /// <summary>The host's marker meaning "leave the current schema alone".</summary>
+        protected virtual bool DoNotChangeCurrentSchema(string schema)
+        {
+            return string.IsNullOrEmpty(schema) || schema == Quest.Toad.Util.Global.DoNotChangeDefaultSchemaString || schema == ConnectMediator.DatabaseDefault;
+        }
+
+        protected virtual bool DefaultReadOnly() { return false; }
+
         public ConnectionState State { get { return _db == null ? ConnectionState.Closed : _db.State; } }
 
         protected abstract IDbConnection CreateConnection();
@@ -151,6 +192,11 @@ namespace Quest.Toad.Db
         public void Commit() { if (_transaction != null) { CommitTransaction(Db(), _transaction, true); _transaction = null; } }
         public void Rollback() { if (_transaction != null) { RollbackTransaction(Db(), _transaction, true); _transaction = null; } }
         public bool InTransaction { get { return _transaction != null; } }
+        /// <summary>Whether work is waiting to be committed.</summary>
+        public virtual bool CheckForTransactions() { return _transaction != null; }
+        /// <summary>Whether statements are committed as they run (no transaction begun).</summary>
+        public virtual bool AutoCommit { get { return _transaction == null; } set { } }
+        protected virtual bool AutoCommitEnabled(IDbConnection connection) { return AutoCommit; }
 
         #endregion
 
@@ -219,6 +265,8 @@ namespace Quest.Toad.Db
         }
 
         /// <summary>Runs a query and hands back all its rows.</summary>
+        public ToadDataAdapter Adapter(string sql, params object[] parameter) { return Adapter(Db(ConnectionType.Data), sql, parameter); }
+
         public virtual FastTable QueryTable(string sql, params object[] parameters)
         {
             IDbConnection db = Db(ConnectionType.Trl);
@@ -309,6 +357,33 @@ namespace Quest.Toad.Db
         }
         public virtual DataRow LoadDataRow(DataTable table, FastTable fastTable, object[] originalRow, object[] newRow) { return table.LoadDataRow(newRow, false); }
         public virtual string GetCommandDisplayText(string commandText, bool maskPassword) { return commandText; }
+        /// <summary>Whether a parameter row of a routine takes several values.</summary>
+        protected virtual bool IsMultiParam(DataRow row) { return false; }
+        /// <summary>A value as a decimal number when it is one (in the given format).</summary>
+        protected static bool TryDecimalNumber(object value, out decimal number, System.Globalization.NumberFormatInfo format)
+        {
+            number = 0;
+            if (value == null || value == DBNull.Value) return false;
+            if (value is decimal) { number = (decimal)value; return true; }
+            if (value is IConvertible && !(value is string) && !(value is DateTime) && !(value is bool) && !(value is char))
+            {
+                try { number = Convert.ToDecimal(value, format); return true; } catch (Exception) { return false; }
+            }
+            return decimal.TryParse(Convert.ToString(value, format), System.Globalization.NumberStyles.Number, format, out number);
+        }
+        /// <summary>A value as an SQL literal: numbers and booleans bare, text and dates quoted (quotes doubled).</summary>
+        protected static bool ValueToSQLLiteral(object value, out bool hasQuotes, out string literal, bool unicode)
+        {
+            hasQuotes = false;
+            literal = null;
+            if (value == null || value == DBNull.Value) { literal = "NULL"; return true; }
+            var inv = System.Globalization.CultureInfo.InvariantCulture;
+            if (value is bool) { literal = (bool)value ? "1" : "0"; return true; }
+            if (value is DateTime) { hasQuotes = true; literal = ((DateTime)value).ToString("yyyy-MM-dd HH:mm:ss", inv); return true; }
+            if (value is string || value is char || value is Guid) { hasQuotes = true; literal = Convert.ToString(value, inv).Replace("'", "''"); return true; }
+            if (value is IConvertible) { literal = Convert.ToString(value, inv); return true; }
+            return false;
+        }
 
         #endregion
 

@@ -5,8 +5,9 @@ using System.Data;
 
 namespace Quest.Toad.Db
 {
+    /// <summary>Whether a connection string handed out includes the password.</summary>
     public enum IncludePasswordEnum
     {
-        None, Encrypted, Plain
+        None, Encrypted, Plain, IncludePassword, IncludePasswordFormatted, IncludePasswordMask
     }
 }

@@ -2,13 +2,24 @@
 using System;
 using System.Collections.Generic;
 using System.Data;
+using Quest.QP5;
 
 namespace Quest.Toad.Db
 {
     /// <summary>A statement the editor hands to the connection before running it (cross-connection queries).</summary>
     public partial class SpecialExecuteContext
     {
+        public enum SpecialExecuteProcessing { Blocking, NonBlocking }
+
+        public SpecialExecuteContext() { }
+        public SpecialExecuteContext(Connection connection, IDbConnection dbConnection, Chunk chunk) { Connection = connection; DbConnection = dbConnection; Chunk = chunk; Sql = chunk == null ? null : chunk.Text; }
+
+        public Connection Connection { get; set; }
+        public IDbConnection DbConnection { get; set; }
+        public Chunk Chunk { get; set; }
         public string Sql { get; set; }
         public bool Handled { get; set; }
+        public SpecialExecuteProcessing Processing { get; set; }
+        public void SetSql(string sql) { Sql = sql; Handled = true; }
     }
 }

@@ -41,6 +41,13 @@ namespace Quest.Toad.Db
 
         public SqlVersion Add(string sql) { return Add(sql, null, null); }
 
+        public SqlVersion Add(string sql, string dbType, string minVersion, string category)
+        {
+            var v = Add(sql, dbType, minVersion);
+            v.Category = category;
+            return v;
+        }
+
         public SqlVersion Add(string sql, string dbType, string minVersion)
         {
             var v = new SqlVersion(this, sql, dbType, minVersion);
@@ -112,6 +119,10 @@ namespace Quest.Toad.Db
             public string DbType { get; private set; }
             public string MinVersionText { get; private set; }
             public DatabaseVersion MinVersion { get; private set; }
+            /// <summary>The database type the text is for (same as DbType).</summary>
+            public string Database { get { return DbType; } }
+            /// <summary>A sub-kind of the database type the text is for (e.g. an ODBC source type).</summary>
+            public string Category { get; set; }
             public override string ToString() { return Sql; }
         }
     }

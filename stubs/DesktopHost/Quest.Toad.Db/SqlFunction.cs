@@ -32,6 +32,12 @@ namespace Quest.Toad.Db
         public abstract string ImplementCall(Connection conn, string function, string par);
         public virtual string DescribeCall(string function) { return Name; }
 
+        /// <summary>Expands the function calls of an SQL text with the given values; the values still to bind are handed back.</summary>
+        public static string EvaluateSql(Connection conn, string sql, object[] values, out object[] parameters)
+        {
+            return Expand(conn, sql, values, out parameters);
+        }
+
         public static SqlFunction Get(string name)
         {
             SqlFunction f;

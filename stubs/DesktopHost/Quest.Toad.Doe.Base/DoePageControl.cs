@@ -11,5 +11,8 @@ namespace Quest.Toad.Doe.Base
     {
         public string PageName { get; set; }
         public int ImageIndex { get; set; }
+        public string Description { get; set; }
+        public bool ShowLabel { get; set; }
+        public bool ShowPage { get; set; } = true;
     }
 }

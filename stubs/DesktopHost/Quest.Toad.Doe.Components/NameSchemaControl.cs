@@ -48,5 +48,9 @@ namespace Quest.Toad.Doe.Components
         public string ObjectSchema { get { return Convert.ToString(_schema.EditValue); } set { _schema.EditValue = value; } }
         public ComboBoxEdit SchemaControl { get { return _schema; } }
         public TextEdit NameControl { get { return _name; } }
+        public string NameLabel { get { return Controls[0].Text; } set { Controls[0].Text = value; } }
+        public string SchemaLabel { get { return Controls[1].Text; } set { Controls[1].Text = value; } }
+        public bool ShowName { get { return _name.Visible; } set { _name.Visible = value; Controls[0].Visible = value; } }
+        public bool ShowSchema { get { return _schema.Visible; } set { _schema.Visible = value; Controls[1].Visible = value; } }
     }
 }

@@ -16,8 +16,10 @@ namespace Quest.Toad.Doe
     /// Base of the object editors: pages of fields, an SQL page showing the generated script (GetScript),
     /// and OK, which runs the script (Execute) and closes the editor when it succeeds.
     /// </summary>
-    public partial class BaseDoeForm : Form
+    public partial class BaseDoeForm : Form, ISupportInitialize
     {
+        public void BeginInit() { }
+        public void EndInit() { }
         protected IContainer components;
         protected Quest.Toad.Gui.HelpTopicProvider helpTopicProvider = new Quest.Toad.Gui.HelpTopicProvider();
         protected DevExpress.Utils.ToolTipController toolTip = new DevExpress.Utils.ToolTipController();
@@ -55,7 +57,18 @@ namespace Quest.Toad.Doe
         }
 
         public DoePageCollection Pages { get; private set; }
-        public Panel TopPanel { get; private set; }
+        /// <summary>The panel above the pages (the editor's name fields); a form may give its own.</summary>
+        public Panel TopPanel
+        {
+            get { return _topPanel; }
+            set
+            {
+                if (_topPanel != null && _topPanel != value) Controls.Remove(_topPanel);
+                _topPanel = value;
+                if (value != null) { value.Dock = DockStyle.Top; if (!Controls.Contains(value)) { Controls.Add(value); value.BringToFront(); _tabs.BringToFront(); } }
+            }
+        }
+        private Panel _topPanel;
         public bool ShowRefresh { get; set; }
         public bool ShowSqlPage { get { return _tabs.TabPages.Contains(_sqlPage); } set { if (!value) _tabs.TabPages.Remove(_sqlPage); else if (!_tabs.TabPages.Contains(_sqlPage)) _tabs.TabPages.Add(_sqlPage); } }
 

@@ -17,6 +17,11 @@ namespace Quest.Toad.Doe
         public ObjectActivity Activity { get; set; }
         public ITrl Trl { get; set; }
         public object Data { get; set; }
+        /// <summary>Other objects the statement changes too.</summary>
+        public List<ITrl> ExtraTrls { get; } = new List<ITrl>();
+        public int ExtraTrlCount { get { return ExtraTrls.Count; } }
+        /// <summary>The statement text being built.</summary>
+        public StringBuilder Statement { get { return _sql; } }
         public NotificationInfo Append(string text) { _sql.Append(text); return this; }
         public NotificationInfo AppendLine(string text) { _sql.AppendLine(text); return this; }
         public string Sql { get { return _sql.ToString(); } }

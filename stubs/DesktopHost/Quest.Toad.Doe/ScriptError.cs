@@ -10,6 +10,10 @@ namespace Quest.Toad.Doe
     public partial class ScriptError
     {
         public ScriptError(string title, string reason, Control page, Control control) { Title = title; Reason = reason; Page = page; Control = control; }
+        public ScriptError(string title, string reason, Control page, Control control, object extraContext) : this(title, reason, page, control) { ExtraContext = extraContext; }
+        /// <summary>What the error is about in detail (a control or value to point at).</summary>
+        public object ExtraContext { get; private set; }
+        public string Description { get { return Reason; } }
         public string Title { get; private set; }
         public string Reason { get; private set; }
         public Control Page { get; private set; }

@@ -9,5 +9,8 @@ namespace Quest.Toad.Doe
     {
         public SelectErrorContextArgs(ScriptError error) { Error = error; }
         public ScriptError Error { get; private set; }
+        public ScriptError ScriptError { get { return Error; } }
+        /// <summary>The error whose context is selected.</summary>
+        public ScriptError Context { get { return Error; } }
     }
 }

@@ -16,5 +16,21 @@ namespace Quest.Toad.Exceptions
         }
 
         public string ErrorCode { get; private set; }
+
+        public DatabaseException(string message, int errorCode, IConnection connection) : base(message)
+        {
+            Connection = connection;
+            ErrorCode = errorCode.ToString();
+        }
+
+        public DatabaseException(string message, string sql, IConnection connection, System.Data.IDbConnection dbConnection, Exception innerException)
+            : base(message, innerException)
+        {
+            Connection = connection;
+            Sql = sql;
+        }
+
+        /// <summary>The statement that failed, when known.</summary>
+        public string Sql { get; private set; }
     }
 }

@@ -3,6 +3,7 @@ using System;
 using System.Collections.Generic;
 using System.Data;
 using Quest.Toad.Gui.Confirmations;
+using System.Drawing;
 
 namespace Quest.Toad.Exceptions
 {
@@ -12,7 +13,11 @@ namespace Quest.Toad.Exceptions
     {
         public const string ItIsImpalaCancel = "ItIsImpalaCancel";
         public InformationException(Confirmations confirmation, string message) : base(message) { Confirmation = confirmation; }
+        public InformationException(Confirmations confirmation, Icon icon, string message) : base(message) { Confirmation = confirmation; Icon = icon; }
+        public InformationException(Icon icon, string message) : base(message) { Icon = icon; }
+        public InformationException(Icon icon, string message, Exception innerException) : base(message, innerException) { Icon = icon; }
         public InformationException(string message) : base(message) { }
         public Confirmations Confirmation { get; private set; }
+        public Icon Icon { get; private set; }
     }
 }

@@ -10,5 +10,9 @@ namespace Quest.Toad.Filter
     {
         public virtual string Sql { get; set; }
         public virtual bool IsEmpty { get { return string.IsNullOrEmpty(Sql); } }
+        /// <summary>True when the filter lets everything through.</summary>
+        public virtual bool Unfiltered { get { return IsEmpty; } }
+        /// <summary>Whether a node passes the filter (by name).</summary>
+        public virtual bool IncludeTrl(Quest.Toad.Trl.ITrl trl) { return true; }
     }
 }

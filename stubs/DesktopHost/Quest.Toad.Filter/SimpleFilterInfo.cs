@@ -8,6 +8,8 @@ namespace Quest.Toad.Filter
     public partial class SimpleFilterInfo : FilterInfo
     {
         public string Pattern { get; set; }
+        public override bool Unfiltered { get { return string.IsNullOrEmpty(Pattern) && base.Unfiltered; } }
+        public override bool IncludeTrl(Quest.Toad.Trl.ITrl trl) { return trl == null || Match(trl.Name); }
         public virtual bool Match(string name)
         {
             if (string.IsNullOrEmpty(Pattern)) return true;

@@ -6,7 +6,7 @@ using Quest.Toad.Parser;
 namespace Quest.Toad.Formatting
 {
     /// <summary>Lays SQL text out the same way every time: CRLF line ends, no trailing blanks, no blank lines at either end.</summary>
-    public static class SqlFormatter
+    public static partial class SqlFormatter
     {
         public static string FormatText(IParser parser, string text)
         {

@@ -22,12 +22,18 @@ namespace Quest.Toad.Grid
         public GridView GridView { get { return GridControl.MainView as GridView; } }
         public object DataSource { get { return GridControl.DataSource; } set { GridControl.DataSource = value is Quest.FastData.FastTable ? ((Quest.FastData.FastTable)value).ToDataTable() : value; } }
         public Connection Connection { get; set; }
+        public string DefaultSchema { get; set; }
+        public bool SeparateCardView { get; set; }
+        public bool CardView { get; set; }
+        /// <summary>Raised when the grid made its columns for a new data source.</summary>
+        public event EventHandler ColumnsPopulated;
+        public void OnColumnsPopulated() { ColumnsPopulated?.Invoke(this, EventArgs.Empty); }
         public bool UseEmbeddedNavigator { get; set; }
         public bool ShowRowState { get; set; }
         public bool ShowPreview { get; set; }
         public bool ShowNotNullIndicator { get; set; }
         public bool ShowNavigatorPanelEditButtons { get; set; }
-        public bool ShowNavigatorPanel { get; set; }
+        public SettingOverride ShowNavigatorPanel { get; set; }
         public bool ShowLineNumbers { get; set; }
         public bool ShowContextMenu { get; set; }
         public bool ShowBatchPanel { get; set; }
@@ -40,7 +46,7 @@ namespace Quest.Toad.Grid
         public bool ColumnAutoWidth { get; set; }
         public bool AutoPopulateColumns { get; set; } = true;
         public bool AutoBestFit { get; set; }
-        public bool AllowSort { get; set; } = true;
+        public SettingOverride AllowSort { get; set; }
         public bool AllowSaveToXSD { get; set; }
         public bool AllowPreview { get; set; }
         public bool AllowOpenInTableBrowser { get; set; }
@@ -48,10 +54,10 @@ namespace Quest.Toad.Grid
         public bool AllowOpenInPivotGrid { get; set; }
         public bool AllowOpenAsChart { get; set; }
         public bool AllowInsertRow { get; set; }
-        public bool AllowGroup { get; set; }
+        public SettingOverride AllowGroup { get; set; }
         public bool AllowGridView { get; set; } = true;
-        public bool AllowFooter { get; set; }
-        public bool AllowFilter { get; set; }
+        public SettingOverride AllowFooter { get; set; }
+        public SettingOverride AllowFilter { get; set; }
         public bool AllowDeleteRow { get; set; }
         public bool AllowCompare { get; set; }
         public bool AllowCardView { get; set; }

@@ -31,13 +31,20 @@ namespace Quest.Toad.Gui.Confirmations
             return MessageBoxIcon.Information;
         }
 
+        public static DialogResult Show(string message) { return MessageBox.Show(message, "Toad", MessageBoxButtons.OK, MessageBoxIcon.Information); }
+        public static DialogResult Show(Enum id, ConfirmationButtons buttons, string title, string message) { return MessageBox.Show(message, title, Map(buttons)); }
+        public static DialogResult Show(Confirmations id, ConfirmationButtons buttons, Icon icon, string title, string message, string details, Control extra)
+        {
+            string text = message;
+            var link = extra as LinkLabel;
+            if (link != null) text += Environment.NewLine + link.Text;
+            var combo = extra as ComboBox;
+            if (combo != null && combo.Items.Count > 0 && combo.SelectedIndex < 0) combo.SelectedIndex = 0;
+            return MessageBox.Show(text, title, Map(buttons), Map(icon));
+        }
         public static DialogResult Show(Icon icon, string message) { return MessageBox.Show(message, "Toad", MessageBoxButtons.OK, Map(icon)); }
         public static DialogResult Show(ConfirmationButtons buttons, Icon icon, string title, string message) { return MessageBox.Show(message, title, Map(buttons), Map(icon)); }
         public static DialogResult Show(Confirmations id, ConfirmationButtons buttons, string title, string message) { return MessageBox.Show(message, title, Map(buttons)); }
         public static DialogResult Show(Confirmations id, ConfirmationButtons buttons, Icon icon, string title, string message) { return MessageBox.Show(message, title, Map(buttons), Map(icon)); }
-        public static DialogResult Show(Confirmations id, ConfirmationButtons buttons, Icon icon, string title, string message, string details, LinkLabel link)
-        {
-            return MessageBox.Show(message + (link == null ? string.Empty : Environment.NewLine + link.Text), title, Map(buttons), Map(icon));
-        }
     }
 }

@@ -16,6 +16,11 @@ namespace Quest.Toad.Gui
         protected Quest.Toad.Controls.GlobalImageListManager globalImageListManager = new Quest.Toad.Controls.GlobalImageListManager();
 
         public virtual Connection Connection { get; set; }
+        public string FileName { get; set; }
+        public bool SupportsFiles { get; set; }
+        public bool CanSaveFile { get; set; }
+        public bool CanSaveFileAs { get; set; }
+        public string FilterForSave { get; set; }
         /// <summary>Whether the document can work with the connection (the main window offers it for the current connection).</summary>
         public virtual bool CanHandle(IConnection connection) { return true; }
         public virtual void DoFileOpen(string file) { }

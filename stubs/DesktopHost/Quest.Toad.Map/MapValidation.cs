@@ -9,5 +9,8 @@ namespace Quest.Toad.Map
     public static partial class MapValidation
     {
         public static bool IsAnalystProEdition { get { return false; } }
+
+        /// <summary>Whether the freeware edition may use this connection's feature; no edition key is present here, so it may not.</summary>
+        public static bool IsValidFreeware(Quest.Toad.Db.IConnection connection) { return false; }
     }
 }

@@ -27,7 +27,7 @@ namespace Quest.Toad.Parser
             public ChunkWrapper(Chunk chunk) { _chunk = chunk; }
             public string Text { get { return _chunk.Text; } }
             public ChunkTypes ChunkType { get { return _chunk.ChunkType; } }
-            public bool CanBeParsed { get { return _chunk.ChunkType != ChunkTypes.Comment && _chunk.ChunkType != ChunkTypes.Unknown; } }
+            public bool CanBeParsed { get { return _chunk.CanBeParsed; } }
             public int MessageCount { get { return _chunk.Messages.Count; } }
             public IEnumerable<IParserMessage> Messages { get { return _chunk.Messages.Select(m => (IParserMessage)new MessageWrapper(m)); } }
             public XmlDocument ParseInfo(ParseInfoFlag flags)

@@ -54,6 +54,14 @@ namespace Quest.Toad.Trl
 
         /// <summary>True once the node was disposed (its data is no longer worked out).</summary>
         public bool Disposed { get; protected set; }
+
+        private readonly Quest.Toad.Cache.LiveCacheEntry _liveCache = new Quest.Toad.Cache.LiveCacheEntry();
+        /// <summary>The state of the node's data in the live cache.</summary>
+        protected Quest.Toad.Cache.LiveCacheEntry GetLiveCache()
+        {
+            _liveCache.Processing = Processing ? Quest.Toad.Cache.LiveCacheProcessing.Processing : Quest.Toad.Cache.LiveCacheProcessing.Done;
+            return _liveCache;
+        }
         public virtual void Dispose() { Disposed = true; InvalidateCache(); }
     }
 }

@@ -16,5 +16,6 @@ namespace Quest.Toad.Trl
         string Description { get; }
         IConnection Connection { get; }
         TrlParser Parser { get; }
+        TrlCollection GetTrls();
     }
 }

@@ -8,5 +8,7 @@ namespace Quest.Toad.Trl
     /// <summary>A node that has a data type (a column).</summary>
     public partial interface ITrlDatatype
     {
+        /// <summary>The type name of the column (e.g. "VARCHAR").</summary>
+        string Datatype { get; }
     }
 }

@@ -12,5 +12,8 @@ namespace Quest.Toad.Trl
         ITrl ImplementTrl(string trl, IConnection conn);
         string Quote(IConnection conn, string name, bool objectName);
         string Unquote(IConnection conn, string name, bool objectName);
+        bool NeedsQuoteInSql(IConnection conn, string name);
+        string GetObjectName(ITrl trl, ITrlScheme quotingSchema);
+        string GetSqlName(IConnection conn, string name);
     }
 }

@@ -3,6 +3,7 @@ using System;
 using System.Collections.Generic;
 using System.Data;
 using System.Linq;
+using Quest.Toad.Db;
 using System.Text;
 
 namespace Quest.Toad.Trl
@@ -64,6 +65,12 @@ namespace Quest.Toad.Trl
         }
 
         public override string ToString() { return Trl; }
+
+        /// <summary>The URI scheme of a node's TRL ("odbc", "postgres"...).</summary>
+        public static string GetScheme(ITrl trl) { return new TrlParser(trl).Scheme; }
+
+        /// <summary>The node of this TRL on the connection.</summary>
+        public ITrl CreateTrl(IConnection connection) { return connection.Scheme.ImplementTrl(Trl, connection); }
 
         public static string Encode(string value)
         {

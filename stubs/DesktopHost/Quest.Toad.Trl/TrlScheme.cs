@@ -22,6 +22,40 @@ namespace Quest.Toad.Trl
         }
 
         public virtual string SchemaLabel { get { return "Schema"; } }
+
+        /// <summary>The node of a TRL on a connection (through the connection's scheme).</summary>
+        public static ITrl CreateTrl(string trl, IConnection conn) { return conn.Scheme.ImplementTrl(trl, conn); }
+
+        /// <summary>The qualified name of an object node, quoted by its connection's scheme.</summary>
+        public static string ObjectName(ITrl trl) { return trl.Connection.Scheme.GetObjectName(trl, trl.Connection.Scheme); }
+
+        /// <summary>The column nodes of a table or view node (its COLUMN children).</summary>
+        public static TrlCollection ListColumns(ITrl trl)
+        {
+            if (trl == null) return new TrlCollection();
+            var parser = new TrlParser(trl) { Type = "COLUMN" };
+            ITrl list = CreateTrl(parser.Trl, trl.Connection);
+            return list == null ? new TrlCollection() : list.GetTrls();
+        }
+
+        private static readonly Dictionary<string, TrlScheme> _handlers = new Dictionary<string, TrlScheme>(StringComparer.OrdinalIgnoreCase);
+
+        /// <summary>Registers the scheme that handles TRLs of a URI scheme ("odbc", "postgres"...).</summary>
+        public static void RegisterSchemeHandler(string scheme, TrlScheme handler) { lock (_handlers) _handlers[scheme] = handler; }
+
+        public static TrlScheme SchemeHandler(string scheme)
+        {
+            TrlScheme s;
+            lock (_handlers) return scheme != null && _handlers.TryGetValue(scheme, out s) ? s : null;
+        }
+
+        /// <summary>A name as the SQL text must write it (quoted when it needs quotes).</summary>
+        public virtual string GetSqlName(IConnection conn, string name)
+        {
+            return NeedsQuoteInSql(conn, name) ? Quote(conn, name, true) : name;
+        }
+
+        public string Quote(IConnection conn, string name) { return Quote(conn, name, true); }
         public virtual bool IsHeterogeneous { get { return false; } }
 
         public virtual string Quote(IConnection conn, string name, bool objectName)

@@ -10,5 +10,6 @@ namespace Quest.Toad.Util
     {
         public bool FilterOutOdbcDsns { get; set; }
         public string NativeODBCWildCard { get; set; } = "%";
+        public bool OdbcPersitentCacheEnabled { get; set; }
     }
 }

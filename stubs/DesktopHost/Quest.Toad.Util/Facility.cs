@@ -11,6 +11,9 @@ namespace Quest.Toad.Util
         private object _instance;
         public Facility(string name, Type implementationType) { Name = name; ImplementationType = implementationType; }
         public string Name { get; private set; }
+        /// <summary>The facility's display text (its name when none is given).</summary>
+        public string Description { get { return _description ?? Name.Substring(Name.LastIndexOf(':') + 1); } set { _description = value; } }
+        private string _description;
         public Type ImplementationType { get; private set; }
         public object Instance { get { return _instance ?? (_instance = Activator.CreateInstance(ImplementationType)); } }
         public object CreateInstance(params object[] args) { return Activator.CreateInstance(ImplementationType, args); }

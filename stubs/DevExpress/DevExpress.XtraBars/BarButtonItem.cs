@@ -9,7 +9,10 @@ namespace DevExpress.XtraBars
     {
         public BarButtonItem() { }
         public BarButtonItem(BarManager manager, string caption) { Manager = manager; Caption = caption; }
-        public bool Down { get; set; }
-        public BarButtonStyle ButtonStyle { get; set; }
+        public BarButtonItem(BarManager manager, string caption, int imageIndex) : this(manager, caption) { ImageIndex = imageIndex; }
+        private bool _down;
+        public new bool Down { get { return _down; } set { if (_down == value) return; _down = value; DownChanged?.Invoke(this, new ItemClickEventArgs(this, null)); } }
+        public event ItemClickEventHandler DownChanged;
+                public BarButtonStyle ButtonStyle { get; set; }
     }
 }

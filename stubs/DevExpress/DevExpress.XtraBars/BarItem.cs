@@ -18,6 +18,8 @@ namespace DevExpress.XtraBars
         public object Tag { get; set; }
         public BarItemVisibility Visibility { get; set; }
         public BarManager Manager { get; set; }
+        public BarManagerCategory Category { get; set; }
+        public BarItemPaintStyle PaintStyle { get; set; }
         public event ItemClickEventHandler ItemClick;
         public void PerformClick() { ItemClick?.Invoke(this, new ItemClickEventArgs(this, null)); }
     }

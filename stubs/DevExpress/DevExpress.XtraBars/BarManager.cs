@@ -17,7 +17,7 @@ namespace DevExpress.XtraBars
         public List<BarItem> Items { get; } = new List<BarItem>();
         public List<BarDockControl> DockControls { get; } = new List<BarDockControl>();
         public List<RepositoryItem> RepositoryItems { get; } = new List<RepositoryItem>();
-        public List<BarManagerCategory> Categories { get; } = new List<BarManagerCategory>();
+        public BarManagerCategoryCollection Categories { get; } = new BarManagerCategoryCollection();
         public Control Form { get; set; }
         public object Images { get; set; }
         public int MaxItemId { get; set; }

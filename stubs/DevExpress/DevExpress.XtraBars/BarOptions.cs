@@ -11,5 +11,6 @@ namespace DevExpress.XtraBars
         public bool DrawDragBorder { get; set; } = true;
         public bool UseWholeRow { get; set; }
         public bool DisableCustomization { get; set; }
+        public bool DisableClose { get; set; }
     }
 }

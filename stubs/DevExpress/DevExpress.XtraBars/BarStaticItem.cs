@@ -9,5 +9,7 @@ namespace DevExpress.XtraBars
     {
         public bool AutoSize { get; set; }
         public int Width { get; set; }
+        public DevExpress.XtraEditors.Controls.BorderStyles Border { get; set; }
+        public System.Drawing.StringAlignment TextAlignment { get; set; }
     }
 }

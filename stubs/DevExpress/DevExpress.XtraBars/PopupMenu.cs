@@ -16,7 +16,7 @@ namespace DevExpress.XtraBars
         public BarManager Manager { get; set; }
         public string Name { get; set; }
         public BarItemLinkCollection ItemLinks { get; } = new BarItemLinkCollection();
-        public void AddItem(BarItem item) { ItemLinks.Add(item); }
+        public BarItemLink AddItem(BarItem item) { ItemLinks.Add(item); return new BarItemLink(item); }
         public void AddItems(BarItem[] items) { foreach (var i in items) ItemLinks.Add(i); }
         public void ShowPopup(Point point)
         {

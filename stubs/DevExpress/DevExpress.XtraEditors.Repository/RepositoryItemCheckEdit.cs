@@ -12,6 +12,9 @@ namespace DevExpress.XtraEditors.Repository
         internal event EventHandler CaptionChanged;
         public string Caption { get { return _caption; } set { _caption = value; CaptionChanged?.Invoke(this, EventArgs.Empty); } }
         public object ValueChecked { get; set; }
+        public DevExpress.XtraEditors.Controls.CheckStyles CheckStyle { get; set; }
+        public int RadioGroupIndex { get; set; } = -1;
+        public DevExpress.Utils.HorzAlignment GlyphAlignment { get; set; }
         public object ValueUnchecked { get; set; }
     }
 }

@@ -10,6 +10,7 @@ namespace DevExpress.XtraEditors
     public partial class ImageListBoxControl : ListBox, System.ComponentModel.ISupportInitialize
     {
         public object ImageList { get; set; }
+        public int ItemCount { get { return Items.Count; } }
         public void BeginInit() { }
         public void EndInit() { }
     }

@@ -12,6 +12,7 @@ namespace DevExpress.XtraEditors
     {
         public SimpleButton() { Appearance = new AppearanceObject(); }
         public AppearanceObject Appearance { get; private set; }
+        public DevExpress.XtraEditors.ImageLocation ImageLocation { get; set; }
         public ToolTipController ToolTipController { get; set; }
         public string ToolTip { get; set; }
     }

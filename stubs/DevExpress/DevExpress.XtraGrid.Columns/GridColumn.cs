@@ -24,6 +24,10 @@ namespace DevExpress.XtraGrid.Columns
         public AppearanceObject AppearanceCell { get; private set; }
         public AppearanceObject AppearanceHeader { get; private set; }
         public object Tag { get; set; }
+        public FormatInfo DisplayFormat { get; } = new FormatInfo();
+        public OptionsColumnFilter OptionsFilter { get; } = new OptionsColumnFilter();
+        /// <summary>The type of the column's values.</summary>
+        public Type ColumnType { get; set; } = typeof(object);
         public int AbsoluteIndex { get; internal set; }
         public string GetTextCaption() { return Caption ?? FieldName; }
     }

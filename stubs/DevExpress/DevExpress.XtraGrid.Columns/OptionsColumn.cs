@@ -15,5 +15,7 @@ namespace DevExpress.XtraGrid.Columns
         public bool FixedWidth { get; set; }
         public bool ReadOnly { get; set; }
         public bool ShowInCustomizationForm { get; set; } = true;
+        public DevExpress.Utils.DefaultBoolean AllowGroup { get; set; }
+        public DevExpress.Utils.DefaultBoolean AllowMerge { get; set; }
     }
 }

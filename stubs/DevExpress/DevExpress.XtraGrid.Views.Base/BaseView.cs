@@ -9,7 +9,7 @@ namespace DevExpress.XtraGrid.Views.Base
     /// <summary>A way of showing a grid control's data.</summary>
     public partial class BaseView : Component
     {
-        public GridControl GridControl { get; internal set; }
+        public GridControl GridControl { get; set; }
         public string Name { get; set; }
         public virtual void RefreshData() { if (GridControl != null) GridControl.RefreshDataSource(); }
     }

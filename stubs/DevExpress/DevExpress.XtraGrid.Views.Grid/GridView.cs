@@ -92,6 +92,38 @@ namespace DevExpress.XtraGrid.Views.Grid
         }
 
         public void PostEditor() { if (Grid != null) Grid.EndEdit(); }
+
+        /// <summary>The row and column under a point of the grid.</summary>
+        public DevExpress.XtraGrid.Views.Grid.ViewInfo.GridHitInfo CalcHitInfo(System.Drawing.Point point)
+        {
+            var info = new DevExpress.XtraGrid.Views.Grid.ViewInfo.GridHitInfo();
+            if (Grid == null) return info;
+            var hit = Grid.HitTest(point.X, point.Y);
+            if (hit.RowIndex >= 0) info.RowHandle = hit.RowIndex;
+            if (hit.ColumnIndex >= 0) info.Column = Grid.Columns[hit.ColumnIndex].Tag as GridColumn;
+            return info;
+        }
+
+        /// <summary>Writes the rows shown to a CSV file (comma separated, quoted when needed).</summary>
+        public void ExportToCsv(string fileName, DevExpress.XtraPrinting.CsvExportOptionsEx options)
+        {
+            string sep = options == null || string.IsNullOrEmpty(options.Separator) ? "," : options.Separator;
+            using (var w = new System.IO.StreamWriter(fileName, false, System.Text.Encoding.UTF8))
+            {
+                if (Grid == null) return;
+                var cols = new List<DataGridViewColumn>();
+                foreach (DataGridViewColumn c in Grid.Columns) if (c.Visible) cols.Add(c);
+                w.WriteLine(string.Join(sep, cols.Select(c => Csv(c.HeaderText, sep))));
+                foreach (DataGridViewRow r in Grid.Rows)
+                    w.WriteLine(string.Join(sep, cols.Select(c => Csv(Convert.ToString(r.Cells[c.Index].FormattedValue), sep))));
+            }
+        }
+
+        private static string Csv(string value, string sep)
+        {
+            value = value ?? string.Empty;
+            return value.Contains(sep) || value.Contains("\"") || value.Contains("\n") ? "\"" + value.Replace("\"", "\"\"") + "\"" : value;
+        }
         public bool CloseEditor() { return Grid == null || Grid.EndEdit(); }
         public void ShowEditor() { if (Grid != null) Grid.BeginEdit(true); }
         public void BestFitColumns() { if (Grid != null) Grid.AutoResizeColumns(); }

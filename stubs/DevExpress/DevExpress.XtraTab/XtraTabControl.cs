@@ -9,6 +9,9 @@ namespace DevExpress.XtraTab
     /// <summary>A tab control (a WinForms TabControl) of XtraTabPages.</summary>
     public partial class XtraTabControl : TabControl
     {
+        public DevExpress.XtraTab.PageAppearance AppearancePage { get; } = new DevExpress.XtraTab.PageAppearance();
+        public DevExpress.LookAndFeel.UserLookAndFeel LookAndFeel { get; } = new DevExpress.LookAndFeel.UserLookAndFeel();
+
         public XtraTabPage SelectedTabPage
         {
             get { return SelectedTab as XtraTabPage; }

@@ -28,6 +28,20 @@ namespace DevExpress.XtraTreeList.Nodes
         public bool Expanded { get { return Inner.IsExpanded; } set { if (value) Inner.Expand(); else Inner.Collapse(); } }
         public bool Checked { get { return Inner.Checked; } set { Inner.Checked = value; } }
         public int Id { get { return Inner.Index; } }
+        public TreeListNode NextNode { get { return Inner.NextNode == null ? null : Inner.NextNode.Tag as TreeListNode; } }
+        public TreeListNode PrevNode { get { return Inner.PrevNode == null ? null : Inner.PrevNode.Tag as TreeListNode; } }
+        public object this[object column]
+        {
+            get { return GetValue(ColumnIndex(column)); }
+            set { SetValue(ColumnIndex(column), value); }
+        }
+        private int ColumnIndex(object column)
+        {
+            if (column is int) return (int)column;
+            var c = column as DevExpress.XtraTreeList.Columns.TreeListColumn;
+            if (c != null && TreeList != null) { int i = TreeList.Columns.IndexOf(c); return i < 0 ? 0 : i; }
+            return 0;
+        }
         public object GetValue(int column) { return column < _values.Length ? _values[column] : null; }
         public object GetValue(object column) { return GetValue(0); }
         public void SetValue(int column, object value) { if (column < _values.Length) _values[column] = value; if (column == 0) Inner.Text = Convert.ToString(value); }

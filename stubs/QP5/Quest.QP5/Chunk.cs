@@ -6,7 +6,7 @@ using System.Xml.Linq;
 namespace Quest.QP5
 {
     /// <summary>One statement of a script with its parse tree (root PARSEINFO/CHUNK).</summary>
-    public class Chunk : IDisposable
+    public partial class Chunk : IDisposable
     {
         private readonly PiItem _root;
         internal Chunk(string text, int offset, int line, ChunkTypes type, XElement tree, List<Message> messages)

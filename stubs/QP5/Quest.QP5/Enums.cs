@@ -4,7 +4,7 @@ namespace Quest.QP5
     public enum Language : uint { Plain = 0, SQL, DB2, UDB_DB2, SQLDB2, SQLZOS, DB2LUW, DB2ZOS, UDB, SQL_DB2,
         // ODBC/PostgreSQL/MySQL parts:
         Oracle, Impala, JetSQL, Netezza, PostgreSQL, SqlServer, TextCsv, MySQL }
-    public enum ParseInfoVersion { None = 0, V2010, V11_4, Version_3_2, DB2_V9_7, Current }
+    public enum ParseInfoVersion { None = 0, V2010, V11_4, Version_3_2, DB2_V9_7, Current, Version_3_1_2 }
     public enum LanguageExtensions { None = 0, DB2_V9_7, ParseTable, Ext_SQLPL_7,
         // ODBC/PostgreSQL parts:
         PIVOT, Placeholders, PostgreSQL_Native, TableQuestionMarkColumn }

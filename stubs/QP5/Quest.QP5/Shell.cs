@@ -4,7 +4,7 @@ using System;
 namespace Quest.QP5
 {
     /// <summary>Parser entry: splits a script into statements (chunks) and parses each one.</summary>
-    public class Shell : IDisposable
+    public partial class Shell : IDisposable
     {
         private ParseInfoVersion _version = ParseInfoVersion.Current;
         public Shell(Language language) { Language = language; ChunkTerminator = ";"; }

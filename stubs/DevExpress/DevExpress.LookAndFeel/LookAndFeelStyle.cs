@@ -3,7 +3,7 @@ using System;
 using System.Collections.Generic;
 using System.Data;
 
-namespace DevExpress.XtraEditors.Controls
+namespace DevExpress.LookAndFeel
 {
-    public delegate void CancelEventHandler(object sender, System.ComponentModel.CancelEventArgs e);
+    public enum LookAndFeelStyle { Flat, UltraFlat, Style3D, Office2003, Skin }
 }

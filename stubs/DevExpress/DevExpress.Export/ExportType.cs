@@ -1,6 +1,9 @@
 // Stand-in for DevExpress (not served): only the members the parts call, over the WinForms control that does the job.
+using System;
+using System.Collections.Generic;
+using System.Data;
+
 namespace DevExpress.Export
 {
-    /// <summary>Marks the namespace, which the parts import without using a type of it.</summary>
-    internal static class NamespaceMarker { }
+    public enum ExportType { Default, DataAware, WYSIWYG }
 }

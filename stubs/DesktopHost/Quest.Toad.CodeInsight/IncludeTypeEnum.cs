@@ -1,0 +1,9 @@
+// Stand-in for the desktop application host framework (not in the repository): only the members the plug-ins call.
+using System;
+using System.Collections.Generic;
+using System.Data;
+
+namespace Quest.Toad.CodeInsight
+{
+    public enum IncludeTypeEnum { Object, Schema, Column, Keyword }
+}

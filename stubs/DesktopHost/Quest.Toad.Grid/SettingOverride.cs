@@ -1,0 +1,10 @@
+// Stand-in for the desktop application host framework (not in the repository): only the members the plug-ins call.
+using System;
+using System.Collections.Generic;
+using System.Data;
+
+namespace Quest.Toad.Grid
+{
+    /// <summary>A grid option: the user's setting, or forced on or off.</summary>
+    public enum SettingOverride { Default, True, False, Yes = True, No = False }
+}

@@ -1,0 +1,19 @@
+// Stand-in for the desktop host's confirmation dialog: the overloads the report designer and T&C pages call.
+using System.Windows.Forms;
+using Quest.Toad.Util;
+
+namespace Quest.Toad.Gui.Confirmations
+{
+    public static partial class ConfirmationForm
+    {
+        public static DialogResult Show(string message, ConfExtra extra)
+        {
+            return MessageBox.Show(extra == null ? message : message + "\n\n" + extra.Details, Global.ApplicationTitle, MessageBoxButtons.OK);
+        }
+
+        public static DialogResult Show(ConfirmationButtons buttons, string title, string message)
+        {
+            return Show(Confirmations.None, buttons, title, message);
+        }
+    }
+}

@@ -1,0 +1,13 @@
+// Stand-in for the desktop application host framework (not in the repository): only the members the plug-ins call.
+using System;
+using System.Collections.Generic;
+using System.Data;
+
+namespace Quest.Toad.Trl
+{
+    /// <summary>A node that caches its data.</summary>
+    public partial interface ITrlCache
+    {
+        void InvalidateCache();
+    }
+}

@@ -1,0 +1,20 @@
+// Stand-in for DevExpress XtraEditors (not served): the DevExpress border styles over the ListBox border.
+using DevExpress.XtraEditors.Controls;
+
+namespace DevExpress.XtraEditors
+{
+    public partial class ListBoxControl
+    {
+        private BorderStyles borderStyles;
+
+        public new BorderStyles BorderStyle
+        {
+            get { return borderStyles; }
+            set
+            {
+                borderStyles = value;
+                base.BorderStyle = value == BorderStyles.NoBorder ? System.Windows.Forms.BorderStyle.None : System.Windows.Forms.BorderStyle.FixedSingle;
+            }
+        }
+    }
+}

@@ -1,0 +1,9 @@
+// Stand-in for NJFLib controls (not served): only the members the parts call.
+using System;
+using System.Collections.Generic;
+using System.Data;
+
+namespace NJFLib.Controls
+{
+    public enum VisualStyles { Mozilla, XP, Win9x, DoubleDots, Lines }
+}
