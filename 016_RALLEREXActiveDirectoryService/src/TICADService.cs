@@ -4,7 +4,7 @@ using log4net;
 using RALLEREXService.Common;
 using System.Collections.Specialized;
 using RALLEREXService.Entity.ActiveDirectory;
-using RALLEREXService.IBLL.BLLAccess;
+using static RALLEREXService.IBLL.BLLAccess;
 using RALLEREXActiveDirectoryService.Logging;
 using static RALLEREXActiveDirectoryService.Utils;
 using RALLEREXService.Common.Exception;

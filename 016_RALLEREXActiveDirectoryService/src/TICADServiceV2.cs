@@ -1,7 +1,7 @@
 using System;
 using RALLEREXService.Common.Exception;
 using RALLEREXService.Entity.ActiveDirectory;
-using RALLEREXService.IBLL.BLLAccess;
+using static RALLEREXService.IBLL.BLLAccess;
 using RALLEREXActiveDirectoryService.Logging;
 using static RALLEREXActiveDirectoryService.Utils;
 using System.ServiceModel.Web;

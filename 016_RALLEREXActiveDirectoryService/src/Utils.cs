@@ -4,7 +4,7 @@ using System.ServiceModel.Web;
 using RALLEREXService.Common.Exception;
 using System.Net;
 using RALLEREXService.Entity.ActiveDirectory;
-using RALLEREXService.IBLL.BLLAccess;
+using static RALLEREXService.IBLL.BLLAccess;
 
 namespace RALLEREXActiveDirectoryService
 {

@@ -19,11 +19,13 @@ if [ -z "${DISPLAY:-}" ]; then
   for _ in $(seq 1 20); do [ -S "/tmp/.X11-unix/X${display#:}" ] && break; sleep 0.5; done
 fi
 
+port="$(grep -o 'baseAddress="http://127.0.0.1:[0-9]*' "$app/ToadBIAppServer.exe.config" | head -1 | sed 's/.*://')"
+
 cd "$app"
 rm -f "$lock"
 mono-service -l:"$lock" -d:"$app" ToadBIAppServer.exe
 for _ in $(seq 1 30); do
-  curl -s -o /dev/null "http://127.0.0.1:8066/rallerex/v1/version" && break
+  curl -s -o /dev/null "http://127.0.0.1:$port/rallerex/v1/version" && break
   sleep 1
 done
 echo "app server started (pid $(cat "$lock")); log: $app/../hubdata/logs/ToadBIAppServer.log"

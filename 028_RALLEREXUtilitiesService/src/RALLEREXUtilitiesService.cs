@@ -14,7 +14,7 @@ using System.ServiceModel.Web;
 using RALLEREXService.Common.Config;
 using RALLEREXService.Common.Exception;
 using RALLEREXService.Entity.User;
-using RALLEREXService.IBLL.BLLAccess;
+using static RALLEREXService.IBLL.BLLAccess;
 using RALLEREXServiceUtils = RALLEREXService.RALLEREXServiceUtils;
 
 namespace RALLEREXUtilitiesService

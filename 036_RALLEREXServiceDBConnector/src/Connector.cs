@@ -8,6 +8,7 @@ using System.Diagnostics.CodeAnalysis;
 using System.Security.AccessControl;
 using ToadBIIdentityService;
 using RALLEREXService.Common.Config;
+using RALLEREXService.Entity.User;
 
 namespace RALLEREXService.DBConnector
 {
@@ -34,7 +35,7 @@ namespace RALLEREXService.DBConnector
             if (useSpecialUser)
             {
                 // this will be toad app server connect, optionally using the internal port for the crawler
-                return GetOpenConnection(databaseName, SpecialHubUser.RallerexAppServer, useInternalPort);
+                return GetOpenConnection(databaseName, SpecialHubUser.RallerexAppServerUser, useInternalPort);
             }
 
             // get identity from agent connecting
@@ -64,7 +65,7 @@ namespace RALLEREXService.DBConnector
             return CreateHubConnection(databaseName, userName, userPwd, useInternalPort);
         }
 
-        private static IDbConnection CreateHubConnection(string databaseName, string userName, string password, bool useInternalPort = false, bool allowUserVariables = true, string hostName = "localhost")
+        public static IDbConnection CreateHubConnection(string databaseName, string userName, string password, bool useInternalPort = false, bool allowUserVariables = true, string hostName = "localhost")
         {
             var connection = new MySqlConnection();
 

@@ -213,12 +213,12 @@ namespace RALLEREXService.DBConnector
         /// <param name="commandTimeout"></param>
         /// <param name="commandType"></param>
         /// <returns></returns>
-        public int Execute(string sql, object param = null, bool isRallerexAppserverUser = false, int? commandTimeout = null,
+        public int Execute(string sql, object param = null, bool useSpecialUser = false, int? commandTimeout = null,
             CommandType? commandType = null)
         {
-            // The isRallerexAppserverUser argument, not the helper property, picks the account. It
+            // The useSpecialUser argument, not the helper property, picks the account. It
             // defaults to the calling user.
-            using (var conn = GetOpenConnection(isRallerexAppserverUser))
+            using (var conn = GetOpenConnection(useSpecialUser))
             {
                 // Returns the affected row count as reported by the provider.
                 return conn.Execute(sql, param, null, commandTimeout, commandType);

@@ -51,7 +51,7 @@ namespace RALLEREXService.DBConnector
 
             try
             {
-                encryptedData = File.ReadAllBytes(dataFolder + @"\toad_automation.pwd");
+                encryptedData = File.ReadAllBytes(Path.Combine(dataFolder, "toad_automation.pwd"));
             }
             catch (Exception)
             {

@@ -6,6 +6,11 @@ namespace RALLEREXService.MySQLDAL
     public abstract class BaseDAL : IConnectionInfo
     {
         protected bool UseRallerexAppserverUser = true;
+
+        /// <summary>
+        /// The database that holds the hub's metadata views the object queries read.
+        /// </summary>
+        protected const string MetaDataDatabaseName = Connector.HubInformationSchema;
         private IAuditLogDAL _logDal;
         /// <summary>
         /// Created on first use and takes this object's special-user setting at that point; later

@@ -4,6 +4,7 @@ using System.Data;
 using System.IO;
 using RALLEREXService.Entity.Contributor;
 using RALLEREXService.IDAL;
+using RALLEREXService.DBConnector;
 
 namespace RALLEREXService.MySQLDAL
 {

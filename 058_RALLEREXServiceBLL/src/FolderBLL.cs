@@ -4,7 +4,7 @@ using RALLEREXService.IBLL;
 using RALLEREXService.Entity.Folder;
 using RALLEREXService.BLL.Folder;
 
-namespace RALLEREXService.BLL
+namespace RALLEREXService.BLL.Folder
 {
     /// <summary>
     /// Each call resolves a new action from the container, sets its parameters and runs Process.

@@ -16,7 +16,7 @@ namespace RALLEREXService.BLL
     {
         private static readonly ILog log = LogManager.GetLogger(MethodBase.GetCurrentMethod().DeclaringType);
 
-        private const string _configFile = @"IOC\Unity.IOC.config";
+        private static readonly string _configFile = Path.Combine("IOC", "Unity.IOC.config");
 
         private readonly IUnityContainer _container;
 

@@ -46,7 +46,7 @@ namespace Toad.Scheduler {
         internal const int TDPUnhandledException = -532462766;
         internal static string RootDirectoryName {
             get {
-                return Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData), rootAppDirectory);
+                return Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData), rootAppDirectory.Replace('\\', Path.DirectorySeparatorChar));
             }
         }
 

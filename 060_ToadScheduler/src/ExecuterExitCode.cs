@@ -34,6 +34,21 @@ namespace Toad.Scheduler
         FailedToAddAceToWindowStation = -144,
 
         [Description("Failed to add default ACE to desktop.")]
-        FailedToAddAceToDesktop = -143
+        FailedToAddAceToDesktop = -143,
+
+        ConnectionCheckSuccess = 0,
+        LogCheckSuccess = 0,
+        ScriptExecutionStartFail = Consts.CannotStart,
+        ConnectionCheckFail = Consts.TestConnectionFail,
+        ExitCodeIsInaccess = Consts.ErrorGettingExitCode,
+        ExecutionException = Consts.ExceptionDuringScriptExecution,
+        LogCheckException = Consts.ErrorReadingScriptLogFile,
+        LogCheckFailDirectoryNotFound = Consts.ScriptLogFileDoesntExist,
+        TimeLimitExceeded = Consts.ExecutionExceededLimit,
+        ScriptExecutionWasCancel = Consts.ExecutionHasBeenKilled,
+        CannotLoadOrCompileScript = Consts.TDPCouldNotLoadedScript,
+        LicenseIsNotValid = Consts.ExpiredLicenseExitCode,
+        ScriptRunFail = Consts.TDPScriptStopped,
+        ToadCrash = Consts.TDPUnhandledException
     }
 }

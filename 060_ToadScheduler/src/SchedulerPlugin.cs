@@ -5,6 +5,7 @@ using System.Reflection;
 using System.Runtime.InteropServices;
 using System.Threading;
 using RALLEREXService.DBConnector;
+using ToadBI.AppServer;
 
 using Toad.Scheduler.Helpers;
 

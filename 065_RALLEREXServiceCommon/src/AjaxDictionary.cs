@@ -18,7 +18,7 @@ namespace RALLEREXService.Common
             this.dictionary = new Dictionary<TKey, TValue>();
         }
 
-        protected AjaxDictionary(SerializationInfo info, StreamingContext context)
+        public AjaxDictionary(SerializationInfo info, StreamingContext context)
         {
             this.dictionary = new Dictionary<TKey, TValue>();
             foreach (SerializationEntry entry in info)

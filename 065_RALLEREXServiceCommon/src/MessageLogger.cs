@@ -166,8 +166,10 @@ namespace RALLEREXService.Common
             }
 
             // Copying the properties keeps the HTTP and body-format properties on the new message.
-            // int.MaxValue means header size is not limited.
-            Message newMessage = Message.CreateMessage(xdr, int.MaxValue, message.Version);
+            // The new message is made from the body alone, which every WCF runtime reads (Mono's
+            // cannot read a body-only message back as a whole envelope).
+            Message newMessage = Message.CreateMessage(message.Version, message.Headers.Action, xdr);
+            newMessage.Headers.CopyHeadersFrom(message);
             newMessage.Properties.CopyProperties(message.Properties);
             message = newMessage;
             

@@ -23,9 +23,14 @@ namespace DorleRia.Schema.Common.Pl
         protected CNSConnection(ConnectionOptions options) { m_ConnectionOptions = options ?? new ConnectionOptions(); }
 
         public virtual ConnectionOptions Parameters { get { return m_ConnectionOptions; } set { m_ConnectionOptions = value; } }
+        /// <summary>Takes the options (a copy) the connection connects with from now on.</summary>
+        public virtual void SetConnectionOptions(ConnectionOptions options) { m_ConnectionOptions = options == null ? new ConnectionOptions() : (ConnectionOptions)options.Clone(); }
         public virtual IDbConnection Connection { get { return m_idbConnection; } set { m_idbConnection = value; } }
-        public virtual ICNSVersion ServerVersion { get; set; }
-        public virtual ICNSVersion CompatibleVersion { get; set; }
+        [NonSerialized] protected ICNSVersion m_icnsServerVersion;
+        [NonSerialized] protected ICNSVersion m_CompatibleVersion;
+        [NonSerialized] protected StringBuilder m_sbInfoMsg = new StringBuilder();
+        public virtual ICNSVersion ServerVersion { get { return m_icnsServerVersion; } set { m_icnsServerVersion = value; } }
+        public virtual ICNSVersion CompatibleVersion { get { return m_CompatibleVersion; } set { m_CompatibleVersion = value; } }
         public abstract void Connect();
         public abstract void Disconnect();
         public virtual bool TestConnection()
@@ -37,6 +42,7 @@ namespace DorleRia.Schema.Common.Pl
         public virtual DataTable ExecuteQuery(ref string sQuery, SortedList slParameters) { throw new NotSupportedException(); }
         public virtual IDataReader ExecuteReader(ref string sQuery, SortedList slParameters) { throw new NotSupportedException(); }
         public IDataReader ExecuteReader(string sQuery) { return ExecuteReader(ref sQuery, null); }
+        public IDataReader ExecuteReader(ref string sQuery) { return ExecuteReader(ref sQuery, null); }
         public virtual string ExecuteNonQuery(ref string sCommand) { return ExecuteNonQuery(ref sCommand, null); }
         public virtual string ExecuteNonQuery(ref string sCommand, IDbTransaction iTransaction) { throw new NotSupportedException(); }
         int ICNSConnection.ExecuteNonQuery(string sCommand) { ExecuteNonQuery(ref sCommand); return 0; }
@@ -73,37 +79,75 @@ namespace DorleRia.Schema.Common.Pl
         public override string ToString() { return ScriptFullName(null, default(QuotingTypeInd)); }
     }
 
-    /// <summary>Mapping of one object to another (the mapped item and who made it).</summary>
+
+    /// <summary>One mapping of a source object to a target object, and how it came about.</summary>
     [Serializable]
     public class CNSMapItem
     {
-        public CNSMapItem(NodeId item, bool byUser) { Item = item; ByUser = byUser; }
+        public CNSMapItem(NodeId item, bool byUser) : this(item, byUser, MappingItemTypeInd.Regular) { }
+        public CNSMapItem(NodeId item, bool byUser, MappingItemTypeInd type) { Item = item; ByUser = byUser; MappingItemType = type; }
         public NodeId Item { get; private set; }
         public bool ByUser { get; private set; }
+        public MappingItemTypeInd MappingItemType { get; private set; }
     }
 
-    /// <summary>User and automatic mappings of one object type: source id to target id.</summary>
+    /// <summary>The mappings of one object type, by source id.</summary>
     [Serializable]
     public class CNSTypeMappings
     {
         private readonly Dictionary<NodeId, CNSMapItem> m_map = new Dictionary<NodeId, CNSMapItem>();
-        public void Add(NodeId first, NodeId second, bool byUser) { m_map[first] = new CNSMapItem(second, byUser); }
+        public void Add(NodeId first, NodeId second, bool byUser) { Add(first, second, byUser, MappingItemTypeInd.Regular); }
+        public void Add(NodeId first, NodeId second, bool byUser, MappingItemTypeInd type) { m_map[first] = new CNSMapItem(second, byUser, type); }
         public IEnumerable<KeyValuePair<NodeId, CNSMapItem>> MapList() { return m_map; }
         public CNSMapItem Get(NodeId id) { CNSMapItem m; return id != null && m_map.TryGetValue(id, out m) ? m : null; }
     }
 
-    /// <summary>Maps source objects to target objects with other names (schemas, renamed tables).</summary>
+    /// <summary>A mapping as the UI and reports show it.</summary>
+    [Serializable]
+    public class CNSMapperItem : ICNSMapperItem
+    {
+        public NodeId SourceID { get; set; }
+        public NodeId TargetID { get; set; }
+        public MappingItemTypeInd MappingItemType { get; set; }
+        public NodeId Owner { get; set; }
+        public SQLObject ObjType { get; set; }
+        public string Source { get; set; }
+        public string Target { get; set; }
+        public bool TargetValid { get { return !string.IsNullOrEmpty(Target) || TargetID != null; } }
+    }
+
+    /// <summary>
+    /// Maps objects of the first model to objects of the second: one to one by id (schemas
+    /// renamed, objects mapped by the user or found by the auto mapper) and by name patterns
+    /// (regular expressions over the names of one type, optionally under one owner).
+    /// </summary>
     [Serializable]
     public class CNSMapper : ICNSMapper
     {
         protected readonly Dictionary<SQLObject, CNSTypeMappings> m_dictMappngsByTypeDistinct = new Dictionary<SQLObject, CNSTypeMappings>();
+        private readonly List<CNSMapperItem> m_regular = new List<CNSMapperItem>();
 
         public void Add(NodeId first, NodeId second) { Add(first, second, true); }
-        public void Add(NodeId first, NodeId second, bool byUser)
+        public void Add(NodeId first, NodeId second, bool byUser) { Add(first, second, byUser, MappingItemTypeInd.Regular); }
+        public void Add(NodeId first, NodeId second, object extra, MappingItemTypeInd type) { Add(first, second, false, type); }
+        private void Add(NodeId first, NodeId second, bool byUser, MappingItemTypeInd type)
         {
+            if (first == null) return;
             CNSTypeMappings m;
             if (!m_dictMappngsByTypeDistinct.TryGetValue(first.Type, out m)) m_dictMappngsByTypeDistinct[first.Type] = m = new CNSTypeMappings();
-            m.Add(first, second, byUser);
+            m.Add(first, second, byUser, type);
+        }
+
+        /// <summary>Objects of the type whose names match the pattern (under the owner, when given) map to the target name.</summary>
+        public void AddRegular(string sourcePattern, string targetName, SQLObject type, NodeId owner)
+        {
+            m_regular.Add(new CNSMapperItem { Source = sourcePattern, Target = targetName, ObjType = type, Owner = owner, MappingItemType = MappingItemTypeInd.Regular });
+        }
+
+        public void Clear()
+        {
+            m_dictMappngsByTypeDistinct.Clear();
+            m_regular.Clear();
         }
 
         public NodeId GetMapped(NodeId id)
@@ -111,15 +155,65 @@ namespace DorleRia.Schema.Common.Pl
             if (id == null) return null;
             CNSTypeMappings m;
             if (m_dictMappngsByTypeDistinct.TryGetValue(id.Type, out m)) { var item = m.Get(id); if (item != null) return item.Item; }
+            foreach (var r in m_regular)
+            {
+                if (r.ObjType != id.Type) continue;
+                if (r.Owner != null && !r.Owner.Equals(id.Parent)) continue;
+                if (System.Text.RegularExpressions.Regex.IsMatch(id.Name ?? string.Empty, r.Source ?? string.Empty))
+                    return NodeId.Create(id.Parent, System.Text.RegularExpressions.Regex.Replace(id.Name, r.Source, r.Target), id.Type, id.Extra);
+            }
             // An object under a mapped parent (a table of a mapped schema) maps with its parent.
             if (id.Parent != null) { var p = GetMapped(id.Parent); if (p != null && p != id.Parent) return id.GetWithParent(p); }
             return null;
         }
 
+        /// <summary>The target of a one-to-one mapping of that kind (any kind for Source), or null.</summary>
+        public NodeId GetDistinctMapped(NodeId id, MappingItemTypeInd kind)
+        {
+            if (id == null) return null;
+            CNSTypeMappings m;
+            if (!m_dictMappngsByTypeDistinct.TryGetValue(id.Type, out m)) return null;
+            var item = m.Get(id);
+            if (item == null) return null;
+            if (kind == MappingItemTypeInd.Source || kind == MappingItemTypeInd.NotMapping || item.MappingItemType == kind) return item.Item;
+            return null;
+        }
+
+        /// <summary>Every target the id is mapped to one to one (the id itself when it has none).</summary>
+        public IEnumerable<NodeId> GetAllDistinctMappings(NodeId id)
+        {
+            var mapped = GetDistinctMapped(id, MappingItemTypeInd.Source);
+            if (mapped != null) yield return mapped;
+            else if (id != null) yield return id;
+        }
+
+        public MappingItemTypeInd GetMapperType(NodeId id)
+        {
+            if (id == null) return MappingItemTypeInd.NotMapping;
+            CNSTypeMappings m;
+            if (m_dictMappngsByTypeDistinct.TryGetValue(id.Type, out m)) { var item = m.Get(id); if (item != null) return item.MappingItemType; }
+            return GetMapped(id) != null ? MappingItemTypeInd.Regular : MappingItemTypeInd.NotMapping;
+        }
+
+        /// <summary>The one-to-one mappings and the name patterns, as listed to the user.</summary>
+        public IList<ICNSMapperItem> GetCurrentMapping()
+        {
+            var result = new List<ICNSMapperItem>();
+            foreach (var kv in m_dictMappngsByTypeDistinct)
+                foreach (var map in kv.Value.MapList())
+                    result.Add(new CNSMapperItem { SourceID = map.Key, TargetID = map.Value.Item, MappingItemType = map.Value.MappingItemType, ObjType = kv.Key, Source = map.Key.Name, Target = map.Value.Item == null ? null : map.Value.Item.Name, Owner = map.Key.Parent });
+            result.AddRange(m_regular);
+            return result;
+        }
+
         public NodeId GetMappedOrEqual(NodeId id) { return GetMapped(id) ?? id; }
+        public NodeId GetMappedOrEqual(NodeId id, object context) { return GetMappedOrEqual(id); }
+        public bool AreMappedOrEqual(NodeId first, NodeId second, object context) { return AreMappedOrEqual(first, second); }
         public bool HasMapping(NodeId id) { return GetMapped(id) != null; }
         public bool AreMappedOrEqual(NodeId first, NodeId second) { return GetMappedOrEqual(first) == second; }
-        public bool TypeMapped(SQLObject type) { return m_dictMappngsByTypeDistinct.ContainsKey(type); }
+        /// <summary>True when the first is mapped to the second (not merely equal).</summary>
+        public bool AreMapped(NodeId first, NodeId second, object context) { var m = GetMapped(first); return m != null && m == second; }
+        public bool TypeMapped(SQLObject type) { return m_dictMappngsByTypeDistinct.ContainsKey(type) || m_regular.Exists(r => r.ObjType == type); }
         public virtual bool AreNamesEqual(string first, string second) { return string.Equals(first, second, StringComparison.Ordinal); }
 
         public virtual bool AreTextsEqual(string sTextSource, string sTextTarget, bool bIgnoreTexstsCASE, bool bIgnoreWhiteSpaces, DBInd indDB)
@@ -130,8 +224,7 @@ namespace DorleRia.Schema.Common.Pl
         public virtual string MapSchemasInText(string sText) { return sText; }
     }
 
-    /// <summary>Compares object texts (view and routine bodies).</summary>
-    public static class CNSTextHelper
+    public static partial class CNSTextHelper
     {
         public static bool AreTexstsEquals(string a, string b, bool ignoreCase, bool ignoreWhiteSpaces, DBInd indDB)
         {

@@ -10,39 +10,6 @@ using System.Text;
 
 namespace DorleRia.Schema.Common.PlInterfaces
 {
-    /// <summary>A server version (major, minor, modification level).</summary>
-    [Serializable]
-    public class CNSVersion : ICNSVersion, IComparable<ICNSVersion>
-    {
-        public static readonly CNSVersion V8_0 = new CNSVersion(8, 0), V8_1_1 = new CNSVersion(8, 1, 1), V8_2_2 = new CNSVersion(8, 2, 2),
-            V9_0 = new CNSVersion(9, 0), V9_1 = new CNSVersion(9, 1), V9_5 = new CNSVersion(9, 5), V9_7 = new CNSVersion(9, 7),
-            V10_0 = new CNSVersion(10, 0), V10_5 = new CNSVersion(10, 5), V10_5_4 = new CNSVersion(10, 5, 4);
-
-        public CNSVersion(int major) : this(major, 0, 0) { }
-        public CNSVersion(int major, int minor) : this(major, minor, 0) { }
-        public CNSVersion(int major, int minor, int build) { Major = major; Minor = minor; Build = build; }
-
-        public int Major { get; private set; }
-        public int Minor { get; private set; }
-        public int Build { get; private set; }
-        public Version Value { get { return new Version(Major, Minor, Build); } }
-
-        public int CompareTo(ICNSVersion other)
-        {
-            if (other == null) return 1;
-            int c = Major.CompareTo(other.Major);
-            if (c != 0) return c;
-            c = Minor.CompareTo(other.Minor);
-            if (c != 0) return c;
-            var o = other as CNSVersion;
-            return o == null ? 0 : Build.CompareTo(o.Build);
-        }
-
-        public int CompareTo(object obj) { return CompareTo(obj as ICNSVersion); }
-        public override bool Equals(object obj) { var v = obj as ICNSVersion; return v != null && CompareTo(v) == 0; }
-        public override int GetHashCode() { return Major * 10000 + Minor * 100 + Build; }
-        public override string ToString() { return Major + "." + Minor + "." + Build; }
-    }
 
     /// <summary>Where a model comes from: a live database, a DDL file or a snapshot, and how to reach it.</summary>
     [Serializable]
@@ -90,7 +57,13 @@ namespace DorleRia.Schema.Common.PlInterfaces
     /// <summary>Progress of a long command (load, script, execution) raised to the UI.</summary>
     public class CommandExecutingEventArgs : EventArgs
     {
-        public enum CallbackFlagInd { None, Start, Step, Finish, Error, Cancel, Message, LoadingStart, LoadingFinish, ScriptingStart, ScriptingFinish, ExecutionStart, ExecutionFinish }
+        public enum CallbackFlagInd { None, Start, Step, Finish, Error, Cancel, Message, LoadingStart, LoadingFinish, ScriptingStart, ScriptingFinish, ExecutionStart, ExecutionFinish,
+        Before = 13,
+        SwitchOn = 14,
+        INDETERMINATE = 15,
+        All = 16,
+        Undefined = 17,
+ }
 
         public CommandExecutingEventArgs() { }
         public CommandExecutingEventArgs(CallbackFlagInd flag) { CallbackFlag = flag; }
@@ -105,34 +78,120 @@ namespace DorleRia.Schema.Common.PlInterfaces
         public bool CmdCanceled { get; set; }
     }
 
-    /// <summary>One piece of a generated script with the object it belongs to.</summary>
-    [Serializable]
-    public class ScriptBlock
+    /// <summary>A named step of a generated script and the actions that write its statements.</summary>
+    public interface ICNSActionsBlock
     {
-        public ScriptBlock() { }
-        public ScriptBlock(string text, NodeId id) { Text = text; Id = id; }
-        public string Text { get; set; }
-        public NodeId Id { get; set; }
-        public SQLObject ItemType { get; set; }
+        string Name { get; }
+        IList<IScriptAction> Actions { get; }
+        string Text { get; }
+    }
+
+    /// <summary>A script step: its actions' statements, in order.</summary>
+    public class CNSScriptBlock : ICNSActionsBlock
+    {
+        private readonly List<IScriptAction> m_actions;
+        private string m_text;
+
+        public CNSScriptBlock(string name, IEnumerable<IScriptAction> actions)
+        {
+            Name = name;
+            m_actions = new List<IScriptAction>(actions ?? new IScriptAction[0]);
+        }
+
+        public string Name { get; private set; }
+        public IList<IScriptAction> Actions { get { return m_actions; } }
+
+        /// <summary>The statements of every action (each ends a line); written once, then kept.</summary>
+        public string Text
+        {
+            get
+            {
+                if (m_text == null)
+                {
+                    var sb = new StringBuilder();
+                    foreach (var action in m_actions)
+                        foreach (var line in action.GetScript())
+                        {
+                            if (string.IsNullOrEmpty(line)) continue;
+                            sb.Append(line);
+                            if (!line.EndsWith("\n", StringComparison.Ordinal)) sb.Append("\r\n");
+                        }
+                    m_text = sb.ToString();
+                }
+                return m_text;
+            }
+        }
+
+        /// <summary>Positions in Text of the delimiter where it stands outside quotes (the chars in quotes open and close a quoted part).</summary>
+        public SortedList<int, string> Split(string delimiter, IList<char> quotes)
+        {
+            var result = new SortedList<int, string>();
+            string text = Text;
+            char open = '\0';
+            for (int i = 0; i < text.Length; i++)
+            {
+                char c = text[i];
+                if (open != '\0')
+                {
+                    if (c == open) open = '\0';
+                    continue;
+                }
+                if (quotes != null && quotes.Contains(c)) { open = c; continue; }
+                if (string.CompareOrdinal(text, i, delimiter, 0, delimiter.Length) == 0)
+                {
+                    result.Add(i, delimiter);
+                    i += delimiter.Length - 1;
+                }
+            }
+            return result;
+        }
+
         public override string ToString() { return Text; }
     }
 
-    /// <summary>A generated script: ordered blocks, joined into its text.</summary>
-    [Serializable]
+    /// <summary>A statement (or several) given as text.</summary>
+    public class ScriptActionCustom : IScriptAction
+    {
+        private readonly string m_text;
+        public ScriptActionCustom(string text) { m_text = text; }
+        public ICNSPair Pair { get { return null; } }
+        public ScriptActionType ActionType { get { return ScriptActionType.Custom; } }
+        public IList<string> GetScript() { return string.IsNullOrEmpty(m_text) ? new List<string>() : new List<string> { m_text }; }
+        public override string ToString() { return m_text; }
+    }
+
+    /// <summary>Comment lines in the script (each line prefixed with -- when bAsComment).</summary>
+    public class ScriptActionComment : IScriptAction
+    {
+        private readonly List<string> m_lines;
+        private readonly bool m_bAsComment;
+        public ScriptActionComment(string text) : this(text, false) { }
+        public ScriptActionComment(string text, bool bAsComment) : this(new List<string> { text }, bAsComment) { }
+        public ScriptActionComment(IList<string> lines, bool bAsComment) { m_lines = new List<string>(lines ?? new string[0]); m_bAsComment = bAsComment; }
+        public ICNSPair Pair { get { return null; } }
+        public ScriptActionType ActionType { get { return ScriptActionType.Comment; } }
+        public IList<string> GetScript()
+        {
+            if (!m_bAsComment) return new List<string>(m_lines);
+            return m_lines.Select(l => string.Join("\r\n", (l ?? string.Empty).Replace("\r\n", "\n").Split('\n').Select(x => "-- " + x)) + "\r\n").ToList();
+        }
+    }
+
+    /// <summary>A generated script: its steps in order.</summary>
     public class CNSScript : ICNSScript
     {
-        public static string CurrentSchema = "CURRENT SCHEMA";
-        public static string CurrentPath = "CURRENT PATH";
-        private readonly List<ScriptBlock> m_blocks = new List<ScriptBlock>();
+        public static string CurrentSchema = null;
+        public static string CurrentPath = null;
+        private readonly List<ICNSActionsBlock> m_blocks = new List<ICNSActionsBlock>();
 
-        public IList<ScriptBlock> Blocks { get { return m_blocks; } }
+        public IList<ICNSActionsBlock> Blocks { get { return m_blocks; } }
         public bool NoTransaction { get; set; }
         public SQLObject ItemType { get; set; }
         public string Text { get { return string.Concat(m_blocks.Select(b => b.Text)); } }
 
-        public ScriptBlock AddBlock(string text) { return AddBlock(text, null); }
-        public ScriptBlock AddBlock(string text, NodeId id) { var b = new ScriptBlock(text, id); m_blocks.Add(b); return b; }
-        public void Fill(IEnumerable<string> lines) { foreach (var l in lines) AddBlock(l); }
+        public CNSScriptBlock AddBlock(string name, IScriptAction action) { return AddBlock(name, new[] { action }); }
+        public CNSScriptBlock AddBlock(string name, IEnumerable<IScriptAction> actions) { var b = new CNSScriptBlock(name, actions); m_blocks.Add(b); return b; }
+        public CNSScriptBlock AddBlock(string name, string text) { return AddBlock(name, new ScriptActionCustom(text)); }
         public override string ToString() { return Text; }
     }
 

@@ -116,4 +116,10 @@ namespace DorleRia.Schema.Common.PlInterfaces
         public PairCollection() : base(p => p.FullID) { }
         public PairCollection(SQLObject itemType) : this() { ItemType = itemType; }
     }
+
+    /// <summary>The pair collections a pair shows under it.</summary>
+    [Serializable]
+    public class CNSItemsList : List<PairCollection>, ICNSItemsList
+    {
+    }
 }

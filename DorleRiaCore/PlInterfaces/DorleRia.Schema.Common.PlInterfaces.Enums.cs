@@ -890,6 +890,12 @@ namespace DorleRia.Schema.Common.PlInterfaces
         DB2Mask,
         DB2UsageList,
         DB2Transform,
+        NotNullConstraint,
+        SYSTEMDEFINEDDATATYPE = 886,
+        CLASS = 887,
+        UDB_TABLE = 888,
+        UDB_VIEW = 889,
+        DB2_RELATION = 890,
         SCHEMA = Schema,
         TABLE = Table,
         TABLESPACE = Tablespace,
@@ -1011,6 +1017,11 @@ namespace DorleRia.Schema.Common.PlInterfaces
         pk = PK,
         index_column = Index_Column,
         Policy = POLICY,
+        OBJECT = Object,
+        DB2_PACKAGE = DB2Package,
+        DB2_SEQUENCE = DB2Sequence,
+        DB2_ROW_TYPE = DB2Row,
+        DB2_VIEW = DB2View,
     }
 
     public enum DBInd
@@ -1084,6 +1095,7 @@ namespace DorleRia.Schema.Common.PlInterfaces
         DB2_zOS = DB2_ZOS,
         DB2zOS = ZOS,
         _ZOS = ZOS,
+        X = UDB,
     }
 
     public enum QuotingTypeInd
@@ -1108,6 +1120,7 @@ namespace DorleRia.Schema.Common.PlInterfaces
         Quoting_YES,
         Quotes,
         Blanks,
+        Quoting_NO,
     }
 
     public enum ScriptActionType
@@ -1157,6 +1170,8 @@ namespace DorleRia.Schema.Common.PlInterfaces
         RefreshObject,
         RestoreSourceSchema,
         RecreateSourceColumn,
+        Custom,
+        Comment,
         Export = EXPORT,
         IMPORT = Import,
         RUNSTATS = RunStats,
@@ -1504,6 +1519,7 @@ namespace DorleRia.Schema.Common.PlInterfaces
         StringUse,
         String,
         DBKey,
+        BinVarChar = 164,
         Clob = CLOB,
         Blob = BLOB,
         CHARACTER = Character,
@@ -1541,6 +1557,7 @@ namespace DorleRia.Schema.Common.PlInterfaces
         Varbinary = VARBINARY,
         FLOAT = Float,
         INT = Int,
+        Decfloat = DECFLOAT,
     }
 
     public enum ReferencesKindInd
@@ -2269,6 +2286,20 @@ namespace DorleRia.Schema.Common.PlInterfaces
         Function,
         Procedure,
         Dependent,
+        Alias = 6,
+        GlobalTemp = 7,
+        History = 8,
+        MQT_Unsummarized = 9,
+        Nickname = 10,
+        MQT = 11,
+        ObjectTable = 12,
+        TypedTable = 13,
+        TypedView = 14,
+        View = 15,
+        UnicodeDataView = 16,
+        XML = 17,
+        Created = 18,
+        Base = 19,
     }
 
     /// <summary>How an object's schema is written when it is scripted.</summary>
@@ -2278,5 +2309,18 @@ namespace DorleRia.Schema.Common.PlInterfaces
         HasDefaultSchema,
         HasNoSchema,
         HasSpecifiedSchema,
+    }
+
+    /// <summary>How a mapping between a source and a target object came about.</summary>
+    public enum MappingItemTypeInd
+    {
+        NotMapping,
+        Source,
+        Regular,
+        Real,
+        Existed,
+        RenamedItem,
+        AditionalItem,
+        TABLESPACE_CONTAINER,
     }
 }

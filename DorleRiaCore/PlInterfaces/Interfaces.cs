@@ -23,13 +23,15 @@ namespace DorleRia.Schema.Common.PlInterfaces
     public interface ICNSComparable { }
     public interface ICNSFullIDTypeComparable { }
     public interface ICNSValidable { bool Invalid { get; } }
-    public interface ICNSPrintable { }
+    public interface ICNSPrintable { string Print(QuotingTypeInd indQuoting); }
     public interface ICNSReference { }
-    public interface ICNSPairsContainer { }
+    public interface ICNSPairsContainer { ICNSPair FindPair(NodeId iId); }
 
     public interface ICNSContainer
     {
         ICNSNode FindNode(NodeId id);
+        ICNSMapper Mapper { get; }
+        IReferenceGraph ReferenceGraph { get; }
     }
 
     public interface ICNSNodeWithColumns : ICNSNode
@@ -48,6 +50,8 @@ namespace DorleRia.Schema.Common.PlInterfaces
         DBInd DBType { get; }
         ICNSNode Parent { get; set; }
         ICNSConnection Connection { get; set; }
+        ICNSNode ParentSchema { get; }
+        ICNSRootManager RootManager { get; set; }
         ICNSNodesCollectionPack CollectionPack { get; }
         NodeCollection ChildNodes { get; }
         bool Phantom { get; set; }
@@ -72,10 +76,11 @@ namespace DorleRia.Schema.Common.PlInterfaces
         void SetFullID(NodeId value);
     }
 
-    public interface ICNSItemsList : IList<ICNSPair> { }
+    /// <summary>The pair collections a pair shows under it, in display order.</summary>
+    public interface ICNSItemsList : IList<PairCollection> { }
 
     /// <summary>A pair of compared objects (source and target); either may be missing.</summary>
-    public interface ICNSPair
+    public interface ICNSPair : IHasRootManager
     {
         NodeId FullID { get; }
         SQLObject ItemType { get; }
@@ -156,12 +161,22 @@ namespace DorleRia.Schema.Common.PlInterfaces
         ICNSNode SetServerSecond(ICNSConnection connection);
         string ScriptExecute(bool Direction, ICNSScript Script);
         void LoadProject(string path, ICommandProgress iProgress);
+        bool Direction { get; set; }
+        IEnumerable<NodeId> SyncIdList { get; set; }
+        string StatementDelimiter { get; }
+        ICNSScript UnloadMigrateData(bool Direction, bool isMigratedData);
+        ICNSSwitcher Switcher { get; }
+        void InsertError(ManageModeInd manageMode, string text);
+        void InsertError(ManageModeInd manageMode, string text, ICNSNode ObjectName, SQLObject ObjectType);
+        void InsertError(ManageModeInd manageMode, string text, NodeId ObjectName, SQLObject ObjectType);
+        Dictionary<NodeId, string> CreateScripts { get; set; }
     }
 
     public interface ICNSVersion : IComparable
     {
         int Major { get; }
         int Minor { get; }
+        Version Value { get; }
     }
 
     public interface ICNSPLSettings
@@ -183,6 +198,10 @@ namespace DorleRia.Schema.Common.PlInterfaces
         void Disconnect();
         bool TestConnection();
         IDataReader ExecuteReader(string sCommand);
+        IDataReader ExecuteReader(ref string sQuery);
+        DataTable ExecuteQuery(ref string sQuery, SortedList slParameters);
+        List<NodeId> GetListIDs(SQLObject type, NodeId iParentID);
+        void SetConnectionOptions(ConnectionOptions options);
         int ExecuteNonQuery(string sCommand);
         void UpdateCompatibleVersion();
     }
@@ -192,10 +211,34 @@ namespace DorleRia.Schema.Common.PlInterfaces
         void Add(NodeId first, NodeId second);
         NodeId GetMapped(NodeId id);
         NodeId GetMappedOrEqual(NodeId id);
+        NodeId GetMappedOrEqual(NodeId id, object context);
+        bool AreMappedOrEqual(NodeId first, NodeId second, object context);
         bool AreMappedOrEqual(NodeId first, NodeId second);
         bool HasMapping(NodeId id);
         bool TypeMapped(SQLObject type);
         bool AreNamesEqual(string first, string second);
+        void Add(NodeId first, NodeId second, object extra, MappingItemTypeInd type);
+        void AddRegular(string sourcePattern, string targetName, SQLObject type, NodeId owner);
+        void Clear();
+        NodeId GetDistinctMapped(NodeId id, MappingItemTypeInd kind);
+        IEnumerable<NodeId> GetAllDistinctMappings(NodeId id);
+        MappingItemTypeInd GetMapperType(NodeId id);
+        IList<ICNSMapperItem> GetCurrentMapping();
+        bool AreMapped(NodeId first, NodeId second, object context);
+        bool AreTextsEqual(string sTextSource, string sTextTarget, bool bIgnoreTexstsCASE, bool bIgnoreWhiteSpaces, DBInd indDB);
+        string MapSchemasInText(string sText);
+    }
+
+    public interface ICNSMapperItem
+    {
+        NodeId SourceID { get; }
+        NodeId TargetID { get; }
+        MappingItemTypeInd MappingItemType { get; }
+        NodeId Owner { get; }
+        SQLObject ObjType { get; }
+        string Source { get; }
+        string Target { get; }
+        bool TargetValid { get; }
     }
 
     public interface ICNSAutoMapper { }
@@ -211,6 +254,7 @@ namespace DorleRia.Schema.Common.PlInterfaces
         void AfterDeserilization();
         void RefreshList();
         ICollection<IFilterColumn> FilterColumnCollection { get; }
+        IList<INodeMigrationInfo> GetIDsListPreview();
     }
 
     public interface IFilterColumn
@@ -239,10 +283,16 @@ namespace DorleRia.Schema.Common.PlInterfaces
     public interface IScriptAction
     {
         IList<string> GetScript();
+        ICNSPair Pair { get; }
+        ScriptActionType ActionType { get; }
     }
 
     public interface INodeMigrationInfo
     {
+        string Name { get; }
+        SQLObject Type { get; }
+        string Schema { get; }
+        NodeId KeyObject { get; }
         bool HasData { get; }
         bool MigrateData { get; set; }
         bool HasStatistics { get; }
@@ -261,7 +311,8 @@ namespace DorleRia.Schema.Common.PlInterfaces
     public interface ICNSScript
     {
         string Text { get; }
-        IList<ScriptBlock> Blocks { get; }
+        IList<ICNSActionsBlock> Blocks { get; }
+        bool NoTransaction { get; set; }
     }
 
     public interface ICNSPLLogger
@@ -270,6 +321,7 @@ namespace DorleRia.Schema.Common.PlInterfaces
         void Init(ILogger logger);
         void LogInfo(string text);
         void LogInfoRes(string key);
+        void LogErrorRes(string key, params object[] args);
         void LogTrace(string text);
         void LogError(string text);
         void LogException(Exception ex);
@@ -279,6 +331,7 @@ namespace DorleRia.Schema.Common.PlInterfaces
     {
         string Path { get; }
         bool ForRead { get; }
+        bool Reloading { get; set; }
         void Delete(string parts);
     }
 
@@ -311,7 +364,14 @@ namespace DorleRia.Schema.Common.PlInterfaces
     }
 
     public interface ICNSFullName { string Name { get; } string Schema { get; } }
-    public interface IDB2SqlObjPair { }
+    public interface IDB2SqlObjPair
+    {
+        NodeId KeyObject { get; set; }
+        NodeId RefObject { get; set; }
+        ReferencesKindInd ReferenceKind { get; set; }
+        ActionImpactInd ImpactAction { get; set; }
+        string ImpactComment { get; set; }
+    }
 
     public interface ICNSProject
     {

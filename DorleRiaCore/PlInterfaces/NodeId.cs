@@ -12,16 +12,22 @@ namespace DorleRia.Schema.Common.PlInterfaces
     /// alias type, ...) and the parent's id. Two ids are equal when every level matches.
     /// </summary>
     [Serializable, DataContract]
-    public sealed class NodeId : IComparable, IComparable<NodeId>, IEquatable<NodeId>
+    public class NodeId : IComparable, IComparable<NodeId>, IEquatable<NodeId>
     {
         [DataMember] private readonly string m_name;
         [DataMember] private readonly SQLObject m_type;
         [DataMember] private readonly NodeId m_parent;
         [DataMember] private readonly object m_extra;
 
-        private NodeId(NodeId parent, string name, SQLObject type, object extra)
+        protected NodeId(NodeId parent, string name, SQLObject type, object extra)
         {
             m_parent = parent; m_name = name ?? string.Empty; m_type = type; m_extra = extra;
+        }
+
+        /// <summary>A derived id (an id with more information) stands for the same object as id.</summary>
+        protected NodeId(NodeId id)
+            : this(id.m_parent, id.m_name, id.m_type, id.m_extra)
+        {
         }
 
         public string Name { get { return m_name; } }
@@ -69,6 +75,8 @@ namespace DorleRia.Schema.Common.PlInterfaces
         public static NodeId Create(NodeId parent, string name, SQLObject type, object extra) { return new NodeId(parent, name, type, extra); }
         public static NodeId Create(string parentName, SQLObject parentType, string name, SQLObject type) { return Create(Create(parentName, parentType), name, type); }
         public static NodeId Create(string n1, SQLObject t1, string n2, SQLObject t2, string n3, SQLObject t3) { return Create(Create(Create(n1, t1), n2, t2), n3, t3); }
+        public static NodeId Create(string parentName, SQLObject parentType, string name, SQLObject type, object extra) { return Create(Create(parentName, parentType), name, type, extra); }
+        public static NodeId Create(string n1, SQLObject t1, string n2, SQLObject t2, string n3, SQLObject t3, object extra) { return Create(Create(Create(n1, t1), n2, t2), n3, t3, extra); }
 
         /// <summary>Hangs <paramref name="child"/> (all its levels) under <paramref name="parent"/>.</summary>
         public static NodeId Create(NodeId parent, NodeId child)
@@ -92,6 +100,9 @@ namespace DorleRia.Schema.Common.PlInterfaces
         {
             unchecked { return (m_name.GetHashCode() * 397) ^ (int)m_type ^ (m_parent == null ? 0 : m_parent.GetHashCode() * 31); }
         }
+
+        /// <summary>parent + child: the child's levels hung under the parent.</summary>
+        public static NodeId operator +(NodeId parent, NodeId child) { return Create(parent, child); }
 
         public static bool operator ==(NodeId a, NodeId b) { return ReferenceEquals(a, null) ? ReferenceEquals(b, null) : a.Equals(b); }
         public static bool operator !=(NodeId a, NodeId b) { return !(a == b); }

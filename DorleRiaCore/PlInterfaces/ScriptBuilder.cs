@@ -20,6 +20,7 @@ namespace DorleRia.Schema.Common.PlInterfaces
         string NewLine { get; }
         IScriptBuilder Append(string text);
         IScriptBuilder Append(object value);
+        IScriptBuilder Append(object blockLabel, string text);
         IScriptBuilder AppendLine();
         IScriptBuilder AppendLine(string text);
         IScriptBuilder AppendFormat(string format, params object[] args);
@@ -91,6 +92,8 @@ namespace DorleRia.Schema.Common.PlInterfaces
 
         public IScriptBuilder Append(string text) { m_text.Append(text); return this; }
         public IScriptBuilder Append(object value) { m_text.Append(value); return this; }
+        /// <summary>Appends a labelled block of the script (the label names the part, e.g. a clause, for the compare view).</summary>
+        public IScriptBuilder Append(object blockLabel, string text) { m_text.Append(text); return this; }
         public IScriptBuilder AppendLine() { m_text.AppendLine(); return this; }
         public IScriptBuilder AppendLine(string text) { m_text.AppendLine(text); return this; }
         public IScriptBuilder AppendFormat(string format, params object[] args) { m_text.AppendFormat(format, args); return this; }

@@ -140,7 +140,7 @@ namespace RALLEREXService.BLL.ActiveDirectory
                 // SaveInfoFile uses. Changing that string on either side makes existing info files
                 // unreadable. The decrypted value is re-encrypted in memory through the UserKey
                 // setter.
-                this.UserKey = DPAPI.Decrypt(encryptedKey, "TICADSERVICE_SECRET", ref hostAddress);
+                this.UserKey = DPAPI.Decrypt(encryptedKey, "TICADSERVICE_SECRET", out hostAddress);
                 this.Status = (SyncStatus)Enum.Parse(typeof(SyncStatus), (string)jsonObj["status"]);
                 this.StatusMessage = (string)jsonObj["status_message"];
                 this.LastSuccessfulSync = (DateTime)jsonObj["last_successful_sync"];

@@ -51,7 +51,7 @@ namespace RALLEREXService.BLL.Artifact
                         DatabaseName = entity.DatabaseName,
                         ObjectName = entity.ObjectName,
                         ObjectType = objectType,
-                        KeyType = AuthKeyType.Data
+                        KeyType = AuthKeyType.None
                     };
                     objectList.Add(key);
                 }
@@ -98,7 +98,7 @@ namespace RALLEREXService.BLL.Artifact
                     if (!string.IsNullOrEmpty(hubInfo))
                     {
                         key.HubConfiguration = hubInfo;
-                        key.KeyType = AuthKeyType.Personal;
+                        key.KeyType = AuthKeyType.PersonalKey;
                     }
                 }
             }
@@ -122,7 +122,7 @@ namespace RALLEREXService.BLL.Artifact
                     if (!string.IsNullOrEmpty(hubInfo))
                     {
                         key.HubConfiguration = hubInfo;
-                        key.KeyType = AuthKeyType.Shared;
+                        key.KeyType = AuthKeyType.SharedKey;
                     }
                 }
             }
@@ -144,7 +144,7 @@ namespace RALLEREXService.BLL.Artifact
                     key.HubConfiguration.IndexOf(" redirect_keyid=\"") > -1)
                 {
                     key.IsRedirectKey = true;
-                    key.KeyType = AuthKeyType.Redirect;
+                    key.KeyType = AuthKeyType.RedirectKey;
                 }
             }
         }

@@ -83,7 +83,7 @@ namespace RALLEREXService.BLL.Artifact
         {
             get
             {
-                return this.StatusForClient == ExecutionStatus.CANCELING;
+                return this.StatusForClient == ExecutionStatus.CANCELLING;
             }
         }
 
@@ -131,7 +131,7 @@ namespace RALLEREXService.BLL.Artifact
                 {
                     this.CancelingUser = userName;
                     this.ResultMessage = string.Format("The {0} {1} is cancelling...", this.ObjectType, this.ObjectName);
-                    this.StatusForClient = ExecutionStatus.CANCELING;
+                    this.StatusForClient = ExecutionStatus.CANCELLING;
                     // Only requests cancellation; the final CANCELED status is set when Execute
                     // throws OperationCanceledException.
                     this.cancelToken.Cancel();
@@ -141,7 +141,7 @@ namespace RALLEREXService.BLL.Artifact
 
         public bool CanDeleteFromManager()
         {
-            return this.StatusForClient == ExecutionStatus.DONE || this.StatusForClient == ExecutionStatus.ERROR || this.StatusForClient == ExecutionStatus.CANCELED;
+            return this.StatusForClient == ExecutionStatus.DONE || this.StatusForClient == ExecutionStatus.ERROR || this.StatusForClient == ExecutionStatus.CANCELLED;
         }
 
         public virtual string GetStatusMessage()
@@ -158,7 +158,7 @@ namespace RALLEREXService.BLL.Artifact
 
         protected virtual void DealWithCanceled()
         {
-            this.StatusForClient = ExecutionStatus.CANCELED;
+            this.StatusForClient = ExecutionStatus.CANCELLED;
             this.RealStatus = this.StatusForClient;
             this.ExecutionEndTime = DateTime.Now;
         }

@@ -86,7 +86,7 @@ namespace RALLEREXService.BLL.Artifact
                     Thread.Sleep(2000);  // workaround to make task is killed before launching the refresh action which will check if task is running based on queued task info
                     // Canceled is reported whatever cancelResult says, and the service message is
                     // passed through alongside it.
-                    result.Status = ExecutionStatus.Canceled.ToString();
+                    result.Status = ExecutionStatus.CANCELLED.ToString();
                     result.Message = cancelResult.Message;
                     result.ObjectName = objectName;
                     result.ObjectType = objectType;

@@ -58,7 +58,7 @@ namespace RALLEREXService.BLL.Artifact
             {
                 // An untracked key gives "NONE" with an empty message. Batch callers convert that
                 // to NOT RUNNING.
-                result.Status = ExecutionStatus.None.ToString().ToUpper();
+                result.Status = ExecutionStatus.NONE.ToString().ToUpper();
                 result.Message = string.Empty;
             }
 

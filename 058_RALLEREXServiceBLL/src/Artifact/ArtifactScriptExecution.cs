@@ -76,7 +76,7 @@ namespace RALLEREXService.BLL.Artifact
         /// </summary>
         public bool IsRunningByOther()
         {
-            return GetExecutionStatusFromDB() != ExecutionStatus.INITIAL;
+            return GetExecutionStatusFromDB() != ExecutionStatus.NONE;
         }
 
         public ArtifactExecutionResult StartExecution(JObject jo_runtime_parameters)
@@ -142,7 +142,7 @@ namespace RALLEREXService.BLL.Artifact
             }
             
             this.ArtifactDal.SetScriptScheduleInitial(this.ScriptParams);
-            if (GetExecutionStatusFromDB() == ExecutionStatus.INITIAL)
+            if (GetExecutionStatusFromDB() == ExecutionStatus.NONE)
             {
                 throw new Exception(string.Format("Automation script {0} cannot set initial.", this.DisplayName));
             }
@@ -222,7 +222,7 @@ namespace RALLEREXService.BLL.Artifact
                     ExecutionStatus status = GetExecutionStatusFromDB();
                     switch (status)
                     {
-                        case ExecutionStatus.INITIAL:
+                        case ExecutionStatus.NONE:
                             DealWithLastRan();
                             break;
                         case ExecutionStatus.DONE:
@@ -275,7 +275,7 @@ namespace RALLEREXService.BLL.Artifact
 
         private bool NeedToGetErrorScriptMessage()
         {
-            return this.StatusForClient == ExecutionStatus.CANCELED || this.StatusForClient == ExecutionStatus.ERROR;
+            return this.StatusForClient == ExecutionStatus.CANCELLED || this.StatusForClient == ExecutionStatus.ERROR;
         }
 
         private string GetScriptErrorMessageFromDB()

@@ -191,7 +191,7 @@ namespace RALLEREXService.BLL.Artifact
         /// </summary>
         protected void ConvertNoneToNotRunning(ArtifactExecutionResult result)
         {
-            if (ExecutionStatus.None.ToString().Equals(result.Status, StringComparison.OrdinalIgnoreCase))
+            if (ExecutionStatus.NONE.ToString().Equals(result.Status, StringComparison.OrdinalIgnoreCase))
             {
                 result.Status = STATUS_NOT_RUNNING;
             }

@@ -170,12 +170,12 @@ namespace RALLEREXService.BLL.Artifact
                         addDriver = true;
                     else if (dName.StartsWith("oracle in") && dbProvider.DBType == DBProviderType.Oracle)
                         addDriver = true;
-                    else if (dName.StartsWith("mysql odbc") && dbProvider.DBType == DBProviderType.Mysql)
+                    else if (dName.StartsWith("mysql odbc") && dbProvider.DBType == DBProviderType.MySql)
                         addDriver = true;
                 }
                 else
                 {
-                    if (dName.Contains("mysql") && dbProvider.DBType == DBProviderType.Mysql)
+                    if (dName.Contains("mysql") && dbProvider.DBType == DBProviderType.MySql)
                         addDriver = true;
                     else if (dName.Contains("oracle") && dbProvider.DBType == DBProviderType.Oracle)
                         addDriver = true;

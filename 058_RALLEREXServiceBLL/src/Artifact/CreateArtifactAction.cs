@@ -11,7 +11,7 @@ using RALLEREXService.Entity.Artifact;
 using RALLEREXService.Entity.Folder;
 using RALLEREXService.Entity.Log;
 using RALLEREXService.Entity.User;
-using RALLEREXService.IBLL.BLLAccess;
+using static RALLEREXService.IBLL.BLLAccess;
 using RALLEREXService.IDAL;
 using ToadBIIdentityService;
 using Unity.Attributes;
@@ -147,7 +147,7 @@ namespace RALLEREXService.BLL.Artifact
 
             // If the user record is not found, the role check is skipped and the value is
             // accepted.
-            if (userEntity != null && userEntity.UserOfRole != UserRole.ADMIN && userEntity.UserOfRole != UserRole.DEVELOPER)
+            if (userEntity != null && userEntity.UserOfRole != UserRole.ADMIN && userEntity.UserOfRole != UserRole.POWER)
             {
                 throw new RALLEREXException("You do not have the rights to set value of field 'force_update'.", HttpStatusCode.Forbidden);
             }
@@ -416,7 +416,7 @@ namespace RALLEREXService.BLL.Artifact
         {
             var logMessage = string.Format(CultureInfo.CurrentCulture, "Moved {0} '{1}' from '/' to '{2}'", newArtifact.Type,
                 newArtifact.Name, newArtifact.Folder);
-            AuditLogDal.InsertAuditLog(AuditLogEvent.MOVE_OBJECT, newArtifact.Database, newArtifact.Name, logMessage);
+            AuditLogDal.InsertAuditLog(AuditLogEvent.OBJECT_MOVED, newArtifact.Database, newArtifact.Name, logMessage);
         }
 
         private void SetDisplayName()

@@ -285,7 +285,7 @@ namespace RALLEREXService.BLL.Artifact
                     info.DatabaseName = obj.DatabaseName;
                     info.ObjectName = obj.ObjectName;
                     info.ObjectType = objectType;
-                    info.KeyType = AuthKeyType.View;
+                    info.KeyType = AuthKeyType.None;
                     artifactKeyInfos.Add(info);
                 }
             }

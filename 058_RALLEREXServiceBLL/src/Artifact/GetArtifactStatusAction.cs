@@ -15,7 +15,7 @@ namespace RALLEREXService.BLL.Artifact
     public class GetArtifactStatusAction : BaseArtifactAction<ArtifactStatus>
     {
         private string scriptOwner;
-        [Unity.Attributes.InjectionConstructor]
+        [InjectionConstructor]
         public GetArtifactStatusAction(IUserContext userContext, IUserDAL userDal, IArtifactDAL artifactDal) : base(userContext, userDal, artifactDal) { }
         public void InitActionParameters(string artifactKey)
         {

@@ -8,7 +8,7 @@ namespace RALLEREXService.BLL.Artifact
 {
     public class GetArtifactUserCanManageAction : BaseArtifactAction<ArtifactUserCanManage>
     {
-        [Unity.Attributes.InjectionConstructor]
+        [InjectionConstructor]
         public GetArtifactUserCanManageAction(IUserContext userContext, IUserDAL userDal, IArtifactDAL artifactDal) : base(userContext, userDal, artifactDal) { }
         public void InitActionParameters(string artifactKey)
         {

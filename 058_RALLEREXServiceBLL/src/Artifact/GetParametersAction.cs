@@ -15,7 +15,7 @@ namespace RALLEREXService.BLL.Artifact
     {
         private IDropdownListDAL DropdownListDal { get; set; }
 
-        [Unity.Attributes.InjectionConstructor]
+        [InjectionConstructor]
         public GetParametersAction(IUserContext userContext, IUserDAL userDal, IArtifactDAL artifactDal, IDropdownListDAL dropdownListDal) : base(userContext, userDal, artifactDal)
         {
             DropdownListDal = dropdownListDal;

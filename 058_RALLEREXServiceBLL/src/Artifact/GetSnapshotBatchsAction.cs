@@ -19,7 +19,7 @@ namespace RALLEREXService.BLL.Artifact
 
         private IArtifactDAL SpecialArtifactDal;
 
-        [Unity.Attributes.InjectionConstructor]
+        [InjectionConstructor]
         public GetSnapshotBatchsAction(IUserContext userContext, IUserDAL userDal, IArtifactDAL artifactDal) : base(userContext, userDal, artifactDal) {
             SpecialArtifactDal = artifactDal;
             SpecialArtifactDal.UseSpecialUser = true;

@@ -28,7 +28,7 @@ namespace RALLEREXService.BLL.Artifact
 
         private IArtifactDAL ArtifactDal { get; set; }
 
-        [Unity.Attributes.InjectionConstructor]
+        [InjectionConstructor]
         public ListArtifactExceptionsAction(IUserContext userContext, IUserDAL userDal, IArtifactDAL artifactDal)
         {
             this.UserDal = userDal;

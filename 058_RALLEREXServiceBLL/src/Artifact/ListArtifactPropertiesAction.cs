@@ -22,7 +22,7 @@ namespace RALLEREXService.BLL.Artifact
         private QueryArtifactParams queryParams;
         private IArtifactDAL ArtifactDal { get; set; }
 
-        [Unity.Attributes.InjectionConstructor]
+        [InjectionConstructor]
         public ListArtifactPropertiesAction(IUserContext userContext, IArtifactDAL artifactDal)
         {
             this.ArtifactDal = artifactDal;

@@ -105,7 +105,7 @@ namespace RALLEREXService.BLL.Artifact
             {
                 if (_listUsers == null)
                 {
-                    _listUsers = UserDal.ListUsers(ignoreSecurityFilter: true);
+                    _listUsers = UserDal.ListUsers(includeDisableUser: true);
                 }
                 return _listUsers;
             }

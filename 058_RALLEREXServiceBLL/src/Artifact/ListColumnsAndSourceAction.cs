@@ -28,7 +28,7 @@ namespace RALLEREXService.BLL.Artifact
 
         private readonly static ILog log = LogManager.GetLogger(System.Reflection.MethodBase.GetCurrentMethod().DeclaringType);
 
-        [Unity.Attributes.InjectionConstructor]
+        [InjectionConstructor]
         public ListColumnsAndSourceAction(IUserContext userContext, IUserDAL userDal, IArtifactDAL artifactDal) : base(userContext, userDal, artifactDal) { }
 
         public void InitActionParameters(string artifactKey)

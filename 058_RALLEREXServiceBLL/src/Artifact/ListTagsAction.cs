@@ -9,7 +9,7 @@ namespace RALLEREXService.BLL.Artifact
 {
     public class ListTagsAction : BaseArtifactAction<ListTagsResponse>
     {
-        [Unity.Attributes.InjectionConstructor]
+        [InjectionConstructor]
         public ListTagsAction(IUserContext userContext, IArtifactDAL artifactDal) : base(userContext, null, artifactDal) { }
 
         protected override void SetSupportedTypes()

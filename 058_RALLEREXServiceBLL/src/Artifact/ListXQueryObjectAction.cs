@@ -14,7 +14,7 @@ namespace RALLEREXService.BLL.Artifact
 {
     public class ListXQueryObjectAction : BaseArtifactAction<ArtifactKeyInfos>
     {
-        [Unity.Attributes.InjectionConstructor]
+        [InjectionConstructor]
         public ListXQueryObjectAction(IUserContext userContext, IArtifactDAL artifactDal) : base(userContext, null, artifactDal)
         {
             isNeedCheckManage = false;

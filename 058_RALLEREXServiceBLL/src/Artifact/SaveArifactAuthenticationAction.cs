@@ -13,7 +13,7 @@ using RALLEREXService.Common.Exception;
 using RALLEREXService.Entity.Artifact;
 using RALLEREXService.IDAL;
 using Unity.Attributes;
-using DSMemberType = System.DirectoryServices.AccountManagement.MemberType;
+// using DSMemberType = System.DirectoryServices.AccountManagement.MemberType; (AccountManagement has no MemberType; the alias is unused)
 
 namespace RALLEREXService.BLL.Artifact
 {
@@ -213,7 +213,7 @@ namespace RALLEREXService.BLL.Artifact
             {
                 string rsaPublicKey = ArtifactDal.GetRSAPublicKeyForAutomationPublishing();
                 string encryptionKey = string.Empty;
-                string encryptedPasscode = TDPEncryption.EncryptPassword(rsaPublicKey, authentication.UserKey, ref encryptionKey);
+                string encryptedPasscode = TDPEncryption.EncryptPassword(rsaPublicKey, authentication.UserKey, out encryptionKey);
                 authentication.UserKey = encryptedPasscode;
                 authentication.EncryptionKey = encryptionKey;
             }

@@ -137,7 +137,7 @@ namespace RALLEREXService.BLL.Artifact
 
             //Save the audit log
             string eventMessage = string.Format("Transfer {0} '{1}' owner from '{2}' to '{3}'", objectType, displayName, owner, newOwner);
-            AuditLogDal.InsertAuditLog(AuditLogEvent.TransferOwner, databaseName, objectName, eventMessage);
+            AuditLogDal.InsertAuditLog(AuditLogEvent.OBJECT_OWNER_TRANSFERRED, databaseName, objectName, eventMessage);
         }
 
         private void ReGrantPermission()

@@ -606,7 +606,7 @@ namespace RALLEREXService.BLL.Artifact
             if (newArtifact.ForceUpdate == null) return true;
             if (!newArtifact.ForceUpdate.IsValidBoolean()) throw new RALLEREXException("The value of 'force_update' field can only be 'true' or 'false'", HttpStatusCode.BadRequest);
             UserEntity LoginUser = UserDal.GetSingle(UserContext.Instance.UserName);
-            if (LoginUser != null && LoginUser.UserOfRole != UserRole.Administrator && LoginUser.UserOfRole != UserRole.Operator)
+            if (LoginUser != null && LoginUser.UserOfRole != UserRole.ADMIN && LoginUser.UserOfRole != UserRole.POWER)
                 throw new RALLEREXException("You do not have the rights to set value of field 'force_update'.", HttpStatusCode.Forbidden);
             return true;
         }

@@ -198,7 +198,7 @@ namespace RALLEREXService.BLL.Artifact
                     if (values.Count > 0)
                     {
                         keyArtifact.GetSharedKey(ArtifactDal, view.DatabaseName, view.ObjectName, values);
-                        view.ObjectList = values.Where(obj => obj.KeyType == AuthKeyType.NoneKey).ToList();
+                        view.ObjectList = values.Where(obj => obj.KeyType == AuthKeyType.None).ToList();
                         if (view.ObjectList.Count > 0)
                             result.Add(view);
                     }
@@ -254,7 +254,7 @@ namespace RALLEREXService.BLL.Artifact
 
         private bool NeedToRemoveAllPersonalKey()
         {
-            if (olaKeyInfo.OldKeyType == AuthKeyType.PrivateKey)
+            if (olaKeyInfo.OldKeyType == AuthKeyType.PersonalKey)
                 return false;
 
             return this.IsSharedKey(olaKeyInfo.Credentials);

@@ -712,7 +712,7 @@ namespace RALLEREXService.BLL.Email
 			this.InitBase();
 			// Type8 builds a health-check digest with only the four health lists. The daily lists
 			// stay null then, so the daily counts and methods must not be called for it.
-			if (IntervalDays.Type8 == interval)
+			if (IntervalDays.Healthy == interval)
 			{
 				this.InitHealthCheckEmailDigest();
 			}
@@ -730,7 +730,7 @@ namespace RALLEREXService.BLL.Email
 			int count = 0;
 			// interval should match the one passed to the constructor, since the other branch
 			// reads lists that were never created.
-			if (IntervalDays.Type8 == interval)
+			if (IntervalDays.Healthy == interval)
 			{
 				count += this.HealthCheckCount();
 			}
@@ -827,16 +827,16 @@ namespace RALLEREXService.BLL.Email
 		{
 			switch (healthError.ScenarioType)
 			{
-				case ScenarioType.Type1:
+				case ScenarioType.TYPE1:
 					this.HealthType1List.Add(healthError);
 					break;
-				case ScenarioType.Type2:
+				case ScenarioType.TYPE2:
 					this.HealthType2List.Add(healthError);
 					break;
-				case ScenarioType.Type3:
+				case ScenarioType.TYPE3:
 					this.HealthType3List.Add(healthError);
 					break;
-				case ScenarioType.Type4:
+				case ScenarioType.TYPE4:
 					this.HealthType4List.Add(healthError);
 					break;
 				// Scenario types other than the four listed are dropped without being counted.
@@ -863,16 +863,16 @@ namespace RALLEREXService.BLL.Email
 				int number = 0;
 				switch ((ScenarioType)type)
 				{
-					case ScenarioType.Type1:
+					case ScenarioType.TYPE1:
 						number = HealthType1List.Count;
 						break;
-					case ScenarioType.Type2:
+					case ScenarioType.TYPE2:
 						number = HealthType2List.Count;
 						break;
-					case ScenarioType.Type3:
+					case ScenarioType.TYPE3:
 						number = HealthType3List.Count;
 						break;
-					case ScenarioType.Type4:
+					case ScenarioType.TYPE4:
 						number = HealthType4List.Count;
 						break;
 				}

@@ -29,7 +29,7 @@ namespace RALLEREXService.BLL.Email
 
         private EmailDigest NewAndInitDailyEmailDigest(UserEntity recipient)
         {
-            EmailDigest ed = new EmailDigest(IntervalDays.Day1);
+            EmailDigest ed = new EmailDigest(IntervalDays.Daily);
             ed.Recipient = recipient;
 
             AddUnsubscribeSections(ed);
@@ -74,7 +74,7 @@ namespace RALLEREXService.BLL.Email
                     // The subscription check always uses Day1 and the personal digest flag,
                     // whatever interval is passed in, so the personal unsubscribe setting decides
                     // here.
-                    if (!IsUserSubscribed(recipient, IntervalDays.Day1, false))
+                    if (!IsUserSubscribed(recipient, IntervalDays.Daily, false))
                     {
                         continue;
                     }
@@ -98,7 +98,7 @@ namespace RALLEREXService.BLL.Email
 
                         lastRecipient = recipient;
                         lastEmailDigest = NewAndInitDailyEmailDigest(user);
-                        if (interval == IntervalDays.Day1)
+                        if (interval == IntervalDays.Daily)
                         {
                             lastEmailDigest.EmailType = "PERSONAL_DIGEST";
                         }
@@ -130,10 +130,10 @@ namespace RALLEREXService.BLL.Email
                 if (PreSendEmailValidation())
                 {
                     // Send emails to every user
-                    SendUsersNotification(IntervalDays.Day1);
+                    SendUsersNotification(IntervalDays.Daily);
 
                     // Send email to admins
-                    SendRolesNotification(IntervalDays.Day1);
+                    SendRolesNotification(IntervalDays.Daily);
                 }
             }
             catch (Exception ex)
@@ -189,15 +189,15 @@ namespace RALLEREXService.BLL.Email
             int daysPrevious = (int)interval;
             switch (interval)
             {
-                case IntervalDays.Day1:
+                case IntervalDays.Daily:
                     emailTitle = "Intelligence Central Admin Daily Digest";
                     userAlertMessage = string.Format("{0} has had the following updates in the last 24 hours", productName);
                     break;
-                case IntervalDays.Day7:
+                case IntervalDays.Weekly:
                     emailTitle = "Intelligence Central Admin Weekly Digest";
                     userAlertMessage = string.Format("{0} has had the following updates in the past 7 days", productName);
                     break;
-                case IntervalDays.Day8:
+                case IntervalDays.Healthy:
                     // Health-check anomalies report a 7-day window even though the enum value is
                     // Day8.
                     daysPrevious = 7;
@@ -265,11 +265,11 @@ namespace RALLEREXService.BLL.Email
                     AddNotificationToEmail(notification, emailDigest);
                 }
 
-                if (interval == IntervalDays.Day1)
+                if (interval == IntervalDays.Daily)
                 {
                     emailDigest.EmailType = "DAILY_ADMIN";
                 }
-                else if (interval == IntervalDays.Day7)
+                else if (interval == IntervalDays.Weekly)
                 {
                     emailDigest.EmailType = "WEEKLY_ADMIN";
                 }
@@ -290,7 +290,7 @@ namespace RALLEREXService.BLL.Email
             EmailUnsubscriberEntity emailUnsubscriber = SpecialEmailDal.GetEmailUnsubscriber(username);
             switch (interval)
             {
-                case IntervalDays.Day1:
+                case IntervalDays.Daily:
                     if(isAdminDigest)
                     {
                         return !emailUnsubscriber.IsDailyAdminDigestUnsubscribed();
@@ -299,7 +299,7 @@ namespace RALLEREXService.BLL.Email
                     {
                         return !emailUnsubscriber.IsPersonalDigestUnsubscribed();
                     }
-                case IntervalDays.Day7:
+                case IntervalDays.Weekly:
                     return !emailUnsubscriber.IsWeeklyAdminDigestUnsubscribed();
                 case IntervalDays.Instant:
                     return !emailUnsubscriber.IsErrorAlertUnsubscribed();
@@ -338,7 +338,7 @@ namespace RALLEREXService.BLL.Email
         {
             // Health-check digests only need object types and a subject. They skip server
             // activities, deleted-state population and hidden-object filtering.
-            if (IntervalDays.HealthCheck == interval)
+            if (IntervalDays.Healthy == interval)
             {
                 emailDigest.ObjectTypeList = SpecialArtifactDal.PopulateObjectTypes(emailDigest.objectTypeString);
                 emailDigest.PopulateEmailSubject();
@@ -581,7 +581,7 @@ namespace RALLEREXService.BLL.Email
 
         private void SendHealthCheckEmail()
         {
-            IntervalDays interval = IntervalDays.HealthCheck;
+            IntervalDays interval = IntervalDays.Healthy;
             EmailDigest emailDigest = GetHealthCheckEmailDigest(interval);
             if (emailDigest == null)
             {
@@ -752,7 +752,7 @@ namespace RALLEREXService.BLL.Email
                 if (PreSendEmailValidation())
                 {
                     // Send email to admins
-                    SendRolesNotification(IntervalDays.Day7);
+                    SendRolesNotification(IntervalDays.Weekly);
                 }
             }
             catch (Exception ex)

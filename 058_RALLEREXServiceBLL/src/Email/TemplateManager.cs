@@ -67,7 +67,7 @@ namespace RALLEREXService.BLL.Email
                     key = TEMPLATE_KEY_DAILY_EMAIL_DIGEST;
                     fileName = "dailyEmailDigest.html";
                     break;
-                case IntervalDays.Health:
+                case IntervalDays.Healthy:
                     key = TEMPLATE_KEY_HEALTH_EMAIL_DIGEST;
                     fileName = "healthCheckEmail.html";
                     break;

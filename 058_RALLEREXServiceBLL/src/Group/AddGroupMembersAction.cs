@@ -25,7 +25,7 @@ namespace RALLEREXService.BLL.Group
         /// <value>The group dal</value>
         private RALLEREXService.IDAL.IGroupDAL GroupDal { get; set; }
 
-        [Unity.Attributes.InjectionConstructor]
+        [InjectionConstructor]
         public AddGroupMembersAction(ToadBIIdentityService.IUserContext userContext,
             RALLEREXService.IDAL.IUserDAL userDal,
             RALLEREXService.IDAL.IGroupDAL groupDal)

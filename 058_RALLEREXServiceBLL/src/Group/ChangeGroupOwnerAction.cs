@@ -91,7 +91,7 @@ namespace RALLEREXService.BLL.Group
             // group.Owner still holds the owner read during Validate, so the audit entry records
             // both the old and the new owner.
             string details = string.Format("Transfer group '{0}' owner from '{1}' to '{2}'.", groupNameForShow, group.Owner, groupOwner);
-            this.AuditLogDal.InsertAuditLog(AuditLogEvent.ChangeGroupOwner, string.Empty, string.Empty, details);
+            this.AuditLogDal.InsertAuditLog(AuditLogEvent.GROUP_OWNER_TRANSFERRED, string.Empty, string.Empty, details);
         }
 
     }

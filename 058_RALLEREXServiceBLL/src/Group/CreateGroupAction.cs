@@ -24,7 +24,7 @@ namespace RALLEREXService.BLL.Group
     {
         private ADDomain adDomain;
 
-        [Unity.Attributes.InjectionConstructor]
+        [InjectionConstructor]
         public CreateGroupAction(ToadBIIdentityService.IUserContext userContext, IUserDAL userDal, IGroupDAL groupDal, DALSettings settingDal, IEmail emailDal)
             : base(userContext, userDal, groupDal, settingDal, emailDal)
         {

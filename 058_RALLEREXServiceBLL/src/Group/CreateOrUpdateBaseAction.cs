@@ -14,6 +14,7 @@ using RALLEREXService.Entity.Group;
 using RALLEREXService.Entity.Setting;
 using RALLEREXService.Entity.User;
 using RALLEREXService.IDAL;
+using RALLEREXService.BLL.ActiveDirectory;
 using DALSettings = RALLEREXService.IDAL.ISetting;
 
 namespace RALLEREXService.BLL.Group

@@ -17,7 +17,7 @@ namespace RALLEREXService.BLL.Group
 
         private RALLEREXService.IDAL.IGroupDAL GroupDal { get; set; }
 
-        [Unity.Attributes.InjectionConstructor]
+        [InjectionConstructor]
         public DeleteGroupAction(ToadBIIdentityService.IUserContext userContext, RALLEREXService.IDAL.IUserDAL userDal, RALLEREXService.IDAL.IGroupDAL groupDal)
         {
             this.UserDal = userDal;

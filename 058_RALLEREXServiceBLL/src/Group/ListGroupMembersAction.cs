@@ -25,7 +25,7 @@ namespace RALLEREXService.BLL.Group
 
         private string groupName;
 
-        [Unity.Attributes.InjectionConstructor]
+        [InjectionConstructor]
         public ListGroupMembersAction(ToadBIIdentityService.IUserContext userContext,
             RALLEREXService.IDAL.IUserDAL userDal,
             RALLEREXService.IDAL.IGroupDAL groupDal)

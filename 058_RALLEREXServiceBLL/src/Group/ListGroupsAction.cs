@@ -16,7 +16,7 @@ namespace RALLEREXService.BLL.Group
         /// <value>The group dal</value>
         private RALLEREXService.IDAL.IGroupDAL GroupDal { get; set; }
 
-        [Unity.Attributes.InjectionConstructor]
+        [InjectionConstructor]
         public ListGroupsAction(ToadBIIdentityService.IUserContext userContext,
             RALLEREXService.IDAL.IGroupDAL groupDal)
         {

@@ -24,7 +24,7 @@ namespace RALLEREXService.BLL.Group
         /// <value>The group dal</value>
         private RALLEREXService.IDAL.IGroupDAL GroupDal { get; set; }
 
-        [Unity.Attributes.InjectionConstructor]
+        [InjectionConstructor]
         public RemoveGroupMembersAction(ToadBIIdentityService.IUserContext userContext,
             RALLEREXService.IDAL.IGroupDAL groupDal,
             RALLEREXService.IDAL.IUserDAL userDal)

@@ -12,7 +12,7 @@ namespace RALLEREXService.BLL.Group
     /// </summary>
     public class UpdateGroupAction : CreateOrUpdateBaseAction<object>
     {
-        [Unity.Attributes.InjectionConstructor]
+        [InjectionConstructor]
         public UpdateGroupAction(ToadBIIdentityService.IUserContext userContext, IUserDAL userDal, IGroupDAL groupDal, DALSettings settingDal, IEmail emailDal)
             : base(userContext, userDal, groupDal, settingDal, emailDal)
         {

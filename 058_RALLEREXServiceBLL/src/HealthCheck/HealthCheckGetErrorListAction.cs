@@ -75,77 +75,77 @@ namespace RALLEREXService.BLL.HealthCheck
             switch (obj.ScenarioID)
             {
                 case 1:
-                    obj.ScenarioType = ScenarioType.Publisher;
+                    obj.ScenarioType = ScenarioType.TYPE1;
                     obj.Impact = "User will encounter a “Table does not exist” error when attempting to download data from " +
                         "this object.";
                     obj.Solution = "Select the object and click Repair to delete it.";
                     break;
                 case 2:
-                    obj.ScenarioType = ScenarioType.Publisher;
+                    obj.ScenarioType = ScenarioType.TYPE1;
                     obj.Impact = "User will encounter a “Table does not exist” error when attempting to download data from " +
                         "this object.";
                     obj.Solution = "Select the object and click Repair to delete it.";
                     break;
                 case 3:
-                    obj.ScenarioType = ScenarioType.Publisher;
+                    obj.ScenarioType = ScenarioType.TYPE1;
                     obj.Impact = "User will encounter a “Snapshot failed to refresh and snapshot does not exist” error" +
                         " when attempting to refresh this object.";
                     obj.Solution = "Select the object and click Repair to delete it.";
                     break;
                 case 4:
-                    obj.ScenarioType = ScenarioType.Publisher;
+                    obj.ScenarioType = ScenarioType.TYPE1;
                     obj.Impact = "Object publisher will encounter an “Object already exists” error even though the object does not exist.";
                     obj.Solution = "Select the object and click Repair to delete the nonexistent object.";
                     break;
                 case 5:
-                    obj.ScenarioType = ScenarioType.Publisher;
+                    obj.ScenarioType = ScenarioType.TYPE1;
                     obj.Impact = "Object publisher will encounter an “Object already exists” error even though the object does not exist.";
                     obj.Solution = "Select the object and click Repair to delete the nonexistent object.";
                     break;
                 case 6:
-                    obj.ScenarioType = ScenarioType.Publisher;
+                    obj.ScenarioType = ScenarioType.TYPE1;
                     obj.Impact = "Object publisher will encounter an “Object already exists” error even though the object does not exist.";
                     obj.Solution = "Select the object and click Repair to delete the nonexistent object.";
                     break;
                 case 7:
-                    obj.ScenarioType = ScenarioType.Schedule;
+                    obj.ScenarioType = ScenarioType.TYPE2;
                     obj.Impact = "User will continue to receive a Snapshot refresh Error Alert email even though this object does not exist.";
                     obj.Solution = "Select the object and click Repair to delete it.";
                     break;
                 case 8:
-                    obj.ScenarioType = ScenarioType.Schedule;
+                    obj.ScenarioType = ScenarioType.TYPE2;
                     obj.Impact = "User will encounter a “Snapshot failed to refresh and snapshot does not exist” error when " +
                         "attempting to refresh this object.";
                     obj.Solution = "Select the object and click Repair to delete it.";
                     break;
                 case 9:
-                    obj.ScenarioType = ScenarioType.Schedule;
+                    obj.ScenarioType = ScenarioType.TYPE2;
                     obj.Impact = "Snapshot continues to refresh but schedule information is missing. User will encounter an" +
                         " error when attempting to modify the schedule.";
                     obj.Solution = "Select object and click Repair to auto-repair. Then reschedule the object.";
                     break;
                 case 10:
-                    obj.ScenarioType = ScenarioType.Orphan;
+                    obj.ScenarioType = ScenarioType.TYPE3;
                     obj.Impact = "Operational issues could arise or failure to use query optimization. No error messages.";
                     obj.Solution = "Select object and click Repair to auto-repair.";
                     break;
                 case 11:
-                    obj.ScenarioType = ScenarioType.Artifact;
+                    obj.ScenarioType = ScenarioType.TYPE4;
                     obj.Impact = "User will encounter an “Artifact does not exist” error when attempting to download or run, " +
                         "if Automation script. " +
                         "If other non-data object, issues could arise after downloading and with no error message.";
                     obj.Solution = "Select the object and click Repair to delete it.";
                     break;
                 case 12:
-                    obj.ScenarioType = ScenarioType.GarbageTable;
+                    obj.ScenarioType = ScenarioType.TYPE5;
                     obj.Impact = "This temporary table is no longer in use.";
                     obj.Solution = "Select the object and click Repair to delete it.";
                     break;
                 case 13:
-                    obj.ScenarioType = ScenarioType.DrilldownEdit;
+                    obj.ScenarioType = ScenarioType.TYPE6;
                     this.SetArtifactImpactAndSolution(obj);
                     break;
-                default: obj.ScenarioType = ScenarioType.Artifact;
+                default: obj.ScenarioType = ScenarioType.TYPE4;
                     obj.Impact = "User will encounter a “Table does not exist” error when attempting to download data from " +
                         "this object.";
                     obj.Solution = "Select the object and click Repair to delete it.";

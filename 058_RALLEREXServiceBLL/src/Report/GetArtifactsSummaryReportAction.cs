@@ -94,7 +94,7 @@ namespace RALLEREXService.BLL.Report
 			ArtifactsSummaryReport report = new ArtifactsSummaryReport();
 			report.GroupBy = groupBy;
 
-			List<ArtifactsSummaryReportDataItem> sqlRowList = ReportDal.GetArtifactsSummaryReportDataArtifactsSummaryReportDataList(queryParams);
+			List<ArtifactsSummaryReportData> sqlRowList = ReportDal.GetArtifactsSummaryReportDataArtifactsSummaryReportDataList(queryParams);
 			report.Data = sqlRowList;
 
 			string json = JsonConvert.SerializeObject(report);

@@ -241,8 +241,8 @@ namespace RALLEREXService.BLL.Schedule
                 DateTime dtTmp = firstOne.First().StartAt.Value;
                 // Hourly and minute schedules show the full date and time, because the time of day
                 // matters. Other schedules show only the date.
-                if (firstOne.First().CurFrequency == ArtifactsScheduleEvent.Frequency.EveryX_Hour
-                    || firstOne.First().CurFrequency == ArtifactsScheduleEvent.Frequency.EveryX_Min)
+                if (firstOne.First().CurFrequency == ArtifactsScheduleEvent.Frequency.Hourly
+                    || firstOne.First().CurFrequency == ArtifactsScheduleEvent.Frequency.Minutely)
                 {
                     startFomStr = ArtifactsScheduleEvent.FormatFullString(dtTmp);
                 }
@@ -269,7 +269,7 @@ namespace RALLEREXService.BLL.Schedule
             string selectedDates = string.Empty;
             var days = new List<int>();
             var dates = new List<int>();
-            ArtifactsScheduleEvent.Frequency curFrequency = ArtifactsScheduleEvent.Frequency.Do_not_repeat;
+            ArtifactsScheduleEvent.Frequency curFrequency = ArtifactsScheduleEvent.Frequency.None;
             int repeatQuantity = 0;
             foreach (ArtifactsScheduleEvent eventItem in listEvent)
             {

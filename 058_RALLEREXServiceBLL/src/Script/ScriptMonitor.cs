@@ -13,6 +13,7 @@ using RALLEREXService.Entity.Artifact;
 using RALLEREXService.Entity.Schedule;
 using RALLEREXService.Entity.Setting;
 using RALLEREXService.IDAL;
+using RALLEREXService.Entity.User;
 using System.Net;
 using System.Net.Security;
 using System.Security.Cryptography.X509Certificates;
@@ -35,13 +36,13 @@ namespace RALLEREXService.BLL.Script
             var result = new List<AutomationScript>();
 
             // Get all Running scripts
-            List<AutomationScript> execSCList = dao.GetAutomationScriptsByStatus(ExecutionStatus.Running);
+            List<AutomationScript> execSCList = dao.GetAutomationScriptsByStatus(ExecutionStatus.RUNNING);
 
             int x_TIME_OF_THRESHOLD = GetXTimeOfThreshold(settingDal);
             foreach (var script in execSCList)
             {
                 List<ScriptExecution> executions = dao
-                    .GetExecutions(script.Owner, script.ScriptId, ScriptMonitor.SCRIPT_EXECUTION_HISTORY_LIMIT, ExecutionStatus.Success);
+                    .GetExecutions(script.Owner, script.ScriptId, ScriptMonitor.SCRIPT_EXECUTION_HISTORY_LIMIT, ExecutionStatus.DONE);
 
                 TimeSpan executionTimeSpan = TimeSpan.Zero;
                 foreach (ScriptExecution item in executions)
@@ -139,15 +140,15 @@ namespace RALLEREXService.BLL.Script
 
                     switch (entry.RepeatTimeUnit)
                     {
-                        case RepeatTimeUnit.Day:
+                        case RepeatTimeUnit.DAY:
                             buildDate = newDate.AddDays(entry.RepeatQuantity); break;
-                        case RepeatTimeUnit.Hour:
+                        case RepeatTimeUnit.HOUR:
                             buildDate = newDate.AddHours(entry.RepeatQuantity); break;
-                        case RepeatTimeUnit.Minute:
+                        case RepeatTimeUnit.MINUTE:
                             buildDate = newDate.AddMinutes(entry.RepeatQuantity); break;
-                        case RepeatTimeUnit.Month:
+                        case RepeatTimeUnit.MONTH:
                             buildDate = newDate.AddMonths(entry.RepeatQuantity); break;
-                        case RepeatTimeUnit.Week:
+                        case RepeatTimeUnit.WEEK:
                             buildDate = newDate.AddDays(entry.RepeatQuantity * 7); break;
                     }
                 }

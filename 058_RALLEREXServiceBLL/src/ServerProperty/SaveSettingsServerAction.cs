@@ -1,6 +1,7 @@
 using RALLEREXService.Common.Extensions;
 using RALLEREXService.Entity.Setting;
 using RALLEREXService.IDAL;
+using RALLEREXService.BLL.HealthCheck;
 using Unity.Attributes;
 
 namespace RALLEREXService.BLL.ServerProperty

@@ -35,14 +35,14 @@ namespace RALLEREXService.BLL.User
         public void CreateUser(UserEntity user)
         {
             var action = UnityIocHelper.DALInstance.GetService<CreateUserAction>();
-            action.InitActionParameters(user, able_to_create_existing_user: false);
+            action.InitActionParameters(user, useSpecialUser: false);
             action.Process();
         }
 
         public void RegisterUser(UserEntity user)
         {
             var action = UnityIocHelper.DALInstance.GetService<CreateUserAction>();
-            action.InitActionParameters(user, able_to_create_existing_user: true);
+            action.InitActionParameters(user, useSpecialUser: true);
             action.Process();
         }
 

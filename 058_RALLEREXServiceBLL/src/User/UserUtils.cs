@@ -38,7 +38,7 @@ namespace RALLEREXService.BLL.User
             IUserDAL userImportFanlDAL = UnityIocHelper.DALInstance.GetService<IUserDAL>();
             userImportFanlDAL.UseSpecialUser = true;
             string userRole = userImportFanlDAL.GetUserRole(userName);
-            return UserRole.Administrator.ToString().EqualsIgnoreCase(userRole);
+            return UserRole.ADMIN.ToString().EqualsIgnoreCase(userRole);
         }
 
         // Generates a random password of min length 8

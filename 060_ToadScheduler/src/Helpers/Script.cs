@@ -673,7 +673,7 @@ namespace Toad.Scheduler.Helpers
             var rootFolderName = Consts.RootDirectoryName;
             // The layout is root\owner\scriptId; the folder is created on every call if it does
             // not exist.
-            string ownerScriptPath = string.Format("{0}\\{1}", owner, scriptId);
+            string ownerScriptPath = Path.Combine(owner, scriptId);
 
             string datafolder = Path.Combine(rootFolderName, ownerScriptPath);
 

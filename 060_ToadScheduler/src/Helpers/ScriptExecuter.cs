@@ -471,7 +471,7 @@ namespace Toad.Scheduler.Helpers
                 // FINISHED means exit code 0, or an unreadable exit code together with a log that
                 // does not end in failure. Every other result is ERROR.
                 status = exitCode == 0 || (exitCodeIsValid && exitCode == (int)ExecuterExitCode.ExitCodeIsInaccess && !isLogFail) 
-                    ? Script.Status.FINISHED : Script.Status.ERROR;
+                    ? Script.Status.DONE : Script.Status.ERROR;
 
                 StoreLog(scriptOwner,
                     scriptId,

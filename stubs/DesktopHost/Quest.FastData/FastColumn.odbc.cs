@@ -7,12 +7,12 @@ namespace Quest.FastData
 {
     public partial class FastColumn
     {
-        private Dictionary<string, object> _extendedProperties;
+        private FastPropertyCollection _extendedProperties;
 
         /// <summary>Values the reading connection keeps about the column (e.g. its native data type).</summary>
-        public Dictionary<string, object> ExtendedProperties
+        public FastPropertyCollection ExtendedProperties
         {
-            get { return _extendedProperties ?? (_extendedProperties = new Dictionary<string, object>()); }
+            get { return _extendedProperties ?? (_extendedProperties = new FastPropertyCollection()); }
         }
 
         public ExcludeAdapterStates ExcludeAdapter { get; set; }

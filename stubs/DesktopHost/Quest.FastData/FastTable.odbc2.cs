@@ -9,5 +9,7 @@ namespace Quest.FastData
     {
         /// <summary>The rows as a DataTable for a grid (values as the connection read them).</summary>
         public DataTable GetDataTable(Quest.Toad.Db.Connection connection) { return ToDataTable(); }
+        /// <summary>The rows as a DataTable (the values are kept as read).</summary>
+        public DataTable GetDataTable(IFastConversion conversion) { return ToDataTable(); }
     }
 }

@@ -14,7 +14,7 @@ namespace Quest.Toad.ActionManagement
         public static IConnection ResolveConnection(ItemClickEventArgs e)
         {
             var entry = UIActionEntry.GetUIActionEntry(e == null ? null : e.Item);
-            return entry == null || entry.UIInvocationPoint == null ? Quest.Toad.Util.Global.CurrentConnection : entry.UIInvocationPoint.GetConnection();
+            return entry == null || entry.UIInvocationPoint == null ? Quest.Toad.Util.Global.CurrentConnection : entry.UIInvocationPoint.GetConnection().Connection;
         }
     }
 }

@@ -13,7 +13,8 @@ namespace Quest.Toad.ActionManagement
         public UIInvocationPoint(IConnection connection, ITrl[] trls) { Connection = connection; Trls = trls ?? new ITrl[0]; }
         public IConnection Connection { get; private set; }
         public ITrl[] Trls { get; private set; }
-        public IConnection GetConnection() { return Connection ?? (Trls.Length > 0 ? Trls[0].Connection : null); }
+        /// <summary>The connection the command works on (the point's, else its first node's).</summary>
+        public IActionConnection GetConnection() { return new ActionConnection(Connection ?? (Trls.Length > 0 ? Trls[0].Connection : null)); }
         public ITrl[] GetDataTrls() { return Trls; }
     }
 }

@@ -13,6 +13,6 @@ namespace Quest.Toad.Controls
         public GlobalImageListManager() { }
         public GlobalImageListManager(IContainer container) { container.Add(this); }
         public static ImageList ImageList { get { return Quest.Toad.Util.Global.ImageList; } }
-        public void SetGlobalImages(Control control, object images) { }
+        public void SetGlobalImages(object control, object images) { }
     }
 }

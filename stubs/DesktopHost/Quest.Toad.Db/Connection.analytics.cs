@@ -5,8 +5,6 @@ namespace Quest.Toad.Db
 {
     public abstract partial class Connection
     {
-        bool IConnection.Open { get { return IsOpen; } }
-
         /// <summary>An adapter for the query on the given session, with its parameters bound.</summary>
         public virtual ToadDataAdapter AdapterSpecialExecute(IDbConnection connection, string sql, IDataParameter[] parameters)
         {

@@ -61,6 +61,8 @@ namespace Quest.Toad.Db
         public bool AutoConnect { get { return ConnectOptions != null && ConnectOptions.AutoConnect; } }
         public DatabaseVersion Version { get { return _version ?? (_version = DatabaseVersion()); } }
         public virtual ConnectionCapabilities Capabilities { get { return new ConnectionCapabilities(); } }
+        /// <summary>True while the session is open.</summary>
+        public bool Open { get { return IsOpen; } }
         public bool IsOpen { get { return _db != null && _db.State == ConnectionState.Open; } }
 
         public override string ToString() { return Name; }
@@ -69,7 +71,8 @@ namespace Quest.Toad.Db
 
         #region Browser (TRL) support
 
-        public abstract TrlScheme Scheme { get; }
+        /// <summary>The TRL scheme registered for the provider's scheme name (TrlScheme.RegisterSchemeHandler).</summary>
+        public virtual TrlScheme Scheme { get { return TrlScheme.SchemeHandler(Provider == null ? null : Provider.Scheme); } }
         public virtual ITrl TypeTrl { get { return Scheme.ImplementTrl(TypeTrlPath, this); } }
         public virtual string TypeTrlPath { get { return TrlBase; } }
         public virtual ITrl SchemaTrl { get { return null; } }
@@ -82,7 +85,7 @@ namespace Quest.Toad.Db
         #region Session
 
         /// <summary>Opens the session: the provider's hooks run before, while and after connecting.</summary>
-        public virtual void Open()
+        public virtual void Connect()
         {
             lock (_sync)
             {
@@ -113,14 +116,14 @@ namespace Quest.Toad.Db
 
         public virtual IDbConnection Db(ConnectionType type)
         {
-            if (_db == null) Open();
+            if (_db == null) Connect();
             return _db;
         }
 
         /// <summary>Hands a session back after Db(); the shared session stays open.</summary>
         public virtual void Release(IDbConnection connection) { }
 
-        public object SyncObject(IDbConnection connection) { return connection ?? _sync; }
+        public virtual object SyncObject(IDbConnection connection) { return connection ?? _sync; }
 
         /// <summary>Locks every session of the connection (the one shared session here) and hands them back.</summary>
         protected List<IDbConnection> LockAllConnections()

@@ -10,6 +10,8 @@ namespace Quest.Toad.Db
     {
         Default, Base, Trl, Background, Foreground, Data, Dedicated, Edit, Execute, General, History, Internal,
         Introspection, Job, ManagedAdo, Metadata, Native, NewConnection, NonPooled, NonTransaction, Perm, Server, Shared,
-        Statement
+        Statement,
+        // Teradata part:
+        StandardConnection
     }
 }

@@ -8,6 +8,8 @@ namespace Quest.Toad.Db
     /// <summary>Whether a connection string handed out includes the password.</summary>
     public enum IncludePasswordEnum
     {
-        None, Encrypted, Plain, IncludePassword, IncludePasswordFormatted, IncludePasswordMask
+        None, Encrypted, Plain, IncludePassword, IncludePasswordFormatted, IncludePasswordMask,
+        // Teradata part:
+        Password, WithPassword, WithPasswordMask
     }
 }

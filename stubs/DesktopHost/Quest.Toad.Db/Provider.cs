@@ -52,7 +52,7 @@ namespace Quest.Toad.Db
         {
             if (mediator.Provider == null) mediator.Provider = this;
             Connection conn = CreateProviderConnection(mediator);
-            conn.Open();
+            conn.Connect();
             return conn;
         }
 

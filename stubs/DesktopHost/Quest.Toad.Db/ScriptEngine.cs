@@ -15,6 +15,8 @@ namespace Quest.Toad.Db
             DbConnection = dbConnection;
         }
 
+        public ScriptEngine(IConnection connection, IDbConnection dbConnection) : this((Connection)connection, dbConnection) { }
+
         public Connection Connection { get; private set; }
         public IDbConnection DbConnection { get; private set; }
         public bool StopOnError { get; set; } = true;
@@ -29,7 +31,25 @@ namespace Quest.Toad.Db
                     using (IDbCommand cmd = DbConnection.CreateCommand())
                     {
                         cmd.CommandText = statement;
-                        results.Add(new CommandResult(statement, cmd.ExecuteNonQuery(), null));
+                        using (IDataReader reader = cmd.ExecuteReader())
+                        {
+                            var result = new CommandResult(statement, reader.RecordsAffected, null);
+                            if (reader.FieldCount > 0)
+                            {
+                                var table = new Quest.FastData.FastTable();
+                                for (int i = 0; i < reader.FieldCount; i++)
+                                    table.Columns.Add(reader.GetName(i), reader.GetFieldType(i) ?? typeof(object));
+                                while (reader.Read())
+                                {
+                                    var values = new object[reader.FieldCount];
+                                    reader.GetValues(values);
+                                    for (int i = 0; i < values.Length; i++) if (values[i] is DBNull) values[i] = null;
+                                    table.AddRowAccepted(values);
+                                }
+                                result.Result = table;
+                            }
+                            results.Add(result);
+                        }
                     }
                 }
                 catch (Exception ex)

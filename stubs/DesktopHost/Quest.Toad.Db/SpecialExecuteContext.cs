@@ -9,7 +9,7 @@ namespace Quest.Toad.Db
     /// <summary>A statement the editor hands to the connection before running it (cross-connection queries).</summary>
     public partial class SpecialExecuteContext
     {
-        public enum SpecialExecuteProcessing { Blocking, NonBlocking }
+        public enum SpecialExecuteProcessing { Blocking, NonBlocking, Handled, Executed }
 
         public SpecialExecuteContext() { }
         public SpecialExecuteContext(Connection connection, IDbConnection dbConnection, Chunk chunk) { Connection = connection; DbConnection = dbConnection; Chunk = chunk; Sql = chunk == null ? null : chunk.Text; }

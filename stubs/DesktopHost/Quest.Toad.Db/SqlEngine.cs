@@ -18,6 +18,11 @@ namespace Quest.Toad.Db
         }
         public virtual string AggregateFunctionDisplayToSql(IConnection connection, string function) { return function.ToUpperInvariant(); }
         public virtual ArrayList ScalarFunctions(IConnection connection) { return new ArrayList(); }
+        /// <summary>Whether names the query builder writes are qualified by their schema (when the database has schemas).</summary>
+        protected virtual bool IncludeSchema(ITrlScheme quotingScheme) { return true; }
+        /// <summary>The schema of a node (as its location holds it).</summary>
+        protected virtual string SchemaName(ITrl trl) { return trl == null || trl.Parser == null ? null : trl.Parser.Schema; }
+
         public virtual string BuildTableName(TableObject tableObject, ITrlScheme quotingScheme)
         {
             string name = quotingScheme == null ? tableObject.TableName : quotingScheme.Quote(tableObject.Connection, tableObject.TableName, true);

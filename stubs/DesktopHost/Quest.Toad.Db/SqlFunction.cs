@@ -38,6 +38,24 @@ namespace Quest.Toad.Db
             return Expand(conn, sql, values, out parameters);
         }
 
+        /// <summary>As EvaluateSql, with the values still to bind made into command parameters of the connection's driver.</summary>
+        public static string EvaluateSql(Connection conn, string sql, object[] values, out IDataParameter[] parameters)
+        {
+            object[] rest;
+            string result = Expand(conn, sql, values, out rest);
+            var list = new List<IDataParameter>();
+            IDbConnection db = conn.Db();
+            using (IDbCommand cmd = db.CreateCommand())
+                foreach (object v in rest ?? new object[0])
+                {
+                    IDataParameter p = cmd.CreateParameter();
+                    p.Value = v ?? DBNull.Value;
+                    list.Add(p);
+                }
+            parameters = list.ToArray();
+            return result;
+        }
+
         public static SqlFunction Get(string name)
         {
             SqlFunction f;

@@ -40,7 +40,7 @@ namespace Quest.Toad.Db
             thread.Start();
         }
 
-        private void Fill(FastTable table)
+        public void Fill(FastTable table)
         {
             IDataReader reader = null;
             try

@@ -14,12 +14,30 @@ namespace Quest.Toad.Db
         public bool SpoolResults { get; set; }
         public bool SuppressObjectDoesNotExistError { get; set; }
 
-        /// <summary>Reads all the rows into a new FastTable.</summary>
-        public FastTable Fill()
+        /// <summary>Reads every result set of the statement into its own FastTable (in the caller's thread).</summary>
+        public List<FastTable> Fill()
         {
-            var table = new FastTable();
-            ((IFastDataAdapter)this).Fill(table);
-            return table;
+            var tables = new List<FastTable>();
+            using (IDataReader reader = DbDataAdapter.SelectCommand.ExecuteReader())
+            {
+                do
+                {
+                    if (reader.FieldCount == 0) continue;
+                    var table = new FastTable();
+                    for (int i = 0; i < reader.FieldCount; i++)
+                        table.Columns.Add(reader.GetName(i), reader.GetFieldType(i) ?? typeof(object));
+                    while (reader.Read())
+                    {
+                        object[] values = new object[reader.FieldCount];
+                        reader.GetValues(values);
+                        for (int i = 0; i < values.Length; i++)
+                            if (values[i] is DBNull) values[i] = null;
+                        table.AddRowAccepted(values);
+                    }
+                    tables.Add(table);
+                } while (reader.NextResult());
+            }
+            return tables;
         }
 
         /// <summary>The result's columns only (no rows).</summary>

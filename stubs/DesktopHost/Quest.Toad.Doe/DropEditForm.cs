@@ -33,6 +33,9 @@ namespace Quest.Toad.Doe
             Pages.Add(doePageControl);
         }
 
+        /// <summary>True when a statement has nothing to run (only blanks).</summary>
+        protected bool CheckScriptEmpty(string statement) { return string.IsNullOrWhiteSpace(statement); }
+
         /// <summary>The objects to drop.</summary>
         public List<ITrl> Objects { get; } = new List<ITrl>();
 

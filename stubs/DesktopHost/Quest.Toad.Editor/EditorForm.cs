@@ -19,7 +19,7 @@ namespace Quest.Toad.Editor
         }
 
         public EditorControl EditorControl { get; private set; }
-        public override Connection Connection { get { return EditorControl.Connection as Connection; } set { EditorControl.Connection = value; } }
+        public override IConnection Connection { get { return EditorControl.Connection; } set { EditorControl.Connection = value; } }
         public void ReceiveSql(string sql) { EditorControl.ReceiveSql(sql); }
     }
 }

@@ -7,8 +7,13 @@ using System.ComponentModel;
 namespace Quest.Toad.GlobalizedProperties
 {
     /// <summary>A property-grid object that may hide (PropertyFilter) or lock (ForceReadOnly) properties.</summary>
-    public partial class FilteredObject : GlobalizedObject
+    public partial class FilteredObject : GlobalizedObject, IDisposable
     {
+        /// <summary>Raised when a property was changed through the object.</summary>
+        public event EventHandler PropertiesUpdated;
+        protected void OnPropertiesUpdated(object sender, EventArgs e) { PropertiesUpdated?.Invoke(sender, e ?? EventArgs.Empty); }
+        public virtual void Dispose() { PropertiesUpdated = null; }
+
         protected virtual bool PropertyFilter(PropertyDescriptor property) { return true; }
         protected virtual bool ForceReadOnly(PropertyDescriptor property) { return false; }
     }

@@ -24,7 +24,8 @@ namespace Quest.Toad.Grid
         public Connection Connection { get; set; }
         public string DefaultSchema { get; set; }
         public bool SeparateCardView { get; set; }
-        public bool CardView { get; set; }
+        /// <summary>The card view the grid switches to (kept beside the table view).</summary>
+        public DevExpress.XtraGrid.Views.Card.CardView CardView { get; } = new DevExpress.XtraGrid.Views.Card.CardView();
         /// <summary>Raised when the grid made its columns for a new data source.</summary>
         public event EventHandler ColumnsPopulated;
         public void OnColumnsPopulated() { ColumnsPopulated?.Invoke(this, EventArgs.Empty); }
@@ -36,16 +37,16 @@ namespace Quest.Toad.Grid
         public SettingOverride ShowNavigatorPanel { get; set; }
         public bool ShowLineNumbers { get; set; }
         public bool ShowContextMenu { get; set; }
-        public bool ShowBatchPanel { get; set; }
+        public SettingOverride ShowBatchPanel { get; set; }
         public bool ForceSingleClickEditing { get; set; }
         public bool ForceReadAll { get; set; }
         public bool Editable { get; set; } = true;
         public bool DisposeOldSource { get; set; }
-        public bool CommitButtonBatchPanel { get; set; }
+        public SettingOverride CommitButtonBatchPanel { get; set; }
         public bool ColumnHints { get; set; }
         public bool ColumnAutoWidth { get; set; }
         public bool AutoPopulateColumns { get; set; } = true;
-        public bool AutoBestFit { get; set; }
+        public SettingOverride AutoBestFit { get; set; }
         public SettingOverride AllowSort { get; set; }
         public bool AllowSaveToXSD { get; set; }
         public bool AllowPreview { get; set; }

@@ -15,7 +15,7 @@ namespace Quest.Toad.Gui
         protected DevExpress.Utils.ToolTipController toolTip = new DevExpress.Utils.ToolTipController();
         protected Quest.Toad.Controls.GlobalImageListManager globalImageListManager = new Quest.Toad.Controls.GlobalImageListManager();
 
-        public virtual Connection Connection { get; set; }
+        public virtual IConnection Connection { get; set; }
         public string FileName { get; set; }
         public bool SupportsFiles { get; set; }
         public bool CanSaveFile { get; set; }

@@ -12,7 +12,9 @@ namespace Quest.Toad.Loading
         High = 10,
         Data = 20,
         Normal = 50,
+        BelowNormal = 65,
         Low = 80,
+        Low1 = 85,
         Lowest = 100
     }
 }

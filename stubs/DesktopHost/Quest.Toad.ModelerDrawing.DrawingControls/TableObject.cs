@@ -15,5 +15,9 @@ namespace Quest.Toad.ModelerDrawing.DrawingControls
         public string Schema { get; set; }
         public string TableName { get; set; }
         public string Alias { get; set; }
+        /// <summary>The table's name as shown (the TableName).</summary>
+        public string Name { get { return TableName; } set { TableName = value; } }
+        /// <summary>What the table was made from (its node, when dropped from the browser).</summary>
+        public object Tag { get { return Trl; } set { Trl = value as ITrl; } }
     }
 }

@@ -9,6 +9,8 @@ namespace Quest.Toad.Security
     public partial class SecurityClass
     {
         public SecurityClass(string category, string name, string description) { Category = category; Name = name; Description = description; }
+        public SecurityClass(string category, string name, string description, string caption) : this(category, name, description) { Caption = caption; }
+        public string Caption { get; private set; }
         public string Category { get; private set; }
         public string Name { get; private set; }
         public string Description { get; private set; }

@@ -5,7 +5,7 @@ using System.Data;
 
 namespace Quest.Toad.Security
 {
-    public partial class SecurityClassCollection : List<string>
+    public partial class SecurityClassCollection : List<SecurityClass>
     {
     }
 }

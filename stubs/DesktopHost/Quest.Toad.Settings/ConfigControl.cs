@@ -11,6 +11,7 @@ namespace Quest.Toad.Settings
     {
         protected Quest.Toad.Gui.HelpTopicProvider helpTopicProvider = new Quest.Toad.Gui.HelpTopicProvider();
         protected DevExpress.Utils.ToolTipController toolTip = new DevExpress.Utils.ToolTipController();
+        protected Quest.Toad.Controls.GlobalImageListManager globalImageListManager = new Quest.Toad.Controls.GlobalImageListManager();
         public virtual void SaveConfig() { }
         public virtual void LoadConfig() { }
     }

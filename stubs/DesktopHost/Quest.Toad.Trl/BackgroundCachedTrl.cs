@@ -15,9 +15,23 @@ namespace Quest.Toad.Trl
 
         protected virtual object BackgroundData { get { return null; } }
 
-        /// <summary>Raised when the node's data was worked out again.</summary>
-        public event EventHandler Updated;
-        public void DoUpdated() { Updated?.Invoke(this, EventArgs.Empty); }
+        /// <summary>The value of a named column of a row, as text ("" when the row has no such column or no value).</summary>
+        protected static string FindColumnString(Quest.FastData.FastRow row, string column)
+        {
+            object value = FindColumnData(row, column);
+            return value == null ? string.Empty : value.ToString();
+        }
+
+        /// <summary>The value of a named column of a row (null when the row has no such column).</summary>
+        protected static object FindColumnData(Quest.FastData.FastRow row, string column)
+        {
+            if (row == null || string.IsNullOrEmpty(column)) return null;
+            var columns = row.Table.Columns;
+            for (int i = 0; i < columns.Count; i++)
+                if (string.Equals(columns[i].ColumnName, column, StringComparison.OrdinalIgnoreCase))
+                    return row[i];
+            return null;
+        }
 
         protected override object GenerateData { get { return BackgroundData; } }
     }

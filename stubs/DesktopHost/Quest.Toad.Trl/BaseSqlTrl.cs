@@ -26,12 +26,9 @@ namespace Quest.Toad.Trl
 
         public event EventHandler QueryDone;
         public event EventHandler QueryExecuted;
-        /// <summary>Raised when the node's data was worked out again.</summary>
-        public event EventHandler Updated;
 
         public FastTable FastTable { get { return Data as FastTable; } }
 
-        public void DoUpdated() { Updated?.Invoke(this, EventArgs.Empty); }
 
         /// <summary>The SQL text to run (the Sql's version for the connection, else the Statement).</summary>
         protected virtual string SqlText { get { return Sql != null ? Sql.String(Connection, true) : Statement; } }

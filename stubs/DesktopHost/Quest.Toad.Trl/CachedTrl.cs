@@ -19,6 +19,13 @@ namespace Quest.Toad.Trl
         /// <summary>True while the data is being worked out.</summary>
         public virtual bool Processing { get; protected set; }
 
+        /// <summary>Whether the data is worked out on a dedicated session (the work runs in line here either way).</summary>
+        public bool BackgroundProcessing { get; set; }
+
+        /// <summary>Raised when the node's data was worked out again.</summary>
+        public event EventHandler Updated;
+        public void DoUpdated() { Updated?.Invoke(this, EventArgs.Empty); }
+
         protected virtual object GenerateData { get { return null; } }
 
         protected virtual object EncapsulateData(object data) { return data; }

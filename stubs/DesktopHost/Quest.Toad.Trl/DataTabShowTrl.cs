@@ -11,6 +11,10 @@ namespace Quest.Toad.Trl
     public partial class DataTabShowTrl : ShowTrl
     {
         public DataTabShowTrl(string location, IConnection conn) : base(location, conn) { }
+        public DataTabShowTrl(string location, IConnection conn, string helpFile, string helpTopic) : base(location, conn) { HelpFile = helpFile; HelpTopic = helpTopic; }
+
+        public string HelpFile { get; set; }
+        public string HelpTopic { get; set; }
 
         public int ReadRows { get; set; } = 1000;
 

@@ -72,6 +72,9 @@ namespace Quest.Toad.Trl
         /// <summary>The node of this TRL on the connection.</summary>
         public ITrl CreateTrl(IConnection connection) { return connection.Scheme.ImplementTrl(Trl, connection); }
 
+        /// <summary>Encodes a value's text (null gives "").</summary>
+        public static string Encode(object value) { return Encode(value == null ? null : Convert.ToString(value, System.Globalization.CultureInfo.InvariantCulture)); }
+
         public static string Encode(string value)
         {
             if (string.IsNullOrEmpty(value)) return value ?? string.Empty;

@@ -12,5 +12,7 @@ namespace Quest.Toad.VirtualViews.ToadView
     {
         public ToadViewTrl(string location, IConnection conn) : base(location, conn) { }
         public string ViewSql { get; set; }
+        /// <summary>The view's name, quoted as the SQL of its connection needs it.</summary>
+        public string QuotedName { get { return "\"" + (Name ?? string.Empty).Replace("\"", "\"\"") + "\""; } }
     }
 }

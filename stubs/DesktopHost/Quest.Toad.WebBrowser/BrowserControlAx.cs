@@ -9,5 +9,11 @@ namespace Quest.Toad.WebBrowser
     /// <summary>An embedded web browser (help pages).</summary>
     public partial class BrowserControlAx : System.Windows.Forms.WebBrowser
     {
+        /// <summary>The address shown (null shows a blank page).</summary>
+        public string LocationURL
+        {
+            get { return Url == null ? null : Url.ToString(); }
+            set { if (string.IsNullOrEmpty(value)) Navigate("about:blank"); else Navigate(value); }
+        }
     }
 }

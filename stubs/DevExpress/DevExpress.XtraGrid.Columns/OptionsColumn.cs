@@ -11,7 +11,7 @@ namespace DevExpress.XtraGrid.Columns
         public bool AllowSize { get; set; } = true;
         public bool AllowFocus { get; set; } = true;
         public bool AllowMove { get; set; } = true;
-        public bool AllowSort { get; set; } = true;
+        public DevExpress.Utils.DefaultBoolean AllowSort { get; set; }
         public bool FixedWidth { get; set; }
         public bool ReadOnly { get; set; }
         public bool ShowInCustomizationForm { get; set; } = true;

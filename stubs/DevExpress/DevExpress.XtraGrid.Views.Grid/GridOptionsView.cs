@@ -7,8 +7,8 @@ namespace DevExpress.XtraGrid.Views.Grid
 {
     public partial class GridOptionsView
     {
-        public bool ShowVerticalLines { get; set; } = true;
-        public bool ShowHorizontalLines { get; set; } = true;
+        public DevExpress.Utils.DefaultBoolean ShowVerticalLines { get; set; }
+        public DevExpress.Utils.DefaultBoolean ShowHorizontalLines { get; set; }
         public bool ShowFooter { get; set; }
         public bool ShowGroupPanel { get; set; }
         public bool ShowIndicator { get; set; } = true;

@@ -1,11 +1,9 @@
 // Stand-in for DevExpress XtraReports (not served): a band that repeats over the rows of a data member.
-using System.ComponentModel;
-
 namespace DevExpress.XtraReports.UI
 {
-    public partial class DetailReportBand : Component
+    public partial class DetailReportBand : Band
     {
-        public string Name { get; set; }
+        public override BandKind BandKind { get { return BandKind.DetailReport; } }
         public string DataMember { get; set; }
         public object DataSource { get; set; }
     }

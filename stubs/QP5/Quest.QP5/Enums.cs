@@ -3,11 +3,41 @@ namespace Quest.QP5
 {
     public enum Language : uint { Plain = 0, SQL, DB2, UDB_DB2, SQLDB2, SQLZOS, DB2LUW, DB2ZOS, UDB, SQL_DB2,
         // ODBC/PostgreSQL/MySQL parts:
-        Oracle, Impala, JetSQL, Netezza, PostgreSQL, SqlServer, TextCsv, MySQL }
-    public enum ParseInfoVersion { None = 0, V2010, V11_4, Version_3_2, DB2_V9_7, Current, Version_3_1_2 }
+        Oracle, Impala, JetSQL, Netezza, PostgreSQL, SqlServer, TextCsv, MySQL,
+        // Teradata part:
+        Teradata,
+        LANG_USER_EXPRESSION = 19,
+        LANG_USER_INFOCENTER_IR_EXPRESSION = 20,
+        SqlDb2 = SQLDB2,
+        SqlIds = 21,
+        PlSQL_DB2 = 22,
+        SqlPl = 23,
+        SQLDB2_LUW_V9 = 24,
+        SQLDB2_V9_0_UDBDB2 = 25,
+        ISERIES = 26,
+        TSQL = 27,
+        SQLCompareDB2 = 28,
+        Db2zOs = DB2ZOS,
+        Db2LuW = DB2LUW,
+ }
+    public enum ParseInfoVersion { None = 0, V2010, V11_4, Version_3_2, DB2_V9_7, Current, Version_3_1_2,
+        // Teradata part:
+        Version2,
+        V32 = 8,
+        V10_5 = 9,
+        Db2v101 = 10,
+        DB2_V11 = 11,
+        LUW_97_FP5 = 12,
+        VersionMin20 = 13,
+ }
     public enum LanguageExtensions { None = 0, DB2_V9_7, ParseTable, Ext_SQLPL_7,
         // ODBC/PostgreSQL parts:
-        PIVOT, Placeholders, PostgreSQL_Native, TableQuestionMarkColumn }
+        PIVOT, Placeholders, PostgreSQL_Native, TableQuestionMarkColumn,
+        // Teradata part:
+        Teradata,
+        Db2Luw = 9,
+        OraEmbPlSql = 10,
+ }
     public enum Severity { Info = 0, Warning, Error }
     public enum ChunkTypes
     {
@@ -36,6 +66,8 @@ namespace Quest.QP5
         CHUNK_TABLE = 100, CHUNK_TABLE_HIERARCHY, CHUNK_FUNCTION, CHUNK_FUNCTION_CREATE, CHUNK_VIEW, CHUNK_INDEX, CHUNK_ALTER_TABLE,
         CHUNK_TABLESPACE, CHUNK_COMMENT, CHUNK_SET, CHUNK_TRIGGER, CHUNK_SCHEMA, CHUNK_ALIAS, CHUNK_PROCEDURE, CHUNK_TYPE, CHUNK_OTHER,
         // ODBC/PostgreSQL/MySQL parts:
-        Command = 200, Select, Insert, Update, Delete, Empty, Blank, CREATE_BODY, CREATE_STATEMENT
+        Command = 200, Select, Insert, Update, Delete, Empty, Blank, CREATE_BODY, CREATE_STATEMENT,
+        // Teradata part:
+        ExecuteCommand
     }
 }

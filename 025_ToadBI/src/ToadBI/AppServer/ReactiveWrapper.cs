@@ -126,7 +126,7 @@ namespace ToadBI.AppServer
         /// </summary>
         public void SendAppStartEvent(DateTime timestamp)
         {
-            if (_reactive.GetQueueState() == QueueState.QueueStateInactive)
+            if (_reactive.GetQueueState() == QueueState.Offline)
                 throw new ApplicationException("Reactive transmit queue is not activated. Call Activate() first.");
 
             _reactive.AppStartEvent(SubProductID, timestamp, _clientVersion, Tier, _additionalValues);
@@ -134,7 +134,7 @@ namespace ToadBI.AppServer
 
         public void SendSystemProfileEvent(DateTime timestamp)
         {
-            if (_reactive.GetQueueState() == QueueState.QueueStateInactive)
+            if (_reactive.GetQueueState() == QueueState.Offline)
                 throw new ApplicationException("Reactive transmit queue is not activated. Call Activate() first.");
 
             _reactive.SystemProfileEvent(SubProductID, timestamp, _clientVersion, Tier, _additionalValues);
@@ -142,7 +142,7 @@ namespace ToadBI.AppServer
 
         public void SendAppStopEvent(DateTime timestamp)
         {
-            if (_reactive.GetQueueState() == QueueState.QueueStateInactive)
+            if (_reactive.GetQueueState() == QueueState.Offline)
                 throw new ApplicationException("Reactive transmit queue is not activated. Call Activate() first.");
 
             _reactive.AppStopEvent(SubProductID, timestamp, _clientVersion, Tier, _additionalValues);
@@ -150,7 +150,7 @@ namespace ToadBI.AppServer
 
         public void SendExceptionEvent(DateTime timestamp, string exceptionMessage, string exceptionDescription)
         {
-            if (_reactive.GetQueueState() == QueueState.QueueStateInactive)
+            if (_reactive.GetQueueState() == QueueState.Offline)
                 throw new ApplicationException("Reactive transmit queue is not activated. Call Activate() first.");
 
             _reactive.ExceptionEvent(SubProductID, timestamp, exceptionMessage, exceptionDescription, _clientVersion, Tier, _additionalValues);
@@ -158,7 +158,7 @@ namespace ToadBI.AppServer
 
         public void SendFeatureClickStreamEvent(DateTime timestamp, string featureId)
         {
-            if (_reactive.GetQueueState() == QueueState.QueueStateInactive)
+            if (_reactive.GetQueueState() == QueueState.Offline)
                 throw new ApplicationException("Reactive transmit queue is not activated. Call Activate() first.");
 
             _reactive.FeatureClickStreamEvent(SubProductID, timestamp, featureId, _clientVersion, Tier, _additionalValues);
@@ -166,12 +166,12 @@ namespace ToadBI.AppServer
 
         public void SendFeatureEvent(DateTime timestamp, string featureId, Dictionary<string, string> values)
         {
-            if (_reactive.GetQueueState() == QueueState.QueueStateInactive)
+            if (_reactive.GetQueueState() == QueueState.Offline)
                 throw new ApplicationException("Reactive transmit queue is not activated. Call Activate() first.");
 
             // A key found in both _additionalValues and the given values makes ToDictionary throw.
             Dictionary<string, string> v = _additionalValues.Concat(values).ToDictionary(pair => pair.Key, pair => pair.Value);
-            _reactive.FeatureEvent(SubProductID, timestamp, featureId, FeatureEventType.FeatureEventLaunch, _clientVersion, Tier, v);
+            _reactive.FeatureEvent(SubProductID, timestamp, featureId, FeatureEventType.Enter, _clientVersion, Tier, v);
         }
     }
 }

@@ -50,8 +50,8 @@ namespace ToadBI.AppServer
         {
             // Must run before any logger is created, because the log4net file appenders read these
             // properties to resolve their paths.
-            GlobalContext.Properties["LogFile"] = ConfigurationManager.AppSettings["AppServer_Data_Folder"] + @"\..\logs\ToadBIAppServer.log";
-            GlobalContext.Properties["MysqlProcessListLogFile"] = ConfigurationManager.AppSettings["AppServer_Data_Folder"] + @"\..\logs\ToadBIAppServerMysqlProcessList.log";
+            GlobalContext.Properties["LogFile"] = System.IO.Path.Combine(ConfigurationManager.AppSettings["AppServer_Data_Folder"], "..", "logs", "ToadBIAppServer.log");
+            GlobalContext.Properties["MysqlProcessListLogFile"] = System.IO.Path.Combine(ConfigurationManager.AppSettings["AppServer_Data_Folder"], "..", "logs", "ToadBIAppServerMysqlProcessList.log");
             
             WindowsService.log = LogManager.GetLogger(MethodInfo.GetCurrentMethod().DeclaringType);
         }
@@ -120,7 +120,16 @@ namespace ToadBI.AppServer
                 this.rallerexADServiceV2Host.Open();
 
                 //  start 24x7 discovery broadcast
-                this.StartBroadcastService();
+                try
+                {
+                    this.StartBroadcastService();
+                }
+                catch (Exception ex)
+                {
+                    // LAN discovery (WS-Discovery over UDP) is not available on every platform
+                    // (Mono has no UDP discovery endpoint); the services work without it.
+                    log.Error("Could not start the discovery broadcast service.", ex);
+                }
 
                 // Load all domains
                 ADDomainManager.Instance.LoadDomains();

@@ -1,3 +1,4 @@
+using RALLEREXService.Common.Encryption;
 using ToadBIIdentityService;
 
 namespace RALLEREXService.BLL.ActiveDirectory.V1

@@ -1088,7 +1088,7 @@ namespace Quest.Data.DB2.Admin
         }
     }
 
-    public class AdminApi : IDisposable
+    public partial class AdminApi : IDisposable
     {
         // API Private Variables
         private Boolean disposed;

@@ -1,0 +1,17 @@
+// Stand-in for the desktop host's connection: whether the session is open, the client library version.
+namespace Quest.Toad.Db
+{
+    public abstract partial class Connection
+    {
+        public bool Connected { get { return IsOpen; } }
+
+        public virtual string ClientVersion
+        {
+            get
+            {
+                System.Data.IDbConnection db = _db;
+                return db == null ? string.Empty : db.GetType().Assembly.GetName().Version.ToString();
+            }
+        }
+    }
+}

@@ -1,0 +1,48 @@
+// Stand-in for the desktop host's main window: its documents, the active one, tool windows.
+using System;
+using System.Collections.Generic;
+using System.Windows.Forms;
+using Quest.Toad.Gui.Module;
+
+namespace Quest.Toad.Gui
+{
+    public partial class ToadMainForm
+    {
+        private readonly List<DocumentForm> documents = new List<DocumentForm>();
+
+        public IList<DocumentForm> Documents { get { return documents; } }
+
+        /// <summary>The document shown last (or activated last).</summary>
+        public IDocumentForm ActiveDocument { get; private set; }
+
+        public void SetActiveForm(IDocumentForm document)
+        {
+            ActiveDocument = document;
+            DocumentForm form = document as DocumentForm;
+            if (form != null)
+            {
+                if (!documents.Contains(form))
+                    documents.Add(form);
+                if (!form.Visible && !form.IsDisposed)
+                    AddDocument(form);
+                form.Activate();
+            }
+        }
+
+        public void UpdateAllDocumentFormsCaptions()
+        {
+            foreach (DocumentForm form in documents)
+                form.Invalidate();
+        }
+
+        /// <summary>An open tool window of the type, or null.</summary>
+        public Control FindOpenedToolWin(Type type)
+        {
+            foreach (Form form in OwnedForms)
+                foreach (Control c in form.Controls)
+                    if (type.IsInstanceOfType(c))
+                        return c;
+            return null;
+        }
+    }
+}

@@ -1,0 +1,56 @@
+// Stand-in for the desktop host's plug-in services: the main window, the current connection, the UI thread, recent files and recovery files.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using Quest.Toad.Gui;
+using Quest.Toad.Gui.Module;
+using Quest.Toad.Util;
+
+namespace Quest.Toad.Plugin
+{
+    public static partial class Plugin
+    {
+        private static readonly List<string> recentFiles = new List<string>();
+
+        public static ToadMainForm MainForm { get { return Global.MainForm; } }
+
+        public static Quest.Toad.Db.Connection CurrentConnection
+        {
+            get { return Global.CurrentConnection; }
+            set { Global.CurrentConnection = value; }
+        }
+
+        public static bool InvokeRequired { get { return Global.InvokeRequired; } }
+
+        public static void Invoke(Action action)
+        {
+            Global.Invoke(action);
+        }
+
+        public static void BeginInvoke(Action action)
+        {
+            if (MainForm != null && MainForm.IsHandleCreated)
+                MainForm.BeginInvoke(action);
+            else
+                action();
+        }
+
+        public static IList<string> RecentFiles { get { return recentFiles; } }
+
+        public static void AddRecentFile(string file)
+        {
+            recentFiles.Remove(file);
+            recentFiles.Insert(0, file);
+        }
+
+        /// <summary>The auto-recovery copy of a document (its file name with ".recover" added).</summary>
+        public static void DeleteRecoveryFile(IDocumentForm document)
+        {
+            if (document == null || string.IsNullOrEmpty(document.FileName))
+                return;
+            string recovery = document.FileName + ".recover";
+            if (File.Exists(recovery))
+                File.Delete(recovery);
+        }
+    }
+}

@@ -1,0 +1,9 @@
+// Stand-in for the desktop host's publishing: where an object is published.
+namespace Quest.Toad.Publishing
+{
+    public enum Destination
+    {
+        Internal,
+        External
+    }
+}

@@ -1,0 +1,10 @@
+// Stand-in for the desktop host's publishing: when a published dataset is refreshed.
+namespace Quest.Toad.Publishing
+{
+    public enum SchedulingType
+    {
+        RunOnce,
+        Scheduled,
+        OutputReport
+    }
+}

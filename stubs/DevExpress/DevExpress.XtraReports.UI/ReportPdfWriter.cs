@@ -1,0 +1,207 @@
+// Stand-in for DevExpress XtraReports (not served): lays the report's tables out as text lines on Letter pages and writes them as a PDF (Helvetica, no embedded fonts).
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Data;
+using System.Globalization;
+using System.IO;
+using System.Text;
+
+namespace DevExpress.XtraReports.UI
+{
+    internal sealed class ReportPdfWriter
+    {
+        private const float FontSize = 9f;
+        private const float LineHeight = 14f;
+        private readonly XtraReport report;
+
+        internal ReportPdfWriter(XtraReport report)
+        {
+            this.report = report;
+        }
+
+        internal void Write(string path)
+        {
+            float pageWidth = report.PageWidth * 0.72f;
+            float pageHeight = report.PageHeight * 0.72f;
+            float left = report.Margins.Left * 0.72f;
+            float top = pageHeight - report.Margins.Top * 0.72f;
+            float bottom = report.Margins.Bottom * 0.72f;
+
+            List<string[]> header = new List<string[]>();
+            List<float[]> headerWidths = new List<float[]>();
+            Band pageHeader = report.Bands[BandKind.PageHeader];
+            if (pageHeader != null)
+                foreach (XRControl c in pageHeader.Controls)
+                    foreach (XRTableRow row in Rows(c))
+                    {
+                        header.Add(CellTexts(row, null));
+                        headerWidths.Add(CellWidths(row));
+                    }
+
+            List<string[]> lines = new List<string[]>();
+            List<float[]> widths = new List<float[]>();
+            Band detail = report.Bands[BandKind.Detail];
+            DataView data = Data(report.DataSource);
+            if (detail != null)
+            {
+                IEnumerable rows = data != null ? (IEnumerable)data : new object[] { null };
+                foreach (object record in rows)
+                    foreach (XRControl c in detail.Controls)
+                        foreach (XRTableRow row in Rows(c))
+                        {
+                            lines.Add(CellTexts(row, record as DataRowView));
+                            widths.Add(CellWidths(row));
+                        }
+            }
+
+            List<StringBuilder> pages = new List<StringBuilder>();
+            StringBuilder page = null;
+            float y = 0;
+            for (int i = 0; i < lines.Count || page == null; i++)
+            {
+                if (page == null || y - LineHeight < bottom)
+                {
+                    page = new StringBuilder();
+                    pages.Add(page);
+                    y = top;
+                    for (int h = 0; h < header.Count; h++)
+                    {
+                        WriteLine(page, header[h], headerWidths[h], left, y);
+                        y -= LineHeight;
+                    }
+                }
+                if (i < lines.Count)
+                {
+                    WriteLine(page, lines[i], widths[i], left, y);
+                    y -= LineHeight;
+                }
+            }
+            WritePdf(path, pages, pageWidth, pageHeight);
+        }
+
+        private static IEnumerable<XRTableRow> Rows(XRControl control)
+        {
+            XRTable table = control as XRTable;
+            if (table != null)
+                foreach (XRTableRow row in table.Rows)
+                    yield return row;
+        }
+
+        private static string[] CellTexts(XRTableRow row, DataRowView record)
+        {
+            string[] texts = new string[row.Cells.Count];
+            for (int i = 0; i < texts.Length; i++)
+            {
+                XRTableCell cell = row.Cells[i];
+                XRBinding binding = cell.DataBindings["Text"];
+                if (binding != null && record != null && record.DataView.Table.Columns.Contains(binding.DataMember))
+                    texts[i] = Convert.ToString(record[binding.DataMember], CultureInfo.CurrentCulture);
+                else
+                    texts[i] = cell.Text ?? string.Empty;
+            }
+            return texts;
+        }
+
+        private static float[] CellWidths(XRTableRow row)
+        {
+            float[] w = new float[row.Cells.Count];
+            for (int i = 0; i < w.Length; i++)
+                w[i] = row.Cells[i].Width * 0.72f;
+            return w;
+        }
+
+        private static DataView Data(object source)
+        {
+            if (source == null)
+                return null;
+            DataView view = source as DataView;
+            if (view != null)
+                return view;
+            DataTable table = source as DataTable;
+            if (table != null)
+                return table.DefaultView;
+            IListSource listSource = source as IListSource;
+            if (listSource != null)
+                return Data(listSource.GetList());
+            return null;
+        }
+
+        private static void WriteLine(StringBuilder page, string[] texts, float[] widths, float left, float y)
+        {
+            float x = left;
+            for (int i = 0; i < texts.Length; i++)
+            {
+                float width = widths[i] > 0 ? widths[i] : 80f;
+                string text = Fit(texts[i], width);
+                page.AppendFormat(CultureInfo.InvariantCulture, "BT /F1 {0} Tf {1:0.##} {2:0.##} Td ({3}) Tj ET\n", FontSize, x + 2, y, Escape(text));
+                x += width;
+            }
+        }
+
+        private static string Fit(string text, float width)
+        {
+            int max = Math.Max(1, (int)(width / (FontSize * 0.5f)));
+            return text.Length <= max ? text : text.Substring(0, max);
+        }
+
+        private static string Escape(string text)
+        {
+            StringBuilder sb = new StringBuilder();
+            foreach (char c in text)
+            {
+                if (c == '(' || c == ')' || c == '\\')
+                    sb.Append('\\').Append(c);
+                else if (c < 32 || c > 126)
+                    sb.Append('?');
+                else
+                    sb.Append(c);
+            }
+            return sb.ToString();
+        }
+
+        private static void WritePdf(string path, List<StringBuilder> pages, float width, float height)
+        {
+            List<string> objects = new List<string>();
+            objects.Add("<< /Type /Catalog /Pages 2 0 R >>");
+            StringBuilder kids = new StringBuilder();
+            for (int i = 0; i < pages.Count; i++)
+                kids.AppendFormat("{0} 0 R ", 4 + i * 2);
+            objects.Add(string.Format("<< /Type /Pages /Kids [{0}] /Count {1} >>", kids.ToString().Trim(), pages.Count));
+            objects.Add("<< /Type /Font /Subtype /Type1 /BaseFont /Helvetica /Encoding /WinAnsiEncoding >>");
+            foreach (StringBuilder page in pages)
+            {
+                string content = page.ToString();
+                objects.Add(string.Format(CultureInfo.InvariantCulture,
+                    "<< /Type /Page /Parent 2 0 R /MediaBox [0 0 {0:0.##} {1:0.##}] /Resources << /Font << /F1 3 0 R >> >> /Contents {2} 0 R >>",
+                    width, height, objects.Count + 2));
+                objects.Add(string.Format("<< /Length {0} >>\nstream\n{1}endstream", Encoding.ASCII.GetByteCount(content), content));
+            }
+
+            using (FileStream fs = new FileStream(path, FileMode.Create, FileAccess.Write))
+            {
+                List<long> offsets = new List<long>();
+                Write(fs, "%PDF-1.4\n");
+                for (int i = 0; i < objects.Count; i++)
+                {
+                    offsets.Add(fs.Position);
+                    Write(fs, string.Format("{0} 0 obj\n{1}\nendobj\n", i + 1, objects[i]));
+                }
+                long xref = fs.Position;
+                StringBuilder sb = new StringBuilder();
+                sb.AppendFormat("xref\n0 {0}\n0000000000 65535 f \n", objects.Count + 1);
+                foreach (long offset in offsets)
+                    sb.AppendFormat("{0:D10} 00000 n \n", offset);
+                sb.AppendFormat("trailer\n<< /Size {0} /Root 1 0 R >>\nstartxref\n{1}\n%%EOF\n", objects.Count + 1, xref);
+                Write(fs, sb.ToString());
+            }
+        }
+
+        private static void Write(Stream s, string text)
+        {
+            byte[] bytes = Encoding.ASCII.GetBytes(text);
+            s.Write(bytes, 0, bytes.Length);
+        }
+    }
+}

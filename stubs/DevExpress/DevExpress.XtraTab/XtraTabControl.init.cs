@@ -1,0 +1,12 @@
+// Stand-in for DevExpress (not served): only the members the parts call, over the WinForms control that does the job.
+using System.ComponentModel;
+
+namespace DevExpress.XtraTab
+{
+    /// <summary>Designer code brackets its settings with BeginInit/EndInit; nothing to defer here.</summary>
+    public partial class XtraTabControl : ISupportInitialize
+    {
+        public void BeginInit() { }
+        public void EndInit() { }
+    }
+}

@@ -1,0 +1,117 @@
+using System.Net;
+using System.Net.Http;
+using System.Text;
+using Newtonsoft.Json.Linq;
+using Xunit;
+
+namespace ToadBIAppServer.Tests
+{
+    /// <summary>
+    /// One test a job of the app server, over HTTP, as the hub user hubadmin.
+    /// </summary>
+    [Collection("hub")]
+    public class JobTests
+    {
+        private readonly AppServerFixture hub;
+
+        public JobTests(AppServerFixture hub)
+        {
+            this.hub = hub;
+        }
+
+        private static JToken Get(HttpClient client, string uri)
+        {
+            HttpResponseMessage response = client.GetAsync(uri).Result;
+            Assert.Equal(HttpStatusCode.OK, response.StatusCode);
+            return JToken.Parse(response.Content.ReadAsStringAsync().Result);
+        }
+
+        private static HttpResponseMessage Send(HttpClient client, HttpMethod method, string uri, string json)
+        {
+            var request = new HttpRequestMessage(method, uri) { Content = new StringContent(json, Encoding.UTF8, "application/json") };
+            return client.SendAsync(request).Result;
+        }
+
+        [Fact]
+        public void LogIn_WithTheHubPasswordGivesTheServerVersion()
+        {
+            JToken version = Get(hub.Client(), "rallerex/v1/version");
+            Assert.Equal("2.4.0.0", (string)version["rallerex_version"]["string"]);
+        }
+
+        [Fact]
+        public void LogIn_WithAWrongPasswordOrNoneIsRefused()
+        {
+            Assert.Equal(HttpStatusCode.Unauthorized, hub.Client(AppServerFixture.AdminUser, "wrong").GetAsync("rallerex/v1/version").Result.StatusCode);
+            HttpResponseMessage anonymous = hub.Client(null).GetAsync("rallerex/v1/version").Result;
+            Assert.Equal(HttpStatusCode.Unauthorized, anonymous.StatusCode);
+            Assert.Equal("Basic", anonymous.Headers.WwwAuthenticate.ToString().Split(' ')[0]);
+        }
+
+        [Fact]
+        public void Users_ListAndDetailsComeFromTheHub()
+        {
+            hub.Sql("CALL hub_create_user('carol', 'Carol C', 'carol@example.com', 'carolpw1')");
+            JToken users = Get(hub.Client(), "rallerex/v1/users");
+            Assert.Contains(users["users"], u => (string)u["user_name"] == "carol");
+            JToken carol = Get(hub.Client(), "rallerex/v1/users/carol");
+            Assert.Equal("Carol C", (string)carol["full_name"]);
+            Assert.Equal("STANDARD", (string)carol["role"]);
+        }
+
+        [Fact]
+        public void Groups_ACreatedGroupIsListedWithItsOwner()
+        {
+            HttpResponseMessage created = Send(hub.Client(), HttpMethod.Post, "rallerex/v1/groups", "{\"groupname\":\"reviewers\",\"fullname\":\"Reviewers\"}");
+            Assert.Equal(HttpStatusCode.Created, created.StatusCode);
+            JToken groups = Get(hub.Client(), "rallerex/v1/groups");
+            Assert.Contains(groups["groups"], g => (string)g["groupname"] == "reviewers" && (string)g["owner"] == AppServerFixture.AdminUser);
+        }
+
+        [Fact]
+        public void Objects_APublicObjectIsListedForAnotherUserWithItsTags()
+        {
+            hub.Sql("CALL hub_register_object('data_hubadmin', 'orders', 'DATASET', 'Orders'); CALL hub_share_object('data_hubadmin', 'orders', 'Orders', 'PUBLIC', 0); CALL ui_tag_add('data_hubadmin', 'orders', 'sales')");
+            hub.Sql("CALL hub_create_user('dave', 'Dave D', '', 'davepw12')");
+            JToken artifacts = Get(hub.Client("dave", "davepw12"), "rallerex/v1/artifacts?visible_to_user=dave");
+            Assert.Contains(artifacts["artifacts"], a => (string)a["key"] == "orders" && (bool)a["is_visible"] && !(bool)a["is_manager"]);
+            Assert.Contains(Get(hub.Client(), "rallerex/v1/tags")["tags"], t => (string)t == "sales");
+        }
+
+        [Fact]
+        public void Folders_ACreatedFolderIsInTheTree()
+        {
+            HttpResponseMessage created = Send(hub.Client(), HttpMethod.Post, "rallerex/v1/folders?path=Finance", "{\"folder_name\":\"Finance\"}");
+            Assert.Equal(HttpStatusCode.Created, created.StatusCode);
+            Assert.NotNull(Get(hub.Client(), "rallerex/v1/folders")["Finance"]);
+        }
+
+        [Fact]
+        public void Audit_IsACsvOfTheHubEvents()
+        {
+            hub.Sql("CALL hub_add_audit_entry(NULL, 'TEST_EVENT', 'written by the tests', NULL, NULL, NULL)");
+            HttpResponseMessage response = hub.Client().GetAsync("rallerex/v1/audit").Result;
+            Assert.Equal(HttpStatusCode.OK, response.StatusCode);
+            string csv = response.Content.ReadAsStringAsync().Result;
+            Assert.Contains("Timestamp,Event Type,Event Description,User,Database", csv);
+            Assert.Contains("TEST_EVENT,written by the tests,hubadmin", csv);
+        }
+
+        [Fact]
+        public void Utilities_TellTheDatabasePortAndKeepTheLogLevel()
+        {
+            Assert.Equal(hub.DbPort.ToString(), hub.Client().GetStringAsync("rallerex-util/v1/RALLEREXServerProxyPort").Result);
+            var form = new StringContent("level=5", Encoding.UTF8, "application/x-www-form-urlencoded");
+            Assert.Equal(HttpStatusCode.OK, hub.Client().PostAsync("rallerex-util/v1/LoggingLevel?level=5", form).Result.StatusCode);
+            Assert.Equal("5", hub.Client().GetStringAsync("rallerex-util/v1/LoggingLevel").Result);
+        }
+
+        [Fact]
+        public void ActiveDirectory_SavedDomainsAreListedForAHubUser()
+        {
+            JToken domains = Get(hub.Client(), "rallerex-ad/v2/domains");
+            Assert.Equal(0, (int)domains["count"]);
+            Assert.Equal(HttpStatusCode.Unauthorized, hub.Client(AppServerFixture.AdminUser, "wrong").GetAsync("rallerex-ad/v2/domains").Result.StatusCode);
+        }
+    }
+}
