@@ -3,7 +3,7 @@
 # xunit console runner, net10 tests with `dotnet test`. Ends with one "N passed, N failed" line.
 set -uo pipefail
 cd "$(dirname "$0")"
-export MONO_IOMAP=all
+export MONO_IOMAP=all temp="${TMPDIR:-/tmp}"
 dotnet build All.sln -nologo -v q -clp:ErrorsOnly || exit 1
 runner=$(ls ~/.nuget/packages/xunit.runner.console/2.9.3/tools/net462/xunit.console.exe)
 passed=0; failed=0; broken=0

@@ -10,7 +10,7 @@ namespace Quest.Analytics.Model
     /// Holds a two-part relative date filter such as "last quarter of last year" and expands it
     /// into concrete fiscal years, months and quarters against the current date.
     /// </summary>
-    public class BusinessFilter : IComponentXML
+    public partial class BusinessFilter : IComponentXML
     {
         public BusinessFilterOperator OprFirst { get; set; }
         public DateParts DatePartFirst { get; set; }

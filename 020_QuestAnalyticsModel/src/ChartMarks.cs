@@ -15,7 +15,7 @@ namespace Quest.Analytics.Model
     /// Point mark with its own look.
     /// </summary>
     [Serializable()]
-    public class ChartMarks : IComponentXML, IMarksComponent, ICloneable
+    public partial class ChartMarks : IComponentXML, IMarksComponent, ICloneable
     {
         #region Member Variables
         MarksLabel m_label;

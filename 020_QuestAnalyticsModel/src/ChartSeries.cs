@@ -15,7 +15,7 @@ namespace Quest.Analytics.Model
     /// One plotted series in a chart: its name, visibility, marks and colour, legend, axis, trend
     /// lines and stack sort, with XML save and load and copying within or between charts.
     /// </summary>
-    public class ChartSeries : IMarksElement, IMarksComponent, IComponentXML, ICloneable
+    public partial class ChartSeries : IMarksElement, IMarksComponent, IComponentXML, ICloneable
     {
         /// <summary>
         /// Shared by every series so repeated calls within one process draw fresh values instead of
@@ -370,7 +370,7 @@ namespace Quest.Analytics.Model
                     {
                         increment = -20;
                     }
-                    return Marks.Color.Color.GetLighterColor(increment);
+                    return ColorCodeConverter.GetLighterColor(Marks.Color.Color, increment);
                 }
                 else
                 {
@@ -378,7 +378,7 @@ namespace Quest.Analytics.Model
                     {
                         increment = -20;
                     }
-                    return TrendLines[TrendLines.Count - 1].LineColor.GetLighterColor(increment);
+                    return ColorCodeConverter.GetLighterColor(TrendLines[TrendLines.Count - 1].LineColor, increment);
                 }
 
             }

@@ -8,7 +8,7 @@ namespace Quest.Analytics.Model
     /// <summary>
     /// Chart dimensions; Width and Height apply when Option is not the default FitWorkArea.
     /// </summary>
-    public class ChartSize : IComponentXML, ICloneable
+    public partial class ChartSize : IComponentXML, ICloneable
     {
         #region Declarations
 

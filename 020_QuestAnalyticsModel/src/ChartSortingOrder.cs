@@ -11,7 +11,7 @@ namespace Quest.Analytics.Model
     /// <summary>
     /// Ordered list of columns the chart sorts by; index 0 has the highest priority.
     /// </summary>
-    public class ChartSortingOrder : ICloneable, IComponentXML
+    public partial class ChartSortingOrder : ICloneable, IComponentXML
     {
         #region Declarations
 

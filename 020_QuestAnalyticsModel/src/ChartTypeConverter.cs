@@ -115,7 +115,7 @@ namespace Quest.Analytics.Model
 
 				if (TargetChart is PieChart)
 				{
-					if (dc.Column.DataType == DataType.Date && dc.ExpandUpto != Enums.DateComponentLevel.None)
+					if (dc.Column.DataType == DataType.Date && dc.ExpandUpto != DateOptionView.None)
 					{
 						addedDropColumn = (TargetChart as PieChart).AddFactColumn((FactColumn)dc.Column.DateComponents[dc.ExpandUpto].Clone(), dc.DropArea, dc.ExpandUpto);
 					}
@@ -465,13 +465,13 @@ namespace Quest.Analytics.Model
             }
             else if (toDropArea == ChartDropArea.MarkColor)
             {
-                addeddc = TargetChart.AddColumnOnColor((FactColumn)dc.Column.Clone());
+                addeddc = TargetChart.AddColumnOnColor((FactColumn)dc.Column.Clone(), TargetChart.Series.FirstOrDefault());
             }
             else if (toDropArea == ChartDropArea.MarkSize)
             {
                 // Columns on size are added through AddColumnOnColor. The returned column is not
                 // recorded, so calculations bound to it are not re-pointed.
-                DropColumn temp = TargetChart.AddColumnOnColor((FactColumn)dc.Column.Clone());
+                DropColumn temp = TargetChart.AddColumnOnColor((FactColumn)dc.Column.Clone(), TargetChart.Series.FirstOrDefault());
                 temp.ColumnAggregation = dc.ColumnAggregation;
             }
             else if (toDropArea == ChartDropArea.MarkShape)
@@ -481,7 +481,7 @@ namespace Quest.Analytics.Model
                 // and the source.
                 fc.Aggregate = AggregateType.None;
                 dc.ColumnAggregation = AggregateType.None;
-                (TargetChart as ScatterPlot).AddColumnOnShape(fc);
+                (TargetChart as ScatterPlot).AddColumnOnShape(fc, TargetChart.Series.FirstOrDefault());
             }
             else
             {

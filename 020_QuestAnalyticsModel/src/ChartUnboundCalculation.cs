@@ -8,7 +8,14 @@ namespace Quest.Analytics.Model
         RunningTotal,
         DifferenceFrom,
         TrendLine,
-        Expression
+        Expression,
+        Forecast,
+        PercentOfTotal,
+        Rank,
+        RunningSum,
+        CalculateExpression,
+        FormulaBasedTotal,
+        NestedExpression
 
     }
     /// <summary>
@@ -23,7 +30,11 @@ namespace Quest.Analytics.Model
         First,
         Last,
         Previous,
-        Next
+        Next,
+        BottomOfPage,
+        Max,
+        Min,
+        TopOfPage
     }
 
     public enum UnboundCalculationDirection
@@ -39,7 +50,10 @@ namespace Quest.Analytics.Model
     {
         Table,
         Pane,
-        Mark
+        Mark,
+        None,
+        ResetAcrossPane,
+        ResetWithSubDimensions
 
     }
 }

@@ -13,7 +13,7 @@ using Quest.Analytics.Model.DataSession;
 using Quest.Analytics.Model.Enums;
 using Quest.Analytics.Model.Exceptions;
 using Quest.Analytics.Model.Misc;
-using mLogger = Quest.Analytics.Logger.MirandaLogger;
+using mLogger = Quest.Talsaro.Logger.MirandaLogger;
 
 
 namespace Quest.Analytics.Model

@@ -12,7 +12,7 @@ namespace Quest.Analytics.Model
 {
     public abstract partial class ChartViewBase : ViewDataBase, IMarksElement, IMarksComponent, IComponentXML
     {
-        protected Filter InsertFilter(FactColumn FilterColumn, List<string> FilterVal, string stroperator, bool ForViewDetails)
+        protected Filter InsertFilter(FactColumn FilterColumn, List<string> FilterVal, string stroperator, bool ForViewDetails = false)
         {
             // A shared column is swapped for the matching column of the first dataset that shares
             // it, so the filter key and the filter instance belong to one concrete dataset.

@@ -17,23 +17,7 @@ namespace Quest.Analytics.Model
 {
     public abstract partial class ChartViewBase : ViewDataBase, IMarksElement, IMarksComponent, IComponentXML
     {
-        public string SelectedColorPalette { get; set; }
-        public string ColorPaletteFilePath { get; set; }
-        public StackChartSort StackSortOption { get; set; }
-        public MirandaList<ChartAxis> Axis { get; set; }
-        public MirandaList<ChartSeries> Series { get; set; }
-        public virtual ChartMarks Marks { get; set; }
-        public virtual ChartViewBase Chart { get; set; }
-        public int MaxBarNo { get; set; }
-        public int MaxMarkValueNo { get; set; }
-        public MirandaCollection<DropColumn, MirandaItemProperties> MeasureColumns { get; set; }
-        public MirandaCollection<DropColumn, MirandaItemProperties> DimColumns { get; set; }
         #region Methods
-        public ElementStyle Style { get; set; }
-        public MirandaList<SortColumn> SortColumns;
-        public List<ChartDropArea> DimColumnsDropZone;
-        public List<ChartDropArea> MeasureColumnsDropZone;
-        public List<ChartDropArea> SplitColumnsDropZone;
         public virtual bool AddColumn(DropColumn DroppedColumn, ChartAxis OnAxis)
         {
             bool add_dim_column = false;
@@ -376,7 +360,7 @@ namespace Quest.Analytics.Model
             this.MeasureColumns.Add(DroppedColumn, ip);
             return true;
         }
-        public virtual DropColumn AddColumnOnColor(FactColumn fc, ChartSeries OnSeries, bool FireEvent)
+        public virtual DropColumn AddColumnOnColor(FactColumn fc, ChartSeries OnSeries, bool FireEvent = true)
         {
             // A series holds one colour column at a time, so the previous one is removed through
             // the chart first.
@@ -411,7 +395,7 @@ namespace Quest.Analytics.Model
             dc.ExpandUpto = dc.Column.DateViewOption;
             OnSeries.Marks.Color.DroppedColumn = dc;
             OnSeries.Marks.Color.StackOption = SO;
-            if (Style == ElementStyle.Style7 && OnSeries.Marks.MartType != ChartMarkType.Area)
+            if (Style == ElementStyle.Style7 && OnSeries.Marks.MartType != ChartType.AreaChart)
             {
                 OnSeries.Marks.Color.IsSolidColor = true;
             }

@@ -318,7 +318,7 @@ namespace Quest.Analytics.Model
             ChartAxis Axis = CreateAxis();
             Axis.AddDualAxis();
             this.Axis.Add(Axis);
-            if (Property.DisplayAxis == DefaultEnum.Horizontal)
+            if (Property.DisplayAxis == ChartDisplayAxis.Horizontal)
             {
                 Axis.DUAL_AXIS.Height = Axis.Height = 600;
                 Axis.DUAL_AXIS.Width = Axis.Width = 65;
@@ -575,7 +575,7 @@ namespace Quest.Analytics.Model
                 // back to the default size used by AddAxis.
                 if (GetDropZoneColumns(SplitColumnsDropZone).Where(f => f.Column.DataType == DataType.String || f.TreatAsDim).Count() == 0 && Axis.Count == 1)
                 {
-                    if (Property.DisplayAxis == DefaultEnum.Horizontal)
+                    if (Property.DisplayAxis == ChartDisplayAxis.Horizontal)
                     {
                         Axis[0].Height = 600;
                         Axis[0].Width = 65;

@@ -217,7 +217,7 @@ namespace Quest.Analytics.Model
             try
             {
                 string styleName = this.StyleName;
-                ChartStyles chartStyles = ChartStyles.GetChartStyles(StylesFilePath);
+                Dictionary<string, JObject> chartStyles = ChartStyles.GetChartStyles(StylesFilePath);
                 JObject chartStyle = chartStyles[styleName];
                 version = chartStyle["version"].ToString();
             }

@@ -549,7 +549,7 @@ namespace Quest.Analytics.Model
                             // colour mark value with the same ID still exists.
                             if (!tl.IsBaseTrendline)
                             {
-                                SeriesMarkValue value = series.Marks.Color.MarkValues.FirstOrDefault(m => m.ID == tl.ID);
+                                SeriesMarkValue value = series.Marks.Color.MarkValues.FirstOrDefault(m => m.Value == tl.MarkValue);
                                 if (value == null)
                                     series.TrendLines.Remove(tl);
                             }
@@ -563,12 +563,12 @@ namespace Quest.Analytics.Model
                     // A scatter plot's axis titles are reset only when the first non-colour drop
                     // column is newFc. The X and Y axes each expect a matching XAXIS or YAXIS drop
                     // column, and throw if there is none.
-                    DropColumn dc = GetAllDropColumns().Where(m => m.DropArea != ChartDropArea.COLOR).FirstOrDefault();
+                    DropColumn dc = GetAllDropColumns().Where(m => m.DropArea != ChartDropArea.MarkColor).FirstOrDefault();
                     if (dc != null && dc.Column.GUID == newFc.GUID)
                     {
-                        foreach (ChartAxis axis in Chart.Axis.Where(a => a.POSITION_INFO.AXIS == "X" || a.POSITION_INFO.AXIS == "Y"))
+                        foreach (ChartAxis axis in Chart.Axis.Where(a => a.AXIS_DISPLAY_AREA == "X" || a.AXIS_DISPLAY_AREA == "Y"))
                         {
-                            FactColumn tempFC = GetAllDropColumns().Where(dc2 => dc2.DropArea == ((axis.POSITION_INFO.AXIS == "X") ? ChartDropArea.XAXIS : ChartDropArea.YAXIS)).FirstOrDefault().Column;
+                            FactColumn tempFC = GetAllDropColumns().Where(dc2 => dc2.DropArea == ((axis.AXIS_DISPLAY_AREA == "X") ? ChartDropArea.X : ChartDropArea.Y)).FirstOrDefault().Column;
                             // The editable name takes priority over the friendly name in the axis
                             // title.
                             axis.TITLE = string.IsNullOrEmpty(tempFC.EditableName) ? tempFC.FriendlyName : tempFC.EditableName;

@@ -80,7 +80,7 @@ namespace Quest.Analytics.Model
         {
             return preparedFactColumns(ch, ChartDropArea.None, ChartDropArea.None);
         }
-        public static MirandaList<FactColumn> preparedFactColumns(this ChartViewBase ch, ChartDropArea DropArea, ChartDropArea IgnoreDropArea)
+        public static MirandaList<FactColumn> preparedFactColumns(this ChartViewBase ch, ChartDropArea DropArea, ChartDropArea IgnoreDropArea = ChartDropArea.None)
         {
             MirandaList<FactColumn> retcolumn = new MirandaList<FactColumn>();
             // DropArea None means all areas, and IgnoreDropArea None means nothing is excluded.

@@ -8,7 +8,10 @@ namespace Quest.Analytics.Model
     public enum RuleType{
         MinMax,
         OldNew,
-        Null
+        Null,
+        BetweenType,
+        NonBetweenType,
+        NullType
     }
     /// <summary>
     /// Part of a cell that a color rule paints.

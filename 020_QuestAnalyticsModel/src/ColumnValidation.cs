@@ -12,7 +12,7 @@ namespace Quest.Analytics.Model
     /// Holds the value rules that a ValidateStep applies to single columns.
     /// </summary>
     [Serializable]
-    public class ColumnValidation : IComponentXML, ICloneable
+    public partial class ColumnValidation : IComponentXML, ICloneable
     {
         public List<ValueRule> ValidateRuleList { get; set; }
 

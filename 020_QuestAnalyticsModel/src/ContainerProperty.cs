@@ -13,7 +13,7 @@ namespace Quest.Analytics.Model
     /// Position, size and style of a dashboard container. It is saved as a "Property" element with
     /// Padding and Margin child elements.
     /// </summary>
-    public class ContainerProperty : IComponentXML, ICloneable
+    public partial class ContainerProperty : IComponentXML, ICloneable
     {
         #region Member Variables
 

@@ -4,7 +4,7 @@ using Quest.Analytics.Utils;
 
 namespace Quest.Analytics.Model
 {
-    public class CustomDashboard : Dashboard
+    public partial class CustomDashboard : Dashboard
     {
         public CustomDashboard()
             : base()

@@ -15,7 +15,7 @@ using System.Xml;
 
 namespace Quest.Analytics.Model
 {
-    public abstract class Dashboard : ViewDataBase
+    public abstract partial class Dashboard : ViewDataBase
     {
         bool _editDashboard;
         MirandaList<ChartAnnotation> m_annotations;

@@ -63,7 +63,7 @@ namespace Quest.Analytics.Model
             {
                 // Looks up the paper by name each time it is read; gives null when no paper has
                 // that name, including "Workspace".
-                return WebPrintHelper.GetPaperSizes().Where(f => f.PaperName == this.PaperName).FirstOrDefault();
+                return ((System.Collections.Generic.List<PaperSize>)WebPrintHelper.GetPaperSizes()).Where(f => f.PaperName == this.PaperName).FirstOrDefault();
             }
         }
 
@@ -365,19 +365,19 @@ namespace Quest.Analytics.Model
                     {
                         // An unknown paper name falls back to the first known paper, so PageSize
                         // stays non-null after loading.
-                        PaperSize size = WebPrintHelper.GetPaperSizes().Where(f => f.PaperName == objXmlEleComponent.Attributes["PaperName"].Value).FirstOrDefault();
+                        PaperSize size = ((System.Collections.Generic.List<PaperSize>)WebPrintHelper.GetPaperSizes()).Where(f => f.PaperName == objXmlEleComponent.Attributes["PaperName"].Value).FirstOrDefault();
                         if (size != null)
                         {
                             PaperName = size.PaperName;
                         }
                         else
                         {
-                            PaperName = WebPrintHelper.GetPaperSizes()[0].PaperName;
+                            PaperName = ((System.Collections.Generic.List<PaperSize>)WebPrintHelper.GetPaperSizes())[0].PaperName;
                         }
                     }
                     else
                     {
-                        PaperName = WebPrintHelper.GetPaperSizes()[0].PaperName;
+                        PaperName = ((System.Collections.Generic.List<PaperSize>)WebPrintHelper.GetPaperSizes())[0].PaperName;
                     }
                 }
                 catch

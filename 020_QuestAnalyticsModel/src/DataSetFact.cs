@@ -14,9 +14,9 @@ using System.Globalization;
 
 namespace Quest.Analytics.Model
 {
-    public class DataSetFact : IComponentXML, IDisposable, ICloneable
+    public partial class DataSetFact : IComponentXML, IDisposable, ICloneable
     {
-        public class CountOfRowsSetValue : IComponentXML
+        public partial class CountOfRowsSetValue : IComponentXML
         {
             public bool TreatAsDim { get; set; }
             public CountOfRowsSetValue()
@@ -904,7 +904,7 @@ namespace Quest.Analytics.Model
 
                 foreach (DataStep s in this.Steps)
                 {
-                    DataStep ns = (DataStep)s.Clone();
+                    DataStep ns = (DataStep)((ICloneable)s).Clone();
                     newDSF.StepList.Add(ns, new MirandaItemProperties { selected = ns.IsSelected });
                 }
 

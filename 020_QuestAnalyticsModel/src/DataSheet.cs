@@ -1,5 +1,4 @@
 using Newtonsoft.Json;
-using Quest.Analytics.Model.Constants.ToadSqlConstants;
 using Quest.Analytics.Model.Enums;
 using Quest.Analytics.Model.Functions;
 using Quest.Analytics.StringResources;
@@ -16,7 +15,7 @@ namespace Quest.Analytics.Model
 {
     #region DataSheet
 
-    public class DataSheet : IComponentXML, IDisposable
+    public partial class DataSheet : IComponentXML, IDisposable
     {
         #region Constructor
 

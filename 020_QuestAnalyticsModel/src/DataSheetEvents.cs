@@ -3,11 +3,6 @@ using System;
 
 namespace Quest.Analytics.Model
 {
-    public class DataSheetEventArgs : EventArgs
-    {
-
-    }
-
     public class EVDataSheetEvent : IMirandaEvent
     {
         public event DataSheetEvent OnEvent;

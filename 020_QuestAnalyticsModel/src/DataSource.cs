@@ -18,7 +18,7 @@ namespace Quest.Analytics.Model
     /// a named database object, and how refreshes behave. Persisted as a "DataSource" element with
     /// a "File" child.
     /// </summary>
-    public class DataSource : IComponentXML, ICloneable
+    public partial class DataSource : IComponentXML, ICloneable
     {
         public IConnection Connection { get; set; }
         public string Name { get; set; }

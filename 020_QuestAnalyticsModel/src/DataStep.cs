@@ -11,7 +11,7 @@ namespace Quest.Analytics.Model
     /// Base for every step in a dataset chain. State flags raise their own change events, and most
     /// of them also mark the step modified, which raises OnUpdate.
     /// </summary>
-    public class DataStep:IStep, Utils.IComponentXML,ICloneable
+    public partial class DataStep:IStep, Utils.IComponentXML,ICloneable
     {
         public IDatasetTask task;
         private bool mIgnoreEvents;
@@ -488,7 +488,7 @@ namespace Quest.Analytics.Model
             }
             return ListFactColumn;
         }
-        public virtual void UpdateStepOnEditGlobalVarable(GlobalVariable oldGV, GlobalVariable newGV)
+        public virtual void UpdateStepOnEditGlobalVarable(GlobalVariable oldGV, GlobalVariable newGV = null)
         { }
         public virtual bool ContainsGlobalVariableReference(GlobalVariable oldGV)
         {

@@ -288,7 +288,7 @@ namespace Quest.Analytics.Model
         {
             // SafeConvert is applied to both sides, so data set names are compared after
             // conversion rather than as raw references.
-            return mRegisteredDBObjects.Count(x => x.dimTableName == column.dimTableName && x.DataSetName.SafeConvert() == column.DataSetName.SafeConvert());
+            return mRegisteredDBObjects.Count(x => x.dimTableName == column.dimTableName && StringExtensions.SafeConvert(x.DataSetName) == StringExtensions.SafeConvert(column.DataSetName));
         }
 
         public virtual int UnRegisteredCount(IMDBObject column)
@@ -302,7 +302,7 @@ namespace Quest.Analytics.Model
                 if (column.IsDomainColumnDropOnDatatypeChange)
                 {
                     // Returns 1 or -1 as a flag rather than a count.
-                    return mRegisteredDBObjects.Any(x => x.dimTableName == column.dimTableName && x.DataSetName.SafeConvert() == column.DataSetName.SafeConvert()) ? 1 : -1;
+                    return mRegisteredDBObjects.Any(x => x.dimTableName == column.dimTableName && StringExtensions.SafeConvert(x.DataSetName) == StringExtensions.SafeConvert(column.DataSetName)) ? 1 : -1;
                 }
                 else
                 {
@@ -315,7 +315,7 @@ namespace Quest.Analytics.Model
         {
             if (column.IsDomainColumnLinked)
             {
-                return mRegisteredDBObjects.Count(x => x.dimTableName == column.dimTableName && x.DataSetName.SafeConvert() == column.DataSetName.SafeConvert());
+                return mRegisteredDBObjects.Count(x => x.dimTableName == column.dimTableName && StringExtensions.SafeConvert(x.DataSetName) == StringExtensions.SafeConvert(column.DataSetName));
             }
             return mRegisteredDBObjects.Count(x => x.dimTableName == column.dimTableName);
         }

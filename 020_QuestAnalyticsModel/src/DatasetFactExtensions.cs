@@ -809,7 +809,7 @@ namespace Quest.Analytics.Model
                 dataSetFact.FactColumns.UpdateColumnOnEditGlobalVariable(oldGV);
 
                 //update filterstep
-                (dataSetFact.objDataSourceFilter as DataSourceFilter).DeleteGlobalVariableInExpression(oldGV.m_varNameInExpression);
+                dataSetFact.objDataSourceFilter.DeleteGlobalVariableInExpression(oldGV.m_varNameInExpression);
             }
             // Steps are updated for every refresh state, unlike columns and the filter.
             foreach (DataStep objStep in dataSetFact.Steps)
@@ -854,7 +854,7 @@ namespace Quest.Analytics.Model
             // The last step output, the source filter and then each step are checked in turn,
             // stopping at the first reference found.
             MirandaList<FactColumn> factColumns = dataSetFact.GetLastStepOutput().FactColumnsWithInvalidExpressions(gVar);
-            isglobalvariablerefrenced = factColumns.Count > 0 || (dataSetFact.objDataSourceFilter as DataSourceFilter).ContainsGlobalVariableRefrence(gVar.m_varName);
+            isglobalvariablerefrenced = factColumns.Count > 0 || dataSetFact.objDataSourceFilter.ContainsGlobalVariableRefrence(gVar.m_varName);
             if (isglobalvariablerefrenced == false)
             {
                 foreach (DataStep objStep in dataSetFact.Steps)

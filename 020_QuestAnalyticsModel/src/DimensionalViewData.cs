@@ -15,7 +15,7 @@ namespace Quest.Analytics.Model
     /// <summary>
     /// Dimensional Datasheet View data
     /// </summary>
-    public class DimensionalViewData : ViewDataBase, IComponentXML
+    public partial class DimensionalViewData : ViewDataBase, IComponentXML
     {
         #region Dimesional Data Sheet View Events
         public event DimesionalViewDimTableEvent DimTableSaved;

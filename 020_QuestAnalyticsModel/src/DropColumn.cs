@@ -19,7 +19,7 @@ namespace Quest.Analytics.Model
     /// One data column placed on a chart: holds its aggregation, date expansion range, custom
     /// hierarchy position, marks and calculation, and round-trips through GetXml and Load.
     /// </summary>
-    public class DropColumn : IMarksElement, IMarksComponent, IComponentXML, ICloneable
+    public partial class DropColumn : IMarksElement, IMarksComponent, IComponentXML, ICloneable
     {
         /// <summary>
         /// FactColumn Object containing information about the column to be dropped
@@ -568,7 +568,7 @@ namespace Quest.Analytics.Model
                 // throws, so callers must check IsStack or catch ChartCustomException; the setter
                 // reads value.CalculationType before anything else, so assigning null always
                 // throws whenever Chart is set.
-                if (Chart != null && value.CalculationType != ChartCalculationType.NONE && Chart.Marks.Color.IsStack)
+                if (Chart != null && value.CalculationType != ChartCalculationType.None && Chart.Marks.Color.IsStack)
                 {
                     //Not applicable
                     throw new ChartCustomException(ChartExceptionType.NotApplicableInStackChart);

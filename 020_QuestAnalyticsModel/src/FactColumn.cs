@@ -6,7 +6,7 @@ using System.Text.RegularExpressions;
 
 namespace Quest.Analytics.Model
 {
-    public class FactColumn : IComponentXML, ICloneable
+    public partial class FactColumn : IComponentXML, ICloneable
     {
         private DataType _dataType;
         private string _name;

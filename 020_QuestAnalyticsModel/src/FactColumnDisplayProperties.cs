@@ -31,7 +31,7 @@ namespace Quest.Analytics.Model
 	/// Number display settings for one column. GetXml and Load use the same attribute names, so the
 	/// settings round-trip through XML.
 	/// </summary>
-	public class FactColumnDisplayProperties : IComponentXML, ICloneable
+	public partial class FactColumnDisplayProperties : IComponentXML, ICloneable
 	{
 		public string FormatString = string.Empty;
 		public int Precision = 2;

@@ -1,5 +1,6 @@
 using Quest.Analytics.Model;
 using Quest.Analytics.Model.Enums;
+using MappingType = Quest.Analytics.Model.Enums.MappingType;
 using Quest.Analytics.StringResources;
 using Quest.Analytics.Utils;
 using System;
@@ -1151,7 +1152,7 @@ namespace Quest.Analytics.Model
                     formattedValue = data.ToString();
                 }
             }
-            else if ((factColumn.DataType == DataType.String && factColumn.IsTreatAsDim) || factColumn.DataType.GetColumnType() == ColumnType.Measure)
+            else if ((factColumn.DataType == DataType.String && factColumn.IsTreatAsDim) || ChartViewBaseExtensions.GetColumnType(factColumn.DataType) == ColumnType.Measure)
             {
                 double value = 0;
                 string outVal = data.ToString();

@@ -3,7 +3,7 @@ using Quest.Analytics.Utils;
 using System.Collections.Generic;
 using System.Linq;
 using System.Xml;
-using static Quest.Analytics.Model.Enums;
+using Quest.Analytics.Model.Enums;
 
 namespace Quest.Analytics.Model
 {

@@ -1,7 +1,7 @@
 using Newtonsoft.Json;
 using Quest.Analytics.Utils;
 using System.Xml;
-using static Quest.Analytics.Model.Enums;
+using Quest.Analytics.Model.Enums;
 
 namespace Quest.Analytics.Model
 {

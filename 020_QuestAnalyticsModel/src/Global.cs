@@ -8,7 +8,9 @@ namespace Quest.Analytics.Model
 	public enum TransformType
 	{
 		OnlyAlter,
-		AlterAndAggregate
+		AlterAndAggregate,
+		ColumnTransformation,
+		RowTransformation
 	}
 
     public enum ChartLegendOrientation
@@ -29,7 +31,8 @@ namespace Quest.Analytics.Model
     public enum SortBy
     {
         Text,
-        Column
+        Column,
+        Measure
     }
 }
 

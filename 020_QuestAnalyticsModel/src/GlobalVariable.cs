@@ -10,7 +10,7 @@ namespace Quest.Analytics.Model
     /// <summary>
     /// Represents a variable
     /// </summary>
-    public class GlobalVariable : IComponentXML, ICloneable
+    public partial class GlobalVariable : IComponentXML, ICloneable
     {
         /// <summary>
         /// New variables start as empty constants that are not in use, each with a fresh GUID.

@@ -65,9 +65,9 @@ namespace Quest.Analytics.Model
                 switch (type)
                 {
                     case DataType.Unknown:
-                    case DataType.Datetime:
+                    case DataType.Date:
                     case DataType.Float:
-                    case DataType.Integer:
+                    case DataType.Numeric:
                         return value;
                     default:
                         return g;

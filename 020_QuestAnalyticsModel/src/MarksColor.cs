@@ -43,7 +43,7 @@ namespace Quest.Analytics.Model
     /// </summary>
     public string HexColor
     {
-      get { return m_color.ColorToHexString(); }
+      get { return ColorCodeConverter.ColorToHexString(m_color); }
       set { m_color = System.Drawing.ColorTranslator.FromHtml(value); }
     }
 

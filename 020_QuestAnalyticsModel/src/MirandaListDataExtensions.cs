@@ -573,7 +573,7 @@ namespace Quest.Analytics.Model
         /// <param name="fieldName">Name of the field.</param>
         /// <param name="useSampleValue">if set to <c>true</c> [use sample value].</param>
         /// <returns>System.Data.DataColumn</returns>
-        public static DataColumn GettypedColumnForUnboundCols(this FactColumn fc, string fieldName, bool useSampleValue)
+        public static DataColumn GettypedColumnForUnboundCols(this FactColumn fc, string fieldName, bool useSampleValue = false)
         {
             // A null field returns null, and so does no other path, since every data type gets a
             // column.

@@ -4,6 +4,7 @@ using System.Data;
 using System.Linq;
 using Quest.Analytics.Model;
 using Quest.Analytics.Model.Enums;
+using MappingType = Quest.Analytics.Model.Enums.MappingType;
 using Quest.Analytics.Utils;
 using Quest.FastData;
 
@@ -1417,7 +1418,7 @@ namespace Quest.Analytics.Model
         /// expressions, rules, lookups and the domain mapping. If newGV is null or its type
         /// changed, rules that use the variable are deleted and the column is marked invalid.
         /// </summary>
-        public static void UpdateColumnOnEditGlobalVariable(this MirandaList<FactColumn> l, GlobalVariable oldGV, GlobalVariable newGV)
+        public static void UpdateColumnOnEditGlobalVariable(this MirandaList<FactColumn> l, GlobalVariable oldGV, GlobalVariable newGV = null)
         {
             List<FactColumn> result = l.FactColumnsWithInvalidExpressions(oldGV);
 

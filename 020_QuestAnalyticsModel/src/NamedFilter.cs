@@ -10,7 +10,7 @@ namespace Quest.Analytics.Model
     /// element passed in for NamedFilter children, so it expects the parent of the node that GetXml
     /// returns.
     /// </summary>
-    public class NamedFilter : IComponentXML, ICloneable
+    public partial class NamedFilter : IComponentXML, ICloneable
     {
         public string FilterName { get; set; }
         public Filter FilterClass { get; set; }

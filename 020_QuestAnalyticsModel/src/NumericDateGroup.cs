@@ -8,7 +8,7 @@ using Quest.Analytics.Utils;
 
 namespace Quest.Analytics.Model
 {
-    public class NumericDateGroup : Quest.Analytics.Utils.IComponentXML, System.ICloneable
+    public partial class NumericDateGroup : Quest.Analytics.Utils.IComponentXML, System.ICloneable
     {
         public enum RuleTypes
         {

@@ -8,7 +8,7 @@ namespace Quest.Analytics.Model
     public static class ObjectModelExtensions
     {
 
-        public static object ValidateData(this object inputValue, DataType dataType, string errorValue)
+        public static object ValidateData(this object inputValue, DataType dataType, string errorValue = null)
         {
             List<string> DateFormats = ValueType.GetDateTimePatterns();
             return inputValue.ValidateData(dataType, errorValue, DateFormats);

@@ -688,7 +688,7 @@ namespace Quest.Analytics.Model
             {
                 legend.ColorPalette = this.SelectedColorPalette;
             }
-            lstDistValues = getDistinctValues(objFact);
+            lstDistValues = this.getDistinctValues(objFact);
             {
                 legend.LegendItems.Clear();
                 legend.ExcludeInPie.Clear();
@@ -755,7 +755,7 @@ namespace Quest.Analytics.Model
             List<string> lstDistValues = new List<string>();
             FactColumn objFact = (FactColumn)fc.Clone();
             objFact.Aggregate = Enums.AggregateType.None;
-            lstDistValues = getDistinctValues(objFact);
+            lstDistValues = this.getDistinctValues(objFact);
 
             List<PieLegendItem> removeLegendItems = new List<PieLegendItem>();
             // Existing items keep their text and colour. Values that have disappeared are removed
@@ -1093,7 +1093,7 @@ namespace Quest.Analytics.Model
             // to 2 and Other takes 3.
             foreach (var li in Legend.GetSortedItemList().Where(f => f.IsOtherGroup == false && f.IsOtherMember == false && f.IsFilterData == false))
             {
-                var color = getNextAvailableColor(Legend.ColorPalette, Legend, i, false);
+                var color = this.getNextAvailableColor(Legend.ColorPalette, Legend, i, false);
                 li.Color = color;
                 i++;
             }
@@ -1101,14 +1101,14 @@ namespace Quest.Analytics.Model
             var oth = Legend.LegendItems.FirstOrDefault(f => f.IsOtherGroup == true);
             if (oth != null)
             {
-                Color cl = getNextAvailableColor(Legend.ColorPalette, Legend, i, true);
+                Color cl = this.getNextAvailableColor(Legend.ColorPalette, Legend, i, true);
                 oth.Color = cl;
                 i++;
             }
 
             foreach (var li in Legend.GetSortedItemList().Where(f => f.IsOtherGroup == false && (f.IsOtherMember == true || f.IsFilterData == true)))
             {
-                var color = getNextAvailableColor(Legend.ColorPalette, Legend, i, true);
+                var color = this.getNextAvailableColor(Legend.ColorPalette, Legend, i, true);
                 li.Color = color;
                 i++;
             }

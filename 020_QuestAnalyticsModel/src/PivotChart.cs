@@ -4,13 +4,10 @@ using Quest.Analytics.Model.Config;
 using Quest.Analytics.Model.DataSession;
 using Quest.Analytics.Model.Enums;
 using Quest.Analytics.Model.General;
-using Quest.Analytics.Model.Utils;
 using Quest.Analytics.Utils;
 using System.Xml;
 using Quest.Analytics.Delegate;
-using Quest.Analytics.Model.Utils.Config;
 using Quest.Analytics.Model.FilterComponents;
-using MirandaLogger;
 using System.Data;
 using FastData;
 

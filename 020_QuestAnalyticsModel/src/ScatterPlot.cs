@@ -246,7 +246,7 @@ namespace Quest.Analytics.Model
         }
 
 
-        public override DropColumn AddColumnOnColor(FactColumn fc, ChartSeries OnSeries, bool FireEvent)
+        public override DropColumn AddColumnOnColor(FactColumn fc, ChartSeries OnSeries, bool FireEvent = true)
         {
             List<string> distinctCount = new List<string>();
             FactColumn dc = fc.Clone() as FactColumn;
@@ -316,7 +316,7 @@ namespace Quest.Analytics.Model
             return null;
         }
 
-        public DropColumn AddColumnOnShape(FactColumn fc, ChartSeries OnSeries, bool FireEvent)
+        public DropColumn AddColumnOnShape(FactColumn fc, ChartSeries OnSeries, bool FireEvent = true)
         {
             List<string> distinctCount = new List<string>();
             FactColumn dc = fc.Clone() as FactColumn;

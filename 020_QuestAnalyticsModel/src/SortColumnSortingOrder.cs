@@ -10,7 +10,9 @@ namespace Quest.Analytics.Model
     /// </summary>
     public enum SortColumnSortingOrder
     {
-        None, Asc, Desc,Custom
+        None, Asc, Desc,Custom,
+        Ascending,
+        Descending
     }
     #endregion
 

@@ -9,7 +9,7 @@ using System.Xml;
 
 namespace Quest.Analytics.Model
 {
-    public class TabularViewData : ViewDataBase, IComponentXML
+    public partial class TabularViewData : ViewDataBase, IComponentXML
     {
         public string SerializedDataTable { get; set; }
         public MemoryStream SerializedGridViewLayout { get; set; }

@@ -14,7 +14,7 @@ namespace Quest.Analytics.Model
     /// The class represents a trend line that can be added to ChartSeries.
     /// Using CalcFor it becomes series specific or pane specific trend line.   
     /// </summary>
-    public class TrendLine : IComponentXML, ICloneable
+    public partial class TrendLine : IComponentXML, ICloneable
     {
         public Guid GUID { get; set; }
         /// <summary>

@@ -9,7 +9,9 @@ namespace Quest.Analytics.Model
     {
         Pane,
         Chart,
-        Mark
+        Mark,
+        PerPane,
+        Table
     }
 
     #endregion

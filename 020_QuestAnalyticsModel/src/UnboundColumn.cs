@@ -13,7 +13,7 @@ namespace Quest.Analytics.Model
     /// Compare this with calculated field Keep it in mind that we need to consider serialize and deserilize for this objects.
     /// </summary>
 
-    public class UnboundColumn : IComponentXML, ICloneable
+    public partial class UnboundColumn : IComponentXML, ICloneable
     {
         /// <summary>
         /// If calcType is Type1(Column Selected contains two column e.g. ProductName and ProdPrice) then we can have multiple column

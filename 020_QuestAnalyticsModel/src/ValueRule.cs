@@ -2,7 +2,6 @@ using System;
 using System.Xml;
 using Quest.Analytics.Model.Enums;
 using Quest.Analytics.Utils;
-using Quest.Analytics.Model.Utils;
 using Quest.Analytics.StringResources;
 
 namespace Quest.Analytics.Model
@@ -45,7 +44,7 @@ namespace Quest.Analytics.Model
         public string NewValue { get; set; }
         public string OldValue { get; set; }
         public string RuleString { get; set; }
-        public enum ValidateAction { DeleteRow, DeleteAndLogRowToFile, UpdateColumn, UpdateColumnAndLogRowToFile, LogRowToFile };
+        public enum ValidateAction { DeleteRow, DeleteAndLogRowToFile, UpdateColumn, UpdateColumnAndLogRowToFile, LogRowToFile, CollectRow, PassRow, CollectRowAndUpdateColumn, PassRowAndUpdateColumn, PassRowAndCollectRow };
         public ValidateAction validateAction { get; set; }
         public string Action { get; set; }
         public string ActionDetails { get; set; }

@@ -8,7 +8,6 @@ using Quest.Analytics.Model.Enums;
 using Quest.Analytics.Utils;
 using Quest.Analytics.Model.DataSession;
 using System.Data;
-using MirandaLogger;
 using System.Globalization;
 using System.Text.RegularExpressions;
 

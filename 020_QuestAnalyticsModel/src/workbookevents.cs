@@ -25,7 +25,6 @@ namespace Quest.Analytics.Model
 
     public delegate void DataSetFactColumnEvent(object sender, DataSetFactColumnEventArgs e);
     public delegate void DataSetFactEvent(object sender, DataSetFactEventArgs e);
-    public delegate void DataSheetEvent(object sender, DataSheetEventArgs e);
     public delegate void DimesionalViewDataDataSetEvent(object sender, DimesionalViewDataDataSetEventArgs e);
     public delegate void DimesionalViewDataEvent(object sender, DimesionalViewDataEventArgs e);
     public delegate void DimesionalViewDimTableEvent();

@@ -68,7 +68,7 @@ namespace Quest.Talsaro.IMDDB
 			return duplicate;
 		}
 
-		public static DBDataAccessRow FromFactColumns(Quest.Analytics.Utils.TalsaroList<Quest.Analytics.Model.FactColumn> cols, bool getRowIDColumn)
+		public static DBDataAccessRow FromFactColumns(Quest.Analytics.Utils.MirandaList<Quest.Analytics.Model.FactColumn> cols, bool getRowIDColumn)
 		{
 			var dbrow = new DBDataAccessRow();
 

@@ -26,17 +26,17 @@ namespace Quest.Talsaro.IMDDB
     /// <summary>
     /// Represents IMDBTable interface
     /// </summary>
-    public class IMDDBInterface : IIMDBInterface, IComponentXML
+    public partial class IMDDBInterface : IIMDBInterface, IComponentXML
     {       
         /// <summary>
         /// Result manager object to get results from IMDDB
         /// </summary>
-        private ResultManager _resultManager;
+        private ResultManager.ResultManager _resultManager;
 
         /// <summary>
         /// Catalog manager object responsible for all catalog level operations
         /// </summary>
-        private CatalogManager _catalogManager;
+        private CatalogManager.CatalogManager _catalogManager;
 
         /// <summary>
         /// database connector that will allow to perform in memory dbase read write operations
@@ -62,7 +62,7 @@ namespace Quest.Talsaro.IMDDB
         {
             set
             {
-                CatalogManager.START_OF_YEAR = (int)value;
+                CatalogManager.CatalogManager.START_OF_YEAR = (int)value;
             }
             get
             {
@@ -121,11 +121,11 @@ namespace Quest.Talsaro.IMDDB
         /// <param name="QueryHubRepository">Method used to evaluate on the hub repository</param>
         public IMDDBInterface(ProcessOnHubRepository QueryHubRepository)    
         {
-            _resultManager = new ResultManager();
+            _resultManager = new ResultManager.ResultManager();
             _imdbConnector = new STSDBConnector();
                
             _resultManager.ConnectionObject = _imdbConnector;
-            _catalogManager = new CatalogManager(_imdbConnector);
+            _catalogManager = new CatalogManager.CatalogManager(_imdbConnector);
             _filterManager = new FilterManager(_imdbConnector);
 
             QDSEvaluateMethod = QueryHubRepository;
@@ -134,12 +134,12 @@ namespace Quest.Talsaro.IMDDB
         public IMDDBInterface()
         {
           
-            _resultManager = new ResultManager();
+            _resultManager = new ResultManager.ResultManager();
             
             _imdbConnector = new STSDBConnector();
 
             _resultManager.ConnectionObject = _imdbConnector;
-            _catalogManager = new CatalogManager(_imdbConnector);
+            _catalogManager = new CatalogManager.CatalogManager(_imdbConnector);
             _filterManager = new FilterManager(_imdbConnector);
           
         }
@@ -181,8 +181,8 @@ namespace Quest.Talsaro.IMDDB
             {
                 return;
             }
-            string dsName = iMDBObject.DataSetName.SafeConvert();
-            IMDBObject regIMDBObj = _imdbConnector.RegisteredDBObjects.FirstOrDefault(o => o.dimTableName == iMDBObject.dimTableName && o.DataSetName.SafeConvert()==dsName);
+            string dsName = StringExtensions.SafeConvert(iMDBObject.DataSetName);
+            IMDBObject regIMDBObj = _imdbConnector.RegisteredDBObjects.FirstOrDefault(o => o.dimTableName == iMDBObject.dimTableName && StringExtensions.SafeConvert(o.DataSetName)==dsName);
                        
             if(regIMDBObj !=null)
                 regIMDBObj.Unregister();
@@ -802,7 +802,7 @@ namespace Quest.Talsaro.IMDDB
 
             var rows = DataAccess.GetDataQTypeAllRows(_imdbConnector, factColumns, null, -1);
 
-            var dt = factColumns.GetDataTableUsingDBAlias(includeRowCol: false, rename: true);
+            var dt = factColumns.GetDataTableUsingDBAlias(true, false);
             dt.Rows.Clear();
 
             foreach (var row in rows)
@@ -1009,7 +1009,7 @@ namespace Quest.Talsaro.IMDDB
             
             var rows = DataAccess.GetAppropritateDataReader(_imdbConnector, factColumns, filterFactName, resultType);
             
-            var ft = factColumns.GetFastTableUsingDBAlias(includeRowCol: false, genericTableName: resultType == ResultType.Graph ? true : false);
+            var ft = factColumns.GetFastTableUsingDBAlias(resultType != ResultType.Graph, false);
                     
             FastRow fr = ft.AddRowEmpty();
             foreach (var row in rows)
@@ -1050,7 +1050,7 @@ namespace Quest.Talsaro.IMDDB
 
             var rows = DataAccess.GetDataRowsForLargeData(_imdbConnector, factColumns, filterFactName, resultType);
 
-            var ft = factColumns.GetFastTableUsingDBAlias(includeRowCol: false, genericTableName: false);
+            var ft = factColumns.GetFastTableUsingDBAlias(true, false);
 
             FastRow fr = ft.AddRowEmpty();
             foreach (var row in rows)
@@ -1086,7 +1086,7 @@ namespace Quest.Talsaro.IMDDB
             var rows = DataAccess.GetAppropritateDataReader(_imdbConnector, viewfactColumns, filterFacts, joinSettings,
                                                             joinType, resultType);
 
-            var ft = viewfactColumns.GetFastTableUsingDBAlias(true, genericTableName: resultType == ResultType.Graph && queryType == DataAccessQueryType.SingleDSQuery);
+            var ft = viewfactColumns.GetFastTableUsingDBAlias(!(resultType == ResultType.Graph && queryType == DataAccessQueryType.SingleDSQuery), true);
            
             FastRow fr = ft.AddRowEmpty();
             foreach (var row in rows)
@@ -1397,7 +1397,7 @@ namespace Quest.Talsaro.IMDDB
                 foreach (var kvPair in filterColValuesDictionary)
                 {
                     string eval_exp = string.Empty;
-                    if (kvPair.Value == ExpressionType.Expression)
+                    if (kvPair.Value == Quest.Analytics.Model.Enums.ExpressionType.Expression)
                     {
                         if (FilteringFactCol.FilterDataType != DataType.String)
                         {
@@ -1461,7 +1461,7 @@ namespace Quest.Talsaro.IMDDB
                         }
                         listOfExps.Add(eval_exp.Trim());
                     }
-                    else if (kvPair.Value == ExpressionType.GlobalVariable)
+                    else if (kvPair.Value == Quest.Analytics.Model.Enums.ExpressionType.GlobalVariable)
                     {
                         string evaluatedValue = GlobalVariableEvaluator.EvaluatedValue(kvPair.Key, this);
                         if (evaluatedValue.Contains("between"))

@@ -158,7 +158,8 @@ namespace Quest.Analytics.Utils
         UpdatePivotProperties,
         SyncGroupingState,
         SyncState,
-        DeselectChartFromDashboard
+        DeselectChartFromDashboard,
+        AddDatasetsToView
     }
 
     /// <summary>

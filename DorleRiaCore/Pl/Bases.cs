@@ -40,6 +40,16 @@ namespace DorleRia.Schema.Common.Pl
             finally { try { Disconnect(); } catch (Exception) { } }
         }
         public virtual DataTable ExecuteQuery(ref string sQuery, SortedList slParameters) { throw new NotSupportedException(); }
+        public DataTable ExecuteQuery(ref string sQuery) { return ExecuteQuery(ref sQuery, null); }
+        public List<NodeId> GetListIDs(SQLObject type) { return GetListIDs(type, null); }
+        public virtual string[] GetSchemasList() { return GetListIDs(SQLObject.Schema, null).Select(id => id.Name).ToArray(); }
+        /// <summary>Tries to connect; the error text comes back in result when it fails.</summary>
+        public virtual bool TestConnection(ref string result)
+        {
+            try { Connect(); result = null; return true; }
+            catch (Exception ex) { result = ex.Message; return false; }
+            finally { try { Disconnect(); } catch (Exception) { } }
+        }
         public virtual IDataReader ExecuteReader(ref string sQuery, SortedList slParameters) { throw new NotSupportedException(); }
         public IDataReader ExecuteReader(string sQuery) { return ExecuteReader(ref sQuery, null); }
         public IDataReader ExecuteReader(ref string sQuery) { return ExecuteReader(ref sQuery, null); }
@@ -75,6 +85,15 @@ namespace DorleRia.Schema.Common.Pl
         {
             var schema = Schema ?? sSchemaName;
             return (string.IsNullOrEmpty(schema) ? string.Empty : schema + ".") + (string.IsNullOrEmpty(NameContext) ? string.Empty : NameContext + ".") + Name;
+        }
+        /// <summary>Clears the name (no object named).</summary>
+        public virtual void SetNull() { Schema = null; Name = null; NameContext = null; }
+        public bool IsNull { get { return string.IsNullOrEmpty(Name); } }
+        /// <summary>A name given without a schema takes the schema of the owning object.</summary>
+        public virtual void CheckSchema(ICNSNode owner)
+        {
+            if (!string.IsNullOrEmpty(Name) && string.IsNullOrEmpty(Schema) && owner != null && owner.FullID != null)
+                Schema = owner.FullID.SchemaName;
         }
         public override string ToString() { return ScriptFullName(null, default(QuotingTypeInd)); }
     }
@@ -210,11 +229,25 @@ namespace DorleRia.Schema.Common.Pl
         public NodeId GetMappedOrEqual(NodeId id, object context) { return GetMappedOrEqual(id); }
         public bool AreMappedOrEqual(NodeId first, NodeId second, object context) { return AreMappedOrEqual(first, second); }
         public bool HasMapping(NodeId id) { return GetMapped(id) != null; }
+        public bool HasMapping(NodeId id, object context) { return HasMapping(id); }
         public bool AreMappedOrEqual(NodeId first, NodeId second) { return GetMappedOrEqual(first) == second; }
         /// <summary>True when the first is mapped to the second (not merely equal).</summary>
         public bool AreMapped(NodeId first, NodeId second, object context) { var m = GetMapped(first); return m != null && m == second; }
         public bool TypeMapped(SQLObject type) { return m_dictMappngsByTypeDistinct.ContainsKey(type) || m_regular.Exists(r => r.ObjType == type); }
         public virtual bool AreNamesEqual(string first, string second) { return string.Equals(first, second, StringComparison.Ordinal); }
+        /// <summary>Same name, and the same schema once the first's schema is mapped.</summary>
+        public virtual bool AreNamesEqual(ICNSFullName first, ICNSFullName second)
+        {
+            if (first == null || second == null) return first == null && second == null;
+            string schema = first.Schema;
+            if (schema != null)
+            {
+                var mapped = GetMapped(NodeId.Create(schema, SQLObject.Schema));
+                if (mapped != null) schema = mapped.Name;
+            }
+            return AreNamesEqual(first.Name, second.Name) && (schema == null || second.Schema == null || AreNamesEqual(schema, second.Schema));
+        }
+        public NodeId GetMapped(NodeId id, object context) { return GetMapped(id); }
 
         public virtual bool AreTextsEqual(string sTextSource, string sTextTarget, bool bIgnoreTexstsCASE, bool bIgnoreWhiteSpaces, DBInd indDB)
         {
@@ -253,7 +286,19 @@ namespace DorleRia.Schema.Common.Pl
         private static readonly CNSSwitcher s_instance = new CNSSwitcher();
         public static CNSSwitcher Instance { get { return s_instance; } }
         public DBInd DBType { get; private set; }
-        public virtual void Init(DBInd dbType) { DBType = dbType; }
-        public virtual string GetTypeName(SQLObject type) { return type.ToString(); }
+        public bool Initialized { get; private set; }
+        private ResourceHelper m_resHelper;
+        public virtual void Init(DBInd dbType) { DBType = dbType; Initialized = true; }
+        /// <summary>Sets the DBMS and the resources its type names come from.</summary>
+        public virtual void Init(DBInd dbType, ResourceHelper resHelper) { m_resHelper = resHelper; Init(dbType); }
+        public virtual string GetTypeName(SQLObject type)
+        {
+            if (m_resHelper != null)
+            {
+                string s = m_resHelper.GetResString("SQLObject_" + type);
+                if (!string.IsNullOrEmpty(s) && s != "SQLObject_" + type) return s;
+            }
+            return type.ToString();
+        }
     }
 }

@@ -107,6 +107,35 @@ namespace DorleRia.Schema.Common.Pl
             return bQuote || NeedsQuotes(name) ? QuoteDouble(name) : name;
         }
 
+        public static string Quote(this NodeId id, bool bQuote)
+        {
+            if (id == null)
+                return null;
+            return id.Parent == null ? Quote(id.Name, bQuote) : Quote(id.Parent.Name, bQuote) + "." + Quote(id.Name, bQuote);
+        }
+
+        /// <summary>How many leading parts two arrays share.</summary>
+        public static int CountEquals(this string[] a, string[] b)
+        {
+            int n = 0;
+            while (a != null && b != null && n < a.Length && n < b.Length && a[n] == b[n]) n++;
+            return n;
+        }
+
+        public static List<T> CloneList<T>(this List<T> list)
+        {
+            return list == null ? null : new List<T>(list);
+        }
+
+        /// <summary>The items, one per key (the first of each).</summary>
+        public static IEnumerable<T> Distinct<T, K>(this IEnumerable<T> items, Func<T, K> key)
+        {
+            var seen = new HashSet<K>();
+            foreach (var i in items)
+                if (seen.Add(key(i)))
+                    yield return i;
+        }
+
         public static string Quote(this NodeId id, QuotingTypeInd quoting)
         {
             if (id == null)

@@ -22,7 +22,12 @@ namespace DorleRia.Schema.Common.Pl
         public int Major { get; private set; }
         public int Minor { get; private set; }
         public int Build { get; private set; }
-        public Version Value { get { return new Version(Major, Minor, Build); } }
+        /// <summary>"major.minor.build"; setting it parses the text.</summary>
+        public string Value
+        {
+            get { return Major + "." + Minor + "." + Build; }
+            set { var v = Parse(value); Major = v.Major; Minor = v.Minor; Build = v.Build; }
+        }
 
         public int CompareTo(ICNSVersion other)
         {

@@ -35,6 +35,9 @@ namespace DorleRia.Schema.Common.Pl
         public bool HasStatistics { get; set; }
         public bool MigrateStatistics { get; set; }
         public bool MigrateStructure { get; set; }
+        public bool RunStatistics { get; set; }
+        /// <summary>The kind of table (or other object) the entry shows, when the filter tells kinds apart.</summary>
+        public ActionObjectType TableType { get; set; }
 
         /// <summary>The caption of a kind of object shown as its own entry (e.g. kinds of tables), when the model names one.</summary>
         public static bool GetDisplayType(SQLObject type, ActionObjectType subType, out string caption)

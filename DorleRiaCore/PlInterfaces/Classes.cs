@@ -16,14 +16,15 @@ namespace DorleRia.Schema.Common.PlInterfaces
     public class ConnectionOptions : ICloneable
     {
         public ConnectionTypeInd ConnectionType { get; set; }
-        public DBInd DbType { get; set; }
+        /// <summary>The server type as the client reports it (e.g. "DB2/LINUXX8664", "DB2"), null until known.</summary>
+        public string DbType { get; set; }
         public string DataSource { get; set; }
         public string CurrentDB { get; set; }
         public string CurrentSchema { get; set; }
         public string DBAlias { get; set; }
         public string Login { get; set; }
         public string Password { get; set; }
-        public int Port { get; set; }
+        public string Port { get; set; }
         public string Protocol { get; set; }
         public string Security { get; set; }
         public int Timeout { get; set; }
@@ -34,7 +35,8 @@ namespace DorleRia.Schema.Common.PlInterfaces
         public bool IsFake { get; set; }
         public bool NotExists { get; set; }
         public bool ConnectByDBAlias { get; set; }
-        public bool DefaultSchemaAuth { get; set; }
+        public string DefaultSchemaAuth { get; set; }
+        public string CurrentPath { get; set; }
         public bool UseCustomConnString { get; set; }
         public string CustomConnectionString { get; set; }
         public string Version { get; set; }
@@ -48,35 +50,19 @@ namespace DorleRia.Schema.Common.PlInterfaces
             return (string.IsNullOrEmpty(Login) ? string.Empty : Login + "@") + (DBAlias ?? CurrentDB ?? DataSource);
         }
 
+        /// <summary>As GetFullDef, the parts of user@database joined with the separator.</summary>
+        public string GetFullDef(string separator)
+        {
+            if (!string.IsNullOrEmpty(DisplayName)) return DisplayName;
+            if (!string.IsNullOrEmpty(Path)) return Path;
+            return (string.IsNullOrEmpty(Login) ? string.Empty : Login + separator) + (DBAlias ?? CurrentDB ?? DataSource);
+        }
+
         public object Clone() { return MemberwiseClone(); }
         public override string ToString() { return GetFullDef(); }
     }
 
-    public delegate void CommandExecutingEventHandler(object sender, CommandExecutingEventArgs e);
 
-    /// <summary>Progress of a long command (load, script, execution) raised to the UI.</summary>
-    public class CommandExecutingEventArgs : EventArgs
-    {
-        public enum CallbackFlagInd { None, Start, Step, Finish, Error, Cancel, Message, LoadingStart, LoadingFinish, ScriptingStart, ScriptingFinish, ExecutionStart, ExecutionFinish,
-        Before = 13,
-        SwitchOn = 14,
-        INDETERMINATE = 15,
-        All = 16,
-        Undefined = 17,
- }
-
-        public CommandExecutingEventArgs() { }
-        public CommandExecutingEventArgs(CallbackFlagInd flag) { CallbackFlag = flag; }
-        public CommandExecutingEventArgs(object progress, CallbackFlagInd flag) { Progress = progress; CallbackFlag = flag; }
-
-        public CallbackFlagInd CallbackFlag { get; set; }
-        public object Progress { get; set; }
-        public Exception ErrorException { get; set; }
-        public object ExecutionResult { get; set; }
-        public ICNSNode Node { get; set; }
-        public object Tag { get; set; }
-        public bool CmdCanceled { get; set; }
-    }
 
     /// <summary>A named step of a generated script and the actions that write its statements.</summary>
     public interface ICNSActionsBlock
@@ -208,11 +194,12 @@ namespace DorleRia.Schema.Common.PlInterfaces
     }
 
     /// <summary>An externally run script (e.g. data unload/load) and whether it has run.</summary>
+    /// <summary>A script to run outside (an unload or load step) and whether it has run.</summary>
     public class ScriptExecuteMarker
     {
-        public ScriptExecuteMarker(string script, bool executed) { Script = script; Executed = executed; }
-        public string Script { get; private set; }
-        public bool Executed { get; set; }
+        public ScriptExecuteMarker(ICNSScript text, bool processed) { Text = text; Processed = processed; }
+        public ICNSScript Text { get; private set; }
+        public bool Processed { get; set; }
     }
 
     /// <summary>Old and new values of one compared property.</summary>
@@ -221,6 +208,10 @@ namespace DorleRia.Schema.Common.PlInterfaces
     {
         public CNSValuesPair(T value) { First = value; Second = value; }
         public CNSValuesPair(T first, T second) { First = first; Second = second; }
+        /// <summary>The source side's value for the direction (First when bDirection).</summary>
+        public T GetSourceValue(bool bDirection) { return bDirection ? First : Second; }
+        public T GetTargetValue(bool bDirection) { return bDirection ? Second : First; }
+        public void SetSourceValue(bool bDirection, T value) { if (bDirection) First = value; else Second = value; }
         public T First { get; set; }
         public T Second { get; set; }
     }
@@ -259,6 +250,7 @@ namespace DorleRia.Schema.Common.PlInterfaces
     public class CNSProjectOptions
     {
         public bool NoSnapshots { get; set; }
+        public bool IncludeNodesList { get; set; }
         public bool NoConnections { get; set; }
         public bool IncludeFilter { get; set; }
         public bool IncludeMapping { get; set; }
@@ -271,5 +263,35 @@ namespace DorleRia.Schema.Common.PlInterfaces
         public string ProjectDescription { get; set; }
         public object MigrationAdvOptions { get; set; }
         public bool DoRaiseException() { return !NoConnections; }
+    }
+}
+
+namespace DorleRia.General.SysInterfaces
+{
+    using DorleRia.Schema.Common.PlInterfaces;
+    public delegate void CommandExecutingEventHandler(object sender, CommandExecutingEventArgs e);
+
+    /// <summary>Progress of a long command (load, script, execution) raised to the UI.</summary>
+    public class CommandExecutingEventArgs : EventArgs
+    {
+        public enum CallbackFlagInd { None, Start, Step, Finish, Error, Cancel, Message, LoadingStart, LoadingFinish, ScriptingStart, ScriptingFinish, ExecutionStart, ExecutionFinish,
+        Before = 13,
+        SwitchOn = 14,
+        INDETERMINATE = 15,
+        All = 16,
+        Undefined = 17,
+ }
+
+        public CommandExecutingEventArgs() { }
+        public CommandExecutingEventArgs(CallbackFlagInd flag) { CallbackFlag = flag; }
+        public CommandExecutingEventArgs(object progress, CallbackFlagInd flag) { Progress = progress; CallbackFlag = flag; }
+
+        public CallbackFlagInd CallbackFlag { get; set; }
+        public object Progress { get; set; }
+        public Exception ErrorException { get; set; }
+        public object ExecutionResult { get; set; }
+        public ICNSNode Node { get; set; }
+        public object Tag { get; set; }
+        public bool CmdCanceled { get; set; }
     }
 }

@@ -23,6 +23,8 @@ namespace DorleRia.Schema.Common.PlInterfaces
         }
 
         public ICNSNode this[NodeId id] { get { ICNSNode n; return id != null && Index.TryGetValue(id, out n) ? n : null; } }
+        /// <summary>The first node of that name (null when there is none).</summary>
+        public ICNSNode this[string name] { get { return name == null ? null : _items.FirstOrDefault(n => n != null && n.Name == name); } }
         public ICNSNode this[int index] { get { return _items[index]; } set { _items[index] = value; _index = null; } }
         object IList.this[int index] { get { return _items[index]; } set { this[index] = (ICNSNode)value; } }
         public int Count { get { return _items.Count; } }
@@ -121,5 +123,23 @@ namespace DorleRia.Schema.Common.PlInterfaces
     [Serializable]
     public class CNSItemsList : List<PairCollection>, ICNSItemsList
     {
+    }
+
+    /// <summary>Labelled script parts (label to text); the offsets of laid-out blocks are kept by the compare view.</summary>
+    [Serializable]
+    public class CNSOffsetBlocks : Hashtable, ICNSOffsetBlocks
+    {
+        private readonly List<int[]> m_offsets = new List<int[]>();
+
+        public override object this[object key]
+        {
+            get { return key == null ? null : base[key]; }
+            set { base[key] = value; }
+        }
+
+        public void AddBlock(int offset, int length, ICNSOffsetBlock_States state)
+        {
+            m_offsets.Add(new[] { offset, length, (int)state });
+        }
     }
 }

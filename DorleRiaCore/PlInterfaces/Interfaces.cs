@@ -30,8 +30,8 @@ namespace DorleRia.Schema.Common.PlInterfaces
     public interface ICNSContainer
     {
         ICNSNode FindNode(NodeId id);
-        ICNSMapper Mapper { get; }
-        IReferenceGraph ReferenceGraph { get; }
+        ICNSMapper Mapper { get; set; }
+        IReferenceGraph ReferenceGraph { get; set; }
     }
 
     public interface ICNSNodeWithColumns : ICNSNode
@@ -74,6 +74,7 @@ namespace DorleRia.Schema.Common.PlInterfaces
         void FillReferenceGraph(IReferenceGraph rg);
         void OnCreated();
         void SetFullID(NodeId value);
+        void CheckProperties(List<string> lMessages);
     }
 
     /// <summary>The pair collections a pair shows under it, in display order.</summary>
@@ -84,8 +85,8 @@ namespace DorleRia.Schema.Common.PlInterfaces
     {
         NodeId FullID { get; }
         SQLObject ItemType { get; }
-        ICNSNode NodeFirst { get; }
-        ICNSNode NodeSecond { get; }
+        ICNSNode NodeFirst { get; set; }
+        ICNSNode NodeSecond { get; set; }
         ICNSPair Parent { get; }
         ICNSPairsCollectionPack CollectionPack { get; }
         CheckStatus CheckStatus { get; set; }
@@ -144,15 +145,18 @@ namespace DorleRia.Schema.Common.PlInterfaces
         ICNSPLLogger PLLogger { get; }
         DBInd DBType { get; }
         ManageModeInd ManageMode { get; set; }
-        IFilterComponent FilterComponent { get; }
+        IFilterComponent FilterComponent { get; set; }
         ISnapshotPackage Snapshot { get; }
         HashSet<SQLObject> TypeList { get; }
-        IReferenceGraph References { get; }
+        IReferenceGraph References { get; set; }
         Predicate<ICNSPair> IsForObjectCompareReport { get; }
         ICNSPair GetRootPair();
         IList<ICNSPair> GetFullPairList();
         bool IsItemSelectedForMigration(NodeId iNode);
         bool IsItemSelectedForMigration(ICNSNode iNode);
+        bool IsItemSelectedForMigration(NodeId iNode, bool withData);
+        bool IsItemSelectedForMigration(ICNSNode iNode, bool withData);
+        bool IsItemSelectedForMigration(ICNSNode iNode, StateOfObjects state);
         string GetResString(string sKey);
         void RaiseExecuting();
         void RaiseExecuting(CommandExecutingEventArgs.CallbackFlagInd indFlag);
@@ -176,7 +180,8 @@ namespace DorleRia.Schema.Common.PlInterfaces
     {
         int Major { get; }
         int Minor { get; }
-        Version Value { get; }
+        /// <summary>The version as text ("10.5.4"); setting it parses the text.</summary>
+        string Value { get; set; }
     }
 
     public interface ICNSPLSettings
@@ -185,6 +190,10 @@ namespace DorleRia.Schema.Common.PlInterfaces
         object GetOption(PlOptionIdx index);
         bool GetBoolean(PlOptionIdx index);
         void LogOptions(ICNSPLLogger logger);
+        void LogOptions(ILogger logger, DBInd indDB, ICNSPLSettings oldSettings);
+        bool ContainsOption(PlOptionIdx index);
+        IEnumerable<PlOptionIdx> GetOptionsIndexes();
+        ICNSPLSettings Clone();
     }
 
     /// <summary>An open (or fake, for DDL and snapshot models) connection of a model.</summary>
@@ -192,13 +201,20 @@ namespace DorleRia.Schema.Common.PlInterfaces
     {
         IDbConnection Connection { get; }
         ConnectionOptions Parameters { get; }
-        ICNSVersion ServerVersion { get; }
+        ICNSVersion ServerVersion { get; set; }
         ICNSVersion CompatibleVersion { get; }
         void Connect();
         void Disconnect();
         bool TestConnection();
         IDataReader ExecuteReader(string sCommand);
         IDataReader ExecuteReader(ref string sQuery);
+        IDataReader ExecuteReader(ref string sQuery, SortedList slParameters);
+        DataTable ExecuteQuery(ref string sQuery);
+        List<NodeId> GetListIDs(SQLObject type);
+        string[] GetSchemasList();
+        Dictionary<string, string> GetParams(string alias);
+        bool TestConnection(ref string result);
+        string ExecuteNonQuery(ref string sCommand, IDbTransaction iTransaction);
         DataTable ExecuteQuery(ref string sQuery, SortedList slParameters);
         List<NodeId> GetListIDs(SQLObject type, NodeId iParentID);
         void SetConnectionOptions(ConnectionOptions options);
@@ -215,8 +231,11 @@ namespace DorleRia.Schema.Common.PlInterfaces
         bool AreMappedOrEqual(NodeId first, NodeId second, object context);
         bool AreMappedOrEqual(NodeId first, NodeId second);
         bool HasMapping(NodeId id);
+        bool HasMapping(NodeId id, object context);
         bool TypeMapped(SQLObject type);
         bool AreNamesEqual(string first, string second);
+        bool AreNamesEqual(ICNSFullName first, ICNSFullName second);
+        NodeId GetMapped(NodeId id, object context);
         void Add(NodeId first, NodeId second, object extra, MappingItemTypeInd type);
         void AddRegular(string sourcePattern, string targetName, SQLObject type, NodeId owner);
         void Clear();
@@ -255,6 +274,10 @@ namespace DorleRia.Schema.Common.PlInterfaces
         void RefreshList();
         ICollection<IFilterColumn> FilterColumnCollection { get; }
         IList<INodeMigrationInfo> GetIDsListPreview();
+        void BeforeSerilization();
+        List<NodeId> GetCheckedIDsListSource(bool extendedMode);
+        IList<NodeId> GetCheckedIDsListTarget(bool extendedMode);
+        List<NodeId> SelectedItems { get; set; }
     }
 
     public interface IFilterColumn
@@ -272,10 +295,13 @@ namespace DorleRia.Schema.Common.PlInterfaces
         NodeId Id { get; }
         List<IReferenceGraphNode> References { get; }
         List<IReferenceGraphNode> ReferencedBy { get; }
+        IEnumerable<IReferenceGraphNode> GetPlaneReferences();
+        IEnumerable<IReferenceGraphNode> GetPlaneReferencedBy();
     }
 
     public interface IReferenceGraph
     {
+        IReferenceGraphNode this[NodeId id] { get; }
         IDictionary<NodeId, IReferenceGraphNode> Nodes { get; }
         void AddReference(NodeId from, NodeId to);
     }
@@ -298,14 +324,24 @@ namespace DorleRia.Schema.Common.PlInterfaces
         bool HasStatistics { get; }
         bool MigrateStatistics { get; set; }
         bool MigrateStructure { get; set; }
+        bool RunStatistics { get; set; }
+        ReferencesKindInd DependencyKind { get; set; }
     }
 
-    public interface ICNSOffsetBlocks
+    /// <summary>Labelled parts of a script (label to text), as the compare view lays two scripts side by side.</summary>
+    public interface ICNSOffsetBlocks : IEnumerable
     {
+        object this[object key] { get; set; }
+        int Count { get; }
+        bool Contains(object key);
         void AddBlock(int offset, int length, ICNSOffsetBlock_States state);
     }
 
-    public interface ICNSComparedDocs { }
+    /// <summary>Two scripts laid side by side, block by block.</summary>
+    public interface ICNSComparedDocs
+    {
+        bool AppendBlocks(ref string sText1, ref string sText2, string sName, ICNSOffsetBlock_States states1, ICNSOffsetBlock_States states2, string sLabel);
+    }
 
     /// <summary>A generated script: its text and the blocks it was built from.</summary>
     public interface ICNSScript
@@ -320,8 +356,14 @@ namespace DorleRia.Schema.Common.PlInterfaces
         ILogger Logger { get; }
         void Init(ILogger logger);
         void LogInfo(string text);
+        void LogInfo(string format, params object[] args);
+        void LogWarning(string text);
+        void LogWarningRes(string key, params object[] args);
+        void LogDataRecord(IDataRecord row);
+        void Init(ILogger logger, System.Reflection.Assembly resourcesAssembly, string resourcesPath);
         void LogInfoRes(string key);
         void LogErrorRes(string key, params object[] args);
+        string GetResString(string key);
         void LogTrace(string text);
         void LogError(string text);
         void LogException(Exception ex);
@@ -329,6 +371,9 @@ namespace DorleRia.Schema.Common.PlInterfaces
 
     public interface ISnapshotPackage : IDisposable
     {
+        Stream this[string part] { get; }
+        List<string> Parts { get; }
+        void Write(string part, string text);
         string Path { get; }
         bool ForRead { get; }
         bool Reloading { get; set; }
@@ -371,6 +416,8 @@ namespace DorleRia.Schema.Common.PlInterfaces
         ReferencesKindInd ReferenceKind { get; set; }
         ActionImpactInd ImpactAction { get; set; }
         string ImpactComment { get; set; }
+        ActionImpactInd ImpactActionFinal { get; }
+        string ImpactCommentFinal { get; }
     }
 
     public interface ICNSProject
@@ -383,7 +430,8 @@ namespace DorleRia.Schema.Common.PlInterfaces
     public interface ICNSExecuteScriptInToad
     {
         void ExecuteScript(string script);
+        void ExecuteScriptInToad(string script, ConnectionOptions connection);
     }
 
-    public interface IQuerieDetails { }
+    public interface IQuerieDetails { bool Active { get; set; } }
 }

@@ -12,7 +12,7 @@ namespace DorleRia.Schema.Common.PlInterfaces
     /// alias type, ...) and the parent's id. Two ids are equal when every level matches.
     /// </summary>
     [Serializable, DataContract]
-    public class NodeId : IComparable, IComparable<NodeId>, IEquatable<NodeId>
+    public class NodeId : IComparable, IComparable<NodeId>, IEquatable<NodeId>, IEnumerable<NodeId>
     {
         [DataMember] private readonly string m_name;
         [DataMember] private readonly SQLObject m_type;
@@ -31,6 +31,13 @@ namespace DorleRia.Schema.Common.PlInterfaces
         }
 
         public string Name { get { return m_name; } }
+        /// <summary>Marks a table id as a materialized query table's (not part of the identity).</summary>
+        [NonSerialized, IgnoreDataMember] private bool m_isMQTable;
+        public bool IsMQTable { get { return m_isMQTable; } set { m_isMQTable = value; } }
+
+        /// <summary>The levels from the top one down to this one.</summary>
+        public IEnumerator<NodeId> GetEnumerator() { return Levels().GetEnumerator(); }
+        System.Collections.IEnumerator System.Collections.IEnumerable.GetEnumerator() { return GetEnumerator(); }
         public SQLObject Type { get { return m_type; } }
         public NodeId Parent { get { return m_parent; } }
         /// <summary>The qualifier given at creation (a package version, an alias type...).</summary>

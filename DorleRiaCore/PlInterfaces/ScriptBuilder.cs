@@ -21,6 +21,7 @@ namespace DorleRia.Schema.Common.PlInterfaces
         IScriptBuilder Append(string text);
         IScriptBuilder Append(object value);
         IScriptBuilder Append(object blockLabel, string text);
+        ICNSOffsetBlocks Blocks { get; set; }
         IScriptBuilder AppendLine();
         IScriptBuilder AppendLine(string text);
         IScriptBuilder AppendFormat(string format, params object[] args);
@@ -93,7 +94,25 @@ namespace DorleRia.Schema.Common.PlInterfaces
         public IScriptBuilder Append(string text) { m_text.Append(text); return this; }
         public IScriptBuilder Append(object value) { m_text.Append(value); return this; }
         /// <summary>Appends a labelled block of the script (the label names the part, e.g. a clause, for the compare view).</summary>
-        public IScriptBuilder Append(object blockLabel, string text) { m_text.Append(text); return this; }
+        public IScriptBuilder Append(object blockLabel, string text)
+        {
+            // In Blocks mode each labelled part is also kept under its label for the compare view.
+            if (BuildMode == ScriptBuildMode.Blocks && Blocks != null && blockLabel != null)
+            {
+                string key = blockLabel.ToString();
+                Blocks[key] = (Blocks[key] as string) + text;
+            }
+            m_text.Append(text);
+            return this;
+        }
+
+        /// <summary>The labelled parts of the script (set by who wants them, or made in Blocks mode).</summary>
+        public ICNSOffsetBlocks Blocks
+        {
+            get { if (m_blocks == null && BuildMode == ScriptBuildMode.Blocks) m_blocks = new CNSOffsetBlocks(); return m_blocks; }
+            set { m_blocks = value; }
+        }
+        private ICNSOffsetBlocks m_blocks;
         public IScriptBuilder AppendLine() { m_text.AppendLine(); return this; }
         public IScriptBuilder AppendLine(string text) { m_text.AppendLine(text); return this; }
         public IScriptBuilder AppendFormat(string format, params object[] args) { m_text.AppendFormat(format, args); return this; }

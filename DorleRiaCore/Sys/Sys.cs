@@ -15,7 +15,18 @@ namespace DorleRia.General.SysInterfaces
         void SetCurrentStep(int step);
         void SetCurrentIndex(int index);
         void SetIndexInterval(int min, int max);
-        int GetIndexInterval();
+        Interval GetIndexInterval();
+    }
+
+    /// <summary>A progress range and the position in it.</summary>
+    [Serializable]
+    public class Interval
+    {
+        public Interval() { }
+        public Interval(int begin, int end, int current) { Begin = begin; End = end; Current = current; }
+        public int Begin { get; set; }
+        public int End { get; set; }
+        public int Current { get; set; }
     }
 
     public interface ILogger

@@ -90,7 +90,7 @@ namespace Quest.Analytics.Model.Chart
         public ChartProperty()
         {
             // Defaults to the first available paper size, or null when the helper returns none.
-            PageSize = WebPrintHelper.GetPaperSizes().FirstOrDefault();
+            PageSize = ((System.Collections.Generic.List<PaperSize>)WebPrintHelper.GetPaperSizes()).FirstOrDefault();
             Orientation = Orientation.Portrait;
             PrintURL = string.Empty;
         }
@@ -143,10 +143,10 @@ namespace Quest.Analytics.Model.Chart
             {
                 // Paper sizes are matched by name only; a name that is not in the list falls back
                 // to the first available size instead of leaving PageSize null.
-                PageSize = WebPrintHelper.GetPaperSizes()
+                PageSize = ((System.Collections.Generic.List<PaperSize>)WebPrintHelper.GetPaperSizes())
                     .FirstOrDefault(f => f.PaperName == objXmlEleComponent.Attributes["PaperSize"].Value);
                 if (PageSize == null)
-                    PageSize = (WebPrintHelper.GetPaperSizes() as List<PaperSize>)[0];
+                    PageSize = (((System.Collections.Generic.List<PaperSize>)WebPrintHelper.GetPaperSizes()) as List<PaperSize>)[0];
             }
         }
 

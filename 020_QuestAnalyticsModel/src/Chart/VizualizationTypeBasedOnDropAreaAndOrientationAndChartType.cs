@@ -61,7 +61,7 @@ namespace Quest.Analytics.Model.Chart
 		/// NullReferenceException on it, while DimCount and MeasCount return 0. img and desc are
 		/// stored as given; many catalogue entries pass empty strings for both.
 		/// </summary>
-		public VizualizationTypeBasedOnDropAreaAndOrientationAndChartType(Enums.ChartType markType, Enums.ChartDisplayAxis orientation,Enums.StackOptions stackoption, string img, string desc)
+		public VizualizationTypeBasedOnDropAreaAndOrientationAndChartType(Enums.ChartType markType, Enums.ChartDisplayAxis orientation,Enums.StackOptions stackoption, string img = "", string desc = "")
 		{
 			MarkType = markType;
 			Orientation = orientation;

@@ -337,7 +337,7 @@ namespace Quest.Analytics.Model.DataSession
                                 .Split(new char[] { ' ' }, 4, StringSplitOptions.RemoveEmptyEntries);
                         }
 
-                        if (fc.FilterDataType == DataType.Character)
+                        if (fc.FilterDataType == DataType.String)
                         {
                             if (selectedValues.Count == 0)
                             {
@@ -379,7 +379,7 @@ namespace Quest.Analytics.Model.DataSession
                             }
                         }
                     }
-                    else if (fc.FilterDataType == DataType.Character)
+                    else if (fc.FilterDataType == DataType.String)
                     {
                         if (selectedValues.Count == 0)
                         {

@@ -13,6 +13,19 @@ namespace Quest.Analytics.Model.Enums
         Min,
         Mean,
         Median,
-        StandardDeviation
+        StandardDeviation,
+        CountUnique,
+        Avg = Mean,
+        CLR_None,
+        CountD = CountDistinct,
+        CountOfNonNulls,
+        CountOfNulls,
+        DISTINCT_COUNT = CountDistinct,
+        NONE = None,
+        STDEV = StandardDeviation,
+        StDev = StandardDeviation,
+        Stdev = StandardDeviation,
+        avg = Mean,
+        count = Count
     }
 }

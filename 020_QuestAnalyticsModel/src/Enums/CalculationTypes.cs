@@ -11,6 +11,15 @@ namespace Quest.Analytics.Model.Enums
         CustomHiearachyColumn,
         TransposeColumn,
         UnboundGridColumn,
-        None
+        None,
+        NotCalculated,
+        AggregatedCalculated,
+        ComputedAndCalculatedColumn,
+        Domain,
+        Expression,
+        Filter,
+        Manual,
+        GroupedDimension,
+        ViewCalc
     }
 }

@@ -20,6 +20,8 @@ namespace Quest.Analytics.Model.Enums
         Row = 11,
         Column = 12,
         Body = 13,
-        MarkShape = 14
+        MarkShape = 14,
+        CHARTCROSS,
+        CROSSTAB
     }
 }

@@ -15,5 +15,7 @@ namespace Quest.Analytics.Model.Enums
         PivotChart = 7,
         Mixed = 8,
         Pie = 9,
+        GanttChart,
+        HorizontalBar
     }
 }

@@ -17,6 +17,29 @@ namespace Quest.Analytics.Model.Enums
         dimvaluelookup = 2,    //2 actual value to dimension key lookup for faster multidatasetmerge
         fmrrowlookup = 4,    //3 fmrrow data caching for faster serial dataaccesed data used in pivot-chart mode
         fmrvaluelookup = 8,    //4 actual value to completly loaded fmr lookup baed on fmrrowindex number and can be used for faster merge
-        fmronlykeys = 16    //5 flag to tell only fmr keys to extract during column extraction from fmr fact cache
+        fmronlykeys = 16,    //5 flag to tell only fmr keys to extract during column extraction from fmr fact cache
+        SimpleReadBuffer = 32,
+        FmrByRowReadBuffer = 64,
+        DimByKeyReadBuffer = 128,
+        FmrByKeyReadBuffer = 256,
+        // The modes below combine the four read buffers: SimpleReadBuffer (key to value),
+        // FmrByRowReadBuffer (row to key), DimByKeyReadBuffer (key to rows), FmrByKeyReadBuffer (keys).
+        BYROW = FmrByRowReadBuffer,
+        BYROW_BUFFER = FmrByRowReadBuffer,
+        BYROW_BOTH = SimpleReadBuffer | FmrByRowReadBuffer,
+        Cache = SimpleReadBuffer | FmrByRowReadBuffer,
+        ColumnValueCache = SimpleReadBuffer | FmrByRowReadBuffer,
+        Dictionary = SimpleReadBuffer | FmrByRowReadBuffer,
+        FullFill = SimpleReadBuffer | FmrByRowReadBuffer,
+        DimsByRowAndFmrByRow = SimpleReadBuffer | FmrByRowReadBuffer,
+        Cache_Existing_Values_Only = SimpleReadBuffer | FmrByRowReadBuffer,
+        Cache_Existing_Values_And_Open = SimpleReadBuffer | FmrByRowReadBuffer | DimByKeyReadBuffer,
+        Dim = SimpleReadBuffer | FmrByRowReadBuffer,
+        DimensionKeyCache = SimpleReadBuffer | FmrByRowReadBuffer,
+        DimensionValueCache = SimpleReadBuffer | FmrByRowReadBuffer,
+        Reverse = DimByKeyReadBuffer,
+        Reverse_Lookup = DimByKeyReadBuffer,
+        KeyswFmr = SimpleReadBuffer | DimByKeyReadBuffer,
+        KeyswFmr_KeyswEmptyFmr = FmrByKeyReadBuffer | DimByKeyReadBuffer
     }
 }

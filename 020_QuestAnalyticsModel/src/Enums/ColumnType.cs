@@ -9,6 +9,17 @@ namespace Quest.Analytics.Model.Enums
         Calculated,
         Aggregated,
         Measure,
-        Undefined
+        Undefined,
+        Input,
+        Database,
+        Dim,
+        Exclusive,
+        FMR,
+        FMRDim,
+        Unbound,
+        Attribute,
+        Binary,
+        ConfigurableColumn,
+        Regular
     }
 }

@@ -8,6 +8,9 @@ namespace Quest.Analytics.Model.Enums
         AllStepsValid = 0,
         NotAllValid = 1,
         Disabled = 2,
-        ConnectionInvalid = 3
+        ConnectionInvalid = 3,
+        NoStepsConfigured,
+        Invalid = NotAllValid,
+        Valid = AllStepsValid
     }
 }

@@ -8,5 +8,7 @@ namespace Quest.Analytics.Model.Enums
     {
         EnoughRows = 0,
         Cancel = 1,
+        DataLoadCancel,
+        RowLimitIgnore
     }
 }

@@ -12,6 +12,15 @@ namespace Quest.Analytics.Model.Enums
         Validate = 4,
         Transform = 5,
         UnConfigured = 6,
-        Filter = 7
+        Filter = 7,
+        DeltaRowDeleted,
+        Export,
+        Incremental,
+        Join,
+        Merge,
+        Union,
+        Append,
+        Conforming,
+        Transformcols
     }
 }

@@ -6,6 +6,7 @@ namespace Quest.Analytics.Model.Enums
     public enum DataSetState
     {
         New = 0,
-        Edit = 1
+        Edit = 1,
+        RegularRefresh
     }
 }

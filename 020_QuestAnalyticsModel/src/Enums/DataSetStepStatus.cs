@@ -9,5 +9,11 @@ namespace Quest.Analytics.Model.Enums
         failed = 1,        //red
         pending = 2,       //default circle with black surrounding
         running = 3,       //spin btn with striped background
+        Error = failed,
+        FAILED = failed,
+        Failed = failed,
+        Running = running,
+        Success = success,
+        Waiting = pending
     }
 }

@@ -11,5 +11,6 @@ namespace Quest.Analytics.Model.Enums
         Chart = 3,
         Dashboard =4,
         None=5,
+        FlatView
     }
 }

@@ -22,6 +22,7 @@ namespace Quest.Analytics.Model.Enums
         GOOGLE_ANALYTICS,
         OBIEE,
         SAPBO,
-        SSAS
+        SSAS,
+        Excel = EXCEL
     }
 }

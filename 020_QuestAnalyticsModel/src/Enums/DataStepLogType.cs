@@ -9,6 +9,16 @@ namespace Quest.Analytics.Model.Enums
         info,          //remains blue and changes to green on completion.
         warning,
         error,
-        errorBackup    //currently used for message displayed in the small box to be shown every time.
+        errorBackup, //currently used for message displayed in the small box to be shown every time.
+        None,
+        Progress,
+        Blocked,
+        Critical = error,
+        ERROR = error,
+        Error = error,
+        INFO = info,
+        Info = info,
+        Information = info,
+        Warning = warning
     }
 }

@@ -25,6 +25,15 @@ namespace Quest.Analytics.Model.Enums
 
         Decimal = 9,
 
-        Unknown
+        Unknown,
+        Dimension,
+        Error,
+        AttributeText,
+        BLOB,
+        Boolean,
+        None,
+        OTHER,
+        Binary,
+        UTCTime
     }
 }

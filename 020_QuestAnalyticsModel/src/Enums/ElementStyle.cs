@@ -13,6 +13,8 @@ namespace Quest.Analytics.Model.Enums
         Custom,
         Style6,
         Style7,
-        Style8
+        Style8,
+        Bulma,
+        BulmaSidebar
     }
 }

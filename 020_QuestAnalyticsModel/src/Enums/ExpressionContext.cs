@@ -12,6 +12,16 @@ namespace Quest.Analytics.Model.Enums
         Internal,
         GlobalVariable,
         UnboundGridColumn,
-        ValueMapping
+        ValueMapping,
+        CDC,
+        Column,
+        DataProfile,
+        DataSet,
+        DataSetFactRecord,
+        ExpressionLine,
+        IMDDB,
+        None,
+        PREVIEWDATA,
+        DomainColumn
     }
 }

@@ -6,6 +6,8 @@ namespace Quest.Analytics.Model.Enums
     public enum ExpressionMode
     {
         SingleDS = 0,
-        MultipleDS = 1
+        MultipleDS = 1,
+        Different,
+        MultiDataset
     }
 }

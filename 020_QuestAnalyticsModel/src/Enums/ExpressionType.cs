@@ -7,6 +7,7 @@ namespace Quest.Analytics.Model.Enums
     {
         Value,
         Global,
-        Expression
+        Expression,
+        GlobalVariable = Global
     }
 }

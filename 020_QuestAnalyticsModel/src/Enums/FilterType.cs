@@ -7,6 +7,9 @@ namespace Quest.Analytics.Model.Enums
     {
         SMA,
         EMA,
-        LRMA
+        LRMA,
+        Mean,
+        Median,
+        Weighted_Mean
     }
 }

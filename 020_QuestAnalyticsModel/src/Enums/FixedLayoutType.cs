@@ -25,6 +25,7 @@ namespace Quest.Analytics.Model.Enums
         [FixedLayoutTypeInfo(Name = "FixedLayout8", ThumbnailName = "FixedLayout8.png", ViewDataSheetType = DataSheetType.None, ViewGuid = "47518D56-8399-4AF3-B3E7-7A321817FD77")]
         FixedLayout8 = 7,
         [FixedLayoutTypeInfo(Name = "FixedLayout9", ThumbnailName = "FixedLayout9.png", ViewDataSheetType = DataSheetType.None, ViewGuid = "ACA5EDE9-7039-4E52-8AC5-9984923ED141")]
-        FixedLayout9 = 8
+        FixedLayout9 = 8,
+        None
     }
 }

@@ -9,6 +9,11 @@ namespace Quest.Analytics.Model.Enums
         LeftOuterJoin,
         RightOuterJoin,
         FullOuterJoin,
-        NotSpecified //used in the case of direct mapping in the hub DataSet.
+        NotSpecified, //used in the case of direct mapping in the hub DataSet.
+        Inner,
+        Intersect,
+        None,
+        Outer,
+        OuterJoin
     }
 }

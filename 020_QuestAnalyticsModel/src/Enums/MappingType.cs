@@ -7,6 +7,9 @@ namespace Quest.Analytics.Model.Enums
     {
         None,
         ValueMapped,
-        RuleMapped
+        RuleMapped,
+        LookupTable = ValueMapped,
+        RuleBased = RuleMapped,
+        IgnoreJoin
     }
 }

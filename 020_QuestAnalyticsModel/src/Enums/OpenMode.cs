@@ -6,6 +6,11 @@ namespace Quest.Analytics.Model.Enums
     public enum OpenMode
     {
         Read,
-        ReadWrite
+        ReadWrite,
+        Write,
+        Append = Write,
+        ForWrite = Write,
+        CreateOrChange = Write,
+        WriteAll = Write
     }
 }

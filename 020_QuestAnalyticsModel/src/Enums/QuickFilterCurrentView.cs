@@ -13,6 +13,9 @@ namespace Quest.Analytics.Model.Enums
         AtMin,
         AtMax,
         NOTSPECIFIED,
-        COMPLEX
+        COMPLEX,
+        ExcludeSelectedValues,
+        IncludeSelectedValues,
+        ReadyToSelect
     }
 }

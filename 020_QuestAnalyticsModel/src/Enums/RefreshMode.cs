@@ -7,6 +7,8 @@ namespace Quest.Analytics.Model.Enums
     {
         Replace,
         Append,
-        Delta
+        Delta,
+        Refresh,
+        FullRefresh
     }
 }

@@ -9,5 +9,13 @@ namespace Quest.Analytics.Model.Enums
         FailedToRefresh = 1,
         RefreshedSuccessfully = 2,
         StaleDataInIMDB = 3,
+        NoDataPulled,
+        BadDataLoad,
+        Success = RefreshedSuccessfully,
+        ERROR = FailedToRefresh,
+        Fail = FailedToRefresh,
+        Failed = FailedToRefresh,
+        OK = RefreshedSuccessfully,
+        Refreshed = RefreshedSuccessfully
     }
 }

@@ -6,6 +6,19 @@ namespace Quest.Analytics.Model.Enums
         AllRows,
         GroupedByDimensions,
         MultipleDataSets,
-        AllRowsOrderedByRow
+        AllRowsOrderedByRow,
+        ColumnDataWithHeader,
+        FullDetail,
+        Graph,
+        GraphTable,
+        GroupedResult,
+        IMDB,
+        Intermediate,
+        Plan_Report,
+        Preview,
+        Shared,
+        WithRowID,
+        Table,
+        ResultRowsFiltered
     }
 }

@@ -6,7 +6,8 @@ namespace Quest.Analytics.Model.Enums
     public enum TrendLineInputType
     {
         OneD,
-        TwoD
+        TwoD,
+        UnaryTrendLine
     }
 
 }

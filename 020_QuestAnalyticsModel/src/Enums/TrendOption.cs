@@ -10,6 +10,12 @@ namespace Quest.Analytics.Model.Enums
         Polynomial,
         MovingAverage,
         WeightedMovingAverage,
-        LinearRegression
+        LinearRegression,
+        Average,
+        Median,
+        Linear_Regression = LinearRegression,
+        Moving_Average = MovingAverage,
+        Polymonial = Polynomial,
+        Weighted_Moving_Average = WeightedMovingAverage
     }
 }

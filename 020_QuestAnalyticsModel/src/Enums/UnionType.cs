@@ -9,6 +9,12 @@ namespace Quest.Analytics.Model.Enums
         UnionAll,
         Intersect,
         Minus,
-        NotExist
+        NotExist,
+        ConcatenateWithDuplicateElimination,
+        ConcatenateWithoutDuplicateElimination,
+        Except,
+        IntersectAll,
+        IntersectCommonDuplicateElimination,
+        ReplaceFirstColumn
     }
 }

@@ -6,6 +6,8 @@ namespace Quest.Analytics.Model.Enums
     public enum Validatelevel
     {
         ColumnValidation = 0,
-        RowValidation = 1
+        RowValidation = 1,
+        Column,
+        Rows
     }
 }

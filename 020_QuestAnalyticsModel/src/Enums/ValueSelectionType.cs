@@ -7,6 +7,20 @@ namespace Quest.Analytics.Model.Enums
     {
         valueList,
         allValues,
-        excludeAllValues
+        excludeAllValues,
+        includeSelectedValues,
+        ALL_VALUES = allValues,
+        AllValues = allValues,
+        BlankValues,
+        EXPRESSION,
+        Exclude,
+        Excluding,
+        GridSelection,
+        IncludeAll,
+        NoValues,
+        SelectiveExclude,
+        SelectiveInclude,
+        Summary,
+        VALUE_LIST = valueList
     }
 }

@@ -6,6 +6,8 @@ namespace Quest.Analytics.Model.Enums
     public enum ViewDatasetJoinType
     {
         Dynamic = 0,
-        Fixed = 1
+        Fixed = 1,
+        LeftJoin,
+        Naturaljoin
     }
 }

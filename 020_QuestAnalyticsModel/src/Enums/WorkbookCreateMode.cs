@@ -6,6 +6,7 @@ namespace Quest.Analytics.Model.Enums
     public enum WorkbookCreateMode
     {
         WithDataSet,
-        WithoutDataSet
+        WithoutDataSet,
+        NoDataSet
     }
 }

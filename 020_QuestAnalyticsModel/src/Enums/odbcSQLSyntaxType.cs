@@ -10,6 +10,9 @@ namespace Quest.Analytics.Model.Enums
         oracle,
         db2,
         msaccess,
-        unknown
+        unknown,
+        DB2 = db2,
+        SQLServer = sqlserver,
+        SQLServerODBC
     }
 }

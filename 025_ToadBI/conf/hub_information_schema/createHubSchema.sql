@@ -370,13 +370,17 @@ CREATE TABLE IF NOT EXISTS hub_information_schema.ui_tags (
 CREATE TABLE IF NOT EXISTS _toad_automation.toad_auto_scripts (
   owner VARCHAR(80) NOT NULL,
   script_id VARCHAR(255) NOT NULL,
+  script_name VARCHAR(255) NULL,
+  description TEXT NULL,
+  script LONGBLOB NULL,
   object_type VARCHAR(32) NOT NULL DEFAULT 'SCRIPT',
   status VARCHAR(32) NOT NULL DEFAULT 'INITIAL',
+  status_explanation TEXT NULL,
   enabled TINYINT(1) NOT NULL DEFAULT 1,
-  query_text LONGTEXT NULL,
   last_executed DATETIME(6) NULL,
   next_execution DATETIME(6) NULL,
-  max_execution INT NULL,
+  test_connection SMALLINT NOT NULL DEFAULT 0,
+  max_execution_minutes SMALLINT NOT NULL DEFAULT 0,
   user_id VARCHAR(255) NULL,
   user_password TEXT NULL,
   user_domain VARCHAR(128) NULL,
@@ -392,11 +396,11 @@ CREATE TABLE IF NOT EXISTS _toad_automation.toad_auto_script_executions (
   execution_end DATETIME(6) NULL,
   status VARCHAR(32) NULL,
   exit_code INT NULL,
-  log LONGTEXT NULL,
+  execution_log LONGTEXT NULL,
   PRIMARY KEY (owner, script_id, execution_start)
 );
 
-CREATE TABLE IF NOT EXISTS _toad_automation.toad_auto_script_schedules (
+CREATE TABLE IF NOT EXISTS _toad_automation.toad_auto_script_schedule (
   owner VARCHAR(80) NOT NULL,
   script_id VARCHAR(255) NOT NULL,
   sequence INT NOT NULL DEFAULT 0,
@@ -410,23 +414,28 @@ CREATE TABLE IF NOT EXISTS _toad_automation.toad_auto_script_schedules (
 CREATE TABLE IF NOT EXISTS _toad_automation.toad_auto_script_variables (
   owner VARCHAR(80) NOT NULL,
   script_id VARCHAR(255) NOT NULL,
-  var_name VARCHAR(128) NOT NULL,
-  var_description VARCHAR(1024) NULL,
-  var_type VARCHAR(64) NULL,
-  var_default_value VARCHAR(4096) NULL,
-  var_value VARCHAR(4096) NULL,
-  PRIMARY KEY (owner, script_id, var_name)
+  name VARCHAR(128) NOT NULL,
+  description VARCHAR(1024) NULL,
+  type VARCHAR(64) NULL,
+  default_value VARCHAR(4096) NULL,
+  value VARCHAR(4096) NULL,
+  PRIMARY KEY (owner, script_id, name)
 );
 
-CREATE TABLE IF NOT EXISTS _toad_automation.toad_auto_connections (
+-- the connections scripts use (mediator = the connection's saved description), and the last test of each
+CREATE TABLE IF NOT EXISTS _toad_automation.toad_auto_script_connections (
   owner VARCHAR(80) NOT NULL,
   connection_id VARCHAR(255) NOT NULL,
-  mediator VARCHAR(255) NULL,
-  connection_info TEXT NULL,
+  mediator TEXT NULL,
+  encription_key TEXT NULL,
+  test_date DATETIME NULL,
+  test_result VARCHAR(16) NULL,
+  test_description TEXT NULL,
   PRIMARY KEY (owner, connection_id)
 );
 
-CREATE TABLE IF NOT EXISTS _toad_automation.toad_auto_script_connections (
+-- which script uses which connection
+CREATE TABLE IF NOT EXISTS _toad_automation.toad_auto_script_connection (
   script_owner VARCHAR(80) NOT NULL,
   script_id VARCHAR(255) NOT NULL,
   connection_owner VARCHAR(80) NOT NULL,
@@ -450,8 +459,17 @@ CREATE TABLE IF NOT EXISTS _toad_automation.toad_auto_errors (
 );
 
 CREATE TABLE IF NOT EXISTS _toad_automation.toad_auto_public_keys (
-  key_name VARCHAR(64) NOT NULL PRIMARY KEY,
-  public_key TEXT NULL
+  key_name VARCHAR(64) NOT NULL,
+  key_type VARCHAR(16) NOT NULL DEFAULT 'RSA',
+  key_pem TEXT NULL,
+  PRIMARY KEY (key_name, key_type)
+);
+
+CREATE TABLE IF NOT EXISTS _toad_automation.toad_auto_private_keys (
+  key_name VARCHAR(64) NOT NULL,
+  key_type VARCHAR(16) NOT NULL DEFAULT 'RSA',
+  key_private BLOB NULL,
+  PRIMARY KEY (key_name, key_type)
 );
 
 INSERT IGNORE INTO hub_information_schema.hub_version VALUES ('2.4.0.0', 'Linux', '2026-01-01T00:00:00Z', 'x64');

@@ -143,21 +143,27 @@ CREATE OR REPLACE VIEW hub_information_schema.ui_get_all_tags AS
   SELECT DISTINCT tag FROM hub_information_schema.ui_tags;
 
 CREATE OR REPLACE VIEW _toad_automation.toad_auto_get_all_scripts AS
-  SELECT s.owner, s.script_id, s.script_id AS script_name, s.query_text AS script, s.object_type, s.status, s.enabled, s.last_executed, s.next_execution, s.max_execution
+  SELECT s.owner, s.script_id, s.script_name, s.description, s.script, s.object_type, s.status, s.status_explanation, s.enabled, s.last_executed, s.next_execution, s.max_execution_minutes
   FROM _toad_automation.toad_auto_scripts s;
 
 CREATE OR REPLACE VIEW _toad_automation.toad_auto_get_all_script_executions AS
   SELECT owner, script_id, execution_start, execution_end, status, exit_code FROM _toad_automation.toad_auto_script_executions;
 
+-- the schedules, under both names the code uses
+CREATE OR REPLACE VIEW _toad_automation.toad_auto_script_schedules AS
+  SELECT owner, script_id, sequence, start_at, end_at, repeat_quantity, repeat_time_unit FROM _toad_automation.toad_auto_script_schedule;
+
 CREATE OR REPLACE VIEW _toad_automation.toad_auto_get_all_script_schedules AS
-  SELECT owner, script_id, sequence, start_at, end_at, repeat_quantity, repeat_time_unit FROM _toad_automation.toad_auto_script_schedules;
+  SELECT owner, script_id, sequence, start_at, end_at, repeat_quantity, repeat_time_unit FROM _toad_automation.toad_auto_script_schedule;
 
 CREATE OR REPLACE VIEW _toad_automation.toad_auto_get_all_variables AS
-  SELECT owner, script_id, var_name AS name, var_description AS description, var_type AS type, var_default_value AS default_value, var_value AS value
-  FROM _toad_automation.toad_auto_script_variables;
+  SELECT owner, script_id, name, description, type, default_value, value FROM _toad_automation.toad_auto_script_variables;
 
 CREATE OR REPLACE VIEW _toad_automation.toad_auto_get_all_connection_keys AS
-  SELECT script_owner, script_id, connection_owner, connection_id FROM _toad_automation.toad_auto_script_connections;
+  SELECT script_owner, script_id, connection_owner, connection_id FROM _toad_automation.toad_auto_script_connection;
+
+CREATE OR REPLACE VIEW _toad_automation.toad_auto_get_all_connection_info AS
+  SELECT owner, connection_id, mediator, encription_key FROM _toad_automation.toad_auto_script_connections;
 
 CREATE OR REPLACE VIEW _toad_automation.toad_auto_get_public_keys AS
-  SELECT key_name, 'RSA' AS key_type, public_key AS key_pem FROM _toad_automation.toad_auto_public_keys
+  SELECT key_name, key_type, key_pem FROM _toad_automation.toad_auto_public_keys;

@@ -68,6 +68,20 @@ BEGIN
     WHERE u.enabled = 1 AND (role IS NULL OR role = 'ALL' OR u.role = role);
 END $
 
+DROP PROCEDURE IF EXISTS hub_information_schema.hub_notification_create_for_object $
+CREATE PROCEDURE hub_information_schema.hub_notification_create_for_object(IN database_name VARCHAR(64), IN object_name VARCHAR(255), IN event VARCHAR(64), IN json TEXT, IN managers_only TINYINT(1))
+  SQL SECURITY DEFINER
+BEGIN
+  -- the object's owner and the users it is shared with (only those who can manage it, if managers_only)
+  INSERT IGNORE INTO hub_information_schema.hub_notifications (id, event_type, data, recipient, sender)
+    SELECT UUID(), event, json, o.owner, hub_information_schema.hub_caller()
+    FROM hub_information_schema.hub_objects o WHERE o.database_name = database_name AND o.object_name = object_name
+    UNION
+    SELECT UUID(), event, json, sh.shared_with, hub_information_schema.hub_caller()
+    FROM hub_information_schema.hub_object_shares sh WHERE sh.database_name = database_name AND sh.object_name = object_name
+      AND (managers_only = 0 OR sh.can_manage = 1);
+END $
+
 DROP PROCEDURE IF EXISTS hub_information_schema.hub_notification_create_for_shared $
 CREATE PROCEDURE hub_information_schema.hub_notification_create_for_shared(IN database_name VARCHAR(64), IN object_name VARCHAR(255), IN shared_with VARCHAR(80), IN can_manage TINYINT(1))
   SQL SECURITY DEFINER

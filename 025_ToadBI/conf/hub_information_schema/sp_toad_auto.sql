@@ -6,8 +6,8 @@ DROP PROCEDURE IF EXISTS _toad_automation.toad_auto_add_artifact $
 CREATE PROCEDURE _toad_automation.toad_auto_add_artifact(IN ownerName VARCHAR(80), IN scriptName VARCHAR(255), IN scriptFileName VARCHAR(255), IN fileDescription VARCHAR(4096), IN file LONGBLOB, IN fileType VARCHAR(32), IN productName VARCHAR(128), IN productVer VARCHAR(64))
   SQL SECURITY DEFINER
 BEGIN
-  INSERT INTO _toad_automation.toad_auto_scripts (owner, script_id, object_type) VALUES (ownerName, scriptName, UPPER(fileType))
-    ON DUPLICATE KEY UPDATE object_type = VALUES(object_type);
+  INSERT INTO _toad_automation.toad_auto_scripts (owner, script_id, script_name, description, script, object_type) VALUES (ownerName, scriptName, scriptFileName, fileDescription, file, UPPER(fileType))
+    ON DUPLICATE KEY UPDATE script_name = VALUES(script_name), description = VALUES(description), script = VALUES(script), object_type = VALUES(object_type);
   INSERT IGNORE INTO _toad_automation.toad_auto_artifacts (owner, script_id, artifact_name) VALUES (ownerName, scriptName, scriptFileName);
 END $
 
@@ -23,9 +23,9 @@ DROP PROCEDURE IF EXISTS _toad_automation.toad_auto_drop_script $
 CREATE PROCEDURE _toad_automation.toad_auto_drop_script(IN ownerName VARCHAR(80), IN objectName VARCHAR(255))
   SQL SECURITY DEFINER
 BEGIN
-  DELETE FROM _toad_automation.toad_auto_script_schedules WHERE owner = ownerName AND script_id = objectName;
+  DELETE FROM _toad_automation.toad_auto_script_schedule WHERE owner = ownerName AND script_id = objectName;
   DELETE FROM _toad_automation.toad_auto_script_variables WHERE owner = ownerName AND script_id = objectName;
-  DELETE FROM _toad_automation.toad_auto_script_connections WHERE script_owner = ownerName AND script_id = objectName;
+  DELETE FROM _toad_automation.toad_auto_script_connection WHERE script_owner = ownerName AND script_id = objectName;
   DELETE FROM _toad_automation.toad_auto_scripts WHERE owner = ownerName AND script_id = objectName;
 END $
 
@@ -33,21 +33,22 @@ DROP PROCEDURE IF EXISTS _toad_automation.toad_auto_add_connection $
 CREATE PROCEDURE _toad_automation.toad_auto_add_connection(IN ownerName VARCHAR(80), IN connectionName VARCHAR(255), IN mediatorInfo TEXT, IN encryptionKey TEXT)
   SQL SECURITY DEFINER
 BEGIN
-  REPLACE INTO _toad_automation.toad_auto_connections (owner, connection_id, mediator, connection_info) VALUES (ownerName, connectionName, mediatorInfo, encryptionKey);
+  INSERT INTO _toad_automation.toad_auto_script_connections (owner, connection_id, mediator, encription_key) VALUES (ownerName, connectionName, mediatorInfo, encryptionKey)
+    ON DUPLICATE KEY UPDATE mediator = VALUES(mediator), encription_key = VALUES(encription_key);
 END $
 
 DROP PROCEDURE IF EXISTS _toad_automation.toad_auto_associate_script_with_connection $
 CREATE PROCEDURE _toad_automation.toad_auto_associate_script_with_connection(IN ownerName VARCHAR(80), IN connectionName VARCHAR(255), IN scriptName VARCHAR(255))
   SQL SECURITY DEFINER
 BEGIN
-  INSERT IGNORE INTO _toad_automation.toad_auto_script_connections (script_owner, script_id, connection_owner, connection_id) VALUES (ownerName, scriptName, ownerName, connectionName);
+  INSERT IGNORE INTO _toad_automation.toad_auto_script_connection (script_owner, script_id, connection_owner, connection_id) VALUES (ownerName, scriptName, ownerName, connectionName);
 END $
 
 DROP PROCEDURE IF EXISTS _toad_automation.toad_auto_add_variable $
 CREATE PROCEDURE _toad_automation.toad_auto_add_variable(IN ownerName VARCHAR(80), IN scriptName VARCHAR(255), IN varName VARCHAR(128), IN VarDescription VARCHAR(1024), IN varType VARCHAR(64), IN varDefaultValue VARCHAR(4096), IN varValue VARCHAR(4096))
   SQL SECURITY DEFINER
 BEGIN
-  REPLACE INTO _toad_automation.toad_auto_script_variables (owner, script_id, var_name, var_description, var_type, var_default_value, var_value)
+  REPLACE INTO _toad_automation.toad_auto_script_variables (owner, script_id, name, description, type, default_value, value)
     VALUES (ownerName, scriptName, varName, VarDescription, varType, varDefaultValue, varValue);
 END $
 
@@ -63,7 +64,7 @@ DROP PROCEDURE IF EXISTS _toad_automation.toad_auto_update_script_max_execution 
 CREATE PROCEDURE _toad_automation.toad_auto_update_script_max_execution(IN ownerName VARCHAR(80), IN objectName VARCHAR(255), IN max_execution INT)
   SQL SECURITY DEFINER
 BEGIN
-  UPDATE _toad_automation.toad_auto_scripts s SET s.max_execution = max_execution WHERE s.owner = ownerName AND s.script_id = objectName;
+  UPDATE _toad_automation.toad_auto_scripts s SET s.max_execution_minutes = max_execution WHERE s.owner = ownerName AND s.script_id = objectName;
 END $
 
 DROP PROCEDURE IF EXISTS _toad_automation.toad_auto_enable_script $
@@ -89,22 +90,22 @@ BEGIN
 END $
 
 DROP PROCEDURE IF EXISTS _toad_automation.toad_auto_set_script_schedule $
-CREATE PROCEDURE _toad_automation.toad_auto_set_script_schedule(IN p_owner VARCHAR(80), IN p_script VARCHAR(255))
+CREATE PROCEDURE _toad_automation.toad_auto_set_script_schedule(IN ownerName VARCHAR(80), IN objectName VARCHAR(255))
   SQL SECURITY DEFINER
 BEGIN
   UPDATE _toad_automation.toad_auto_scripts s SET s.next_execution =
-    (SELECT MIN(IF(sc.start_at > NOW(), sc.start_at, NULL)) FROM _toad_automation.toad_auto_script_schedules sc WHERE sc.owner = p_owner AND sc.script_id = p_script
+    (SELECT MIN(IF(sc.start_at > NOW(), sc.start_at, NULL)) FROM _toad_automation.toad_auto_script_schedule sc WHERE sc.owner = ownerName AND sc.script_id = objectName
        AND (sc.end_at IS NULL OR sc.end_at > NOW())),
     s.status = IF(s.status = 'RUNNING', s.status, 'SCHEDULED')
-    WHERE s.owner = p_owner AND s.script_id = p_script AND s.enabled = 1;
+    WHERE s.owner = ownerName AND s.script_id = objectName AND s.enabled = 1;
 END $
 
 DROP PROCEDURE IF EXISTS _toad_automation.toad_auto_set_script_schedule_initial $
-CREATE PROCEDURE _toad_automation.toad_auto_set_script_schedule_initial(IN p_owner VARCHAR(80), IN p_script VARCHAR(255), IN p_run_time DATETIME, IN p_run_now TINYINT(1))
+CREATE PROCEDURE _toad_automation.toad_auto_set_script_schedule_initial(IN ownerName VARCHAR(80), IN objectName VARCHAR(255), IN startTime DATETIME, IN doNow TINYINT(1))
   SQL SECURITY DEFINER
 BEGIN
-  UPDATE _toad_automation.toad_auto_scripts SET next_execution = IFNULL(p_run_time, NOW()), status = 'INITIAL', last_executed = IFNULL(last_executed, NOW(6))
-    WHERE owner = p_owner AND script_id = p_script;
+  UPDATE _toad_automation.toad_auto_scripts SET next_execution = IFNULL(startTime, NOW()), status = 'INITIAL', last_executed = IFNULL(last_executed, NOW(6))
+    WHERE owner = ownerName AND script_id = objectName;
 END $
 
 DROP PROCEDURE IF EXISTS _toad_automation.toad_auto_add_script_location $
@@ -133,9 +134,9 @@ DROP PROCEDURE IF EXISTS _toad_automation.toad_auto_set_script_status $
 CREATE PROCEDURE _toad_automation.toad_auto_set_script_status(IN ownerName VARCHAR(80), IN objectName VARCHAR(255), IN startTime DATETIME(6), IN endTime DATETIME(6), IN newStatus VARCHAR(32), IN code INT, IN newLog LONGTEXT)
   SQL SECURITY DEFINER
 BEGIN
-  INSERT INTO _toad_automation.toad_auto_script_executions (owner, script_id, execution_start, execution_end, status, exit_code, log)
+  INSERT INTO _toad_automation.toad_auto_script_executions (owner, script_id, execution_start, execution_end, status, exit_code, execution_log)
     VALUES (ownerName, objectName, startTime, endTime, newStatus, code, newLog)
-    ON DUPLICATE KEY UPDATE execution_end = VALUES(execution_end), status = VALUES(status), exit_code = VALUES(exit_code), log = VALUES(log);
+    ON DUPLICATE KEY UPDATE execution_end = VALUES(execution_end), status = VALUES(status), exit_code = VALUES(exit_code), execution_log = VALUES(execution_log);
   UPDATE _toad_automation.toad_auto_scripts SET status = newStatus, last_executed = startTime WHERE owner = ownerName AND script_id = objectName;
 END $
 
@@ -143,5 +144,13 @@ DROP PROCEDURE IF EXISTS _toad_automation.toad_auto_save_script_log $
 CREATE PROCEDURE _toad_automation.toad_auto_save_script_log(IN ownerName VARCHAR(80), IN objectName VARCHAR(255), IN startTime DATETIME(6), IN newLog LONGTEXT)
   SQL SECURITY DEFINER
 BEGIN
-  UPDATE _toad_automation.toad_auto_script_executions SET log = newLog WHERE owner = ownerName AND script_id = objectName AND execution_start = startTime;
+  UPDATE _toad_automation.toad_auto_script_executions SET execution_log = newLog WHERE owner = ownerName AND script_id = objectName AND execution_start = startTime;
+END $
+
+DROP PROCEDURE IF EXISTS _toad_automation.toad_auto_add_connection_result $
+CREATE PROCEDURE _toad_automation.toad_auto_add_connection_result(IN ownerName VARCHAR(80), IN connectionName VARCHAR(255), IN testDate DATETIME, IN result VARCHAR(16), IN description TEXT)
+  SQL SECURITY DEFINER
+BEGIN
+  UPDATE _toad_automation.toad_auto_script_connections SET test_date = testDate, test_result = result, test_description = description
+    WHERE owner = ownerName AND connection_id = connectionName;
 END $

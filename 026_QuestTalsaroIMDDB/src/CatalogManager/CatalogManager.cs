@@ -1,4 +1,5 @@
 using Quest.Analytics.Model;
+using Enums = Quest.Analytics.Model.Enums;
 using Quest.Analytics.Utils;
 using System;
 using System.Collections.Generic;

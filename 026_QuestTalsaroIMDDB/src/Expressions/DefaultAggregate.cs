@@ -1,4 +1,5 @@
 using Quest.Analytics.Model;
+using Enums = Quest.Analytics.Model.Enums;
 using Quest.Analytics.Utils;
 using System;
 
@@ -83,7 +84,7 @@ namespace Quest.Talsaro.IMDDB.Expressions
                     {
                         if (this.IMDDB == null)
                         {
-                            var dt = (new MirandaList<FactColumn>() { fc.Clone() }).GetDataTable();
+                            var dt = (new MirandaList<FactColumn>() { (FactColumn)fc.Clone() }).GetDataTable();
                             DataSourceColumnValues = dt.AsEnumerable().Select(s => s[sourceCol]);
                             isnumber = dt.Columns[sourceCol].DataType == typeof(double);
                             columnExists = dt.Columns.Contains(sourceCol);
@@ -107,7 +108,7 @@ namespace Quest.Talsaro.IMDDB.Expressions
                             }
                             else
                             {
-                                var dt = this.IMDDB.GetData(new MirandaList<FactColumn>() { fc.Clone() }, Analytics.Model.Enums.ResultType.ColumnDataWithHeader, string.Empty);
+                                var dt = this.IMDDB.GetData(new MirandaList<FactColumn>() { (FactColumn)fc.Clone() }, Analytics.Model.Enums.ResultType.ColumnDataWithHeader, string.Empty);
                                 if (dt.Columns.Contains(fc.DisplayName))
                                 {
                                     dt.Columns[fc.DisplayName].ColumnName = fc.FriendlyName;
@@ -178,7 +179,7 @@ namespace Quest.Talsaro.IMDDB.Expressions
                                 }
                             }
                         }
-                        else if (fc.DataType == Enums.DataType.Date || fc.DataType == Enums.DataType.DateTime)
+                        else if (fc.DataType == Enums.DataType.Date || fc.DataType == Enums.DataType.Date)
                         {
                             isDateType = true;
                             foreach (var value in DataSourceColumnValues)

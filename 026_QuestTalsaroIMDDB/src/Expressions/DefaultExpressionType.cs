@@ -1,11 +1,12 @@
 namespace Quest.Talsaro.IMDDB.Expressions
 {
     /// <summary>
-    /// How a default expression was classified; NotDefined is the zero value.
+    /// What a default-function argument turned out to be once looked at: not yet known, a field of
+    /// the row, a constant, or anything else.
     /// </summary>
     public enum DefaultExpressionType
     {
-        NotDefined,
+        Unassigned,
         IsAField,
         IsAConstant,
         Other

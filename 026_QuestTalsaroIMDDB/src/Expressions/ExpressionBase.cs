@@ -19,7 +19,7 @@ namespace Quest.Talsaro.IMDDB.Expressions
 
         protected object[] args;
 
-        public Quest.Analytics.Model.Enums.DataType calValueDatatype = Quest.Analytics.Model.Enums.DataType.IsUnknown;
+        public Quest.Analytics.Model.Enums.DataType calValueDatatype = Quest.Analytics.Model.Enums.DataType.Unknown;
 
         public string functionName = "";
         public Function function;

@@ -123,7 +123,7 @@ namespace Quest.Talsaro.IMDDB.Expressions
                 newFC.FriendlyName = "row";
                 newFC.Name = "row";
                 newFC.InternalName = "row";
-                newFC.DataType = DataType.Integer;
+                newFC.DataType = DataType.Numeric;
                 newFC.SampleData = "1";
                 newFC.ParentFactName = calculatedColumn.ParentFactName;
                 //only add row column if it present in the datatable passed in, ie not part of the cleaned data table.
@@ -619,7 +619,7 @@ namespace Quest.Talsaro.IMDDB.Expressions
                                         /* adding default value 100 for all calculated measfure */
                                         dr[newDC] = 100;
                                     }
-                                    else if (d.DataType == DataType.DateTime || d.DataType == DataType.Date)
+                                    else if (d.DataType == DataType.Date || d.DataType == DataType.Date)
                                     {
                                         /* adding default value 01/01/0001 12:00 for all calculated measfure */
                                         dr[newDC] = DateTime.MinValue;
@@ -686,7 +686,7 @@ namespace Quest.Talsaro.IMDDB.Expressions
                             object temp;
                             
                             if (col.DataType == typeof(DateTime))
-                                temp = dr[index].ValidateData(DataType.DateTime, "");
+                                temp = dr[index].ValidateData(DataType.Date, "");
                             else
                                 temp = dr[index];
 

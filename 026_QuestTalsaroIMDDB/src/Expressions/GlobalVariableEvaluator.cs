@@ -233,7 +233,7 @@ namespace Quest.Talsaro.IMDDB.Expressions
 
                 string strVarValue = allGlobalVariables.GetValueByVariable(strVariable);
                 DataType dataType = DataType.Unknown;
-                strVarValue = strVarValue.AddQuotes(false, out dataType).ToString();
+                strVarValue = strVarValue.AddQuotes(false, ref dataType).ToString();
 
 
                 expression = expression.Replace(strVariable, strVarValue);
@@ -245,7 +245,7 @@ namespace Quest.Talsaro.IMDDB.Expressions
             if (addhash)
             {
                 DataType dataType = DataType.Unknown;
-                result = expression.AddQuotes(false, out dataType).ToString();
+                result = expression.AddQuotes(false, ref dataType).ToString();
 
                 //only numbers and booleans
                 if (dataType != DataType.Decimal && dataType != DataType.Boolean)
@@ -328,7 +328,6 @@ namespace Quest.Talsaro.IMDDB.Expressions
                                 val = "'" + val + "'";
                             }
                             break;
-                        case DataType.DateTime:
                         case DataType.Date:
                             //In case of constant and sql based variables, if expression evaluates multiple values, split each values which are
                             // & and replace these with # & values with '.

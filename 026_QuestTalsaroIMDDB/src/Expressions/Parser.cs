@@ -271,7 +271,7 @@ namespace Quest.Talsaro.IMDDB.Expressions
             // The parent fact name "GlobalVariable" is set on this throw-away fact. The expression
             // is evaluated through it rather than through a real dataset.
             var newfact = new FactColumn { InternalName = "dummy", Expression = expression, ParentFactName = "GlobalVariable" };
-            TalsaroList<FactColumn> facts = new TalsaroList<FactColumn> { newfact };
+            MirandaList<FactColumn> facts = new MirandaList<FactColumn> { newfact };
             var result = expressionEvaluator.GetCalculatedData(facts, newfact, dt, imdbInstance);
             if (result.Count() != 0)
             {
@@ -316,7 +316,7 @@ namespace Quest.Talsaro.IMDDB.Expressions
         /// <param name="wb">WorkBook</param>
         /// <param name="l">Import Columns</param>
         /// <param name="searchList">Columns to search their dsShared in</param>
-        public static void UpdateFactColumnsExpressionsWithJoinClause(Workbook wb, TalsaroList<FactColumn> l, TalsaroList<FactColumn> searchList)
+        public static void UpdateFactColumnsExpressionsWithJoinClause(Workbook wb, MirandaList<FactColumn> l, MirandaList<FactColumn> searchList)
         {
             // Only join-calculated columns are rewritten. The join column list in each one is
             // rebuilt from names that exist as columns shared with the referenced dataset. If no
@@ -626,7 +626,7 @@ namespace Quest.Talsaro.IMDDB.Expressions
                 // Only the "[dataset].[column]" pieces produced by the split are kept. The two
                 // StartsWith tests are the same.
                 items = items.Where(s => s.StartsWith("[", StringComparison.CurrentCultureIgnoreCase) || s.StartsWith("[", StringComparison.CurrentCultureIgnoreCase)).ToArray();
-                var fielElements = new TalsaroList<FactColumn>();
+                var fielElements = new MirandaList<FactColumn>();
                 requiredds.Clear();
                 foreach (string item in items)
                 {
@@ -634,7 +634,7 @@ namespace Quest.Talsaro.IMDDB.Expressions
                     var dsName = itemsarr[0].CustomTrimBothEnds('[', ']');
                     // A dataset name with no match throws. This check is the source of the
                     // "Dataset X not found" message that ValidateExpression turns into false.
-                    var f = CurrentWorkBook.DataSheet.DataSets.Cast<KeyValuePair<Quest.Analytics.Model.DataSetFact, TalsaroItemProperties>>().Where(x => x.Key.FriendlyName == dsName).FirstOrDefault().Key;
+                    var f = CurrentWorkBook.DataSheet.DataSets.Cast<KeyValuePair<Quest.Analytics.Model.DataSetFact, MirandaItemProperties>>().Where(x => x.Key.FriendlyName == dsName).FirstOrDefault().Key;
                     if (f == null)
                     {
                         throw new Exception(string.Format("Dataset {0} not found", dsName));
@@ -782,13 +782,13 @@ namespace Quest.Talsaro.IMDDB.Expressions
                 (matchExist.Success && expression == matchExist.Value) ||
                 (matchNumberDataType.Success && expression == matchNumberDataType.Value))
             {
-                CalculatedColumn.DataType = DataType.Number;
+                CalculatedColumn.DataType = DataType.Numeric;
                 CalculatedColumn.Aggregate = AggregateType.None;
             }
             else if ((matchToNumber.Success && expression == matchToNumber.Value) ||
                 (CalculatedColumn.IsJoinCalcualtedColumn && string.IsNullOrEmpty(CalculatedColumn.SampleData)))
             {
-                CalculatedColumn.DataType = DataType.Number;
+                CalculatedColumn.DataType = DataType.Numeric;
             }
             else if(matchValueDataType.Success && expression == matchValueDataType.Value)
             {
@@ -811,7 +811,7 @@ namespace Quest.Talsaro.IMDDB.Expressions
             }
 
             // DateViewOption always follows the final data type, so it is reset on every call.
-            if (CalculatedColumn.DataType == DataType.DateTime)
+            if (CalculatedColumn.DataType == DataType.Date)
             {
                 CalculatedColumn.DateViewOption = DateOptionView.DateTime;
             }

@@ -77,7 +77,7 @@ namespace Quest.Talsaro.IMDDB.Expressions
                     {
                         var dt = (new MirandaList<FactColumn>()
                         {
-                            fc.Clone()
+                            (FactColumn)fc.Clone()
                         }).GetDataTable();
                         DataSourceColumnValues = dt.AsEnumerable().Select(s => s[sourceCol]);
                         isStringOrDateType = dt.Columns[sourceCol].DataType == typeof(string) || dt.Columns[sourceCol].DataType == typeof(DateTime);
@@ -103,7 +103,7 @@ namespace Quest.Talsaro.IMDDB.Expressions
                         }
                         else
                         {
-                            var dt = this.IMDDB.GetData(new MirandaList<FactColumn>() { fc.Clone() }, Quest.Analytics.Model.Enums.ResultType.ColumnDataWithHeader, string.Empty);
+                            var dt = this.IMDDB.GetData(new MirandaList<FactColumn>() { (FactColumn)fc.Clone() }, Quest.Analytics.Model.Enums.ResultType.ColumnDataWithHeader, string.Empty);
                             if (dt.Columns.Contains(fc.DisplayName))
                             {
                                 // GetData returns the column under its display name; renaming it

@@ -8,6 +8,7 @@ namespace Quest.Talsaro.IMDDB.LoadManager
     using System.Linq;
     using Quest.Analytics.Model;
     using Quest.Analytics.Model.Enums;
+    using MappingType = Quest.Analytics.Model.Enums.MappingType;
     using Quest.Talsaro.IMDDB.Expressions;
 
     public class ColumnMapping
@@ -328,7 +329,7 @@ namespace Quest.Talsaro.IMDDB.LoadManager
                     {
                         case "between":
                             {
-                                if (Column.DataType == DataType.Datetime || Column.DataType == DataType.Date)
+                                if (Column.DataType == DataType.Date || Column.DataType == DataType.Date)
                                 {
                                     if (Convert.ToDateTime(ret) >= Convert.ToDateTime(tRule.MinValue) && Convert.ToDateTime(ret) <= Convert.ToDateTime(tRule.MaxValue))
                                     {
@@ -367,7 +368,7 @@ namespace Quest.Talsaro.IMDDB.LoadManager
 
                         case "not between":
                             {
-                                if (Column.DataType == DataType.Datetime || Column.DataType == DataType.Date)
+                                if (Column.DataType == DataType.Date || Column.DataType == DataType.Date)
                                 {
                                     if (Convert.ToDateTime(ret) >= Convert.ToDateTime(tRule.MinValue) && Convert.ToDateTime(ret) <= Convert.ToDateTime(tRule.MaxValue))
                                     {
@@ -423,7 +424,7 @@ namespace Quest.Talsaro.IMDDB.LoadManager
                                 // The IN list is split on commas with no trimming, so "a, b" holds
                                 // " b" with a leading space and will not match "b".
                                 string[] oldArr = tRule.OldValue.Split(Convert.ToChar(","));
-                                if (Column.DataType == DataType.Datetime || Column.DataType == DataType.Date)
+                                if (Column.DataType == DataType.Date || Column.DataType == DataType.Date)
                                 {
                                     for (int i = 0; i < oldArr.Length; i++)
                                     {
@@ -463,7 +464,7 @@ namespace Quest.Talsaro.IMDDB.LoadManager
 
                         case "NOT IN":
                             {
-                                if (Column.DataType == DataType.Datetime || Column.DataType == DataType.Date)
+                                if (Column.DataType == DataType.Date || Column.DataType == DataType.Date)
                                 {
                                     // For dates, one match ends the loop with false; any
                                     // non-matching entry before it leaves true until then.
@@ -597,7 +598,6 @@ namespace Quest.Talsaro.IMDDB.LoadManager
                                         }
 
                                         break;
-                                    case DataType.Text:
                                     case DataType.String:
                                         // For text columns the literal "NULL" as the old value
                                         // matches empty or null input rather than the text "NULL".
@@ -630,7 +630,6 @@ namespace Quest.Talsaro.IMDDB.LoadManager
                                         }
 
                                         break;
-                                    case DataType.Datetime:
                                     case DataType.Date:
                                         // Date equality parses the rule value with DateTime.Parse,
                                         // so it depends on the current culture's date format.
@@ -652,7 +651,6 @@ namespace Quest.Talsaro.IMDDB.LoadManager
                                         }
 
                                         break;
-                                    case DataType.Text:
                                     case DataType.String:
                                         if (tRule.OldValue == "NULL")
                                         {
@@ -686,7 +684,6 @@ namespace Quest.Talsaro.IMDDB.LoadManager
                                         }
 
                                         break;
-                                    case DataType.Datetime:
                                     case DataType.Date:
                                         ruleapplied = DateTime.Compare(Convert.ToDateTime(ret), DateTime.Parse(tRule.OldValue)) != 0;
                                         break;
@@ -707,7 +704,6 @@ namespace Quest.Talsaro.IMDDB.LoadManager
                                     }
 
                                     break;
-                                case DataType.Datetime:
                                 case DataType.Date:
                                     // These comparisons cast the value directly to DateTime, so a
                                     // string or DBNull value throws and the rule counts as not
@@ -731,7 +727,6 @@ namespace Quest.Talsaro.IMDDB.LoadManager
                                     }
 
                                     break;
-                                case DataType.Datetime:
                                 case DataType.Date:
                                     if ((DateTime)ret > DateTime.Parse(tRule.OldValue))
                                     {
@@ -752,7 +747,6 @@ namespace Quest.Talsaro.IMDDB.LoadManager
                                     }
 
                                     break;
-                                case DataType.Datetime:
                                 case DataType.Date:
                                     if ((DateTime)ret <= DateTime.Parse(tRule.OldValue))
                                     {
@@ -773,7 +767,6 @@ namespace Quest.Talsaro.IMDDB.LoadManager
                                     }
 
                                     break;
-                                case DataType.Datetime:
                                 case DataType.Date:
                                     if ((DateTime)ret >= DateTime.Parse(tRule.OldValue))
                                     {

@@ -88,13 +88,13 @@ namespace Quest.Talsaro.IMDDB.LoadManager
                     {
                         object objVal = c.Evaluator.EvaluateExpressionRow(c.expression, sreDataRowView);
 
-                        if (c.Column.DataType == Analytics.Model.Enums.DataType.DateTime || c.Column.DataType == Analytics.Model.Enums.DataType.Date)
+                        if (c.Column.DataType == Analytics.Model.Enums.DataType.Date || c.Column.DataType == Analytics.Model.Enums.DataType.Date)
                         {
                             DateTime dtValue = DateTime.MinValue;
                             // Date results go through the model's own date conversion rather than
                             // ValidateData, and a failed conversion falls back to the column's
                             // error value.
-                            if (Analytics.Model.ValueType.ConvertToDateFormat(objVal.ToString(), ref dtValue))
+                            if (Analytics.Model.ValueType.ConvertToDateFormat(objVal.ToString(), out dtValue))
                             {
                                 objarray[iCount] = dtValue;
                             }

@@ -218,7 +218,7 @@ namespace Quest.Talsaro.IMDDB.LoadManager
             ExpressionsWithTokens = new List<List<string>>();
             // The tokenisers put the operator at different positions: index 1 for number and date
             // expressions, index 0 for text.
-            if (type == DataType.Number || type == DataType.Date || type == DataType.DateTime)
+            if (type == DataType.Numeric || type == DataType.Date || type == DataType.Date)
             {
                 foreach (var exp in exps)
                     ExpressionsWithTokens.Add(numericExpressionTokens(exp));
@@ -366,7 +366,7 @@ namespace Quest.Talsaro.IMDDB.LoadManager
 
             bool passes = true;
             //string
-            if (filterType == DataType.Text)
+            if (filterType == DataType.String)
             {
                 List<string> tokens = expTokens;
 
@@ -436,7 +436,7 @@ namespace Quest.Talsaro.IMDDB.LoadManager
             }
 
             //Numeric
-            if (filterType == DataType.Number)
+            if (filterType == DataType.Numeric)
             {
                 List<string> tokens = expTokens;
 
@@ -524,7 +524,7 @@ namespace Quest.Talsaro.IMDDB.LoadManager
             }
 
             //Date
-            if (filterType == DataType.Date || filterType == DataType.DateTime)
+            if (filterType == DataType.Date || filterType == DataType.Date)
             {
                 List<string> tokens = expTokens;
                 switch (tokens[1])

@@ -338,7 +338,7 @@ namespace Quest.Talsaro.IMDDB.LoadManager
             {
                 
                 //Initialize evaluators required for aggregate calculation
-                TalsaroList<FactColumn> requiredSourceColumns = this.mDataset.GetAllSourceFactColumnsForAggreagation();
+                MirandaList<FactColumn> requiredSourceColumns = this.mDataset.GetAllSourceFactColumnsForAggreagation();
                 List<ExpressionEvaluator> evaluators = InitExpressionEvaluators(requiredSourceColumns, rdrIterator);
                 
                 int counter = 0;
@@ -352,7 +352,7 @@ namespace Quest.Talsaro.IMDDB.LoadManager
                 if (rdrIterator.AllDataForAggregateCalculation != null) rdrIterator.AllDataForAggregateCalculation.Clear();
             }
         }
-        private List<ExpressionEvaluator> InitExpressionEvaluators(TalsaroList<FactColumn> requiredSourceColumns, LoadReaderIteraror rdrIterator)
+        private List<ExpressionEvaluator> InitExpressionEvaluators(MirandaList<FactColumn> requiredSourceColumns, LoadReaderIteraror rdrIterator)
         {
             List<ExpressionEvaluator> evaluators = new List<ExpressionEvaluator>();
             foreach (IMDBObject col in Fact.DBSourceColumns)
@@ -382,12 +382,12 @@ namespace Quest.Talsaro.IMDDB.LoadManager
         /// expressions, deduplicated by friendly name. Expressions are rewritten on clones so the
         /// configured columns stay unchanged.
         /// </summary>
-        public TalsaroList<FactColumn> GetRequiredFactColumnsForAggreagation()
+        public MirandaList<FactColumn> GetRequiredFactColumnsForAggreagation()
         {
             IEnumerable<IMDBObject> CALCULATEDCOLUMNS = from IMDBObject c in Fact.DBSourceColumns
                                                         where c.IsAggregatedCalcualtedColumn
                                                         select c;
-            TalsaroList<FactColumn> requiredSourceColumns = new TalsaroList<FactColumn>();
+            MirandaList<FactColumn> requiredSourceColumns = new MirandaList<FactColumn>();
             List<STSDBColumn> calculatedColumns = CALCULATEDCOLUMNS.Select(c => (STSDBColumn)c).ToList();
             foreach (IMDBObject col in calculatedColumns)
             {
@@ -500,7 +500,7 @@ namespace Quest.Talsaro.IMDDB.LoadManager
         /// columns as the last refreshed ones. Because refreshStatus is not set here, FinalizeLoad
         /// follows whatever status the previous load left.
         /// </summary>
-        public bool CreateFactTable(DataSetFact factTable, DataTable data, TalsaroList<FactColumn> previousStepfactColumns)
+        public bool CreateFactTable(DataSetFact factTable, DataTable data, MirandaList<FactColumn> previousStepfactColumns)
         {
             bool retStatus = true;
             mDataset = factTable;

@@ -309,7 +309,7 @@ namespace Quest.Talsaro.IMDDB.LoadManager
 
             // The step is cloned so that substituting global variables leaves the shared
             // validationStep unchanged. The log writers are still built from the original step.
-            ValidateStep valStep = (ValidateStep)(SourceReader.validationStep.Clone());
+            ValidateStep valStep = (ValidateStep)((ICloneable)SourceReader.validationStep).Clone();
             //Replace GlobalVariable in rules with their values
             ReplaceGlobalVarWithValueInRule(valStep, SourceReader.imdb);
             Dictionary<string, System.IO.StreamWriter> columnLogbook = ValidationStepExpressionManager.GetAllLogFilesStreamWriters(SourceReader.validationStep, ReadTable);
@@ -417,7 +417,7 @@ namespace Quest.Talsaro.IMDDB.LoadManager
                             Analytics.Model.ValueType.ValueTypeInfo(maxValue) != Analytics.Model.Enums.DataType.None)
                         {
                             bool continueLoad = true;
-                            if (rule.SourceExprType == Analytics.Model.Enums.DataType.Real)
+                            if (rule.SourceExprType == Analytics.Model.Enums.DataType.Numeric)
                             {
                                 double numberMin = Convert.ToDouble(minValue);
                                 double numberMax = Convert.ToDouble(maxValue);
@@ -426,9 +426,9 @@ namespace Quest.Talsaro.IMDDB.LoadManager
                             else if (rule.SourceExprType == Analytics.Model.Enums.DataType.Date || rule.SourceExprType == Analytics.Model.Enums.DataType.Time)
                             {
                                 DateTime minDate = DateTime.MinValue;
-                                Analytics.Model.ValueType.ConvertToDateFormat(minValue, ref minDate);
+                                Analytics.Model.ValueType.ConvertToDateFormat(minValue, out minDate);
                                 DateTime maxDate = DateTime.MinValue;
-                                Analytics.Model.ValueType.ConvertToDateFormat(maxValue, ref maxDate);
+                                Analytics.Model.ValueType.ConvertToDateFormat(maxValue, out maxDate);
                                 continueLoad = minDate < maxDate;
                             }
 

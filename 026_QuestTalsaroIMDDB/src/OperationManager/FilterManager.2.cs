@@ -22,7 +22,7 @@ namespace Quest.Talsaro.IMDDB.OperationManager
                 objFilter.SharedFilterFacts.Add(keySharedCFF, sharedFilterName);
 
                 IEnumerable<uint> rows = null;
-                if (sharedFc.DataType == DataType.STRING)
+                if (sharedFc.DataType == DataType.String)
                 {
                     STSDBStringColumn sharedCol = DbSharedCol as STSDBStringColumn;
                     if (filterValues.Count != 0)
@@ -36,7 +36,7 @@ namespace Quest.Talsaro.IMDDB.OperationManager
                     else
                         rows = new HashSet<uint>(sharedCol.t_existing_fmrbyrow_buffer.Keys.ToList());
                 }
-                else if (sharedFc.DataType == DataType.NUMERIC)
+                else if (sharedFc.DataType == DataType.Numeric)
                 {
                     STSDBNumericColumn sharedCol = DbSharedCol as STSDBNumericColumn;
                     if (filterValues.Count != 0)
@@ -47,7 +47,7 @@ namespace Quest.Talsaro.IMDDB.OperationManager
                     else
                         rows = new HashSet<uint>(sharedCol.t_existing_fmrbyrow_buffer.Keys.ToList());
                 }
-                else if (sharedFc.DataType == DataType.DATE)
+                else if (sharedFc.DataType == DataType.Date)
                 {
                     if (sharedFc.DateViewOption == DateOptionView.DateValue_FullDate)
                     {
@@ -90,7 +90,7 @@ namespace Quest.Talsaro.IMDDB.OperationManager
                             rows = new HashSet<uint>(dbSharedCol.t_existing_fmrbyrow_buffer.Keys.ToList());
                     }
                 }
-                else if (sharedFc.DataType == DataType.TIME)
+                else if (sharedFc.DataType == DataType.Time)
                 {
                     STSDBTimeColumn dbSharedCol = DbSharedCol as STSDBTimeColumn;
                     if (filterValues.Count != 0)
@@ -295,12 +295,12 @@ namespace Quest.Talsaro.IMDDB.OperationManager
             // This overwrites the shared dbFilterColumn field with this column's buffers. Date and
             // time columns return the input set unchanged.
             dbFilterColumn = CacheDimFmrBuffers(factColumn);
-            if (factColumn.DataType == DataType.STRING)
+            if (factColumn.DataType == DataType.String)
             {
                 STSDBStringColumn stsdbcol = dbFilterColumn as STSDBStringColumn;
                 rows = ApplyStringFilterAggregation(stsdbcol, Operator, aggregationValues, EffectivefilterFact);
             }
-            else if (factColumn.DataType == DataType.NUMERIC)
+            else if (factColumn.DataType == DataType.Numeric)
             {
                 STSDBNumericColumn stsdbcol = dbFilterColumn as STSDBNumericColumn;
                 rows = ApplyNumericFilterAggregation(stsdbcol, aggregationValues, EffectivefilterFact);
@@ -349,32 +349,32 @@ namespace Quest.Talsaro.IMDDB.OperationManager
                 selectionType = ValueSelectionType.ALL_VALUES;
             }
 
-            if (factColumn.DataType == DataType.STRING)
+            if (factColumn.DataType == DataType.String)
             {
                 rows = ApplyStringFilter(factColumn, Operator, selectedValues, expressionValues, aggregationValues, selectionType);
                 return rows;
             }
-            else if (factColumn.DataType == DataType.NUMERIC)
+            else if (factColumn.DataType == DataType.Numeric)
             {
                 rows = ApplyNumericFilter(factColumn, Operator, expressionValues, aggregationValues, selectionType);
                 return rows;
             }
-            else if (factColumn.DataType == DataType.DATE && factColumn.DateViewOption == DateOptionView.DateValue_FullDate)
+            else if (factColumn.DataType == DataType.Date && factColumn.DateViewOption == DateOptionView.DateValue_FullDate)
             {
                 rows = ApplyDateFilter(factColumn, Operator, selectedValues, expressionValues, aggregationValues, selectionType);
                 return rows;
             }
-            else if (factColumn.DataType == DataType.DATE && factColumn.DateViewOption != DateOptionView.DateValue_FullDate)
+            else if (factColumn.DataType == DataType.Date && factColumn.DateViewOption != DateOptionView.DateValue_FullDate)
             {
                 rows = ApplyDatePartFilter(factColumn, Operator, selectedValues, expressionValues, aggregationValues, selectionType);
                 return rows;
             }
-            else if (factColumn.DataType == DataType.TIME && factColumn.DateViewOption == DateOptionView.TimeValue_FulTime)
+            else if (factColumn.DataType == DataType.Time && factColumn.DateViewOption == DateOptionView.TimeValue_FulTime)
             {
                 rows = ApplyTimeFilter(factColumn, Operator, selectedValues, expressionValues, aggregationValues, selectionType);
                 return rows;
             }
-            else if (factColumn.DataType == DataType.TIME && factColumn.DateViewOption != DateOptionView.TimeValue_FulTime)
+            else if (factColumn.DataType == DataType.Time && factColumn.DateViewOption != DateOptionView.TimeValue_FulTime)
             {
                 rows = ApplyTimePartFilter(factColumn, Operator, selectedValues, expressionValues, aggregationValues, selectionType);
                 return rows;

@@ -10,9 +10,8 @@ using Quest.Analytics.Model.Enums;
 
 namespace Quest.Talsaro.IMDDB.OperationManager
 {
-    public class FilterManager
+    public partial class FilterManager
     {
-        public Filter ObjFilterClass;
 
         /// <summary>
         /// Returns the row keys whose text value passes the filter; AllValues and BlankValues

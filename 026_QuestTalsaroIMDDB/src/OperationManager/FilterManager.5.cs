@@ -7,7 +7,7 @@ using System.Linq;
 
 namespace Quest.Talsaro.IMDDB.OperationManager
 {
-    public class FilterManager
+    public partial class FilterManager
     {
         /// <summary>
         /// Splits a text filter condition into a four-slot list where slot 0 holds the operator and

@@ -9,7 +9,7 @@ using System.Linq;
 
 namespace Quest.Talsaro.IMDDB.OperationManager
 {
-    public class FilterManager
+    public partial class FilterManager
     {
         public IEnumerable<uint> GetDateGroupByClauseAggResult(STSDBColumn dbFilterCol, STSDBColumn dbAggCol, string AggFunction, bool IsOrderDSC, int aggCount, HashSet<uint> EffectiveFilterFact)
         {

@@ -397,12 +397,12 @@ namespace Quest.Talsaro.IMDDB.OperationManager
                     int N = int.Parse(tokens[1], NumberStyles.AllowThousands);
                     STSDBColumn localDbAggCol = CacheDimFmrBuffers(aggCol);
 
-                    if (aggCol.DataType == DataType.Decimal || aggCol.DataType == DataType.Integer)
+                    if (aggCol.DataType == DataType.Decimal || aggCol.DataType == DataType.Numeric)
                     {
                         STSDBColumn dbAggCol = localDbAggCol;
                         finalAggregateResult = GetStringNumericGroupByClauseAggResult(dbFilterCol, dbAggCol, tokens[5].ToUpper(), IsTop, N, EffectiveFilterFact);
                     }
-                    else if (aggCol.DataType == DataType.DateTime)
+                    else if (aggCol.DataType == DataType.Date)
                     {
                         STSDBDateColumn dbAggCol = localDbAggCol as STSDBDateColumn;
                         finalAggregateResult = GetDateGroupByClauseAggResult(dbFilterCol, dbAggCol, tokens[5], IsTop, N, EffectiveFilterFact);

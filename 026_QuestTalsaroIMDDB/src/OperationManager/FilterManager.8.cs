@@ -227,21 +227,21 @@ namespace Quest.Talsaro.IMDDB.OperationManager
                     // The grouped column's data type selects the aggregation path. Alphanumeric
                     // and blob columns share the string path, and date and time columns share the
                     // date path.
-                    if (objFilterCol.DataType == Quest.Analytics.Model.Enums.DataType.ALPHANUMERIC || objFilterCol.DataType == Quest.Analytics.Model.Enums.DataType.BLOB)
+                    if (objFilterCol.DataType == Quest.Analytics.Model.Enums.DataType.String || objFilterCol.DataType == Quest.Analytics.Model.Enums.DataType.BLOB)
                     {
                         {
                             STSDBColumn objStringCol = objCoupledCol;
                             aggregationFilterQryResult = GetStringNumericGroupByClauseAggResult(dbFilterCol, objStringCol, aggFilterExpressionTokens[5].ToUpper(), isTop, aggValue, EffectiveFilterFact);
                         }
                     }
-                    else if (objFilterCol.DataType == Quest.Analytics.Model.Enums.DataType.DATE)
+                    else if (objFilterCol.DataType == Quest.Analytics.Model.Enums.DataType.Date)
                     {
                         {
                             STSDBDateColumn objDateCol = objCoupledCol as STSDBDateColumn;
                             aggregationFilterQryResult = GetDateGroupByClauseAggResult(dbFilterCol, objDateCol, aggFilterExpressionTokens[5], isTop, aggValue, EffectiveFilterFact);
                         }
                     }
-                    else if (objFilterCol.DataType == Quest.Analytics.Model.Enums.DataType.TIME)
+                    else if (objFilterCol.DataType == Quest.Analytics.Model.Enums.DataType.Time)
                     {
                         {
                             STSDBTimeColumn objDateCol = objCoupledCol as STSDBTimeColumn;

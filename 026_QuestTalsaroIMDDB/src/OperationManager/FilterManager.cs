@@ -9,7 +9,7 @@ using Quest.Talsaro.IMDDB.QueryManager;
 
 namespace Quest.Talsaro.IMDDB.OperationManager
 {
-    public class FilterManager
+    public partial class FilterManager
     {
         private STSDBConnector _stsdbConnector;
         private STSDBColumn dbFilterColumn;
@@ -308,7 +308,7 @@ namespace Quest.Talsaro.IMDDB.OperationManager
                 var t_res = dbColShared.t_dimbykey_buffer.Where(d => filtersharedfcDimKeys_test.Contains(d.Key)).Select(d => d.Value);
                 return t_res;
             }
-            else if (otherDSFsharedFc.DataType == DataType.Double)
+            else if (otherDSFsharedFc.DataType == DataType.Numeric)
             {
                 var dbColShared = otherDSFsharedfc_buffer as STSDBNumericColumn;
                 // Numeric columns are matched on the value itself, which is returned boxed.

@@ -187,7 +187,7 @@ namespace Quest.Talsaro.IMDDB.OperationManager
                 {
                     newCol.Register();
                 }
-                newCol.Open();
+                newCol.Open(OpenMode.Write);
                 newCol.StartTransaction();
                 var originalCol = (STSDBColumn)imdbconn.GetOrAddCachedColumn(fc);
                 originalCol.Cache(ColumnCacheMode.Cache_Existing_Values_And_Open);
@@ -206,20 +206,20 @@ namespace Quest.Talsaro.IMDDB.OperationManager
                         object d = null;
                         switch (originalCol.DataType)
                         {
-                            case DataType.STRING:
+                            case DataType.String:
                                 var k = Convert.ToInt64(obj);
                                 d = ((STSDBStringColumn)originalCol).t_dimbykey_buffer[k];
                                 break;
-                            case DataType.NUMERIC:
+                            case DataType.Numeric:
                                 d = obj;
                                 break;
-                            case DataType.DATE:
+                            case DataType.Date:
                                 var l = Convert.ToInt64(obj);
                                 // Dates are stored as digit keys; left padding to 14 digits
                                 // restores leading zeros lost in the integer form before parsing.
                                 d = l.ToString().PadLeft(14, '0').DisplayDateToDateTime();
                                 break;
-                            case DataType.TIME:
+                            case DataType.Time:
                                 var m = Convert.ToInt64(obj);
                                 d = m.ToString().PadLeft(6, '0').DisplayTimeToDateTime();
                                 break;
@@ -298,16 +298,16 @@ namespace Quest.Talsaro.IMDDB.OperationManager
                     {
                         switch (newCol.DataType)
                         {
-                            case DataType.STRING:
+                            case DataType.String:
                                 newCol.LoadValue("");
                                 break;
-                            case DataType.NUMERIC:
+                            case DataType.Numeric:
                                 newCol.LoadValue(0);
                                 break;
-                            case DataType.DATE:
+                            case DataType.Date:
                                 newCol.LoadValue(DateTime.MinValue);
                                 break;
-                            case DataType.TIME:
+                            case DataType.Time:
                                 newCol.LoadValue(DateTime.MinValue);
                                 break;
                         }
@@ -360,7 +360,7 @@ namespace Quest.Talsaro.IMDDB.OperationManager
         private static bool IsJoinOnSameNameColumn(this KeyValuePair<FactColumn, FactColumn> joinPair)
         {
             if (joinPair.Key.InternalName == joinPair.Value.InternalName ||
-                   joinPair.Key.DataType != DataType.STRING)
+                   joinPair.Key.DataType != DataType.String)
             {
                 return true;
             }
@@ -395,7 +395,7 @@ namespace Quest.Talsaro.IMDDB.OperationManager
                     val = fcPair.Value.SampleData.ValidateData(fcPair.Key.DataType);
                 }
                 var col = (STSDBColumn)imdbconn.GetRegisteredDBColumn(fcPair.Key);
-                col.Open();
+                col.Open(OpenMode.Write);
                 // New rows continue after the last existing row number so appended rows don't
                 // overwrite existing ones.
                 col.NextFmrRowKey = col.GetLastFMRRowValue() + 1;
@@ -425,7 +425,7 @@ namespace Quest.Talsaro.IMDDB.OperationManager
                         object d = null;
                         switch (col.DataType)
                         {
-                            case DataType.STRING:
+                            case DataType.String:
                                 if (refColumn == null)
                                 {
                                     d = val == null ? string.Empty : val;
@@ -436,7 +436,7 @@ namespace Quest.Talsaro.IMDDB.OperationManager
                                     d = ((STSDBStringColumn)refColumn).t_dimbykey_buffer[key];
                                 }
                                 break;
-                            case DataType.NUMERIC:
+                            case DataType.Numeric:
                                 if (refColumn == null)
                                 {
                                     d = val == null ? 0 : val;
@@ -446,8 +446,8 @@ namespace Quest.Talsaro.IMDDB.OperationManager
                                     d = refColumn.t_existing_fmrbyrow_buffer[refKey];
                                 }
                                 break;
-                            case DataType.DATE:
-                            case DataType.TIME:
+                            case DataType.Date:
+                            case DataType.Time:
                                 if (refColumn == null)
                                 {
                                     d = val == null ? DateTime.MinValue : val;
@@ -455,7 +455,7 @@ namespace Quest.Talsaro.IMDDB.OperationManager
                                 else
                                 {
                                     var key = Convert.ToInt64(refColumn.t_existing_fmrbyrow_buffer[refKey]);
-                                    d = col.DataType == DataType.TIME ? key.ToString().PadLeft(6, '0').DisplayTimeToDateTime() : key.ToString().PadLeft(14, '0').DisplayDateToDateTime();
+                                    d = col.DataType == DataType.Time ? key.ToString().PadLeft(6, '0').DisplayTimeToDateTime() : key.ToString().PadLeft(14, '0').DisplayDateToDateTime();
                                 }
                                 break;
                         }
@@ -491,7 +491,7 @@ namespace Quest.Talsaro.IMDDB.OperationManager
             foreach (var t in list)
             {
                 var table2 = (STSDBColumn)imdbconn.InitDBColumn(t.Key, caseSensitive);
-                table2.Open();
+                table2.Open(OpenMode.Write);
                 table2.StartTransaction();
                 inputCols.Add(table2);
                 if (t.Value.InternalName == "GlobalVariable")
@@ -651,7 +651,7 @@ namespace Quest.Talsaro.IMDDB.OperationManager
                 DataType columntype = newColumnList[colCount].DataType;
                 switch (columntype)
                 {
-                    case DataType.STRING:
+                    case DataType.String:
                         if (sqlitecol == null)
                         {
                             if (globalVarValue.Any(kp => kp.Key == colCount))
@@ -673,7 +673,7 @@ namespace Quest.Talsaro.IMDDB.OperationManager
                             key.Add(((STSDBStringColumn)sqlitecol).t_dimbykey_buffer[k]);
                         }
                         break;
-                    case DataType.NUMERIC:
+                    case DataType.Numeric:
                         if (sqlitecol == null)
                         {
                             if (globalVarValue.Any(kp => kp.Key == colCount))
@@ -694,7 +694,7 @@ namespace Quest.Talsaro.IMDDB.OperationManager
                             key.Add(sqlitecol.t_keys_buffer[rkey]);
                         }
                         break;
-                    case DataType.DATE:
+                    case DataType.Date:
                         if (sqlitecol == null)
                         {
                             if (globalVarValue.Any(kp => kp.Key == colCount))
@@ -716,7 +716,7 @@ namespace Quest.Talsaro.IMDDB.OperationManager
                             key.Add(sqlitecol.t_keys_buffer[rkey]);
                         }
                         break;
-                    case DataType.TIME:
+                    case DataType.Time:
                         if (sqlitecol == null)
                         {
                             if (globalVarValue.Any(kp => kp.Key == colCount))
@@ -772,7 +772,7 @@ namespace Quest.Talsaro.IMDDB.OperationManager
             foreach (var t in list)
             {
                 var table1 = (STSDBColumn)imdbconn.InitDBColumn(t.Key);
-                table1.Open();
+                table1.Open(OpenMode.Write);
                 table1.StartTransaction();
                 fdbOpColList.Add(table1);
                 var table2 = (STSDBColumn)imdbconn.GetOrAddCachedColumn(t.Key);
@@ -787,19 +787,19 @@ namespace Quest.Talsaro.IMDDB.OperationManager
                 {
                     switch (col.DataType)
                     {
-                        case DataType.STRING:
+                        case DataType.String:
                             {
                                 var key = Convert.ToInt64(col.t_existing_fmrbyrow_buffer[kp.Key]);
                                 compKey.Add(((STSDBStringColumn)col).t_dimbykey_buffer[key]);
                             }
                             break;
-                        case DataType.NUMERIC:
+                        case DataType.Numeric:
                             {
                                 compKey.Add(col.t_existing_fmrbyrow_buffer[kp.Key]);
                             }
                             break;
-                        case DataType.DATE:
-                        case DataType.TIME:
+                        case DataType.Date:
+                        case DataType.Time:
                             {
                                 compKey.Add(col.t_existing_fmrbyrow_buffer[kp.Key]);
                             }
@@ -830,27 +830,27 @@ namespace Quest.Talsaro.IMDDB.OperationManager
                     var ky = col.t_existing_fmrbyrow_buffer[kp.Key];
                     switch (col.DataType)
                     {
-                        case DataType.STRING:
+                        case DataType.String:
                             {
                                 var key = Convert.ToInt64(ky);
                                 realKeys.Add(((STSDBStringColumn)col).t_dimbykey_buffer[key]);
                                 byKeys.Add(((STSDBStringColumn)col).t_dimbykey_buffer[key]);
                             }
                             break;
-                        case DataType.NUMERIC:
+                        case DataType.Numeric:
                             {
                                 realKeys.Add(ky);
                                 byKeys.Add(col.t_existing_fmrbyrow_buffer[kp.Key]);
                             }
                             break;
-                        case DataType.DATE:
+                        case DataType.Date:
                             {
                                 var key = Convert.ToInt64(ky);
                                 realKeys.Add(key.ToString().PadLeft(14, '0').DisplayDateToDateTime());
                                 byKeys.Add(col.t_existing_fmrbyrow_buffer[kp.Key]);
                             }
                             break;
-                        case DataType.TIME:
+                        case DataType.Time:
                             {
                                 var key = Convert.ToInt64(ky);
                                 realKeys.Add(key.ToString().PadLeft(6, '0').DisplayTimeToDateTime());
@@ -883,27 +883,27 @@ namespace Quest.Talsaro.IMDDB.OperationManager
                     var ky = col.t_existing_fmrbyrow_buffer[kp.Key];
                     switch (col.DataType)
                     {
-                        case DataType.STRING:
+                        case DataType.String:
                             {
                                 var key = Convert.ToInt64(ky);
                                 realKeys.Add(((STSDBStringColumn)col).t_dimbykey_buffer[key]);
                                 byKeys.Add(((STSDBStringColumn)col).t_dimbykey_buffer[key]);
                             }
                             break;
-                        case DataType.NUMERIC:
+                        case DataType.Numeric:
                             {
                                 realKeys.Add(ky);
                                 byKeys.Add(col.t_existing_fmrbyrow_buffer[kp.Key]);
                             }
                             break;
-                        case DataType.DATE:
+                        case DataType.Date:
                             {
                                 var key = Convert.ToInt64(ky);
                                 realKeys.Add(key.ToString().PadLeft(14, '0').DisplayDateToDateTime());
                                 byKeys.Add(col.t_existing_fmrbyrow_buffer[kp.Key]);
                             }
                             break;
-                        case DataType.TIME:
+                        case DataType.Time:
                             {
                                 var key = Convert.ToInt64(ky);
                                 realKeys.Add(key.ToString().PadLeft(6, '0').DisplayTimeToDateTime());

@@ -30,7 +30,7 @@ namespace Quest.Talsaro.IMDDB.OperationManager
             // that a literal such as 2020-01-31 is wrapped in '#' and parsed there instead of
             // being stored as text.
             if (ContainsExpression(rule.NewValue, rule.NewValueExprType) ||
-                rule.NewValueExprType == DataType.Date || rule.NewValueExprType == DataType.DateTime)
+                rule.NewValueExprType == DataType.Date || rule.NewValueExprType == DataType.Date)
             {
                 string updatedValue = rule.NewValue;
                 // Only a plain literal is reformatted; an expression is passed to the evaluator as
@@ -216,14 +216,14 @@ namespace Quest.Talsaro.IMDDB.OperationManager
                     expressionText = string.Format("EndsWith({0},{1})", sourcExp, valueExp);
                     break;
                 case ("is null"):
-                    if (sourceExpDataType == DataType.Date || sourceExpDataType == DataType.DateTime)
+                    if (sourceExpDataType == DataType.Date || sourceExpDataType == DataType.Date)
                     {
                         // Dates have no null here: an empty date is held as DateTime.MinValue, so
                         // "is null" means equal to that value, written as a #...# literal in the
                         // current culture's format.
                         expressionText = string.Format("Iif({0} = #" + DateTime.MinValue.ToString() + "# , True, False)", sourcExp);
                     }
-                    else if (sourceExpDataType == DataType.Double)
+                    else if (sourceExpDataType == DataType.Numeric)
                     {
                         // For numbers, zero is treated as the empty value, so a real 0 also counts
                         // as null.
@@ -233,11 +233,11 @@ namespace Quest.Talsaro.IMDDB.OperationManager
                         expressionText = string.Format("IsNullOrEmpty({0})", sourcExp);
                     break;
                 case ("is not null"):
-                    if (sourceExpDataType == DataType.Date || sourceExpDataType == DataType.DateTime)
+                    if (sourceExpDataType == DataType.Date || sourceExpDataType == DataType.Date)
                     {
                         expressionText = string.Format("Iif({0} = #" + DateTime.MinValue.ToString() + "# , False, True)", sourcExp);
                     }
-                    else if (sourceExpDataType == DataType.Double)
+                    else if (sourceExpDataType == DataType.Numeric)
                     {
                         expressionText = string.Format("Iif({0} = 0, False, True)", sourcExp);
                     }
@@ -279,7 +279,7 @@ namespace Quest.Talsaro.IMDDB.OperationManager
                         ValueExp = "'" + ValueExp + "'";
                     }
                 }
-                else if (sourceExpDataType == DataType.Date || sourceExpDataType == DataType.DateTime)
+                else if (sourceExpDataType == DataType.Date || sourceExpDataType == DataType.Date)
                 {
                     if (!ContainsExpression(ValueExp, sourceExpDataType))
                     {
@@ -331,14 +331,14 @@ namespace Quest.Talsaro.IMDDB.OperationManager
             // values that "is null" treats as empty.
             DateTime srcValue = DateTime.MinValue, compareVal = DateTime.MinValue, minVal = DateTime.MinValue, maxVal = DateTime.MinValue;
             double doubleSrcValue = 0.0, doubleCompareVal = 0.0, doubleMinVal = 0.0, doubleMaxVal = 0.0;
-            if (sourceDataType == DataType.Date || sourceDataType == DataType.DateTime)
+            if (sourceDataType == DataType.Date || sourceDataType == DataType.Date)
             {
                 srcValue = GetValidDateTimeData(sourceValue);
                 compareVal = GetValidDateTimeData(compareValue);
                 minVal = GetValidDateTimeData(minValue);
                 maxVal = GetValidDateTimeData(maxValue);
             }
-            else if(sourceDataType == DataType.Double)
+            else if(sourceDataType == DataType.Numeric)
             {
                 doubleSrcValue = GetValidDoubleData(sourceValue);
                 doubleCompareVal = GetValidDoubleData(compareValue);
@@ -350,31 +350,31 @@ namespace Quest.Talsaro.IMDDB.OperationManager
             switch (Operator)
             {
                 case ("between"):
-                    if (sourceDataType == DataType.Date || sourceDataType == DataType.DateTime)
+                    if (sourceDataType == DataType.Date || sourceDataType == DataType.Date)
                     {
                         isValid = srcValue >= minVal && srcValue <= maxVal;
                     }
-                    else if(sourceDataType == DataType.Double)
+                    else if(sourceDataType == DataType.Numeric)
                     {
                         isValid = doubleSrcValue >= doubleMinVal && doubleSrcValue <= doubleMaxVal;
                     }
                     break;
                 case ("not between"):
-                    if (sourceDataType == DataType.Date || sourceDataType == DataType.DateTime)
+                    if (sourceDataType == DataType.Date || sourceDataType == DataType.Date)
                     {
                         isValid = srcValue < minVal || srcValue > maxVal;
                     }
-                    else if(sourceDataType == DataType.Double)
+                    else if(sourceDataType == DataType.Numeric)
                     {
                         isValid = doubleSrcValue < doubleMinVal || doubleSrcValue > doubleMaxVal;
                     }
                     break;
                 case ("="):
-                    if (sourceDataType == DataType.Date || sourceDataType == DataType.DateTime)
+                    if (sourceDataType == DataType.Date || sourceDataType == DataType.Date)
                     {
                         isValid = srcValue == compareVal;
                     }
-                    else if(sourceDataType == DataType.Double)
+                    else if(sourceDataType == DataType.Numeric)
                     {
                         isValid = doubleSrcValue == doubleCompareVal;
                     }
@@ -382,11 +382,11 @@ namespace Quest.Talsaro.IMDDB.OperationManager
                         isValid = sourceValue == compareValue;
                     break;
                 case ("!="):
-                    if (sourceDataType == DataType.Date || sourceDataType == DataType.DateTime)
+                    if (sourceDataType == DataType.Date || sourceDataType == DataType.Date)
                     {
                         isValid = srcValue != compareVal;
                     }
-                    else if(sourceDataType == DataType.Double)
+                    else if(sourceDataType == DataType.Numeric)
                     {
                         isValid = doubleSrcValue != doubleCompareVal;
                     }
@@ -394,41 +394,41 @@ namespace Quest.Talsaro.IMDDB.OperationManager
                         isValid = sourceValue != compareValue;
                     break;
                 case ("<"):
-                    if (sourceDataType == DataType.Date || sourceDataType == DataType.DateTime)
+                    if (sourceDataType == DataType.Date || sourceDataType == DataType.Date)
                     {
                         isValid = srcValue < compareVal;
                     }
-                    else if(sourceDataType == DataType.Double)
+                    else if(sourceDataType == DataType.Numeric)
                     {
                         isValid = doubleSrcValue < doubleCompareVal;
                     }
                     break;
                 case (">"):
-                    if (sourceDataType == DataType.Date || sourceDataType == DataType.DateTime)
+                    if (sourceDataType == DataType.Date || sourceDataType == DataType.Date)
                     {
                         isValid = srcValue > compareVal;
                     }
-                    else if(sourceDataType == DataType.Double)
+                    else if(sourceDataType == DataType.Numeric)
                     {
                         isValid = doubleSrcValue > doubleCompareVal;
                     }
                     break;
                 case ("<="):
-                    if (sourceDataType == DataType.Date || sourceDataType == DataType.DateTime)
+                    if (sourceDataType == DataType.Date || sourceDataType == DataType.Date)
                     {
                         isValid = srcValue <= compareVal;
                     }
-                    else if(sourceDataType == DataType.Double)
+                    else if(sourceDataType == DataType.Numeric)
                     {
                         isValid = doubleSrcValue <= doubleCompareVal;
                     }
                     break;
                 case (">="):
-                    if (sourceDataType == DataType.Date || sourceDataType == DataType.DateTime)
+                    if (sourceDataType == DataType.Date || sourceDataType == DataType.Date)
                     {
                         isValid = srcValue >= compareVal;
                     }
-                    else if(sourceDataType == DataType.Double)
+                    else if(sourceDataType == DataType.Numeric)
                     {
                         isValid = doubleSrcValue >= doubleCompareVal;
                     }
@@ -448,11 +448,11 @@ namespace Quest.Talsaro.IMDDB.OperationManager
                     isValid = Convert.ToString(sourceValue).EndsWith(Convert.ToString(compareValue));
                     break;
                 case ("is null"):
-                    if (sourceDataType == DataType.Date || sourceDataType == DataType.DateTime)
+                    if (sourceDataType == DataType.Date || sourceDataType == DataType.Date)
                     {
                         isValid = srcValue == DateTime.MinValue;
                     }
-                    else if(sourceDataType == DataType.Double)
+                    else if(sourceDataType == DataType.Numeric)
                     {
                         isValid = doubleSrcValue == 0.0;
                     }
@@ -460,11 +460,11 @@ namespace Quest.Talsaro.IMDDB.OperationManager
                         isValid = string.IsNullOrEmpty(Convert.ToString(sourceValue));
                     break;
                 case ("is not null"):
-                    if (sourceDataType == DataType.Date || sourceDataType == DataType.DateTime)
+                    if (sourceDataType == DataType.Date || sourceDataType == DataType.Date)
                     {
                         isValid = srcValue != DateTime.MinValue;
                     }
-                    else if(sourceDataType == DataType.Double)
+                    else if(sourceDataType == DataType.Numeric)
                     {
                         isValid = doubleSrcValue != 0.0;
                     }
@@ -525,7 +525,7 @@ namespace Quest.Talsaro.IMDDB.OperationManager
                     // Date results are parsed with GetValidDateTimeData, so a value that cannot be
                     // parsed is stored as DateTime.MinValue; other types go through ValidateData
                     // with the given date formats.
-                    sourceDataRow[validateRule.ColumnToUpdate] = validateRule.NewValueExprType == DataType.Date || validateRule.NewValueExprType == DataType.DateTime ? GetValidDateTimeData(newValue) : ObjectModelExtensions.ValidateData(newValue, validateRule.NewValueExprType, "", dateFormats);
+                    sourceDataRow[validateRule.ColumnToUpdate] = validateRule.NewValueExprType == DataType.Date || validateRule.NewValueExprType == DataType.Date ? GetValidDateTimeData(newValue) : ObjectModelExtensions.ValidateData(newValue, validateRule.NewValueExprType, "", dateFormats);
                 }
                 else if (validateRule.validateAction == ValueRule.ValidateAction.PassRowAndCollectRow)
                 {
@@ -534,7 +534,7 @@ namespace Quest.Talsaro.IMDDB.OperationManager
                     // original value.
                     CsvFile.CsvFileWriter((sourceDataRow), logFileStreamWriters[validateRule.LogFilePath]);
                     object newValue = GetNewValueToUpdate(validateRule, sourceDataRow);
-                    sourceDataRow[validateRule.ColumnToUpdate] = validateRule.NewValueExprType == DataType.Date || validateRule.NewValueExprType == DataType.DateTime ? GetValidDateTimeData(newValue) : ObjectModelExtensions.ValidateData(newValue, validateRule.NewValueExprType, "", dateFormats);
+                    sourceDataRow[validateRule.ColumnToUpdate] = validateRule.NewValueExprType == DataType.Date || validateRule.NewValueExprType == DataType.Date ? GetValidDateTimeData(newValue) : ObjectModelExtensions.ValidateData(newValue, validateRule.NewValueExprType, "", dateFormats);
                 }
             }
             else
@@ -620,7 +620,7 @@ namespace Quest.Talsaro.IMDDB.OperationManager
                         }
                     }
                 }
-                if (sourceExpressionType == DataType.DateTime)
+                if (sourceExpressionType == DataType.Date)
                 {
                     if (value.Contains("-") || value.Contains("/"))
                     {

@@ -1,7 +1,6 @@
 using Quest.Analytics.DataStore;
 using Quest.Analytics.Model;
 using Quest.Analytics.Model.Enums;
-using Quest.Analytics.Model.Utils;
 using Quest.Analytics.Utils;
 using System;
 using System.Collections;
@@ -393,7 +392,7 @@ namespace Quest.Talsaro.IMDDB.QueryManager
                 var itemDatatype = rfBuilder.measures[j].DataType;
                 switch (itemDatatype)
                 {
-                    case DataType.Real:
+                    case DataType.Numeric:
                         foreach (var item in rfBuilder.mesurecolOrderMapping[j])
                         {
                             KeyValuePair<FactColumn, int> visibleColumn = ds_FcMap[item];

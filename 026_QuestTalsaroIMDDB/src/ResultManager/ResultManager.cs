@@ -59,7 +59,7 @@ namespace Quest.Talsaro.IMDDB.ResultManager
 
             // Enumerate distinct values for the item
             // DIMENSIONAL - All existing dimension values (for the given column name) not filtered by any column values (any table) or held by a filtered fact row
-            if (factColumn.DataType == Quest.Analytics.Model.Enums.DataType.string_)
+            if (factColumn.DataType == Quest.Analytics.Model.Enums.DataType.String)
             {
                 List<string> lstStrings = new List<string>();
                 foreach (var dbCol in connectedColumns)
@@ -80,7 +80,7 @@ namespace Quest.Talsaro.IMDDB.ResultManager
                 lstBoundaries.Add(lstStrings.Max());
             }
             // NUMERIC - All existing numeric values (for the given column name) not filtered by any column values (any table) or held by a filtered fact row
-            else if (factColumn.DataType == Quest.Analytics.Model.Enums.DataType.numeric)
+            else if (factColumn.DataType == Quest.Analytics.Model.Enums.DataType.Numeric)
             {
                 List<double?> lstDoubles = new List<double?>();
                 foreach (var dbCol in connectedColumns)
@@ -96,7 +96,7 @@ namespace Quest.Talsaro.IMDDB.ResultManager
                 lstBoundaries.Add(Convert.ToString(lstDoubles.Max()));
             }
             // DATE AND TIME - All existing DateTime values (for the given column name) not filtered by any column values (any table) or held by a filtered fact row
-            else if (factColumn.DataType == Quest.Analytics.Model.Enums.DataType.date)
+            else if (factColumn.DataType == Quest.Analytics.Model.Enums.DataType.Date)
             {
                 if (factColumn.DateViewOption == Quest.Analytics.Model.Enums.DateOptionView.Date)
                 {
@@ -154,7 +154,7 @@ namespace Quest.Talsaro.IMDDB.ResultManager
                     lstBoundaries.Add(lstInt.Max().ToString());
                 }
             }
-            else if (factColumn.DataType == Quest.Analytics.Model.Enums.DataType.time)
+            else if (factColumn.DataType == Quest.Analytics.Model.Enums.DataType.Time)
             {
                 List<int> lstInt = new List<int>();
                 foreach (var dbCol in connectedColumns)
@@ -201,7 +201,7 @@ namespace Quest.Talsaro.IMDDB.ResultManager
 
             // Enumerate distinct values for the item
             // DIMENSIONAL - All existing dimension values (for the given column name) not filtered by any column values (any table) or held by a filtered fact row
-            if (factColumn.DataType == Quest.Analytics.Model.Enums.DataType.string_)
+            if (factColumn.DataType == Quest.Analytics.Model.Enums.DataType.String)
             {
                 distinctList.Columns.Add(new DataColumn(factColumn.InternalName, typeof(string)));
 
@@ -233,7 +233,7 @@ namespace Quest.Talsaro.IMDDB.ResultManager
                 }
             }
             // NUMERIC - All existing numeric values (for the given column name) not filtered by any column values (any table) or held by a filtered fact row
-            else if (factColumn.DataType == Quest.Analytics.Model.Enums.DataType.numeric)
+            else if (factColumn.DataType == Quest.Analytics.Model.Enums.DataType.Numeric)
             {
                 // The column is typed as string, so the numbers stored into it below are converted
                 // to text by the DataRow.
@@ -271,7 +271,7 @@ namespace Quest.Talsaro.IMDDB.ResultManager
                 }
             }
             // DATE AND TIME - All existing DateTime values (for the given column name) not filtered by any column values (any table) or held by a filtered fact row
-            else if (factColumn.DataType == Quest.Analytics.Model.Enums.DataType.date)
+            else if (factColumn.DataType == Quest.Analytics.Model.Enums.DataType.Date)
             {
                 if (factColumn.DateViewOption == Quest.Analytics.Model.Enums.DateOptionView.Date)
                 {
@@ -375,7 +375,7 @@ namespace Quest.Talsaro.IMDDB.ResultManager
                 }
             }
             // TIME
-            else if (factColumn.DataType == Quest.Analytics.Model.Enums.DataType.time)
+            else if (factColumn.DataType == Quest.Analytics.Model.Enums.DataType.Time)
             {
                 // TimeSpan
                 if (factColumn.DateViewOption == Quest.Analytics.Model.Enums.DateOptionView.time)
@@ -463,7 +463,7 @@ namespace Quest.Talsaro.IMDDB.ResultManager
             foreach (FactColumn fc in lstfactColumns)
             {
                 Int32 maxLength = 0;
-                if (fc.DataType == Quest.Analytics.Model.Enums.DataType.string_)
+                if (fc.DataType == Quest.Analytics.Model.Enums.DataType.String)
                 {
                     // This call sits outside the try, so a failure here propagates to the caller
                     // instead of yielding 0.

@@ -38,7 +38,7 @@ namespace Quest.Talsaro.IMDDB.ResultManager
                     // by the later passes.
                     if (sortedcolumn.Column.CalcType != CalculationTypes.Expression)
                     {
-                        if (sortedcolumn.Column.DataType != Enums.DataType.DateTime || sortedcolumn.ExpandUpto == DateOptionView.NoGrouping)
+                        if (sortedcolumn.Column.DataType != Enums.DataType.Date || sortedcolumn.ExpandUpto == DateOptionView.NoGrouping)
                         {
                             // A diff above 1 means the order comes from the measure query in
                             // PerformPreSortOperations, through the custom-value pass, so a direct
@@ -152,10 +152,10 @@ namespace Quest.Talsaro.IMDDB.ResultManager
                         // When this column is the last dimension and the first sort entry is a
                         // measure with a real order, the custom reordering is skipped.
                         if (cdim == null || DimColumn.IndexOf(cdim) != DimColumn.Count - 1 ||
-                            SortedColumns[0].Column.DataType.GetColumnType() != ColumnType.Measure ||
+                            ChartViewBaseExtensions.GetColumnType(SortedColumns[0].Column.DataType) != ColumnType.Measure ||
                             SortedColumns[0].SortingOrder == SortColumnSortingOrder.None)
                         {
-                            if (sorted.Column.DataType != Enums.DataType.DateTime || (sorted.Column.DataType == Enums.DataType.DateTime && sorted.Column.ExpandUpto == DateOptionView.NoGrouping))
+                            if (sorted.Column.DataType != Enums.DataType.Date || (sorted.Column.DataType == Enums.DataType.Date && sorted.Column.ExpandUpto == DateOptionView.NoGrouping))
                             {
                                 if (sorted.SortingOrder == SortColumnSortingOrder.Custom || sorted.diff > 1)
                                 {
@@ -185,7 +185,7 @@ namespace Quest.Talsaro.IMDDB.ResultManager
                                         {
                                             if (sortedcolumns.IndexOf(sortedcolumn) == colindex - 1)
                                             {
-                                                if (sortedcolumn.Column.DataType == Enums.DataType.DateTime || sortedcolumn.Column.DataType == Enums.DataType.TimeOnly)
+                                                if (sortedcolumn.Column.DataType == Enums.DataType.Date || sortedcolumn.Column.DataType == Enums.DataType.Time)
                                                 {
                                                     if (sortedcolumn.ExpandUpto != DateOptionView.NoGrouping)
                                                     {
@@ -447,7 +447,7 @@ namespace Quest.Talsaro.IMDDB.ResultManager
                     {
                         bolOrderNone = true;
                     }
-                    else if (col.Column.DataType == Enums.DataType.DateTime || col.Column.DataType == Enums.DataType.TimeOnly)
+                    else if (col.Column.DataType == Enums.DataType.Date || col.Column.DataType == Enums.DataType.Time)
                     {
                         if (col.ExpandUpto != DateOptionView.NoGrouping)
                         {
@@ -464,7 +464,7 @@ namespace Quest.Talsaro.IMDDB.ResultManager
                     {
                         string strColumn;
                         FastTable tempTable = dt.Clone();
-                        if (col.Column.DataType == Enums.DataType.DateTime || col.Column.DataType == Enums.DataType.TimeOnly)
+                        if (col.Column.DataType == Enums.DataType.Date || col.Column.DataType == Enums.DataType.Time)
                         {
                             if (col.ExpandUpto != DateOptionView.NoGrouping)
                             {
@@ -621,7 +621,7 @@ namespace Quest.Talsaro.IMDDB.ResultManager
                 // Both flags are reset before every run, so stale results from an earlier query
                 // are never reused.
                 sc.useAdditionalSort = false;//set to false for new querys
-                if (sc.Column.DataType != Enums.DataType.DateTime || sc.ExpandUpto == DateOptionView.NoGrouping)
+                if (sc.Column.DataType != Enums.DataType.Date || sc.ExpandUpto == DateOptionView.NoGrouping)
                 {
                     sc.diff = 0;//if sortcolumn count is not contineous the diff will be added 
                     if (sc.SortBy == SortBy.Measure)

@@ -154,9 +154,8 @@ namespace Quest.Talsaro.IMDDB.ResultManager
                         }
 
                         break;
-                    case DataType.Double:
+                    case DataType.Numeric:
                     case DataType.Date:
-                    case DataType.DateTime:
                         {
                             if (ft.Columns.Count >= col.ColIndex)
                             {
@@ -181,7 +180,7 @@ namespace Quest.Talsaro.IMDDB.ResultManager
             // which matching ft columns are met.
             foreach (FactColumn f in col.SelectedColumns.OrderByDescending(f => f.DataType != DataType.AttributeText || f.IsTreatAsDim))
             {
-                if (f.DataType == DataType.Double)
+                if (f.DataType == DataType.Numeric)
                 {
                     // When the view has more than one dataset, non-shared columns are named
                     // "Name.DatasetFriendlyName" to match how formulas refer to them. For example,
@@ -235,7 +234,7 @@ namespace Quest.Talsaro.IMDDB.ResultManager
                     }
 
                 }
-                else if ((f.DataType == DataType.Date && f.DateViewOption != DateOptionView.None) || f.DataType == DataType.DateTime)
+                else if ((f.DataType == DataType.Date && f.DateViewOption != DateOptionView.None) || f.DataType == DataType.Date)
                 {
                     string dateColumnName = f.DisplayName;
                     if (view != null && view.AllDatasets.Count > 1 && f.ParentFactName != "Shared"
@@ -258,7 +257,7 @@ namespace Quest.Talsaro.IMDDB.ResultManager
                     {
                         factCol.FriendlyName = f.DisplayName.Substring(0, f.DisplayName.LastIndexOf("_")) + "." + f.Aggregate.ToString() + "." + view.AllDatasets.getDatasetFriendlyNameByName(f.ParentFactName);
                     }
-                    else if (f.DataType == DataType.Date || f.DataType == DataType.DateTime)
+                    else if (f.DataType == DataType.Date || f.DataType == DataType.Date)
                     {
                         factCol.FriendlyName = f.DisplayName;
                     }

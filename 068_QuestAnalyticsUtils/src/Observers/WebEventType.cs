@@ -51,6 +51,20 @@ namespace Quest.Analytics.Utils.Observers
         /// schemaupdate.
         /// </summary>
         ReOrderAxis,
+        AddFilter,
+        DimColumnsChanged,
+        DualAxisSync,
+        MarkColorColumnChanged,
+        MeasureColumnsChanged,
+        MesaureColumnAdded,
+        ReOrderAxisColumn,
+        RemoveAxis,
+        RemoveWeb,
+        SeriesAdded,
+        SwapDimensions,
+        ToggleLegendChanged,
+        UpdatePlotX,
+        UpdatePlotY
     }
 
     /// <summary>

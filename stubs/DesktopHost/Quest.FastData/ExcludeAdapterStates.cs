@@ -6,5 +6,5 @@ using System.Data;
 namespace Quest.FastData
 {
     /// <summary>Whether a column is left out of the statements an adapter builds for saving edits.</summary>
-    public enum ExcludeAdapterStates { Never, Always, WhenNull, Force, SetExcludeAdapter }
+    public enum ExcludeAdapterStates { Never, Always, WhenNull, Force, SetExcludeAdapter, NoAdapter, NotExcluded, AdapterOnly }
 }

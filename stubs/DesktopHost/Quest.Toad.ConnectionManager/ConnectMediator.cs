@@ -99,6 +99,7 @@ namespace Quest.Toad.ConnectionManager
             doc.AppendChild(doc.CreateElement("Connection"));
             XmlUtil.SetElement(doc.DocumentElement, "ProviderType", ProviderType);
             XmlUtil.SetElement(doc.DocumentElement, "UserName", UserName);
+            XmlUtil.SetElement(doc.DocumentElement, "HostName", Host);
             XmlUtil.SetElement(doc.DocumentElement, "Database", Database);
             XmlUtil.SetElement(doc.DocumentElement, "Schema", Schema);
             XmlUtil.SetElement(doc.DocumentElement, "SavePassword", SavePassword.ToString());
@@ -111,6 +112,7 @@ namespace Quest.Toad.ConnectionManager
         {
             string s = null;
             if (XmlUtil.TryGetElement(doc, "//UserName", ref s)) UserName = s;
+            if (XmlUtil.TryGetElement(doc, "//HostName", ref s)) Host = s;
             if (XmlUtil.TryGetElement(doc, "//Database", ref s)) Database = s;
             if (XmlUtil.TryGetElement(doc, "//Schema", ref s)) Schema = s;
             if (XmlUtil.TryGetElement(doc, "//SavePassword", ref s)) SavePassword = bool.Parse(s);

@@ -14,6 +14,6 @@ namespace Quest.Toad.ConnectionManager
         New,
     ChangePassword,
     ConnectWithEmptyPassword,
-    ConnectWithPasswordMask
+    ConnectWithPasswordMask, Savable, EditCredentialsOnly
     }
 }

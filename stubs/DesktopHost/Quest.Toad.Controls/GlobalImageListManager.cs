@@ -14,5 +14,7 @@ namespace Quest.Toad.Controls
         public GlobalImageListManager(IContainer container) { container.Add(this); }
         public static ImageList ImageList { get { return Quest.Toad.Util.Global.ImageList; } }
         public void SetGlobalImages(object control, object images) { }
+        /// <summary>Gives a control the named images of the shared image list (the images are not loaded here).</summary>
+        public void SetGlobalImageList(object control, System.Collections.Specialized.StringCollection names) { }
     }
 }

@@ -74,7 +74,8 @@ namespace Quest.Toad.Db
         /// <summary>The TRL scheme registered for the provider's scheme name (TrlScheme.RegisterSchemeHandler).</summary>
         public virtual TrlScheme Scheme { get { return TrlScheme.SchemeHandler(Provider == null ? null : Provider.Scheme); } }
         public virtual ITrl TypeTrl { get { return Scheme.ImplementTrl(TypeTrlPath, this); } }
-        public virtual string TypeTrlPath { get { return TrlBase; } }
+        /// <summary>The connection's TRL base with a closing "/" (type nodes are appended to it).</summary>
+        public virtual string TypeTrlPath { get { string b = TrlBase ?? string.Empty; return b.EndsWith("/") ? b : b + "/"; } }
         public virtual ITrl SchemaTrl { get { return null; } }
         public virtual IParser Parser { get { return null; } }
         public virtual ITrl GetTableDatabaseListTrl() { return null; }
@@ -363,7 +364,16 @@ namespace Quest.Toad.Db
         /// <summary>Whether a parameter row of a routine takes several values.</summary>
         protected virtual bool IsMultiParam(DataRow row) { return false; }
         /// <summary>A value as a decimal number when it is one (in the given format).</summary>
-        protected static bool TryDecimalNumber(object value, out decimal number, System.Globalization.NumberFormatInfo format)
+        /// <summary>A value as a decimal number written in the given format, when it is a number.</summary>
+        public virtual bool TryDecimalNumber(object value, out string text, System.Globalization.NumberFormatInfo format)
+        {
+            decimal number;
+            bool ok = TryDecimalValue(value, out number, format);
+            text = ok ? number.ToString(format) : null;
+            return ok;
+        }
+
+        protected static bool TryDecimalValue(object value, out decimal number, System.Globalization.NumberFormatInfo format)
         {
             number = 0;
             if (value == null || value == DBNull.Value) return false;

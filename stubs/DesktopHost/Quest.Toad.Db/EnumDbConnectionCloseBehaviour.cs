@@ -7,6 +7,6 @@ namespace Quest.Toad.Db
 {
     public enum EnumDbConnectionCloseBehaviour
     {
-        CloseNormal, CloseForce, CloseLost
+        CloseNormal, CloseForce, CloseLost, Default = CloseNormal, Close = CloseNormal, ForceClosed = CloseForce, INCLUDE_VIP_TIMEOUT = CloseLost + 1
     }
 }

@@ -31,6 +31,7 @@ namespace Quest.Toad.Db
         ToadDataAdapter Adapter(IDbConnection connection, string sql, params object[] parameter);
         ToadDataAdapter Adapter(string sql, params object[] parameter);
         IDataReader Query(string sql, params object[] parameters);
+        IDataReader Query(IDbConnection db, string sql, params object[] parameters);
         int Execute(string sql, params object[] parameters);
         string CurrentSchema(IDbConnection connection);
     }

@@ -96,6 +96,9 @@ namespace Quest.Toad.Db
             }
         }
 
+        /// <summary>The text of the version for the connection (a missing version throws).</summary>
+        public string String(IConnection connection) { return String(connection, true); }
+
         public string String(IConnection connection, bool throwIfMissing)
         {
             SqlVersion v = Version(connection, throwIfMissing);

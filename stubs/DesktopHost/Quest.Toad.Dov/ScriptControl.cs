@@ -21,7 +21,22 @@ namespace Quest.Toad.Dov
 
         public void LoadString(string text) { EditorControl.LoadString(text); }
 
+        private CachedTrl _watched;
+
         protected override void OnTrlChanged()
+        {
+            if (_watched != null) _watched.Updated -= OnTrlUpdated;
+            _watched = Trl as CachedTrl;
+            if (_watched != null) _watched.Updated += OnTrlUpdated;
+            LoadSource();
+        }
+
+        private void OnTrlUpdated(object sender, EventArgs e) { TrlUpdated(sender, e); }
+
+        /// <summary>Called when the node's data was worked out again: shows its script again.</summary>
+        protected virtual void TrlUpdated(object sender, EventArgs eventArgs) { LoadSource(); }
+
+        private void LoadSource()
         {
             var src = Trl as ITrlSource;
             if (src != null)
@@ -30,11 +45,12 @@ namespace Quest.Toad.Dov
             }
         }
 
-        /// <summary>The script viewer of a node (the previous one is reused when it is one).</summary>
-        public static Control CreateScriptViewer(ShowTrl trl, Control oldControl)
+        /// <summary>The script viewer of a node: a read-only editor with its source (the previous one is reused when it is an editor).</summary>
+        public static EditorControl CreateScriptViewer(ITrl trl, Control oldControl)
         {
-            var c = oldControl as ScriptControl ?? new ScriptControl();
-            c.Trl = trl;
+            var c = oldControl as EditorControl ?? new EditorControl { ReadOnly = true };
+            var src = trl as ITrlSource;
+            try { c.LoadString(src == null ? string.Empty : src.Source); } catch (Exception ex) { c.LoadString("-- " + ex.Message); }
             return c;
         }
     }

@@ -33,9 +33,10 @@ namespace Quest.Toad.Gui.Confirmations
 
         public static DialogResult Show(string message) { return MessageBox.Show(message, "Toad", MessageBoxButtons.OK, MessageBoxIcon.Information); }
         public static DialogResult Show(Enum id, ConfirmationButtons buttons, string title, string message) { return MessageBox.Show(message, title, Map(buttons)); }
-        public static DialogResult Show(Confirmations id, ConfirmationButtons buttons, Icon icon, string title, string message, string details, Control extra)
+        public static DialogResult Show(Confirmations id, ConfirmationButtons buttons, Icon icon, string title, string message, string details, object extra)
         {
             string text = message;
+            if (extra is string) text += Environment.NewLine + extra;
             var link = extra as LinkLabel;
             if (link != null) text += Environment.NewLine + link.Text;
             var combo = extra as ComboBox;

@@ -10,6 +10,7 @@ namespace Quest.Toad.Gui.Module
         new bool IsLoaded { get; }
         bool IncludeData { get; set; }
         IEnumerable<IConnectMediator> MissingConnections { get; }
+        IEnumerable<IConnection> ConnectionList { get; }
         void DoChangeConnection(IConnection connection);
         void DoChangeConnection(KeyValuePair<IConnectMediator, IConnection> connectionMap, IEnumerable<IConnection> connections);
         void ClosedConnectionReload(IConnection connection);

@@ -15,6 +15,6 @@ namespace Quest.Toad.Loading
         BelowNormal = 65,
         Low = 80,
         Low1 = 85,
-        Lowest = 100
+        Lowest = 100, Customize = 90
     }
 }

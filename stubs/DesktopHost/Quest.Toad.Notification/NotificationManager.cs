@@ -53,8 +53,6 @@ namespace Quest.Toad.Notification
             SendOutput(sender, new OutputEventArgs.OutputCategory("Connection", connection, null), "Command cancelled.");
         }
 
-        public static void DBObjectAlert(object sender, ITrl trl, ObjectActivity activity, string statement) { DBObjectAlert(sender, trl, activity, statement, null, null); }
-
         public static void DBObjectAlert(object sender, ITrl trl, ObjectActivity activity, string createStatement, string alterStatement, object data)
         {
             ObjectChanged?.Invoke(sender, new DBObjectEventArgs(trl) { Activity = activity, CreateStatement = createStatement, AlterStatement = alterStatement, Data = data });

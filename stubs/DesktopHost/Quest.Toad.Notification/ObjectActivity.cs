@@ -5,5 +5,5 @@ using System.Data;
 
 namespace Quest.Toad.Notification
 {
-    public enum ObjectActivity { Create, Created, Modify, Modified, Drop, Dropped, Rename }
+    public enum ObjectActivity { Create, Created, Modify, Modified, Drop, Dropped, Rename, Add, Remove, Delete, Truncate }
 }

@@ -10,10 +10,14 @@ namespace Quest.Toad.Parser
     public partial interface IParserChunk
     {
         string Text { get; }
+        /// <summary>The line of the script the statement starts on (0 based).</summary>
+        int Line { get; }
         Quest.QP5.ChunkTypes ChunkType { get; }
         bool CanBeParsed { get; }
         int MessageCount { get; }
         IEnumerable<IParserMessage> Messages { get; }
         XmlDocument ParseInfo(Quest.QP5.ParseInfoFlag flags);
+        /// <summary>The parse tree as XML (PARSEINFO/CHUNK/...).</summary>
+        XmlDocument ParseInfo();
     }
 }

@@ -26,16 +26,13 @@ namespace Quest.Toad.Parser
             private readonly Chunk _chunk;
             public ChunkWrapper(Chunk chunk) { _chunk = chunk; }
             public string Text { get { return _chunk.Text; } }
+            public int Line { get { return _chunk.Line; } }
             public ChunkTypes ChunkType { get { return _chunk.ChunkType; } }
             public bool CanBeParsed { get { return _chunk.CanBeParsed; } }
             public int MessageCount { get { return _chunk.Messages.Count; } }
             public IEnumerable<IParserMessage> Messages { get { return _chunk.Messages.Select(m => (IParserMessage)new MessageWrapper(m)); } }
-            public XmlDocument ParseInfo(ParseInfoFlag flags)
-            {
-                var doc = new XmlDocument();
-                doc.AppendChild(doc.CreateElement("PARSEINFO"));
-                return doc;
-            }
+            public XmlDocument ParseInfo(ParseInfoFlag flags) { return _chunk.ParseInfo(flags); }
+            public XmlDocument ParseInfo() { return _chunk.ParseInfo(); }
         }
 
         private sealed class MessageWrapper : IParserMessage

@@ -14,10 +14,10 @@ namespace Quest.Toad.Plugin
 
         public static ToadMainForm MainForm { get { return Global.MainForm; } }
 
-        public static Quest.Toad.Db.Connection CurrentConnection
+        public static Quest.Toad.Db.IConnection CurrentConnection
         {
             get { return Global.CurrentConnection; }
-            set { Global.CurrentConnection = value; }
+            set { Global.CurrentConnection = value as Quest.Toad.Db.Connection; }
         }
 
         public static bool InvokeRequired { get { return Global.InvokeRequired; } }

@@ -48,6 +48,13 @@ namespace Quest.Toad.Trl
                 lock (conn.SyncObject(db))
                 {
                     PreExecuteCommand(db);
+                    if (OverridesCreateAdapter)
+                    {
+                        ToadDataAdapter adapter = CreateAdapter(db, null, false);
+                        var tables = adapter == null ? null : adapter.Fill();
+                        _result = tables != null && tables.Count > 0 ? tables[0] : new FastTable();
+                    }
+                    else
                     using (IDataReader reader = conn.Query(db, SqlText, Parameters))
                     {
                         var table = new FastTable();
@@ -63,6 +70,23 @@ namespace Quest.Toad.Trl
                 try { conn.RollbackConnection(db); } catch (Exception) { }
             }
             finally { conn.Release(db); }
+        }
+
+        /// <summary>The adapter that reads the node's rows (by default one for the SQL text and parameters).</summary>
+        protected virtual ToadDataAdapter CreateAdapter(IDbConnection connection, Quest.Toad.Filter.FilterInfo filterInfo, bool countOnly)
+        {
+            return ((Connection)Connection).Adapter(connection, SqlText, Parameters ?? new object[0]);
+        }
+
+        /// <summary>True when a derived node makes its own adapter (its rows are then read through it).</summary>
+        private bool OverridesCreateAdapter
+        {
+            get
+            {
+                var m = GetType().GetMethod("CreateAdapter", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic,
+                    null, new[] { typeof(IDbConnection), typeof(Quest.Toad.Filter.FilterInfo), typeof(bool) }, null);
+                return m != null && m.DeclaringType != typeof(BaseSqlTrl);
+            }
         }
 
         protected override object GenerateData

@@ -18,7 +18,13 @@ namespace Quest.Toad.Trl
 
         public int ReadRows { get; set; } = 1000;
 
-        protected virtual ToadDataAdapter CreateAdapter(IDbConnection connection, FilterInfo filterInfo, bool countOnly) { return null; }
+        /// <summary>The statement made into a row count (countOnly) or left as it is.</summary>
+        protected string PrepareCountAndExtraColumns(string sql, bool countOnly)
+        {
+            return countOnly ? "SELECT COUNT(*) FROM (" + sql + ") cnt" : sql;
+        }
+
+        protected new virtual ToadDataAdapter CreateAdapter(IDbConnection connection, FilterInfo filterInfo, bool countOnly) { return null; }
 
         /// <summary>Fills a table through the adapter the plug-in creates.</summary>
         protected override object GenerateData

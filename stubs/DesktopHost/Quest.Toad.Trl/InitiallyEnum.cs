@@ -3,7 +3,13 @@ using System;
 using System.Collections.Generic;
 using System.Data;
 
+using Quest.Toad.GlobalizedProperties;
+
 namespace Quest.Toad.Trl
 {
-    public enum InitiallyEnum { Immediate, Deferred }
+    public enum InitiallyEnum
+    {
+        Immediate, Deferred,
+        IMMEDIATE = Immediate, DEFERRED = Deferred
+    }
 }

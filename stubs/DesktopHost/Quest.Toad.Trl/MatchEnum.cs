@@ -3,7 +3,15 @@ using System;
 using System.Collections.Generic;
 using System.Data;
 
+using Quest.Toad.GlobalizedProperties;
+
 namespace Quest.Toad.Trl
 {
-    public enum MatchEnum { None, Simple, Partial, Full }
+    public enum MatchEnum
+    {
+        None, Simple, Partial, Full,
+        /// <summary>No MATCH clause is written.</summary>
+        Omit, Unmatched,
+        NONE = None, SIMPLE = Simple, PARTIAL = Partial, FULL = Full, OMIT = Omit, UNMATCHED = Unmatched
+    }
 }

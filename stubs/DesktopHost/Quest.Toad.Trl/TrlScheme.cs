@@ -26,6 +26,13 @@ namespace Quest.Toad.Trl
         /// <summary>The node of a TRL on a connection (through the connection's scheme).</summary>
         public static ITrl CreateTrl(string trl, IConnection conn) { return conn.Scheme.ImplementTrl(trl, conn); }
 
+        /// <summary>The node of an object of the connection given by its type, schema and name.</summary>
+        public static ITrl CreateTrl(string type, string schema, string name, IConnection conn)
+        {
+            var parser = new TrlParser(conn.TypeTrl == null ? null : conn.TypeTrl.Location) { Type = type, Schema = schema, DatabaseObject = name };
+            return CreateTrl(parser.Trl, conn);
+        }
+
         /// <summary>The qualified name of an object node, quoted by its connection's scheme.</summary>
         public static string ObjectName(ITrl trl) { return trl.Connection.Scheme.GetObjectName(trl, trl.Connection.Scheme); }
 

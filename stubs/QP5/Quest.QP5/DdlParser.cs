@@ -29,7 +29,7 @@ namespace Quest.QP5
             int depth = 0;
             foreach (var t in all)
             {
-                if (t.Kind == TokenKind.LineComment || t.Kind == TokenKind.BlockComment) continue;
+                if (t.Kind == TokenKind.LineComment || t.Kind == TokenKind.BlockComment) { if (stmt.Count > 0) stmt.Add(t); continue; }
                 if (t.Is("(")) depth++;
                 if (t.Is(")")) depth--;
                 if (depth <= 0 && t.Kind == TokenKind.Symbol && t.Text == _terminator)
@@ -46,10 +46,13 @@ namespace Quest.QP5
 
         private Chunk MakeChunk(List<Token> tokens)
         {
+            while (tokens.Count > 0 && (tokens[tokens.Count - 1].Kind == TokenKind.LineComment || tokens[tokens.Count - 1].Kind == TokenKind.BlockComment))
+                tokens.RemoveAt(tokens.Count - 1);
             int start = tokens[0].Start, end = tokens[tokens.Count - 1].End;
             string text = _script.Substring(start, end - start);
             // Offsets inside the tree are relative to the statement text.
-            var rel = tokens.Select(t => new Token { Kind = t.Kind, Text = t.Text, Start = t.Start - start, End = t.End - start, Line = t.Line }).ToList();
+            var withComments = tokens.Select(t => new Token { Kind = t.Kind, Text = t.Text, Start = t.Start - start, End = t.End - start, Line = t.Line }).ToList();
+            var rel = withComments.Where(t => t.Kind != TokenKind.LineComment && t.Kind != TokenKind.BlockComment).ToList();
             var messages = new List<Message>();
             ChunkTypes type;
             XElement tree;
@@ -63,7 +66,12 @@ namespace Quest.QP5
                 type = ChunkTypes.Unknown;
                 tree = new XElement("PARSEINFO", new XElement("CHUNK"));
             }
-            return new Chunk(text, start, tokens[0].Line, type, tree, messages);
+            // Comments inside the statement are kept in the tree as COMMENT items.
+            var chunkElement = tree.Element("CHUNK");
+            if (chunkElement != null)
+                foreach (var c in withComments.Where(t => t.Kind == TokenKind.LineComment || t.Kind == TokenKind.BlockComment))
+                    chunkElement.Add(new XElement("COMMENT", new XAttribute("value", c.Text), new XAttribute("_s", c.Start), new XAttribute("_e", c.End)));
+            return new Chunk(text, start, tokens[0].Line, type, tree, messages) { Tokens = withComments };
         }
     }
 }

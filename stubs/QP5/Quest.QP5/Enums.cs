@@ -29,6 +29,8 @@ namespace Quest.QP5
         DB2_V11 = 11,
         LUW_97_FP5 = 12,
         VersionMin20 = 13,
+        // PostgreSQL part:
+        HARDCODE_TABLEREF_LIST = 14,
  }
     public enum LanguageExtensions { None = 0, DB2_V9_7, ParseTable, Ext_SQLPL_7,
         // ODBC/PostgreSQL parts:

@@ -1,7 +1,6 @@
 // Replacement for the SQL parser library QP5 (not served): only the members the parts call.
 namespace Quest.QP5
 {
-    /// <summary>What a chunk's parse information holds.</summary>
     [System.Flags]
     public enum ParseInfoFlag
     {
@@ -9,18 +8,18 @@ namespace Quest.QP5
         XML_RAISE_01A00007 = 1,
         XREF = 2,
         MARK_WORD = 4,
-        KeepLabels = 5,
-        KeepOffsetInfo = 6,
-        ProcessIncludes = 7,
-        Xml = 8,
-        KeepComments = 9,
-        SEMANTIC_INFO = 10,
-        DATE_TIME = 11,
-        DELETED_TEXT = 12,
-        COMMENTS = 13,
-        Terminate = 14,
-        Tokens = 15,
-        DetailedColumns = 16,
-        AllPins = 17,
+        KeepLabels = 8,
+        KeepOffsetInfo = 16,
+        ProcessIncludes = 32,
+        Xml = 64,
+        KeepComments = 128,
+        SEMANTIC_INFO = 256,
+        DATE_TIME = 512,
+        DELETED_TEXT = 1024,
+        COMMENTS = 2048,
+        Terminate = 4096,
+        Tokens = 8192,
+        DetailedColumns = 16384,
+        AllPins = 32768,
     }
 }

@@ -41,7 +41,22 @@ namespace Quest.QP5
             }
         }
 
-        public string Type { get { return GetAttributeValue("type"); } }
+        /// <summary>What the item is: a node, a string, a number, a truth value, or nothing (Null).</summary>
+        public PiItemValueType Type
+        {
+            get
+            {
+                if (_obj is XElement) return PiItemValueType.Node;
+                if (_obj is XAttribute) return PiItemValueType.String;
+                if (_value == null) return PiItemValueType.Null;
+                if (_value == "true" || _value == "false") return PiItemValueType.Bool;
+                double d;
+                return double.TryParse(_value, System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out d) ? PiItemValueType.Number : PiItemValueType.String;
+            }
+        }
+
+        /// <summary>Length of the item's text in the statement.</summary>
+        public int Size { get { var e = Element; if (e == null) return 0; int s = (int?)e.Attribute("_s") ?? 0; int end = (int?)e.Attribute("_e") ?? s; return end - s; } }
         public string ContextPath { get { var e = _obj as XElement; return e == null ? null : (string)e.Attribute("path"); } }
         public int Offset { get { var e = Element; return e == null ? 0 : (int?)e.Attribute("_s") ?? 0; } }
 
@@ -66,15 +81,15 @@ namespace Quest.QP5
 
         public PiItem SelectSingleItem(string xpath) { return SelectItems(xpath).FirstOrDefault() ?? Empty; }
 
-        public IEnumerable<PiItem> SelectItems(string xpath)
+        public PiItemList SelectItems(string xpath)
         {
             XNode node = _obj as XElement;
-            if (node == null) return Enumerable.Empty<PiItem>();
+            if (node == null) return new PiItemList();
             object result = node.XPathEvaluate(xpath);
-            if (result is bool) return (bool)result ? new[] { new PiItem("true") } : Enumerable.Empty<PiItem>();
-            if (result is string) return new[] { new PiItem((string)result) };
-            if (result is double) return new[] { new PiItem(((double)result).ToString(System.Globalization.CultureInfo.InvariantCulture)) };
-            return ((IEnumerable<object>)result).Cast<XObject>().Select(o => new PiItem(o, _sql)).ToList();
+            if (result is bool) return (bool)result ? new PiItemList { new PiItem("true") } : new PiItemList();
+            if (result is string) return new PiItemList { new PiItem((string)result) };
+            if (result is double) return new PiItemList { new PiItem(((double)result).ToString(System.Globalization.CultureInfo.InvariantCulture)) };
+            return new PiItemList(((IEnumerable<object>)result).Cast<XObject>().Select(o => new PiItem(o, _sql)));
         }
 
         public override string ToString() { return Value ?? Name; }

@@ -174,7 +174,7 @@ namespace Quest.Analytics.Application
                             fcNew.FriendlyName = fc.FriendlyName;
                         }
                     }
-                    else if (fcNew.DataType == DataType.Text)
+                    else if (fcNew.DataType == DataType.String)
                     {
                         // Only the display name is checked here, unlike the Decimal branch.
                         if (fc.FriendlyName == "Count of rows")

@@ -1,3 +1,4 @@
+using Enums = Quest.Analytics.Model.Enums;
 using Quest.Analytics.Data;
 using Quest.Analytics.Geography;
 using Quest.Analytics.Model;

@@ -3,6 +3,7 @@ using Quest.Analytics.Application.Task.MemoryViews;
 using Quest.Analytics.Application.Tasks;
 using Quest.Analytics.Model;
 using Quest.Analytics.Model.Enums;
+using MappingType = Quest.Analytics.Model.Enums.MappingType;
 using Quest.Analytics.StringResources;
 using Quest.Analytics.Utils;
 using System;
@@ -108,7 +109,7 @@ namespace Quest.Analytics.Application
                 DatasetFact.Steps[stepId].IsRefreshed = false;
                 DatasetFact.RefreshError = "During transform step: " + message;
                 DatasetFact.RefreshStatus = RefreshStatus.ERROR;
-                Miranda.Logger.MirandaLogger.LogError("During transform step: ", ex);
+                Quest.Talsaro.Logger.MirandaLogger.LogError("During transform step: ", ex);
             }
             finally
             {

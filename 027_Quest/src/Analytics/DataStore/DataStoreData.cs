@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using Quest.Analytics.Utils;
 using Quest.Analytics.Model;
 using Quest.Analytics.DataStore.Columns;
-using Quest.Analytics.Model.Utils;
 using STSdb4.Database;
 using Quest.Analytics.Model.Enums;
 using Quest.Analytics.DataStore.Ientities;

@@ -18,7 +18,7 @@ namespace Quest.Analytics.DataStore
     /// One column stored as a fact table keyed by dimension key, each value a byte array of packed
     /// UInt32 row numbers (4 bytes per row).
     /// </summary>
-    public class STSDBColumn : Model.IMDBObject
+    public abstract class STSDBColumn : Model.IMDBObject
     {
         /// <summary>
         /// Write buffer per dimension key: holds a boxed row number, a MemoryStream or a FileStream

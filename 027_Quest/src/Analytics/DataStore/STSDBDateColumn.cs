@@ -15,7 +15,7 @@ namespace Quest.Analytics.DataStore
     /// <summary>
     /// STSDB Date correspond .NET types of nulllable DateTime
     /// </summary>
-    public class STSDBDateColumn : STSDBColumn
+    public partial class STSDBDateColumn : STSDBColumn
     {
         public List<DateTime?> t_dimbykey_buffer;
         

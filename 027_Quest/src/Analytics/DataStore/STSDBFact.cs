@@ -38,7 +38,7 @@ namespace Quest.Analytics.DataStore
                 // columns, are skipped and leave the flag unchanged.
                 if (matchingDBCol != null)
                 {
-                    if (matchingDBCol.DataType == DataType.Number)
+                    if (matchingDBCol.DataType == DataType.Numeric)
                     {
                         double val = Convert.ToDouble(dbRow.data[dbCol.IMDBColumnName]);
                         AllRowDimFoundAndKeyMatches = ((STSDBNumericColumn)matchingDBCol).t_dimbykey_buffer.Contains(val);
@@ -151,7 +151,7 @@ namespace Quest.Analytics.DataStore
         {
 
             double key = -1;
-            if (dbCol.DataType == DataType.Number)
+            if (dbCol.DataType == DataType.Numeric)
             {
                 STSDBNumericColumn matchingDBCol = (STSDBNumericColumn)dbCol;
                 key = Convert.ToDouble(colValue);

@@ -28,7 +28,7 @@ namespace Quest.Analytics.DataStore
 		/// by a running long, and an fmr table mapping each value to the packed UInt32 row ids that
 		/// hold it.
 		/// </summary>
-		public class STSDBTimeColumn : STSDBColumn
+		public partial class STSDBTimeColumn : STSDBColumn
 		{
 			/// <summary>
 			/// Distinct values gathered while loading; Close writes them to the dim table after the

@@ -65,35 +65,35 @@ namespace Quest.Talsaro.ToadSTSdb
                 switch (TableColumnType[i].ToUpper())
                 {
                     case "DATE":
-                        fc.DataType = DataType.DateTime;
+                        fc.DataType = DataType.Date;
                         fc.DateViewOption = DateOptionView.day;
                         break;
                     case "DECIMAL":
-                        fc.DataType = DataType.Double;
+                        fc.DataType = DataType.Numeric;
                         break;
                     case "NUMERIC":
-                        fc.DataType = DataType.Double;
+                        fc.DataType = DataType.Numeric;
                         break;
                     case "STRING":
                         fc.DataType = DataType.String;
                         break;
                     case "DOUBLE":
-                        fc.DataType = DataType.Double;
+                        fc.DataType = DataType.Numeric;
                         break;
                     case "MEMO":
                         fc.DataType = DataType.Memo;
                         break;
                     case "FLOAT":
-                        fc.DataType = DataType.Double;
+                        fc.DataType = DataType.Numeric;
                         break;
                     case "SMALLINT":
-                        fc.DataType = DataType.Double;
+                        fc.DataType = DataType.Numeric;
                         break;
                     case "TINYINT":
-                        fc.DataType = DataType.Double;
+                        fc.DataType = DataType.Numeric;
                         break;
                     case "DATETIME":
-                        fc.DataType = DataType.DateTime;
+                        fc.DataType = DataType.Date;
                         break;
                     case "TIME":
                         fc.DataType = DataType.Time;
@@ -103,7 +103,7 @@ namespace Quest.Talsaro.ToadSTSdb
                         fc.DataType = DataType.String;
                         break;
                 }
-                if (fc.DataType == DataType.Double)
+                if (fc.DataType == DataType.Numeric)
                 {
                     fc.ColumnType = ColumnType.Measure;
                 }
@@ -165,13 +165,13 @@ namespace Quest.Talsaro.ToadSTSdb
                 switch (_ds.Tables[0].Columns[i].DataType.ToString())
                 {
                     case "System.DateTime":
-                        TableColumnType.Add(DataType.DateTime.ToString());
+                        TableColumnType.Add(DataType.Date.ToString());
                         break;
                     case "System.Int64":
-                        TableColumnType.Add(DataType.Double.ToString());
+                        TableColumnType.Add(DataType.Numeric.ToString());
                         break;
                     case "NUMERIC":
-                            TableColumnType.Add(DataType.Double.ToString());
+                            TableColumnType.Add(DataType.Numeric.ToString());
                         break;
 
                     case "System.String":
@@ -179,43 +179,43 @@ namespace Quest.Talsaro.ToadSTSdb
                         break;
 
                     case "System.Decimal":
-                        TableColumnType.Add(DataType.Double.ToString());
+                        TableColumnType.Add(DataType.Numeric.ToString());
                         break;
 
                     case "System.Double":
-                        TableColumnType.Add(DataType.Double.ToString());
+                        TableColumnType.Add(DataType.Numeric.ToString());
                         break;
 
                     case "System.Int32":
-                        TableColumnType.Add(DataType.Double.ToString());
+                        TableColumnType.Add(DataType.Numeric.ToString());
                         break;
 
                     case "System.Int16":
-                        TableColumnType.Add(DataType.Double.ToString());
+                        TableColumnType.Add(DataType.Numeric.ToString());
                         break;
 
                     case "System.Byte":
-                        TableColumnType.Add(DataType.Double.ToString());
+                        TableColumnType.Add(DataType.Numeric.ToString());
                         break;
 
                     case "System.SmallInt":
-                        TableColumnType.Add(DataType.Double.ToString());
+                        TableColumnType.Add(DataType.Numeric.ToString());
                         break;
 
                     case "System.SByte":
-                        TableColumnType.Add(DataType.Double.ToString());
+                        TableColumnType.Add(DataType.Numeric.ToString());
                         break;
 
                     case "System.Float":
-                        TableColumnType.Add(DataType.Double.ToString());
+                        TableColumnType.Add(DataType.Numeric.ToString());
                         break;
 
                     case "System.Date":
-                        TableColumnType.Add(DataType.DateTime.ToString());
+                        TableColumnType.Add(DataType.Date.ToString());
                         break;
 
                     case "System.Single":
-                        TableColumnType.Add(DataType.Double.ToString());
+                        TableColumnType.Add(DataType.Numeric.ToString());
                         break;
 
                     case "System.TimeSpan":

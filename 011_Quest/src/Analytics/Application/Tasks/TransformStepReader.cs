@@ -7,6 +7,7 @@ using System.Text;
 using Quest.Analytics.Utils;
 using Quest.Analytics.Model;
 using Quest.FastData;
+using Enums = Quest.Analytics.Model.Enums;
 
 namespace Quest.Analytics.Application.Tasks
 {

@@ -1,3 +1,4 @@
+using Enums = Quest.Analytics.Model.Enums;
 using System;
 using System.Collections.Generic;
 using System.Data;

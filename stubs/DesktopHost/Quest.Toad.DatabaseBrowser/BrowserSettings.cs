@@ -2,8 +2,9 @@
 using System;
 using System.Collections.Generic;
 using System.Data;
+using Quest.Toad.Trl;
 
-namespace Quest.Toad.Trl
+namespace Quest.Toad.DatabaseBrowser
 {
     /// <summary>Options of the database browser.</summary>
     public partial class BrowserSettings

@@ -1,0 +1,14 @@
+// Stand-in for DevExpress (not served): only the members the parts call, over the WinForms control that does the job.
+using System;
+using System.Collections.Generic;
+using System.Data;
+
+namespace DevExpress.XtraGrid.Views.Grid
+{
+    public partial class GridView
+    {
+        /// <summary>Raised when the view's grid got the focus.</summary>
+        public event EventHandler GotFocus;
+        internal void OnGotFocus() { GotFocus?.Invoke(this, EventArgs.Empty); }
+    }
+}
