@@ -12,10 +12,11 @@ for proj in $(dotnet sln All.sln list | grep -E '^tests[/\\]' | tr '\\' '/'); do
   if grep -q '<TargetFramework>net48<' "$proj"; then
     out=$(cd "$dir/bin/Debug/net48" && mono "$runner" "$name.dll" -noshadow -parallel none 2>&1); rc=$?
     echo "$out"
-    line=$(echo "$out" | grep -oE 'Total: [0-9]+, Errors: [0-9]+, Failed: [0-9]+' | tail -1)
-    total=$(echo "$line" | sed -E 's/Total: ([0-9]+).*/\1/'); err=$(echo "$line" | sed -E 's/.*Errors: ([0-9]+).*/\1/'); fail=$(echo "$line" | sed -E 's/.*Failed: ([0-9]+)/\1/')
-    [ -n "$line" ] || { total=0; err=1; fail=0; }
-    passed=$((passed + total - fail)); failed=$((failed + fail + err))
+    line=$(echo "$out" | grep -oE 'Total: [0-9]+, Errors: [0-9]+, Failed: [0-9]+, Skipped: [0-9]+' | tail -1)
+    total=$(echo "$line" | sed -E 's/Total: ([0-9]+).*/\1/'); err=$(echo "$line" | sed -E 's/.*Errors: ([0-9]+).*/\1/')
+    fail=$(echo "$line" | sed -E 's/.*Failed: ([0-9]+).*/\1/'); skip=$(echo "$line" | sed -E 's/.*Skipped: ([0-9]+)/\1/')
+    [ -n "$line" ] || { total=0; err=1; fail=0; skip=0; }
+    passed=$((passed + total - fail - skip)); failed=$((failed + fail + err))
   else
     out=$(dotnet test "$proj" --no-build -nologo 2>&1); rc=$?
     echo "$out"

@@ -7,7 +7,7 @@ using System.Windows.Forms;
 using Quest.Toad.ConnectionManager;
 using Quest.Toad.Controls;
 using Quest.Toad.Db;
-using Quest.Toad.Db.CommonSql;
+using static Quest.Toad.Db.CommonSql;
 using Quest.Toad.Gui;
 using Quest.Toad.Plugin;
 using Quest.Toad.Util;

@@ -14,10 +14,8 @@ using Quest.Toad.ConnectionManager;
 using Quest.Toad.Controls;
 using Quest.Toad.Db;
 using Quest.Toad.Exceptions;
-using Quest.Toad.Structure;
 using Quest.Toad.Gui;
 using Quest.Toad.Gui.Confirmations;
-using Quest.Toad.ProviderLog;
 using Quest.Toad.Util;
 using Quest.Toad.Oracle.Proxy;
 using Quest.Toad.Properties;
@@ -27,10 +25,7 @@ using Quest.Toad.SupportBundle;
 using Quest.Toad.Map;
 using DevExpress.XtraEditors;
 using DevExpress.XtraEditors.ViewInfo;
-using Quest.Toad.Extensibility.Impl;
-using Quest.Toad.Structures;
 using System.Collections.Generic;
-using Quest.Toad.Authentication;
 using Microsoft.SqlServer.Server;
 using System.Runtime.CompilerServices;
 
@@ -1537,7 +1532,7 @@ namespace Quest.Toad.Oracle
       }
       else
       {
-        connectMediator.ConnectionType = radServiceName.Checked ? OracleConnectionType.ServiceName : OracleConnectionType.Direct;
+        connectMediator.ConnectionType = radServiceName.Checked ? OracleConnectionType.DirectServiceName : OracleConnectionType.Direct;
       }
       connectMediator.Port = Convert.ToInt32(toadSpinEditPort.Value);
       connectMediator.Sid = editCtrlSid.Text;
@@ -1860,7 +1855,7 @@ namespace Quest.Toad.Oracle
     {
       connectMediator.ConnectionType = 
         (xtraTabControlConnectionType.SelectedTabPage == xtraTabPageOracleClient) ? OracleConnectionType.Client : 
-        (radServiceName.Checked ? OracleConnectionType.ServiceName : OracleConnectionType.Direct);
+        (radServiceName.Checked ? OracleConnectionType.DirectServiceName : OracleConnectionType.Direct);
       
       RefreshUI(this.connectMediator);
     }

@@ -108,7 +108,7 @@ namespace Quest.Toad.Oracle
 
         private void EnableLogging()
         {
-            ConnectionProxy.Toad64Client.EnabledLogging = true;
+            Db.ConnectionProxy.Toad64Client.EnabledLogging = true;
         }
 
         public override BaseConnectionPropertiesPanel CreateConnectionPanel(IProvider subProvider)

@@ -83,7 +83,8 @@ namespace RALLEREXService.DBConnector
                     DefaultCommandTimeout = 0,
                     AllowUserVariables = allowUserVariables,
                     CharacterSet = "utf8",
-                    UserID = userName
+                    UserID = userName,
+                    AutoEnlist = false
                 };
 
                 // if we have a password, we connect with username and password

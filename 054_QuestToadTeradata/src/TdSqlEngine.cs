@@ -7,7 +7,7 @@ using Quest.Toad.Util;
 namespace Quest.Toad.Teradata
 {
 	[Serializable]
-	public sealed class TdSqlEngine : Quest.Toad.QueryBuilder.SqlEngine
+	public sealed class TdSqlEngine : SqlEngine
 	{
 		#region Constructor
 
@@ -149,7 +149,7 @@ namespace Quest.Toad.Teradata
 			return list;
 		}
 
-		public override string BuildTableName(TableObject table, Trl.ITrlScheme quotingScheme)
+		public override string BuildTableName(TableObject table, Quest.Toad.Trl.ITrlScheme quotingScheme)
 		{
 			return base.BuildTableName(table, quotingScheme);
 		}

@@ -13,6 +13,7 @@ using Quest.QP5;
 using Quest.Toad.ConnectionManager;
 using Quest.Toad.Db;
 using Quest.Toad.Exceptions;
+using Quest.Toad.Gui.Confirmations;
 using Quest.Toad.ImportExport;
 using Quest.Toad.Notification;
 using Quest.Toad.Parser;
@@ -474,7 +475,7 @@ namespace Quest.Toad.Teradata
         {
             get
             {
-                return _explainTable.GetDataTable(null);
+                return _explainTable.GetDataTable((Connection)null);
             }
         }
 

@@ -16,8 +16,8 @@ namespace Quest.Toad.Teradata
         // steps are already translated.
         InitSteps initializationSteps = new InitSteps(new IInitStep[2]
         {
-          (IInitStep) new InitStep(InitPriority.High, new ThreadStart(TeradataExceptionWrapper.Init)),
-          (IInitStep) new InitStep(InitPriority.Low, new ThreadStart(TeradataConnection.Init))
+          (IInitStep) new InitStep(InitPriority.High, new Action(TeradataExceptionWrapper.Init)),
+          (IInitStep) new InitStep(InitPriority.Low, new Action(TeradataConnection.Init))
         });
         // Steps from classes marked with InitStepAttribute are appended after the two fixed steps.
         initializationSteps.AddRange(this.GetClassesMarkedWithInitAttribute());
@@ -45,7 +45,7 @@ namespace Quest.Toad.Teradata
             if (method == (MethodInfo) null)
               throw new ApplicationException("Unable to initialize type " + t.FullName);
             // The method is invoked only when the step runs, not during this scan.
-            InitStep result = new InitStep(attrib.InitPriority, (ThreadStart) (() =>
+            InitStep result = new InitStep(attrib.InitPriority, (Action) (() =>
             {
               method.Invoke((object) null, (object[]) null);
             }));

@@ -22,7 +22,7 @@ namespace Quest.Toad.SAP
             get
             {
                 // Analyst builds and beta builds skip the SAP IQ license check.
-                if (Quest.Toad.Map.MapValidation.IsAnalystsApp() || Util.Global.IsBeta)
+                if (Quest.Toad.Map.MapValidation.IsAnalystsApp() || Toad.Util.Global.IsBeta)
                     return true;
 
                 return Quest.Toad.Map.MapValidation.SAPIQLicensed();

@@ -126,6 +126,13 @@ namespace Quest.Toad.SAP
             return builder.ToString();
         }
 
+        public override ConnectMediator ConnectStringToMediator(string connectString)
+        {
+            var mediator = new IQConnectMediator();
+            ConnectStringReader.ReadAnywhere(connectString, mediator);
+            return mediator;
+        }
+
         public override BaseConnectionPropertiesPanel CreateConnectionPanel(IProvider subProvider)
         {
             return new SAConnectionControl();

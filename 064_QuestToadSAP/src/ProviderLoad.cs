@@ -14,7 +14,7 @@ namespace Quest.Toad.SAP
             {
                 // Runs at the lowest priority, so SYBASE and the working directory are changed
                 // after higher-priority steps.
-                return new InitSteps(new InitStep(InitPriority.Lowest, new ThreadStart(EnvInit.Init)));
+                return new InitSteps(new InitStep(InitPriority.Lowest, new System.Action(EnvInit.Init)));
             }
         }
 

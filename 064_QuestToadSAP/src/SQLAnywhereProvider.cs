@@ -1,9 +1,6 @@
 using Quest.Toad.ConnectionManager;
 using Quest.Toad.Db;
-using Quest.Toad.INIUtil;
 using Quest.Toad.Parser;
-using Quest.Toad.Trl.Impl;
-using Quest.Toad.Trl.Interface;
 using Quest.Toad.Util;
 using System;
 using System.Reflection;
@@ -102,6 +99,13 @@ namespace Quest.Toad.SAP
                     break;
             }
             return connectionString.ToString();
+        }
+
+        public override ConnectMediator ConnectStringToMediator(string connectString)
+        {
+            var mediator = new SQLAnywhereConnectMediator();
+            ConnectStringReader.ReadAnywhere(connectString, mediator);
+            return mediator;
         }
 
         public override BaseConnectionPropertiesPanel CreateConnectionPanel(IProvider subProvider)

@@ -316,7 +316,7 @@ namespace Quest.Toad.SAP
                     tempCM.Database = string.Empty;
                     using(Connection c = Provider.Connect(tempCM))
                     {
-                        ITrlList trlList = c.SchemaTrl;
+                        ITrlList trlList = (ITrlList)c.SchemaTrl;
                         TrlCollection trls = trlList.GetTrls();
 
                         // The list is cleared only when the server returned names. An empty result

@@ -13,7 +13,6 @@ using Sybase.Data.AseClient;
 using Quest.Common.Util.Extensions;
 using Quest.Toad.Db;
 using Quest.Toad.Map;
-using Quest.Toad.UI;
 
 namespace Quest.Toad.SAP
 {
@@ -203,6 +202,13 @@ namespace Quest.Toad.SAP
             sb.Append("AseCommandDisposeOptional=true;");
 
 			return sb.ToString();
+		}
+
+		public override ConnectMediator ConnectStringToMediator(string connectString)
+		{
+			var mediator = new SybaseConnectMediator();
+			ConnectStringReader.ReadAse(connectString, mediator);
+			return mediator;
 		}
 
 		public override BaseConnectionPropertiesPanel CreateConnectionPanel(IProvider subProvider)

@@ -168,8 +168,18 @@ namespace RALLEREXService.Common
             // Copying the properties keeps the HTTP and body-format properties on the new message.
             // The new message is made from the body alone, which every WCF runtime reads (Mono's
             // cannot read a body-only message back as a whole envelope).
-            Message newMessage = Message.CreateMessage(message.Version, message.Headers.Action, xdr);
-            newMessage.Headers.CopyHeadersFrom(message);
+            // A SOAP message (the automation service) is written and read back as its whole envelope.
+            Message newMessage;
+            if (message.Version.Envelope != EnvelopeVersion.None)
+            {
+                // int.MaxValue means header size is not limited.
+                newMessage = Message.CreateMessage(xdr, int.MaxValue, message.Version);
+            }
+            else
+            {
+                newMessage = Message.CreateMessage(message.Version, message.Headers.Action, xdr);
+                newMessage.Headers.CopyHeadersFrom(message);
+            }
             newMessage.Properties.CopyProperties(message.Properties);
             message = newMessage;
             

@@ -5,6 +5,7 @@ using System.Collections.Generic;
 using System.Data;
 using System.Linq;
 using System.Text;
+using DorleRia.General.Sys;
 using DorleRia.Schema.Common.PlInterfaces;
 
 namespace DorleRia.Schema.Common.Pl

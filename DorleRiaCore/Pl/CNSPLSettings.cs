@@ -4,6 +4,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Text;
 using DorleRia.General.SysInterfaces;
+using DorleRia.General.Sys;
 using DorleRia.Schema.Common.PlInterfaces;
 
 namespace DorleRia.Schema.Common.Pl

@@ -243,20 +243,10 @@ namespace DorleRia.Schema.Common.Pl
         }
 
         /// <summary>As PrintPrintableList, the names in names[] taking the place of the items' own names where given.</summary>
-        public static string PrintPrintableList(string[] names, System.Collections.IEnumerable items, int nIndentation, QuotingTypeInd quoting)
+        /// <summary>As PrintPrintableList; renamed lists the positions (RenamedColumns) whose items were replaced by renamed ones.</summary>
+        public static string PrintPrintableList(System.Collections.IEnumerable renamed, System.Collections.IEnumerable items, int nIndentation, QuotingTypeInd quoting)
         {
-            var list = items.Cast<ICNSPrintable>().ToList();
-            var texts = new List<string>();
-            for (int i = 0; i < list.Count; i++)
-            {
-                string t = list[i].Print(quoting);
-                texts.Add(t);
-            }
-            if (names != null)
-                for (int i = 0; i < names.Length && i < texts.Count; i++)
-                    if (!string.IsNullOrEmpty(names[i]))
-                        texts[i] = names[i];
-            return "\r\n" + new string(' ', nIndentation) + "(" + PrintList(texts, nIndentation + 1, 1, false) + ")";
+            return PrintPrintableList(items, nIndentation, quoting);
         }
 
         /// <summary>A format string "{0}, {1}, ..." for count items, nItemsOnRow to a line indented by nIndentation.</summary>
@@ -327,6 +317,16 @@ namespace DorleRia.Schema.Common.Pl
         public static string IntToKbMb(this int value)
         {
             return IntToKbMbGb((long)value, true, false);
+        }
+
+        public static string IntToKbMb(this long value)
+        {
+            return IntToKbMbGb(value, true, false);
+        }
+
+        public static string IntToKbMb(this long value, bool bNoBlank)
+        {
+            return IntToKbMbGb(value, bNoBlank, false);
         }
 
         public static string IntToKbMbGb(this long value, bool bNoBlank)
@@ -472,6 +472,19 @@ namespace DorleRia.Schema.Common.Pl
         public static T ToEnum<T>(this string s) where T : struct
         {
             return ToEnum<T>(s, false);
+        }
+
+        /// <summary>The field's value, as T, when the record has a field of that name.</summary>
+        public static bool TryGetValue<T>(this IDataRecord record, string name, out T value)
+        {
+            object v;
+            if (TryGetValue(record, name, out v) && !(v is DBNull) && v != null)
+            {
+                value = (T)v;
+                return true;
+            }
+            value = default(T);
+            return v != null;
         }
 
         /// <summary>The field's value when the record has a field of that name.</summary>

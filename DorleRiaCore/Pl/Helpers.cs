@@ -74,6 +74,8 @@ namespace DorleRia.Schema.Common.Pl
         public NodePair(T1 original, T2 newState) { Original = original; NewState = newState; }
         public T1 Original { get; private set; }
         public T2 NewState { get; private set; }
+        public T1 n1 { get { return Original; } }
+        public T2 n2 { get { return NewState; } }
     }
 
     /// <summary>A shared empty read-only dictionary.</summary>
@@ -103,7 +105,7 @@ namespace DorleRia.Schema.Common.Pl
     /// <summary>A shared empty read-only list.</summary>
     public static class NullList<T>
     {
-        public static readonly IList<T> Instance = new ReadOnlyCollection<T>(new T[0]);
+        public static readonly ReadOnlyCollection<T> Instance = new ReadOnlyCollection<T>(new T[0]);
     }
 
     /// <summary>Regular-expression parts for DB2 SQL names and comments.</summary>
@@ -194,22 +196,14 @@ namespace DorleRia.Schema.Common.Pl
     /// <summary>Sequence helpers of the engine.</summary>
     public static class PlEnumerable
     {
-        /// <summary>The sequence with one more item at its end.</summary>
-        public static IEnumerable<T> Concat<T>(IEnumerable<T> items, T last)
-        {
-            foreach (var i in items) yield return i;
-            yield return last;
-        }
-
         public static IEnumerable<T> JoinEnum<T>(IEnumerable<T> items, T separator)
         {
             return CNSTextHelper.JoinEnum(items, separator);
         }
 
-        /// <summary>True when the value is one of the given ones.</summary>
-        public static bool In<T>(this T value, params T[] values)
+        public static IEnumerable<T> JoinEnum<T>(IEnumerable<IEnumerable<T>> groups, T separator)
         {
-            return values.Contains(value);
+            return CNSTextHelper.JoinEnum(groups, separator);
         }
 
         /// <summary>The texts of the items joined with the separator.</summary>
@@ -230,10 +224,33 @@ namespace DorleRia.Schema.Common.Pl
             while (reader.Read()) yield return reader;
         }
 
-        /// <summary>The nodes of one kind.</summary>
-        public static IEnumerable<ICNSNode> GetItems(this NodeCollection nodes, SQLObject type)
+        /// <summary>Adds the item and gives it back.</summary>
+        public static T AddEx<T>(this List<T> list, T item)
         {
-            return nodes.Where(n => n != null && n.ItemType == type);
+            list.Add(item);
+            return item;
+        }
+
+        /// <summary>Runs the action on the object when there is one.</summary>
+        public static void If<T>(this T obj, Action<T> action) where T : class
+        {
+            if (obj != null) action(obj);
+        }
+
+        /// <summary>The sequence with one more item at its end.</summary>
+        public static IEnumerable<T> Concat<T>(this IEnumerable<T> items, T last)
+        {
+            foreach (var i in items) yield return i;
+            yield return last;
+        }
+
+        /// <summary>Same length, and the items equal pairwise as the comparison says.</summary>
+        public static bool SequenceEqual<T>(this IEnumerable<T> first, IEnumerable<T> second, Func<T, T, bool> equal)
+        {
+            var a = first.ToList(); var b = second.ToList();
+            if (a.Count != b.Count) return false;
+            for (int i = 0; i < a.Count; i++) if (!equal(a[i], b[i])) return false;
+            return true;
         }
     }
 
@@ -282,24 +299,6 @@ namespace DorleRia.Schema.Common.Pl
             return type == SQLObject.Package || (indDB == DBInd.ZOS && type == SQLObject.Procedure);
         }
 
-        /// <summary>Objects named under a schema (not the database-level objects such as schemas, spaces, roles).</summary>
-        public static bool IsSecondLevel(this SQLObject type)
-        {
-            switch (type)
-            {
-                case SQLObject.Database:
-                case SQLObject.Schema:
-                case SQLObject.Tablespace:
-                case SQLObject.Unknown:
-                case SQLObject.None:
-                    return false;
-            }
-            string name = type.ToString().ToUpperInvariant();
-            return !(name.Contains("BUFFERPOOL") || name.Contains("STOGROUP") || name.Contains("STORAGEGROUP") || name.Contains("ROLE")
-                || name.Contains("USER") || name.Contains("GROUP") || name.Contains("SERVER") || name.Contains("WRAPPER") || name.Contains("WORKLOAD")
-                || name.Contains("SERVICECLASS") || name.Contains("THRESHOLD") || name.Contains("TRUSTEDCONTEXT") || name.Contains("AUDITPOLICY"));
-        }
-
         /// <summary>The kind's display name (the model's switcher names it when it can).</summary>
         public static string GetTypeName(this SQLObject type)
         {
@@ -312,7 +311,7 @@ namespace DorleRia.Schema.Common.Pl
     public class CNSPLLogger : ICNSPLLogger
     {
         [NonSerialized] private DorleRia.General.SysInterfaces.ILogger m_logger;
-        [NonSerialized] private ResourceHelper m_res;
+        [NonSerialized] private DorleRia.General.Sys.ResourceHelper m_res;
 
         public DorleRia.General.SysInterfaces.ILogger Logger { get { return m_logger; } }
 
@@ -322,7 +321,7 @@ namespace DorleRia.Schema.Common.Pl
         {
             m_logger = logger;
             if (resourcesAssembly != null && resourcesPath != null)
-                m_res = new ResourceHelper(resourcesAssembly, resourcesPath);
+                m_res = new DorleRia.General.Sys.ResourceHelper(resourcesAssembly, resourcesPath);
         }
 
         private string Res(string key, object[] args)
@@ -370,6 +369,9 @@ namespace DorleRia.General.SysInterfaces
     {
         public static void Fail() { System.Diagnostics.Trace.TraceWarning("Assertion failed."); }
         public static void Fail(string message) { System.Diagnostics.Trace.TraceWarning(message); }
+        public static void IsFalse(bool condition) { if (condition) Fail(); }
+        public static void IsFalse(bool condition, string message) { if (condition) Fail(message); }
+        public static void IsTrue(bool condition) { if (!condition) Fail(); }
     }
 }
 
@@ -385,7 +387,13 @@ namespace DorleRia.General.Sys
     {
         private static byte[] Key(string key) { using (var sha = SHA256.Create()) return sha.ComputeHash(Encoding.UTF8.GetBytes(key ?? string.Empty)); }
 
-        public static byte[] EncryptData(string key, string data)
+        /// <summary>The text encrypted, as base64 text.</summary>
+        public static string EncryptData(string key, string data)
+        {
+            return Convert.ToBase64String(EncryptBytes(key, data));
+        }
+
+        public static byte[] EncryptBytes(string key, string data)
         {
             using (var aes = Aes.Create())
             {
@@ -402,6 +410,11 @@ namespace DorleRia.General.Sys
                     return ms.ToArray();
                 }
             }
+        }
+
+        public static string DecryptData(string key, string base64)
+        {
+            return DecryptData(key, Convert.FromBase64String(base64));
         }
 
         public static string DecryptData(string key, byte[] data)
@@ -434,5 +447,68 @@ namespace DorleRia.General.Sys
         {
             ds.WriteXml(stream, XmlWriteMode.WriteSchema);
         }
+    }
+}
+
+namespace DorleRia.Schema.Common.Pl
+{
+    /// <summary>A position in a list of key columns whose column was renamed.</summary>
+    public struct RenamedColumns
+    {
+        public int index;
+    }
+
+    /// <summary>The status of a pair of nodes: missing on one side, identical, or different.</summary>
+    public static class ICNSNodeCompareStatus
+    {
+        public static PlInterfaces.CompareStatus GetCompareStatus(PlInterfaces.ICNSNode first, PlInterfaces.ICNSNode second)
+        {
+            if (first == null && second == null) return PlInterfaces.CompareStatus.Identical;
+            if (first == null) return PlInterfaces.CompareStatus.New;
+            if (second == null) return PlInterfaces.CompareStatus.Deleted;
+            return first.NeedAlterTo(second) || first.NeedRecreateTo(second) ? PlInterfaces.CompareStatus.Different : PlInterfaces.CompareStatus.Identical;
+        }
+    }
+
+    /// <summary>Data sets kept in snapshot files (XML with schema).</summary>
+    public static class DataSerializer
+    {
+        public static System.Data.DataSet DeserializeDataSet(System.IO.Stream stream) { return DorleRia.General.Sys.DataSerializer.DeserializeDataSet(stream); }
+        public static void SerializeDataSet(System.IO.Stream stream, System.Data.DataSet ds) { DorleRia.General.Sys.DataSerializer.SerializeDataSet(stream, ds); }
+    }
+}
+
+namespace DorleRia.General.Sys
+{
+    /// <summary>The engine's command queue (its worker thread is aborted with this type as state to cancel a compare).</summary>
+    public class CommandQueue
+    {
+    }
+}
+
+namespace DorleRia.Schema.Common.Pl
+{
+    /// <summary>DB2 connection options as the model keeps them.</summary>
+    public static class DB2ConnectionOptions
+    {
+        /// <summary>A copy of the options as the model's ConnectionOptions.</summary>
+        public static PlInterfaces.ConnectionOptions ConvertConnectionOptions(PlInterfaces.IConnectionOptions options)
+        {
+            var co = options as PlInterfaces.ConnectionOptions;
+            if (co == null)
+                throw new ArgumentException("The connection options are not DB2 connection options.", "options");
+            return (PlInterfaces.ConnectionOptions)co.Clone();
+        }
+    }
+}
+
+namespace DorleRia.General.Sys
+{
+    /// <summary>Marks a member that is kept but must not be called any more.</summary>
+    [AttributeUsage(AttributeTargets.All, AllowMultiple = false)]
+    public sealed class DoNotUseAttribute : Attribute
+    {
+        public DoNotUseAttribute(string reason) { Reason = reason; }
+        public string Reason { get; private set; }
     }
 }

@@ -13,7 +13,7 @@ namespace DorleRia.Schema.Common.PlInterfaces
 
     /// <summary>Where a model comes from: a live database, a DDL file or a snapshot, and how to reach it.</summary>
     [Serializable]
-    public class ConnectionOptions : ICloneable
+    public class ConnectionOptions : ICloneable, IConnectionOptions
     {
         public ConnectionTypeInd ConnectionType { get; set; }
         /// <summary>The server type as the client reports it (e.g. "DB2/LINUXX8664", "DB2"), null until known.</summary>
@@ -48,6 +48,15 @@ namespace DorleRia.Schema.Common.PlInterfaces
             if (!string.IsNullOrEmpty(DisplayName)) return DisplayName;
             if (!string.IsNullOrEmpty(Path)) return Path;
             return (string.IsNullOrEmpty(Login) ? string.Empty : Login + "@") + (DBAlias ?? CurrentDB ?? DataSource);
+        }
+
+        /// <summary>As GetFullDef(separator); bShort leaves the user out.</summary>
+        public string GetFullDef(string separator, bool bShort)
+        {
+            if (!bShort) return GetFullDef(separator);
+            if (!string.IsNullOrEmpty(DisplayName)) return DisplayName;
+            if (!string.IsNullOrEmpty(Path)) return Path;
+            return DBAlias ?? CurrentDB ?? DataSource;
         }
 
         /// <summary>As GetFullDef, the parts of user@database joined with the separator.</summary>
@@ -219,6 +228,9 @@ namespace DorleRia.Schema.Common.PlInterfaces
     /// <summary>Renamed columns of a table: old name to new name.</summary>
     public class DependencesColumnsList
     {
+        /// <summary>The schemas and tables whose columns are looked for in the dependent text.</summary>
+        public string SchemaNames { get; set; }
+        public string TableNames { get; set; }
         private readonly Dictionary<string, string> m_map = new Dictionary<string, string>();
         public DependencesColumnsList(string oldName, string newName) { if (!string.IsNullOrEmpty(oldName)) m_map[oldName] = newName; }
         public void Add(string oldName, string newName) { m_map[oldName] = newName; }
@@ -226,24 +238,6 @@ namespace DorleRia.Schema.Common.PlInterfaces
         public ICollection<string> GetKeys() { return m_map.Keys; }
     }
 
-    /// <summary>Strings of an assembly's resource file.</summary>
-    public class ResourceHelper
-    {
-        private readonly ResourceManager m_manager;
-        public ResourceHelper(Assembly assembly, string baseName)
-        {
-            if (baseName != null && baseName.EndsWith(".resources", StringComparison.Ordinal))
-                baseName = baseName.Substring(0, baseName.Length - ".resources".Length);
-            m_manager = new ResourceManager(baseName, assembly);
-        }
-        public string GetString(string key) { try { return m_manager.GetString(key) ?? key; } catch (MissingManifestResourceException) { return key; } }
-        /// <summary>The string for the key (the key itself when missing), formatted with args when given.</summary>
-        public string GetResString(string key, params object[] args)
-        {
-            string s = GetString(key);
-            return args == null || args.Length == 0 ? s : string.Format(s, args);
-        }
-    }
 
     /// <summary>Options of a saved compare project.</summary>
     [Serializable]
@@ -280,6 +274,8 @@ namespace DorleRia.General.SysInterfaces
         INDETERMINATE = 15,
         All = 16,
         Undefined = 17,
+        First = 18,
+        Second = 19,
  }
 
         public CommandExecutingEventArgs() { }

@@ -26,6 +26,7 @@ namespace DorleRia.Schema.Common.PlInterfaces
         /// <summary>The first node of that name (null when there is none).</summary>
         public ICNSNode this[string name] { get { return name == null ? null : _items.FirstOrDefault(n => n != null && n.Name == name); } }
         public ICNSNode this[int index] { get { return _items[index]; } set { _items[index] = value; _index = null; } }
+        public IEnumerable<ICNSNode> GetItems(SQLObject type) { return _items.Where(n => n != null && n.ItemType == type); }
         object IList.this[int index] { get { return _items[index]; } set { this[index] = (ICNSNode)value; } }
         public int Count { get { return _items.Count; } }
         public bool IsReadOnly { get { return false; } }
@@ -63,9 +64,16 @@ namespace DorleRia.Schema.Common.PlInterfaces
         void ICollection.CopyTo(Array array, int index) { ((ICollection)_items).CopyTo(array, index); }
     }
 
+    /// <summary>A list whose items can also be found by key.</summary>
+    public interface KeyedCollectionAdv<TKey, TItem> : IList<TItem>
+    {
+        TItem this[TKey key] { get; }
+        bool ContainsKey(TKey key);
+    }
+
     /// <summary>Pairs of one object type under a parent pair, indexed by a key (the pair's FullID by default).</summary>
     [Serializable]
-    public class PairCollection<TKey> : IList<ICNSPair>
+    public class PairCollection<TKey> : KeyedCollectionAdv<TKey, ICNSPair>
     {
         private readonly List<ICNSPair> _items = new List<ICNSPair>();
         private readonly Dictionary<TKey, ICNSPair> _index = new Dictionary<TKey, ICNSPair>();
@@ -121,7 +129,7 @@ namespace DorleRia.Schema.Common.PlInterfaces
 
     /// <summary>The pair collections a pair shows under it.</summary>
     [Serializable]
-    public class CNSItemsList : List<PairCollection>, ICNSItemsList
+    public class CNSItemsList : List<IList<ICNSPair>>, ICNSItemsList
     {
     }
 

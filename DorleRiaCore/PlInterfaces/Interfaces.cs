@@ -78,7 +78,7 @@ namespace DorleRia.Schema.Common.PlInterfaces
     }
 
     /// <summary>The pair collections a pair shows under it, in display order.</summary>
-    public interface ICNSItemsList : IList<PairCollection> { }
+    public interface ICNSItemsList : IList<IList<ICNSPair>> { }
 
     /// <summary>A pair of compared objects (source and target); either may be missing.</summary>
     public interface ICNSPair : IHasRootManager
@@ -407,6 +407,9 @@ namespace DorleRia.Schema.Common.PlInterfaces
         string ForcedSchemaName { get; set; }
         SchemaStateInd ForcedState { get; set; }
     }
+
+    /// <summary>The options a connection of a model is made with.</summary>
+    public interface IConnectionOptions { }
 
     public interface ICNSFullName { string Name { get; } string Schema { get; } }
     public interface IDB2SqlObjPair

@@ -82,6 +82,8 @@ namespace DorleRia.Schema.Common.PlInterfaces
         public static NodeId Create(NodeId parent, string name, SQLObject type, object extra) { return new NodeId(parent, name, type, extra); }
         public static NodeId Create(string parentName, SQLObject parentType, string name, SQLObject type) { return Create(Create(parentName, parentType), name, type); }
         public static NodeId Create(string n1, SQLObject t1, string n2, SQLObject t2, string n3, SQLObject t3) { return Create(Create(Create(n1, t1), n2, t2), n3, t3); }
+        /// <summary>An alias id; a synonym-style alias keeps the kind of its target (T, S, M) as qualifier.</summary>
+        public static NodeId Create(string name, SQLObject type, bool isSynonym, string elementType) { return new NodeId(null, name, type, isSynonym ? elementType : null); }
         public static NodeId Create(string parentName, SQLObject parentType, string name, SQLObject type, object extra) { return Create(Create(parentName, parentType), name, type, extra); }
         public static NodeId Create(string n1, SQLObject t1, string n2, SQLObject t2, string n3, SQLObject t3, object extra) { return Create(Create(Create(n1, t1), n2, t2), n3, t3, extra); }
 

@@ -24,8 +24,8 @@ namespace DorleRia.Schema.Common.PlInterfaces
         ICNSOffsetBlocks Blocks { get; set; }
         IScriptBuilder AppendLine();
         IScriptBuilder AppendLine(string text);
-        IScriptBuilder AppendFormat(string format, params object[] args);
-        IScriptBuilder AppendFormat(IFormatProvider provider, string format, params object[] args);
+        /// <summary>Appends a formatted part of the script under a block label (the label may be null).</summary>
+        IScriptBuilder AppendFormat(object blockLabel, string format, params object[] args);
         void InitBuilder();
         int Checkpoint();
         void Rollback();
@@ -115,8 +115,11 @@ namespace DorleRia.Schema.Common.PlInterfaces
         private ICNSOffsetBlocks m_blocks;
         public IScriptBuilder AppendLine() { m_text.AppendLine(); return this; }
         public IScriptBuilder AppendLine(string text) { m_text.AppendLine(text); return this; }
-        public IScriptBuilder AppendFormat(string format, params object[] args) { m_text.AppendFormat(format, args); return this; }
-        public IScriptBuilder AppendFormat(IFormatProvider provider, string format, params object[] args) { m_text.AppendFormat(provider, format, args); return this; }
+        public IScriptBuilder AppendFormat(object blockLabel, string format, params object[] args)
+        {
+            string text = args == null || args.Length == 0 ? format : string.Format(format, args);
+            return Append(blockLabel, text);
+        }
 
         public void InitBuilder()
         {

@@ -113,5 +113,20 @@ namespace ToadBIAppServer.Tests
             Assert.Equal(0, (int)domains["count"]);
             Assert.Equal(HttpStatusCode.Unauthorized, hub.Client(AppServerFixture.AdminUser, "wrong").GetAsync("rallerex-ad/v2/domains").Result.StatusCode);
         }
+
+        [Fact]
+        public void Automation_TheSchedulerAnswersWhetherAScriptRuns()
+        {
+            string envelope = "<s:Envelope xmlns:s=\"http://schemas.xmlsoap.org/soap/envelope/\"><s:Body><IsScriptRunning xmlns=\"http://tempuri.org/\">" +
+                "<scriptId xmlns:a=\"http://schemas.datacontract.org/2004/07/ToadComunicationService\"><a:Owner>hubadmin</a:Owner><a:ScriptId>nightly</a:ScriptId></scriptId>" +
+                "</IsScriptRunning></s:Body></s:Envelope>";
+            var request = new HttpRequestMessage(HttpMethod.Post, "rallerex-automation/v1/") { Content = new StringContent(envelope, Encoding.UTF8, "text/xml") };
+            request.Headers.Add("SOAPAction", "\"http://tempuri.org/IToadAutomationService/IsScriptRunning\"");
+            HttpResponseMessage response = hub.Client().SendAsync(request).Result;
+            string answer = response.Content.ReadAsStringAsync().Result;
+            Assert.Equal(HttpStatusCode.OK, response.StatusCode);
+            Assert.Contains(":Code>0</", answer);
+            Assert.Contains("nightly is not running", answer);
+        }
     }
 }

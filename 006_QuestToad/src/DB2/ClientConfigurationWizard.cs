@@ -17,7 +17,6 @@ using Quest.Toad.Util;
 using Quest.Toad.SupportBundle;
 using Quest.Toad.Notification;
 using Quest.Toad.Gui.Confirmations;
-using Quest.Toad.TreeView.NodeHelper;
 using Quest.Toad.GlobalizedProperties;
 using Quest.Toad.DB2Wrapper;
 using DevExpress.XtraTreeList;
@@ -1814,7 +1813,7 @@ namespace Quest.Toad.DB2
 
             try
             {
-                result = DB2Wrapper.CommandExec.ExecCmd(command, DB2Wrapper.DB2CLPServer.Required.Yes, string.Empty, string.Empty, string.Empty, string.Empty, string.Empty);
+                result = DB2Wrapper.CommandExec.ExecCmd(command, DB2Wrapper.DB2CLPServer.Required.None, string.Empty, string.Empty, string.Empty, string.Empty, string.Empty);
 
                 // The catalog cache is refreshed after every single command, so each statement's
                 // effect shows up even if a later one fails.

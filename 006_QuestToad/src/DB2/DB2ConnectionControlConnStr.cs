@@ -9,7 +9,6 @@ using DevExpress.XtraEditors.Controls;
 using Quest.Toad.ConnectionManager;
 using Quest.Toad.DatabaseBrowser;
 using Quest.Toad.DB2.ProviderCommon;
-using Quest.Toad.DB2.ProviderCommon.Ctrls;
 using Quest.Toad.Grouping;
 using Quest.Toad.Gui.Confirmations;
 using Quest.Toad.Map;

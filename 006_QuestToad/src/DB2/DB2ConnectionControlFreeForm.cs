@@ -385,7 +385,7 @@ namespace Quest.Toad.DB2
     private void editCtrlAlias_EditValueChanged(object sender, System.EventArgs e)
     {
         // this is 'database name' in UDB
-        this.connectMediator.Database = this.editCtrlAlias.Text.Trim();
+        connectMediator.Database = this.editCtrlAlias.Text.Trim();
         Quest.Toad.ConnectionManager.ConnectionPanelEventArgs ev = new
         Quest.Toad.ConnectionManager.ConnectionPanelEventArgs(connectMediator as ConnectMediator);
         base.OnChange(ev);
@@ -401,11 +401,11 @@ namespace Quest.Toad.DB2
         // as "db01:50000".
         if (string.IsNullOrWhiteSpace(spnPort.Value.ToString()) || spnPort.Value == 0 || string.IsNullOrWhiteSpace(editCtrlHost.Text))
         {
-            this.connectMediator.HostName = this.editCtrlHost.Text.Trim();
+            connectMediator.HostName = this.editCtrlHost.Text.Trim();
         }
         else
         {
-            this.connectMediator.HostName = this.editCtrlHost.Text.Trim() + ":" + spnPort.Value.ToString();
+            connectMediator.HostName = this.editCtrlHost.Text.Trim() + ":" + spnPort.Value.ToString();
         }
         Quest.Toad.ConnectionManager.ConnectionPanelEventArgs ev = new
         Quest.Toad.ConnectionManager.ConnectionPanelEventArgs(connectMediator as ConnectMediator);
@@ -418,11 +418,11 @@ namespace Quest.Toad.DB2
         // This uses the same rule as the host handler: port 0 drops the ":port" suffix.
         if (string.IsNullOrWhiteSpace(spnPort.Value.ToString()) || spnPort.Value == 0)
         {
-            this.connectMediator.HostName = this.editCtrlHost.Text.Trim();
+            connectMediator.HostName = this.editCtrlHost.Text.Trim();
         }
         else
         {
-            this.connectMediator.HostName = this.editCtrlHost.Text.Trim() + ":" + spnPort.Value.ToString();
+            connectMediator.HostName = this.editCtrlHost.Text.Trim() + ":" + spnPort.Value.ToString();
         }
         Quest.Toad.ConnectionManager.ConnectionPanelEventArgs ev = new
             Quest.Toad.ConnectionManager.ConnectionPanelEventArgs(connectMediator as ConnectMediator);
@@ -432,7 +432,7 @@ namespace Quest.Toad.DB2
 
     private void editCtrlLogin_EditValueChanged(object sender, System.EventArgs e)
     {
-        this.connectMediator.UserName = this.editCtrlLogin.Text.Trim();
+        connectMediator.UserName = this.editCtrlLogin.Text.Trim();
         Quest.Toad.ConnectionManager.ConnectionPanelEventArgs ev = new
         Quest.Toad.ConnectionManager.ConnectionPanelEventArgs(connectMediator as ConnectMediator);
         base.OnChange(ev);
@@ -441,7 +441,7 @@ namespace Quest.Toad.DB2
 
     private void editCtrlPassword_EditValueChanged(object sender, System.EventArgs e)
     {
-      this.connectMediator.Password = this.editCtrlPassword.Text;
+      connectMediator.Password = this.editCtrlPassword.Text;
       // Any typed change, including clearing the field, marks the password for saving.
       this.passwordModified = true;
       Quest.Toad.ConnectionManager.ConnectionPanelEventArgs ev = new
@@ -452,7 +452,7 @@ namespace Quest.Toad.DB2
 
     private void editCtrlSchema_EditValueChanged(object sender, System.EventArgs e)
     {
-        this.connectMediator.DefaultSchema = this.editCtrlSchema.Text.Trim();
+        connectMediator.DefaultSchema = this.editCtrlSchema.Text.Trim();
         Quest.Toad.ConnectionManager.ConnectionPanelEventArgs ev = new Quest.Toad.ConnectionManager.ConnectionPanelEventArgs(connectMediator as ConnectMediator);
         base.OnChange(ev);
         // Marks the schema for saving in SaveChangesLocal.
@@ -462,7 +462,7 @@ namespace Quest.Toad.DB2
 
     private void edtDefaultPath_EditValueChanged(object sender, System.EventArgs e)
     {
-        DB2ConnectMediator tempConnectMediator = this.connectMediator;
+        DB2ConnectMediator tempConnectMediator = connectMediator;
         tempConnectMediator.DefaultPath = this.edtDefaultPath.Text;
         Quest.Toad.ConnectionManager.ConnectionPanelEventArgs ev = new
         Quest.Toad.ConnectionManager.ConnectionPanelEventArgs(connectMediator as ConnectMediator);
@@ -471,7 +471,7 @@ namespace Quest.Toad.DB2
 
     private void edtDegree_EditValueChanged(object sender, System.EventArgs e)
     {
-        DB2ConnectMediator tempConnectMediator = this.connectMediator;
+        DB2ConnectMediator tempConnectMediator = connectMediator;
         tempConnectMediator.Degree = this.edtDegree.Text;
         Quest.Toad.ConnectionManager.ConnectionPanelEventArgs ev = new
         Quest.Toad.ConnectionManager.ConnectionPanelEventArgs(connectMediator as ConnectMediator);
@@ -480,7 +480,7 @@ namespace Quest.Toad.DB2
 
     private void edtSessionUser_EditValueChanged(object sender, System.EventArgs e)
     {
-        DB2ConnectMediator tempConnectMediator = this.connectMediator;
+        DB2ConnectMediator tempConnectMediator = connectMediator;
         tempConnectMediator.SessionUser = this.edtSessionUser.Text;
         Quest.Toad.ConnectionManager.ConnectionPanelEventArgs ev = new
         Quest.Toad.ConnectionManager.ConnectionPanelEventArgs(connectMediator as ConnectMediator);
@@ -489,7 +489,7 @@ namespace Quest.Toad.DB2
 
     private void cbeIsolationLevel_EditValueChanged(object sender, System.EventArgs e)
     {
-        DB2ConnectMediator tempConnectMediator = this.connectMediator;
+        DB2ConnectMediator tempConnectMediator = connectMediator;
         tempConnectMediator.IsolationLevel = this.cbeIsolationLevel.Text;
         Quest.Toad.ConnectionManager.ConnectionPanelEventArgs ev = new
         Quest.Toad.ConnectionManager.ConnectionPanelEventArgs(connectMediator as ConnectMediator);
@@ -498,7 +498,7 @@ namespace Quest.Toad.DB2
 
     private void cbeLockTimeout_EditValueChanged(object sender, System.EventArgs e)
     {
-        DB2ConnectMediator tempConnectMediator = this.connectMediator;
+        DB2ConnectMediator tempConnectMediator = connectMediator;
         tempConnectMediator.LockTimeout = this.cbeLockTimeout.Text;
         Quest.Toad.ConnectionManager.ConnectionPanelEventArgs ev = new
         Quest.Toad.ConnectionManager.ConnectionPanelEventArgs(connectMediator as ConnectMediator);
@@ -768,12 +768,12 @@ namespace Quest.Toad.DB2
         {
             //set the host string and fake the password.
             retVal = new IBM.Data.DB2.DB2ConnectionStringBuilder();
-            retVal.Database = this.connectMediator.Database;
-            retVal.Server = this.connectMediator.HostName;
+            retVal.Database = connectMediator.Database;
+            retVal.Server = connectMediator.HostName;
             retVal.Connect_Timeout = Global.Settings.ConnectionTimeout;
             retVal.Pooling = false;
-            if (!string.IsNullOrWhiteSpace(this.connectMediator.UserName)) { retVal.UserID = this.connectMediator.UserName; }
-            if (!string.IsNullOrWhiteSpace(this.connectMediator.Password)) { retVal.Password = "********"; }
+            if (!string.IsNullOrWhiteSpace(connectMediator.UserName)) { retVal.UserID = connectMediator.UserName; }
+            if (!string.IsNullOrWhiteSpace(connectMediator.Password)) { retVal.Password = "********"; }
         }
         catch (Exception ex)
         {

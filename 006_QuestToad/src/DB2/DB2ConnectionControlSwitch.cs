@@ -1,5 +1,4 @@
 using System.Windows.Forms;
-using DB2XmlConfigWrapper.XmlConfigurationObjects;
 using Quest.Toad.ConnectionManager;
 using Quest.Toad.DB2.ProviderCommon;
 using Quest.Toad.Gui.Util;

@@ -4,7 +4,6 @@ using DevExpress.XtraTreeList;
 using Quest.Toad.ConnectionManager;
 using Quest.Toad.Controls;
 using Quest.Toad.Db;
-using Quest.Toad.Db.Provider;
 using Quest.Toad.DB2.ProviderCommon;
 using Quest.Toad.DB2Wrapper;
 using Quest.Toad.Exceptions;

@@ -1,47 +1,95 @@
+using System;
 using System.ServiceModel;
 using System.Threading.Tasks;
 using log4net;
 using RALLEREXService.BLL.ToadAutomationService;
+using Toad.Scheduler;
 
 namespace ToadComunicationService
 {
     /// <summary>
-    /// rallerex-automation/v1: where the hub asks the desktop automation engine (Toad) to run,
-    /// stop or check its automation scripts. That engine is not installed with this server, so no
-    /// script is ever running here: a run is refused, "is running" answers no (code 0) and a kill
-    /// has nothing to stop (code 0).
+    /// rallerex-automation/v1: where the hub (the BLL's script runs and cancels, the script monitor)
+    /// and the desktop hub client ask the scheduler plug-in that runs the automation scripts in this
+    /// process whether a script is running, to kill it, to drop its files, and whether the scheduler
+    /// reaches the hub database. Codes: IsScriptRunning 1 = running, 0 = not; the others 0 = done,
+    /// -1 = failed (the message says why).
     /// </summary>
     [ServiceBehavior(InstanceContextMode = InstanceContextMode.PerCall, ConcurrencyMode = ConcurrencyMode.Multiple)]
     public class ToadAutomationService : IToadAutomationService
     {
         private static readonly ILog log = LogManager.GetLogger(System.Reflection.MethodBase.GetCurrentMethod().DeclaringType);
 
-        private const string NoEngine = "The Toad automation engine is not installed on this server.";
+        private const string NotHere = "Scripts run on their schedule here: the scheduler starts a script when it is due.";
 
         private static Result Answer(int code, string message)
         {
             return new Result { Code = code, Message = message };
         }
 
-        public string ExecuteAutomationScript(string automationScriptId)
+        private static Result Failed(string what, ScriptIdentifier scriptId, Exception ex)
         {
-            log.Warn("Automation script " + automationScriptId + " not run: " + NoEngine);
-            return NoEngine;
+            log.Error(what + " failed for " + scriptId.Owner + "." + scriptId.ScriptId, ex);
+            return new Result { Code = -1, Message = ex.Message };
         }
 
-        public Result DeleteScript(ScriptIdentifier scriptId) => Answer(0, "No files of script " + scriptId.ScriptId + " are kept on this server.");
+        public string ExecuteAutomationScript(string automationScriptId)
+        {
+            log.Warn("Automation script " + automationScriptId + " not started on request: " + NotHere);
+            return NotHere;
+        }
 
-        public Result TestAutomationWFC(ScriptIdentifier scriptId) => Answer(-1, NoEngine);
+        public Result DeleteScript(ScriptIdentifier scriptId)
+        {
+            try
+            {
+                Monitor.DeleteScriptFromServer(scriptId.Owner, scriptId.ScriptId, scriptId.ForceToKill, scriptId.UserName);
+                return Answer(0, "Script " + scriptId.ScriptId + " deleted from the server.");
+            }
+            catch (Exception ex)
+            {
+                return Failed("DeleteScript", scriptId, ex);
+            }
+        }
 
-        public Result KillRunningScript(ScriptIdentifier scriptId) => Answer(0, "Script " + scriptId.ScriptId + " is not running.");
+        public Result TestAutomationWFC(ScriptIdentifier scriptId) => Answer(0, "The automation service answers.");
 
-        public Result IsScriptRunning(ScriptIdentifier scriptId) => Answer(0, "Script " + scriptId.ScriptId + " is not running.");
+        public Result KillRunningScript(ScriptIdentifier scriptId)
+        {
+            try
+            {
+                if (!Monitor.IsScriptRunning(scriptId.Owner, scriptId.ScriptId))
+                {
+                    return Answer(0, "Script " + scriptId.ScriptId + " is not running.");
+                }
+                Monitor.KillRunningScript(scriptId.UserName, scriptId.Owner, scriptId.ScriptId);
+                log.Info("Script " + scriptId.Owner + "." + scriptId.ScriptId + " killed by " + scriptId.UserName);
+                return Answer(0, "Script " + scriptId.ScriptId + " was stopped.");
+            }
+            catch (Exception ex)
+            {
+                return Failed("KillRunningScript", scriptId, ex);
+            }
+        }
 
-        public Result GetScheduleStatus() => Answer(-1, NoEngine);
+        public Result IsScriptRunning(ScriptIdentifier scriptId)
+        {
+            bool running = Monitor.IsScriptRunning(scriptId.Owner, scriptId.ScriptId);
+            return Answer(running ? 1 : 0, "Script " + scriptId.ScriptId + (running ? " is running." : " is not running."));
+        }
 
-        public Result RegenerateKey() => Answer(-1, NoEngine);
+        public Result GetScheduleStatus()
+        {
+            string message;
+            return Monitor.GetSchedulerStatus(out message) ? Answer(0, "The scheduler is running.") : Answer(-1, message);
+        }
 
-        public Result CopyToadLog(ScriptIdentifier scriptId) => Answer(-1, NoEngine);
+        public Result RegenerateKey()
+        {
+            Monitor.ForceInitPublicKey();
+            return Answer(0, "The scheduler's key is in place.");
+        }
+
+        public Result CopyToadLog(ScriptIdentifier scriptId) => Answer(-1, "No Toad log is kept for " + scriptId.ScriptId + " on this server.");
 
         public Result DeleteAllToadLogs() => Answer(0, "No Toad logs are kept on this server.");
 

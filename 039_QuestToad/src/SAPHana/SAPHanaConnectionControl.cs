@@ -286,7 +286,7 @@ namespace Quest.Toad.SAPHana
                         tempMediator.Notification = false;
                         using (Connection tempOpenConnection = Provider.Connect(tempMediator))
                         {
-                            ITrlList trlList = tempOpenConnection.SchemaTrl;
+                            ITrlList trlList = (ITrlList)tempOpenConnection.SchemaTrl;
                             TrlCollection trlCollection = trlList.GetTrls();
                             // The list is cleared only when the server returned schemas, so an
                             // empty result keeps the entries already offered.

@@ -146,6 +146,38 @@ namespace Quest.Toad.SAPHana
             return sb.ToString();
         }
 
+        /// <summary>
+        /// Reads a driver string as ConnectString builds it back into a mediator
+        /// (Server=host:port;UID=..;PWD=..;Current Schema=..;Database=..).
+        /// </summary>
+        public override ConnectMediator ConnectStringToMediator(string connectString)
+        {
+            OdbcConnectionStringBuilder builder = new OdbcConnectionStringBuilder(connectString);
+            SAPHanaConnectMediator med = new SAPHanaConnectMediator();
+
+            string server = LookupBuilderValue(builder, "Server");
+            if (!string.IsNullOrEmpty(server))
+            {
+                int colon = server.LastIndexOf(':');
+                med.Server = colon > 0 ? server.Substring(0, colon) : server;
+                med.PortNum = colon > 0 ? server.Substring(colon + 1) : null;
+            }
+
+            med.UserName = LookupBuilderValue(builder, "UID");
+            string pwd = LookupBuilderValue(builder, "PWD");
+            if (pwd != null)
+                med.Password = Quest.Toad.Util.Encryption.Encrypt(pwd);
+            med.WindowsAuthentication = string.Equals(LookupBuilderValue(builder, "nativeAuthentication"), "yes", StringComparison.OrdinalIgnoreCase);
+
+            string schema = LookupBuilderValue(builder, "Current Schema");
+            if (!string.IsNullOrEmpty(schema))
+                med.Database = schema.Trim('\'', '"');
+            med.TenantDatabase = LookupBuilderValue(builder, "Database") ?? string.Empty;
+            med.UseSSL = string.Equals(LookupBuilderValue(builder, "encrypt"), "true", StringComparison.OrdinalIgnoreCase);
+
+            return med;
+        }
+
         public override BaseConnectionPropertiesPanel CreateConnectionPanel(IProvider subProvider)
         {
             return new SAPHanaConnectionControl();

@@ -116,7 +116,7 @@ namespace Quest.Toad.Teradata
             // been done.
             if (!tdProviderInstalled.HasValue || (tryLoad && !testedWithLoad))
             {
-                tdProviderInstalled = Utils.IsTDClientInstalled(tryLoad, out providerIsNotInstallMessage);
+                tdProviderInstalled = TDProviderUtils.Utils.IsTDClientInstalled(tryLoad, out providerIsNotInstallMessage);
                 testedWithLoad = tryLoad;
             }
             return tdProviderInstalled.Value;

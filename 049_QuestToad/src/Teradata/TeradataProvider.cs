@@ -10,7 +10,7 @@ namespace Quest.Toad.Teradata
     /// Registers Teradata connections with the connection manager: display name, icons, connect
     /// string, properties panel and TRL.
     /// </summary>
-    public class TeradataProvider : Provider
+    public partial class TeradataProvider : Provider
     {
 				public const string TERADATA_TYPE			= "Teradata";
 				public const string MinVersion				= "6.0";

@@ -28,6 +28,8 @@ namespace Quest.Toad.DB2Utility
         Reference,
         RowID,
         DB2SecurityLabel,
-        Binary, Varbinary
+        Binary, Varbinary,
+        BLOB = Blob,
+        CLOB = Clob,
     }
 }

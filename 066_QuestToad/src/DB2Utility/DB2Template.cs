@@ -172,7 +172,7 @@ namespace Quest.Toad.DB2Utility
                 string currentDBAttribute;
                 // Reverse selects whether the old or new attributes give the database and space
                 // names. Table names always come from the New side.
-                if (DB2UtilParms.Reverse == UseDBAttribute.Old)
+                if (DB2UtilParms.Reverse == ReverseToBackup.Yes)
                 {
                     currentDBAttribute = TS.Old.Database;
                     // These two assignments write the backing field and the SpaceName property,
@@ -201,7 +201,7 @@ namespace Quest.Toad.DB2Utility
             else /* STATE obj is for Index space */
             {
                 string currentDBAttribute;
-                if (DB2UtilParms.Reverse == UseDBAttribute.Old)
+                if (DB2UtilParms.Reverse == ReverseToBackup.Yes)
                 {
                     currentDBAttribute = IX.Old.IndexSpaceDB;
                     spaceName = IX.Old.Name;

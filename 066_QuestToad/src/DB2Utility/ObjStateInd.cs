@@ -12,6 +12,10 @@ namespace Quest.Toad.DB2Utility
         NoChanges,
         Added,
         Removed,
-        Modified
+        Modified,
+        NotAltered = NoChanges,
+        Changed = Modified,
+        Created = Added,
+        Dropped = Removed,
     }
 }

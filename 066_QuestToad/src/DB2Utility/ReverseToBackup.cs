@@ -6,6 +6,11 @@ namespace Quest.Toad.DB2Utility
     public enum ReverseToBackup
     {
         RootManagerMode,
-        SimpleMode
+        SimpleMode,
+        No,
+        Yes,
+        Backup,
+        NoSqlCreated,
+        None = No
     }
 }

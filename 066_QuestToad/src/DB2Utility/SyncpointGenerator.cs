@@ -224,7 +224,7 @@ namespace Quest.Toad.DB2Utility
             bool endsWithTerm = false;
 
             //Build a string of the four characters preceding this position
-            for (int x = _offset - 4; x < _offset; x++)
+            for (int x = _offset - doubleNewline.Length; x < _offset; x++)
             {
                 if (x < 0) { break; }
                 thisString += _Script[x].ToString();

@@ -13,6 +13,12 @@ namespace Quest.Toad.DB2Utility
         LOB,
         SIMPLE,
         SEGEMENTED,
-        PARTITIONED
+        PARTITIONED,
+        PartitionedTablespace = PARTITIONED,
+        SegmentedTablespace = SEGEMENTED,
+        LargeTablespace = LARGE,
+        LOBTablespace = LOB,
+        NonPartitionedTablespace = SIMPLE,
+        None = Undefined,
     }
 }

@@ -168,7 +168,7 @@ namespace Quest.Toad.DB2Utility
 			string sFilename = String.Empty;
 			string sTempName = String.Empty;
 			//let's determine which name we need to use for the file lookup
-			if ((DB2UtilParms.Reverse == ReverseDirectionInd.CurrentThenBase) && (t.Old != null))
+			if ((DB2UtilParms.Reverse == ReverseToBackup.Yes) && (t.Old != null))
 			{
 				sFilename = FormatExportFileName(t.Old.SchemaName, t.Old.Name);
 				sTempName = MakeUniqeName(t.Old.SchemaName, t.Old.Name);
@@ -396,7 +396,7 @@ namespace Quest.Toad.DB2Utility
 			ITableState t = TB;		//forcing it into the row based dependency instead of the whole table dependency
 			string sName;
 			string strTempName = String.Empty;
-			if (DB2UtilParms.Reverse == ReverseDirectionInd.CurrentThenBase)
+			if (DB2UtilParms.Reverse == ReverseToBackup.Yes)
 			{
 				sName = FormatExportFileName(t.Old.SchemaName, t.Old.Name);
 				strTempName = MakeUniqeName(t.Old.SchemaName, t.Old.Name);
@@ -508,7 +508,7 @@ namespace Quest.Toad.DB2Utility
 				msgFilepath = msgFilepath.Replace(templsettings.ExportDataDirectory, "%DATA_PATH%");
 				UtilStmt.Append("\r\n  MESSAGES " + TickThisFile(msgFilepath));
 			}
-			if (DB2UtilParms.Reverse == ReverseDirectionInd.CurrentThenBase)
+			if (DB2UtilParms.Reverse == ReverseToBackup.Yes)
 			{
 				UtilStmt.Append(String.Format("{0}  SELECT {1} FROM {2}.{3}", Environment.NewLine, sCols,DoubleQuote(t.Old.SchemaName), DoubleQuote(t.Old.Name)));
 			}
@@ -912,7 +912,7 @@ namespace Quest.Toad.DB2Utility
 			string sName;
 			string strTempName = String.Empty;
 			//l et's determine which name we need to use for the file lookup
-			if ((DB2UtilParms.Reverse == ReverseDirectionInd.CurrentThenBase) && (TB.Old != null))
+			if ((DB2UtilParms.Reverse == ReverseToBackup.Yes) && (TB.Old != null))
 			{
 				sName = FormatExportFileName(TB.Old.SchemaName, TB.Old.Name);
 				strTempName = MakeUniqeName(TB.Old.SchemaName, TB.Old.Name);
@@ -1057,7 +1057,7 @@ namespace Quest.Toad.DB2Utility
 			UtilStmt.Append(strLoadStart);
 			// Recoverable loads take a copy to the configured medium. Nonrecoverable loads skip
 			// the copy. Any other backup type adds neither clause.
-			if(templsettings.BackupType == UtilTemplateSettings.BackupTypeEnum.Recoverable)
+			if(templsettings.BackupType == UtilTemplateSettings.BackupTypeEnum.Yes)
 			{
 				switch(templsettings.OutputMedia)
 				{
@@ -1144,7 +1144,7 @@ namespace Quest.Toad.DB2Utility
 		
 		private string GenerateFromTableClause(ITableState table)
 		{
-			if(DB2UtilParms.Reverse == ReverseDirectionInd.CurrentThenBase)
+			if(DB2UtilParms.Reverse == ReverseToBackup.Yes)
 			{
 				return "\r\n    FROM TABLE " + String.Format("{0}.{1}", DoubleQuote(table.Old.SchemaName), DoubleQuote(table.Old.Name));
 			}
@@ -1166,7 +1166,7 @@ namespace Quest.Toad.DB2Utility
 			if(myTempStr.TemplateStmt !=null)
 			{
 				string sName = String.Empty;
-				if ((DB2UtilParms.Reverse == ReverseDirectionInd.CurrentThenBase) && (TS.Old != null))
+				if ((DB2UtilParms.Reverse == ReverseToBackup.Yes) && (TS.Old != null))
 				{
 					// RealTablespaceDB, when set, takes precedence over Database as the source
 					// database for the old tablespace.
@@ -1265,7 +1265,7 @@ namespace Quest.Toad.DB2Utility
 				// CJL:  Confusing map to work out from old to new names - still using strings
 
 				string strDSN;
-				if (DB2UtilParms.Reverse == ReverseDirectionInd.CurrentThenBase)
+				if (DB2UtilParms.Reverse == ReverseToBackup.Yes)
 				{
 					// Looks up the unload DSN by the old name first, then the new name, then the
 					// real database with the new name. This covers renamed databases and
@@ -1491,7 +1491,7 @@ namespace Quest.Toad.DB2Utility
 				{
 					UtilStmt.Append("\r\n DISCARDDN " + sysdisc_temp.DDName);
 				}
-				if(TS.Encoding != UtilTemplateSettings.EncodingEnum.None)
+				if(TS.Encoding != DB2EncodingTypeInd.None)
 				{
 					UtilStmt.Append("\r\n  " + TS.Encoding.ToString());
 				}
@@ -1704,7 +1704,7 @@ namespace Quest.Toad.DB2Utility
 					}
 					else
 					{
-						if ((col.New != null) && (col.New.Default != DB2DefaultInd.None) && tempColName != String.Empty)
+						if ((col.New != null) && !Equals(col.New.Default, DB2DefaultInd.None) && tempColName != String.Empty)
 						{
 							strtmp.Append("\r\n         DEFAULTIF(" + tempColName + ") =X'FF'");
 						}

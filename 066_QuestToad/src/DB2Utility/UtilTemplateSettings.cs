@@ -927,7 +927,9 @@ namespace Quest.Toad.DB2Utility
 		{
 			Yes 				=	0,
 			No					=	1,
-			Nonrecoverable 		=	2
+			Nonrecoverable 		=	2,
+			StandardBackup = 3,
+			LogNotNeeded = 4,
 		}
 
 		/// <summary>
@@ -939,7 +941,9 @@ namespace Quest.Toad.DB2Utility
 		{
 			Directory 			=	0,
 			TSM					=	1,
-			VendorDLL		 	=	2
+			VendorDLL		 	=	2,
+			LOCAL = 3,
+			LOAD = 4,
 		}
 
 		/// <summary>

@@ -17,6 +17,7 @@ namespace Quest.Toad.DB2Utility
         Export,
         Reorg,
         Copy,
-        Rebuild
+        Rebuild,
+        ReorgTb = 10,
     }
 }

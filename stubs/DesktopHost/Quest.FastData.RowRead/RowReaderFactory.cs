@@ -11,7 +11,9 @@ namespace Quest.FastData.RowRead
     /// </summary>
     public partial class RowReaderFactory<T> : IRowReaderFactory where T : class, IDataReader
     {
-        public virtual IRowReader CreateReader(T reader, IRowReadOptions options, IRowReaderColumnDefinition[] columns)
+        /// <summary>The reader over a reader of the factory's own kind (CreateReader(IDataReader, ...) calls it; the
+        /// two cannot both be virtual CreateReader members, as they have one signature when T is IDataReader).</summary>
+        protected IRowReader CreateTypedReader(T reader, IRowReadOptions options, IRowReaderColumnDefinition[] columns)
         {
             var cols = new IRowReaderColumn[columns == null ? reader.FieldCount : columns.Length];
             for (int i = 0; i < cols.Length; i++)
@@ -21,7 +23,7 @@ namespace Quest.FastData.RowRead
 
         IRowReader IRowReaderFactory.CreateReader(object reader, IRowReadOptions options, IRowReaderColumnDefinition[] columns)
         {
-            return CreateReader((T)reader, options, columns);
+            return CreateReader((IDataReader)reader, options, columns);
         }
 
         protected virtual IRowReaderColumn GetRowReaderColumn(T reader, int columnIndex, IRowReaderColumnDefinition column)

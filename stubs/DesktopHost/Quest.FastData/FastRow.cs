@@ -26,8 +26,18 @@ namespace Quest.FastData
             set
             {
                 if (index >= items.Length) System.Array.Resize(ref items, index + 1);
-                items[index] = value;
+                items[index] = Coerce(index, value);
             }
+        }
+
+        /// <summary>A value set into a typed column is stored as that type (e.g. a float count into a long column), when it converts.</summary>
+        private object Coerce(int index, object value)
+        {
+            if (value == null || value is System.DBNull || table == null || index >= table.Columns.Count) return value;
+            System.Type type = table.Columns[index].DataType;
+            if (type == null || type == typeof(object) || type.IsInstanceOfType(value) || !(value is System.IConvertible) || !typeof(System.IConvertible).IsAssignableFrom(type)) return value;
+            try { return System.Convert.ChangeType(value, type, System.Globalization.CultureInfo.InvariantCulture); }
+            catch (System.Exception) { return value; }
         }
 
         public object this[string columnName]

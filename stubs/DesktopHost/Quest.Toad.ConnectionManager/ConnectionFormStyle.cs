@@ -14,6 +14,13 @@ namespace Quest.Toad.ConnectionManager
         New,
     ChangePassword,
     ConnectWithEmptyPassword,
-    ConnectWithPasswordMask, Savable, EditCredentialsOnly
+    ConnectWithPasswordMask, Savable, EditCredentialsOnly,
+    NewConnection,
+    Preferences,
+    MandatoryPassword,
+    ForcedConnectWindow,
+    EditProperties,
+    ConnectWindow,
+    DatabaseBrowser, EditorNoProvider, Clone, AddNewConnection
     }
 }

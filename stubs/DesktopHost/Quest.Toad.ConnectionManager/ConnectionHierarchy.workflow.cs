@@ -14,5 +14,11 @@ namespace Quest.Toad.ConnectionManager
                     nodes.Add(new ConnectionNode(m));
             return nodes;
         }
+
+        /// <summary>The saved connection matching the description (password ignored), or null.</summary>
+        public static ConnectMediator FindFirstConnection(ConnectMediator mediator)
+        {
+            return mediator == null ? null : Instance.Find(mediator, true);
+        }
     }
 }

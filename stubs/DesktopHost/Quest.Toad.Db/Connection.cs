@@ -385,7 +385,7 @@ namespace Quest.Toad.Db
             return decimal.TryParse(Convert.ToString(value, format), System.Globalization.NumberStyles.Number, format, out number);
         }
         /// <summary>A value as an SQL literal: numbers and booleans bare, text and dates quoted (quotes doubled).</summary>
-        protected static bool ValueToSQLLiteral(object value, out bool hasQuotes, out string literal, bool unicode)
+        public virtual bool ValueToSQLLiteral(object value, out bool hasQuotes, out string literal, bool unicode = false)
         {
             hasQuotes = false;
             literal = null;

@@ -5,6 +5,9 @@ namespace Quest.Toad.Db
     {
         public bool Connected { get { return IsOpen; } }
 
+        /// <summary>The provider's image in the connection lists.</summary>
+        public virtual int ImageIndex { get { return Provider == null ? 0 : Provider.ImageIndex; } }
+
         public virtual string ClientVersion
         {
             get

@@ -9,5 +9,6 @@ namespace Quest.Toad.Db
         string Xml { get; }
         void ConvertPassword(string oldKey, string newKey);
         bool IsEqual(IConnectMediator mediator);
+        string ProviderType { get; }
     }
 }

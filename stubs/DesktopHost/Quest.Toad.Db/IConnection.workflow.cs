@@ -7,5 +7,6 @@ namespace Quest.Toad.Db
         void Connect();
         Provider Provider { get; }
         string ClientVersion { get; }
+        int ImageIndex { get; }
     }
 }

@@ -35,7 +35,9 @@ namespace Quest.Toad.Doe
         public BaseDoeForm()
         {
             Pages = new DoePageCollection();
-            Pages.PageAdded += p => { var tp = new TabPage(string.IsNullOrEmpty(p.Text) ? p.Name : p.Text) { Tag = p }; p.Dock = DockStyle.Fill; tp.Controls.Add(p); _tabs.TabPages.Insert(Math.Max(0, _tabs.TabPages.Count - (ShowSqlPage ? 1 : 0)), tp); };
+            // A page's tab is made at once; the page moves into it later (MovePagesToTabs), because
+            // designer code adds the pages to the form's controls and orders them after adding them to Pages.
+            Pages.PageAdded += p => { var tp = new TabPage(string.IsNullOrEmpty(p.Text) ? p.Name : p.Text) { Tag = p }; _tabs.TabPages.Insert(Math.Max(0, _tabs.TabPages.Count - (ShowSqlPage ? 1 : 0)), tp); };
             Pages.PageRemoved += p => { foreach (TabPage tp in _tabs.TabPages) if (tp.Tag == p) { _tabs.TabPages.Remove(tp); break; } };
             TopPanel = new Panel { Dock = DockStyle.Top, Height = 64 };
             _sqlPage.Controls.Add(_sqlText);
@@ -75,7 +77,7 @@ namespace Quest.Toad.Doe
         public event SelectErrorContextHandler SelectErrorContext;
 
         /// <summary>The object edited (its TRL names the object; a list TRL for a new one).</summary>
-        public ITrl Trl
+        public virtual ITrl Trl
         {
             get { return _trl; }
             set
@@ -91,15 +93,31 @@ namespace Quest.Toad.Doe
         public string DatabaseObject { get; set; }
         public bool IsAlter { get; set; }
         public bool IsCreateLike { get; set; }
-        public bool IsCreate { get { return !IsAlter; } }
+        public bool IsCreate { get { return !IsAlter; } set { IsAlter = !value; } }
 
         /// <summary>Opens the editor on a TRL: IsAlter when the TRL names an existing object this editor handles.</summary>
         public void Open(ITrl trl, bool alter)
         {
+            MovePagesToTabs();
             IsAlter = alter;
             Trl = trl;
             Initialize();
         }
+
+        /// <summary>Puts each page into its tab (the pages the designer code left on the form).</summary>
+        protected void MovePagesToTabs()
+        {
+            foreach (TabPage tp in _tabs.TabPages)
+            {
+                var p = tp.Tag as Control;
+                if (p == null || p.Parent == tp) continue;
+                p.Dock = DockStyle.Fill;
+                tp.Text = string.IsNullOrEmpty(p.Text) ? p.Name : p.Text;
+                tp.Controls.Add(p);
+            }
+        }
+
+        protected override void OnLoad(EventArgs e) { MovePagesToTabs(); base.OnLoad(e); }
 
         protected virtual void Initialize() { }
         protected virtual bool HandleType(ITrl trl) { return false; }

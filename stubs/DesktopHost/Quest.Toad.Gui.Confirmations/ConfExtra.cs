@@ -1,7 +1,7 @@
 // Stand-in for the desktop host's confirmation dialog: the extra details line shown under the message.
 namespace Quest.Toad.Gui.Confirmations
 {
-    public class ConfExtra
+    public partial class ConfExtra : ConfParam
     {
         public ConfExtra(string details)
         {

@@ -44,5 +44,24 @@ namespace Quest.Toad.Gui
                         return c;
             return null;
         }
+
+        /// <summary>Whether the Open and Save commands are enabled (a document turns them off while it loads).</summary>
+        public bool OpenSaveControlsEnabled { get; private set; } = true;
+
+        public void EnableOpenSaveControls(bool enable)
+        {
+            OpenSaveControlsEnabled = enable;
+        }
+
+        /// <summary>Asks where to save the document; null when the user cancels.</summary>
+        public string RequestFileName(IEditControl control)
+        {
+            using (SaveFileDialog dialog = new SaveFileDialog())
+            {
+                dialog.Filter = "All files (*.*)|*.*";
+                dialog.OverwritePrompt = true;
+                return dialog.ShowDialog(this) == DialogResult.OK ? dialog.FileName : null;
+            }
+        }
     }
 }

@@ -15,6 +15,7 @@ namespace Quest.Toad.Loading
         BelowNormal = 65,
         Low = 80,
         Low1 = 85,
-        Lowest = 100, Customize = 90
+        Lowest = 100, Customize = 90,
+        DatabaseInitialization = 15
     }
 }

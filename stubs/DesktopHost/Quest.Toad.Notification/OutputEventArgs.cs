@@ -15,6 +15,7 @@ namespace Quest.Toad.Notification
         public class OutputCategory
         {
             public OutputCategory(string name, object source, IDbConnection connection) { Name = name; Source = source; Connection = connection; }
+            public OutputCategory(string name) : this(name, null, null) { }
             public string Name { get; private set; }
             public object Source { get; private set; }
             public IDbConnection Connection { get; private set; }

@@ -2,6 +2,7 @@
 using System;
 using System.Collections.Generic;
 using System.Data;
+using Quest.Toad.GlobalizedProperties;
 
 namespace Quest.Toad.Trl
 {

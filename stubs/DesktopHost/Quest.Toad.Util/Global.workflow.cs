@@ -97,5 +97,33 @@ namespace Quest.Toad.Util
         {
             return ScriptEngine.Split(sql ?? string.Empty);
         }
+
+        /// <summary>Set by the open workbook: whether it is running all its workflows.</summary>
+        public static Func<bool> IsWorkbookRunningAllMethod { get; set; }
+
+        /// <summary>Whether values of the type are numbers (integral or floating/decimal).</summary>
+        public static bool IsTypeNumericType(Type type)
+        {
+            if (type == null)
+                return false;
+            type = Nullable.GetUnderlyingType(type) ?? type;
+            switch (Type.GetTypeCode(type))
+            {
+                case TypeCode.Byte:
+                case TypeCode.SByte:
+                case TypeCode.Int16:
+                case TypeCode.UInt16:
+                case TypeCode.Int32:
+                case TypeCode.UInt32:
+                case TypeCode.Int64:
+                case TypeCode.UInt64:
+                case TypeCode.Single:
+                case TypeCode.Double:
+                case TypeCode.Decimal:
+                    return true;
+                default:
+                    return false;
+            }
+        }
     }
 }

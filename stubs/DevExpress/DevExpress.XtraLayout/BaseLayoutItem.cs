@@ -6,8 +6,12 @@ using DevExpress.XtraLayout.Utils;
 namespace DevExpress.XtraLayout
 {
     /// <summary>An item of a layout: a caption, a place, and whether it shows.</summary>
-    public abstract partial class BaseLayoutItem : Component
+    public abstract partial class BaseLayoutItem : Component, ISupportInitialize
     {
+        public void BeginInit() { }
+
+        public void EndInit() { }
+
         public string Name { get; set; }
         public string Text { get; set; }
         public bool TextVisible { get; set; } = true;

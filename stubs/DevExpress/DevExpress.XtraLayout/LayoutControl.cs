@@ -71,19 +71,14 @@ namespace DevExpress.XtraLayout
 
         private void Place(LayoutGroup group, ref int y)
         {
-            foreach (BaseLayoutItem item in group.Items)
+            List<LayoutControlItem> items = new List<LayoutControlItem>();
+            Collect(group, items);
+            bool designed = items.Exists(i => !i.Size.IsEmpty);
+            int maxRight = 0;
+            foreach (LayoutControlItem i in items)
+                maxRight = System.Math.Max(maxRight, i.Location.X + i.Size.Width);
+            foreach (LayoutControlItem ci in items)
             {
-                LayoutGroup inner = item as LayoutGroup;
-                if (inner != null)
-                {
-                    inner.Owner = this;
-                    if (inner.Visible)
-                        Place(inner, ref y);
-                    continue;
-                }
-                LayoutControlItem ci = item as LayoutControlItem;
-                if (ci == null || ci.Control == null)
-                    continue;
                 Label caption;
                 captions.TryGetValue(ci, out caption);
                 if (!ci.Visible)
@@ -92,7 +87,13 @@ namespace DevExpress.XtraLayout
                     if (caption != null) caption.Visible = false;
                     continue;
                 }
-                int left = 4;
+                // Designed items keep their place; the ones reaching the right edge stretch with the control.
+                int x = designed ? ci.Location.X + 2 : 4;
+                int top = designed ? ci.Location.Y + 2 : y;
+                int width = designed ? ci.Size.Width - 4 : ClientSize.Width - 8;
+                if (designed && ci.Location.X + ci.Size.Width >= maxRight)
+                    width = System.Math.Max(width, ClientSize.Width - x - 4);
+                int height = designed && ci.Size.Height > 4 ? ci.Size.Height - 4 : (ci.Control.Height > 0 ? ci.Control.Height : 22);
                 if (ci.TextVisible && !string.IsNullOrEmpty(ci.Text))
                 {
                     if (caption == null)
@@ -101,16 +102,35 @@ namespace DevExpress.XtraLayout
                         captions[ci] = caption;
                         Controls.Add(caption);
                     }
+                    int textWidth = ci.TextSize.Width > 0 ? ci.TextSize.Width : 116;
                     caption.Text = ci.Text;
                     caption.Visible = true;
-                    caption.SetBounds(4, y + 3, 120, 18);
-                    left = 128;
+                    caption.SetBounds(x, top + 3, textWidth, 18);
+                    x += textWidth + 4;
+                    width -= textWidth + 4;
                 }
                 if (ci.Control.Parent != this)
                     Controls.Add(ci.Control);
-                int height = ci.Control.Height > 0 ? ci.Control.Height : 22;
-                ci.Control.SetBounds(left, y, System.Math.Max(40, ClientSize.Width - left - 8), height);
-                y += height + 4;
+                ci.Control.Visible = true;
+                ci.Control.SetBounds(x, top, System.Math.Max(40, width), height);
+                y = System.Math.Max(y, top + height + 4);
+            }
+        }
+
+        private static void Collect(LayoutGroup group, List<LayoutControlItem> items)
+        {
+            foreach (BaseLayoutItem item in group.Items)
+            {
+                LayoutGroup inner = item as LayoutGroup;
+                if (inner != null)
+                {
+                    if (inner.Visible)
+                        Collect(inner, items);
+                    continue;
+                }
+                LayoutControlItem ci = item as LayoutControlItem;
+                if (ci != null && ci.Control != null)
+                    items.Add(ci);
             }
         }
     }

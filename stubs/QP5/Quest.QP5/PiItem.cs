@@ -57,7 +57,20 @@ namespace Quest.QP5
 
         /// <summary>Length of the item's text in the statement.</summary>
         public int Size { get { var e = Element; if (e == null) return 0; int s = (int?)e.Attribute("_s") ?? 0; int end = (int?)e.Attribute("_e") ?? s; return end - s; } }
-        public string ContextPath { get { var e = _obj as XElement; return e == null ? null : (string)e.Attribute("path"); } }
+        /// <summary>The element's place in the tree (/PARSEINFO/CHUNK/...), null for values and missing items.</summary>
+        public string ContextPath
+        {
+            get
+            {
+                var e = _obj as XElement;
+                if (e == null) return null;
+                var path = (string)e.Attribute("path");
+                if (path != null) return path;
+                var parts = new List<string>();
+                for (var x = e; x != null && x.Name.LocalName != "ROOT"; x = x.Parent) parts.Insert(0, x.Name.LocalName);
+                return "/" + string.Join("/", parts);
+            }
+        }
         public int Offset { get { var e = Element; return e == null ? 0 : (int?)e.Attribute("_s") ?? 0; } }
 
         /// <summary>The SQL text the item was parsed from.</summary>

@@ -11,6 +11,8 @@ namespace Quest.Toad.DB2.ProviderCommon
         DataServerDriverPackage,
         DataServerDriverForJDBC,
         DataServerDriverForODBC,
-        DataServerRuntimeClient
+        DataServerRuntimeClient,
+        /// <summary>A cloud connection: no local client catalog to read.</summary>
+        Cloud
     }
 }

@@ -31,6 +31,9 @@ namespace Quest.Toad.DB2.ProviderCommon
 	/// </summary>
 	public static class DB2Utils
 	{
+		/// <summary>The debug-log category of the DB2 provider.</summary>
+		public const string CategoryDB2Prov = "DB2PROVIDER";
+
 		/// <summary>
 		/// Access masks and value types passed to and returned by the native registry calls;
 		/// OpenRegKey ORs one WOW64 flag into KEY_READ.
@@ -51,17 +54,13 @@ namespace Quest.Toad.DB2.ProviderCommon
 		/// Every native call here returns a Win32 error code; 0 means success and every caller
 		/// compares against 0, not against Success.
 		/// </summary>
-		[DllImport("advapi32.dll", EntryPoint = "RegOpenKeyExW", CharSet = CharSet.Unicode, SetLastError = true)]
-		public static extern int RegOpenKeyExW(UIntPtr hKey, [In] string subKey, uint options, int samDesired, out UIntPtr phkResult);
+		public static int RegOpenKeyExW(UIntPtr hKey, [In] string subKey, uint options, int samDesired, out UIntPtr phkResult) { return Win32Registry.RegOpenKeyExW(hKey, subKey, options, samDesired, out phkResult); }
 
-		[DllImport("advapi32.dll", EntryPoint = "RegEnumKeyW", CharSet = CharSet.Unicode, SetLastError = true)]
-		public static extern int RegEnumKeyW(UIntPtr hKey, int index, StringBuilder nameBuffer, int bufferLength);
+		public static int RegEnumKeyW(UIntPtr hKey, int index, StringBuilder nameBuffer, int bufferLength) { return Win32Registry.RegEnumKeyW(hKey, index, nameBuffer, bufferLength); }
 
-		[DllImport("advapi32.dll", EntryPoint = "RegQueryValueExW", CharSet = CharSet.Unicode, SetLastError = true)]
-		public static extern int RegQueryValueExW(UIntPtr hKey, [In] string valueName, IntPtr reserved, out int lpType, [Out] byte[] lpData, ref int lpcbData);
+		public static int RegQueryValueExW(UIntPtr hKey, [In] string valueName, IntPtr reserved, out int lpType, [Out] byte[] lpData, ref int lpcbData) { return Win32Registry.RegQueryValueExW(hKey, valueName, reserved, out lpType, lpData, ref lpcbData); }
 
-		[DllImport("advapi32.dll", EntryPoint = "RegCloseKey")]
-		public static extern int RegCloseKey(UIntPtr hKey);
+		public static int RegCloseKey(UIntPtr hKey) { return Win32Registry.RegCloseKey(hKey); }
 
 		/// <summary>
 		/// Guards the one-time default installation check in DB2InstallationOK.

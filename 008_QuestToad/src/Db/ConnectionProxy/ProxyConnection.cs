@@ -36,7 +36,7 @@ namespace Quest.Toad.Db.ConnectionProxy
     int connectionId = -1;
     internal ConnectionImplementation GetImplementation()
     {
-      return ConnectionImplementation.GetObject(connectionId);
+      return (ConnectionImplementation)ConnectionImplementation.GetObject(connectionId);
     }
 
     protected IDbConnection GetActualConnection()
@@ -132,7 +132,7 @@ namespace Quest.Toad.Db.ConnectionProxy
       }
     }
 
-    protected virtual object GetProperty(string name)
+    protected virtual object GetProperty([System.Runtime.CompilerServices.CallerMemberName] string name = null)
     {
       return Toad64Client.Instance.Invoke(new CallHandler(this.ActualGetProperty), new object[] { new object[] { name } });
     }
@@ -144,6 +144,14 @@ namespace Quest.Toad.Db.ConnectionProxy
         var LockObj = GetImplementation();
         return LockObj.GetProperty((string)pars[0]);
       }
+    }
+
+    /// <summary>
+    /// Property setters pass only the value; the property's own name is the one set.
+    /// </summary>
+    protected void SetProperty(object value, [System.Runtime.CompilerServices.CallerMemberName] string name = null)
+    {
+        SetProperty(name, value);
     }
 
     protected virtual void SetProperty(string name, object value)
@@ -180,9 +188,9 @@ namespace Quest.Toad.Db.ConnectionProxy
         // One parameter means the isolation-level overload was used; an empty array means the
         // default.
         if (parameters.Length == 1)
-          transaction = lockObj.BeginTransaction((IsolationLevel)parameters[0]);
+          transaction = (TransactionImplementation)lockObj.BeginTransaction((IsolationLevel)parameters[0]);
         else
-          transaction = lockObj.BeginTransaction();
+          transaction = (TransactionImplementation)lockObj.BeginTransaction();
         return transaction.ObjectId;
       }
     }
@@ -241,7 +249,7 @@ namespace Quest.Toad.Db.ConnectionProxy
       lock (LockObject)
       {
         var lockObj = GetImplementation();
-        var result = lockObj.CreateCommand();
+        var result = (CommandImplementation)lockObj.CreateCommand();
         return result.ObjectId;
       }
     }

@@ -182,7 +182,7 @@ namespace Quest.Toad.Db.ConnectionProxy
 
 
 
-        protected virtual object GetProperty(string name)
+        protected virtual object GetProperty([System.Runtime.CompilerServices.CallerMemberName] string name = null)
         {
             return Toad64Client.Instance.Invoke(new ProxyConnection.CallHandler(this.ActualGetProperty),new object[] { new object[] { name } });
         }
@@ -196,6 +196,14 @@ namespace Quest.Toad.Db.ConnectionProxy
             }
         }
         
+        /// <summary>
+        /// Property setters pass only the value; the property's own name is the one set.
+        /// </summary>
+        protected void SetProperty(object value, [System.Runtime.CompilerServices.CallerMemberName] string name = null)
+        {
+            SetProperty(name, value);
+        }
+
         protected virtual void SetProperty(string name, object value)
         {
             Toad64Client.Instance.Invoke(new ProxyConnection.CallHandler(this.ActualSetProperty),new object[] { new object[] { name, value } });

@@ -501,7 +501,7 @@ namespace Quest.Toad.Db.ConnectionProxy
             return null;
         }
 
-        protected virtual object GetProperty(string name)
+        protected virtual object GetProperty([System.Runtime.CompilerServices.CallerMemberName] string name = null)
         {
             return Toad64Client.Instance.Invoke(new ProxyConnection.CallHandler(ActualGetProperty), new object[] { new object[] { name } });
         }

@@ -60,7 +60,7 @@ namespace ToadBI.AppServer
             {
                 string hubDataFolder = System.Configuration.ConfigurationManager.AppSettings["AppServer_Data_Folder"];
                 // Logs sit in a "logs" folder next to the configured data folder, not inside it.
-                string logFolder = Path.Combine(Directory.GetParent(hubDataFolder).FullName, @"logs\");
+                string logFolder = Path.Combine(Directory.GetParent(hubDataFolder).FullName, "logs");
                 return logFolder;
             }
         }
@@ -80,7 +80,7 @@ namespace ToadBI.AppServer
             get
             {
                 string hubDataFolder = System.Configuration.ConfigurationManager.AppSettings["AppServer_Data_Folder"];
-                string logFolder = Path.Combine(Directory.GetParent(hubDataFolder).FullName, @"logs\");
+                string logFolder = Path.Combine(Directory.GetParent(hubDataFolder).FullName, "logs");
                 return Path.Combine(logFolder, @"archive.info");
             }
         }

@@ -12,6 +12,12 @@ namespace Quest.Toad.Oracle.Proxy
 	{
 		private static readonly decimal[] emptyDecimalArray = new decimal[0];
 
+		private decimal sdoGType;
+		private decimal sdoSrid;
+		private decimal[] sdoElemInfo;
+		private decimal[] sdoOrdinate;
+		private Point3D sdoPoint;
+
 		public SdoGeometry()
 		{
 			sdoGType = 0;

@@ -227,6 +227,21 @@ namespace Quest.Toad.Teradata.TDProviderUtils
             return null;
         }
 
+        /// <summary>
+        /// The name of the Teradata ODBC driver to use: the plain "Teradata" driver when it is
+        /// registered, else the first "Teradata..." driver (16.x and up), else "Teradata".
+        /// </summary>
+        public static string GetBestOdbcDriverForTeradata()
+        {
+            string errorMessage;
+            string driverName;
+            if (IsODBCClientInstalled(out errorMessage, out driverName, true) && !string.IsNullOrEmpty(driverName))
+            {
+                return driverName;
+            }
+            return DbProviders.Teradata;
+        }
+
         public static bool IsODBCClientInstalledDifferentBitness(out string error)
         {
             string driverName;

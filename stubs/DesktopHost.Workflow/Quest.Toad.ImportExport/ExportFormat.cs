@@ -1,0 +1,9 @@
+// Stand-in for the desktop host's export: the file formats written.
+namespace Quest.Toad.ImportExport
+{
+    public enum ExportFormat
+    {
+        Csv,
+        Excel
+    }
+}

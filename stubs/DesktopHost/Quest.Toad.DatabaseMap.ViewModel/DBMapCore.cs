@@ -1,0 +1,22 @@
+// Stand-in for the desktop application host framework (not in the repository): only the members the plug-ins call.
+using System.Collections.Generic;
+using Quest.Toad.DatabaseMap.ViewModel.SearchAndFilters;
+using Quest.Toad.Trl;
+
+namespace Quest.Toad.DatabaseMap.ViewModel
+{
+    /// <summary>The common map: its vertices and edges, the objects dragged onto it, and the checks a database plug-in supplies.</summary>
+    public abstract partial class DBMapCore : DBMap
+    {
+        protected List<ITrl> draggedTrls = new List<ITrl>();
+
+        public SearchViewModel SearchViewModel { get; } = new SearchViewModel();
+        public Dictionary<string, VisualVertex> Vertices { get; } = new Dictionary<string, VisualVertex>();
+        public List<KeyValuePair<string, string>> Edges { get; } = new List<KeyValuePair<string, string>>();
+        public List<ITrl> DraggedTrls { get { return draggedTrls; } }
+
+        protected abstract bool CompareTrls(ITrl trl1, ITrl trl2);
+        protected abstract bool VerifyTrlDropped(ITrl trl);
+        protected abstract bool VerifyTrlRenamed(ITrl oldTrl, ITrl newTrl);
+    }
+}

@@ -1,0 +1,6 @@
+// Stand-in for the desktop application host framework (not in the repository): only the members the plug-ins call.
+namespace Quest.Toad.Debugger
+{
+    /// <summary>Which variables a watch looks at.</summary>
+    public enum ContextType { All, Local, Global, Parameter }
+}

@@ -1,0 +1,10 @@
+// Stand-in for the desktop application host framework (not in the repository): only the members the plug-ins call.
+namespace Quest.Toad.Debugger
+{
+    /// <summary>Where a debugged run stands.</summary>
+    public enum ExecutionState
+    {
+        NoExecution, OnBreakBeforeExecution, OnBreakBreakpoint, OnBreakException, OnBreakStepInto, OnBreakStepOver,
+        OnBreakStepOut, StepInto, StepOver, StepOut, Running, Exception, Finished, Closed
+    }
+}

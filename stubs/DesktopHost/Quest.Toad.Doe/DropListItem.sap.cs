@@ -1,0 +1,9 @@
+// Stand-in for the desktop application host framework (not in the repository): only the members the plug-ins call.
+namespace Quest.Toad.Doe
+{
+    public partial class DropListItem
+    {
+        /// <summary>The drop options of the item (its ITrlDropOption options, else none).</summary>
+        public object Options { get { var o = Trl as Quest.Toad.Trl.ITrlDropOption; return o == null ? null : o.DropOptions; } }
+    }
+}

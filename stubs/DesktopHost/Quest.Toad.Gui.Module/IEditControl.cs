@@ -1,8 +1,0 @@
-// Stand-in for the desktop host's editable documents.
-namespace Quest.Toad.Gui.Module
-{
-    public interface IEditControl
-    {
-        bool IsModified { get; }
-    }
-}

@@ -1,0 +1,14 @@
+// Stand-in for DevExpress (not served): only the members the parts call, over the WinForms control that does the job.
+using System;
+
+namespace DevExpress.XtraEditors.Repository
+{
+    public partial class RepositoryItemComboBox
+    {
+        public DevExpress.Utils.DefaultBoolean AllowDropDownWhenReadOnly { get; set; }
+        public object SmallImages { get; set; }
+        public object LargeImages { get; set; }
+        public event EventHandler SelectedValueChanged;
+        internal void RaiseSelectedValueChanged(object sender, EventArgs e) { SelectedValueChanged?.Invoke(sender, e); }
+    }
+}

@@ -1,0 +1,14 @@
+// Stand-in for DevExpress (not served): only the members the parts call, over the WinForms control that does the job.
+using System;
+
+namespace DevExpress.XtraEditors
+{
+    public partial class ComboBoxEdit
+    {
+        protected override void OnSelectedValueChanged(EventArgs e)
+        {
+            base.OnSelectedValueChanged(e);
+            Properties.RaiseSelectedValueChanged(this, e);
+        }
+    }
+}

@@ -1,0 +1,10 @@
+// Stand-in for DevExpress (not served): only the members the parts call, over the WinForms control that does the job.
+using DevExpress.Utils;
+
+namespace DevExpress.XtraEditors
+{
+    public partial class GroupControl
+    {
+        public ToolTipController ToolTipController { get; set; }
+    }
+}

@@ -1,0 +1,48 @@
+using System;
+using System.Collections;
+using Evaluant.Calculator;
+using Evaluant.Calculator.Domain;
+using Xunit;
+
+namespace Quest.Toad.ETL.Tests
+{
+    public class EvaluationVisitorTests
+    {
+        private static object Eval(string formula, Hashtable parameters = null)
+        {
+            var visitor = new EvaluationVisitor();
+            if (parameters != null)
+                visitor.Parameters = parameters;
+            new Expression(formula).ParsedExpression.Accept(visitor);
+            return visitor.Result;
+        }
+
+        [Fact]
+        public void Calculated_column_formula_uses_row_values_and_functions()
+        {
+            var row = new Hashtable { { "PRICE", 2.5m }, { "QTY", 4L }, { "NAME", "widget" } };
+
+            Assert.Equal(10m, Convert.ToDecimal(Eval("[PRICE] * [QTY]", row)));
+            Assert.Equal("WIDGET", Eval("Upper([NAME])", row));
+            Assert.Equal(3.14, Convert.ToDouble(Eval("Round(3.14159, 2)")), 10);
+        }
+
+        [Fact]
+        public void Division_by_zero_gives_null()
+        {
+            Assert.Null(Eval("1 / 0"));
+        }
+
+        [Fact]
+        public void Aggregate_inside_an_operation_is_refused()
+        {
+            Assert.Throws<ArgumentException>(() => Eval("Sum([QTY]) + 1", new Hashtable { { "QTY", 1L } }));
+        }
+
+        [Fact]
+        public void Unknown_column_is_refused()
+        {
+            Assert.Throws<ArgumentException>(() => Eval("[MISSING] + 1"));
+        }
+    }
+}
