@@ -62,6 +62,12 @@ namespace DorleRia.Schema.Common.Pl
         public virtual List<NodeId> GetListIDs(SQLObject type, NodeId iParentID) { return new List<NodeId>(); }
         public virtual string ExecuteScript(ICollection<string> icollScript, params object[] execParams) { throw new NotSupportedException(); }
         public virtual void UpdateCompatibleVersion() { }
+        /// <summary>Unqualified names on this connection resolve to <paramref name="schema"/> from now on.</summary>
+        public virtual void SetCurrentSchema(string schema)
+        {
+            if (m_ConnectionOptions == null) m_ConnectionOptions = new ConnectionOptions();
+            m_ConnectionOptions.CurrentSchema = schema;
+        }
         public virtual object Clone()
         {
             var c = (CNSConnection)MemberwiseClone();

@@ -313,7 +313,7 @@ namespace DorleRia.Schema.Common.Pl
         [NonSerialized] private DorleRia.General.SysInterfaces.ILogger m_logger;
         [NonSerialized] private DorleRia.General.Sys.ResourceHelper m_res;
 
-        public DorleRia.General.SysInterfaces.ILogger Logger { get { return m_logger; } }
+        public DorleRia.General.SysInterfaces.ILogger Logger { get { return m_logger; } set { m_logger = value; } }
 
         public void Init(DorleRia.General.SysInterfaces.ILogger logger) { m_logger = logger; }
 
@@ -339,9 +339,18 @@ namespace DorleRia.Schema.Common.Pl
         public void LogInfo(string format, params object[] args) { Write("INFO  ", args == null || args.Length == 0 ? format : string.Format(format, args)); }
         public void LogInfoRes(string key) { Write("INFO  ", Res(key, null)); }
         public void LogTrace(string text) { Write("TRACE ", text); }
+        public void LogTrace(string format, params object[] args) { Write("TRACE ", Fmt(format, args)); }
         public void LogWarning(string text) { Write("WARN  ", text); }
         public void LogWarningRes(string key, params object[] args) { Write("WARN  ", Res(key, args)); }
         public void LogError(string text) { Write("ERROR ", text); }
+        public void LogError(string format, params object[] args) { Write("ERROR ", Fmt(format, args)); }
+
+        private static string Fmt(string format, object[] args)
+        {
+            if (args == null || args.Length == 0) return format;
+            try { return string.Format(format, args); }
+            catch (FormatException) { return format + " " + string.Join(", ", args); }
+        }
         public void LogErrorRes(string key, params object[] args) { Write("ERROR ", Res(key, args)); }
         public string GetResString(string key) { return Res(key, null); }
         public void LogException(Exception ex) { Write("ERROR ", ex == null ? string.Empty : ex.ToString()); }

@@ -15,6 +15,9 @@ namespace DorleRia.Schema.Common.Pl.Scripter
         {
         }
 
+        /// <summary>The model's own settings the scripter was made for.</summary>
+        public ICNSPLSettings BasePlSettings { get; set; }
+
         public void SetOption(ScripterOptionInd index, object value)
         {
             m_scripterOptions[index] = value;

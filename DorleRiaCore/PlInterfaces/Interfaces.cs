@@ -202,7 +202,7 @@ namespace DorleRia.Schema.Common.PlInterfaces
         IDbConnection Connection { get; }
         ConnectionOptions Parameters { get; }
         ICNSVersion ServerVersion { get; set; }
-        ICNSVersion CompatibleVersion { get; }
+        ICNSVersion CompatibleVersion { get; set; }
         void Connect();
         void Disconnect();
         bool TestConnection();
@@ -214,6 +214,7 @@ namespace DorleRia.Schema.Common.PlInterfaces
         string[] GetSchemasList();
         Dictionary<string, string> GetParams(string alias);
         bool TestConnection(ref string result);
+        string ExecuteNonQuery(ref string sCommand);
         string ExecuteNonQuery(ref string sCommand, IDbTransaction iTransaction);
         DataTable ExecuteQuery(ref string sQuery, SortedList slParameters);
         List<NodeId> GetListIDs(SQLObject type, NodeId iParentID);
@@ -353,7 +354,7 @@ namespace DorleRia.Schema.Common.PlInterfaces
 
     public interface ICNSPLLogger
     {
-        ILogger Logger { get; }
+        ILogger Logger { get; set; }
         void Init(ILogger logger);
         void LogInfo(string text);
         void LogInfo(string format, params object[] args);
@@ -365,7 +366,9 @@ namespace DorleRia.Schema.Common.PlInterfaces
         void LogErrorRes(string key, params object[] args);
         string GetResString(string key);
         void LogTrace(string text);
+        void LogTrace(string format, params object[] args);
         void LogError(string text);
+        void LogError(string format, params object[] args);
         void LogException(Exception ex);
     }
 

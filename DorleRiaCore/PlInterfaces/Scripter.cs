@@ -5,6 +5,18 @@ using System.Collections.Generic;
 namespace DorleRia.Schema.Common.PlInterfaces.Scripter
 {
     /// <summary>The scripter's options.</summary>
+    /// <summary>What the last alter scripting produced (kept in ScripterOptionInd.ScriptGenerationType).</summary>
+    public enum ScriptState
+    {
+        StateNone,
+        /// <summary>Alter scripting started; no recreate was needed yet.</summary>
+        StatePreScript,
+        /// <summary>The object had to be dropped and created again.</summary>
+        StateRecreate,
+        /// <summary>A recreate was needed but not allowed: the full drop-and-create script was returned instead.</summary>
+        StateFullDropAndCreate
+    }
+
     public enum ScripterOptionInd
     {
         ALL_OBJECTS,

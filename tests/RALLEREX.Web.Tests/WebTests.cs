@@ -17,6 +17,7 @@ using Xunit;
 
 namespace RALLEREX.Web.Tests
 {
+    [Collection("AppServerAddress")]
     public class WebTests
     {
         // log in: requests carry the user's name and password as Basic credentials

@@ -128,5 +128,31 @@ namespace ToadBIAppServer.Tests
             Assert.Contains(":Code>0</", answer);
             Assert.Contains("nightly is not running", answer);
         }
+
+        [Fact]
+        public void Objects_TypeIconsAndRunningExecutionsAreAnswered()
+        {
+            HttpResponseMessage icon = hub.Client().GetAsync("rallerex/v1/types/SCRIPT/icon").Result;
+            Assert.Equal(HttpStatusCode.OK, icon.StatusCode);
+            Assert.Empty(icon.Content.ReadAsByteArrayAsync().Result);
+            JToken executions = JToken.Parse(hub.Client().GetStringAsync("rallerex/v1/artifacts/execution").Result);
+            Assert.Equal(JTokenType.Array, executions.Type);
+        }
+
+        [Fact]
+        public void Scheduler_ThePlugInStartsWithTheServerAndStoresItsKey()
+        {
+            object keys = 0L;
+            for (int i = 0; i < 60 && System.Convert.ToInt64(keys) == 0; i++)
+            {
+                System.Threading.Thread.Sleep(500);
+                using (var connection = new MySql.Data.MySqlClient.MySqlConnection($"server=127.0.0.1;port={hub.DbPort};user={AppServerFixture.AdminUser};password={AppServerFixture.AdminPassword}"))
+                {
+                    connection.Open();
+                    keys = new MySql.Data.MySqlClient.MySqlCommand("SELECT COUNT(*) FROM _toad_automation.toad_auto_get_public_keys WHERE key_name = 'default' AND key_type = 'RSA'", connection).ExecuteScalar();
+                }
+            }
+            Assert.Equal(1L, System.Convert.ToInt64(keys));
+        }
     }
 }

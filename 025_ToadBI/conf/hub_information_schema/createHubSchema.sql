@@ -255,7 +255,9 @@ CREATE TABLE IF NOT EXISTS hub_information_schema.hub_dropdown_list (
   display_query_text TEXT NULL,
   order_by VARCHAR(255) NULL,
   max_rows INT NULL,
-  owner VARCHAR(80) NULL
+  owner VARCHAR(80) NULL,
+  created_at DATETIME(6) NOT NULL DEFAULT CURRENT_TIMESTAMP(6),
+  refreshed_at DATETIME(6) NULL
 );
 
 CREATE TABLE IF NOT EXISTS hub_information_schema.hub_dropdown_list_value (

@@ -95,7 +95,7 @@ CREATE OR REPLACE VIEW hub_information_schema.hub_get_public_keys_ex AS
   SELECT key_name, public_key AS rsa_modulus, NULL AS rsa_exponent FROM hub_information_schema.hub_public_keys_ex;
 
 CREATE OR REPLACE VIEW hub_information_schema.hub_get_dropdown_list AS
-  SELECT id, name, query_text, display_query_text, order_by, max_rows, owner FROM hub_information_schema.hub_dropdown_list;
+  SELECT id, name, query_text, display_query_text, order_by, max_rows, owner, created_at, refreshed_at FROM hub_information_schema.hub_dropdown_list;
 
 CREATE OR REPLACE VIEW hub_information_schema.hub_get_dropdown_list_value AS
   SELECT dropdown_list_id AS parent_id, value FROM hub_information_schema.hub_dropdown_list_value;

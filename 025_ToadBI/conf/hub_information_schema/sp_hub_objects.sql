@@ -336,8 +336,8 @@ DROP PROCEDURE IF EXISTS hub_information_schema.hub_dropdown_list_create $
 CREATE PROCEDURE hub_information_schema.hub_dropdown_list_create(INOUT id INT, IN name VARCHAR(255), IN query_text TEXT, IN order_by VARCHAR(255), IN max_rows INT, IN display_query_text TEXT, IN insert_values_sql TEXT)
   SQL SECURITY DEFINER
 BEGIN
-  INSERT INTO hub_information_schema.hub_dropdown_list (name, query_text, display_query_text, order_by, max_rows, owner)
-    VALUES (name, query_text, display_query_text, order_by, max_rows, hub_information_schema.hub_caller());
+  INSERT INTO hub_information_schema.hub_dropdown_list (name, query_text, display_query_text, order_by, max_rows, owner, refreshed_at)
+    VALUES (name, query_text, display_query_text, order_by, max_rows, hub_information_schema.hub_caller(), NOW(6));
   SET id = LAST_INSERT_ID();
   IF insert_values_sql IS NOT NULL AND insert_values_sql <> '' THEN
     CALL hub_information_schema.hub_exec(REPLACE(insert_values_sql, '{id}', id));
@@ -348,7 +348,7 @@ DROP PROCEDURE IF EXISTS hub_information_schema.hub_dropdown_list_update $
 CREATE PROCEDURE hub_information_schema.hub_dropdown_list_update(IN id INT, IN name VARCHAR(255), IN query_text TEXT, IN display_query_text TEXT, IN order_by VARCHAR(255), IN max_rows INT, IN insert_values_sql TEXT)
   SQL SECURITY DEFINER
 BEGIN
-  UPDATE hub_information_schema.hub_dropdown_list d SET d.name = name, d.query_text = query_text, d.display_query_text = display_query_text, d.order_by = order_by, d.max_rows = max_rows WHERE d.id = id;
+  UPDATE hub_information_schema.hub_dropdown_list d SET d.name = name, d.query_text = query_text, d.display_query_text = display_query_text, d.order_by = order_by, d.max_rows = max_rows, d.refreshed_at = NOW(6) WHERE d.id = id;
   DELETE FROM hub_information_schema.hub_dropdown_list_value WHERE dropdown_list_id = id;
   IF insert_values_sql IS NOT NULL AND insert_values_sql <> '' THEN
     CALL hub_information_schema.hub_exec(REPLACE(insert_values_sql, '{id}', id));

@@ -133,6 +133,18 @@ namespace RALLEREXService
         ListArtifactExceptionResult GetArtifactExceptionStatusList();
 
         [OperationContract]
+        [WebGet(UriTemplate = "artifacts/execution", ResponseFormat = WebMessageFormat.Json)]
+        System.Collections.Generic.List<ArtifactExecutionResult> ListArtifactExecutions();
+
+        [OperationContract]
+        [WebGet(UriTemplate = "dropdownlists/{key}", ResponseFormat = WebMessageFormat.Json)]
+        DropdownList GetDropdownList(string key);
+
+        [OperationContract]
+        [WebInvoke(Method = "POST", UriTemplate = "dropdownlists/{key}/refresh")]
+        void RefreshDropdownList(string key);
+
+        [OperationContract]
         [WebGet(UriTemplate = "artifacts/columns-source", ResponseFormat = WebMessageFormat.Json)]
         ListColumnsAndSourceResponse ListColumnsAndSource();
 
@@ -308,6 +320,10 @@ namespace RALLEREXService
         [OperationContract]
         [WebGet(UriTemplate = "contributors/{contributorCode}/types", ResponseFormat = WebMessageFormat.Json)]
         ListArtifactType ListArtifactTypes(string contributorCode);
+
+        [OperationContract]
+        [WebGet(UriTemplate = "types/{artifactType}/icon")]
+        Stream GetArtifactTypeIcon(string artifactType);
 
         // ---- folders ----
         [OperationContract]

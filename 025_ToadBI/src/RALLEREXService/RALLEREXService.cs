@@ -211,6 +211,29 @@ namespace RALLEREXService
 
         public ListArtifactExceptionResult GetArtifactExceptionStatusList() => Run(() => ArtifactBLL.GetArtifactExceptionStatusList(FromQuery<GetArtifactExceptionStatusListParams>()));
 
+        /// <summary>
+        /// The runs and refreshes started on this server and not yet forgotten, with their state.
+        /// </summary>
+        public System.Collections.Generic.List<ArtifactExecutionResult> ListArtifactExecutions() => Run(() =>
+        {
+            var executions = new System.Collections.Generic.List<ArtifactExecutionResult>();
+            foreach (var execution in global::RALLEREXService.BLL.Artifact.ArtifactExecutionManager.Instance.ArtifactsExecution.ToList())
+            {
+                executions.Add(new ArtifactExecutionResult
+                {
+                    ObjectName = execution.ObjectName,
+                    ObjectType = execution.ObjectType,
+                    Status = execution.StatusForClient.ToString(),
+                    Message = execution.GetStatusMessage()
+                });
+            }
+            return executions;
+        });
+
+        public DropdownList GetDropdownList(string key) => Run(() => DropdownListBLL.GetDropdownList(key));
+
+        public void RefreshDropdownList(string key) => Run(() => DropdownListBLL.RefreshDropdownList(key));
+
         public ListColumnsAndSourceResponse ListColumnsAndSource() => Run(() => ArtifactBLL.ListColumnsAndSource());
 
         public ArtifactsTransferList ListArtifactsForTransfer() => Run(() => ArtifactBLL.ListArtifactsForTransfer(FromQuery<QueryArtifactTransferParams>()));
@@ -347,6 +370,20 @@ namespace RALLEREXService
         public void RegisterArtifactType(ArtifactType artifactType) => Run(() => ContributorsBLL.RegisterArtifactType(artifactType));
 
         public ListArtifactType ListArtifactTypes(string contributorCode) => Run(() => ContributorsBLL.ListArtifactTypes(contributorCode));
+
+        /// <summary>
+        /// The icon of an object type as the image itself; an empty answer when the type has none.
+        /// </summary>
+        public Stream GetArtifactTypeIcon(string artifactType) => Run(() =>
+        {
+            ArtifactTypeIcon icon = ContributorsBLL.GetArtifactTypeIcon(new ArtifactTypeKey { ArtifactType = artifactType });
+            if (icon == null || icon.IconData == null)
+            {
+                return (Stream)new MemoryStream();
+            }
+            WebOperationContext.Current.OutgoingResponse.ContentType = icon.IconType;
+            return icon.IconData;
+        });
 
         // ---- folders ----
         public Stream ListFolders() => Run(() => Json(FolderBLL.ListFolders(FromQuery<QueryParams>())));

@@ -22,7 +22,11 @@ namespace RALLEREX.Web.PluginApplication
 		private static WebRequest Write(WebRequest request, string body, RequestMethod method, NetworkCredential credentials)
 		{
 			AuthenticatedRestHelper.Write(request, method, credentials);
-			request.ContentType = MIME_TYPE + "; charset=utf-8";
+			// A content type the caller set (e.g. a form body) is kept.
+			if (string.IsNullOrEmpty(request.ContentType))
+			{
+				request.ContentType = MIME_TYPE + "; charset=utf-8";
+			}
 			var postData = new UTF8Encoding().GetBytes(body ?? string.Empty);
 			request.ContentLength = postData.Length;
 			WriteRequestData(request, postData);

@@ -94,7 +94,9 @@ namespace RALLEREX.Web.Repository
 
         public ArtifactTypeIcon GetArtifactTypeIcon(string type, NetworkCredential cred)
         {
-            return Get<ArtifactTypeIcon>(RallerexServiceURI + Constants.TYPES + "/" + Segment(type) + "/" + Constants.ICON, cred);
+            // The server answers with the image itself and its type in Content-Type; no icon gives an empty body.
+            RestResponse response = AuthenticatedRestHelper.Send(RallerexServiceURI + Constants.TYPES + "/" + Segment(type) + "/" + Constants.ICON, JSON_CONTENT_TYPE, RequestMethod.GET, cred);
+            return new ArtifactTypeIcon { Icon = response?.Body ?? new byte[0], IconType = response?.Response.ContentType };
         }
 
         public ArtifactInfoDetail GetArtifactProperties(NetworkCredential cred, string artifactKey)

@@ -15,7 +15,9 @@ namespace RALLEREX.Web.Repository
 
         public RALLEREXFolder GetFolderStructure(NetworkCredential cred)
         {
-            return Get<RALLEREXFolder>(FoldersURI, cred);
+            // With include_ids the server answers {"folders": [the top folders, each with its subfolders]}.
+            var folders = Get<List<RALLEREXFolder>>(FoldersURI + "?include_ids=true&include_sharewith=true", cred, Constants.FOLDERS) ?? new List<RALLEREXFolder>();
+            return new RALLEREXFolder { folder_id = -1, parent_folder_id = -1, label = string.Empty, children = folders };
         }
 
         public RALLEREXFolder GetSingleFolder(string folderId, NetworkCredential cred)
@@ -28,7 +30,7 @@ namespace RALLEREX.Web.Repository
         /// </summary>
         public RALLEREXFolder GetFolder(string[] folderPath, NetworkCredential cred)
         {
-            return Get<RALLEREXFolder>(FoldersURI + "?folder_path=" + Segment(string.Join("/", folderPath)), cred);
+            return Get<RALLEREXFolder>(FoldersURI + "?include_ids=true&folder_path=" + Segment(string.Join("/", folderPath)), cred);
         }
 
         public FolderCreationType GetFolderCreationType(NetworkCredential cred)

@@ -77,7 +77,8 @@ namespace RALLEREX.Web.Repository
 
         public ListArtifactExceptionResult GetArtifactExceptionStatusList(NetworkCredential cred)
         {
-            return Get<ListArtifactExceptionResult>(RallerexServiceURI + Constants.ARTIFACTS + "/exceptions", cred);
+            // The server lists the exceptions of the object types asked for.
+            return Get<ListArtifactExceptionResult>(RallerexServiceURI + Constants.ARTIFACTS + "/exceptions?object_types=SNAPSHOT,SCRIPT,VIEW", cred);
         }
 
         /// <summary>
@@ -85,7 +86,19 @@ namespace RALLEREX.Web.Repository
         /// </summary>
         public AuditLog GetAuditLog(NetworkCredential cred, string startTime)
         {
-            return Get<AuditLog>(RallerexServiceURI + Constants.AUDIT + "?" + Constants.AFTER + Segment(startTime), cred);
+            // The server answers with the audit file itself, gzip-compressed when asked: its type in
+            // Content-Type and its name in Content-Disposition.
+            var request = (HttpWebRequest)AuthenticatedRestHelper.Write(RallerexServiceURI + Constants.AUDIT + "?" + Constants.AFTER + Segment(startTime), JSON_CONTENT_TYPE, RequestMethod.GET, null, cred);
+            request.Headers[HttpRequestHeader.AcceptEncoding] = "gzip";
+            RestResponse response = AuthenticatedRestHelper.Send(request, null);
+            string disposition = response.Response.Headers["Content-Disposition"] ?? string.Empty;
+            int name = disposition.IndexOf("filename=", System.StringComparison.OrdinalIgnoreCase);
+            return new AuditLog
+            {
+                data = new System.IO.MemoryStream(response.Body ?? new byte[0]),
+                mime_type = response.Response.ContentType,
+                file_name = name < 0 ? "audit.csv" : disposition.Substring(name + "filename=".Length).Trim('"', ' ')
+            };
         }
 
         public void RestartWebService(NetworkCredential cred)

@@ -62,7 +62,8 @@ namespace RALLEREX.Web.Repository
 
         public List<UserGroupsInfo> UserGroupInfoByName(string userName, bool loadMember, NetworkCredential cred)
         {
-            return Get<List<UserGroupsInfo>>(UsersURI + "/" + Segment(userName) + "/" + Constants.GROUPS + "?load_member=" + loadMember.ToString().ToLower(), cred) ?? new List<UserGroupsInfo>();
+            // The groups the user is a member of: {"count": n, "groups": [...]}.
+            return Get<List<UserGroupsInfo>>(RallerexServiceURI + Constants.GROUPS + "?" + Constants.MEMBER + Segment(userName), cred, Constants.GROUPS) ?? new List<UserGroupsInfo>();
         }
 
         /// <summary>

@@ -257,16 +257,19 @@ namespace Quest.Toad.Db
         }
 
         /// <summary>Runs a query on the shared session; the caller disposes the reader.</summary>
-        public virtual IDataReader Query(string sql, params object[] parameters)
+        public virtual ProxyDataReader Query(string sql, params object[] parameters)
         {
             return Query(Db(ConnectionType.Trl), sql, parameters);
         }
 
-        public virtual IDataReader Query(IDbConnection db, string sql, params object[] parameters)
+        public virtual ProxyDataReader Query(IDbConnection db, string sql, params object[] parameters)
         {
             IDbCommand cmd = CreateCommand(db, sql, parameters);
-            return cmd.ExecuteReader(CommandBehavior.Default);
+            return new ProxyDataReader(cmd.ExecuteReader(CommandBehavior.Default));
         }
+
+        IDataReader IConnection.Query(string sql, params object[] parameters) { return Query(sql, parameters); }
+        IDataReader IConnection.Query(IDbConnection db, string sql, params object[] parameters) { return Query(db, sql, parameters); }
 
         /// <summary>Runs a query and hands back all its rows.</summary>
         public ToadDataAdapter Adapter(string sql, params object[] parameter) { return Adapter(Db(ConnectionType.Data), sql, parameter); }

@@ -13,11 +13,17 @@ namespace Quest.Toad.Gui
         public IList<DocumentForm> Documents { get { return documents; } }
 
         /// <summary>The document shown last (or activated last).</summary>
-        public IDocumentForm ActiveDocument { get; private set; }
+        public IDocumentForm ActiveDocument
+        {
+            get { return activeDocument; }
+            set { SetActiveForm(value); }
+        }
+
+        private IDocumentForm activeDocument;
 
         public void SetActiveForm(IDocumentForm document)
         {
-            ActiveDocument = document;
+            activeDocument = document;
             DocumentForm form = document as DocumentForm;
             if (form != null)
             {
@@ -38,6 +44,10 @@ namespace Quest.Toad.Gui
         /// <summary>An open tool window of the type, or null.</summary>
         public Control FindOpenedToolWin(Type type)
         {
+            foreach (DevExpress.XtraBars.Docking.DockPanel panel in dockManager.Panels)
+                foreach (Control c in panel.ControlContainer.Controls)
+                    if (type.IsInstanceOfType(c) && panel.Visible)
+                        return c;
             foreach (Form form in OwnedForms)
                 foreach (Control c in form.Controls)
                     if (type.IsInstanceOfType(c))

@@ -16,6 +16,7 @@ namespace Quest.Toad.Loading
         Low = 80,
         Low1 = 85,
         Lowest = 100, Customize = 90,
+        Medium = 50,
         DatabaseInitialization = 15
     }
 }

@@ -27,6 +27,26 @@ namespace Quest.Toad.Plugin
             Global.Invoke(action);
         }
 
+        /// <summary>Runs the delegate on the UI thread and returns its result.</summary>
+        public static object Invoke(Delegate method)
+        {
+            if (MainForm != null && MainForm.InvokeRequired)
+                return MainForm.Invoke(method);
+            return method.DynamicInvoke();
+        }
+
+        /// <summary>The open connections.</summary>
+        public static Quest.Toad.Db.IConnection[] Connections
+        {
+            get
+            {
+                List<Quest.Toad.Db.IConnection> list = new List<Quest.Toad.Db.IConnection>();
+                foreach (Quest.Toad.Db.Connection c in Quest.Toad.ConnectionManager.ConnectionFacade.OpenConnections)
+                    list.Add(c);
+                return list.ToArray();
+            }
+        }
+
         public static void BeginInvoke(Action action)
         {
             if (MainForm != null && MainForm.IsHandleCreated)

@@ -9,5 +9,12 @@ namespace Quest.Toad.Trl
             ITrlImages images = trl as ITrlImages;
             return images != null ? images.ImageIndex : 0;
         }
+
+        /// <summary>The object's own name as its locator gives it (else the node name).</summary>
+        public static string ObjectName(this ITrl trl)
+        {
+            string name = trl.Parser == null ? null : trl.Parser.DatabaseObject;
+            return string.IsNullOrEmpty(name) ? trl.Name : name;
+        }
     }
 }

@@ -5,5 +5,5 @@ using System.Data;
 
 namespace DevExpress.XtraEditors.Controls
 {
-    public enum CheckStyles { Standard, Radio, UserDefined, Style1, Style2, Style3, Style4, Style5, Style6, Style7 }
+    public enum CheckStyles { Standard, Radio, UserDefined, Style1, Style2, Style3, Style4, Style5, Style6, Style7, Style25 = 25 }
 }

@@ -19,6 +19,11 @@ namespace Quest.QP5
         SQLCompareDB2 = 28,
         Db2zOs = DB2ZOS,
         Db2LuW = DB2LUW,
+        // DorleRia DB2 scripter (047):
+        UDBDB2 = DB2LUW,
+        ZOSDB2 = DB2ZOS,
+        // SAP parts:
+        SAP_IQ = 40, SAP_ASE = 41, SAP_HANA = 42,
  }
     public enum ParseInfoVersion { None = 0, V2010, V11_4, Version_3_2, DB2_V9_7, Current, Version_3_1_2,
         // Teradata part:
@@ -31,6 +36,8 @@ namespace Quest.QP5
         VersionMin20 = 13,
         // PostgreSQL part:
         HARDCODE_TABLEREF_LIST = 14,
+        // SAP parts:
+        Version2010SP02 = 15,
  }
     public enum LanguageExtensions { None = 0, DB2_V9_7, ParseTable, Ext_SQLPL_7,
         // ODBC/PostgreSQL parts:
@@ -39,6 +46,8 @@ namespace Quest.QP5
         Teradata,
         Db2Luw = 9,
         OraEmbPlSql = 10,
+        // SAP parts (flags combined with |):
+        SystemHelpFunctions = 0x100, IQ = 0x200, InboundQ = 0x400, ExportQ = 0x800, SQLAnywhere = 0x1000, ToadExtensions = 0x2000,
  }
     public enum Severity { Info = 0, Warning, Error }
     public enum ChunkTypes
@@ -70,6 +79,8 @@ namespace Quest.QP5
         // ODBC/PostgreSQL/MySQL parts:
         Command = 200, Select, Insert, Update, Delete, Empty, Blank, CREATE_BODY, CREATE_STATEMENT,
         // Teradata part:
-        ExecuteCommand
+        ExecuteCommand,
+        // SAP HANA part:
+        Create = 300, DML, ProcCall, DML_WHOLE_SELECT
     }
 }

@@ -21,5 +21,8 @@ namespace Quest.QP5
         Tokens = 8192,
         DetailedColumns = 16384,
         AllPins = 32768,
+        RootFirstTokenValue = 65536,
+        RecurseSubs = 131072,
+        Operators = 262144,
     }
 }

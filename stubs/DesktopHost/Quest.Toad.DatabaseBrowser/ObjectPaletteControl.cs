@@ -5,7 +5,7 @@ using System.Data;
 using System.Windows.Forms;
 using Quest.Toad.Db;
 
-namespace Quest.Toad.Gui
+namespace Quest.Toad.DatabaseBrowser
 {
     /// <summary>The object palette (a docked list of a connection's objects).</summary>
     public partial class ObjectPaletteControl : UserControl

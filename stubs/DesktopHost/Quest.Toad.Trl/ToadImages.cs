@@ -1,5 +1,5 @@
 // Stand-in for the desktop application host framework (not in the repository): only the members the plug-ins call.
-namespace Quest.Toad.Util
+namespace Quest.Toad.Trl
 {
     /// <summary>Indexes of images in the application's shared image list (the stand-in list is empty, so any index shows no image).</summary>
     public enum ToadImages : int

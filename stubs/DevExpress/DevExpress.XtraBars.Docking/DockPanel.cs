@@ -1,0 +1,39 @@
+// Stand-in for DevExpress (not served): only the members the parts call - a docked tool window (a panel holding a ControlContainer).
+using System;
+using System.Windows.Forms;
+
+namespace DevExpress.XtraBars.Docking
+{
+    public class DockPanel : Panel
+    {
+        public DockPanel()
+        {
+            Options = new DockPanelOptions();
+            ControlContainer = new ControlContainer { Dock = DockStyle.Fill };
+            Controls.Add(ControlContainer);
+        }
+
+        public DockManager DockManager { get; set; }
+
+        public DockPanelOptions Options { get; private set; }
+
+        /// <summary>The panel's client area; tool window controls are placed in it.</summary>
+        public ControlContainer ControlContainer { get; private set; }
+
+        public event DockPanelEventHandler ClosedPanel;
+
+        /// <summary>Closes the panel: hides it and raises ClosedPanel.</summary>
+        public void Close()
+        {
+            Visible = false;
+            ClosedPanel?.Invoke(this, new DockPanelEventArgs(this));
+        }
+
+        protected override void OnResize(EventArgs eventargs)
+        {
+            base.OnResize(eventargs);
+            if (DockManager != null)
+                DockManager.RaiseEndSizing(this);
+        }
+    }
+}

@@ -1,0 +1,42 @@
+// Stand-in for DevExpress (not served): only the members the parts call, over the WinForms control that does the job.
+using System.ComponentModel;
+using DevExpress.XtraEditors;
+using DevExpress.XtraGrid.Columns;
+
+namespace DevExpress.XtraGrid.Views.Grid
+{
+    public partial class GridView
+    {
+        /// <summary>The column of the focused cell.</summary>
+        public GridColumn FocusedColumn { get; set; }
+
+        /// <summary>Raised before a cell editor opens; setting Cancel keeps it closed.</summary>
+        public event CancelEventHandler ShowingEditor;
+
+        /// <summary>Whether a cell editor is open (the stand-in edits cells in the grid itself, so none is).</summary>
+        public bool IsEditing { get { return ActiveEditor != null; } }
+
+        /// <summary>The open cell editor, if any.</summary>
+        public TextEdit ActiveEditor { get; private set; }
+
+        /// <summary>Selects every row.</summary>
+        public void SelectAll() { }
+
+        /// <summary>Checks the open editor's value; the stand-in edits in place, so it is always valid.</summary>
+        public bool ValidateEditor() { return true; }
+        public void HideEditor() { ActiveEditor = null; }
+        public void CancelUpdateCurrentRow() { }
+
+        /// <summary>Removes the row from the data source (a DataTable's row, or an item of a list).</summary>
+        public void DeleteRow(int rowHandle)
+        {
+            object source = GridControl == null ? null : GridControl.DataSource;
+            var table = source as System.Data.DataTable;
+            if (table != null && rowHandle >= 0 && rowHandle < table.Rows.Count) { table.Rows[rowHandle].Delete(); return; }
+            var list = source as System.Collections.IList;
+            if (list != null && rowHandle >= 0 && rowHandle < list.Count) list.RemoveAt(rowHandle);
+        }
+
+        protected bool RaiseShowingEditor() { var e = new CancelEventArgs(); ShowingEditor?.Invoke(this, e); return !e.Cancel; }
+    }
+}

@@ -1,0 +1,16 @@
+// Stand-in for DevExpress (not served): only the members the parts call, over the WinForms control that does the job.
+using System.Windows.Forms;
+
+namespace DevExpress.XtraGrid
+{
+    public partial class GridControl
+    {
+        /// <summary>The handle of the new-item row.</summary>
+        public const int NewItemRowHandle = -2147483647;
+
+        /// <summary>Raised for keys pressed in the grid.</summary>
+        public event KeyEventHandler ProcessGridKey;
+
+        protected override void OnKeyDown(KeyEventArgs e) { ProcessGridKey?.Invoke(this, e); if (!e.Handled) base.OnKeyDown(e); }
+    }
+}

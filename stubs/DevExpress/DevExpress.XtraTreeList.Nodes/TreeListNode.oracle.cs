@@ -1,0 +1,13 @@
+// Stand-in for DevExpress (not served): only the members the parts call, over the WinForms control that does the job.
+namespace DevExpress.XtraTreeList.Nodes
+{
+    public partial class TreeListNode
+    {
+        /// <summary>Depth of the node (0 for a root node).</summary>
+        public int Level => ParentNode == null ? 0 : ParentNode.Level + 1;
+
+        public bool HasChildren => Nodes.Count > 0;
+
+        public TreeListNode FirstNode => Nodes.Count > 0 ? Nodes[0] : null;
+    }
+}
