@@ -24,6 +24,8 @@ namespace Quest.Analytics.Model
             In = 9,
             NotIn = 10,
             NotSpecified = 11,
+            // Used by the dimensional viewer (004).
+            Others
         }
 
         public System.Guid GroupGuid;

@@ -8,7 +8,9 @@ namespace Quest.Analytics.Model
     {
         Sum,
         Difference,
-        PCTDifference
+        PCTDifference,
+        // Used by the dimensional viewer (004).
+        MDCALC
     }
     #endregion
 }

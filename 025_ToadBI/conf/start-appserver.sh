@@ -12,6 +12,8 @@ lock="$app/../hubdata/appserver.lock"
 mkdir -p "$app/../hubdata/logs"
 
 if [ -z "${DISPLAY:-}" ]; then
+  # a display left by an earlier start of this server goes first
+  [ -f "$app/../hubdata/xvfb.pid" ] && kill "$(cat "$app/../hubdata/xvfb.pid")" 2>/dev/null || true
   display=":$(( 90 + RANDOM % 400 ))"
   Xvfb "$display" -nolisten tcp >/dev/null 2>&1 &
   echo $! > "$app/../hubdata/xvfb.pid"

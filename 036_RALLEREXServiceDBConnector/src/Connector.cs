@@ -84,6 +84,8 @@ namespace RALLEREXService.DBConnector
                     AllowUserVariables = allowUserVariables,
                     CharacterSet = "utf8",
                     UserID = userName,
+                    // No code here uses TransactionScope; under mono-service the start thread carries an
+                    // ambient transaction, and an enlisted connection would keep a transaction open for good.
                     AutoEnlist = false
                 };
 

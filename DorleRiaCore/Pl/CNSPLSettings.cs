@@ -14,7 +14,7 @@ namespace DorleRia.Schema.Common.Pl
     {
         private readonly Dictionary<PlOptionIdx, object> m_options = new Dictionary<PlOptionIdx, object>();
 
-        /// <summary>Values an option has until it is set: quoting as needed, ";" ends statements; switches are off.</summary>
+        /// <summary>Values an option has until it is set: quoting as needed, ";" ends statements, constraints go with their table; other switches are off.</summary>
         private static readonly Dictionary<PlOptionIdx, object> s_defaults = new Dictionary<PlOptionIdx, object>
         {
             { PlOptionIdx.Quoting, QuotingTypeInd.Actual },
@@ -29,6 +29,9 @@ namespace DorleRia.Schema.Common.Pl
             { PlOptionIdx.OPT_STATEMENT_TERMINATOR, ";" },
             { PlOptionIdx.Common_TextEncProg, Encoding.UTF8 },
             { PlOptionIdx.SrcDestEncoding, Encoding.UTF8 },
+            // A table's constraints belong to it: they count in its comparison, and a table that
+            // is dropped and created again gets its unchanged keys and checks back in the script.
+            { PlOptionIdx.bolIndexConstraints, true },
         };
 
         public void SetOption(PlOptionIdx index, object value)

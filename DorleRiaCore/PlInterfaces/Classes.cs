@@ -33,7 +33,17 @@ namespace DorleRia.Schema.Common.PlInterfaces
         /// <summary>DDL script file(s) (';'-separated) or snapshot file of an offline model.</summary>
         public string Path { get; set; }
         public bool IsFake { get; set; }
-        public bool NotExists { get; set; }
+        /// <summary>The database name of a model that stands for no server (the scripter's fake connection).</summary>
+        public const string FakeDatabaseName = "[FAKE DB]";
+
+        private bool m_notExists;
+
+        /// <summary>No database stands behind these options: set explicitly, or named with the fake database name.</summary>
+        public bool NotExists
+        {
+            get { return m_notExists || CurrentDB == FakeDatabaseName; }
+            set { m_notExists = value; }
+        }
         public bool ConnectByDBAlias { get; set; }
         public string DefaultSchemaAuth { get; set; }
         public string CurrentPath { get; set; }

@@ -165,6 +165,8 @@ namespace DorleRia.Schema.Common.PlInterfaces
         ICNSNode SetServerSecond(ICNSConnection connection);
         string ScriptExecute(bool Direction, ICNSScript Script);
         void LoadProject(string path, ICommandProgress iProgress);
+        void LoadModel(ICommandProgress iProgress, bool needLoadSecondTree);
+        ICNSScript ScriptGenerate(bool Direction, ICommandProgress iProgress);
         bool Direction { get; set; }
         IEnumerable<NodeId> SyncIdList { get; set; }
         string StatementDelimiter { get; }

@@ -24,6 +24,8 @@ namespace DorleRia.General.SysInterfaces
     {
         public Interval() { }
         public Interval(int begin, int end, int current) { Begin = begin; End = end; Current = current; }
+        /// <summary>An interval that starts at its beginning.</summary>
+        public Interval(int begin, int end) : this(begin, end, begin) { }
         public int Begin { get; set; }
         public int End { get; set; }
         public int Current { get; set; }
@@ -32,6 +34,13 @@ namespace DorleRia.General.SysInterfaces
     public interface ILogger
     {
         void Log(string text);
+    }
+
+    /// <summary>A progress object others lock on (SyncRoot) while they read or change it.</summary>
+    public interface ISynchronizedObj
+    {
+        bool IsSynchronized { get; }
+        object SyncRoot { get; }
     }
 
     public interface INamedObject

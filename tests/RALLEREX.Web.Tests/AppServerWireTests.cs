@@ -141,6 +141,30 @@ namespace RALLEREX.Web.Tests
             Assert.Equal("level=3", lastBody);
         }
 
+        // users: disabling a user sends the empty JSON object, which the app server reads under Mono
+        [Fact]
+        public void DisablingAUserSendsTheEmptyJsonObject()
+        {
+            Answer(new byte[0], "application/json");
+
+            new UserRepository().DisableUser("carol", cred);
+
+            Assert.Equal("PUT", lastRequest.HttpMethod);
+            Assert.Equal("/rallerex/v1/users/carol/disable", lastRequest.Url.AbsolutePath);
+            Assert.Equal("{}", lastBody);
+        }
+
+        // server information: the hub's version is the string of the version object the server sends
+        [Fact]
+        public void ServerVersionIsReadFromTheVersionObject()
+        {
+            AnswerJson("{\"api_version\":\"1\",\"platform\":\"Linux\",\"rallerex_version\":{\"build\":0,\"major\":2,\"minor\":4,\"revision\":0,\"string\":\"2.4.0.0\"}}");
+
+            var dashboard = new DashboardRepository();
+
+            Assert.Equal("2.4.0.0", dashboard.GetRALLEREXVersion(dashboard.RallerexServiceURI + "version", cred));
+        }
+
         public void Dispose()
         {
             listener.Close();

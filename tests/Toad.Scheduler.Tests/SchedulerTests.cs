@@ -127,5 +127,29 @@ namespace Toad.Scheduler.Tests
             Assert.Contains("Toad Data Point is not found", (string)run[2]);
             Assert.Null(LastExecution("alice", "tomorrow"));
         }
+
+        [Fact]
+        public void AScriptRunNowFromTheHubIsPickedUpByTheScheduler()
+        {
+            AddScript("bob", "adhoc", "NULL");
+            hub.Execute("UPDATE _toad_automation.toad_auto_scripts SET status = 'INITIAL' WHERE owner = 'bob'");
+            // what the app server does when a user runs a script from the web
+            hub.Execute("CALL _toad_automation.toad_auto_set_script_schedule_initial('bob', 'adhoc', NULL, 1)");
+            Thread.Sleep(1100); // due once its time has passed
+
+            using (var conn = hub.Open())
+            {
+                new Monitor(conn).TestGetScript(conn);
+            }
+
+            object[] run = null;
+            for (int i = 0; i < 60 && (run == null || "RUNNING".Equals(run[0])); i++)
+            {
+                Thread.Sleep(500);
+                run = LastExecution("bob", "adhoc");
+            }
+            Assert.NotNull(run);
+            Assert.Equal("ERROR", run[0]);
+        }
     }
 }

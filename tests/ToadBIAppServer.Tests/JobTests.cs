@@ -154,5 +154,17 @@ namespace ToadBIAppServer.Tests
             }
             Assert.Equal(1L, System.Convert.ToInt64(keys));
         }
+
+        [Fact]
+        public void Objects_ADropdownListIsReadWithItsValues()
+        {
+            using (var connection = new MySql.Data.MySqlClient.MySqlConnection($"server=127.0.0.1;port={hub.DbPort};user={AppServerFixture.AdminUser};password={AppServerFixture.AdminPassword};database=hub_information_schema;AllowUserVariables=true"))
+            {
+                connection.Open();
+                new MySql.Data.MySqlClient.MySqlCommand("CALL hub_dropdown_list_create(@id, 'regions', NULL, NULL, 100, NULL, 'INSERT INTO hub_information_schema.hub_dropdown_list_value VALUES ({id}, ''North''), ({id}, ''South'')')", connection).ExecuteNonQuery();
+            }
+            JToken list = Get(hub.Client(), "rallerex/v1/dropdownlists/regions");
+            Assert.Equal(new[] { "North", "South" }, list["value_list"].ToObject<string[]>());
+        }
     }
 }

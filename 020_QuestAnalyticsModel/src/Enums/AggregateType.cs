@@ -26,6 +26,11 @@ namespace Quest.Analytics.Model.Enums
         StDev = StandardDeviation,
         Stdev = StandardDeviation,
         avg = Mean,
-        count = Count
+        count = Count,
+        // Used by the dimensional viewer (004).
+        CountRows = 50,
+        StdDev = StandardDeviation,
+        // Used by the dimensional viewer (004).
+        GroupBy = 51
     }
 }

@@ -20,6 +20,21 @@ namespace Quest.Analytics.Model.Enums
         Filter,
         Manual,
         GroupedDimension,
-        ViewCalc
+        ViewCalc,
+        // Used by the dimensional viewer (004).
+        BasicCalc,
+        Caclulation,
+        Calculated,
+        Collection,
+        GroupValue,
+        Grouped,
+        ManualCalc,
+        Property,
+        QuickFilter,
+        Rowlevel,
+        SimpleAggregate,
+        UnBound,
+        Unbound,
+        ValueGroup
     }
 }

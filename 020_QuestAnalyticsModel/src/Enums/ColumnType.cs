@@ -20,6 +20,10 @@ namespace Quest.Analytics.Model.Enums
         Attribute,
         Binary,
         ConfigurableColumn,
-        Regular
+        Regular,
+        // Used by the dimensional viewer (004).
+        Aggregate,
+        CalculationColumn,
+        Simple
     }
 }

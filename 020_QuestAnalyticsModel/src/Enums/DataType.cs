@@ -34,6 +34,29 @@ namespace Quest.Analytics.Model.Enums
         None,
         OTHER,
         Binary,
-        UTCTime
+        UTCTime,
+        // Used by the dimensional viewer (004).
+        Alphanumerical,
+        BigInteger,
+        Calculation,
+        CompositeNumber,
+        Currency,
+        DATE,
+        DATETIME,
+        DateTime,
+        DateTimeName,
+        Datetime,
+        Expression,
+        FoundNumber,
+        Integer,
+        NUMERIC,
+        Number,
+        NumberName,
+        Numerical,
+        Real,
+        Roman,
+        Text,
+        Timespan,
+        Xml
     }
 }

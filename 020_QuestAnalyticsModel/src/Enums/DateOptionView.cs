@@ -47,6 +47,18 @@ namespace Quest.Analytics.Model.Enums
         DateTimeToMDY,
         DateToMDY,
         Default,
-        UTCTime
+        UTCTime,
+        // Used by the dimensional viewer (004).
+        Custom_Format,
+        HourOfDay,
+        NoAggregation,
+        No_Option_Selected,
+        NotDate,
+        PlaceAllUngroupedValuesInOtherGroup,
+        Timestamp,
+        Unset,
+        YearMonthNumber,
+        YearMonthString,
+        original_Format
     }
 }

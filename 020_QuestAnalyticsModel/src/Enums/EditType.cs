@@ -7,6 +7,9 @@ namespace Quest.Analytics.Model.Enums
     {
         Edit,
         AddNew,
-        Delete
+        Delete,
+        // Used by the dimensional viewer (004).
+        Add,
+        Global
     }
 }

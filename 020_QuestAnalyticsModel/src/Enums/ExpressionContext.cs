@@ -22,6 +22,15 @@ namespace Quest.Analytics.Model.Enums
         IMDDB,
         None,
         PREVIEWDATA,
-        DomainColumn
+        DomainColumn,
+        // Used by the dimensional viewer (004).
+        ANALYTICS,
+        CalculatedColumn,
+        ConditionalFormatting,
+        ConditionalFormattingForColumn,
+        Grid,
+        Query,
+        USER_JOIN,
+        UnboundExpression
     }
 }

@@ -8,6 +8,9 @@ namespace Quest.Analytics.Model.Enums
         SingleDS = 0,
         MultipleDS = 1,
         Different,
-        MultiDataset
+        MultiDataset,
+        // Used by the dimensional viewer (004).
+        Basic,
+        PArameterized
     }
 }

@@ -8,6 +8,9 @@ namespace Quest.Analytics.Model.Enums
         Value,
         Global,
         Expression,
-        GlobalVariable = Global
+        GlobalVariable = Global,
+        // Used by the dimensional viewer (004).
+        NoExpression,
+        NotSet
     }
 }

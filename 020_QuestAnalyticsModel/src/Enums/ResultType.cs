@@ -19,6 +19,11 @@ namespace Quest.Analytics.Model.Enums
         Shared,
         WithRowID,
         Table,
-        ResultRowsFiltered
+        ResultRowsFiltered,
+        // Used by the dimensional viewer (004).
+        Dimensional,
+        FilterValues,
+        UniqueValues,
+        n_Detail
     }
 }

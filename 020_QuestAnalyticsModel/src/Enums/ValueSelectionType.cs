@@ -21,6 +21,13 @@ namespace Quest.Analytics.Model.Enums
         SelectiveExclude,
         SelectiveInclude,
         Summary,
-        VALUE_LIST = valueList
+        VALUE_LIST = valueList,
+        // Used by the dimensional viewer (004).
+        AllOtherValues,
+        AllSelected,
+        AllTheValues,
+        NoneOfTheValues,
+        NoneSelected,
+        Selected
     }
 }

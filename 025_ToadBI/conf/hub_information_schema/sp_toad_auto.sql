@@ -104,7 +104,8 @@ DROP PROCEDURE IF EXISTS _toad_automation.toad_auto_set_script_schedule_initial 
 CREATE PROCEDURE _toad_automation.toad_auto_set_script_schedule_initial(IN ownerName VARCHAR(80), IN objectName VARCHAR(255), IN startTime DATETIME, IN doNow TINYINT(1))
   SQL SECURITY DEFINER
 BEGIN
-  UPDATE _toad_automation.toad_auto_scripts SET next_execution = IFNULL(startTime, NOW()), status = 'INITIAL', last_executed = IFNULL(last_executed, NOW(6))
+  -- SCHEDULED: the scheduler plug-in runs it once next_execution has passed
+  UPDATE _toad_automation.toad_auto_scripts SET next_execution = IFNULL(startTime, NOW()), status = 'SCHEDULED', last_executed = IFNULL(last_executed, NOW(6))
     WHERE owner = ownerName AND script_id = objectName;
 END $
 

@@ -10,7 +10,9 @@ namespace RALLEREX.Web.Repository
     {
         public string GetRALLEREXVersion(string uri, NetworkCredential cred)
         {
-            return Get<string>(uri, cred, "rallerex_version");
+            // {"rallerex_version": {"major": 2, ..., "string": "2.4.0.0"}, ...}
+            var version = Get<Newtonsoft.Json.Linq.JObject>(uri, cred, "rallerex_version");
+            return version == null ? null : (string)version["string"];
         }
 
         public string GetProxyPort(string uri)

@@ -55,6 +55,10 @@ namespace RALLEREX.Web.Repository
         protected static T Send<T>(string uri, object body, RequestMethod method, NetworkCredential cred)
         {
             byte[] data = body == null ? null : Encoding.UTF8.GetBytes(body as string ?? JsonConvert.SerializeObject(body));
+            // An empty POST or PUT goes as the empty JSON object: the app server's HTTP layer under
+            // Mono stops on a JSON request with no body at all.
+            if (data != null && data.Length == 0 && (method == RequestMethod.POST || method == RequestMethod.PUT))
+                data = Encoding.UTF8.GetBytes("{}");
             RestResponse response = AuthenticatedRestHelper.Send(uri, JSON_CONTENT_TYPE, method, cred, data);
             if (response == null || response.Body == null)
                 return default(T);

@@ -1,10 +1,16 @@
-// Stand-in for the desktop host's Transform and Cleanse window: a document page for workflow use, with how its profiles are shown.
+// Stand-in for the desktop host's Transform and Cleanse window (a whole module of the host, not in the repository): a document
+// page holding the transformation steps; a new source gives an engine over those steps.
+using System;
+using Quest.FastData;
+using Quest.FastETL;
+using Quest.FastETL.Profiling;
 using Quest.Toad.Gui;
+using Quest.Toad.Gui.Module;
 using Quest.Toad.Profiling;
 
 namespace Quest.Toad.ETL.ETLTransformCleanse
 {
-    public class ETLForm : DocumentForm
+    public class ETLForm : DocumentForm, IEtlForm
     {
         public ETLForm() : this(false) { }
 
@@ -13,11 +19,37 @@ namespace Quest.Toad.ETL.ETLTransformCleanse
         {
             ForWorkflow = forWorkflow;
             Text = "Transform and Cleanse";
+            Steps = new IETLStep[0];
+            InitialProfilingOptions = new ProfilingOptions();
         }
 
         public bool ForWorkflow { get; private set; }
 
         /// <summary>Where the window's data profiles are shown.</summary>
         public ProfilingOptionType ProfilingTypeFor { get; set; }
+
+        public ProfilingOptions InitialProfilingOptions { get; private set; }
+
+        /// <summary>The transformation steps (rules) of the window.</summary>
+        public IETLStep[] Steps { get; private set; }
+
+        /// <summary>The data the steps run over.</summary>
+        public FastTable Source { get; private set; }
+
+        public event EventHandler RulesUpdated;
+
+        /// <summary>Takes new rules; raises RulesUpdated.</summary>
+        public void SetSteps(IETLStep[] steps)
+        {
+            Steps = steps ?? new IETLStep[0];
+            RulesUpdated?.Invoke(this, EventArgs.Empty);
+        }
+
+        /// <summary>Takes the new source and returns an engine over the window's steps.</summary>
+        public ETLEngine UpdateETLSource(FastTable source)
+        {
+            Source = source;
+            return new ETLEngine(Steps);
+        }
     }
 }

@@ -9,7 +9,7 @@ namespace Quest.Common.Attributes
     public static partial class AttributeUtils
     {
         /// <summary>The member's [ScriptString] text; a member without one scripts as its name in upper case.</summary>
-        public static string GetScriptString(Enum value)
+        public static string GetScriptString(this Enum value)
         {
             FieldInfo field = value.GetType().GetField(value.ToString());
             ScriptStringAttribute attr = field == null ? null : (ScriptStringAttribute)Attribute.GetCustomAttribute(field, typeof(ScriptStringAttribute));

@@ -5,5 +5,5 @@ using System.Data;
 
 namespace Quest.Toad.CodeInsight
 {
-    public enum IncludeTypeEnum { Object, Schema, Column, Keyword }
+    public enum IncludeTypeEnum { Object, Schema, Column, Keyword, ParameterList }
 }

@@ -43,7 +43,8 @@ namespace Quest.Toad.Db
         public Provider Provider { get; private set; }
         public ConnectMediator ConnectOptions { get; private set; }
         public IRowReaderFactory RowReaderFactory { get; private set; }
-        public string ConnectString { get { return Provider.ConnectString(ConnectOptions); } }
+        private string _connectString;
+        public string ConnectString { get { return _connectString ?? Provider.ConnectString(ConnectOptions); } protected set { _connectString = value; } }
         public virtual string Name { get { return ConnectOptions == null ? GetType().Name : ConnectOptions.DescriptionShort; } }
         public virtual string Type { get { return Provider == null ? null : Provider.Type; } }
         public virtual string DbType { get { return Type; } }

@@ -60,6 +60,13 @@ namespace Quest.Toad.Db
             return null;
         }
 
+        /// <summary>The provider sessions the connection has open now (the one shared session here).</summary>
+        public virtual IDbConnection[] GetOpenConnections()
+        {
+            IDbConnection db = _db;
+            return db == null ? new IDbConnection[0] : new[] { db };
+        }
+
         public virtual RunParameterInfo[] GetRunParameters(ITrl procedure) { return new RunParameterInfo[0]; }
 
         /// <summary>The anonymous block that runs a stored program with the given arguments.</summary>

@@ -18,5 +18,31 @@ namespace Quest.Toad.Db
 
         /// <summary>The column name an import uses for a source column name.</summary>
         public virtual string ImportConvertColumnName(string originalName) { return originalName; }
+    
+        /// <summary>The transaction the session is in (the connection's explicit one), else null.</summary>
+        protected virtual object GetExistingTransaction(System.Data.IDbConnection connection) { return _transaction; }
+
+        /// <summary>Sets a parameter's provider type from a database type name.</summary>
+        public void AssignParameterType(System.Data.IDataParameter par, string datatype) { AssignParameterType(par, datatype, null); }
+
+        /// <summary>A command on a session of its own (released when the command is disposed).</summary>
+        public ProxyCommand CreateCommand(string sql, params object[] parameters)
+        {
+            System.Data.IDbConnection db = Db(ConnectionType.Execute);
+            return new ProxyCommand(this, db, true, CreateCommand(db, sql, parameters));
+        }
+
+        /// <summary>A session outside the connection's transaction.</summary>
+        public System.Data.IDbConnection DbWithoutTransaction() { return Db(ConnectionType.NonTransaction); }
+
+        /// <summary>Runs a statement on the given session.</summary>
+        public virtual int Execute(System.Data.IDbConnection db, string sql, params object[] parameters)
+        {
+            lock (SyncObject(db))
+            {
+                using (System.Data.IDbCommand cmd = CreateCommand(db, sql, parameters))
+                    return cmd.ExecuteNonQuery();
+            }
+        }
     }
 }

@@ -12,6 +12,6 @@ namespace Quest.Toad.Db
         Introspection, Job, ManagedAdo, Metadata, Native, NewConnection, NonPooled, NonTransaction, Perm, Server, Shared,
         Statement,
         // Teradata part:
-        StandardConnection
-    }
+        StandardConnection,
+        Main, Primary, Database, Command }
 }

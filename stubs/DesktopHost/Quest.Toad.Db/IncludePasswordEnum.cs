@@ -10,6 +10,7 @@ namespace Quest.Toad.Db
     {
         None, Encrypted, Plain, IncludePassword, IncludePasswordFormatted, IncludePasswordMask,
         // Teradata part:
-        Password, WithPassword, WithPasswordMask
+        Password, WithPassword, WithPasswordMask,
+        MaskPassword
     }
 }

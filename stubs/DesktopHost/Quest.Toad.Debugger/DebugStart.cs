@@ -9,6 +9,6 @@ namespace Quest.Toad.Debugger
         public DebugStart(ITrl codeTrl) : base(codeTrl, 0) { }
 
         /// <summary>The anonymous block that runs the program with its arguments.</summary>
-        public string RunBlock { get; set; }
+        public string Code { get; set; }
     }
 }

@@ -18,5 +18,8 @@ namespace Quest.Toad.Debugger
         public string Name { get; }
 
         public IWatchValue Value { get; set; }
+
+        /// <summary>What the debugger keeps with the watch (its variable's cache entry).</summary>
+        public object Tag { get; set; }
     }
 }

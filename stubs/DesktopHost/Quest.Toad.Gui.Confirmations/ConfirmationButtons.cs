@@ -5,5 +5,5 @@ using System.Data;
 
 namespace Quest.Toad.Gui.Confirmations
 {
-    public enum ConfirmationButtons { OK, OKCancel, OkRetryCancel, YesNo, YesNoCancel, RetryCancel, None, Yes = 0x100, No = 0x200 }
+    public enum ConfirmationButtons { OK, OKCancel, OkRetryCancel, YesNo, YesNoCancel, RetryCancel, None, Yes = 0x100, No = 0x200, Ok = OK, OkOnly = OK }
 }

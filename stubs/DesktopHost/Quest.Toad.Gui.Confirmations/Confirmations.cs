@@ -12,7 +12,7 @@ namespace Quest.Toad.Gui.Confirmations
         NoShowAgain, OK, OkCancel, TruncateSettings, UnCommittedChanges, Warning,
         DATABASE_NOT_TOAD_CERTIFIED, Information_Dont_Show_This_Again, Information_Excel_No_User_Tables,
         Information_Impala_String_Column_Length, Warning_Dont_Show_This_Again,
-        SaveDataConfirm, Ok = OK, ConnectToServer, Help, Aborted, InstantHelpTip,
+        SaveDataConfirm, Ok = OK, ConnectToServer, Help, Aborted, InstantHelpTip, IndexSuccessfullyCreated,
         GenericOracleReconnectMessage,
         Undefined, Toad
     }

@@ -1,7 +1,7 @@
 // Stand-in for the desktop host's documents opened by an action (a document page without a file).
 namespace Quest.Toad.Gui
 {
-    public class ActionDocument : DocumentForm
+    public partial class ActionDocument : DocumentForm
     {
     }
 }

@@ -6,5 +6,5 @@ using System.Data;
 namespace Quest.Toad.Notification
 {
     public enum ObjectActivity { Create, Created, Modify, Modified, Drop, Dropped, Rename, Add, Remove, Delete, Truncate,
-        Alter, None, View, AlterTrigger, CreateTrigger, CreateObject, ALTER = Alter, CREATE = Create, DROP = Drop, REFRESH }
+        Alter, None, View, AlterTrigger, CreateTrigger, CreateObject, ALTER = Alter, CREATE = Create, DROP = Drop, REFRESH, Compile }
 }

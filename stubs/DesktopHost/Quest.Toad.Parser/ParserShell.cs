@@ -28,6 +28,7 @@ namespace Quest.Toad.Parser
             public string Text { get { return _chunk.Text; } }
             public int Line { get { return _chunk.Line; } }
             public ChunkTypes ChunkType { get { return _chunk.ChunkType; } }
+            public IEnumerable<IParsable> Pieces { get { return _chunk.Pieces; } }
             public bool CanBeParsed { get { return _chunk.CanBeParsed; } }
             public int MessageCount { get { return _chunk.Messages.Count; } }
             public IEnumerable<IParserMessage> Messages { get { return _chunk.Messages.Select(m => (IParserMessage)new MessageWrapper(m)); } }

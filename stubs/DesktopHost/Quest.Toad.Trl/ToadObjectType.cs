@@ -8,6 +8,6 @@ namespace Quest.Toad.Trl
     /// <summary>Kinds of database objects the host knows by name.</summary>
     public enum ToadObjectType
     {
-        Unknown, Database, Schema, Table, View, Index, Procedure, Function, Trigger, User, Host, Session, Status, Variable
-    }
+        Unknown, Database, Schema, Table, View, Index, Procedure, Function, Trigger, User, Host, Session, Status, Variable, TklMV,
+        Role, StatisticsObject, SAPHanaTable }
 }

@@ -1,7 +1,7 @@
 // Stand-in for DevExpress.Data (not served): "[Property] op value" criteria.
 namespace DevExpress.Data.Filtering
 {
-    public class BinaryOperator : CriteriaOperator
+    public partial class BinaryOperator : CriteriaOperator
     {
         public BinaryOperator(string propertyName, object value)
             : this(propertyName, value, BinaryOperatorType.Equal)

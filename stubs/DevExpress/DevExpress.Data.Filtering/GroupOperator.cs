@@ -5,7 +5,7 @@ using System.Linq;
 
 namespace DevExpress.Data.Filtering
 {
-    public class GroupOperator : CriteriaOperator
+    public partial class GroupOperator : CriteriaOperator
     {
         public GroupOperator(GroupOperatorType type, IEnumerable operands)
             : this(type, Flatten(operands))

@@ -4,7 +4,7 @@ using System.Linq;
 
 namespace DevExpress.Data.Filtering
 {
-    public class InOperator : CriteriaOperator
+    public partial class InOperator : CriteriaOperator
     {
         public InOperator(string propertyName, IEnumerable values)
             : base("[" + propertyName + "] In (" + string.Join(", ", (values ?? new object[0]).Cast<object>().Select(Quote)) + ")")

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 
 namespace DevExpress.XtraBars.Docking
 {
-    public class DockManager
+    public partial class DockManager
     {
         private readonly List<DockPanel> panels = new List<DockPanel>();
 

@@ -4,7 +4,7 @@ using System.Windows.Forms;
 
 namespace DevExpress.XtraBars.Docking
 {
-    public class DockPanel : Panel
+    public partial class DockPanel : Panel
     {
         public DockPanel()
         {

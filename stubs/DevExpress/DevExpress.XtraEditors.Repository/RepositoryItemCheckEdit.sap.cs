@@ -4,5 +4,6 @@ namespace DevExpress.XtraEditors.Repository
     public partial class RepositoryItemCheckEdit
     {
         public bool AutoWidth { get; set; }
+        public bool AutoHeight { get; set; } = true;
     }
 }

@@ -9,6 +9,11 @@ namespace DevExpress.XtraEditors.Repository
         public object SmallImages { get; set; }
         public object LargeImages { get; set; }
         public event EventHandler SelectedValueChanged;
+        /// <summary>Raised when another item is chosen.</summary>
+        public event EventHandler SelectedIndexChanged;
+        /// <summary>Whether the list opens as soon as typing starts.</summary>
+        public bool ImmediatePopup { get; set; }
+        internal void RaiseSelectedIndexChanged(object sender, EventArgs e) { SelectedIndexChanged?.Invoke(sender, e); }
         internal void RaiseSelectedValueChanged(object sender, EventArgs e) { SelectedValueChanged?.Invoke(sender, e); }
     }
 }

@@ -9,6 +9,7 @@ namespace DevExpress.XtraEditors
         {
             base.OnSelectedValueChanged(e);
             Properties.RaiseSelectedValueChanged(this, e);
+            Properties.RaiseSelectedIndexChanged(this, e);
         }
     }
 }

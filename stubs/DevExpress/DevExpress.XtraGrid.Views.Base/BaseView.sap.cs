@@ -13,6 +13,9 @@ namespace DevExpress.XtraGrid.Views.Base
         /// <summary>Shows the data source's current values again.</summary>
         public virtual void SynchronizeData() { }
 
+        /// <summary>Takes over the settings of another view of the same data.</summary>
+        public virtual void SynchronizeData(BaseView view) { }
+
         /// <summary>Makes the columns from the data source's fields.</summary>
         public virtual void PopulateColumns() { }
     }

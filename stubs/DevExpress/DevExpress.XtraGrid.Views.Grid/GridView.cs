@@ -10,7 +10,7 @@ using DevExpress.XtraGrid.Views.Base;
 namespace DevExpress.XtraGrid.Views.Grid
 {
     /// <summary>The table view of a grid: its columns and options; the rows shown are the grid control's data source.</summary>
-    public partial class GridView : BaseView
+    public partial class GridView : DevExpress.XtraGrid.Views.Base.ColumnView
     {
         public const int InvalidRowHandle = -2147483648;
 

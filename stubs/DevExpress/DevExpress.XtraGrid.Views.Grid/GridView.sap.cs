@@ -19,6 +19,19 @@ namespace DevExpress.XtraGrid.Views.Grid
         /// <summary>The open cell editor, if any.</summary>
         public TextEdit ActiveEditor { get; private set; }
 
+        /// <summary>The find panel options.</summary>
+        public GridOptionsFind OptionsFind { get; } = new GridOptionsFind();
+
+        /// <summary>Adds a new row to the data source (a DataTable's new row, or a new item of a list).</summary>
+        public void AddNewRow()
+        {
+            object source = GridControl == null ? null : GridControl.DataSource;
+            var table = source as System.Data.DataTable;
+            if (table != null) { table.Rows.Add(table.NewRow()); return; }
+            var binding = source as System.ComponentModel.IBindingList;
+            if (binding != null && binding.AllowNew) binding.AddNew();
+        }
+
         /// <summary>Selects every row.</summary>
         public void SelectAll() { }
 

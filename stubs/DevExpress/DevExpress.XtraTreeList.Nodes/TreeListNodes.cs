@@ -20,7 +20,7 @@ namespace DevExpress.XtraTreeList.Nodes
         public TreeListNode this[int index] { get { return (TreeListNode)_inner[index].Tag; } }
         public TreeListNode FirstNode { get { return Count == 0 ? null : this[0]; } }
         public TreeListNode LastNode { get { return Count == 0 ? null : this[Count - 1]; } }
-        internal TreeListNode Add(object[] values)
+        public TreeListNode Add(object[] values)
         {
             var n = new TreeListNode(_tree, _owner, values);
             _inner.Add(n.Inner);

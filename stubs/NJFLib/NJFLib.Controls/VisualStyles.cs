@@ -5,5 +5,5 @@ using System.Data;
 
 namespace NJFLib.Controls
 {
-    public enum VisualStyles { Mozilla, XP, Win9x, DoubleDots, Lines }
+    public enum VisualStyles { Mozilla, XP, Win9x, DoubleDots, Lines, Toad }
 }

@@ -8,7 +8,7 @@ namespace Quest.QP5
 {
     /// <summary>
     /// One item of a statement's parse tree (an element or attribute), queried with XPath.
-    /// An item that was not found has a null Name and Value.
+    /// An item that was not found has a null Name and an empty Value.
     /// </summary>
     public class PiItem
     {
@@ -30,14 +30,18 @@ namespace Quest.QP5
             }
         }
 
-        /// <summary>An attribute's value; an element's value attribute; the result of an XPath expression.</summary>
+        /// <summary>
+        /// An attribute's value; an element's value attribute; the result of an XPath expression.
+        /// Never null: an item that was not found, or an element without a value, reads as ""
+        /// (the DDL loader calls string methods on it directly).
+        /// </summary>
         public string Value
         {
             get
             {
                 var a = _obj as XAttribute; if (a != null) return a.Value;
-                var e = _obj as XElement; if (e != null) return (string)e.Attribute("value");
-                return _value;
+                var e = _obj as XElement; if (e != null) return (string)e.Attribute("value") ?? string.Empty;
+                return _value ?? string.Empty;
             }
         }
 
@@ -105,6 +109,6 @@ namespace Quest.QP5
             return new PiItemList(((IEnumerable<object>)result).Cast<XObject>().Select(o => new PiItem(o, _sql)));
         }
 
-        public override string ToString() { return Value ?? Name; }
+        public override string ToString() { return string.IsNullOrEmpty(Value) ? Name : Value; }
     }
 }

@@ -4,7 +4,7 @@ using System.Xml;
 
 namespace Quest.QP5
 {
-    public class Piece
+    public partial class Piece : IParsable
     {
         private readonly List<Token> _tokens;
 

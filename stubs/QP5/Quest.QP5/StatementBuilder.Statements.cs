@@ -593,8 +593,11 @@ namespace Quest.QP5
             index.Add(on);
             while (!AtEnd)
             {
-                if (Accept("INCLUDE"))
+                if (At("INCLUDE") && Is(_p + 1, "("))
+                {
+                    _p++;
                     index.Add(new XElement("INCLUDE_COLUMNS", ColumnList("COLUMN_LIST", "COLUMN", false)));
+                }
                 else if (At("CLUSTER"))
                     index.Add(new XElement("CLUSTER", new XElement("TOKEN", new XAttribute("value", _t[_p++].Upper))));
                 else if (Accept("IN"))
@@ -603,6 +606,34 @@ namespace Quest.QP5
                 {
                     _p++;
                     index.Add(new XElement("PCTFREE", new XAttribute("value", _t[_p++].Text)));
+                }
+                else if ((At("ALLOW") || At("DISALLOW")) && Is(_p + 1, "REVERSE"))
+                {
+                    string word = _t[_p].Upper;
+                    _p += 2;
+                    Accept("SCANS");
+                    index.Add(new XElement("REVERSE_SCANS", new XElement(word, new XElement("TOKEN", new XAttribute("value", word)))));
+                }
+                else if ((At("INCLUDE") || At("EXCLUDE")) && Is(_p + 1, "NULL"))
+                {
+                    bool include = At("INCLUDE");
+                    _p += 2;
+                    Accept("KEYS");
+                    index.Add(new XElement("INCLUDE_NULL_KEYS", new XAttribute("value", include ? "true" : "false")));
+                }
+                else if (At("COMPRESS") && (Is(_p + 1, "YES") || Is(_p + 1, "NO")))
+                {
+                    index.Add(new XElement("COMPRESSION", new XAttribute("value", Is(_p + 1, "YES") ? "true" : "false")));
+                    _p += 2;
+                }
+                else if (At("PAGE") && Is(_p + 1, "SPLIT"))
+                {
+                    _p += 2;
+                    if (At("LOW") || At("HIGH") || At("SYMMETRIC"))
+                    {
+                        string word = _t[_p++].Upper;
+                        index.Add(new XElement("PAGE_SPLIT", new XElement(word, new XElement("TOKEN", new XAttribute("value", word)))));
+                    }
                 }
                 else if (At("("))
                     SkipParens();

@@ -1,9 +1,6 @@
 // Stand-in for DevExpress (not served): only the members the parts call, over the WinForms control that does the job.
 using System;
-using System.Collections.Generic;
-using System.Data;
-
 namespace DevExpress.XtraGrid.Views.Base
 {
-    public enum DrawFocusRectStyle { None, CellFocus, RowFocus, RowFullFocus }
+    public delegate void CustomColumnDataEventHandler(object sender, CustomColumnDataEventArgs e);
 }

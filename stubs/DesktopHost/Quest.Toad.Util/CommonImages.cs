@@ -1,0 +1,11 @@
+// Stand-in for the desktop application host framework (not in the repository): only the members the plug-ins call.
+namespace Quest.Toad.Util
+{
+    /// <summary>Positions of the common images in the application's image list.</summary>
+    public enum CommonImages
+    {
+        Schema = 80,
+        Locked = 81,
+        AccountStatus = 82
+    }
+}

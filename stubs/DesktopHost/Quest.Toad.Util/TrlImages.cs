@@ -1,0 +1,10 @@
+// Stand-in for the desktop application host framework (not in the repository): only the members the plug-ins call.
+namespace Quest.Toad.Util
+{
+    /// <summary>Positions of further node images in the application's image list.</summary>
+    public enum TrlImages
+    {
+        Synonym = 90,
+        Tablespace = 91
+    }
+}

@@ -1,0 +1,5 @@
+// Stand-in for DevExpress.Data (not served): criteria operator tree nodes, only the members the parts call.
+namespace DevExpress.Data.Filtering
+{
+    public enum UnaryOperatorType { BitwiseNot, Plus, Minus, Not, IsNull }
+}

@@ -1,0 +1,6 @@
+// Stand-in for DevExpress (not served): only the members the parts call, over the WinForms control that does the job.
+using System;
+namespace DevExpress.XtraEditors.Filtering
+{
+    public delegate void ShowValueEditorEventHandler(object sender, ShowValueEditorEventArgs e);
+}

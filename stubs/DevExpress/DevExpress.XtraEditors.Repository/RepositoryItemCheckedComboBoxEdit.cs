@@ -1,0 +1,10 @@
+// Stand-in for DevExpress (not served): only the members the parts call, over the WinForms control that does the job.
+using System.Collections.Generic;
+namespace DevExpress.XtraEditors.Repository
+{
+    public partial class RepositoryItemCheckedComboBoxEdit : RepositoryItem
+    {
+        public char SeparatorChar { get; set; } = ',';
+        public List<DevExpress.XtraEditors.Controls.CheckedListBoxItem> Items { get; } = new List<DevExpress.XtraEditors.Controls.CheckedListBoxItem>();
+    }
+}

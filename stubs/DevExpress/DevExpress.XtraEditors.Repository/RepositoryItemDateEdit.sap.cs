@@ -1,0 +1,11 @@
+// Stand-in for DevExpress (not served): only the members the parts call, over the WinForms control that does the job.
+using DevExpress.Utils;
+
+namespace DevExpress.XtraEditors.Repository
+{
+    public partial class RepositoryItemDateEdit
+    {
+        /// <summary>Whether the calendar also edits the time.</summary>
+        public DefaultBoolean CalendarTimeEditing { get; set; }
+    }
+}

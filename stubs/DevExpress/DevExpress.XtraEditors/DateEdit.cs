@@ -1,0 +1,41 @@
+// Stand-in for DevExpress (not served): only the members the parts call, over the WinForms control that does the job.
+using System;
+using System.Windows.Forms;
+using DevExpress.XtraEditors.Controls;
+using DevExpress.XtraEditors.Repository;
+
+namespace DevExpress.XtraEditors
+{
+    /// <summary>A date (and time) editor over the WinForms date picker; EditValue is the date.</summary>
+    public class DateEdit : DateTimePicker
+    {
+        public DateEdit()
+        {
+            Format = DateTimePickerFormat.Custom;
+            ValueChanged += (s, e) => EditValueChanged?.Invoke(this, EventArgs.Empty);
+            CloseUp += (s, e) => Closed?.Invoke(this, new ClosedEventArgs(PopupCloseMode.Normal));
+        }
+
+        public RepositoryItemDateEdit Properties { get; } = new RepositoryItemDateEdit();
+        public DateTime DateTime { get { return Value; } set { Value = value; } }
+        public object EditValue { get { return Value; } set { if (value is DateTime) Value = (DateTime)value; } }
+
+        public event EventHandler EditValueChanged;
+        public event ClosedEventHandler Closed;
+
+        protected override void OnCreateControl()
+        {
+            base.OnCreateControl();
+            if (!string.IsNullOrEmpty(Properties.DisplayFormat.FormatString)) CustomFormat = Properties.DisplayFormat.FormatString;
+        }
+
+        /// <summary>Opens the calendar (F4 on the focused picker).</summary>
+        public void ShowPopup()
+        {
+            Focus();
+            SendKeys.Send("{F4}");
+        }
+
+        public void ClosePopup() { Parent?.Focus(); }
+    }
+}

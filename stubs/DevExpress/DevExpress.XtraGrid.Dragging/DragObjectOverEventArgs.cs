@@ -1,0 +1,11 @@
+// Stand-in for DevExpress (not served): only the members the parts call, over the WinForms control that does the job.
+using System;
+namespace DevExpress.XtraGrid.Dragging
+{
+    public class DragObjectOverEventArgs : EventArgs
+    {
+        public DragObjectOverEventArgs(object dragObject, object dropInfo) { DragObject = dragObject; DropInfo = dropInfo; }
+        public object DragObject { get; private set; }
+        public object DropInfo { get; private set; }
+    }
+}

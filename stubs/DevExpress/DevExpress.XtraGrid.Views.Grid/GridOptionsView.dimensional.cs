@@ -1,0 +1,10 @@
+// Stand-in for DevExpress (not served): only the members the parts call, over the WinForms control that does the job.
+namespace DevExpress.XtraGrid.Views.Grid
+{
+    public partial class GridOptionsView
+    {
+        public bool EnableAppearanceEvenRow { get; set; }
+        public bool EnableAppearanceOddRow { get; set; }
+        public bool RowAutoHeight { get; set; }
+    }
+}

@@ -1,0 +1,71 @@
+// Stand-in for DevExpress (not served): only the members the parts call, over the WinForms control that does the job.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Windows.Forms;
+using DevExpress.XtraGrid.Columns;
+using DevExpress.XtraGrid.Views.Base;
+namespace DevExpress.XtraGrid.Views.Grid
+{
+    public partial class GridView
+    {
+        private bool _findPanelVisible;
+        public List<DevExpress.XtraGrid.GridGroupSummaryItem> GroupSummary { get; } = new List<DevExpress.XtraGrid.GridGroupSummaryItem>();
+        public event EventHandler ColumnPositionChanged;
+        public event CustomColumnDataEventHandler CustomUnboundColumnData;
+        public event DragObjectDropEventHandler DragObjectDrop;
+        public event DevExpress.XtraGrid.Dragging.DragObjectOverEventHandler DragObjectOver;
+        public event FilterControlEventHandler FilterEditorCreated;
+        public event PopupMenuShowingEventHandler PopupMenuShowing;
+        public event RowCellClickEventHandler RowCellClick;
+        public event EventHandler ShownEditor;
+        public int DataRowCount { get { return RowCount; } }
+        public bool IsFindPanelVisible { get { return _findPanelVisible; } }
+        public List<GridColumn> VisibleColumns { get { return Columns.Where(c => c.Visible).OrderBy(c => c.VisibleIndex).ToList(); } }
+        public void ShowFindPanel() { _findPanelVisible = true; }
+        public void HideFindPanel() { _findPanelVisible = false; }
+        public void ApplyFindFilter(string text) { ActiveFilterString = string.IsNullOrEmpty(text) ? string.Empty : text; }
+        public void BeginSort() { }
+        public void EndSort() { RefreshData(); }
+        public void BeginSummaryUpdate() { }
+        public void EndSummaryUpdate() { }
+        public void ClearGrouping() { foreach (var c in Columns) c.GroupIndex = -1; }
+        public void SetRowCellValue(int rowHandle, GridColumn column, object value)
+        {
+            object row = GetRow(rowHandle);
+            if (row == null || column == null) return;
+            var p = System.ComponentModel.TypeDescriptor.GetProperties(row)[column.FieldName];
+            if (p != null && !p.IsReadOnly) p.SetValue(row, value);
+            if (Grid != null) Grid.InvalidateRow(rowHandle);
+        }
+        /// <summary>The selected cells of the grid.</summary>
+        public GridCell[] GetSelectedCells()
+        {
+            if (Grid == null) return new GridCell[0];
+            return Grid.SelectedCells.Cast<DataGridViewCell>()
+                .Select(c => new GridCell(c.RowIndex, Columns.ColumnByFieldName(Grid.Columns[c.ColumnIndex].DataPropertyName)))
+                .ToArray();
+        }
+        public void UnselectCell(GridCell cell)
+        {
+            if (Grid == null || cell == null || cell.Column == null || cell.RowHandle < 0) return;
+            foreach (DataGridViewColumn c in Grid.Columns)
+                if (c.DataPropertyName == cell.Column.FieldName) Grid.Rows[cell.RowHandle].Cells[c.Index].Selected = false;
+        }
+        /// <summary>Shows the filter editor for the view's criteria; OK applies the edited criteria.</summary>
+        public void ShowFilterEditor(GridColumn defaultColumn)
+        {
+            using (var builder = new DevExpress.XtraGrid.FilterEditor.FilterBuilder())
+            {
+                builder.FilterControl.Text = ActiveFilterString;
+                var args = new FilterControlEventArgs(builder);
+                FilterEditorCreated?.Invoke(this, args);
+                if (!args.ShowFilterEditor) return;
+                var ok = new Button { Text = "OK", DialogResult = DialogResult.OK, Dock = DockStyle.Bottom };
+                builder.Controls.Add(ok);
+                builder.AcceptButton = ok;
+                if (builder.ShowDialog() == DialogResult.OK) ActiveFilterString = builder.FilterControl.Text;
+            }
+        }
+    }
+}

@@ -1,0 +1,6 @@
+// Stand-in for DevExpress (not served): only the members the parts call, over the WinForms control that does the job.
+using System;
+namespace DevExpress.XtraGrid.Views.Grid
+{
+    public delegate void RowCellClickEventHandler(object sender, RowCellClickEventArgs e);
+}

@@ -1,0 +1,7 @@
+// Stand-in for DevExpress (not served): only the members the parts call, over the WinForms control that does the job.
+using System;
+namespace DevExpress.XtraLayout.Custom
+{
+    /// <summary>Marks the namespace, which parts import without using a type of it.</summary>
+    internal static class NamespaceMarker { }
+}

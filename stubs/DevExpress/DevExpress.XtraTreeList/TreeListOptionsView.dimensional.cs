@@ -1,0 +1,9 @@
+// Stand-in for DevExpress (not served): only the members the parts call, over the WinForms control that does the job.
+namespace DevExpress.XtraTreeList
+{
+    public partial class TreeListOptionsView
+    {
+        public DefaultNodeCheckBoxStyle CheckBoxStyle { get; set; }
+        public LineStyle TreeLineStyle { get; set; }
+    }
+}
