@@ -4,6 +4,11 @@ namespace DorleRia.Schema.DB2.DBModel
 {
     public struct ActionParms
     {
+        public ActionParms(bool isUndefined) : this()
+        {
+            IsUndefined = isUndefined;
+        }
+
         public bool IsUndefined;
 
         public Nullable<bool> IsActionAdd;

@@ -5,7 +5,6 @@ using DorleRia.General.Sys;
 using DorleRia.General.SysInterfaces;
 using DorleRia.Schema.Common.Pl;
 using DorleRia.Schema.Common.PlInterfaces;
-using DorleRia.Schema.DB2.DBModel.SingleTree.ModelComparer;
 
 namespace DorleRia.Schema.DB2.DBModel
 {
@@ -68,6 +67,7 @@ namespace DorleRia.Schema.DB2.DBModel
             USER,
             GROUP,
             ROLE,
+            NotDatabaseObject = 4,
         }
 
         #region Class internals

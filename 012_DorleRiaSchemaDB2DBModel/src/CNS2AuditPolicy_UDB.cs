@@ -1,4 +1,3 @@
-using DorleRia.Core;
 using DorleRia.Schema.Common.Pl;
 using DorleRia.Schema.Common.PlInterfaces;
 using System;

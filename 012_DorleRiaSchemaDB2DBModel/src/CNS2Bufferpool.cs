@@ -1,6 +1,5 @@
 using System;
 
-using DorleRia.Core;
 using Quest.Toad.Util;
 using DorleRia.General.SysInterfaces;
 using DorleRia.Schema.Common.Pl;

@@ -3,8 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using DorleRia.Schema.Common.Pl;
 using DorleRia.Schema.Common.PlInterfaces;
-using DorleRia.Schema.Common.PlInterfaces.Pl;
-using DorleRia.Schema.Common.PlInterfaces.RMLGenerating;
 
 namespace DorleRia.Schema.DB2.DBModel
 {

@@ -1,7 +1,5 @@
 using DorleRia.Schema.Common.Pl;
 using DorleRia.Schema.Common.PlInterfaces;
-using DorleRia.Schema.Common.PlInterfaces.Pl;
-using DorleRia.Schema.Common.PlInterfaces.RMLGenerating;
 
 namespace DorleRia.Schema.DB2.DBModel
 {

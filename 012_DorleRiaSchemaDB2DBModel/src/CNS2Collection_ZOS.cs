@@ -2,8 +2,6 @@ using System;
 using System.Collections.Generic;
 using DorleRia.Schema.Common.Pl;
 using DorleRia.Schema.Common.PlInterfaces;
-using DorleRia.Schema.Common.PlInterfaces.Pl;
-using DorleRia.Schema.Common.PlInterfaces.RMLGenerating;
 
 namespace DorleRia.Schema.DB2.DBModel
 {

@@ -7,9 +7,6 @@ using System.Runtime.Serialization;
 using DorleRia.Schema.Common.PlInterfaces;
 using DorleRia.Schema.Common.Pl;
 using DorleRia.General.SysInterfaces;
-using DorleRia.General.SysTypes;
-using DorleRia.Schema.CommonApi.SqlScriptCore;
-using DorleRia.Schema.DB2.DataProvider.PlInterface;
 
 namespace DorleRia.Schema.DB2.DBModel
 {
@@ -47,7 +44,12 @@ namespace DorleRia.Schema.DB2.DBModel
          RowEnd,//sGen_End (ROW [TRLEID12], {sGen_End, sGen_Start})
          RowChangeTimestamp,//sRow_Change_Timestamp (TIMESTAMP_FORMAT [FMTTS])    //[CreateMode]
          TransactionStartId,//sTransID                                           //[CreateMode]
-         NonDeterministicExpression//sExpression                                //[CreateMode]
+         NonDeterministicExpression,//sExpression                                //[CreateMode]
+         Undefined = None,
+         AsRowChangeTimestamp = RowChangeTimestamp,
+         AsRowBegin = RowBegin,
+         AsRowEnd = RowEnd,
+         AsTransactionId = TransactionStartId,
       }
 
       #endregion

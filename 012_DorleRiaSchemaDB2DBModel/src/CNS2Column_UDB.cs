@@ -8,8 +8,6 @@ using DorleRia.General.Sys;
 using DorleRia.Schema.Common.Pl;
 using DorleRia.Schema.Common.PlInterfaces;
 using Quest.QP5;
-using DorleRia.Schema.Common.PlInterfaces.DB2ServerRelated;
-using DorleRia.Schema.DB2.DB2ServerRelated;
 
 #endregion
 
@@ -170,7 +168,7 @@ namespace DorleRia.Schema.DB2.DBModel
                 {
                     // With data capture on, any datatype change needs a recreate. Without key
                     // sequence organization, only the identity start value is checked.
-                    if (Oparent.DataCapture != DorleRia.Schema.Common.Pl.CNS2Table.DataCaptureInd.None &&
+                    if (Oparent.DataCapture != CNS2Table.DataCaptureInd.None &&
                         !Datatype.IsEquals(oTarget.Datatype, oTarget.ParentDatabase.Mapper, true))
                         return true;
                     if (Identity && oTarget.Identity &&

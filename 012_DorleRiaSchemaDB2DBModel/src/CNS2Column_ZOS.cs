@@ -17,7 +17,11 @@ namespace DorleRia.Schema.DB2.DBModel
     [DataContract]
     public class CNS2Column_ZOS : CNS2Column, ILabeled
     {
-        public enum DefaultInd { None, NULL, Undefined, CURRENT_SQLID, USER, DataDefaultValue, SESSION_USER }
+        public enum DefaultInd { None, NULL, Undefined, CURRENT_SQLID, USER, DataDefaultValue, SESSION_USER,
+        CURRENT_DATE = 7,
+        CURDATE = 8,
+        EMPTY = 9,
+ }
 
         public enum GenerateExpressionInd
         {

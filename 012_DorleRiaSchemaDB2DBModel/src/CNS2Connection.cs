@@ -18,7 +18,6 @@ using System.IO;
 using Quest.Toad.Util;
 using System.Windows.Forms;
 using Quest.Toad.Notification;
-using Quest.Toad.Notification.OutputEventArgs;
 using Quest.Toad.DB2Wrapper;
 using System.Reflection;
 

@@ -8,7 +8,6 @@ using DorleRia.Schema.Common.Pl.DBModel;
 using DorleRia.General.SysInterfaces;
 using System.Xml.Serialization;
 using System.Collections;
-using DorleRia.Schema.Common.Pl.Scripting;
 using System.IO;
 using System.Collections.ObjectModel;
 using DorleRia.Schema.DB2.DBModel.SingleTree.ModelDifferencesBaseClasses;
@@ -81,7 +80,9 @@ namespace DorleRia.Schema.DB2.DBModel
                 /// <summary>
                 /// device
                 /// </summary>
-                DEVICE
+                DEVICE,
+                File = FILE,
+                Device = DEVICE,
             }
             /// <summary>
             /// storing parametrs for managed by Database
@@ -893,6 +894,10 @@ namespace DorleRia.Schema.DB2.DBModel
             if (type >= SQLObject.DB2_Task &&
                 type <= SQLObject.TemporaryTable_ZOS)
                 return SQLObject.TemporaryTable;
+            // Every kind of constraint is kept in its table's one constraint collection.
+            if (type == SQLObject.PrimaryKey || type == SQLObject.UniqueConstraint ||
+                type == SQLObject.CheckConstraint || type == SQLObject.ForeignKey)
+                return SQLObject.OBJ_Constraint;
             else
                 return type;
         }

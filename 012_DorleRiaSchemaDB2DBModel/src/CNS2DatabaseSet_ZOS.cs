@@ -17,7 +17,8 @@ namespace DorleRia.Schema.DB2.DBModel
         {
             Standart = 0,
             WORKFILE = 1,
-            TEMP = 2
+            TEMP = 2,
+            NONE = 3,
         }
         #endregion
         #region Fields

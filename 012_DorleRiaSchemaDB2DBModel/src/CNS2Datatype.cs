@@ -4,11 +4,8 @@ using System.Data;
 using System.Linq;
 using System.Text;
 using DorleRia.General.Sys;
-using DorleRia.Schema.Common.DBModel;
 using DorleRia.Schema.Common.Pl;
 using DorleRia.Schema.Common.PlInterfaces;
-using DorleRia.Schema.DB2.Common;
-using DorleRia.Schema.DB2.DBModel.DBSpecific;
 using DorleRia.Schema.DB2.DBModel.SingleTree.ModelDifferencesBaseClasses;
 using PlInterfaces = DorleRia.Schema.Common.PlInterfaces;
 
@@ -232,7 +229,7 @@ namespace DorleRia.Schema.DB2.DBModel
         {
             get
             {
-                return (SQLObject)DB2Object.DBPartitionGroup_UDB;
+                return SQLObject.DBPartitionGroup_UDB;
             }
         }
 
@@ -363,7 +360,7 @@ namespace DorleRia.Schema.DB2.DBModel
         {
             get
             {
-                return (SQLObject)DB2Object.TYPE;
+                return SQLObject.TYPE;
             }
         }
 
@@ -529,7 +526,8 @@ namespace DorleRia.Schema.DB2.DBModel
             None = 0,
             FOR_SBCS_DATA = 1,
             FOR_BIT_DATA = 2,
-            FOR_MIXED_DATA = 3
+            FOR_MIXED_DATA = 3,
+            NONE = None,
         }
 
         DB2EncodingInd m_indEncoding;
@@ -562,7 +560,7 @@ namespace DorleRia.Schema.DB2.DBModel
             // the IGNORE_ENCODING option is off, while a subtype difference forces one whatever
             // that option says.
             if (this.Encoding != oTarget.Encoding &&
-                !this.RootManager.PLSettings.GetBoolean((PlInterfaces.PlOptionIdx)ExecOpIdx.IGNORE_ENCODING) ||
+                !this.RootManager.PLSettings.GetBoolean(PlInterfaces.PlOptionIdx.IGNORE_ENCODING) ||
                 this.Subtype != oTarget.Subtype)
             {
                 return true;

@@ -44,6 +44,7 @@ namespace DorleRia.Schema.DB2.DBModel
 			Statistics,
 			ThresholdViolations,
 			UnitOfWork,
+			TableSpaces = Tablespaces,
 		}
 
 		#endregion
@@ -103,6 +104,7 @@ namespace DorleRia.Schema.DB2.DBModel
 		{
 			APPEND,
 			REPLACE,
+			Append = APPEND,
 		}
 
 		#endregion
@@ -113,6 +115,7 @@ namespace DorleRia.Schema.DB2.DBModel
 		{
 			BLOCKED,
 			NONBLOCKED,
+			Blocked = BLOCKED,
 		}
 
 		#endregion

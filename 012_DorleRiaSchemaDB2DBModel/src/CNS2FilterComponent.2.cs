@@ -1,4 +1,5 @@
 using System;
+using DevExpress.Data.Filtering;
 using System.Collections;
 using System.Collections.Generic;
 using DorleRia.General.SysInterfaces;

@@ -1,13 +1,8 @@
 using System;
 using System.Reflection;
 using System.Linq;
-using ToadUtility;
-using ToadInterfaces;
 using IBM.Data.DB2;
 using DorleRia.Schema.Common.PlInterfaces;
-using DorleRia.Schema.Common.PlException;
-using DorleRia.Schema.Common.BaseRepository;
-using DorleRia.Schema.Common.WrapperProvider;
 using DorleRia.Schema.Common.Pl;
 
 namespace DorleRia.Schema.DB2.DBModel
@@ -20,7 +15,7 @@ namespace DorleRia.Schema.DB2.DBModel
       /// Lists user data types from syscat.datatypes. Each catalog metatype code becomes a display
       /// type name, and schemas starting with SYS are left out.
       /// </summary>
-      protected class FilterTypes_UDB : FilterQuery_UDB
+      protected partial class FilterTypes_UDB : FilterQuery_UDB
       {
         /// <summary>
         /// Every query selects its rows in an inner derived table aliased t and puts {0} in the

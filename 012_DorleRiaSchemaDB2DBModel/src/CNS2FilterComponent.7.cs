@@ -1,4 +1,5 @@
 using System;
+using DevExpress.Data.Filtering;
 using System.Collections;
 using System.Collections.Specialized;
 using System.Collections.Generic;
@@ -1175,7 +1176,7 @@ FOR READ ONLY WITH UR";
         /// </summary>
         public struct ObjectAndItsSpace : ICNSFullIDPair
         {
-            public ObjectAndItsSpace(NodeId iObjID, CNS2TablespaceIDWrapper iTablespaceID, string sDescription)
+            public ObjectAndItsSpace(NodeId iObjID, CNS2TablespaceIDWrapper iTablespaceID, string sDescription = null)
             {
                 ObjectID = iObjID;
                 TablespaceID = iTablespaceID;

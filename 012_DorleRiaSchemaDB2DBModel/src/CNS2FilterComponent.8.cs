@@ -2,8 +2,8 @@ using System;
 using System.Collections.Generic;
 using DorleRia.Schema.Common.Pl;
 using DorleRia.Schema.Common.PlInterfaces;
-using CNS2Loader;
-using CNS2Loader.LimitationsGenerator;
+using static DorleRia.Schema.DB2.DBModel.CNS2Loader;
+using static DorleRia.Schema.DB2.DBModel.CNS2Loader.LimitationsGenerator;
 
 namespace DorleRia.Schema.DB2.DBModel
 {
@@ -100,7 +100,7 @@ ORDER BY tabschema, tabname";
                             // DATATYPE instead of reading their own.
                             ts.SetDataType(r["DATATYPE"].ToString()[0]);
                             ts.FullID = NodeId.Create(((string)r["TBSPACE"]).TrimEndDB2Name(), SQLObject.Tablespace);
-                            ilist.Add(new ObjectAndItsSpace(tableId, ts));
+                            ilist.Add(new ObjectAndItsSpace(tableId, ts, null));
                         }
                         if (r["INDEX_TBSPACE"] != DBNull.Value)
                         {
@@ -271,7 +271,7 @@ ORDER BY creator, t.name
                         ts.CountPartitions = (short)r["PARTITIONS"];
                         // Any table count above zero marks the tablespace as holding tables.
                         ts.TableExist = (short)r["NTABLES"] > 0;
-                        ilist.Add(new ObjectAndItsSpace(tableId, ts));
+                        ilist.Add(new ObjectAndItsSpace(tableId, ts, null));
 
                     }
                 }

@@ -17,6 +17,14 @@ namespace DorleRia.Schema.DB2.DBModel
 		/// </summary>
 		/// <param name="dr">iDataReader</param>
 		/// <param name="ilist">hashset</param>
+		/// <summary>
+		/// Calls the action for each column of the user list query that holds a user name.
+		/// </summary>
+		private static void PutIdsList( System.Action<string> put )
+		{
+			put( "GRANTEE" );
+		}
+
 		private void PutIdsList( IDataReader dr, HashSet<NodeId> ilist )
 		{
 			PutIdsList( delegate( string field )

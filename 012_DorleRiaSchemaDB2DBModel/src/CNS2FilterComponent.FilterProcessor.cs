@@ -51,7 +51,7 @@ namespace DorleRia.Schema.DB2.DBModel
                    {
                       new FilterTablespaces_UDB(),
                    };
-                CNSVersion dbVersion = m_filterComponent.RootManager.ServerFirst.Connection.ServerVersion;
+                CNSVersion dbVersion = (CNSVersion)m_filterComponent.RootManager.ServerFirst.Connection.ServerVersion;
                 m_listQueries_UDB.Add(dbVersion >= "9" ? (FilterQuery)new FilterTables_UDB() : new FilterTables_UDB_V8());
                 m_listQueries_UDB.Add(dbVersion >= "9.7" ? (FilterQuery)new FilterRoutines_UDB_V97() : new FilterRoutines_UDB());
                 m_listQueries_UDB.Add(dbVersion >= "9.7" ? (FilterQuery)new FilterTypes_UDB_V97() : new FilterTypes_UDB());
@@ -341,7 +341,7 @@ namespace DorleRia.Schema.DB2.DBModel
                         // If building fails, an empty graph is cached and the exception is
                         // reported. Later calls then get the empty graph without trying again.
                         m_oRefsTable = new CNS2Loader.ReferenceGraph();
-                        Toad.Notification.NotificationManager.Exception(this, ex.GetBaseException());
+                        Quest.Toad.Notification.NotificationManager.Exception(this, ex.GetBaseException());
                     }
                 }
                 return m_oRefsTable;

@@ -3,20 +3,14 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using System.Text;
-using DorleRia.General.Sys.Logging;
 using DorleRia.General.SysInterfaces;
 using DorleRia.Schema.Common.Pl;
 using DorleRia.Schema.Common.PlInterfaces;
 using System.Windows.Forms;
 using System.Runtime.Serialization;
-using DorleRia.General.SysInterfaces.Database;
-using DorleRia.Schema.Common.PlInterfaces.Services;
-using DorleRia.General.SysInterfaces.Database.Types;
-using DorleRia.Schema.Common.PlInterfaces.Enums;
 
 namespace DorleRia.Schema.DB2.DBModel
 {
-	[Serializable()]
 	public partial class CNS2FilterComponent : CNS2FilterComponentBase, IFilterComponent
 	{
 		[NonSerialized]
@@ -105,6 +99,22 @@ namespace DorleRia.Schema.DB2.DBModel
 				PL.m_indDependenciesKind = PL.m_bIncludeDependencies ? ReferencesKindInd.DependenciesOnly : ReferencesKindInd.ConstraintsOnly;
 			}
 			return PL;
+		}
+
+		/// <summary>
+		/// Writes the filter the way LoadFromProject reads it (current version).
+		/// </summary>
+		public static void SaveToProject(object obj, SerializationInfo info)
+		{
+			CNS2FilterComponent PL = (CNS2FilterComponent)obj;
+			info.AddValue("m_bIncludeStatistic", PL.m_bIncludeStatistic, typeof(object));
+			info.AddValue("m_nVersion", (short)CURRENT_FILTER_VERSION);
+			info.AddValue("m_sFilterString", PL.m_sFilterString);
+			info.AddValue("m_SelectedItems", PL.m_SelectedItems, typeof(List<NodeId>));
+			info.AddValue("m_indDependenciesKind", PL.m_indDependenciesKind, typeof(ReferencesKindInd));
+			info.AddValue("m_bMigrateData", PL.m_bMigrateData);
+			info.AddValue("m_bMigrateStructure", PL.m_bMigrateStructure);
+			info.AddValue("m_Multiple", PL.m_Multiple);
 		}
 
 		/// <summary>

@@ -30,6 +30,16 @@ namespace DorleRia.Schema.DB2.DBModel
         /// Schema on the name wins over sSchemaName; the parameter is only used when Schema is
         /// null. An empty (non-null) Schema still produces a leading quoted empty part and a dot.
         /// </summary>
+        public string ScriptFullName(QuotingTypeInd indQuoting)
+        {
+            return ScriptFullName(null, indQuoting);
+        }
+
+        public string ScriptFullName(string sSchemaName)
+        {
+            return ScriptFullName(sSchemaName, QuotingTypeInd.Actual);
+        }
+
         override public string ScriptFullName(string sSchemaName, QuotingTypeInd indQuoting)
         {
             string fullName = (string.IsNullOrEmpty(NameContext) ? string.Empty : CNS2Node.QuoteName(NameContext, indQuoting) + ".") +

@@ -4,7 +4,6 @@ using System.Linq;
 using System.Runtime.Serialization;
 using DorleRia.Schema.Common.Pl;
 using DorleRia.Schema.Common.PlInterfaces;
-using DorleRia.Schema.DB2.Property;
 
 namespace DorleRia.Schema.DB2.DBModel
 {

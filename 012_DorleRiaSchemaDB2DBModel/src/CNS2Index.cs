@@ -330,7 +330,10 @@ namespace DorleRia.Schema.DB2.DBModel
             Default,
             PRIMARY,
             UNIQUE,
-            UNIQUE_WHERE_NOT_NULL
+            UNIQUE_WHERE_NOT_NULL,
+            NONUNIQUE = Default,
+            Regular = Default,
+            Unique = UNIQUE,
         }
 
         public enum OrderInd

@@ -226,7 +226,8 @@ namespace DorleRia.Schema.DB2.DBModel
             Undefined = 0, /* Not to be used */
             Basic,
             Detailed,
-            DetailedUsingSamples
+            DetailedUsingSamples,
+            NONE = 4,
         }
 
         public enum PgSplitInd
@@ -234,7 +235,8 @@ namespace DorleRia.Schema.DB2.DBModel
             Undefined = 0,
             SYMMETRIC,
             HIGH,
-            LOW
+            LOW,
+            NONE = 4,
         }
         [PropertyCompare]
         public CollectInd CollectStats { get { return m_indCollect; } set { m_indCollect = value; } }

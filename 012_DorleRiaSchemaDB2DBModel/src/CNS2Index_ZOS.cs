@@ -35,6 +35,8 @@ namespace DorleRia.Schema.DB2.DBModel
 			Default,
 			Partitioned,
 			DataPartitionedSecondary,
+			DataPartitioned = 3,
+			CLUSTER = 4,
 		}
 
 		/// <summary>
@@ -44,7 +46,8 @@ namespace DorleRia.Schema.DB2.DBModel
 		{
 			Blank,
 			PADDED,
-			NOT_PADDED, 
+			NOT_PADDED,
+			DEFAULT = 3,
 		}
 
 		#endregion

@@ -1,9 +1,7 @@
 using DorleRia.Schema.Common.Pl;
-using DorleRia.Schema.Common.Pl.SNE;
 using DorleRia.Schema.DB2.DBModel;
 using DorleRia.Schema.Common.PlInterfaces;
 using DorleRia.General.SysInterfaces;
-using DorleRia.Schema.DB2.SNE;
 using DorleRia.General.Sys;
 
 namespace DorleRia.Schema.DB2.DBModel

@@ -2,10 +2,7 @@ using System;
 using System.Data;
 using DorleRia.Schema.Common.Pl;
 using DorleRia.Schema.Common.PlInterfaces;
-using DorleRia.Schema.DB2.Common;
 using Quest.Data.DB2.Admin;
-using IDataReader = Toad.ToadSQL.IDataReader;
-using IDbCommand = Toad.ToadSQL.IDbCommand;
 
 namespace DorleRia.Schema.DB2.DBModel
 {

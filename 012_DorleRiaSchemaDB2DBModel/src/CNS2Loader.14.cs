@@ -8,7 +8,6 @@ using Quest.Data.DB2;
 using DorleRia.General.Sys;
 
 using DorleRia.General.SysInterfaces;
-using DorleRia.Schema.Common.PlHelperModel;
 
 namespace DorleRia.Schema.DB2.DBModel
 {

@@ -5,15 +5,12 @@ using System.Text;
 using System.Diagnostics;
 using DorleRia.Schema.Common.Pl;
 using DorleRia.Schema.Common.PlInterfaces;
-using Par = ToadPlugin.Param;
 using Win = System.Windows;
 using WinForms = System.Windows.Forms;
 using Gen = System.Collections.Generic;
 using System.Text.RegularExpressions;
 using DorleRia.General.SysInterfaces;
 using Coll = System.Collections;
-using DorleRia.Schema.Common.PlInterfaces.DBModel;
-using DorleRia.Schema.Common.PlInterfaces.Encryption;
 using DorleRia.General.Sys;
 using System.Linq;
 
@@ -259,7 +256,7 @@ namespace DorleRia.Schema.DB2.DBModel
 	                return result;
 	            }
 
-	            public static string FormatClause(string sClauseFormat, string[] arFormat)
+	            public static string FormatClause(string sClauseFormat, params string[] arFormat)
 	            {
 	                if (arFormat == null)
 	                    return sClauseFormat;

@@ -281,7 +281,7 @@ namespace DorleRia.Schema.DB2.DBModel
 			{
 				int nIndex, nLength;
 				ParseText(indObjType, indDB, ref sText, out nIndex, out nLength, iNode, false);
-                var langId = indDB == DBInd.DB2 ? Language.SqlDb2 : Language.SqlIds;
+                var langId = indDB != DBInd.ZOS ? Language.SqlDb2 : Language.SqlIds;
                 using (Shell shell = new Shell(langId))
 			    {
 			        var outerComments = shell.Chunks(sText, ParseInfoVersion.Version2, ParseInfoFlag.COMMENTS)

@@ -8,7 +8,6 @@ using IBM.Data.DB2;
 using DorleRia.General.Sys;
 using DorleRia.General.SysInterfaces;
 using DorleRia.Schema.Common.PlInterfaces;
-using DorleRia.Schema.Common.PlInterfaces.PlInterface;
 using DorleRia.Schema.Common.Pl;
 using System;
 using Quest.Toad.DB2;
@@ -42,7 +41,7 @@ namespace DorleRia.Schema.DB2.DBModel
                 Connection.Connect();
 
                 Connection.ServerVersion =
-                    new CNSVersion(Connection.Connection.ServerVersion);
+                    new CNSVersion(((System.Data.Common.DbConnection)Connection.Connection).ServerVersion);
                 var serverType = ((DB2Connection) Connection.Connection).ServerType;
 
                 if (RootManager.Snapshot != null)
@@ -76,7 +75,7 @@ namespace DorleRia.Schema.DB2.DBModel
 
 	            qParams.PermissionsUnderUsers = RootManager.PLSettings.GetBoolean(PlOptionIdx.PermissionsUnderUsers);
 
-                qParams.SysAccTables = !qParams.IsLuw && ((Quest.Toad.DB2.IDB2ToadConnection)Toad.Plugin.Plugin.CurrentConnection).ZOSSysAccelTabExists() ? "Exists" : string.Empty;
+                qParams.SysAccTables = !qParams.IsLuw && ((Quest.Toad.DB2.IDB2ToadConnection)Quest.Toad.Plugin.Plugin.CurrentConnection).ZOSSysAccelTabExists() ? "Exists" : string.Empty;
 
                 if (qParams.IsLuw)
                 {

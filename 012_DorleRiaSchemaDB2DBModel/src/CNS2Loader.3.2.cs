@@ -12,10 +12,7 @@ using DorleRia.General.SysInterfaces;
 using DorleRia.Schema.Common.Pl;
 using DorleRia.Schema.Common.PlInterfaces;
 using DorleRia.Schema.DB2.DBModel.Properties;
-using Quest.Data.DB2.Admin.Objects;
-using Quest.Toad.Communication.Db2;
-using Quest.Toad.Db2.Communication.Models;
-using Constraint = DorleRia.Schema.DB2.DBModel.Internal.Constraint;
+using Constraint = DorleRia.Schema.DB2.DBModel.CNS2Constraint;
 
 namespace DorleRia.Schema.DB2.DBModel {
     public sealed partial class CNS2Loader : CNSLoader {
@@ -1312,7 +1309,7 @@ namespace DorleRia.Schema.DB2.DBModel {
 
                             CNS2Table.CNS2Versioning oVersionInfo = (CNS2Table.CNS2Versioning)oDbParent.CreateNode(vId);
                             oTable.Versioning = oVersionInfo;
-                            oVersionInfo.Parent = (INodeTable)oTable;
+                            oVersionInfo.Parent = oTable;
 
                             oVersionInfo.HistoryTable =
                                 NodeId.Create(
@@ -2086,7 +2083,7 @@ namespace DorleRia.Schema.DB2.DBModel {
                             if (oParam.Datatype.TypeInd != DataTypeInd.Custom) {
                                 oParam.Encoding = SwitchEncodingType_ZOS(row["ENCODING_SCHEME"]);
                             }
-                            ((Collection<ICNSNode>)oRoutine.Parameters).Add(oParam);
+                            oRoutine.Parameters.Add(oParam);
                             oParam.AsLocator = ((string)row["LOCATOR"])[0] == 'Y';
 
                             oParam.TableColNumber = (short)row["TABLE_COLNO"];

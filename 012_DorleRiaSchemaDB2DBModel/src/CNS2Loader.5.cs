@@ -799,7 +799,7 @@ WHERE 1=1 ";
         /// <param name="rm">менеджер коллекции деревьев</param>
         /// <param name="qp">параметры построения деревьев</param>
         public static void FillNodes(CNSPLProgress plProgress, IEnumerable<NodeId> idList1,
-            IEnumerable<NodeId> idList2, ICNSRootManager rm, QueryParams qp, string goal, HashSet<QueryInd> allowedQueries = null)
+            IEnumerable<NodeId> idList2, ICNSRootManager rm, QueryParams qp, string goal = null, HashSet<QueryInd> allowedQueries = null)
         {
             // The casts throw InvalidCastException if the root manager holds a server that is not
             // a CNS2Database. A null server passes the cast as null.

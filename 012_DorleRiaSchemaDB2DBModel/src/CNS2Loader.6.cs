@@ -7,7 +7,6 @@ using System.Threading.Tasks;
 
 using DorleRia.Schema.Common.Pl;
 using DorleRia.Schema.Common.PlInterfaces;
-using DorleRia.Schema.DB2.DBModel.Exceptions;
 using DorleRia.Schema.DB2.DBModel.Loader;
 using DorleRia.Schema.DB2.DBModel.Properties;
 
@@ -488,7 +487,7 @@ namespace DorleRia.Schema.DB2.DBModel
 					// On UDB, a table whose status is not Normal, or that has row permissions
 					// enabled, is marked as holding data without being queried.
 					CNS2Table_UDB udbTable = table as CNS2Table_UDB;
-					if (udbTable != null && (udbTable.TableStatus != CNS2Table_UDB.TableStatuses.Normal || udbTable.IsRowPermissionEnabled))
+					if (udbTable != null && (udbTable.TableStatus != CNS2Table_UDB.TableStatusInd.Normal || udbTable.IsRowPermissionEnabled))
 					{
 						table.HasData = true;
 						continue;

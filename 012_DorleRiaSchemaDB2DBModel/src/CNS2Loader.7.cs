@@ -10,7 +10,6 @@ using DorleRia.Schema.Common.Pl;
 using DorleRia.Schema.Common.PlInterfaces;
 using DorleRia.Schema.DB2.DBModel.Loader.DDL;
 using DorleRia.Schema.DB2.DBModel.Properties;
-using DorleRia.Schema.DB2.DBModel.PT;
 
 namespace DorleRia.Schema.DB2.DBModel
 {

@@ -7,7 +7,6 @@ namespace DorleRia.Schema.DB2.DBModel
 	using System.Text;
 	using System.Text.RegularExpressions;
 
-	using Base.Loader.Loaders;
 
 	using DorleRia.General.SysInterfaces;
 	using DorleRia.Schema.Common.Pl;

@@ -9,7 +9,6 @@ using DorleRia.Schema.Common.Pl;
 using DorleRia.Schema.Common.PlInterfaces;
 using DorleRia.Schema.DB2.DBModel.Properties;
 using Quest.QP5;
-using Quest.Toad.DB2_QP5;
 
 // ReSharper disable CheckNamespace
 namespace DorleRia.Schema.DB2.DBModel
@@ -103,7 +102,7 @@ namespace DorleRia.Schema.DB2.DBModel
                                 // The parser shell and its system messages are set up before a
                                 // shell instance is created.
                                 Shell.Init();
-                                Toad.Parser.ParserShell.SetQp5SystemMessage();
+                                Quest.Toad.Parser.ParserShell.SetQp5SystemMessage();
                                 using (var shell = new Shell(Language.SQLDB2_LUW_V9))
                                 {
                                     shell.SetParseInfoVersion(ParseInfoVersion.None);

@@ -7,7 +7,6 @@ using System.IO;
 using System.Linq;
 using System.Text;
 using System.Text.RegularExpressions;
-using Quest.Common.Data;
 using DorleRia.Schema.Common.PlInterfaces;
 using DorleRia.Schema.Common.Pl;
 using DorleRia.Schema.DB2.DBModel.Base.Loader.Loaders;

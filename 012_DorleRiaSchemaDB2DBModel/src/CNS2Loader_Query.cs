@@ -628,8 +628,9 @@ namespace DorleRia.Schema.DB2.DBModel
 			References_DistinctType2RowType,
 			References_Plan2Collection_ZOS,
 			References_Table2AuditPolicy,
-			References_PlSqlPackage2PlSqlPackage
-
+			References_PlSqlPackage2PlSqlPackage,
+			DatabasesTemplates = 10088,
+			ColumnsSequence = 10089,
 		}
 		#endregion
 

@@ -1,5 +1,4 @@
 using System;
-using ToadDB2Utility;
 
 namespace DorleRia.Schema.DB2.DBModel
 {

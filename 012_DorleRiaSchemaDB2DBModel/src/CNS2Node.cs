@@ -4,7 +4,6 @@ using System.Linq;
 using System.Windows.Forms;
 using DorleRia.General.Sys;
 using DorleRia.General.SysInterfaces;
-using DorleRia.Schema.Common.Exceptions;
 using DorleRia.Schema.Common.Pl;
 using DorleRia.Schema.Common.PlInterfaces;
 using DorleRia.Schema.DB2;

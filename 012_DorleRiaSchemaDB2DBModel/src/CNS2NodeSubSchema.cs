@@ -1,6 +1,4 @@
 using System.Runtime.Serialization;
-using DorleRia.Schema.PlCommon;
-using DorleRia.Schema.DB2.InfoRepository;
 
 namespace DorleRia.Schema.DB2.DBModel
 {

@@ -147,7 +147,8 @@ namespace DorleRia.Schema.DB2.DBModel
 			NONE,
 			WARN,
 			ERROR,
-			Undefined = 3
+			Undefined = 3,
+			NO = NONE,
 		}
 
 		#endregion
@@ -158,7 +159,9 @@ namespace DorleRia.Schema.DB2.DBModel
 		{
 			NONE,
 			ERROR,
-			Undefined = 2
+			Undefined = 2,
+			NO = NONE,
+			YES = 4,
 		}
 
 		#endregion
@@ -169,7 +172,8 @@ namespace DorleRia.Schema.DB2.DBModel
 		{
 			USE,
 			WAIT,
-			Undefined = 2
+			Undefined = 2,
+			USE_CURRENTLY_COMMITTED = 3,
 		}
 
 		#endregion

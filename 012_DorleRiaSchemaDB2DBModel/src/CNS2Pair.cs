@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 
-using PLHelper;
 
 using DorleRia.Schema.Common.PlInterfaces;
 using DorleRia.Schema.Common.Pl;

@@ -130,7 +130,7 @@ namespace DorleRia.Schema.DB2.DBModel
 
                 // The CCSID clause is omitted for an UNKNOWN encoding or when the parser-errors
                 // option is set, and underscores in the enum name become spaces.
-                string encoding = nsArrayType.Encoding != CcsidEncoding.UNKNOWN &&
+                string encoding = nsArrayType.Encoding != DB2EncodingInd.Unknown &&
                                   !RootManager.PLSettings.GetBoolean(PlOptionIdx.RO_IgnoreDd2ParserErrors)
                                       ? " CCSID " + nsArrayType.Encoding.ToString().Replace('_', ' ')
                                       : string.Empty;

@@ -746,7 +746,7 @@ namespace DorleRia.Schema.DB2.DBModel
                     // When an ALTER is already pending, a statement delimiter and a new ALTER
                     // TABLE header are added so that RESTART runs as its own statement.
                     if (!String.IsNullOrEmpty(m_AlterIdent.BuiltScript))
-                        m_AlterIdent.Append(RootManager.PLSettings.GetOption(PL2SeparatePlOptIdx.StatementDelimiter) +
+                        m_AlterIdent.Append(RootManager.PLSettings.GetOption(PlOptionIdx.StatementDelimiter) +
                                             "\r\nALTER TABLE " + oColTarget.Parent.ParentSchema.NameQuoted + "." +
                                             oColTarget.Parent.NameQuoted + "\r\n");
                     
@@ -893,7 +893,7 @@ namespace DorleRia.Schema.DB2.DBModel
             // When casting is forbidden and incompatible types may still be compared, the column
             // is left out of the copy.
             if (CastMode(iSB.Direction) == DB2TypeCastingInd.Forbidden
-                && RootManager.PLSettings.GetBoolean(PL2SeparatePlOptIdx.AllowCompareIncompatibleDataTypes))
+                && RootManager.PLSettings.GetBoolean(PlOptionIdx.AllowCompareIncompatibleDataTypes))
             {
                 return;
             }
@@ -1157,7 +1157,7 @@ namespace DorleRia.Schema.DB2.DBModel
         {
             var lItems = base.GetItems();
             // Permissions appear as children unless the NoPermissions option is set.
-            if (!RootManager.PLSettings.GetBoolean(DB2PlOptIdx.NoPermissions))
+            if (!RootManager.PLSettings.GetBoolean(PlOptionIdx.NoPermissions))
                 ((IList)lItems).Add(Permissions);
 
             return lItems;
@@ -1453,7 +1453,7 @@ namespace DorleRia.Schema.DB2.DBModel
 
                 // Column order counts as a difference unless DoNotScriptColumnsOrder is set or the
                 // parent is a view nickname.
-                if (RootManager != null && !RootManager.PLSettings.GetBoolean(DB2PlOptIdx.DoNotScriptColumnsOrder) && Parent.ItemType != SQLObject.ViewNickName && oSourceCol.SeqNo != oTargetCol.SeqNo)
+                if (RootManager != null && !RootManager.PLSettings.GetBoolean(PlOptionIdx.DoNotScriptColumnsOrder) && Parent.ItemType != SQLObject.ViewNickName && oSourceCol.SeqNo != oTargetCol.SeqNo)
                 {
                     return CompareStatus = DorleRia.Schema.Common.PlInterfaces.CompareStatus.Modified;
                 }

@@ -147,7 +147,7 @@ namespace DorleRia.Schema.DB2.DBModel
                 iSB.AppendLine(comment);
             } 
 
-			iSB.AppendFormat(null, "ALTER {0} {1}.{2}\r\n  ADD ", (oConstraint.Parent == null ? "TABLE" : oConstraint.Parent.ItemType.ToString().ToUpperInvariant()), Quote(oConstraint.Table.Owner), Quote(oConstraint.Table.Name));
+			iSB.AppendFormat(null, "ALTER {0} {1}.{2}\r\n  ADD ", (oConstraint.Parent == null ? "TABLE" : oConstraint.Parent.ItemType.ToKeyword()), Quote(oConstraint.Table.Owner), Quote(oConstraint.Table.Name));
 			if (!string.IsNullOrEmpty(oConstraint.ConstraintName) && !CNS2Node.IsFakeName(oConstraint.ConstraintName))
 			{
 				// System-generated names are emitted only when synchronization with drops is on.
@@ -479,7 +479,7 @@ namespace DorleRia.Schema.DB2.DBModel
 			CNS2Constraint oConstraint = GetSource(iSB.Direction);
 			if (oConstraint == null)
 				return string.Empty;
-			iSB.Append(string.Format("ALTER {0} {1}.{2}\r\n  DROP ", (oConstraint.Parent != null ? oConstraint.Parent.ItemType.ToString().ToUpperInvariant() : "TABLE"), Quote(oConstraint.Table.Owner), Quote(oConstraint.Table.Name)));
+			iSB.Append(string.Format("ALTER {0} {1}.{2}\r\n  DROP ", (oConstraint.Parent != null ? oConstraint.Parent.ItemType.ToKeyword() : "TABLE"), Quote(oConstraint.Table.Owner), Quote(oConstraint.Table.Name)));
 			switch (oConstraint.ItemType)
 			{
 				case SQLObject.PrimaryKey:
@@ -532,7 +532,7 @@ namespace DorleRia.Schema.DB2.DBModel
 			ICNSVersion oServerVer_UDB_Update_Referenced_By_FK_Needs_CREATE_DROP = ActualTargetServerVersion(iSB);
 
 			int iCheckPoint = iSB.Checkpoint();
-			iSB.AppendFormat(null, "ALTER {0} {1}.{2}\r\n  ALTER ", (oConstraint.Parent != null ? oConstraint.Parent.ItemType.ToString().ToUpperInvariant() : "TABLE"), Quote(oConstraint.Table.Owner), Quote(oConstraint.Table.Name));
+			iSB.AppendFormat(null, "ALTER {0} {1}.{2}\r\n  ALTER ", (oConstraint.Parent != null ? oConstraint.Parent.ItemType.ToKeyword() : "TABLE"), Quote(oConstraint.Table.Owner), Quote(oConstraint.Table.Name));
 			if (!CNS2Node.IsFakeName(oConstraint.ConstraintName))
 			{
 				if (!CNS2Constraint.IsSystemConstraintName(oConstraint.ConstraintName) || RootManager.PLSettings.GetBoolean(PlOptionIdx.Schema_CreateSynchronizationWithDrops))

@@ -105,7 +105,7 @@ namespace DorleRia.Schema.DB2.DBModel
 			}
 			if (NonEqualPermissions())
 			{
-				ScriptPermissions(iSB, bAlter: true, bDropOld: true);
+				ScriptPermissions(iSB, false, true);
 			}
 			return iSB.BuiltScript;
 		}

@@ -443,7 +443,7 @@ public class CNS2PairDatabase: CNS2TopPair<CNS2Database, CNSPair>, IPairContaine
         if (!String.IsNullOrEmpty(missedDBNonAutonomously ? dbParams["Comment"] : oDB_Target.Comments))
             iSB.Append("\r\n  WITH \"" + (missedDBNonAutonomously ? dbParams["Comment"] : oDB_Target.Comments) + "\"");
 
-        if (oDB_Target.Apply != AutoConfigureInd.NONE)
+        if (oDB_Target.Apply != CNS2Database.ApplyInd.NONE)
         {
             iSB.Append("\r\n  AUTOCONFIGURE");
 

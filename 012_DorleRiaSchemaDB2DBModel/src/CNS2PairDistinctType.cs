@@ -112,7 +112,7 @@ namespace DorleRia.Schema.DB2.DBModel
             string tSchem = tObj.FullID.SchemaName;
             iSB.AppendFormat(BlockInd.Type.ToString(), "CREATE DISTINCT TYPE {0}\r\n  AS {1}{2}{3}{4}",
                   tObj.ScriptFullName(tSchem), tObj.BaseType.ShortDefinition(tSchem, GetQuotingType()),
-                  tObj.Subtype == DistinctTypeSubtypeInd.NONE ? string.Empty : " " + tObj.Subtype.ToString().Replace('_', ' '),
+                  tObj.Subtype == CNS2DistinctType_ZOS.SubtypeInd.NONE ? string.Empty : " " + tObj.Subtype.ToString().Replace('_', ' '),
                   tObj.Encoding == DB2EncodingInd.NONE || RootManager.PLSettings.GetBoolean(PlOptionIdx.AlterAnywayIfWontSuccess) ? string.Empty : " CCSID " + tObj.Encoding.ToString().Replace('_', ' '),
                   StatementDelimiter);
             iSB.Append(BlockInd.Comment.ToString(), PrintComment(iSB));

@@ -644,7 +644,7 @@ namespace DorleRia.Schema.DB2.DBModel
 			// The stored piece size is multiplied by 1024 before being formatted into KB, MB or GB
 			// units. For example, a stored 2048 becomes 2097152, which prints in MB.
 			if (oIndexTarget.PieceSize > 0)
-				iSB.AppendFormat(BlockInd.PieceSize.ToString(), @"  PIECESIZE {0}" + Environment.NewLine, TextWorker.IntToKbOrMbOrGb(oIndexTarget.PieceSize * 1024L, true));
+				iSB.AppendFormat(BlockInd.PieceSize.ToString(), @"  PIECESIZE {0}" + Environment.NewLine, CNSTextHelper.IntToKbMbGb(oIndexTarget.PieceSize * 1024L, true));
 			iSB.AppendFormat(BlockInd.Copy.ToString(), @"  COPY {0}", oIndexTarget.CanCopy ? "YES" : "NO");
 			iSB.Append(BlockInd.End.ToString(), StatementDelimiter);
 			iSB.Append(BlockInd.Comment.ToString(), PrintComment(iSB));
@@ -824,7 +824,7 @@ namespace DorleRia.Schema.DB2.DBModel
 			}
 			if (target.PieceSize != source.PieceSize)
 			{
-				scriptBuilder.AppendFormat(null, Environment.NewLine + "  PIECESIZE {0}", TextWorker.IntToKbOrMbOrGb(target.PieceSize * 1024L, true));
+				scriptBuilder.AppendFormat(null, Environment.NewLine + "  PIECESIZE {0}", CNSTextHelper.IntToKbMbGb(target.PieceSize * 1024L, true));
 				any = true;
 				if (RootManager.ManageMode == ManageModeInd.Project)
 					target.RebuildNeeded = true;

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Text;
 using DorleRia.Schema.Common.PlInterfaces;
-using DorleRia.General.PlInterfaces;
 using DorleRia.Schema.Common.Pl;
 namespace DorleRia.Schema.DB2.DBModel
 {

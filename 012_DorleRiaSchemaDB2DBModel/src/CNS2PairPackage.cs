@@ -1,5 +1,3 @@
-using DorleRia.Db2.AdminProxy;
-using DorleRia.Db2.Proxy;
 using DorleRia.General.SysInterfaces;
 using DorleRia.Schema.Common.PlInterfaces;
 
@@ -7,7 +5,6 @@ using System;
 using System.Collections.Generic;
 using System.Text;
 
-using DorleRia.Schema.DB2.FormWrapper;
 using DorleRia.Schema.DB2.DBModel.Properties;
 using static DorleRia.Schema.DB2.DBModel.CNS2Package_ZOS;
 using DorleRia.Schema.Common.Pl;
@@ -140,11 +137,11 @@ namespace DorleRia.Schema.DB2.DBModel
                     iSB.Append(PkgBlock.FuncPath, "  FUNCPATH " + ConvertNamesInText(packageTarget.FuncPath, iSB.Direction, SQLObject.FUNCTION) + "\r\n");
                 if (!String.IsNullOrEmpty(packageTarget.Generic))
                     iSB.Append(PkgBlock.Generic, "  GENERIC " + packageTarget.Generic + "\r\n");
-                if (packageTarget.GrantType.Grant != Grant.NoGrant)
+                if (packageTarget.GrantType.Grant != GrantInd.Undefined)
                     iSB.Append(PkgBlock.Grant, "  " + packageTarget.GrantType.GetLUWGrantStr() + "\r\n");
                 if (packageTarget.InsertBuffered != null)
                     iSB.Append(PkgBlock.InsertBuf, "  INSERT " + (packageTarget.InsertBuffered == true ? "BUF" : "DEF") + "\r\n");
-                if (packageTarget.Isolation != HostVarItem.Isolation.Undefined)
+                if (packageTarget.Isolation != IsolationInd.Undefined)
                     iSB.Append(PkgBlock.Isolation, "  ISOLATION " + packageTarget.Isolation.ToString() + "\r\n");
                 if (!String.IsNullOrEmpty(packageTarget.Messages))
                     iSB.Append(PkgBlock.Messages, string.Format("  MESSAGES \"{0}\"\r\n", packageTarget.Messages));
@@ -282,7 +279,7 @@ namespace DorleRia.Schema.DB2.DBModel
             bool bIsBindToDEPLOY = packageTarget.Deploy != null;
             // When binding trigger packages is turned off in the options, the script only holds an
             // explanatory line ending with the delimiter, and no BIND is written.
-            if (packageTarget.IsTriggerPkg && !RootManager.PLSettings.GetBoolean((PlOptionIdx)PlOption.ExecuteBindTrigPackage) && bIsCreateRequest)
+            if (packageTarget.IsTriggerPkg && !RootManager.PLSettings.GetBoolean(PlOptionIdx.ExecuteBindTrigPackage) && bIsCreateRequest)
             {
                 // It is pretty unusual occasion, so add comment line for consistance
                 iSB.Append(PLHelper.GetResString("Package_CannotBindTrig", new object[] { packageTarget.Collection, packageTarget.Name }) + StatementDelimiter);
@@ -336,7 +333,7 @@ namespace DorleRia.Schema.DB2.DBModel
                     if (packageTarget.Copy != null)
                         iSB.Append(string.Format("\r\n  COPY({0}{1}{2}", (packageTarget.Copy.Collection + "." + packageTarget.Copy.Name + ")"), 
                             (packageTarget.Copy.COPYVER != string.Empty ? string.Format(" COPYVER({0})", packageTarget.Copy.COPYVER) : string.Empty), 
-                            (packageTarget.Copy.Optons != CNS2Package_ZOS.BindPackageOptions.None ? string.Format(" OPTIONS({0})", packageTarget.Copy.Optons) : string.Empty)));
+                            (packageTarget.Copy.Optons != CopyId.CopyOptonsInd.None ? string.Format(" OPTIONS({0})", packageTarget.Copy.Optons) : string.Empty)));
                     else if (packageTarget.Deploy != null)
                         iSB.Append(string.Format("\r\n  DEPLOY({0}) COPYVER({1})", packageTarget.Deploy.Collection + "." + packageTarget.Deploy.Name, packageTarget.Deploy.COPYVER));
                     else
@@ -388,10 +385,10 @@ namespace DorleRia.Schema.DB2.DBModel
                             iSB.Append(string.Format("\r\n  DYNAMICRULES ({0})", packageTarget.DynamicRules));
                     // The CCSID is compared only when the encoding is Undefined. With
                     // SimpleZOSPackageCompare on, neither ENCODING form is ever written.
-                    if (bIsCreateRequest || packageTarget.Encoding != packageSource.Encoding || packageTarget.Encoding == DB2ZOSEnvironment.EncodingType.Undefined && packageTarget.CCSID != packageSource.CCSID)
-                        if (!RootManager.PLSettings.GetBoolean(PlOption.SimpleZOSPackageCompare))
+                    if (bIsCreateRequest || packageTarget.Encoding != packageSource.Encoding || packageTarget.Encoding == DB2EncodingInd.Undefined && packageTarget.CCSID != packageSource.CCSID)
+                        if (!RootManager.PLSettings.GetBoolean(PlOptionIdx.SimpleZOSPackageCompare))
                         {
-                            if (packageTarget.Encoding != DB2ZOSEnvironment.EncodingType.Undefined)
+                            if (packageTarget.Encoding != DB2EncodingInd.Undefined)
                                 iSB.Append(string.Format("\r\n  ENCODING ({0})", packageTarget.Encoding));
                             else if (packageTarget.CCSID != 0)
                                  iSB.Append(string.Format("\r\n  ENCODING ({0})", packageTarget.CCSID));
@@ -407,15 +404,15 @@ namespace DorleRia.Schema.DB2.DBModel
                 }
             }
             if (bIsCreateRequest || packageTarget.BINDMessageFlag != packageSource.BINDMessageFlag)
-                if (packageTarget.BINDMessageFlag != CNS2Package_ZOS.MessageInd.Undefined)
+                if (packageTarget.BINDMessageFlag != BINDMessageFlagInd.Undefined)
                     iSB.Append(string.Format("\r\n  FLAG ({0})", packageTarget.BINDMessageFlag));
             if (!bIsBindToDEPLOY)
             {
                 if (bIsCreateRequest || packageTarget.ImmediateWrite != packageSource.ImmediateWrite)
-                    if (packageTarget.ImmediateWrite != DB2ZOSEnvironment.ImmediateWriteType.NO)
+                    if (packageTarget.ImmediateWrite != ImmedWriteInd.NO)
                         iSB.Append(string.Format("\r\n  IMMEDWRITE ({0})", packageTarget.ImmediateWrite));
                 if (bIsCreateRequest || packageTarget.Isolation != packageSource.Isolation)
-                    if (packageTarget.Isolation != HostVarItem.Isolation.Undefined)
+                    if (packageTarget.Isolation != IsolationInd.Undefined)
                         iSB.Append(string.Format("\r\n  ISOLATION ({0})", packageTarget.Isolation));
                 if (!packageTarget.IsTriggerPkg)
                 {
@@ -439,13 +436,13 @@ namespace DorleRia.Schema.DB2.DBModel
                         throw new ArgumentException("The PATHDEFAULT keyword is mutually exclusive with the PATH keyword. Do not specify both keywords in the same REBIND command.", "PATHDEFAULT");
                 }
                 if (bIsCreateRequest || packageTarget.ReleaseAtCommit != packageSource.ReleaseAtCommit)
-                    if (packageTarget.ReleaseAtCommit != DB2ZOSEnvironment.ReleaseTypeInd.Undefined)
+                    if (packageTarget.ReleaseAtCommit != DB2ZOSEnvironment.ReleaseInd.Undefined)
                         iSB.Append(string.Format("\r\n  RELEASE ({0})", packageTarget.ReleaseAtCommit));
                 if (!packageTarget.IsTriggerPkg)
                 {
                     // ROUNDING and SQLERROR are scripted only on create and are never changed by a
                     // rebind.
-                    if (bIsCreateRequest && packageTarget.Roundings != CNS2Package.Rounding.NULL)
+                    if (bIsCreateRequest && packageTarget.Roundings != Rounding.NULL)
                         iSB.Append(string.Format("\r\n  ROUNDING ({0})", XlatePackageRounding(packageTarget.Roundings)));
                     if (bIsCreateRequest)
                         iSB.Append(string.Format("\r\n  SQLERROR ({0})", packageTarget.SqlError));
@@ -481,7 +478,7 @@ namespace DorleRia.Schema.DB2.DBModel
             }
 
             if (bIsCreateRequest || packageTarget.ApplicationCompatibility != packageSource.ApplicationCompatibility)
-                if (packageTarget.ApplicationCompatibility != DB2ZOSEnvironment.ApplicationCompatibility.Undefined)
+                if (packageTarget.ApplicationCompatibility != ApplicationCompatibilityInd.Undefined)
                     iSB.Append(string.Format("\r\n  APPLCOMPAT ({0})", packageTarget.ApplicationCompatibility));
 
             // SYSTIMESENSITIVE, ARCHIVESENSITIVE, BUSTIMESENSITIVE, DESCSTAT added in ver 11
@@ -534,17 +531,17 @@ namespace DorleRia.Schema.DB2.DBModel
         /// Maps rounding values to the option spelling without underscores, e.g. HALF_EVEN becomes
         /// HALFEVEN. Any unmapped value yields an empty string.
         /// </summary>
-        public static string XlatePackageRounding(CNS2Package.Rounding pkgRounding)
+        public static string XlatePackageRounding(Rounding pkgRounding)
         {
             switch (pkgRounding)
             {
-                case CNS2Package.Rounding.CEILING: return "CEILING";
-                case CNS2Package.Rounding.DOWN: return "DOWN";
-                case CNS2Package.Rounding.FLOOR: return "FLOOR";
-                case CNS2Package.Rounding.HALF_DOWN: return "HALFDOWN";
-                case CNS2Package.Rounding.HALF_EVEN: return "HALFEVEN";
-                case CNS2Package.Rounding.HALF_UP: return "HALFUP";
-                case CNS2Package.Rounding.UP: return "UP";
+                case Rounding.CEILING: return "CEILING";
+                case Rounding.DOWN: return "DOWN";
+                case Rounding.FLOOR: return "FLOOR";
+                case Rounding.HALF_DOWN: return "HALFDOWN";
+                case Rounding.HALF_EVEN: return "HALFEVEN";
+                case Rounding.HALF_UP: return "HALFUP";
+                case Rounding.UP: return "UP";
                 default: return string.Empty;
             }
         }

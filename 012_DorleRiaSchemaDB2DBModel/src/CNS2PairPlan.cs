@@ -183,7 +183,7 @@ namespace DorleRia.Schema.DB2.DBModel
             }
             if (bIsCreateRequest || oPlanTarget.DeferedPrep != oPlanSource.DeferedPrep)
             {
-                if (oPlanTarget.DeferedPrep != CNS2Plan_ZOS.DeferP.NOT_SPECIFIED)
+                if (oPlanTarget.DeferedPrep != DB2ZOSEnvironment.DeferPrepareInd.NOT_SPECIFIED)
                     iSB.Append(string.Format("\r\n  {0} (PREPARE)", oPlanTarget.DeferedPrep));
             }
 
@@ -232,7 +232,7 @@ namespace DorleRia.Schema.DB2.DBModel
 
             if (bIsCreateRequest || oPlanTarget.DBProtocolDRDA != oPlanSource.DBProtocolDRDA)
             {
-                if (oPlanTarget.DBProtocolDRDA != CNS2Plan_ZOS.DBProtocolType.NOT_SPECIFIED)
+                if (oPlanTarget.DBProtocolDRDA != DB2ZOSEnvironment.DBProtocolInd.NOT_SPECIFIED)
                     iSB.Append(string.Format("\r\n  DBPROTOCOL ({0})", oPlanTarget.DBProtocolDRDA));
             }
 
@@ -250,18 +250,18 @@ namespace DorleRia.Schema.DB2.DBModel
 
             if (bIsCreateRequest || oPlanTarget.DynamicRulesOnBind != oPlanSource.DynamicRulesOnBind)
             {
-                if (oPlanTarget.DynamicRulesOnBind != CNS2Plan_ZOS.DynamicRulesType.NOT_SPECIFIED)
+                if (oPlanTarget.DynamicRulesOnBind != DynamicRulesInd.NOT_SPECIFIED)
                     iSB.Append(string.Format("\r\n  DYNAMICRULES ({0})", oPlanTarget.DynamicRulesOnBind));
             }
 
             // CCSID is compared only when no named encoding is set, because ENCODING then falls
             // back to the numeric CCSID. Zero means none and is not written.
             if (bIsCreateRequest || oPlanTarget.Encoding != oPlanSource.Encoding 
-                || (oPlanTarget.Encoding == CNS2Plan_ZOS.EncodingType.NOT_SPECIFIED && oPlanTarget.CCSID != oPlanSource.CCSID))
+                || (oPlanTarget.Encoding == DB2EncodingInd.NOT_SPECIFIED && oPlanTarget.CCSID != oPlanSource.CCSID))
             {
                 if (! RootManager.PLSettings.GetBoolean(PlOptionIdx.SyncPlan_IgnoreEncodingPlanOpt))
                 {
-                    if (oPlanTarget.Encoding != CNS2Plan_ZOS.EncodingType.NOT_SPECIFIED)
+                    if (oPlanTarget.Encoding != DB2EncodingInd.NOT_SPECIFIED)
                         iSB.Append(string.Format("\r\n  ENCODING ({0})", oPlanTarget.Encoding));
                     else if (oPlanTarget.CCSID != 0)
                         iSB.Append(string.Format("\r\n  ENCODING ({0})", oPlanTarget.CCSID));
@@ -273,19 +273,19 @@ namespace DorleRia.Schema.DB2.DBModel
 
             if (bIsCreateRequest || oPlanTarget.BINDMessageFlag != oPlanSource.BINDMessageFlag)
             {
-                if (oPlanTarget.BINDMessageFlag != CNS2Plan_ZOS.BINDMessageFlagType.NOT_SPECIFIED)
+                if (oPlanTarget.BINDMessageFlag != BINDMessageFlagInd.NOT_SPECIFIED)
                     iSB.Append(string.Format("\r\n  FLAG ({0})", oPlanTarget.BINDMessageFlag));
             }
 
             if (bIsCreateRequest || oPlanTarget.ImmediateWrite != oPlanSource.ImmediateWrite)
             {
-                if (oPlanTarget.ImmediateWrite != CNS2Plan_ZOS.ImmWriteType.NOT_SPECIFIED)
+                if (oPlanTarget.ImmediateWrite != ImmedWriteInd.NOT_SPECIFIED)
                     iSB.Append(string.Format("\r\n  IMMEDWRITE ({0})", oPlanTarget.ImmediateWrite));
             }
 
             if (bIsCreateRequest || oPlanTarget.Isolation != oPlanSource.Isolation)
             {
-                if (oPlanTarget.Isolation != CNS2Plan_ZOS.IsolationType.NOT_SPECIFIED)
+                if (oPlanTarget.Isolation != IsolationInd.NOT_SPECIFIED)
                     iSB.Append(string.Format("\r\n  ISOLATION ({0})", oPlanTarget.Isolation));
             }
 
@@ -328,7 +328,7 @@ namespace DorleRia.Schema.DB2.DBModel
             }
             if (bIsCreateRequest || oPlanTarget.ReleaseAtCommit != oPlanSource.ReleaseAtCommit)
             {
-                if (oPlanTarget.ReleaseAtCommit != CNS2Plan_ZOS.ReleaseAtCommitType.NOT_SPECIFIED)
+                if (oPlanTarget.ReleaseAtCommit != DB2ZOSEnvironment.ReleaseInd.NOT_SPECIFIED)
                     iSB.Append(string.Format("\r\n  RELEASE ({0})", oPlanTarget.ReleaseAtCommit));
             }
 

@@ -19,7 +19,7 @@ namespace DorleRia.Schema.DB2.DBModel
 
             // The statement delimiter goes inside the header format, so CREATE ROLE is a complete
             // statement before any grants follow.
-            iSB.AppendFormat(TranslatorID.Header, "CREATE ROLE {0}{1}", oRoleTarget.NameQuoted,StatementDelimiter);
+            iSB.AppendFormat("Header", "CREATE ROLE {0}{1}", oRoleTarget.NameQuoted,StatementDelimiter);
 
             if (iSB.GenerationMode != ScriptGenerationMode.Extension)
             {

@@ -206,7 +206,7 @@ namespace DorleRia.Schema.DB2.DBModel
                Quote(sSchemaName),
                ((CNS2Routine_UDB)oRoutineForComments).GetTrueNameWithParms(sSchemaName),
                CNSTextHelper.QuoteSingle(oRoutineForComments.Comments),
-               oRoutineForComments.ItemType.ToString().ToUpperInvariant()
+               oRoutineForComments.ItemType.ToKeyword()
               ) + StatementDelimiter);
 
       if (iSB.GenerationMode != ScriptGenerationMode.Preview)
@@ -411,7 +411,7 @@ namespace DorleRia.Schema.DB2.DBModel
                           Quote(sSchemaName),
                           oNodeTrue.GetTrueNameWithParms(sSchemaName),
                           CNSTextHelper.QuoteSingle(sNiceComments),
-                          oNodeTrue.ItemType.ToString().ToUpperInvariant(),
+                          oNodeTrue.ItemType.ToKeyword(),
                           oNodeTrue.HasTableLikeParms() ? "SPECIFIC " : string.Empty,
                           StatementDelimiter);
     }
@@ -451,7 +451,7 @@ namespace DorleRia.Schema.DB2.DBModel
                  Quote(sSchemaName),
                  oRoutineTarget.GetTrueNameWithParms(sSchemaName),
                  CNSTextHelper.QuoteSingle(oRoutineTarget.Comments ?? string.Empty),
-                 oRoutineTarget.ItemType.ToString().ToUpperInvariant()
+                 oRoutineTarget.ItemType.ToKeyword()
                 ) + StatementDelimiter);
         }
 
@@ -521,7 +521,7 @@ namespace DorleRia.Schema.DB2.DBModel
 
         iSB.InitBuilder();
         iSB.AppendFormat(BlockInd.Header.ToString(), "{0} {1} {2}.{3}", "ALTER",
-          ItemType.ToString().ToUpperInvariant(), Quote(sSchema),
+          ItemType.ToKeyword(), Quote(sSchema),
           Quote(oRoutineTarget.TrueName));
 
         {
@@ -731,7 +731,7 @@ namespace DorleRia.Schema.DB2.DBModel
             iSB.AppendFormat(BlockInd.Header.ToString(), "ALTER MODULE {0}\r\n  {1} {2} {3}",
               oRoutineTarget.Parent.ScriptFullName(sSchemaName),
               oRoutineTarget.Published ? "PUBLISH" : "ADD",
-              ItemType.ToString().ToUpperInvariant(),
+              ItemType.ToKeyword(),
               Quote(oRoutineTarget.TrueName));
           }
           else
@@ -745,7 +745,7 @@ namespace DorleRia.Schema.DB2.DBModel
               sSQLType = "CREATE";
 
             iSB.AppendFormat(BlockInd.Header.ToString(), "{0} {1} {2}.{3}", sSQLType,
-              ItemType.ToString().ToUpperInvariant(), Quote(sSchemaName),
+              ItemType.ToKeyword(), Quote(sSchemaName),
               Quote(oRoutineTarget.TrueName));
           }
           // A sourced procedure gets its parameter list only when altered. On create, the SOURCE
@@ -1180,7 +1180,7 @@ namespace DorleRia.Schema.DB2.DBModel
 
       if (ItemType == SQLObject.Procedure && bIfChangedDataType && !bNativeAlter)  // bIfChanged should never be true in the alter script. Using bNativeAlter as a check to remove future conversions only we know this could be an issue also
       {
-        iSB.Append(BlockInd.Header.ToString(), Environment.NewLine + Environment.NewLine + "ALTER " + ItemType.ToString().ToUpperInvariant() + " " + Quote(sSchemaName) + "." + Quote(oRoutineTarget.TrueName));
+        iSB.Append(BlockInd.Header.ToString(), Environment.NewLine + Environment.NewLine + "ALTER " + ItemType.ToKeyword() + " " + Quote(sSchemaName) + "." + Quote(oRoutineTarget.TrueName));
         iSB.Append(BlockInd.Parms.ToString(), sParms);
         iSB.Append(BlockInd.End.ToString(), StatementDelimiter);
       }
@@ -1719,7 +1719,7 @@ namespace DorleRia.Schema.DB2.DBModel
         {
           if (!bNativeAlter || oRoutineSource.Security != oRoutineTarget.Security)
           {
-            if (oRoutineTarget.Security != CNS2Routine.SecurityInd.Unknown)
+            if (oRoutineTarget.Security != CNS2Routine_ZOS.SecurityInd.Unknown)
               iSB.AppendFormat(BlockInd.Security.ToString(), "{0}{1}SECURITY {2}", Environment.NewLine, sTab, oRoutineTarget.Security);
           }
         }
@@ -2191,8 +2191,8 @@ namespace DorleRia.Schema.DB2.DBModel
               }
             }
 
-            if ((!bNativeAlter && oRoutineTarget.ApplCompat != ApplCompatInd.Unknown)
-              || (bNativeAlter && oRoutineSource.ApplCompat != oRoutineTarget.ApplCompat && oRoutineTarget.ApplCompat != ApplCompatInd.Unknown))
+            if ((!bNativeAlter && oRoutineTarget.ApplCompat != CNS2Routine_ZOS.CompatibilityLevel.Unknown)
+              || (bNativeAlter && oRoutineSource.ApplCompat != oRoutineTarget.ApplCompat && oRoutineTarget.ApplCompat != CNS2Routine_ZOS.CompatibilityLevel.Unknown))
             {
               iSB.AppendFormat(null, $"{Environment.NewLine}{sTab}APPLCOMPAT {oRoutineTarget.ApplCompat.ToString()}");
             }

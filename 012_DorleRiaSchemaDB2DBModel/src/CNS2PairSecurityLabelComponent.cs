@@ -7,9 +7,7 @@ using System.Xml.Linq;
 using DorleRia.General.SysInterfaces;
 using DorleRia.Schema.Common.PlInterfaces;
 using DorleRia.Schema.Common.Pl;
-using DorleRia.Schema.DB2.PlInterfaces;
 
-using DB2DBServer = DorleRia.Schema.DB2.DBModel.CNS2DBServer;
 
 namespace DorleRia.Schema.DB2.DBModel
 {

@@ -4,9 +4,7 @@ using System.Linq;
 using DorleRia.General.SysInterfaces;
 using DorleRia.Schema.Common.PlInterfaces;
 using DorleRia.Schema.Common.Pl;
-using DorleRia.Schema.DB2.PlInterfaces;
 
-using DB2DBServer = DorleRia.Schema.DB2.DBModel.CNS2DBServer;
 
 namespace DorleRia.Schema.DB2.DBModel
 {
@@ -43,7 +41,7 @@ namespace DorleRia.Schema.DB2.DBModel
 
 			// A separate builder collects the optional clauses, so the ALTER is written only when
 			// at least one clause exists.
-			IScriptBuilder addNAWSBSb = new DorleRia.Schema.Common.Pl.ScriptBuilder(iSB.Direction);
+			IScriptBuilder addNAWSBSb = new ScriptBuilder(iSB.Direction);
 			if (oAsTarget.UseGroup)
 				addNAWSBSb.Append("GROUP AUTHORIZATIONS", "\r\n\tUSE GROUP AUTHORIZATIONS");
 			if (oAsTarget.UseRole)

@@ -46,7 +46,7 @@ namespace DorleRia.Schema.DB2.DBModel
 			ScriptCreateTable(iSB);
 			if (iSB.GenerationMode != ScriptGenerationMode.DDL)
 			{
-				ScriptPermissions(iSB, bTarget: true, bAlter: false);
+				ScriptPermissions(iSB, true, false);
 			}
 			return iSB.BuiltScript;
 		}
@@ -1419,7 +1419,7 @@ namespace DorleRia.Schema.DB2.DBModel
 									// change. This avoids leaving a bare ALTER COLUMN behind.
 									sbColAlter.Checkpoint();
 									sbColAlter.Append(sColumnAlterPrefix);
-									if (!CNS2PairSequence.ScriptAlterParms(sbColAlter, oColumnSource.IdSequence, oColumnTarget.IdSequence, SeqOrIdent: true))
+									if (!CNS2PairSequence.ScriptAlterParms(sbColAlter, oColumnSource.IdSequence, oColumnTarget.IdSequence, true))
 									{
 										sbColAlter.Rollback();
 									}
@@ -1825,7 +1825,7 @@ namespace DorleRia.Schema.DB2.DBModel
 				iSB.AppendFormat(null, "AUDIT TABLE {0} REMOVE POLICY{1}", Quote(oTableTarget.FullID), StatementDelimiter);
 				iSB.AppendFormat(null, "AUDIT TABLE {0} USING POLICY {1}{2}", Quote(oTableTarget.FullID), Quote(oTableTarget.AuditPolicy), StatementDelimiter);
 			}
-			ScriptPermissions(iSB, bTarget: true, bAlter: true);
+			ScriptPermissions(iSB, true, true);
 			// A final REORG is forced by resetting the counter, unless the counter shows exactly
 			// one call since the last emitted command (value 1), which means the last REORG is
 			// already the latest one written.
@@ -1973,8 +1973,8 @@ namespace DorleRia.Schema.DB2.DBModel
 		/// </summary>
 		private bool Versions8and9()
 		{
-			int nSourceMajor = GetSourceServerVersion(bDirection: true).Major;
-			int nTargetMajor = GetTargetServerVersion(bDirection: true).Major;
+			int nSourceMajor = GetSourceServerVersion(true).Major;
+			int nTargetMajor = GetTargetServerVersion(true).Major;
 			if (nSourceMajor != 8 || nTargetMajor != 9)
 			{
 				if (nSourceMajor == 9)

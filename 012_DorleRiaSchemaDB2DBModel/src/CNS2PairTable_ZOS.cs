@@ -1321,9 +1321,9 @@ namespace DorleRia.Schema.DB2.DBModel
 										string newDef;
 										switch (oColumnTarget.Default)
 										{
-											case CNS2Column.DefaultInd.Undefined:
-											case CNS2Column.DefaultInd.None:
-											case CNS2Column.DefaultInd.NULL: // Both none and undefined mean drop default
+											case CNS2Column_ZOS.DefaultInd.Undefined:
+											case CNS2Column_ZOS.DefaultInd.None:
+											case CNS2Column_ZOS.DefaultInd.NULL: // Both none and undefined mean drop default
 												if (oColumnSource.NotNullable)
 												{
 													if(oColumnSource.Default != CNS2Column_ZOS.DefaultInd.None)
@@ -1345,14 +1345,14 @@ namespace DorleRia.Schema.DB2.DBModel
 													}
 												}
 												else
-													if (oColumnSource.Default == CNS2Column.DefaultInd.NULL || oColumnTarget.Default == CNS2Column.DefaultInd.Undefined)
+													if (oColumnSource.Default == CNS2Column_ZOS.DefaultInd.NULL || oColumnTarget.Default == CNS2Column_ZOS.DefaultInd.Undefined)
 												{
 													iSB.AppendFormat(null, "{0} SET DEFAULT {1}", HeadAlterC, StatementDelimiter);
 												}
 												break;
-											case CNS2Column.DefaultInd.DataDefaultValue: // Set the default to an explicit value
+											case CNS2Column_ZOS.DefaultInd.DataDefaultValue: // Set the default to an explicit value
 												newDef = string.Empty;
-												if (oColumnTarget.Default != CNS2Column.DefaultInd.NULL)
+												if (oColumnTarget.Default != CNS2Column_ZOS.DefaultInd.NULL)
 													newDef = oColumnTarget.DataDefault;
 
 												if (oColumnTarget.DataDefault != null)
@@ -1377,8 +1377,8 @@ namespace DorleRia.Schema.DB2.DBModel
 															break;
 													}
 												break;
-											case CNS2Column.DefaultInd.CURRENT_SQLID:
-											case CNS2Column.DefaultInd.USER:
+											case CNS2Column_ZOS.DefaultInd.CURRENT_SQLID:
+											case CNS2Column_ZOS.DefaultInd.USER:
 												iSB.AppendFormat(null, "{0} SET DEFAULT {1}{2}", HeadAlterC, oColumnTarget.Default.ToString().Replace("_", " "), StatementDelimiter);
 												break;
 											default:
@@ -2251,7 +2251,7 @@ namespace DorleRia.Schema.DB2.DBModel
 						if(oColumnS==null)
 						{ 
 							// a new non nullable column without default cannot be added
-							if (oColumnT.NotNullable && oColumnT.Default == CNS2Column.DefaultInd.None)
+							if (oColumnT.NotNullable && oColumnT.Default == CNS2Column_ZOS.DefaultInd.None)
 							{
 								return true;
 							}

@@ -4,10 +4,8 @@ using System.Collections;
 using System.Collections.Generic;
 
 using DorleRia.Schema.Common.PlInterfaces;
-using DorleRia.Schema.Common.PlInterfaces.Internal;
 using DorleRia.Schema.Common.Pl;
 using DorleRia.Schema.DB2.DBModel.Properties;
-using DorleRia.Schema.Common.Global;
 using Quest.Toad.DB2Utility;
 using DorleRia.Schema.DB2.DBModel.Base;
 
@@ -437,7 +435,7 @@ namespace DorleRia.Schema.DB2.DBModel
             }
             iSB.Append(BlockInd.Comment.ToString(), PrintComment(iSB));
             if (iSB.GenerationMode != ScriptGenerationMode.CompareStatementsOnly)
-                ScriptPermissions(iSB, createMode: true, onlyNotEqual: false);
+                ScriptPermissions(iSB, true, false);
 
             return iSB.BuiltScript;
         }
@@ -702,7 +700,7 @@ namespace DorleRia.Schema.DB2.DBModel
                     PrintComment(iSB));
 
             if (iSB.GenerationMode != ScriptGenerationMode.CompareStatementsOnly)
-                ScriptPermissions(iSB, createMode: true, onlyNotEqual: false);
+                ScriptPermissions(iSB, true, false);
 
             return iSB.BuiltScript;
         }
@@ -1597,7 +1595,7 @@ namespace DorleRia.Schema.DB2.DBModel
             if (NonEqualRemarks())
                 iSB.Append(PrintComment(iSB));
 
-            ScriptPermissions(iSB, createMode: true, onlyNotEqual: true);
+            ScriptPermissions(iSB, true, true);
 
             return iSB.BuiltScript;
         }
@@ -1774,7 +1772,7 @@ namespace DorleRia.Schema.DB2.DBModel
             if (NonEqualRemarks())
                 iSB.Append(PrintComment(iSB));
 
-            ScriptPermissions(iSB, createMode: true, onlyNotEqual: true);
+            ScriptPermissions(iSB, true, true);
 
             return iSB.BuiltScript;
         }

@@ -3,10 +3,8 @@ namespace DorleRia.Schema.DB2.DBModel
     using System;
     using System.Linq;
     using DorleRia.Schema.Common;
-    using DorleRia.Schema.Common.NSGeneric;
     using DorleRia.Schema.Common.PlInterfaces;
     using DorleRia.Schema.Common.Pl;
-    using DorleRia.Schema.DB2.DBService;
 
     public class CNS2PairTypeMapping : CNS2TopPair<CNS2TypeMapping_UDB, CNS2PairDatabase>
     {

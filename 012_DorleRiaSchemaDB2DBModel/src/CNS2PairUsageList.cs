@@ -3,10 +3,7 @@ namespace DorleRia.Schema.DB2.DBModel
     using System;
     using System.Text;
     using DorleRia.Schema.Common;
-    using DorleRia.Schema.Common.NSGeneric;
     using DorleRia.Schema.Common.PlInterfaces;
-    using DorleRia.Schema.Common.Queries;
-    using DorleRia.Schema.DB2.DBService;
 
     /// <summary>
     /// Pair item representing usage list objects.

@@ -2,8 +2,6 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using DorleRia.Schema.Common.PlInterfaces;
-using DorleRia.Schema.DB2.DBModel.DbObjects;
-using DorleRia.Schema.DB2.Properties;
 
 namespace DorleRia.Schema.DB2.DBModel
 {

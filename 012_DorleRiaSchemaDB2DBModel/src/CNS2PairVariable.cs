@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using DorleRia.Schema.Common.PlInterfaces;
 using DorleRia.Schema.Common.Pl;
-using DorleRia.Schema.Common.Pl.Utils;
 using DorleRia.General.SysInterfaces;
 using System.Diagnostics.CodeAnalysis;
 
@@ -146,7 +145,7 @@ namespace DorleRia.Schema.DB2.DBModel
 
             // Sync view output leaves out permissions.
             if (iSB.GenerationMode != ScriptGenerationMode.SyncView)
-                ScriptPermissions(iSB, true);
+                ScriptPermissions(iSB, true, false);
             return iSB.BuiltScript;
         }
 
@@ -183,7 +182,7 @@ namespace DorleRia.Schema.DB2.DBModel
             iSB.Append(BlockInd.End.ToString(), StatementDelimiter);
             iSB.Append(BlockInd.Comment.ToString(), PrintComment(iSB));
             if (iSB.GenerationMode != ScriptGenerationMode.SyncView)
-                ScriptPermissions(iSB, true);
+                ScriptPermissions(iSB, true, false);
             return iSB.BuiltScript;
         }
 

@@ -6,7 +6,6 @@ using System.Diagnostics.CodeAnalysis;
 using DorleRia.Schema.Common.Pl;
 using System.Collections.Generic;
 using System.Linq;
-using DorleRia.Schema.Common.Pl.Utils;
 
 
 namespace DorleRia.Schema.DB2.DBModel
@@ -172,7 +171,7 @@ namespace DorleRia.Schema.DB2.DBModel
                             ConvertNamesInText(CNSTextHelper.TrimBlanks(varT.Body), iSB.Direction));
                     }
                     
-                    if (varT.CheckOption != ViewCheckOptions.NONE)
+                    if (varT.CheckOption != CNS2View.CheckOptionInd.NONE)
                     {
                         iSB.AppendFormat(BlockInd.CheckOption.ToString(), "\r\nWITH {0} CHECK OPTION", varT.CheckOption);
                     }
@@ -206,7 +205,7 @@ namespace DorleRia.Schema.DB2.DBModel
 
 
             if (iSB.GenerationMode != ScriptGenerationMode.SyncView)
-                ScriptPermissions(iSB, true);
+                ScriptPermissions(iSB, true, false);
             // The built blocks are copied out so only the last one goes through ChangeBody, then
             // rebuilt with a checkpoint after each to keep them separate. This assumes at least
             // one block exists.

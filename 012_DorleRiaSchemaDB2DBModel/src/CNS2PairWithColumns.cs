@@ -47,7 +47,7 @@ namespace DorleRia.Schema.DB2.DBModel
 
 		protected void ScriptRevokeTableAll(IScriptBuilder iSB)
 		{
-			if (RootManager.PLSettings.GetBoolean(DB2PlOptionIdx.KEEPPERMISSION))
+			if (RootManager.PLSettings.GetBoolean(PlOptionIdx.KEEPPERMISSION))
 				return;
 			//Remove all privileges
 			List<string> arTableGrantees = new List<string>();
@@ -104,7 +104,7 @@ namespace DorleRia.Schema.DB2.DBModel
 			CNS2NodeWithColumns node2 = (CNS2NodeWithColumns)GetTarget(iSB.Direction);
 			// With the target-only option the source node is preferred, otherwise the target node;
 			// either falls back to the other when null.
-			CNS2NodeWithColumns node = RootManager.PLSettings.GetBoolean(DB2PlOptionIdx.TARGETONLY) ? node1 ?? node2 : node2 ?? node1;  //Choosing node
+			CNS2NodeWithColumns node = RootManager.PLSettings.GetBoolean(PlOptionIdx.TARGETONLY) ? node1 ?? node2 : node2 ?? node1;  //Choosing node
 			StringBuilder sb = new StringBuilder();
 			// Only columns with a non-empty comment are listed; the doubled quote escapes it as an
 			// SQL string literal.

@@ -13,6 +13,9 @@ namespace DorleRia.Schema.DB2.DBModel
     [DataContract, SimplyComparable]
     public abstract class CNS2Parameter : CNS2Node, IHasDatatype, IOrdered
     {
+        /// <summary>The encoding scheme of a z/OS routine parameter (ENCODING_SCHEME).</summary>
+        public DB2EncodingInd Encoding { get; set; }
+
         #region methods
 
         public override bool NeedRecreateTo(ICNSNode newState)
@@ -50,6 +53,7 @@ namespace DorleRia.Schema.DB2.DBModel
             IN = 0,
             OUT = 1,
             INOUT = 2,
+            Unknown = 3,
         }
         #endregion
 

@@ -25,9 +25,9 @@ namespace DorleRia.Schema.DB2.DBModel
         private bool NeedRecreateTo(CNS2Parameter_UDB oTargetUDB)
         {
             bool bResult = false;
-            DB2VersionInd indCurrent = (DB2VersionInd) Connection.ServerVersion;
-            DB2VersionInd indTarget = (DB2VersionInd) oTargetUDB.Connection.ServerVersion;
-            if (indCurrent >= DB2VersionInd.V9_7 && indTarget >= DB2VersionInd.V9_7)
+            DorleRia.Schema.Common.Pl.CNSVersion indCurrent = (DorleRia.Schema.Common.Pl.CNSVersion) Connection.ServerVersion;
+            DorleRia.Schema.Common.Pl.CNSVersion indTarget = (DorleRia.Schema.Common.Pl.CNSVersion) oTargetUDB.Connection.ServerVersion;
+            if (indCurrent >= DorleRia.Schema.Common.Pl.CNSVersion.V9_7 && indTarget >= DorleRia.Schema.Common.Pl.CNSVersion.V9_7)
             {
                 // A plain string comparison, so a null default and an empty default differ here,
                 // unlike in the base check.
@@ -51,6 +51,8 @@ namespace DorleRia.Schema.DB2.DBModel
             NONE = 0,
             OBJECT = 1,
             ROW = 2,
+            Unknown = NONE,
+            Blank = NONE,
         }
         #endregion
         #region setters and getters

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using DorleRia.Schema.Common.PlInterfaces;
 using DorleRia.Schema.Common;
-using DorleRia.Schema.Common.Security;
 using DorleRia.General.SysInterfaces;
 
 namespace DorleRia.Schema.DB2.DBModel

@@ -8,8 +8,7 @@ using DorleRia.Schema.Common.Pl;
 namespace DorleRia.Schema.DB2.DBModel
 {
   using System.Linq;
-  using Compare.Schema.Common.PlInterfaces;
-  using Compare.Schema.Pl;
+  using DorleRia.Schema.Common.PlInterfaces;
 
   /// <summary>
   /// Represents a pair of the CNS2RowPermission

@@ -13,7 +13,7 @@ namespace DorleRia.Schema.DB2.DBModel
         /// </summary>
         public bool IsExternalSQL
         {
-            get { return (Language == CNS2Procedure.LanguageInd.SQL) && (Origin == CNS2Routine.OriginInd.UserDefinedExternal); }
+            get { return (Language == CNS2Routine.LanguageInd.SQL) && (Origin == CNS2Routine.OriginInd.UserDefinedExternal); }
         }
         #endregion
 

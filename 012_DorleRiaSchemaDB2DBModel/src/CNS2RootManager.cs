@@ -11,14 +11,11 @@ using DorleRia.General.SysInterfaces;
 using DorleRia.Schema.Common.Pl;
 using DorleRia.Schema.Common.Pl.DBModel;
 using DorleRia.Schema.Common.PlInterfaces;
-using DorleRia.Schema.Common.PlInterfaces.Codeless;
-using DorleRia.Schema.Common.PlInterfaces.DbmsOptimization.Memory;
 using DorleRia.Schema.DB2.DBModel.Loader;
 using DorleRia.Schema.DB2.DBModel;
 using DorleRia.Schema.DB2.DBModel.Base;
 using DorleRia.Schema.DB2.DBModel.Properties;
 using DorleRia.Schema.DB2.DBModel.Base.UtilitiesActions;
-using DorleRia.DB2Visitor.Namespaces.Model;
 
 namespace DorleRia.Schema.DB2.DBModel
 {
@@ -438,7 +435,7 @@ namespace DorleRia.Schema.DB2.DBModel
       return pair.PairCollection ;
     }
 
-    public override void LoadModel(ICommandProgress iProgress, bool needLoadSecondTree)
+    public override void LoadModel(ICommandProgress iProgress, bool needLoadSecondTree = true)
     {
       LoadModel(iProgress, needLoadSecondTree, null);
     }
@@ -931,7 +928,7 @@ namespace DorleRia.Schema.DB2.DBModel
       return referencedIds; // Object which should be deleted
     }
 
-    public override ICNSScript ScriptGenerate2( bool bDirection, ICommandProgress iProgress )
+    public override ICNSScript ScriptGenerate2( bool bDirection, ICommandProgress iProgress = null )
     {
       // Direction and a missing target are restored in the finally block even when generation
       // fails.
@@ -1176,7 +1173,7 @@ namespace DorleRia.Schema.DB2.DBModel
 
           // On z/OS, tables with row version dependencies are also placed in a data check block
           // that runs before the unload.
-          if (DBType == DBInd.ZOS && ((CNS2Table_ZOS)node).TableStatus.HasFlag(TableStatusInd.HasRowVersionDependency))
+          if (DBType == DBInd.ZOS && ((CNS2Table_ZOS)node).TableStatus.HasFlag(CNS2Table_UDB.TableStatusInd.HasRowVersionDependency))
             migratedLobDataPairs.Add(clpair);
 
           migratedDataPairs.Add(clpair);
@@ -1294,7 +1291,7 @@ namespace DorleRia.Schema.DB2.DBModel
       if ( string.IsNullOrWhiteSpace( connOptions.Path ) )
         return;
       
-      var destination = (CNS2Database) NodeActivator.CreateNode(typeof( CNS2Database ), connOptions.DataSource, null);
+      var destination = (CNS2Database) NodeActivator.CreateNode(typeof( CNS2Database ), connOptions.DataSource, (ICNSNode)null);
       destination.Connection.SetConnectionOptions( connOptions );
       destination.RootManager = this;
       var plProgress = new CNSPLProgress( this );
@@ -1726,6 +1723,11 @@ namespace DorleRia.Schema.DB2.DBModel
     #region Dependencies (Using and UsedBy)
 
     #region ListNotSupportedImplementation
+    public override void GetObjectData(object obj, SerializationInfo info, StreamingContext context)
+    {
+      CNS2FilterComponent.SaveToProject(obj, info);
+    }
+
     public override object SetObjectData(object obj, SerializationInfo info, StreamingContext context, ISurrogateSelector selector)
     {
       return CNS2FilterComponent.LoadFromProject(obj, info);

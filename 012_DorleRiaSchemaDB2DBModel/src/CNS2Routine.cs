@@ -21,6 +21,7 @@ namespace DorleRia.Schema.DB2.DBModel
             MODIFIES_SQL_DATA = 2,
             READS_SQL_DATA = 3,
             NO_SQL = 4,
+            Unknown = 5,
         }
 
         public enum FunctionTypeInd
@@ -64,6 +65,7 @@ namespace DorleRia.Schema.DB2.DBModel
             UserDefinedSourced = 7,
             Native = 8,
             UserDefinedAggregateInterfaceFx = 9,
+            Unknown = 10,
         }
 
         public enum ParameterStyleInd
@@ -76,6 +78,7 @@ namespace DorleRia.Schema.DB2.DBModel
             JAVA = 5,
             GENERAL = 6,
             GENERAL_WITH_NULLS = 7,
+            Unknown = 8,
         }
 
         // SYSCAT.ROUTINES.PROGRAMTYPE
@@ -84,6 +87,7 @@ namespace DorleRia.Schema.DB2.DBModel
             None = 0,
             MAIN = 1,
             SUB = 2,
+            Unknown = 3,
         }
 
         [DataMember]
@@ -1135,7 +1139,7 @@ namespace DorleRia.Schema.DB2.DBModel
 
             if (root == null)
             {
-                Type = Toad.Util.Global.GetString("Parameters");
+                Type = Quest.Toad.Util.Global.GetString("Parameters");
                 Name = Parameters.Count.ToString();
                 NewName = oTarget.Parameters.Count.ToString();
                 root = subtree.AddRootNode(Type, Name, NewName, null, null);

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Data;
 using DorleRia.Schema.Common.PlInterfaces;
 using DorleRia.Schema.Common.Pl;
-using Quest.Data.Common;
 
 namespace DorleRia.Schema.DB2.DBModel
 {
@@ -20,7 +19,8 @@ namespace DorleRia.Schema.DB2.DBModel
     {
       CallerAll = 0,
       ClientAll = 1,
-      ClientSpecified = 2
+      ClientSpecified = 2,
+      None = 3,
     }
 
     private bool m_bInvalid;
@@ -439,7 +439,7 @@ namespace DorleRia.Schema.DB2.DBModel
     {
       foreach (CNS2Parameter_UDB oParameter in Parameters)
       {
-        if (oParameter.AnchoredType != CNS2Routine_UDB.AnchoredTypeInd.Blank)
+        if (oParameter.AnchoredType != CNS2Parameter_UDB.ParmAnchoredInd.Blank)
           return true;
       }
       return false;

@@ -132,7 +132,8 @@ namespace DorleRia.Schema.DB2.DBModel
 			None,
 			DB2,
 			USER,
-			DEFINER
+			DEFINER,
+			Unknown = None,
 		}
 
 		public enum UpdateClause
@@ -147,7 +148,8 @@ namespace DorleRia.Schema.DB2.DBModel
 			ASCII,
 			EBCDIC,
 			UNICODE,
-			NULL
+			NULL,
+			USA = 4,
 		}
 
 		public enum DateTimeFormat
@@ -195,14 +197,16 @@ namespace DorleRia.Schema.DB2.DBModel
 		{
 			Undefined,
 			NULTERM,
-			STRUCTURE
+			STRUCTURE,
+			Unknown = Undefined,
 		}
 
 		public enum CompatibilityLevel
 		{
 			Default,
 			V10R1,
-			V11R1
+			V11R1,
+			Unknown = Default,
 		}
 
 		// PROPERTIES
@@ -311,7 +315,7 @@ namespace DorleRia.Schema.DB2.DBModel
 		{
 			// For SQL routines, a change between native and external forms always needs a
 			// recreate. The XOR is true only when exactly one side is native.
-			if (Language == PLangInd.SQL)
+			if (Language == LanguageInd.SQL)
 			{
 				if (Native ^ oSecond.Native)
 					return true;
@@ -897,7 +901,7 @@ namespace DorleRia.Schema.DB2.DBModel
 
 		// SQL functions clear the external-routine options back to their unset values. Cardinality
 		// is kept only for table functions.
-		if (Language == PLangInd.SQL && ItemType == SQLObject.DB2PopularFunction)
+		if (Language == LanguageInd.SQL && ItemType == SQLObject.DB2PopularFunction)
 		{
 			CollId = null;
 			WLMEnvironment = null;

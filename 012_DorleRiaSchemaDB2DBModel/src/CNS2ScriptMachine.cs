@@ -2055,7 +2055,7 @@ namespace DorleRia.Schema.DB2.DBModel
 
                     if (action.Pair.ItemType != SQLObject.INDEX) return false;
 
-                    if (rm.DBType == DBInd.DB2)
+                    if (rm.DBType != DBInd.ZOS)
                     {
                         var nn = action.Pair.NodeFirst ?? action.Pair.NodeSecond;
                         var index = (CNS2Index)nn;
@@ -2082,7 +2082,7 @@ namespace DorleRia.Schema.DB2.DBModel
 
             List<IScriptAction> listRunStats = null;
 
-            bool runstats = rm.DBType == DBInd.DB2 
+            bool runstats = rm.DBType != DBInd.ZOS 
                             ? rm.PLSettings.GetBoolean(PlOptionIdx.OPT_RUNSTAT_TABLE)
                             : rm.PLSettings.GetBoolean(PlOptionIdx.OPT_RUNSTAT_TABLESPACE);
             if (runstats)
@@ -2406,13 +2406,13 @@ namespace DorleRia.Schema.DB2.DBModel
                 if (recScript.Blocks.Count > 0)
                 {
                     // Optional syncpoints are inserted by rewriting the finished recovery text.
-                    bool generateSyncpoints = (bool)Settings.ModuleSettings.GetSetting("DB2", "GenerateSyncpoints");
+                    bool generateSyncpoints = (bool)global::Quest.Toad.Settings.ModuleSettings.GetSetting("DB2", "GenerateSyncpoints");
                     string scriptText = recScript.Text;
                     if (generateSyncpoints && !string.IsNullOrEmpty(scriptText))
                     {
                         scriptText = SyncpointGenerator.RewriteScript(
                             scriptText,
-                            m_iRootManager.ServerForExecute.DBType == DBInd.DB2 ? Language.SQLDB2 : Language.SQLZOS,
+                            m_iRootManager.ServerForExecute.DBType != DBInd.ZOS ? Language.SQLDB2 : Language.SQLZOS,
                             m_iRootManager.PLSettings.GetOption(PlOptionIdx.OPT_STATEMENT_TERMINATOR) as string ?? ";");
                     }
                     using (StreamWriter sw = new StreamWriter(m_RecoveryPath))
@@ -2516,7 +2516,7 @@ namespace DorleRia.Schema.DB2.DBModel
         public override Converter<string, string> GetQP5Algo()
         {
             Language lang = Language.SQLDB2;
-            if (m_iRootManager.ServerFirst.DBType == DBInd.DB2)
+            if (m_iRootManager.ServerFirst.DBType != DBInd.ZOS)
                 lang = Language.SQLDB2;
             else
                 lang = Language.SQLZOS;
@@ -2592,11 +2592,11 @@ namespace DorleRia.Schema.DB2.DBModel
                                     return false;
                                 }
 
-                                NodeId tablespaceId = t.TablespaceId;
+                                NodeId tableTablespaceId = t.TablespaceId;
                                 ICNSPair tablespacePair = null;
-                                if (tablespaceId != null)
+                                if (tableTablespaceId != null)
                                 {
-                                    tablespacePair = PairByFullId(tablespaceId);
+                                    tablespacePair = PairByFullId(tableTablespaceId);
                                 }
                                 if (tablespacePair != null && tablespacePair.WillDropped)
                                     return true;
@@ -2679,7 +2679,7 @@ namespace DorleRia.Schema.DB2.DBModel
         {
             switch (m_iRootManager.DBType)
             {
-                case DBInd.DB2:
+                case DBInd.UDB:
                     return Language.SQLDB2;
                 case DBInd.ZOS:
                     return Language.SQLZOS;

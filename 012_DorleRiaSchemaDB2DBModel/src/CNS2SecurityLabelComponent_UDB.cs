@@ -16,9 +16,9 @@ namespace DorleRia.Schema.DB2.DBModel
         /// </summary>
         public enum TypeInd
         {
-            [Toad.GlobalizedProperties.GlobalizedName("Array")] ARRAY,
-            [Toad.GlobalizedProperties.GlobalizedName("Set")] SET,
-            [Toad.GlobalizedProperties.GlobalizedName("Tree")] TREE
+            [Quest.Toad.GlobalizedProperties.GlobalizedName("Array")] ARRAY,
+            [Quest.Toad.GlobalizedProperties.GlobalizedName("Set")] SET,
+            [Quest.Toad.GlobalizedProperties.GlobalizedName("Tree")] TREE
         } // enum TypeInd
         #endregion
         #region Members

@@ -4,7 +4,6 @@ using System.Diagnostics;
 using DorleRia.Schema.Common.Pl;
 using DorleRia.Schema.Common.PlInterfaces;
 using Quest.Toad;
-using ToadDB2Utility;
 
 namespace DorleRia.Schema.DB2.DBModel
 {
@@ -14,6 +13,9 @@ namespace DorleRia.Schema.DB2.DBModel
   /// </summary>
   public class CNS2ServiceClass : CNS2NodeWithParentLink
   {
+    /// <summary>The buffer pool priority a service class has when it sets none.</summary>
+    public const PrefetchPriorityInd RelativePriorityRestricted = PrefetchPriorityInd.NotSet;
+
     #region AgentPriorityBase enum
 
     public enum AgentPriorityBase
@@ -32,7 +34,7 @@ namespace DorleRia.Schema.DB2.DBModel
     /// </summary>
     public enum PrefetchPriorityInd
     {
-      [GlobalizedProperties.GlobalizedName("Default")]
+      [Quest.Toad.GlobalizedProperties.GlobalizedName("Default")]
       NotSet,
       High,
       Low,
@@ -50,15 +52,15 @@ namespace DorleRia.Schema.DB2.DBModel
     public enum CollectActivityDataInd
     {
       None,
-      [GlobalizedProperties.GlobalizedName("With Details")]
+      [Quest.Toad.GlobalizedProperties.GlobalizedName("With Details")]
       WithDetails,
-      [GlobalizedProperties.GlobalizedName("With Details and Values")]
+      [Quest.Toad.GlobalizedProperties.GlobalizedName("With Details and Values")]
       WithDetailsAndValues,
-      [GlobalizedProperties.GlobalizedName("Without Details")]
+      [Quest.Toad.GlobalizedProperties.GlobalizedName("Without Details")]
       WithoutDetails,
-      [GlobalizedProperties.GlobalizedName("With details and section")]
+      [Quest.Toad.GlobalizedProperties.GlobalizedName("With details and section")]
       WithDetailsAndSection,
-      [GlobalizedProperties.GlobalizedName("With details, section and values")]
+      [Quest.Toad.GlobalizedProperties.GlobalizedName("With details, section and values")]
       
       WithDetailsAndSectionAndValues        
     }
@@ -83,17 +85,17 @@ namespace DorleRia.Schema.DB2.DBModel
     /// </summary>
     public enum HistTemplInd
     {
-      [GlobalizedProperties.GlobalizedName("ACTIVITY LIFETIME")]
+      [Quest.Toad.GlobalizedProperties.GlobalizedName("ACTIVITY LIFETIME")]
       ACTIVITY_LIFETIME = 0,
-      [GlobalizedProperties.GlobalizedName("ACTIVITY QUEUETIME")]
+      [Quest.Toad.GlobalizedProperties.GlobalizedName("ACTIVITY QUEUETIME")]
       ACTIVITY_QUEUETIME = 1,
-      [GlobalizedProperties.GlobalizedName("ACTIVITY EXECUTETIME")]
+      [Quest.Toad.GlobalizedProperties.GlobalizedName("ACTIVITY EXECUTETIME")]
       ACTIVITY_EXECUTETIME = 2,
-      [GlobalizedProperties.GlobalizedName("REQUEST EXECUTETIME")]
+      [Quest.Toad.GlobalizedProperties.GlobalizedName("REQUEST EXECUTETIME")]
       REQUEST_EXECUTETIME = 3,
-      [GlobalizedProperties.GlobalizedName("ACTIVITY ESTIMATEDCOST")]
+      [Quest.Toad.GlobalizedProperties.GlobalizedName("ACTIVITY ESTIMATEDCOST")]
       ACTIVITY_ESTIMATEDCOST = 4,
-      [GlobalizedProperties.GlobalizedName("ACTIVITY INTERARRIVALTIME")]
+      [Quest.Toad.GlobalizedProperties.GlobalizedName("ACTIVITY INTERARRIVALTIME")]
       ACTIVITY_INTERARRIVALTIME = 5
     }
 

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using DorleRia.Schema.Common.Pl;
 using DorleRia.Schema.Common.PlInterfaces;
-using ToadDB2Utility;
 using System.Runtime.Serialization;
 using DorleRia.Schema.DB2.DBModel.SingleTree.ModelDifferencesBaseClasses;
 

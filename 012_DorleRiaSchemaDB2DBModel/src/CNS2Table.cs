@@ -224,7 +224,10 @@ namespace DorleRia.Schema.DB2.DBModel
         {
             None,			// DATA CAPTURE NONE
             Changes,		// DATA CAPTURE CHANGES
-            Changes_IncludeLongvar // DATA CAPTURE CHANGES INCLUDE LONGVAR COLUMNS
+            Changes_IncludeLongvar, // DATA CAPTURE CHANGES INCLUDE LONGVAR COLUMNS
+            Yes = Changes,
+            No = None,
+            IncludeLobColumns = Changes_IncludeLongvar,
         }
         #endregion
         #region MaintenanceInd enum
@@ -233,7 +236,12 @@ namespace DorleRia.Schema.DB2.DBModel
             SYSTEM,
             USER,
             FEDERATED_TOOL,
-            REPLICATION
+            REPLICATION,
+            NO_TYPE = 4,
+            User = USER,
+            Replication = REPLICATION,
+            System = SYSTEM,
+            Federated_Tool = FEDERATED_TOOL,
         }
         #endregion
         #region Data Members

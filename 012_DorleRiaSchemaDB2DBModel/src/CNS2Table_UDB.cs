@@ -7,7 +7,6 @@ using System.Text;
 using DorleRia.Schema.Common.Pl;
 using DorleRia.Schema.Common.PlInterfaces;
 using DorleRia.Schema.DB2.DBModel.Properties;
-using DataType = DorleRia.Schema.Common.PlInterfaces.DataType;
 using Quest.QP5;
 
 namespace DorleRia.Schema.DB2.DBModel
@@ -123,7 +122,7 @@ namespace DorleRia.Schema.DB2.DBModel
             {
                 // A column counts as generated if it has a generation expression or a row-change
                 // timestamp setting. The base class's own rules are also applied.
-                return Columns.Cast<CNS2Column_UDB>().Any(c => c.GenerationExpression != null || c.GenerateType != RowChangeTimestampType.None) ||
+                return Columns.Cast<CNS2Column_UDB>().Any(c => c.GenerationExpression != null || c.GenerateType != CNS2Column.GenerateTypeInd.None) ||
                        base.HasGeneratedAlwaysColumn;
             }
         }
@@ -287,7 +286,7 @@ namespace DorleRia.Schema.DB2.DBModel
                                 return true;
                         }
 
-                        if (DataCapture != TableDataCapture.None)
+                        if (DataCapture != DataCaptureInd.None)
                             return true; // нельзя удалить колонку, влияющую на захват данных
 
                         // oldColumn is non-null here, because a pair has at least one side.
@@ -802,7 +801,8 @@ namespace DorleRia.Schema.DB2.DBModel
             /// <summary>
             ///  Таблица не функционирует
             /// </summary>
-            Inoperative
+            Inoperative,
+            HasRowVersionDependency = 3,
         };
 
         [PropertyCompare]
@@ -1189,7 +1189,9 @@ namespace DorleRia.Schema.DB2.DBModel
         {
             Normal=0,
             InsertTime=1,
-            Dimension=2
+            Dimension=2,
+            Time = InsertTime,
+            None = Normal,
         }
 
         public enum RowCompressionModeInd : int
@@ -1231,7 +1233,8 @@ namespace DorleRia.Schema.DB2.DBModel
         {
             Default = 0,
             Column,
-            Row
+            Row,
+            None = 3,
         };
 
         [DataMember]
@@ -1618,7 +1621,7 @@ namespace DorleRia.Schema.DB2.DBModel
             }
             DifferenceTree oDiffTree = base.GetDifferences(pTarget) ?? new DifferenceTree { };
             DifferenceTree oDimensionsTree = new DifferenceTree { };
-            string src = Toad.Util.Global.GetString("Dimensions");
+            string src = Quest.Toad.Util.Global.GetString("Dimensions");
             string left = oSource.Dimensions.Count.ToString();
             string right = oTarget.Dimensions.Count.ToString();
             DifferenceTreeNode mRootNode =

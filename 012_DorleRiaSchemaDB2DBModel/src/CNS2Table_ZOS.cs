@@ -230,7 +230,7 @@ namespace DorleRia.Schema.DB2.DBModel
 				if (firstNode == null || secondNode == null)
 				{
 					// the column definitions are incompatible
-					if (secondNode != null && firstNode == null && secondNode.NotNullable && secondNode.Default == FixedDefaultsInd.None)
+					if (secondNode != null && firstNode == null && secondNode.NotNullable && secondNode.Default == CNS2Column_ZOS.DefaultInd.None)
 						return true;
 				}
 			}
@@ -498,7 +498,7 @@ namespace DorleRia.Schema.DB2.DBModel
 				if (value)
 					m_bits |= BitIdx.ValueCompression;
 				else
-					m_bits &= (BitIdx)(~(int)BitIdx.ValueCompression);
+					m_bits &= unchecked((BitIdx)(~(int)BitIdx.ValueCompression));
 			}
 		}
 
@@ -518,7 +518,7 @@ namespace DorleRia.Schema.DB2.DBModel
 				if (value)
 					m_bits |= BitIdx.NotLoggedInitially;
 				else
-					m_bits &= (BitIdx)(~(int)BitIdx.NotLoggedInitially);
+					m_bits &= unchecked((BitIdx)(~(int)BitIdx.NotLoggedInitially));
 			}
 		}
 
@@ -537,7 +537,7 @@ namespace DorleRia.Schema.DB2.DBModel
 				if (value)
 					m_bits |= BitIdx.WithEmptyTable;
 				else
-					m_bits &= (BitIdx)(~(int)BitIdx.WithEmptyTable);
+					m_bits &= unchecked((BitIdx)(~(int)BitIdx.WithEmptyTable));
 			}
 		}
 
@@ -556,7 +556,7 @@ namespace DorleRia.Schema.DB2.DBModel
 				if (value)
 					m_bits |= BitIdx.ActivateNoLogging;
 				else
-					m_bits &= (BitIdx)(~(int)BitIdx.ActivateNoLogging);
+					m_bits &= unchecked((BitIdx)(~(int)BitIdx.ActivateNoLogging));
 			}
 		}
 
@@ -575,7 +575,7 @@ namespace DorleRia.Schema.DB2.DBModel
 				if (value)
 					m_bits |= BitIdx.Cycled;
 				else
-					m_bits &= (BitIdx)(~(int)BitIdx.Cycled);
+					m_bits &= unchecked((BitIdx)(~(int)BitIdx.Cycled));
 			}
 		}
       
@@ -611,7 +611,7 @@ namespace DorleRia.Schema.DB2.DBModel
 				if (value)
 					m_bits |= BitIdx.Append;
 				else
-					m_bits &= (BitIdx)(~(int)BitIdx.Append);
+					m_bits &= unchecked((BitIdx)(~(int)BitIdx.Append));
 			}
 		}
 
@@ -629,7 +629,7 @@ namespace DorleRia.Schema.DB2.DBModel
 				if (value)
 					m_bits |= BitIdx.DistributedByReplication;
 				else
-					m_bits &= (BitIdx)(~(int)BitIdx.DistributedByReplication);
+					m_bits &= unchecked((BitIdx)(~(int)BitIdx.DistributedByReplication));
 			}
 		}
 
@@ -647,7 +647,7 @@ namespace DorleRia.Schema.DB2.DBModel
 				if (value)
 					m_bits |= BitIdx.Invalid;
 				else
-					m_bits &= (BitIdx)(~(int)BitIdx.Invalid);
+					m_bits &= unchecked((BitIdx)(~(int)BitIdx.Invalid));
 			}
 		}
 
@@ -665,7 +665,7 @@ namespace DorleRia.Schema.DB2.DBModel
 				if (value)
 					m_bits |= BitIdx.Invalid;
 				else
-					m_bits &= (BitIdx)(~(int)BitIdx.Invalid);
+					m_bits &= unchecked((BitIdx)(~(int)BitIdx.Invalid));
 			}
 		}
 
@@ -683,7 +683,7 @@ namespace DorleRia.Schema.DB2.DBModel
 				if (value)
 					m_bits |= BitIdx.OnCommit;
 				else
-					m_bits &= (BitIdx)(~(int)BitIdx.OnCommit);
+					m_bits &= unchecked((BitIdx)(~(int)BitIdx.OnCommit));
 			}
 		}
 
@@ -702,7 +702,7 @@ namespace DorleRia.Schema.DB2.DBModel
 				if (value)
 					m_bits |= BitIdx.OnRollback;
 				else
-					m_bits &= (BitIdx)(~(int)BitIdx.OnRollback);
+					m_bits &= unchecked((BitIdx)(~(int)BitIdx.OnRollback));
 			}
 		}
 

@@ -367,6 +367,8 @@ namespace DorleRia.Schema.DB2.DBModel
             Undefined = 0,
             Segmented = 1,
             Partitioned = 2,
+            IMPLICIT_SEG = 3,
+            ALL_PART = 4,
         }
 
         [Serializable]
@@ -381,6 +383,7 @@ namespace DorleRia.Schema.DB2.DBModel
             GROWTH = 6,
             RANGE = 7,
             IMPLICITFORXML = 8,
+            UNIVERSAL = 9,
         }
         #endregion // Nested types
     }

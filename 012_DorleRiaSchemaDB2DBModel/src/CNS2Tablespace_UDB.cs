@@ -631,7 +631,7 @@ namespace DorleRia.Schema.DB2.DBModel
                 }
 
                 // Containers that exist only on this side are reported only in Manage mode.
-                if (Compare.Schema.Common.PlInterfaces.ManageModeInd.Manage == RootManager.ManageMode)
+                if (DorleRia.Schema.Common.PlInterfaces.ManageModeInd.Manage == RootManager.ManageMode)
                 {
                     foreach (TSContainer oTSC in dictThisContainers.Values)
                     {
@@ -997,7 +997,8 @@ namespace DorleRia.Schema.DB2.DBModel
             {
                 Resize,
                 Reduce,
-                Extend
+                Extend,
+                CannotChange = 3,
             }
         };
 

@@ -89,7 +89,9 @@ namespace DorleRia.Schema.DB2.DBModel
             TOTALTIME,
 
             [GlobalizedName( "UOW total time" )]
-            UOWTOTALTIME // Unit of work total time
+            UOWTOTALTIME, // Unit of work total time
+            DBCONN10 = 18,
+            SCCONN10 = 19,
         }
 
         public enum OriginInd

@@ -60,7 +60,7 @@ namespace DorleRia.Schema.DB2.DBModel
         [DataMember]
         private string m_sRefNewTableAs;
         [DataMember]
-        private readonly TextStorage _body = new TextStorage( StorageType.TriggerBody );
+        private readonly TextStorage _body = new TextStorage( TextStorage.StorageType.TriggerBody );
 
 
         /// <summary>

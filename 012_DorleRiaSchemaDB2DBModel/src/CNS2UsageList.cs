@@ -3,7 +3,6 @@ using System.Collections.Generic;
 
 using DorleRia.Schema.Common.PlInterfaces;
 using DorleRia.General.SysInterfaces;
-using DorleRia.Schema.Common.Pl.CNSNode;
 
 namespace DorleRia.Schema.DB2.DBModel
 {

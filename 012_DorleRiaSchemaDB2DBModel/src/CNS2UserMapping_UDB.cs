@@ -1,5 +1,4 @@
 using DorleRia.Schema.Common.PlInterfaces;
-using DorleRia.Schema.Common.Pl.CNSNode;
 
 namespace DorleRia.Schema.DB2.DBModel
 {

@@ -1,7 +1,6 @@
 using System.Runtime.Serialization;
 
 using DorleRia.Schema.Common.PlInterfaces;
-using DorleRia.Schema.Common.Pl.CNSNode;
 
 namespace DorleRia.Schema.DB2.DBModel
 {

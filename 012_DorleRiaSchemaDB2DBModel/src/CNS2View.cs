@@ -3,7 +3,6 @@ using System.Linq;
 using System.Runtime.Serialization;
 
 using DorleRia.Schema.Common.Pl;
-using DorleRia.Schema.Common.Pl.CNSNode;
 using DorleRia.Schema.Common.PlInterfaces;
 
 namespace DorleRia.Schema.DB2.DBModel
@@ -19,7 +18,9 @@ namespace DorleRia.Schema.DB2.DBModel
         /// <summary>
         /// View Check Option Values
         /// </summary>
-        public enum CheckOptionInd { None, CASCADED, LOCAL }
+        public enum CheckOptionInd { None, CASCADED, LOCAL,
+        NONE = None,
+ }
         #endregion
 
         #region Data members

@@ -27,7 +27,8 @@ public class CNS2WorkClass : CNS2Node
         {
             none = 0,
             CARDINALITY = 1,
-            TIMERONCOST = 2
+            TIMERONCOST = 2,
+            None = none,
         }
 
         public enum PositionInd

@@ -1,18 +1,11 @@
 namespace DorleRia.Schema.DB2.DBModel
 {
-    using det;
-    using dse;
-    using Ets.Interfaces.CMS;
-    using Ets.Interfaces.EI;
-    using otr;
-    using DorleRia.General.Sys.Log;
     using DorleRia.General.SysInterfaces;
     using DorleRia.Schema.Common.Pl;
     using DorleRia.Schema.Common.PlInterfaces;
     using System;
     using System.Collections;
     using System.Collections.Generic;
-    using xint;
     
     /// <summary>
     /// DB2 LUW workload definition; decides whether a target state differs enough to need an ALTER

@@ -541,6 +541,11 @@ namespace DorleRia.Schema.DB2.DBModel
                 , RootManager.DBType);            
         }
 
+        protected string ConvertNamesInText(string sTextSource, bool Direction)
+        {
+            return ConvertNamesInText(sTextSource, Direction, SQLObject.Unknown);
+        }
+
         protected string ConvertNamesInText(string sTextSource, bool Direction, SQLObject sqlType)
         {
             return ((CNS2Node) GetTarget(Direction)).ParentDatabase.Mapper.MapSchemasInText(sTextSource);
@@ -592,6 +597,9 @@ namespace DorleRia.Schema.DB2.DBModel
         /// </summary>
         public virtual ICNSPair FindPair(NodeId iId)
         {
+            // A constraint without a referenced table (not a foreign key) looks up no pair.
+            if (iId == null)
+                return null;
             CNSPair found = GetParent(SQLObject.CNS2PairSchema) as CNSPair;
             if (found != null)
                 return found.FindPair(iId);
@@ -804,7 +812,7 @@ namespace DorleRia.Schema.DB2.DBModel
                 case SQLObject.CNS2Permission: sType = "PERMISSION"; break;
                 case SQLObject.CNS2UsageList: sType = "USAGE LIST"; break;
                 default:
-				    sType = oItem.ItemType.ToString().ToUpperInvariant(); 
+				    sType = oItem.ItemType.ToKeyword(); 
 				    break;
 		    }
 
@@ -1336,7 +1344,7 @@ namespace DorleRia.Schema.DB2.DBModel
             // parent's name as a prefix.
             string[] names = new string[]{
 				((bComment) ? "COMMENT" : "LABEL"),
-				nodeTarget.ItemType.ToString().ToUpperInvariant(),
+				nodeTarget.ItemType.ToKeyword(),
 				(schemaName != null ? Quote(schemaName) + "." : string.Empty),
 				(nodeTarget.Level == 3 ? ((CNSNode)nodeTarget).Quote(nodeTarget.FullID.Parent.Name) + "." : string.Empty) + nodeName,
 				(bComment ? (nodeTarget.Comments != null ? nodeTarget.Comments.Replace("'", "''") : string.Empty) : (labelTarget.Label != null ? labelTarget.Label.Replace("'", "''") : string.Empty))

@@ -25,7 +25,8 @@ namespace DorleRia.Schema.DB2.DBModel
         {
             Undefined = 0,
             COMPOSITE = 1,
-            COMMAND = 2
+            COMMAND = 2,
+            None = Undefined,
         }
 
         public object Clone()

@@ -1,7 +1,5 @@
 namespace DorleRia.Schema.DB2.DBModel
 {
-    using det;
-    using localization;
     using DorleRia.General.SysInterfaces;
     using DorleRia.Schema.Common.Pl;
     using DorleRia.Schema.Common.PlInterfaces;
@@ -91,20 +89,24 @@ namespace DorleRia.Schema.DB2.DBModel
             Undefined = 0,
             COMMIT,
             DEALLOCATE, 
-            INHERITFROMPLAN
+            INHERITFROMPLAN,
+            NOT_SPECIFIED = Undefined,
         }
         public enum DBProtocolInd
         {
             Undefined = 0,
             DRDA,
-            PRIVATE
+            PRIVATE,
+            NOT_SPECIFIED = Undefined,
         }
         public enum DeferPrepareInd
         {
             Undefined = 0,
             DEFER,
             NODEFER,
-            INHERITFROMPLAN
+            INHERITFROMPLAN,
+            NO = 4,
+            NOT_SPECIFIED = Undefined,
         }
     }
 }

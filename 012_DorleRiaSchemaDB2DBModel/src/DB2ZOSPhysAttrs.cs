@@ -178,7 +178,7 @@ namespace DorleRia.Schema.DB2.DBModel
         /// stored quantities in the output.
         /// </summary>
         internal string Print(int nIndentation, QuotingTypeInd indQuoting, bool bHideFreePage, bool bHidePCTFree,
-            ICNSMapper iMapper, bool bMapDirection, CNS2Tablespace_ZOS oTblspcTarget, bool bHidePCTUpdate, int? primQty = null, int? secQty = null)
+            ICNSMapper iMapper, bool bMapDirection, CNS2Tablespace_ZOS oTblspcTarget, bool bHidePCTUpdate = false, int? primQty = null, int? secQty = null)
         {
             string sSpaces = new string(' ', nIndentation);
 

@@ -716,7 +716,7 @@ namespace DorleRia.Schema.DB2.DBModel
 			if (aLanguage == Language.SQLCompareDB2 || aLanguage == Language.DB2)
 			{
 				Shell.Init(0L);
-				Toad.Parser.ParserShell.SetQp5SystemMessage();
+				Quest.Toad.Parser.ParserShell.SetQp5SystemMessage();
 				shell = new Shell(aLanguage);
 				shell.SetParseInfoVersion(aParseVersion);
 				//need to tell compliler to take CREATE TRIGGER as the trigger type and not create function param

@@ -280,7 +280,7 @@ namespace DorleRia.Schema.DB2.DBModel
 		private static readonly Dictionary<string, EventMonitorTypeInd> DictEventMonitorTypeInd = Enum.GetValues(typeof (EventMonitorTypeInd))
 			.Cast<EventMonitorTypeInd>()
 			.ToDictionary(e => e.ToString().ToUpperInvariant(), e => e);
-		public static EventMonitorTypeInd ParseEventMonitorTypeInd(string value)
+		public static EventMonitorTypeInd ParseEventMonitorTypeInd(this string value)
 		{
 			value = value.Trim().ToUpperInvariant();
 			// These spellings do not match any enum name once upper-cased, so they are mapped

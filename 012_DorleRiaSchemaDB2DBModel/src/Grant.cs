@@ -552,7 +552,7 @@ namespace DorleRia.Schema.DB2.DBModel
 			var sb = new ScriptBuilder
 			{
 				GenerationMode = ScriptGenerationMode.ByOffsetBlocks,
-				Blocks = new General.Sys.CNSOffsetBlocks()
+				Blocks = new CNSOffsetBlocks()
 			};
 			if (grant != null)
 			{

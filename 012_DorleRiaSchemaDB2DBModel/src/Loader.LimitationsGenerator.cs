@@ -1,6 +1,5 @@
 using System;
 
-using DorleRia.Schema.Common.DbImplementation;
 using DorleRia.Schema.Common.Pl;
 using DorleRia.Schema.Common.PlInterfaces;
 
@@ -12,7 +11,7 @@ namespace DorleRia.Schema.DB2.DBModel
         /// Holds the settings that limit what the DB2 loader reads; only db2UDB and db2ZOS are
         /// accepted.
         /// </summary>
-        public class LimitationsGenerator
+        public partial class LimitationsGenerator
         {
             private bool m_bPermissionsUnderUsers;
             private DBInd m_indDB = DBInd.db2UDB;

@@ -21,13 +21,13 @@ namespace DorleRia.Schema.DB2.DBModel
 		{
 			if (Quest.Toad.Map.MapValidation.IsAnalystsApp())
 			{
-				SLuwQueries = Queries.Parse(Path.Combine(Toad.Util.Global.LazyLoadedPluginDirectory, @"DB2\QueriesLuwLimited.xml"));
+				SLuwQueries = Queries.Parse(Path.Combine(Quest.Toad.Util.Global.LazyLoadedPluginDirectory, @"DB2\QueriesLuwLimited.xml"));
 			}
 			else
 			{
-				SLuwQueries = Queries.Parse(Path.Combine(Toad.Util.Global.LazyLoadedPluginDirectory, @"DB2\QueriesLuw.xml"));
+				SLuwQueries = Queries.Parse(Path.Combine(Quest.Toad.Util.Global.LazyLoadedPluginDirectory, @"DB2\QueriesLuw.xml"));
 			}
-			SZosQueries = Queries.Parse(Path.Combine(Toad.Util.Global.LazyLoadedPluginDirectory, @"DB2\QueriesZos.xml"));
+			SZosQueries = Queries.Parse(Path.Combine(Quest.Toad.Util.Global.LazyLoadedPluginDirectory, @"DB2\QueriesZos.xml"));
 		}
 
 		public static List<Query> LuwQueries { get { return Queries.SLuwQueries; } }

@@ -10,6 +10,8 @@ namespace DorleRia.Schema.DB2.DBModel
         K = 2,
         M = 3,
         G = 4,
-        Percent = 5
+        Percent = 5,
+        BLANK = 6,
+        None = 7,
     }
 }

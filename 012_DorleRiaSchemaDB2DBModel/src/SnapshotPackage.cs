@@ -15,6 +15,10 @@ namespace DorleRia.Schema.DB2.DBModel {
         private readonly string _path;
         private readonly Dictionary<string, Stream> _streams = new Dictionary<string, Stream>();
 
+        /// <summary>Opens an existing snapshot for reading, or starts a new one.</summary>
+        public SnapshotPackage(string path) : this(path, File.Exists(path)) {
+        }
+
         public SnapshotPackage(string path, bool toRead) {
             _path = path;
             _forRead = toRead;
@@ -165,6 +169,13 @@ namespace DorleRia.Schema.DB2.DBModel {
             }
 
             _package.Close();
+        }
+
+        /// <summary>Writes the text as the part's content (UTF-8).</summary>
+        public void Write(string part, string text) {
+            var writer = new StreamWriter(this[part], Encoding.UTF8);
+            writer.Write(text ?? string.Empty);
+            writer.Flush();
         }
 
         public void Delete(string parts) {

@@ -14,7 +14,9 @@ namespace DorleRia.Schema.DB2.DBModel
         DependsOnParameters = 2,//will be Implicitly
         Explicitly = 3,
         ExplicitlyForUnicodeDBs = 4,
-        Unknown = -1
+        Unknown = -1,
+        Forbidden = 5,
+        NO = 6,
     }
     /// <summary>
     /// Codes are grouped in bands by base value: warnings from 100, errors from 200, restrictions
@@ -78,7 +80,8 @@ namespace DorleRia.Schema.DB2.DBModel
         /// <summary>
         /// Numbering here continues from 3 in declaration order.
         /// </summary>
-        PH1 = 4
+        PH1 = 4,
+        NOT_SPECIFIED = 5,
     }
     /// <summary>
     /// Concurrent Access Resolution to decide what will happen if a statement encounters an uncommitted transaction or a cursor stability 
@@ -161,7 +164,8 @@ namespace DorleRia.Schema.DB2.DBModel
     {
         None = 0,
         Base = 1,
-        Extended = 2
+        Extended = 2,
+        EstimatedBase = 3,
     }
     public enum indCollectLockTimeoutData
     {
@@ -181,7 +185,8 @@ namespace DorleRia.Schema.DB2.DBModel
         INVOKERUN = 3,
         DEFINERUN = 4,
         INVOKEBIND = 5,
-        DEFINEBIND = 6
+        DEFINEBIND = 6,
+        NOT_SPECIFIED = Undefined,
     }
     public enum DB2EncodingInd
     {
@@ -192,7 +197,14 @@ namespace DorleRia.Schema.DB2.DBModel
         None = 0,
         EBCDIC = 1,
         ASCII = 2,
-        UNICODE = 3
+        UNICODE = 3,
+        NONE = None,
+        Unicode = UNICODE,
+        Ascii = ASCII,
+        Ebcdic = EBCDIC,
+        Unknown = Undefined,
+        Undefined = NONE,
+        NOT_SPECIFIED = Undefined,
     }
     public enum GetAccelArchiveInd
     {
@@ -209,7 +221,8 @@ namespace DorleRia.Schema.DB2.DBModel
         GRANT,
         GRANT_GROUP,
         GRANT_USER,
-        GRANT_ROLE
+        GRANT_ROLE,
+        RevokeAll = 5,
     }
     public enum IsolationInd
     {
@@ -218,7 +231,8 @@ namespace DorleRia.Schema.DB2.DBModel
         RS = 2,
         CS = 3,
         UR = 4,
-        NC = 5
+        NC = 5,
+        NOT_SPECIFIED = Undefined,
     }
     public enum ConcentrateStatementsInd
     {
@@ -245,7 +259,8 @@ namespace DorleRia.Schema.DB2.DBModel
         I = 1,
         W = 2,
         E = 3,
-        C = 4
+        C = 4,
+        NOT_SPECIFIED = Undefined,
     }
     /// <summary>
     /// Stored as a byte, so at most 256 values fit. Members after BIND = 10 are numbered by
@@ -354,6 +369,89 @@ namespace DorleRia.Schema.DB2.DBModel
         WRITE,
         #endregion
 
-        PASSTHRU
+        PASSTHRU,
+        BndAdd = BINDADD,
+        BsdsAccess = BSDS,
+        CreateDatabaseA = CREATEDBA,
+        CreateDatabaseC = CREATEDBC,
+        CreateStogroup = CREATESG,
+        Display = DISPLAY,
+        Recover = RECOVER,
+        StopAll = STOPALL,
+        Stospace = STOSPACE,
+        Trace = TRACE,
+        Monitor1 = MONITOR1,
+        Monitor2 = MONITOR2,
+        CreateAlias = CREATEALIAS,
+        CreateTempTable = CREATETMTAB,
+        BindAgent = BINDAGENT,
+        Archive = ARCHIVE,
+        DatabaseAdmin = DBADM,
+        CreateTable = CREATETAB,
+        CreateTablespace = CREATETS,
+        DatabaseControl = DBCTRL,
+        DatabaseMaintenance = DBMAINT,
+        DisplayDB = DISPLAYDB,
+        Drop = DROP,
+        ImageCopy = IMAGCOPY,
+        Load = LOAD,
+        Reorg = REORG,
+        RecoverDB = RECOVERDB,
+        Repair = REPAIR,
+        StartDb = STARTDB,
+        Stats = STATS,
+        StopDb = STOPDB,
+        AlterIn = ALTERIN,
+        CreateIn = CREATEIN,
+        DropIn = DROPIN,
+        Alter = ALTER,
+        Delete = DELETE,
+        Index = INDEX,
+        Insert = INSERT,
+        Select = SELECT,
+        Update = UPDATE,
+        References = REFERENCES,
+        Trigger = TRIGGER,
+        Usage = USAGE,
+        Execute = EXECUTE,
+        PackageAdmin = 82,
+        Create = CREATE,
+        Bind = BIND,
+        Copy = COPY,
+        DBADMAUTH = DBADM,
+        CREATETABAUTH = CREATETAB,
+        BINDADDAUTH = BINDADD,
+        CONNECTAUTH = CONNECT,
+        NOFENCEAUTH = CREATE_NOT_FENCED_ROUTINE,
+        IMPLSCHEMAAUTH = IMPLICIT_SCHEMA,
+        LOADAUTH = LOAD,
+        EXTERNALROUTINEAUTH = CREATE_EXTERNAL_ROUTINE,
+        QUIESCECONNECTAUTH = QUIESCE_CONNECT,
+        SECURITYADMAUTH = 86,
+        SQLADMAUTH = SQLADM,
+        WLMADMAUTH = WLMADM,
+        EXPLAINAUTH = EXPLAIN,
+        DATAACCESSAUTH = DATAACCESS,
+        ACCESSCTRLAUTH = ACCESSCTRL,
+        USEAUTH = 87,
+        CREATEINAUTH = CREATEIN,
+        ALTERINAUTH = ALTERIN,
+        DROPINAUTH = DROPIN,
+        CONTROLAUTH = CONTROL,
+        ALTERAUTH = ALTER,
+        DELETEAUTH = DELETE,
+        INDEXAUTH = INDEX,
+        INSERTAUTH = INSERT,
+        SELECTAUTH = SELECT,
+        REFAUTH = 88,
+        UPDATEAUTH = UPDATE,
+        EXECUTEAUTH = EXECUTE,
+        BINDAUTH = BIND,
+        ADMIN = 89,
+        PASSTHRUAUTH = PASSTHRU,
+        SETSESSIONUSERAUTH = SETSESSIONUSER,
+        Undefined = None,
+        ALTERWITH = 91,
+        CHANGESECLBLCOMP = 92,
     }
 }

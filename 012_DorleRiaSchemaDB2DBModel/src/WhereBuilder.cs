@@ -16,6 +16,12 @@ namespace DorleRia.Schema.DB2.DBModel
 		
 		internal string ExcludeSystem { get; set; }
 
+		/// <summary>Adds the field that holds names of the given object kind.</summary>
+		internal void Add(string sqlObject, string field)
+		{
+			Add(new WherePart(field) { SqlObject = (SQLObject)Enum.Parse(typeof(SQLObject), sqlObject, true) });
+		}
+
 		internal void Add(WherePart part)
 		{
 			_fields.Add(part);

@@ -1,6 +1,5 @@
 using System;
 using DorleRia.Schema.Common.Pl.Scripter;
-using DorleRia.Schema.Common.Pl.DBModelPL;
 using DorleRia.Schema.Common.PlInterfaces;
 using DorleRia.Schema.Common.Pl;
 

@@ -17,3 +17,9 @@ namespace DorleRia.General.SysInterfaces
         public object Tag { get; set; }
     }
 }
+
+namespace DorleRia.General.SysInterfaces
+{
+    /// <summary>The engine and its forms' event signature: the sender and an EventArgsAdv with the payload.</summary>
+    public delegate void EventHandlerAdv(object sender, EventArgsAdv e);
+}

@@ -846,14 +846,20 @@ namespace DorleRia.Schema.DB2.DBModel.Base
         public enum ServerModeInd
         {
             UseSourceAndTargetState,
-            UseTargetStateOnly
+            UseTargetStateOnly,
+            UseSourceStateOnly = 2,
+            /// <summary>Plain scripting: only the target's state counts (as in sync mode).</summary>
+            Standard = UseTargetStateOnly,
         }
 
         public enum eImportExport
         {
             AlwaysUseLoad,
             AlwaysUseImport,
-            UseDefault
+            UseDefault,
+            Load = 3,
+            Export = 4,
+            Default = 5,
         }
 
         /// <summary>

@@ -21,5 +21,11 @@ namespace Quest.Toad.Gui
         public virtual string GetFileType() { return string.Empty; }
 
         public virtual bool DoesItSupportPublishing() { return false; }
+
+        /// <summary>The document's icon in the main window (an index of the global image list).</summary>
+        public int ImageIndex { get; set; } = -1;
+
+        /// <summary>Whether Refresh is offered for the document.</summary>
+        public bool CanRefresh { get; set; }
     }
 }

@@ -29,9 +29,10 @@ namespace DevExpress.XtraBars.Docking
             ClosedPanel?.Invoke(this, new DockPanelEventArgs(this));
         }
 
-        protected override void OnResize(EventArgs eventargs)
+        /// <summary>A finished resize of the panel is reported to its dock manager.</summary>
+        protected override void OnSizeChanged(EventArgs e)
         {
-            base.OnResize(eventargs);
+            base.OnSizeChanged(e);
             if (DockManager != null)
                 DockManager.RaiseEndSizing(this);
         }

@@ -5,6 +5,6 @@ namespace DevExpress.XtraEditors.Repository
     public partial class RepositoryItemCheckedComboBoxEdit : RepositoryItem
     {
         public char SeparatorChar { get; set; } = ',';
-        public List<DevExpress.XtraEditors.Controls.CheckedListBoxItem> Items { get; } = new List<DevExpress.XtraEditors.Controls.CheckedListBoxItem>();
+        public DevExpress.XtraEditors.Controls.CheckedListBoxItemCollection Items { get; } = new DevExpress.XtraEditors.Controls.CheckedListBoxItemCollection();
     }
 }

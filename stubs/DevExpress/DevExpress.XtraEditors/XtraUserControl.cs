@@ -2,5 +2,8 @@
 using System;
 namespace DevExpress.XtraEditors
 {
-    public class XtraUserControl : System.Windows.Forms.UserControl { }
+    public class XtraUserControl : System.Windows.Forms.UserControl
+    {
+        public DevExpress.Utils.AppearanceObject Appearance { get; } = new DevExpress.Utils.AppearanceObject();
+    }
 }

@@ -3,11 +3,10 @@ using System;
 namespace DevExpress.XtraGrid.Dragging
 {
     /// <summary>Where a dragged column header would land.</summary>
-    public class ColumnPositionInfo
+    public class ColumnPositionInfo : PositionInfo
     {
         public ColumnPositionInfo(int index, bool inGroupPanel) { Index = index; InGroupPanel = inGroupPanel; }
         public int Index { get; private set; }
         public bool InGroupPanel { get; private set; }
-        public bool Valid { get; set; } = true;
     }
 }

@@ -4,8 +4,8 @@ namespace DevExpress.XtraGrid.Dragging
 {
     public class DragObjectOverEventArgs : EventArgs
     {
-        public DragObjectOverEventArgs(object dragObject, object dropInfo) { DragObject = dragObject; DropInfo = dropInfo; }
+        public DragObjectOverEventArgs(object dragObject, PositionInfo dropInfo) { DragObject = dragObject; DropInfo = dropInfo; }
         public object DragObject { get; private set; }
-        public object DropInfo { get; private set; }
+        public PositionInfo DropInfo { get; private set; }
     }
 }

@@ -1,10 +1,19 @@
 // Stand-in for DevExpress (not served): only the members the parts call, over the WinForms control that does the job.
-using System.Collections.ObjectModel;
+using DevExpress.Data.Filtering;
+
 namespace DevExpress.XtraGrid.Views.Base
 {
-    /// <summary>The filters a view remembers (most recently used).</summary>
-    public class ViewFilter : Collection<ColumnFilterInfo>
+    /// <summary>A filter of a view: its criteria and the criteria text.</summary>
+    public class ViewFilter
     {
-        public string Expression { get; set; }
+        public ViewFilter(ColumnView view, CriteriaOperator criteria)
+        {
+            View = view;
+            Criteria = criteria;
+        }
+
+        public ColumnView View { get; private set; }
+        public CriteriaOperator Criteria { get; private set; }
+        public string Expression { get { return ReferenceEquals(Criteria, null) ? string.Empty : Criteria.Text; } }
     }
 }

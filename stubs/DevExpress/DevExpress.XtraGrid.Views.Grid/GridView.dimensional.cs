@@ -10,7 +10,7 @@ namespace DevExpress.XtraGrid.Views.Grid
     public partial class GridView
     {
         private bool _findPanelVisible;
-        public List<DevExpress.XtraGrid.GridGroupSummaryItem> GroupSummary { get; } = new List<DevExpress.XtraGrid.GridGroupSummaryItem>();
+        public DevExpress.XtraGrid.GridGroupSummaryItemCollection GroupSummary { get; } = new DevExpress.XtraGrid.GridGroupSummaryItemCollection();
         public event EventHandler ColumnPositionChanged;
         public event CustomColumnDataEventHandler CustomUnboundColumnData;
         public event DragObjectDropEventHandler DragObjectDrop;

@@ -8,5 +8,11 @@ namespace DevExpress.XtraGrid
         public string DisplayFormat { get; set; }
         public object Tag { get; set; }
         public object SummaryValue { get; set; }
+
+        public void SetSummary(DevExpress.Data.SummaryItemType summaryType, string displayFormat)
+        {
+            SummaryType = summaryType;
+            DisplayFormat = displayFormat;
+        }
     }
 }

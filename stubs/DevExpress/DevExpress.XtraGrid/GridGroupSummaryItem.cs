@@ -12,5 +12,7 @@ namespace DevExpress.XtraGrid
         public string FieldName { get; set; }
         public string DisplayFormat { get; set; }
         public DevExpress.XtraGrid.Columns.GridColumn ShowInGroupColumnFooter { get; set; }
+        public object Tag { get; set; }
+        public int Index { get; internal set; }
     }
 }

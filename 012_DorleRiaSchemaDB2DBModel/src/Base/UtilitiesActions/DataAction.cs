@@ -54,7 +54,7 @@ namespace DorleRia.Schema.DB2.DBModel.Base.UtilitiesActions
             switch (ActionType)
             {
                 case ScriptActionType.UtilitiesExportSchema:
-                    return new List<string> { ToadDB2UtilityWrapper.ExportTableData(Pairs, true, ToadDB2UtilityWrapper.ServerModeInd.UseTargetStateOnly, false) };
+                    return new List<string> { ToadDB2UtilityWrapper.ExportTableData(Pairs, true, ToadDB2UtilityWrapper.ServerModeInd.UseTargetStateOnly, false, ReverseToBackup.No) };
 
                 case ScriptActionType.UtilitiesExportSchemaData:
                 case ScriptActionType.UtilitiesMigrateData:
@@ -67,7 +67,7 @@ namespace DorleRia.Schema.DB2.DBModel.Base.UtilitiesActions
                     // source state.
                     return new List<string> { ToadDB2UtilityWrapper.UniversalImportLoad(false, Pairs, true,
                         ActionType == ScriptActionType.UtilitiesExportSchemaData ? ToadDB2UtilityWrapper.ServerModeInd.UseTargetStateOnly : ToadDB2UtilityWrapper.ServerModeInd.UseSourceStateOnly, 
-                        isExportType ? ToadDB2UtilityWrapper.eImportExport.Export : ToadDB2UtilityWrapper.eImportExport.Load) };
+                        isExportType ? ToadDB2UtilityWrapper.eImportExport.Export : ToadDB2UtilityWrapper.eImportExport.Load, false, ReverseToBackup.No) };
 
                 case ScriptActionType.UtilitiesExportStateData:
                     // This action works through the root manager and returns null, like unknown

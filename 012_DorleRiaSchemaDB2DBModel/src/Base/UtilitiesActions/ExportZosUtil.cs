@@ -3,12 +3,8 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Text;
 using DorleRia.Schema.Common.PlInterfaces;
-using DorleRia.Schema.DB2.DBModel.Base.Utilities;
-using DorleRia.Schema.DB2.DBModel.Base.Utilities.Zos;
 using Quest.Toad.DB2Utility;
 using System.Diagnostics;
-using Quest.ToadUtils.Core.DB2;
-using ToadUtils.Core.DB2;
 
 namespace DorleRia.Schema.DB2.DBModel.Base.UtilitiesActions
 {

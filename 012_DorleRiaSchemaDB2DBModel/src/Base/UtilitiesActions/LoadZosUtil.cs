@@ -6,7 +6,6 @@ using System.Linq;
 using System.Text;
 using DorleRia.Schema.Common.Pl;
 using DorleRia.Schema.Common.PlInterfaces;
-using Quest.Toad.Utility;
 using Quest.Toad;
 using Quest.Toad.DB2Utility;
 

@@ -196,7 +196,7 @@ namespace DorleRia.Schema.DB2.DBModel.Base.UtilitiesActions
                 
                 // Unlike the other flags, this one is set for every generated column and is not
                 // part of the early-exit check below.
-                if (column.GenerateType != CNSTableColumnGenerate.None)
+                if (column.GenerateType != CNS2Column.GenerateTypeInd.None)
                 {
                     resultOptions.IsGeneratedColumn = true;
                     Trace.TraceInformation($"The table {cnsTable.ParentSchema.NameQuoted}.{cnsTable.NameQuoted} has an generated ({column.Name}) column");

@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
+using System.Text;
 
 using DorleRia.Schema.Common.PlInterfaces;
 
@@ -13,6 +14,31 @@ namespace DorleRia.Schema.DB2.DBModel.Base.UtilitiesActions
         public ReorgUtil(IList<ICNSPair> pairsList)
             : base(pairsList, ScriptActionType.Reorg)
         {
+        }
+
+        /// <summary>
+        /// The tables of the pairs (first node, else second), grouped by their tablespace.
+        /// </summary>
+        public override ILookup<NodeId, ICNSNode> TreeOfObjectsForUtilitie()
+        {
+            return Pairs.Select(p => p.NodeFirst ?? p.NodeSecond).OfType<CNS2Table>()
+                        .ToLookup(t => t.TablespaceId, t => (ICNSNode)t);
+        }
+
+        /// <summary>
+        /// One REORG TABLE statement per table, tablespace by tablespace.
+        /// </summary>
+        public override string GenerateFinalScript()
+        {
+            var sb = new StringBuilder();
+            foreach (var tablespaceGroup in TreeOfObjectsForUtilitie())
+            {
+                foreach (CNS2Table table in tablespaceGroup)
+                {
+                    sb.AppendFormat("REORG TABLE {0}.{1};\r\n", table.ParentSchema.NameQuoted, table.NameQuoted);
+                }
+            }
+            return sb.ToString();
         }
     }
 }

@@ -5,9 +5,6 @@ using System.Linq;
 using System.Text;
 using DorleRia.Schema.Common.Pl;
 using DorleRia.Schema.Common.PlInterfaces;
-using DorleRia.Schema.DB2.DBModel.Base.Table;
-using DorleRia.Schema.DB2.DBModel.Base.Tablespace;
-using DorleRia.Schema.DB2.DBModel.Base.Index;
 using DorleRia.Schema.DB2.DBModel.Base;
 
 namespace DorleRia.Schema.DB2.DBModel.Base.UtilitiesActions

@@ -1,5 +1,4 @@
 using Quest.Toad.GlobalizedProperties;
-using Quest.Toad.GlobalizedProperties.Enums;
 
 namespace DorleRia.Schema.DB2.DBModel.Base.UtilitiesActions
 {

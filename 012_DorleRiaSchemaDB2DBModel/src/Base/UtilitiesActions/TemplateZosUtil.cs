@@ -1,9 +1,6 @@
 using System.Diagnostics;
 using DorleRia.Schema.Common.Pl;
 using DorleRia.Schema.Common.PlInterfaces;
-using DorleRia.Schema.DB2.DBModel.Base.Table;
-using DorleRia.Schema.DB2.DBModel.Base.View;
-using DorleRia.Schema.DB2.DBModel.Base.Procedure;
 using DorleRia.Schema.DB2.DBModel.Base;
 
 namespace DorleRia.Schema.DB2.DBModel.Base.UtilitiesActions

@@ -1,8 +1,6 @@
 using System;
-using DorleRia.Schema.Common.Loader;
 using DorleRia.Schema.Common.PlInterfaces;
 using DorleRia.Schema.Common.Pl;
-using Quest.Data.Common.SqlAst;
 
 namespace DorleRia.Schema.DB2.DBModel.Loader.DB
 {

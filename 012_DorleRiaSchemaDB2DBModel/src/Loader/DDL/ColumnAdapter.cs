@@ -1,8 +1,6 @@
 using DorleRia.General.SysInterfaces;
 using DorleRia.Schema.Common.Pl;
-using DorleRia.Schema.Common.Pl.Impl;
 using DorleRia.Schema.Common.PlInterfaces;
-using DorleRia.Schema.Decl.Impl;
 using Quest.QP5;
 using System;
 using System.Linq;

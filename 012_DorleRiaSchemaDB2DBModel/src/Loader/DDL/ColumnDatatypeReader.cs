@@ -1,7 +1,5 @@
 using DorleRia.Schema.Common.Pl;
-using DorleRia.Schema.Common.Pl.Impl;
 using DorleRia.Schema.Common.PlInterfaces;
-using DorleRia.Schema.Decl.Impl;
 using Quest.QP5;
 using Datatype = DorleRia.Schema.Common.PlInterfaces.DataTypeInd;
 using SQLObjectType = DorleRia.Schema.Common.PlInterfaces.SQLObject;

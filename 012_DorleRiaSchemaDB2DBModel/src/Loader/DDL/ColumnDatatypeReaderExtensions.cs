@@ -1,6 +1,5 @@
 using System;
 using DorleRia.Schema.Common.PlInterfaces;
-using DorleRia.Schema.Decl.Impl;
 
 namespace DorleRia.Schema.DB2.DBModel.Loader.DDL
 {

@@ -1,8 +1,6 @@
 using DorleRia.General.Sys;
 using DorleRia.Schema.Common.Pl;
 using DorleRia.Schema.Common.PlInterfaces;
-using DorleRia.Schema.DB2.DBModel.Pl;
-using DorleRia.Schema.DB2.Logger;
 using Quest.QP5;
 using SQLObjectType = DorleRia.Schema.Common.PlInterfaces.SQLObject;
 

@@ -1,12 +1,8 @@
 using NewDBModel = DorleRia.Schema.DB2.DBModel;
 using System;
 using System.Linq;
-using Quest.Common;
-using Quest.Safari;
 using Quest.QP5;
-using Quest.PQBase;
 using DorleRia.Schema.Common.PlInterfaces;
-using DorleRia.Schema.Db2.Xml.NewDataLayer;
 
 namespace DorleRia.Schema.DB2.DBModel.Loader.DDL
 {
@@ -33,7 +29,7 @@ namespace DorleRia.Schema.DB2.DBModel.Loader.DDL
             string Type;
             
 			//Index ON
-			node.Table = ParseInfo.SelectSingleItem("//INDEX/INDEX_ON/QNAME").ReadNodeId(NewDBModel.CNS2SchemaObject.SOTableOrView);
+			node.Table = ParseInfo.SelectSingleItem("//INDEX/INDEX_ON/QNAME").ReadNodeId(SQLObject.Table);
 
             //Is Unique ?
             Type = ParseInfo.SelectSingleItem("//INDEX/UNIQUE/TOKEN/@value").Value.ToString();
@@ -299,6 +295,12 @@ namespace DorleRia.Schema.DB2.DBModel.Loader.DDL
 		#endregion
 		
 		
+		/// <summary>An index is a schema-level object named by the first QNAME of CREATE INDEX.</summary>
+		public override SQLObject ReadSQLObjectType()
+		{
+			return SQLObject.Index;
+		}
+
 		protected override void ProcessStatementImpl()
 		{
 			FillNode(Node);
@@ -313,6 +315,9 @@ namespace DorleRia.Schema.DB2.DBModel.Loader.DDL
             node.FreeSpaceAllowed = -1;
             node.FreeSpaceAllowedLevel2 = -1;
             node.OnlineReorgThreshold = 0;
+            // A CREATE INDEX statement in a script is the user's own index, not one the database
+            // made for a key; only system indexes are left out when their table is created.
+            node.UserDefined = true;
         }
 
         protected override void OnAfterNodeCreated(NewDBModel.CNS2Index_UDB node)

@@ -1,4 +1,3 @@
-using DB2DBModel.Loader;
 using DorleRia.Schema.Common.Pl;
 using DorleRia.Schema.Common.PlInterfaces;
 using Quest.QP5;

@@ -4,8 +4,6 @@ using System.Linq;
 using DorleRia.Schema.Common.PlInterfaces;
 using Quest.QP5;
 using DorleRia.Schema.Common.Pl;
-using DorleRia.Schema.Common.Pl.DBModel.Loader.Support.FieldLoaders;
-using DorleRia.Schema.Common.PlInterfaces.Extensions;
 using DorleRia.General.SysInterfaces;
 
    namespace DorleRia.Schema.DB2.DBModel.Loader.DDL

@@ -2,7 +2,6 @@ using DorleRia.Schema.Common.PlInterfaces;
 
 using Quest.QP5;
 using DorleRia.Schema.Common.Pl;
-using DorleRia.Schema.Common.PlInterfaces.Extensions;
 
 namespace DorleRia.Schema.DB2.DBModel.Loader.DDL
 {

@@ -6,7 +6,7 @@ using System.Linq;
 
 namespace DorleRia.Schema.DB2.DBModel.Loader.DDL
 {
-    using QP5;
+    using Quest.QP5;
     /// <summary>
     /// Fills a view node from the parse tree of a CREATE VIEW statement, covering plain, typed and
     /// sub-views.

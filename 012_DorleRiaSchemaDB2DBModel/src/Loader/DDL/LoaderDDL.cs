@@ -8,7 +8,6 @@ using DorleRia.Schema.Common.Pl;
 using DorleRia.Schema.Common.PlInterfaces;
 using Quest.QP5;
 
-using DorleRia.Schema.DB2.Loader;
 namespace DorleRia.Schema.DB2.DBModel.Loader.DDL
 {
     using DorleRia.Schema.DB2.DBModel;
@@ -152,6 +151,12 @@ namespace DorleRia.Schema.DB2.DBModel.Loader.DDL
                 context.LoadLog.LoadedCount = Database.GetNodesFullList().Count();
                 (Database.RootManager as CNS2RootManager).LoadLog = context.LoadLog;
             }
+        }
+
+        protected override INodeAdapter GetNodeAdapter(ICNSNode node)
+        {
+            // The DDL loader works statement by statement (IStatementAdapter), not node by node.
+            return null;
         }
 
         /// <summary>

@@ -5,7 +5,7 @@ using DorleRia.Schema.DB2.DBModel;
 namespace DorleRia.Schema.DB2.DBModel.Loader.DDL
 {
     using DorleRia.Schema.Common.Pl;
-    using QP5;
+    using Quest.QP5;
     /// <summary>
     /// Helpers for reading parse tree items; an item counts as missing when it is null or its Name
     /// is null or empty.

@@ -1,4 +1,3 @@
-using Quest.Data.Splitters;
 using Quest.QP5;
 
 namespace DorleRia.Schema.DB2.DBModel.Loader.DDL

@@ -4,6 +4,7 @@ namespace DorleRia.Schema.DB2.DBModel.Base.Loader.Loaders.Luw
 	using DorleRia.Schema.Common.PlInterfaces;
 	using DorleRia.Schema.Common.Pl;
 	using System.Data;
+	using static DorleRia.Schema.DB2.DBModel.CNS2Loader;
 
 	class IndexLoaderLuw : AbstractLoaderLuw
 	{

@@ -593,7 +593,7 @@ FOR READ ONLY WITH UR", SchemaName);
                                 int initialUsedTextLength = usedText.Length;
                                 try
                                 {
-                                    CNS2Loader.TextsParser.ParseText(routine.ItemType, DBInd.DB2, ref usedText, out usedText, routine);
+                                    CNS2Loader.TextsParser.ParseText(routine.ItemType, DBInd.UDB, ref usedText, out usedText, routine);
                                     routine.Body = CNS2Loader.TextsParser.FixText(originalText.Substring(initialUsedTextLength - usedText.Length), routine.ItemType).TrimEnd();
                                 }
                                 catch (Exception ex)

@@ -64,6 +64,10 @@ namespace DorleRia.Schema.Common.Pl
 
         [Browsable( false )] public NodeId RealFullID {[DebuggerStepThrough] get {return m_iFullID;}}
 
+        /// <summary>Adds a message for each property that is not valid (nothing at this level).</summary>
+        public virtual void CheckProperties( List<string> lMessages ) {
+        }
+
         public void SetFullID( NodeId value ) {
             this.m_iFullID = value;
         }

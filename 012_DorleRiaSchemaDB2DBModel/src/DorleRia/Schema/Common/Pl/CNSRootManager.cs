@@ -12,7 +12,6 @@ using System.Runtime.Serialization;
 using System.Runtime.Serialization.Formatters.Binary;
 using System.Reflection;
 using DorleRia.General.Sys;
-using DorleRia.Schema.Common.Pl.FilterEngine;
 using DorleRia.Schema.Common.PlInterfaces;
 using DorleRia.Schema.Common.Pl.DBModel;
 using DorleRia.General.SysInterfaces;
@@ -242,7 +241,7 @@ namespace DorleRia.Schema.Common.Pl
             return _rootPair;
         }
 
-        public virtual void LoadModel(ICommandProgress iProgress, bool needLoadSecondTree)
+        public virtual void LoadModel(ICommandProgress iProgress, bool needLoadSecondTree = true)
         {
             throw new NotImplementedException();
         }
@@ -305,7 +304,7 @@ namespace DorleRia.Schema.Common.Pl
             else
                 ClearSecondServer();
             // Build new server for root pair
-            ICNSNode iNode = NodeActivator.CreateNode(tServerType, connectionOptions.GetFullDef(".", true), null);
+            ICNSNode iNode = NodeActivator.CreateNode(tServerType, connectionOptions.GetFullDef(".", true), (ICNSNode)null);
             iNode.Connection.SetConnectionOptions(connectionOptions);
             ((IHasRootManager)iNode).RootManager = this;
             if (bIsFirst)
@@ -409,7 +408,7 @@ namespace DorleRia.Schema.Common.Pl
             return null;
         }
 
-        public virtual ICNSScript ScriptGenerate2(bool Direction, ICommandProgress iProgress)
+        public virtual ICNSScript ScriptGenerate2(bool Direction, ICommandProgress iProgress = null)
         {
             return null;
         }

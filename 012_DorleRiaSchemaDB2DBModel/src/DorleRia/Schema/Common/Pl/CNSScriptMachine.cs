@@ -4,7 +4,6 @@ using System.Collections.Generic;
 
 using DorleRia.Schema.Common.PlInterfaces;
 using DorleRia.Schema.DB2.DBModel;
-using CommonPLHelper;
 using System.Linq;
 
 namespace DorleRia.Schema.Common.Pl

@@ -18,6 +18,7 @@ using DorleRia.Schema.Common.PlInterfaces.Scripter;
 using DorleRia.Schema.DB2.DBModel;
 using DorleRia.Schema.DB2.DBModel.Base;
 using ICommandProgress = DorleRia.General.SysInterfaces.ICommandProgress;
+using QP5 = Quest.QP5;
 
 namespace DorleRia.Schema.DB2.Scripter
 {
@@ -114,6 +115,18 @@ namespace DorleRia.Schema.DB2.Scripter
 
             #region Get Class Instance Methods
             
+            /// <summary>
+            /// Empties the schema pairs of <paramref name="pairDb"/> so the next scripting run builds
+            /// them afresh; with null, the whole root pair is dropped.
+            /// </summary>
+            private void Clear(CNS2PairDatabase pairDb)
+            {
+                if (pairDb != null)
+                    pairDb.Schemas.Clear();
+                else
+                    m_db2Scripter.ClearRootPair();
+            }
+
             private CNS2PairDatabase RootPairDBs
             {
                 [DebuggerStepThrough]
@@ -1001,15 +1014,15 @@ namespace DorleRia.Schema.DB2.Scripter
             {
                 if (forFirst)
                 {
-                    this.m_db2Scripter.SetServerFirst(coFull.Clone());
+                    this.m_db2Scripter.SetServerFirst((ConnectionOptions)coFull.Clone());
                     coFull.ConnectionType = ConnectionTypeInd.Standard;
-                    this.m_db2Scripter.SetServerSecond(coFull.Clone());
+                    this.m_db2Scripter.SetServerSecond((ConnectionOptions)coFull.Clone());
                 }
                 else
                 {
-                    this.m_db2Scripter.SetServerSecond(coFull.Clone());
+                    this.m_db2Scripter.SetServerSecond((ConnectionOptions)coFull.Clone());
                     coFull.ConnectionType = ConnectionTypeInd.Standard;
-                    this.m_db2Scripter.SetServerFirst(coFull.Clone());
+                    this.m_db2Scripter.SetServerFirst((ConnectionOptions)coFull.Clone());
                 }
                 
                 // When a version string is given, both sides are scripted as compatible with that

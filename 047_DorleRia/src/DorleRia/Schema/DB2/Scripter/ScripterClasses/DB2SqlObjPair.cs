@@ -1,8 +1,6 @@
 using DorleRia.Schema.Common.Pl;
 using DorleRia.Schema.Common.PlInterfaces;
 using DorleRia.Schema.DB2.Scripter.Properties;
-using DorleRia.Schema.DB2.DBModel.Entities;
-using DorleRia.General.Sys.Logging;
 
 namespace DorleRia.Schema.DB2.Scripter.ScripterClasses
 {

@@ -1,0 +1,15 @@
+// Stand-in for the desktop application host framework (not in the repository): only the members the plug-ins call.
+namespace Quest.Toad.Processing
+{
+    /// <summary>A background task with only a description (no steps, not cancellable).</summary>
+    public class SimpleBackgroundTask : IBackgroundTask
+    {
+        public SimpleBackgroundTask(string description) { Description = description; }
+        public string Description { get; private set; }
+        public bool CanCancel { get { return false; } }
+        public int TotalSteps { get { return 0; } }
+        public bool Processing { get; set; } = true;
+        public int FinishedSteps { get { return 0; } }
+        public void Cancel() { }
+    }
+}

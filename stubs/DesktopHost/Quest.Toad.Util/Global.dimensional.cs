@@ -1,0 +1,23 @@
+// Stand-in for the desktop application host framework (not in the repository): only the members the plug-ins call.
+using System.Collections.Generic;
+using System.Data;
+using System.Linq;
+using System.Windows.Forms;
+namespace Quest.Toad.Util
+{
+    public partial class Global
+    {
+        /// <summary>
+        /// Asks for the values of the statement's bind variables; the stand-in has no prompt and keeps the values the
+        /// parameters already hold.
+        /// </summary>
+        public static IDataParameter[] CheckForBindVariables(Quest.Toad.Db.IConnection connection, IDataParameter[] parameters, string sql)
+        {
+            return parameters == null ? null : parameters.ToArray();
+        }
+        public static void DisplayMessage(string title, string message)
+        {
+            MessageBox.Show(message, title, MessageBoxButtons.OK, MessageBoxIcon.Information);
+        }
+    }
+}

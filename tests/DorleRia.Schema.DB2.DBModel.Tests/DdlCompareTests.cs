@@ -1,0 +1,126 @@
+using System;
+using System.IO;
+using System.Linq;
+using DorleRia.Schema.Common.PlInterfaces;
+using DorleRia.Schema.DB2.DBModel;
+using Xunit;
+
+namespace DorleRia.Schema.DB2.DBModel.Tests
+{
+    public class DdlCompareTests
+    {
+        private const string Source = @"CREATE TABLE APP.CUSTOMER (
+  ID INTEGER NOT NULL,
+  NAME VARCHAR(50) NOT NULL,
+  CITY VARCHAR(30),
+  CONSTRAINT PK_CUSTOMER PRIMARY KEY (ID)
+) IN USERSPACE1;
+CREATE TABLE APP.ORDERS (
+  ORDER_ID INTEGER NOT NULL,
+  CUSTOMER_ID INTEGER NOT NULL,
+  AMOUNT DECIMAL(10, 2),
+  PRIMARY KEY (ORDER_ID)
+);
+CREATE INDEX APP.IX_ORDERS_CUST ON APP.ORDERS (CUSTOMER_ID DESC) INCLUDE (AMOUNT) ALLOW REVERSE SCANS;";
+
+        private const string Target = @"CREATE TABLE APP.CUSTOMER (
+  ID INTEGER NOT NULL,
+  NAME VARCHAR(80) NOT NULL,
+  CONSTRAINT PK_CUSTOMER PRIMARY KEY (ID)
+) IN USERSPACE1;";
+
+        private static string WriteScript(string text)
+        {
+            string path = Path.Combine(Path.GetTempPath(), "ddl-" + Guid.NewGuid().ToString("N") + ".sql");
+            File.WriteAllText(path, text);
+            return path;
+        }
+
+        /// <summary>Two DDL scripts as source and target models, the source's objects selected (as the compare wizard does).</summary>
+        private static CNS2RootManager Load(string source, string target)
+        {
+            var rm = new CNS2RootManager();
+            rm.ManageMode = ManageModeInd.ManageModeSync;
+            rm.SetServerFirst(new ConnectionOptions { ConnectionType = ConnectionTypeInd.DDLFile, Path = WriteScript(source), IsFake = true, DbType = "DB2/LINUXX8664" });
+            rm.SetServerSecond(new ConnectionOptions { ConnectionType = ConnectionTypeInd.DDLFile, Path = WriteScript(target), IsFake = true, DbType = "DB2/LINUXX8664" });
+            var filter = (CNS2DDLFilterComponent)rm.FilterComponent;
+            filter.Init();
+            filter.GetRoutinesOnSource(null);
+            filter.RefreshList();
+            rm.SyncIdList = filter.GetCheckedIDsListSource(false);
+            rm.LoadModel(null, true);
+            rm.GetRootPair().Fill();
+            return rm;
+        }
+
+        [Fact]
+        public void LoaderDdl_ReadsTablesColumnsAndKeys()
+        {
+            var rm = Load(Source, Target);
+            var customer = ((CNS2Database)rm.ServerFirst).GetNodesFullList().OfType<CNS2Table>().Single(t => t.Name == "CUSTOMER");
+
+            Assert.Equal(new[] { "ID", "NAME", "CITY" }, customer.Columns.Select(c => c.Name).ToArray());
+            var name = (CNS2Column)customer.Columns.Single(c => c.Name == "NAME");
+            Assert.Equal("VARCHAR(50)", name.Datatype.GetFriendlyName());
+            Assert.True(name.NotNullable);
+            Assert.Contains(customer.Constraints, c => c.Name == "PK_CUSTOMER");
+            var index = ((CNS2Database)rm.ServerFirst).GetNodesFullList().OfType<CNS2Index_UDB>().Single();
+            Assert.Equal("IX_ORDERS_CUST", index.Name);
+            Assert.Equal("CUSTOMER_ID", index.IndexedColumns.Single().Name);
+            Assert.Equal(CNS2Index.OrderInd.Desc, index.IndexedColumns.Single().Order);
+            Assert.True(index.UserDefined);
+        }
+
+        [Fact]
+        public void Compare_FindsChangedAndMissingTables()
+        {
+            var rm = Load(Source, Target);
+            var pairs = rm.GetFullPairList().Where(p => p.ItemType == SQLObject.Table).ToDictionary(p => p.FullID.Name);
+
+            Assert.Equal(CompareStatus.Different, pairs["CUSTOMER"].GetCompareStatus());
+            Assert.Null(pairs["ORDERS"].NodeSecond);
+        }
+
+        [Fact]
+        public void SyncScript_RecreatesChangedTableAndCreatesMissingOne()
+        {
+            var rm = Load(Source, Target);
+            string script = rm.ScriptGenerate(true, null).Text;
+
+            Assert.Contains("DROP TABLE APP.CUSTOMER", script);
+            Assert.Contains("NAME\tVARCHAR(50)\tNOT NULL", script);
+            Assert.Contains("CREATE TABLE APP.ORDERS", script);
+            Assert.Contains("ADD CONSTRAINT PK_ORDERS_ORDER_ID PRIMARY KEY", script);
+            Assert.Contains("CREATE INDEX APP.IX_ORDERS_CUST\r\n  ON APP.ORDERS\r\n    ( CUSTOMER_ID DESC )\r\n  INCLUDE ( AMOUNT )\r\n  ALLOW REVERSE SCANS", script.Replace("\r\n", "\n").Replace("\n", "\r\n"));
+            Assert.True(script.IndexOf("CREATE TABLE APP.ORDERS", StringComparison.Ordinal) < script.IndexOf("CREATE INDEX APP.IX_ORDERS_CUST", StringComparison.Ordinal));
+            Assert.True(script.IndexOf("DROP TABLE APP.CUSTOMER", StringComparison.Ordinal) < script.IndexOf("CREATE TABLE APP.CUSTOMER", StringComparison.Ordinal));
+            // The recreated table gets its unchanged primary key back after it is created.
+            Assert.Contains("ALTER TABLE APP.CUSTOMER\r\n  ADD CONSTRAINT PK_CUSTOMER PRIMARY KEY", script.Replace("\r\n", "\n").Replace("\n", "\r\n"));
+            Assert.True(script.IndexOf("CREATE TABLE APP.CUSTOMER", StringComparison.Ordinal) < script.IndexOf("ADD CONSTRAINT PK_CUSTOMER", StringComparison.Ordinal));
+        }
+
+        /// <summary>
+        /// The saved-project job (the steps of 053's ObjectCompareEngine.Engine.Run): a compare saved
+        /// as a project file (the DDL scripts travel inside it) is loaded by a fresh root manager and
+        /// gives the same sync script.
+        /// </summary>
+        [Fact]
+        public void SavedProject_ReloadsAndGivesSameSyncScript()
+        {
+            var rm = Load(Source, Target);
+            string expected = rm.ScriptGenerate(true, null).Text;
+            string project = Path.Combine(Path.GetTempPath(), "cmp-" + Guid.NewGuid().ToString("N") + ".prj");
+            rm.SaveProject(project, new CNSProjectOptions { NoSnapshots = true, IncludeFilter = true, IncludeMapping = true, IncludePLSettings = true });
+
+            var loaded = new CNS2RootManager();
+            loaded.LoadProject(project, null);
+            loaded.SyncIdList = loaded.FilterComponent.GetCheckedIDsListSource(false);
+            loaded.LoadModel(null, true);
+            loaded.GetRootPair().Fill();
+
+            Assert.Equal(ConnectionTypeInd.DDLFile, loaded.ServerFirst.Connection.Parameters.ConnectionType);
+            Assert.Equal(expected, loaded.ScriptGenerate(true, null).Text);
+            Assert.Contains("CREATE TABLE APP.ORDERS", expected);
+        }
+    }
+}
