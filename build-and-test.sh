@@ -5,6 +5,18 @@ set -uo pipefail
 cd "$(dirname "$0")"
 export MONO_IOMAP=all temp="${TMPDIR:-/tmp}"
 dotnet build All.sln -nologo -v q -clp:ErrorsOnly || exit 1
+# The desktop ODBC/PostgreSQL/MariaDB tests use local servers and an X display; start them unless given.
+if [ -z "${TOAD_PG_DSN:-}" ]; then
+  svc=$(mktemp -d /tmp/toad-odbc.XXXXXX); chmod 755 "$svc"
+  sh tests/Quest.Toad.Odbc.Tests/services.sh "$svc" > "$svc/services.log" 2>&1 || { cat "$svc/services.log"; exit 1; }
+  export ODBCINI=$svc/odbc.ini TOAD_PG_DSN=pgtest TOAD_PG_USER=toad TOAD_PG_PASSWORD=toad \
+         TOAD_MARIA_DSN=mariatest TOAD_MARIA_USER=toad TOAD_MARIA_PASSWORD=toad
+  trap 'su postgres -s /bin/sh -c "/usr/lib/postgresql/15/bin/pg_ctl -D $svc/pg/data stop -m fast" >/dev/null 2>&1; kill $(cat $svc/my/pid) ${xvfb:-} 2>/dev/null' EXIT
+fi
+if [ -z "${DISPLAY:-}" ]; then
+  Xvfb :$((100 + $$ % 400)) -nolisten tcp >/dev/null 2>&1 & xvfb=$!
+  export DISPLAY=:$((100 + $$ % 400)); sleep 1
+fi
 runner=$(ls ~/.nuget/packages/xunit.runner.console/2.9.3/tools/net462/xunit.console.exe)
 passed=0; failed=0; broken=0
 for proj in $(dotnet sln All.sln list | grep -E '^tests[/\\]' | tr '\\' '/'); do

@@ -17,18 +17,16 @@ using DevExpress.XtraEditors.Repository;
 using Quest.FastData;
 using Quest.QP5;
 using Quest.Toad.ConnectionManager;
-using Quest.Toad.Db;
 using Quest.Toad.DatabaseMap.ViewModel;
+using Quest.Toad.Db;
 using Quest.Toad.Exceptions;
 using Quest.Toad.Grid;
 using Quest.Toad.Gui.Confirmations;
 using Quest.Toad.Gui.Dialogs;
 using Quest.Toad.Map;
 using Quest.Toad.Notification;
-using Quest.Toad.Notification.OutputEventArgs;
 using Quest.Toad.Parser;
 using Quest.Toad.Processing;
-using Quest.Toad.Processing.Filters;
 using Quest.Toad.SAP;
 using Quest.Toad.SAPHana.DatabaseMap;
 using Quest.Toad.SAPHana.ExplainPlan;
@@ -37,7 +35,6 @@ using Quest.Toad.SAPHana.ReadRow;
 using Quest.Toad.SAPHana.Trl;
 using Quest.Toad.SAPHana.Trl.SAPHana.Scheme;
 using Quest.Toad.SAPHana.Util;
-using Quest.Toad.SAPHana.Util.DB;
 using Quest.Toad.Trl;
 using Quest.Toad.Util;
 
@@ -258,7 +255,7 @@ namespace Quest.Toad.SAPHana
             }
 		}
 
-		protected override void CloseConnection(IDbConnection connection, Quest.Toad.Db.Connection.EnumDbConnectionCloseBehaviour enumDbConnectionCloseBehaviour = EnumDbConnectionCloseBehaviour.Default)
+		protected override void CloseConnection(IDbConnection connection, Quest.Toad.Db.EnumDbConnectionCloseBehaviour enumDbConnectionCloseBehaviour = EnumDbConnectionCloseBehaviour.Default)
 		{
 			// The empty-password entry is dropped before the base close so the map does not keep
 			// closed connections alive. The id map is never cleared here, so ConnectionIdentifier
@@ -549,98 +546,98 @@ namespace Quest.Toad.SAPHana
 			switch(typeString.ToLower())
 			{
 				case "bigint":
-					sqlParam.DbType = DbType.Int64;
+					sqlParam.DbType = System.Data.DbType.Int64;
 					sqlParam.HanaDbType = HanaDbType.BigInt;
 					break;
 				case "binary":
-					sqlParam.DbType = DbType.Binary;
+					sqlParam.DbType = System.Data.DbType.Binary;
 					sqlParam.HanaDbType = HanaDbType.VarBinary;
 					break;
 				case "bit":
-					sqlParam.DbType = DbType.Boolean;
+					sqlParam.DbType = System.Data.DbType.Boolean;
 					sqlParam.HanaDbType = HanaDbType.Integer;
 					break;
 				case "alphanum":
 				case "char":
-					sqlParam.DbType = DbType.String;
+					sqlParam.DbType = System.Data.DbType.String;
 					sqlParam.HanaDbType = HanaDbType.VarChar;
 					break;
 				case "date":
-					sqlParam.DbType = DbType.Date;
+					sqlParam.DbType = System.Data.DbType.Date;
 					sqlParam.HanaDbType = HanaDbType.Date;
 					break;
 				case "datetime":
-					sqlParam.DbType = DbType.DateTime;
+					sqlParam.DbType = System.Data.DbType.DateTime;
 					sqlParam.HanaDbType = HanaDbType.TimeStamp;
 					break;
 				case "decimal":
-					sqlParam.DbType = DbType.Decimal;
+					sqlParam.DbType = System.Data.DbType.Decimal;
 					sqlParam.HanaDbType = HanaDbType.Decimal;
 					break;
 				case "double":
-					sqlParam.DbType = DbType.Double;
+					sqlParam.DbType = System.Data.DbType.Double;
 					sqlParam.HanaDbType = HanaDbType.Double;
 					break;
 				case "integer":
 				case "int":
-					sqlParam.DbType = DbType.Int32;
+					sqlParam.DbType = System.Data.DbType.Int32;
 					sqlParam.HanaDbType = HanaDbType.Integer;
 					break;
 				case "smalldecimal":
-					sqlParam.DbType = DbType.Decimal;
+					sqlParam.DbType = System.Data.DbType.Decimal;
 					sqlParam.HanaDbType = HanaDbType.Decimal;
 					break;
 				case "nvarchar":
-					sqlParam.DbType = DbType.String;
+					sqlParam.DbType = System.Data.DbType.String;
 					sqlParam.HanaDbType = HanaDbType.NVarChar;
 					break;
 				case "real":
-					sqlParam.DbType = DbType.Single;
+					sqlParam.DbType = System.Data.DbType.Single;
 					sqlParam.HanaDbType = HanaDbType.Real;
 					break;
 				case "smallint":
-					sqlParam.DbType = DbType.Int16;
+					sqlParam.DbType = System.Data.DbType.Int16;
 					sqlParam.HanaDbType = HanaDbType.SmallInt;
 					break;
 				case "text":
-					sqlParam.DbType = DbType.String;
+					sqlParam.DbType = System.Data.DbType.String;
 					sqlParam.HanaDbType = HanaDbType.Text;
 					break;
 				case "time":
-					sqlParam.DbType = DbType.Time;
+					sqlParam.DbType = System.Data.DbType.Time;
 					sqlParam.HanaDbType = HanaDbType.Time;
 					break;
 				case "timestamp":
-					sqlParam.DbType = DbType.Time;
+					sqlParam.DbType = System.Data.DbType.Time;
 					sqlParam.HanaDbType = HanaDbType.TimeStamp;
 					break;
 				case "seconddate":
-					sqlParam.DbType = DbType.DateTime;
+					sqlParam.DbType = System.Data.DbType.DateTime;
 					sqlParam.HanaDbType = HanaDbType.SecondDate;
 					break;
 				case "tinyint":
-					sqlParam.DbType = DbType.Byte;
+					sqlParam.DbType = System.Data.DbType.Byte;
 					sqlParam.HanaDbType = HanaDbType.TinyInt;
 					break;
 				case "varbinary":
-					sqlParam.DbType = DbType.Binary;
+					sqlParam.DbType = System.Data.DbType.Binary;
 					sqlParam.HanaDbType = HanaDbType.VarBinary;
 					break;
 				case "varchar":
-					sqlParam.DbType = DbType.String;
+					sqlParam.DbType = System.Data.DbType.String;
 					sqlParam.HanaDbType = HanaDbType.VarChar;
 					break;
 				case "clob":
 				case "nclob":
-					sqlParam.DbType = DbType.String;
+					sqlParam.DbType = System.Data.DbType.String;
 					sqlParam.HanaDbType = HanaDbType.Clob;
 					break;
 				case "blob":
-					sqlParam.DbType = DbType.String;
+					sqlParam.DbType = System.Data.DbType.String;
 					sqlParam.HanaDbType = HanaDbType.Blob;
 					break;
 				default:
-					sqlParam.DbType = DbType.String;
+					sqlParam.DbType = System.Data.DbType.String;
 					sqlParam.HanaDbType = HanaDbType.VarChar;
 					break;
 			}
@@ -686,7 +683,7 @@ namespace Quest.Toad.SAPHana
 			HanaParameter input = (HanaParameter) param;
 			// String is set first so the parameter keeps a usable DbType if the mapping below
 			// throws before it assigns one.
-			input.DbType = DbType.String;
+			input.DbType = System.Data.DbType.String;
 			try
 			{
 				SetParametersType(input, datatype);
@@ -694,32 +691,32 @@ namespace Quest.Toad.SAPHana
 				{
 					case HanaDbType.SecondDate:
 					case HanaDbType.TimeStamp:
-						input.DbType = DbType.DateTime;
+						input.DbType = System.Data.DbType.DateTime;
 						break;
 					case HanaDbType.Date:
-						input.DbType = DbType.Date;
+						input.DbType = System.Data.DbType.Date;
 						break;
 					case HanaDbType.Text:
 					case HanaDbType.ShortText:
 					case HanaDbType.NVarChar:
 					case HanaDbType.VarChar:
-						//Explicitly mapped the following because they do not directly map to DbType.String
-						input.DbType = DbType.String;
+						//Explicitly mapped the following because they do not directly map to System.Data.DbType.String
+						input.DbType = System.Data.DbType.String;
 						break;
 					case HanaDbType.Decimal:
-						input.DbType = DbType.Decimal;
+						input.DbType = System.Data.DbType.Decimal;
 						break;
 					case HanaDbType.Real:
-						input.DbType = DbType.Double;
+						input.DbType = System.Data.DbType.Double;
 						break;
 					case HanaDbType.SmallInt:
-						input.DbType = DbType.Int16;
+						input.DbType = System.Data.DbType.Int16;
 						break;
 					case HanaDbType.Integer:
-						input.DbType = DbType.Int32;
+						input.DbType = System.Data.DbType.Int32;
 						break;
 					case HanaDbType.BigInt:
-						input.DbType = DbType.Int64;
+						input.DbType = System.Data.DbType.Int64;
 						break;
 					default:
 						// Every other HANA type takes the DbType of the same name. If no such name
@@ -760,7 +757,7 @@ namespace Quest.Toad.SAPHana
 				INullable nullable = val as INullable;
 				bool isNull = (val == null || val is DBNull || (nullable != null && nullable.IsNull));
 
-				param.DbType = DbType.Int32;
+				param.DbType = System.Data.DbType.Int32;
 				if (!isNull)
 				{
 					param.Value = DBNull.Value;

@@ -4,7 +4,6 @@ using System.Text;
 
 using Quest.Toad.Exceptions;
 using Quest.Toad.Notification;
-using Quest.Toad.SAPHana.Trl.SAPHana.Database;
 using Quest.Toad.Util;
 using Sap.Data.Hana;
 

@@ -10,7 +10,6 @@ namespace Quest.Toad.SAPHana {
 	
 	using Quest.Toad.CodeInsight;
 	using Quest.Toad.Db;
-	using Quest.Toad.SAPHana.Trl.SAPHana.Schema;
 	using Quest.Toad.Editor;
 	using Quest.Toad.QueryBuilder;
 	using Quest.Toad.Trl;

@@ -13,10 +13,8 @@ namespace Quest.Toad.SAPHana {
 	using Quest.Toad.Db;
 	using Quest.Toad.Parser;
 	using Quest.Toad.SAPHana.Trl.SAPHana.Function;
-	using Quest.Toad.SAPHana.Trl.SAPHana.Package;
 	using Quest.Toad.SAPHana.Trl.SAPHana.Parameter;
 	using Quest.Toad.SAPHana.Trl.SAPHana.Procedure;
-	using Quest.Toad.SAPHana.Trl.SAPHana.Schema;
 	using Quest.Toad.Trl;
 	using Quest.Toad.VirtualViews.ToadView;
 	using Quest.QP5;
@@ -396,7 +394,7 @@ namespace Quest.Toad.SAPHana {
 
 				if (positionParameterDict.Count > 0)
 				{
-					IParserChunk[] chunks = ((Connection)connection).Parser.Chunks(sql);
+					IParserChunk[] chunks = ((Connection)connection).Parser.Chunks(sql).ToArray();
 
 					foreach (IParserChunk chunk in chunks)
 					{

@@ -63,7 +63,7 @@ namespace Quest.Analytics.Model
 		/// <summary>
 		/// Returns data for the columns, limited to rows listed in the named filter fact table.
 		/// </summary>
-		DataTable GetData(MirandaList<FactColumn> factColumns, ResultType resultType, string filterFactName);
+		DataTable GetData(MirandaList<FactColumn> factColumns, ResultType resultType, string filterFactName = "");
         /// <summary>
         /// Data Reader for SendTo Excel to get Rowid along with Data.
         /// </summary>

@@ -16,7 +16,7 @@ using Quest.FastData;
 using Quest.Toad;
 using Quest.Toad.ConnectionManager;
 using Quest.Toad.Db;
-using Quest.Toad.Db.CommonSql;
+using static Quest.Toad.Db.CommonSql;
 using Quest.Toad.Exceptions;
 using Quest.Toad.Grid;
 using Quest.Toad.LocalStorage;
@@ -38,7 +38,6 @@ using OdbcParameter = Quest.Toad.NativeOdbc.OdbcParameter;
 using OdbcCommand = Quest.Toad.NativeOdbc.OdbcCommand;
 using OdbcDataAdapter = Quest.Toad.NativeOdbc.OdbcDataAdapter;
 using OdbcCommandBuilder = Quest.Toad.NativeOdbc.OdbcCommandBuilder;
-using TrlPath = Quest.Toad.Trl.TrlPath;
 
 namespace Quest.Toad.Postgres
 {
@@ -684,10 +683,10 @@ namespace Quest.Toad.Postgres
         protected override object CommandBuilder(IDbDataAdapter adapter)
         {
             if (((NativeOdbcConnection) adapter.SelectCommand.Connection).IsUniVerse)
-                throw new DatabaseException(Global.GetString("Not supported in UniVerse"), null);
+                throw new DatabaseException(Global.GetString("Not supported in UniVerse"), (IConnection)null);
 
             if (string.IsNullOrEmpty(adapter.SelectCommand.CommandText))
-                throw new DatabaseException(Global.GetString("Command text is missing."), null);
+                throw new DatabaseException(Global.GetString("Command text is missing."), (IConnection)null);
 
             lock (SyncObject(adapter.SelectCommand.Connection))
             {

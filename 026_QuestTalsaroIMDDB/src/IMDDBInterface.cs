@@ -865,7 +865,7 @@ namespace Quest.Talsaro.IMDDB
         /// <param name="viewfactColumns"></param>
         /// <param name="filterFactName"></param>
         /// <returns></returns>
-        public DataTable GetData(MirandaList<FactColumn> viewfactColumns, ResultType resultType, String filterFactName)
+        public DataTable GetData(MirandaList<FactColumn> viewfactColumns, ResultType resultType, String filterFactName = "")
         {
             var factColumns=new MirandaList<FactColumn>();
 

@@ -636,7 +636,7 @@ namespace Quest.Toad.Odbc {
         /// <param name="schema">the current schema</param>
         /// <param name="extra">the extra items from the TRL</param>
         /// <returns>The number of Schema Args</returns>
-        public static int NumSchemaArgs(OdbcToadConnection conn, string schema, string[] extra) {
+        public static int NumSchemaArgs(OdbcToadConnection conn, string schema, string[] extra = null) {
             var c = (NativeOdbcConnection)conn.Db(ConnectionType.Trl);
             try {
                 // Hack since these do not support schemas but they support catalogs and we want to use only catalogs for these servers

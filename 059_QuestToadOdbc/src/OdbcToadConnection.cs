@@ -1308,7 +1308,7 @@ namespace Quest.Toad.Odbc {
 			else if (IsExcel) {
 				var conn = (NativeOdbcConnection) Db();
 				try {
-					var tabs = conn.GetTables(conn.Database, NativeOdbcConnection.TableTypes.Table);
+					var tabs = conn.GetTables(conn.Database, NativeOdbcConnection.TableTypes.Tables);
 					// An Excel source with no user tables only produces a notice; the connection
 					// is kept open.
 					if (tabs.Rows.Count < 1) {
@@ -2288,7 +2288,7 @@ namespace Quest.Toad.Odbc {
 
 			// The log name uses the table name parts in reverse order with quotes stripped, e.g.
 			// "db"."tbl" becomes tbl.db.nzlog.
-			var mainTable = String.Join(".", tableParts.Reverse());
+			var mainTable = String.Join(".", System.Linq.Enumerable.Reverse(tableParts));
 			var logFileName = $@"{logPath}\{mainTable}.nzlog";
 			var sb = new StringBuilder();
 

@@ -9,7 +9,6 @@ using Quest.Toad.LiveCache;
 using Quest.Toad.ModelerDrawing;
 using Quest.Toad.ModelerDrawing.DrawingControls;
 using Quest.Toad.NativeOdbc;
-using Quest.Toad.Sql;
 using Quest.Toad.Trl;
 using Quest.Toad.UserFunctions;
 using Quest.Toad.Util;

@@ -435,7 +435,7 @@ namespace Quest.Analytics.Utils
         /// </summary>
         /// <param name="value"></param>
         /// <param name="selectedValue"></param>
-        public void SetSelected(T value, bool selectedValue, bool exclusive)
+        public void SetSelected(T value, bool selectedValue, bool exclusive = false)
         {
             // An unknown key is ignored without error.
             if (this.ContainsKey(value))

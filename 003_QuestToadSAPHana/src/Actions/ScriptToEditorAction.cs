@@ -1,6 +1,5 @@
 using System;
 using DevExpress.XtraBars.Docking;
-using DevExpress.XtraGrid.EditForm.Helpers;
 using DevExpress.XtraLayout;
 using Quest.Toad;
 using Quest.Toad.ActionManagement;

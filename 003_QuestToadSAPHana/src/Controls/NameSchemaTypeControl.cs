@@ -310,7 +310,7 @@ namespace Quest.Toad.SAPHana.Controls
         }
 
         [Description("Temporary control")]
-        public TextEdit TemporaryControl
+        public ComboBoxEdit TemporaryControl
         {
             get { return listTemporary; }
         }

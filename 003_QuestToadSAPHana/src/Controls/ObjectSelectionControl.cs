@@ -117,7 +117,7 @@ namespace Quest.Toad.SAPHana.Controls {
         /// A non-null binding replaces every binding already on the control. The item is appended
         /// to the root group below the built-in rows.
         /// </summary>
-        public virtual LayoutControlItem AddControl(Control control, string title, Binding binding) {
+        public virtual LayoutControlItem AddControl(Control control, string title, Binding binding = null) {
             if (binding != null) {
                 control.DataBindings.Clear();
                 control.DataBindings.Add(binding);

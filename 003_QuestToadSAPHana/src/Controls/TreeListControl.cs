@@ -8,7 +8,7 @@ using Quest.Toad.Util;
 
 namespace Quest.Toad.SAPHana.Controls
 {
-    public class TreeListControl : TreeList {
+    public class TreeListControl : DevExpress.XtraTreeList.TreeList {
         private ITrl trl;
         private System.ComponentModel.IContainer components;
 

@@ -1,10 +1,10 @@
+using Quest.Toad.DatabaseMap.ViewModel;
+using Quest.Toad.DatabaseMap.ViewModel.SearchAndFilters;
+using Quest.Toad.DatabaseMap.ViewModel.Template;
 using System;
 using System.Collections.Generic;
 using System.Linq;
 
-using Quest.Toad.DatabaseMap.ViewModel;
-using Quest.Toad.DatabaseMap.ViewModel.SearchAndFilters;
-using Quest.Toad.DatabaseMap.ViewModel.Template;
 using Quest.Toad.Trl;
 
 namespace Quest.Toad.SAPHana.DatabaseMap

@@ -1,3 +1,4 @@
+using Quest.Toad.VersionControl;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -11,7 +12,6 @@ using Quest.Toad.Notification;
 using Quest.Toad.SAPHana.Doe.Common;
 using Quest.Toad.Trl;
 using Quest.Toad.Util;
-using Quest.Toad.VersionControl;
 
 namespace Quest.Toad.SAPHana.Doe
 {
@@ -69,7 +69,7 @@ namespace Quest.Toad.SAPHana.Doe
             }
             return new T();
         }
-        protected override ITrl Trl
+        public override ITrl Trl
         {
             get
             {

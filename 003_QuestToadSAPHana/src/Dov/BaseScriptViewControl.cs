@@ -1,7 +1,6 @@
 using System;
 using System.Text;
 using System.Windows.Forms;
-using ActiproSoftware.WinUICore;
 using DevExpress.XtraBars;
 using Quest.Toad.Editor;
 using Quest.Toad.Formatting;
@@ -30,7 +29,7 @@ namespace Quest.Toad.SAPHana.Dov {
 			_barManager = new BarManager(components);
 			_barManager.Form = this;
 			// Placing the bar makes the manager host it on this control.
-			_barManager.Images = Util.Global.ImageList;
+			_barManager.Images = Quest.Toad.Util.Global.ImageList;
 
 			_bar = new Bar(_barManager);
 			_bar.DockStyle = BarDockStyle.Top;

@@ -210,7 +210,7 @@ namespace Quest.Toad.SAPHana.ExplainPlan
             var s = new StringBuilder();
             // The path is joined by plain concatenation, so ApplicationDirectory must end with a
             // separator.
-            string path = Util.Global.ApplicationDirectory + relativePath;
+            string path = Quest.Toad.Util.Global.ApplicationDirectory + relativePath;
             if (File.Exists(path))
             {
                 using (var sr = new StreamReader(path))
@@ -224,7 +224,7 @@ namespace Quest.Toad.SAPHana.ExplainPlan
             }
             else
             {
-                throw new BaseException(Util.Global.GetString("File {0} not found.", path));
+                throw new BaseException(Quest.Toad.Util.Global.GetString("File {0} not found.", path));
             }
             return s.ToString();
         }

@@ -1278,7 +1278,7 @@ namespace Quest.Toad.SAPHana.SQL
                 _sb.AppendLine(string.Format("REFERENCING {0}", transition));
 
             // NA leaves out FOR EACH; the other enum names are written as they are.
-            if (level != TriggerLevelCalling.NA)
+            if (level != TriggerLevelCalling.DEFAULT)
                 _sb.AppendLine(string.Format("FOR EACH {0}", level.ToString()));
 
             _sb.AppendLine("BEGIN");

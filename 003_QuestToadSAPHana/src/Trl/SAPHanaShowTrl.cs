@@ -15,6 +15,14 @@ namespace Quest.Toad.SAPHana.Trl
         private readonly ITrl _internalTrl;
 
         /// <summary>
+        /// The kinds of view a show node gives (the last part of its location).
+        /// </summary>
+        public static class ShowViewTypes
+        {
+            public const string SCRIPT = "SCRIPT";
+        }
+
+        /// <summary>
         /// Location becomes the inner trl's location plus "/" and the type, so "X" with type
         /// "INDEX" gives "X/INDEX". The trl argument must not be null, because its Location is read
         /// before the body runs.

@@ -3,7 +3,7 @@ using Quest.Toad.Db;
 using Quest.Toad.Odbc;
 using Quest.Toad.Odbc.Scheme;
 using Quest.Toad.NativeOdbc;
-using Quest.Toad.NativeOdbc.OdbcAPI;
+using static Quest.Toad.NativeOdbc.OdbcAPI;
 using Quest.Toad.Odbc.Scheme.ProcedureList;
 using Quest.Toad.Postgres.LiveCache;
 using Quest.Toad.Postgres.Trl.Columns;

@@ -1,7 +1,6 @@
 using System;
 using System.Drawing;
 using System.Windows.Forms;
-using Quest.Toad.Connection;
 using Quest.Toad.Db;
 using Quest.Toad.ImportExport;
 using Quest.Toad.NativeOdbc;

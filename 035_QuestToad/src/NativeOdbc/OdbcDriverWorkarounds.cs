@@ -81,7 +81,7 @@ namespace Quest.Toad.NativeOdbc
 		/// <summary>
 		/// Return a workaround for the configured driver/function pair
 		/// </summary>
-		public static FastTable GetWorkaround(NativeOdbcConnection connection, string functionName, string TableName)
+		public static FastTable GetWorkaround(NativeOdbcConnection connection, string functionName, string TableName = null)
 		{
 			// This builds the same key as HasWorkaround. It only serves SQL workarounds; API ones
 			// fall through to null.

@@ -1,4 +1,4 @@
-using FastData;
+using Quest.FastData;
 
 namespace Quest.Toad.NativeOdbc
 {

@@ -378,7 +378,7 @@ namespace Quest.Toad.Odbc
 
                     using (Connection odbcConnection = Provider.Connect(mediator))
                     {
-                        ITrlList trlList = odbcConnection.SchemaTrl;
+                        ITrlList trlList = (ITrlList)odbcConnection.SchemaTrl;
                         TrlCollection trlSchemaCollection = trlList.GetTrls();
 
                         // The existing items are cleared only when the server returned schemas, so
@@ -415,7 +415,7 @@ namespace Quest.Toad.Odbc
 
                     using (Connection odbcConnection = Provider.Connect(mediator))
                     {
-                        ITrlList trlList = odbcConnection.SchemaTrl;
+                        ITrlList trlList = (ITrlList)odbcConnection.SchemaTrl;
                         TrlCollection trlSchemaCollection = trlList.GetTrls();
 
                         if (trlSchemaCollection.Count > 0)

@@ -16,7 +16,7 @@ namespace Quest.Toad.Odbc.Scheme
         /// objectOwner is usually filled from the matching part of the context locator. An
         /// unmatched type returns context unchanged.
         /// </summary>
-        public static string CreateNewStringTrl(Type type, string context, string objectName, string objectOwner)
+        public static string CreateNewStringTrl(Type type, string context, string objectName = null, string objectOwner = null)
         {
             // Any part read from the context may be null; the builders below turn null into an
             // empty segment.

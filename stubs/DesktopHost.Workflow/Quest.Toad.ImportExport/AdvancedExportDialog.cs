@@ -7,7 +7,7 @@ using Quest.FastData;
 
 namespace Quest.Toad.ImportExport
 {
-    public class AdvancedExportDialog : Form
+    public partial class AdvancedExportDialog : Form
     {
         private readonly ExportOptions options;
         private readonly TextBox folderBox = new TextBox { Dock = DockStyle.Top };

@@ -5,7 +5,7 @@ using Quest.Toad.Util;
 
 namespace Quest.Toad.ConnectionManager
 {
-    public class ConnectionForm : Form
+    public partial class ConnectionForm : Form
     {
         private readonly ListBox list = new ListBox();
 

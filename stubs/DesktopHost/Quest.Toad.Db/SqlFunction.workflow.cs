@@ -10,7 +10,7 @@ namespace Quest.Toad.Db
     {
         private static readonly Regex ParameterRegex = new Regex(@"(?<!['\w:@])[:@](?<name>[A-Za-z_]\w*)", RegexOptions.Compiled);
 
-        public static IEnumerable<IDataParameter> EvaluateParameters(IConnection connection, string sql, bool includeDuplicates)
+        public static IDataParameter[] EvaluateParameters(IConnection connection, string sql, bool includeDuplicates)
         {
             List<IDataParameter> result = new List<IDataParameter>();
             HashSet<string> seen = new HashSet<string>(StringComparer.OrdinalIgnoreCase);
@@ -23,7 +23,7 @@ namespace Quest.Toad.Db
                 IDataParameter p = new System.Data.Odbc.OdbcParameter { ParameterName = name, DbType = DbType.String };
                 result.Add(p);
             }
-            return result;
+            return result.ToArray();
         }
     }
 }

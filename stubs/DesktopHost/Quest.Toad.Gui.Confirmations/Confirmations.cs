@@ -14,6 +14,8 @@ namespace Quest.Toad.Gui.Confirmations
         Information_Impala_String_Column_Length, Warning_Dont_Show_This_Again,
         SaveDataConfirm, Ok = OK, ConnectToServer, Help, Aborted, InstantHelpTip, IndexSuccessfullyCreated,
         GenericOracleReconnectMessage,
-        Undefined, Toad
+        Undefined, Toad,
+        // Used by the dimensional viewer (004).
+        Yes
     }
 }

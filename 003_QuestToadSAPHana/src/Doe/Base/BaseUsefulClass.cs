@@ -1,5 +1,6 @@
 using System;
 using Quest.Toad.Db;
+using Quest.Toad.Trl;
 using System.ComponentModel;
 using System.Drawing.Design;
 using System.Windows.Forms;

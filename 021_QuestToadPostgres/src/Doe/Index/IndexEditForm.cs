@@ -19,6 +19,7 @@ using Quest.Toad.Trl;
 using Quest.Toad.Db;
 using Quest.Toad.Postgres.Trl.Indexes;
 using Quest.Toad.Postgres.Trl.Tables;
+using Quest.Toad.Notification;
 
 #pragma warning disable 108
 

@@ -5,7 +5,7 @@ using Quest.FastData;
 using Quest.Toad.Db;
 using Quest.Toad.Formatting;
 using Quest.Toad.NativeOdbc;
-using Quest.Toad.NativeOdbc.OdbcAPI;
+using static Quest.Toad.NativeOdbc.OdbcAPI;
 using Quest.Toad.Odbc;
 using Quest.Toad.Postgres.Query;
 using Quest.Toad.Postgres.Trl.Columns;

@@ -18,7 +18,6 @@ using Quest.Toad.Postgres.Trl.Utils;
 using Quest.Toad.Trl;
 
 using Quest.FastData;
-using Type = Quest.Toad.Odbc.Scheme.Type;
 
 namespace Quest.Toad.Postgres.Trl.Tables
 {

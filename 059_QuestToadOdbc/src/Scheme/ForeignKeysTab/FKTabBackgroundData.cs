@@ -1,7 +1,7 @@
 using Quest.FastData;
 using Quest.Toad.Db;
 using Quest.Toad.NativeOdbc;
-using Quest.Toad.NativeOdbc.OdbcAPI;
+using static Quest.Toad.NativeOdbc.OdbcAPI;
 using Quest.Toad.Odbc.Scheme.BasicTab;
 using Quest.Toad.Trl;
 

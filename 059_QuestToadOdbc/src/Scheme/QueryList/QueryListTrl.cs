@@ -94,7 +94,7 @@ namespace Quest.Toad.Odbc.Scheme.QueryList
 					NativeOdbcConnection conn = (NativeOdbcConnection)Connection.Db(ConnectionType.Shared);
 					try
 					{
-						FastTable views = conn.GetTables(null, NativeOdbcConnection.TableTypes.View);
+						FastTable views = conn.GetTables(null, NativeOdbcConnection.TableTypes.Views);
 						// A null view table leaves the key out, so GetTrls skips views.
 						if (views != null)
 						{

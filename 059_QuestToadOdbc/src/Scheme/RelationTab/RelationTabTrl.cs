@@ -16,7 +16,7 @@ namespace Quest.Toad.Odbc.Scheme.RelationTab
     /// Loads the foreign keys of one table in both directions, off the UI thread, and exposes them
     /// as TrlRelation objects for the ER diagram.
     /// </summary>
-    public sealed class RelationTabTrl : BackgroundCachedTrl, Quest.Toad.Trl.ITrlShowExtended, Quest.Toad.Trl.ITrlSchemeDefinition, Quest.Toad.Trl.ITrlRelation
+    public sealed class RelationTabTrl : BackgroundCachedTrl, Quest.Toad.Trl.ITrlShowExtended, BasicTab.ITrlSchemeDefinition, Quest.Toad.Trl.ITrlRelation
     {
         [Serializable]
         private sealed class RelationData
@@ -290,7 +290,7 @@ namespace Quest.Toad.Odbc.Scheme.RelationTab
         /// </summary>
         private Quest.Toad.Trl.ITrl[] CreateColumnTrls(StringCollection items, Quest.Toad.Trl.ITrl trl)
         {
-            var paramTrl = trl as Quest.Toad.Trl.ITrlSchemeDefinition;
+            var paramTrl = trl as BasicTab.ITrlSchemeDefinition;
             if (paramTrl != null && items != null)
             {
                 var objectListDef = paramTrl.Definition as ObjectList.ObjectListDefinition;

@@ -9,6 +9,7 @@ using Quest.Toad.Db;
 using Quest.Toad.Dov;
 using Quest.Toad.Processing;
 using Quest.Toad.Trl;
+using Quest.Toad.Odbc.Scheme.BasicTab;
 using Quest.Toad.Util;
 
 // ReSharper disable once CheckNamespace

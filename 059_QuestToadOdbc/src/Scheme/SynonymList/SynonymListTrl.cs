@@ -104,7 +104,7 @@ namespace Quest.Toad.Odbc.Scheme.SynonymList
 
                         // Both tables and synonyms are requested, so tables also appear in this
                         // list.
-                        return conn.GetTables(schema, NativeOdbcConnection.TableTypes.Table | NativeOdbcConnection.TableTypes.Synonym);
+                        return conn.GetTables(schema, NativeOdbcConnection.TableTypes.UserTablesAndSynonyms);
                     }
                     catch (NativeOdbcException ex)
                     {

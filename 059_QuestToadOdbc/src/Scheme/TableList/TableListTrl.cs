@@ -274,13 +274,13 @@ namespace Quest.Toad.Odbc.Scheme.TableList
                         {
                             schemaName = null;
 
-                            return (((OdbcConnectMediator)Connection.ConnectOptions).IncludeSystemTables ? conn.GetTables(schemaName, NativeOdbcConnection.TableTypes.SomeTable) : conn.GetTables(schemaName, NativeOdbcConnection.TableTypes.Table));
+                            return (((OdbcConnectMediator)Connection.ConnectOptions).IncludeSystemTables ? conn.GetTables(schemaName, NativeOdbcConnection.TableTypes.UserAndSystemTables) : conn.GetTables(schemaName, NativeOdbcConnection.TableTypes.Tables));
                         }
 
                         // When system tables are off, non-Jet sources ask for NonSystemTables. The
                         // system-table check in GetTrls still runs on whatever the driver returns.
-                        return (((OdbcConnectMediator)Connection.ConnectOptions).IncludeSystemTables ? conn.GetTables(schemaName, NativeOdbc.NativeOdbcConnection.TableTypes.AllTables) :
-                                        conn.GetTables(schemaName, NativeOdbc.NativeOdbcConnection.TableTypes.NonSystemTables));
+                        return (((OdbcConnectMediator)Connection.ConnectOptions).IncludeSystemTables ? conn.GetTables(schemaName, NativeOdbc.NativeOdbcConnection.TableTypes.UserAndSystemTables) :
+                                        conn.GetTables(schemaName, NativeOdbc.NativeOdbcConnection.TableTypes.Tables));
                      
                     }
                     catch (NativeOdbc.NativeOdbcException ex)

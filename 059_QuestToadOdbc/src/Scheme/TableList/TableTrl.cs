@@ -87,7 +87,7 @@ namespace Quest.Toad.Odbc.Scheme.TableList
             TableDropOptions dropOptions = options as TableDropOptions;
             // The constraint option is appended by its enum name only when it is set and not None.
             // Null options, or options of another type, give a plain DROP TABLE.
-            if ((dropOptions != null) && (dropOptions.Constraints != DropConstraints.None))
+            if ((dropOptions != null) && (dropOptions.Constraints != TableDropConstraint.None))
                 resultBuilder.Append(string.Format(" {0}", dropOptions.Constraints));
             return resultBuilder.ToString();
         } // GetDropSql

@@ -34,11 +34,11 @@ namespace Quest.Toad.Odbc.Scheme.ViewList
             return definition;
         }
 
-        public override Trl.ITrl CreateTrl(Db.IConnection connection, string path, BaseTrlDefinition definition)
+        public override Quest.Toad.Trl.ITrl CreateTrl(Db.IConnection connection, string path, BaseTrlDefinition definition)
         {
             Scheme.ObjectList.ObjectListDefinition def = (Scheme.ObjectList.ObjectListDefinition)definition;
             DataVersion dv = def.Definition.GetVersion(connection);
-            Trl.TrlParser parser = new Trl.TrlParser(path);
+            Quest.Toad.Trl.TrlParser parser = new Quest.Toad.Trl.TrlParser(path);
             // A path that already names an object gets a single view locator instead of a list.
             if (parser.DatabaseObject != null)
             {

@@ -179,7 +179,7 @@ namespace Quest.Toad.Odbc.Scheme.ViewList
                             schemaName = null;
                         }
 
-                        return (((OdbcConnectMediator)Connection.ConnectOptions).IncludeSystemTables ? conn.GetTables(schemaName, NativeOdbc.NativeOdbcConnection.TableTypes.SomeView) : conn.GetTables(schemaName, NativeOdbc.NativeOdbcConnection.TableTypes.View));
+                        return (((OdbcConnectMediator)Connection.ConnectOptions).IncludeSystemTables ? conn.GetTables(schemaName, NativeOdbc.NativeOdbcConnection.TableTypes.UserAndSystemViews) : conn.GetTables(schemaName, NativeOdbc.NativeOdbcConnection.TableTypes.Views));
                     }
                     catch (NativeOdbc.NativeOdbcException ex)
                     {

@@ -10,7 +10,6 @@ using DevExpress.XtraGrid.Views.Grid.ViewInfo;
 
 using Quest.Toad.Db;
 using Quest.Toad.Grid;
-using Quest.Toad.Type;
 using Quest.Toad.Util;
 using Quest.Toad.Trl;
 using Quest.Toad.SAPHana.Doe.Base.Form;

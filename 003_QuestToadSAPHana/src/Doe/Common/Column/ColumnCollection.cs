@@ -3,6 +3,7 @@ using System.Collections;
 using System.ComponentModel;
 using System.Collections.Generic;
 using Quest.Toad.Db;
+using Quest.Toad.Trl;
 using Quest.Toad.SAPHana.Doe.Common.Editor.CollectionEditor;
 using Quest.Toad.GlobalizedProperties;
 

@@ -370,11 +370,11 @@ namespace Quest.Toad.SAPHana.Doe.SAPHana.DataType
          cp.ColumnName = NewColumnName();
          cp.DataType = defaultDataTypeTrl;
          // Length is copied from the type only for variable-length types that carry one.
-         if (cp.DataType.VariableLength)
+         if (((DataTypeTrl)cp.DataType).VariableLength)
          {
-            if (cp.DataType.Length.HasValue)
+            if (((DataTypeTrl)cp.DataType).Length.HasValue)
             {
-               cp.Length = cp.DataType.Length.Value;
+               cp.Length = ((DataTypeTrl)cp.DataType).Length.Value;
             }
          }
 
@@ -600,22 +600,22 @@ namespace Quest.Toad.SAPHana.Doe.SAPHana.DataType
 			}
 			if (columnProperties != null)
 			{
-				if (columnProperties.DataType.VariableLength)
+				if (((DataTypeTrl)columnProperties.DataType).VariableLength)
 				{
-					if (columnProperties.DataType.Length.HasValue)
+					if (((DataTypeTrl)columnProperties.DataType).Length.HasValue)
 					{
-						columnProperties.Length = columnProperties.DataType.Length.Value;
+						columnProperties.Length = ((DataTypeTrl)columnProperties.DataType).Length.Value;
 					}
 				}
 
 				// After a type change, precision and scale go back to 18 and 0 whenever the new
 				// type supports them. Any earlier values are dropped.
-				if (columnProperties.DataType.Precision.HasValue)
+				if (((DataTypeTrl)columnProperties.DataType).Precision.HasValue)
 				{
                columnProperties.Precision = DEFAULT_PRECISION;
 				}
 
-				if (columnProperties.DataType.Scale.HasValue)
+				if (((DataTypeTrl)columnProperties.DataType).Scale.HasValue)
 				{
 					columnProperties.Scale = DEFAULT_SCALE;
 				}

@@ -7,6 +7,7 @@ namespace Quest.Toad.SAPHana.Doe.SAPHana.FTIndex
     {
         FLUSH,
         SUSPEND,
-        ACTIVATE
+        ACTIVATE,
+        DEACTIVATE
     }
 }

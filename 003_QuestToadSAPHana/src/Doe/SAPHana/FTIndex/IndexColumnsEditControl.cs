@@ -16,7 +16,6 @@ using Quest.Toad.Settings;
 using Quest.Toad.Trl;
 using Quest.Toad.Util;
 using Quest.Toad.SAPHana.Doe.Base.Control;
-using Quest.Toad.SAPHana.Doe.SAPHana.Tables;
 using Quest.Toad.SAPHana.SQL;
 using Quest.Toad.SAPHana.Util;
 using Quest.Toad.SAPHana.Util.Index;

@@ -4,7 +4,7 @@ using System.Data.Odbc;
 using System.Text;
 using Quest.Toad.GlobalizedProperties;
 using Quest.Toad.SAPHana.Doe.Common.Enums;
-using Quest.Toad.SAPHana.Doe.SAPHana.Table.TableProperties;
+using static Quest.Toad.SAPHana.Doe.SAPHana.Table.TableProperties;
 using Quest.Toad.SAPHana.Trl.SAPHana.Index;
 using Quest.Toad.Trl;
 using Quest.Toad.Doe.Components;

@@ -4,6 +4,7 @@ using System.Drawing.Design;
 using Quest.Toad.SAPHana.Doe.Common.Editor.CollectionEditor;
 using Quest.Toad.SAPHana.Doe.Common.Column;
 using Quest.Toad.Db;
+using Quest.Toad.Trl;
 using Quest.Toad.Gui;
 using Quest.Toad.SAPHana.Doe.SAPHana.Function;
 

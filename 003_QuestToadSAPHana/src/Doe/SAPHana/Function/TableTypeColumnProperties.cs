@@ -7,7 +7,6 @@ using Quest.Toad.Trl;
 using Quest.Toad.GlobalizedProperties;
 using Quest.Toad.SAPHana.Trl.SAPHana.Datatype;
 using Quest.Toad.SAPHana.Trl;
-using ToadSAP;
 using Sap.Data.Hana;
 
 namespace Quest.Toad.SAPHana.Doe.SAPHana.Function {

@@ -4,7 +4,6 @@ namespace Quest.Toad.SAPHana.Doe.SAPHana.Procedure
     using System.Drawing.Design;
 
     using Quest.Toad.Db;
-    using Quest.Toad.DoE;
     using Quest.Toad.GlobalizedProperties;
     using Quest.Toad.SAPHana.SQL;
     using Quest.Toad.SAPHana.Trl.SAPHana.View;

@@ -6,8 +6,6 @@ using Quest.Toad.Doe.Base;
 using Quest.Toad.GlobalizedProperties;
 using Quest.Toad.Util;
 using DevExpress.XtraEditors;
-using Quest.Toad.SAPHana.Connection;
-using Quest.Toad.SAPHana.Parse;
 using Quest.Toad.SAPHana.SQL;
 using Quest.Toad.SAPHana.Trl.SAPHana.Procedure;
 using Quest.Toad.Trl;

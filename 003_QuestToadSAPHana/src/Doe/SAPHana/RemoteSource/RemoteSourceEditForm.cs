@@ -7,12 +7,10 @@ using Quest.Toad.Doe;
 using Quest.Toad.Doe.Base;
 using Quest.Toad.Notification;
 using Quest.Toad.SAPHana.SQL;
-using Quest.Toad.SAPHana.Taf.SAPHana.RemoteSource;
 using Quest.Toad.SAPHana.Trl.SAPHana.Adapter;
 using Quest.Toad.SAPHana.Trl.SAPHana.RemoteSource;
 using Quest.Toad.Trl;
 using Quest.Toad.Util;
-using ToadSAPProvider.Driver.SQL.Parser;
 
 namespace Quest.Toad.SAPHana.Doe.SAPHana.RemoteSource
 {

@@ -1,5 +1,3 @@
-using Quest.Toad.Connect.Base;
-using Quest.Toad.DbSchemeEngine;
 using Quest.Toad.Trl;
 using Quest.Toad.SAPHana.Trl.SAPHana.Granted;
 using System.Collections.ObjectModel;

@@ -12,7 +12,7 @@ namespace Quest.Toad.SAPHana.Doe.SAPHana.Sequence
         /// По умолчанию
         /// </summary>
         [GlobalizedName("Default")]
-        Default,
+        DEFAULT,
 
         /// <summary>
         /// Пользовательское значение

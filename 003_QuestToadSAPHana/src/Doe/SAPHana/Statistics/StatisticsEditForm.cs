@@ -138,7 +138,7 @@ namespace Quest.Toad.SAPHana.Doe.SAPHana.Statistics
             data.DataSourceObjectName = tableComboBox.SelectedTrl.Name;
             data.DataSourceObjectSchema = schemaComboBox.SelectedTrl.Name;
 
-            if (_properties.Constraint != ConstraintType.Unset)
+            if (_properties.Constraint != ConstraintType.Default)
             {
                 data.Constraint = _properties.Constraint.ToString();
             }

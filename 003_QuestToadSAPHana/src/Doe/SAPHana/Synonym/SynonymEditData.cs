@@ -1,4 +1,3 @@
-using Quest.Toad.Connectivity;
 using Quest.Toad.SAPHana.Controls;
 using Quest.Toad.SAPHana.Doe.Base;
 using Quest.Toad.SAPHana.SQL;

@@ -1,4 +1,3 @@
-using Quest.Toad.Connectivity;
 using Quest.Toad.Doe;
 using Quest.Toad.Doe.Base;
 using Quest.Toad.Gui;

@@ -12,7 +12,6 @@ using Quest.Toad.Trl;
 using Quest.Toad.SAPHana.Trl.SAPHana.Table;
 using System.Collections.Generic;
 using Quest.Toad.SAPHana.Trl.SAPHana.Tabs;
-using Quest.Toad.Code;
 namespace Quest.Toad.SAPHana.Doe.SAPHana.Table
 {
 
@@ -198,9 +197,9 @@ namespace Quest.Toad.SAPHana.Doe.SAPHana.Table
 
                     // Actions other than NONE are written with their globalized name in upper
                     // case. For example, a name "Cascade" becomes " ON UPDATE CASCADE".
-                    if (constraintProps.Update_Action != ActionEnum.NONE)
+                    if (constraintProps.Update_Action != Update_Action.NO_ACTION)
                         sqlForeignKey.Append(string.Format(" ON UPDATE {0}", constraintProps.Update_Action.GlobalizedName().ToString().ToUpper()));
-                    if (constraintProps.Delete_Action != ActionEnum.NONE)
+                    if (constraintProps.Delete_Action != Delete_Action.NO_ACTION)
                         sqlForeignKey.Append(string.Format(" ON DELETE {0}", constraintProps.Delete_Action.GlobalizedName().ToString().ToUpper()));
                     sqlForeignKey.Append(";");
                 }

@@ -1,17 +1,12 @@
 using System;
 using System.ComponentModel;
 using System.Windows.Forms;
-using Quest.Toad.Code;
 using Quest.Toad.Db;
 using Quest.Toad.GlobalizedProperties;
-using Quest.Toad.SAPHana.Objects;
-using Quest.Toad.SAPHana.Objects.Categories;
 using Quest.Toad.SAPHana.Trl.SAPHana.Datatype;
 using Quest.Toad.SAPHana.Trl.SAPHana.Table;
 using Quest.Toad.SAPHana.Util;
 using Quest.Toad.Trl;
-using Quest.Toad.Trl.Generic;
-using Quest.Toad.Doe.SAPHana;
 namespace Quest.Toad.SAPHana.Doe.SAPHana.Table
 {
     /// <summary>

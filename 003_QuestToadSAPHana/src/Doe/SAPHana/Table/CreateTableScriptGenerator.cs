@@ -232,11 +232,11 @@ namespace Quest.Toad.SAPHana.Doe.SAPHana.Table
 
 						// NOACTION adds no clause; other actions are rendered as their globalized
 						// name in upper case, so that name must match the SQL keyword.
-						if( constraintProperties.Update_Action != ForeignKeyActionsEnum.NOACTION )
+						if( constraintProperties.Update_Action != Update_Action.NO_ACTION )
 						{
 							sql.Append( string.Format( "\r\n\tON UPDATE {0}", constraintProperties.Update_Action.GlobalizedName().ToString().ToUpper() ) );
 						}
-						if( constraintProperties.Delete_Action != ForeignKeyActionsEnum.NOACTION )
+						if( constraintProperties.Delete_Action != Delete_Action.NO_ACTION )
 						{
 							sql.Append( string.Format( "\r\n\tON DELETE {0}", constraintProperties.Delete_Action.GlobalizedName().ToString().ToUpper() ) );
 						}

@@ -236,7 +236,7 @@ namespace Quest.Toad.SAPHana.Doe.SAPHana.Table {
                     return null;
                 }
                 ITrl tmpTraces = null;
-                if(TableType == Quest.Toad.SAPHana.Trl.SAPHana.Table.Table_Type.Row) {
+                if(TableType == Quest.Toad.SAPHana.Trl.SAPHana.Table.Table_Type.ROW) {
                     if(_rowDataTypes == null) {
                         _rowDataTypes = new RowDataTypeListTrl(trl.Parser.Schema, trl.Connection);
                     }

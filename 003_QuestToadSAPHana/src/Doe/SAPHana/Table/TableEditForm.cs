@@ -171,7 +171,7 @@ namespace Quest.Toad.SAPHana.Doe.SAPHana.Table {
 						errorProvider.SetError(doePageControlSeries, error.Description);
 					}
 
-					if (seriesProperties.PeriodForSeries == ValidityPeriodSeriesEnum.Instant)
+					if (seriesProperties.PeriodForSeries == ValidityPeriodSeriesEnum.Instants)
 					{
 						if (seriesProperties.InstantColumn == null)
 						{
@@ -249,7 +249,7 @@ namespace Quest.Toad.SAPHana.Doe.SAPHana.Table {
 		}
 
 
-		protected override ITrl Trl {
+		public override ITrl Trl {
 			get {
 				return base.Trl;
 			}

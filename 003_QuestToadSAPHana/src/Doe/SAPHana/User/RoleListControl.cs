@@ -43,7 +43,7 @@ namespace Quest.Toad.SAPHana.Doe.SAPHana.User
 
                 foreach (ITrl trl in roles.GetTrls())
                 {
-                    imageListBoxControl1.Items.Add(trl.Name, trl.ImageIndex());
+                    imageListBoxControl1.Items.Add(new DevExpress.XtraEditors.Controls.ImageListBoxItem(trl.Name, trl.ImageIndex()));
                 }
             }
             finally

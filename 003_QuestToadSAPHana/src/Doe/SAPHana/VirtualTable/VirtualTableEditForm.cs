@@ -3,7 +3,6 @@ using Quest.Toad.Doe;
 using Quest.Toad.SAPHana.SQL;
 using Quest.Toad.SAPHana.Trl.SAPHana.RemoteSource;
 using Quest.Toad.SAPHana.Trl.SAPHana.Scheme;
-using Quest.Toad.Trl.Type.Table;
 using Quest.Toad.Util;
 using System;
 using System.Collections.Generic;

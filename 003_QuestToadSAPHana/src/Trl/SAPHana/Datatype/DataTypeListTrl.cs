@@ -32,7 +32,7 @@ namespace Quest.Toad.SAPHana.Trl.SAPHana.Datatype
         /// Lets a caller run a different Sql with its own parameters while keeping this list's row
         /// handling.
         /// </summary>
-        public DataTypeListTrl(string schema, IConnection conn, Sql sql, object[] parameters)
+        public DataTypeListTrl(string schema, IConnection conn, Sql sql, params object[] parameters)
             : base(TrlStrings.CreateNewStringTrl(typeof(DataTypeListTrl), schema, null, null, null, conn), conn)
         {
             Sql = sql;

@@ -1,10 +1,7 @@
 using System;
 using System.Data.Common;
 using Quest.Common.Util.Extensions;
-using Quest.Toad.API;
 using Quest.Toad.Db;
-using Quest.Toad.FileExport;
-using Quest.Toad.ListPresenter;
 using Quest.Toad.SAPHana.Trl.Base;
 using Quest.Toad.Trl;
 using Quest.Toad.Util;

@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using Quest.FastData;
 using Quest.Toad.Cache;
 using Quest.Toad.Db;
-using Quest.Toad.ImageHelper;
 using Quest.Toad.SAPHana.SQL;
 using Quest.Toad.SAPHana.Trl.Base;
 using Quest.Toad.Trl;
@@ -33,7 +32,7 @@ namespace Quest.Toad.SAPHana.Trl.SAPHana.Datatype
 		/// <summary>
 		/// Initializes a new instance with the given sql and parameters.
 		/// </summary>
-		public TableTypeListTrl(string schema, IConnection conn, Sql sql, object[] parameters)
+		public TableTypeListTrl(string schema, IConnection conn, Sql sql, params object[] parameters)
 			: base(TrlStrings.CreateNewStringTrl(typeof(TableTypeListTrl), schema, null, null, null, conn), conn)
 		{
 			Sql = sql;

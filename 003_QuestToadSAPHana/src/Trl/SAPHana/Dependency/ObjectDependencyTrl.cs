@@ -4,8 +4,6 @@ using System.Linq;
 using System.Windows.Forms;
 using Quest.Toad.Db;
 using Quest.Toad.Dov;
-using Quest.Toad.Dov.Dependencies;
-using Quest.Toad.Dov.Exceptions;
 using Quest.Toad.SAPHana.SQL;
 using Quest.Toad.Trl;
 using Quest.FastData;
@@ -35,7 +33,7 @@ namespace Quest.Toad.SAPHana.Trl.SAPHana.Dependency
             this.DepType = obj;
             this.Name = Global.GetString("Dependencies");
             m_dtype = dtype;
-            if (dtype == DependencyType.DependsOn)
+            if (dtype == DependencyType.DependUses)
             {
                 this.Sql = InitSql.DepUsesName;
             }

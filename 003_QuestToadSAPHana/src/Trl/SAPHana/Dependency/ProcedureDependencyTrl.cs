@@ -1,7 +1,6 @@
 using System.Windows.Forms;
 using Quest.Toad.Db;
 using Quest.Toad.Dov;
-using Quest.Toad.Dov.Exceptions;
 using Quest.Toad.SAPHana.Trl.SAPHana.Procedure;
 using Quest.Toad.Trl;
 

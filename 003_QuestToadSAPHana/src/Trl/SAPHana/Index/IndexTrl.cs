@@ -5,14 +5,12 @@ namespace Quest.Toad.SAPHana.Trl.SAPHana.Index
     using System.Text;
     using Quest.Toad.Cache;
     using Quest.Toad.Db;
-    using Quest.Toad.SAPHana.Dependency;
     using Quest.Toad.SAPHana.Doe;
     using Quest.Toad.SAPHana.Trl.Base;
     using Quest.Toad.SAPHana.Trl.SAPHana.Dependency;
     using Quest.Toad.SAPHana.Trl.SAPHana.Tabs;
     using Quest.Toad.SAPHana.Util;
     using Quest.Toad.Trl;
-    using Quest.Toad.UI;
     using Quest.Toad.Util;
 
     /// <summary>

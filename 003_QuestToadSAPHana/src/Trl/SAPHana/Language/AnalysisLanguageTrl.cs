@@ -8,7 +8,6 @@ namespace Quest.Toad.SAPHana.Trl.SAPHana.Language
     using Quest.Toad.SAPHana.Trl.Base;
     using Quest.Toad.SAPHana.Util;
     using Quest.Toad.Trl;
-    using Quest.Toad.UI;
     using Quest.Toad.Util;
 
     /// <summary>

@@ -50,7 +50,7 @@ namespace Quest.Toad.SAPHana.Trl.SAPHana.Parameter
             FastTable dataTable = this.FastTable;
             if (null != dataTable)
             {
-                LiveCache cache = GetLiveCache() as LiveCache;
+                Quest.Toad.Cache.LiveCacheEntry cache = GetLiveCache();
                 if (null != cache)
                 {
                     // A cached list for the same data table wins, so the rows below are only

@@ -34,7 +34,7 @@ namespace Quest.Toad.SAPHana.Trl.SAPHana.Privilege
 			Parameters = new object[] { objectName, Enum.GetName(typeof(GranteeType), granteeType), Enum.GetName(typeof(PrivilegeType), type) };
 		}
 
-		public GrantedPrivilegeListTrl(IConnection conn, Sql sql, object[] parameters) : base(TrlStrings.CreateNewStringTrl(typeof(GrantedPrivilegeListTrl), null, null, null, null, conn), conn)
+		public GrantedPrivilegeListTrl(IConnection conn, Sql sql, params object[] parameters) : base(TrlStrings.CreateNewStringTrl(typeof(GrantedPrivilegeListTrl), null, null, null, null, conn), conn)
 		{
 			Sql = sql;
 			Parameters = parameters;
@@ -68,7 +68,7 @@ namespace Quest.Toad.SAPHana.Trl.SAPHana.Privilege
 		public TrlCollection GetTrls()
 		{
 			// Cache is dropped first so grants made since the last read are shown.
-			LiveCache.InvalidateCache(this);			
+			Quest.Toad.Cache.LiveCache.InvalidateCache(this);			
 			return base.GetTrls();
 		}
 	}

@@ -75,7 +75,7 @@ namespace Quest.Toad.SAPHana.Trl.SAPHana.Privilege
 		/// </summary>
 		public TrlCollection GetTrls()
 		{
-			LiveCache.InvalidateCache(this);			
+			Quest.Toad.Cache.LiveCache.InvalidateCache(this);			
 			return base.GetTrls();
 		}
 	}

@@ -12,7 +12,7 @@ namespace Quest.Toad.SAPHana.Trl.SAPHana.Procedure
         /// По умолчанию
         /// </summary>
         [GlobalizedName("Default")]
-        Default,
+        DEFAULT,
 
         /// <summary>
         /// SQLSCRIPT

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Quest.Toad.Cache;
-using Quest.Toad.Container;
 using Quest.Toad.Db;
 using Quest.Toad.SAPHana.SQL;
 using Quest.Toad.SAPHana.Trl.Base;

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Quest.Toad.Container;
 using Quest.Toad.Db;
 using Quest.Toad.SAPHana.SQL;
 using Quest.Toad.SAPHana.Trl.Base;

@@ -1,5 +1,4 @@
 using System;
-using Quest.Toad.Container;
 using Quest.Toad.Db;
 using Quest.Toad.SAPHana.Doe.SAPHana.Role;
 using Quest.Toad.SAPHana.SQL;

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
 using Quest.Toad.Cache;
-using Quest.Toad.Container;
 using Quest.Toad.Db;
 using Quest.Toad.SAPHana.Trl.Base;
 using Quest.Toad.Trl;

@@ -1,5 +1,4 @@
 using Quest.Toad.Db;
-using Quest.Toad.Db.Sap;
 using Quest.Toad.SAPHana.Trl.Base;
 using Quest.Toad.Trl;
 using Quest.Toad.Util;

@@ -1,6 +1,5 @@
 using Quest.FastData;
 using Quest.Toad.Db;
-using Quest.Toad.Db.Sap;
 using Quest.Toad.SAPHana.Trl.Base;
 using Quest.Toad.Trl;
 

@@ -1,6 +1,5 @@
+using Quest.Toad.SAPHana.SQL;
 using Quest.Toad.Db;
-using Quest.Toad.Db.Sap;
-using Quest.Toad.SAPHana.SQL.InitSql;
 using Quest.Toad.SAPHana.Trl.Base;
 using Quest.Toad.Trl;
 using Quest.Toad.Util;

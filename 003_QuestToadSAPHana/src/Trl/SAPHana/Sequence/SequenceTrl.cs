@@ -1,7 +1,5 @@
 using Quest.Toad.SAPHana.Trl.SAPHana.Dependency;
 using Quest.Toad.Db;
-using Quest.Toad.Db.Sap;
-using Quest.Toad.Exception;
 using Quest.Toad.SAPHana.Doe.SAPHana.Sequence;
 using Quest.Toad.SAPHana.Trl.Base;
 using Quest.Toad.SAPHana.Trl.SAPHana.Tabs;

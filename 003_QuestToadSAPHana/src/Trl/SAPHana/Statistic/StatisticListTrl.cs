@@ -1,11 +1,10 @@
+using Quest.Toad.SAPHana.SQL;
 using System;
 using Quest.Toad.Db;
-using Quest.Toad.Db.Sap;
 using Quest.Toad.SAPHana.Trl.Base;
 using Quest.Toad.Trl;
 using Quest.Toad.Util;
 using System.Collections.Generic;
-using Quest.Toad.SAPHana.SQL.InitSql;
 using Quest.FastData;
 
 namespace Quest.Toad.SAPHana.Trl.SAPHana.Statistic

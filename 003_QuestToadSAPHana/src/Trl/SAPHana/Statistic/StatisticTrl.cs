@@ -1,9 +1,6 @@
 using System;
 using System.Text;
-using Quest.BaseUtil;
 using Quest.Toad.Db;
-using Quest.Toad.Db.Sap;
-using Quest.Toad.Exception;
 using Quest.Toad.SAPHana.SQL;
 using Quest.Toad.SAPHana.Trl.Base;
 using Quest.Toad.SAPHana.Trl.SAPHana.Tabs;

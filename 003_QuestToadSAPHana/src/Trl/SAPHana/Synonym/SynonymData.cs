@@ -1,7 +1,6 @@
 using System;
 using Quest.FastData;
 using Quest.Toad.Db;
-using Quest.Toad.Db.Sap;
 using Quest.Toad.SAPHana.Trl.Base;
 using Quest.Toad.Trl;
 

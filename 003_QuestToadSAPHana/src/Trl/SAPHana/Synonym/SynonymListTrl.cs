@@ -1,7 +1,6 @@
+using Quest.Toad.SAPHana.SQL;
 using Quest.Toad.Cache;
 using Quest.Toad.Db;
-using Quest.Toad.Db.Sap;
-using Quest.Toad.SAPHana.SQL.InitSql;
 using Quest.Toad.SAPHana.Trl.Base;
 using Quest.Toad.Trl;
 using Quest.Toad.Util;

@@ -2,8 +2,6 @@ using System;
 using Quest.Toad.SAPHana.Trl.SAPHana.Dependency;
 using System.Text;
 using Quest.Toad.Db;
-using Quest.Toad.Db.Sap;
-using Quest.Toad.Exception;
 using Quest.Toad.SAPHana.Trl.Base;
 using Quest.Toad.SAPHana.Trl.SAPHana.Tabs;
 using Quest.Toad.Trl;

@@ -1,10 +1,6 @@
 using Quest.FastData;
 using Quest.Toad.Db;
-using Quest.Toad.Db.Resource;
-using Quest.Toad.Files;
 using Quest.Toad.SAPHana.Common;
-using Quest.Toad.SAPHana.Db;
-using Quest.Toad.SAPHana.Db.Resource;
 using Quest.Toad.SAPHana.Trl.Base;
 using Quest.Toad.Trl;
 using Quest.Toad.Util;

@@ -8,7 +8,6 @@ using Quest.Toad.Trl;
 using Quest.Toad.SAPHana.Trl.SAPHana.Scheme;
 using Quest.Toad.SAPHana.Trl.SAPHana.Tabs;
 using Quest.Toad.SAPHana.Trl.SAPHana.Dependency;
-using Quest.Toad.SAPHana.Trl.Object;
 using Quest.Toad.Util;
 using Quest.Toad.SAPHana.Doe.SAPHana.Table;
 using Quest.Toad.SAPHana.Doe;

@@ -1,7 +1,6 @@
 using Quest.FastData;
 using Quest.Toad.Dov;
 using Quest.Toad.SAPHana.Common;
-using Quest.Toad.SAPHana.Trl.Resource;
 using Quest.Toad.SAPHana.Trl.SAPHana.SamlProvider;
 using Quest.Toad.SAPHana.Trl.SAPHana.User;
 using Quest.Toad.SAPHana.SQL;

@@ -8,7 +8,6 @@ using Quest.Toad.Db;
 
 using Quest.Toad.Cache;
 using Quest.Toad.SAPHana.SQL;
-using Quest.Toad.Trl.ToadTable;
 using Quest.FastData;
 
 namespace Quest.Toad.SAPHana.Trl.SAPHana.Trigger

@@ -8,7 +8,6 @@ using Quest.Toad.Db;
 using Quest.Toad.SAPHana.Trl.Base;
 using Quest.Toad.Trl;
 using Quest.Toad.Util;
-using Quest.Toad.Db.Dependencies;
 using Quest.FastData;
 
 namespace Quest.Toad.SAPHana.Trl.SAPHana.Trigger

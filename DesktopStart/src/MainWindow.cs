@@ -1,0 +1,216 @@
+using System;
+using System.Drawing;
+using System.Linq;
+using System.Windows.Forms;
+using Quest.FastData;
+using Quest.Toad.ConnectionManager;
+using Quest.Toad.Db;
+using Quest.Toad.Gui;
+using Quest.Toad.Trl;
+using Quest.Toad.Util;
+
+namespace DesktopStart
+{
+    /// <summary>
+    /// The main window: pick a provider, fill in its own connection panel and connect; browse the nodes
+    /// its Trl classes list (tree on the left, the selected node's tabs on the right); open the editors
+    /// registered for a node, or an SQL editor on the connection.
+    /// </summary>
+    public sealed class MainWindow : ToadMainForm
+    {
+        private readonly PluginLoader loader;
+        private readonly ComboBox providerBox = new ComboBox { DropDownStyle = ComboBoxStyle.DropDownList, Width = 220, Name = "providerBox" };
+        private readonly Button connectButton = new Button { Text = "Connect", Name = "connectButton", AutoSize = true };
+        private readonly Button editButton = new Button { Text = "Edit object...", Name = "editButton", AutoSize = true, Enabled = false };
+        private readonly Button sqlButton = new Button { Text = "SQL editor", Name = "sqlButton", AutoSize = true, Enabled = false };
+        private readonly Label status = new Label { AutoSize = true, Name = "status", Padding = new Padding(6, 6, 0, 0) };
+        private readonly Panel connectPanel = new Panel { Dock = DockStyle.Top, Height = 300, Name = "connectPanel", AutoScroll = true };
+        private readonly TreeView tree = new TreeView { Dock = DockStyle.Left, Width = 320, Name = "tree", HideSelection = false };
+        private readonly TabControl tabs = new TabControl { Dock = DockStyle.Fill, Name = "tabs" };
+        private BaseConnectionPropertiesPanel panel;
+        private ConnectMediator mediator;
+        private Connection connection;
+
+        public MainWindow(PluginLoader loader)
+        {
+            this.loader = loader;
+            Text = "Toad desktop (start)";
+            Width = 1100; Height = 760;
+            var bar = new FlowLayoutPanel { Dock = DockStyle.Top, Height = 34, Name = "bar" };
+            bar.Controls.AddRange(new Control[] { new Label { Text = "Provider:", AutoSize = true, Padding = new Padding(0, 6, 0, 0) }, providerBox, connectButton, editButton, sqlButton, status });
+            Controls.Add(tabs);
+            Controls.Add(new Splitter { Dock = DockStyle.Left });
+            Controls.Add(tree);
+            Controls.Add(connectPanel);
+            Controls.Add(bar);
+            foreach (Provider p in Provider.Providers) providerBox.Items.Add(new ProviderItem(p));
+            providerBox.SelectedIndexChanged += (s, e) => ShowPanel();
+            connectButton.Click += (s, e) => Run(ConnectNow);
+            editButton.Click += (s, e) => Run(EditSelected);
+            sqlButton.Click += (s, e) => Run(() => { var ed = new Quest.Toad.Editor.EditorForm { Connection = connection }; AddDocument(ed); });
+            tree.BeforeExpand += (s, e) => Run(() => Expand(e.Node));
+            tree.AfterSelect += (s, e) => Run(() => ShowNode(e.Node.Tag as ITrl));
+            if (providerBox.Items.Count > 0) providerBox.SelectedIndex = 0;
+        }
+
+        public override Connection Connection { get { return connection; } }
+
+        private sealed class ProviderItem
+        {
+            public ProviderItem(Provider p) { Provider = p; }
+            public Provider Provider { get; }
+            public override string ToString() { return Provider.DisplayName; }
+        }
+
+        private void Run(Action action)
+        {
+            try { action(); }
+            catch (Exception ex)
+            {
+                status.Text = ex.GetType().Name + ": " + ex.Message;
+                Console.Error.WriteLine(ex);
+            }
+        }
+
+        private void ShowPanel()
+        {
+            Run(() =>
+            {
+                connectPanel.Controls.Clear();
+                var provider = ((ProviderItem)providerBox.SelectedItem).Provider;
+                mediator = provider.CreateMediator();
+                mediator.Provider = provider;
+                panel = provider.CreateConnectionPanel(provider);
+                panel.Dock = DockStyle.Fill;
+                connectPanel.Controls.Add(panel);
+                panel.InitUI(mediator, ConnectionFormStyle.Normal);
+                status.Text = provider.DisplayName;
+            });
+        }
+
+        /// <summary>Connects with the command line's connection options (as -batch takes them) and opens the -open node.</summary>
+        public void ConnectFromArguments(string[] args)
+        {
+            Run(() =>
+            {
+                string provider = null, open = null;
+                var sets = new System.Collections.Generic.List<string>();
+                for (int i = 0; i + 1 < args.Length; i++)
+                {
+                    switch (args[i].ToLowerInvariant())
+                    {
+                        case "-provider": provider = args[++i]; break;
+                        case "-set": sets.Add(args[++i]); break;
+                        case "-password": sets.Add("Password=" + Encryption.Encrypt(args[++i])); break;
+                        case "-open": open = args[++i]; break;
+                    }
+                }
+                bool edit = args.Contains("-editor", StringComparer.OrdinalIgnoreCase);
+                for (int i = 0; i < providerBox.Items.Count; i++)
+                    if (string.Equals(((ProviderItem)providerBox.Items[i]).Provider.Type, provider, StringComparison.OrdinalIgnoreCase)) providerBox.SelectedIndex = i;
+                ShowConnection(Batch.Connect(provider, null, sets));
+                if (open != null) SelectPath(open);
+                if (open != null && edit) EditSelected();
+            });
+        }
+
+        /// <summary>Expands the tree along a node name path (a/b/c) and selects the last node.</summary>
+        private void SelectPath(string path)
+        {
+            TreeNodeCollection nodes = tree.Nodes[0].Nodes;
+            TreeNode found = null;
+            foreach (string part in path.Split('/'))
+            {
+                found = nodes.Cast<TreeNode>().FirstOrDefault(n => string.Equals(n.Text, part, StringComparison.OrdinalIgnoreCase));
+                if (found == null) return;
+                found.Expand();
+                nodes = found.Nodes;
+            }
+            tree.SelectedNode = found;
+        }
+
+        private void ConnectNow()
+        {
+            panel.SaveChanges(mediator);
+            ShowConnection(mediator.Provider.OpenConnection(mediator));
+        }
+
+        private void ShowConnection(Connection opened)
+        {
+            connection = opened;
+            Global.CurrentConnection = connection;
+            status.Text = "Connected: " + connection.TypeTrl.Location;
+            connectPanel.Height = 0;
+            tree.Nodes.Clear();
+            var root = new TreeNode(connection.TypeTrl.Name) { Tag = connection.TypeTrl };
+            AddChildren(root, connection.TypeTrl);
+            tree.Nodes.Add(root);
+            root.Expand();
+            sqlButton.Enabled = true;
+        }
+
+        private static void AddChildren(TreeNode node, ITrl trl)
+        {
+            if (!IsTab(trl)) node.Nodes.Add(new TreeNode("...") { Name = "placeholder" });
+        }
+
+        private void Expand(TreeNode node)
+        {
+            if (node.Nodes.Count != 1 || node.Nodes[0].Name != "placeholder") return;
+            node.Nodes.Clear();
+            foreach (ITrl child in Nodes.Children((ITrl)node.Tag))
+            {
+                if (IsTab(child)) continue;
+                var n = new TreeNode(child.Name) { Tag = child };
+                AddChildren(n, child);
+                node.Nodes.Add(n);
+            }
+        }
+
+        private static bool IsTab(ITrl trl) { return trl is ITrlShow || trl is ITrlShowExtended; }
+
+        /// <summary>Shows the node's tabs (its children that show themselves), or its rows.</summary>
+        private void ShowNode(ITrl trl)
+        {
+            tabs.TabPages.Clear();
+            if (trl == null) return;
+            status.Text = trl.Location;
+            editButton.Enabled = loader.EditorsFor(trl).Any();
+            foreach (ITrl tab in Nodes.Children(trl).Where(IsTab))
+                    AddTab(tab.Name, ShowTab(tab));
+            if (tabs.TabPages.Count == 0 && IsTab(trl)) AddTab(trl.Name, ShowTab(trl));
+            if (tabs.TabPages.Count == 0 && trl is CachedTrl && ((CachedTrl)trl).Data is FastTable)
+                AddTab(trl.Name, new DataGridView { DataSource = ((FastTable)((CachedTrl)trl).Data).ToDataTable(), ReadOnly = true });
+        }
+
+        private static Control ShowTab(ITrl tab)
+        {
+            try
+            {
+                Control c = tab is ITrlShowExtended ? ((ITrlShowExtended)tab).Show(null) : ((ITrlShow)tab).Show();
+                return c ?? new Label { Text = "(nothing to show)" };
+            }
+            catch (Exception ex) { return new TextBox { Multiline = true, ReadOnly = true, Text = ex.ToString(), ScrollBars = ScrollBars.Both }; }
+        }
+
+        private void AddTab(string name, Control control)
+        {
+            var page = new TabPage(name) { Name = "tab" + tabs.TabPages.Count };
+            control.Dock = DockStyle.Fill;
+            page.Controls.Add(control);
+            tabs.TabPages.Add(page);
+        }
+
+        private void EditSelected()
+        {
+            var trl = tree.SelectedNode == null ? null : tree.SelectedNode.Tag as ITrl;
+            if (trl == null) return;
+            trl = PluginLoader.EditTarget(trl);
+            var form = loader.EditorsFor(trl).FirstOrDefault();
+            if (form == null) return;
+            form.Connection = connection;
+            form.Open(trl, true);
+            AddDocument(form);
+        }
+    }
+}

@@ -1,0 +1,16 @@
+using System.Collections.Generic;
+using Quest.Toad.Trl;
+
+namespace DesktopStart
+{
+    /// <summary>The child nodes of a browser node: its list (ITrlList) when it is one, else its own GetTrls.</summary>
+    public static class Nodes
+    {
+        public static IEnumerable<ITrl> Children(ITrl trl)
+        {
+            var list = trl as ITrlList;
+            TrlCollection children = list != null ? list.GetTrls() : trl.GetTrls();
+            return children ?? new TrlCollection();
+        }
+    }
+}

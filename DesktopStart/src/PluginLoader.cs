@@ -1,0 +1,159 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using Quest.Toad.Db;
+using Quest.Toad.Doe;
+using Quest.Toad.Loading;
+using Quest.Toad.Util;
+
+namespace DesktopStart
+{
+    /// <summary>
+    /// Reads plugins.txt: loads the plug-in assemblies, runs their start steps (IAssemblyInit steps and
+    /// [InitStep] methods of all assemblies together, by InitPriority, list order within a priority),
+    /// and registers the facilities, providers and editors named there.
+    /// </summary>
+    public sealed class PluginLoader
+    {
+        public List<Assembly> Assemblies { get; } = new List<Assembly>();
+        public List<Type> EditorTypes { get; } = new List<Type>();
+        public List<string> Log { get; } = new List<string>();
+
+        private void Note(string text) { Log.Add(text); }
+
+        public void Load(string listFile)
+        {
+            var facilities = new List<KeyValuePair<string, string>>();
+            var providers = new List<string>();
+            var editors = new List<string>();
+            foreach (string raw in File.ReadAllLines(listFile))
+            {
+                string line = raw.Trim();
+                if (line.Length == 0 || line.StartsWith("#")) continue;
+                int sp = line.IndexOf(' ');
+                string verb = sp < 0 ? line : line.Substring(0, sp);
+                string rest = sp < 0 ? string.Empty : line.Substring(sp + 1).Trim();
+                switch (verb)
+                {
+                    case "assembly": Assemblies.Add(LoadAssembly(rest)); break;
+                    case "facility":
+                        int eq = rest.IndexOf('=');
+                        facilities.Add(new KeyValuePair<string, string>(rest.Substring(0, eq).Trim(), rest.Substring(eq + 1).Trim()));
+                        break;
+                    case "provider": providers.Add(rest); break;
+                    case "editor": editors.Add(rest); break;
+                    default: throw new InvalidDataException("plugins.txt: unknown directive " + verb);
+                }
+            }
+
+            foreach (var f in facilities)
+                FacilityFactory.Register(f.Key, ResolveType(f.Value));
+            Note("facilities registered: " + facilities.Count);
+
+            RunInitSteps();
+
+            foreach (string p in providers)
+            {
+                var provider = (Provider)Activator.CreateInstance(ResolveType(p));
+                Provider.Register(provider);
+                Note("provider: " + provider.Type + " (" + provider.GetType().FullName + ")");
+            }
+            foreach (string e in editors) EditorTypes.Add(ResolveType(e));
+        }
+
+        private Assembly LoadAssembly(string name)
+        {
+            string baseDir = AppDomain.CurrentDomain.BaseDirectory;
+            foreach (string file in new[] { Path.Combine(baseDir, name + ".dll"), Path.Combine(baseDir, "plugins", name, name + ".dll") })
+                if (File.Exists(file))
+                {
+                    Note("assembly: " + file);
+                    return Assembly.LoadFrom(file);
+                }
+            Note("assembly: " + name);
+            return Assembly.Load(name);
+        }
+
+        private static Type ResolveType(string name)
+        {
+            Type t = Type.GetType(name, false);
+            if (t != null) return t;
+            int comma = name.IndexOf(',');
+            string typeName = comma < 0 ? name : name.Substring(0, comma).Trim();
+            foreach (Assembly a in AppDomain.CurrentDomain.GetAssemblies())
+            {
+                t = a.GetType(typeName, false);
+                if (t != null) return t;
+            }
+            throw new TypeLoadException("plugins.txt: type not found: " + name);
+        }
+
+        private static IEnumerable<Type> TypesOf(Assembly a)
+        {
+            try { return a.GetTypes(); }
+            catch (ReflectionTypeLoadException e) { return e.Types.Where(t => t != null); }
+        }
+
+        /// <summary>Collects the start steps of every loaded plug-in and runs them by priority (stable within a priority).</summary>
+        private void RunInitSteps()
+        {
+            var steps = new List<IInitStep>();
+            foreach (Assembly a in Assemblies)
+            {
+                foreach (Type t in TypesOf(a))
+                {
+                    if (!t.IsAbstract && typeof(IAssemblyInit).IsAssignableFrom(t))
+                    {
+                        var init = (IAssemblyInit)Activator.CreateInstance(t, true);
+                        steps.AddRange(init.GetInitializationSteps);
+                        Note("init: " + t.FullName);
+                    }
+                    foreach (MethodInfo m in t.GetMethods(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic))
+                    {
+                        object attr = m.GetCustomAttributes(false).FirstOrDefault(x => x.GetType().Name == "InitStepAttribute");
+                        if (attr == null || m.GetParameters().Length != 0) continue;
+                        var prop = attr.GetType().GetProperty("Priority");
+                        var priority = prop == null ? InitPriority.Normal : (InitPriority)prop.GetValue(attr, null);
+                        MethodInfo method = m;
+                        steps.Add(new InitStep(priority, () => method.Invoke(null, null)));
+                        Note("init step method: " + t.FullName + "." + m.Name);
+                    }
+                }
+            }
+            int i = 0;
+            foreach (IInitStep step in steps.Select(s => new { s, n = i++ }).OrderBy(x => x.s.Priority).ThenBy(x => x.n).Select(x => x.s))
+            {
+                // A failing step is reported and the start goes on (one plug-in does not stop the others).
+                try { step.Run(); Note("ran: " + step); }
+                catch (Exception ex)
+                {
+                    Note("step failed: " + step + ": " + ex.GetBaseException().Message);
+                    Console.Error.WriteLine("init step " + step + " failed: " + ex.GetBaseException().Message);
+                }
+            }
+        }
+
+        /// <summary>The node an editor opens: the connection's own node for the location (as opening by TRL gives), else the node itself.</summary>
+        public static Quest.Toad.Trl.ITrl EditTarget(Quest.Toad.Trl.ITrl trl)
+        {
+            try { return Quest.Toad.Trl.TrlScheme.CreateTrl(trl.Location, trl.Connection) ?? trl; }
+            catch (Exception) { return trl; }
+        }
+
+        /// <summary>The editors that can open the node.</summary>
+        public IEnumerable<BaseDoeForm> EditorsFor(Quest.Toad.Trl.ITrl trl)
+        {
+            foreach (Type t in EditorTypes)
+            {
+                BaseDoeForm form = null;
+                try { form = (BaseDoeForm)Activator.CreateInstance(t); }
+                catch (Exception ex) { Note("editor " + t.FullName + " failed: " + ex.GetBaseException()); }
+                if (form == null) continue;
+                form.Connection = trl.Connection as Connection;
+                if (form.CanHandle(trl)) yield return form; else form.Dispose();
+            }
+        }
+    }
+}

@@ -1,0 +1,32 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+
+namespace DesktopStart
+{
+    /// <summary>
+    /// Start of the desktop program. Without arguments it opens the main window; with -batch it runs
+    /// the jobs given on the command line (see Batch) and exits with 0 when all succeeded.
+    /// </summary>
+    public static class Program
+    {
+        [STAThread]
+        public static int Main(string[] args)
+        {
+            var loader = new PluginLoader();
+            loader.Load(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "plugins.txt"));
+            if (args.Contains("-batch", StringComparer.OrdinalIgnoreCase))
+                return new Batch(loader).Run(args);
+
+            Application.EnableVisualStyles();
+            var main = new MainWindow(loader);
+            // Optional start-up connection: -provider ... [-set ...] [-password ...] [-open <node path>]
+            if (args.Contains("-provider", StringComparer.OrdinalIgnoreCase))
+                main.Shown += (s, e) => main.ConnectFromArguments(args);
+            Quest.Toad.Util.Global.MainForm = main;
+            Application.Run(main);
+            return 0;
+        }
+    }
+}

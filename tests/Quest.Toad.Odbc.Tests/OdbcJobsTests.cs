@@ -1,0 +1,156 @@
+using System;
+using System.IO;
+using System.Linq;
+using Quest.FastData;
+using Quest.Toad.Db;
+using Quest.Toad.MySQL.Debugger;
+using Quest.Toad.NativeOdbc;
+using Quest.Toad.Trl;
+using Xunit;
+
+namespace Quest.Toad.Odbc.Tests
+{
+    /// <summary>
+    /// One job per test, through the parts' own code. Services and environment:
+    ///   unixODBC with the "PostgreSQL Unicode" and "MariaDB Unicode" drivers in odbcinst.ini;
+    ///   TOAD_PG_DSN (an ODBC DSN of a PostgreSQL database holding table sales.orders(id int primary key,
+    ///   customer_id int, amount numeric(10,2))), TOAD_PG_USER, TOAD_PG_PASSWORD;
+    ///   TOAD_MARIA_DSN (an ODBC DSN of a MariaDB database holding table customer with rows, and
+    ///   procedure add_order), TOAD_MARIA_USER, TOAD_MARIA_PASSWORD;
+    ///   ODBCINI when the DSNs are not in the default odbc.ini; DISPLAY (an X server, e.g. Xvfb) for the editors.
+    /// A test whose DSN variable is not set fails with a message naming it.
+    /// </summary>
+    public sealed class OdbcJobsTests
+    {
+        private static readonly object Gate = new object();
+        private static DesktopStart.PluginLoader loader;
+
+        private static DesktopStart.PluginLoader Loader()
+        {
+            lock (Gate)
+            {
+                if (loader == null)
+                {
+                    loader = new DesktopStart.PluginLoader();
+                    loader.Load(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "plugins.txt"));
+                }
+                return loader;
+            }
+        }
+
+        private static string Env(string name)
+        {
+            string v = Environment.GetEnvironmentVariable(name);
+            if (string.IsNullOrEmpty(v)) throw new InvalidOperationException("set " + name + " (see the class comment)");
+            return v;
+        }
+
+        private static Connection Connect(string provider, string prefix)
+        {
+            Loader();
+            return DesktopStart.Batch.Connect(provider, null, new[]
+            {
+                "DataSourceName=" + Env(prefix + "_DSN"), "UsesDataSourceName=true", "UserName=" + Env(prefix + "_USER"),
+                "Password=" + Quest.Toad.Util.Encryption.Encrypt(Env(prefix + "_PASSWORD"))
+            });
+        }
+
+        [Fact]
+        public void PluginStartRunsInitStepsAndRegistersProviders()
+        {
+            var l = Loader();
+            // "ran: <priority> <step>", in priority order: the data step of 021 before the normal steps of 059.
+            int pg = l.Log.FindIndex(x => x.StartsWith("ran: ") && x.EndsWith(" Quest.Toad.Postgres.SQLs.InitSql.Init"));
+            int odbc = l.Log.FindIndex(x => x.StartsWith("ran: ") && x.EndsWith(" Quest.Toad.Odbc.CommonSQLEvents.Init"));
+            int quote = l.Log.FindIndex(x => x.StartsWith("ran: ") && x.EndsWith(" Quest.Toad.Odbc.OdbcQuoteFunction.Init"));
+            Assert.True(pg >= 0 && odbc > pg && quote > odbc, string.Join("\n", l.Log));
+            Assert.Contains(Provider.Providers, p => p.Type == "PostgreSQL");
+            Assert.Contains(Provider.Providers, p => p.Type == "Odbc");
+        }
+
+        [Fact]
+        public void OdbcApiListsTheInstalledDrivers()
+        {
+            var drivers = OdbcDriverManager.GetDriverList();
+            Assert.Contains("PostgreSQL Unicode", drivers);
+            Assert.Contains("MariaDB Unicode", drivers);
+        }
+
+        [Fact]
+        public void OdbcBrowserListsPostgresTablesAndTabs()
+        {
+            using (Connection conn = Connect("Odbc", "TOAD_PG"))
+            {
+                ITrl orders = DesktopStart.Batch.Find(conn, "Tables/orders");
+                Assert.Equal("sales", orders.Parser.Schema);
+                var tabs = DesktopStart.Nodes.Children(orders).Select(t => t.Name).ToList();
+                Assert.Contains("Columns", tabs);
+                Assert.Contains("Indexes", tabs);
+                var columns = (FastTable)((CachedTrl)DesktopStart.Nodes.Children(orders).First(t => t.Name == "Columns")).Data;
+                Assert.Contains(columns.Rows, r => Convert.ToString(r["COLUMN_NAME"]) == "amount");
+            }
+        }
+
+        [Fact]
+        public void TableEditorGeneratesCreateLikeDdl()
+        {
+            using (Connection conn = Connect("Odbc", "TOAD_PG"))
+            {
+                ITrl orders = DesktopStart.PluginLoader.EditTarget(DesktopStart.Batch.Find(conn, "Tables/orders"));
+                var form = Loader().EditorsFor(orders).Single();
+                form.IsCreateLike = true;
+                form.Open(orders, false);
+                DesktopStart.Batch.SetNewName(form, "orders_copy");
+                string ddl = form.GetScriptText();
+                Assert.Contains("CREATE TABLE sales.orders_copy", ddl);
+                Assert.Contains("amount numeric (10, 2)", ddl);
+                Assert.Contains("PRIMARY KEY (id)", ddl);
+                form.Dispose();
+            }
+        }
+
+        [Fact]
+        public void PostgresPluginListsSchemaObjectsAndTableScript()
+        {
+            using (Connection conn = Connect("PostgreSQL", "TOAD_PG"))
+            {
+                Assert.Equal("Quest.Toad.Postgres.PostgresToadConnection", conn.GetType().FullName);
+                var indexes = DesktopStart.Nodes.Children(DesktopStart.Batch.Find(conn, "Schemas/sales/Indexes")).Select(t => t.Name).ToList();
+                Assert.Contains("orders_pkey", indexes);
+                string script = DesktopStart.Batch.Script(DesktopStart.Batch.Find(conn, "Schemas/sales/Tables/orders/Script"));
+                Assert.StartsWith("CREATE TABLE sales.orders(", script);
+                Assert.Contains("CONSTRAINT orders_pkey  PRIMARY KEY (id)", script);
+            }
+        }
+
+        [Fact]
+        public void MariaDbOverOdbcRunsAQuery()
+        {
+            using (Connection conn = Connect("Odbc", "TOAD_MARIA"))
+            {
+                FastTable t = conn.QueryTable("select name from customer order by id");
+                Assert.Equal("Ann", Convert.ToString(t.Rows[0][0]));
+            }
+        }
+
+        [Fact]
+        public void MySqlDebuggerNamesTheInstrumentedCopy()
+        {
+            using (Connection conn = Connect("Odbc", "TOAD_MARIA"))
+            {
+                var parser = new TrlParser(conn.TypeTrl.Location) { Type = "PROCEDURE", Schema = "ToadTest", DatabaseObject = "Add_Order" };
+                ITrl routine = TrlScheme.CreateTrl(parser.Trl, conn);
+                string name = MySQLDebugInstrumentation.InstrumentedName(routine);
+                // SHA-1 of the lower-cased "schema.name" (quoted where the scheme needs it), as 40 hex digits.
+                string quotedSchema = conn.Scheme.NeedsQuoteInSql(conn, "toadtest") ? conn.Scheme.Quote(conn, "toadtest", true) : "toadtest";
+                string quotedName = conn.Scheme.NeedsQuoteInSql(conn, "add_order") ? conn.Scheme.Quote(conn, "add_order", true) : "add_order";
+                using (var sha = System.Security.Cryptography.SHA1.Create())
+                {
+                    string expected = string.Concat(sha.ComputeHash(System.Text.Encoding.UTF8.GetBytes(quotedSchema + "." + quotedName)).Select(b => b.ToString("x2")));
+                    Assert.Equal(expected, name);
+                }
+                Assert.Equal(40, name.Length);
+            }
+        }
+    }
+}
