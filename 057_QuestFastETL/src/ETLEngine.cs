@@ -30,7 +30,7 @@ namespace Quest.FastETL
         public void Cancel() { Cancelled = true; }
 
         public event EventHandler Completed;
-        public event EventHandler<ETLExceptionEventArgs> Exception;
+        public event EventHandler<ETLExceptionArgs> Exception;
 
         /// <summary>
         /// Collects the rows that reach it into a table; the engine attaches it where an output
@@ -99,7 +99,7 @@ namespace Quest.FastETL
             catch (Exception ex)
             {
                 if (Exception == null) throw;
-                Exception(this, new ETLExceptionEventArgs(ex));
+                Exception(this, new ETLExceptionArgs(ex));
             }
             finally
             {
@@ -119,11 +119,12 @@ namespace Quest.FastETL
         {
             foreach (var step in Steps) step.Dispose();
         }
-    }
 
-    public class ETLExceptionEventArgs : EventArgs
-    {
-        public ETLExceptionEventArgs(Exception exception) { Exception = exception; }
-        public Exception Exception { get; private set; }
+        /// <summary>A step failed while the engine ran.</summary>
+        public class ETLExceptionArgs : EventArgs
+        {
+            public ETLExceptionArgs(Exception exception) { Exception = exception; }
+            public Exception Exception { get; private set; }
+        }
     }
 }
