@@ -116,8 +116,16 @@ namespace Quest.Toad.DimensionalBrowser
         case DataType.CompositeNumber:
         case DataType.BigInteger:
         case DataType.Integer:
+        case DataType.Numeric:
+        case DataType.Decimal:
+        case DataType.Float:
+        case DataType.Smallint:
+        case DataType.Tinyint:
           return NumericAggregates;
         case DataType.DateTime:
+        case DataType.Date:
+        case DataType.Time:
+        case DataType.Timestamp:
         case DataType.Boolean:
         case DataType.String:
         case DataType.Currency:

@@ -6,6 +6,7 @@ using Quest.Analytics.Model;
 
 namespace Quest.Toad.DimensionalBrowser
 {
+    using ValueType = Quest.Analytics.Model.ValueType;
     public partial class DateTimeFormatUC : XtraUserControl
     {
         private string m_selectedDateTimeFormat;

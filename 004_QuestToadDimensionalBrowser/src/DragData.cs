@@ -8,6 +8,7 @@ using Quest.Analytics.Model;
 
 namespace Quest.Toad.DimensionalBrowser
 {
+    using Formatting = Newtonsoft.Json.Formatting;
     public class DragData
     {
         public Guid id;

@@ -25,6 +25,7 @@ using Quest.Analytics.Model.Enums;
 
 namespace Quest.Toad.DimensionalBrowser
 {
+    using Parser = Quest.Talsaro.IMDDB.Expressions.Parser;
     public partial class ExpressionEditor : XtraForm
     {
         readonly List<GlobalVariable> _globalVarList = new List<GlobalVariable>();

@@ -17,6 +17,7 @@ using System.Windows.Forms;
 
 namespace Quest.Toad.DimensionalBrowser
 {
+    using Parser = Quest.Talsaro.IMDDB.Expressions.Parser;
 	/// <summary>
 	/// Dialog that builds a difference, percent difference or sum expression between a source
 	/// column and one or more target columns. The caller reads QuikCalcData, CustomCol and
@@ -29,7 +30,8 @@ namespace Quest.Toad.DimensionalBrowser
 		public enum ActionType
 		{
 			Custom,
-			QuickCalculation
+			QuickCalculation,
+			CreateCustomFilterColumn
 		}
 
 		#endregion

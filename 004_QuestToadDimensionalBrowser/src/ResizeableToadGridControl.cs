@@ -44,6 +44,7 @@ using Quest.Talsaro.IMDDB;
 
 namespace Quest.Toad.DimensionalBrowser
 {
+    using Parser = Quest.Talsaro.IMDDB.Expressions.Parser;
     public class ResizeableToadGridControl : UserControl
     {
 

@@ -13,6 +13,7 @@ using Quest.Toad.ImportExport;
 using Quest.Toad.Notification;
 using Quest.Toad.Processing;
 using Quest.Toad.Util;
+using Quest.Toad.Exceptions;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
@@ -28,6 +29,7 @@ using System.Xml;
 
 namespace Quest.Toad.DimensionalBrowser
 {
+  using Filter = Quest.Analytics.Model.Filter;
   public class ToadDimensional
   {
     public event EventHandler Completed;
@@ -1054,7 +1056,7 @@ namespace Quest.Toad.DimensionalBrowser
         // and is not stable across opens.
         int index = indexAtt != null ? Convert.ToInt32(indexAtt.Value) : Math.Abs(DateTime.Now.GetHashCode());
         var displayGrid = new ResizeableToadGridControl(_browser);
-        displayGrid.Grid.Connection = this.Connection;
+        displayGrid.Grid.Connection = this.Connection as Connection;
         displayGrid.Grid.AllowSendToLocalStorage = true;
         displayGrid.Location = new Point(tx, ty);
         displayGrid.Height = th;

@@ -25,6 +25,7 @@ using System.Windows.Forms;
 
 namespace Quest.Toad.DimensionalBrowser
 {
+    using Filter = Quest.Analytics.Model.Filter;
    public partial class ToadDimensionalBrowser : ActionDocument, IDimensionViewerForm
    {
       /// <summary>
@@ -226,7 +227,7 @@ namespace Quest.Toad.DimensionalBrowser
             Workbook = _engine.Workbook
          };
 
-         grid.Grid.Connection = Connection;
+         grid.Grid.Connection = Connection as Quest.Toad.Db.Connection;
          grid.Grid.AllowSendToLocalStorage = true;
          grid.Modified += currentControl_Modified;
          grid.RefreshCustom += RefreshGrid;
@@ -316,7 +317,7 @@ namespace Quest.Toad.DimensionalBrowser
 
             // Aggregated columns do not identify rows, so only plain dimension values narrow the
             // detail.
-            if (fc.Aggregate == ColumnAggregation.None)
+            if (fc.Aggregate == AggregateType.None)
             {
                first = AddFilterParameter(sb, first, fc, true, item.Value, false, currentFilter);
             }

@@ -30,6 +30,7 @@ using Quest.Toad.Util;
 
 namespace Quest.Toad.DimensionalBrowser
 {
+    using Filter = Quest.Analytics.Model.Filter;
     public partial class ToadDimensionalBrowser : ActionDocument, IDimensionViewerForm
     {
 

@@ -124,7 +124,7 @@ namespace Quest.Toad.DimensionalBrowser
 					FactColumn newFactCol = new FactColumn();
 					// Any action other than creating a custom filter column produces a new numeric
 					// row-level column built from the dialog's name and expression.
-					if (qDialog.m_ActionType != ActionTypes.CreateCustomFilterColumn)
+					if (qDialog.m_ActionType != QuickCalculations.ActionType.CreateCustomFilterColumn)
 					{
 						// Name and FriendlyName start equal; InternalName is derived later from
 						// FriendlyName.

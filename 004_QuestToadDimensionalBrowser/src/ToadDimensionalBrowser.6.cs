@@ -17,6 +17,7 @@ using IList = System.Collections.IList;
 using System.Linq;
 using System.Collections.Generic;
 using Quest.Analytics.Model;
+using Quest.Toad.Gui;
 using Quest.Toad.Gui.Module;
 using Quest.Toad.Export;
 using Quest.Toad.DimensionalSecurity;

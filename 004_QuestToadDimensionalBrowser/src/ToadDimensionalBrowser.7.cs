@@ -501,7 +501,7 @@ namespace Quest.Toad.DimensionalBrowser
     /// Each click unchecks every sibling before checking itself, so the menu behaves as a single
     /// choice. The Tag holds the AggregateType that the handler receives.
     /// </summary>
-    internal static void FillAggregateBarItems(BarSubItem groupItem, Action<AggregateType> itemClickHandler)
+    internal static void FillAggregateBarItems(this BarSubItem groupItem, Action<AggregateType> itemClickHandler)
     {
       foreach (var item in AggregateTypeExtensions.All)
       {
@@ -521,7 +521,7 @@ namespace Quest.Toad.DimensionalBrowser
     /// FillAggregateBarItems. Aggregates that do not apply to the column's data type are hidden,
     /// not removed, so the same menu can be reused for any column.
     /// </summary>
-    internal static void SetAggregate(BarSubItem barSubItem, FactColumn column)
+    internal static void SetAggregate(this BarSubItem barSubItem, FactColumn column)
     {
       var aggregates = AggregateTypeExtensions.GetAggregates(column.DataType);
       foreach (BarItemLink link in barSubItem.ItemLinks)
@@ -554,7 +554,7 @@ namespace Quest.Toad.DimensionalBrowser
     #endregion Methods
 
     #region Update Toad 6.5
-    internal static void FillAggregateBarItems(DXSubMenuItem groupItem, Action<AggregateType> itemClickHandler)
+    internal static void FillAggregateBarItems(this DXSubMenuItem groupItem, Action<AggregateType> itemClickHandler)
     {
       foreach (var item in AggregateTypeExtensions.All)
       {
@@ -579,7 +579,7 @@ namespace Quest.Toad.DimensionalBrowser
     /// Same rules as the bar version: the items must all be DXMenuCheckItem with an AggregateType
     /// tag.
     /// </summary>
-    internal static void SetAggregate(DXSubMenuItem groupItem, FactColumn column)
+    internal static void SetAggregate(this DXSubMenuItem groupItem, FactColumn column)
     {
       var aggregates = AggregateTypeExtensions.GetAggregates(column.DataType);
       foreach (DXMenuCheckItem item in groupItem.Items)

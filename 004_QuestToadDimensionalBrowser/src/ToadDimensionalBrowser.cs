@@ -224,11 +224,11 @@ namespace Quest.Toad.DimensionalBrowser
         /// With refresh true, the same engine is reused and grids and filters are remapped onto the
         /// rebuilt nodes.
         /// </summary>
-        private void InitializeEngine(DimEngine engine, bool refresh)
+        private void InitializeEngine(DimEngine engine, bool refresh = false, bool isNewDataset = false)
         {
             // The old engine is disposed only when it is being replaced. On refresh, engine is the
             // same instance and must stay alive.
-            if (_engine != null && !refresh)
+            if (_engine != null && !refresh && !isNewDataset)
                 _engine.Dispose();
             _engine = engine;
             Connection = engine.Connection;

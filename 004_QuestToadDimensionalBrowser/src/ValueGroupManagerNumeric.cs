@@ -12,6 +12,7 @@ using DevExpress.XtraEditors;
 
 namespace Quest.Toad.DimensionalBrowser
 {
+    using Enums = Quest.Analytics.Model.Enums;
     /// <summary>
     /// Dialog for defining numeric, date or time rollup groups of a column.
     /// </summary>

@@ -1718,9 +1718,9 @@ namespace Quest.Toad.DimensionalBrowser
             DevExpress.XtraGrid.Views.Grid.GridView view = sender as DevExpress.XtraGrid.Views.Grid.GridView;
 
             // Opens the drop-down straight away, so picking a group needs one click.
-            if (view.ActiveEditor is ComboBoxEdit)
+            if ((object)view.ActiveEditor is ComboBoxEdit)
             {
-                ((ComboBoxEdit)view.ActiveEditor).ShowPopup();
+                ((ComboBoxEdit)(object)view.ActiveEditor).ShowPopup();
             }
         }
 

@@ -23,6 +23,7 @@ namespace DesktopStart
         private readonly Button connectButton = new Button { Text = "Connect", Name = "connectButton", AutoSize = true };
         private readonly Button editButton = new Button { Text = "Edit object...", Name = "editButton", AutoSize = true, Enabled = false };
         private readonly Button sqlButton = new Button { Text = "SQL editor", Name = "sqlButton", AutoSize = true, Enabled = false };
+        private readonly Button dimButton = new Button { Text = "Dimensional viewer", Name = "dimButton", AutoSize = true, Enabled = false };
         private readonly Label status = new Label { AutoSize = true, Name = "status", Padding = new Padding(6, 6, 0, 0) };
         private readonly Panel connectPanel = new Panel { Dock = DockStyle.Top, Height = 300, Name = "connectPanel", AutoScroll = true };
         private readonly TreeView tree = new TreeView { Dock = DockStyle.Left, Width = 320, Name = "tree", HideSelection = false };
@@ -37,7 +38,7 @@ namespace DesktopStart
             Text = "Toad desktop (start)";
             Width = 1100; Height = 760;
             var bar = new FlowLayoutPanel { Dock = DockStyle.Top, Height = 34, Name = "bar" };
-            bar.Controls.AddRange(new Control[] { new Label { Text = "Provider:", AutoSize = true, Padding = new Padding(0, 6, 0, 0) }, providerBox, connectButton, editButton, sqlButton, status });
+            bar.Controls.AddRange(new Control[] { new Label { Text = "Provider:", AutoSize = true, Padding = new Padding(0, 6, 0, 0) }, providerBox, connectButton, editButton, sqlButton, dimButton, status });
             Controls.Add(tabs);
             Controls.Add(new Splitter { Dock = DockStyle.Left });
             Controls.Add(tree);
@@ -48,6 +49,10 @@ namespace DesktopStart
             connectButton.Click += (s, e) => Run(ConnectNow);
             editButton.Click += (s, e) => Run(EditSelected);
             sqlButton.Click += (s, e) => Run(() => { var ed = new Quest.Toad.Editor.EditorForm { Connection = connection }; AddDocument(ed); });
+            // The host's "send to Dimensional Viewer" action (004 has no start step of its own): loads the selected object.
+            Quest.Toad.ActionManagement.ActionManager.Register(new Quest.Toad.ActionManagement.ActionEntry("ToadDimensional.ToadDimensionalSendObject",
+                new Quest.Toad.ActionManagement.ActionInvoker((s, a) => { Quest.Toad.DimensionalBrowser.DimEngine.StartLoad(s, (ITrl[])a); return null; })) { Guid = Guid.NewGuid() });
+            dimButton.Click += (s, e) => Run(DimensionalViewSelected);
             tree.BeforeExpand += (s, e) => Run(() => Expand(e.Node));
             tree.AfterSelect += (s, e) => Run(() => ShowNode(e.Node.Tag as ITrl));
             if (providerBox.Items.Count > 0) providerBox.SelectedIndex = 0;
@@ -111,6 +116,7 @@ namespace DesktopStart
                 ShowConnection(Batch.Connect(provider, null, sets));
                 if (open != null) SelectPath(open);
                 if (open != null && edit) EditSelected();
+                if (open != null && args.Contains("-dimensional", StringComparer.OrdinalIgnoreCase)) DimensionalViewSelected();
             });
         }
 
@@ -147,6 +153,7 @@ namespace DesktopStart
             tree.Nodes.Add(root);
             root.Expand();
             sqlButton.Enabled = true;
+            dimButton.Enabled = true;
         }
 
         private static void AddChildren(TreeNode node, ITrl trl)
@@ -199,6 +206,14 @@ namespace DesktopStart
             control.Dock = DockStyle.Fill;
             page.Controls.Add(control);
             tabs.TabPages.Add(page);
+        }
+
+        /// <summary>Opens the Dimensional Viewer on the selected table or view (its data is loaded in the background).</summary>
+        private void DimensionalViewSelected()
+        {
+            var trl = tree.SelectedNode == null ? null : tree.SelectedNode.Tag as ITrl;
+            if (trl == null) return;
+            Quest.Toad.ActionManagement.ActionManager.GetActionByName("ToadDimensional.ToadDimensionalSendObject").Invoker.Invoke(this, new[] { trl });
         }
 
         private void EditSelected()
