@@ -125,7 +125,7 @@ namespace Quest.WorkflowEngine
             // number in AddModule.
             foreach (ProjectTypeEnum projectType in Enum.GetValues(typeof(ProjectTypeEnum)))
             {
-                _projectCounter.Add(projectType,0);
+                _projectCounter[projectType] = 0;
             }
         }
 

@@ -27,7 +27,7 @@ namespace Quest.WorkflowEngine {
             get { return NotificationTypeEnum.Exception; }
         }
 
-        public WorkflowException(string message, string header, Exception ex) : base(message, ex) {
+        public WorkflowException(string message, string header, Exception ex = null) : base(message, ex) {
             // An empty message falls back to the inner exception's message; a blank header becomes
             // "Error".
             this.message = string.IsNullOrEmpty(message) && ex != null ? ex.Message : message;

@@ -23,7 +23,7 @@ namespace Quest.WorkflowEngine
 
         public NotificationTypeEnum Type => type;
 
-        public WorkflowNotification(string message, string header, object details, NotificationSeverityEnum severity, NotificationTypeEnum type = NotificationTypeEnum.Process)
+        public WorkflowNotification(string message, string header, object details = null, NotificationSeverityEnum severity = NotificationSeverityEnum.Information, NotificationTypeEnum type = NotificationTypeEnum.Process)
         {
             this.header = header;
             this.message = message;

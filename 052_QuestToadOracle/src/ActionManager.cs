@@ -7,7 +7,6 @@ using Quest.Toad.Db;
 using Quest.Toad.Trl;
 using Quest.FastData;
 using Quest.Toad.Util;
-using Quest.Toad.Structs;
 using Quest.Toad.Processing;
 using Quest.Toad.Notification;
 using Quest.Toad.Gui.Confirmations;
@@ -91,7 +90,7 @@ namespace Quest.Toad.Oracle
 							// precedence over the exception text.
 							try
 							{
-								((Connection)trl.Connection).ExecuteWithoutTransaction(ConnectionType.Forground, sbCompile.ToString());
+								((Connection)trl.Connection).ExecuteWithoutTransaction(ConnectionType.Foreground, sbCompile.ToString());
 							}
                             catch (System.Reflection.TargetInvocationException ex)
                             {
@@ -119,7 +118,7 @@ namespace Quest.Toad.Oracle
 						FastTable errors = new FastTable();
 						// The type gets a trailing "%" because the query matches it with LIKE, so
 						// a base type also matches variants that start with it.
-						IFastDataAdapter adapter = trl.Connection.Adapter(ConnectionType.Forground, sbCheck.ToString(), trlParser.Schema, trlParser.DatabaseObject, trlParser.Type + "%");
+						IFastDataAdapter adapter = trl.Connection.Adapter(ConnectionType.Foreground, sbCheck.ToString(), trlParser.Schema, trlParser.DatabaseObject, trlParser.Type + "%");
 						adapter.Fill(errors);
 
 						StringBuilder sbMessage = new StringBuilder();

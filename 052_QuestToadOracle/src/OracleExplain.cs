@@ -1,3 +1,4 @@
+using Quest.Toad.ExplainPlan;
 using System;
 using System.Collections.Generic;
 using System.Data;
@@ -10,7 +11,6 @@ using Quest.FastData;
 using Quest.QP5;
 using Quest.Toad.Db;
 using Quest.Toad.Exceptions;
-using Quest.Toad.ExplainPlan;
 using Quest.Toad.Oracle.Proxy;
 using Quest.Toad.Parser;
 using Quest.Toad.Util;

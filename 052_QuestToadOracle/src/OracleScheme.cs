@@ -1,3 +1,4 @@
+using Quest.Toad.Log;
 using System;
 using System.Collections.Generic;
 using System.Data;
@@ -11,11 +12,9 @@ using Quest.Toad.CodeInsight;
 using Quest.Toad.Db;
 using Quest.Toad.Editor;
 using Quest.Toad.Exceptions;
-using Quest.Toad.Grd;
 using Quest.Toad.Gui.Confirmations;
 using Quest.Toad.Trl;
 using Quest.Toad.Util;
-using Quest.Toad.Log;
 using Quest.Toad.Oracle.Trl.Procedures;
 using System.IO;
 

@@ -1,3 +1,5 @@
+using Quest.Toad.VersionControl;
+using Quest.Toad.Debugger;
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -26,8 +28,6 @@ using Quest.FastData;
 using Quest.Toad.ConnectionManager;
 using Quest.Toad.Db;
 using Quest.Toad.Db.ConnectionProxy;
-using Quest.Toad.Db.Extensions;
-using Quest.Toad.Debugger;
 using Quest.Toad.Exceptions;
 using Quest.Toad.Gui.Confirmations;
 using Quest.Toad.Grid;
@@ -35,7 +35,7 @@ using Quest.Toad.Gui.Dialogs;
 using Quest.Toad.Help;
 using Quest.Toad.ImportExport;
 using Quest.Toad.Notification;
-using Quest.Toad.Notification.OutputEventArgs;
+using static Quest.Toad.Notification.OutputEventArgs;
 using Quest.Toad.Oracle.Doe.Synonyms;
 using Quest.Toad.Oracle.Editors;
 using Quest.Toad.Oracle.Proxy;
@@ -47,8 +47,6 @@ using Quest.Toad.Parser;
 using Quest.Toad.SupportBundle;
 using Quest.Toad.Trl;
 using Quest.Toad.Util;
-using VersionControl.Devart.Oracle;
-using Quest.Toad.VersionControl;
 using DevExpress.XtraEditors.Controls;
 using OracleDbType = Devart.Data.Oracle.OracleDbType;
 using OracleHome = Devart.Data.Oracle.OracleHome;
@@ -535,7 +533,7 @@ namespace Quest.Toad.Oracle
                 if (om == null)
                     return false;
 
-                return (om.ConnectionType != OracleConnectionType.TNS);
+                return (om.ConnectionType != OracleConnectionType.Client);
             }
 		}
 
@@ -1219,11 +1217,11 @@ namespace Quest.Toad.Oracle
 			Devart.Data.Oracle.OracleConnectMode oMode = Devart.Data.Oracle.OracleConnectMode.Default;
 			switch (mode)
 			{
-				case OracleConnectionMode.Sysdba:
+				case OracleConnectionMode.SysDba:
 					oMode = Devart.Data.Oracle.OracleConnectMode.SysDba;
 					break;
 
-				case OracleConnectionMode.Sysoper:
+				case OracleConnectionMode.SysOper:
 					oMode = Devart.Data.Oracle.OracleConnectMode.SysOper;
 					break;
 			}
@@ -1256,13 +1254,13 @@ namespace Quest.Toad.Oracle
 				= new Devart.Data.Oracle.OracleConnection(ConnectString);
             connection.Unicode = true;
             connection.ConnectMode = ToConnectMode(om.ConnectionMode);
-            if (om.ConnectionType == OracleConnectionType.TNS)
+            if (om.ConnectionType == OracleConnectionType.Client)
                 connection.Home = home;
             else
             {
                 connection.Direct = true;
                 connection.Port = om.Port;
-                if (om.ConnectionType == OracleConnectionType.SID)
+                if (om.ConnectionType == OracleConnectionType.Direct)
 				{
 					connection.Sid = om.Sid;
 				}
@@ -1286,7 +1284,7 @@ namespace Quest.Toad.Oracle
 		/// </summary>
 		private static bool UseProxy(OracleConnectMediator mediator)
 		{
-			bool isClientLocalHost = mediator.ConnectionType == OracleConnectionType.TNS;
+			bool isClientLocalHost = mediator.ConnectionType == OracleConnectionType.Client;
 			bool is64BitClient = mediator.Is64Bit;
 			bool isToad64Bit = Environment.Is64BitProcess;
 
@@ -1666,7 +1664,7 @@ namespace Quest.Toad.Oracle
 		private void ShowBitnessWarrning()
 		{
 			OracleConnectMediator om = (OracleConnectMediator)ConnectOptions;
-			if (om.ConnectionType != OracleConnectionType.TNS ||
+			if (om.ConnectionType != OracleConnectionType.Client ||
 				om.Is64Bit == Environment.Is64BitProcess)
 				return;
 

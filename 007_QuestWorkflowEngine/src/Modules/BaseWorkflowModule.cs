@@ -286,7 +286,7 @@ namespace Quest.WorkflowEngine.Modules
             return Guid.NewGuid();
         }
 
-        protected void HideWizardBarToolbarItems(string wizardBarName, string moduleBar, string[] actionNamesToDisable)
+        protected void HideWizardBarToolbarItems(string wizardBarName, string moduleBar, params string[] actionNamesToDisable)
         {
             var wizardToolbar = Module as IWizardToolbar;
 

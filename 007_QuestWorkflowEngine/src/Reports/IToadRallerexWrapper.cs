@@ -24,7 +24,7 @@ namespace Quest.WorkflowEngine.Reports
 		bool PublishDataset(List<Quest.FastData.FastTable> tables, object settings,
 			bool engineOnly = false, bool hideIndexingOptions = false, bool hideAppend = false);
 
-		void DBObjectAlert(object sender, Quest.Toad.Trl.ITrl trl, Quest.Toad.Notification.ObjectActivity activity, XmlElement data);
+		void DBObjectAlert(object sender, Quest.Toad.Trl.ITrl trl, Quest.Toad.Notification.ObjectActivity activity, XmlElement data = null);
 
 		IConnection GetPublishConnection(string connectOptionsXml);
 

@@ -8,6 +8,7 @@ using Quest.Toad.ETL.ETLTransformCleanse;
 using Quest.Toad.Profiling;
 using Quest.Toad.PivotGrid;
 using Quest.Toad.Plugin;
+using Quest.WorkflowInterface;
 
 namespace Quest.WorkflowImplementation
 {

@@ -31,7 +31,6 @@ using Quest.Toad.Settings;
 using Quest.Toad.Controls;
 using Quest.Toad.CloudDB;
 using Quest.Toad.CloudDB.Publishing;
-using Quest.Toad.Application.Protection.TryBuyEnforcement;
 using DevExpress.XtraBars.Ribbon;
 using Quest.Toad.Map;
 using Quest.Toad.Notification;

@@ -99,7 +99,7 @@ namespace Quest.WorkflowUI.ViewModels
                 {
                     historyEmailList = new ObservableCollection<string>();
 
-                    foreach (var e in WorkbookSetting.HistoryEmailList)
+                    foreach (string e in WorkbookSetting.HistoryEmailList)
                     {
                         historyEmailList.Add(e);
                     }

@@ -88,7 +88,7 @@ namespace Quest.WorkflowUI.ViewModels
 		{
 			get
 			{
-				return base.WorkbookViewModel.WorkbookMainModel.WorkflowList;
+				return WorkbookViewModel.WorkbookMainModel.WorkflowList;
 			}
 		}
 
@@ -414,7 +414,7 @@ namespace Quest.WorkflowUI.ViewModels
 				// With no setting passed in, one is created here, so callers must read
 				// EmailSetting after the dialog closes instead of keeping the reference they
 				// passed.
-				this.EmailSetting = new NotificationEmailSetting(base.WorkbookViewModel.WorkbookMainModel.Share);
+				this.EmailSetting = new NotificationEmailSetting(WorkbookViewModel.WorkbookMainModel.Share);
 			}
 			this.EmailSetting.AttachLogError = this.AttachLogError;
 			if (this.SendOnError)

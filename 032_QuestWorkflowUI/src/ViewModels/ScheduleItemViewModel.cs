@@ -527,7 +527,7 @@ namespace Quest.WorkflowUI.ViewModels
 		{
 			// The task is deleted only when the user answers Yes. If no notification control comes
 			// back, nothing is removed and no prompt is shown.
-			NotificationControl notificationControl = ScheduleItemViewModel.CreateNotification(this, new WorkflowNotification(string.Format("Are you sure you want to delete task {0}?", this.ScheduleName), "Delete task", null, NotificationSeverityEnum.Info, NotificationTypeEnum.YesNo));
+			NotificationControl notificationControl = this.CreateNotification(this, new WorkflowNotification(string.Format("Are you sure you want to delete task {0}?", this.ScheduleName), "Delete task", null, NotificationSeverityEnum.Info, NotificationTypeEnum.YesNo));
 			if (notificationControl != null)
 			{
 				notificationControl.NotificationAccpeted += delegate(object o, NotificationResultEventArgs e)
@@ -568,7 +568,7 @@ namespace Quest.WorkflowUI.ViewModels
 			{
 				// Any failure while updating the task is reported as a notification instead of
 				// being thrown. The wording assumes missing rights are the usual cause.
-				ScheduleItemViewModel.CreateNotification(this, new WorkflowException("Error occured during task editing. Run Toad again as administrator.", "Edit task failed", e));
+				this.CreateNotification(this, new WorkflowException("Error occured during task editing. Run Toad again as administrator.", "Edit task failed", e));
 			}
 		}
 
@@ -581,7 +581,7 @@ namespace Quest.WorkflowUI.ViewModels
 			}
 			catch (Exception e)
 			{
-				ScheduleItemViewModel.CreateNotification(this, new WorkflowException("Error occured during task editing. Run Toad again as administrator.", "Edit task failed", e));
+				this.CreateNotification(this, new WorkflowException("Error occured during task editing. Run Toad again as administrator.", "Edit task failed", e));
 			}
 		}
 
@@ -642,7 +642,7 @@ namespace Quest.WorkflowUI.ViewModels
 			// confirmation it goes only to the advanced editor.
 			if (this.scheduleSetting.Frequency == Frequency.None)
 			{
-				NotificationControl notificationControl = ScheduleItemViewModel.CreateNotification(this, new WorkflowNotification(string.Format("Toad will open this task in advanced mode. Do you want to edit it?", this.ScheduleName), "Edit task", null, NotificationSeverityEnum.Info, NotificationTypeEnum.EditTask));
+				NotificationControl notificationControl = this.CreateNotification(this, new WorkflowNotification(string.Format("Toad will open this task in advanced mode. Do you want to edit it?", this.ScheduleName), "Edit task", null, NotificationSeverityEnum.Info, NotificationTypeEnum.EditTask));
 				if (notificationControl != null)
 				{
 					notificationControl.NotificationAccpeted += delegate(object o, NotificationResultEventArgs e)

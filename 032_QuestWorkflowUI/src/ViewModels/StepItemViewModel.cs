@@ -782,7 +782,7 @@ namespace Quest.WorkflowUI.ViewModels
 
         private void ShowConnections()
         {
-            ConnectionManager.ConnectionForm.ShowConnectionDialogAndSetCurrent();
+            Toad.ConnectionManager.ConnectionForm.ShowConnectionDialogAndSetCurrent();
         }
 
         public void AddNewChildStep(StepItemViewModel step)

@@ -16,6 +16,7 @@ using Quest.Toad.ConnectionManager;
 using Quest.Toad.Db;
 using Quest.Toad.Util;
 using Quest.WorkflowUI.Interfaces;
+using static Quest.WorkflowUI.ViewModels.WorkbookViewModel;
 
 namespace Quest.WorkflowUI.ViewModels
 {
@@ -377,9 +378,9 @@ namespace Quest.WorkflowUI.ViewModels
             get
             {
                 if (isExtended)
-                    return ColorSetting.Colors.ExpandButton;
+                    return Toad.WPFCommon.ColorSetting.Colors.ExpandButton;
                 else
-                    return ColorSetting.Colors.CollapseButton;
+                    return Toad.WPFCommon.ColorSetting.Colors.CollapseButton;
 
             }
         }

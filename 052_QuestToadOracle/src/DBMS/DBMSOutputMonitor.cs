@@ -1,3 +1,4 @@
+using Quest.Toad.ScriptResults;
 using System;
 using System.Linq;
 using System.Text;
@@ -10,7 +11,6 @@ using System.Timers;
 
 using Devart.Data.Oracle;
 
-using Quest.Toad.ScriptResults;
 using Quest.Toad.Processing;
 using Quest.Toad.Gui.Dialogs;
 using Quest.Toad.Notification;

@@ -1,3 +1,4 @@
+using Quest.Toad.Debugger;
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -6,7 +7,6 @@ using System.IO;
 using System.Net;
 using System.Threading;
 using Quest.FastData;
-using Quest.Toad.Debugger;
 using Quest.Toad.Exceptions;
 using Quest.Toad.Gui.Confirmations;
 using Quest.Toad.Notification;

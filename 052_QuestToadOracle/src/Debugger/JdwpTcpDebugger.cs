@@ -1,3 +1,4 @@
+using Quest.Toad.Debugger;
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -7,10 +8,9 @@ using System.Runtime.InteropServices;
 using System.Security.AccessControl;
 using System.Text;
 using System.Threading;
-using Quest.Toad.Debugger;
 using Quest.Toad.Exceptions;
 using Quest.Toad.Notification;
-using Quest.Toad.Notification.OutputEventArgs;
+using static Quest.Toad.Notification.OutputEventArgs;
 using Quest.Toad.Oracle.Debugger.Enums;
 using Quest.Toad.Oracle.Debugger.EventArgs;
 using Quest.Toad.Oracle.Debugger.Exceptions;
@@ -499,7 +499,7 @@ namespace Quest.Toad.Oracle.Debugger
             }
             // A class compiled without source information answers with AbsentInformation. That
             // case, like a missing reply, yields an empty name instead of an exception.
-            if (state == null || state.ErrorCode == (int)ErrorCodeType.AbsentInformation)
+            if (state == null || state.ErrorCode == (int)ErrorType.JDWP_ERR_ABSENT_INFORMATION)
             {
                 return string.Empty;
             }
@@ -750,7 +750,7 @@ namespace Quest.Toad.Oracle.Debugger
                 data.WriteInt64(location.Index);
                 SendRequest((byte)CommandSetType.EventRequest, (byte)EventRequestCommandType.Set, data, out state);
             }
-            if (state.ErrorCode == (int)ErrorCodeType.InvalidLocation)
+            if (state.ErrorCode == (int)ErrorType.JDWP_ERR_INVALID_LOCATION)
             {
                 // A location the VM rejects returns token 0 instead of throwing. Callers must
                 // treat 0 as "no breakpoint set", and it must not be passed to ClearBreakpoint.

@@ -615,7 +615,7 @@ namespace Quest.Toad.Oracle.Debugger
 		/// Single port and port range share radio group 1, so one flag decides which editors are
 		/// usable.
 		/// </summary>
-		private void RadioPortCheckChanged(object sender, EventArgs e)
+		private void RadioPortCheckChanged(object sender, System.EventArgs e)
 		{
 			seSinglePort.Enabled = ceUseSinglePort.Checked;
 			seMinimumPort.Enabled = !(ceUseSinglePort.Checked);
@@ -626,7 +626,7 @@ namespace Quest.Toad.Oracle.Debugger
 		/// These two handlers keep minimum at or below maximum by clamping the edited value. The
 		/// reassignment raises the event again, but the condition is then false, so it stops.
 		/// </summary>
-		private void seMinimumPort_EditValueChanged(object sender, EventArgs e)
+		private void seMinimumPort_EditValueChanged(object sender, System.EventArgs e)
 		{
 			if (seMinimumPort.Value > seMaximumPort.Value)
 			{
@@ -634,7 +634,7 @@ namespace Quest.Toad.Oracle.Debugger
 			}
 		}
 
-		private void seMaximumPort_EditValueChanged(object sender, EventArgs e)
+		private void seMaximumPort_EditValueChanged(object sender, System.EventArgs e)
 		{
 			if (seMaximumPort.Value < seMinimumPort.Value)
 			{
@@ -645,14 +645,14 @@ namespace Quest.Toad.Oracle.Debugger
 		/// <summary>
 		/// The Java redirect options can only be edited while DBMS output is always on.
 		/// </summary>
-		private void ceAlwaysDBMSOutput_CheckedChanged(object sender, EventArgs e)
+		private void ceAlwaysDBMSOutput_CheckedChanged(object sender, System.EventArgs e)
 		{
 			ceRedirectJava.Enabled = ceAlwaysDBMSOutput.Checked;
 			toadLabelJavaBuffer.Enabled = ceAlwaysDBMSOutput.Checked;
 			seJavaBuffer.Enabled = ceAlwaysDBMSOutput.Checked;
 		}
 
-		private void ceCommandTimeout_CheckedChanged(object sender, EventArgs e)
+		private void ceCommandTimeout_CheckedChanged(object sender, System.EventArgs e)
 		{
 			tseCommandTimeout.Enabled = ceCommandTimeout.Checked;
 		}

@@ -4,10 +4,7 @@ using Quest.Toad.Db;
 using Quest.Toad.Doe;
 using Quest.Toad.Exceptions;
 using Quest.Toad.Gui;
-using Quest.Toad.Navigator;
 using Quest.Toad.Oracle.Doe.Utils;
-using Quest.Toad.Oracle.Exceptions;
-using Scheme = Quest.Toad.Trl.OracleScheme;
 
 namespace Quest.Toad.Oracle.Doe {
     /// <summary>

@@ -6,10 +6,8 @@ using DevExpress.XtraGrid.Views.Grid;
 using Quest.FastData;
 using Quest.Toad.ActionManagement;
 using Quest.Toad.Db;
-using Quest.Toad.ObjectBrowser;
 using Quest.Toad.Processing;
 using Quest.Toad.Trl;
-using Factory = Quest.Toad.Actions.Factory;
 using Quest.Toad.Controls;
 using Quest.Toad.Grid;
 

@@ -1,3 +1,4 @@
+using Quest.Toad.UI;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
@@ -13,27 +14,17 @@ using DevExpress.XtraGrid.Views.Base;
 using DevExpress.XtraGrid.Views.Card;
 using DevExpress.XtraGrid.Views.Grid;
 using DevExpress.XtraGrid.Views.Layout;
-using DevExpress.XtraLayout.Registrator;
 using NJFLib.Controls;
 using Quest.Toad.ActionManagement;
 using Quest.Toad.Dov;
 using Quest.Toad.Trl;
 using Quest.Toad.Controls;
 using Quest.Toad.Grid;
-using Quest.Toad.Commands;
-using Quest.Toad.Simple;
 using Quest.Toad.Plugin;
 using Quest.Toad.Db;
-using Quest.Toad.Encoding;
-using Quest.Toad.Theme;
 using Quest.Toad.Util;
-using Quest.Toad.UI;
 using Quest.Toad.Properties;
 using Quest.FastData;
-using Quest.FastData.Xml;
-using Quest.FastData.Sql;
-using Quest.FastData.Expressions;
-using Quest.FastData.Expressions.Visitor;
 using Quest.Toad.Oracle.Trl;
 
 namespace Quest.Toad.Oracle.Dov

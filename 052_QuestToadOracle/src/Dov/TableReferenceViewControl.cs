@@ -274,7 +274,7 @@ namespace Quest.Toad.Oracle.Dov {
         /// queryType must be "TOPTREE" or "BOTTOMTREE"; any other value leaves ft null and adds
         /// nothing.
         /// </summary>
-        private void GetChildTables(TreeList curTreeList, string queryType) {
+        private void GetChildTables(DevExpress.XtraTreeList.TreeList curTreeList, string queryType) {
             TreeListNode curFocusedNode = curTreeList.FocusedNode;
             if (curFocusedNode == null)
                 return;

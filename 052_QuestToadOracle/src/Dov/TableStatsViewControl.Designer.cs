@@ -1,3 +1,4 @@
+using DevExpress.XtraGrid.Views.Base.ViewInfo;
 using Quest.Toad.Dov;
 
 namespace Quest.Toad.Oracle.Dov
@@ -7,11 +8,9 @@ namespace Quest.Toad.Oracle.Dov
 	using System.Drawing;
 	using System.Text;
 	using System.Windows.Forms;
-	using DevExpress.XtraGrid.Views.Base.ViewInfo;
 	using DevExpress.XtraGrid.Views.Grid;
 	using DevExpress.XtraGrid.Views.Grid.ViewInfo;
 	using DevExpress.XtraTreeList;
-	using DevExpress.XtraVerticalGrid.Events;
 	using Quest.FastData;
 	using Quest.Toad.Db;
 	using Quest.Toad.Dov;

@@ -1,14 +1,11 @@
 using System;
 using System.Windows.Forms;
 
-using DevExpress.Utils.Serializing;
 using DevExpress.LookAndFeel;
 using DevExpress.XtraEditors;
 using DevExpress.XtraEditors.Repository;
-using DevExpress.XtraEditors.Registrator;
 using DevExpress.XtraEditors.Controls;
 using DevExpress.XtraEditors.ViewInfo;
-using DevExpress.XtraEditors.Drawing;
 using DevExpress.XtraEditors.Mask;
 using Devart.Data.Oracle;
 

@@ -1,5 +1,5 @@
 using Quest.FastData.RowRead;
-using Quest.Toad.Notification.OutputEventArgs;
+using static Quest.Toad.Notification.OutputEventArgs;
 using System.Data;
 
 namespace Quest.Toad.Oracle.ReadRow

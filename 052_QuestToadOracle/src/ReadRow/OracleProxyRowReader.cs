@@ -2,7 +2,7 @@ using System;
 using Quest.FastData;
 using Quest.FastData.RowRead;
 using Quest.Toad.Notification;
-using Quest.Toad.Notification.OutputEventArgs;
+using static Quest.Toad.Notification.OutputEventArgs;
 using Quest.Toad.Oracle.Proxy;
 
 namespace Quest.Toad.Oracle.ReadRow
@@ -14,9 +14,9 @@ namespace Quest.Toad.Oracle.ReadRow
     internal sealed class OracleProxyRowReader : WrapperRowReader
     {
         private readonly OracleProxyReader _reader;
-        private readonly OutputCategory _category;
+        private readonly OutputEventArgs.OutputCategory _category;
 
-        public OracleProxyRowReader(IRowReader baseRowReader, OracleProxyReader reader, OutputCategory category)
+        public OracleProxyRowReader(IRowReader baseRowReader, OracleProxyReader reader, OutputEventArgs.OutputCategory category)
             : base(baseRowReader)
         {
             _reader = reader;

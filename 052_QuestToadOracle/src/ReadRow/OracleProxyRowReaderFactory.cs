@@ -1,5 +1,6 @@
 using System.Data;
 using Quest.FastData;
+using Quest.FastData.RowRead;
 using Quest.Toad.Oracle.Proxy;
 
 namespace Quest.Toad.Oracle.ReadRow

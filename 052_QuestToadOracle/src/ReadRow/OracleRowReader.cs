@@ -5,7 +5,7 @@ using Devart.Data.Oracle;
 using Quest.FastData;
 using Quest.FastData.RowRead;
 using Quest.Toad.Notification;
-using Quest.Toad.Notification.OutputEventArgs;
+using static Quest.Toad.Notification.OutputEventArgs;
 using Quest.Toad.Util;
 
 namespace Quest.Toad.Oracle.ReadRow
@@ -13,9 +13,9 @@ namespace Quest.Toad.Oracle.ReadRow
     internal sealed class OracleRowReader : ExceptionHandlingBaseWrapperRowReader
     {
         private readonly OracleDataReader _reader;
-        private readonly OutputCategory _category;
+        private readonly OutputEventArgs.OutputCategory _category;
 
-        public OracleRowReader(IRowReader baseRowReader, OracleDataReader reader, OutputCategory category)
+        public OracleRowReader(IRowReader baseRowReader, OracleDataReader reader, OutputEventArgs.OutputCategory category)
             : base(baseRowReader)
         {
             _reader = reader;

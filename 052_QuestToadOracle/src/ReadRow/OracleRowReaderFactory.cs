@@ -4,7 +4,7 @@ using Devart.Data.Oracle;
 using Quest.FastData;
 using Quest.FastData.RowRead;
 using Quest.Toad.Db;
-using Quest.Toad.Notification.OutputEventArgs;
+using static Quest.Toad.Notification.OutputEventArgs;
 using Quest.Toad.Oracle.Proxy;
 using Quest.Toad.Oracle.ReadRow.Columns;
 

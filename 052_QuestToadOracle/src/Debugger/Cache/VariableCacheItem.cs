@@ -1,8 +1,7 @@
+using Quest.Toad.Debugger;
 using System;
 using System.Collections.Generic;
 using System.Text;
-using Quest.Toad.Debugger;
-using Quest.Toad.Drawing;
 using Quest.Toad.Oracle.Debugger.Exceptions;
 
 namespace Quest.Toad.Oracle.Debugger.Cache

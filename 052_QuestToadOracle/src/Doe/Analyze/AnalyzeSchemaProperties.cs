@@ -6,14 +6,9 @@ using System.Design;
 
 using Quest.Toad.GlobalizedProperties;
 using Quest.Toad.Db;
-using Quest.Toad.Search;
-using Quest.Toad.Oracle.Trl.Schemas;
 using Quest.Toad.Oracle.Trl.Tables;
-using Quest.Toad.ProviderData;
 using Quest.Toad.Trl;
-using Quest.Toad.SyntaxEditing;
 using Quest.Toad.Util;
-using Quest.Toad.ProviderData.Columns;
 
 namespace Quest.Toad.Oracle.Doe.Analyze {
     /// <summary>

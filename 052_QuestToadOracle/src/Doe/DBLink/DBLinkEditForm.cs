@@ -8,7 +8,6 @@ using DevExpress.XtraEditors;
 using Quest.Toad.Db;
 using Quest.Toad.Doe;
 using Quest.Toad.Doe.Base;
-using Quest.Toad.FormsPool;
 using Quest.Toad.GlobalizedProperties;
 using Quest.Toad.Gui.Confirmations;
 using Quest.Toad.Notification;

@@ -10,7 +10,6 @@ using Quest.Toad.GlobalizedProperties;
 using Quest.Toad.Util;
 using Quest.Toad.Notification;
 using Quest.Toad.Trl;
-using Quest.Toad.Oracle.Doe.Common.Attributes.Constants;
 using Quest.Toad.Oracle.Doe.Utils;
 using Quest.Toad.Oracle.Doe.Common;
 using Quest.Toad.Oracle.Trl.Directories;

@@ -1,11 +1,10 @@
 namespace Quest.Toad.Oracle.Doe.Index
 {
+	using Quest.Toad.Localization;
 	using System;
 	using System.Text;
 
 	using Quest.Toad.Db;
-	using Quest.Toad.Localization;
-	using Quest.Toad.Oracle.Doe.Index.Enums;
 	using Quest.Toad.Oracle.Doe.Utils;
 
 	/// <summary>

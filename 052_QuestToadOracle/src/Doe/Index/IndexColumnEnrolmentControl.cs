@@ -12,7 +12,6 @@ using DevExpress.XtraGrid.Views.Grid;
 using DevExpress.XtraGrid.Views.Grid.ViewInfo;
 
 using Quest.Toad.Controls;
-using Quest.Toad.DevExpress.Helpers;
 using Quest.Toad.Gui.Dialogs;
 using Quest.Toad.Oracle.Trl;
 using Quest.Toad.Oracle.Trl.Tables;

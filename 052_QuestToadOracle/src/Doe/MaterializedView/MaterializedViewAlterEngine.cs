@@ -125,16 +125,16 @@ namespace Quest.Toad.Oracle.Doe.MaterializedView
 
 			// An NA value means no choice was made, so no clause is written even when it differs
 			// from the original.
-			if (_currBasicProp.Cache != _origBasicProp.Cache && _currBasicProp.Cache != EnumCache.NA) {
+			if (_currBasicProp.Cache != _origBasicProp.Cache && _currBasicProp.Cache != EnumCache.Default) {
 				basicScript.Append(Cache());
 			}
 
 			if (_currBasicProp.Parallel != _origBasicProp.Parallel &&
-				_currBasicProp.Parallel != EnumParallel.NA) {
+				_currBasicProp.Parallel != EnumParallel.Default) {
 				basicScript.Append(Parallel());
 			}
 
-			if (_currBasicProp.Logging != _origBasicProp.Logging && _currBasicProp.Logging != EnumLogging.NA) {
+			if (_currBasicProp.Logging != _origBasicProp.Logging && _currBasicProp.Logging != EnumLogging.Default) {
 				basicScript.Append(Logging());
 			}
 
@@ -381,7 +381,7 @@ namespace Quest.Toad.Oracle.Doe.MaterializedView
 				}
 			}
 
-			if (_currRefreshProp.StartWith != MaterializedViewRefreshStartWithEnum.NA) {
+			if (_currRefreshProp.StartWith != MaterializedViewRefreshStartWithEnum.None) {
 				// The start clause is rebuilt when the short time text of the date or
 				// StartWithTime differs from the original. An NA start option emits nothing.
 				if (_currRefreshProp.StartWithDate.ToShortTimeString() != _origRefreshProp.StartWithDate.ToShortTimeString() ||
@@ -391,7 +391,7 @@ namespace Quest.Toad.Oracle.Doe.MaterializedView
 			}
 
 			if (_origRefreshProp.WithType != _currRefreshProp.WithType &&
-				_currRefreshProp.WithType != MaterializedViewWithClauseEnum.NA) {
+				_currRefreshProp.WithType != MaterializedViewWithClauseEnum.None) {
 				string refresh = MaterializedViewWithClauseEnum.PrimaryKey == _currRefreshProp.WithType
 									 ? "WITH PRIMARY KEY"
 									 : "WITH ROWID";
@@ -500,7 +500,7 @@ namespace Quest.Toad.Oracle.Doe.MaterializedView
 			StringBuilder srgPhy = new StringBuilder();
 			string v;
 
-			if (attrPh.InitialExtentUnit == EnumStorageUnit.KiloByte) {
+			if (attrPh.InitialExtentUnit == EnumStorageUnit.Kilobyte) {
 				v = attrPh.StorageInitialExtent + "K";
 			}
 			else if (attrPh.InitialExtentUnit == EnumStorageUnit.Megabyte) {
@@ -525,7 +525,7 @@ namespace Quest.Toad.Oracle.Doe.MaterializedView
 				srgPhy.AppendLine("        INITIAL         " + v);
 			}
 
-			if (attrPh.InitialExtentUnit == EnumStorageUnit.KiloByte) {
+			if (attrPh.InitialExtentUnit == EnumStorageUnit.Kilobyte) {
 				v = attrPh.StorageNextExtent + "K";
 			}
 			else if (attrPh.InitialExtentUnit == EnumStorageUnit.Megabyte) {

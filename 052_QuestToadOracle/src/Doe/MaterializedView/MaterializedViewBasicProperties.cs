@@ -3,7 +3,6 @@ using System.Collections;
 
 using System.ComponentModel;
 
-using Quest.Toad.Attributes;
 using Quest.Toad.Db;
 using Quest.Toad.GlobalizedProperties;
 using Quest.Toad.Services;
@@ -17,9 +16,7 @@ using Quest.Toad.Oracle.Doe.MaterializedView.Common;
 using Quest.Toad.Oracle.Doe.MaterializedView.Editors;
 using Quest.Toad.Oracle.Doe.MaterializedView.Enums;
 using Quest.Toad.Oracle.Doe.Partitions;
-using Quest.Toad.Oracle.Doe.Table.Partitions.Utils;
 using Quest.Toad.Oracle.Doe.Table.Common.Editors;
-using Quest.Toad.Oracle.Doe.Table.Partitions.Editors;
 using Quest.Toad.Oracle.Doe.Utils;
 using Quest.Toad.Oracle.Doe.Table.Additional;
 

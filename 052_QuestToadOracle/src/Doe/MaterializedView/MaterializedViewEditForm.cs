@@ -9,7 +9,6 @@ using Quest.Toad.Oracle.Doe.Partitions;
 using Quest.Toad.Oracle.Doe.Partitions.Enums;
 using Quest.Toad.Oracle.Doe.MaterializedView.Enums;
 using Quest.Toad.Oracle.Doe.Common.Enums;
-using Quest.Toad.Oracle.Doe.MaterializedView.Utils.ValuesProviders;
 using Quest.Toad.Oracle.Doe.Common.Attributes;
 using Quest.Toad.Oracle.Doe.Common.Attributes.Physical;
 using Quest.Toad.Oracle.Trl.MaterializedViews;

@@ -5,7 +5,6 @@ using System.Text;
 using System.Windows.Forms;
 using ActiproSoftware.SyntaxEditor;
 using Quest.Toad.Formatting;
-using Quest.Toad.Framework.ExceptionHandling;
 using Quest.Toad.Gui.Confirmations;
 using Quest.Toad.Oracle.Doe.MaterializedView.Common;
 using Quest.Toad.Oracle.Doe.Utils;

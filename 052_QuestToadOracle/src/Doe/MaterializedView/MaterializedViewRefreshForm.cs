@@ -4,7 +4,6 @@ using System.Text;
 using Quest.Toad.Doe;
 using Quest.Toad.Gui.Confirmations;
 using Quest.Toad.Notification;
-using Quest.Toad.Oracle.Providers;
 using Quest.Toad.Oracle.Trl.MaterializedViews;
 using Quest.Toad.Trl;
 using Quest.Toad.Util;

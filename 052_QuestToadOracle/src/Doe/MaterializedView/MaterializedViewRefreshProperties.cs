@@ -456,19 +456,19 @@ namespace Quest.Toad.Oracle.Doe.MaterializedView
                 // Matched by name; no property of this name is declared in this class.
                 case "EnforcedConstraint":
                     // Mode and With are hidden while the refresh type is Unspecified or Never.
-                    visible = this._refreshType != MaterializedViewRefreshTypeEnum.Unspecified &&
+                    visible = this._refreshType != MaterializedViewRefreshTypeEnum.Default &&
                       this._refreshType != MaterializedViewRefreshTypeEnum.Never ? true : false;
                     break;
                 case "StartWith":
                     // StartWith and Next need a real refresh type and a mode other than OnCommit
                     // or Unspecified.
                     visible = (this._refreshType != MaterializedViewRefreshTypeEnum.Never &&
-                      this._refreshType != MaterializedViewRefreshTypeEnum.Unspecified &&
+                      this._refreshType != MaterializedViewRefreshTypeEnum.Default &&
                      (this._refreshMode != MaterializedViewRefreshModeEnum.OnCommit && this._refreshMode != MaterializedViewRefreshModeEnum.Unspecified)) ? true : false;
                     break;
                 case "Next":
                     visible = (this._refreshType != MaterializedViewRefreshTypeEnum.Never &&
-                     this._refreshType != MaterializedViewRefreshTypeEnum.Unspecified &&
+                     this._refreshType != MaterializedViewRefreshTypeEnum.Default &&
                     (this._refreshMode != MaterializedViewRefreshModeEnum.OnCommit && this._refreshMode != MaterializedViewRefreshModeEnum.Unspecified)) ? true : false;
                     break;
                 case "StartWithDate":

@@ -10,13 +10,10 @@ namespace Quest.Toad.Oracle.Doe.MaterializedViewLog
 	using System.Text;
 
 	using Quest.Toad.Db;
-	using Quest.Toad.Editors;
 	using Quest.Toad.GlobalizedProperties;
-	using Quest.Toad.Support;
 	using Quest.Toad.Util;
 	using Quest.Toad.Oracle.Doe.MaterializedViewLog.Enums;
 	using Quest.Toad.Oracle.Trl.Tables;
-	using Quest.Toad.Oracle.Doe.MaterializedViewLog.Editors;
 	using Quest.Toad.Oracle.Trl.MaterializedViewLogs;
 	using Quest.Toad.Trl;
 	using Quest.Toad.Oracle.Doe.Partitions;

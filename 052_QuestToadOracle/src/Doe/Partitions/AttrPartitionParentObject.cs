@@ -63,7 +63,7 @@ namespace Quest.Toad.Oracle.Doe.Partitions
 			}
 			else
 			{
-				if (this._actionType == EnumActionType.New || this._actionType == EnumActionType.CreateLike)
+				if (this._actionType == EnumActionType.Create || this._actionType == EnumActionType.CreateLike)
 				{
 					this.LoadPartitionProperties();
 				}

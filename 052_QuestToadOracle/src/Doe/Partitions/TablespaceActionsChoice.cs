@@ -6,7 +6,6 @@ using Quest.Toad.Util;
 using Quest.Toad.Gui;
 using DevExpress.XtraEditors;
 using Quest.Toad.Oracle.Doe.Partitions.Enums;
-using Quest.Toad.Queries;
 
 namespace Quest.Toad.Oracle.Doe.Partitions
 {

@@ -1,18 +1,10 @@
 using System;
 using System.Drawing.Design;
 using Quest.Toad.GlobalizedProperties;
-using Toad;
-using ActiproSoftware.Shared.UI;
 using Quest.Toad.Util;
 using System.Resources;
 using System.Windows.Forms;
 using Microsoft.Win32;
-using Toad.Utility;
-using Quest.Toad.POM.Oracle;
-using Toad.Template;
-using Quest.Toad.POM.Oracle.Visitors;
-using Quest.Toad.POM;
-using OA = Quest.Toad.OracleAttribute;
 
 namespace Quest.Toad.Oracle.Doe.Privileges
 {

@@ -1,11 +1,11 @@
 namespace Quest.Toad.Oracle.Doe.Privileges
 {
+	using Quest.Toad.Forms;
 	using System.Windows.Forms;
 	using DevExpress.XtraEditors;
 	using DevExpress.XtraEditors.Controls;
 	using DevExpress.XtraEditors.Repository;
 	using Quest.Toad.Doe;
-	using Quest.Toad.Forms;
 	using Quest.Toad.GlobalizedProperties;
 	using Quest.Toad.Util;
 

@@ -10,7 +10,6 @@ using Quest.Toad.GlobalizedProperties;
 using Quest.Toad.Oracle;
 using Quest.Toad.Oracle.Doe.Common;
 using Quest.Toad.Oracle.Doe.Common.Editors;
-using Quest.Toad.Oracle.Doe.Doe;
 using Quest.Toad.Oracle.Doe.Utils;
 using Quest.Toad.Trl;
 using Quest.Toad.Util;

@@ -10,12 +10,9 @@ using System.Windows.Forms;
 
 using Quest.FastData;
 using Quest.Toad;
-using Quest.Toad.Completion.Nfx;
-using Quest.Toad.Connection;
 using Quest.Toad.Db;
 using Quest.Toad.Doe;
 using Quest.Toad.Oracle.Doe.Common;
-using Quest.Toad.Oracle.Doe.Common.Edit;
 using Quest.Toad.Oracle.Doe.Utils;
 using Quest.Toad.Oracle.Trl.Sequences;
 using Quest.Toad.Trl;

@@ -11,7 +11,7 @@ namespace Quest.Toad.Oracle.Doe.Synonyms
     /// </summary>
     public sealed class AlterSynonymProperties : ObjectSearchParameters, ICloneable
     {
-        private Trl.ITrl _synonymSchema;
+        private Toad.Trl.ITrl _synonymSchema;
         private string _synonymName;
         private bool _isPublic;
 
@@ -44,7 +44,7 @@ namespace Quest.Toad.Oracle.Doe.Synonyms
        GlobalizedName("Synonym Owner"),
           PropertyOrder(1),
       GlobalizedDescription("The schema that will own the synomym.")]
-        public Trl.ITrl SynonymSchema
+        public Toad.Trl.ITrl SynonymSchema
         {
             get
             {

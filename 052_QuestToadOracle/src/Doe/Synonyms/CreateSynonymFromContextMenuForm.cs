@@ -26,14 +26,14 @@ namespace Quest.Toad.Oracle.Doe.Synonyms
         /// <summary>
         /// Handles only objects that belong to this dialog's own connection.
         /// </summary>
-        protected override bool HandleType(Trl.ITrl trl)
+        protected override bool HandleType(Toad.Trl.ITrl trl)
         {
             return trl.Connection == Connection;
         }
 
         protected override void Initialize()
         {
-            var parser = new Trl.TrlParser(Trl);
+            var parser = new Toad.Trl.TrlParser(Trl);
 
             Operation = Global.GetString("Create");
             DatabaseObject = DoeUtils.QuoteSql(parser.DatabaseObject);
@@ -73,7 +73,7 @@ namespace Quest.Toad.Oracle.Doe.Synonyms
             return info;
         }
 
-        private void InitilaizeSynonymProperties(Trl.TrlParser parser)
+        private void InitilaizeSynonymProperties(Toad.Trl.TrlParser parser)
         {
             // Owner and synonym name both default to the selected object's schema and name, giving
             // a same-named synonym in the same schema. The name is quoted here once, so

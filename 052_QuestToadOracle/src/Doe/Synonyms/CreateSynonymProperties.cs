@@ -9,7 +9,7 @@ namespace Quest.Toad.Oracle.Doe.Synonyms
     /// </summary>
     public sealed class CreateSynonymProperties : ObjectSearchParameters
     {
-        private Trl.ITrl _synonymSchema;
+        private Toad.Trl.ITrl _synonymSchema;
 
         public CreateSynonymProperties(Db.IConnection connection) : base(connection)
         { }
@@ -20,7 +20,7 @@ namespace Quest.Toad.Oracle.Doe.Synonyms
        GlobalizedName("Synonyms Owner"),
           PropertyOrder(1),
       GlobalizedDescription( "The schema that will own the synomyms." )]
-        public Trl.ITrl SynonymSchema
+        public Toad.Trl.ITrl SynonymSchema
         {
             get
             {

@@ -11,7 +11,7 @@ namespace Quest.Toad.Oracle.Doe.Synonyms
     {
         protected string _currObjectName = string.Empty;
         protected string _objectNameLike = string.Empty;
-        protected Trl.ITrl _objectSchema;
+        protected Toad.Trl.ITrl _objectSchema;
         protected Db.IConnection _connection;
         protected ObjectsForSynonymsEnum _objectType;
         protected bool _includeGrantable;
@@ -32,7 +32,7 @@ namespace Quest.Toad.Oracle.Doe.Synonyms
           GlobalizedName("Object Owner"),
           PropertyOrder(4),
         GlobalizedDescription("The schema that will own the object.")]
-        public Trl.ITrl ObjectSchema
+        public Toad.Trl.ITrl ObjectSchema
         {
             get
             {
@@ -54,7 +54,7 @@ namespace Quest.Toad.Oracle.Doe.Synonyms
         }
 
         [Browsable(false)]
-        public Trl.ITrl SchemaList
+        public Toad.Trl.ITrl SchemaList
         {
             // Feeds the TrlEditor("SchemaList") drop-downs with the connection's schema list.
             get { return _connection.SchemaTrl; }

@@ -1,9 +1,9 @@
 namespace Quest.Toad.Oracle.Doe.Synonyms
 {
+	using Quest.Toad.Forms;
 	using System;
 	using System.Windows.Forms;
 	using Quest.Toad.Doe;
-	using Quest.Toad.Forms;
 	using Quest.Toad.GlobalizedProperties;
 
 	/// <summary>

@@ -9,13 +9,11 @@ using Quest.FastData;
 using Quest.Toad.Doe;
 using Quest.Toad.Doe.Base;
 using Quest.Toad.Grid;
-using Quest.Toad.Merge;
 using Quest.Toad.Notification;
 using Quest.Toad.Oracle.Doe.Utils;
 using Quest.Toad.Trl;
 using Quest.Toad.Util;
 using Quest.Toad.Db;
-using Quest.Toad.Trl.ProxyTrl;
 using Quest.Toad.Oracle.Trl.Synonyms;
 
 namespace Quest.Toad.Oracle.Doe.Synonyms {

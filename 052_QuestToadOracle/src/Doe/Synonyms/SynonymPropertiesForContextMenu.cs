@@ -2,9 +2,7 @@ using System.ComponentModel;
 using System.Drawing.Design;
 using Quest.Toad.Db;
 using Quest.Toad.GlobalizedProperties;
-using Quest.Toad.Oracle.Doe.Tables;
 using Quest.Toad.Oracle.Doe.Utils;
-using Quest.Toad.Oracle.Trl.Grants;
 using Quest.Toad.Trl;
 
 namespace Quest.Toad.Oracle.Doe.Synonyms {

@@ -10,7 +10,7 @@ using Quest.Toad.Trl;
 using Quest.Toad.Util;
 
 using Quest.FastData;
-using OracleScheme = Quest.Toad.Oracle.Doe.Utils.OracleScheme;
+using OracleScheme = Quest.Toad.Oracle.OracleScheme;
 using DoeUtils = Quest.Toad.Oracle.Doe.Utils.DoeUtils;
 
 using ToadGlobal = Quest.Toad.Util.Global;

@@ -18,12 +18,10 @@ using DevExpress.XtraEditors.Repository;
 
 using Quest.Toad.Controls;
 using Quest.Toad.Db;
-using Quest.Toad.Dispatch;
 using Quest.Toad.GlobalizedProperties;
 using Quest.Toad.Grid;
 using Quest.Toad.Util;
 
-using Quest.Toad.Oracle.Doe.Util;
 using Quest.Toad.Oracle.Doe.Table.Common;
 using Quest.Toad.Oracle.Doe.UserDefinedTypes;
 using Quest.Toad.Oracle.Doe.UserDefinedTypes.Enums;

@@ -15,11 +15,9 @@ using DevExpress.XtraLayout;
 using DevExpress.XtraEditors;
 
 using Quest.Toad.Oracle.Doe.UserDefinedTypes;
-using Quest.Toad.Oracle.Doe.Util;
 using Quest.Toad.Oracle.Doe.Utils;
 
 using ActiproSoftware.SyntaxEditor;
-using Quest.Primitives;
 
 namespace Quest.Toad.Oracle.Doe.UserDefinedTypes
   {

@@ -11,17 +11,12 @@ using Quest.Toad.Gui;
 using Quest.Toad.Notification;
 using Quest.Toad.Oracle.Doe.Common;
 using Quest.Toad.Oracle.Doe.Common.Enums;
-using Quest.Toad.Oracle.Doe.Routines;
-using Quest.Toad.Oracle.Gui;
-using Quest.Toad.Oracle.Trl.Routines;
 using Quest.Toad.Oracle.Trl.UserDefinedTypes;
 using Quest.Toad.Trl;
 using Quest.Toad.Util;
-using Quest.Toad.Gui.Forms;
 using Quest.Toad.Oracle.Doe.UserDefinedTypes.Enums;
 using System.Linq;
 using Quest.Toad.Oracle.Doe.Utils;
-using Quest.Toad.Oracle.Doe.Objects;
 
 namespace Quest.Toad.Oracle.Doe.UserDefinedTypes
 {

@@ -4,7 +4,6 @@ using System.Linq;
 using System.Text;
 using System.Windows.Forms;
 using DevExpress.XtraLayout;
-using Quest.Toad.UI.Langs;
 using Quest.Toad.Controls;
 using Quest.Toad.GlobalizedProperties;
 using DevExpress.XtraEditors.Repository;

@@ -15,7 +15,6 @@ namespace Quest.Toad.Oracle.Doe.Users
 	using Quest.Toad.Util;
 	
 	using Quest.Toad.Oracle.Common;
-	using Quest.Toad.Oracle.Db;
 	using Quest.Toad.Oracle.Doe.Common;
 	using Quest.Toad.Oracle.Doe.Common.Enums;
 	using Quest.Toad.Oracle.Doe.Utils;

@@ -6,12 +6,7 @@ using Quest.Toad.Db;
 using Quest.Toad.Trl;
 using Quest.Toad.Gui;
 using Quest.Toad.Util;
-using Quest.Toad.Msg;
-using Quest.Toad.DbObjects;
-using Toad.Interop.Doe;
-using Quest.Toad.Tx;
 using Quest.Toad.Oracle.Trl;
-using Quest.Toad.Gui.Property;
 using Quest.Toad.GlobalizedProperties;
 using System.Windows.Forms;
 using Quest.Toad.Gui.Confirmations;
@@ -21,7 +16,6 @@ using Quest.Toad.Oracle.Doe.Common.Enums;
 using Quest.Toad.Oracle.Doe.Common.Attributes.Physical;
 using Quest.Toad.Oracle.Trl.Tablespace;
 using Quest.Toad.Notification;
-using Quest.Toad.Util.Query;
 using Quest.Toad.Oracle.Trl.Users;
 
 

@@ -1,3 +1,4 @@
+using Quest.Toad.ExceptionHandling;
 using System;
 using System.Drawing;
 using System.Windows.Forms;
@@ -10,21 +11,15 @@ using DevExpress.XtraEditors;
 using DevExpress.Utils;
 using DevExpress.LookAndFeel;
 
-using addins.util;
 using Quest.Toad.ActionManagement;
 using Quest.Toad.Doe;
-using Quest.Toad.DbObjects;
 using Quest.Toad.Gui;
 using Quest.Toad.Util;
-using Quest.Toad.Msg;
-using Quest.Toad.Tx;
-using Quest.Toad.ExceptionHandling;
 using Quest.Toad.Trl;
 using Quest.Toad.Db;
 using Quest.Toad.Oracle.Trl.Users;
 using Quest.Toad.Oracle.Doe.Utils;
 using Quest.Toad.Gui.Confirmations;
-using Quest.Toad.IconProviderManagement;
 using Quest.Toad.Notification;
 
 namespace Quest.Toad.Oracle.Doe.Users

@@ -1,8 +1,7 @@
+using Quest.Toad.Forms;
 using System.Windows.Forms;
 using Quest.Toad;
 using Quest.Toad.Util;
-using Quest.Toad.Forms;
-using Quest.Toad.Rdbms;
 using Quest.Toad.GlobalizedProperties;
 using Quest.Toad.Doe;
 using DevExpress.XtraEditors;

@@ -10,8 +10,6 @@ using Quest.FastData;
 using Quest.Toad.Oracle.Doe.Common.Enums;
 using Quest.Toad.Oracle.Trl;
 using Quest.Toad.Trl;
-using Quest.Toad.Configuration;
-using Quest.Toad.DragDrop;
 using Quest.Toad.Editor;
 using Quest.Toad.Exceptions;
 using Quest.Toad.Db;

@@ -6,7 +6,6 @@ using Quest.Toad.Controls;
 using Quest.Toad.Trl;
 using Quest.Toad.Util;
 using Quest.Toad.Notification;
-using Quest.Toad.Trl.Relax;
 using Quest.Toad.Oracle.Trl.Views;
 using Quest.Toad.Gui.Confirmations;
 using DevExpress.Utils;

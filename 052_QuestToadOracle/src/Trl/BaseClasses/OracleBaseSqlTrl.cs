@@ -1,3 +1,4 @@
+using Quest.Toad.UI;
 using System;
 using System.Windows.Forms;
 using Quest.Toad.Cache;
@@ -5,7 +6,6 @@ using Quest.Toad.Db;
 using Quest.FastData;
 using Quest.Toad.Trl;
 using Quest.Toad.Util;
-using Quest.Toad.UI;
 
 namespace Quest.Toad.Oracle.Trl.BaseClasses
 {

@@ -9,7 +9,6 @@ using System.Windows.Forms;
 using Quest.FastData;
 using Quest.QP5;
 using Quest.Toad.Db;
-using Quest.Toad.Diagnose;
 using Quest.Toad.Dov;
 using Quest.Toad.Formatting;
 using Quest.Toad.Oracle.Doe.Utils;
@@ -20,7 +19,6 @@ using Quest.Toad.Parser;
 using Quest.Toad.Processing;
 using Quest.Toad.Trl;
 using Quest.Toad.Util;
-using Quest.Toad.Wizard;
 
 using Devart.Data.Oracle;
 

@@ -3,7 +3,6 @@ using System.Data;
 using System.Windows.Forms;
 using Quest.FastData;
 using Quest.Toad;
-using Quest.Toad.Commonality;
 using Quest.Toad.Cache;
 using Quest.Toad.Db;
 using Quest.Toad.Dov;

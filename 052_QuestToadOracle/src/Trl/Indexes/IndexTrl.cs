@@ -1,3 +1,4 @@
+using Quest.Toad.Compare;
 using System;
 using System.Collections;
 using System.Data;
@@ -9,11 +10,8 @@ using Quest.Toad.Oracle.Doe.Utils;
 using Quest.Toad.Util;
 using Quest.Toad.Db;
 using Quest.Toad.Cache;
-using Quest.Toad.Compare;
 using Quest.Toad.Trl;
-using Quest.Toad.Oracle.Cao;
 using Quest.Toad.Oracle.Dov;
-using Quest.Toad.Res;
 using Quest.Toad.Oracle.Trl.RecycleBin;
 using Quest.Toad.Oracle.Trl.DDLScript;
 

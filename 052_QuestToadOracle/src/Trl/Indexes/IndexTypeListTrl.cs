@@ -1,12 +1,9 @@
 using System;
 using Quest.Toad.Controls;
-using Quest.Toad.Res;
 using Quest.Toad.Trl;
 using Quest.Toad.Util;
 using Quest.Toad.Db;
-using Quest.Toad.Oracle.Cao;
 using Quest.Toad.Oracle.Dov;
-using Quest.Toad.Oracle.Res;
 using Quest.FastData;
 
 namespace Quest.Toad.Oracle.Trl.Indexes

@@ -1,5 +1,4 @@
 using System;
-using Quest.Toad.Res;
 using Quest.Toad.Trl;
 using Quest.Toad.Db;
 using Quest.Toad.Cache;

@@ -315,7 +315,7 @@ namespace Quest.Toad.Oracle.Trl.MaterializedViews
 				// of 0 or 1 is No, and text that does not parse stays Default.
 				if (Int32.TryParse(Degree, out iDegree))
 				{
-					value = iDegree > 1 ? EnumParallel.Yes : EnumParallel.No;
+					value = iDegree > 1 ? EnumParallel.Parallel : EnumParallel.NoParallel;
 				}
 
 				return value;
@@ -365,8 +365,8 @@ namespace Quest.Toad.Oracle.Trl.MaterializedViews
 						// The value is trimmed, then compared to "Y" exactly with case counted.
 						// Any other non-null value is No.
 						value = strValue.Equals("Y")
-							? EnumCache.Yes
-							: EnumCache.No;
+							? EnumCache.Cache
+							: EnumCache.NoCache;
 					}
 				}
 				return value;
@@ -387,8 +387,8 @@ namespace Quest.Toad.Oracle.Trl.MaterializedViews
 						strValue = strValue.Trim();
 						// Unlike Cache, this checks for "YES" instead of "Y".
 						value = strValue.Equals("YES")
-							? EnumLogging.Yes
-							: EnumLogging.No;
+							? EnumLogging.Logging
+							: EnumLogging.NoLogging;
 					}
 				}
 				return value;
@@ -409,8 +409,8 @@ namespace Quest.Toad.Oracle.Trl.MaterializedViews
 						// Only the exact text "ENABLED" is Yes. A NULL compression column, as on
 						// 9.0 and 8.1, stays Default.
 						value = strValue.Trim().Equals("ENABLED")
-									? EnumCompression.Yes
-									: EnumCompression.No;
+									? EnumCompression.Compress
+									: EnumCompression.NoCompress;
 					}
 				}
 				return value;

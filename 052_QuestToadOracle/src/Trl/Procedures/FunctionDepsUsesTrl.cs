@@ -2,8 +2,6 @@ using System;
 using System.Windows.Forms;
 
 using Quest.Toad.Trl;
-using Quest.Toad.Doc;
-using Quest.Toad.Script;
 using Quest.Toad.Db;
 using Quest.Toad.Util;
 using Quest.Toad.Oracle.Dov;

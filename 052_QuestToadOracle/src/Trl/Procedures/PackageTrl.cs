@@ -4,17 +4,12 @@ using System.Collections.Generic;
 using System.Text;
 using Quest.QP5;
 using Quest.FastData;
-using Quest.Toad.CCA.Declaration;
 using Quest.Toad.Cache;
 using Quest.Toad.Controls;
 using Quest.Toad.Db;
 using Quest.Toad.Editor;
-using Quest.Toad.Editor.Cca;
-using Quest.Toad.Editor.EditorPanels;
-using Quest.Toad.Editor.Parsers;
 using Quest.Toad.Notification;
 using Quest.Toad.Trl;
-using Quest.Toad.Trl.Interfaces;
 using Quest.Toad.Util;
 using Quest.Toad.Oracle.Trl.Privileges;
 using Quest.Toad.Oracle.Dov;
@@ -22,9 +17,6 @@ using Quest.Toad.Map;
 using System.Linq.Expressions;
 using Quest.Toad.Gui;
 using Quest.Toad.DatabaseBrowser;
-using Quest.Toad.Trl.Interfaces.SchemaOperations;
-using Quest.Toad.CCA;
-using Quest.DevExtensions.Utilities;
 
 namespace Quest.Toad.Oracle.Trl.Procedures {
 	/// <summary>

@@ -1,14 +1,10 @@
 using System;
 using System.Windows.Forms;
 using Quest.Toad.Trl;
-using Quest.Oracle.DataProvider.Public;
 using Quest.Toad.Db;
 using Quest.FastData;
-using Quest.Oracle.DataProvider.OldDevart;
-using Quest.Toad.Trl.DepsUsedBy;
 using Quest.Toad.Oracle.Dov;
 using Quest.Toad.Util;
-using Quest.Toad.Oracle.Dba;
 using Quest.Toad.Oracle.Common;
 using Quest.Toad.Oracle.Trl.Tables;
 using Quest.Toad.Oracle.Trl.Views;

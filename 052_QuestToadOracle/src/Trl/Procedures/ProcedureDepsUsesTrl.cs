@@ -1,19 +1,14 @@
 using System;
 using System.Windows.Forms;
 using Quest.Toad.Trl;
-using Quest.Oracle.DataProvider.Public;
 using Quest.Toad.Db;
 using Quest.FastData;
-using Quest.Oracle.DataProvider.OldDevart;
-using Quest.Toad.Trl.DepsUsedBy;
-using Quest.Oracle.DataProvider.OldOracle;
 using Quest.Toad.Oracle.Trl.Tables;
 using Quest.Toad.Oracle.Trl.Views;
 using Quest.Toad.Oracle.Trl.Triggers;
 using Quest.Toad.Oracle.Trl.Sequences;
 using Quest.Toad.Oracle.Trl.Synonyms;
 using Quest.Toad.Oracle.Common;
-using Quest.Toad.Oracle.Dba;
 using Quest.Toad.Util;
 using Quest.Toad.Oracle.Dov;
 

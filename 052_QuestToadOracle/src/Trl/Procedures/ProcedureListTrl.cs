@@ -7,6 +7,7 @@ using Quest.Toad.Cache;
 using Quest.Toad.Oracle.Trl.Privileges;
 using System.Windows.Forms;
 using System.Windows;
+using Quest.Toad.Util;
 
 namespace Quest.Toad.Oracle.Trl.Procedures {
 	/// <summary>

@@ -4,6 +4,7 @@ using Quest.Toad.Dov;
 using Quest.Toad.Oracle.Dov;
 using Quest.Toad.Trl;
 using System;
+using Quest.Toad.Util;
 
 namespace Quest.Toad.Oracle.Trl.Procedures
 {

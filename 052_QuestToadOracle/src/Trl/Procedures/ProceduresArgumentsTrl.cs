@@ -8,7 +8,7 @@ using Quest.Toad.Dov;
 using Quest.FastData;
 using Quest.Toad.Cache;
 using Quest.Toad.Oracle.Common;
-using Quest.Toad.Oracle.Trl.Dataset;
+using Quest.Toad.Util;
 
 namespace Quest.Toad.Oracle.Trl.Procedures {
 	/// <summary>

@@ -1,12 +1,12 @@
 using System;
 using System.Windows.Forms;
 using Quest.Toad.ActionManagement;
-using Quest.Toad.UIActions.Context.DataTrl;
 using Quest.Toad.Trl;
 using Quest.Toad.Db;
 using Quest.Toad.Dov;
 using Quest.FastData;
 using Quest.Toad.Cache;
+using Quest.Toad.Util;
 
 namespace Quest.Toad.Oracle.Trl.Procedures 
 {

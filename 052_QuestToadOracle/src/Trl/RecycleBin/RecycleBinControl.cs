@@ -5,7 +5,6 @@ using Quest.Toad.Util;
 using Quest.Toad.Controls;
 using Quest.Toad.Trl;
 
-using Quest.Toad.Presentation;
 using Quest.Toad.Oracle.Trl.Tables;
 
 namespace Quest.Toad.Oracle.Trl.RecycleBin

@@ -2,17 +2,11 @@ using System;
 using System.Text;
 using Quest.Toad.Util;
 using Quest.Toad.Dov;
-using Quest.Toad.Source;
-using Quest.Toad.Presentation;
 using Quest.Toad.Trl;
 
 using Quest.Toad.Db;
-using Quest.Toad.Drops;
-using Quest.Toad.Oracle.Drops;
 using Quest.Toad.Cache;
-using Quest.Toad.Oracle.Trl.ConstraintRows;
 using Quest.Toad.Oracle.Doe.Utils;
-using Quest.Toad.Oracle.Trl.Schemas;
 
 namespace Quest.Toad.Oracle.Trl.RecycleBin
 {

@@ -2,27 +2,17 @@ using System;
 using System.Text;
 using Quest.Toad.Util;
 using Quest.Toad.Dov;
-using Quest.Toad.Source;
-using Quest.Toad.Presentation;
 using Quest.Toad.Trl;
 
 using Quest.Toad.Db;
-using Quest.Toad.Drops;
-using Quest.Toad.Oracle.Drops;
 using Quest.Toad.Oracle.Dov;
 using Quest.Toad.Oracle.Trl.Tables;
 using Quest.Toad.Oracle.Trl.Views;
 using Quest.Toad.Cache;
-using Quest.Toad.ConnectionManagement;
-using Quest.Toad.Trldll.Commands;
-using Quest.Toad.Trl.Commands;
 
 using Quest.Toad.Notification;
-using Quest.Toad.Oracle.Trl.ConstraintRows;
 
-using Quest.Toad.Oracle.Trl.Schemas;
 
-using Quest.Toad.Oracle.Trl.Tablespaces;
 
 namespace Quest.Toad.Oracle.Trl.RecycleBin
 {

@@ -5,10 +5,7 @@ using Quest.Toad.Trl;
 using Quest.Toad.Db;
 using Quest.FastData;
 using Quest.Toad.Filter;
-using Quest.Toad.Cfg;
 using Quest.Toad.Util;
-using Quest.Toad.Oracle.Trl.Mviews;
-using Quest.Toad.Oracle.Trl.Schemata;
 using Quest.Toad.Oracle.Filter;
 
 namespace Quest.Toad.Oracle.Trl.Sequences

@@ -1,7 +1,6 @@
 using System;
 using Quest.Toad.Util;
 using Quest.Toad.Dov;
-using Quest.Toad.Presentation;
 using Quest.Toad.Trl;
 
 using Quest.Toad.Db;

@@ -2,18 +2,13 @@ using System;
 using System.Text;
 using Quest.Toad.Util;
 using Quest.Toad.Dov;
-using Quest.Toad.Source;
-using Quest.Toad.Presentation;
 using Quest.Toad.Trl;
 
 using Quest.Toad.Db;
-using Quest.Toad.Drops;
-using Quest.Toad.Oracle.Drops;
 using Quest.Toad.Oracle.Dov;
 using Quest.Toad.Oracle.Trl.DDLScript;
 using Quest.Toad.Oracle.Trl.Privileges;
 
-using Quest.Toad.Oracle.Trl.Schemas;
 
 namespace Quest.Toad.Oracle.Trl.Sequences
 {

@@ -2,12 +2,9 @@ using System;
 using System.Text;
 using Quest.Toad.Util;
 using Quest.Toad.Dov;
-using Quest.Toad.Source;
-using Quest.Toad.Presentation;
 using Quest.Toad.Trl;
 
 using Quest.Toad.Db;
-using Quest.Toad.Drops;
 using Quest.Toad.Cache;
 using System.Drawing;
 using Quest.Toad.Notification;

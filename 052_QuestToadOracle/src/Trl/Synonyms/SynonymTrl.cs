@@ -19,7 +19,7 @@ namespace Quest.Toad.Oracle.Trl.Synonyms
     /// owner, target name and db link. Type-dependent behaviour such as columns, relations and
     /// cache is delegated to the target object's node.
     /// </summary>
-    public sealed class SynonymTrl : BaseTrl, ITrlImages, ITrlShowExtended, ITrlShow, ITrlSynonym, ITrlCache, ITrlObjectLink, ITrlDrop, ITrlDropOption, ITrlColumnList, ITrlRelation
+    public sealed class SynonymTrl : BaseTrl, ITrlImages, ITrlShowExtended, ITrlShow, ITrlSynonym, ITrlCache, ITrlObjectLink, ITrlDrop, ITrlDropOption, ITrlColumnList, ITrlRelation, ITrlObject
     {
         private static Sql SynonymTypeSql;
 

@@ -1,10 +1,10 @@
+using Quest.Toad.Grids;
 using System.Collections.Generic;
 
 using Quest.Toad.Trl;
 using Quest.Toad.Db;
 using Quest.Toad.Cache;
 using System.Windows.Forms;
-using Quest.Toad.Grids;
 
 namespace Quest.Toad.Oracle.Trl.Tables
 {

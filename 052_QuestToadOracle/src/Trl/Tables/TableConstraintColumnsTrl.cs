@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 
 using Quest.Toad.Trl;
-using Quest.Toad.Oracle.Trl.Common;
 using Quest.Toad.Db;
 using Quest.Toad.Cache;
 

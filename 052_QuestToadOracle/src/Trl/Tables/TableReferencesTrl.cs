@@ -1,14 +1,13 @@
+using Quest.Toad.Grids;
 using System.Data;
 using System.Collections.Generic;
 using System.Text;
 using Quest.Toad.Cache;
 using Quest.Toad.Trl;
-using Quest.Toad.Oracle.Trl.Common;
 using Quest.Toad.Db;
 using Quest.Toad.Util;
 using Quest.Toad.Diagramming;
 
-using Quest.Toad.Grids;
 using Quest.Toad.Oracle;
 
 namespace Quest.Toad.Oracle.Trl.Tables

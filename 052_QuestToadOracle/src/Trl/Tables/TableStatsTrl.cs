@@ -5,9 +5,7 @@ using Quest.Toad.Cache;
 using Quest.Toad.Db;
 using Quest.Toad.Dov;
 using Quest.Toad.Oracle.Dov;
-using Quest.Toad.Oracle.Sql;
 using Quest.Toad.Trl;
-using Quest.Toad.Sql;
 using Quest.Toad.Util;
 
 using Quest.FastData;

@@ -8,14 +8,11 @@ using Quest.Toad.Db;
 using Quest.FastData;
 using Quest.Toad.Trl;
 using Quest.Toad.Util;
-using Quest.Toad.Info;
 using Quest.Toad.Cache;
 using Quest.Toad.Filter;
 using Quest.Toad.Doe;
 using Quest.Toad.Oracle.Doe.Utils;
 using Quest.Toad.Controls;
-using Quest.Toad.Controls.Generic;
-using Quest.Toad.Connect;
 using Quest.Toad.Map;
 
 using Quest.Toad.Oracle.Trl.Tables;

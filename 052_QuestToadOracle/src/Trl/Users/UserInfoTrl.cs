@@ -10,7 +10,6 @@ using Quest.Toad.Dov;
 using Quest.FastData;
 using Quest.Toad.GlobalizedProperties;
 
-using Quest.Toad.Oracle.Controls;
 using Quest.Toad.Oracle.Doe.Users;
 
 namespace Quest.Toad.Oracle.Trl.Users

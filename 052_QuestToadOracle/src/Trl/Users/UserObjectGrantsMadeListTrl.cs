@@ -2,7 +2,6 @@ using System.Text;
 using Quest.Toad.Trl;
 using Quest.Toad.Db;
 using Quest.Toad.Controls;
-using Quest.Toad.Controls.CustomTab;
 using Quest.Toad.Map;
 using Quest.Toad.Util;
 

@@ -3,28 +3,14 @@ using System.Data;
 
 using Quest.Toad.Db;
 using Quest.Toad.ActionManagement;
-using Quest.Toad.Error;
 using Quest.Toad.Notification;
 using Quest.Toad.Trl;
 using Quest.Toad.Util;
-using Quest.Toad.Trl.Actions.Sql;
-using Quest.Toad.Trl.Actions.Source;
-using Quest.Toad.Trl.Actions.Description;
-using Quest.Toad.Trl.Actions.DataPeek;
-using Quest.Toad.Trl.Actions.Compile;
-using Quest.Toad.Trl.Actions.Help;
-using Quest.Toad.Trl.Actions.Projects;
-using Quest.Toad.Trl.Actions.Toad;
-using Quest.Toad.Trl.Actions.View;
-using Quest.Toad.Trl.Actions.Misc;
 using Quest.FastData;
 using Quest.Toad.Oracle;
-using Quest.Toad.Oracle.Util;
 using System.Windows.Forms;
 using Quest.Toad.Oracle.Dov;
 using Quest.Toad.Processing;
-using Quest.Toad.Trl.Actions.Analyze;
-using Quest.Toad.Trl.Actions.Schema;
 
 namespace Quest.Toad.Oracle.Trl.Users
 {

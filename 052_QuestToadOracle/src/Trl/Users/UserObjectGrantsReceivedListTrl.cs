@@ -3,7 +3,6 @@ using System.Data;
 using Quest.Toad.Db;
 using Quest.Toad.Trl;
 using Quest.Toad.Util;
-using Quest.Toad.Trl.Actions.Sql;
 using Quest.FastData;
 
 namespace Quest.Toad.Oracle.Trl.Users

@@ -5,7 +5,6 @@ using Quest.Toad.Db;
 using Quest.Toad.Cache;
 using Quest.Toad.Trl;
 using Quest.Toad.Util;
-using Quest.Toad.QConfig;
 using Quest.FastData;
 using Quest.Toad.Processing;
 using Quest.Toad.Notification;

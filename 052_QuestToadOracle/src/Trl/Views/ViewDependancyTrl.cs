@@ -2,9 +2,7 @@ using System;
 
 using Quest.Toad.Dov;
 using Quest.Toad.Db;
-using Quest.Toad.SE;
 using Quest.Toad.Trl;
-using Quest.Toad.Schema;
 using Quest.Toad.Util;
 using Quest.FastData;
 using Quest.Toad.Oracle.Common;

@@ -2,9 +2,7 @@ using System;
 
 using Quest.Toad.Util;
 using Quest.Toad.Trl;
-using Quest.Toad.Trl.Filters;
 using Quest.Toad.Db;
-using Quest.Toad.Db.Properties;
 using Quest.Toad.Oracle.Common;
 using Quest.FastData;
 using Quest.Toad.Oracle.Filter;

@@ -3,9 +3,6 @@ using Quest.Toad.Db;
 using Quest.Toad.Util;
 using Quest.Toad.Trl;
 using Quest.Toad.Oracle.Trl.Views;
-using Quest.Toad.SE;
-using Quest.Toad.Schema;
-using Quest.Toad.Oracle.Trl.Columns;
 
 
 namespace Quest.Toad.Oracle.Trl.Views

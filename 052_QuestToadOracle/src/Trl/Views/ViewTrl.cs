@@ -2,17 +2,12 @@ using System;
 
 using Quest.Toad.Dov;
 using Quest.Toad.Db;
-using Quest.Toad.Ex;
-using Quest.Toad.SE;
 using Quest.Toad.Trl;
-using Quest.Toad.Schema;
 using Quest.Toad.Util;
-using Quest.Toad.Trl.Sources;
 using Quest.Toad.Oracle.Dov;
 using Quest.Toad.Oracle.Trl.Views;
 using Quest.Toad.Oracle.Common;
 using Quest.Toad.Oracle.Trl.DDLScript;
-using Quest.Toad.Oracle.Trl.DDLOptions;
 using Quest.FastData;
 
 namespace Quest.Toad.Oracle.Trl.Views

@@ -4,14 +4,10 @@ using System.Windows.Forms;
 
 using Quest.Toad.Trl;
 using Quest.Toad.Db;
-using Quest.Toad.Controls.CustomTab;
 using Quest.Toad.Map;
-using Quest.Toad.EditorSupport;
 using Quest.Toad.Dov;
 using Quest.Toad.Cache;
-using Quest.Toad.Info;
 
-using Quest.Toad.Oracle.ControlTemplates.Views;
 using Quest.Toad.Oracle.Common;
 
 namespace Quest.Toad.Oracle.Trl.Views

@@ -2,9 +2,6 @@ using System;
 using System.Windows.Forms;
 using Quest.Toad.Conn;
 using Quest.Toad.Db;
-using Quest.Toad.Strings;
-using Quest.Toad.Doe.Dialog;
-using Quest.Toad.Doe.Components.Dml;
 
 namespace Quest.Toad.Oracle.Doe.Common.Editors
 {

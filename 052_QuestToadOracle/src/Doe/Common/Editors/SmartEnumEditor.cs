@@ -6,7 +6,6 @@ using System.Windows.Forms;
 using System.Windows.Forms.Design;
 using Quest.Toad.GlobalizedProperties;
 using Quest.Toad.Util;
-using Quest.Toad.Doe.Dialog;
 using Quest.Toad.Gui;
 using Quest.Toad.Oracle.Doe.Common.Enums;
 

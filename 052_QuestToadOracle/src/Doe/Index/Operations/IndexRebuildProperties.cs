@@ -11,7 +11,6 @@ using Quest.Toad.Oracle.Doe.Common.Attributes.Physical;
 using Quest.Toad.Oracle.Doe.Common.Enums;
 using Quest.Toad.Oracle.Doe.Utils;
 using Quest.Toad.Oracle.Trl.Tablespace;
-using Quest.Toad.Oracle.Trl.Schema.Table;
 
 namespace Quest.Toad.Oracle.Doe.Index.Operations
 {

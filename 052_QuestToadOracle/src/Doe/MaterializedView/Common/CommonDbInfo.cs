@@ -2,7 +2,6 @@ using System;
 using System.Collections;
 using Quest.Toad.Oracle.Doe.MaterializedView;
 using Quest.Toad.Util;
-using Quest.Toad.Oracle.Trl.Interfaces;
 using Quest.Toad.Oracle.Trl;
 
 namespace Quest.Toad.Oracle.Doe.MaterializedView.Common

@@ -1,19 +1,16 @@
+using Quest.Toad.Localization;
 using System;
 using System.Collections;
 using System.ComponentModel;
 using System.Data;
 using System.Drawing.Design;
 using System.Windows.Forms;
-using Quest.Toad.Doe.Prerequisities;
 using Quest.Toad.Enums;
 using Quest.Toad.Oracle.Doe.Common.Editors;
 using Quest.Toad.Oracle.Trl;
-using Quest.Toad.Trl.Forms;
 using Quest.Toad.Trl;
 using Quest.Toad.Util;
 using System.ComponentModel.Design;
-using Quest.Toad.Localization;
-using Quest.Toad.ErrorHandling;
 using Quest.Toad.Notification;
 
 namespace Quest.Toad.Oracle.Doe.MaterializedView.Editors

@@ -5,12 +5,8 @@ using System.Drawing;
 using System.Windows.Forms;
 using Quest.Toad.Controls;
 using Quest.Toad.GlobalizedProperties;
-using Quest.Toad.Grid.Attr;
-using Quest.Toad.Oracle.Doe.Partitions.Add;
 using Quest.Toad.Oracle.Doe.Partitions.Alter;
-using Quest.Toad.Oracle.Doe.Partitions.Attr;
 using Quest.Toad.Oracle.Doe.Partitions.Enums;
-using Quest.Toad.Schema.Base;
 using Quest.Toad.Util;
 
 namespace Quest.Toad.Oracle.Doe.Partitions.Alter

@@ -4,7 +4,6 @@ using System.Drawing.Design;
 using System.Windows.Forms.Design;
 
 using Quest.Toad.GlobalizedProperties;
-using Quest.Toad.Oracle.Doe.Partitions.Output;
 using Quest.Toad.Oracle.Doe.Partitions.Editors;
 using Quest.Toad.Oracle.Doe.Partitions.Enums;
 using Quest.Toad.Oracle.Doe.Common.Editors;

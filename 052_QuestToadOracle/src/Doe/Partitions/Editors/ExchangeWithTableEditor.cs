@@ -1,8 +1,5 @@
 using Quest.Toad.Notification;
 using Quest.Toad.Oracle.Doe.Common.Editors;
-using Quest.Toad.Oracle.Doe.ExtendedDrivers;
-using Quest.Toad.Oracle.Doe.Metadata.Editors;
-using Quest.Toad.Oracle.Doe.Metadata.Editors.Trls;
 using Quest.Toad.Oracle.Doe.Partitions.Enums;
 using Quest.Toad.Oracle.Doe.Utils;
 using System;

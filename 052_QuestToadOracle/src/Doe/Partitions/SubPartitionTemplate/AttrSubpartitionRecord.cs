@@ -1,5 +1,4 @@
 using System.Windows.Forms;
-using Toad;
 using Quest.Toad.GlobalizedProperties;
 using Quest.Toad.Util;
 using Quest.Toad.Oracle.Doe.Partitions.Enums;

@@ -6,17 +6,12 @@ using System.Resources;
 using System.Windows.Forms;
 
 using ActiproSoftware.SyntaxEditor;
-using ActiproSoftware.Text;
 using DevExpress.XtraEditors.Mask;
 
 using Quest.Toad.ActionManagement;
 using Quest.Toad.Doe;
 using Quest.Toad.Gui.Confirmations;
 using Quest.Toad.Notification;
-using Quest.Toad.POM;
-using Quest.Toad.POM.Oracle;
-using Quest.Toad.POM.Oracle.Visitors;
-using Quest.Toad.POM.Visitors;
 using Quest.Toad.Trl;
 using Quest.Toad.Util;
 

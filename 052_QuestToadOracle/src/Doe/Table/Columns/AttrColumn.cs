@@ -5,14 +5,12 @@ using System.ComponentModel;
 using System.Text;
 using System.Text.RegularExpressions;
 using Quest.Toad.GlobalizedProperties;
-using Quest.Toad.ExtensionMethods;
 
 using Quest.Toad.Oracle.Doe.Table.Common;
 using Quest.Toad.Oracle.Doe.Table.Common.Editors;
 using Quest.Toad.Oracle.Doe.Table.Enums;
 
 using Quest.Toad.Oracle.Doe.Common.Editors;
-using Quest.Toad.Oracle.Doe.Common.IFace;
 using Quest.Toad.Oracle.Doe.Common.Enums;
 using Quest.Toad.Oracle.Doe.Table.Constraint;
 using Quest.Toad.Oracle.Doe.Table.External.AccessParameters;

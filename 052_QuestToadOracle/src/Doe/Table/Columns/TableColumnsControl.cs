@@ -17,7 +17,6 @@ using Quest.Toad.Notification;
 using Quest.Toad.Oracle.Doe.Common.Enums;
 using Quest.Toad.Oracle.Doe.Table.Common;
 using Quest.Toad.Oracle.Doe.Table.Enums;
-using Quest.Toad.Oracle.Doe.Table.Ora;
 using Quest.Toad.Util;
 
 namespace Quest.Toad.Oracle.Doe.Table.Columns

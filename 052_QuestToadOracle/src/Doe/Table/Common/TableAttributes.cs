@@ -638,7 +638,7 @@ namespace Quest.Toad.Oracle.Doe.Table.Common
 
                 object objRes;
                 /*************************************Columns**********************************/
-                if (this.CreateAction == EnumActionType.Copy || this.CreateAction == EnumActionType.CreateLike)
+                if (this.CreateAction == EnumActionType.CopyTable || this.CreateAction == EnumActionType.CreateLike)
                 {
 
                     TableCommentTrl tc = new TableCommentTrl(this.ITrl.Location + "/TableCommentTrl", this.ITrl.Connection);
@@ -780,7 +780,7 @@ namespace Quest.Toad.Oracle.Doe.Table.Common
                 this.TableAttrAdditional.ClusterName = clusterName;
                 this.TableAttrPhysical.TableType = this.TableType;
                 this.TableAttrPhysicalOverflow.TableType = this.TableType;
-                if (this.CreateAction == EnumActionType.Copy || this.CreateAction == EnumActionType.CreateLike)
+                if (this.CreateAction == EnumActionType.CopyTable || this.CreateAction == EnumActionType.CreateLike)
                 {
                     TablePhysicalInfoTrl prTrl = null;
                     prTrl = new TablePhysicalInfoTrl(this.ITrl.Location + "/TablePhysicalInfoTrl", this.ITrl.Connection);
@@ -1046,7 +1046,7 @@ namespace Quest.Toad.Oracle.Doe.Table.Common
                                         // suggested for the copy instead of reusing the source's.
                                         attr.ConstraintName = "";
                                     }
-                                    if (this.CreateAction == EnumActionType.Copy)
+                                    if (this.CreateAction == EnumActionType.CopyTable)
                                     {
                                         attr.NewAdded = false;
                                     }
@@ -2358,7 +2358,7 @@ namespace Quest.Toad.Oracle.Doe.Table.Common
                     sBuilder.Append(",\n");
                 }
 
-                if (TableAttrQueue.Compatibility != TableEnumOracleCompatibilityVersion.NotDefined)
+                if (TableAttrQueue.Compatibility != TableEnumOracleCompatibilityVersion.Default)
                 {
                     sBuilder.Append("COMPATIBLE            =>        '");
 
@@ -2478,7 +2478,7 @@ namespace Quest.Toad.Oracle.Doe.Table.Common
                 }
                 sBuilder.AppendLine(")");
                 sBuilder.AppendLine(")");
-                if (this.TableAttrExternal.RejectLimit != TableEnumExternalRejectLimit.Undefined)
+                if (this.TableAttrExternal.RejectLimit != TableEnumExternalRejectLimit.Default)
                 {
                     sBuilder.Append("REJECT LIMIT ");
                     sBuilder.AppendLine(this.TableAttrExternal.RejectLimit == TableEnumExternalRejectLimit.Specified ? this.TableAttrExternal.RejectLimitValue.ToString() : "UNLIMITED");
@@ -3852,7 +3852,7 @@ namespace Quest.Toad.Oracle.Doe.Table.Common
             }
             // A compatibility change is written as a separate MIGRATE_QUEUE_TABLE block.
             // NotDefined never triggers it.
-            if (this.TableAttrQueue.Compatibility != attrQueueOrig.Compatibility && this.TableAttrQueue.Compatibility != TableEnumOracleCompatibilityVersion.NotDefined)
+            if (this.TableAttrQueue.Compatibility != attrQueueOrig.Compatibility && this.TableAttrQueue.Compatibility != TableEnumOracleCompatibilityVersion.Default)
             {
                 sBuilder.AppendLine("BEGIN");
                 sBuilder.AppendLine("DBMS_AQADM.MIGRATE_QUEUE_TABLE");

@@ -1,19 +1,14 @@
 namespace Quest.Toad.Oracle.Doe.Table.Common
 {
+	using Quest.Toad.Forms;
 	using System;
 	using System.Collections;
 	using System.Windows.Forms;
 	using Quest.Toad;
 	using Quest.Toad.Util;
-	using Quest.Toad.Forms;
-	using Quest.Toad.Rdbms;
-	using Quest.Toad.DataProvider;
 	using DevExpress.XtraEditors;
 	using Quest.Toad.GlobalizedProperties;
 	using Quest.Toad.Doe;
-	using Quest.Oracle.Oracle.Editors;
-	using Quest.Toad.DataPump;
-	using Quest.Toad.ExtTable;
 
 	using Quest.Toad.Oracle.Doe.Table.Common;
 	using Quest.Toad.Oracle.Doe.Table.Enums;

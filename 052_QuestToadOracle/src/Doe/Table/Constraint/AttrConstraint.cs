@@ -477,7 +477,7 @@ namespace Quest.Toad.Oracle.Doe.Table.Constraint
 
 				// Existing constraints of a table being altered show their columns but cannot have
 				// them edited.
-				if ((_tableAttrs.CreateAction == EnumActionType.AlterTable) && (!_newAddedConstraint))
+				if ((_tableAttrs.CreateAction == EnumActionType.Alter) && (!_newAddedConstraint))
 				{
 					data.BanEdit = true;
 				}
@@ -522,7 +522,7 @@ namespace Quest.Toad.Oracle.Doe.Table.Constraint
 				data.Title1 = Global.GetString("Source columns:");
 				data.Title2 = Global.GetString("Destination columns:");
 
-				if ((_tableAttrs.CreateAction == EnumActionType.AlterTable) && (!_newAddedConstraint))
+				if ((_tableAttrs.CreateAction == EnumActionType.Alter) && (!_newAddedConstraint))
 				{
 					data.BanEdit = true;
 				}
@@ -557,7 +557,7 @@ namespace Quest.Toad.Oracle.Doe.Table.Constraint
 					this._foreignReferencedColumnsList_B = TableAttributes.ArrayToStrList(listA);
 					listA.Sort();
 					this._foreignReferencedColumnsList_A = TableAttributes.ArrayToStrList(listA);
-					if (this._foreignReferencedColumnsOrder == TableEnumColumnSortOrder.Alphabetically)
+					if (this._foreignReferencedColumnsOrder == TableEnumColumnSortOrder.Alphabetical)
 					{
 						this._foreignReferencedColumnsList = this._foreignReferencedColumnsList_A;
 					}
@@ -634,7 +634,7 @@ namespace Quest.Toad.Oracle.Doe.Table.Constraint
 					this._foreignReferencedColumnsList_B = TableAttributes.ArrayToStrList(listA);
 					listA.Sort();
 					this._foreignReferencedColumnsList_A = TableAttributes.ArrayToStrList(listA);
-					if (this._foreignReferencedColumnsOrder == TableEnumColumnSortOrder.Alphabetically)
+					if (this._foreignReferencedColumnsOrder == TableEnumColumnSortOrder.Alphabetical)
 					{
 						this._foreignReferencedColumnsList = this._foreignReferencedColumnsList_A;
 					}

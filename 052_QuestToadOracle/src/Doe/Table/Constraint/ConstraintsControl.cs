@@ -7,7 +7,6 @@ using System.Drawing.Design;
 using System.Data;
 using Quest.Toad.Util;
 using Quest.Toad.Oracle.Doe.Table.Common;
-using Quest.Toad.Oracle.Doe.Table.Constraint.Common;
 using Quest.Toad.Oracle.Doe.Common;
 using Quest.Toad.Oracle.Doe.Common.Enums;
 using Quest.Toad.Oracle.Doe.Table.Enums;

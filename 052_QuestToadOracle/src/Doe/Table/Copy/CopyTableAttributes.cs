@@ -3,7 +3,6 @@ using System.ComponentModel;
 
 using Quest.Toad.GlobalizedProperties;
 using Quest.Toad.Oracle.Doe.Table.Common;
-using Quest.Toad.Trl.Interfaces;
 using Quest.Toad.Trl;
 
 namespace Quest.Toad.Oracle.Doe.Table.Copy

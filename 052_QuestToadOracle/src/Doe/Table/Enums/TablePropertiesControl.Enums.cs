@@ -1,7 +1,6 @@
 namespace Quest.Toad.Oracle.Doe.Table.Enums
 {
 	using Quest.Toad.GlobalizedProperties;
-	using Quest.Toad.Rdbms;
 
 	/// <summary>
 	/// Table action types.

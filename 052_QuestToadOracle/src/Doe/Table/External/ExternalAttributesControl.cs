@@ -265,7 +265,7 @@ namespace Quest.Toad.Oracle.Doe.Table.External
                      TableEnumSymbolDelimiter.Space)
                 this._tableAttrs.TableAttrExternal.CommonFieldDefinitions.TerminatedBy = "WHITESPACE";
             else if (this._tableAttrs.AttrFileDescription.FieldSymbolDelimiter ==
-                     TableEnumSymbolDelimiter.HorizontalTab)
+                     TableEnumSymbolDelimiter.Tab)
                 this._tableAttrs.TableAttrExternal.CommonFieldDefinitions.TerminatedBy = "\t";
             else if (this._tableAttrs.AttrFileDescription.FieldSymbolDelimiter ==
                      TableEnumSymbolDelimiter.OtherSymbol)
@@ -273,7 +273,7 @@ namespace Quest.Toad.Oracle.Doe.Table.External
                     this._tableAttrs.AttrFileDescription.FieldSymbolCustomDelimiter;
             // Single and double quote set both the opening and the closing enclosure to the same
             // character. Without quotes, both are cleared.
-            if (this._tableAttrs.AttrFileDescription.TextFieldEdging == TableEnumTextFieldEdging.WithoutQuotes)
+            if (this._tableAttrs.AttrFileDescription.TextFieldEdging == TableEnumTextFieldEdging.None)
             {
                 this._tableAttrs.TableAttrExternal.CommonFieldDefinitions.EnclosedBy = "";
                 this._tableAttrs.TableAttrExternal.CommonFieldDefinitions.AndEnclosedBy = "";

@@ -1,3 +1,4 @@
+using DevExpress.XtraVerticalGrid.Rows;
 using Quest.Toad.Dov;
 using Quest.Toad.Db;
 using Quest.Toad.Trl;
@@ -8,22 +9,16 @@ using Quest.Toad.Controls;
 using System.Windows.Forms;
 using Quest.FastData;
 using Quest.Toad.Cache;
-using Quest.Toad.Cfg;
 using System.ComponentModel;
-using Quest.Toad.Oracle.Util;
 using DevExpress.XtraEditors;
 using DevExpress.XtraGrid.Columns;
 using DevExpress.XtraEditors.Repository;
 using DevExpress.XtraGrid.Views.Grid;
-using Quest.Toad.Dgl;
-using DevExpress.XtraVerticalGrid.Rows;
 using Quest.Toad.Util;
 using System.Drawing;
 using DevExpress.XtraVerticalGrid;
-using DevExpress.XtraVerticalGrid.Events;
 using Quest.Toad.Grid;
 using NJFLib.Controls;
-using Quest.Toad.Oracle.Trl.Columns;
 using System.Data;
 using System.Linq;
 

@@ -1,6 +1,6 @@
 using Quest.Toad.Cache;
 using Quest.Toad.Db;
-using Quest.Toad.Db.CommonSql;
+using static Quest.Toad.Db.CommonSql;
 using Quest.Toad.Trl;
 
 

@@ -3,8 +3,6 @@ using System.ComponentModel;
 using System.Data;
 using Quest.FastData;
 using Quest.Toad.Common;
-using Quest.Toad.Common.Licensing;
-using Quest.Toad.Common.Plugins;
 using Quest.Toad.Db;
 using Quest.Toad.GlobalizedProperties;
 using Quest.Toad.Oracle.Doe;
@@ -13,8 +11,6 @@ using Quest.Toad.Oracle.Doe.Common.Editors;
 using Quest.Toad.Oracle.Doe.Common.Enums;
 using Quest.Toad.Oracle.Doe.Table.Enums;
 using Quest.Toad.Oracle.Doe.Utils;
-using Quest.Toad.Oracle.Doe.Validation;
-using Quest.Toad.Oracle.Queries.Tablespace;
 using Quest.Toad.Trl;
 
 namespace Quest.Toad.Oracle.Doe.Common.Attributes.Physical
@@ -687,7 +683,7 @@ namespace Quest.Toad.Oracle.Doe.Common.Attributes.Physical
 					// && binds tighter than ||. For a table this is read-only on create when the
 					// table type is Default or IndexOrganized, and it is read-only for any
 					// advanced queuing type whatever the parent or action.
-					retval = (this._parentObjectType == ToadObjectType.Table && ((this.TableType == TableEnumTableType.Default || this.TableType == TableEnumTableType.IndexOrganized) && _actionType == EnumActionType.Create) || this.TableType == TableEnumTableType.AdvancedQueuing);
+					retval = (this._parentObjectType == ToadObjectType.Table && ((this.TableType == TableEnumTableType.Standard || this.TableType == TableEnumTableType.IndexOrganized) && _actionType == EnumActionType.Create) || this.TableType == TableEnumTableType.AdvancedQueuing);
 					break;
 			}
 
@@ -770,7 +766,7 @@ namespace Quest.Toad.Oracle.Doe.Common.Attributes.Physical
 			// For a table's common attributes on create, a tablespace difference is ignored.
 			// GetCreateSql does not write TABLESPACE on create, so that difference would produce
 			// no SQL.
-			bool condition = this._parentObjectType != ToadObjectType.Table || this._physicalAttributeType != EnumPhysicalAttributeType.Common || this._actionType != EnumActionType.Create;
+			bool condition = this._parentObjectType != ToadObjectType.Table || this._physicalAttributeType != EnumPhysicalAttributeType.Standard || this._actionType != EnumActionType.Create;
 			if (condition && attrPhysicalCompare._tablespace != this._tablespace) retval = true;
 			if (attrPhysicalCompare._initialExtent != this._initialExtent) retval = true;
 			if (attrPhysicalCompare._nextExtent != this._nextExtent) retval = true;

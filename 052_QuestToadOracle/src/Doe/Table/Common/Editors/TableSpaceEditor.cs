@@ -10,7 +10,6 @@ namespace Quest.Toad.Oracle.Doe.Table.Common.Editors
   using System.Windows.Forms;
   using System.Data;
 
-  using Oracle.Data;
   using Oracle.Trl.Tablespace;
 
   /// <summary>

@@ -3,7 +3,6 @@ using System.Collections;
 using System.Text;
 using System.Windows.Forms;
 using DevExpress.XtraEditors;
-using DevExpress.XtraEditors.Container;
 using DevExpress.XtraTreeList;
 using DevExpress.XtraTreeList.Nodes;
 using Quest.Toad.Oracle.Doe.Table.Constraint;

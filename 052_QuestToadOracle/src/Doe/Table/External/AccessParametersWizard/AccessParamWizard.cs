@@ -64,7 +64,7 @@ namespace Quest.Toad.Oracle.Doe.Table.External.AccessParametersWizard {
                 int cntFields = 1;
                 // A delimited file with no delimiter symbol falls through to the single "Data"
                 // column branch, same as a fixed width file.
-                if (_tableAttributes.AttrFileDescription.FixedOrDelimeted == TableEnumFixedOrDelimeted.Delimeted &&
+                if (_tableAttributes.AttrFileDescription.FixedOrDelimeted == TableEnumFixedOrDelimeted.Delimited &&
                     _tableAttributes.AttrFileDescription.FieldSymbolDelimiter !=
                     TableEnumSymbolDelimiter.None) {
                     // First pass only finds the widest line so every row gets the same column
@@ -224,7 +224,7 @@ namespace Quest.Toad.Oracle.Doe.Table.External.AccessParametersWizard {
             // orders edited earlier are lost when the user goes back and returns.
             _tableAttributes.TableExternalFieldList.Clear();
 
-            if (_tableAttributes.AttrFileDescription.FixedOrDelimeted == TableEnumFixedOrDelimeted.Delimeted) {
+            if (_tableAttributes.AttrFileDescription.FixedOrDelimeted == TableEnumFixedOrDelimeted.Delimited) {
                 // Depends on the data preview page having run first; its DataSource supplies the
                 // fields found in the file.
                 DataTable listFields = (DataTable)gridPreview.DataSource;

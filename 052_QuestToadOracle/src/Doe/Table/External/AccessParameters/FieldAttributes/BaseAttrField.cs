@@ -250,7 +250,7 @@ namespace Quest.Toad.Oracle.Doe.Table.External.AccessParameters.FieldAttributes
                     break;
 
                 case "ValueWhenNullOrDefaultToSet":
-                    retVal = ExternalTableDefaultFieldValueEnum.None != _fieldDefOrNullValue;
+                    retVal = ExternalTableDefaultFieldValueEnum.NotSpecifiedDefOrNullIf != _fieldDefOrNullValue;
                     break;
             }
 

@@ -1,0 +1,10 @@
+namespace Quest.Toad.SqlServer.Doe.Common.Enums
+{
+	/// <summary>Which script of an object is written.</summary>
+	public enum EnumScriptType
+	{
+		Create,
+		Alter,
+		Drop
+	}
+}

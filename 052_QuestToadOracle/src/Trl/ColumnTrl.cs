@@ -1,0 +1,47 @@
+using Quest.Toad.Db;
+using Quest.Toad.Trl;
+
+namespace Quest.Toad.Oracle.Trl
+{
+    /// <summary>
+    /// A column of an Oracle table, view or index, with its data type and comment. The type argument
+    /// marks entries that are not table columns (an index function expression).
+    /// </summary>
+    public partial class ColumnTrl : BaseTrl, ITrlColumn
+    {
+        private string comment;
+
+        public ColumnTrl(string location, string type, string name, bool readOnly, IConnection conn, string description)
+            : this(location, type, name, readOnly, conn, null, description)
+        {
+        }
+
+        public ColumnTrl(string location, string type, string name, bool readOnly, IConnection conn, string datatype, string description)
+            : base(location, conn)
+        {
+            Type = type;
+            if (!string.IsNullOrEmpty(name))
+                Name = name;
+            ReadOnly = readOnly;
+            Datatype = datatype;
+            if (description != null)
+                Description = description;
+        }
+
+        /// <summary>The kind of column (a marker a dialog may set for entries that are not table columns).</summary>
+        public string Type { get; }
+
+        public bool ReadOnly { get; }
+
+        public string Datatype { get; set; }
+
+        /// <summary>Whether the column is in its index in descending order.</summary>
+        public bool DescendingInIndex { get; set; }
+
+        public override string Comment
+        {
+            get { return comment; }
+            set { comment = value; }
+        }
+    }
+}

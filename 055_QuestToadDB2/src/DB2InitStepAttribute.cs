@@ -1,0 +1,23 @@
+using System;
+using Quest.Toad.Loading;
+
+namespace Quest.Toad.DB2
+{
+    /// <summary>
+    /// Marks a class whose static start method (Init unless MethodName names another) DB2Init runs
+    /// at the given priority, with the explicit steps.
+    /// </summary>
+    [AttributeUsage(AttributeTargets.Class, AllowMultiple = false, Inherited = false)]
+    public sealed class DB2InitStepAttribute : Attribute
+    {
+        public DB2InitStepAttribute(InitPriority initPriority)
+        {
+            InitPriority = initPriority;
+            MethodName = "Init";
+        }
+
+        public InitPriority InitPriority { get; private set; }
+
+        public string MethodName { get; set; }
+    }
+}
