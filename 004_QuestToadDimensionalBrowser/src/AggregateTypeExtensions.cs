@@ -116,7 +116,6 @@ namespace Quest.Toad.DimensionalBrowser
         case DataType.CompositeNumber:
         case DataType.BigInteger:
         case DataType.Integer:
-        case DataType.Numeric:
         case DataType.Decimal:
         case DataType.Float:
         case DataType.Smallint:

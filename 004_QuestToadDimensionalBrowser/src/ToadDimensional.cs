@@ -926,6 +926,7 @@ namespace Quest.Toad.DimensionalBrowser
             caption.Append(",");
           caption.Append(checkedValue);
         }
+        caption.Append(")");
         exprs.Add(caption.ToString(), ExpressionType.NoExpression);
       }
       return exprs;

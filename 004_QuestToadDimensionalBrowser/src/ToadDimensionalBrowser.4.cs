@@ -102,7 +102,7 @@ namespace Quest.Toad.DimensionalBrowser
 
                 // Sum is the default aggregate when the attribute is missing, and it must match
                 // the aggregate of the tree node found below.
-                var aggType = AggregateType.Sum;
+                var aggType = AggregateType.None;
                 if (filterNode.Attributes["aggregate"] != null)
                 {
                     aggType = (AggregateType)Enum.Parse(typeof(AggregateType), filterNode.Attributes["aggregate"].Value);
@@ -691,6 +691,7 @@ namespace Quest.Toad.DimensionalBrowser
 
                     sb.Append(sCheckValue);
                 }
+                sb.Append(")");
 
                 list.Add(sb.ToString(), ExpressionType.NotSet);
             }

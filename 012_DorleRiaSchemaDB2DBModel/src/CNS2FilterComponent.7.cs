@@ -1,5 +1,11 @@
 using System;
 using DevExpress.Data.Filtering;
+using CriteriaOperator = DevExpress.Data.Filtering.CriteriaOperator;
+using BinaryOperator = DevExpress.Data.Filtering.BinaryOperator;
+using InOperator = DevExpress.Data.Filtering.InOperator;
+using GroupOperator = DevExpress.Data.Filtering.GroupOperator;
+using GroupOperatorType = DevExpress.Data.Filtering.GroupOperatorType;
+using BinaryOperatorType = DevExpress.Data.Filtering.BinaryOperatorType;
 using System.Collections;
 using System.Collections.Specialized;
 using System.Collections.Generic;

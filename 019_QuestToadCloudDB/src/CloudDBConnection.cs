@@ -1131,7 +1131,7 @@ namespace Quest.Toad.CloudDB
                                     // appended when the string is not a parseable version.
                                     _versionString = _serverVersion = reader.GetString(0);
                                     Version v;
-                                    if (!Version.TryParse(_serverVersion, out v))
+                                    if (!System.Version.TryParse(_serverVersion, out v))
                                     {
                                       _serverVersion = String.Format("{0} ({1})", _serverVersion, reader.GetString(1));
 

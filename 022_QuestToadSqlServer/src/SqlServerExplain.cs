@@ -351,7 +351,7 @@ namespace Quest.Toad.SqlServer
             _planAsXmlError = null;
             dataset = new DataSet("Explain Plan");
             var fastTable = result.Result as FastTable;
-            var dataTable = fastTable.GetDataTable(null);
+            var dataTable = fastTable.GetDataTable((Connection)null);
             dataset.Tables.Add(dataTable);
             // Removes the statistics statements that wrap the user's SQL, so only the user's
             // command is stored with the plan.

@@ -1,5 +1,6 @@
 using Quest.Toad.Db;
 using Quest.Toad.Security;
+using Quest.Toad.Security.SecurityProviders;
 
 namespace Quest.Toad.Oracle
 {

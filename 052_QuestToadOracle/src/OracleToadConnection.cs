@@ -1008,7 +1008,7 @@ namespace Quest.Toad.Oracle
 		public override void AssignParameterType(IDataParameter inpar, string datatype, string other)
 		{
 			IOraDataParameter param = (IOraDataParameter)inpar;
-			param.DbType = DbType.String;
+			param.DbType = System.Data.DbType.String;
 			if (datatype != null)
 			{
 				// VARCHAR2 has its trailing 2 trimmed so it matches the provider enum name
@@ -1054,7 +1054,7 @@ namespace Quest.Toad.Oracle
 				}
 				catch (NotSupportedException)
 				{
-					param.DbType = DbType.String;
+					param.DbType = System.Data.DbType.String;
 					// suppress, not supporting
 				}
 			}
@@ -1459,13 +1459,13 @@ namespace Quest.Toad.Oracle
 				cmd.CommandText = "CALL DBMS_UTILITY.DB_VERSION(?, ?)";
 				cmd.CommandType = CommandType.StoredProcedure;
 				IDbDataParameter versionParam = cmd.CreateParameter();
-				versionParam.DbType = DbType.AnsiString;
+				versionParam.DbType = System.Data.DbType.AnsiString;
 				versionParam.Size = 1000;
 				versionParam.Direction = ParameterDirection.Output;
 				cmd.Parameters.Add(versionParam);
 
 				IDbDataParameter compatibleVersionParam = cmd.CreateParameter();
-				compatibleVersionParam.DbType = DbType.AnsiString;
+				compatibleVersionParam.DbType = System.Data.DbType.AnsiString;
 				compatibleVersionParam.Size = 1000;
 				compatibleVersionParam.Direction = ParameterDirection.Output;
 				cmd.Parameters.Add(compatibleVersionParam);
@@ -1560,7 +1560,7 @@ namespace Quest.Toad.Oracle
 			const string helpPage = @"http://www.oracle.com/technetwork/database/features/instant-client/index-097480.html";
 			string instant = Global.GetString("Oracle Instant Client Download");
 
-			var webBrowser = new WebBrowser();
+			var webBrowser = new System.Windows.Forms.WebBrowser();
 			var panel = new PanelControl();
 			panel.Controls.Add(webBrowser);
 			webBrowser.Dock = DockStyle.Fill;
@@ -2717,8 +2717,8 @@ namespace Quest.Toad.Oracle
 			{
 				switch (db)
 				{
-					case DbType.Date:
-					case DbType.DateTime:
+					case System.Data.DbType.Date:
+					case System.Data.DbType.DateTime:
 						return GetRepositoryItem(typeof(DateTime), repository, null);
 				}
 			}
@@ -3436,7 +3436,7 @@ namespace Quest.Toad.Oracle
 
 		private bool IsDbTypeStringType(ColumnTrl column, OracleDbType oracleDbType)
 		{
-			// if user choose DbType.String, we will not give them enough respect not to quote it
+			// if user choose System.Data.DbType.String, we will not give them enough respect not to quote it
 			// for oracle, DbType determined by provider type so we just need to check providertype
 			switch (oracleDbType)
 			{
@@ -3472,10 +3472,10 @@ namespace Quest.Toad.Oracle
 			{
 #pragma warning disable 612
 
-				case DbType.AnsiString:
-				case DbType.String:
-				case DbType.StringFixedLength:
-				case DbType.AnsiStringFixedLength:
+				case System.Data.DbType.AnsiString:
+				case System.Data.DbType.String:
+				case System.Data.DbType.StringFixedLength:
+				case System.Data.DbType.AnsiStringFixedLength:
 #pragma warning restore 612
 					return true;
 			}
@@ -3497,16 +3497,16 @@ namespace Quest.Toad.Oracle
 		{
 			switch (dataType)
 			{
-				case DbType.VarNumeric:
-				case DbType.Currency:
-				case DbType.Decimal:
-				case DbType.Double:
-				case DbType.Int16:
-				case DbType.Int32:
-				case DbType.Int64:
-				case DbType.UInt16:
-				case DbType.UInt32:
-				case DbType.UInt64:
+				case System.Data.DbType.VarNumeric:
+				case System.Data.DbType.Currency:
+				case System.Data.DbType.Decimal:
+				case System.Data.DbType.Double:
+				case System.Data.DbType.Int16:
+				case System.Data.DbType.Int32:
+				case System.Data.DbType.Int64:
+				case System.Data.DbType.UInt16:
+				case System.Data.DbType.UInt32:
+				case System.Data.DbType.UInt64:
 					return true;
 			}
 			switch (oracleDbType)
@@ -5034,7 +5034,7 @@ namespace Quest.Toad.Oracle
 			IOraDataParameter op = (IOraDataParameter)param;
 			if (op.SourceColumnNullMapping)
 			{
-				op.DbType = DbType.Int32;
+				op.DbType = System.Data.DbType.Int32;
 				if (!isnull)
 				{
 					param.Value = DBNull.Value;                
@@ -5054,7 +5054,7 @@ namespace Quest.Toad.Oracle
 			Type t = val.GetType();
 			if (t == typeof(Devart.Data.Oracle.OracleBinary))
 			{
-				param.DbType = DbType.Binary;
+				param.DbType = System.Data.DbType.Binary;
 				op.OracleValue = val;
 			}
 			else if (t == typeof(Devart.Data.Oracle.OracleDate))

@@ -103,7 +103,8 @@ namespace DesktopStart
                 int eq = s.IndexOf('=');
                 PropertyInfo p = mediator.GetType().GetProperty(s.Substring(0, eq), BindingFlags.Public | BindingFlags.Instance | BindingFlags.IgnoreCase);
                 if (p == null) throw new ArgumentException("the mediator " + mediator.GetType().Name + " has no property " + s.Substring(0, eq));
-                p.SetValue(mediator, Convert.ChangeType(s.Substring(eq + 1), p.PropertyType), null);
+                string value = s.Substring(eq + 1);
+                p.SetValue(mediator, p.PropertyType.IsEnum ? Enum.Parse(p.PropertyType, value, true) : Convert.ChangeType(value, p.PropertyType), null);
             }
         }
 

@@ -16,8 +16,19 @@ namespace DesktopStart
         {
             var loader = new PluginLoader();
             loader.Load(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "plugins.txt"));
+            // An automation script (.tas) in batch mode, as the scheduler starts it: -batch="true" "<script>" -datadir="<folder>"
+            string script = args.FirstOrDefault(a => a.EndsWith(".tas", StringComparison.OrdinalIgnoreCase));
+            if (script != null && args.Any(a => a.StartsWith("-batch", StringComparison.OrdinalIgnoreCase)))
+            {
+                Quest.Toad.Util.Global.BatchMode = true;
+                using (var form = new Quest.Toad.Automation.AutomationForm()) form.DoFileOpen(Path.GetFullPath(script));
+                return Quest.Toad.Util.Global.ExitCode;
+            }
             if (args.Contains("-batch", StringComparer.OrdinalIgnoreCase))
+            {
+                Quest.Toad.Util.Global.BatchMode = true;
                 return new Batch(loader).Run(args);
+            }
 
             Application.EnableVisualStyles();
             var main = new MainWindow(loader);

@@ -136,6 +136,7 @@ namespace DorleRia.Schema.Common.Pl
         public NodeId TargetID { get; set; }
         public MappingItemTypeInd MappingItemType { get; set; }
         public NodeId Owner { get; set; }
+        public NodeId OwnerId { get { return Owner; } }
         public SQLObject ObjType { get; set; }
         public string Source { get; set; }
         public string Target { get; set; }
@@ -176,9 +177,15 @@ namespace DorleRia.Schema.Common.Pl
             m_regular.Clear();
         }
 
+        /// <summary>While set, no object is mapped (the models are compared by their own names).</summary>
+        public bool MappingIsDisabled { get; set; }
+
+        /// <summary>Whether the target of the mapping is the same database as its source.</summary>
+        public bool IsTargetEqual { get; set; }
+
         public NodeId GetMapped(NodeId id)
         {
-            if (id == null) return null;
+            if (id == null || MappingIsDisabled) return null;
             CNSTypeMappings m;
             if (m_dictMappngsByTypeDistinct.TryGetValue(id.Type, out m)) { var item = m.Get(id); if (item != null) return item.Item; }
             foreach (var r in m_regular)
@@ -196,7 +203,7 @@ namespace DorleRia.Schema.Common.Pl
         /// <summary>The target of a one-to-one mapping of that kind (any kind for Source), or null.</summary>
         public NodeId GetDistinctMapped(NodeId id, MappingItemTypeInd kind)
         {
-            if (id == null) return null;
+            if (id == null || MappingIsDisabled) return null;
             CNSTypeMappings m;
             if (!m_dictMappngsByTypeDistinct.TryGetValue(id.Type, out m)) return null;
             var item = m.Get(id);
@@ -296,6 +303,10 @@ namespace DorleRia.Schema.Common.Pl
         public bool Initialized { get; private set; }
         private ResourceHelper m_resHelper;
         public virtual void Init(DBInd dbType) { DBType = dbType; Initialized = true; }
+        /// <summary>The index of a type's picture in the switcher's image list (its place among the types).</summary>
+        public virtual int GetIconIndex(SQLObject type) { return (int)type; }
+        /// <summary>The index of a progress step's picture in the switcher's image list.</summary>
+        public virtual int GetIconIndex(ProgressSteps step) { return (int)step; }
         /// <summary>Sets the DBMS and the resources its type names come from.</summary>
         public virtual void Init(DBInd dbType, ResourceHelper resHelper) { m_resHelper = resHelper; Init(dbType); }
         public virtual string GetTypeName(SQLObject type)

@@ -63,6 +63,27 @@ namespace DorleRia.Schema.Common.Pl
             return m_options.Keys.ToList();
         }
 
+        /// <summary>The options set, in index order (every option applies to each DBMS here).</summary>
+        public SortedList<PlOptionIdx, object> GetOptionsIndexes(DBInd indDB)
+        {
+            var list = new SortedList<PlOptionIdx, object>();
+            foreach (var kv in m_options) list[kv.Key] = kv.Value;
+            return list;
+        }
+
+        /// <summary>The type of an option's value (object when it has none).</summary>
+        public Type TypeOfOption(PlOptionIdx index)
+        {
+            object v = GetOption(index);
+            return v == null ? typeof(object) : v.GetType();
+        }
+
+        /// <summary>Whether the option matters in that mode (every option is used in each mode here).</summary>
+        public bool IsOptionUsedIn(PlOptionIdx index, ManageModeInd mode)
+        {
+            return true;
+        }
+
         public ICNSPLSettings Clone()
         {
             var c = new CNSPLSettings();

@@ -36,6 +36,7 @@ namespace DorleRia.Schema.Common.Pl
         public bool MigrateStatistics { get; set; }
         public bool MigrateStructure { get; set; }
         public bool RunStatistics { get; set; }
+        public MigrateStatiscticType Statistics { get; set; }
         /// <summary>The kind of table (or other object) the entry shows, when the filter tells kinds apart.</summary>
         public ActionObjectType TableType { get; set; }
 

@@ -265,7 +265,7 @@ namespace DorleRia.Schema.Common.PlInterfaces
         public string DataSource { get; set; }
         public string CurrentDB { get; set; }
         public string ProjectDescription { get; set; }
-        public object MigrationAdvOptions { get; set; }
+        public MigrationExecutionOptions MigrationAdvOptions { get; set; }
         public bool DoRaiseException() { return !NoConnections; }
     }
 }
@@ -286,14 +286,24 @@ namespace DorleRia.General.SysInterfaces
         Undefined = 17,
         First = 18,
         Second = 19,
+        CFI_Unknown,
+        CFI_ExecuteScript,
+        CFI_GetTreeSyncScript,
+        CFI_ReassemblePairsTree,
+        CFI_SourceIndentModel,
+        CFI_SourceLoadModel,
+        CFI_TargetLoadModel,
+        Left,
+        Right,
+        Both,
  }
 
         public CommandExecutingEventArgs() { }
         public CommandExecutingEventArgs(CallbackFlagInd flag) { CallbackFlag = flag; }
-        public CommandExecutingEventArgs(object progress, CallbackFlagInd flag) { Progress = progress; CallbackFlag = flag; }
+        public CommandExecutingEventArgs(object progress, CallbackFlagInd flag) { Progress = progress as ICommandProgress; CallbackFlag = flag; }
 
         public CallbackFlagInd CallbackFlag { get; set; }
-        public object Progress { get; set; }
+        public ICommandProgress Progress { get; set; }
         public Exception ErrorException { get; set; }
         public object ExecutionResult { get; set; }
         public ICNSNode Node { get; set; }

@@ -149,5 +149,51 @@ namespace DorleRia.Schema.Common.PlInterfaces
         {
             m_offsets.Add(new[] { offset, length, (int)state });
         }
+
+        /// <summary>A named block ending at the offset (under a parent block); kept by its name.</summary>
+        public ICNSOffsetBlock AddBlock(int nEndOffset, string sName, ICNSOffsetBlock parent)
+        {
+            return AddBlock(nEndOffset, sName, 0, parent, null);
+        }
+
+        public ICNSOffsetBlock AddBlock(int nEndOffset, string sName, ICNSOffsetBlock_States states, ICNSOffsetBlock parent)
+        {
+            return AddBlock(nEndOffset, sName, states, parent, null);
+        }
+
+        public ICNSOffsetBlock AddBlock(int nEndOffset, string sName, ICNSOffsetBlock_States states, ICNSOffsetBlock parent, string sLabel)
+        {
+            if (sName == null)
+                return null;
+            CNSOffsetBlock block = new CNSOffsetBlock { EndOffset = nEndOffset, Name = sName, States = states, Parent = parent, Label = sLabel };
+            this[KeyOf(sName, states)] = block;
+            return block;
+        }
+
+        /// <summary>Records a block of another collection (a correspondence).</summary>
+        public ICNSOffsetBlock AddBlock(ICNSOffsetBlock block)
+        {
+            if (block == null)
+                return null;
+            this[KeyOf(block.Name, block.States)] = block;
+            return block;
+        }
+
+        private static string KeyOf(string name, ICNSOffsetBlock_States states)
+        {
+            // A region is opened and closed under one name: its stop mark is kept apart from its start.
+            return (states & ICNSOffsetBlock_States.ICN_StopAddRegion) != 0 ? name + "\u0001stop" : name;
+        }
+    }
+
+    /// <summary>A named span of a compare document: where it ends, what it belongs to, how it was added.</summary>
+    [Serializable]
+    public class CNSOffsetBlock : ICNSOffsetBlock
+    {
+        public int EndOffset { get; set; }
+        public string Name { get; set; }
+        public string Label { get; set; }
+        public ICNSOffsetBlock_States States { get; set; }
+        public ICNSOffsetBlock Parent { get; set; }
     }
 }

@@ -1723,34 +1723,35 @@ namespace DorleRia.Schema.Common.PlInterfaces
         ReadTriggers,
     }
 
+    [Flags]
     public enum ICNSOffsetBlock_States
     {
-        ICN_AddBlockCorrespond,
-        NotInBothRegions,
-        NotEqualTexts,
-        Equal,
-        OnlyOne,
-        workdb2_ncompr,
-        DontHigh,
-        DifferentPositions,
-        ReIndent,
-        DontReIndent,
-        DontReSpaceComaBlocks,
-        DontSpaceEquals,
-        DontTrim,
-        rght,
-        eql,
-        exc,
-        szEqual,
-        szAbsentInTarget,
-        ICN_StartAddRegion,
-        ICN_StopAddRegion,
-        wdb1_notfound,
-        wdb2_notfound,
-        szDifferent,
-        Grant,
-        ICN_AddBlock,
-        ICN_AddRegion,
+        ICN_AddBlockCorrespond = 1 << 0,
+        NotInBothRegions = 1 << 1,
+        NotEqualTexts = 1 << 2,
+        Equal = 1 << 3,
+        OnlyOne = 1 << 4,
+        workdb2_ncompr = 1 << 5,
+        DontHigh = 1 << 6,
+        DifferentPositions = 1 << 7,
+        ReIndent = 1 << 8,
+        DontReIndent = 1 << 9,
+        DontReSpaceComaBlocks = 1 << 10,
+        DontSpaceEquals = 1 << 11,
+        DontTrim = 1 << 12,
+        rght = 1 << 13,
+        eql = 1 << 14,
+        exc = 1 << 15,
+        szEqual = 1 << 16,
+        szAbsentInTarget = 1 << 17,
+        ICN_StartAddRegion = 1 << 18,
+        ICN_StopAddRegion = 1 << 19,
+        wdb1_notfound = 1 << 20,
+        wdb2_notfound = 1 << 21,
+        szDifferent = 1 << 22,
+        Grant = 1 << 23,
+        ICN_AddBlock = 1 << 24,
+        ICN_AddRegion = 1 << 25,
     }
 
     public enum ScriptGenerationMode
@@ -2333,5 +2334,15 @@ namespace DorleRia.Schema.Common.PlInterfaces
         RenamedItem,
         AditionalItem,
         TABLESPACE_CONTAINER,
+        /// <summary>A rule the user made in the mapping grid (one name to another).</summary>
+        Rule,
+        /// <summary>A target object kept as it is (nothing of the source maps to it).</summary>
+        TargetOnly,
+        /// <summary>A mapping the compare tree reserved for a pair the user joined.</summary>
+        Reserved,
+        Default = Rule,
+        SIMPLE = Rule,
+        Regex = Regular,
+        REGEX = Regular,
     }
 }

@@ -147,7 +147,7 @@ namespace DorleRia.Schema.Common.PlInterfaces
         ManageModeInd ManageMode { get; set; }
         IFilterComponent FilterComponent { get; set; }
         ISnapshotPackage Snapshot { get; }
-        HashSet<SQLObject> TypeList { get; }
+        HashSet<SQLObject> TypeList { get; set; }
         IReferenceGraph References { get; set; }
         Predicate<ICNSPair> IsForObjectCompareReport { get; }
         ICNSPair GetRootPair();
@@ -162,10 +162,12 @@ namespace DorleRia.Schema.Common.PlInterfaces
         void RaiseExecuting(CommandExecutingEventArgs.CallbackFlagInd indFlag);
         void RaiseExecuting(CommandExecutingEventArgs ea);
         ICNSNode SetServerFirst(ICNSConnection connection);
+        ICNSNode SetServerFirst(ConnectionOptions connectionOptions);
+        ICNSNode SetServerSecond(ConnectionOptions connectionOptions);
         ICNSNode SetServerSecond(ICNSConnection connection);
         string ScriptExecute(bool Direction, ICNSScript Script);
         void LoadProject(string path, ICommandProgress iProgress);
-        void LoadModel(ICommandProgress iProgress, bool needLoadSecondTree);
+        void LoadModel(ICommandProgress iProgress, bool needLoadSecondTree = true);
         ICNSScript ScriptGenerate(bool Direction, ICommandProgress iProgress);
         bool Direction { get; set; }
         IEnumerable<NodeId> SyncIdList { get; set; }
@@ -176,6 +178,25 @@ namespace DorleRia.Schema.Common.PlInterfaces
         void InsertError(ManageModeInd manageMode, string text, ICNSNode ObjectName, SQLObject ObjectType);
         void InsertError(ManageModeInd manageMode, string text, NodeId ObjectName, SQLObject ObjectType);
         Dictionary<NodeId, string> CreateScripts { get; set; }
+        bool Cancelled { get; set; }
+        void ClearContent();
+        void ClearRootPair();
+        void ClearRootPair(bool RunGC);
+        ICNSExecuteScriptInToad ExecuteScriptInToad { get; set; }
+        ICNSMapper GetDefaultMapping();
+        IList<SQLObject> GetDependentObjectsTypes(IList<SQLObject> inputTypes, DBInd dbInd, Version version, bool uses, bool usedBy, bool mutual);
+        System.Collections.ArrayList GetErrors(ManageModeInd manageMode, bool Struct);
+        void InitPLLogger(ILogger iLogger);
+        ICNSProject LoadProjectInfo(string path);
+        IEnumerable<NodeId> ResolveList { get; set; }
+        ICNSScript ScriptGenerate2(bool Direction, ICommandProgress iProgress = null);
+        ICNSPair GetRootPair(ICommandProgress iProgress);
+        IEnumerable<NodeId> GetDependentObjectsList(IEnumerable<NodeId> selectedItems);
+        void ReassemblePairsTree(ICommandProgress iProgress);
+        string ScriptExecute(bool Direction, ICNSScript Script, ICommandProgress iProgress);
+        void SaveProject(string path, CNSProjectOptions options);
+        void CreateSnapshot(ConnectionOptions connOptions, ICommandProgress iProgress);
+        System.Collections.ArrayList GetList(SQLObject sqlType);
     }
 
     public interface ICNSVersion : IComparable
@@ -196,6 +217,9 @@ namespace DorleRia.Schema.Common.PlInterfaces
         bool ContainsOption(PlOptionIdx index);
         IEnumerable<PlOptionIdx> GetOptionsIndexes();
         ICNSPLSettings Clone();
+        SortedList<PlOptionIdx, object> GetOptionsIndexes(DBInd indDB);
+        Type TypeOfOption(PlOptionIdx index);
+        bool IsOptionUsedIn(PlOptionIdx index, ManageModeInd mode);
     }
 
     /// <summary>An open (or fake, for DDL and snapshot models) connection of a model.</summary>
@@ -249,6 +273,8 @@ namespace DorleRia.Schema.Common.PlInterfaces
         bool AreMapped(NodeId first, NodeId second, object context);
         bool AreTextsEqual(string sTextSource, string sTextTarget, bool bIgnoreTexstsCASE, bool bIgnoreWhiteSpaces, DBInd indDB);
         string MapSchemasInText(string sText);
+        bool MappingIsDisabled { get; set; }
+        bool IsTargetEqual { get; set; }
     }
 
     public interface ICNSMapperItem
@@ -257,6 +283,7 @@ namespace DorleRia.Schema.Common.PlInterfaces
         NodeId TargetID { get; }
         MappingItemTypeInd MappingItemType { get; }
         NodeId Owner { get; }
+        NodeId OwnerId { get; }
         SQLObject ObjType { get; }
         string Source { get; }
         string Target { get; }
@@ -281,6 +308,29 @@ namespace DorleRia.Schema.Common.PlInterfaces
         List<NodeId> GetCheckedIDsListSource(bool extendedMode);
         IList<NodeId> GetCheckedIDsListTarget(bool extendedMode);
         List<NodeId> SelectedItems { get; set; }
+        ReferencesKindInd DependenciesKind { get; set; }
+        ReferencesKindInd DefaultDependenciesKind { get; set; }
+        string FilterString { get; set; }
+        string DefaultFilterString { get; set; }
+        bool IncludeStatistic { get; set; }
+        bool DefaultIncludeStatistic { get; set; }
+        bool MigrateData { get; set; }
+        bool DefaultMigrateData { get; set; }
+        bool MigrateStructure { get; set; }
+        bool DefaultMigrateStructure { get; set; }
+        bool RunStatistic { get; set; }
+        bool Multiple { get; set; }
+        bool IsAbortingLoad { get; set; }
+        IList ListDetailsUDB { get; }
+        IList ListDetailsZOS { get; }
+        List<NodeId> GetListIDs(SQLObject indType, NodeId owner = null);
+        void ApplyDefaultFilter();
+        void ApplyCriteria(List<NodeId> idList, Dictionary<NodeId, string> names);
+        void CompileFilterProcessor(IList listUDB, IList listZOS);
+        void Init();
+        IFilterComponent LoadAndSetToRootManager(string file);
+        void Save(string file);
+        void SelectAllQueries();
     }
 
     public interface IFilterColumn
@@ -328,6 +378,8 @@ namespace DorleRia.Schema.Common.PlInterfaces
         bool MigrateStatistics { get; set; }
         bool MigrateStructure { get; set; }
         bool RunStatistics { get; set; }
+        /// <summary>What is done with the object's statistics (skip, migrate, run).</summary>
+        MigrateStatiscticType Statistics { get; set; }
         ReferencesKindInd DependencyKind { get; set; }
     }
 
@@ -338,6 +390,10 @@ namespace DorleRia.Schema.Common.PlInterfaces
         int Count { get; }
         bool Contains(object key);
         void AddBlock(int offset, int length, ICNSOffsetBlock_States state);
+        ICNSOffsetBlock AddBlock(int nEndOffset, string sName, ICNSOffsetBlock parent);
+        ICNSOffsetBlock AddBlock(int nEndOffset, string sName, ICNSOffsetBlock_States states, ICNSOffsetBlock parent);
+        ICNSOffsetBlock AddBlock(int nEndOffset, string sName, ICNSOffsetBlock_States states, ICNSOffsetBlock parent, string sLabel);
+        ICNSOffsetBlock AddBlock(ICNSOffsetBlock block);
     }
 
     /// <summary>Two scripts laid side by side, block by block.</summary>
@@ -430,9 +486,12 @@ namespace DorleRia.Schema.Common.PlInterfaces
 
     public interface ICNSProject
     {
-        ConnectionOptions Connection1 { get; }
-        ConnectionOptions Connection2 { get; }
-        CNSProjectOptions ProjectOptions { get; }
+        ConnectionOptions Connection1 { get; set; }
+        ConnectionOptions Connection2 { get; set; }
+        CNSProjectOptions ProjectOptions { get; set; }
+        IFilterComponent Filter { get; set; }
+        ICNSMapper Mapper { get; set; }
+        ICNSPLSettings PLSettings { get; set; }
     }
 
     public interface ICNSExecuteScriptInToad
@@ -441,5 +500,12 @@ namespace DorleRia.Schema.Common.PlInterfaces
         void ExecuteScriptInToad(string script, ConnectionOptions connection);
     }
 
-    public interface IQuerieDetails { bool Active { get; set; } }
+    public interface IQuerieDetails
+    {
+        bool Active { get; set; }
+        string Name { get; }
+        string VersionObject { get; }
+        SQLObject Level { get; }
+        List<SQLObject> Objects { get; }
+    }
 }

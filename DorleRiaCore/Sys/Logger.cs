@@ -4,7 +4,7 @@ using System.Diagnostics;
 using System.IO;
 using DorleRia.General.SysInterfaces;
 
-namespace DorleRia.General.Sys
+namespace DorleRia.General.SysInterfaces
 {
     public enum LogInfoLevel
     {
@@ -14,6 +14,10 @@ namespace DorleRia.General.Sys
         InfoAdvanced,
         Trace
     }
+}
+
+namespace DorleRia.General.Sys
+{
 
     public class Logger : ILogger
     {
@@ -24,6 +28,9 @@ namespace DorleRia.General.Sys
         private long m_maxSizeKb;
 
         public static Logger LoggerInstance { get { return s_instance; } }
+
+        /// <summary>The log file's full path (null when the log goes to the trace listeners only).</summary>
+        public string FullName { get { return m_file; } }
 
         public Logger()
         {
@@ -46,6 +53,11 @@ namespace DorleRia.General.Sys
         public void Write(string text)
         {
             Log(text);
+        }
+
+        public void Write(string text, LogInfoLevel level)
+        {
+            Write(text, level, null);
         }
 
         public void Write(string text, LogInfoLevel level, string source)

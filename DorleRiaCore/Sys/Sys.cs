@@ -15,7 +15,10 @@ namespace DorleRia.General.SysInterfaces
         void SetCurrentStep(int step);
         void SetCurrentIndex(int index);
         void SetIndexInterval(int min, int max);
+        void SetIndexInterval(Interval intervalIndex);
         Interval GetIndexInterval();
+        void SetErrorText(string text);
+        void ClearErrorText();
     }
 
     /// <summary>A progress range and the position in it.</summary>
@@ -34,6 +37,7 @@ namespace DorleRia.General.SysInterfaces
     public interface ILogger
     {
         void Log(string text);
+        void Write(string text, LogInfoLevel level);
     }
 
     /// <summary>A progress object others lock on (SyncRoot) while they read or change it.</summary>

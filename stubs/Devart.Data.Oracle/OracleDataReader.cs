@@ -61,6 +61,8 @@ namespace Devart.Data.Oracle
         public OracleBinary GetOracleBinary(int i) => IsDBNull(i) ? OracleBinary.Null : new OracleBinary((byte[])GetValue(i));
         public OracleXml GetOracleXml(int i) => new OracleXml(IsDBNull(i) ? null : Convert.ToString(GetValue(i)));
         public OracleObject GetOracleObject(int i) => GetValue(i) as OracleObject;
+        public OracleObject GetOracleObject(string name) => GetOracleObject(GetOrdinal(name));
+        public OracleXml GetOracleXml(string name) => GetOracleXml(GetOrdinal(name));
         public OracleArray GetOracleArray(int i) => GetValue(i) as OracleArray;
         public OracleTable GetOracleTable(int i) => GetValue(i) as OracleTable;
         public OracleRef GetOracleRef(int i) => GetValue(i) as OracleRef;

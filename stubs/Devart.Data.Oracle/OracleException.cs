@@ -68,8 +68,11 @@ namespace Devart.Data.Oracle
     }
 
     [Serializable]
-    public class OracleErrorCollection : IEnumerable<OracleError>
+    public class OracleErrorCollection : IEnumerable<OracleError>, System.Collections.ICollection
     {
+        void System.Collections.ICollection.CopyTo(Array array, int index) { ((System.Collections.ICollection)items).CopyTo(array, index); }
+        bool System.Collections.ICollection.IsSynchronized => false;
+        object System.Collections.ICollection.SyncRoot => items;
         private readonly List<OracleError> items = new List<OracleError>();
 
         public int Count => items.Count;
@@ -105,4 +108,15 @@ namespace Devart.Data.Oracle
     }
 
     public delegate void OracleInfoMessageEventHandler(object sender, OracleInfoMessageEventArgs e);
+}
+
+namespace Devart.Data.Oracle
+{
+    /// <summary>Reading a fetched block of rows failed inside the client (too large a fetch size).</summary>
+    [Serializable]
+    public class OracleInternalReadException : Exception
+    {
+        public OracleInternalReadException(string message) : base(message) { }
+        public OracleInternalReadException(string message, Exception innerException) : base(message, innerException) { }
+    }
 }

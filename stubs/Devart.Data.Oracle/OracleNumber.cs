@@ -83,5 +83,8 @@ namespace Devart.Data.Oracle
         }
 
         public override string ToString() => IsNull ? "" : value.ToString(CultureInfo.CurrentCulture);
+        public string ToString(IFormatProvider provider) => IsNull ? "" : value.ToString(provider);
+        /// <summary>The number in an Oracle number format (e.g. 999G999D99), converted to a .NET one.</summary>
+        public string ToString(string format) => IsNull ? "" : string.IsNullOrEmpty(format) ? ToString() : value.ToString(OracleFormat.ToNetFormat(format), CultureInfo.CurrentCulture);
     }
 }

@@ -151,6 +151,7 @@ namespace Devart.Data.Oracle
         }
 
         public object GetOracleValue(string name) => this[name];
+        public object GetOracleValue(OracleAttribute attribute) => this[attribute.Name];
 
         public IEnumerator GetEnumerator() => values.GetEnumerator();
     }

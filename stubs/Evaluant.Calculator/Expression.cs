@@ -54,6 +54,13 @@ namespace Evaluant.Calculator
             }
         }
 
+        /// <summary>Evaluates the tree with the given visitor, which keeps the value in Result.</summary>
+        public object Evaluate(LogicalExpressionVisitor visitor)
+        {
+            ParsedExpression.Accept(visitor);
+            return visitor.Result;
+        }
+
         public object Evaluate()
         {
             var e = new NCalc.Expression(expression, NCalc.ExpressionOptions.NoCache);

@@ -26,6 +26,15 @@ namespace Sybase.Data.AseClient
         public AseConnection(string connectionString) { ConnectionString = connectionString; }
 
         public event AseInfoMessageEventHandler InfoMessage;
+        /// <summary>Raised around each client call when tracing is on (method entered / left).</summary>
+        public event TraceEnterEventHandler TraceEnter;
+        public event TraceExitEventHandler TraceExit;
+
+        /// <summary>Changes a login's password on the server named by the connect string (needs the server).</summary>
+        public static void ChangePassword(string connectionString, string newPassword)
+        {
+            new AseConnection(connectionString).Open();
+        }
 
         public override string ConnectionString { get { return connectionString; } set { connectionString = value ?? string.Empty; } }
         public override string Database { get { return database; } }
@@ -63,6 +72,8 @@ namespace Sybase.Data.AseClient
         public AseCommand() { CommandText = string.Empty; }
         public AseCommand(string commandText) { CommandText = commandText; }
         public AseCommand(string commandText, AseConnection connection) { CommandText = commandText; Connection = connection; }
+        /// <summary>Whether parameters are bound by name (true) or by position.</summary>
+        public bool NamedParameters { get; set; } = true;
 
         public override string CommandText { get; set; }
         public override int CommandTimeout { get; set; }
@@ -112,6 +123,11 @@ namespace Sybase.Data.AseClient
         public AseParameter(string name, AseDbType type) { ParameterName = name; AseDbType = type; }
         public AseParameter(string name, AseDbType type, int size) { ParameterName = name; AseDbType = type; Size = size; }
         public AseParameter(string name, AseDbType type, int size, string sourceColumn) { ParameterName = name; AseDbType = type; Size = size; SourceColumn = sourceColumn; }
+        public AseParameter(string name, AseDbType type, int size, ParameterDirection direction, bool isNullable, byte precision, byte scale, string sourceColumn, DataRowVersion sourceVersion, object value)
+        {
+            ParameterName = name; AseDbType = type; Size = size; Direction = direction; IsNullable = isNullable; Precision = precision; Scale = scale;
+            SourceColumn = sourceColumn; SourceVersion = sourceVersion; Value = value;
+        }
 
         public AseDbType AseDbType { get; set; }
         public override DbType DbType { get; set; }
@@ -214,6 +230,12 @@ namespace Sybase.Data.AseClient
     {
         public AseCommandBuilder() { }
         public AseCommandBuilder(AseDataAdapter adapter) { DataAdapter = adapter; }
+        /// <summary>Reads a stored procedure's parameters from the server (the command's connection must be open).</summary>
+        public static void DeriveParameters(AseCommand command)
+        {
+            if (command.Connection == null || command.Connection.State != ConnectionState.Open)
+                throw new InvalidOperationException("DeriveParameters requires an open connection.");
+        }
         protected override void ApplyParameterInfo(DbParameter parameter, DataRow row, StatementType statementType, bool whereClause) { }
         protected override string GetParameterName(int parameterOrdinal) { return "@p" + parameterOrdinal; }
         protected override string GetParameterName(string parameterName) { return "@" + parameterName; }
@@ -238,6 +260,8 @@ namespace Sybase.Data.AseClient
         public bool IsError { get { return Severity > 10; } }
         public bool IsInformation { get { return Severity <= 10; } }
         public bool IsWarning { get { return false; } }
+        /// <summary>Whether the message came from the server (not from the client library).</summary>
+        public bool IsFromServer { get; set; } = true;
         public override string ToString() { return Message; }
     }
 
@@ -298,6 +322,12 @@ namespace Sybase.Data.AseClient
 
         public AseDecimal(decimal value) { this.value = value; notNull = true; }
         public AseDecimal(int precision, int scale) { value = 0m; notNull = true; Precision = precision; Scale = scale; }
+        /// <summary>A value kept as its precision, scale and the 16 bytes of the decimal.</summary>
+        public AseDecimal(int precision, int scale, byte[] bytes) : this(precision, scale)
+        {
+            if (bytes != null && bytes.Length == 16)
+                value = new decimal(new[] { BitConverter.ToInt32(bytes, 0), BitConverter.ToInt32(bytes, 4), BitConverter.ToInt32(bytes, 8), BitConverter.ToInt32(bytes, 12) });
+        }
         public int Precision { get; private set; }
         public int Scale { get; private set; }
         public bool IsNull { get { return !notNull; } }
@@ -314,4 +344,7 @@ namespace Sybase.Data.AseClient
         public int CompareTo(object obj) { return obj is AseDecimal ? value.CompareTo(((AseDecimal)obj).value) : 1; }
         public override string ToString() { return IsNull ? string.Empty : value.ToString(CultureInfo.InvariantCulture); }
     }
+
+    public delegate void TraceEnterEventHandler(AseConnection connection, object source, string method, object[] parameters);
+    public delegate void TraceExitEventHandler(AseConnection connection, object source, string method, object returnValue);
 }

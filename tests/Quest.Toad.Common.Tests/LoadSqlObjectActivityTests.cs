@@ -33,6 +33,8 @@ namespace Quest.Toad.Common.Tests
             public bool IsReady { get { return true; } }
             public void StartSourcesPreparation(EventArgs eventArgs) { }
             public event EventHandler SourcesReady { add { } remove { } }
+            public string Source { get { return null; } }
+            public string RecreateSource { get { return null; } }
         }
 
         public class LoadWorkflow : SequentialWorkflowActivity

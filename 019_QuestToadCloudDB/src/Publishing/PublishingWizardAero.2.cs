@@ -33,6 +33,7 @@ using System.Data.SqlClient;
 using System.Runtime.InteropServices;
 using System.Threading;
 using Quest.Toad.CloudDB.Trl.Publishing;
+using Quest.Toad.Publishing;
 using Quest.FastData;
 using Quest.Toad.ConnectionManager;
 using Quest.Toad.Grouping;
@@ -516,7 +517,7 @@ namespace Quest.Toad.CloudDB.Publishing
         {
             Logger.DebugStart("PrefetchAllObjectInfo", "");
             PublishingHelper.SetPublishSessionVariable(connectionToUse, true, null);
-            var allObjectInfo = Trl.Publishing.RALLEREXAllObjectInfoTrl.CreateAllobjectInfoTrl(connectionToUse);
+            var allObjectInfo = RALLEREXAllObjectInfoTrl.CreateAllobjectInfoTrl(connectionToUse);
             Logger.DebugEnd("PrefetchAllObjectInfo", "");
             // The row count is returned, but the only caller in this file ignores it.
             return (allObjectInfo.Data as FastTable).Rows.Count;

@@ -8,7 +8,6 @@ using System.Text;
 using System.Windows.Forms;
 using DevExpress.Utils;
 using DevExpress.XtraEditors;
-using Quest.Toad.Connection.Dialogs;
 using Quest.Toad.CloudDB.DOE;
 using Quest.Toad.DockableWindow;
 using Quest.Toad.Localization;
@@ -16,7 +15,6 @@ using Quest.Toad.Localization.Publish;
 using Quest.Toad.Publishing.Json;
 using Quest.Toad.TreeList;
 using Quest.Toad.Util;
-using Quest.Toad.Connection.Dialogs.ConnectionBuilder;
 using Quest.Toad.ConnectionManager;
 using Quest.Toad.Controls;
 using Quest.Toad.Db;
@@ -80,8 +78,8 @@ namespace Quest.Toad.CloudDB.Publishing
 			{
 				// Slot 3 of the publish-type list is relabelled and given an icon for the actual
 				// file type.
-				cmbPublishType.Properties.Items[3].Description = publishingAction.FileType;
-				cmbPublishType.Properties.Items[3].ImageIndex = publishingAction.FileType.GetArtifactImageIndex();
+				((DevExpress.XtraEditors.Controls.ImageComboBoxItem)cmbPublishType.Properties.Items[3]).Description = publishingAction.FileType;
+				((DevExpress.XtraEditors.Controls.ImageComboBoxItem)cmbPublishType.Properties.Items[3]).ImageIndex = publishingAction.FileType.GetArtifactImageIndex();
 			}
 
 			// The handler is detached so that assigning the stored connection does not fire the
@@ -255,8 +253,8 @@ namespace Quest.Toad.CloudDB.Publishing
 			}
 			else if(publishingAction.FileType != "SCRIPT")
 			{
-				cmbPublishType.Properties.Items[3].Description = publishingAction.FileType;
-				cmbPublishType.Properties.Items[3].ImageIndex = publishingAction.FileType.GetArtifactImageIndex();
+				((DevExpress.XtraEditors.Controls.ImageComboBoxItem)cmbPublishType.Properties.Items[3]).Description = publishingAction.FileType;
+				((DevExpress.XtraEditors.Controls.ImageComboBoxItem)cmbPublishType.Properties.Items[3]).ImageIndex = publishingAction.FileType.GetArtifactImageIndex();
 			}
 			#endregion
 

@@ -7,7 +7,6 @@ using Quest.FastData;
 using Quest.Toad.CloudDB;
 using Quest.Toad.CloudDB.AppServer.Model;
 using Quest.Toad.CloudDB.DOE;
-using Quest.Toad.CloudDB.Enum;
 using Quest.Toad.CloudDB.Publishing.AppServer.Model;
 using Quest.Toad.CloudDB.Publishing.Grid;
 using Quest.Toad.CloudDB.Publishing.ModelLegacy;

@@ -15,7 +15,6 @@ using Quest.Common.HtmlHelper;
 using Quest.Common.Text;
 using Quest.Common.Util.Extensions;
 using Quest.Toad.CloudDB.DataSource;
-using Quest.Toad.Control;
 using Quest.Toad.Db;
 using Quest.Toad.DimensionalBrowser;
 using Quest.Toad.Gui;
@@ -61,7 +60,6 @@ using Quest.Toad.CloudDB.Trl.Automation;
 using Quest.Msg.Patrol;
 using Quest.Toad.CloudDB.Utils;
 using Quest.Common.Core;
-using Quest.Toad.CloudDB.Util;
 using Quest.Toad.Reactive;
 using DevExpress.Data.Browsing;
 using DevExpress.XtraDataLayout;
@@ -69,7 +67,6 @@ using Quest.Toad.CloudDB.Trl.TrialBanner;
 using Quest.Toad.ConnMonitor;
 using Quest.Toad.Storage.WEB;
 using Quest.Toad.CloudDB.Web;
-using Quest.Toad.CloudDB.Util.Toad;
 using Quest.Toad.TableSearch;
 using Quest.Toad.Gui.UserCredentials;
 using Quest.Toad.SimplifyWorkflow;
@@ -217,7 +214,7 @@ namespace Quest.Toad.CloudDB.Publishing
     /// checkObjectExistance is false, objectExist keeps its value from the last check, and manage
     /// rights are assumed.
     /// </summary>
-    private void ValidateFinishButton(bool checkObjectExistance)
+    private void ValidateFinishButton(bool checkObjectExistance = true)
     {
       DebugStart("ValidateFinishButton", "");
       containersGridView.CloseEditor();

@@ -10,6 +10,7 @@ using Quest.Toad.Gui;
 using Quest.Toad.DatabaseBrowser;
 using Quest.Toad.Notification;
 using Quest.Toad.Trl;
+using Quest.Toad.Db;
 
 namespace Quest.Toad.CloudDB.Publishing
 {

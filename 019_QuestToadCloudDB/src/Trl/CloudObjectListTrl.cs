@@ -1,6 +1,7 @@
 using Quest.Toad.Cache;
 using Quest.Toad.Db;
 using Quest.Toad.Trl;
+using Quest.Toad.Util;
 
 namespace Quest.Toad.CloudDB.Trl
 {

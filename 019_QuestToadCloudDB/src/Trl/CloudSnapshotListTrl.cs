@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using Quest.Toad.Cache;
-using Quest.Toad.Connection;
 using Quest.Toad.Db;
 using Quest.Toad.Util;
 using Quest.Toad.Trl;

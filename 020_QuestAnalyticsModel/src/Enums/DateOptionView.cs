@@ -53,7 +53,7 @@ namespace Quest.Analytics.Model.Enums
         HourOfDay,
         NoAggregation,
         No_Option_Selected,
-        NotDate,
+        NotDate = None,
         PlaceAllUngroupedValuesInOtherGroup,
         Timestamp,
         Unset,

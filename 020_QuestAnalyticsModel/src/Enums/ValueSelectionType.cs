@@ -22,12 +22,12 @@ namespace Quest.Analytics.Model.Enums
         SelectiveInclude,
         Summary,
         VALUE_LIST = valueList,
-        // Used by the dimensional viewer (004).
-        AllOtherValues,
-        AllSelected,
-        AllTheValues,
-        NoneOfTheValues,
-        NoneSelected,
-        Selected
+        // Used by the dimensional viewer (004): a filter that keeps all rows, none, or the rows of a value list.
+        AllOtherValues = allValues,
+        AllSelected = allValues,
+        AllTheValues = BlankValues,
+        NoneOfTheValues = valueList,
+        NoneSelected = BlankValues,
+        Selected = valueList
     }
 }

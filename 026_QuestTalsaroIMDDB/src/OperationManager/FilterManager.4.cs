@@ -157,7 +157,7 @@ namespace Quest.Talsaro.IMDDB.OperationManager
                     // "'a', 'b'" yields "a" and " b", and the second only matches values with a
                     // leading space.
                     case "IN":
-                        expTokens[1] = expTokens[1].Replace("'","");
+                        expTokens[1] = expTokens[1].Replace("'","").stripEnclosingParenthesis();
                         var inVals=Regex.Split(expTokens[1],",");
                         if (ObjFilterClass.CaseSensitive)
                         {
@@ -171,7 +171,7 @@ namespace Quest.Talsaro.IMDDB.OperationManager
                         break;
 
                     case "NOT IN":
-                        expTokens[1] = expTokens[1].Replace("'","");
+                        expTokens[1] = expTokens[1].Replace("'","").stripEnclosingParenthesis();
                         var notInVals=Regex.Split(expTokens[1],",");
                         if (ObjFilterClass.CaseSensitive)
                         {

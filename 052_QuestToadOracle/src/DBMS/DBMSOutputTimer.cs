@@ -161,7 +161,7 @@ namespace Quest.Toad.Oracle.DBMS
 			Edit = comboRepository;
 			Width = 200;
 			comboRepository.DropDownRows = 16;
-			UpdateConnection(DBMSOutputMonitor.Instance.Connection);
+			UpdateConnection((Connection)DBMSOutputMonitor.Instance.Connection);
 		}
 
 		#endregion Constructors 
@@ -201,7 +201,7 @@ namespace Quest.Toad.Oracle.DBMS
 			try
 			{
 				comboRepository.Items.Clear();
-				ConnectionCollection connections = Global.Connections;
+				var connections = Global.Connections;
 				ComboBoxItem selectedComboBoxItem = null;
 				foreach (Connection connection in connections)
 				{

@@ -15,6 +15,7 @@ using Quest.Toad.Oracle.Debugger.Cache;
 using Quest.Toad.Oracle.Debugger.Enums;
 using Quest.Toad.Oracle.Debugger.Exceptions;
 using Quest.Toad.Oracle.Debugger.EventArgs;
+using ExceptionEventArgs = Quest.Toad.Oracle.Debugger.EventArgs.ExceptionEventArgs;
 using Quest.Toad.Oracle.DBMS;
 using Quest.Toad.Oracle.Proxy;
 using Quest.Toad.Oracle.Trl;

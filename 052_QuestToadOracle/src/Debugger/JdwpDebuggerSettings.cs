@@ -252,6 +252,8 @@ namespace Quest.Toad.Oracle.Debugger
     {
         #region Constants
         private const int MAX_PATH = 260;
+        /// <summary>WSAEADDRINUSE: the listening port is already taken.</summary>
+        public const int WSA_ADDRESS_ALREADY_IN_USE_ERROR = 10048;
         private const string DECODE_EXCEPTION = "EXCEPTION";
         private const string OWNER_SYS = "SYS";
         internal const byte JDWP_TYPETAG_CLASS = 1;

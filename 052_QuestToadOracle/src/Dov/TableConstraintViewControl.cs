@@ -18,6 +18,7 @@ using Quest.Toad.Oracle.Trl.Tables;
 using Quest.Toad.Grid;
 using Quest.Toad.ActionManagement;
 using DevExpress.XtraGrid.Views.Grid;
+using GridView = DevExpress.XtraGrid.Views.Grid.GridView;
 using DevExpress.XtraGrid.Views.Grid.ViewInfo;
 using NJFLib.Controls;
 
@@ -123,7 +124,7 @@ namespace Quest.Toad.Oracle.Dov
 						parser.DatabaseObject = row["CONSTRAINT_NAME"].ToString();
 						// Columns
 						parser.Extra = new string[] { "CONSTRAINTCOLUMNS" };
-						LiveCache.InvalidateCache(parser.Trl, update);
+						Cache.LiveCache.InvalidateCache(parser.Trl, update);
 
 						parser.DatabaseObject = row["R_CONSTRAINT_NAME"].ToString();
 						parser.Schema = row["R_OWNER"].ToString();
@@ -133,7 +134,7 @@ namespace Quest.Toad.Oracle.Dov
 						{
 							// Table
 							parser.Extra = new string[] { "CONSTRAINTTABLENAME" };
-							LiveCache.InvalidateCache(parser.Trl, update);
+							Cache.LiveCache.InvalidateCache(parser.Trl, update);
 						}
 					}
 				base.InvalidateCache(update);

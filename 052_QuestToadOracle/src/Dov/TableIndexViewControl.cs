@@ -219,7 +219,7 @@ namespace Quest.Toad.Oracle.Dov
                 toadGridControl1.DataSource = tmp.Tables[0];
 
                 FastTable ft = tmp.Tables[2];
-                indexDetailDataView.Table = ft.GetDataTable(null);
+                indexDetailDataView.Table = ft.GetDataTable((Quest.FastData.SystemDatatypeConversion)null);
                 toadGridControl2.DataSource = indexDetailDataView;
 
                 // Rebinding does not necessarily raise FocusedRowChanged, so the card filter is

@@ -7,6 +7,8 @@ using DevExpress.XtraEditors.Repository;
 using DevExpress.XtraEditors.Controls;
 using DevExpress.XtraEditors.ViewInfo;
 using DevExpress.XtraEditors.Mask;
+using DevExpress.XtraEditors.Registrator;
+using DevExpress.XtraEditors.Drawing;
 using Devart.Data.Oracle;
 
 namespace Quest.Toad.Oracle.Editors

@@ -39,7 +39,7 @@ namespace Quest.Toad.Oracle.SessionInfo
         {
             get
             {
-                Connection conn = Connection;
+                Connection conn = (Connection)Connection;
                 Quest.FastData.FastTable Result = new Quest.FastData.FastTable();
                 try
                 {

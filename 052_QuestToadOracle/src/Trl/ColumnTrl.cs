@@ -11,6 +11,30 @@ namespace Quest.Toad.Oracle.Trl
     {
         private string comment;
 
+        /// <summary>A column read from the data dictionary: its comment, type, nullability and default.</summary>
+        public ColumnTrl(string location, string comment, string datatype, bool nullable, IConnection conn, string description, object defaultValue)
+            : base(location, conn)
+        {
+            unfixedName = Name;
+            this.comment = comment;
+            Datatype = datatype;
+            AllowNulls = nullable;
+            DefaultValue = defaultValue;
+            if (description != null)
+                Description = description;
+        }
+
+        /// <summary>The column name as read, before any quoting fix.</summary>
+        protected string unfixedName;
+
+        /// <summary>The column's default value, if any.</summary>
+        public object DefaultValue { get; set; }
+
+        public ColumnTrl(string location, string type, string name, bool readOnly, IConnection conn)
+            : this(location, type, name, readOnly, conn, null, null)
+        {
+        }
+
         public ColumnTrl(string location, string type, string name, bool readOnly, IConnection conn, string description)
             : this(location, type, name, readOnly, conn, null, description)
         {
@@ -34,6 +58,18 @@ namespace Quest.Toad.Oracle.Trl
         public bool ReadOnly { get; }
 
         public string Datatype { get; set; }
+
+        /// <summary>Whether the column accepts NULL.</summary>
+        public bool AllowNulls { get; set; }
+
+        /// <summary>Whether the column is part of the primary key.</summary>
+        public bool PrimaryKey { get; set; }
+
+        /// <summary>Whether the name must be quoted in SQL.</summary>
+        public bool QuoteInSql { get; set; }
+
+        /// <summary>For a procedure argument: IN, OUT or IN OUT.</summary>
+        public System.Data.ParameterDirection Direction { get; set; }
 
         /// <summary>Whether the column is in its index in descending order.</summary>
         public bool DescendingInIndex { get; set; }

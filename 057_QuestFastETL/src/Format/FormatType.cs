@@ -12,7 +12,7 @@ namespace Quest.FastETL.Format
         PercentType = Percentage,
         FixedType,
         DateTime,
-        DateTimeCombined = DateTime,
+        DateTimeCombined = 20,
         DateOnly,
         TimeOnly,
         Time = TimeOnly,

@@ -593,7 +593,7 @@ namespace Quest.Toad.Automation
 
                         foreach (var trln in smart.ConnectMediators)
                         {
-                            connectMediators = Quest.Toad.Util.SqlCheck.FindMediatorAndAdd(ConnectMediator.CreateInstance(trln), connectMediators);
+                            connectMediators = SqlCheck.FindMediatorAndAdd(ConnectMediator.CreateInstance(trln), connectMediators);
                         }
                     }
                     else
@@ -630,11 +630,11 @@ namespace Quest.Toad.Automation
 
                                 if (MapValidation.IsAnalystsApp())
                                 {
-                                    var connStrings = Quest.Toad.Util.SqlCheck.CheckforXQueryAndExtractConnections(var.Sql, var.Sql);
+                                    var connStrings = SqlCheck.CheckforXQueryAndExtractConnections(var.Sql, var.Sql);
                                     found = connStrings.Count > 0;
                                     if (found)
                                     {
-                                        connectMediators = Quest.Toad.Util.SqlCheck.FindMediatorAndAdd(connStrings, connectMediators, ref notFoundConnections);
+                                        connectMediators = SqlCheck.FindMediatorAndAdd(connStrings, connectMediators, ref notFoundConnections);
                                     }
                                 }
 

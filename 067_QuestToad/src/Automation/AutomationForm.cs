@@ -39,6 +39,7 @@ using Quest.Toad.Workflow.Activities;
 using Quest.Toad.Workflow.UI;
 using Quest.Toad.Notification;
 using Quest.Toad.Util;
+using Confirmations = Quest.Toad.Gui.Confirmations;
 
 
 namespace Quest.Toad.Automation {

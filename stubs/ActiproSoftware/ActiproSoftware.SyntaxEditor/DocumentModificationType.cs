@@ -2,5 +2,5 @@
 namespace ActiproSoftware.SyntaxEditor
 {
     /// <summary>What kind of change a document edit is.</summary>
-    public enum DocumentModificationType { Typing, Paste, Delete, Replace, ReplaceAllContent, AutoFormat, Custom }
+    public enum DocumentModificationType { Typing, Paste, Delete, Replace, ReplaceAllContent, AutoFormat, Custom, /* SAP ASE/SA part (010): */ Insert }
 }

@@ -19,6 +19,7 @@ namespace ActiproSoftware.SyntaxEditor
             Font = new Font(FontFamily.GenericMonospace, 9f);
             Document = new Document(this);
         }
-        public Document Document { get; private set; }
+        public Document Document { get { return _document; } set { _document = AdoptDocument(value); } }
+        private Document _document;
     }
 }

@@ -10,7 +10,7 @@ using Quest.Toad.Profiling;
 
 namespace Quest.Toad.ETL.ETLTransformCleanse
 {
-    public class ETLForm : DocumentForm, IEtlForm
+    public partial class ETLForm : DocumentForm, IEtlForm
     {
         public ETLForm() : this(false) { }
 

@@ -98,6 +98,8 @@ namespace Quest.Toad.ImportExport
                     EnableCSVExport = options.Format == ExportFormat.Csv;
                     EnableExcelExport = options.Format == ExportFormat.Excel;
                 }
+                if (!DisableStartExporting)
+                    StartExporting();
             }
             base.OnClosed(e);
         }

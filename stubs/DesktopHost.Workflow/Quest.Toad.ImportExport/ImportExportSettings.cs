@@ -4,7 +4,7 @@ using System.IO;
 
 namespace Quest.Toad.ImportExport
 {
-    public class ImportExportSettings
+    public partial class ImportExportSettings
     {
         private static readonly ImportExportSettings instance = new ImportExportSettings();
 

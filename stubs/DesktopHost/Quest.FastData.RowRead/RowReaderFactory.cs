@@ -37,6 +37,8 @@ namespace Quest.FastData.RowRead
             private readonly int _index;
             public RawColumn(IDataReader reader, int index) { _reader = reader; _index = index; }
             public object GetValue() { return _reader.IsDBNull(_index) ? null : _reader.GetValue(_index); }
+            public int ColumnIndex { get { return _index; } }
+            public string ColumnName { get { return _reader.GetName(_index); } }
         }
 
         private sealed class DataReaderRowReader : IRowReader

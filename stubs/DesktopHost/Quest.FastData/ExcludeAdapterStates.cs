@@ -6,5 +6,7 @@ using System.Data;
 namespace Quest.FastData
 {
     /// <summary>Whether a column is left out of the statements an adapter builds for saving edits.</summary>
-    public enum ExcludeAdapterStates { Never, Always, WhenNull, Force, SetExcludeAdapter, NoAdapter, NotExcluded, AdapterOnly }
+    public enum ExcludeAdapterStates { Never, Always, WhenNull, Force, SetExcludeAdapter, NoAdapter, NotExcluded, AdapterOnly,
+        // Oracle part (052):
+        OverLimit }
 }

@@ -4,6 +4,6 @@ namespace Quest.Toad.ActionManagement
     public partial class UIInvocationPoint
     {
         /// <summary>The action invoked.</summary>
-        public object Action { get; set; }
+        public ActionEntry Action { get; set; }
     }
 }

@@ -5,7 +5,7 @@ using System.IO;
 
 namespace Quest.Toad.Automation
 {
-    public static class AutomationLogging
+    public static partial class AutomationLogging
     {
         private static readonly object sync = new object();
 

@@ -5,5 +5,7 @@ using System.Data;
 
 namespace Quest.Toad.CodeInsight
 {
-    public enum IncludeTypeEnum { Object, Schema, Column, Keyword, ParameterList }
+    public enum IncludeTypeEnum { Object, Schema, Column, Keyword, ParameterList,
+        // Oracle part (052):
+        DbObject }
 }

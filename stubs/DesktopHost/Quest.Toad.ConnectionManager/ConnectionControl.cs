@@ -5,7 +5,7 @@ using Quest.Toad.TreeList;
 namespace Quest.Toad.ConnectionManager
 {
     /// <summary>The connections window: the saved connections in a tree.</summary>
-    public class ConnectionControl : UserControl
+    public partial class ConnectionControl : UserControl
     {
         public ConnectionControl()
         {

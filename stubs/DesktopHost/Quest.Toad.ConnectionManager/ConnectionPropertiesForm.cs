@@ -4,7 +4,7 @@ using System.Windows.Forms;
 namespace Quest.Toad.ConnectionManager
 {
     /// <summary>The connection dialog.</summary>
-    public class ConnectionPropertiesForm : Form
+    public partial class ConnectionPropertiesForm : Form
     {
     }
 }

@@ -10,7 +10,7 @@ namespace Quest.Toad.Controls.Wizard
     /// raises its CloseFromNext/CloseFromBack (the handler may change the target page), entering
     /// one raises ShowFromNext/ShowFromBack. Finish and Cancel close the form with OK or Cancel.
     /// </summary>
-    public class Wizard : UserControl
+    public partial class Wizard : UserControl
     {
         private readonly Panel buttons = new Panel { Dock = DockStyle.Bottom, Height = 40 };
         private readonly Label title = new Label { Dock = DockStyle.Top, Height = 48, Font = new Font(SystemFonts.DefaultFont, FontStyle.Bold) };
@@ -39,7 +39,7 @@ namespace Quest.Toad.Controls.Wizard
             back.Click += delegate { Back(); };
             next.Click += delegate { Next(); };
             help.Click += delegate { if (current != null) current.OnShowHelp(); };
-            finish.Click += delegate { CloseForm(DialogResult.OK); };
+            finish.Click += delegate { OnCloseFromFinish(); CloseForm(DialogResult.OK); };
             cancel.Click += delegate { CloseForm(DialogResult.Cancel); };
             Controls.Add(buttons);
             Controls.Add(title);
@@ -114,6 +114,7 @@ namespace Quest.Toad.Controls.Wizard
             next.Enabled = nextEnabled && index < Pages.Count - 1;
             if (forward) page.OnShowFromNext();
             else page.OnShowFromBack();
+            OnPageChanged();
         }
 
         private void CloseForm(DialogResult result)

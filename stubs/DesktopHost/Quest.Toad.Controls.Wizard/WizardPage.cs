@@ -6,7 +6,7 @@ using System.Windows.Forms;
 namespace Quest.Toad.Controls.Wizard
 {
     /// <summary>One page of a Wizard: a panel with a title and description, told when it is shown and closed.</summary>
-    public class WizardPage : Panel
+    public partial class WizardPage : Panel
     {
         public string PageTitle { get; set; }
         public string Description { get; set; }

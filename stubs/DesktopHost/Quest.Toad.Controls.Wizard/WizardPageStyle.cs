@@ -6,6 +6,7 @@ namespace Quest.Toad.Controls.Wizard
         Standard,
         Welcome,
         Finish,
-        Custom
-    }
+        Custom,
+        // Oracle part (052):
+        Interior }
 }

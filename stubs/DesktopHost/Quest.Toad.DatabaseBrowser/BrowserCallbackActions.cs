@@ -5,7 +5,7 @@ using System.Text;
 using Quest.Toad.Trl;
 namespace Quest.Toad.DatabaseBrowser
 {
-    public static class BrowserCallbackActions
+    public static partial class BrowserCallbackActions
     {
         /// <summary>Writes a SELECT of all the columns of the first object (a table or view TRL).</summary>
         public static void GenerateSelectStatement(StringBuilder sb, ITrl[] trls)

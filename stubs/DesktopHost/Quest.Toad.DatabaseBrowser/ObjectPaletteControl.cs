@@ -10,7 +10,7 @@ namespace Quest.Toad.DatabaseBrowser
     /// <summary>The object palette (a docked list of a connection's objects).</summary>
     public partial class ObjectPaletteControl : UserControl
     {
-        public IConnection Connection { get; set; }
+        public virtual IConnection Connection { get; set; }
         public string CurrentSchema { get; set; }
     }
 }

@@ -15,7 +15,10 @@ namespace Quest.Toad.DatabaseMap.ViewModel
         public List<KeyValuePair<string, string>> Edges { get; } = new List<KeyValuePair<string, string>>();
         public List<ITrl> DraggedTrls { get { return draggedTrls; } }
 
-        protected abstract bool CompareTrls(ITrl trl1, ITrl trl2);
+        protected virtual bool CompareTrls(ITrl trl1, ITrl trl2)
+        {
+            return trl1.Parser.Type == trl2.Parser.Type && trl1.Parser.Schema == trl2.Parser.Schema && trl1.Parser.DatabaseObject == trl2.Parser.DatabaseObject;
+        }
         protected abstract bool VerifyTrlDropped(ITrl trl);
         protected abstract bool VerifyTrlRenamed(ITrl oldTrl, ITrl newTrl);
     }

@@ -104,12 +104,14 @@ namespace Quest.Toad.Db
             }
         }
 
-        public virtual void Close()
+        /// <summary>Closes the session; true when it is closed.</summary>
+        public virtual bool Close()
         {
             lock (_sync)
             {
-                if (_db == null) return;
+                if (_db == null) return true;
                 try { CloseConnection(_db); } finally { _db = null; }
+                return true;
             }
         }
 

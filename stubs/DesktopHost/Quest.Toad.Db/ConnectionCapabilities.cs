@@ -10,18 +10,18 @@ namespace Quest.Toad.Db
     {
         public ConnectionCapabilities() { }
 
-        public ConnectionCapabilities(bool nonNegativeDecimalScale, bool hasSchema, bool spatialTypes, bool rawMetaData,
-            bool startsTransactionOnReads, bool schemaSpecificTransactions, bool hasOwner, bool useSchemaAndServer,
-            bool canImportData, bool nextResult, bool topNTableList, bool commentOnlyScripts, bool readOnly,
-            bool exclusiveConnections, bool spid, bool privileges, CommandBehavior metadataBehavior,
-            CommandBehavior structureBehavior, bool newConnection, bool detailFilterScripts)
+        public ConnectionCapabilities(bool isHtmlCapable, bool supportsInlineViews, bool supportsDBMSOutput, bool directConnection,
+            bool canSetTransaction, bool hasIndexes, bool canHaveConstraints, bool canSelectForUpdate,
+            bool hasDateTime, bool hasObjectPrivileges, bool hasComments, bool hasTablesOrViewsOwnedByMyCredentials, bool isReadOnly,
+            bool hasRowCount, bool isDoeSupported, bool isFunctionBasedIndexSupported, CommandBehavior basicSqlCommandBehavior,
+            CommandBehavior fullSqlCommandBehavior, bool isDDLComittedOnExecute, bool canSupportFileOpenSave)
         {
-            NonNegativeDecimalScale = nonNegativeDecimalScale; HasSchema = hasSchema; SpatialTypes = spatialTypes; RawMetaData = rawMetaData;
-            StartsTransactionOnReads = startsTransactionOnReads; SchemaSpecificTransactions = schemaSpecificTransactions; HasOwner = hasOwner;
-            UseSchemaAndServer = useSchemaAndServer; CanImportData = canImportData; NextResult = nextResult; TopNTableList = topNTableList;
-            CommentOnlyScripts = commentOnlyScripts; ReadOnly = readOnly; ExclusiveConnections = exclusiveConnections; Spid = spid;
-            Privileges = privileges; MetadataBehavior = metadataBehavior; StructureBehavior = structureBehavior; NewConnection = newConnection;
-            DetailFilterScripts = detailFilterScripts;
+            NonNegativeDecimalScale = isHtmlCapable; HasSchema = supportsInlineViews; SpatialTypes = supportsDBMSOutput; RawMetaData = directConnection;
+            StartsTransactionOnReads = canSetTransaction; SchemaSpecificTransactions = hasIndexes; HasOwner = canHaveConstraints;
+            UseSchemaAndServer = canSelectForUpdate; CanImportData = hasDateTime; NextResult = hasObjectPrivileges; TopNTableList = hasComments;
+            CommentOnlyScripts = hasTablesOrViewsOwnedByMyCredentials; ReadOnly = isReadOnly; ExclusiveConnections = hasRowCount; Spid = isDoeSupported;
+            Privileges = isFunctionBasedIndexSupported; MetadataBehavior = basicSqlCommandBehavior; StructureBehavior = fullSqlCommandBehavior; NewConnection = isDDLComittedOnExecute;
+            DetailFilterScripts = canSupportFileOpenSave;
         }
 
         public bool Heterogeneous { get; set; }

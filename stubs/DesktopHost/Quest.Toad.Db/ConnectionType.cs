@@ -13,5 +13,14 @@ namespace Quest.Toad.Db
         Statement,
         // Teradata part:
         StandardConnection,
-        Main, Primary, Database, Command }
+        Main, Primary, Database, Command,
+        // Oracle part (052):
+        Custom, Describe, IgnoreErrors, Normal, Oracle, Tunnel,
+        // hub client (019):
+        External, System, Warehouse, ThreadSingle, Metadatasource, MetaData,
+        // SQL Server part (022): the session the explain plan runs on
+        OLEDB,
+        // SAP ASE/SA part (010):
+        AutoCommit, MainConnection, Query, QueryData
+    }
 }

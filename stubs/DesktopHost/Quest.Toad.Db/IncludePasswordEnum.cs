@@ -11,6 +11,10 @@ namespace Quest.Toad.Db
         None, Encrypted, Plain, IncludePassword, IncludePasswordFormatted, IncludePasswordMask,
         // Teradata part:
         Password, WithPassword, WithPasswordMask,
-        MaskPassword
+        MaskPassword,
+        // Oracle part (052):
+        No, QuestCodeReplacement, Yes,
+        // SAP ASE/SA part (010):
+        Exclude, Include, PasswordPlaceholder
     }
 }

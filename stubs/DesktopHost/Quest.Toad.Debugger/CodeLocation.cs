@@ -16,7 +16,7 @@ namespace Quest.Toad.Debugger
 
         public ITrl CodeTrl { get; }
 
-        public int Line { get; }
+        public int Line { get; set; }
 
         public int CompareTo(CodeLocation other)
         {

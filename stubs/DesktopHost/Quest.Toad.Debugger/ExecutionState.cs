@@ -5,6 +5,7 @@ namespace Quest.Toad.Debugger
     public enum ExecutionState
     {
         NoExecution, OnBreakBeforeExecution, OnBreakBreakpoint, OnBreakException, OnBreakStepInto, OnBreakStepOver,
-        OnBreakStepOut, StepInto, StepOver, StepOut, Running, Exception, Finished, Closed
+        OnBreakStepOut, StepInto, StepOver, StepOut, Running, Exception, Finished, Closed,
+        Break, BreakpointDetected, Idle, None, OpeningConnection
     }
 }

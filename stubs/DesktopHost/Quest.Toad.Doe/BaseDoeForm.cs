@@ -16,7 +16,7 @@ namespace Quest.Toad.Doe
     /// Base of the object editors: pages of fields, an SQL page showing the generated script (GetScript),
     /// and OK, which runs the script (Execute) and closes the editor when it succeeds.
     /// </summary>
-    public partial class BaseDoeForm : Form, ISupportInitialize
+    public partial class BaseDoeForm : Quest.Toad.Gui.BaseForm, ISupportInitialize
     {
         public void BeginInit() { }
         public void EndInit() { }
@@ -162,7 +162,7 @@ namespace Quest.Toad.Doe
         /// <summary>Runs the script; true when every statement succeeded.</summary>
         public virtual bool Execute()
         {
-            ScriptInfo script = GetScript();
+            ScriptInfo script = ScriptModifier(GetScript());
             if (script == null || !CheckErrors(script)) return false;
             ScriptEngine engine = CreateScriptEngine();
             foreach (var r in engine.ExecuteScript(script.ToString()))

@@ -10,7 +10,7 @@ namespace Quest.Toad.Doe
     {
         private EventHandler activePageChanged;
         private bool tabsHooked;
-        private ITrl[] trls;
+        private TrlCollection trls;
 
         /// <summary>When true, a derived editor runs its script through the base form's algorithm.</summary>
         protected bool useBaseDoeFormExecuteAlgorythm;
@@ -41,9 +41,14 @@ namespace Quest.Toad.Doe
         }
 
         /// <summary>The nodes the editor works on (the one it was opened on, unless several were given).</summary>
-        public ITrl[] Trls
+        public TrlCollection Trls
         {
-            get { return trls ?? (Trl == null ? new ITrl[0] : new[] { Trl }); }
+            get
+            {
+                if (trls != null) return trls;
+                if (Trl != null) return new TrlCollection(new[] { Trl });
+                return trls = new TrlCollection();
+            }
             set { trls = value; }
         }
     }

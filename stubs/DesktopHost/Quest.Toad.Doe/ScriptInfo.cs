@@ -11,7 +11,7 @@ namespace Quest.Toad.Doe
     public partial class ScriptInfo
     {
         public List<NotificationInfo> NotificationInfo { get; } = new List<NotificationInfo>();
-        public List<ScriptError> Errors { get; } = new List<ScriptError>();
+        public ScriptErrorCollection Errors { get; } = new ScriptErrorCollection();
 
         /// <summary>The statements, each ended by a ';' line.</summary>
         public override string ToString()

@@ -34,7 +34,7 @@ namespace Quest.Toad.Dov
         protected override void OnTrlChanged()
         {
             object data = null;
-            try { data = (Trl as BaseTrl) != null ? ((BaseTrl)Trl).Data : null; } catch (Exception ex) { data = ErrorTable(ex); }
+            try { data = (Trl as BaseTrl) != null ? GetDataObject(Trl) : null; } catch (Exception ex) { data = ErrorTable(ex); }
             if (Trl is BaseTrl && ((BaseTrl)Trl).Exception != null && (data == null || (data is FastTable && ((FastTable)data).Columns.Count == 0)))
                 data = ErrorTable(((BaseTrl)Trl).Exception);
             Grid.DataSource = data;

@@ -5,7 +5,7 @@ using Quest.Toad.Db;
 
 namespace Quest.Toad.Editor
 {
-    public static class ToadEditorFormat
+    public static partial class ToadEditorFormat
     {
         public static string ReadFile(string fileName)
         {

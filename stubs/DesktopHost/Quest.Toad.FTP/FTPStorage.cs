@@ -5,7 +5,7 @@ using System.Xml;
 
 namespace Quest.Toad.FTP
 {
-    public static class FTPStorage
+    public static partial class FTPStorage
     {
         /// <summary>The file of saved FTP connections (a root element holding one element per connection).</summary>
         public static string StorageFile

@@ -5,7 +5,7 @@ namespace Quest.Toad.GlobalizedProperties
 {
     /// <summary>Display name of an enum member or property, shown in property grids.</summary>
     [AttributeUsage(AttributeTargets.All, AllowMultiple = false)]
-    public class GlobalizedNameAttribute : Attribute
+    public partial class GlobalizedNameAttribute : Attribute
     {
         public GlobalizedNameAttribute(string name) { Name = name; }
         public string Name { get; private set; }

@@ -20,7 +20,9 @@ namespace Quest.Toad.Grid
 
         public GridControl GridControl { get; private set; }
         public GridView GridView { get { return GridControl.MainView as GridView; } }
-        public object DataSource { get { return GridControl.DataSource; } set { GridControl.DataSource = value is Quest.FastData.FastTable ? ((Quest.FastData.FastTable)value).ToDataTable() : value; } }
+        // The grid hands back the object it was given (a FastTable stays a FastTable); it shows a DataTable copy of a FastTable.
+        private object _dataSource;
+        public object DataSource { get { return _dataSource ?? GridControl.DataSource; } set { _dataSource = value; GridControl.DataSource = value is Quest.FastData.FastTable ? ((Quest.FastData.FastTable)value).ToDataTable() : value; } }
         public Connection Connection { get; set; }
         public string DefaultSchema { get; set; }
         public bool SeparateCardView { get; set; }

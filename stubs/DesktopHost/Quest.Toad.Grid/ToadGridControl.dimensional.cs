@@ -61,8 +61,19 @@ namespace Quest.Toad.Grid
         private DevExpress.XtraBars.BarManager _barManager;
         private DevExpress.XtraBars.PopupMenu _popupMenu;
 
-        /// <summary>The bar manager of the grid's menus.</summary>
-        public DevExpress.XtraBars.BarManager BarManager { get { return _barManager ?? (_barManager = new DevExpress.XtraBars.BarManager()); } }
+        /// <summary>The bar manager of the grid's menus; it holds the grid's own "Send To" submenu (item 15), where plug-ins add their targets.</summary>
+        public DevExpress.XtraBars.BarManager BarManager
+        {
+            get
+            {
+                if (_barManager == null)
+                {
+                    _barManager = new DevExpress.XtraBars.BarManager();
+                    _barManager.Items.Add(new DevExpress.XtraBars.BarSubItem { Id = 15, Caption = "Send To", Manager = _barManager });
+                }
+                return _barManager;
+            }
+        }
 
         /// <summary>The grid's context menu; plug-ins add their items to it.</summary>
         public DevExpress.XtraBars.PopupMenu PopupMenu { get { return _popupMenu ?? (_popupMenu = new DevExpress.XtraBars.PopupMenu { Manager = BarManager }); } }

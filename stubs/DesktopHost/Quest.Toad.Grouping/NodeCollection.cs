@@ -3,7 +3,7 @@ using System.Collections.Generic;
 
 namespace Quest.Toad.Grouping
 {
-    public class NodeCollection : List<Node>
+    public partial class NodeCollection : List<Node>
     {
     }
 }

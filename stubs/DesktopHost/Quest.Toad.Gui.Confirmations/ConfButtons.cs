@@ -2,7 +2,7 @@
 namespace Quest.Toad.Gui.Confirmations
 {
     /// <summary>The dialog's buttons: a standard set, or own button texts (the first answers OK, the last Cancel).</summary>
-    public class ConfButtons : ConfParam
+    public partial class ConfButtons : ConfParam
     {
         public ConfButtons(ConfirmationButtons buttons) { Buttons = buttons; }
         public ConfButtons(string[] texts) { Texts = texts; Buttons = texts != null && texts.Length > 1 ? ConfirmationButtons.OKCancel : ConfirmationButtons.OK; }

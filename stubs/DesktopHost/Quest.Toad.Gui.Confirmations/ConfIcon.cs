@@ -3,7 +3,7 @@ using System.Drawing;
 
 namespace Quest.Toad.Gui.Confirmations
 {
-    public class ConfIcon : ConfParam
+    public partial class ConfIcon : ConfParam
     {
         public ConfIcon(Icon icon) { Icon = icon; }
         public Icon Icon { get; private set; }

@@ -5,5 +5,9 @@ using System.Data;
 
 namespace Quest.Toad.Gui.Confirmations
 {
-    public enum ConfirmationButtons { OK, OKCancel, OkRetryCancel, YesNo, YesNoCancel, RetryCancel, None, Yes = 0x100, No = 0x200, Ok = OK, OkOnly = OK }
+    public enum ConfirmationButtons { OK, OKCancel, OkRetryCancel, YesNo, YesNoCancel, RetryCancel, None, Yes = 0x100, No = 0x200, Ok = OK, OkOnly = OK,
+        // Oracle part (052):
+        MB_OK = OK, OKOnly = OK, YesNoCustomized = YesNo,
+        // hub client part (019):
+        Close = OK }
 }

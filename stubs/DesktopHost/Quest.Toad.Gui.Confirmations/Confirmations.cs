@@ -16,6 +16,18 @@ namespace Quest.Toad.Gui.Confirmations
         GenericOracleReconnectMessage,
         Undefined, Toad,
         // Used by the dimensional viewer (004).
-        Yes
+        Yes,
+        // Oracle part (052):
+        AnalyzeOperation, CompileOk, Confirm, DataUpdated, DebuggerPrivilegeWarning, DoYouWantToCompleteTheQuoting, IndexSucceeded, MessageBox, Messages, Msg_64bitIssues, ObjectFlashback, ObjectStatusUpdatesCompleted, OkOnly, OraclePackagedProcedureCompiled, Oracle_Direct_Connect, Password_Expired_Direct_Connect_Change, PlsqlObjectCompiled, Revoke, RowCount, ShowConfirmation, Wrong_Oracle_Version,
+        // SQL Server part (022):
+        Clipboard,
+        // Automation (067):
+        ScriptCannotBeOpen, MessageBoxError,
+        // SAP ASE/SA part (010):
+        DebugConfirm, Halt, HideDialog, IndexValidated, Info, NONCONFIGURABLE_KillProcessOnSession, ReallyKillSession, Success, TRIGGER_DISABLE_ERROR, ToadSAP225,
+        // hub client (019):
+        AutomationScriptTestRunResult, IntervalMinutesBetweenServerChecksMax, VersionCheck,
+        // DorleRia compare UI (046):
+        MsgOk, Close
     }
 }

@@ -4,7 +4,7 @@ using System.Drawing;
 namespace Quest.Toad.Gui.Util
 {
     /// <summary>The screen's scale against 96 DPI (1.0 at 96 DPI, 2.0 at 192 DPI).</summary>
-    public static class DpiHelper
+    public static partial class DpiHelper
     {
         public static float GetDpiScale()
         {

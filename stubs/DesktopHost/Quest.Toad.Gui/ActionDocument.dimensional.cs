@@ -26,6 +26,6 @@ namespace Quest.Toad.Gui
         public int ImageIndex { get; set; } = -1;
 
         /// <summary>Whether Refresh is offered for the document.</summary>
-        public bool CanRefresh { get; set; }
+        public virtual bool CanRefresh { get; set; }
     }
 }

@@ -4,7 +4,7 @@ using System.Windows.Forms;
 namespace Quest.Toad.Gui
 {
     /// <summary>The base of the host's plain (non-document) windows.</summary>
-    public class BaseForm : Form
+    public partial class BaseForm : Form
     {
     }
 }

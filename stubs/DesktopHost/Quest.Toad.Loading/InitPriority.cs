@@ -17,6 +17,11 @@ namespace Quest.Toad.Loading
         Low1 = 85,
         Lowest = 100, Customize = 90,
         Medium = 50,
-        DatabaseInitialization = 15
+        DatabaseInitialization = 15,
+        HIGHEST = Highest, First = Highest, Level1 = High, C2 = High, DB2CorePriority = Data,
+        WaitForMainConnection = 30, Standard = Normal, Object = Normal, ObjectTrl = Normal, OBJECTS = Normal,
+        Properties = 55, Priority99 = 60, Lower = Low1, FileLowest = Lowest,
+        // SAP ASE/SA part (010):
+        HighPriority = High, LastInit = 110
     }
 }

@@ -7,7 +7,7 @@ using Quest.Toad.Db;
 
 namespace Quest.Toad.LocalStorage
 {
-    public static class LocalStorageDestinationForm
+    public static partial class LocalStorageDestinationForm
     {
         /// <summary>Keeps the given names, fills missing ones from the source tables and pairs each entry with its source table.</summary>
         public static DialogResult ShowWithSettings(IConnection sourceConnection, IActiveStorageSource adapter, ICollection<FastTable> sourceTables, ref ICollection<LocalStorageData> localStorageDatas, bool includeAllTables, bool editOnlyDBAndTableName)

@@ -13,7 +13,7 @@ namespace Quest.Toad.Map
         public static string AnalystAppTitle() { return "Analyst edition"; }
 
         /// <summary>Major and minor version, as the registry keys of the application name it.</summary>
-        public static Version ApplicationShortVersion { get { return new Version(5, 0); } }
+        public static ApplicationVersion ApplicationShortVersion { get { return new ApplicationVersion("5.0"); } }
 
         /// <summary>The application's key under the user's software registry key.</summary>
         public static string AppRegistrySubKeyName { get { return @"Software\Quest Software\Toad Data Point"; } }

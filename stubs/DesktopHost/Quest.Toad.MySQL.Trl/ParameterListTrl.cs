@@ -35,7 +35,7 @@ namespace Quest.Toad.MySQL.Trl
             {
                 string mode = System.Convert.ToString(row[2]);
                 ParameterDirection dir = mode == "OUT" ? ParameterDirection.Output : mode == "INOUT" ? ParameterDirection.InputOutput : ParameterDirection.Input;
-                list.Add(new DeclarationTrl(Location + "/" + row[0], Connection, System.Convert.ToString(row[0]), System.Convert.ToString(row[1]), dir));
+                list.Add(new Quest.Toad.Trl.DeclarationTrl(Location + "/" + row[0], Connection, System.Convert.ToString(row[1]), null, dir) { Name = System.Convert.ToString(row[0]) });
             }
             return list;
         }

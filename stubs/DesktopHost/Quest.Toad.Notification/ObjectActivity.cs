@@ -6,5 +6,10 @@ using System.Data;
 namespace Quest.Toad.Notification
 {
     public enum ObjectActivity { Create, Created, Modify, Modified, Drop, Dropped, Rename, Add, Remove, Delete, Truncate,
-        Alter, None, View, AlterTrigger, CreateTrigger, CreateObject, ALTER = Alter, CREATE = Create, DROP = Drop, REFRESH, Compile }
+        Alter, None, View, AlterTrigger, CreateTrigger, CreateObject, ALTER = Alter, CREATE = Create, DROP = Drop, REFRESH, Compile,
+        // Oracle part (052):
+        AlterObject, AlterSchemaObject, CreateSchemaObject, Executed, New, Revoke, Truncated, Updated,
+        // SAP ASE/SA part (010):
+        ALL, Added, Altered, Compiled, CreateOrReplace, DataDefinition, Edited, Execute, Other, Recreate, Refresh, Reloader, Save, Unbind, Undefined, Unknown, Unspecified, Update, UpdateObject
+    }
 }

@@ -21,10 +21,11 @@ namespace Quest.Toad.Parser
             foreach (Chunk c in Shell.Chunks(script)) yield return new ChunkWrapper(c);
         }
 
-        private sealed class ChunkWrapper : IParserChunk
+        private sealed class ChunkWrapper : ParserChunk
         {
             private readonly Chunk _chunk;
             public ChunkWrapper(Chunk chunk) { _chunk = chunk; }
+            public Chunk Chunk { get { return _chunk; } }
             public string Text { get { return _chunk.Text; } }
             public int Line { get { return _chunk.Line; } }
             public ChunkTypes ChunkType { get { return _chunk.ChunkType; } }
@@ -34,6 +35,7 @@ namespace Quest.Toad.Parser
             public IEnumerable<IParserMessage> Messages { get { return _chunk.Messages.Select(m => (IParserMessage)new MessageWrapper(m)); } }
             public XmlDocument ParseInfo(ParseInfoFlag flags) { return _chunk.ParseInfo(flags); }
             public XmlDocument ParseInfo() { return _chunk.ParseInfo(); }
+            public bool HasErrorMessages { get { return _chunk.Messages.Count > 0; } }
         }
 
         private sealed class MessageWrapper : IParserMessage

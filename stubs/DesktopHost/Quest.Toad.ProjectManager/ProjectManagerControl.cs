@@ -3,7 +3,7 @@ using System.Collections.Generic;
 
 namespace Quest.Toad.ProjectManager
 {
-    public static class ProjectManagerControl
+    public static partial class ProjectManagerControl
     {
         private static readonly Dictionary<string, List<string>> folders = new Dictionary<string, List<string>>();
 

@@ -4,6 +4,10 @@ namespace Quest.Toad.Publishing
     public enum Destination
     {
         Internal,
-        External
+        External,
+        // hub client (019):
+        MyDB, RALLEREXServer, LocalRepository, LocalStorage,
+        // automation (067):
+        CloudDb
     }
 }

@@ -7,6 +7,8 @@ namespace Quest.Toad.Publishing
         View,
         Snapshot,
         Table,
-        File
+        File,
+        // hub client (019):
+        Artifact, GenericFile, DimensionalDataset, Automation, DimDataset, DataSetDims, VIEW, SNAPSHOT, Project, DATASET, VirtualView, PACKAGE, DimContainer
     }
 }

@@ -6,7 +6,7 @@ using Quest.Toad.Db;
 
 namespace Quest.Toad.Publishing
 {
-    public class PublishingAction
+    public partial class PublishingAction
     {
         public PublishingAction()
         {
@@ -40,7 +40,7 @@ namespace Quest.Toad.Publishing
         public string DestinationSchema { get; set; }
         public string DefaultSchema { get; set; }
         public string[] Tags { get; set; }
-        public IDataParameter[] BindVariables { get; set; }
-        public List<PublishingDatasource> Datasources { get; private set; }
+        public DataTable BindVariables { get; set; }
+        public List<PublishingDatasource> Datasources { get; set; }
     }
 }

@@ -5,6 +5,8 @@ namespace Quest.Toad.Publishing
     {
         RunOnce,
         Scheduled,
-        OutputReport
+        OutputReport,
+        // hub client (019):
+        OnDemand, Advanced, DoNow, None, GenerationScript
     }
 }

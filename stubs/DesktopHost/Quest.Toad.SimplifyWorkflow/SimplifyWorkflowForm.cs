@@ -8,7 +8,7 @@ namespace Quest.Toad.SimplifyWorkflow
     /// The "pick a source" wizard: the user chooses a connection and writes a query; OK leaves the SQL (and, when
     /// it ran, the fetched table) for the caller.
     /// </summary>
-    public class SimplifyWorkflowForm : Form
+    public partial class SimplifyWorkflowForm : Form
     {
         private readonly TextBox _sql = new TextBox { Multiline = true, Dock = DockStyle.Fill, ScrollBars = ScrollBars.Both };
 

@@ -45,6 +45,8 @@ namespace Quest.Toad.Trl
 
         public virtual void CacheData(object data)
         {
+            // The node's own cache entry (see GetLiveCache) is kept beside the data.
+            if (data is Quest.Toad.Cache.LiveCacheEntry) { _encapsulated = (Quest.Toad.Cache.LiveCacheEntry)data; return; }
             _cache = data;
             _cached = true;
         }
@@ -63,9 +65,13 @@ namespace Quest.Toad.Trl
         public bool Disposed { get; protected set; }
 
         private readonly Quest.Toad.Cache.LiveCacheEntry _liveCache = new Quest.Toad.Cache.LiveCacheEntry();
+        private Quest.Toad.Cache.LiveCacheEntry _encapsulated;
         /// <summary>The state of the node's data in the live cache.</summary>
         protected Quest.Toad.Cache.LiveCacheEntry GetLiveCache()
         {
+            // A node that wraps its data in its own cache entry (EncapsulateData) gets that entry.
+            if (_encapsulated == null) _encapsulated = EncapsulateData(_cache) as Quest.Toad.Cache.LiveCacheEntry;
+            if (_encapsulated != null) return _encapsulated;
             _liveCache.Processing = Processing ? Quest.Toad.Cache.LiveCacheProcessing.Processing : Quest.Toad.Cache.LiveCacheProcessing.Done;
             return _liveCache;
         }

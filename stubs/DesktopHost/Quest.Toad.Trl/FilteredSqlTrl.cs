@@ -23,7 +23,7 @@ namespace Quest.Toad.Trl
         protected FilteredSqlTrl(string location, IConnection conn) : base(location, conn) { }
 
         /// <summary>The filter class this list takes.</summary>
-        public abstract Type FilterInfoType { get; }
+        public virtual Type FilterInfoType { get { return null; } }
 
         /// <summary>A fixed condition a list puts in place of the filter's; null uses the filter.</summary>
         protected virtual string FilterString => null;
@@ -64,7 +64,7 @@ namespace Quest.Toad.Trl
                     filterParameters.AddRange(values);
                 }
                 text = text.Replace("{{Filter}}", string.IsNullOrEmpty(condition) ? "" : " AND " + condition);
-                return CountMarks.Replace(text, "");
+                return PrepareCountAndExtraColumns(text, false);
             }
         }
     }

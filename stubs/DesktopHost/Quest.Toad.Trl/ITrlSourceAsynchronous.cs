@@ -3,7 +3,7 @@ using System;
 
 namespace Quest.Toad.Trl
 {
-    public interface ITrlSourceAsynchronous
+    public partial interface ITrlSourceAsynchronous
     {
         bool IsReady { get; }
 

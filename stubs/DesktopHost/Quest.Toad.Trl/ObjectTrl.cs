@@ -9,7 +9,8 @@ namespace Quest.Toad.Trl
     /// <summary>A database object node (table, view, procedure...): its children are its detail tabs.</summary>
     public partial class ObjectTrl : CachedTrl
     {
-        public virtual int ImageIndex { get { return -1; } }
+        public virtual int ImageIndex { get { return _imageIndex; } set { _imageIndex = value; } }
+        private int _imageIndex = -1;
         public virtual int SelectedImageIndex { get { return ImageIndex; } }
         public virtual int StateImageIndex { get { return -1; } }
         /// <summary>The folder the object is shown under in its list (null: directly in the list).</summary>

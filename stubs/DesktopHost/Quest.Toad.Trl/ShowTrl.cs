@@ -26,6 +26,6 @@ namespace Quest.Toad.Trl
             return ShowCallback == null ? null : ShowCallback(this, previous);
         }
 
-        public Control Show() { return Show(null); }
+        public virtual Control Show() { return Show(null); }
     }
 }

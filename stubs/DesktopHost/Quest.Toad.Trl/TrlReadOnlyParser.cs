@@ -10,5 +10,7 @@ namespace Quest.Toad.Trl
     {
         public TrlReadOnlyParser(string trl) : base(trl) { }
         public TrlReadOnlyParser(ITrl trl) : base(trl) { }
+        /// <summary>A copy of another parser's location.</summary>
+        public TrlReadOnlyParser(TrlParser parser) : base(parser == null ? null : parser.Trl) { }
     }
 }

@@ -7,6 +7,7 @@ namespace Quest.Toad.Trl
         public static class Type
         {
             public const string Table = "TABLE";
+            public const string Cluster = "CLUSTER";
             public const string View = "VIEW";
             public const string ViewWithNestedTable = "VIEWWITHNESTEDTABLE";
             public const string Synonim = "SYNONYM";

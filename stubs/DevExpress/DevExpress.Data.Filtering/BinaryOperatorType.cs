@@ -9,6 +9,14 @@ namespace DevExpress.Data.Filtering
         Less,
         LessOrEqual,
         GreaterOrEqual,
-        Like
+        Like,
+        BitwiseAnd,
+        BitwiseOr,
+        BitwiseXor,
+        Divide,
+        Modulo,
+        Multiply,
+        Plus,
+        Minus
     }
 }

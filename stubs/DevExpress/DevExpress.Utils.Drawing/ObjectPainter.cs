@@ -3,7 +3,7 @@ using System.Drawing;
 namespace DevExpress.Utils.Drawing
 {
     /// <summary>Draws an element's background in its appearance.</summary>
-    public class ObjectPainter
+    public partial class ObjectPainter
     {
         public virtual void DrawObject(StyleObjectInfoArgs e)
         {

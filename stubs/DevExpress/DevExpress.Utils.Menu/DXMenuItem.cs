@@ -3,7 +3,7 @@ using System;
 namespace DevExpress.Utils.Menu
 {
     /// <summary>An item of a grid's context menu.</summary>
-    public class DXMenuItem
+    public partial class DXMenuItem
     {
         public DXMenuItem() { }
         public DXMenuItem(string caption) { Caption = caption; }

@@ -14,7 +14,8 @@ namespace DevExpress.Utils
         public Color BackColor2 { get; set; }
         public Color ForeColor { get; set; }
         public Color BorderColor { get; set; }
-        public Font Font { get; set; }
+        public Font Font { get { return _font ?? SystemFonts.DefaultFont; } set { _font = value; } }
+        private Font _font;
         public AppearanceOptions Options { get; private set; }
         public TextOptions TextOptions { get; private set; }
         public Image Image { get; set; }

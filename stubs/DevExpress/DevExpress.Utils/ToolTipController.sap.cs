@@ -6,7 +6,7 @@ namespace DevExpress.Utils
     public partial class ToolTipController
     {
         /// <summary>Asked which object is under the pointer, to show its tooltip.</summary>
-        public event EventHandler<ToolTipControllerGetActiveObjectInfoEventArgs> GetActiveObjectInfo;
+        public event ToolTipControllerGetActiveObjectInfoEventHandler GetActiveObjectInfo;
 
         /// <summary>Hides the tooltip shown.</summary>
         public void HideHint() { }

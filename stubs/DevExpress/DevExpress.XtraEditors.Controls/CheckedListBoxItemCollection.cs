@@ -4,7 +4,7 @@ using System.Linq;
 
 namespace DevExpress.XtraEditors.Controls
 {
-    public class CheckedListBoxItemCollection : List<CheckedListBoxItem>
+    public partial class CheckedListBoxItemCollection : List<CheckedListBoxItem>
     {
         public CheckedListBoxItem Add(object value) { return Add(value, false); }
 

@@ -12,6 +12,6 @@ namespace DevExpress.XtraEditors.Repository
         private readonly List<RepositoryItem> _items = new List<RepositoryItem>();
         public PersistentRepository() { }
         public PersistentRepository(IContainer container) { container.Add(this); }
-        public IList<RepositoryItem> Items { get { return _items; } }
+        public List<RepositoryItem> Items { get { return _items; } }
     }
 }

@@ -7,7 +7,7 @@ using DevExpress.XtraEditors.Repository;
 namespace DevExpress.XtraEditors
 {
     /// <summary>A date (and time) editor over the WinForms date picker; EditValue is the date.</summary>
-    public class DateEdit : DateTimePicker
+    public partial class DateEdit : DateTimePicker
     {
         public DateEdit()
         {

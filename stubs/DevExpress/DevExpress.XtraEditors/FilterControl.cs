@@ -3,7 +3,7 @@ using System.Windows.Forms;
 namespace DevExpress.XtraEditors
 {
     /// <summary>The editor of a filter criteria, shown as its text.</summary>
-    public class FilterControl : TextBox
+    public partial class FilterControl : TextBox
     {
         public event DevExpress.XtraEditors.Filtering.ShowValueEditorEventHandler BeforeShowValueEditor;
 

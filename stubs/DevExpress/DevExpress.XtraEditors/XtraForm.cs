@@ -2,5 +2,5 @@
 using System;
 namespace DevExpress.XtraEditors
 {
-    public class XtraForm : System.Windows.Forms.Form { }
+    public partial class XtraForm : System.Windows.Forms.Form { }
 }

@@ -22,6 +22,8 @@ namespace DevExpress.XtraGrid.Views.Grid
         public int DataRowCount { get { return RowCount; } }
         public bool IsFindPanelVisible { get { return _findPanelVisible; } }
         public List<GridColumn> VisibleColumns { get { return Columns.Where(c => c.Visible).OrderBy(c => c.VisibleIndex).ToList(); } }
+        /// <summary>Makes the view's columns anew, one per field of the grid's data source.</summary>
+        public override void PopulateColumns() { Columns.Clear(); if (GridControl != null) GridControl.RepopulateColumns(); }
         public void ShowFindPanel() { _findPanelVisible = true; }
         public void HideFindPanel() { _findPanelVisible = false; }
         public void ApplyFindFilter(string text) { ActiveFilterString = string.IsNullOrEmpty(text) ? string.Empty : text; }

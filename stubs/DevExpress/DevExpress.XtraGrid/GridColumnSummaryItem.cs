@@ -1,7 +1,7 @@
 // Stand-in for DevExpress (not served): only the members the parts call, over the WinForms control that does the job.
 namespace DevExpress.XtraGrid
 {
-    public class GridColumnSummaryItem
+    public partial class GridColumnSummaryItem
     {
         public DevExpress.Data.SummaryItemType SummaryType { get; set; } = DevExpress.Data.SummaryItemType.None;
         public string FieldName { get; set; }

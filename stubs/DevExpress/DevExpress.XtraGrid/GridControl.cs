@@ -59,7 +59,7 @@ namespace DevExpress.XtraGrid
         public List<BaseView> ViewCollection { get; } = new List<BaseView>();
         public bool UseEmbeddedNavigator { get; set; }
 
-        public object DataSource
+        public virtual object DataSource
         {
             get { return _dataSource; }
             set
@@ -68,6 +68,7 @@ namespace DevExpress.XtraGrid
                 _grid.DataSource = null;
                 _grid.AutoGenerateColumns = !(MainView is GridView) || ((GridView)MainView).Columns.Count == 0;
                 _grid.DataSource = ToBindable(value);
+                PopulateViewColumns();
                 ApplyColumns();
             }
         }

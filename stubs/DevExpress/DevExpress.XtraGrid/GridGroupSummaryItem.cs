@@ -1,7 +1,7 @@
 // Stand-in for DevExpress (not served): only the members the parts call, over the WinForms control that does the job.
 namespace DevExpress.XtraGrid
 {
-    public class GridGroupSummaryItem
+    public partial class GridGroupSummaryItem
     {
         public GridGroupSummaryItem() { }
         public GridGroupSummaryItem(DevExpress.Data.SummaryItemType summaryType, string fieldName, DevExpress.XtraGrid.Columns.GridColumn showInGroupColumnFooter)

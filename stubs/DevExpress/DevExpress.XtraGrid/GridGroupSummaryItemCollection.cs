@@ -3,7 +3,7 @@ using System.Collections.ObjectModel;
 
 namespace DevExpress.XtraGrid
 {
-    public class GridGroupSummaryItemCollection : Collection<GridGroupSummaryItem>
+    public partial class GridGroupSummaryItemCollection : Collection<GridGroupSummaryItem>
     {
         public GridGroupSummaryItem Add(DevExpress.Data.SummaryItemType summaryType, string fieldName, DevExpress.XtraGrid.Columns.GridColumn showInGroupColumnFooter, string displayFormat)
         {

@@ -6,7 +6,9 @@ namespace DevExpress.XtraTreeList.Nodes
         /// <summary>Depth of the node (0 for a root node).</summary>
         public int Level => ParentNode == null ? 0 : ParentNode.Level + 1;
 
-        public bool HasChildren => Nodes.Count > 0;
+        /// <summary>Whether the node shows an expand button (it has children, unless set otherwise for nodes loaded on expand).</summary>
+        public bool HasChildren { get { return _hasChildren ?? Nodes.Count > 0; } set { _hasChildren = value; } }
+        private bool? _hasChildren;
 
         public TreeListNode FirstNode => Nodes.Count > 0 ? Nodes[0] : null;
     }

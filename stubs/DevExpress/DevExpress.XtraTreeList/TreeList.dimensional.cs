@@ -36,7 +36,8 @@ namespace DevExpress.XtraTreeList
         protected override void OnAfterCheck(TreeViewEventArgs e)
         {
             base.OnAfterCheck(e);
-            var node = e.Node == null ? null : e.Node.Tag as TreeListNode;
+            // Raised for a check the user made (mouse or keyboard), not for one set in code.
+            var node = e.Node == null || e.Action == TreeViewAction.Unknown ? null : e.Node.Tag as TreeListNode;
             if (node != null) AfterCheckNode?.Invoke(this, new NodeEventArgs(node));
         }
     }

@@ -8,7 +8,7 @@ namespace Evaluant.Calculator.Domain
         public abstract void Accept(LogicalExpressionVisitor visitor);
     }
 
-    public abstract class LogicalExpressionVisitor
+    public abstract partial class LogicalExpressionVisitor
     {
         public abstract void Visit(LogicalExpression expression);
         public abstract void Visit(BinaryExpresssion expression);

@@ -24,7 +24,13 @@ namespace Quest.QP5
         ZOSDB2 = DB2ZOS,
         // SAP parts:
         SAP_IQ = 40, SAP_ASE = 41, SAP_HANA = 42,
- }
+        // Oracle part (052):
+        ORACLE = Oracle, JDWP = 50, LANG_PLSQL = Oracle,
+        // hub client part (019):
+        Informix7, Generic, FastAntlr,
+        // SAP ASE/SA part (010):
+        Anywhere9, Sybase
+    }
     public enum ParseInfoVersion { None = 0, V2010, V11_4, Version_3_2, DB2_V9_7, Current, Version_3_1_2,
         // Teradata part:
         Version2,
@@ -38,7 +44,13 @@ namespace Quest.QP5
         HARDCODE_TABLEREF_LIST = 14,
         // SAP parts:
         Version2010SP02 = 15,
- }
+        // Oracle part (052):
+        NEW = Current, PARSEINFO_BLOCK = 30,
+        // hub client part (019):
+        QPro11_12,
+        // SAP ASE/SA part (010):
+        Edition2007R3p1
+    }
     public enum LanguageExtensions { None = 0, DB2_V9_7, ParseTable, Ext_SQLPL_7,
         // ODBC/PostgreSQL parts:
         PIVOT, Placeholders, PostgreSQL_Native, TableQuestionMarkColumn,
@@ -48,7 +60,13 @@ namespace Quest.QP5
         OraEmbPlSql = 10,
         // SAP parts (flags combined with |):
         SystemHelpFunctions = 0x100, IQ = 0x200, InboundQ = 0x400, ExportQ = 0x800, SQLAnywhere = 0x1000, ToadExtensions = 0x2000,
- }
+        // Oracle part (052):
+        LANGX_COMMANDLINE = 0x10000, QPO = 0x20000,
+        // hub client part (019):
+        DotDot = 0x1000000, MySQL5 = 0x2000000, LooseKeywordCheck = 0x4000000,
+        // SAP ASE/SA part (010):
+        ExtraSpecialCharacters, TOADMain
+    }
     public enum Severity { Info = 0, Warning, Error }
     public enum ChunkTypes
     {
@@ -81,6 +99,12 @@ namespace Quest.QP5
         // Teradata part:
         ExecuteCommand,
         // SAP HANA part:
-        Create = 300, DML, ProcCall, DML_WHOLE_SELECT
+        Create = 300, DML, ProcCall, DML_WHOLE_SELECT,
+        // Oracle part (052):
+        Constraint = 400, Function, Merge, Procedure, WithQueryExpression,
+        // hub client part (019):
+        Select_statement = 500, Describe, Begin,
+        // SAP ASE/SA part (010):
+        AlterFunction, CreateProc, Create_Procedure, DECLARE, DECLAREBLOCK, PCALL
     }
 }

@@ -24,5 +24,12 @@ namespace Quest.QP5
         RootFirstTokenValue = 65536,
         RecurseSubs = 131072,
         Operators = 262144,
+        SetSyntacticSugarParseMode = 524288,
+        // hub client part (019):
+        ParseUserObjects = 1048576,
+        TopLevelOnly = 2097152,
+        NoDepthMarking = 4194304,
+        // SAP ASE/SA part (010):
+        DefParseInfo = None, CHUNK_INFO = 8388608, CREATE_INFO = 16777216, FUNC_INFO = 33554432, NoChunkAttributes = 67108864, ParseFunction = 134217728, SoupWithoutAttributes = 268435456, TOKEN = 536870912, ValidateSyntax = 1073741824
     }
 }

@@ -206,7 +206,7 @@ namespace System.Workflow.ComponentModel
 			{
 				List<Activity> list = new List<Activity>();
 				foreach (Activity a in Activities)
-					if (a.Enabled)
+					if (a.Enabled && !(a is FaultHandlersActivity))
 						list.Add(a);
 				return list.AsReadOnly();
 			}

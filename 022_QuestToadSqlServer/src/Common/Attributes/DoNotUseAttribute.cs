@@ -6,5 +6,16 @@ namespace Quest.Toad.SqlServer.Common.Attributes
 	[AttributeUsage(AttributeTargets.All)]
 	public sealed class DoNotUseAttribute : Attribute
 	{
+		public DoNotUseAttribute()
+		{
+		}
+
+		public DoNotUseAttribute(string message)
+		{
+			Message = message;
+		}
+
+		/// <summary>What to use instead.</summary>
+		public string Message { get; private set; }
 	}
 }

@@ -19,6 +19,7 @@ namespace Quest.Toad.Oracle.Debugger.Enums
         Block = 5,
         JavaSource = 6,
         Exception = 7,
-        Trigger = 8
+        Trigger = 8,
+        None = -1
     }
 }

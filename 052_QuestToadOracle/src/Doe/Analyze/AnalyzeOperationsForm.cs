@@ -38,7 +38,7 @@ namespace Quest.Toad.Oracle.Doe.Analyze
                     // The form is built from the action's own type through CreateForm, so the
                     // action must name this type or a subclass with a parameterless constructor.
                     AnalyzeOperationsForm dlg = CreateForm(entry.InvocationPoint.Action);
-                    dlg.Connection = trl.Connection;
+                    dlg.Connection = (Quest.Toad.Db.Connection)trl.Connection;
                     dlg.Trl = trl;
                     dlg.operation = AnalyzeOperationsEnum.Table;
                     ITrl[] items = entry.UIInvocationPoint.GetDataTrls();
@@ -56,7 +56,7 @@ namespace Quest.Toad.Oracle.Doe.Analyze
                 ITrl trl = UIActionEntry.GetContextTrl(entry);
                 if (trl != null) {
                     AnalyzeOperationsForm dlg = CreateForm(entry.InvocationPoint.Action);
-                    dlg.Connection = trl.Connection;
+                    dlg.Connection = (Quest.Toad.Db.Connection)trl.Connection;
                     dlg.Trl = trl;
                     dlg.operation = AnalyzeOperationsEnum.Index;
                     ITrl[] items = entry.UIInvocationPoint.GetDataTrls();
@@ -74,7 +74,7 @@ namespace Quest.Toad.Oracle.Doe.Analyze
                 ITrl trl = UIActionEntry.GetContextTrl(entry);
                 if (trl != null) {
                     AnalyzeOperationsForm dlg = CreateForm(entry.InvocationPoint.Action);
-                    dlg.Connection = trl.Connection;
+                    dlg.Connection = (Quest.Toad.Db.Connection)trl.Connection;
                     dlg.Trl = trl;
                     dlg.operation = AnalyzeOperationsEnum.Schema;
                     ITrl[] items = entry.UIInvocationPoint.GetDataTrls();
@@ -96,7 +96,7 @@ namespace Quest.Toad.Oracle.Doe.Analyze
                 ITrl trl = UIActionEntry.GetContextTrl(entry);
                 if (trl != null) {
                     AnalyzeOperationsForm dlg = CreateForm(entry.InvocationPoint.Action);
-                    dlg.Connection = trl.Connection;
+                    dlg.Connection = (Quest.Toad.Db.Connection)trl.Connection;
                     dlg.operation = AnalyzeOperationsEnum.Column;                    
                     ITrl[] items = entry.UIInvocationPoint.GetDataTrls();
                     if (items != null) {

@@ -140,7 +140,7 @@ namespace Quest.Toad.Oracle.Doe.DBLink
 		/// </summary>
 		private void LoadConnectionsList()
 		{
-            ConnectionCollection connectionCollection = Global.Connections;
+            var connectionCollection = Global.Connections;
             
             // With no connection collection the list stays null.
             if (null == connectionCollection)
@@ -152,7 +152,7 @@ namespace Quest.Toad.Oracle.Doe.DBLink
 
 			ArrayList dataBaseColl = new ArrayList(connectionCollection.Count);
             
-            foreach (Connection conn in connectionCollection)
+            foreach (Quest.Toad.Db.Connection conn in connectionCollection)
             {
 				StringBuilder connString = new StringBuilder(conn.ConnectOptions.UserName);
 				

@@ -932,7 +932,7 @@ namespace Quest.Toad.Oracle.Doe.Index {
 						// When the first selected index has type "IOT - TOP", the Alter action is
 						// sent to the "Oracle.AlterTable" action on the owning table instead, and
 						// the index editor is never opened.
-						ActionEntry action = ActionManager.GetActionByName("Oracle.AlterTable");
+						ActionEntry action = Quest.Toad.ActionManagement.ActionManager.GetActionByName("Oracle.AlterTable");
 						var trlParser = new TrlParser(trls[0]) {
 							Type = "TABLE",
 							DatabaseObject = indexTrl.TableName,

@@ -83,14 +83,14 @@ namespace Quest.Toad.Oracle.Doe.MaterializedView
             // string.
             cmbType.Text = DefineOrganizationName( _basicProperties.MaterializedViewType );
             // Storage type cannot change on alter, so the combo is locked.
-            cmbType.Enabled = _basicProperties.ActionType != ActionsEnum.ActionAlter;
+            cmbType.Enabled = _basicProperties.ActionType != Quest.Toad.Oracle.Doe.Common.Enums.EnumActionType.Alter;
         }
 
         private void InitNameAndSchema()
         {
             // On create, every schema on the connection is offered and the name starts empty; on
             // alter only the object's own schema is listed and both name and schema are locked.
-            if( _basicProperties.ActionType != ActionsEnum.ActionAlter )
+            if( _basicProperties.ActionType != Quest.Toad.Oracle.Doe.Common.Enums.EnumActionType.Alter )
             {
                 var parser = new TrlParser(_basicProperties.Trl.Connection.SchemaTrl);
                 var trl = parser.CreateTrl(_basicProperties.Trl.Connection);
@@ -176,7 +176,7 @@ namespace Quest.Toad.Oracle.Doe.MaterializedView
         private void MaterializedViewNameSchemaTypeControl_Enter(object sender, EventArgs e)
         {
             // Focus goes to the name only when it is editable; on alter it is disabled.
-            if( _basicProperties.ActionType != ActionsEnum.ActionAlter )
+            if( _basicProperties.ActionType != Quest.Toad.Oracle.Doe.Common.Enums.EnumActionType.Alter )
                 txtName.Select();
         }
         #endregion

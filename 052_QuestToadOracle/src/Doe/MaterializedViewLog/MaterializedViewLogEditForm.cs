@@ -76,7 +76,7 @@ namespace Quest.Toad.Oracle.Doe.MaterializedViewLog
 		    properties.Schema = DoeUtils.CreateSchemaTrl(this.Trl, trlP.Schema);
 		    properties.OnSchemaChanged += properties_OnSchemaChanged;
             properties.IsAlter = this.IsAlter;
-            physical_properties = new AttrPhysical(EnumPhysicalAttributeType.Standard, this.Trl, ToadOracleObjectType.MaterializedViewLog, alterContext);
+            physical_properties = new AttrPhysical(EnumPhysicalAttributeType.Standard, this.Trl, Quest.Toad.Db.ToadObjectType.MaterializedViewLog, alterContext);
             // Alter and create-like both read the existing log. This also fills LogTable and the
             // physical attributes.
             if (!this.IsCreate)
@@ -91,7 +91,7 @@ namespace Quest.Toad.Oracle.Doe.MaterializedViewLog
 
             // MaterializedViewName is passed as a method, so OnTable.Name is read when the
             // partition code calls it, not now.
-            partition_properties = new AttrPartitionParentObject(alterContext, ToadOracleObjectType.MaterializedViewLog, MaterializedViewName, this.properties.GetTableColumnsCollection, tableTrl);
+            partition_properties = new AttrPartitionParentObject(alterContext, Quest.Toad.Db.ToadObjectType.MaterializedViewLog, MaterializedViewName, this.properties.GetTableColumnsCollection, tableTrl);
 
 		    // An existing log without partitions gets no partition or subpartition pages when
 		    // altering.

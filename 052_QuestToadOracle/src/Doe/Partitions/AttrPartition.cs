@@ -869,7 +869,7 @@ namespace Quest.Toad.Oracle.Doe.Partitions
                           case EnumParallelSpecify.Parallel:
                               textAll.AppendLine("PARALLEL");
                               break;
-                          case EnumParallelSpecify.Specify:
+                          case EnumParallelSpecify.SpecifyValue:
                               if (part.AttrPartitionExchange.ParallelValue > 0)
                                   textAll.AppendLine("PARALLEL " + part.AttrPartitionExchange.ParallelValue.ToString());
                               break;
@@ -1126,7 +1126,7 @@ namespace Quest.Toad.Oracle.Doe.Partitions
                               case EnumParallelSpecify.Parallel:
                                   textAll.AppendLine("PARALLEL");
                                   break;
-                              case EnumParallelSpecify.Specify:
+                              case EnumParallelSpecify.SpecifyValue:
                                   if (subPart.AttrExchange.ParallelValue > 0) {
                                       textAll.AppendFormat("PARALLEL {0}", subPart.AttrExchange.ParallelValue.ToString());
                                       textAll.Append(Environment.NewLine);

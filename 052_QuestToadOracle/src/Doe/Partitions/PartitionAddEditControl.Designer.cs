@@ -82,7 +82,7 @@ namespace Quest.Toad.Oracle.Doe.Partitions
     {
       _partitionRecord = partitionRecord;
 
-      if (_partitionRecord.ParentAttributes.ActionType != EnumPartitionActionTypes.Alter)
+      if (_partitionRecord.ParentAttributes.ActionType != Quest.Toad.Oracle.Doe.Common.Enums.EnumActionType.Alter)
       {
           tabControl.TabPages.Remove(tabPageAlterOptions);
       } else if (_partitionRecord.IsAdded){

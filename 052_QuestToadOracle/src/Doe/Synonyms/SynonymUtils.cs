@@ -37,21 +37,21 @@ namespace Quest.Toad.Oracle.Doe.Synonyms
          }
 
          FastTable rowColl;
-         if (searchParams.IncludeGrantableObjects && searchParams.ObjectType != ToadSearchDbObjectType.All)
+         if (searchParams.IncludeGrantableObjects && searchParams.ObjectType != ObjectsForSynonymsEnum.All)
          {
             var objLstTrl = new Quest.Toad.Oracle.Trl.Synonyms.ObjectsListIncludingGrantableTrl(parser.ToString() +
                "/ObjectsTrlWithGrantable", connection, objType, objNameLike, lastAutocompleteSchema);
             objLstTrl.InvalidateCache();
             rowColl = objLstTrl.FastTable.Copy();
          }
-         else if (!searchParams.IncludeGrantableObjects && searchParams.ObjectType != ToadSearchDbObjectType.All)
+         else if (!searchParams.IncludeGrantableObjects && searchParams.ObjectType != ObjectsForSynonymsEnum.All)
          {
             var objLstTrl = new Quest.Toad.Oracle.Trl.Synonyms.ObjectsListTrl(parser.ToString() +
                "/ObjectsTrl", connection, objType, objNameLike);
             objLstTrl.InvalidateCache();
             rowColl = objLstTrl.FastTable.Copy();
          }
-         else if (searchParams.IncludeGrantableObjects && searchParams.ObjectType == ToadSearchDbObjectType.All)
+         else if (searchParams.IncludeGrantableObjects && searchParams.ObjectType == ObjectsForSynonymsEnum.All)
          {
             var objLstTrl = new Quest.Toad.Oracle.Trl.Synonyms.AllObjectsListIncludingGrantableTrl(parser.ToString() +
                "/AllObjectsTrlWithGrantable", connection, objNameLike, lastAutocompleteSchema);

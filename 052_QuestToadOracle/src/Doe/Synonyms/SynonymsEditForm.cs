@@ -213,8 +213,8 @@ namespace Quest.Toad.Oracle.Doe.Synonyms
 
             // The error is only added when the user answers Yes to the quoting warning. Any other
             // answer lets the name through as it is.
-            if (!Quest.Toad.Oracle.Doe.Utils.OracleScheme.MayNameBeUsedWithoutQuoting(synName) &&
-               Quest.Toad.Oracle.Doe.Utils.OracleScheme.WarnUserAboutQuoting(synName) == DialogResult.Yes)
+            if (!Quest.Toad.Oracle.OracleScheme.MayNameBeUsedWithoutQuoting(synName) &&
+               Quest.Toad.Oracle.OracleScheme.WarnUserAboutQuoting(synName) == DialogResult.Yes)
             {
                errors.Add(new ScriptError(ToadGlobal.GetString("Synonum Name {0} needs qouting", synName),
                                           ToadGlobal.GetString("Synonum name can not be used in SQL statement without qouting"),

@@ -402,7 +402,7 @@ namespace Quest.Toad.Oracle.Doe.Table
             // first.
             ted.alterConstraint = true;
             ted.Trl = trl;
-            ted.Connection = ted.Trl.Connection;
+            ted.Connection = (Quest.Toad.Db.Connection)ted.Trl.Connection;
             ted.IsCreate = false;
             ted.IsCreateLike = false;
             // The icon is set after Show, so the window opens with its default icon first.

@@ -726,7 +726,7 @@ namespace Quest.Toad.Oracle.Doe.Trigger {
 
 					if (form.HandleMultipleTrls) {
 						if (form.Connection == null)
-							form.Connection = trl.Connection;
+							form.Connection = (Quest.Toad.Db.Connection)trl.Connection;
 
 						if (form.HandleType(trl))
 							form.Trls.Add(trl);
@@ -736,7 +736,7 @@ namespace Quest.Toad.Oracle.Doe.Trigger {
 
 					} else {
 						// we have to keep on looping
-						form.Connection = trl.Connection;
+						form.Connection = (Quest.Toad.Db.Connection)trl.Connection;
 
 						// In single-object mode, each table, view or schema opens its own form.
 						// Clearing the reference makes the next object create a fresh one.

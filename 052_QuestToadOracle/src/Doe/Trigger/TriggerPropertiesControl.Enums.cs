@@ -18,7 +18,8 @@ namespace Quest.Toad.Oracle.Doe.Trigger
 		/// Trigger executes when insert, delete or update operator is performed.
 		/// </summary>
 		[GlobalizedName("Statement")]
-		Statement
+		Statement,
+		Empty
 	}
 
 	/// <summary>
@@ -36,7 +37,8 @@ namespace Quest.Toad.Oracle.Doe.Trigger
 		/// DDL operator events.
 		/// </summary>
 		[GlobalizedName("DDL")]
-		DDL
+		DDL,
+		Empty
 	}
 
 	/// <summary>
@@ -72,7 +74,8 @@ namespace Quest.Toad.Oracle.Doe.Trigger
 		/// Schema
 		/// </summary>
 		[GlobalizedName("Schema")]
-		Schema
+		Schema,
+		Empty
 	}
 
 	/// <summary>

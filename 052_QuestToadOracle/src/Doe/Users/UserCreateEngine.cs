@@ -191,7 +191,7 @@ namespace Quest.Toad.Oracle.Doe.Users {
 
                 if (granted && (name != Utils.DoeUtils.AllIdentifier)) {
                     bool adminOption = bool.Parse(row["Admin"].ToString());
-                    string gps = SystemPrivilegesEngine.GrantPrivilegeScript(name, Common.Utils.RealObjectName(userName), adminOption);
+                    string gps = SystemPrivilegesEngine.GrantPrivilegeScript(name, Quest.Toad.Oracle.Common.Utils.RealObjectName(userName), adminOption);
                     // Empty results are skipped, so a privilege that yields no script adds nothing
                     // to the output.
                     if (string.IsNullOrEmpty(gps) == false) {
@@ -254,7 +254,7 @@ namespace Quest.Toad.Oracle.Doe.Users {
                     src.Append("BEGIN\n");
                     src.Append("\tSYS.DBMS_RESOURCE_MANAGER.clear_pending_area();\n");
                     src.Append("\tSYS.DBMS_RESOURCE_MANAGER.create_pending_area();\n");
-                    src.AppendFormat("\tSYS.DBMS_RESOURCE_MANAGER_PRIVS.GRANT_SWITCH_CONSUMER_GROUP ('{0}', '{1}', {2});\n", Common.Utils.RealObjectName(userName), name, grantable);
+                    src.AppendFormat("\tSYS.DBMS_RESOURCE_MANAGER_PRIVS.GRANT_SWITCH_CONSUMER_GROUP ('{0}', '{1}', {2});\n", Quest.Toad.Oracle.Common.Utils.RealObjectName(userName), name, grantable);
                     src.Append("\tSYS.DBMS_RESOURCE_MANAGER.submit_pending_area();\n");
                     src.Append("END;\n\n");
 
@@ -262,7 +262,7 @@ namespace Quest.Toad.Oracle.Doe.Users {
                     // consumer group the user already has the switch privilege for.
                     if (initial) {
                         src.Append("BEGIN\n");
-                        src.AppendFormat("\tSYS.DBMS_RESOURCE_MANAGER.SET_INITIAL_CONSUMER_GROUP ('{0}', '{1}');\n", Common.Utils.RealObjectName(userName), name);
+                        src.AppendFormat("\tSYS.DBMS_RESOURCE_MANAGER.SET_INITIAL_CONSUMER_GROUP ('{0}', '{1}');\n", Quest.Toad.Oracle.Common.Utils.RealObjectName(userName), name);
                         src.Append("END;\n\n");
                     }
                 }

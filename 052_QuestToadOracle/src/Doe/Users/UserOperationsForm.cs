@@ -144,7 +144,7 @@ namespace Quest.Toad.Oracle.Doe.Users
 				if (trl != null)
 				{
 					UserOperationsForm form = CreateForm(uiActionEntry.InvocationPoint.Action);
-					form.Connection = trl.Connection;
+					form.Connection = (Quest.Toad.Db.Connection)trl.Connection;
 					form.Trl = trl;
 
 					// The multi-selection replaces the collection only when the invocation point

@@ -287,7 +287,7 @@ namespace Quest.Toad.Oracle.Doe.View
 		public static void CreateFromSql(object sender, Quest.Toad.Trl.ITrl trl, string sql )
 		{
 			ViewEditForm form = new ViewEditForm();
-			form.Connection = trl.Connection;
+			form.Connection = (Quest.Toad.Db.Connection)trl.Connection;
 			if( form.HandleType(trl) )
 			{
 				form.Trl = trl;

@@ -41,43 +41,43 @@ namespace Quest.Toad.Oracle.Trl.Cache
             // Each path is built by appending a fixed suffix to TrlPath, so "/COMMENT" under a
             // table's path is cleared only for that table. Every entry receives the same update
             // flag that was passed in.
-            LiveCache.InvalidateCache(TrlPath + "/ANALYZEDATE", update);
-            LiveCache.InvalidateCache(TrlPath + "/COMMENT", update);
-            LiveCache.InvalidateCache(TrlPath + "/PRIVILEGES", update);
+            Quest.Toad.Cache.LiveCache.InvalidateCache(TrlPath + "/ANALYZEDATE", update);
+            Quest.Toad.Cache.LiveCache.InvalidateCache(TrlPath + "/COMMENT", update);
+            Quest.Toad.Cache.LiveCache.InvalidateCache(TrlPath + "/PRIVILEGES", update);
 
             // These suffixes are trl class names. Renaming one of those classes, or changing where
             // it stores its cache, means updating the matching string here, or its stale entry
             // will survive invalidation.
-            LiveCache.InvalidateCache(TrlPath + "/TableColumnsInfoTrl", update);
-            LiveCache.InvalidateCache(TrlPath + "/TableCommentTrl", update);
-            LiveCache.InvalidateCache(TrlPath + "/TableOverflowPhysicalInfoTrl", update);
-            LiveCache.InvalidateCache(TrlPath + "/TableExternalAttrTrl", update);
-            LiveCache.InvalidateCache(TrlPath + "/TableExternalLocationsTrl", update);
-            LiveCache.InvalidateCache(TrlPath + "/ClusterColumnsTrl", update);
-            LiveCache.InvalidateCache(TrlPath + "/TableQueueAttrTrl", update);
-            LiveCache.InvalidateCache(TrlPath + "/TableIsExternalTrl", update);
-            LiveCache.InvalidateCache(TrlPath + "/TableIsQueueTrl", update);
-            LiveCache.InvalidateCache(TrlPath + "/TablePhysicalInfoTrl", update); 
+            Quest.Toad.Cache.LiveCache.InvalidateCache(TrlPath + "/TableColumnsInfoTrl", update);
+            Quest.Toad.Cache.LiveCache.InvalidateCache(TrlPath + "/TableCommentTrl", update);
+            Quest.Toad.Cache.LiveCache.InvalidateCache(TrlPath + "/TableOverflowPhysicalInfoTrl", update);
+            Quest.Toad.Cache.LiveCache.InvalidateCache(TrlPath + "/TableExternalAttrTrl", update);
+            Quest.Toad.Cache.LiveCache.InvalidateCache(TrlPath + "/TableExternalLocationsTrl", update);
+            Quest.Toad.Cache.LiveCache.InvalidateCache(TrlPath + "/ClusterColumnsTrl", update);
+            Quest.Toad.Cache.LiveCache.InvalidateCache(TrlPath + "/TableQueueAttrTrl", update);
+            Quest.Toad.Cache.LiveCache.InvalidateCache(TrlPath + "/TableIsExternalTrl", update);
+            Quest.Toad.Cache.LiveCache.InvalidateCache(TrlPath + "/TableIsQueueTrl", update);
+            Quest.Toad.Cache.LiveCache.InvalidateCache(TrlPath + "/TablePhysicalInfoTrl", update); 
 
 			// Index data is cached apart from the table's own details, so it has to be cleared
 			// here for index changes to be seen after a refresh.
-			LiveCache.InvalidateCache(TrlPath + "/TABLEINDEX", update);
-            LiveCache.InvalidateCache(TrlPath + "/INDEXCOLUMNS", update);
+			Quest.Toad.Cache.LiveCache.InvalidateCache(TrlPath + "/TABLEINDEX", update);
+            Quest.Toad.Cache.LiveCache.InvalidateCache(TrlPath + "/INDEXCOLUMNS", update);
 
             // There is one script entry per table variant. A new script kind needs its own line
             // here, or its cached text will outlive the table's invalidation.
-            LiveCache.InvalidateCache(TrlPath + "/SCRIPT/STANDARD", update);
-            LiveCache.InvalidateCache(TrlPath + "/SCRIPT/IOT", update);
-            LiveCache.InvalidateCache(TrlPath + "/SCRIPT/TEMP", update);
-            LiveCache.InvalidateCache(TrlPath + "/SCRIPT/PARTITIONED", update);
-            LiveCache.InvalidateCache(TrlPath + "/SCRIPT/NESTED", update);
-            LiveCache.InvalidateCache(TrlPath + "/SCRIPT/DROPPED", update);
-            LiveCache.InvalidateCache(TrlPath + "/SCRIPT/EXTERNAL", update);
-            LiveCache.InvalidateCache(TrlPath + "/SCRIPT/CLUSTERED", update);
-            LiveCache.InvalidateCache(TrlPath + "/SCRIPT/OBJECT", update);
+            Quest.Toad.Cache.LiveCache.InvalidateCache(TrlPath + "/SCRIPT/STANDARD", update);
+            Quest.Toad.Cache.LiveCache.InvalidateCache(TrlPath + "/SCRIPT/IOT", update);
+            Quest.Toad.Cache.LiveCache.InvalidateCache(TrlPath + "/SCRIPT/TEMP", update);
+            Quest.Toad.Cache.LiveCache.InvalidateCache(TrlPath + "/SCRIPT/PARTITIONED", update);
+            Quest.Toad.Cache.LiveCache.InvalidateCache(TrlPath + "/SCRIPT/NESTED", update);
+            Quest.Toad.Cache.LiveCache.InvalidateCache(TrlPath + "/SCRIPT/DROPPED", update);
+            Quest.Toad.Cache.LiveCache.InvalidateCache(TrlPath + "/SCRIPT/EXTERNAL", update);
+            Quest.Toad.Cache.LiveCache.InvalidateCache(TrlPath + "/SCRIPT/CLUSTERED", update);
+            Quest.Toad.Cache.LiveCache.InvalidateCache(TrlPath + "/SCRIPT/OBJECT", update);
             // Statistics are cleared last, together with the script entries, and use the same
             // update flag as the others.
-            LiveCache.InvalidateCache(TrlPath + "/TABLESTATS", update);
+            Quest.Toad.Cache.LiveCache.InvalidateCache(TrlPath + "/TABLESTATS", update);
         }
     }
 

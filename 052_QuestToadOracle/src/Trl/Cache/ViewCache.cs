@@ -41,8 +41,8 @@ namespace Quest.Toad.Oracle.Trl.Cache
             
             // These suffixes match trl class names. Renaming either class without changing these
             // strings would leave its cached attributes or query text stale.
-            LiveCache.InvalidateCache(TrlPath + "/ViewAttributesTrl", update);
-			LiveCache.InvalidateCache(TrlPath + "/ViewQueryTextTrl", update);
+            Quest.Toad.Cache.LiveCache.InvalidateCache(TrlPath + "/ViewAttributesTrl", update);
+			Quest.Toad.Cache.LiveCache.InvalidateCache(TrlPath + "/ViewQueryTextTrl", update);
 		}
 	}
 

@@ -79,7 +79,7 @@ namespace Quest.Toad.Oracle.Trl.Indexes
         protected override object EncapsulateData(object data)
         {
             // Results are wrapped in a DBObjectLiveCache tied to this instance.
-            return new Cache.DBObjectLiveCache(this, data);
+            return new Quest.Toad.Cache.DBObjectLiveCache(this, data);
         }
     }
 }

@@ -8,6 +8,7 @@ using Quest.Toad.Cache;
 using Quest.Toad.Controls;
 using Quest.Toad.Db;
 using Quest.Toad.Editor;
+using Quest.Toad.SqlParser;
 using Quest.Toad.Notification;
 using Quest.Toad.Trl;
 using Quest.Toad.Util;
@@ -219,7 +220,7 @@ namespace Quest.Toad.Oracle.Trl.Procedures {
 			if (this.Connection == null) return trls;
 			if (trlParser.Extra != null) return trls;
 
-			SqlParser sqlParser = new SqlParser(this.Connection, Quest.QP5.Language.JDWP.ToString(), Quest.Toad.Editor.EditorSettings.Instance.Encoding);
+			Quest.Toad.SqlParser.SqlParser sqlParser = new Quest.Toad.SqlParser.SqlParser(this.Connection, Quest.QP5.Language.JDWP.ToString(), Quest.Toad.Editor.EditorSettings.Instance.Encoding);
 			try {
 				string name         = string.Empty;
 				string type         = string.Empty;

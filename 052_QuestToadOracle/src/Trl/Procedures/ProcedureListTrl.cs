@@ -8,6 +8,7 @@ using Quest.Toad.Oracle.Trl.Privileges;
 using System.Windows.Forms;
 using System.Windows;
 using Quest.Toad.Util;
+using Quest.Toad.Oracle.Common;
 
 namespace Quest.Toad.Oracle.Trl.Procedures {
 	/// <summary>

@@ -69,8 +69,8 @@ namespace Quest.Toad.Oracle.Trl.Sequences
         {
             // Reuses the previous grid control when it has the right type, and only rebinds it to
             // this Trl.
-            Dov.BaseGridViewControl control = previous as Dov.BaseGridViewControl;
-            if (control == null) control = new Dov.BaseGridViewControl();
+            Quest.Toad.Dov.BaseGridViewControl control = previous as Quest.Toad.Dov.BaseGridViewControl;
+            if (control == null) control = new Quest.Toad.Dov.BaseGridViewControl();
             control.Trl = this;
             return control;
         }

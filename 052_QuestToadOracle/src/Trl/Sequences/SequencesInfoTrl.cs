@@ -129,7 +129,7 @@ namespace Quest.Toad.Oracle.Trl.Sequences
             // reaches or passes it.
             while (value < max)
             {
-                IDbCommand command = Connection.CreateCommand(string.Format(GetNextVal, Parameters[0],Parameters[1]), null);
+                var command = Connection.CreateCommand(string.Format(GetNextVal, Parameters[0],Parameters[1]), null);
                 value = Convert.ToInt32(command.ExecuteScalar());
                 if (value == max)
                 {

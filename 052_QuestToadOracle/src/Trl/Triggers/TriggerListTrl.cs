@@ -101,7 +101,7 @@ namespace Quest.Toad.Oracle.Trl.Triggers
 		{
 			if (Parser.Type == "TABLE")
 			{
-				ILiveCache cache = LiveCache.FindAndLockCache(this);
+				ILiveCache cache = Quest.Toad.Cache.LiveCache.FindAndLockCache(this);
 				FollowChildCache followCache = cache as FollowChildCache;
 
 				if (cache != null)

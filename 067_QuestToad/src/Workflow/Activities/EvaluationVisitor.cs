@@ -5,9 +5,14 @@ using System.Globalization;
 using System.Text;
 using Quest.Toad.Automation;
 using Quest.Toad.Util;
+using Evaluant.Calculator;
+using Evaluant.Calculator.Domain;
+using CalcValueType = Evaluant.Calculator.Domain.ValueType;
+using BinaryExpression = Evaluant.Calculator.Domain.BinaryExpresssion;
 
 namespace Quest.Toad.Workflow.Activities
 {
+    using Comparer = System.Collections.Comparer;
     /// <summary>
     /// Evaluates a parsed formula tree by visiting each node and leaving that node's value in
     /// Result. Numeric operators work in decimal, trigonometric and power functions in double.

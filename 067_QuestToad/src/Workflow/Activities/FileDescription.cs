@@ -8,7 +8,7 @@ namespace Quest.Toad.Workflow.Activities
 	/// "Copy_1: report.csv" in an e-mail attachment list).
 	/// </summary>
 	[Serializable]
-	public class FileDescription
+	public class FileDescription : ICloneable
 	{
 		public FileDescription()
 		{
@@ -29,6 +29,11 @@ namespace Quest.Toad.Workflow.Activities
 		public bool Exists
 		{
 			get { return !string.IsNullOrEmpty(FileName) && File.Exists(FileName); }
+		}
+
+		public object Clone()
+		{
+			return MemberwiseClone();
 		}
 
 		public override string ToString()

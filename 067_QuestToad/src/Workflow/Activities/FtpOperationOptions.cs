@@ -31,6 +31,16 @@ namespace Quest.Toad.Workflow.Activities
 			set { fileList = value ?? new List<FtpFileDescription>(); }
 		}
 
+		/// <summary>The file entries of scripts older than 2.15 (moved into FileList when loaded).</summary>
+		[DesignerSerializationVisibility(DesignerSerializationVisibility.Content)]
+		public List<FtpFileDescription> Files
+		{
+			get { return files; }
+			set { files = value ?? new List<FtpFileDescription>(); }
+		}
+
+		private List<FtpFileDescription> files = new List<FtpFileDescription>();
+
 		public bool UseFileMask { get; set; }
 
 		public string FileMask { get; set; }

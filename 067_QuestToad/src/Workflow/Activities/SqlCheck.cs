@@ -16,7 +16,7 @@ namespace Quest.Toad.Workflow.Activities
     /// <summary>
     /// SqlCheck
     /// </summary>
-	public class SqlCheck
+	public partial class SqlCheck
 	{
         public static string HeterogeneousQuerySetUpOK(string filename, 
             string xml,
@@ -57,7 +57,7 @@ namespace Quest.Toad.Workflow.Activities
                     }
                     else
                     {
-                        var embedDataToLoad = Quest.Toad.Util.SqlCheck.LoadDataSetEmbed(pivotactivity.PivotGridFileXml);
+                        var embedDataToLoad = SqlCheck.LoadDataSetEmbed(pivotactivity.PivotGridFileXml);
                         var dtToLoad = embedDataToLoad.Tables[0];
                         sql = (string)dtToLoad.ExtendedProperties["SQL"];
                     }

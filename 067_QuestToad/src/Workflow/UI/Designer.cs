@@ -25,6 +25,7 @@ using Quest.Toad.Workflow.Activities.Database;
 using Quest.Toad.Automation;
 using Quest.Toad.SupportBundle;
 using Quest.Toad.Util;
+using Iterators = Quest.Toad.Util.Iterators;
 
 namespace Quest.Toad.Workflow.UI
 {

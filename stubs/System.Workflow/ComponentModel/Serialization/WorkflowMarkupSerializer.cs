@@ -34,7 +34,7 @@ namespace System.Workflow.ComponentModel.Serialization
 	}
 
 	/// <summary>Writes simple values as strings through their TypeConverter; subclasses handle their own types.</summary>
-	public class WorkflowMarkupSerializer
+	public partial class WorkflowMarkupSerializer
 	{
 		protected internal virtual bool CanSerializeToString(WorkflowMarkupSerializationManager serializationManager, object value)
 		{

@@ -2,7 +2,6 @@ using System;
 using Quest.Toad.Db;
 using Quest.Toad.DbProps;
 using Quest.Toad.Trl;
-using Quest.Toad.Sql;
 using Quest.Toad.Services;
 using Quest.FastData;
 using Quest.Toad.Util;
@@ -99,6 +98,9 @@ namespace Quest.Toad.CloudDB.Trl.SSAS.Queries
         #endregion
 
         #region ITrl Members
+
+        TrlParser ITrl.Parser { get { return parser; } }
+        TrlCollection ITrl.GetTrls() { return new TrlCollection(); }
 
         public ITrlParser Parser
         {

@@ -7,7 +7,6 @@ using Quest.Toad.Trl;
 using Quest.Toad.Util;
 using System.Data;
 using Quest.Toad.Filter;
-using Quest.Toad.Sql;
 using System.Text;
 
 namespace Quest.Toad.CloudDB.Trl.SSAS.Queries

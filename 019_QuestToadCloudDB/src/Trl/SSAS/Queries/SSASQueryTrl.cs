@@ -6,7 +6,6 @@ using Quest.Toad.Comparer;
 using Quest.Toad.Db;
 using Quest.Toad.Dov;
 using Quest.Toad.Filter;
-using Quest.Toad.Sql;
 using Quest.Toad.Trl;
 using Quest.Toad.Util;
 using Quest.Toad.CloudDB.DatabaseObject;

@@ -20,6 +20,7 @@ namespace Quest.Toad.Oracle.Doe.Common.Enums
         CreateLike,
 
         [GlobalizedName("Copy Table")]
-        CopyTable
+        CopyTable,
+        None
     }
 }

@@ -150,6 +150,7 @@ namespace Quest.Toad.Oracle.Doe.Common.Enums
         INTERVAL__YEAR__TO__MONTH,
 
         [GlobalizedName("INTERVAL DAY TO SECOND")]
-        INTERVAL__DAY__TO__SECOND
+        INTERVAL__DAY__TO__SECOND,
+        Other
     }
 }

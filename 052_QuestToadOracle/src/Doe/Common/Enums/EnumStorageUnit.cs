@@ -14,6 +14,9 @@ namespace Quest.Toad.Oracle.Doe.Common.Enums
         Megabyte,
 
         [GlobalizedName("Gigabyte")]
-        Gigabyte
+        Gigabyte,
+
+        [GlobalizedName("Byte")]
+        Bytes = -1
     }
 }

@@ -340,7 +340,7 @@ namespace Quest.Toad.Oracle.Doe.Index.Operations
         if (contextTrl != null)
         {
           IndexOperationsForm form = CreateForm(actionEntry.InvocationPoint.Action);
-          form.Connection = contextTrl.Connection;
+          form.Connection = (Quest.Toad.Db.Connection)contextTrl.Connection;
           form.Trl = contextTrl;
           form.operation = IndexOperationsEnum.Coalesce;
 
@@ -366,7 +366,7 @@ namespace Quest.Toad.Oracle.Doe.Index.Operations
         if (contextTrl != null)
         {
           IndexOperationsForm form = CreateForm(actionEntry.InvocationPoint.Action);
-          form.Connection = contextTrl.Connection;
+          form.Connection = (Quest.Toad.Db.Connection)contextTrl.Connection;
           form.Trl = contextTrl;
           form.operation = IndexOperationsEnum.MakeUnusable;
 
@@ -390,7 +390,7 @@ namespace Quest.Toad.Oracle.Doe.Index.Operations
         if (contextTrl != null)
         {
           IndexOperationsForm form = CreateForm(actionEntry.InvocationPoint.Action);
-          form.Connection = contextTrl.Connection;
+          form.Connection = (Quest.Toad.Db.Connection)contextTrl.Connection;
           form.Trl = contextTrl;
           form.operation = IndexOperationsEnum.ShrinkSpace;
 
@@ -414,7 +414,7 @@ namespace Quest.Toad.Oracle.Doe.Index.Operations
         if (contextTrl != null)
         {
           IndexOperationsForm form = CreateForm(actionEntry.InvocationPoint.Action);
-          form.Connection = contextTrl.Connection;
+          form.Connection = (Quest.Toad.Db.Connection)contextTrl.Connection;
           form.Trl = contextTrl;
           form.operation = IndexOperationsEnum.ComputeStatistics;
 
@@ -438,7 +438,7 @@ namespace Quest.Toad.Oracle.Doe.Index.Operations
         if (contextTrl != null)
         {
           IndexOperationsForm form = CreateForm(actionEntry.InvocationPoint.Action);
-          form.Connection = contextTrl.Connection;
+          form.Connection = (Quest.Toad.Db.Connection)contextTrl.Connection;
           form.Trl = contextTrl;
           form.operation = IndexOperationsEnum.Rename;
 
@@ -462,7 +462,7 @@ namespace Quest.Toad.Oracle.Doe.Index.Operations
         if (contextTrl != null)
         {
           IndexOperationsForm form = CreateForm(actionEntry.InvocationPoint.Action);
-          form.Connection = contextTrl.Connection;
+          form.Connection = (Quest.Toad.Db.Connection)contextTrl.Connection;
           form.Trl = contextTrl;
           form.operation = IndexOperationsEnum.Rebuild;
 

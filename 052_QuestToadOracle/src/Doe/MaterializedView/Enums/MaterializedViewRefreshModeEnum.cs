@@ -14,6 +14,7 @@ namespace Quest.Toad.Oracle.Doe.MaterializedView.Enums
         OnCommit,
 
         [GlobalizedName("On Demand")]
-        OnDemand
+        OnDemand,
+        Unspecified
     }
 }

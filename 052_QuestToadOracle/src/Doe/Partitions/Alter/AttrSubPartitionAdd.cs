@@ -182,7 +182,7 @@ namespace Quest.Toad.Oracle.Doe.Partitions.Alter
                 case "ParallelSpecify":
                     bIsVisible = (this.GlobalIndexesUpdate == EnumGlobalIndexesUpdate.Update);
 
-                    if (this._parentAttributes.AttrPartition.SubPartitionsType == EnumPartitionType.Range)
+                    if (this._parentAttributes.AttrPartition.SubPartitionsType .ToString() == EnumPartitionType.Range.ToString())
                     {
                         bIsVisible = false;
                     }
@@ -198,7 +198,7 @@ namespace Quest.Toad.Oracle.Doe.Partitions.Alter
                     bIsVisible = ((this.GlobalIndexesUpdate == EnumGlobalIndexesUpdate.Update)
                                     && (this.ParallelSpecify == EnumParallelSpecify.SpecifyValue));
 
-                    if (this._parentAttributes.AttrPartition.SubPartitionsType == EnumPartitionType.Range)
+                    if (this._parentAttributes.AttrPartition.SubPartitionsType .ToString() == EnumPartitionType.Range.ToString())
                     {
                         bIsVisible = false;
                     }
@@ -211,7 +211,7 @@ namespace Quest.Toad.Oracle.Doe.Partitions.Alter
                 case "ValuesList":
                     // Value lists apply only to non-range subpartitions and only when adding, so
                     // either condition hides the field.
-                    if (this._parentAttributes.AttrPartition.SubPartitionsType == EnumPartitionType.Range)
+                    if (this._parentAttributes.AttrPartition.SubPartitionsType .ToString() == EnumPartitionType.Range.ToString())
                     {
                         bIsVisible = false;
                     }

@@ -213,7 +213,7 @@ namespace Quest.Toad.Oracle.Doe.Partitions.Alter
 						valueNewUB = valueOldUB2;
 
 						//general logic is the same for both range and list partition
-						if((int)_parentAttributes.AttrPartition.PartitionsType == (int)Attributes.Partition.ENUM_PARTITION_TYPE.RANGE)
+						if((int)_parentAttributes.AttrPartition.PartitionsType == (int)Quest.Toad.Oracle.Doe.Partitions.Enums.EnumPartitionType.Range)
 						{
 
 							// The higher UB actually matters this time

@@ -132,7 +132,7 @@ namespace Quest.Toad.Oracle.Doe.Privileges.Operations
 				{
 					PrivilegesOperationsForm form = CreateForm(entry.InvocationPoint.Action);
 
-					form.Connection = trl.Connection;
+					form.Connection = (Quest.Toad.Db.Connection)trl.Connection;
 					form.Trl        = trl;
 
 					ITrl[] trls     = entry.UIInvocationPoint.GetDataTrls();

@@ -14,6 +14,7 @@ using Quest.Toad.Oracle.Doe.Common.Attributes.Physical;
 using Quest.Toad.Oracle.Doe.Common.Editors;
 using Quest.Toad.Oracle.Doe.Common.Enums;
 using Quest.Toad.Oracle.Doe.Table.Common.Editors;
+using DataTableEditor = Quest.Toad.Oracle.Doe.Table.Common.Editors.DataTableEditor;
 using Quest.Toad.Oracle.Doe.Table.Common;
 using Quest.Toad.Oracle.Doe.Table.Enums;
 using Quest.Toad.Oracle.Doe.Utils;
@@ -563,7 +564,7 @@ namespace Quest.Toad.Oracle.Doe.Table.Additional
                 case ("Monitoring"):
                     // Monitoring depends on the table type only while the table is being created;
                     // otherwise it is always shown.
-                    if (_tableAttrs.CreateAction == EnumCreateAction.Create)
+                    if (_tableAttrs.CreateAction == Quest.Toad.Oracle.Doe.Common.Enums.EnumActionType.Create)
                     {
                         switch (_tableAttrs.TableType)
                         {
@@ -704,7 +705,7 @@ namespace Quest.Toad.Oracle.Doe.Table.Additional
                     break;
                 case ("RowDependencies"):
                     // Row dependencies can be edited only while the table is being created.
-                    isReadOnly = _tableAttrs.CreateAction != EnumCreateAction.Create;
+                    isReadOnly = _tableAttrs.CreateAction != Quest.Toad.Oracle.Doe.Common.Enums.EnumActionType.Create;
                     break;
                 case ("EnableRowMovement"):
                     switch (_tableAttrs.TableType)
@@ -735,19 +736,19 @@ namespace Quest.Toad.Oracle.Doe.Table.Additional
                 case ("MappingTable"):
                     // For index-organized tables these options can be edited only when the table
                     // is not being created.
-                    isReadOnly = _tableAttrs.TableType == TableEnumTableType.IndexOrganized && _tableAttrs.CreateAction != EnumCreateAction.Create;
+                    isReadOnly = _tableAttrs.TableType == TableEnumTableType.IndexOrganized && _tableAttrs.CreateAction != Quest.Toad.Oracle.Doe.Common.Enums.EnumActionType.Create;
                     break;
                 case ("ThresholdPct"):
                     isReadOnly = _tableAttrs.TableType == TableEnumTableType.IndexOrganized;
                     break;
                 case ("KeyCompression"):
-                    isReadOnly = _tableAttrs.TableType == TableEnumTableType.IndexOrganized && _tableAttrs.CreateAction != EnumCreateAction.Create;
+                    isReadOnly = _tableAttrs.TableType == TableEnumTableType.IndexOrganized && _tableAttrs.CreateAction != Quest.Toad.Oracle.Doe.Common.Enums.EnumActionType.Create;
                     break;
                 case ("ColumnsForKeyCompression"):
-                    isReadOnly = _tableAttrs.TableType == TableEnumTableType.IndexOrganized && KeyCompression && _tableAttrs.CreateAction != EnumCreateAction.Create;
+                    isReadOnly = _tableAttrs.TableType == TableEnumTableType.IndexOrganized && KeyCompression && _tableAttrs.CreateAction != Quest.Toad.Oracle.Doe.Common.Enums.EnumActionType.Create;
                     break;
                 case ("Overflow"):
-                    isReadOnly = _tableAttrs.TableType == TableEnumTableType.IndexOrganized && _tableAttrs.CreateAction != EnumCreateAction.Create;
+                    isReadOnly = _tableAttrs.TableType == TableEnumTableType.IndexOrganized && _tableAttrs.CreateAction != Quest.Toad.Oracle.Doe.Common.Enums.EnumActionType.Create;
                     break;
                 case ("IncludeColumnEdit"):
                     // The include column can be edited only when Overflow is on.

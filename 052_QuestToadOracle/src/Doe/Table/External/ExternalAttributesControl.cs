@@ -92,7 +92,7 @@ namespace Quest.Toad.Oracle.Doe.Table.External
             // Existing tables always show the access-parameters editor; the subquery editor and
             // hiding of the wizard buttons apply only to new tables whose driver is not the
             // loader.
-            if (this._tableAttrs.TableAttrExternal.AccessDriverType == EnumTableAccessDriverType.Oracle_LOADER ||
+            if (this._tableAttrs.TableAttrExternal.AccessDriverType == TableEnumAccessDriverType.ORACLE_LOADER ||
                 !this._tableAttrs.NewTable)
             {
                 actiProEditorAccessParameters.Visible = true;
@@ -177,7 +177,7 @@ namespace Quest.Toad.Oracle.Doe.Table.External
             // The file goes into whichever editor matches the driver. This test checks only the
             // driver, unlike the visibility rule, so for an existing table with another driver the
             // text can land in the hidden subquery editor.
-            if (this._tableAttrs.TableAttrExternal.AccessDriverType == EnumTableAccessDriverType.Oracle_LOADER)
+            if (this._tableAttrs.TableAttrExternal.AccessDriverType == TableEnumAccessDriverType.ORACLE_LOADER)
                 this.actiProEditorAccessParameters.Text = File.ReadAllText(openFileDialog1.FileName, Encoding.Default);
             else
                 this.actiProSubQuery.Text = File.ReadAllText(openFileDialog1.FileName, Encoding.Default);

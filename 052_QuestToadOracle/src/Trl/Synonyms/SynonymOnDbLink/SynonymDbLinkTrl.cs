@@ -14,6 +14,7 @@ using DevExpress.XtraEditors;
 using DevExpress.XtraGrid.Columns;
 using DevExpress.XtraEditors.Repository;
 using DevExpress.XtraGrid.Views.Grid;
+using GridView = DevExpress.XtraGrid.Views.Grid.GridView;
 using Quest.Toad.Util;
 using System.Drawing;
 using DevExpress.XtraVerticalGrid;

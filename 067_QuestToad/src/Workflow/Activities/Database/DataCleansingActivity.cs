@@ -1423,7 +1423,7 @@ namespace Quest.Toad.Workflow.Activities.Database
                     CleansingEngine ce = (CleansingEngine)xs.Deserialize(new StringReader(this.DataCleansingXml));
 
                     TrlScheme scheme = TrlScheme.SchemeHandler(TrlParser.GetScheme(ce.ConnectTrl));
-                    Connection tmpConn = scheme.NeedConnection ? TrlScheme.ResolveConnection(ce.ConnectTrl, true) : null;
+                    Connection tmpConn = scheme.NeedConnection ? (Connection)TrlScheme.ResolveConnection(ce.ConnectTrl, true) : null;
 
                     // When the scheme needs no connection, the current global connection supplies
                     // the adapter.

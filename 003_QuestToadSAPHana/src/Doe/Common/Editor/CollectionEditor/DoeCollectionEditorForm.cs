@@ -3,6 +3,7 @@ using System.Collections;
 using System.Windows.Forms;
 
 using Quest.Toad.Trl;
+using Quest.Toad.Db;
 
 namespace Quest.Toad.SAPHana.Doe.Common.Editor.CollectionEditor
 {

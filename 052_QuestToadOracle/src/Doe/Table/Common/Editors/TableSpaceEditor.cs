@@ -70,7 +70,7 @@ namespace Quest.Toad.Oracle.Doe.Table.Common.Editors
     public string EditValueModal( ITrl itrl )
     {
       string retVal = "";
-      EditorData dataIndex = this.prepareData( itrl );
+      EditorData dataIndex = prepareData( itrl );
       DataTableEditor editDlg = DataTableEditor.EditValue(dataIndex.DataSource);
       this._dlgResult = editDlg.DialogResult;
       if (editDlg.DialogResult == DialogResult.OK)

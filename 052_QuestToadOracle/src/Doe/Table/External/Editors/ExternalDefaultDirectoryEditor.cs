@@ -6,6 +6,7 @@ using Quest.Toad.Notification;
 using Quest.Toad.Oracle.Doe.Common.Editors;
 using Quest.Toad.Oracle.Doe.Table.Common;
 using Quest.Toad.Oracle.Doe.Table.Common.Editors;
+using DataTableEditor = Quest.Toad.Oracle.Doe.Table.Common.Editors.DataTableEditor;
 using Quest.Toad.Oracle.Trl.Directories;
 
 namespace Quest.Toad.Oracle.Doe.Table.External.Editors {

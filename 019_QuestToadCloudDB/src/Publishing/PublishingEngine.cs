@@ -1,0 +1,170 @@
+// The hub client's own code, missing from the sources; written from its callers.
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.Linq;
+using System.Text;
+using Quest.FastData;
+using Quest.Toad.Db;
+using Quest.Toad.Publishing;
+
+namespace Quest.Toad.CloudDB.Publishing
+{
+    /// <summary>
+    /// Publishes a list of publishing actions to the hub over the hub connection: a data set made of a table's rows
+    /// becomes a table in the owner's hub database (data_&lt;owner&gt;), one made of a statement becomes a view, and
+    /// each is registered as a hub object (hub_register_object). PublishingResults holds one line per action.
+    /// </summary>
+    public class PublishingEngine : IPublishingEngine
+    {
+        private readonly List<PublishingAction> actions;
+        private readonly string defaultSchema;
+        private readonly IConnection connection;
+        private readonly StringBuilder results = new StringBuilder();
+
+        public PublishingEngine(List<PublishingAction> actions, object owner, string defaultSchema, IConnection connection)
+            : this(actions, owner, defaultSchema, connection, false) { }
+
+        public PublishingEngine(List<PublishingAction> actions, object owner, string defaultSchema, IConnection connection, bool multipleOutputs)
+        {
+            this.actions = actions ?? new List<PublishingAction>();
+            this.defaultSchema = defaultSchema;
+            this.connection = connection;
+            Owner = owner;
+            MultipleOutputs = multipleOutputs;
+        }
+
+        public object Owner { get; private set; }
+        public bool MultipleOutputs { get; private set; }
+        public bool HidePopups { get; set; }
+        public int TotalSteps { get { return actions.Count; } }
+        public int FinishedSteps { get; private set; }
+        public string PublishingResults { get { return results.ToString(); } }
+        /// <summary>Called when all the actions were published (or failed).</summary>
+        public EventHandler PublishingDone { get; set; }
+        /// <summary>The result summary of the last data set published (none is kept: null).</summary>
+        public object Summary { get; private set; }
+        public IConnection TargetConnection { get { return connection; } }
+        public List<PublishingAction> CurrentActions { get { return actions; } }
+
+        private volatile bool cancelled;
+
+        /// <summary>Stops the run before the next action (the one being published is finished).</summary>
+        public void Cancel() { cancelled = true; }
+
+        /// <summary>Publishes every action in turn; an action that fails is reported ("Error: ...") and the next one goes on.</summary>
+        public void Start(bool async)
+        {
+            if (async)
+            {
+                System.Threading.Tasks.Task.Run(() => Start(false));
+                return;
+            }
+            foreach (PublishingAction action in actions)
+            {
+                if (cancelled)
+                {
+                    results.AppendLine(string.Format("Error: {0}: cancelled", action.ObjectName));
+                    continue;
+                }
+                try
+                {
+                    Publish(action);
+                    FinishedSteps++;
+                    results.AppendLine(string.Format("{0}: published", action.ObjectName));
+                }
+                catch (Exception ex)
+                {
+                    results.AppendLine(string.Format("Error: {0}: {1}", action.ObjectName, ex.Message));
+                }
+            }
+            PublishingDone?.Invoke(this, EventArgs.Empty);
+        }
+
+        /// <summary>The hub database the action's object goes to: its destination schema, else the owner's data_ database.</summary>
+        public static string TargetDatabase(PublishingAction action, IConnection connection)
+        {
+            if (!string.IsNullOrEmpty(action.DestinationSchema)) return action.DestinationSchema;
+            string owner = action.FileOwner ?? (connection.ConnectOptions == null ? null : connection.ConnectOptions.UserName);
+            return "data_" + (owner ?? string.Empty).ToLowerInvariant();
+        }
+
+        private void Publish(PublishingAction action)
+        {
+            string database = TargetDatabase(action, connection);
+            string name = PublishingHelper.GetValidRALLEREXObjectName(action.ObjectName);
+            string target = Quote(database) + "." + Quote(name);
+            if (action.OverwriteObject || !string.IsNullOrEmpty(action.ExistsObjectName))
+                RemovePreviousObject(action, false);
+
+            string type;
+            if (action.TableToUse != null)
+            {
+                FastTable table = action.TableToUse;
+                connection.Execute("CREATE TABLE " + target + " (" +
+                    string.Join(", ", table.Columns.Select(c => Quote(c.ColumnName) + " " + SqlType(c.DataType))) + ")");
+                string insert = "INSERT INTO " + target + " VALUES (" + string.Join(", ", table.Columns.Select(c => "?")) + ")";
+                foreach (FastRow row in table.Rows)
+                {
+                    var values = new object[table.Columns.Count];
+                    for (int i = 0; i < values.Length; i++) values[i] = row[i] ?? DBNull.Value;
+                    connection.Execute(insert, values);
+                }
+                type = action.ObjectType == ObjectType.Snapshot ? "SNAPSHOT" : "DATASET";
+            }
+            else if (!string.IsNullOrEmpty(action.DerivedSql))
+            {
+                connection.Execute("CREATE VIEW " + target + " AS " + action.DerivedSql);
+                type = action.ObjectType == ObjectType.Snapshot ? "SNAPSHOT" : (action.ObjectType == ObjectType.View ? "VIEW" : "DATASET");
+            }
+            else
+            {
+                throw new InvalidOperationException("Nothing to publish: the action has neither a table nor a statement.");
+            }
+
+            connection.Execute("CALL hub_information_schema.hub_register_object(?, ?, ?, ?)", database, name, type, action.Description ?? string.Empty);
+            if (action.Tags != null)
+                foreach (string tag in action.Tags)
+                    connection.Execute("CALL hub_information_schema.ui_tag_add(?, ?, ?)", database, name, tag);
+        }
+
+        /// <summary>Drops the object of the action's name (and its hub registration) before it is published again.</summary>
+        public void RemovePreviousObject(PublishingAction action, bool unregister)
+        {
+            string database = TargetDatabase(action, connection);
+            string name = PublishingHelper.GetValidRALLEREXObjectName(string.IsNullOrEmpty(action.ExistsObjectName) ? action.ObjectName : action.ExistsObjectName);
+            connection.Execute("DROP VIEW IF EXISTS " + Quote(database) + "." + Quote(name));
+            connection.Execute("DROP TABLE IF EXISTS " + Quote(database) + "." + Quote(name));
+            if (unregister)
+                connection.Execute("CALL hub_information_schema.hub_drop_object(?, ?, ?)", database, name, action.ObjectType == ObjectType.Snapshot ? "SNAPSHOT" : (action.ObjectType == ObjectType.View ? "VIEW" : "DATASET"));
+        }
+
+        /// <summary>The snapshots published from the data source (by their source data source name).</summary>
+        public List<string> SnapshotList(string datasourceName)
+        {
+            var list = new List<string>();
+            using (IDataReader reader = connection.Query("SELECT object_name FROM hub_information_schema.hub_objects WHERE object_type = 'SNAPSHOT' ORDER BY object_name"))
+                while (reader.Read()) list.Add(reader.GetString(0));
+            return list;
+        }
+
+        /// <summary>Whether the action's data preparation can run as SQL on the hub (steps given on a connection).</summary>
+        public static bool ETLSqlAvailable(PublishingAction action, IConnection connection, bool checkSteps)
+        {
+            return connection != null && (!checkSteps || action.ETLSteps == null || action.ETLSteps.Length == 0);
+        }
+
+        private static string Quote(string name) { return "`" + (name ?? string.Empty).Replace("`", "``") + "`"; }
+
+        private static string SqlType(Type type)
+        {
+            if (type == typeof(int) || type == typeof(short) || type == typeof(byte)) return "INT";
+            if (type == typeof(long)) return "BIGINT";
+            if (type == typeof(decimal)) return "DECIMAL(38,10)";
+            if (type == typeof(double) || type == typeof(float)) return "DOUBLE";
+            if (type == typeof(DateTime)) return "DATETIME";
+            if (type == typeof(bool)) return "TINYINT(1)";
+            return "TEXT";
+        }
+    }
+}

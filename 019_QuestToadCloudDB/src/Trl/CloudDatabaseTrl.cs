@@ -1,0 +1,40 @@
+// The hub client's own code, missing from the sources; written from its callers.
+using System.Collections.Generic;
+using System.Data;
+using Quest.FastData;
+using Quest.Toad.Db;
+using Quest.Toad.Trl;
+using Quest.Toad.Util;
+
+namespace Quest.Toad.CloudDB.Trl
+{
+    /// <summary>A hub database.</summary>
+    public class CloudDatabaseTrl : ObjectTrl
+    {
+        public CloudDatabaseTrl(string location, IConnection conn) : base(location, conn) { }
+
+        public override string Name { get { return string.IsNullOrEmpty(Parser.DatabaseObject) ? Parser.Schema : Parser.DatabaseObject; } }
+
+        /// <summary>The objects published in the database (its hub objects), each with its information row.</summary>
+        public override TrlCollection GetTrls()
+        {
+            var result = new TrlCollection();
+            if (!string.IsNullOrEmpty(Parser.DatabaseObject)) return result;
+            using (IDataReader reader = Connection.Query("SELECT object_name, object_type FROM hub_information_schema.hub_objects WHERE database_name = ? AND object_type <> 'DATABASE' ORDER BY object_name", Parser.Schema))
+                while (reader.Read())
+                {
+                    var parser = new TrlParser(Location);
+                    parser.Type = reader.GetString(1);
+                    parser.DatabaseObject = reader.GetString(0);
+                    result.Add(new CloudDatabaseTrl(parser.Trl, Connection));
+                }
+            return result;
+        }
+
+        /// <summary>Whether the user may open the database's objects: no object-level key is asked for here.</summary>
+        public static bool IsKeyAvailable(ITrl trl, string schema)
+        {
+            return true;
+        }
+    }
+}

@@ -1,0 +1,25 @@
+// The hub client's own code, missing from the sources; written from its callers.
+using Quest.Toad.Db;
+using Quest.Toad.Trl;
+
+namespace Quest.Toad.CloudDB.Trl.Publishing
+{
+    /// <summary>The run schedule of an automation script (read from the hub; kept until InvalidateAndRefetch).</summary>
+    public class RALLEREXAutoScriptRefreshInfoTrl : SqlTrl
+    {
+        public const string Query = "SELECT * FROM _toad_automation.toad_auto_scripts WHERE owner = ? AND script_id = ?";
+
+        public RALLEREXAutoScriptRefreshInfoTrl(string location, IConnection conn) : base(location, conn)
+        {
+            Sql = new Sql(typeof(RALLEREXAutoScriptRefreshInfoTrl), "RALLEREXAutoScriptRefreshInfoTrl", "The run schedule of an automation script", Query, "MySQL", "5.0.0");
+        }
+
+        public static RALLEREXAutoScriptRefreshInfoTrl CreateTrl(ITrl objectTrl)
+        {
+            TrlParser parser = new TrlParser(objectTrl);
+            var trl = new RALLEREXAutoScriptRefreshInfoTrl(objectTrl.Location + "/AUTOSCRIPTREFRESHINFO", objectTrl.Connection);
+            trl.Parameters = new object[] { parser.Schema, parser.DatabaseObject };
+            return trl;
+        }
+    }
+}

@@ -1,0 +1,15 @@
+using System;
+
+namespace Quest.Toad.Automation.Document
+{
+	/// <summary>
+	/// The workflow markup kept in a script file, under the name it is written out to when run.
+	/// </summary>
+	[Serializable]
+	public class XomlDocument
+	{
+		public string Name { get; set; }
+
+		public string Source { get; set; }
+	}
+}

@@ -1,0 +1,9 @@
+using System;
+using System.Workflow.ComponentModel;
+
+namespace Quest.Toad.Workflow.Activities
+{
+    public class BatchAnalysisActivity : BaseActivity
+    {
+    }
+}

@@ -1,0 +1,13 @@
+using System;
+using System.ComponentModel;
+using System.Drawing.Design;
+using System.Windows.Forms.Design;
+using System.Workflow.ComponentModel;
+using System.Workflow.ComponentModel.Compiler;
+
+namespace Quest.Toad.Workflow.Activities
+{
+    public class FtpUploadEditor : UITypeEditor
+    {
+    }
+}

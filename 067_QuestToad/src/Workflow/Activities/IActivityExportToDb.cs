@@ -1,0 +1,8 @@
+using System;
+
+namespace Quest.Toad.Workflow.Activities
+{
+    public interface IActivityExportToDb
+    {
+    }
+}

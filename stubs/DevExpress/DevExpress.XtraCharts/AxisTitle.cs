@@ -1,0 +1,5 @@
+// Stand-in for DevExpress XtraCharts (not served): only the members the parts call.
+namespace DevExpress.XtraCharts
+{
+    public class AxisTitle { public string Text { get; set; } public DevExpress.Utils.DefaultBoolean Visibility { get; set; } }
+}

@@ -1,0 +1,15 @@
+// Stand-in for DevExpress XtraCharts (not served): only the members the parts call.
+using System.Drawing;
+
+namespace DevExpress.XtraCharts
+{
+    /// <summary>A title of a chart (its text, font, colour and the side it stands on).</summary>
+    public class ChartTitle
+    {
+        public string Text { get; set; }
+        public ChartTitleDockStyle Dock { get; set; }
+        public Font Font { get; set; }
+        public Color TextColor { get; set; }
+        public bool Visible { get; set; } = true;
+    }
+}

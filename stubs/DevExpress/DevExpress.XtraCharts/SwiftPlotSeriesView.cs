@@ -1,0 +1,8 @@
+// Stand-in for DevExpress XtraCharts (not served): only the members the parts call.
+namespace DevExpress.XtraCharts
+{
+    public class SwiftPlotSeriesView : SeriesViewBase
+    {
+        public LineStyle LineStyle { get; } = new LineStyle();
+    }
+}

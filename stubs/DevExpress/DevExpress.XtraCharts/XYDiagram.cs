@@ -1,0 +1,12 @@
+// Stand-in for DevExpress XtraCharts (not served): only the members the parts call.
+using System.Drawing;
+
+namespace DevExpress.XtraCharts
+{
+    public class XYDiagram : Diagram
+    {
+        public Axis AxisX { get; } = new Axis();
+        public Axis AxisY { get; } = new Axis();
+        public XYDiagramPane DefaultPane { get; } = new XYDiagramPane();
+    }
+}

@@ -1,0 +1,9 @@
+// Stand-in for DevExpress (not served): only the members the parts call, over the WinForms control that does the job.
+namespace DevExpress.XtraEditors.Repository
+{
+    public partial class RepositoryItemRadioGroup
+    {
+        public int Columns { get; set; }
+        public RadioGroupItemsLayout ItemsLayout { get; set; }
+    }
+}

@@ -1,0 +1,11 @@
+// Stand-in for DevExpress (not served): only the members the parts call, over the WinForms control that does the job.
+using DevExpress.Utils;
+
+namespace DevExpress.XtraEditors
+{
+    public partial class PictureEdit
+    {
+        public string ToolTipTitle { get; set; }
+        public ToolTipController ToolTipController { get; set; }
+    }
+}

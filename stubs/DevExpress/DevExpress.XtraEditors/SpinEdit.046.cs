@@ -1,0 +1,9 @@
+// Stand-in for DevExpress (not served): members the DorleRia compare UI (046) calls.
+
+namespace DevExpress.XtraEditors
+{
+    public partial class SpinEdit
+    {
+        public DevExpress.LookAndFeel.UserLookAndFeel LookAndFeel { get; } = new DevExpress.LookAndFeel.UserLookAndFeel();
+    }
+}

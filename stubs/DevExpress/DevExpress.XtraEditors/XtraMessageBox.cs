@@ -1,0 +1,18 @@
+// Stand-in for DevExpress XtraEditors (not served): message boxes (the WinForms ones).
+using System.Windows.Forms;
+
+namespace DevExpress.XtraEditors
+{
+    public static partial class XtraMessageBox
+    {
+        public static DialogResult Show(string text) { return MessageBox.Show(text); }
+        public static DialogResult Show(string text, string caption) { return MessageBox.Show(text, caption); }
+        public static DialogResult Show(string text, string caption, MessageBoxButtons buttons) { return MessageBox.Show(text, caption, buttons); }
+        public static DialogResult Show(string text, string caption, MessageBoxButtons buttons, MessageBoxIcon icon) { return MessageBox.Show(text, caption, buttons, icon); }
+        public static DialogResult Show(IWin32Window owner, string text) { return MessageBox.Show(owner, text); }
+        public static DialogResult Show(IWin32Window owner, string text, string caption) { return MessageBox.Show(owner, text, caption); }
+        public static DialogResult Show(IWin32Window owner, string text, string caption, MessageBoxButtons buttons) { return MessageBox.Show(owner, text, caption, buttons); }
+        public static DialogResult Show(IWin32Window owner, string text, string caption, MessageBoxButtons buttons, MessageBoxIcon icon) { return MessageBox.Show(owner, text, caption, buttons, icon); }
+        public static DialogResult Show(IWin32Window owner, string text, string caption, MessageBoxButtons buttons, MessageBoxIcon icon, MessageBoxDefaultButton defaultButton) { return MessageBox.Show(owner, text, caption, buttons, icon, defaultButton); }
+    }
+}

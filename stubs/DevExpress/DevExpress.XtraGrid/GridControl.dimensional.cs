@@ -1,0 +1,48 @@
+// Stand-in for DevExpress (not served): only the members the parts call, over the WinForms control that does the job.
+using System.Linq;
+using System.Windows.Forms;
+using DevExpress.XtraGrid.Columns;
+using DevExpress.XtraGrid.Views.Grid;
+
+namespace DevExpress.XtraGrid
+{
+    public partial class GridControl
+    {
+        /// <summary>
+        /// A grid view without columns gets one column per field of the new data source (as the grid populates its
+        /// columns on binding), so code that reads or formats the view's columns finds them.
+        /// </summary>
+        private void PopulateViewColumns()
+        {
+            var view = MainView as GridView;
+            if (view == null || view.Columns.Count > 0 || !_grid.AutoGenerateColumns) return;
+            AddViewColumns(view);
+        }
+
+        /// <summary>Binds the data source again with generated columns and makes the view's columns from them.</summary>
+        internal void RepopulateColumns()
+        {
+            var view = MainView as GridView;
+            if (view == null) return;
+            _grid.DataSource = null;
+            _grid.Columns.Clear();
+            _grid.AutoGenerateColumns = true;
+            _grid.DataSource = ToBindable(_dataSource);
+            AddViewColumns(view);
+            ApplyColumns();
+        }
+
+        private void AddViewColumns(GridView view)
+        {
+            foreach (DataGridViewColumn dc in _grid.Columns.Cast<DataGridViewColumn>().OrderBy(c => c.DisplayIndex))
+            {
+                if (string.IsNullOrEmpty(dc.DataPropertyName)) continue;
+                view.Columns.Add(new GridColumn
+                {
+                    Name = "col" + dc.DataPropertyName, FieldName = dc.DataPropertyName, Caption = dc.HeaderText,
+                    VisibleIndex = view.Columns.Count, ColumnType = dc.ValueType ?? typeof(object)
+                });
+            }
+        }
+    }
+}

@@ -1,0 +1,129 @@
+// Stand-in for DevExpress XtraWizard (not served): only the members the parts call, over the WinForms control that does the job.
+using System;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Drawing;
+using System.Windows.Forms;
+using DevExpress.XtraEditors;
+
+namespace DevExpress.XtraWizard
+{
+    /// <summary>
+    /// A wizard: its pages fill the control one at a time, with Back, Next, Finish and Cancel buttons at the bottom.
+    /// Next asks SelectedPageChanging (which may pick another page or cancel); Finish raises FinishClick.
+    /// </summary>
+    public class WizardControl : Panel
+    {
+        private readonly Panel buttons = new Panel();
+        private readonly BaseButton btnBack = new BaseButton();
+        private readonly BaseButton btnNext = new BaseButton();
+        private readonly BaseButton btnFinish = new BaseButton();
+        private readonly BaseButton btnCancel = new BaseButton();
+        private BaseWizardPage selectedPage;
+        private int updating;
+
+        public WizardControl()
+        {
+            Pages = new WizardPageCollection(this);
+            buttons.Dock = DockStyle.Bottom;
+            buttons.Height = 40;
+            btnBack.Text = "< Back"; btnNext.Text = "Next >"; btnFinish.Text = "Finish"; btnCancel.Text = "Cancel";
+            int x = 8;
+            foreach (var b in new[] { btnBack, btnNext, btnFinish, btnCancel })
+            {
+                b.SetBounds(x, 8, 80, 24);
+                x += 88;
+                buttons.Controls.Add(b);
+            }
+            btnBack.Click += (s, e) => Move(Direction.Backward);
+            btnNext.Click += (s, e) => Move(Direction.Forward);
+            btnFinish.Click += (s, e) =>
+            {
+                var args = new CancelEventArgs();
+                FinishClick?.Invoke(this, args);
+                if (!args.Cancel) FindForm()?.Close();
+            };
+            btnCancel.Click += (s, e) =>
+            {
+                var args = new CancelEventArgs();
+                CancelClick?.Invoke(this, args);
+                if (!args.Cancel) FindForm()?.Close();
+            };
+            Controls.Add(buttons);
+        }
+
+        public WizardPageCollection Pages { get; private set; }
+        /// <summary>The look of the wizard's parts (its pages).</summary>
+        public WizardAppearanceCollection Appearance { get; } = new WizardAppearanceCollection();
+        public WizardStyle WizardStyle { get; set; }
+        public bool UseAcceptButton { get; set; }
+        public bool UseCancelButton { get; set; }
+        public string FinishText { get { return btnFinish.Text; } set { btnFinish.Text = value; } }
+        public string NextText { get { return btnNext.Text; } set { btnNext.Text = value; } }
+        public string PreviousText { get { return btnBack.Text; } set { btnBack.Text = value; } }
+        public string CancelText { get { return btnCancel.Text; } set { btnCancel.Text = value; } }
+
+        public event WizardPageChangingEventHandler SelectedPageChanging;
+        public event WizardPageChangedEventHandler SelectedPageChanged;
+        public event CancelEventHandler FinishClick;
+        public event CancelEventHandler CancelClick;
+        public event WizardCustomizeCommandButtonsEventHandler CustomizeCommandButtons;
+
+        public BaseWizardPage SelectedPage
+        {
+            get { return selectedPage ?? (Pages.Count > 0 ? Pages[0] : null); }
+            set { ShowPage(value); }
+        }
+
+        public int SelectedPageIndex
+        {
+            get { return Pages.IndexOf(SelectedPage); }
+            set { SelectedPage = Pages[value]; }
+        }
+
+        public void BeginUpdate() { updating++; SuspendLayout(); }
+        public void EndUpdate() { if (updating > 0) updating--; ResumeLayout(); }
+
+        private void Move(Direction direction)
+        {
+            int i = SelectedPageIndex + (direction == Direction.Forward ? 1 : -1);
+            BaseWizardPage next = i >= 0 && i < Pages.Count ? Pages[i] : null;
+            var args = new WizardPageChangingEventArgs(SelectedPage, next, direction);
+            SelectedPageChanging?.Invoke(this, args);
+            if (!args.Cancel && args.Page != null) ShowPage(args.Page, direction);
+        }
+
+        private void ShowPage(BaseWizardPage page, Direction direction = Direction.Forward)
+        {
+            BaseWizardPage prev = selectedPage;
+            selectedPage = page;
+            foreach (BaseWizardPage p in Pages) p.Visible = p == page;
+            if (page != null) { page.Dock = DockStyle.Fill; page.BringToFront(); }
+            if (prev != page && page != null)
+                SelectedPageChanged?.Invoke(this, new WizardPageChangedEventArgs(prev, page, direction));
+            UpdateButtons();
+        }
+
+        private void UpdateButtons()
+        {
+            BaseWizardPage page = SelectedPage;
+            btnBack.Visible = btnNext.Visible = btnFinish.Visible = btnCancel.Visible = true;
+            btnFinish.Enabled = page == null || page.AllowFinish || SelectedPageIndex == Pages.Count - 1;
+            CustomizeCommandButtons?.Invoke(this, new CustomizeCommandButtonsEventArgs(
+                new WizardButton(btnBack), new WizardButton(btnNext), new WizardButton(btnCancel), new WizardButton(btnFinish), page));
+        }
+
+        protected override void OnCreateControl()
+        {
+            base.OnCreateControl();
+            foreach (BaseWizardPage p in Pages) if (!Controls.Contains(p)) Controls.Add(p);
+            ShowPage(SelectedPage);
+        }
+
+        internal void PageAdded(BaseWizardPage page)
+        {
+            if (!Controls.Contains(page)) Controls.Add(page);
+            page.Visible = page == SelectedPage;
+        }
+    }
+}

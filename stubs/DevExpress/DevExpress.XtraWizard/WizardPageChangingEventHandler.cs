@@ -1,0 +1,5 @@
+// Stand-in for DevExpress XtraWizard (not served): only the members the parts call, over the WinForms control that does the job.
+namespace DevExpress.XtraWizard
+{
+    public delegate void WizardPageChangingEventHandler(object sender, WizardPageChangingEventArgs e);
+}

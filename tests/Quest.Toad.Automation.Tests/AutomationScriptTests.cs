@@ -1,0 +1,215 @@
+using System;
+using System.Data;
+using System.Diagnostics;
+using System.IO;
+using System.Net;
+using System.Net.Sockets;
+using System.Security;
+using System.Threading;
+using Quest.Toad.Workflow;
+using Xunit;
+
+namespace Quest.Toad.Automation.Tests
+{
+    /// <summary>
+    /// Automation scripts run by the script engine and by the desktop program's batch mode:
+    /// copy a file, upload it to an FTP server on this machine, and the build check that stops
+    /// a script with errors.
+    /// </summary>
+    public class AutomationScriptTests : IDisposable
+    {
+        private const string Header = "<ns0:ToadAutomationScript x:Name=\"Script1\" xmlns:x=\"http://schemas.microsoft.com/winfx/2006/xaml\""
+            + " xmlns:ns0=\"clr-namespace:Quest.Toad.Automation;Assembly=Quest.Toad.Automation\""
+            + " xmlns:ns1=\"clr-namespace:Quest.Toad.Workflow.Activities;Assembly=Quest.Toad.Automation\""
+            + " xmlns=\"http://schemas.microsoft.com/winfx/2006/xaml/workflow\">"
+            + "<ns1:DefaultDescriptionActivity x:Name=\"DefaultDescription1\" ScriptName=\"test\" />";
+        private const string Footer = "</ns0:ToadAutomationScript>";
+
+        private readonly string dir;
+
+        public AutomationScriptTests()
+        {
+            dir = Path.Combine(Path.GetTempPath(), "automation-tests-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(Path.Combine(dir, "src"));
+            File.WriteAllText(Path.Combine(dir, "src", "a.txt"), "hello automation");
+        }
+
+        public void Dispose()
+        {
+            // The scripts make their folder the current one; leave it before it is removed.
+            Directory.SetCurrentDirectory(Path.GetTempPath());
+            Quest.Toad.Workflow.UI.ToadFile.CurrentScriptPath = null;
+            try { Directory.Delete(dir, true); } catch (IOException) { }
+        }
+
+        private static string Copy(string source, string folder)
+        {
+            return "<ns1:CopyFileActivity x:Name=\"Copy_1\" SourceFileName=\"" + SecurityElement.Escape(source) + "\" DestinationFolder=\"" + SecurityElement.Escape(folder) + "\" />";
+        }
+
+        /// <summary>Runs the script file through the engine; the status and the log.</summary>
+        private static ToadWorkflowService Run(string xomlFile, out bool built)
+        {
+            Engine engine = new Engine();
+            ManualResetEvent done = new ManualResetEvent(false);
+            bool failed = false;
+            engine.BuildStarted += e => engine.Runtime.GetService<ToadWorkflowService>().ExecutionStatus = ExecuteStatus.Executing;
+            engine.BuildFailed += e => { failed = true; done.Set(); };
+            engine.Complete += e => done.Set();
+            ToadWorkflowService service = new ToadWorkflowService(new DataTable());
+            engine.Run(xomlFile, service);
+            Assert.True(done.WaitOne(60000), "the script did not finish");
+            built = !failed;
+            return service;
+        }
+
+        private string Write(string name, string body)
+        {
+            string file = Path.Combine(dir, name);
+            File.WriteAllText(file, Header + body + Footer);
+            return file;
+        }
+
+        [Fact]
+        public void CopyFileActivity_copies_the_file_into_the_folder()
+        {
+            string dst = Path.Combine(dir, "dst");
+            bool built;
+            ToadWorkflowService service = Run(Write("copy.xoml", Copy(Path.Combine(dir, "src", "a.txt"), dst)), out built);
+
+            Assert.True(built);
+            Assert.Equal(ExecuteStatus.Succeeded, service.ExecutionStatus);
+            Assert.Equal("hello automation", File.ReadAllText(Path.Combine(dst, "a.txt")));
+        }
+
+        [Fact]
+        public void A_script_whose_activity_is_not_valid_does_not_run()
+        {
+            bool built;
+            Run(Write("invalid.xoml", "<ns1:CopyFileActivity x:Name=\"Copy_1\" DestinationFolder=\"" + SecurityElement.Escape(Path.Combine(dir, "dst")) + "\" />"), out built);
+
+            Assert.False(built);
+            Assert.False(Directory.Exists(Path.Combine(dir, "dst")));
+        }
+
+        [Fact]
+        public void FtpActivity_uploads_the_files_to_the_ftp_server()
+        {
+            string root = Path.Combine(dir, "ftproot");
+            Directory.CreateDirectory(root);
+            int port = FreePort();
+            using (Process server = StartFtpServer(root, port))
+            {
+                try
+                {
+                    string connection = "<FTPConnection><ServerAddress>127.0.0.1</ServerAddress><ServerPort>" + port + "</ServerPort>"
+                        + "<UserName>toad</UserName><Password>" + Quest.Toad.Util.Encryption.Encrypt("toad") + "</Password><Protocol>FTP</Protocol></FTPConnection>";
+                    string ftp = "<ns1:FtpActivity x:Name=\"FTP_1\" FtpXmlData=\"" + SecurityElement.Escape(connection) + "\">"
+                        + "<ns1:FtpActivity.FtpOperationOptions><ns1:FtpOperationOptions Operation=\"Upload\" UseFileMask=\"True\" FileMask=\"*.txt\""
+                        + " LocalDirectory=\"" + SecurityElement.Escape(Path.Combine(dir, "src")) + "\" RemoteDirectory=\"/\" /></ns1:FtpActivity.FtpOperationOptions></ns1:FtpActivity>";
+                    bool built;
+                    ToadWorkflowService service = Run(Write("ftp.xoml", ftp), out built);
+
+                    Assert.True(built);
+                    Assert.Equal(0, service.ErrorCount);
+                    Assert.Equal("hello automation", File.ReadAllText(Path.Combine(root, "a.txt")));
+                }
+                finally
+                {
+                    server.Kill();
+                }
+            }
+        }
+
+        [Fact]
+        public void Batch_mode_runs_the_automation_script_file()
+        {
+            string dst = Path.Combine(dir, "batch");
+            string xoml = Header + Copy(Path.Combine(dir, "src", "a.txt"), dst) + Footer;
+            string tas = Path.Combine(dir, "copy.tas");
+            File.WriteAllText(tas, "<?xml version=\"1.0\" encoding=\"utf-8\"?><ScriptDocument><Xoml><Name>copy.xoml</Name><Source>"
+                + SecurityElement.Escape(xoml) + "</Source></Xoml><ConnectionTrl /></ScriptDocument>");
+
+            Quest.Toad.Util.Global.BatchMode = true;
+            try
+            {
+                using (AutomationForm form = new AutomationForm())
+                {
+                    form.DoFileOpen(tas);
+                }
+            }
+            finally
+            {
+                Quest.Toad.Util.Global.BatchMode = false;
+            }
+
+            Assert.Equal("hello automation", File.ReadAllText(Path.Combine(dst, "a.txt")));
+        }
+
+        [Fact]
+        public void The_scheduler_command_line_runs_the_script_in_the_desktop_program()
+        {
+            string dst = Path.Combine(dir, "scheduled");
+            string xoml = Header + Copy(Path.Combine(dir, "src", "a.txt"), dst) + Footer;
+            string tas = Path.Combine(dir, "scheduled.tas");
+            File.WriteAllText(tas, "<?xml version=\"1.0\" encoding=\"utf-8\"?><ScriptDocument><Xoml><Name>scheduled.xoml</Name><Source>"
+                + SecurityElement.Escape(xoml) + "</Source></Xoml><ConnectionTrl /></ScriptDocument>");
+            global::Toad.Scheduler.Helpers.Script script = (global::Toad.Scheduler.Helpers.Script)Activator.CreateInstance(typeof(global::Toad.Scheduler.Helpers.Script), true);
+            script.FullName = tas;
+            script.ExecutionType = global::Toad.Scheduler.Helpers.ExecutionType.OnlyScript;
+
+            // The scheduler starts the desktop program with the script's command line (here through mono).
+            ProcessStartInfo info = new ProcessStartInfo("mono", "\"" + Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "DesktopStart.exe") + "\"" + script.GetcommandLine());
+            info.UseShellExecute = false;
+            info.WorkingDirectory = dir;
+            using (Process process = Process.Start(info))
+            {
+                Assert.True(process.WaitForExit(120000), "the desktop program did not finish");
+                Assert.Equal(0, process.ExitCode);
+            }
+
+            Assert.Equal("hello automation", File.ReadAllText(Path.Combine(dst, "a.txt")));
+        }
+
+        private static int FreePort()
+        {
+            TcpListener listener = new TcpListener(IPAddress.Loopback, 0);
+            listener.Start();
+            int port = ((IPEndPoint)listener.LocalEndpoint).Port;
+            listener.Stop();
+            return port;
+        }
+
+        /// <summary>An FTP server on this machine (Debian's python3-pyftpdlib), user toad/toad, writable root.</summary>
+        private static Process StartFtpServer(string root, int port)
+        {
+            ProcessStartInfo info = new ProcessStartInfo("/usr/bin/python3", "-m pyftpdlib -i 127.0.0.1 -p " + port + " -u toad -P toad -w -d \"" + root + "\"");
+            info.UseShellExecute = false;
+            info.WorkingDirectory = root;
+            info.RedirectStandardError = true;
+            info.RedirectStandardOutput = true;
+            System.Text.StringBuilder output = new System.Text.StringBuilder();
+            Process server = Process.Start(info);
+            server.ErrorDataReceived += (s, e) => { lock (output) output.AppendLine(e.Data); };
+            server.BeginErrorReadLine();
+            server.BeginOutputReadLine();
+            for (int i = 0; i < 50; i++)
+            {
+                try
+                {
+                    using (TcpClient client = new TcpClient("127.0.0.1", port))
+                    {
+                        return server;
+                    }
+                }
+                catch (SocketException)
+                {
+                    Thread.Sleep(200);
+                }
+            }
+            if (!server.HasExited)
+                server.Kill();
+            throw new InvalidOperationException("The FTP server (python3 -m pyftpdlib) did not start: " + output);
+        }
+    }
+}
