@@ -141,7 +141,7 @@ namespace Quest.Toad.DimensionalBrowser
             this.filterSummaryControl.Controls.Add(this.filterLabel);
             this.filterSummaryControl.Controls.Add(this.summaryClose);
             //
-            // panelControl1: the grids
+            // xtraScrollableControl1: the grids' canvas (the grids find the viewer as their parent's parent)
             //
             this.xtraScrollableControl1.Dock = DockStyle.Fill;
             this.xtraScrollableControl1.AllowDrop = true;
@@ -150,17 +150,23 @@ namespace Quest.Toad.DimensionalBrowser
             this.panelControl2.Dock = DockStyle.Top;
             this.panelControl2.Height = 0;
             this.panelControl2.Controls.Add(this.xtraScrollableControl2);
-            this.panelControl1.Dock = DockStyle.Fill;
+            //
+            // panelControl1: the filter drop area shown while there are no filters
+            //
+            this.panelControl1.Dock = DockStyle.Right;
+            this.panelControl1.Width = 160;
             this.panelControl1.AllowDrop = true;
+            this.panelControl1.DragEnter += this.toadGridControl1_DragEnter;
             this.panelControl1.DragOver += this.panelControl1_DragOver;
             this.panelControl1.DragLeave += this.panelControl1_DragLeave;
-            this.panelControl1.Controls.Add(this.xtraScrollableControl1);
-            this.panelControl1.Controls.Add(this.filterSummaryControl);
-            this.panelControl1.Controls.Add(this.panelControl2);
+            this.panelControl1.DragDrop += this.filterPanel_DragDrop;
             //
             // ToadDimensionalBrowser
             //
             this.ClientSize = new Size(1000, 600);
+            this.Controls.Add(this.xtraScrollableControl1);
+            this.Controls.Add(this.filterSummaryControl);
+            this.Controls.Add(this.panelControl2);
             this.Controls.Add(this.panelControl1);
             this.Controls.Add(this.filterPanel);
             this.Controls.Add(this.dockPanel1);

@@ -10,7 +10,7 @@ namespace Quest.Toad.SAP
    
    
    [System.Serializable()]
-   public sealed class SqlEngineSybase : Quest.Toad.QueryBuilder.SqlEngine
+   public sealed class SqlEngineSybase : Quest.Toad.Db.SqlEngine
    {
 
       /// <summary>

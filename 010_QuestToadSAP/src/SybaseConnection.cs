@@ -3,6 +3,7 @@ namespace Quest.Toad.SAP
     #region Using Directives
 
     using System;
+    using Quest.Toad.Util;
     using System.Collections.Generic;
     using System.Data;
     using System.Data.Common;
@@ -23,6 +24,7 @@ namespace Quest.Toad.SAP
     using DevExpress.XtraEditors.DXErrorProvider;
     using DevExpress.XtraEditors.Repository;
     using FastData;
+    using Quest.FastData.RowRead;
     using iAnywhere.Data.SQLAnywhere;
     using ImportExport;
     using Map;
@@ -269,22 +271,22 @@ namespace Quest.Toad.SAP
             // Only single-value DateTime parameters get a custom editor. All other parameters use
             // the base editor, so the Time and Date branches below are never reached through this
             // guard.
-            if (IsMultiParam(row) || !parameter.DbType.Equals(DbType.DateTime))
+            if (IsMultiParam(row) || !parameter.DbType.Equals(System.Data.DbType.DateTime))
             {
                 return result ?? base.GetRepositoryItem(row, parameter, repository);
             }
 
-            if (parameter.DbType.Equals(DbType.DateTime))
+            if (parameter.DbType.Equals(System.Data.DbType.DateTime))
             {
                 // The type codes and lengths passed here follow the same pairing used for grid
                 // columns: 93 with DateTime and 23 characters.
                 result = GetRepositoryItemForSybaseType("93", 23);
             }
-            else if (parameter.DbType.Equals(DbType.Time))
+            else if (parameter.DbType.Equals(System.Data.DbType.Time))
             {
                 result = GetRepositoryItemForSybaseType("92", 12);
             }
-            else if (parameter.DbType.Equals(DbType.Date))
+            else if (parameter.DbType.Equals(System.Data.DbType.Date))
             {
                 result = GetRepositoryItemForSybaseType("91", 10);
             }
@@ -691,7 +693,7 @@ namespace Quest.Toad.SAP
                 if (messageParam.SourceColumnNullMapping)
                 {
                     messageParam.AseDbType = AseDbType.Integer;
-                    messageParam.DbType = DbType.Int32;
+                    messageParam.DbType = System.Data.DbType.Int32;
                     if (isnull)
                     {
                         messageParam.Value = 1;
@@ -706,9 +708,9 @@ namespace Quest.Toad.SAP
                     if (isnull)
                     {
                         //Needed when using AseDataAdapter to import data into table with NULL-able fields
-                        //Must have DbType.Object instead of NotSet by default
+                        //Must have System.Data.DbType.Object instead of NotSet by default
                         if(messageParam.SourceColumn!=null)
-                            messageParam.DbType = DbType.Object;
+                            messageParam.DbType = System.Data.DbType.Object;
 
                         messageParam.Value = DBNull.Value;
                         return;
@@ -718,7 +720,7 @@ namespace Quest.Toad.SAP
                     if (t == typeof(string))
                     {
                         messageParam.AseDbType = AseDbType.VarChar;
-                        messageParam.DbType = DbType.String;
+                        messageParam.DbType = System.Data.DbType.String;
                         // Servers older than 12.5.0 are forced to VarChar.
                         if (DatabaseVersion() < new DatabaseVersion("12.5.0"))
                         {
@@ -728,12 +730,12 @@ namespace Quest.Toad.SAP
                     }
                     else if (t == typeof(AseDecimal))
                     {
-                        messageParam.DbType = DbType.VarNumeric;
+                        messageParam.DbType = System.Data.DbType.VarNumeric;
                         messageParam.AseDbType = AseDbType.Numeric;
                     }
                     else if (t == typeof(ASEToadDecimal))
                     {
-                        messageParam.DbType = DbType.VarNumeric;
+                        messageParam.DbType = System.Data.DbType.VarNumeric;
                         messageParam.AseDbType = AseDbType.Numeric;
                         // ASEToadDecimal is unwrapped to its inner value before being sent.
                         messageParam.Value = ((ASEToadDecimal)val).Value;
@@ -741,37 +743,37 @@ namespace Quest.Toad.SAP
                     }
                     else if (t == typeof(double))
                     {
-                        messageParam.DbType = DbType.Double;
+                        messageParam.DbType = System.Data.DbType.Double;
                         messageParam.AseDbType = AseDbType.Double;
                     }
                     else if (t == typeof(DateTime))
                     {
-                        messageParam.DbType = DbType.DateTime;
+                        messageParam.DbType = System.Data.DbType.DateTime;
                         messageParam.AseDbType = AseDbType.DateTime;
                     }
                     else if (t == typeof(bool))
                     {
-                        messageParam.DbType = DbType.Boolean;
+                        messageParam.DbType = System.Data.DbType.Boolean;
                         messageParam.AseDbType = AseDbType.Bit;
                     }
                     else if (t == typeof(byte))
                     {
-                        messageParam.DbType = DbType.Byte;
+                        messageParam.DbType = System.Data.DbType.Byte;
                         messageParam.AseDbType = AseDbType.TinyInt;
                     }
                     else if (t == typeof(byte[]))
                     {
-                        messageParam.DbType = DbType.Binary;
+                        messageParam.DbType = System.Data.DbType.Binary;
                         messageParam.AseDbType = AseDbType.Image;
                     }
                     else if (t == typeof(decimal))
                     {
-                        messageParam.DbType = DbType.Decimal;
+                        messageParam.DbType = System.Data.DbType.Decimal;
                         messageParam.AseDbType = AseDbType.Decimal;
                     }
                     else if (t == typeof(TimeSpan))
                     {
-                        messageParam.DbType = DbType.Time;
+                        messageParam.DbType = System.Data.DbType.Time;
                         messageParam.AseDbType = AseDbType.Time;
                         // Times go to ASE as the TimeSpan text, for example 13:05:00.
                         messageParam.Value = ((TimeSpan)val).ToString();
@@ -779,62 +781,62 @@ namespace Quest.Toad.SAP
                     }
                     else if (t == typeof(double))
                     {
-                        messageParam.DbType = DbType.Double;
+                        messageParam.DbType = System.Data.DbType.Double;
                         messageParam.AseDbType = AseDbType.Double;
                     }
                     else if (t == typeof(Guid))
                     {
-                        messageParam.DbType = DbType.Guid;
+                        messageParam.DbType = System.Data.DbType.Guid;
                         messageParam.AseDbType = AseDbType.VarChar;
                     }
                     else if (t == typeof(short))
                     {
-                        messageParam.DbType = DbType.Int16;
+                        messageParam.DbType = System.Data.DbType.Int16;
                         messageParam.AseDbType = AseDbType.SmallInt;
                     }
                     else if (t == typeof(int))
                     {
-                        messageParam.DbType = DbType.Int32;
+                        messageParam.DbType = System.Data.DbType.Int32;
                         messageParam.AseDbType = AseDbType.Integer;
                     }
                     else if (t == typeof(long))
                     {
-                        messageParam.DbType = DbType.Int64;
+                        messageParam.DbType = System.Data.DbType.Int64;
                         messageParam.AseDbType = AseDbType.BigInt;
                     }
                     else if (t == typeof(ushort))
                     {
-                        messageParam.DbType = DbType.UInt16;
+                        messageParam.DbType = System.Data.DbType.UInt16;
                         messageParam.AseDbType = AseDbType.UnsignedSmallInt;
                     }
                     else if (t == typeof(uint))
                     {
-                        messageParam.DbType = DbType.UInt32;
+                        messageParam.DbType = System.Data.DbType.UInt32;
                         messageParam.AseDbType = AseDbType.UnsignedInt;
                     }
                     else if (t == typeof(ulong))
                     {
-                        messageParam.DbType = DbType.UInt64;
+                        messageParam.DbType = System.Data.DbType.UInt64;
                         messageParam.AseDbType = AseDbType.UnsignedBigInt;
                     }
                     else if (t == typeof(sbyte))
                     {
-                        messageParam.DbType = DbType.SByte;
+                        messageParam.DbType = System.Data.DbType.SByte;
                         messageParam.AseDbType = AseDbType.Binary;
                     }
                     else if (t == typeof(float))
                     {
-                        messageParam.DbType = DbType.Single;
+                        messageParam.DbType = System.Data.DbType.Single;
                         messageParam.AseDbType = AseDbType.Real;
                     }
                     else if (t == typeof(DateTime))
                     {
-                        messageParam.DbType = DbType.DateTime;
+                        messageParam.DbType = System.Data.DbType.DateTime;
                         messageParam.AseDbType = AseDbType.DateTime;
                     }
                     else if (t == typeof(SybaseDate))
                     {
-                        messageParam.DbType = DbType.Date;
+                        messageParam.DbType = System.Data.DbType.Date;
                         messageParam.AseDbType = AseDbType.Date;
                         // SybaseDate goes as its string form, with no type inferred from a CLR
                         // date.
@@ -862,7 +864,7 @@ namespace Quest.Toad.SAP
             if (saParam.SourceColumnNullMapping)
             {
                 saParam.SADbType = SADbType.Integer;
-                saParam.DbType = DbType.Int32;
+                saParam.DbType = System.Data.DbType.Int32;
                 // SA null mapping sends 1 for null and 0 otherwise.
                 saParam.Value = isnull ? 1 : 0;
             }
@@ -875,17 +877,17 @@ namespace Quest.Toad.SAP
                 Type t = val.GetType();
                 if (t == typeof(string))
                 {
-                    saParam.DbType = DbType.String;
+                    saParam.DbType = System.Data.DbType.String;
                     saParam.SADbType = SADbType.VarChar;
                 }
                 else if (t == typeof(double))
                 {
-                    saParam.DbType = DbType.Double;
+                    saParam.DbType = System.Data.DbType.Double;
                     saParam.SADbType = SADbType.Double;
                 }
                 else if (t == typeof(DateTime))
                 {
-                    saParam.DbType = DbType.DateTime;
+                    saParam.DbType = System.Data.DbType.DateTime;
                     saParam.SADbType = SADbType.DateTime;
 
                     var tmpDt = (DateTime) val;
@@ -899,82 +901,82 @@ namespace Quest.Toad.SAP
                 }
                 else if (t == typeof(bool))
                 {
-                    saParam.DbType = DbType.Boolean;
+                    saParam.DbType = System.Data.DbType.Boolean;
                     saParam.SADbType = SADbType.Bit;
                 }
                 else if (t == typeof(byte))
                 {
-                    saParam.DbType = DbType.Byte;
+                    saParam.DbType = System.Data.DbType.Byte;
                     saParam.SADbType = SADbType.TinyInt;
                 }
                 else if (t == typeof(byte[]))
                 {
-                    saParam.DbType = DbType.Binary;
+                    saParam.DbType = System.Data.DbType.Binary;
                     saParam.SADbType = SADbType.Binary;
                 }
                 else if (t == typeof(decimal))
                 {
-                    saParam.DbType = DbType.Decimal;
+                    saParam.DbType = System.Data.DbType.Decimal;
                     saParam.SADbType = SADbType.Decimal;
                 }
                 else if (t == typeof(TimeSpan))
                 {
-                    saParam.DbType = DbType.Time;
+                    saParam.DbType = System.Data.DbType.Time;
                     saParam.SADbType = SADbType.Time;
                 }
                 else if (t == typeof(double))
                 {
-                    saParam.DbType = DbType.Double;
+                    saParam.DbType = System.Data.DbType.Double;
                     saParam.SADbType = SADbType.Double;
                 }
                 else if (t == typeof(Guid))
                 {
-                    saParam.DbType = DbType.Guid;
+                    saParam.DbType = System.Data.DbType.Guid;
                     saParam.SADbType = SADbType.VarChar;
                 }
                 else if (t == typeof(short))
                 {
-                    saParam.DbType = DbType.Int16;
+                    saParam.DbType = System.Data.DbType.Int16;
                     saParam.SADbType = SADbType.SmallInt;
                 }
                 else if (t == typeof(int))
                 {
-                    saParam.DbType = DbType.Int32;
+                    saParam.DbType = System.Data.DbType.Int32;
                     saParam.SADbType = SADbType.Integer;
                 }
                 else if (t == typeof(long))
                 {
-                    saParam.DbType = DbType.Int64;
+                    saParam.DbType = System.Data.DbType.Int64;
                     saParam.SADbType = SADbType.BigInt;
                 }
                 else if (t == typeof(ushort))
                 {
-                    saParam.DbType = DbType.UInt16;
+                    saParam.DbType = System.Data.DbType.UInt16;
                     saParam.SADbType = SADbType.UnsignedSmallInt;
                 }
                 else if (t == typeof(uint))
                 {
-                    saParam.DbType = DbType.UInt32;
+                    saParam.DbType = System.Data.DbType.UInt32;
                     saParam.SADbType = SADbType.UnsignedInt;
                 }
                 else if (t == typeof(ulong))
                 {
-                    saParam.DbType = DbType.UInt64;
+                    saParam.DbType = System.Data.DbType.UInt64;
                     saParam.SADbType = SADbType.UnsignedBigInt;
                 }
                 else if (t == typeof(sbyte))
                 {
-                    saParam.DbType = DbType.SByte;
+                    saParam.DbType = System.Data.DbType.SByte;
                     saParam.SADbType = SADbType.Binary;
                 }
                 else if (t == typeof(float))
                 {
-                    saParam.DbType = DbType.Single;
+                    saParam.DbType = System.Data.DbType.Single;
                     saParam.SADbType = SADbType.Real;
                 }
                 else if (t == typeof(DateTime))
                 {
-                    saParam.DbType = DbType.DateTime;
+                    saParam.DbType = System.Data.DbType.DateTime;
                     saParam.SADbType = SADbType.DateTime;
 
                     var tmpDt = (DateTime)val;
@@ -985,7 +987,7 @@ namespace Quest.Toad.SAP
                 }
                 else if (t == typeof(SybaseDate))
                 {
-                    saParam.DbType = DbType.Date;
+                    saParam.DbType = System.Data.DbType.Date;
                     saParam.SADbType = SADbType.Date;
                     // SybaseDate is formatted with the invariant culture so the string does not
                     // depend on the user's locale.
@@ -1111,14 +1113,14 @@ namespace Quest.Toad.SAP
 
         private IDataParameter CreateASEParameter(string datatype, string other)
         {
-            AseParameter param = new AseParameter { DbType = DbType.String, AseDbType = AseDbType.VarChar };
+            AseParameter param = new AseParameter { DbType = System.Data.DbType.String, AseDbType = AseDbType.VarChar };
             AssignParameterType(param, datatype, other);
             return param;
         }
 
         private IDataParameter CreateSAParameter(string datatype, string other)
         {
-            SAParameter param = new SAParameter { DbType = DbType.String, SADbType = SADbType.VarChar };
+            SAParameter param = new SAParameter { DbType = System.Data.DbType.String, SADbType = SADbType.VarChar };
             AssignParameterType(param, datatype, other);
             return param;
         }
@@ -1400,63 +1402,63 @@ namespace Quest.Toad.SAP
             switch (typeString.ToLower())
             {
                 case "bigint":
-                    param.DbType = DbType.Int64;
+                    param.DbType = System.Data.DbType.Int64;
                     if (useAse)
                         ((AseParameter)param).AseDbType = AseDbType.BigInt;
                     else
                         ((SAParameter)param).SADbType = SADbType.BigInt;
                     break;
                 case "binary":
-                    param.DbType = DbType.Binary;
+                    param.DbType = System.Data.DbType.Binary;
                     if (useAse)
                         ((AseParameter)param).AseDbType = AseDbType.Binary;
                     else
                         ((SAParameter)param).SADbType = SADbType.Binary;
                     break;
                 case "bit":
-                    param.DbType = DbType.Boolean;
+                    param.DbType = System.Data.DbType.Boolean;
                     if (useAse)
                         ((AseParameter)param).AseDbType = AseDbType.Bit;
                     else
                         ((SAParameter)param).SADbType = SADbType.Bit;
                     break;
                 case "char":
-                    param.DbType = DbType.String;
+                    param.DbType = System.Data.DbType.String;
                     if (useAse)
                         ((AseParameter)param).AseDbType = AseDbType.Char;
                     else
                         ((SAParameter)param).SADbType = SADbType.Char;
                     break;
                 case "date":
-                    param.DbType = DbType.Date;
+                    param.DbType = System.Data.DbType.Date;
                     if (useAse)
                         ((AseParameter)param).AseDbType = AseDbType.Date;
                     else
                         ((SAParameter)param).SADbType = SADbType.Date;
                     break;
                 case "datetime":
-                    param.DbType = DbType.DateTime;
+                    param.DbType = System.Data.DbType.DateTime;
                     if (useAse)
                         ((AseParameter)param).AseDbType = AseDbType.DateTime;
                     else
                         ((SAParameter)param).SADbType = SADbType.DateTime;
                     break;
                 case "datetime2":
-                    param.DbType = DbType.DateTime2;
+                    param.DbType = System.Data.DbType.DateTime2;
                     if (useAse)
                         ((AseParameter)param).AseDbType = AseDbType.DateTime;
                     else
                         ((SAParameter)param).SADbType = SADbType.DateTime;
                     break;
                 case "datetimeoffset":
-                    param.DbType = DbType.DateTimeOffset;
+                    param.DbType = System.Data.DbType.DateTimeOffset;
                     if (useAse)
                         ((AseParameter)param).AseDbType = AseDbType.DateTime;
                     else
                         ((SAParameter)param).SADbType = SADbType.DateTime;
                     break;
                 case "decimal":
-                    param.DbType = DbType.Decimal;
+                    param.DbType = System.Data.DbType.Decimal;
                     if (useAse)
                         ((AseParameter)param).AseDbType = AseDbType.Decimal;
                     else
@@ -1465,14 +1467,14 @@ namespace Quest.Toad.SAP
                 // float maps to Double on ASE but Decimal on SA, and its DbType is Decimal in
                 // both.
                 case "float":
-                    param.DbType = DbType.Decimal;
+                    param.DbType = System.Data.DbType.Decimal;
                     if (useAse)
                         ((AseParameter)param).AseDbType = AseDbType.Double;
                     else
                         ((SAParameter)param).SADbType = SADbType.Decimal;
                     break;
                 case "image":
-                    param.DbType = DbType.Binary;
+                    param.DbType = System.Data.DbType.Binary;
                     if (useAse)
                         ((AseParameter)param).AseDbType = AseDbType.Image;
                     else
@@ -1480,84 +1482,84 @@ namespace Quest.Toad.SAP
                     break;
                 case "integer":
                 case "int":
-                    param.DbType = DbType.Int32;
+                    param.DbType = System.Data.DbType.Int32;
                     if (useAse)
                         ((AseParameter)param).AseDbType = AseDbType.Integer;
                     else
                         ((SAParameter)param).SADbType = SADbType.Integer;
                     break;
                 case "money":
-                    param.DbType = DbType.Decimal;
+                    param.DbType = System.Data.DbType.Decimal;
                     if (useAse)
                         ((AseParameter)param).AseDbType = AseDbType.Money;
                     else
                         ((SAParameter)param).SADbType = SADbType.Money;
                     break;
                 case "nchar":
-                    param.DbType = DbType.String;
+                    param.DbType = System.Data.DbType.String;
                     if (useAse)
                         ((AseParameter)param).AseDbType = AseDbType.NChar;
                     else
                         ((SAParameter)param).SADbType = SADbType.NChar;
                     break;
                 case "ntext":
-                    param.DbType = DbType.String;
+                    param.DbType = System.Data.DbType.String;
                     if (useAse)
                         ((AseParameter)param).AseDbType = AseDbType.Text;
                     else
                         ((SAParameter)param).SADbType = SADbType.Text;
                     break;
                 case "numeric":
-                    param.DbType = DbType.Decimal;
+                    param.DbType = System.Data.DbType.Decimal;
                     if (useAse)
                         ((AseParameter)param).AseDbType = AseDbType.Numeric;
                     else
                         ((SAParameter)param).SADbType = SADbType.Numeric;
                     break;
                 case "nvarchar":
-                    param.DbType = DbType.String;
+                    param.DbType = System.Data.DbType.String;
                     if (useAse)
                         ((AseParameter)param).AseDbType = AseDbType.NVarChar;
                     else
                         ((SAParameter)param).SADbType = SADbType.NVarChar;
                     break;
                 case "real":
-                    param.DbType = DbType.Single;
+                    param.DbType = System.Data.DbType.Single;
                     if (useAse)
                         ((AseParameter)param).AseDbType = AseDbType.Real;
                     else
                         ((SAParameter)param).SADbType = SADbType.Real;
                     break;
                 case "smalldatetime":
-                    param.DbType = DbType.DateTime;
+                    param.DbType = System.Data.DbType.DateTime;
                     if (useAse)
                         ((AseParameter)param).AseDbType = AseDbType.SmallDateTime;
                     else
                         ((SAParameter)param).SADbType = SADbType.SmallDateTime;
                     break;
                 case "bigdatetime":
-                    param.DbType = DbType.DateTime;
+                    param.DbType = System.Data.DbType.DateTime;
                     if (useAse)
                         ((AseParameter)param).AseDbType = AseDbType.DateTime;
                     else
                         ((SAParameter)param).SADbType = SADbType.DateTime;
                     break;
                 case "smallint":
-                    param.DbType = DbType.Int16;
+                    param.DbType = System.Data.DbType.Int16;
                     if (useAse)
                         ((AseParameter)param).AseDbType = AseDbType.SmallInt;
                     else
                         ((SAParameter)param).SADbType = SADbType.SmallInt;
                     break;
                 case "smallmoney":
-                    param.DbType = DbType.Decimal;
+                    param.DbType = System.Data.DbType.Decimal;
                     if (useAse)
                         ((AseParameter)param).AseDbType = AseDbType.SmallMoney;
                     else
                         ((SAParameter)param).SADbType = SADbType.SmallMoney;
                     break;
                 case "text":
-                    param.DbType = DbType.String;
+                    param.DbType = System.Data.DbType.String;
                     if (useAse)
                         ((AseParameter)param).AseDbType = AseDbType.Text;
                     else
@@ -1565,57 +1567,57 @@ namespace Quest.Toad.SAP
                     break;
                 case "bigtime":
                 case "time":
-                    param.DbType = DbType.Time;
+                    param.DbType = System.Data.DbType.Time;
                     if (useAse)
                         ((AseParameter)param).AseDbType = AseDbType.Time;
                     else
                         ((SAParameter)param).SADbType = SADbType.Time;
                     break;
-                // timestamp is given DbType.Time, but the provider-specific type is TimeStamp.
+                // timestamp is given System.Data.DbType.Time, but the provider-specific type is TimeStamp.
                 case "timestamp":
-                    param.DbType = DbType.Time;
+                    param.DbType = System.Data.DbType.Time;
                     if (useAse)
                         ((AseParameter)param).AseDbType = AseDbType.TimeStamp;
                     else
                         ((SAParameter)param).SADbType = SADbType.TimeStamp;
                     break;
                 case "tinyint":
-                    param.DbType = DbType.Byte;
+                    param.DbType = System.Data.DbType.Byte;
                     if (useAse)
                         ((AseParameter)param).AseDbType = AseDbType.TinyInt;
                     else
                         ((SAParameter)param).SADbType = SADbType.TinyInt;
                     break;
                 case "uniqueidentifier":
-                    param.DbType = DbType.Guid;
+                    param.DbType = System.Data.DbType.Guid;
                     if (useAse)
                         ((AseParameter)param).AseDbType = AseDbType.VarChar;
                     else
                         ((SAParameter)param).SADbType = SADbType.UniqueIdentifier;
                     break;
                 case "varbinary":
-                    param.DbType = DbType.Binary;
+                    param.DbType = System.Data.DbType.Binary;
                     if (useAse)
                         ((AseParameter)param).AseDbType = AseDbType.VarBinary;
                     else
                         ((SAParameter)param).SADbType = SADbType.VarBinary;
                     break;
                 case "varchar":
-                    param.DbType = DbType.String;
+                    param.DbType = System.Data.DbType.String;
                     if (useAse)
                         ((AseParameter)param).AseDbType = AseDbType.VarChar;
                     else
                         ((SAParameter)param).SADbType = SADbType.VarChar;
                     break;
                 case "xml":
-                    param.DbType = DbType.Xml;
+                    param.DbType = System.Data.DbType.Xml;
                     if (useAse)
                         ((AseParameter)param).AseDbType = AseDbType.VarChar;
                     else
                         ((SAParameter)param).SADbType = SADbType.Xml;
                     break;
                 default:
-                    param.DbType = DbType.String;
+                    param.DbType = System.Data.DbType.String;
                     if (useAse)
                         ((AseParameter)param).AseDbType = AseDbType.VarChar;
                     else
@@ -1983,7 +1985,7 @@ namespace Quest.Toad.SAP
             return IsNumericType(column.DataType);
         }
 
-        public override bool ValueToSQLLiteral(object value, out bool isString, out string valueAsString, bool useCurrentLocale)
+        public override bool ValueToSQLLiteral(object value, out bool isString, out string valueAsString, bool useCurrentLocale = false)
         {
             isString = false;
             var nullable = value as INullable;
@@ -2520,12 +2522,12 @@ namespace Quest.Toad.SAP
                 case SybaseConnectMediator.ConnectionEncryptionOptions.None:
 
                     break;
-                case SybaseConnectMediator.ConnectionEncryptionOptions.SimpleEncryption:
+                case SybaseConnectMediator.ConnectionEncryptionOptions.Simple:
 
                     odbcString.Append(("ENCRYPTION=SIMPLE"));
 
                     break;
-                case SybaseConnectMediator.ConnectionEncryptionOptions.TLSEncryption:
+                case SybaseConnectMediator.ConnectionEncryptionOptions.TLS:
 
                     odbcString.Append(string.Format("ENCRYPTION=TLS(FIPS={0};TRUSTED_CERTIFICATE={1};);", connInf.Fips, connInf.SSLCertificatePath));
 
@@ -2588,12 +2590,12 @@ namespace Quest.Toad.SAP
                 case SybaseConnectMediator.ConnectionEncryptionOptions.None:
 
                     break;
-                case SybaseConnectMediator.ConnectionEncryptionOptions.SimpleEncryption:
+                case SybaseConnectMediator.ConnectionEncryptionOptions.Simple:
 
                     odbcString.Append("ENCRYPTION=SIMPLE");
 
                     break;
-                case SybaseConnectMediator.ConnectionEncryptionOptions.TLSEncryption:
+                case SybaseConnectMediator.ConnectionEncryptionOptions.TLS:
 
                     odbcString.Append(string.Format("ENCRYPTION=TLS(FIPS={0};TRUSTED_CERTIFICATE={1};);", connInf.Fips, connInf.SSLCertificatePath));
 

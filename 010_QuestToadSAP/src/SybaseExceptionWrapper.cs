@@ -11,7 +11,7 @@ namespace Quest.Toad.SAP
     /// <summary>
     /// Summary description for SybaseExceptionWrapper.
     /// </summary>
-    public sealed class SybaseExceptionWrapper : Notification.IExceptionEventSink, IDisposable
+    public sealed class SybaseExceptionWrapper : Quest.Toad.Exceptions.IExceptionEventSink, IDisposable
     {
         public SybaseExceptionWrapper()
 		{

@@ -204,7 +204,7 @@ namespace Quest.Toad.SAP
         /// </summary>
         private void GetLastModificationStampsInternal(ITrl scopeTrl, Dictionary<ITrl, DateTime?> result, IDbConnection conn) {
             IProvider provider = base.Connection.Provider;
-            ITrlList trls = null;
+            DatabaseTrl trls = null;
 
             TrlCollection ncTrls = null;
             if (provider is SybaseProvider && scopeTrl.Parser.Type == "DATABASE"){

@@ -15,6 +15,12 @@ namespace Quest.Toad.CloudDB
         /// <summary>The user of the local hub.</summary>
         public const string BundledUser = "root";
 
+        /// <summary>A hub connection is not a notifying connection unless made one (team server connections are, see CloudDBConnection).</summary>
+        public CloudDBConnectMediator()
+        {
+            Notification = false;
+        }
+
         public override string ProviderType { get { return "Cloud Database"; } }
 
         /// <summary>The hub data source is listed in the connection manager as a connection of its own.</summary>

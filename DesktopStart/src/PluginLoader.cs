@@ -44,6 +44,11 @@ namespace DesktopStart
                         break;
                     case "provider": providers.Add(rest); break;
                     case "editor": editors.Add(rest); break;
+                    case "action":
+                        int ae = rest.IndexOf('=');
+                        Quest.Toad.ActionManagement.ActionManager.Register(new Quest.Toad.ActionManagement.ActionEntry(rest.Substring(0, ae).Trim(),
+                            new Quest.Toad.ActionManagement.ActionInvoker(ResolveType(rest.Substring(ae + 1).Trim()))) { Guid = Guid.NewGuid() });
+                        break;
                     default: throw new InvalidDataException("plugins.txt: unknown directive " + verb);
                 }
             }
@@ -104,6 +109,9 @@ namespace DesktopStart
             {
                 foreach (Type t in TypesOf(a))
                 {
+                    // A type this runtime cannot load (a WPF-hosting control under Mono) is reported and passed over.
+                    try { t.IsAssignableFrom(typeof(object)); }
+                    catch (TypeLoadException ex) { Note("type not loaded: " + t.FullName + ": " + ex.Message); continue; }
                     if (!t.IsAbstract && typeof(IAssemblyInit).IsAssignableFrom(t))
                     {
                         var init = (IAssemblyInit)Activator.CreateInstance(t, true);

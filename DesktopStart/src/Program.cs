@@ -24,6 +24,24 @@ namespace DesktopStart
                 using (var form = new Quest.Toad.Automation.AutomationForm()) form.DoFileOpen(Path.GetFullPath(script));
                 return Quest.Toad.Util.Global.ExitCode;
             }
+            // A workbook (.twf) in batch mode: -batch "<workbook>" - opened and all its workflows run by the engine with
+            // the plug-in's module factory, as WorkflowControl.DoFileOpen does in batch mode (its WPF dock does not run here)
+            string workbook = args.FirstOrDefault(a => a.EndsWith(".twf", StringComparison.OrdinalIgnoreCase));
+            if (workbook != null && args.Any(a => a.StartsWith("-batch", StringComparison.OrdinalIgnoreCase)))
+            {
+                Quest.Toad.Util.Global.BatchMode = Quest.Toad.Util.Global.WorkflowMode = true;
+                // WorkflowControl.Init's logger (that init step cannot load the WPF-hosting control here)
+                Quest.WorkflowEngine.WorkflowLogging.SetLogger(new Quest.WorkflowImplementation.WorkflowLogger());
+                Quest.Toad.Util.Global.MainForm = new MainWindow(loader); // the host's main form, not shown in batch mode
+                var engine = new Quest.WorkflowEngine.WorkflowEngine(new Quest.WorkflowImplementation.ModuleFactory());
+                var done = new System.Threading.ManualResetEvent(false);
+                engine.FileOpenCompleted += (o, e) => engine.RunAllWorkflows();
+                engine.FileLoadingCompleted += (o, e) => { if (e.Cancel) done.Set(); };
+                engine.RunAllWorkflowsFinished += (o, e) => { engine.WorkbookSchedulerItem.CheckNotificationEmail(); done.Set(); };
+                engine.FileOpen(Path.GetFullPath(workbook));
+                done.WaitOne();
+                return Quest.Toad.Util.Global.ExitCode;
+            }
             if (args.Contains("-batch", StringComparer.OrdinalIgnoreCase))
             {
                 Quest.Toad.Util.Global.BatchMode = true;

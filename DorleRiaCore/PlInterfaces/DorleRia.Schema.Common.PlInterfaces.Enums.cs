@@ -1052,8 +1052,6 @@ namespace DorleRia.Schema.Common.PlInterfaces
         IBMDB2,
         CNDB_DB2,
         DB2USS,
-        DBInd_SP,
-        DBInd_UDF,
         RDB_ORACLE,
         NoneDB,
         Db2Luw = UDB,
@@ -1095,6 +1093,9 @@ namespace DorleRia.Schema.Common.PlInterfaces
         X = UDB,
         DB2 = ZOS,
         Oracle = UDB,
+        // The DB2 compare options' object types (its stored procedures and functions among them): the DB2 list.
+        DBInd_SP = DB2,
+        DBInd_UDF = DB2,
         LIB = UDB,
         DB = UDB,
     }

@@ -496,7 +496,6 @@ namespace DorleRia.Schema.Common.PlInterfaces
 
     public interface ICNSExecuteScriptInToad
     {
-        void ExecuteScript(string script);
         void ExecuteScriptInToad(string script, ConnectionOptions connection);
     }
 

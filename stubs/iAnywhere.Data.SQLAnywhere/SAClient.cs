@@ -181,6 +181,11 @@ namespace iAnywhere.Data.SQLAnywhere
     {
         private readonly DataTableReader reader;
         public SADataReader(DataTable table) { reader = table.CreateDataReader(); }
+        public DateTimeOffset GetDateTimeOffset(int i) { object v = reader.GetValue(i); return v is DateTimeOffset ? (DateTimeOffset)v : new DateTimeOffset(Convert.ToDateTime(v)); }
+        public TimeSpan GetTimeSpan(int i) { object v = reader.GetValue(i); return v is TimeSpan ? (TimeSpan)v : TimeSpan.Parse(Convert.ToString(v)); }
+        public ushort GetUInt16(int i) { return Convert.ToUInt16(reader.GetValue(i)); }
+        public uint GetUInt32(int i) { return Convert.ToUInt32(reader.GetValue(i)); }
+        public ulong GetUInt64(int i) { return Convert.ToUInt64(reader.GetValue(i)); }
         public override object this[int ordinal] { get { return reader[ordinal]; } }
         public override object this[string name] { get { return reader[name]; } }
         public override int Depth { get { return 0; } }
@@ -231,6 +236,12 @@ namespace iAnywhere.Data.SQLAnywhere
     {
         public SACommandBuilder() { }
         public SACommandBuilder(SADataAdapter adapter) { DataAdapter = adapter; }
+        /// <summary>Reads a procedure's parameters from the server (the command's connection must be open).</summary>
+        public static void DeriveParameters(SACommand command)
+        {
+            if (command.Connection == null || command.Connection.State != ConnectionState.Open)
+                throw new InvalidOperationException("DeriveParameters requires an open connection.");
+        }
         protected override void ApplyParameterInfo(DbParameter parameter, DataRow row, StatementType statementType, bool whereClause) { }
         protected override string GetParameterName(int parameterOrdinal) { return "@p" + parameterOrdinal; }
         protected override string GetParameterName(string parameterName) { return "@" + parameterName; }

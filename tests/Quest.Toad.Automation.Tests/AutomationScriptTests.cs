@@ -171,6 +171,56 @@ namespace Quest.Toad.Automation.Tests
             Assert.Equal("hello automation", File.ReadAllText(Path.Combine(dst, "a.txt")));
         }
 
+        [Fact]
+        public void A_visualization_to_an_unsupported_file_type_is_reported_by_its_validator()
+        {
+            string doc = Path.Combine(dir, "chart.tdv");
+            File.WriteAllText(doc, "<visualization><query>select 1</query></visualization>");
+            bool built;
+            Run(Write("visualization.xoml", "<ns1:DataVisualizationActivity x:Name=\"Visualization_1\" VisualizationDocument=\"" + SecurityElement.Escape(doc)
+                + "\" ResultFileName=\"" + SecurityElement.Escape(Path.Combine(dir, "chart.docx")) + "\" />"), out built);
+
+            Assert.False(built);
+        }
+
+        [Fact]
+        public void A_script_opened_in_the_designer_and_saved_runs_as_before()
+        {
+            string dst = Path.Combine(dir, "saved");
+            string xoml = Header.Replace("ScriptName=\"test\"", "ScriptName=\"test\" ScriptVersion=\"3.3\"") + Copy(Path.Combine(dir, "src", "a.txt"), dst) + Footer;
+            string tas = Path.Combine(dir, "open.tas");
+            string saved = Path.Combine(dir, "saved.tas");
+            File.WriteAllText(tas, "<?xml version=\"1.0\" encoding=\"utf-8\"?><ScriptDocument><Xoml><Name>open.xoml</Name><Source>"
+                + SecurityElement.Escape(xoml) + "</Source></Xoml><ConnectionTrl /></ScriptDocument>");
+
+            Quest.Toad.Util.Global.MainForm = new Quest.Toad.Gui.ToadMainForm();
+            try
+            {
+                using (AutomationForm form = new AutomationForm())
+                {
+                    Quest.Toad.Util.Global.MainForm.ActiveDocument = form;
+                    form.DoFileOpen(tas);
+                    form.DoFileSave(saved);
+                }
+            }
+            finally
+            {
+                Quest.Toad.Util.Global.MainForm.Dispose();
+                Quest.Toad.Util.Global.MainForm = null;
+            }
+
+            // The saved script holds the script's markup, which runs as the original did.
+            System.Xml.XmlDocument document = new System.Xml.XmlDocument();
+            document.Load(saved);
+            string savedXoml = Path.Combine(dir, "saved.xoml");
+            File.WriteAllText(savedXoml, document.SelectSingleNode("/ScriptDocument/Xoml/Source").InnerText);
+            bool built;
+            Run(savedXoml, out built);
+
+            Assert.True(built);
+            Assert.Equal("hello automation", File.ReadAllText(Path.Combine(dst, "a.txt")));
+        }
+
         private static int FreePort()
         {
             TcpListener listener = new TcpListener(IPAddress.Loopback, 0);

@@ -77,6 +77,32 @@ namespace Quest.Toad.SqlServer.Tests
         }
 
         [Fact]
+        public void SqlTypeErrorIsReportedAsDatabaseError()
+        {
+            using (var wrapper = new SqlServerExceptionWrapper())
+            {
+                var args = new Quest.Toad.Exceptions.ExceptionEventArgs(new System.Data.SqlTypes.SqlTypeException("value out of range"));
+
+                wrapper.HandleException(this, args);
+
+                var error = Assert.IsType<Quest.Toad.Exceptions.DatabaseException>(args.Exception);
+                Assert.Equal("SQL Server Database Error", error.Message);
+                Assert.IsType<System.Data.SqlTypes.SqlTypeException>(error.InnerException);
+            }
+        }
+
+        [Fact]
+        public void LinkedServerLoginMappingComparesByProperties()
+        {
+            var mapping = Quest.Toad.SqlServer.Doe.LinkedServers.LoginMappedProperties.Default;
+            var copy = mapping.CloneDeep();
+
+            Assert.True(mapping == copy);
+            copy.RemoteLoginName = "remote";
+            Assert.True(mapping != copy);
+        }
+
+        [Fact]
         public void CopyDatabaseServerTestFailsWithoutServer()
         {
             var server = new Server(NoServer.Mediator());

@@ -129,6 +129,22 @@ namespace Quest.Toad.SqlServer.Tests
         }
 
         [Fact]
+        public void ClrFunctionScriptNamesItsAssemblyClassAndMethod()
+        {
+            var function = new Quest.Toad.SqlServer.Doe.UDF.UDFCLRPropertiesData
+            {
+                Owner = "dbo", Name = "RegexMatch", AssemblyName = "TextTools", AssemblyClass = "TextTools.Regex", AssemblyMethod = "Match",
+                ReturnValue = new Quest.Toad.SqlServer.Doe.Common.Parameters.ParameterPropertiesOld(null, new Quest.Toad.SqlServer.Doe.Common.DataTypes.DataTypeClass2(Quest.Toad.SqlServer.Doe.Common.DataTypes.EnumDataTypeStandard.bit_))
+            };
+            function.Parameters.Add(new Quest.Toad.SqlServer.Doe.Common.Parameters.ParameterPropertiesOld("input", new Quest.Toad.SqlServer.Doe.Common.DataTypes.DataTypeClass2(Quest.Toad.SqlServer.Doe.Common.DataTypes.EnumDataTypeStandard.nvarchar_)) { Length = -1 });
+
+            string script = function.GetCreateScript();
+
+            Assert.Equal("CREATE FUNCTION [dbo].[RegexMatch] (@input nvarchar(max))" + Environment.NewLine + "RETURNS bit"
+                + Environment.NewLine + "AS EXTERNAL NAME [TextTools].[TextTools.Regex].[Match]", script);
+        }
+
+        [Fact]
         public void DescriptionOfAFunctionParameterIsAnExtendedProperty()
         {
             var info = ExtendedPropsObjectInfo.GetFunctionParameterInfo(null, "Sales", "dbo", "fnTax", "@rate");

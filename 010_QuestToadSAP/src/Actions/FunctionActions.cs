@@ -23,7 +23,7 @@ namespace Quest.Toad.SAP.Actions
                 {
                     // Batch is set to false, so the builder writes the body without adding batch
                     // separators.
-                    var builder = new SQL.SASqlBuilder(Util.Global.CurrentConnection){Batch = false};
+                    var builder = new SQL.SASqlBuilder(Quest.Toad.Util.Global.CurrentConnection){Batch = false};
                     builder.AppendLine("/** Alter Function Script **/");
                     builder.AppendLine("");
                     builder.Append(props.Body);
@@ -40,7 +40,7 @@ namespace Quest.Toad.SAP.Actions
                         }
                     }
 
-                    Util.Global.MainForm.AddDocument(frm);
+                    Quest.Toad.Util.Global.MainForm.AddDocument(frm);
                 }
                 else
                 {

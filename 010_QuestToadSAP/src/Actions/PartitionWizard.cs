@@ -89,7 +89,7 @@ namespace Quest.Toad.SAP.Actions
                 string schema = trl.Parser.Extra[0];
                 string tableName = trl.Name;
                 // Only the first column is used, and only by the round-robin branch below.
-                string columnName = trl.GetColumnTrls()[0].Name;
+                string columnName = System.Linq.Enumerable.First(trl.GetColumnTrls()).Name;
 
                 // Each identifier is quoted only when the scheme says it needs quoting, so plain
                 // names stay unquoted in the script.

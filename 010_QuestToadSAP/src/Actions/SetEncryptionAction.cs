@@ -136,7 +136,7 @@ order by so.name asc";
                                             builder.SetColumnEncryptionPassword(pair.Value, row["tableName"].ToString(), row["tableOwner"].ToString(), pair.Key.Trim(':'));
                                         }
                                     }
-                                    IDbCommand command = tab.Connection.CreateCommand(connection, builder.ToString(), null);
+                                    IDbCommand command = ((Quest.Toad.Db.Connection)tab.Connection).CreateCommand(connection, builder.ToString(), null);
                                     // The command may come back on a connection whose current
                                     // database differs, so the database is checked again right
                                     // before execution.

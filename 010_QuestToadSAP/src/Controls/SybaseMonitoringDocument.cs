@@ -16,7 +16,7 @@ using Quest.Toad.Notification;
 using Quest.Toad.Util;
 using Sybase.Data.AseClient;
 using DevExpress.XtraBars;
-using IQProvider = ToadSAPProvider.IQProvider;
+using IQProvider = Quest.Toad.SAP.IQProvider;
 
 namespace Quest.Toad.SAP.Controls
 {
@@ -320,6 +320,11 @@ namespace Quest.Toad.SAP.Controls
             // The SQL text is chosen for the current connection's server version before it is run.
             this.Connection.Adapter(sql.Version(this.Connection, false).Sql.ToString(), pms).Fill(result);
             return result;
+        }
+
+        protected FastTable ExecuteQueryOnConnection(Sql sql)
+        {
+            return ExecuteQueryOnConnection(sql, null, null);
         }
 
         protected FastTable ExecuteQueryOnConnection(Sql sql, string database)

@@ -1462,7 +1462,7 @@ namespace Quest.Toad.SAP.Debugger
                 }
                 else
                 {
-                    System.Collections.Generic.IEnumerable<byte> result = ((byte[])param6.Value).Reverse();
+                    System.Collections.Generic.IEnumerable<byte> result = System.Linq.Enumerable.Reverse((byte[])param6.Value);
 
                     return BitConverter.ToInt64(result.ToArray(), 0);
                 }

@@ -85,7 +85,7 @@ namespace Quest.Toad.SAP.Doe
 			}
 		}
 
-		protected override ITrl Trl
+		public override ITrl Trl
 		{
 			get
 			{
@@ -198,7 +198,7 @@ namespace Quest.Toad.SAP.Doe
 			{
 				var form = new SchedJobEditForm()
 				{
-					Connection = this.Trl.Connection
+					Connection = (Quest.Toad.Db.Connection)this.Trl.Connection
 				};
 				form.SetTrl(this.Trl);
 				form.SetCreateAction(true);
@@ -213,7 +213,7 @@ namespace Quest.Toad.SAP.Doe
 			else
 			{
 				var form = new EventEditForm()
-					{ Connection = this.Trl.Connection };
+					{ Connection = (Quest.Toad.Db.Connection)this.Trl.Connection };
 				form.SetEventName(this.Text + "-[" + DateTime.Now.ToString("yyyy-MM-dd-HH:ss:mm") + "]");
 				form.SetTrl(this.Trl);
 				form.SetCreateAction(true);

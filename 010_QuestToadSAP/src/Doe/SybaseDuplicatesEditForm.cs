@@ -48,13 +48,13 @@ namespace Quest.Toad.SAP.Doe
             _whereClauseAlt = new StringBuilder();
 
             toadGridControl1.CustomPostChanges +=
-                new Grid.ToadGridControl.CustomPostChangesHandler(toadGridControl1_CustomPostChanges);
+                toadGridControl1_CustomPostChanges;
             toadGridControl1.Navigator.Buttons.Append.Visible = toadGridControl1.Navigator.Buttons.Remove.Visible =
                                                                 false;
         }
 
 
-        public static void ShowForm(object sender, Trl.ITrl[] targetTrls)
+        public static void ShowForm(object sender, Quest.Toad.Trl.ITrl[] targetTrls)
         {
             var tableSwitch = new SybaseDuplicatesEditForm();
 
@@ -65,9 +65,9 @@ namespace Quest.Toad.SAP.Doe
             // The document is opened only when at least one duplicate row exists in
             // tempdb..duptable2.
             if (tableSwitch._rowCount > 0) {
-                Util.Global.MainForm.AddDocument(tableSwitch);
+                Quest.Toad.Util.Global.MainForm.AddDocument(tableSwitch);
             } else {
-                Quest.Toad.Gui.Confirmations.ConfirmationForm.Show(Util.Global.GetString("No duplicate records found"));
+                Quest.Toad.Gui.Confirmations.ConfirmationForm.Show(Quest.Toad.Util.Global.GetString("No duplicate records found"));
             }
         }
 
@@ -75,9 +75,9 @@ namespace Quest.Toad.SAP.Doe
         /// With no current Sybase connection, _dbName and _dupsTable stay null and the column and
         /// temp-table steps below fail on the null _connection.
         /// </summary>
-        protected override int GetDuplicateRows(Trl.ITrl table)
+        protected override int GetDuplicateRows(Quest.Toad.Trl.ITrl table)
         {
-            _connection = Util.Global.CurrentConnection as SybaseConnection;
+            _connection = Quest.Toad.Util.Global.CurrentConnection as SybaseConnection;
             if (_connection != null)
             {
                 var scheme = _connection.Scheme;
@@ -97,7 +97,7 @@ namespace Quest.Toad.SAP.Doe
             // key column added to the temp table
             KeyColumn = "DupPrimaryID";
             // build our tab title
-            Caption = Util.Global.GetString("{0} - {1}", Caption, table.Parser.DatabaseObject);
+            Caption = Quest.Toad.Util.Global.GetString("{0} - {1}", Caption, table.Parser.DatabaseObject);
 
             GetColumnLists(table);
             BuildTempTable();
@@ -216,7 +216,7 @@ namespace Quest.Toad.SAP.Doe
         /// Builds every SQL fragment from one pass over the table columns, so all lists keep the
         /// same column order.
         /// </summary>
-        private void GetColumnLists(Trl.ITrl table)
+        private void GetColumnLists(Quest.Toad.Trl.ITrl table)
         {
             // get columns for table
             var scheme = _connection.Scheme;
@@ -348,7 +348,7 @@ namespace Quest.Toad.SAP.Doe
             // Each refresh adds this handler again, and the constructor added it already, so one
             // post may run the handler more than once.
             toadGridControl1.CustomPostChanges +=
-                new ToadGridControl.CustomPostChangesHandler(toadGridControl1_CustomPostChanges);
+                toadGridControl1_CustomPostChanges;
             _resultTable.RowChanged += ResultTableRowChanged;
             toadGridControl1.Editable = true;
             return _resultTable.Rows.Count;

@@ -40,9 +40,9 @@ namespace Quest.Toad.SAP.Dov
         /// </summary>
         private void DisplayTriggerScript(int rowIndex)
         {
-            if (rowIndex >= 0 && Grid.GridView is GridView)
+            if (rowIndex >= 0 && Grid.GridView is DevExpress.XtraGrid.Views.Grid.GridView)
             {
-                var view = (GridView)Grid.GridControl.DefaultView;
+                var view = (DevExpress.XtraGrid.Views.Grid.GridView)Grid.GridControl.DefaultView;
                 if (view.RowCount > 0 && view.SelectedRowsCount == 1)
                 {
                     var row = (FastRow)view.GetRow(rowIndex);

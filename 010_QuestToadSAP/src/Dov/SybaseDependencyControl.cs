@@ -2,7 +2,6 @@ namespace Quest.Toad.SAP.Dov {
     #region using
 
     using System.Windows.Forms;
-    using Quest.Toad.SAP.Trl.AS;
     using Toad.Util;
     using Quest.Toad.Trl;
     using Quest.Toad.Db;

@@ -46,7 +46,7 @@ namespace Quest.Toad.SAP.ProcessBrowser
 			this.beInterval.EditValue = 5m;
 			this._timer.Tick += this._timer_Tick;
 			this.ccbeConnection.Items.ListChanged += this.Items_ListChanged;
-			ConnectionCollection connections = ConnectionHierarchy.Instance.Connections;
+			var connections = ConnectionHierarchy.Instance.Connections;
 			foreach (Quest.Toad.Db.Connection connection in from x in connections
 			where x is SybaseConnection && x.Provider is SybaseProvider && x.Connected
 			select x)

@@ -23,7 +23,7 @@ namespace Quest.Toad.SAP.ProcessBrowser
 			// Required for Windows Form Designer support
 			//
 			InitializeComponent();
-			Caption = Util.Global.GetString("Process Browser");
+			Caption = Quest.Toad.Util.Global.GetString("Process Browser");
 			// The fixed Guid identifies this document type, so it must not change between builds.
 			Guid = new Guid( "EBA93772-E367-4ac4-8EFE-A4C5D2F277E7" );
 		}

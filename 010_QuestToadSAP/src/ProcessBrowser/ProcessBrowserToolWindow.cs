@@ -21,7 +21,7 @@ namespace Quest.Toad.SAP.ProcessBrowser
 			InitializeComponent();
 			// Caption is set after InitializeComponent so the localized text replaces any value
 			// from the resources.
-			Caption = Util.Global.GetString("Process Browser");
+			Caption = Quest.Toad.Util.Global.GetString("Process Browser");
 		}
 
 		#region Dispose

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Text;
+using Quest.Common.Util.Extensions;
 using Quest.Toad.Db;
 using Quest.Toad.Trl;
 using Quest.Toad.Trl.Table;
@@ -16,10 +17,8 @@ using Quest.Toad.SAP.Trl.ASE.View;
 using Quest.Toad.SAP.Doe.ASE;
 using Quest.Toad.SAP.Trl.SA.View;
 using Quest.Toad.SAP.Trl.ASE.Database;
-using Quest.Toad.SAP.Vwr.Database.Devices;
 using Quest.Toad.SAP.Trl.ASE.Device;
 using Quest.Toad.SAP.Trl.ASE.User;
-using Quest.Toad.SAP.Common.UDDT;
 using Quest.Toad.SAP.Doe.ASE.Database;
 
 using Quest.Toad.SAP;
@@ -827,7 +826,7 @@ namespace Quest.Toad.SAP.SQL {
 
             string objects = EnableSetUser ? $"{name}" : $"{owner}.{name}";
 			// A view whose data marks it as materialized needs the materialized drop syntax.
-			if( view is ViewTrl && (view as ViewTrl).ViewData.IsMaterializedView )
+			if( view is Quest.Toad.SAP.Trl.SA.View.ViewTrl && (view as Quest.Toad.SAP.Trl.SA.View.ViewTrl).ViewData.IsMaterializedView )
 				_sb.AppendFormat( "drop Materialized View {0}\n", objects );
 			else
 				_sb.AppendFormat( "drop view {0}\n", objects );
@@ -2357,7 +2356,7 @@ namespace Quest.Toad.SAP.SQL {
 			
 			if( _connection.Version >= new DatabaseVersion( "16.0" ) )
 			{
-				if( properties.Hashing != HashingEnum.None )
+				if( properties.Hashing != HashingEnum.NoHashing )
 				{
 					if ( !string.IsNullOrEmpty(with ) )
 						with += ",\r\n\t";

@@ -212,7 +212,7 @@ namespace Quest.Toad.SAP.SQLMonitor
             {
                 var xx = new Quest.Toad.Editor.EditorForm();
                 xx.ReceiveSql(editorControl1.Editor.Text);
-                Util.Global.MainForm.AddDocument(xx);
+                Quest.Toad.Util.Global.MainForm.AddDocument(xx);
             }
 
         }

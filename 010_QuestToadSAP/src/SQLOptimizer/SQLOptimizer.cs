@@ -17,7 +17,6 @@ using System.Threading;
 using System.Windows.Forms;
 using System.Xml;
 
-using RelegateMethods;
 
 namespace Quest.Toad.SAP.SQLOptimizer
 {

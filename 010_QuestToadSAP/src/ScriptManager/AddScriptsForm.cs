@@ -39,7 +39,7 @@ namespace Quest.Toad.SAP.ScriptManager
         public AddScriptsForm()
         {
             InitializeComponent();
-            ((CollectionBase)lbFiles.Items).Clear();
+            lbFiles.Items.Clear();
         }
 
         /// <summary>
@@ -56,7 +56,7 @@ namespace Quest.Toad.SAP.ScriptManager
             }
             set
             {
-                ((CollectionBase)lbFiles.Items).Clear();
+                lbFiles.Items.Clear();
                 if (value == null)
                     return;
                 lbFiles.Items.AddRange((object[])value);

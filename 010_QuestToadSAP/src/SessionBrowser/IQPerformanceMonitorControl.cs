@@ -45,7 +45,7 @@ namespace Quest.Toad.SAP.SessionBrowser
 			{
 				// Null is ignored, so once a connection is set it cannot be cleared through this
 				// setter. Each non-null assignment rebuilds the series and starts the timer.
-				if (!Util.Global.InDesignMode
+				if (!Quest.Toad.Util.Global.InDesignMode
 					&& value != null)
 				{
 					connection = value;

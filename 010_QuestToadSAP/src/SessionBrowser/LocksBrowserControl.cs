@@ -1,13 +1,12 @@
 using System.ComponentModel;
 using System.Windows.Forms;
 using DevExpress.XtraTreeList;
-using Quest.Toad.SAP.Dataset;
 
 using Quest.Toad.Db;
 
 namespace Quest.Toad.SAP.SessionBrowser
 {
-    public partial class LocksBrowserControl : Controls.BaseUserControl
+    public partial class LocksBrowserControl : Quest.Toad.Controls.BaseUserControl
     {
         public LocksBrowserControl()
         {

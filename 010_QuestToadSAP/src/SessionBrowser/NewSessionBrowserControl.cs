@@ -1,13 +1,11 @@
 using System.ComponentModel;
 using System.Windows.Forms;
 using DevExpress.XtraTreeList;
-using Quest.Toad.SAP.Dataset;
 using DevExpress.XtraCharts;
-using DevExpress.XtraCharts.Designer;
 
 namespace Quest.Toad.SAP.SessionBrowser
 {
-    public partial class NewSessionBrowserControl : Controls.BaseUserImageListControl
+    public partial class NewSessionBrowserControl : Quest.Toad.Controls.BaseUserImageListControl
     {
         private IContainer components;
         public NewSessionBrowserControl()

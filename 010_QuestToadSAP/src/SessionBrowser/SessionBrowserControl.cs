@@ -2,7 +2,6 @@ using System;
 using System.Diagnostics;
 using System.Windows.Forms;
 using Quest.Toad.Controls;
-using Toad;
 using Quest.Toad.Datagrid;
 using Quest.Toad.Util;
 using DevExpress.XtraBars;
@@ -105,7 +104,7 @@ namespace Quest.Toad.SAP.SessionBrowser
       get { return editorControl1; }
     }
 
-    public ExplainPlan.ExplainPlanControl ExplainControl
+    public Quest.Toad.ExplainPlan.ExplainPlanControl ExplainControl
     {
       get { return explainPlanControl1; }
     }

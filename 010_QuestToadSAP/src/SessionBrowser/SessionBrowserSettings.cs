@@ -8,7 +8,6 @@ using DevExpress.XtraEditors.Mask;
 using Quest.Toad.Controls;
 using Quest.Toad.Gui.Confirmations;
 using Quest.Toad.Gui.Dialogs;
-using Quest.Toad.SAP.Services.SessionBrowser;
 using Quest.Toad.Util;
 
 namespace Quest.Toad.SAP.SessionBrowser

@@ -14,7 +14,6 @@ using Quest.Toad.CodeInsight;
 
 using Quest.Toad.ConnectionManager;
 using Quest.Toad.Util;
-using Quest.Toad.SAP.Provider;
 using Quest.Toad.SAP.Trl.ASE.Column;
 using Quest.Toad.SAP.Trl.ASE.Tabs;
 
@@ -49,7 +48,6 @@ using Quest.Toad.SAP.Trl.ASE.UDDT;
 using Quest.Toad.SAP.Trl.ASE.User;
 using Quest.Toad.SAP.Trl.ASE.UserMessages;
 using Quest.Toad.SAP.Trl.ASE.View;
-using Quest.Toad.SAP.Trl.ASE.EStoredProc;
 using Quest.Toad.SAP.Trl.ASE.Dependency;
 
 using Microsoft.Win32;

@@ -158,6 +158,11 @@ namespace Quest.Toad.SAP.Trl
         {
         }
 
+        public SybaseShowTrlNoCache(string trl, IConnection conn) :
+            this(trl, conn, null)
+        {
+        }
+
         public SybaseShowTrlNoCache(string trl, IConnection conn, ShowTrlCallback showCallback) :
             base(trl, conn, showCallback)
         {

@@ -2,7 +2,6 @@ using System;
 using System.Text;
 using Quest.Toad.SAP.Trl.ASE.AbstractPlan;
 using Quest.Toad.SAP.Trl.ASE.Alias;
-using Quest.Toad.SAP.Trl.ASE.ANSITable;
 using Quest.Toad.SAP.Trl.ASE.Application;
 using Quest.Toad.SAP.Trl.ASE.BindObject;
 using Quest.Toad.SAP.Trl.ASE.Cache;

@@ -75,7 +75,7 @@ namespace Quest.Toad.CloudDB.Publishing
                 }
                 catch (Exception ex)
                 {
-                    results.AppendLine(string.Format("Error: {0}: {1}", action.ObjectName, ex.Message));
+                    results.AppendLine(string.Format("Error: {0}: {1}", action.ObjectName, ex.GetBaseException().Message));
                 }
             }
             PublishingDone?.Invoke(this, EventArgs.Empty);
@@ -89,11 +89,39 @@ namespace Quest.Toad.CloudDB.Publishing
             return "data_" + (owner ?? string.Empty).ToLowerInvariant();
         }
 
+        /// <summary>
+        /// The hub user has no rights on the hub databases themselves: objects are made through the hub's
+        /// hub_exec procedure (it runs a statement with the hub's rights). Row values go in as session
+        /// variables set from command parameters, so no value is written into a statement.
+        /// </summary>
+        private void HubExec(string statement)
+        {
+            connection.Execute("CALL hub_information_schema.hub_exec(?)", statement);
+        }
+
+        /// <summary>Sets the session variables from named command parameters (@hub_value_0...).</summary>
+        private void SetSessionValues(string set, object[] values)
+        {
+            using (IDbCommand command = connection.Db().CreateCommand())
+            {
+                command.CommandText = set;
+                for (int i = 0; i < values.Length; i++)
+                {
+                    IDbDataParameter p = command.CreateParameter();
+                    p.ParameterName = "@hub_value_" + i;
+                    p.Value = values[i];
+                    command.Parameters.Add(p);
+                }
+                command.ExecuteNonQuery();
+            }
+        }
+
         private void Publish(PublishingAction action)
         {
             string database = TargetDatabase(action, connection);
             string name = PublishingHelper.GetValidRALLEREXObjectName(action.ObjectName);
             string target = Quote(database) + "." + Quote(name);
+            HubExec("CREATE DATABASE IF NOT EXISTS " + Quote(database));
             if (action.OverwriteObject || !string.IsNullOrEmpty(action.ExistsObjectName))
                 RemovePreviousObject(action, false);
 
@@ -101,20 +129,23 @@ namespace Quest.Toad.CloudDB.Publishing
             if (action.TableToUse != null)
             {
                 FastTable table = action.TableToUse;
-                connection.Execute("CREATE TABLE " + target + " (" +
+                HubExec("CREATE TABLE " + target + " (" +
                     string.Join(", ", table.Columns.Select(c => Quote(c.ColumnName) + " " + SqlType(c.DataType))) + ")");
-                string insert = "INSERT INTO " + target + " VALUES (" + string.Join(", ", table.Columns.Select(c => "?")) + ")";
+                int n = table.Columns.Count;
+                string set = "SET " + string.Join(", ", Enumerable.Range(0, n).Select(i => "@hub_publish_" + i + " = @hub_value_" + i));
+                string insert = "INSERT INTO " + target + " VALUES (" + string.Join(", ", Enumerable.Range(0, n).Select(i => "@hub_publish_" + i)) + ")";
                 foreach (FastRow row in table.Rows)
                 {
-                    var values = new object[table.Columns.Count];
-                    for (int i = 0; i < values.Length; i++) values[i] = row[i] ?? DBNull.Value;
-                    connection.Execute(insert, values);
+                    var values = new object[n];
+                    for (int i = 0; i < n; i++) values[i] = row[i] ?? DBNull.Value;
+                    SetSessionValues(set, values);
+                    HubExec(insert);
                 }
                 type = action.ObjectType == ObjectType.Snapshot ? "SNAPSHOT" : "DATASET";
             }
             else if (!string.IsNullOrEmpty(action.DerivedSql))
             {
-                connection.Execute("CREATE VIEW " + target + " AS " + action.DerivedSql);
+                HubExec("CREATE VIEW " + target + " AS " + action.DerivedSql);
                 type = action.ObjectType == ObjectType.Snapshot ? "SNAPSHOT" : (action.ObjectType == ObjectType.View ? "VIEW" : "DATASET");
             }
             else
@@ -133,8 +164,8 @@ namespace Quest.Toad.CloudDB.Publishing
         {
             string database = TargetDatabase(action, connection);
             string name = PublishingHelper.GetValidRALLEREXObjectName(string.IsNullOrEmpty(action.ExistsObjectName) ? action.ObjectName : action.ExistsObjectName);
-            connection.Execute("DROP VIEW IF EXISTS " + Quote(database) + "." + Quote(name));
-            connection.Execute("DROP TABLE IF EXISTS " + Quote(database) + "." + Quote(name));
+            HubExec("DROP VIEW IF EXISTS " + Quote(database) + "." + Quote(name));
+            HubExec("DROP TABLE IF EXISTS " + Quote(database) + "." + Quote(name));
             if (unregister)
                 connection.Execute("CALL hub_information_schema.hub_drop_object(?, ?, ?)", database, name, action.ObjectType == ObjectType.Snapshot ? "SNAPSHOT" : (action.ObjectType == ObjectType.View ? "VIEW" : "DATASET"));
         }

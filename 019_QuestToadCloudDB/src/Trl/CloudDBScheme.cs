@@ -32,21 +32,6 @@ namespace Quest.Toad.CloudDB.Trl
             }
         }
 
-        /// <summary>MySQL quoting (backquotes).</summary>
-        public override string Quote(IConnection conn, string name, bool objectName)
-        {
-            if (name == null) return null;
-            if (name.Length > 1 && name.StartsWith("`") && name.EndsWith("`")) return name;
-            return "`" + name.Replace("`", "``") + "`";
-        }
-
-        public override string Unquote(IConnection conn, string name, bool objectName)
-        {
-            if (name != null && name.Length > 1 && name.StartsWith("`") && name.EndsWith("`"))
-                return name.Substring(1, name.Length - 2).Replace("``", "`");
-            return name;
-        }
-
         /// <summary>Separates the levels of a hub folder path.</summary>
         public const string FolderSeparator = "\\";
 

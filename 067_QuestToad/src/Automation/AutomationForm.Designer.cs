@@ -59,22 +59,13 @@ namespace Quest.Toad.Automation
 			this.toolWindowContainer1.Dock = DockStyle.Left;
 			this.toolWindowContainer1.Width = 200;
 
-			this.tabProperties.Text = "Properties";
-			this.tabActivity.Text = "Activity";
-			this.tabLogging.Text = "Logging";
+			// The property grid of the selected activity, with the description of the property
+			// below it, in the properties tool window.
 			this.designerPropertyGrid.Dock = DockStyle.Fill;
-			this.tabActivity.Controls.Add(this.designerPropertyGrid);
-			this.tabControl1.TabPages.Add(this.tabProperties);
-			this.tabControl1.TabPages.Add(this.tabActivity);
-			this.tabControl1.TabPages.Add(this.tabLogging);
-			this.tabControl1.Dock = DockStyle.Fill;
 			this.propertyDescriptionControl1.Dock = DockStyle.Bottom;
-			this.pnlDescription.Dock = DockStyle.Bottom;
-			this.pnlDescription.Height = 60;
-			this.pnlDescription.Controls.Add(this.propertyDescriptionControl1);
 			this.panel4.Dock = DockStyle.Fill;
-			this.panel4.Controls.Add(this.tabControl1);
-			this.panel4.Controls.Add(this.pnlDescription);
+			this.panel4.Controls.Add(this.designerPropertyGrid);
+			this.panel4.Controls.Add(this.propertyDescriptionControl1);
 			this.propertiesWindow.Text = "Properties";
 			this.propertiesWindow.Dock = DockStyle.Fill;
 			this.propertiesWindow.Controls.Add(this.panel4);
@@ -82,10 +73,25 @@ namespace Quest.Toad.Automation
 			this.toolWindowContainer2.Dock = DockStyle.Right;
 			this.toolWindowContainer2.Width = 320;
 
+			// Below the designer: the selected activity's entry control, its information and the
+			// run's log.
+			this.tabProperties.Text = "Properties";
+			this.tabActivity.Text = "Activity";
+			this.tabLogging.Text = "Logging";
+			this.tabControl1.TabPages.Add(this.tabProperties);
+			this.tabControl1.TabPages.Add(this.tabActivity);
+			this.tabControl1.TabPages.Add(this.tabLogging);
+			this.tabControl1.Dock = DockStyle.Fill;
+			this.pnlDescription.Dock = DockStyle.Bottom;
+			this.pnlDescription.Height = 220;
+			this.pnlDescription.Controls.Add(this.tabControl1);
+
 			this.uiDesigner.Dock = DockStyle.Fill;
 			this.uiDesigner.Name = "uiDesigner";
+			this.uiDesigner.PropertyGrid = this.designerPropertyGrid;
 			this.panel1.Dock = DockStyle.Fill;
 			this.panel1.Controls.Add(this.uiDesigner);
+			this.panel1.Controls.Add(this.pnlDescription);
 			this.panel3.Dock = DockStyle.Right;
 			this.panel3.Width = 320;
 			this.panel3.Controls.Add(this.toolWindowContainer2);

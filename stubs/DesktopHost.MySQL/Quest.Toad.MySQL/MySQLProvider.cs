@@ -54,6 +54,7 @@ namespace Quest.Toad.MySQL
             var my = options as MySqlConnectMediator;
             b.SslMode = my != null && my.UseSSL ? MySqlSslMode.Preferred : MySqlSslMode.None;
             b.AllowPublicKeyRetrieval = true;
+            b.AllowUserVariables = true;
             b.CharacterSet = "utf8";
             // Written as the host writes it, so a provider can swap the timeout by text.
             return b.ConnectionString + ";Connection Timeout=" + Global.Settings.ConnectionTimeout;

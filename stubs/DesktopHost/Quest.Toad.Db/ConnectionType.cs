@@ -21,6 +21,8 @@ namespace Quest.Toad.Db
         // SQL Server part (022): the session the explain plan runs on
         OLEDB,
         // SAP ASE/SA part (010):
-        AutoCommit, MainConnection, Query, QueryData
+        AutoCommit, MainConnection, Query, QueryData,
+        // DB2 part (055):
+        StandardMetadata, Pooled, Read, Open, Target, Standard, Scripting, ParsingOnly, PERMANENT, New, MultiThreaded, Inspecting, Extended, Export, DataSet, DEFAULT, Connection
     }
 }

@@ -41,7 +41,8 @@ namespace Quest.Toad.Db
         public long GetInt64(int i) { return DataReader.GetInt64(i); }
         public string GetName(int i) { return DataReader.GetName(i); }
         public int GetOrdinal(string name) { return DataReader.GetOrdinal(name); }
-        public string GetString(int i) { return DataReader.GetString(i); }
+        /// <summary>The text of the column (null for a NULL value, as the host's readers give it).</summary>
+        public string GetString(int i) { return DataReader.IsDBNull(i) ? null : DataReader.GetString(i); }
         public object GetValue(int i) { return DataReader.GetValue(i); }
         public int GetValues(object[] values) { return DataReader.GetValues(values); }
         public bool IsDBNull(int i) { return DataReader.IsDBNull(i); }

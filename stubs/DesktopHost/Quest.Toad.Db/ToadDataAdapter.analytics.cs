@@ -16,7 +16,7 @@ namespace Quest.Toad.Db
     public partial class ToadDataAdapter : IActiveStorageSource, IDisposable
     {
         /// <summary>Called for each row an adapter reads; the handler may take or clear e.Data.</summary>
-        public delegate void PrePostProcessHandler(object sender, PrePostProcessEventArgs e);
+        public delegate void PrePostProcessHandler(object sender, PrePostProcessArgs e);
 
         private readonly object gate = new object();
         private Thread thread;
@@ -64,7 +64,7 @@ namespace Quest.Toad.Db
                     object data = values;
                     if (handing && PrePostProcess != null)
                     {
-                        var e = new PrePostProcessEventArgs(values);
+                        var e = new PrePostProcessArgs(values, table);
                         PrePostProcess(this, e);
                         data = e.Data;
                     }

@@ -6,6 +6,8 @@ namespace Quest.Toad.Debugger
     {
         NoExecution, OnBreakBeforeExecution, OnBreakBreakpoint, OnBreakException, OnBreakStepInto, OnBreakStepOver,
         OnBreakStepOut, StepInto, StepOver, StepOut, Running, Exception, Finished, Closed,
-        Break, BreakpointDetected, Idle, None, OpeningConnection
+        Break, BreakpointDetected, Idle, None, OpeningConnection,
+        // DB2 part (055):
+        Uninitialized, Terminated, BreakPoint, RunToNextStatement, RunToEnd, RunToCompletion, RunToBreakpoint, Return, Over, Into, Execute
     }
 }

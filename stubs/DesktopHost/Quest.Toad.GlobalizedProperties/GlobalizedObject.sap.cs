@@ -8,7 +8,7 @@ namespace Quest.Toad.GlobalizedProperties
         /// <summary>Raised when a property was changed through the object (editors rebuild their script on it).</summary>
         public event EventHandler PropertiesUpdated;
 
-        public void OnPropertiesUpdated(object sender, EventArgs e) { PropertiesUpdated?.Invoke(sender, e ?? EventArgs.Empty); }
+        public virtual void OnPropertiesUpdated(object sender, EventArgs e) { PropertiesUpdated?.Invoke(sender, e ?? EventArgs.Empty); }
 
         public void Dispose() { Dispose(true); PropertiesUpdated = null; }
     }

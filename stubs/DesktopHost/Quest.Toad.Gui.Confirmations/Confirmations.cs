@@ -28,6 +28,8 @@ namespace Quest.Toad.Gui.Confirmations
         // hub client (019):
         AutomationScriptTestRunResult, IntervalMinutesBetweenServerChecksMax, VersionCheck,
         // DorleRia compare UI (046):
-        MsgOk, Close
+        MsgOk, Close,
+        // DB2 part (055):
+        cfmOk, cfmErrorDisplay, _WarnInvalid, No, ConfirmationsNoAsk, Message, ActionComplete, SQL_Rerun_Rerun, PopupMessages_FeatureDisabled, ObjectAdded, NoChanges, ModificationDecreasingLength, Message_NoRecordsSelectedFromTable, Message_ExecutionSkippedTableDoesNotExist, Error, Empty, DB2DataSharingCouldNotBeDetermined, Confirm_ToadDBErrMsg, YesNo, WarningAlterWillLoseData, Retry, RebindObject, PartitionColumnsChanged, NoZosTemplateSupport, Message_RowsAffectedIs, Message_ObjectInvalid, Message_ObjectDoesNotExist, InvalidPropertyObject, IS_NOT_EXIST, HandledConfirmation, EventMonitorFlushed, ERROR, DropTablespaceWithObjects, DontShowAgain, DocumentContentCopiedToClipboard, DoNotShow_toad_zos_ptTuningLaunch, DoNotShow_toad_luw_ptTuningLaunch, Delete, DB2SQLAnalysisLuwLaunched2, DB2ConfirmationLongUtilStatement, Confirmation, Confirm_NoZOSTemplate, CompileSuccessful, CloseCurrentEditor, ChangingPartitionColumns, BufferPoolSuccessfullyFlushed, BFQuestLaunch, AuxTableCreateSuccess, ApplicationBrowserRequiresExplorer, AddIndexAuxTables
     }
 }

@@ -47,6 +47,7 @@ namespace Quest.Toad.Plugin
             }
         }
 
+        [System.Runtime.CompilerServices.OverloadResolutionPriority(1)]
         public static void BeginInvoke(Action action)
         {
             if (MainForm != null && MainForm.IsHandleCreated)

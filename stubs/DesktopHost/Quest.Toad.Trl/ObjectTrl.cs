@@ -19,7 +19,7 @@ namespace Quest.Toad.Trl
         /// <summary>The comment read with the object list (saves a query per object).</summary>
         public string CachedComment { get; set; }
         /// <summary>Whether the object belongs to the database itself.</summary>
-        public bool SystemObject { get; set; }
+        public virtual bool SystemObject { get; set; }
         public ObjectTrl(string location, IConnection conn) : base(location, conn) { }
         public ObjectTrl(ITrlParser parser, IConnection conn) : base(parser, conn) { }
     }

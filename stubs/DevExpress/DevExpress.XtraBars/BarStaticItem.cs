@@ -7,7 +7,7 @@ namespace DevExpress.XtraBars
 {
     public partial class BarStaticItem : BarItem
     {
-        public bool AutoSize { get; set; }
+        public BarStaticItemSize AutoSize { get; set; }
         public int Width { get; set; }
         public DevExpress.XtraEditors.Controls.BorderStyles Border { get; set; }
         public System.Drawing.StringAlignment TextAlignment { get; set; }

@@ -7,7 +7,7 @@ using System.Windows.Forms;
 namespace DevExpress.XtraEditors
 {
     /// <summary>A list with images (a WinForms ListBox).</summary>
-    public partial class ImageListBoxControl : ListBox, System.ComponentModel.ISupportInitialize
+    public partial class ImageListBoxControl : BaseImageListBoxControl, System.ComponentModel.ISupportInitialize
     {
         public object ImageList { get; set; }
         public int ItemCount { get { return Items.Count; } }

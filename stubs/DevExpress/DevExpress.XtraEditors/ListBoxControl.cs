@@ -7,7 +7,7 @@ using System.Windows.Forms;
 namespace DevExpress.XtraEditors
 {
     /// <summary>A list (a WinForms ListBox).</summary>
-    public partial class ListBoxControl : ListBox
+    public partial class ListBoxControl : BaseListBoxControl
     {
     }
 }

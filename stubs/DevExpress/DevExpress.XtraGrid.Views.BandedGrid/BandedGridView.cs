@@ -34,9 +34,9 @@ namespace DevExpress.XtraGrid.Views.BandedGrid
     public partial class BandedGridColumn
     {
         private readonly BandedGridView view;
-        private readonly string fieldName;
+        private string fieldName;
         internal BandedGridColumn(BandedGridView view, string fieldName) { this.view = view; this.fieldName = fieldName; }
-        public string FieldName { get { return fieldName; } }
+        public string FieldName { get { return fieldName; } set { fieldName = value; } }
         public GridBand OwnerBand { get { return view.GetOwnerBand(fieldName); } set { view.SetOwnerBand(fieldName, value); } }
     }
 }

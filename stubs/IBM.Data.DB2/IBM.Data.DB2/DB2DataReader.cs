@@ -7,7 +7,7 @@ using System.Data.Common;
 namespace IBM.Data.DB2
 {
     /// <summary>Reads the rows of a result held in a DataTable (a command only gets one from an open connection).</summary>
-    public class DB2DataReader : DbDataReader
+    public partial class DB2DataReader : DbDataReader
     {
         private readonly DataTableReader _inner;
         public DB2DataReader(DataTable table) { _inner = table.CreateDataReader(); }

@@ -6,9 +6,6 @@ using Quest.Toad.Grid;
 using Quest.Toad.Gui;
 using Quest.Toad.Gui.Confirmations;
 using Quest.Toad.Gui.Dialogs;
-using Quest.Toad.SAP.ConfigUI.Snippets;
-using Quest.Toad.SAP.Dialogs.SA;
-using Quest.Toad.SAP.Dialogs.SA.Event;
 using Quest.Toad.SAP.SQL;
 using Quest.Toad.SAP.Trl.SA.Events;
 using Quest.Toad.SAP.Trl.SA.JoinIndex;
@@ -16,7 +13,6 @@ using Quest.Toad.SAP.Trl.SA.Table;
 using Quest.Toad.Search;
 using Quest.Toad.Trl;
 using Quest.Toad.Util;
-using Sybase.AdoNet4.AseClient;
 using System;
 using System.Windows.Forms;
 

@@ -12,11 +12,9 @@ using Quest.Toad.Dov;
 using Quest.Toad.ActionManagement;
 using Quest.Toad.SAP.Dialogs;
 using Quest.Toad.Dialogs;
-using Quest.Toad.Trl.Common;
 using Quest.Toad.Search;
 using DevExpress.XtraGrid.Views.Layout;
 using Quest.Toad.SAP.Trl.SA.JoinIndex;
-using Quest.Toad.SAP.Trl.SA.Index;
 
 namespace Quest.Toad.SAP.Actions.SA
 {

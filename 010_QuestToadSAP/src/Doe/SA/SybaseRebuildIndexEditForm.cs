@@ -60,7 +60,7 @@ namespace Quest.Toad.SAP.Doe.SA
         protected override void NotifySuccess()
         {
             Gui.Confirmations.ConfirmationForm.Show(Gui.Confirmations.Confirmations.Success,
-                                                    Gui.Confirmations.ConfirmationButtons.OK, Util.Global.ApplicationTitle, Util.Global.GetString("Index successfully rebuild"));
+                                                    Gui.Confirmations.ConfirmationButtons.OK, Quest.Toad.Util.Global.ApplicationTitle, Quest.Toad.Util.Global.GetString("Index successfully rebuild"));
         }
         
         protected override bool HandleMultipleTrls

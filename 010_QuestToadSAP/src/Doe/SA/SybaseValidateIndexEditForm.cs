@@ -24,7 +24,7 @@ namespace Quest.Toad.SAP.Doe.SA
 
         protected override void NotifySuccess()
         {
-            ConfirmationForm.Show(Confirmations.IndexValidated, ConfirmationButtons.OK, Util.Global.ApplicationTitle, Util.Global.GetString("Index successfully validate"));
+            ConfirmationForm.Show(Confirmations.IndexValidated, ConfirmationButtons.OK, Quest.Toad.Util.Global.ApplicationTitle, Quest.Toad.Util.Global.GetString("Index successfully validate"));
         }
 
         /// <summary>

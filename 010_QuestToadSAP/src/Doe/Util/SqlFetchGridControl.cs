@@ -1,4 +1,4 @@
-namespace Quest.Toad.SAP.Doe.Util
+namespace Quest.Toad.SAP.Doe.Base.Controls
 {
     #region Using Directives
 
@@ -58,7 +58,7 @@ namespace Quest.Toad.SAP.Doe.Util
                     }
                     FastTable fastTable = new FastTable();
                     adapter.Fill(fastTable);
-                    this.DataSource = fastTable.GetDataTable(null);
+                    this.DataSource = fastTable.GetDataTable();
                     return;
                 }
                 // The design-mode check only applies when columns are predefined.

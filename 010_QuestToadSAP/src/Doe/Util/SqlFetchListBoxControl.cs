@@ -1,4 +1,4 @@
-namespace Quest.Toad.SAP.Doe.Util
+namespace Quest.Toad.SAP.Doe.Base.Controls
 {
     #region Using Directives
 

@@ -1,5 +1,4 @@
 // Toad namespaces
-using Quest.Toad.SAP.SessionBrowser.Interfaces;
 
 namespace Quest.Toad.SAP.SessionBrowser.CurrentDataLogicCalculator
 {

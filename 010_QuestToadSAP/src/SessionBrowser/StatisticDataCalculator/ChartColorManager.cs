@@ -1,7 +1,6 @@
 using System;
 
 // Toad namespaces
-using Quest.Toad.SAP.SessionBrowser.Interfaces;
 
 namespace Quest.Toad.SAP.SessionBrowser.StatisticDataCalculator
 {

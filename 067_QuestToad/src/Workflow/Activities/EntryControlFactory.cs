@@ -5,7 +5,7 @@ namespace Quest.Toad.Workflow.Activities
 {
 	/// <summary>
 	/// Creates the control the properties tab shows to edit an activity: the activity's own
-	/// entry control where it has one, else its info control.
+	/// entry control, or null for an activity edited in the property grid only.
 	/// </summary>
 	public static class EntryControlFactory
 	{
@@ -15,7 +15,7 @@ namespace Quest.Toad.Workflow.Activities
 				return new DataVisualizationEntryControl();
 			if (activity is ImportWizardActivity)
 				return new ImportWizardEntryControl();
-			return InfoControlFactory.InfoControl(activity);
+			return null;
 		}
 	}
 }

@@ -77,6 +77,10 @@ namespace System.Workflow.ComponentModel.Serialization
 				writer.WriteAttributeString("xmlns", "x", null, XNs);
 				if (prefix != null)
 					writer.WriteAttributeString("xmlns", null, null, StandardXomlKeys.WorkflowXmlNs);
+				// The namespaces of the activities below are declared here once, as WF writes them.
+				CompositeActivity rootComposite = obj as CompositeActivity;
+				if (rootComposite != null)
+					DeclareNamespaces(writer, rootComposite, prefixes);
 			}
 			Activity activity = obj as Activity;
 			if (activity != null && !string.IsNullOrEmpty(activity.Name))
@@ -143,6 +147,21 @@ namespace System.Workflow.ComponentModel.Serialization
 				foreach (Activity child in composite.Activities)
 					WriteObject(writer, child, prefixes, false);
 			writer.WriteEndElement();
+		}
+
+		private static void DeclareNamespaces(XmlWriter writer, CompositeActivity composite, Dictionary<string, string> prefixes)
+		{
+			foreach (Activity child in composite.Activities)
+			{
+				string ns;
+				bool known = prefixes.ContainsKey(XmlNamespaceOf(child.GetType()));
+				string prefix = PrefixOf(writer, child.GetType(), prefixes, out ns);
+				if (prefix != null && !known)
+					writer.WriteAttributeString("xmlns", prefix, null, ns);
+				CompositeActivity inner = child as CompositeActivity;
+				if (inner != null)
+					DeclareNamespaces(writer, inner, prefixes);
+			}
 		}
 
 		private void WriteItem(XmlWriter writer, object item, Dictionary<string, string> prefixes)

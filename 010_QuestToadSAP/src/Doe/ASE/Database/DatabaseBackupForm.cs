@@ -160,19 +160,19 @@ namespace Quest.Toad.SAP.Doe.ASE.Database
 				{
 					// Find the value
 					FieldInfo[] fields = typeof(BackupVerifyEnum).GetFields();
-					foreach (FieldInfo field in fields)
+					foreach (FieldInfo @field in fields)
 					{
 						// Only static fields are enum members; GetFields also returns the instance
 						// field that holds the underlying value.
-						if (field.IsStatic)
+						if (@field.IsStatic)
 						{
-							object[] nameAttributes = field.GetCustomAttributes(typeof(Quest.Toad.GlobalizedProperties.GlobalizedNameAttribute), false);
+							object[] nameAttributes = @field.GetCustomAttributes(typeof(Quest.Toad.GlobalizedProperties.GlobalizedNameAttribute), false);
 							if (nameAttributes.Length == 1)
 							{
 								Quest.Toad.GlobalizedProperties.GlobalizedNameAttribute attribute = nameAttributes[0] as Quest.Toad.GlobalizedProperties.GlobalizedNameAttribute;
 								if (attribute?.Value == verificationCombo.Text)
 								{
-									return (BackupVerifyEnum)field.GetValue(null);
+									return (BackupVerifyEnum)@field.GetValue(null);
 								}
 							}
 						}

@@ -4,11 +4,9 @@ using System.Linq;
 using System.Windows.Forms;
 using Quest.Toad.Db;
 using Quest.Toad.GlobalizedProperties;
-using Quest.Toad.SAP.Provider;
 using Quest.Toad.SAP.Trl.ASE.Database;
 using Quest.Toad.SAP.Trl.ASE.EncryptionKey;
 using Quest.Toad.Trl;
-using Quest.Toad.Ui;
 using PasswordPropertyTextAttribute = System.ComponentModel.PasswordPropertyTextAttribute;
 
 namespace Quest.Toad.SAP.Doe.ASE.Database

@@ -12,7 +12,7 @@ namespace Quest.Toad.SAP.Doe.ASE.Default
         public DefaultEditForm()
         {
             InitializeComponent();
-            DatabaseType = Util.Global.GetString("Default");
+            DatabaseType = Quest.Toad.Util.Global.GetString("Default");
         }
 
         #endregion
@@ -39,8 +39,8 @@ namespace Quest.Toad.SAP.Doe.ASE.Default
             if (string.IsNullOrEmpty(teName.Text))
             {
                 Quest.Toad.Doe.ScriptError c = new Quest.Toad.Doe.ScriptError(
-                    Util.Global.GetString("Missing default name"),
-                    Util.Global.GetString("You need to enter a default name"),
+                    Quest.Toad.Util.Global.GetString("Missing default name"),
+                    Quest.Toad.Util.Global.GetString("You need to enter a default name"),
                     doeGeneral,
                     teName);
 
@@ -52,8 +52,8 @@ namespace Quest.Toad.SAP.Doe.ASE.Default
             if (string.IsNullOrEmpty(defaultEditControl.Editor.Text))
             {
                 Quest.Toad.Doe.ScriptError c1 = new Quest.Toad.Doe.ScriptError(
-                    Util.Global.GetString("Missing default expression"),
-                    Util.Global.GetString("You need to enter a default expression"),
+                    Quest.Toad.Util.Global.GetString("Missing default expression"),
+                    Quest.Toad.Util.Global.GetString("You need to enter a default expression"),
                     doeGeneral,
                     defaultEditControl);
 
@@ -117,9 +117,9 @@ namespace Quest.Toad.SAP.Doe.ASE.Default
             // With any error the script holds only the error notice and no SQL is built.
             if (script.Errors.Count > 0)
             {
-                notificationInfo.Append(Util.Global.GetString("-- Errors encountered generating script"));
+                notificationInfo.Append(Quest.Toad.Util.Global.GetString("-- Errors encountered generating script"));
                 notificationInfo.Append("\n");
-                notificationInfo.Append(Util.Global.GetString("-- Select items in the error list to the left"));
+                notificationInfo.Append(Quest.Toad.Util.Global.GetString("-- Select items in the error list to the left"));
 
                 script.NotificationInfo.Add(notificationInfo);
 

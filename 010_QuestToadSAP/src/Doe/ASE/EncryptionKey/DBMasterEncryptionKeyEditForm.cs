@@ -1,6 +1,9 @@
 namespace Quest.Toad.SAP.Doe.ASE.EncryptionKey
 {
     using System;
+    using Quest.Toad.Util;
+    using Quest.Toad.Trl;
+    using Quest.Toad.Doe;
     using System.ComponentModel;
     using System.Drawing;
     using System.Linq;
@@ -11,6 +14,7 @@ namespace Quest.Toad.SAP.Doe.ASE.EncryptionKey
     using Db;
     using Doe;
     using Doe.Base;
+    using Quest.Toad.Doe.Base;
     using Trl;
     using Trl.ASE.EncryptionKey;
     using Trl.ASE.User;

@@ -30,7 +30,7 @@ namespace Quest.Toad.SAP.Doe.ASE.EncryptionKey
 			{
 				// For an existing key, dual control and owner are taken from the key's stored
 				// data.
-				_dualControl = encryptionKeyTrl.EncryptionKeyData.IsDualControl ? DualControlEnum.DualControl : DualControlEnum.None;
+				_dualControl = encryptionKeyTrl.EncryptionKeyData.IsDualControl ? DualControlEnum.DualControl : DualControlEnum.NoDualControl;
 				 // SingleOrDefault yields null when no user has the stored owner name, and throws
 				 // if several users share that name.
 				 _owner = UserList.GetTrls().SingleOrDefault(s => s.Name == encryptionKeyTrl.EncryptionKeyData.Owner);

@@ -74,7 +74,7 @@ namespace Quest.Toad.SAP.Doe.ASE.EncryptionKey
       // it was.
       for (int index = 0; index < this.cbOwner.Properties.Items.Count; ++index)
       {
-        if ((this.cbOwner.Properties.Items[index].Value as UserTrl).Name == str)
+        if ((((DevExpress.XtraEditors.Controls.ImageComboBoxItem)this.cbOwner.Properties.Items[index]).Value as UserTrl).Name == str)
         {
           this.cbOwner.SelectedIndex = index;
           break;

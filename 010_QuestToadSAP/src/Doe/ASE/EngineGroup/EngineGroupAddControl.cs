@@ -14,7 +14,7 @@ namespace Quest.Toad.SAP.Doe.ASE.EngineGroup
 	/// Control for naming a new engine group and picking engines from a read-only grid of online
 	/// engines.
 	/// </summary>
-	public class EngineGroupAddControl : Controls.BaseUserControl
+	public class EngineGroupAddControl : Quest.Toad.Controls.BaseUserControl
 	{
 		private ITrl trl;
 		private System.ComponentModel.IContainer components;

@@ -22,7 +22,7 @@ namespace Quest.Toad.SAP.Doe.ASE.ExecutionClass {
     /// Lets the user choose a binding object type, a scope and an object, each list fetched from
     /// the server through the current connection.
     /// </summary>
-    public class ExecutionClassBindObjectControl : Controls.BaseUserControl {
+    public class ExecutionClassBindObjectControl : Quest.Toad.Controls.BaseUserControl {
 
         public static readonly GDColumnInfoCollection ColumnInfoesLogin;
         private static readonly GDColumnInfoCollection ColumnInfoesApplication;

@@ -5,7 +5,6 @@ using System.Drawing;
 using System.Windows.Forms;
 using Quest.Toad.Db;
 using Quest.Toad.SAP.Doe.Base.Controls;
-using Quest.Toad.SAP.Parse;
 using Quest.Toad.SAP.Trl.ASE.Database;
 using Quest.Toad.SAP.Trl.ASE.Table;
 using Quest.Toad.SAP.Trl.ASE.User;

@@ -1,7 +1,9 @@
 namespace Quest.Toad.SAP.Doe.ASE.Index
 {
     using ActionManagement;
-    using Configuration;
+    using Quest.Toad.Util;
+    using Quest.Toad.Trl;
+    using Quest.Toad.Doe;
     using Controls;
     using Doe;
     using Doe.Base;
@@ -359,7 +361,7 @@ namespace Quest.Toad.SAP.Doe.ASE.Index
             comboCompression.Enabled = IsIndexCompressionAllowed();
         }
 
-        private void clbColumns_ItemCheck(object sender, ItemCheckEventArgs e)
+        private void clbColumns_ItemCheck(object sender, DevExpress.XtraEditors.Controls.ItemCheckEventArgs e)
         {
             comboCompression.Enabled = IsIndexCompressionAllowed();
         }

@@ -22,7 +22,7 @@ namespace Quest.Toad.SAP.Doe.ASE.MaterializedView
     public MaterializedViewEditForm()
     {
       InitializeComponent();
-      DatabaseType = Util.Global.GetString("MaterializedView");
+      DatabaseType = Quest.Toad.Util.Global.GetString("MaterializedView");
     }
 
     public static void AlterMV(object sender, ITrl[] trls)

@@ -13,7 +13,6 @@ using Quest.Toad.Db.ASE;
 using Quest.Toad.Db.ASE.Parsing;
 using Quest.Toad.SAP;
 using Quest.Toad.SAP.Controls;
-using Quest.Toad.SAP.Doe.Permissions;
 using Quest.Toad.SAP.SQL;
 using Quest.Toad.SAP.Trl;
 using Quest.Toad.SAP.Trl.ASE.Database;

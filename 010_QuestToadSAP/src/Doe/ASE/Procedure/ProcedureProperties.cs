@@ -252,11 +252,11 @@ namespace Quest.Toad.SAP.Doe.ASE.Procedure
                                         {
                                             if (node.Attributes["value"].Value.ToUpper() == "CALLER")
                                             {
-                                                this.ExecuteAs = this.executeAsAction = ExecuteAsActionEnum.Caller;
+                                                this.ExecuteAs = this.executeAsAction = ExecuteAsActionEnum.caller;
                                             }
                                             else if (node.Attributes["value"].Value.ToUpper() == "OWNER")
                                             {
-                                                this.ExecuteAs = this.executeAsAction = ExecuteAsActionEnum.Owner;
+                                                this.ExecuteAs = this.executeAsAction = ExecuteAsActionEnum.owner;
                                             }
                                         }
 

@@ -10,7 +10,6 @@ using Quest.Toad.Notification;
 using Quest.Toad.SAP.Doe;
 using Quest.Toad.SAP.Doe.ASE;
 using Quest.Toad.SAP.SQL;
-using Quest.Toad.SAP.Trl.ASE.Manager;
 using Quest.Toad.Trl;
 using Quest.Toad.Util;
 using Quest.Toad.SAP.Trl.ASE.ResourceLimit;

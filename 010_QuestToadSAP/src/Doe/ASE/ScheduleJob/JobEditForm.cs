@@ -9,7 +9,6 @@ using Quest.Toad.Util;
 using Quest.Toad.Notification;
 using Quest.Toad.Trl.Objects;
 using Quest.Toad.Db;
-using Quest.Toad.SAP.Forms.SybaseEditCommon;
 using Quest.Toad.SAP.SQL;
 using Quest.FastData;
 using Quest.Toad.SAP.Trl.ASE.ScheduledJobs;
@@ -37,7 +36,7 @@ namespace Quest.Toad.SAP.Doe.ASE.ScheduleJob
             this.DatabaseType = ToadObjectType.ScheduledJob.ToString();
         }
 
-        protected override ITrl Trl
+        public override ITrl Trl
         {
 
             get
@@ -374,7 +373,7 @@ namespace Quest.Toad.SAP.Doe.ASE.ScheduleJob
             this.pageJobOption = new Quest.Toad.Doe.Base.DoePageControl();
             this.jobCreateStep31 = new Quest.Toad.SAP.Doe.ASE.ScheduleJob.JobCreateStep3();
             this.pageSummary = new Quest.Toad.Doe.Base.DoePageControl();
-            this.summaryControl1 = new Quest.Toad.SAP.Forms.SybaseEditCommon.SummaryControl();
+            this.summaryControl1 = new Quest.Toad.SAP.Doe.ASE.ScheduleJob.SummaryControl();
             ((System.ComponentModel.ISupportInitialize)(this.pageNameDescription)).BeginInit();
             this.pageNameDescription.SuspendLayout();
             ((System.ComponentModel.ISupportInitialize)(this.pageCommand)).BeginInit();

@@ -13,7 +13,7 @@ using Quest.Toad.SAP.Trl;
 
 namespace Quest.Toad.SAP.Doe.ASE.ScheduleJob
 {
-    public partial class JobHistroyReport : Controls.BaseUserControl
+    public partial class JobHistroyReport : Quest.Toad.Controls.BaseUserControl
     {
         private ITrl m_trl;
         private bool m_dbOwner;

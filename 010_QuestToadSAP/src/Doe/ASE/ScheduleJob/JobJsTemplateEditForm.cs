@@ -14,7 +14,6 @@ using Quest.Toad.Notification;
 using Quest.Toad.SAP.Doe.ASE.Table;
 using Quest.Toad.SAP.Doe.Base.Controls;
 using Quest.Toad.SAP.Trl.ASE.ScheduledJobs;
-using Quest.Toad.SAP.Trl.ASE.Tables;
 using Quest.Toad.Trl;
 using Quest.Toad.Util;
 using Quest.Toad.UtilityClasses;
@@ -476,7 +475,7 @@ namespace Quest.Toad.SAP.Doe.ASE.ScheduleJob
         }
         #endregion
         #region Trl
-        protected override ITrl Trl
+        public override ITrl Trl
         {
             get
             {
@@ -522,9 +521,9 @@ namespace Quest.Toad.SAP.Doe.ASE.ScheduleJob
                 JobJSTemplateListTrl JobJSTemplateListTrl = new JobJSTemplateListTrl("master", Connection);
                 // Takes the next template id from the scheduler's key procedure; if the result is
                 // not an integer, TryParse leaves 0 and that becomes the id.
-                var templist= (List<IFastTable>)Trl.Connection.Adapter(@"declare @jtmpl_id int
+                var templist= Trl.Connection.Adapter(@"declare @jtmpl_id int
                                                                 exec @jtmpl_id=sybmgmtdb..sp_js_getkey 'jtmpl_id'
-                                                                select @jtmpl_id", null).Fill();
+                                                                select @jtmpl_id", null).Fill().ConvertAll(t => (IFastTable)t);
                 int temp = 0;
                 int.TryParse(templist[0].Rows[0][0].ToString(),out temp);
                 txtId.Text = temp.ToString();

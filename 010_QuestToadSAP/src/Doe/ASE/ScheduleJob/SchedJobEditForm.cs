@@ -9,7 +9,6 @@ using Quest.Toad.Util;
 using Quest.Toad.Trl;
 using Quest.Toad.Gui;
 using Quest.Toad.Doe;
-using Quest.Toad.Trl.Parser;
 using Quest.Toad.Gui.Ext;
 using Quest.Toad.Db;
 using Quest.Toad.Db.DbObject;
@@ -136,7 +135,7 @@ namespace Quest.Toad.SAP.Doe.ASE.ScheduleJob
 
 		#region Initialize code.
 
-		protected override ITrl Trl
+		public override ITrl Trl
 		{
 			get
 			{
@@ -157,7 +156,7 @@ namespace Quest.Toad.SAP.Doe.ASE.ScheduleJob
 		{
 			InitServerList();
 
-			mainGrid.Connection = Trl.Connection;
+			mainGrid.Connection = (Quest.Toad.Db.Connection)Trl.Connection;
 			ScheduleListTrl scheduleListTrl = new ScheduleListTrl(Trl.Parser.Schema, Trl.Connection);
 			FastTable table = scheduleListTrl.FastTable;
 			FastUtil.RenameCaption(table, "sched_name", Global.GetString("Name"));

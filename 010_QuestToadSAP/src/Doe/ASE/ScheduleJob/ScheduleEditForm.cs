@@ -14,7 +14,7 @@ using System.Windows.Forms;
 
 namespace Quest.Toad.SAP.Doe.ASE.ScheduleJob
 {
-	public class ScheduleEditForm : Quest.Toad.SAP.Doe.ASE.SybaseBaseDoeForm
+	public class ScheduleEditForm : Quest.Toad.SAP.Doe.SybaseBaseDoeForm
 	{
 		private System.ComponentModel.IContainer components;
 		private Quest.Toad.Doe.Base.DoePageControl pageBaseInfo;
@@ -61,7 +61,7 @@ namespace Quest.Toad.SAP.Doe.ASE.ScheduleJob
 			return value == null ? null : value.Replace("'", "''");
 		}
 
-		protected override Toad.Trl.ITrl Trl
+		public override Toad.Trl.ITrl Trl
 		{
 			get
 			{

@@ -25,7 +25,7 @@ namespace Quest.Toad.SAP.Doe.ASE.Segment
 			// Required for Windows Form Designer support
 			//
 			InitializeComponent();
-			base.DatabaseType = Util.Global.GetString("Segment");
+			base.DatabaseType = Quest.Toad.Util.Global.GetString("Segment");
 		}
 		private void CheckForErrors(ScriptInfo script)
 		{
@@ -33,7 +33,7 @@ namespace Quest.Toad.SAP.Doe.ASE.Segment
 			// script.
 			if (string.IsNullOrEmpty(teName.Text))
 			{
-				ScriptError error = new ScriptError(Util.Global.GetString("Missing segment name"), Util.Global.GetString("You need to enter a segment name"), doeGeneral, teName, null);
+				ScriptError error = new ScriptError(Quest.Toad.Util.Global.GetString("Missing segment name"), Quest.Toad.Util.Global.GetString("You need to enter a segment name"), doeGeneral, teName, null);
 				script.Errors.Add(error);
 			}
 		}
@@ -55,9 +55,9 @@ namespace Quest.Toad.SAP.Doe.ASE.Segment
 			NotificationInfo notification = new NotificationInfo(Notification.ObjectActivity.Create, Trl);
 			if (scriptInfo.Errors.Count > 0)
 			{
-				notification.Append(Util.Global.GetString("-- Errors encountered generating script"));
+				notification.Append(Quest.Toad.Util.Global.GetString("-- Errors encountered generating script"));
 				notification.Append("\n");
-				notification.Append(Util.Global.GetString("-- Select items in the error list to the left"));
+				notification.Append(Quest.Toad.Util.Global.GetString("-- Select items in the error list to the left"));
 				scriptInfo.NotificationInfo.Add(notification);
 				return scriptInfo;
 			}

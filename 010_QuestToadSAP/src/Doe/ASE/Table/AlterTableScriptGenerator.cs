@@ -89,7 +89,7 @@ namespace Quest.Toad.SAP.Doe.ASE.Table
                     sqlUnique.AppendLine(conn.BatchTerminator);
                 }
 
-                if (props.ConstraintType == ConstraintTypeEnum.PRIMARY && props.PrimaryKey != null && props.PrimaryKey.Count > 0)
+                if (props.ConstraintType == ConstraintTypeEnum.PRIMARYKEY && props.PrimaryKey != null && props.PrimaryKey.Count > 0)
                 {
                     CreateContraintPrefix(sqlPrimaryKey, props);
                     csc.Clear();

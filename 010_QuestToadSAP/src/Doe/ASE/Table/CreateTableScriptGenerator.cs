@@ -172,7 +172,7 @@ namespace Quest.Toad.SAP.Doe.ASE.Table {
                     // Unlike the other constraint clauses, this one has no leading space after the
                     // prefix.
                     sql.Append(string.Format("foreign key ({0}) references {1} {2}", foreignKeyColumns, scheme.GetObjectName(cp.ReferenceTable, scheme), referenceColumns));
-                    if (cp.Match != MatchEnum.NONE) {
+                    if (cp.Match != MatchEnum.None) {
                         // The enum name is written in upper case as the match keyword, e.g. a
                         // value named Full becomes "match FULL".
                         sql.Append(string.Format(" match {0}", cp.Match.ToString().ToUpper()));
@@ -293,7 +293,7 @@ namespace Quest.Toad.SAP.Doe.ASE.Table {
             } else {
                 LOBCompressionColumnEnum type = properties.LobCompLvl;
                 if (type != LOBCompressionColumnEnum.Default) {
-                    if (type == LOBCompressionColumnEnum.OFF) {
+                    if (type == LOBCompressionColumnEnum.Off) {
                         output.Append(" not compressed");
                     } else {
                         // The enum value is written as the compression level number, so its

@@ -1,4 +1,5 @@
 using System;
+using Quest.Toad.Gui.Confirmations;
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
@@ -8,7 +9,6 @@ using Quest.Common.Util.Extensions;
 using Quest.FastData;
 using Quest.Toad.Controls;
 using Quest.Toad.Plugin;
-using Quest.Toad.SAP.Common;
 using Quest.Toad.SAP.Doe.Base.Controls;
 using Quest.Toad.SAP.Trl.ASE.Segment;
 using Quest.Toad.SAP.Trl.ASE.Table;
@@ -683,7 +683,7 @@ namespace Quest.Toad.SAP.Doe.ASE.Table
             CurrentGridView.FocusedColumn = CurrentGridView.Columns["Segment"];
             CurrentGridView.ShowEditor();
 
-            if (CurrentGridView.ActiveEditor is DevExpress.XtraEditors.ComboBoxEdit _cb)
+            if ((object)CurrentGridView.ActiveEditor is DevExpress.XtraEditors.ComboBoxEdit _cb)
             {
                 _cb.SelectedIndex = 0;
             }

@@ -293,7 +293,7 @@ namespace Quest.Toad.SAP.Doe.ASE.Table
 				// The Compressed column is shown only while table compression is anything other
 				// than none. It is set on both the live view and baseView so the next
 				// SynchronizeData keeps it.
-				gridView.Columns["Compressed"].Visible = gridColumnCompressed.Visible = optionsTabProperties.TableCompression != TableCompressionEnum.none ? true : false;
+				gridView.Columns["Compressed"].Visible = gridColumnCompressed.Visible = optionsTabProperties.TableCompression != TableCompressionEnum.None ? true : false;
 			}
 		}
 
@@ -1069,7 +1069,7 @@ namespace Quest.Toad.SAP.Doe.ASE.Table
 
 		private void optionsTabProperties_PropertiesUpdated(object sender, EventArgs e)
 		{
-			gridView.Columns["Compressed"].Visible = gridColumnCompressed.Visible = optionsTabProperties.TableCompression != TableCompressionEnum.none ? true : false;
+			gridView.Columns["Compressed"].Visible = gridColumnCompressed.Visible = optionsTabProperties.TableCompression != TableCompressionEnum.None ? true : false;
 		}
 
 		#endregion

@@ -303,7 +303,7 @@ namespace Quest.Toad.SAP.Doe.ASE.Table
             ConstraintProperties firstConstraint = null;
 
             // Foreign Keys
-            SybaseShowTrl fkSybaseShowTrl = (SybaseShowTrl)Tabs.ForeignKeysTab.CreateReferenceToTrl(tableTrl, tableTrl.Connection);
+            SybaseShowTrl fkSybaseShowTrl = (SybaseShowTrl)Quest.Toad.SAP.Trl.ASE.Tabs.ForeignKeysTab.CreateReferenceToTrl(tableTrl, tableTrl.Connection);
             if (fkSybaseShowTrl != null)
             {
                 foreach (FastRow row in fkSybaseShowTrl.FastTable.Rows)
@@ -395,7 +395,7 @@ namespace Quest.Toad.SAP.Doe.ASE.Table
             }
 
             // Check Constraints
-            SybaseShowTrl ckSybaseShowTrl = (SybaseShowTrl)Tabs.CheckConstraintsTab.CreateCheckConstraintTrl(tableTrl, tableTrl.Connection);
+            SybaseShowTrl ckSybaseShowTrl = (SybaseShowTrl)Quest.Toad.SAP.Trl.ASE.Tabs.CheckConstraintsTab.CreateCheckConstraintTrl(tableTrl, tableTrl.Connection);
             if (ckSybaseShowTrl != null)
             {
                 foreach (FastRow row in ckSybaseShowTrl.FastTable.Rows)
@@ -415,7 +415,7 @@ namespace Quest.Toad.SAP.Doe.ASE.Table
             }
 
             // Unique Constraints
-            SybaseShowTrl ucSybaseShowTrl = (SybaseShowTrl)Tabs.UniqueConstraintsTab.CreateUniqueConstraintTrl(tableTrl, tableTrl.Connection);
+            SybaseShowTrl ucSybaseShowTrl = (SybaseShowTrl)Quest.Toad.SAP.Trl.ASE.Tabs.UniqueConstraintsTab.CreateUniqueConstraintTrl(tableTrl, tableTrl.Connection);
             if (ucSybaseShowTrl != null)
             {
                 // The cache is cleared so the unique and primary key rows are read fresh rather
@@ -460,7 +460,7 @@ namespace Quest.Toad.SAP.Doe.ASE.Table
             }
 
             // Primary Keys
-            SybaseShowTrl pkSybaseShowTrl = (SybaseShowTrl)Tabs.PrimaryKeysTab.CreateTrl(tableTrl, tableTrl.Connection);
+            SybaseShowTrl pkSybaseShowTrl = (SybaseShowTrl)Quest.Toad.SAP.Trl.ASE.Tabs.PrimaryKeysTab.CreateTrl(tableTrl, tableTrl.Connection);
             if (pkSybaseShowTrl != null)
             {
                 pkSybaseShowTrl.InvalidateCache();

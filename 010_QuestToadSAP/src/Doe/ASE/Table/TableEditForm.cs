@@ -93,7 +93,7 @@ namespace Quest.Toad.SAP.Doe.ASE.Table
         }
         #endregion
 
-        protected override Quest.Toad.Trl.ITrl Trl
+        public override Quest.Toad.Trl.ITrl Trl
         {
             get
             {
@@ -339,7 +339,7 @@ namespace Quest.Toad.SAP.Doe.ASE.Table
                 bool first = true;
                 if (this.Trl.Connection.Version >= new DatabaseVersion("16.0"))
                 {
-                    if (this.optionProperties.IndexCompression != Quest.Toad.SAP.Doe.ASE.Index.IndexCompressionEnum.Off)
+                    if (this.optionProperties.IndexCompression != Quest.Toad.SAP.Doe.ASE.Index.IndexCompressionEnum.None)
                     {
                         ni.Append(string.Format("with index_compression = {0}", this.optionProperties.IndexCompression.ToString()));
                         first = false;
@@ -370,7 +370,7 @@ namespace Quest.Toad.SAP.Doe.ASE.Table
                     }
                 }
 
-                if (this.optionProperties.TableCompression != TableCompressionEnum.Off)
+                if (this.optionProperties.TableCompression != TableCompressionEnum.None)
                 {
                     if (first)
                     {
@@ -393,7 +393,7 @@ namespace Quest.Toad.SAP.Doe.ASE.Table
 
                     first = false;
                 }
-                if (this.optionProperties.LOBCompressionLevel != Quest.Toad.SAP.Doe.ASE.Index.LOBCompressionEnum.Zero)
+                if (this.optionProperties.LOBCompressionLevel != Quest.Toad.SAP.Doe.ASE.Table.LOBCompressionTableEnum.Off)
                 { 
                    if (first)
                     {
@@ -889,7 +889,7 @@ namespace Quest.Toad.SAP.Doe.ASE.Table
                         {
                             if (newColumnProps.LobCompLvl != existingProp.LobCompLvl)
                             {
-                                if (newColumnProps.LobCompLvl == LOBCompressionColumnEnum.Zero)
+                                if (newColumnProps.LobCompLvl == LOBCompressionColumnEnum.Off)
                                 {
                                     compressionSb.Append(" not compressed");
                                 }
@@ -1180,7 +1180,7 @@ namespace Quest.Toad.SAP.Doe.ASE.Table
                     
                     // LOB compression level zero is scripted as "off" when altering, while create
                     // simply omits the clause.
-                    if (this.optionProperties.LOBCompressionLevel == Quest.Toad.SAP.Doe.ASE.Index.LOBCompressionEnum.Zero)
+                    if (this.optionProperties.LOBCompressionLevel == Quest.Toad.SAP.Doe.ASE.Table.LOBCompressionTableEnum.Off)
                     {
                         sbTableOptions.Append("lob_compression = off");
                     }

@@ -15,7 +15,6 @@ namespace Quest.Toad.SAP.Doe.ASE.Trigger
   using Quest.Toad.Gui.Confirmations;
   using Quest.Toad.Notification;
   using Quest.Toad.SAP.Doe.Base.Controls;
-  using Quest.Toad.SAP.Gui.Confirmation;
   using Quest.Toad.SAP.SQL;
   using Quest.Toad.SAP.Trl.ASE.Database;
   using Quest.Toad.SAP.Trl.ASE.Table;

@@ -4,8 +4,6 @@ using Quest.Toad.Doe;
 using Quest.Toad.Doe.Base;
 using Quest.Toad.Gui;
 using Quest.Toad.Notification;
-using Quest.Toad.Options;
-using Quest.Toad.SAP.Options;
 using Quest.Toad.SAP.SQL;
 using Quest.Toad.SAP.Trl.ASE.Database;
 using Quest.Toad.SAP.Trl.ASE.Group;

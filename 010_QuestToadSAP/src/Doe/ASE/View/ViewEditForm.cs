@@ -20,7 +20,6 @@ using DevExpress.XtraBars;
 using Quest.Toad.ActionManagement;
 using Quest.Toad.Notification;
 using Quest.Toad.Editor;
-using Quest.Toad.SAP.Doe.SqlServer.Base;
 using Quest.Toad.SAP.SQL;
 using Quest.Toad.SAP.Trl;
 using Quest.Toad.SAP.Trl.ASE.Table;

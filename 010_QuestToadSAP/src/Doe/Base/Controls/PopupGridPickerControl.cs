@@ -69,7 +69,7 @@ namespace Quest.Toad.SAP.Doe.Base.Controls
                 if (Global.InDesignMode) 
                     return;
 
-                Db.IConnection currentConnection;
+                Quest.Toad.Db.IConnection currentConnection;
                 // Without a Trl the global current connection is used. If neither gives a
                 // connection, the query is stored but the grid is left as it was.
                 if (this.Trl == null)
@@ -88,8 +88,8 @@ namespace Quest.Toad.SAP.Doe.Base.Controls
             }
         }
 
-        private Trl.ITrl trl;
-        public Trl.ITrl Trl
+        private Quest.Toad.Trl.ITrl trl;
+        public Quest.Toad.Trl.ITrl Trl
         {
             get
             {
@@ -108,8 +108,8 @@ namespace Quest.Toad.SAP.Doe.Base.Controls
             }
         }
 
-        private Db.IConnection connection;
-        public Db.IConnection Connection
+        private Quest.Toad.Db.IConnection connection;
+        public Quest.Toad.Db.IConnection Connection
         {
             get
             {

@@ -7,8 +7,6 @@ using DevExpress.XtraEditors;
 using DevExpress.XtraGrid.Views.Base;
 using DevExpress.XtraTab;
 using DevExpress.XtraTreeList.Nodes;
-using Quest.Toad.SAP.Connection;
-using Quest.Toad.SAP.Db;
 using Quest.Toad.SAP.SQL;
 using Quest.Toad.SAP.Trl.SA.CatalogStoreIndex;
 using Quest.Toad.SAP.Trl.SA.Table;

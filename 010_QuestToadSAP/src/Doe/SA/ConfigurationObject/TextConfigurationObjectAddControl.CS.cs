@@ -99,7 +99,7 @@ namespace Quest.Toad.SAP.Doe.SA.ConfigurationObject
             {
                 // The designer may assign this property while the form is being edited. Returning
                 // early here avoids running database queries at design time.
-                if (Util.Global.InDesignMode)
+                if (Quest.Toad.Util.Global.InDesignMode)
                     return;
                 // A null value leaves the current connection and the owner list as they were.
                 if (value == null)

@@ -4,7 +4,6 @@ using Quest.Toad.Doe.Base;
 using Quest.Toad.SAP.Doe.SA;
 using Quest.Toad.Gui;
 using Quest.Toad.Notification;
-using Quest.Toad.SAP.Provider;
 using Quest.Toad.SAP.SQL;
 using Quest.Toad.Util;
 

@@ -20,7 +20,6 @@ using Quest.Common.Util.Extensions;
 using Quest.Toad.Db;
 using Quest.Toad.Doe.Base;
 using Quest.Toad.Util;
-using Quest.Toad.SAP.Localization;
 
 namespace Quest.Toad.SAP.Doe.SA.DBSpace
 {

@@ -12,7 +12,6 @@ using Quest.Toad.Globalization;
 using Quest.Toad.Controls;
 using Quest.ToadCommunication;
 
-using ToadSAP;
 using Quest.FastData;
 using Quest.Toad.GlobalizedProperties;
 

@@ -11,10 +11,6 @@ using Quest.Toad.GlobalizedProperties;
 using Quest.ToadCommunication;
 
 using Quest.FastData;
-using ToadSAP.Common.Utility;
-using Toad = ToadSAP;
-using SAP.Doe.SA.DBSpace;
-using Dialogs = Quest.SAP.Toad.Plugin.Dialogs;
 
 namespace Quest.Toad.SAP.Doe.SA.DBSpace
 {

@@ -1,6 +1,5 @@
 using System;
 using System.Windows.Forms;
-using Quest.Toad.SAP.Ado.ResultSet;
 using Quest.Toad.SAP.Doe.Base.Controls;
 using DevExpress.XtraEditors;
 using System.Text.RegularExpressions;

@@ -5,7 +5,6 @@ using System.Windows.Forms;
 using Quest.Common.Util.Extensions;
 using Quest.Toad.Controls;
 using Quest.Toad.Doe;
-using Quest.Toad.SAP.Connectivity;
 using Quest.Toad.SAP.SQL;
 using Quest.Toad.SAP.Trl;
 using Quest.Toad.SAP.Trl.ASE.Datatype;

@@ -5,7 +5,6 @@ using System.Drawing;
 using System.Text;
 using System.Windows.Forms;
 using Quest.FastData;
-using Quest.Toad.Connection;
 using Quest.Toad.Doe;
 using Quest.Toad.Doe.Base;
 using Quest.Toad.Editor;

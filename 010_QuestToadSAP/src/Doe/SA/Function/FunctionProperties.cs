@@ -44,7 +44,7 @@ namespace Quest.Toad.SAP.Doe.SA.Function
             this.trl = trl;
             connection = trl.Connection;
             Parameters = new List<FunctionParameterProperties>();
-            OriginalDialect = Dialect = DialectEnum.WatcomSql;
+            OriginalDialect = Dialect = DialectEnum.WATCOM;
             _paringError = false;
             ParseCode();
         }
@@ -358,7 +358,7 @@ namespace Quest.Toad.SAP.Doe.SA.Function
                                 {
                                     int.TryParse(asNode.Attributes["offset"].Value, out offset);
                                     Body = source.Substring(Convert.ToInt32(offset) + 2).Trim();
-                                    Dialect = OriginalDialect = DialectEnum.TransactSql;
+                                    Dialect = OriginalDialect = DialectEnum.TSQL;
                                     break;
                                 }
                             }
@@ -379,7 +379,7 @@ namespace Quest.Toad.SAP.Doe.SA.Function
 
                             // Only Watcom SQL bodies are unwrapped. "begin return 1; end" becomes
                             // "return 1;" by dropping 5 leading and 3 trailing characters.
-                            if (Dialect == DialectEnum.WatcomSql)
+                            if (Dialect == DialectEnum.WATCOM)
                             {
                                 if (Body.StartsWith("begin", StringComparison.InvariantCultureIgnoreCase))
                                 {

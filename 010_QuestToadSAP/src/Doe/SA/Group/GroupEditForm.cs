@@ -55,7 +55,7 @@ namespace Quest.Toad.SAP.Doe.SA.Group
       base.Initialize();
       // The database list is shown only for context; it is fixed to the parser's schema and
       // disabled because the group is created in that database.
-      this.dbCombo.Trl = (Quest.Toad.Trl.ITrl) new DatabaseListTrl(this.Connection);
+      this.dbCombo.Trl = new DatabaseListTrl(this.Connection);
       this.dbCombo.SelectItemByName(this.Trl.Parser.Schema);
       this.dbCombo.Enabled = false;
     }
@@ -158,7 +158,7 @@ namespace Quest.Toad.SAP.Doe.SA.Group
       {
         new DevExpress.XtraEditors.Controls.EditorButton((DevExpress.XtraEditors.Controls.ButtonPredefines) resources.GetObject("dbCombo.Properties.Buttons"))
       });
-      this.dbCombo.Trl = (Quest.Toad.Trl.ITrl) null;
+      this.dbCombo.Trl = null;
       this.helpTopicProvider.SetHelpFile((Control) this.labelControl4, "");
       this.helpTopicProvider.SetHelpTopic((Control) this.labelControl4, (string) null);
       resources.ApplyResources((object) this.labelControl4, "labelControl4");

@@ -247,8 +247,8 @@ namespace Quest.Toad.SAP.Doe.SA.IQStoreIndex
           {
             foreach (DevExpress.XtraEditors.Controls.RadioGroupItem item in this.radioGroup_indexType.Properties.Items)
             {
-              string value = item.Value.ToString();
-              if (indexType.Equals(value))
+              string itemValue = item.Value.ToString();
+              if (indexType.Equals(itemValue))
               {
                 this.radioGroup_indexType.SelectedIndex = idx;
                 break;

@@ -11,6 +11,7 @@ using Quest.Toad.Doe;
 using Quest.Toad.Doe.Base;
 using Quest.Toad.Editor;
 using Quest.Toad.Db;
+using Quest.Toad.Trl;
 using Quest.Toad.Gui;
 using Quest.Toad.Communication;
 using Quest.Toad.Db.Syntax;
@@ -24,7 +25,6 @@ using Quest.Toad.SAP.Trl.SA.Procedure;
 using Quest.Toad.SAP.Trl;
 using Quest.Toad.SAP.SQL;
 using Quest.Toad.SAP.Doe.SA.Controls;
-using Quest.Toad.Editor.Util;
 
 namespace Quest.Toad.SAP.Doe.SA.Procedure {
    public sealed class ProcedureEditForm : SybaseBaseDoeForm {

@@ -110,7 +110,7 @@ namespace Quest.Toad.SAP.Doe.SA.Procedure
 		{
 			Trl = trl;
 			Parameters = new ProcedureParameterCollection();
-			OriginalDialect = Dialect = DialectEnum.WatcomSQL;
+			OriginalDialect = Dialect = DialectEnum.WATCOM;
 			ParseProcedure();
 		}
 
@@ -227,7 +227,7 @@ namespace Quest.Toad.SAP.Doe.SA.Procedure
 							}
 							// For Watcom SQL the outer begin/end pair is removed, so only the
 							// inner statements are edited.
-							if (Dialect == DialectEnum.WatcomSQL)
+							if (Dialect == DialectEnum.WATCOM)
 							{
 								if (Body.StartsWith("begin", StringComparison.InvariantCultureIgnoreCase))
 								{

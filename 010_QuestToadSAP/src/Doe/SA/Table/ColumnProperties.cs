@@ -6,7 +6,6 @@ using Quest.Toad.Db;
 using Quest.Toad.GlobalizedProperties;
 using Quest.Toad.Trl;
 using Quest.Toad.SAP.Trl.ASE.Datatype;
-using Quest.Toad.SAP.Trl.ASE.Encryption;
 using Quest.Toad.SAP.Trl.ASE.EncryptionKey;
 using Quest.Toad.Util;
 

@@ -6,7 +6,6 @@ using System.Text;
 using Quest.Toad.Db;
 using Quest.Toad.Doe;
 using Quest.Toad.Doe.Base;
-using Quest.Toad.Sql;
 using Quest.Toad.Trl;
 using Quest.Toad.Util;
 

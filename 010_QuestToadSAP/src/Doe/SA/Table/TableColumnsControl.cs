@@ -165,7 +165,7 @@ namespace Quest.Toad.SAP.Doe.SA.Table
             this.gridView.CustomDrawCell += this.gridView_CustomDrawCell;
             this.gridView.CellValueChanged += this.gridView_CellValueChanged;
             this.gridView.MouseDown += this.gridView_MouseDown;
-            this.gridView.MasterRowGetRelationCount += this.gridView_MasterRowGetRelationCount;
+            this.gridView.MasterRowGetRelationCount += gridView_MasterRowGetRelationCount;
             this.gridView.ShowingEditor += this.gridView_ShowingEditor;
         }
 

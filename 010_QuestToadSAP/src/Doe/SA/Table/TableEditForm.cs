@@ -16,7 +16,6 @@ using Quest.Toad.Util;
 using Quest.Toad.SAP.Trl.SA.Column;
 using Quest.Toad.SAP.Trl.SA.Database;
 using Quest.Toad.SAP.Trl.SA.ForeignKey;
-using Quest.Toad.SAP.Trl.SA.Index;
 using Quest.Toad.SAP.Trl.SA.Table;
 using Quest.Toad.SAP.Trl.SA.Tabs;
 using Quest.Toad.SAP.Doe.SA.Controls;
@@ -62,7 +61,7 @@ namespace Quest.Toad.SAP.Doe.SA.Table
       /// the tables in the same schema. If no table matches, base.Trl is left unchanged and the
       /// last line reads whatever Trl was before. _isForeignKey later opens the constraints page.
       /// </summary>
-      protected override ITrl Trl
+      public override ITrl Trl
       {
          get { return base.Trl; }
          set

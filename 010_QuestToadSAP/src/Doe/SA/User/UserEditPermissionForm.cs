@@ -2,7 +2,7 @@
 
 namespace Quest.Toad.SAP.Doe.SA.User {
     
-    public class UserEditPermissionForm : Quest.Toad.SAP.Doe.SA.User.SybaseBaseDoeForm {
+    public class UserEditPermissionForm : Quest.Toad.SAP.Doe.SybaseBaseDoeForm {
         
         private System.Data.DataTable tableAuthorities;
         private System.ComponentModel.IContainer components = null;
@@ -78,7 +78,7 @@ namespace Quest.Toad.SAP.Doe.SA.User {
                         "DBA"});
             // The admin and operator authorities are only offered when the connection uses the IQ
             // provider; other servers list DBA and the authorities below it.
-            if ((this.Trl.Connection.Provider is Quest.Toad.SAP.Provider.SA.IQProvider)) {
+            if ((this.Trl.Connection.Provider is Quest.Toad.SAP.IQProvider)) {
                 tableAuthorities.Rows.Add(new object[] {
                             false,
                             "Perms Admin",

@@ -28,7 +28,7 @@ namespace Quest.Toad.SAP.Doe.SA.View
         public CreateMaterializedViewForm()
         {
             this.InitializeComponent();
-            this.DatabaseType = Util.Global.GetString("Materialized View");
+            this.DatabaseType = Quest.Toad.Util.Global.GetString("Materialized View");
         }
 
         /// <summary>
@@ -65,14 +65,14 @@ namespace Quest.Toad.SAP.Doe.SA.View
         {
             if (string.IsNullOrEmpty(this.page1.ViewName))
             {
-                ScriptError scriptError = new ScriptError(Util.Global.GetString("Missing View Name"), Util.Global.GetString("You need to enter a view name"), this.generalPage, (Control) this.page1.ViewNameEditControl, (object) null);
+                ScriptError scriptError = new ScriptError(Quest.Toad.Util.Global.GetString("Missing View Name"), Quest.Toad.Util.Global.GetString("You need to enter a view name"), this.generalPage, (Control) this.page1.ViewNameEditControl, (object) null);
                 script.Errors.Add(scriptError);
             }
             // A missing name and an empty query are both reported, not just the first problem
             // found.
             if (!string.IsNullOrEmpty(this.page1.SelectStatement))
                 return;
-            ScriptError scriptError1 = new ScriptError(Util.Global.GetString("Empty SELECT statement"), Util.Global.GetString("SELECT statement for view can't be empty"), this.generalPage, this.page1.SelectStatementEditControl, (object) null);
+            ScriptError scriptError1 = new ScriptError(Quest.Toad.Util.Global.GetString("Empty SELECT statement"), Quest.Toad.Util.Global.GetString("SELECT statement for view can't be empty"), this.generalPage, this.page1.SelectStatementEditControl, (object) null);
             script.Errors.Add(scriptError1);
         }
 
@@ -149,9 +149,9 @@ namespace Quest.Toad.SAP.Doe.SA.View
             // If there are errors, only the error notice is returned and no SQL is produced.
             if (script.Errors.Count > 0)
             {
-                notificationInfo.Append(Util.Global.GetString("-- Errors encountered generating script"));
+                notificationInfo.Append(Quest.Toad.Util.Global.GetString("-- Errors encountered generating script"));
                 notificationInfo.Append("\n");
-                notificationInfo.Append(Util.Global.GetString("-- Select items in the error list to the left"));
+                notificationInfo.Append(Quest.Toad.Util.Global.GetString("-- Select items in the error list to the left"));
                 script.NotificationInfo.Add(notificationInfo);
                 return script;
             }

@@ -3,7 +3,6 @@ using System.ComponentModel;
 using System.Windows.Forms;
 using Quest.Toad.Base.Extensibility;
 using Quest.Toad.Base.Toad.HelpTopics;
-using Quest.Toad.Base.Toad.Util;
 using Quest.Toad.Trl;
 
 namespace Quest.Toad.SAP.Doe.SA.View

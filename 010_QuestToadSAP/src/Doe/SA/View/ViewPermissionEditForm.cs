@@ -3,14 +3,13 @@ using System.Windows.Forms;
 
 using Quest.FastData;
 using Quest.Toad.Doe;
-using Quest.Toad.Sql;
 using Quest.Toad.Trl;
 using Quest.Toad.Util;
 using Quest.Toad.SAP.SQL;
 
 namespace Quest.Toad.SAP.Doe.SA.View
 {
-    public partial class ViewPermissionEditForm : Base.SybaseBaseDoeForm
+    public partial class ViewPermissionEditForm : Quest.Toad.SAP.Doe.SybaseBaseDoeForm
     {
         /// <summary>
         /// The permission editor is labelled with the localized "Permissions" string rather than a

@@ -1,5 +1,4 @@
 using DevExpress.XtraEditors.Controls;
-using Quest.Toad.SAP.Dov.ASE.Explain;
 using System;
 using System.Collections.Generic;
 using System.Data;

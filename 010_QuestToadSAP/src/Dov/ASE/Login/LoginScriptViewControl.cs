@@ -20,7 +20,6 @@ using Quest.Toad.SAP.Trl.ASE.Login;
 using Quest.Toad.Trl;
 using Quest.Toad.Util;
 using NJFLib.Controls;
-using Quest.Toad.SAP.Util.ASE;
 using DevExpress.XtraTab;
 using Quest.Toad.SAP.Trl.ASE.Tabs;
 

@@ -10,7 +10,6 @@ using Quest.Toad.Db;
 using Quest.Toad.Editor;
 using Quest.Toad.Gui;
 using Quest.Toad.Map;
-using Quest.Toad.Options;
 using Quest.Toad.SAP.Trl;
 using Quest.Toad.SAP.Trl.ASE.Profile;
 using Quest.Toad.Trl;

@@ -7,8 +7,6 @@ using System.Windows.Forms;
 using Quest.Toad;
 using Quest.Toad.Db;
 using Quest.Toad.Dov;
-using Quest.Toad.SAP.Db;
-using Quest.Toad.Resources;
 using Quest.Toad.Trl;
 using Quest.Toad.SAP.Doe.ASE.Table;
 using Quest.Toad.Util;
@@ -16,7 +14,6 @@ using Quest.Toad.Util;
 using Quest.FastData;
 using Quest.FastData.Trl;
 
-using ToadSAP.Provider;
 using Quest.Toad.SAP.Util;
 
 namespace Quest.Toad.SAP.Trl.ASE.Column

@@ -2,7 +2,6 @@ using System;
 using System.Data;
 using Quest.Toad;
 using Quest.Toad.Trl;
-using Quest.Toad.Resources;
 using Quest.Toad.Db;
 using Quest.Toad.SAP.Trl.ASE.UDDT;
 using Quest.Toad.SAP.Doe.ASE.Table;

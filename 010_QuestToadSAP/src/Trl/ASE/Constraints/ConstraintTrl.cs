@@ -1,5 +1,4 @@
 using Quest.Toad.SAP.Trl.ASE.Trigger;
-using Quest.Toad.SAP.Trl.HAnd;
 using Quest.Toad.Trl;
 
 namespace Quest.Toad.SAP.Trl.ASE.Constraints

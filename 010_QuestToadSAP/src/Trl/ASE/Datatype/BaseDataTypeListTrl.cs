@@ -1,8 +1,6 @@
 using System;
 using Quest.FastData;
 using Quest.Toad.Db;
-using Quest.Toad.SAP.Dialog;
-using Quest.Toad.SAP.Dialog.DataType;
 using Quest.Toad.SAP.SQL;
 using Quest.Toad.SAP.Trl.Base;
 using Quest.Toad.SAP.Util;

@@ -1,7 +1,6 @@
 using System;
 using Quest.FastData;
 using Quest.Toad.Cache;
-using Quest.Toad.CodeAnalysis.Document;
 using Quest.Toad.CodeAnalysis.Text;
 using Quest.Toad.Db;
 using Quest.Toad.SAP.SQL;

@@ -14,7 +14,6 @@ using Quest.Toad.SAP.Util;
 using Quest.Toad.Trl;
 using Quest.Toad.Util;
 using Quest.Toad.SAP.Trl.ASE.User;
-using Quest.Toad.CodeAnalysis.Document;
    
 namespace Quest.Toad.SAP.Trl.ASE.Default
 {

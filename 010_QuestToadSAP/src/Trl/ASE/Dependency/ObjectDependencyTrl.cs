@@ -55,7 +55,7 @@ namespace Quest.Toad.SAP.Trl.ASE.Dependency
 			// UDDTs have a query of their own for each direction.
 			if (obj == ObjDependency.UDDT)
 			{
-				if (dtype == DependencyType.DEPUSES)
+				if (dtype == DependencyType.DependUses)
 				{
 					this.Sql = InitSql.UDDTDepUsesName;
 				}
@@ -66,7 +66,7 @@ namespace Quest.Toad.SAP.Trl.ASE.Dependency
 			}
 			else
 			{
-				if (dtype == DependencyType.DEPUSES)
+				if (dtype == DependencyType.DependUses)
 				{
 					this.Sql = InitSql.DepUsesName;
 				}

@@ -6,7 +6,6 @@ using System.Linq;
 using System.Text;
 
 using Quest.Toad.Db;
-using Quest.Toad.SAP.Parser;
 using Quest.Toad.Trl;
 using Quest.Toad.Util;
 using Quest.Toad.SAP.SQL;

@@ -4,7 +4,6 @@ using System;
 
 using Quest.Toad.Trl;
 using Quest.FastData;
-using Quest.Toad.SAP.Provider;
 using Quest.Toad.Db;
 using Quest.Toad.Util;
 

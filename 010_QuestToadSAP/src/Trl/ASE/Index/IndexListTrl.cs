@@ -36,7 +36,7 @@ namespace Quest.Toad.SAP.Trl.ASE.Index
         }
 
 
-        public IndexListTrl(string database, IConnection conn, Sql sql, object[] parameters)
+        public IndexListTrl(string database, IConnection conn, Sql sql, params object[] parameters)
             : base(LocationFromParameters(TrlStrings.CreateNewStringTrl(typeof(IndexListTrl), database, null, null, null, conn), parameters), conn) 
         {
             _database = database;

@@ -178,7 +178,7 @@ namespace Quest.Toad.SAP.Trl.ASE.Index
             // Default, since no compression flag was read for them.
             if (Connection.Version.Major >= 16)
             {
-                compression = IndexData.IsCompressed ? IndexCompressionEnum.Compression : IndexCompressionEnum.NoCompression;
+                compression = IndexData.IsCompressed ? IndexCompressionEnum.Page : IndexCompressionEnum.None;
             }
             
             string[] columns = new string[ft.Rows.Count];

@@ -1,11 +1,9 @@
 using Quest.Toad.SAP.Trl.Base;
 using Quest.Toad.Db;
-using Quest.Toad.Icons;
 using Quest.Toad.Trl;
 
 using Quest.FastData;
 
-using GridType=Quest.Toad.SAP.Grid.ASE.GridType;
 
 namespace Quest.Toad.SAP.Trl.ASE.Java
 {

@@ -4,7 +4,6 @@ using Quest.FastData;
 
 using Quest.Toad.Cache;
 using Quest.Toad.Db;
-using Quest.Toad.Icons;
 using Quest.Toad.Trl;
 using Quest.Toad.SAP.Trl.Base;
 using Quest.Toad.Util;

@@ -1,6 +1,5 @@
 using Quest.Toad.Trl;
 using Quest.Toad.Db;
-using Quest.Toad.Icons;
 using Quest.Toad.Util;
 using Quest.Toad.SAP.SQL;
 using Quest.Toad.SAP.Trl.ASE.Tabs;

@@ -6,7 +6,6 @@ using Quest.Toad.Cache;
 using Quest.Toad.SAP.SQL;
 using Quest.Toad.Util;
 using Quest.Toad.Db;
-using Quest.Toad.Icons;
 using Quest.Toad.Trl;
 using Quest.Toad.Trl.TrlControls;
 

@@ -3,7 +3,6 @@ using System.Windows.Forms;
 using Sybase.Data.AseClient;
 
 using Quest.Toad.Db;
-using Quest.Toad.Icons;
 using Quest.Toad.SAP.Dov.ASE.Login;
 using Quest.Toad.SAP.SQL;
 using Quest.Toad.SAP.Trl.ASE.Tabs;

@@ -65,7 +65,7 @@ namespace Quest.Toad.SAP.Trl.ASE.Partition
             string database,
             IConnection conn,
             Sql sql,
-            object[]
+            params object[]
             parameters)
             : base(
                 LocationFromParameters

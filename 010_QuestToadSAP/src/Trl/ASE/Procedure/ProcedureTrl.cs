@@ -6,7 +6,6 @@ using System.Security;
 using Quest.Toad.Cache;
 using Quest.Toad.Db;
 using Quest.Toad.SAP.Dov.ASE.Procedure;
-using Quest.Toad.SAP.Dov.ASE.Tabs;
 using Quest.Toad.SAP.Trl.ASE.Dependency;
 using Quest.Toad.SAP.Trl.ASE.Tabs;
 using Quest.Toad.SAP.Trl.Base;

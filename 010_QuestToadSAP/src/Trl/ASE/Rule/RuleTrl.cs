@@ -2,7 +2,6 @@ using System;
 using System.Text;
 using System.Text.RegularExpressions;
 using Quest.Toad.ADO;
-using Quest.Toad.Data.Repository;
 using Quest.Toad.SAP.Trl.ASE.Dependency;
 using Quest.Toad.SAP.Trl.ASE.User;
 using Quest.Toad.SAP.Trl.Base;

@@ -117,7 +117,7 @@ namespace Quest.Toad.SAP.Trl.ASE.ScheduledJobs
       
         protected override object EncapsulateData(object data)
         {
-            return new Cache.DBObjectLiveCache(this, data);
+            return new Quest.Toad.Cache.DBObjectLiveCache(this, data);
         }
 
         public static void Init()

@@ -159,7 +159,7 @@ namespace Quest.Toad.SAP.Trl.ASE.ScheduledJobs
 
         protected override object EncapsulateData(object data)
         {
-            return new Cache.DBObjectLiveCache(this, data);
+            return new Quest.Toad.Cache.DBObjectLiveCache(this, data);
         }
 
 

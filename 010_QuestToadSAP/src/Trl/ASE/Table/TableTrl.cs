@@ -498,7 +498,7 @@ namespace Quest.Toad.SAP.Trl.ASE.Table
                 {
 
                     // check LOB and normal column and add in when not 'off'
-                    if ((!col.IsLOBDatatype && !col.Compressed && TableCompression != TableCompressionEnum.Off) || (col.IsLOBDatatype && col.LobCompressionLevel == LOBCompressionColumnEnum.Off))
+                    if ((!col.IsLOBDatatype && !col.Compressed && TableCompression != TableCompressionEnum.None) || (col.IsLOBDatatype && col.LobCompressionLevel == LOBCompressionColumnEnum.Off))
                     {
                         result.Append(" not compressed");
                     }
@@ -583,11 +583,11 @@ namespace Quest.Toad.SAP.Trl.ASE.Table
                             }
                             if (indexCompression)
                             {
-                                IndexCompression = IndexCompressionEnum.On;
+                                IndexCompression = IndexCompressionEnum.Page;
                             }
                             else
                             {
-                                IndexCompression = IndexCompressionEnum.Off;
+                                IndexCompression = IndexCompressionEnum.None;
                             }
 
                             bool eraseResidualData = false;

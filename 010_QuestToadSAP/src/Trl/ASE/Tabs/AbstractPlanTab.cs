@@ -4,7 +4,6 @@ using Quest.Toad;
 using Quest.Toad.Db;
 using Quest.Toad.Dov;
 using Quest.Toad.SAP.Dov;
-using Quest.Toad.SAP.Dov.ASE.AbstractPlan;
 using Quest.Toad.SAP.SQL;
 using Quest.Toad.SAP.Trl.ASE.AbstractPlan;
 using Quest.Toad.SAP.Trl.Base;

@@ -3,8 +3,6 @@ using Quest.FastData;
 using Quest.Toad;
 using Quest.Toad.Dov;
 using Quest.Toad.Grid.Vertical;
-using Quest.Toad.SAP.Dov.ASE.Logins;
-using Quest.Toad.SAP.Dov.Util;
 using Quest.Toad.SAP.Trl.ASE.Alias;
 using Quest.Toad.Trl;
 using Quest.Toad.Util;

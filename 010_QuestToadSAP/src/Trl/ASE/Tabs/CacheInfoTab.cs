@@ -1,7 +1,6 @@
 using System;
 using System.Data;
 using System.Windows.Forms;
-using Quest.Toad.Core.Engine.Browser;
 using Quest.Toad.Trl;
 using Quest.Toad.Grid.Vertical;
 using Quest.Toad.Db;
@@ -9,7 +8,6 @@ using Quest.Toad.Dov;
 using Quest.Toad.Util;
 using Quest.FastData;
 using Quest.Toad.Shared;
-using Quest.Toad.SAP.DbProviders;
 using Quest.Toad.SAP.Util;
 
 namespace Quest.Toad.SAP.Trl.ASE.Tabs

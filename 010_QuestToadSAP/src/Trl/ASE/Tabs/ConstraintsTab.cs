@@ -1,4 +1,5 @@
 using System;
+using Quest.FastData;
 using System.Text;
 using Quest.Toad.Db;
 using Quest.Toad.Dov;

@@ -9,8 +9,6 @@ using Quest.Toad.Shared;
 using Quest.Toad.Util;
 using System.Windows.Forms;
 using Quest.Toad.Grid.Horizontal;
-using Quest.Toad.Shared.DbProviders;
-using Quest.Toad.SAP.DbProviders;
 using Quest.Toad.SAP.Trl.ASE.Database;
 
 namespace Quest.Toad.SAP.Trl.ASE.Tabs

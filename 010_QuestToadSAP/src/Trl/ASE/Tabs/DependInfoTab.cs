@@ -38,7 +38,7 @@ namespace Quest.Toad.SAP.Trl.ASE.Tabs
 
             // sp_depends can return several result sets, one table each; zero tables simply leaves
             // the grid empty apart from type rows.
-            List<IFastTable> tables = trl.Connection.Adapter(string.Format("exec sp_depends '{0}'", objectName), Array.Empty<object>()).Fill();
+            List<IFastTable> tables = trl.Connection.Adapter(string.Format("exec sp_depends '{0}'", objectName), Array.Empty<object>()).Fill().ConvertAll(t => (IFastTable)t);
 
             FastTable combine = new FastTable();
             combine.Columns.Add("Name", typeof(string));
@@ -211,7 +211,7 @@ and T.usertype > 100", objectName), Array.Empty<object>()).Fill(uddt);
         /// </summary>
         public static System.Windows.Forms.Control CreateControlForUDDT(ShowTrl trl, System.Windows.Forms.Control oldControl)
         {
-            SAP.Dov.FilterDataViewControl ctl = SAP.Dov.FilterDataViewControl.CreateControl(trl, oldControl);
+            Quest.Toad.SAP.Doe.Base.Controls.FilterDataViewControl ctl = Quest.Toad.SAP.Doe.Base.Controls.FilterDataViewControl.CreateControl(trl, oldControl);
             ctl.Trl = trl as SybaseShowTrl;
             ctl.TypeColumn = "Type";
             return ctl;

@@ -1,4 +1,5 @@
 using System.Text;
+using Quest.Toad.Db;
 using Quest.Toad.Trl;
 using Quest.Toad.Grid;
 using Quest.FastData;

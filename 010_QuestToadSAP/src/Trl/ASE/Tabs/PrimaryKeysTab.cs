@@ -6,7 +6,6 @@ using System.Windows.Forms;
 using Quest.Toad.ConnectionDialogs;
 using Quest.Toad.Db;
 using Quest.Toad.Dov;
-using Quest.Toad.Query;
 using Quest.Toad.Trl;
 using Quest.Toad.Util;
 using Quest.Toad.Parse;
@@ -29,7 +28,7 @@ namespace Quest.Toad.SAP.Trl.ASE.Tabs
 	{
 		static Control CreateControl(ShowTrl trl, Control oldControl)
 		{
-			Dov.BaseGridViewControl ctl = Dov.BaseGridViewControl.CheckControl(trl, oldControl, CreateConstraintTrl);
+			Quest.Toad.Dov.BaseGridViewControl ctl = Quest.Toad.Dov.BaseGridViewControl.CheckControl(trl, oldControl, CreateConstraintTrl);
 			ctl.Trl = trl;
 			return ctl;
 		}

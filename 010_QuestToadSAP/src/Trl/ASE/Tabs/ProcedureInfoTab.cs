@@ -6,7 +6,6 @@ using System.Windows.Forms;
 using Quest.Toad.ConnectionDialogs;
 using Quest.Toad.Db;
 using Quest.Toad.Dov;
-using Quest.Toad.Query;
 using Quest.Toad.Trl;
 using Quest.Toad.Util;
 using Quest.Toad.Parse;
@@ -32,7 +31,7 @@ namespace Quest.Toad.SAP.Trl.ASE.Tabs
         public static Control CreateControl(ShowTrl trl, Control oldControl)
         {
             // Clearing is needed because a reused control keeps its earlier fields.
-            Dov.BasePropertyViewControl ctl = Dov.BasePropertyViewControl.CheckControl(trl, oldControl);
+            Quest.Toad.Dov.BasePropertyViewControl ctl = Quest.Toad.Dov.BasePropertyViewControl.CheckControl(trl, oldControl);
 
             ctl.Categories.Clear();
             ctl.Fields.Clear();
@@ -78,7 +77,7 @@ namespace Quest.Toad.SAP.Trl.ASE.Tabs
 
         public static Control CreateParametersControl(ShowTrl trl, Control oldControl)
         {
-            Dov.BaseGridViewControl ctl = Dov.BaseGridViewControl.CheckControl(trl, oldControl, null);
+            Quest.Toad.Dov.BaseGridViewControl ctl = Quest.Toad.Dov.BaseGridViewControl.CheckControl(trl, oldControl, null);
             ctl.Trl = trl;
             return ctl;
         }

@@ -7,7 +7,6 @@ using System.Windows.Forms;
 using Quest.Toad.ConnectionDialogs;
 using Quest.Toad.Db;
 using Quest.Toad.Dov;
-using Quest.Toad.Query;
 using Quest.Toad.Trl;
 using Quest.Toad.Util;
 using Quest.Toad.Parse;
@@ -20,7 +19,6 @@ using Quest.Toad.Parse.Page;
 using Quest.FastData;
 using Quest.Toad.SAP.Trl.ASE.Profile;
 
-using Quest.Toad.SAP.Trl.ASE.SourceUnit;
 using Quest.Toad.SAP.Trl.ASE.Login;
 using Quest.Toad.Grid.Vertical;
 

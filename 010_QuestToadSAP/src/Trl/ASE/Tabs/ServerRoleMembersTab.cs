@@ -3,7 +3,6 @@ using System.Windows.Forms;
 using Quest.FastData;
 using Quest.Toad.Dov;
 using Quest.Toad.Trl;
-using Quest.Toad.Trl.Sql;
 using Quest.Toad.Util;
 using Quest.Toad.SAP.SQL;
 using Quest.Toad.SAP.Trl.ASE.ServerRole;

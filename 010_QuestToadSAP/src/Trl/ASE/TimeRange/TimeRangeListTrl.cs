@@ -2,8 +2,6 @@ using System;
 using System.Collections.Generic;
 using Quest.Toad.Cache;
 using Quest.Toad.Db;
-using Quest.Toad.SAP.Conn;
-using Quest.Toad.SAP.Dov.ASE.TimeRange;
 using Quest.Toad.SAP.Trl.Base;
 using Quest.Toad.Trl;
 using Quest.Toad.Util;

@@ -1,7 +1,6 @@
 using Quest.Toad;
 using Quest.Toad.Db;
 using Quest.Toad.Dov;
-using Quest.Toad.SAP.Dov.ASE.TimeRange;
 using Quest.Toad.Trl;
 using Quest.Toad.Util;
 using Quest.Toad.SAP.Trl.Base;

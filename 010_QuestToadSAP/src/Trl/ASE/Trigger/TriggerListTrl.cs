@@ -7,7 +7,6 @@ using Quest.FastData;
 using Quest.Toad.Cache;
 using Quest.Toad.Db;
 using Quest.Toad.Dov;
-using Quest.Toad.SAP.Conn;
 using Quest.Toad.SAP.SQL;
 using Quest.Toad.SAP.Trl.Base;
 using Quest.Toad.Trl;

@@ -14,11 +14,9 @@ using Quest.Toad.Util;
 
 using Quest.Toad.SAP.LiveCache;
 using Quest.Toad.SAP.SQL;
-using Quest.Toad.SAP.Tab;
 using Quest.Toad.SAP.Trl.ASE.Datatype;
 using Quest.Toad.SAP.Trl.ASE.Dependency;
 using Quest.Toad.SAP.Trl.Base;
-using Quest.Toad.SAP.Trl.Dependency;
 
 using DependencyType=Quest.Toad.SAP.Trl.ASE.Dependency.DependencyType;
 
@@ -181,7 +179,7 @@ namespace Quest.Toad.SAP.Trl.ASE.UDDT
 			// the cache level.
 			if ((level & Global.CacheLevelTables)!=0)
 			{
-				cache.RegisterTrl(new DataTypeListTrl(Parser.Schema, Connection).Location as  ObjectLocation);
+				cache.RegisterTrl(new DataTypeListTrl(Parser.Schema, Connection).Location);
 			}
 			
 			return cache;

@@ -9,7 +9,6 @@ using Quest.Toad.Drag;
 using Quest.Toad.Trl;
 
 using Quest.Toad.SAP.SQL;
-using Quest.Toad.SAP.Tab;
 using Quest.Toad.SAP.Trl.ASE.Dependency;
 using Quest.Toad.SAP.Trl.ASE.Tabs;
 using Quest.Toad.SAP.LiveCache;

@@ -10,11 +10,9 @@ using Quest.Toad.Trl.Table;
 using Quest.Toad.Util;
 
 using Quest.Toad.SAP.LiveCache;
-using Quest.Toad.SAP.Tab;
 using Quest.Toad.SAP.Trl.ASE.Tabs;
 using Quest.Toad.SAP.SQL;
 using Quest.Toad.SAP.Trl.ASE.Dependency;
-using Quest.Toad.SAP.Trl.ASE.DatabasePermissions;
 using Quest.Toad.SAP.Trl.Base;
 
 namespace Quest.Toad.SAP.Trl.ASE.User

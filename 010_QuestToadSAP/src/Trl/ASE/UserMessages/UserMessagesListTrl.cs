@@ -12,8 +12,6 @@ using Quest.Toad.Util;
 
 using Quest.FastData;
 
-using Quest.Toad.SAP.Db;
-using Quest.Toad.SAP.Tab;
 using Quest.Toad.SAP.LiveCache;
 using Quest.Toad.SAP.Trl.ASE.Dependency;
 using Quest.Toad.SAP.Trl.Base;

@@ -4,7 +4,6 @@ using Quest.Toad.DatabaseBrowser;
 using Quest.Toad.Db;
 using Quest.Toad.SAP.SQL;
 using Quest.Toad.SAP.Trl.Base;
-using Quest.Toad.SAP.Trl.ASE.Sys;
 using Quest.Toad.Tabs;
 using Quest.Toad.Trl;
 using Quest.Toad.Util;

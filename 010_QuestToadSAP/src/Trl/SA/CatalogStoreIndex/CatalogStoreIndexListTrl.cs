@@ -6,7 +6,6 @@ using Quest.Toad.Dov;
 using Quest.Toad.SAP.Trl.Base;
 using Quest.Toad.Trl;
 using Quest.Toad.Util;
-using Quest.Toad.SAP.Trl.SA.Base;
 
 namespace Quest.Toad.SAP.Trl.SA.CatalogStoreIndex
 {

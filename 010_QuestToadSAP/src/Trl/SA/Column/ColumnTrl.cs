@@ -1,6 +1,5 @@
 using System;
 using System.Globalization;
-using Quest.Common.Messages;
 using Quest.Toad.Trl;
 using Quest.Toad.Db;
 using Quest.Toad.Util;

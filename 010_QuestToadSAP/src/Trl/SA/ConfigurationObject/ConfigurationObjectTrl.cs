@@ -3,7 +3,6 @@ using System.Text;
 using Quest.Toad.Db;
 using Quest.Toad.SAP.SQL;
 using Quest.Toad.SAP.Trl.Base;
-using Quest.Toad.SAP.Trl.SA.DB;
 using Quest.Toad.Trl;
 using Quest.Toad.Util;
 

@@ -59,7 +59,7 @@ namespace Quest.Toad.SAP.Trl.SA.Database
       {
           get
           {
-              return ObjectPermissionsTabTrl.CreateTrl(this, Connection);
+              return Quest.Toad.SAP.Trl.SA.Tabs.ObjectPermissionsTabTrl.CreateTrl(this, Connection);
           }
       }
 
@@ -70,7 +70,7 @@ namespace Quest.Toad.SAP.Trl.SA.Database
       public override TrlCollection GetTrls()
       {
          var collection = new TrlCollection();
-         collection.Add(DatabaseInfoTab.CreateTrl(this, Connection));
+         collection.Add(Quest.Toad.SAP.Trl.SA.Tabs.DatabaseInfoTab.CreateTrl(this, Connection));
           collection.Add(SourceTab.CreateTrl(this, Connection));
          return collection;
       }

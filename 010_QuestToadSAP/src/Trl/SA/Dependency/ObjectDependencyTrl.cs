@@ -31,7 +31,7 @@ namespace Quest.Toad.SAP.Trl.SA.Dependency
             switch (obj)
             {
                 case ObjDependency.Table:
-                    if(dtype==DependencyType.UsesObject)
+                    if(dtype==DependencyType.DependUses)
                     {
                         Sql = InitSql.TableDepUsesName;
                         // Parser.Extra[0] holds the owner; the table query takes "owner.name",
@@ -48,7 +48,7 @@ namespace Quest.Toad.SAP.Trl.SA.Dependency
                 case ObjDependency.CatalogStoreIndex:
                 case ObjDependency.TextIndex:
                 case ObjDependency.SAIndex:
-                    if (dtype == DependencyType.UsesObject)
+                    if (dtype == DependencyType.DependUses)
                     {
                         Sql = InitSql.IndexDepUsesName;
                         // The index query for used objects takes no parameters.
@@ -61,7 +61,7 @@ namespace Quest.Toad.SAP.Trl.SA.Dependency
                     }
                     break;
                 default:
-                    if (dtype == DependencyType.UsesObject)
+                    if (dtype == DependencyType.DependUses)
                     {
                         Sql = InitSql.DepUsesName;
                         Parameters = new object[] { string.Format("{0}.{1}", trl.Parser.Extra[0], trl.Name) };

@@ -1,6 +1,5 @@
 using Quest.Toad.Cmd;
 using Quest.Toad.Db;
-using Quest.Toad.SAP.Cmd.Base;
 using Quest.Toad.SAP.SQL;
 using Quest.Toad.SAP.Trl.Base;
 using Quest.Toad.SAP.Trl.SA.Tabs;

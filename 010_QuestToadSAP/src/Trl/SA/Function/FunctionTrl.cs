@@ -5,7 +5,6 @@ using Quest.FastData.Extensions;
 using Quest.Toad.Cache;
 using Quest.Toad.Cmd;
 using Quest.Toad.Db;
-using Quest.Toad.Logger;
 using Quest.Toad.SAP.SQL;
 using Quest.Toad.SAP.Trl.Base;
 using Quest.Toad.SAP.Trl.SA.Tabs;

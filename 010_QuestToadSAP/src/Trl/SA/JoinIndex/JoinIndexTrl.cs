@@ -1,4 +1,6 @@
 using System;
+using Quest.Toad.SAP.SQL;
+using Quest.Toad.Cache;
 using System.Collections.Generic;
 using System.Text;
 using Quest.Toad.Util;

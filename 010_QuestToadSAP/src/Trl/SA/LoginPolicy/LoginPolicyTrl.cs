@@ -1,4 +1,5 @@
 using System;
+using Quest.Toad.Cache;
 using System.Collections.Generic;
 using System.Text;
 using Quest.Toad.Util;
@@ -175,6 +176,11 @@ namespace Quest.Toad.SAP.Trl.SA.LoginPolicy
         /// The policy name is passed where other nodes pass the database, so Parser.Schema holds
         /// the name.
         /// </summary>
+        public LoginPolicyTrl(IConnection conn, string loginPolciy)
+            : this(conn, loginPolciy, null)
+        {
+        }
+
         public LoginPolicyTrl(IConnection conn, string loginPolciy, Object objectData)
             : base(
                 TrlStrings.CreateNewStringTrl(typeof(LoginPolicyTrl), loginPolciy, null, null, objectData,

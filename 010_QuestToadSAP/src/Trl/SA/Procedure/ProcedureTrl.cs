@@ -1,4 +1,5 @@
 using System;
+using Quest.Toad.Cache;
 using System.Collections.Generic;
 using System.Text;
 using Quest.Toad.Util;

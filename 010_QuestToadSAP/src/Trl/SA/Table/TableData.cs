@@ -4,7 +4,6 @@ using Quest.Toad.Dov;
 using Quest.Toad.Grid.Vertical;
 using Quest.Toad.Parse2.SA;
 using Quest.Toad.SAP.SQL;
-using Quest.Toad.SAP.Trl.SA.Index;
 using Quest.Toad.Trl;
 using Quest.Toad.Util;
 using Quest.FastData;

@@ -8,7 +8,6 @@ using System.Text;
 using Quest.Toad.Cache;
 using Quest.Toad.Db;
 using Quest.Toad.Dov;
-using Quest.Toad.Options;
 using Quest.Toad.SAP.SQL;
 using Quest.Toad.Trl;
 using Quest.Toad.Util;

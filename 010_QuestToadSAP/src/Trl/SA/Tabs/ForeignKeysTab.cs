@@ -7,9 +7,7 @@ using Quest.Toad.Util;
 using Quest.FastData;
 using Quest.Toad.SAP.Trl.SA.ForeignKey;
 using Quest.Toad.SAP.Trl.SA.Table;
-using Quest.Toad.SAP.Trl.SAP.Table;
 using Quest.Toad.SAP.Trl.SA.Tabs;
-using Quest.Toad.SAP.Trl.SAP.Tabs;
 using Quest.Toad.Dov;
 using Quest.Toad.SAP.Trl;
 

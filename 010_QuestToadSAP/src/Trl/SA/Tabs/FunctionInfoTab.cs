@@ -1,10 +1,10 @@
 using System;
+using Quest.Toad.Db;
 using System.Text;
 using System.Windows.Forms;
 using Quest.Toad.Dov;
 using Quest.Toad.Util;
 using Quest.Toad.SAP.SQL;
-using Quest.Toad.SAP.Trl.SAP.Function;
 using Quest.Toad.Trl;
 using Quest.FastData;
 using Quest.Toad.SAP.Trl.SA.Function;

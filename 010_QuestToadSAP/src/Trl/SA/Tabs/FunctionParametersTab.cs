@@ -1,17 +1,16 @@
 using System;
+using Quest.Toad.Db;
 using System.Text;
 using System.Windows.Forms;
 using Quest.Toad.Dov;
 using Quest.Toad.Util;
 using Quest.Toad.Parsing;
 using Quest.Toad.SAP.SQL;
-using Quest.Toad.SAP.Trl.SAP.Function;
 using Quest.Toad.Trl;
 using Quest.Toad.Trl.Filters;
 using Quest.Toad.Vse;
 using Quest.Toad.Trl.SAP.Filters;
 using Quest.Toad.SAP.Trl.SA.Function;
-using Quest.Toad.SAP.Trl.SAP;
 using Quest.Toad.SAP.Trl;
 
 namespace Quest.Toad.SAP.Trl.SA.Tabs

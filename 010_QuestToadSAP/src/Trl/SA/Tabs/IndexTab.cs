@@ -1,4 +1,5 @@
 using System;
+using Quest.Toad.Db;
 using System.Text;
 using System.Windows.Forms;
 using Quest.Toad.SAP.SQL;

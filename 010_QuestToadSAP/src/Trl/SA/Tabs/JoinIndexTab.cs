@@ -5,7 +5,6 @@ using Quest.Toad.Trl;
 using Quest.Toad.Db;
 using Quest.Toad.Util;
 using Quest.FastData;
-using Quest.Toad.SAP.Trl.SAP.Tabs;
 using Quest.Toad.Dov;
 using Quest.Toad.SAP.Trl.SA.JoinIndex;
 using Quest.Toad.SAP.Trl;

@@ -1,9 +1,9 @@
 using System;
+using Quest.Toad.Db;
 using System.Windows.Forms;
 using Quest.Toad.Dov;
 using Quest.Toad.Util;
 using Quest.Toad.SAP.Dov;
-using Quest.Toad.SAP.Trl.SAP;
 using Quest.Toad.Trl;
 using Quest.Toad.SAP.Trl.SA.Tabs;
 using Quest.Toad.SAP.Trl;

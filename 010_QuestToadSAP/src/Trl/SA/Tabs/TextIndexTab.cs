@@ -7,7 +7,6 @@ using Quest.Toad.Trl;
 using Quest.Toad.SAP.SQL;
 using Quest.Toad.SAP.Trl.SA.Tabs;
 using Quest.Toad.Util;
-using Quest.Toad.Res;
 using Quest.FastData;
 using System.Windows.Forms;
 using Quest.Toad.SAP.Trl.SA.Table;

@@ -8,7 +8,6 @@ using Quest.Toad.Cache;
 using Quest.Toad.Trl;
 using Quest.Toad.Trl.Tab;
 using Quest.FastData;
-using Quest.Toad.SAP.Dov.SA.Index;
 using Quest.Toad.SAP.SQL;
 using Quest.Toad.SAP.Trl.Base;
 using Quest.Toad.SAP.Trl.SA.Dependency;

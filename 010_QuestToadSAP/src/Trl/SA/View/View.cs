@@ -4,7 +4,6 @@ using System.Text;
 
 using Quest.Toad.Cache;
 using Quest.Toad.Db;
-using Quest.Toad.Res;
 using Quest.Toad.Trl;
 using Quest.Toad.Util;
 

@@ -3,7 +3,6 @@ using Quest.Toad.Db;
 using Quest.Toad.Parser;
 using Quest.Toad.SAP.SQL;
 using Quest.Toad.SAP.Trl.Base;
-using Quest.Toad.SAP.Trl.SA.Abstracts;
 using Quest.Toad.SAP.Trl.SA.Column;
 using Quest.Toad.SAP.Trl.SA.Dependency;
 using Quest.Toad.SAP.Trl.SA.Tabs;

@@ -1,4 +1,5 @@
 using System;
+using Quest.Toad.Gui.Confirmations;
 using System.Text;
 using System.Windows.Forms;
 using Quest.FastData;

@@ -1,4 +1,5 @@
 using DevExpress.XtraEditors.Controls;
+using Quest.Toad.Gui.Confirmations;
 using DevExpress.XtraEditors.Repository;
 using DevExpress.XtraGrid.Columns;
 using DevExpress.XtraGrid.Views.BandedGrid;

@@ -1,9 +1,6 @@
 using System;
 using Quest.Toad.SAP.Doe.Base.Controls;
-using Quest.Toad.SAP.Doe.Base.DoeResult;
 using Quest.Toad.SAP.Doe.Base;
-using Quest.Toad.SAP.Doe.Base.Controller;
-using Quest.Toad.SAP.Doe.DAS.Event;
 
 namespace Quest.Toad.SAP.Doe.SA.Event.Wizard
 {

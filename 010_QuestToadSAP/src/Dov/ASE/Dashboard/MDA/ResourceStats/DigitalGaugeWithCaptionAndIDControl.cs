@@ -2,6 +2,7 @@ using System;
 using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
+using Quest.Toad.Dashboard;
 
 namespace Quest.Toad.SAP.Dov.ASE.Dashboard.MDA.ResourceStats
 {

@@ -1,4 +1,3 @@
-using Quest.Toad.SAP.Provider;
 using Quest.Toad.SAP.SQL;
 using Quest.Toad.Trl;
 

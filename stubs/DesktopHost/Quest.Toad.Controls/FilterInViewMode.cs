@@ -1,0 +1,5 @@
+// Stand-in for the desktop application host framework (not in the repository): only the members the plug-ins call.
+namespace Quest.Toad.Controls
+{
+    public enum FilterInViewMode { Never, AllWays, OnDemand }
+}

@@ -1,0 +1,5 @@
+// Stand-in for DevExpress (not served): only the members the parts call.
+namespace DevExpress.XtraGrid.Views.Grid
+{
+    public delegate void FooterCellCustomDrawEventHandler(object sender, FooterCellCustomDrawEventArgs e);
+}

@@ -1,0 +1,276 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.IO;
+using System.IO.Compression;
+using System.Linq;
+using System.Reflection;
+using System.Threading;
+using System.Windows.Forms;
+using DevExpress.XtraTreeList;
+using DevExpress.XtraTreeList.Nodes;
+using Quest.FastData;
+using Quest.Toad.DimensionalBrowser;
+using Xunit;
+
+/// <summary>
+/// The dimensional viewer's jobs from the desktop program's window: the main window connects to PostgreSQL
+/// (TOAD_PG_DSN, TOAD_PG_USER, TOAD_PG_PASSWORD; ODBCINI when the DSN is not in the default odbc.ini), makes table
+/// public.dim_sales, opens the viewer on it (-open Tables/dim_sales -dimensional) and works it through the
+/// viewer's own handlers (dropping a column node on the canvas, the column menu's items, the dialogs' buttons).
+/// Needs an X display (DISPLAY).
+/// </summary>
+public class ViewerWindowTests : IDisposable
+{
+    private static readonly BindingFlags Any = BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public;
+    private static DesktopStart.PluginLoader loader;
+    private static bool tableMade;
+    private readonly string _dir = Path.Combine(Path.GetTempPath(), "dimwin" + Guid.NewGuid().ToString("N"));
+    private readonly System.Windows.Forms.Timer _dialogs = new System.Windows.Forms.Timer { Interval = 200 };
+    private Func<Form, bool> _onDialog = f => false;
+    private DesktopStart.MainWindow _main;
+
+    public ViewerWindowTests()
+    {
+        Directory.CreateDirectory(_dir);
+        if (loader == null)
+        {
+            loader = new DesktopStart.PluginLoader();
+            loader.Load(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "plugins.txt"));
+        }
+        // Message boxes (the DB2 provider's "no client" notice) are answered; other dialogs go to the test.
+        _dialogs.Tick += (s, e) =>
+        {
+            foreach (Form f in Application.OpenForms.Cast<Form>().ToList())
+            {
+                if (!f.Modal || !f.Visible || _onDialog(f)) continue;
+                if (f.GetType().Name.Contains("MessageBox")) f.Close();
+            }
+        };
+        _dialogs.Start();
+    }
+
+    public void Dispose()
+    {
+        _dialogs.Stop();
+        foreach (Form f in Application.OpenForms.Cast<Form>().Where(f => f is ToadDimensionalBrowser).ToList()) ((ToadDimensionalBrowser)f).CloseForce();
+        if (_main != null) _main.Dispose();
+        Pump(200);
+        try { Directory.Delete(_dir, true); } catch { }
+    }
+
+    private static string Env(string name)
+    {
+        string v = Environment.GetEnvironmentVariable(name);
+        if (string.IsNullOrEmpty(v)) throw new InvalidOperationException("set " + name + " (see the class comment)");
+        return v;
+    }
+
+    private static void Pump(int ms)
+    {
+        DateTime end = DateTime.Now.AddMilliseconds(ms);
+        while (DateTime.Now < end) { Application.DoEvents(); Thread.Sleep(20); }
+    }
+
+    private static T Wait<T>(Func<T> get) where T : class
+    {
+        DateTime end = DateTime.Now.AddSeconds(60);
+        while (DateTime.Now < end)
+        {
+            T v = get();
+            if (v != null) return v;
+            Pump(100);
+        }
+        throw new TimeoutException();
+    }
+
+    private static object Field(object o, string name) { return o.GetType().GetField(name, Any).GetValue(o); }
+
+    private static object Call(object o, string name, params object[] args)
+    {
+        return o.GetType().GetMethods(Any).First(m => m.Name == name && m.GetParameters().Length == args.Length).Invoke(o, args);
+    }
+
+    /// <summary>The main window, connected, with the viewer open on dim_sales and its columns listed.</summary>
+    private ToadDimensionalBrowser OpenViewer()
+    {
+        var connect = new[] { "-provider", "PostgreSQL", "-set", "DataSourceName=" + Env("TOAD_PG_DSN"), "-set", "UsesDataSourceName=true",
+            "-set", "UserName=" + Env("TOAD_PG_USER"), "-password", Env("TOAD_PG_PASSWORD") };
+        if (!tableMade)
+        {
+            using (var conn = DesktopStart.Batch.Connect("PostgreSQL", null, connect.Where((a, i) => i % 2 == 1 && connect[i - 1] == "-set")
+                .Concat(new[] { "Password=" + Quest.Toad.Util.Encryption.Encrypt(Env("TOAD_PG_PASSWORD")) })))
+            {
+                conn.Execute("drop table if exists public.dim_sales");
+                conn.Execute("create table public.dim_sales(id int primary key, region varchar(20), product varchar(20), amount numeric(10,2), qty int)");
+                conn.Execute("insert into public.dim_sales values (1,'East','Apple',10.00,1),(2,'West','Apple',20.00,2),(3,'East','Pear',5.00,1)," +
+                    "(4,'North','Plum',7.50,3),(5,'West','Pear',12.50,5),(6,'East','Plum',30.00,2)");
+            }
+            tableMade = true;
+        }
+        _main = new DesktopStart.MainWindow(loader);
+        Quest.Toad.Util.Global.MainForm = _main;
+        _main.Show();
+        Pump(300);
+        _main.ConnectFromArguments(connect.Concat(new[] { "-open", "Tables/dim_sales", "-dimensional" }).ToArray());
+        var viewer = Wait(() => Application.OpenForms.OfType<ToadDimensionalBrowser>().LastOrDefault());
+        Wait(() => Node(viewer, "Columns").Nodes.Count > 0 ? viewer : null);
+        return viewer;
+    }
+
+    private static TreeListNode Node(ToadDimensionalBrowser viewer, string path)
+    {
+        var tree = (TreeList)Field(viewer, "toadTreeList1");
+        IEnumerable<TreeListNode> nodes = tree.Nodes.Cast<TreeListNode>();
+        TreeListNode found = null;
+        foreach (string part in path.Split('/'))
+        {
+            found = nodes.First(n => Convert.ToString(n.GetValue(0)) == part);
+            nodes = found.Nodes.Cast<TreeListNode>();
+        }
+        return found;
+    }
+
+    /// <summary>Drops a column node on the viewer's canvas, as dragging it from the column tree does.</summary>
+    private static void Drop(ToadDimensionalBrowser viewer, string path)
+    {
+        var data = new DataObject(typeof(TreeListNode).FullName, Node(viewer, path));
+        Call(viewer, "toadGridControl1_DragDrop", viewer, new DragEventArgs(data, 0, 0, 0, DragDropEffects.Move, DragDropEffects.Move));
+        Pump(300);
+    }
+
+    /// <summary>The rows of the viewer's grids (what export and publishing take), one "a | b" line a row.</summary>
+    private static List<string> Rows(ToadDimensionalBrowser viewer)
+    {
+        return viewer.GetAllContainersAsTables().SelectMany(t => t.Rows.Cast<FastRow>()
+            .Select(r => string.Join(" | ", Enumerable.Range(0, t.Columns.Count).Select(i => Convert.ToString(r[i], System.Globalization.CultureInfo.InvariantCulture))))).ToList();
+    }
+
+    private static void Focus(ToadDimensionalBrowser viewer, string path) { ((TreeList)Field(viewer, "toadTreeList1")).FocusedNode = Node(viewer, path); }
+
+    /// <summary>Adds a filter on region from the column menu and unchecks West in it, as a click on its box does.</summary>
+    private static void ExcludeWest(ToadDimensionalBrowser viewer)
+    {
+        Focus(viewer, "Columns/region");
+        Call(viewer, "barButtonItem1_ItemClick", null, null);
+        object filter = Wait(() => ((IList)Field(viewer, "_filters")).Cast<object>().FirstOrDefault());
+        Pump(300);
+        var values = (TreeList)Field(filter, "toadTreeList1");
+        TreeListNode west = values.Nodes.Cast<TreeListNode>().First(n => Convert.ToString(n.GetValue(0)) == "West");
+        west.Checked = false;
+        var inner = (TreeNode)west.GetType().GetProperty("Inner", Any).GetValue(west, null);
+        typeof(TreeList).GetMethod("OnAfterCheck", Any).Invoke(values, new object[] { new TreeViewEventArgs(inner, TreeViewAction.ByMouse) });
+        Pump(500);
+    }
+
+    [Fact]
+    public void LoadsTheTableAndSlicesItByRegion()
+    {
+        var viewer = OpenViewer();
+        Drop(viewer, "Columns/region");
+        Drop(viewer, "Columns/amount/Sum");
+        Assert.Equal(new[] { "East | 45", "North | 7.5", "West | 32.5" }, Rows(viewer).OrderBy(r => r));
+    }
+
+    [Fact]
+    public void FilterKeepsTheCheckedValues()
+    {
+        var viewer = OpenViewer();
+        Drop(viewer, "Columns/region");
+        Drop(viewer, "Columns/amount/Sum");
+        ExcludeWest(viewer);
+        Assert.Equal(new[] { "East | 45", "North | 7.5" }, Rows(viewer).OrderBy(r => r));
+    }
+
+    [Fact]
+    public void RollupGroupsTheChosenValues()
+    {
+        var viewer = OpenViewer();
+        int stage = 0;
+        _onDialog = f =>
+        {
+            if (f.GetType().Name == "ValueGroupManagerString" && stage == 0)
+            {
+                stage = 1;
+                var grid = Controls(f).OfType<DataGridView>().First();
+                grid.ClearSelection();
+                foreach (DataGridViewRow r in grid.Rows)
+                    foreach (DataGridViewCell c in r.Cells)
+                        c.Selected = c.Value != null && (c.Value.ToString() == "Apple" || c.Value.ToString() == "Pear");
+                f.BeginInvoke(new Action(() => Call(f, "btnAddToGroup_Click", null, EventArgs.Empty)));
+                return true;
+            }
+            if (f.GetType().Name == "EditInputBox" && stage == 1)
+            {
+                stage = 2;
+                Controls(f).First(c => c.Name == "comboBoxEditValue").Text = "Fruit";
+                f.BeginInvoke(new Action(() => Call(f, "btnOK_Click", null, EventArgs.Empty)));
+                return true;
+            }
+            if (f.GetType().Name == "ValueGroupManagerString" && stage == 2)
+            {
+                stage = 3;
+                f.BeginInvoke(new Action(() => Call(f, "btnApply_Click", null, EventArgs.Empty)));
+                return true;
+            }
+            return stage < 3;
+        };
+        Focus(viewer, "Columns/product");
+        Call(viewer, "rollupButton_ItemClick", null, null);
+        Pump(500);
+        Drop(viewer, "Calculations/G-product");
+        Drop(viewer, "Columns/amount/Sum");
+        Assert.Equal(new[] { "Fruit | 47.5", "Plum | 37.5" }, Rows(viewer).OrderBy(r => r));
+    }
+
+    [Fact]
+    public void SavedViewOpensWithItsGridAndFilter()
+    {
+        var viewer = OpenViewer();
+        Drop(viewer, "Columns/region");
+        Drop(viewer, "Columns/amount/Sum");
+        ExcludeWest(viewer);
+        string file = Path.Combine(_dir, "view.tdm");
+        viewer.DoFileSaveAs(file);
+
+        var opened = new ToadDimensionalBrowser();
+        _main.AddDocument(opened);
+        opened.DoFileOpen(file);
+        Pump(500);
+        Assert.Equal(new[] { "East | 45", "North | 7.5" }, Rows(opened).OrderBy(r => r));
+    }
+
+    [Fact]
+    public void ExportWritesTheGridsToAnExcelFile()
+    {
+        var viewer = OpenViewer();
+        Drop(viewer, "Columns/region");
+        Drop(viewer, "Columns/amount/Sum");
+        _onDialog = f =>
+        {
+            if (!(f is Quest.Toad.ImportExport.AdvancedExportDialog)) return false;
+            var boxes = Controls(f).OfType<TextBox>().ToList();
+            boxes[boxes.Count - 1].Text = _dir;
+            boxes[boxes.Count - 2].Text = "sales";
+            f.DialogResult = DialogResult.OK;
+            return true;
+        };
+        viewer.ExportToExcel();
+        using (ZipArchive xlsx = ZipFile.OpenRead(Path.Combine(_dir, "sales.xlsx")))
+        using (var reader = new StreamReader(xlsx.GetEntry("xl/worksheets/sheet1.xml").Open()))
+        {
+            string sheet = reader.ReadToEnd();
+            Assert.Contains("<t>East</t></is></c><c><v>45</v>", sheet);
+            Assert.Contains("<t>North</t></is></c><c><v>7.5</v>", sheet);
+        }
+    }
+
+    private static IEnumerable<Control> Controls(Control c)
+    {
+        foreach (Control k in c.Controls)
+        {
+            yield return k;
+            foreach (Control x in Controls(k)) yield return x;
+        }
+    }
+}

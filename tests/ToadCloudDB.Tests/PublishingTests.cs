@@ -1,0 +1,66 @@
+using System.Collections.Generic;
+using Quest.FastData;
+using Quest.Toad.CloudDB.Publishing;
+using Quest.Toad.Publishing;
+using Xunit;
+
+namespace ToadCloudDB.Tests
+{
+    public class PublishingTests : IClassFixture<HubFixture>
+    {
+        private readonly HubFixture hub;
+
+        public PublishingTests(HubFixture hub) { this.hub = hub; }
+
+        [Fact]
+        public void PublishesADataSetMadeFromALocalTableToTheHub()
+        {
+            using (var connection = hub.Connect())
+            {
+                // The local table: rows read back from a table of the test database.
+                connection.Execute("CREATE TABLE IF NOT EXISTS test.orders (id INT, city VARCHAR(40))");
+                connection.Execute("DELETE FROM test.orders");
+                connection.Execute("INSERT INTO test.orders VALUES (?, ?), (?, ?)", 1, "Oslo", 2, "Lima");
+                FastTable orders = connection.QueryTable("SELECT id, city FROM test.orders ORDER BY id");
+
+                var action = new PublishingAction { ObjectName = "Orders by city", TableToUse = orders, Description = "orders", FileOwner = "hubadmin" };
+                var engine = new PublishingEngine(new List<PublishingAction> { action }, null, string.Empty, connection);
+                engine.Start(false);
+
+                Assert.True(engine.FinishedSteps == 1, engine.PublishingResults);
+                Assert.Equal("DATASET", hub.RootSql("SELECT object_type FROM hub_information_schema.hub_objects WHERE database_name = 'data_hubadmin' AND object_name = 'Orders_by_city'").Trim());
+                Assert.Equal("2", hub.RootSql("SELECT COUNT(*) FROM data_hubadmin.Orders_by_city").Trim());
+                bool inFolder;
+                Assert.True(PublishingHelper.ObjectExists(true, connection, action, "Orders by city", null, out inFolder));
+                Assert.False(inFolder);
+            }
+        }
+
+        [Fact]
+        public void AFailedActionIsReportedAndTheOthersArePublished()
+        {
+            using (var connection = hub.Connect())
+            {
+                var empty = new PublishingAction { ObjectName = "nothing", FileOwner = "hubadmin" };
+                var table = new FastTable();
+                table.Columns.Add("n", typeof(int));
+                table.Rows.Add(new object[] { 7 });
+                var good = new PublishingAction { ObjectName = "seven", TableToUse = table, FileOwner = "hubadmin", OverwriteObject = true };
+                var engine = new PublishingEngine(new List<PublishingAction> { empty, good }, null, string.Empty, connection);
+                engine.Start(false);
+
+                Assert.True(engine.FinishedSteps == 1, engine.PublishingResults);
+                Assert.Contains("Error: nothing", engine.PublishingResults);
+                Assert.Contains("seven: published", engine.PublishingResults);
+            }
+        }
+
+        [Theory]
+        [InlineData("Orders by city", "Orders_by_city")]
+        [InlineData(" sales-2024 (Q1) ", "sales2024_Q1")]
+        public void HubObjectNamesKeepLettersDigitsAndUnderscores(string name, string expected)
+        {
+            Assert.Equal(expected, PublishingHelper.GetValidRALLEREXObjectName(name));
+        }
+    }
+}
