@@ -29,7 +29,14 @@ if ! mysqladmin --protocol=socket --socket="$sock" -uroot ping >/dev/null 2>&1; 
   if [ ! -d "$data/mysql" ]; then
     mysql_install_db --user="$(id -un)" --datadir="$data" --auth-root-authentication-method=socket >/dev/null
   fi
-  mysqld --user="$(id -un)" --datadir="$data" --socket="$sock" --port="$port" --bind-address=127.0.0.1 \
+  # the hub engine's stand-in plug-in (HUB), which the desktop hub client looks for; the hub runs without it
+  plugin=()
+  if bash "$here/../../stubs/HubMySqlBin/build-hub-engine.sh" "$root/hubdata/plugin" >"$root/hubdata/logs/hub-engine-build.log" 2>&1; then
+    plugin=(--plugin-dir="$root/hubdata/plugin" --plugin-load-add=ha_hub.so)
+  else
+    echo "hub engine plug-in not built (see $root/hubdata/logs/hub-engine-build.log): the server runs without HUB; the desktop hub client will refuse it"
+  fi
+  mysqld --user="$(id -un)" --datadir="$data" --socket="$sock" --port="$port" --bind-address=127.0.0.1 "${plugin[@]}" \
     --skip-name-resolve --pid-file="$root/hubdata/mysqld.pid" --log-error="$root/hubdata/logs/mysqld.err" >/dev/null 2>&1 &
   for _ in $(seq 1 60); do
     mysqladmin --protocol=socket --socket="$sock" -uroot ping >/dev/null 2>&1 && break

@@ -18,10 +18,11 @@ namespace Quest.Analytics.Model.Enums
         fmrrowlookup = 4,    //3 fmrrow data caching for faster serial dataaccesed data used in pivot-chart mode
         fmrvaluelookup = 8,    //4 actual value to completly loaded fmr lookup baed on fmrrowindex number and can be used for faster merge
         fmronlykeys = 16,    //5 flag to tell only fmr keys to extract during column extraction from fmr fact cache
-        SimpleReadBuffer = 32,
-        FmrByRowReadBuffer = 64,
-        DimByKeyReadBuffer = 128,
-        FmrByKeyReadBuffer = 256,
+        // The read buffers of the column store, by the lookups above they serve (so ClearCache() clears them).
+        SimpleReadBuffer = dimkeylookup,
+        FmrByRowReadBuffer = fmrrowlookup,
+        DimByKeyReadBuffer = fmrvaluelookup,
+        FmrByKeyReadBuffer = fmronlykeys,
         // The modes below combine the four read buffers: SimpleReadBuffer (key to value),
         // FmrByRowReadBuffer (row to key), DimByKeyReadBuffer (key to rows), FmrByKeyReadBuffer (keys).
         BYROW = FmrByRowReadBuffer,
@@ -33,7 +34,7 @@ namespace Quest.Analytics.Model.Enums
         FullFill = SimpleReadBuffer | FmrByRowReadBuffer,
         DimsByRowAndFmrByRow = SimpleReadBuffer | FmrByRowReadBuffer,
         Cache_Existing_Values_Only = SimpleReadBuffer | FmrByRowReadBuffer,
-        Cache_Existing_Values_And_Open = SimpleReadBuffer | FmrByRowReadBuffer | DimByKeyReadBuffer,
+        Cache_Existing_Values_And_Open = SimpleReadBuffer | FmrByRowReadBuffer | DimByKeyReadBuffer | FmrByKeyReadBuffer,
         Dim = SimpleReadBuffer | FmrByRowReadBuffer,
         DimensionKeyCache = SimpleReadBuffer | FmrByRowReadBuffer,
         DimensionValueCache = SimpleReadBuffer | FmrByRowReadBuffer,

@@ -8,7 +8,8 @@ namespace Quest.Analytics.Model.Enums
         Replace,
         Append,
         Delta,
-        Refresh,
-        FullRefresh
+        // Names the store code uses for a replacing refresh (every column rebuilt).
+        Refresh = Replace,
+        FullRefresh = Replace
     }
 }

@@ -6,7 +6,7 @@ using Quest.Toad.Db;
 namespace Quest.Toad.Dashboard
 {
     /// <summary>Base of a dashboard widget's view model: its connection, property change notice and refresh.</summary>
-    public abstract class WidgetVM : INotifyPropertyChanged, IDisposable
+    public abstract partial class WidgetVM : INotifyPropertyChanged, IDisposable
     {
         public event PropertyChangedEventHandler PropertyChanged;
 

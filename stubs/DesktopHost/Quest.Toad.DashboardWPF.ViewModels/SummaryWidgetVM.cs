@@ -7,5 +7,8 @@ namespace Quest.Toad.DashboardWPF.ViewModels
     public abstract class SummaryWidgetVM : Quest.Toad.Dashboard.WidgetVM
     {
         public virtual FrameworkElement CreateSummaryLegend() { return null; }
+
+        /// <summary>The small widgets the summary shows side by side.</summary>
+        public System.Collections.ObjectModel.ObservableCollection<object> Widgets { get; } = new System.Collections.ObjectModel.ObservableCollection<object>();
     }
 }

@@ -48,11 +48,15 @@ namespace Quest.Toad.Editor
         public FastTable SetOutputToEditor(bool useSpool, string projectPath)
         {
             string spool = Path.ChangeExtension(projectPath, ".ft");
-            if (!useSpool || !File.Exists(spool))
-                return null;
-            FastTable table = FastTable.LoadWithSpool(spool);
-            results.Clear();
-            results.Add(table);
+            FastTable table = null;
+            if (useSpool && File.Exists(spool))
+            {
+                table = FastTable.LoadWithSpool(spool);
+                results.Clear();
+                results.Add(table);
+            }
+            // Putting back the results completes the editor's load (as an engine run does), so a workbook step opened from a file finishes loading.
+            AfterEngineCompleted?.Invoke(this, EventArgs.Empty);
             return table;
         }
 
@@ -114,6 +118,9 @@ namespace Quest.Toad.Editor
         public override void DoFileOpen(string file)
         {
             EditorControl.DoFileOpen(file);
+            // The editor file keeps its connection (here beside it, in <file>.connection): it is opened again with the file.
+            if (File.Exists(file + ".connection"))
+                Connection = Quest.Toad.ConnectionManager.ConnectionFacade.GetConnection(Quest.Toad.ConnectionManager.ConnectMediator.CreateInstance(File.ReadAllText(file + ".connection")), false);
             FileName = file;
             EditorControl.IsModified = false;
         }
@@ -121,6 +128,9 @@ namespace Quest.Toad.Editor
         public override void DoFileSaveAs(string file)
         {
             File.WriteAllText(file, EditorControl.Text ?? string.Empty);
+            Connection connection = Connection as Connection;
+            if (connection != null && connection.ConnectOptions != null)
+                File.WriteAllText(file + ".connection", connection.ConnectOptions.ToXml().OuterXml);
             FileName = file;
             EditorControl.IsModified = false;
         }

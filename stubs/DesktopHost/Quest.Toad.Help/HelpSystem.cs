@@ -2,7 +2,7 @@
 namespace Quest.Toad.Help
 {
     /// <summary>The application's help: no help files are installed here, so a topic is only traced.</summary>
-    public static class HelpSystem
+    public static partial class HelpSystem
     {
         public static void ShowTopic(string topic)
         {

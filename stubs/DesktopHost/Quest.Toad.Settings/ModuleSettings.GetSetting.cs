@@ -12,6 +12,7 @@ namespace Quest.Toad.Settings
         {
             // the host's option defaults for what the plug-ins read before any options page is saved
             { "|QuoteIdentifiers", false },
+            { "DB2|AdvancedAlterPreserveData", false },
             { "DB2|GenerateSyncpoints", false },
             { "DB2|StatementTerminator", ";" },
             { "DB2LUW|RunstatsSettings.IncKeyCols", false },

@@ -6,6 +6,8 @@ namespace Quest.Toad.Shortcuts
     {
         Global,
         FormLevel,
-        DOE
+        DOE,
+        EditorForm,
+        None
     }
 }

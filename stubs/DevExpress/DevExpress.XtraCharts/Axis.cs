@@ -2,7 +2,7 @@
 namespace DevExpress.XtraCharts
 {
     /// <summary>An axis of an XY diagram.</summary>
-    public class Axis
+    public partial class Axis
     {
         public WholeAxisRange WholeRange { get; } = new WholeAxisRange();
         public string VisibleInPanesSerializable { get; set; }

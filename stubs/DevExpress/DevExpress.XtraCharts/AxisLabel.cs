@@ -1,5 +1,5 @@
 // Stand-in for DevExpress XtraCharts (not served): only the members the parts call.
 namespace DevExpress.XtraCharts
 {
-    public class AxisLabel { public string TextPattern { get; set; } }
+    public partial class AxisLabel { public string TextPattern { get; set; } }
 }

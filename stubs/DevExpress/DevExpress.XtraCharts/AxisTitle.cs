@@ -1,5 +1,5 @@
 // Stand-in for DevExpress XtraCharts (not served): only the members the parts call.
 namespace DevExpress.XtraCharts
 {
-    public class AxisTitle { public string Text { get; set; } public DevExpress.Utils.DefaultBoolean Visibility { get; set; } }
+    public partial class AxisTitle { public string Text { get; set; } public DevExpress.Utils.DefaultBoolean Visibility { get; set; } }
 }

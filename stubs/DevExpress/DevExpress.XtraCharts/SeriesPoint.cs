@@ -2,7 +2,7 @@
 namespace DevExpress.XtraCharts
 {
     /// <summary>One point of a series: its argument and values.</summary>
-    public class SeriesPoint
+    public partial class SeriesPoint
     {
         public SeriesPoint(object argument, params double[] values) { Argument = argument; Values = values; }
         public SeriesPoint(object argument, params object[] values) { Argument = argument; Values = values == null ? new double[0] : System.Array.ConvertAll(values, v => System.Convert.ToDouble(v)); }

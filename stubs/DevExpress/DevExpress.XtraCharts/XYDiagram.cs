@@ -3,7 +3,7 @@ using System.Drawing;
 
 namespace DevExpress.XtraCharts
 {
-    public class XYDiagram : Diagram
+    public partial class XYDiagram : XYDiagram2D
     {
         public Axis AxisX { get; } = new Axis();
         public Axis AxisY { get; } = new Axis();

@@ -3,5 +3,5 @@ using System.Drawing;
 
 namespace DevExpress.XtraCharts
 {
-    public class XYDiagramPane { public Color BackColor { get; set; } public Color BorderColor { get; set; } }
+    public partial class XYDiagramPane { public Color BackColor { get; set; } public Color BorderColor { get; set; } }
 }

@@ -6,7 +6,7 @@ using DevExpress.XtraGrid.Columns;
 namespace DevExpress.XtraGrid.Views.Grid
 {
     /// <summary>Drawing of a column header.</summary>
-    public class ColumnHeaderCustomDrawEventArgs : EventArgs
+    public partial class ColumnHeaderCustomDrawEventArgs : EventArgs
     {
         public ColumnHeaderCustomDrawEventArgs(Graphics graphics, Rectangle bounds, GridColumn column)
         {

@@ -6,7 +6,7 @@ using DevExpress.XtraGrid.Columns;
 namespace DevExpress.XtraGrid.Views.Grid
 {
     /// <summary>Drawing of a column's footer cell.</summary>
-    public class FooterCellCustomDrawEventArgs : EventArgs
+    public partial class FooterCellCustomDrawEventArgs : EventArgs
     {
         public FooterCellCustomDrawEventArgs(Graphics graphics, Rectangle bounds, GridColumn column)
         {

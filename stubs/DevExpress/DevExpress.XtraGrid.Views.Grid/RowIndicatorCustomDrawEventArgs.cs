@@ -5,7 +5,7 @@ using System.Drawing;
 namespace DevExpress.XtraGrid.Views.Grid
 {
     /// <summary>Drawing of a row's indicator cell (the cell left of the row).</summary>
-    public class RowIndicatorCustomDrawEventArgs : EventArgs
+    public partial class RowIndicatorCustomDrawEventArgs : EventArgs
     {
         public RowIndicatorCustomDrawEventArgs(Graphics graphics, Rectangle bounds, int rowHandle)
         {

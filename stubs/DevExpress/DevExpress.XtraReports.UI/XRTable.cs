@@ -1,7 +1,7 @@
 // Stand-in for DevExpress XtraReports (not served): a table of rows and cells.
 namespace DevExpress.XtraReports.UI
 {
-    public partial class XRTable : XRControl
+    public partial class XRTable : XRControl, System.ComponentModel.ISupportInitialize
     {
         public XRTable()
         {

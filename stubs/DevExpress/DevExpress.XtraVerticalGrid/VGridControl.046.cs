@@ -4,8 +4,10 @@ using DevExpress.XtraEditors.Repository;
 
 namespace DevExpress.XtraVerticalGrid
 {
-    public partial class VGridControl
+    public partial class VGridControl : System.ComponentModel.ISupportInitialize
     {
+        public void BeginInit() { }
+        public void EndInit() { }
         public VGridOptionsBehavior OptionsBehavior { get; } = new VGridOptionsBehavior();
         public event DevExpress.XtraVerticalGrid.Events.CustomDrawRowHeaderCellEventHandler CustomDrawRowHeaderCell;
         public event DevExpress.XtraVerticalGrid.Events.FocusedRowChangedEventHandler FocusedRowChanged;

@@ -105,6 +105,12 @@ namespace Quest.QP5
         // hub client part (019):
         Select_statement = 500, Describe, Begin,
         // SAP ASE/SA part (010):
-        AlterFunction, CreateProc, Create_Procedure, DECLARE, DECLAREBLOCK, PCALL
+        AlterFunction, CreateProc, Create_Procedure, DECLARE, DECLAREBLOCK, PCALL,
+        // DB2 part (055):
+        ALTER_TABLE = 4000, CP_CALL_STATEMENT, CREATE_INDEX, CREATE_TABLE, CallStatement, CreateDatabase, CreatePackageBody, CreatePackageSpec,
+        FullSelect, OpenIngresCommandChunk, RunStatement, SelectStatement, SemiColon, Whitespace, htcBlock, htcInstruction, htcSQLChunk,
+        htcSQLCREATE_ALIAS, htcSQLCREATE_AUXILIARY_TABLE, htcSQLCREATE_BUFFERPOOL, htcSQLCREATE_CONSTRAINT, htcSQLCREATE_FUNCTION,
+        htcSQLCREATE_HIERARCHY, htcSQLCREATE_INDEX, htcSQLCREATE_METHOD_BODY, htcSQLCREATE_PROCEDURE, htcSQLCREATE_SEQUENCE,
+        htcSQLCREATE_TABLE, htcSQLCREATE_TABLESPACE, htcSQLCREATE_TRIGGER, htcSQLCREATE_VIEW, htcSQLEXPLICITCREATEMETHOD, htcSQLMETHODSPEC
     }
 }

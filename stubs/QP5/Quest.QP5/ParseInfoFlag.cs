@@ -30,6 +30,8 @@ namespace Quest.QP5
         TopLevelOnly = 2097152,
         NoDepthMarking = 4194304,
         // SAP ASE/SA part (010):
-        DefParseInfo = None, CHUNK_INFO = 8388608, CREATE_INFO = 16777216, FUNC_INFO = 33554432, NoChunkAttributes = 67108864, ParseFunction = 134217728, SoupWithoutAttributes = 268435456, TOKEN = 536870912, ValidateSyntax = 1073741824
+        DefParseInfo = None, CHUNK_INFO = 8388608, CREATE_INFO = 16777216, FUNC_INFO = 33554432, NoChunkAttributes = 67108864, ParseFunction = 134217728, SoupWithoutAttributes = 268435456, TOKEN = 536870912, ValidateSyntax = 1073741824,
+        // DB2 part (055):
+        PARSEINFO_XPATH = XREF | Xml, Declaration = SEMANTIC_INFO, Offsets = KeepOffsetInfo, INCLUDE_SOURCE_POSITION_IN_XML = KeepOffsetInfo | Xml, StructuredParseTrees = DetailedColumns
     }
 }

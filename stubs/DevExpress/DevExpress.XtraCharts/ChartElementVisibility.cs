@@ -1,0 +1,5 @@
+// Stand-in for DevExpress XtraCharts (not served): only the members the parts call.
+namespace DevExpress.XtraCharts
+{
+    public enum ChartElementVisibility { Auto, Visible, Hidden }
+}

@@ -1,0 +1,9 @@
+// Stand-in for DevExpress XtraCharts (not served): only the members the parts call.
+namespace DevExpress.XtraCharts
+{
+    public class PaneLayoutOptions
+    {
+        public int Column { get; set; }
+        public int Row { get; set; }
+    }
+}

@@ -1,0 +1,8 @@
+// Stand-in for DevExpress XtraCharts (not served): only the members the parts call.
+using System.Collections.Generic;
+namespace DevExpress.XtraCharts
+{
+    public class SecondaryAxisYCollection : List<SecondaryAxisY>
+    {
+    }
+}
