@@ -24,6 +24,7 @@ namespace DesktopStart
         private readonly Button editButton = new Button { Text = "Edit object...", Name = "editButton", AutoSize = true, Enabled = false };
         private readonly Button sqlButton = new Button { Text = "SQL editor", Name = "sqlButton", AutoSize = true, Enabled = false };
         private readonly Button dimButton = new Button { Text = "Dimensional viewer", Name = "dimButton", AutoSize = true, Enabled = false };
+        private readonly Button publishButton = new Button { Text = "Publish to hub...", Name = "publishButton", AutoSize = true, Enabled = false };
         private readonly Label status = new Label { AutoSize = true, Name = "status", Padding = new Padding(6, 6, 0, 0) };
         private readonly Panel connectPanel = new Panel { Dock = DockStyle.Top, Height = 300, Name = "connectPanel", AutoScroll = true };
         private readonly TreeView tree = new TreeView { Dock = DockStyle.Left, Width = 320, Name = "tree", HideSelection = false };
@@ -38,7 +39,7 @@ namespace DesktopStart
             Text = "Toad desktop (start)";
             Width = 1100; Height = 760;
             var bar = new FlowLayoutPanel { Dock = DockStyle.Top, Height = 34, Name = "bar" };
-            bar.Controls.AddRange(new Control[] { new Label { Text = "Provider:", AutoSize = true, Padding = new Padding(0, 6, 0, 0) }, providerBox, connectButton, editButton, sqlButton, dimButton, status });
+            bar.Controls.AddRange(new Control[] { new Label { Text = "Provider:", AutoSize = true, Padding = new Padding(0, 6, 0, 0) }, providerBox, connectButton, editButton, sqlButton, dimButton, publishButton, status });
             Controls.Add(tabs);
             Controls.Add(new Splitter { Dock = DockStyle.Left });
             Controls.Add(tree);
@@ -53,6 +54,8 @@ namespace DesktopStart
             Quest.Toad.ActionManagement.ActionManager.Register(new Quest.Toad.ActionManagement.ActionEntry("ToadDimensional.ToadDimensionalSendObject",
                 new Quest.Toad.ActionManagement.ActionInvoker((s, a) => { Quest.Toad.DimensionalBrowser.DimEngine.StartLoad(s, (ITrl[])a); return null; })) { Guid = Guid.NewGuid() });
             dimButton.Click += (s, e) => Run(DimensionalViewSelected);
+            // The host's publish action on the selected node (019's wizard; it publishes through an open hub connection).
+            publishButton.Click += (s, e) => Run(() => { if (tree.SelectedNode != null && tree.SelectedNode.Tag is ITrl) Quest.Toad.CloudDB.Publishing.PublishingWizardAero.PublishObject(this, (ITrl)tree.SelectedNode.Tag); });
             tree.BeforeExpand += (s, e) => Run(() => Expand(e.Node));
             tree.AfterSelect += (s, e) => Run(() => ShowNode(e.Node.Tag as ITrl));
             if (providerBox.Items.Count > 0) providerBox.SelectedIndex = 0;
@@ -82,6 +85,7 @@ namespace DesktopStart
             Run(() =>
             {
                 connectPanel.Controls.Clear();
+                connectPanel.Height = 300; // shown again for a further connection
                 var provider = ((ProviderItem)providerBox.SelectedItem).Provider;
                 mediator = provider.CreateMediator();
                 mediator.Provider = provider;
@@ -138,7 +142,9 @@ namespace DesktopStart
         private void ConnectNow()
         {
             panel.SaveChanges(mediator);
-            ShowConnection(mediator.Provider.OpenConnection(mediator));
+            // kept among the host's saved and open connections, where the publish action finds the hub connection
+            Quest.Toad.ConnectionManager.ConnectionHierarchy.Instance.Add(mediator);
+            ShowConnection((Connection)ConnectionFacade.GetConnection(mediator, false));
         }
 
         private void ShowConnection(Connection opened)
@@ -154,6 +160,7 @@ namespace DesktopStart
             root.Expand();
             sqlButton.Enabled = true;
             dimButton.Enabled = true;
+            publishButton.Enabled = true;
         }
 
         private static void AddChildren(TreeNode node, ITrl trl)

@@ -142,7 +142,7 @@ namespace Quest.Toad.CloudDB.Publishing
         /// <summary>Marks the hub session as publishing (or not), so the hub keeps the objects it creates as published objects.</summary>
         public static void SetPublishSessionVariable(IConnection connection, bool publishing, IDbConnection session)
         {
-            connection.Execute("SET @hub_publishing = ?", publishing ? 1 : 0);
+            connection.Execute("SET @hub_publishing = @publishing", new MySql.Data.MySqlClient.MySqlParameter("@publishing", publishing ? 1 : 0));
         }
 
         /// <summary>Whether the provider is the local (bundled) hub.</summary>

@@ -11,7 +11,7 @@ namespace Quest.Toad.CloudDB.TeamServer
     {
         public const int DefaultAppServerPort = 8066;
 
-        public override string ProviderType { get { return "Team Server"; } }
+        public override string ProviderType { get { return "TeamServer"; } }
 
         /// <summary>The port of the hub's app server (REST).</summary>
         public int AppServerPort { get; set; } = DefaultAppServerPort;

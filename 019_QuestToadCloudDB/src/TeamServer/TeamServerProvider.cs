@@ -7,7 +7,7 @@ namespace Quest.Toad.CloudDB.TeamServer
     public class TeamServerProvider : CloudDBProvider
     {
         public override string Scheme { get { return "teamserver"; } }
-        public override string Type { get { return "Team Server"; } }
+        public override string Type { get { return "TeamServer"; } }
         public override string DisplayName { get { return "Intelligence Central"; } }
         public override Type ConnectMediatorType { get { return typeof(TeamServerConnectMediator); } }
         public override bool GetIfDatabasesInConnectionManager() { return false; }

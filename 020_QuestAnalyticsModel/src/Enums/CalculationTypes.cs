@@ -31,7 +31,7 @@ namespace Quest.Analytics.Model.Enums
         ManualCalc,
         Property,
         QuickFilter,
-        Rowlevel,
+        Rowlevel = ViewCalculatedColumn,
         SimpleAggregate,
         UnBound,
         Unbound,

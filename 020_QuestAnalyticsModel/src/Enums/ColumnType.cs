@@ -23,7 +23,7 @@ namespace Quest.Analytics.Model.Enums
         Regular,
         // Used by the dimensional viewer (004).
         Aggregate,
-        CalculationColumn,
+        CalculationColumn = Calculated,
         Simple
     }
 }

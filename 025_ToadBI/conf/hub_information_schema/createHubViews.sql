@@ -124,6 +124,10 @@ CREATE OR REPLACE VIEW hub_information_schema.hub_get_app_server AS
   SELECT host_name, service_url AS base_address FROM hub_information_schema.hub_app_server
   UNION ALL SELECT host_name, automation_url FROM hub_information_schema.hub_app_server WHERE automation_url IS NOT NULL;
 
+-- The hub's guest account (no password): the desktop client asks it for the app server's address before signing in.
+CREATE USER IF NOT EXISTS 'guest'@'%';
+GRANT SELECT ON hub_information_schema.hub_get_app_server TO 'guest'@'%';
+
 CREATE OR REPLACE VIEW hub_information_schema.ui_get_all_folders AS
   SELECT folder_id, folder_name, folder_parent, is_secured, read_only, owner, created_at, modified_by, modified_at, attribute, visibility, public_can_manage FROM hub_information_schema.ui_folders;
 

@@ -29,6 +29,20 @@ BEGIN
   RETURN NOT EXISTS (SELECT 1 FROM hub_information_schema.hub_users u WHERE u.username = p_username AND u.enabled = 1);
 END $
 
+DROP FUNCTION IF EXISTS hub_information_schema.hub_user_exists $
+CREATE FUNCTION hub_information_schema.hub_user_exists(p_username VARCHAR(80)) RETURNS TINYINT(1)
+  READS SQL DATA SQL SECURITY DEFINER
+BEGIN
+  RETURN p_username = 'root' OR EXISTS (SELECT 1 FROM hub_information_schema.hub_users u WHERE u.username = p_username);
+END $
+
+DROP FUNCTION IF EXISTS hub_information_schema.hub_user_enabled $
+CREATE FUNCTION hub_information_schema.hub_user_enabled(p_username VARCHAR(80)) RETURNS TINYINT(1)
+  READS SQL DATA SQL SECURITY DEFINER
+BEGIN
+  RETURN p_username = 'root' OR EXISTS (SELECT 1 FROM hub_information_schema.hub_users u WHERE u.username = p_username AND u.enabled = 1);
+END $
+
 DROP FUNCTION IF EXISTS hub_information_schema.hub_object_exists $
 CREATE FUNCTION hub_information_schema.hub_object_exists(p_database_name VARCHAR(64), p_object_name VARCHAR(255)) RETURNS TINYINT(1)
   READS SQL DATA SQL SECURITY DEFINER

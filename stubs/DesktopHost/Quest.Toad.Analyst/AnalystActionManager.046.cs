@@ -1,6 +1,7 @@
 // Stand-in for the desktop program's analyst automation (Quest.Toad.Analyst, not here): sending the active
 // document to the automation designer (raised for whoever hosts it).
 using System;
+using Quest.Toad.Util;
 
 namespace Quest.Toad.Analyst
 {

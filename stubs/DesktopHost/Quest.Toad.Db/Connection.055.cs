@@ -61,5 +61,15 @@ namespace Quest.Toad.Db
         protected virtual void SetDebugInfo(DatabaseVersion ver, string hostdebuginfo) { }
 
         protected virtual void ResetDebugInfo() { }
+
+        private readonly System.Collections.Generic.List<string> startupSql = new System.Collections.Generic.List<string>();
+
+        /// <summary>Statements a new session of this connection starts with (kept in order; the stand-in host only keeps them).</summary>
+        public System.Collections.Generic.IList<string> StartupSql { get { return startupSql; } }
+
+        protected void AddStartupSql(string statement)
+        {
+            if (!string.IsNullOrEmpty(statement) && !startupSql.Contains(statement)) startupSql.Add(statement);
+        }
     }
 }

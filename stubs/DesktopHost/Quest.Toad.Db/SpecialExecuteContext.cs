@@ -9,7 +9,7 @@ namespace Quest.Toad.Db
     /// <summary>A statement the editor hands to the connection before running it (cross-connection queries).</summary>
     public partial class SpecialExecuteContext
     {
-        public enum SpecialExecuteProcessing { Blocking, NonBlocking, Handled, Executed, /* SAP ASE/SA part (010): */ NoProcessing, /* hub client (019): */ Before, Hinted }
+        public enum SpecialExecuteProcessing { Blocking, NonBlocking, Handled, Executed, /* SAP ASE/SA part (010): */ NoProcessing, /* hub client (019): */ Before, Hinted, /* DB2 part (055): */ Completed, Discrete, GetResult, None, Unspecified }
 
         public SpecialExecuteContext() { }
         public SpecialExecuteContext(Connection connection, IDbConnection dbConnection, Chunk chunk) { Connection = connection; DbConnection = dbConnection; Chunk = chunk; Sql = chunk == null ? null : chunk.Text; }

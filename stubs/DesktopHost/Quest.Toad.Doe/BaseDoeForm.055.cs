@@ -16,6 +16,14 @@ namespace Quest.Toad.Doe
         /// <summary>Called once the form is loaded and shown.</summary>
         protected virtual void OnInitializedAndShown() { }
 
+        /// <summary>Raised when an object the form edits gets another node location (renamed, or removed).</summary>
+        public event System.EventHandler<Quest.Toad.Trl.RenamedTrlArgs> RenamedTrl;
+
+        protected virtual void OnRenamedTrl(object sender, Quest.Toad.Trl.RenamedTrlArgs args)
+        {
+            if (RenamedTrl != null) RenamedTrl(sender, args);
+        }
+
         /// <summary>The text of the OK button (Execute, or Send to Editor).</summary>
         public string OKButtonText
         {

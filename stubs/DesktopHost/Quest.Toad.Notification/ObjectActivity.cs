@@ -10,6 +10,8 @@ namespace Quest.Toad.Notification
         // Oracle part (052):
         AlterObject, AlterSchemaObject, CreateSchemaObject, Executed, New, Revoke, Truncated, Updated,
         // SAP ASE/SA part (010):
-        ALL, Added, Altered, Compiled, CreateOrReplace, DataDefinition, Edited, Execute, Other, Recreate, Refresh, Reloader, Save, Unbind, Undefined, Unknown, Unspecified, Update, UpdateObject
+        ALL, Added, Altered, Compiled, CreateOrReplace, DataDefinition, Edited, Execute, Other, Recreate, Refresh, Reloader, Save, Unbind, Undefined, Unknown, Unspecified, Update, UpdateObject,
+        // DB2 part (055):
+        Activity, App, Changed, DBMaintenance, Edit, ObjectChanged, OpenCreate, OpenEditor
     }
 }

@@ -5,5 +5,5 @@ using System.Data;
 
 namespace DevExpress.XtraEditors
 {
-    public enum ImageLocation { Default, MiddleCenter, MiddleLeft, MiddleRight, TopCenter, BottomCenter }
+    public enum ImageLocation { Default, MiddleCenter, MiddleLeft, MiddleRight, TopCenter, BottomCenter, /* DB2 part (055): */ TopLeft, TopRight, BottomLeft, BottomRight }
 }

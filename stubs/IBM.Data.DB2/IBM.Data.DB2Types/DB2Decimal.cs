@@ -6,7 +6,7 @@ namespace IBM.Data.DB2Types
 {
     /// <summary>A DB2 DECIMAL value or the SQL null.</summary>
     [Serializable]
-    public struct DB2Decimal : System.Data.SqlTypes.INullable, IComparable
+    public partial struct DB2Decimal : System.Data.SqlTypes.INullable, IComparable
     {
         private readonly decimal value;
         private readonly bool hasValue;

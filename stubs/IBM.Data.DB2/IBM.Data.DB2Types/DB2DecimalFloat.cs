@@ -6,7 +6,7 @@ namespace IBM.Data.DB2Types
 {
     /// <summary>A DB2 DECFLOAT value (a decimal, or one of the special values NaN, sNaN, +/-Infinity) or the SQL null.</summary>
     [Serializable]
-    public struct DB2DecimalFloat : System.Data.SqlTypes.INullable, IComparable
+    public partial struct DB2DecimalFloat : System.Data.SqlTypes.INullable, IComparable
     {
         private enum Kind { Null, Number, NaN, SNaN, PositiveInfinity, NegativeInfinity }
 

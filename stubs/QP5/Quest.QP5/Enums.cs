@@ -29,7 +29,9 @@ namespace Quest.QP5
         // hub client part (019):
         Informix7, Generic, FastAntlr,
         // SAP ASE/SA part (010):
-        Anywhere9, Sybase
+        Anywhere9, Sybase,
+        // DB2 part (055):
+        DB2UDB = UDB_DB2, IBM_DB2 = DB2, PlSql = PlSQL_DB2, QP_DB2 = DB2, lngLUW = DB2LUW, sqlDB2UDB = SQLDB2_LUW_V9, sqlDB2ZOS = SQLZOS
     }
     public enum ParseInfoVersion { None = 0, V2010, V11_4, Version_3_2, DB2_V9_7, Current, Version_3_1_2,
         // Teradata part:
@@ -49,7 +51,9 @@ namespace Quest.QP5
         // hub client part (019):
         QPro11_12,
         // SAP ASE/SA part (010):
-        Edition2007R3p1
+        Edition2007R3p1,
+        // DB2 part (055):
+        ExtendedV3 = 40, PARSEINFO_VERSION_LATEST = Current, Ver32 = V32, Version1 = 41, Version5_4 = 42
     }
     public enum LanguageExtensions { None = 0, DB2_V9_7, ParseTable, Ext_SQLPL_7,
         // ODBC/PostgreSQL parts:
@@ -65,7 +69,9 @@ namespace Quest.QP5
         // hub client part (019):
         DotDot = 0x1000000, MySQL5 = 0x2000000, LooseKeywordCheck = 0x4000000,
         // SAP ASE/SA part (010):
-        ExtraSpecialCharacters, TOADMain
+        ExtraSpecialCharacters, TOADMain,
+        // DB2 part (055):
+        DBMS = 0x10000000, LANGUAGE_EXTENSION_TRIGGER = 0x20000000, ObjectNames = 0x40000000, PlSqlOra11g = 0x100000, Scripting = 0x200000, Toad = 0x400000, UseFSPPkg = 0x800000
     }
     public enum Severity { Info = 0, Warning, Error }
     public enum ChunkTypes

@@ -1,0 +1,109 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using System.Threading;
+using Quest.WorkflowEngine;
+using Quest.WorkflowInterface;
+using Xunit;
+
+namespace Quest.WorkflowImplementation.Tests
+{
+    /// <summary>
+    /// A workbook run in the desktop program's batch mode (-batch x.twf): a SQL-editor step on PostgreSQL
+    /// (TOAD_PG_DSN, TOAD_PG_USER, TOAD_PG_PASSWORD; ODBCINI when the DSN is not in the default odbc.ini) with a CSV report.
+    /// Needs an X display (DISPLAY).
+    /// </summary>
+    public class BatchRunTests
+    {
+        private static string Env(string name) { return Environment.GetEnvironmentVariable(name) ?? throw new InvalidOperationException(name + " is not set"); }
+
+        private static DesktopStart.PluginLoader loader;
+
+        /// <summary>A workbook file whose one workflow has a SQL-editor step summing public.wf_orders by customer, and a CSV report named report.</summary>
+        private static string MakeWorkbook(string report, string sql = "select customer, sum(amount) as total from public.wf_orders group by customer order by customer")
+        {
+            if (loader == null)
+            {
+                loader = new DesktopStart.PluginLoader();
+                loader.Load(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "plugins.txt"));
+            }
+            Quest.Toad.Util.Global.BatchMode = true;
+            // The host's main form (not shown in batch mode), as the desktop program's batch run has it.
+            if (Quest.Toad.Util.Global.MainForm == null) Quest.Toad.Util.Global.MainForm = new DesktopStart.MainWindow(loader);
+            WorkflowLogging.SetLogger(new WorkflowLogger());
+            string dir = Path.Combine(Path.GetTempPath(), "wfbatch-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(dir);
+            File.WriteAllText(Path.Combine(dir, "totals.sql"), sql);
+            var conn = DesktopStart.Batch.Connect("PostgreSQL", null, new[] { "DataSourceName=" + Env("TOAD_PG_DSN"), "UsesDataSourceName=true",
+                "UserName=" + Env("TOAD_PG_USER"), "Password=" + Quest.Toad.Util.Encryption.Encrypt(Env("TOAD_PG_PASSWORD")) });
+            conn.Execute("drop table if exists public.wf_orders");
+            conn.Execute("create table public.wf_orders(id int primary key, customer varchar(40), amount numeric(10,2))");
+            conn.Execute("insert into public.wf_orders values (10,'Ann',12.50),(11,'Bob',7.00),(12,'Ann',3.25)");
+
+            var engine = new Quest.WorkflowEngine.WorkflowEngine(new ModuleFactory());
+            var step = engine.AddWorkflow("Totals").AddModule(null, ProjectTypeEnum.Process, Path.Combine(dir, "totals.sql"));
+            step.SetConnection(conn);
+            step.CreateReport(ReportTypeEnum.Csv, report).ReportName = report;
+            engine.FileSaveAs(Path.Combine(dir, "totals.twf"));
+            for (int i = 0; i < 100 && engine.IsFileSaving; i++) Thread.Sleep(100);
+            return Path.Combine(dir, "totals.twf");
+        }
+
+        [Fact]
+        public void ABatchRunOfAWorkbookRunsItsQueryStepAndWritesItsCsvReport()
+        {
+            string report = "wf_totals_" + Guid.NewGuid().ToString("N"), file;
+            lock (typeof(BatchRunTests)) file = MakeWorkbook(report);
+            var run = Process.Start(new ProcessStartInfo("mono", "DesktopStart.exe -batch \"" + file + "\"")
+                { WorkingDirectory = AppDomain.CurrentDomain.BaseDirectory, UseShellExecute = false });
+            Assert.True(run.WaitForExit(120000), "the batch run did not end");
+            Assert.Equal(0, run.ExitCode);
+            string csv = Path.Combine(Quest.Toad.ImportExport.ImportExportSettings.Instance.DefaultExportFolder, report + ".csv");
+            Assert.Equal(new[] { "customer,total", "Ann,15.75", "Bob,7.00" }, File.ReadAllLines(csv).Where(l => l.Length > 0));
+            File.Delete(csv);
+        }
+
+        [Fact]
+        public void RunningOneStepOfAnOpenedWorkbookGivesItsQueryOutput()
+        {
+            string file;
+            lock (typeof(BatchRunTests)) file = MakeWorkbook("wf_step_" + Guid.NewGuid().ToString("N"));
+            var engine = new Quest.WorkflowEngine.WorkflowEngine(new ModuleFactory());
+            var opened = new ManualResetEvent(false);
+            engine.FileOpenCompleted += (o, e) => opened.Set();
+            engine.FileOpen(file);
+            Assert.True(opened.WaitOne(30000), "the workbook did not open");
+
+            var workflow = engine.Workflows.Single();
+            var done = new ManualResetEvent(false);
+            workflow.MainStep.StepDoneEvent += (o, e) => done.Set();
+            workflow.RunSelectedStep(workflow.MainStep);
+            Assert.True(done.WaitOne(60000), "the step did not finish");
+            Assert.False(((IWorkflowElement)workflow.MainStep).RunFailed);
+            Assert.Equal(new[] { "Ann", "Bob" }, workflow.MainStep.SelectedOutput.Rows.Cast<Quest.FastData.FastRow>().Select(r => Convert.ToString(r[0])));
+        }
+
+        [Fact]
+        public void CancellingARunningWorkbookStartsNoFurtherWorkflow()
+        {
+            string file;
+            lock (typeof(BatchRunTests)) file = MakeWorkbook("wf_cancel_" + Guid.NewGuid().ToString("N"), "select pg_sleep(3), 1 as x");
+            var engine = new Quest.WorkflowEngine.WorkflowEngine(new ModuleFactory());
+            var opened = new ManualResetEvent(false);
+            engine.FileOpenCompleted += (o, e) => opened.Set();
+            engine.FileOpen(file);
+            Assert.True(opened.WaitOne(30000), "the workbook did not open");
+            var second = engine.AddWorkflow("Second").AddModule(null, ProjectTypeEnum.Process, Path.Combine(Path.GetDirectoryName(file), "totals.sql"));
+            second.SetConnection(engine.Workflows[0].MainStep.StepConnection);
+
+            var finished = new ManualResetEvent(false);
+            engine.RunAllWorkflowsFinished += (o, e) => finished.Set();
+            engine.RunAllWorkflows();
+            for (int i = 0; i < 50 && !engine.Workflows[0].IsRunning; i++) Thread.Sleep(100);
+            engine.CancelRun();
+            Assert.True(finished.WaitOne(60000), "the run did not end");
+            Assert.False(second.IsOutputPrepared);
+        }
+    }
+}
