@@ -1555,7 +1555,7 @@ namespace Quest.Toad.DimensionalBrowser
                 col.DisplayFormat.FormatType = FormatType.Custom;
             }
             //  Numeric
-            else if (fc.DataType == DataType.Float)
+            else if (fc.DataType == DataType.Float || fc.DataType == DataType.Number)
             {
                 col.DisplayFormat.Format = new CustomNumberFormatter(fc.DisplayProperties);
                 col.DisplayFormat.FormatType = FormatType.Custom;

@@ -887,6 +887,8 @@ namespace DorleRia.Schema.DB2.DBModel
                 return true;
 
             var cs = GetCompareStatus();
+            // The compare reports Different for every table on both sides that differs; one that needs no recreation is examined as szBoth.
+            if (cs == CompareStatus.Different && !NodeSecond.NeedRecreateTo(NodeFirst)) cs = CompareStatus.szBoth;
             switch (cs)
             {
                 case CompareStatus.szEqual:

@@ -2043,7 +2043,8 @@ namespace DorleRia.Schema.DB2.DBModel
 			{
 				return true;
 			}
-			switch (GetCompareStatus())
+			// As in the base: a differing table that needs no recreation is examined column by column (MayBeEqual).
+			switch (GetCompareStatus() == CompareStatus.Different && !NodeSecond.NeedRecreateTo(NodeFirst) ? CompareStatus.MayBeEqual : CompareStatus)
 			{
 			case CompareStatus.DifferentType:
 			case CompareStatus.Different:

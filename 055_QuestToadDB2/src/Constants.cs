@@ -7,7 +7,7 @@ namespace Quest.Toad.DB2
     /// <summary>
     ///     Constants for DB2
     /// </summary>
-    public static class Constants
+    public static partial class Constants
     {
         /// <summary>
         /// if not neeed value to schema => "QUEST_SCHEMA_PLACE_HOLDER" will be generated

@@ -18,12 +18,11 @@ using System.Collections.Generic;
 using IBM.Data.DB2;
 
 using Quest.Toad.Notification;
-using Quest.Toad.Notification.OutputEventArgs;
+using static Quest.Toad.Notification.OutputEventArgs;
 using Quest.Toad.Db;
 using Quest.Toad.Util;
 
 using Quest.FastData;
-using ToadDB2Provider;
 using System.Text.RegularExpressions;
 
 namespace Quest.Toad.DB2

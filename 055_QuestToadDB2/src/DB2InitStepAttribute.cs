@@ -10,6 +10,12 @@ namespace Quest.Toad.DB2
     [AttributeUsage(AttributeTargets.Class, AllowMultiple = false, Inherited = false)]
     public sealed class DB2InitStepAttribute : Attribute
     {
+        /// <summary>A step run at normal priority.</summary>
+        public DB2InitStepAttribute()
+            : this(InitPriority.Normal)
+        {
+        }
+
         public DB2InitStepAttribute(InitPriority initPriority)
         {
             InitPriority = initPriority;

@@ -10,7 +10,7 @@ namespace Quest.Toad.DB2
     /// Process-wide registry from type name to display names and factories for list and object
     /// TRLs; each type name may be registered only once.
     /// </summary>
-    class DB2ObjectTypeInfo
+    partial class DB2ObjectTypeInfo
     {
         /// <summary>
         /// A plain Dictionary with no locking, so registration and lookup are not guarded for

@@ -59,6 +59,7 @@ using Quest.Toad.DB2.Trl.Collection;
 using Quest.Toad.DB2.Trl.FederatedSystem;
 using Quest.Toad.DB2.Trl.MQTable;
 using Quest.Toad.DB2.Trl.Mask;
+using Quest.Toad.DB2Wrapper;
 
 namespace Quest.Toad.DB2
 {

@@ -4,8 +4,7 @@ namespace Quest.Toad.DB2
     using Quest.Toad.Db;
     using System.Data.Odbc;
 
-    using Quest.Toad.Db.CommonSql;
-    using Quest.Toad.Sql;
+    using static Quest.Toad.Db.CommonSql;
     using Quest.Toad.Security;
     using Quest.Toad.Security.SecurityProviders;
 

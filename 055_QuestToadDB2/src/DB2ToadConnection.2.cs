@@ -21,8 +21,8 @@ using Quest.Toad.DB2.Classic.BrowserModelProvider;
 using Quest.Toad.DB2.Editor;
 using Quest.Toad.DB2.ProviderCommon;
 using Quest.Toad.DB2Wrapper;
-using Quest.Toad.DB2Wrapper.CommandExec;
-using Quest.Toad.DB2Wrapper.DB2CLPServer;
+using static Quest.Toad.DB2Wrapper.CommandExec;
+using static Quest.Toad.DB2Wrapper.DB2CLPServer;
 using Quest.Toad.Editor;
 using Quest.Toad.Editor.Highlight;
 using Quest.Toad.Exceptions;
@@ -31,7 +31,6 @@ using Quest.Toad.Map;
 using Quest.Toad.Modeler;
 using Quest.Toad.Plugin;
 using Quest.Toad.Processing;
-using Quest.Toad.Shell;
 using Quest.Toad.Util;
 using Quest.QP5;
 

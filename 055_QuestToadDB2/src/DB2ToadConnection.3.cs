@@ -17,7 +17,6 @@ using Quest.Toad.Settings;
 using Quest.Toad.Util;
 using IBM.Data.DB2;
 using IBM.Data.DB2Types;
-using Quest.Toad.DB.Util;
 
 namespace Quest.Toad.DB2
 {

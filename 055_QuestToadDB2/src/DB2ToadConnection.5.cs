@@ -20,7 +20,6 @@ namespace Quest.Toad.DB2
 
   using Quest.FastData;
   using Quest.Toad.Db;
-  using Quest.Toad.DB2.Util;
   using Quest.Toad.Editor;
   using Quest.Toad.Error;
   using Quest.Toad.Exceptions;
@@ -30,9 +29,9 @@ namespace Quest.Toad.DB2
   using Quest.Toad.Shortcuts;
   using Quest.Toad.Util;
   using Quest.Toad.DB2Wrapper;
-  using Quest.Toad.DB2Wrapper.DB2CLPServer;
-  using DSU = Quest.Toad.DB2.DBSchema.Util;
+  using static Quest.Toad.DB2Wrapper.DB2CLPServer;
   using Quest.Toad.Plugin;
+  using SqlDocument = Quest.Toad.Gui.SqlDocument;
 
   
 

@@ -1,5 +1,6 @@
 using System;
 using System.Data;
+using System.Data.SqlTypes;
 using System.Globalization;
 using System.IO;
 using System.Text;
@@ -12,10 +13,8 @@ using Quest.Toad.DB2;
 using Quest.Toad.DB2.Types;
 using Quest.Toad.Exceptions;
 using Quest.Toad.Grid;
-using Quest.Toad.Schema;
 using Quest.Toad.Util;
 using Quest.Toad.ControlsEx;
-using Quest.Parser;
 using Quest.QP5;
 using X = DevExpress.XtraGrid.Views.Base;
 using E = DevExpress.XtraEditors;

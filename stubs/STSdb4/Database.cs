@@ -320,7 +320,7 @@ namespace STSdb4.Database
     public class StorageEngine : IStorageEngine
     {
         private readonly string fileName;
-        private Dictionary<string, XTable> tables = new Dictionary<string, XTable>();
+        private Dictionary<string, XTable> tables = new Dictionary<string, XTable>(StringComparer.OrdinalIgnoreCase);
 
         public StorageEngine(string fileName)
         {
@@ -388,7 +388,7 @@ namespace STSdb4.Database
 
         public void Close()
         {
-            tables = new Dictionary<string, XTable>();
+            tables = new Dictionary<string, XTable>(StringComparer.OrdinalIgnoreCase);
         }
 
         public void Dispose()

@@ -26,3 +26,23 @@ public class FilterStepTests
         Assert.Equal(new[] { "West" }, SalesStore.Rows(result).Select(r => (string)r[0]));
     }
 }
+
+public class TransformStepTests
+{
+    [Fact]
+    public void TransformStep_DropsTheDeletedColumnAndKeepsTheRows()
+    {
+        var s = new SalesStore();
+        var ds = s.Load("transformed", SalesStore.Sales(), dsf =>
+        {
+            var step = (TransformStep)dsf.AddNewDataSetStep(DataSetFactStepType.Transform);
+            step.TransFormType = TransformType.ColumnTransformation;
+            step.DeletedCols.Add(dsf.SourceStep.FactColumnsSourceConfigured.First(c => c.FriendlyName == "Day"));
+        });
+        Assert.Equal(new[] { "Amount", "Region" }, ds.FactColumnsConfigured.Select(c => c.FriendlyName).OrderBy(x => x));
+        var amount = ds.FactColumnsConfigured.First(c => c.FriendlyName == "Amount");
+        amount.Aggregate = AggregateType.None;
+        var result = s.Imdb.GetFastDataTable(new MirandaList<FactColumn> { ds.FactColumnsConfigured.First(c => c.FriendlyName == "Region"), amount }, ResultType.AllRows, string.Empty);
+        Assert.Equal(3, result.Rows.Count);
+    }
+}

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using Quest.FastData;
-using Quest.Toad.DB2.Db;
 using Quest.Toad.Db;
 using Quest.Toad.Trl;
 

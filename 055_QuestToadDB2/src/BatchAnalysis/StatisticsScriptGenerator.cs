@@ -122,12 +122,12 @@ namespace Quest.Toad.DB2.BatchAnalysis
         /// </summary>
         private DB2Scripter.Factory CreateDefaultScripterFactory()
         {
-            return CreateScripterFactory(DBInd.LUW, new Compare.Schema.Common.Pl.CNSVersion(10, 0, 0),
-                  DBInd.LUW, new Compare.Schema.Common.Pl.CNSVersion(10, 0, 0));
+            return CreateScripterFactory(DBInd.LUW, new DorleRia.Schema.Common.Pl.CNSVersion(10, 0, 0),
+                  DBInd.LUW, new DorleRia.Schema.Common.Pl.CNSVersion(10, 0, 0));
         }
 
-        private DB2Scripter.Factory CreateScripterFactory(DBInd sourceType, Compare.Schema.Common.Pl.CNSVersion sourceVersion,
-            DBInd targetType, Compare.Schema.Common.Pl.CNSVersion targetVersion)
+        private DB2Scripter.Factory CreateScripterFactory(DBInd sourceType, DorleRia.Schema.Common.Pl.CNSVersion sourceVersion,
+            DBInd targetType, DorleRia.Schema.Common.Pl.CNSVersion targetVersion)
         {
             DB2Scripter.Factory factory = new DB2Scripter.Factory(false);
 

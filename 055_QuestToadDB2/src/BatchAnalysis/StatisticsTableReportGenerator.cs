@@ -1,4 +1,3 @@
-using Quest.Toad.DB.Modules.Queries.XtraReport.Grid;
 using Quest.Toad.Db;
 using System.Collections.Generic;
 using System.IO;

@@ -5,7 +5,6 @@ using System.Text;
 using System.Xml.Serialization;
 using Quest.Toad.Db;
 using Quest.Toad.Trl;
-using Quest.Toad.Package;
 using Quest.Toad.DB2.Trl.Alias;
 using DorleRia.Schema.Common.Pl;
 using Quest.Toad.Cg.Tools;

@@ -1,10 +1,8 @@
 using System;
 using System.Xml.Serialization;
 using Quest.Toad.Db;
-using Quest.Toad.DB.Queries;
 using Quest.Toad.DB2.Trl.Table;
 using Quest.Toad.DB2.Trl.Tablespace;
-using Quest.Toad.DB2.Trl.Column;
 
 namespace Quest.Toad.DB2.DB
 {

@@ -4,7 +4,6 @@ using System.Data;
 using System.Drawing;
 using System.Xml.Serialization;
 using Quest.Toad.Db;
-using Quest.Toad.Package;
 using Quest.Toad.Trl;
 using Quest.Toad.DB2.Trl.Constraint;
 using DorleRia.Schema.DB2.Scripter;

@@ -4,7 +4,6 @@ using System.Data;
 using System.Text;
 using System.Xml.Serialization;
 using Quest.Toad.Db;
-using Quest.Toad.Package;
 using Quest.Toad.Trl;
 using Quest.Toad.DB2.Trl.CursorType;
 using System.Windows.Forms;
@@ -112,7 +111,7 @@ namespace Quest.Toad.DB2.DB
                         // instead of throwing.
                         cns2CursorTypeOld = (CNS2CursorType)factory.GetNode(objectId, false);
                     }
-                    catch (Compare.Schema.Common.Pl.UnableToFindSqlObjectException)
+                    catch (DorleRia.Schema.Common.Pl.UnableToFindSqlObjectException)
                     { }
 
                     if (cns2CursorTypeOld == null)

@@ -3,11 +3,9 @@ using System.Collections.Generic;
 using System.Xml.Serialization;
 using DorleRia.Schema.DB2.DBModel;
 using Quest.Toad.Db;
-using Quest.Toad.DB.Queries;
 using Quest.Toad.DB2.Trl.FederatedSystem;
 using Quest.Toad.DB2.Trl.Table;
 using Quest.Toad.Mouseover;
-using Quest.Toad.Package;
 using Quest.Toad.Trl;
 
 namespace Quest.Toad.DB2.DB

@@ -7,8 +7,6 @@ using DorleRia.Schema.Common.Pl;
 using Quest.Toad.Cg.Tools;
 using Quest.Toad.DatabaseCompare;
 using DorleRia.Schema.DB2.Scripter;
-using DorleRia.Schema.Common.Pl.CompareObjects;
-using DorleRia.Schema.Common.Pl.Differences;
 using Quest.Toad.Util;
 using Quest.Toad.Trl;
 using Quest.FastData;
@@ -22,11 +20,11 @@ namespace Quest.Toad.DB2.DB
         public String DataType { get; set; }
         public Boolean NotNull { get; set; }
 
-        private Compare.Schema.DB2.DBModel.CNS2Index.OrderInd _sortType;
+        private DorleRia.Schema.DB2.DBModel.CNS2Index.OrderInd _sortType;
         /// <summary>
         /// Every set raises SortTypeChanged, even when the value is the same.
         /// </summary>
-        public Compare.Schema.DB2.DBModel.CNS2Index.OrderInd SortType { 
+        public DorleRia.Schema.DB2.DBModel.CNS2Index.OrderInd SortType { 
             get 
             { 
                 return this._sortType; 

@@ -7,7 +7,6 @@ using DorleRia.Schema.Common.PlInterfaces;
 using Quest.Toad.DB2.Trl.PartitionTableSpace;
 using Quest.Toad.DB2.Trl.Table;
 using Quest.Toad.DB2.Trl.Partition;
-using Quest.Toad.Package;
 
 namespace Quest.Toad.DB2.DB
 {

@@ -3,7 +3,6 @@ using System.Text;
 using System.Windows.Forms;
 using System.Xml.Serialization;
 using Quest.Toad.Db;
-using Quest.Toad.DB2.Util;
 using Quest.Toad.Util;
 
 namespace Quest.Toad.DB2.DB

@@ -12,7 +12,6 @@ using Quest.Toad.Db;
 using Quest.Toad.DB2;
 using Quest.Toad.DB2.Gui;
 using Quest.Toad.Gui.Confirmations;
-using Quest.Toad.DB2.Scripter;
 using Quest.Toad.DB2.DBModel;
 using Quest.Toad.DB2.Source;
 

@@ -8,7 +8,6 @@ using System.Xml.XPath;
 using Quest.QP5;
 using Quest.Toad.Db;
 using Quest.Toad.DB2.Gui.DatabaseObject;
-using Quest.Toad.Trl.Sql;
 using DorleRia.Schema.DB2.DBModel;
 
 namespace Quest.Toad.DB2.DB {

@@ -5,7 +5,6 @@ using Quest.FastData;
 using Quest.Toad.Db;
 using Quest.Toad.DB2.Trl.FederatedSystem;
 using Quest.Toad.Trl;
-using Quest.Toad.Trl.Sql.Table;
 
 namespace Quest.Toad.DB2.DB
 {

@@ -4,7 +4,6 @@ using System.Linq;
 using System.Windows.Threading;
 using DorleRia.Schema.Common.PlInterfaces;
 using DorleRia.Schema.DB2.DBModel;
-using DorleRia.Schema.DB2.ScriptGeneration;
 using Quest.Toad.Db;
 using Quest.Toad.DB2.ScriptGeneration;
 using Quest.Toad.DB2.Trl.Table;
@@ -15,7 +14,6 @@ using Quest.Toad.DatabaseMap.ExportImport;
 using Quest.Toad.ConnectionManager;
 using Quest.Toad.DatabaseMap.ViewModel;
 using Quest.Toad.DatabaseMap.Exceptions;
-using Quest.Toad.DatabaseMap.Filter;
 using Quest.Toad.DatabaseMap.Resources;
 using Quest.Toad.Util;
 using Quest.Toad.DB2.ProviderCommon;
@@ -24,6 +22,7 @@ using Quest.Toad.DB2.Trl.Subroutine;
 using Quest.Toad.DB2.Trl.Events;
 using Quest.Toad.Filter;
 using Quest.Toad.DB2.Trl.Package;
+using Quest.Toad.DatabaseMap.ViewModel.SearchAndFilters;
 
 namespace Quest.Toad.DB2.DB2DatabaseMap
 {

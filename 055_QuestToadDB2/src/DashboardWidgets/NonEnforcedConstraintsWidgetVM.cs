@@ -6,7 +6,6 @@ using System.Windows;
 using System.Windows.Data;
 using System.Windows.Input;
 using Quest.Toad.Dashboard;
-using Quest.Toad.Dashboard.Commands;
 using Quest.Toad.DB2.Trl.Constraint;
 using Quest.Toad.Trl;
 using System.Collections.ObjectModel;

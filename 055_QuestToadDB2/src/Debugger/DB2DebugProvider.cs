@@ -14,7 +14,6 @@ using Quest.Toad;
 using Quest.Toad.Db;
 using Quest.Toad.Debugger;
 using Quest.Toad.Trl;
-using Quest.Toad.Trl.Generic;
 using Quest.Toad.Util;
 using Quest.Toad.Util.Iterators;
 using Quest.Toad.Gui.Confirmations;
@@ -80,6 +79,7 @@ namespace Quest.Toad.DB2.Debugger
 		private bool disposing;
 		private bool debugMode;
 		private bool fenced;
+		private volatile bool cancel;
 		private ExecutionState lastState = ExecutionState.Uninitialized;
 		private bool isVersionAtLeast82;
         private int port = 4553;

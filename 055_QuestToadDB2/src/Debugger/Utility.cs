@@ -134,7 +134,7 @@ namespace Quest.Toad.DB2.Debugger
                 case "STATEMENT":
                     return "3";
             }
-            throw new Exceptions.BaseException(Global.GetString("TrlType {0} has no conversion to routine type", trlType));
+            throw new global::Quest.Toad.Exceptions.BaseException(Global.GetString("TrlType {0} has no conversion to routine type", trlType));
         }
 
         public static string RoutineType2TrlType(string routineType)
@@ -150,7 +150,7 @@ namespace Quest.Toad.DB2.Debugger
                 case "3":
                     return "STATEMENT";
             }
-            throw new Exceptions.BaseException(Global.GetString("Routine type {0} has no conversion to trl type", routineType));
+            throw new global::Quest.Toad.Exceptions.BaseException(Global.GetString("Routine type {0} has no conversion to trl type", routineType));
         }
 
         /// <summary>

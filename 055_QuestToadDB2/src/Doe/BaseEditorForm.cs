@@ -11,9 +11,9 @@ using Quest.Toad.Db;
 using Quest.Toad.Doe;
 using Quest.Toad.Gui;
 using Quest.Toad.Notification;
-using Quest.Toad.Options;
 using Quest.Toad.Trl;
 using Quest.Toad.Util;
+using Quest.Toad.Gui.Module;
 
 namespace Quest.Toad.DB2.Doe
 {

@@ -19,7 +19,6 @@ using DevExpress.XtraBars;
 
 
 using Quest.Toad;
-using Quest.Toad.Actions;
 using Quest.Toad.ActionManagement;
 using Quest.Toad.Db;
 using Quest.Toad.Editor;
@@ -34,7 +33,7 @@ using Quest.Toad.Gui.SyntaxProvider;
 using Quest.Toad.Help;
 using Quest.Toad.Map;
 using Quest.Toad.Notification;
-using Quest.Toad.Notification.OutputEventArgs;
+using static Quest.Toad.Notification.OutputEventArgs;
 using Quest.Toad.Settings;
 using Quest.Toad.Trl;
 using Quest.Toad.Util;
@@ -323,7 +322,7 @@ namespace Quest.Toad.DB2.Doe
                         }
                     }
                 }
-                Toad.Util.SqlDocument.NewSqlDocument().ReceiveSql(newstatement);
+                Quest.Toad.Gui.SqlDocument.NewSqlDocument().ReceiveSql(newstatement);
             }
             // Returning false reports that nothing was executed by this form.
             return false;

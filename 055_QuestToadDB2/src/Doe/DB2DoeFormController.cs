@@ -9,7 +9,6 @@ using System.Xml;
 using System.Xml.Linq;
 using DorleRia.Schema.Common.Pl;
 using DorleRia.Schema.Common.Pl.DBModel;
-using DorleRia.Schema.Common.Pl.General;
 using DorleRia.Schema.Common.Pl.Scripter;
 using DorleRia.Schema.Common.PlInterfaces;
 using DorleRia.Schema.Common.PlInterfaces.Scripter;

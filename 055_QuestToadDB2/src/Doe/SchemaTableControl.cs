@@ -21,7 +21,6 @@ using Quest.Toad.DB2.Trl.Schema;
 using DevExpress.XtraEditors;
 using DevExpress.XtraEditors.Controls;
 using DevExpress.XtraEditors.Popup;
-using Quest.Toad.Trl.Schema;
 
 namespace Quest.Toad.DB2.Doe
 {

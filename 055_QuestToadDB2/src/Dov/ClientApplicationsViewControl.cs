@@ -12,7 +12,6 @@ using Quest.Toad.Controls;
 using Quest.Toad.DB2.Common;
 using Quest.Toad.DB2.Trl;
 using Quest.Toad.DB2.Trl.LUWDatabase;
-using Quest.Toad.DB2.TrlParser;
 using Quest.Toad.Db;
 using Quest.Toad.Grid;
 using Quest.Toad.ObjView;
@@ -22,6 +21,7 @@ using Quest.Toad.Util;
 using Quest.Toad.Notification;
 
 using DevExpress.XtraBars;
+using SqlDocument = Quest.Toad.Gui.SqlDocument;
 
 namespace Quest.Toad.DB2.Dov {
   public sealed class ClientApplicationsViewControl : BaseObjectViewControl, IExtendedSimpleExtensible {

@@ -21,7 +21,6 @@ using Quest.Toad.Em.Agent.CommandLib;
 using Quest.Toad.Grid;
 using Quest.Toad.Util;
 using Quest.Toad.Trl;
-using Quest.Toad.Function;
 
 using Quest.Toad.DB2.Trl.LUWDatabase;
 

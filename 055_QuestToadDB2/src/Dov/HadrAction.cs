@@ -1,12 +1,6 @@
 using System.ComponentModel;
 using System.Runtime.Serialization.Json;
-using Quest.Data.Control.Diagnoses;
-using Quest.Data.Control.Json;
-using Quest.Data.Control.Query;
-using Quest.Data.DB2.Query.Provider;
 using Quest.Toad.DB2.Editor;
-using Diagnostics = Quest.Data.Control.Diagnoses.Diagnostics;
-using LongRunningOperation = Quest.Toad.DB2.Editor.Viewing.Dialogs.LongRunningOperation;
 
 namespace Quest.Toad.DB2.Dov
 {

@@ -12,7 +12,6 @@ using System.Data;
 using Quest.Toad.DB2.Common;
 using Quest.Toad.DB2.Trl.LUWDatabase;
 using Quest.Toad.Db;
-using Quest.Toad.DB2.MainWindow;
 using Quest.Toad.Spotlight;
 
 namespace Quest.Toad.DB2.Dov

@@ -22,6 +22,8 @@ using Quest.Toad.Trl;
 using Quest.Toad.Util;
 
 using EditorControl = Quest.Toad.Editor.EditorControl;
+using Quest.Toad.Formatting;
+using SqlDocument = Quest.Toad.Gui.SqlDocument;
 
 namespace Quest.Toad.DB2.Dov
 {

@@ -27,7 +27,6 @@ using Quest.Toad.Properties;
 using Quest.Toad.Trl;
 using Quest.Toad.Util;
 using Quest.FastData;
-using ToadDB2Utility.Trl.Auxiliary;
 using Quest.Toad.Processing;
 using Quest.Toad.Browser;
 

@@ -19,8 +19,6 @@ using Quest.Toad.DB2.Trl.LUWDatabase;
 using Quest.Toad.Editor.Dialogs;
 using Quest.Toad.Export.ExportFormats;
 using Quest.Toad.Notification;
-using Quest.Toad.Options.Category;
-using Quest.Toad.Options.Option;
 using Quest.Toad.Processing;
 using Quest.Toad.Trl;
 using Quest.Toad.Util;

@@ -13,6 +13,7 @@ using Quest.Toad.Controls;
 using Quest.Toad.Db;
 
 using DevExpress.XtraBars;
+using SqlDocument = Quest.Toad.Gui.SqlDocument;
 
 namespace Quest.Toad.DB2.Dov
 {

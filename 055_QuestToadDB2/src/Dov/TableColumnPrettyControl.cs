@@ -9,7 +9,6 @@ using Quest.Toad.Controls;
 using Quest.Toad.DB2.Trl;
 using Quest.Toad.Db;
 using Quest.Toad.Dov;
-using Quest.Toad.Menu.Item;
 using Quest.Toad.Notification;
 using Quest.Toad.Trl;
 using Quest.Toad.UI;
@@ -22,6 +21,7 @@ using Quest.Toad.Util.Gtm;
 using DevExpress.XtraGrid.Columns;
 using DevExpress.XtraGrid.Views.Base;
 using DevExpress.XtraGrid.Views.Grid;
+using GridView = DevExpress.XtraGrid.Views.Grid.GridView;
 
 namespace Quest.Toad.DB2.Dov
 {

@@ -7,7 +7,6 @@ using NJFLib.Controls;
 using Quest.Toad.Db;
 using Quest.Toad.DB2.DB;
 using Quest.Toad.DB2.Trl.Security.Auth;
-using Quest.Toad.DB2.Trl.Sql;
 using Quest.Toad.Dov;
 using Quest.Toad.Grid;
 using Quest.Toad.Trl;

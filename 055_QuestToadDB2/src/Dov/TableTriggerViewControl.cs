@@ -19,6 +19,7 @@ using Quest.Toad.ActionManagement;
 
 using DB2Common = Quest.Toad.DB2.Common;
 using DB2Trl = Quest.Toad.DB2.Trl;
+using SqlDocument = Quest.Toad.Gui.SqlDocument;
 
 namespace Quest.Toad.DB2.Dov
 {

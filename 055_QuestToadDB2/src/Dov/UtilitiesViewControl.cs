@@ -11,6 +11,7 @@ using Quest.Toad.DB2;
 using Quest.Toad.DB2.Doe;
 using Quest.Toad.DB2.DB;
 using Quest.Toad.DB2.Trl;
+using LUWDatabase = Quest.Toad.DB2.Trl.LUWDatabase;
 using Quest.Toad.DB2Wrapper;
 using Quest.Toad.Db;
 using Quest.Toad.Grid;

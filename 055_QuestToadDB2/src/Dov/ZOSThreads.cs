@@ -651,7 +651,7 @@ namespace Quest.Toad.DB2.Dov
 						foreach (FastRow row in table.Rows)
 							strError += Environment.NewLine + row[intTextIndex];
 					}
-					throw new Exceptions.BaseException(strError);
+					throw new global::Quest.Toad.Exceptions.BaseException(strError);
 				}
 
 				string strText, strOutput = string.Empty;

@@ -2,7 +2,6 @@ using System;
 using System.Runtime.Serialization;
 using Quest.Toad.Filter;
 using Quest.Toad.GlobalizedProperties;
-using Quest.Toad.GlobalizedProperties.Design;
 using Quest.Toad.Settings;
 
 namespace Quest.Toad.DB2.Filter

@@ -15,7 +15,6 @@ using Microsoft.Win32;
 using System.Security.Cryptography;
 using Quest.Toad.BaseForms;
 using Quest.Toad.Gui.Confirmations;
-using Quest.Toad.Scripter;
 using System.Collections.Generic;
 using Quest.Toad.WebBrowser;
 using Quest.Toad.DB2.ProviderCommon;

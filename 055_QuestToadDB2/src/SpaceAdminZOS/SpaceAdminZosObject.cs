@@ -3,7 +3,6 @@ namespace Quest.Toad.DB2.SpaceAdminZOS
   #region Using Directives
   using Quest.Toad.DB2.Trl;
   using System.ComponentModel;
-  using DB2ConnectionRegistration;
   using Quest.Toad.GlobalizedProperties;
 
   #endregion

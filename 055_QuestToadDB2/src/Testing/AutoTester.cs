@@ -14,7 +14,6 @@ using Quest.Toad.Db;
 using Quest.Toad.Doe;
 using Quest.Toad.Doe.Base;
 using Quest.Toad.Exceptions;
-using Quest.Toad.FastDataExtensions;
 using Quest.Toad.GlobalizedProperties;
 using Quest.Toad.Gui;
 using Quest.Toad.Gui.Confirmations;

@@ -1,9 +1,8 @@
 using System;
 using Quest.Toad.Trl;
 using Quest.Toad.Cache;
-using Constants = Quest.Toad.DB2.DB.DB2Constants;
+using Constants = Quest.Toad.DB2.Constants;
 using Quest.Toad.Db;
-using Quest.Toad.Core.Connection;
 
 namespace Quest.Toad.DB2.Trl
 {
@@ -22,24 +21,24 @@ namespace Quest.Toad.DB2.Trl
             base.InvalidateCache(update);
 
             // refresh /USER
-            LiveCache.InvalidateCache(TrlPath + "/USER", update);
+            global::Quest.Toad.Cache.LiveCache.InvalidateCache(TrlPath + "/USER", update);
             // refresh /GROUP
             IConnection conn = Trl.Connection;
             // GROUP lists are only cleared on LUW. ROLE lists need a version above 9.5 on LUW and
             // above 9.1 on other platforms.
             if (conn.IsLuw())
             {
-                LiveCache.InvalidateCache(TrlPath + "/GROUP", update);
+                global::Quest.Toad.Cache.LiveCache.InvalidateCache(TrlPath + "/GROUP", update);
                 if (conn.Version > Constants.Versions.V95)
                 {
-                    LiveCache.InvalidateCache(TrlPath + "/ROLE", update);
+                    global::Quest.Toad.Cache.LiveCache.InvalidateCache(TrlPath + "/ROLE", update);
                 }
             }
             else
             {
                 if (conn.Version > Constants.Versions.V91)
                 {
-                    LiveCache.InvalidateCache(TrlPath + "/ROLE", update);
+                    global::Quest.Toad.Cache.LiveCache.InvalidateCache(TrlPath + "/ROLE", update);
                 }
             }
         }

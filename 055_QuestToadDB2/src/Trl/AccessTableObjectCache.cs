@@ -18,7 +18,7 @@ namespace Quest.Toad.DB2.Trl
             base.InvalidateCache(update);
 
             // refresh /REFERENCESTRL
-            LiveCache.InvalidateCache(TrlPath + "/REFERENCESTRL", update);
+            global::Quest.Toad.Cache.LiveCache.InvalidateCache(TrlPath + "/REFERENCESTRL", update);
         }
     }
 

@@ -1,4 +1,3 @@
-using Constants = Quest.Toad.DB2.DB.DB2Constants;
 using Quest.Toad.Cache;
 using Quest.Toad.Db;
 using Quest.Toad.DB2.DB;

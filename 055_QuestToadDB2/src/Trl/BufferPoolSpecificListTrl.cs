@@ -3,10 +3,7 @@ using Quest.Toad;
 using Quest.Toad.Cache;
 using Quest.Toad.Db;
 using Quest.Toad.Trl;
-using Quest.Toad.Trl.Filter;
 using Quest.Toad.Util;
-using Constants = Quest.Toad.DB2.DB.DB2Constants;
-using DBMsg = Quest.Toad.DB2.DB.DB2Messages;
 using DB2 = Quest.Toad.DB2.DB;
 using Quest.Toad.DB2.DB;
 

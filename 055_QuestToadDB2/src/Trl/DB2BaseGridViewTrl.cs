@@ -5,7 +5,6 @@ using Quest.Toad.Util;
 using Quest.Toad.Dov;
 using Quest.FastData;
 using System.Windows.Forms;
-using Quest.Toad.Db.Resources;
 
 namespace Quest.Toad.DB2.Trl
 {

@@ -7,7 +7,6 @@ using Quest.Toad.Grids;
 using Quest.Toad.Trl;
 using Quest.Toad.Util;
 using Quest.Toad.Db.Db2;
-using Quest.Toad.Db.Resources;
 
 namespace Quest.Toad.DB2.Trl
 {

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using Quest.Toad.DB2.DB;
 using Quest.Toad.Trl;
-using Quest.Toad.Db.Style;
 using Quest.FastData;
 using Quest.Toad.Db;
 using Quest.Toad.DB2.ScriptGeneration;

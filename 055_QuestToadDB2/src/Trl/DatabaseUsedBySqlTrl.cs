@@ -7,7 +7,6 @@ using Quest.Toad.Dov;
 using Quest.Toad.Grids;
 using Quest.Toad.Common.Highlighting;
 using Quest.Toad.Db.Oracle;
-using Quest.Toad.Db.Resources;
 using Quest.Toad.Util;
 using Quest.Toad.Plugins;
 using Quest.FastData;

@@ -11,7 +11,6 @@ using IBM.Data.DB2;
 using IBM.Data.DB2Types;
 using System.Windows.Forms;
 using Quest.Toad.Gui.Confirmations;
-using BorlandDelphiDotNetPort;
 
 namespace Quest.Toad.DB2.Trl
 {

@@ -1,6 +1,7 @@
 using Quest.Toad.Cache;
 using Quest.Toad.Db;
 using Quest.Toad.Util;
+using Quest.Toad.Trl;
 
 namespace Quest.Toad.DB2.Trl
 {

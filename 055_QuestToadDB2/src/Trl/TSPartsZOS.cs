@@ -1,6 +1,5 @@
 using System.Windows.Forms;
 using Quest.FastData;
-using Quest.Toad.DB2.Db;
 using Quest.Toad.DB2.DB;
 using Quest.Toad.DB2.Trl;
 using Quest.Toad.Db;

@@ -1,6 +1,7 @@
 using System;
 using IBM.Data.DB2Types;
 using Quest.Toad.Grid;
+using System.Data.SqlTypes;
 
 namespace Quest.Toad.DB2.Types
 {

@@ -5,7 +5,6 @@ using System.Text;
 using System.Data.SqlTypes;
 using IBM.Data.DB2Types;
 using System.Globalization;
-using Constants = Quest.Toad.DB2.DB.DB2Constants;
 using Quest.Toad.Notification;
 namespace Quest.Toad.DB2.Types
 {

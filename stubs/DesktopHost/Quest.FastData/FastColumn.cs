@@ -14,12 +14,14 @@ namespace Quest.FastData
         }
 
         public string ColumnName { get; set; }
-        public string Caption { get; set; }
+        private string caption;
+        /// <summary>As a DataColumn's: the column name until a caption is set.</summary>
+        public string Caption { get { return string.IsNullOrEmpty(caption) ? ColumnName : caption; } set { caption = value; } }
         public Type DataType { get; set; }
 
         public FastColumn Clone()
         {
-            return new FastColumn(ColumnName, DataType) { Caption = Caption };
+            return new FastColumn(ColumnName, DataType) { Caption = caption };
         }
 
         public override string ToString() { return ColumnName; }

@@ -6,7 +6,7 @@ namespace Quest.Toad.DatabaseMap.ExportImport
     /// <summary>A saved database map: its connection and the object types shown.</summary>
     public class ExportedMap
     {
-        public ExportedConnectionMediator Connection { get; set; }
+        public ExportedConnectionMediator ConnectionMediator { get; set; }
         public List<ObjectTypeSettings> ObjectTypes { get; set; } = new List<ObjectTypeSettings>();
     }
 }

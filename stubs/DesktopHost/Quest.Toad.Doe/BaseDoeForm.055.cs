@@ -16,6 +16,27 @@ namespace Quest.Toad.Doe
         /// <summary>Called once the form is loaded and shown.</summary>
         protected virtual void OnInitializedAndShown() { }
 
+        private CheckBox _useTempTables;
+        private CheckBox UseTempTablesBox
+        {
+            get
+            {
+                if (_useTempTables == null)
+                {
+                    _useTempTables = new CheckBox { Text = "Use temporary tables", AutoSize = true, Top = 10, Left = 480, Visible = false };
+                    _buttons.Controls.Add(_useTempTables);
+                }
+                return _useTempTables;
+            }
+        }
+
+        /// <summary>Whether the script keeps the data of a rebuilt object in temporary tables (the form's check box).</summary>
+        public bool UseTempTables { get { return UseTempTablesBox.Checked; } set { UseTempTablesBox.Checked = value; } }
+        /// <summary>Show the "Use temporary tables" check box.</summary>
+        public bool ShowUseTempTablesButton { get { return UseTempTablesBox.Visible; } set { UseTempTablesBox.Visible = value; } }
+        /// <summary>Let the user change the "Use temporary tables" check box.</summary>
+        public bool EnableUseTempTablesButton { get { return UseTempTablesBox.Enabled; } set { UseTempTablesBox.Enabled = value; } }
+
         /// <summary>Raised when an object the form edits gets another node location (renamed, or removed).</summary>
         public event System.EventHandler<Quest.Toad.Trl.RenamedTrlArgs> RenamedTrl;
 

@@ -8,5 +8,7 @@ namespace Quest.Toad.Grid
     /// <summary>A grid option: the user's setting, or forced on or off.</summary>
     public enum SettingOverride { Default, True, False, Yes = True, No = False, Inherit = Default, Use = Default, On = True, Off = False, Enable = True, Enabled = True, Disable = False, Disabled = False, Hide = False, Show = True, ForceFalse = False, ForceOff = False, OFF = False, Allow = True, FullEditing = True, Auto = Default,
         // Oracle part (052):
-        Unspecified = Default }
+        Unspecified = Default,
+        // DB2 part (055):
+        Override = True, Disallow = False }
 }

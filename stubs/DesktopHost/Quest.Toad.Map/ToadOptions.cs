@@ -2,7 +2,7 @@
 namespace Quest.Toad.Map
 {
     /// <summary>The features the program's edition includes.</summary>
-    public class ToadOptions
+    public partial class ToadOptions
     {
         /// <summary>Whether the edition is Toad for SQL Server Xpert (schema compare with several targets).</summary>
         public bool SqlServerXpertTunig { get; private set; }

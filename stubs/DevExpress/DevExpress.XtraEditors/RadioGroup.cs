@@ -13,6 +13,7 @@ namespace DevExpress.XtraEditors
     public partial class RadioGroup : Panel
     {
         private int _selected = -1;
+        private object _pending; // a value set before its item was added (as the designer's resources do)
 
         public RadioGroup()
         {
@@ -29,6 +30,8 @@ namespace DevExpress.XtraEditors
         {
             Controls.Clear();
             int y = 2;
+            for (int i = 0; _selected < 0 && _pending != null && i < Properties.Items.Count; i++)
+                if (Equals(Properties.Items[i].Value, _pending)) { _selected = i; _pending = null; }
             for (int i = 0; i < Properties.Items.Count; i++)
             {
                 int index = i;
@@ -58,7 +61,8 @@ namespace DevExpress.XtraEditors
             set
             {
                 for (int i = 0; i < Properties.Items.Count; i++)
-                    if (Equals(Properties.Items[i].Value, value)) { SelectedIndex = i; return; }
+                    if (Equals(Properties.Items[i].Value, value)) { _pending = null; SelectedIndex = i; return; }
+                _pending = value;
                 SelectedIndex = -1;
             }
         }

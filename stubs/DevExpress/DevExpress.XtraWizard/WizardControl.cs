@@ -12,7 +12,7 @@ namespace DevExpress.XtraWizard
     /// A wizard: its pages fill the control one at a time, with Back, Next, Finish and Cancel buttons at the bottom.
     /// Next asks SelectedPageChanging (which may pick another page or cancel); Finish raises FinishClick.
     /// </summary>
-    public class WizardControl : Panel
+    public partial class WizardControl : Panel
     {
         private readonly Panel buttons = new Panel();
         private readonly BaseButton btnBack = new BaseButton();

@@ -80,7 +80,7 @@ namespace Windows.TSA.Scheduling
         public IEnumerable<IWindowsTask> GetTasksByPath(string path)
         {
             lock (sync)
-                return tasks.Where(t => string.IsNullOrEmpty(path) || t.Folder == path).Cast<IWindowsTask>().ToList();
+                return tasks.Where(t => string.IsNullOrEmpty(path) || t.Folder == path || (t.Setting != null && t.Setting.FileName == path)).Cast<IWindowsTask>().ToList();
         }
 
         /// <summary>The mask itself when no task has that name, else the mask with the first free " (n)".</summary>

@@ -4,7 +4,6 @@ using Quest.Toad.DB2.DB;
 using Quest.Toad.DB2.Utilities.Base;
 using Quest.Toad.GlobalizedProperties;
 using Quest.Toad.Db;
-using Quest.Toad.DB2.Resources;
 
 namespace Quest.Toad.DB2.Commands.Display
 {

@@ -6,7 +6,7 @@ namespace Quest.Toad.DB2.Commands.Display
 {
     public sealed class DisplayObjPropZOS : DB2BaseUtilObject
     {
-        public Trl.ObjectTrl objectTrl;
+        public Quest.Toad.Trl.ObjectTrl objectTrl;
         public List<DisplayPartitionPropZOS> partitions;
         public bool? IsPartitioned;
 

@@ -5,7 +5,6 @@ using Quest.Toad.Objects.Ddl;
 using Quest.Toad.DB2.Dov;
 using Quest.Toad.DB2.Admin;//Scripter Namespaces
 using Quest.Toad.Objects.Scripter;
-using S = Quest.Toad.DB2.Scripter;
 using Q = DorleRia.Schema.DB2.DBModel;
 
 namespace Quest.Toad.DB2.DashboardWidgets.InvalidObjectsWidget

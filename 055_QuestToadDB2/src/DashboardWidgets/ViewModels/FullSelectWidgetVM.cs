@@ -3,7 +3,6 @@ using System.Data;
 using Quest.Toad.DashboardWPF;
 using Quest.Toad.DB2.DashboardWidgets.FullSelectWidget;
 using Quest.Toad.Comparison;
-using Quest.Toad.Comparison.Data;
 using Quest.Toad.Grid;
 using Quest.FastData;
 using Quest.Toad.Db;

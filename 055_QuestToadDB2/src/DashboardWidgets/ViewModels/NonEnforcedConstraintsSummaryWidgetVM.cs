@@ -7,8 +7,6 @@ using Quest.Toad.DashboardWPF.ViewModels;
 using Quest.Toad.DB2.DashboardWidgets.Constraints.Views;
 using Quest.Toad.DB2.DashboardWidgets.NonEnforcedConstraintsWidget;
 using Quest.Toad.DB2.DashboardWidgets.NonEnforcedConstraintsWidgetSummary;
-using Quest.Toad.Dashboard.Widgets.WidgetManager;
-using Quest.Toad.Dashboard.Widgets.WidgetPreviewViewer;
 
 namespace Quest.Toad.DB2.DashboardWidgets.ViewModels
 {

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System.Windows.Input;
 using Quest.Toad.Dashboard;
-using Quest.Toad.Dashboard.Commands;
 
 namespace Quest.Toad.DB2.DashboardWidgets.ViewModels
 {

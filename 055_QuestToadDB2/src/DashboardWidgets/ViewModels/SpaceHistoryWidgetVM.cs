@@ -6,6 +6,7 @@ using Quest.Toad.Gui;
 using Quest.Toad.Gui.Confirmations;
 using Quest.Toad.Trl;
 using Quest.Toad.Util;
+using Quest.Toad.DB2.SpaceAdmin;
 
 namespace Quest.Toad.DB2.DashboardWidgets.ViewModels
 {

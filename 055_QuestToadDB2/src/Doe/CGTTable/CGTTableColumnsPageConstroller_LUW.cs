@@ -12,7 +12,6 @@ using Quest.Toad.DB2.Doe.Table;
 using Quest.Toad.DB2.Trl.DistinctType;
 using Quest.Toad.DB2.Trl.Schema;
 using Quest.Toad.DB2.Trl.TableColumns;
-using Quest.Toad.DB2.Utility;
 using Quest.Toad.Db;
 using Quest.Toad.Doe;
 using Quest.Toad.Doe.Base;

@@ -4,7 +4,6 @@ using System.Windows.Forms;
 using System.Drawing;
 using Quest.Toad.Controls;
 using Quest.Toad.Util;
-using Quest.Toad.DB.Properties;
 using DevExpress.XtraEditors;
 using DevExpress.XtraGrid.Views.Base;
 using DevExpress.XtraGrid.Views.Grid;
@@ -12,8 +11,6 @@ using Quest.Toad.DB2.DB;
 using System.ComponentModel;
 using Quest.Toad.Db;
 using Quest.Toad.DB2.Trl;
-using Toad.Util;
-using Quest.Toad.DB;
 
 namespace Quest.Toad.DB2.Doe.Constraint
 {

@@ -12,11 +12,9 @@ using Quest.Toad.DB2.Exceptions;
 using Quest.Toad.DB2.Model;
 using Quest.Toad.DB2.Trl.RowType;
 using Quest.Toad.DB2.Trl.Schema;
-using Quest.Toad.DB2.Util;
 using Quest.Toad.Doe;
 using Quest.Toad.Doe.Components;
 using Quest.Toad.Doe.Base;
-using Quest.Toad.Doe.Util;
 using Quest.Toad.Gui.Confirmations;
 using Quest.Toad.Notification;
 using Quest.Toad.Trl;
@@ -27,6 +25,7 @@ using Quest.Toad.DB2.Common;
 using Quest.Toad.DB2.Trl.CursorType;
 using Quest.Toad.Errors;
 using Quest.Toad.Exceptions;
+using Quest.Toad.DB2.Trl;
 
 namespace Quest.Toad.DB2.Doe.CursorType
 {

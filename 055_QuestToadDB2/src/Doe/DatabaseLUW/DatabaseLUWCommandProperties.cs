@@ -11,7 +11,6 @@ using Quest.Toad.DB2.Doe;
 using Quest.Toad.GlobalizedProperties;
 using Quest.Toad.Connections;
 using Quest.Toad.Util;
-using Quest.Toad.DB2.Data;
 using Quest.Toad.DB2.Trl;
 using Quest.Toad.DB2.Common;
 using Quest.Toad.DB2Wrapper;

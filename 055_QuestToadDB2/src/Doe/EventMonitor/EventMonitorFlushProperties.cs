@@ -1,6 +1,5 @@
 using System;
 using Quest.Toad.DB2.Common;
-using Quest.Toad.DB2.Common.Columns;
 using Quest.Toad.DB2.Common.PropGrid;
 using Quest.Toad.Db;
 using Quest.Toad.GlobalizedProperties;

@@ -16,6 +16,7 @@ using Quest.Toad.PlugIn.Globalized;
 using System.Xml.Serialization;
 using System.ComponentModel;
 using Quest.Toad.DB2;
+using Quest.FastData;
 
 namespace Quest.Toad.DB2.Doe.Function
 {

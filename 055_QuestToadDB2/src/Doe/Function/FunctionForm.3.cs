@@ -1,15 +1,12 @@
 using DevExpress.XtraBars;
 using DevExpress.XtraReports.UI;
-using FastData;
 using DorleRia.Schema.Common;
-using DorleRia.Schema.Common.ObjectSchema;
 using DorleRia.Schema.Common.Pl;
 using DorleRia.Schema.Common.PlInterfaces;
 using DorleRia.Schema.DB2.DBModel;
 using Quest.Data.DB2.Admin;
 using Quest.Toad.DB2.Doe.Function;
 using Quest.Toad.DB2.Doe.Function.Reports;
-using Quest.Toad.DB2.Doe.Routine.Reports;
 using Quest.Toad.PluginMgr;
 using Quest.Toad.Trl;
 using System;

@@ -10,10 +10,8 @@ using DorleRia.Schema.Common;
 using DorleRia.Schema.Common.Pl;
 using DorleRia.Schema.Common.PlInterfaces;
 using DorleRia.Schema.Common.PlInterfaces.Scripter;
-using DorleRia.Schema.Common.PlInterfaces.Formatters.DBG;
 
 using DorleRia.Schema.DB2.DBModel;
-using DorleRia.Schema.DB2.DBModel.DataStore;
 
 using DevExpress.XtraEditors;
 using DevExpress.XtraGrid.Views.Grid;
@@ -26,7 +24,6 @@ using Quest.Toad.GlobalizedProperties;
 using Quest.Toad.Native;
 using Quest.Toad.Gui.Confirmations;
 
-using Quest.Toad.DB2.Schema.DB2SchemaLib;
 using Quest.Toad.DB2.Trl;
 using Quest.Toad.DB2.Trl.Subroutine;
 using Quest.Toad.DB2.Trl.Base;

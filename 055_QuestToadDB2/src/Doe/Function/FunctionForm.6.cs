@@ -640,7 +640,7 @@ namespace Quest.Toad.DB2.Doe.Function
 			factory.SetConnection(connection, false);
 			try
 			{
-				Compare.Schema.Common.PlInterfaces.NodeId requestedNode = Compare.Schema.Common.PlInterfaces.NodeId.Create(sourceSchema, Compare.Schema.Common.PlInterfaces.SQLObject.Schema, sourceSpecific, Compare.Schema.Common.PlInterfaces.SQLObject.Function, null);
+				DorleRia.Schema.Common.PlInterfaces.NodeId requestedNode = DorleRia.Schema.Common.PlInterfaces.NodeId.Create(sourceSchema, DorleRia.Schema.Common.PlInterfaces.SQLObject.Schema, sourceSpecific, DorleRia.Schema.Common.PlInterfaces.SQLObject.Function, null);
 				Cursor.Current = Cursors.WaitCursor;
 				// A failed lookup is swallowed, which leaves m_sourceFunction null so the form
 				// simply keeps its current values.

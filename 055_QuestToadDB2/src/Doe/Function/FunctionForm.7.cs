@@ -10,9 +10,7 @@ using DevExpress.XtraEditors;
 using DevExpress.XtraEditors.Controls;
 using Quest.Toad.Doe;
 using Quest.Toad.Doe.Components;
-using Quest.Toad.DB2.Connection;
 using Quest.Toad.DB2.Doe.Function;
-using Quest.Toad.DB2.Trl.Parameter;
 using Quest.Toad.Gui.Confirmations;
 using Quest.Toad.Trl;
 using Quest.Toad.Util;
@@ -99,7 +97,7 @@ namespace Quest.Toad.DB2.Doe.Function
          if (scriptInfo.Errors.Count == 0)
          {
             // The scripter factory is created once and reused on later script generations.
-            if (factory == null) factory = new Compare.Schema.DB2.Scripter.DB2Scripter.Factory();
+            if (factory == null) factory = new DorleRia.Schema.DB2.Scripter.DB2Scripter.Factory();
             NotificationInfo nrec;
             string script;
 
@@ -113,16 +111,16 @@ namespace Quest.Toad.DB2.Doe.Function
                var opt = CreateConnectionOption(Connection);
                factory.SetConnection(opt, false);
 
-               var fnid = Compare.Schema.Common.PlInterfaces.NodeId
+               var fnid = DorleRia.Schema.Common.PlInterfaces.NodeId
                   .Create(
                      NameToModel(schemaListControl.SchemaName),
-                     Compare.Schema.Common.PlInterfaces.SQLObject.DB2Schema);
+                     DorleRia.Schema.Common.PlInterfaces.SQLObject.DB2Schema);
 
                if (!string.IsNullOrWhiteSpace(moduleTextEdit.Text))
                {
-                  fnid = Compare.Schema.Common.PlInterfaces.NodeId.Create(fnid,
+                  fnid = DorleRia.Schema.Common.PlInterfaces.NodeId.Create(fnid,
                      moduleTextEdit.Text,
-                     Compare.Schema.Common.PlInterfaces.SQLObject.Module);
+                     DorleRia.Schema.Common.PlInterfaces.SQLObject.Module);
                }
 
                // The routine node needs a specific name. A new function without one gets a
@@ -132,21 +130,21 @@ namespace Quest.Toad.DB2.Doe.Function
 
                if (IsCreate && string.IsNullOrEmpty(properties.SpecificName))
                {
-                  fakeNamePart = Compare.Schema.DB2.DBModel.CNS2Node.GenerateFakeName();
+                  fakeNamePart = DorleRia.Schema.DB2.DBModel.CNS2Node.GenerateFakeName();
                }
                else if (IsAlter)
                {
-                  fakeNamePart = ((Compare.Schema.DB2.DBModel.CNS2Routine)m_origcnsFunction).SpecificName;
+                  fakeNamePart = ((DorleRia.Schema.DB2.DBModel.CNS2Routine)m_origcnsFunction).SpecificName;
                }
                else
                {
                   fakeNamePart = NameToModel(properties.SpecificName);
                }
 
-               var ndid = Compare.Schema.Common.PlInterfaces.NodeId
+               var ndid = DorleRia.Schema.Common.PlInterfaces.NodeId
                   .Create(fnid,
                               fakeNamePart,
-                              Compare.Schema.Common.PlInterfaces.SQLObject.DB2Function);
+                              DorleRia.Schema.Common.PlInterfaces.SQLObject.DB2Function);
 
                if (IsCreate || IsCreateLike)
                {
@@ -162,7 +160,7 @@ namespace Quest.Toad.DB2.Doe.Function
 
                // For alter, the original model is copied into the new node so the alter script
                // holds only the differences GenerateScript applies on top of it.
-               var cnsFunguse2 = (Compare.Schema.DB2.DBModel.CNS2Function_UDB)factory.CreateAddNode(ndid);
+               var cnsFunguse2 = (DorleRia.Schema.DB2.DBModel.CNS2Function_UDB)factory.CreateAddNode(ndid);
                if (IsAlter)
                {
                   m_origcnsFunction.CopyTo(cnsFunguse2);

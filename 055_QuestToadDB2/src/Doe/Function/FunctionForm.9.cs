@@ -3,6 +3,7 @@ using Quest.Toad.Shortcuts;
 using Quest.Toad.Util;
 using System;
 using System.Windows.Forms;
+using Shortcut = Quest.Toad.Shortcuts.Shortcut;
 
 namespace Quest.Toad.DB2.Doe.Function
 {

@@ -9,15 +9,12 @@ using DorleRia.Schema.DB2.Scripter;
 using Quest.FastData;
 using Quest.Toad.DB2.Doe;
 using Quest.Toad.DB2.Doe.Function;
-using Quest.Toad.DB2.Doe.Resources;
 using Quest.Toad.DB2.Doe.SchemaObject;
 using Quest.Toad.DB2.Doe.SubroutineZOS;
 using Quest.Toad.DB2.Trl.Index;
 using Quest.Toad.DB2.Trl.Subroutine;
-using Quest.Toad.DB2.Util;
 using Quest.Toad.Doe.Base;
 using Quest.Toad.Editor;
-using Quest.Toad.Global;
 using Quest.Toad.GlobalizedProperties;
 using Quest.Toad.Trl;
 

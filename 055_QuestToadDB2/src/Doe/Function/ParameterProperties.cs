@@ -11,7 +11,6 @@ using Quest.Toad.GlobalizedProperties;
 using Quest.Toad.UI;
 
 using Quest.Toad.DB2.Trl.Schema;
-using Quest.Toad.DB2.Trl.Datatype;
 using Quest.Toad.DB2.Trl.Subroutine;
 using Quest.Toad.DB2.Trl.DistinctType;
 using Quest.Toad.DB2.Trl.StructuredType;
@@ -44,7 +43,7 @@ namespace Quest.Toad.DB2.Doe.Function {
 
 		static private readonly object commonUpdatedEvent = new object ();
 
-		Quest.Toad.DB2.Doe.SubroutineZOS.ParmDirEnum m_Mode = Quest.Toad.DB2.Doe.SubroutineZOS.ParmDirEnum.IN;
+		Quest.Toad.DB2.Doe.SubroutineZOS.ParmDirEnum m_Mode = Quest.Toad.DB2.Doe.SubroutineZOS.ParmDirEnum.Input;
 		string m_Name = null;
 		string m_Datatype = null;
 		ParameterDefaultTypeEnum m_DefaultType = ParameterDefaultTypeEnum.None;
@@ -422,7 +421,7 @@ namespace Quest.Toad.DB2.Doe.Function {
 
 				// Only IN parameters may carry a default, so switching to OUT or INOUT clears the
 				// default type and system default and rebuilds the default text.
-				if (m_Mode != Quest.Toad.DB2.Doe.SubroutineZOS.ParmDirEnum.IN) {
+				if (m_Mode != Quest.Toad.DB2.Doe.SubroutineZOS.ParmDirEnum.Input) {
 					m_DefaultType = ParameterDefaultTypeEnum.None;
 					m_SystemDefault = ColumnSystemDefaultEnum.None;
 					BuildDefaultValue ();
@@ -1684,7 +1683,7 @@ namespace Quest.Toad.DB2.Doe.Function {
 			m_DefaultValue = string.Empty;
 
 			// A default text is produced only for IN parameters; any other mode leaves it empty.
-			if (m_Mode == Quest.Toad.DB2.Doe.SubroutineZOS.ParmDirEnum.IN) {
+			if (m_Mode == Quest.Toad.DB2.Doe.SubroutineZOS.ParmDirEnum.Input) {
 				switch (m_DefaultType) {
 					case ParameterDefaultTypeEnum.SysDefault:
 						if(m_SystemDefault == ColumnSystemDefaultEnum.None)
@@ -1777,7 +1776,7 @@ namespace Quest.Toad.DB2.Doe.Function {
 			string datatypeCheck = m_Datatype.ToUpperInvariant ();
 			// Default settings are offered only for IN parameters on V9.7 or later and for
 			// built-in or distinct types; any other type name ending in " TYPE" has no default.
-			bool isUserType = m_IsV97 && paramMode == SubroutineZOS.ParmDirEnum.IN && (datatypeCheck == "DISTINCT TYPE" || datatypeCheck.EndsWith (" TYPE") == false);
+			bool isUserType = m_IsV97 && paramMode == SubroutineZOS.ParmDirEnum.Input && (datatypeCheck == "DISTINCT TYPE" || datatypeCheck.EndsWith (" TYPE") == false);
 
 			switch (propertyName) {
 				// The form constructor is the only place that sets m_functionForm when not loading

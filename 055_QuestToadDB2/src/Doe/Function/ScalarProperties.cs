@@ -15,7 +15,6 @@ using Quest.Toad.DB2.Trl.ArrayType;
 using Quest.Toad.DB2.Trl.CursorType;
 using Quest.Toad.DB2.Trl.RowType;
 using Quest.Toad.DB2.Trl.Subroutine;
-using Quest.Toad.DB2.Type;
 using Quest.Toad.DB2.Doe.Procedure;
 
 namespace Quest.Toad.DB2.Doe.Function

@@ -524,7 +524,7 @@ namespace Quest.Toad.DB2.Doe.Function
                 m_Mode = value;
                 // Only IN state variables may have defaults, so any other direction clears the
                 // default type and the system default and rebuilds the text.
-                if (m_Mode != ParmDirEnum.IN)
+                if (m_Mode != ParmDirEnum.Input)
                 {
                     m_DefaultType = ParameterDefaultTypeEnum.None;
                     m_SystemDefault = ColumnSystemDefaultEnum.None;
@@ -1856,7 +1856,7 @@ namespace Quest.Toad.DB2.Doe.Function
         private void BuildDefaultValue()
         {
             m_DefaultValue = string.Empty;
-            if (m_Mode == ParmDirEnum.IN)
+            if (m_Mode == ParmDirEnum.Input)
             {
                 switch (m_DefaultType)
                 {
@@ -1954,7 +1954,7 @@ namespace Quest.Toad.DB2.Doe.Function
             // Defaults are possible only on V97+ connections, for IN state variables, and for
             // built-in types or distinct types. Other "... TYPE" kinds such as array, row and
             // cursor are excluded.
-            bool defaultAllowed = m_IsV97 && (stateVarMode == ParmDirEnum.IN)
+            bool defaultAllowed = m_IsV97 && (stateVarMode == ParmDirEnum.Input)
                 && ((type == "DISTINCT TYPE") || (!type.EndsWith(" TYPE")));
 
             switch (propertyName)

@@ -22,6 +22,7 @@ using Quest.Toad.GlobalizedProperties;
 using Quest.Toad.Trl;
 using Quest.Toad.Util;
 using Quest.Toad.DB2.Common;
+using DorleRia.Schema.Common.PlInterfaces.Scripter;
 
 namespace Quest.Toad.DB2.Doe.PackageLUW
 {

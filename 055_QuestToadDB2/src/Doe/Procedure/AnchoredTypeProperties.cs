@@ -7,7 +7,6 @@ using Quest.Toad.DB2.Trl;
 using Quest.Toad.DB2.Trl.Schema;
 using Quest.Toad.DB2.Trl.View;
 using Quest.Toad.GlobalizedProperties;
-using Quest.Toad.Strings;
 using Quest.Toad.Trl;
 
 namespace Quest.Toad.DB2.Doe.Procedure
@@ -139,7 +138,7 @@ namespace Quest.Toad.DB2.Doe.Procedure
 		}
 
 		[GlobalizedName("Schema"), GlobalizedCategory("\tCommon"), PropertyOrder(1), PropertyChange, 
-		Editor(typeof( GlobalizedProperties.TrlEditor), typeof(System.Drawing.Design.UITypeEditor)), GlobalizedProperties.TrlEditor("SchemaList"), XmlIgnore]
+		Editor(typeof( global::Quest.Toad.GlobalizedProperties.TrlEditor), typeof(System.Drawing.Design.UITypeEditor)), global::Quest.Toad.GlobalizedProperties.TrlEditor("SchemaList"), XmlIgnore]
 		public ITrl TypeSchema
 		{
 			get { return typeSchemaTrl; }
@@ -214,7 +213,7 @@ namespace Quest.Toad.DB2.Doe.Procedure
 		}
 
 		[GlobalizedName("Name"), GlobalizedCategory("\tCommon"), PropertyOrder(2), 
-		Required(typeof( GlobalizedProperties.TrlEditor)), Editor(typeof( GlobalizedProperties.RequiredEditor), typeof( System.Drawing.Design.UITypeEditor ) ), GlobalizedProperties.TrlEditor("TypeListTrl"), XmlIgnore]
+		Required(typeof( global::Quest.Toad.GlobalizedProperties.TrlEditor)), Editor(typeof( global::Quest.Toad.GlobalizedProperties.RequiredEditor), typeof( System.Drawing.Design.UITypeEditor ) ), global::Quest.Toad.GlobalizedProperties.TrlEditor("TypeListTrl"), XmlIgnore]
 		public ITrl TypeTrl
 		{
 			get { return typeTrl; }
@@ -262,7 +261,7 @@ namespace Quest.Toad.DB2.Doe.Procedure
 			}
 		}
 		[GlobalizedName("Column"), GlobalizedCategory("\tCommon"), PropertyOrder(3), 
-		Required(typeof( GlobalizedProperties.TrlEditor)), Editor(typeof( GlobalizedProperties.RequiredEditor), typeof( System.Drawing.Design.UITypeEditor ) ), GlobalizedProperties.TrlEditor("ColumnListTrl"), XmlIgnore]
+		Required(typeof( global::Quest.Toad.GlobalizedProperties.TrlEditor)), Editor(typeof( global::Quest.Toad.GlobalizedProperties.RequiredEditor), typeof( System.Drawing.Design.UITypeEditor ) ), global::Quest.Toad.GlobalizedProperties.TrlEditor("ColumnListTrl"), XmlIgnore]
 		public ITrl TypeColumnTrl
 		{
 			get { return typeColumnTrl; }

@@ -492,7 +492,7 @@ namespace Quest.Toad.DB2.Doe.Procedure
 				// Defaults only apply to IN parameters, so switching to OUT or INOUT clears the
 				// default type and system default and rebuilds the default text, which then comes
 				// out empty.
-				if (m_Mode != Toad.DB2.Doe.SubroutineZOS.ParmDirEnum.IN)
+				if (m_Mode != Toad.DB2.Doe.SubroutineZOS.ParmDirEnum.Input)
 				{
 					m_DefaultType = ParameterDefaultTypeEnum.None;
 					m_SystemDefault = Toad.DB2.Doe.Table.ColumnSystemDefaultEnum.None;
@@ -1785,7 +1785,7 @@ namespace Quest.Toad.DB2.Doe.Procedure
 		{
 			m_DefaultValue = "";
 			// Any non-IN parameter always ends up with an empty default value.
-			if (m_Mode == Toad.DB2.Doe.SubroutineZOS.ParmDirEnum.IN)
+			if (m_Mode == Toad.DB2.Doe.SubroutineZOS.ParmDirEnum.Input)
 			{
 				switch (m_DefaultType)
 				{
@@ -1927,7 +1927,7 @@ namespace Quest.Toad.DB2.Doe.Procedure
 			// Default-value settings are offered only for IN parameters of non-PLSQL, non-sourced
 			// procedures on V9.7 or later, and only for built-in types or distinct types; array,
 			// row, cursor and anchored types are excluded by the " TYPE" suffix test.
-			bool isNotOBParam = m_IsV97 && paramMode == DB2.Doe.SubroutineZOS.ParmDirEnum.IN && m_procType != ProcedureProperties.ProcedureTypeEnum.PLSQL && m_procType != ProcedureProperties.ProcedureTypeEnum.SOURCED && (dataType == "DISTINCT TYPE" || !dataType.EndsWith(" TYPE"));
+			bool isNotOBParam = m_IsV97 && paramMode == DB2.Doe.SubroutineZOS.ParmDirEnum.Input && m_procType != ProcedureProperties.ProcedureTypeEnum.PLSQL && m_procType != ProcedureProperties.ProcedureTypeEnum.SOURCED && (dataType == "DISTINCT TYPE" || !dataType.EndsWith(" TYPE"));
 
 			switch (propertyName)
 			{

@@ -6,7 +6,6 @@ using Quest.Toad.GlobalizedProperties;
 using Quest.Toad.Doe.Base;
 using Quest.Toad.Doe;
 using Quest.Toad.Editor;
-using Quest.Toad.DB2.Doe.Common;
 using Quest.Toad.DB2.Doe.SubroutineZOS;
 using DevExpress.XtraEditors;
 using DevExpress.XtraGrid.Views.Grid;
@@ -45,7 +44,7 @@ namespace Quest.Toad.DB2.Doe.Procedure
         private Label lblSpecificType;
         private DevExpress.XtraEditors.ComboBoxEdit cbxSpecificType;
         private GridColumn paramDefaultValue;
-        private Doe.Base.DoePageControl pgctlDeclarations;
+        private Quest.Toad.Doe.Base.DoePageControl pgctlDeclarations;
         private SplitContainer splitContainer2;
         private SimpleButton btnDeclUp;
         private SimpleButton btnDeclDown;

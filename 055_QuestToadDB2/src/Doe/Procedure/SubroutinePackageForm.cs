@@ -5,7 +5,6 @@ using System.Drawing;
 using System.Text;
 using System.Windows.Forms;
 
-using ToadCore;
 
 using DevExpress.XtraBars;
 using DevExpress.XtraEditors;
@@ -22,7 +21,6 @@ using Quest.Toad.Doe;
 using Quest.Toad.Util;
 using Quest.Toad.Gui.Confirmations;
 using Quest.Toad.ActionManagement;
-using Quest.Toad.Sql;
 
 using Quest.Toad.DB2.Doe.PackageLUW;
 using Quest.Toad.DB2.Gui.Trl.Tasks;
@@ -30,6 +28,7 @@ using Quest.Toad.DB2.Printing;
 using Quest.Toad.DB2.Trl.Package;
 using Quest.Toad.DB2.Trl.Subroutine;
 using Quest.Toad.DB2.Common;
+using Quest.Toad.Notification;
 
 namespace Quest.Toad.DB2.Doe.Procedure
 {
@@ -799,8 +798,8 @@ namespace Quest.Toad.DB2.Doe.Procedure
 		private sealed class RoutinePackageItem
 		{
 			private readonly SubroutineTrl routineTrl;
-			private GlobalizedProperties.GlobalizedObject routinePackageProperties;
-			private GlobalizedProperties.GlobalizedObject origRoutinePackageProperties;
+			private global::Quest.Toad.GlobalizedProperties.GlobalizedObject routinePackageProperties;
+			private global::Quest.Toad.GlobalizedProperties.GlobalizedObject origRoutinePackageProperties;
 			private ActionType actionType;
 			private NotificationInfo itemScriptInfo;
 			private bool routinePackageActionOK = false;
@@ -878,7 +877,7 @@ namespace Quest.Toad.DB2.Doe.Procedure
 				}
 			}
 
-			public GlobalizedProperties.GlobalizedObject OriginalProperties
+			public global::Quest.Toad.GlobalizedProperties.GlobalizedObject OriginalProperties
 			{
 				get
 				{
@@ -886,7 +885,7 @@ namespace Quest.Toad.DB2.Doe.Procedure
 				}
 			}
 
-			public GlobalizedProperties.GlobalizedObject Properties
+			public global::Quest.Toad.GlobalizedProperties.GlobalizedObject Properties
 			{
 				get
 				{
@@ -931,14 +930,14 @@ namespace Quest.Toad.DB2.Doe.Procedure
 								if (routinePackageProperties is SubroutinePackageRebindProperties properties)
 								{
 									// Uses a shallow clone so set it equal to its own properties instead of the base class props
-									origRoutinePackageProperties = (GlobalizedProperties.GlobalizedObject)properties.Clone();
+									origRoutinePackageProperties = (global::Quest.Toad.GlobalizedProperties.GlobalizedObject)properties.Clone();
 								}
 								break;
 							case ActionType.Alter:
 								if (routinePackageProperties is SubroutinePackageAlterProperties properties1)
 								{
 									// Uses a shallow clone so set it equal to its own properties instead of the base class props
-									origRoutinePackageProperties = (GlobalizedProperties.GlobalizedObject)properties1.Clone();
+									origRoutinePackageProperties = (global::Quest.Toad.GlobalizedProperties.GlobalizedObject)properties1.Clone();
 								}
 								break;
 							default:

@@ -6,6 +6,7 @@ using System;
 using System.ComponentModel;
 using System.Drawing.Design;
 using System.Xml.Serialization;
+using Quest.Toad.DB2.Doe.UDDT;
 
 namespace Quest.Toad.DB2.Doe.RowType
 {

@@ -4,7 +4,6 @@ using System.Drawing;
 using System.Windows.Forms;
 using System.Xml.Serialization;
 using Quest.Toad.DB2.DB;
-using Quest.Toad.DB2.Doe.DB;
 using Quest.Toad.DB2.Trl.FederatedSystem;
 using Quest.Toad.Db;
 using Quest.Toad.Gui.Confirmations;

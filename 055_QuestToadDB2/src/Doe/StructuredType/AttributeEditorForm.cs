@@ -3,7 +3,6 @@ using System.ComponentModel;
 using System.Windows.Forms;
 
 using DevExpress.XtraEditors;
-using Quest.Toad.DB;
 using Quest.Toad.DB2.DB;
 using Quest.Toad.Db;
 

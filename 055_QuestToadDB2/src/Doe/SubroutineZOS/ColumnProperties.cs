@@ -675,7 +675,7 @@ namespace Quest.Toad.DB2.Doe.SubroutineZOS
       {
         if (dataTrl.SupportsAttribute(SubroutineParamTypeTrl.attribSubtype) && SubType != SubTypeEnum.Bytes)
           s += " FOR " + SubType.ToString() + " DATA";
-        if (dataTrl.SupportsAttribute(SubroutineParamTypeTrl.attribCCSID) && ParamCCSID != CCSIDEnum.DEFAULT)
+        if (dataTrl.SupportsAttribute(SubroutineParamTypeTrl.attribCCSID) && ParamCCSID != CCSIDEnum.Default)
           s += " CCSID " + ParamCCSID.ToString(); // override -- not for database columns
         if (dataTrl.SupportsAttribute(SubroutineParamTypeTrl.attribAslocator) && asLocator)
           s += " AS LOCATOR";

@@ -1,4 +1,3 @@
-using Quest.Toad.DB.Doe.Subroutine;
 using Quest.Toad.DB2.DB;
 using Quest.Toad.DB2.Trl;
 using Quest.Toad.DB2.Trl.DistinctType;

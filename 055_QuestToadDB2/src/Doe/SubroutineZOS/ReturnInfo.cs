@@ -6,7 +6,6 @@ using Quest.FastData;
 
 using Quest.Toad.Db;
 using Quest.Toad.Trl;
-using Quest.Toad.Trl.Utils;
 
 using Quest.Toad.DB2.DB;
 using Quest.Toad.DB2.Trl.ArrayType;
@@ -14,9 +13,7 @@ using Quest.Toad.DB2.Trl.DistinctType;
 using Quest.Toad.DB2.Trl.PLType;
 using Quest.Toad.DB2.Trl.Schema;
 using Quest.Toad.DB2.Trl.Subroutine;
-using Quest.Toad.DB2.Utils;
 using Quest.Toad.Doe.Plan;
-using Quest.Toad.Doe.Utils;
 
 namespace Quest.Toad.DB2.Doe.SubroutineZOS
 {
@@ -299,7 +296,7 @@ namespace Quest.Toad.DB2.Doe.SubroutineZOS
 
             // CCSID
             if(returnTypeTrl.SupportsAttribute(SubroutineParamTypeTrl.attribCCSID)
-               && RetCCSID != CCSIDEnum.None)
+               && RetCCSID != CCSIDEnum.Default)
             {
                 retVal += " CCSID " + RetCCSID.ToString();
             }
@@ -350,7 +347,7 @@ namespace Quest.Toad.DB2.Doe.SubroutineZOS
     
                 // CCSID
                 if(castTypeTrl.SupportsAttribute(SubroutineParamTypeTrl.attribCCSID)
-                   && CastCCSID != CCSIDEnum.None)
+                   && CastCCSID != CCSIDEnum.Default)
                 {
                     retVal += " CCSID " + CastCCSID.ToString();
                 }
@@ -664,7 +661,7 @@ namespace Quest.Toad.DB2.Doe.SubroutineZOS
             set { retSubType = value; }
         }
         
-        private CCSIDEnum retCCSID = CCSIDEnum.None;
+        private CCSIDEnum retCCSID = CCSIDEnum.Default;
         public CCSIDEnum RetCCSID
         {
             get { return retCCSID; }
@@ -870,7 +867,7 @@ namespace Quest.Toad.DB2.Doe.SubroutineZOS
             set { castSubType = value; }
         }
         
-        private CCSIDEnum castCCSID = CCSIDEnum.None;
+        private CCSIDEnum castCCSID = CCSIDEnum.Default;
         public CCSIDEnum CastCCSID
         {
             get { return castCCSID; }

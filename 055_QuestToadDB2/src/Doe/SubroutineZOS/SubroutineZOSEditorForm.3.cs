@@ -13,7 +13,6 @@ using Quest.Toad.Util;
 using Quest.Toad.Db;
 using Quest.Toad.Processing;
 using Quest.Toad.Notification;
-using Quest.Toad.Object;
 using Quest.Toad.DB2.DBDescription;
 using Quest.Toad.DB2;
 using Quest.Toad.DB2.Trl;
@@ -22,13 +21,11 @@ using Quest.Toad.Trl;
 using Quest.Toad.TreeList;
 using Quest.Toad.Parser;
 using Quest.Toad.Editor;
-using Quest.Toad.Object.Scripter;
 using Quest.Toad.GlobalizedProperties;
 using Quest.Toad.Controls;
 using Quest.Toad.Db.Setup;
 using Quest.Toad.DB2.Trl.Subroutine;
 using Quest.Toad.DB2.Trl.Package;
-using DorleRia.Schema.DB2.Scripter.TQCompare;
 using DorleRia.Schema.DB2.DBModel;
 using DorleRia.Schema.Common.PlInterfaces.Scripter;
 
@@ -78,7 +75,7 @@ namespace Quest.Toad.DB2.Doe.SubroutineZOS {
                     if (activeParamCount != properties.ParamProperties.Count) {
                         script.Errors.Add(new ScriptError(Global.GetString("Invalid parameter count"), Global.GetString("Changing the number of parameters in an active procedure with inactive versions is not supported"), ParmPageControl, parmList, parmList.FocusedNode));
                     }
-                    if (properties.RoutineObject.DebugMode == Compare.Schema.DB2.DBModel.CNS2Routine_ZOS.DebugModeInd.Disallow && properties.DebugMode != DebugModeEnum.Disable) {
+                    if (properties.RoutineObject.DebugMode == DorleRia.Schema.DB2.DBModel.CNS2Routine_ZOS.DebugModeInd.Disallow && properties.DebugMode != DebugModeEnum.Disable) {
                         script.Errors.Add(new ScriptError(Global.GetString("Invalid debug mode value"), Global.GetString("Changing the debug mode from 'DISALLOW' in an active procedure with inactive versions is not supported"), doePageControl1, ParameterPropertyGrid, "DebugMode"));
                     }
                 }
@@ -224,8 +221,8 @@ namespace Quest.Toad.DB2.Doe.SubroutineZOS {
                     // The first parameter with a CCSID fixes the value that every later parameter
                     // that supports CCSID must match, unless a routine-level CCSID is already set.
                     if (typeTrl != null && typeTrl.SupportsAttribute(SubroutineParamTypeTrl.attribCCSID)) {
-                        if (paramProps.ParamCCSID != CCSIDEnum.None || parameterCCSID != CCSIDEnum.None) {
-                            if (parameterCCSID == CCSIDEnum.None) {
+                        if (paramProps.ParamCCSID != CCSIDEnum.Default || parameterCCSID != CCSIDEnum.Default) {
+                            if (parameterCCSID == CCSIDEnum.Default) {
                                 parameterCCSID = paramProps.ParamCCSID;
                             }
                             else if (paramProps.ParamCCSID != parameterCCSID) {
@@ -278,7 +275,7 @@ namespace Quest.Toad.DB2.Doe.SubroutineZOS {
             }
 
             // check returns value ccsid
-            if (ReturnsPageControl.ShowPage && properties.ParameterCCSID != CCSIDEnum.None && properties.RetInfo != null && properties.RetInfo.RetCCSID != CCSIDEnum.None) {
+            if (ReturnsPageControl.ShowPage && properties.ParameterCCSID != CCSIDEnum.Default && properties.RetInfo != null && properties.RetInfo.RetCCSID != CCSIDEnum.Default) {
                 if (properties.RetInfo.RetCCSID != properties.ParameterCCSID) {
                     script.Errors.Add(new ScriptError(Global.GetString("Inconsistent CCSIDs"), Global.GetString("Return value CCSID values must be consistent with parameter CCSID"), ReturnsPageControl, cbxRetCCSID));
                 }

@@ -2,7 +2,6 @@ using System;
 using System.Windows.Forms;
 
 using Quest.Toad.Parser;
-using Quest.Toad.DB2.Util;
 using Quest.Toad.Trl;
 using Quest.Toad.DB2.Trl;
 using Quest.Toad.DB2.Trl.Subroutine;

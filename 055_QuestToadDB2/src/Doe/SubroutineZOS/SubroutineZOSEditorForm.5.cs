@@ -12,10 +12,8 @@ using DorleRia.Schema.Common.PlInterfaces;
 using DorleRia.Schema.DB2.DBModel;
 using Quest.Toad.DB2.Common;
 using Quest.Toad.DB2.Trl;
-using Quest.Toad.DB2.Trl.Database;
 using Quest.Toad.DB2.Trl.Subroutine;
 using Quest.Toad.DB2.Trl.Table;
-using Quest.Toad.DB2.Utility;
 using Quest.Toad.Trl;
 using Quest.ToadCommunication;
 

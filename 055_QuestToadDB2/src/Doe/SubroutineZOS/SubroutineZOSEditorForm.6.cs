@@ -16,7 +16,7 @@ using Quest.Toad.Util;
 using Quest.Toad.TreeList;
 using DorleRia.Schema.DB2.DBModel;
 using DorleRia.Schema.Common.PlInterfaces;
-using Constants = DorleRia.Schema.Common.PlInterfaces.Constants;
+using Constants = Quest.Toad.DB2.Constants;
 using Quest.Toad.DB2.Common;
 using Quest.Toad.DB2.Doe.PackageZOS;
 using Quest.Toad.DB2.Doe.IndexZOS;

@@ -18,8 +18,6 @@ using Quest.Toad.DB2.Trl.Schema;
 using Quest.Toad.DB2.Trl.Subroutine;
 using Quest.Toad.DB2.Trl.Subroutine.SubroutineProcedure;
 using Quest.Toad.DB2.Trl.UDF;
-using Quest.Toad.DB2.Util;
-using Quest.Toad.DB2.Util.DoeWrappers;
 using Quest.Toad.Doe;
 using Quest.Toad.Doe.Base;
 using Quest.Toad.GlobalizedProperties;

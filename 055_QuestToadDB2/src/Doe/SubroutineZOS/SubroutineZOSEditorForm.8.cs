@@ -1,6 +1,5 @@
 using ActiproSoftware.Products.Shared.Controls.Popup;
 using ActiproSoftware.SyntaxEditor;
-using ActiproSoftware.Text;
 using DevExpress.XtraBars;
 using System;
 using System.Data;
@@ -13,10 +12,8 @@ using Quest.FastCompare.Shared;
 using Quest.FastCompare.Shared.Collections.MultiDict;
 using Quest.ToadCommunication;
 using Quest.ToadCommunication.FileTransfer;
-using Quest.Toad.DB2.Doe.Properties;
 using Quest.Toad.DB2.Doe.SynEdit;
 using Quest.Toad.DB2.Doe.SynEdit.Completion;
-using Quest.Toad.DB2.Doe.Template;
 using Quest.Toad.DB2.Doe.TemplateColumnDiffViewer;
 using Quest.Toad.DB2.Doe.WorkAreaSupportExtentions.RenameSchema;
 using Quest.Toad.DB2.DB2Database;
@@ -26,14 +23,12 @@ using Quest.Toad.DB2.PlSqlParser.Parser;
 using Quest.Toad.DB2.PlSqlParser.SyntaxTree;
 using Quest.Toad.DB2.PlSqlParser.SyntaxTree.Statements;
 using Quest.Toad.DB2.SyntaxParsing;
-using Quest.Toad.DB2.Util.Common;
 using Quest.Toad.Forms;
 using Quest.Toad.Preferences;
 using Quest.Toad.Preferences.EditorTools.CodeCompletion;
 using Quest.Toad.Properties;
 using Quest.Toad.Shortcuts;
 using Quest.Toad.Util;
-using Action = Quest.Toad.Util.Action;
 using Shortcut = Quest.Toad.Shortcuts.Shortcut;
 
 namespace Quest.Toad.DB2.Doe.SubroutineZOS

@@ -1,19 +1,17 @@
 using System;
 using System.Windows.Forms;
 using Quest.Toad.ExceptionHandling;
-using Quest.Toad.Connection;
 using Quest.Toad.Editor;
 using Quest.Toad.Trl;
 using Quest.Toad.ApplicationConfig;
 using Quest.Toad.Docking;
 using Quest.Toad.GlobalizedProperties;
 using Quest.Toad.Command;
-using Quest.Toad.Win32;
 using Quest.Toad.TreeList;
 using Quest.Toad.Shortcuts;
+using Shortcut = Quest.Toad.Shortcuts.Shortcut;
 using Quest.Toad.Templates;
 using Quest.Toad.PlugInHelp;
-using Quest.Toad.Sql.Highlight;
 
 using DorleRia.Schema.Common.Pl;
 using DorleRia.Schema.Common.PlInterfaces;
@@ -296,7 +294,7 @@ namespace Quest.Toad.DB2.Doe.SubroutineZOS
             	// values.
             	subroutineInfo.DisableProperties();
 
-                Trl.ITrl newTrl;
+                global::Quest.Toad.Trl.ITrl newTrl;
 
                 // Each rebuild only overwrites a reference when a Trl could be built. An empty or
                 // unparsable location leaves the deserialized value as it was.
@@ -425,7 +423,7 @@ namespace Quest.Toad.DB2.Doe.SubroutineZOS
         /// </summary>
         private void SetTemplateParameterProperties(ParameterProperties parm)
         {
-            Trl.ITrl newTrl;
+            global::Quest.Toad.Trl.ITrl newTrl;
 
             // Rebuild datatype
             newTrl = this.RebuildParamTypeTrl(parm.DatatypeLocation, parm.DatatypeContext);
@@ -452,7 +450,7 @@ namespace Quest.Toad.DB2.Doe.SubroutineZOS
             // without an object name leaves the existing reference unchanged.
             if (parm.TableLikeTableLocation != null && parm.TableLikeTableLocation.Length > 0)
             {
-                Trl.TrlParser parser = new TrlParser (parm.TableLikeTableLocation);
+                TrlParser parser = new TrlParser (parm.TableLikeTableLocation);
                 if (parser.DatabaseObject != null && parser.DatabaseObject.Length > 0)
                 {
                     string trlStr = Connection.TypeTrlPath + parser.Type + "/" + TrlParser.Encode(parser.Schema) + "/" + TrlParser.Encode(parser.DatabaseObject);
@@ -462,7 +460,7 @@ namespace Quest.Toad.DB2.Doe.SubroutineZOS
 
             if (parm.TableLikeViewLocation != null && parm.TableLikeViewLocation.Length > 0)
             {
-                Trl.TrlParser parser = new TrlParser(parm.TableLikeViewLocation);
+                TrlParser parser = new TrlParser(parm.TableLikeViewLocation);
                 if (parser.DatabaseObject != null && parser.DatabaseObject.Length > 0)
                 {
                     string trlStr = Connection.TypeTrlPath + parser.Type + "/" + TrlParser.Encode(parser.Schema) + "/" + TrlParser.Encode(parser.DatabaseObject);
@@ -482,7 +480,7 @@ namespace Quest.Toad.DB2.Doe.SubroutineZOS
         /// </summary>
         private void SetTemplateReturnInfoProperties(ReturnInfo retInfo)
         {
-            Trl.ITrl newTrl;
+            global::Quest.Toad.Trl.ITrl newTrl;
 
             SubroutineParamTypeListTrl parmtypetrl = new SubroutineParamTypeListTrl(Connection.TypeTrl.Location + "PARAMETERTYPES/QUEST_SCHEMA_PLACE_HOLDER", Connection);
             parmtypetrl.IncludeTableLike = false;
@@ -524,7 +522,7 @@ namespace Quest.Toad.DB2.Doe.SubroutineZOS
 
         private void SetTemplateColumnProperties(ColumnProperties col)
         {
-            Trl.ITrl newTrl;
+            global::Quest.Toad.Trl.ITrl newTrl;
 
             // Rebuild datatype
             newTrl = this.RebuildParamTypeTrl(col.DatatypeLocation, col.DatatypeContext);
@@ -549,7 +547,7 @@ namespace Quest.Toad.DB2.Doe.SubroutineZOS
         /// </summary>
         private void SetTemplateBuildInfoProperties(BuildInfo buildInfo)
         {
-            Trl.ITrl newTrl;
+            global::Quest.Toad.Trl.ITrl newTrl;
 
             // Rebuild build schema
             newTrl = this.RebuildSchemaTrl(buildInfo.BuildSchemaLocation);
@@ -573,15 +571,15 @@ namespace Quest.Toad.DB2.Doe.SubroutineZOS
         /// context is not a SubroutineParamTypeListTrl, or when no entry matches, and callers then
         /// keep their current value.
         /// </summary>
-        private Trl.ITrl RebuildParamTypeTrl(string templateLocation, Trl.ITrl contextTrl)
+        private global::Quest.Toad.Trl.ITrl RebuildParamTypeTrl(string templateLocation, global::Quest.Toad.Trl.ITrl contextTrl)
         {
             SubroutineParamTypeListTrl listTrl = contextTrl as SubroutineParamTypeListTrl;
             if (string.IsNullOrEmpty(templateLocation) || listTrl == null)
                 return null;
 
-            Trl.TrlParser overrideParser = new TrlParser(templateLocation);
+            TrlParser overrideParser = new TrlParser(templateLocation);
 
-            System.Collections.Generic.List<Trl.ITrl> trls = listTrl.GetTrls();
+            System.Collections.Generic.List<global::Quest.Toad.Trl.ITrl> trls = listTrl.GetTrls();
 
             foreach (SubroutineParamTypeTrl trl in trls)
             {
@@ -596,47 +594,47 @@ namespace Quest.Toad.DB2.Doe.SubroutineZOS
         /// Builds a schema Trl under this connection from the object name in the saved location.
         /// Any schema or connection part of the saved path is ignored.
         /// </summary>
-        private Trl.ITrl RebuildSchemaTrl(string templateLocation)
+        private global::Quest.Toad.Trl.ITrl RebuildSchemaTrl(string templateLocation)
         {
             if (string.IsNullOrEmpty(templateLocation))
                 return null;
 
-            Trl.TrlParser overrideParser = new TrlParser(templateLocation);
+            TrlParser overrideParser = new TrlParser(templateLocation);
 
             if (overrideParser.DatabaseObject == null)
                 return null;
 
-            string trlStr = Connection.SchemaTrl.Location + "/" + Trl.TrlParser.Encode(overrideParser.DatabaseObject);
+            string trlStr = Connection.SchemaTrl.Location + "/" + TrlParser.Encode(overrideParser.DatabaseObject);
             return new SchemaTrl(trlStr, Connection);
         }
 
-        private Trl.ITrl RebuildUserTrl(string templateLocation)
+        private global::Quest.Toad.Trl.ITrl RebuildUserTrl(string templateLocation)
         {
             if (string.IsNullOrEmpty(templateLocation))
                 return null;
 
-            Trl.TrlParser overrideParser = new TrlParser(templateLocation);
+            TrlParser overrideParser = new TrlParser(templateLocation);
 
             if (overrideParser.DatabaseObject == null)
                 return null;
 
             // Users are addressed under the placeholder schema segment, followed by the encoded
             // user name.
-            string trlStr = Connection.TypeTrlPath + "USER" + "/QUEST_SCHEMA_PLACE_HOLDER" + "/" + Trl.TrlParser.Encode(overrideParser.DatabaseObject);
+            string trlStr = Connection.TypeTrlPath + "USER" + "/QUEST_SCHEMA_PLACE_HOLDER" + "/" + TrlParser.Encode(overrideParser.DatabaseObject);
             return new UserTrl(trlStr, Connection);
         }
 
-        private Trl.ITrl RebuildDTTrl(string templateLocation)
+        private global::Quest.Toad.Trl.ITrl RebuildDTTrl(string templateLocation)
         {
             if (string.IsNullOrEmpty(templateLocation))
                 return null;
 
-            Trl.TrlParser overrideParser = new TrlParser(templateLocation);
+            TrlParser overrideParser = new TrlParser(templateLocation);
 
             if (overrideParser.DatabaseObject == null)
                 return null;
 
-            string trlStr = Connection.TypeTrlPath + overrideParser.Type + "/" + Trl.TrlParser.Encode(overrideParser.Schema) + "/" + Trl.TrlParser.Encode(overrideParser.DatabaseObject);
+            string trlStr = Connection.TypeTrlPath + overrideParser.Type + "/" + TrlParser.Encode(overrideParser.Schema) + "/" + TrlParser.Encode(overrideParser.DatabaseObject);
             return new DistinctTypeTrl(trlStr, Connection);
         }
 
@@ -646,12 +644,12 @@ namespace Quest.Toad.DB2.Doe.SubroutineZOS
         /// has five parts after the type path. Name is set to the specific name so that it is shown
         /// by that name.
         /// </summary>
-        private Trl.ITrl RebuildSourceSpecificTrl(string templateLocation)
+        private global::Quest.Toad.Trl.ITrl RebuildSourceSpecificTrl(string templateLocation)
         {
             if (string.IsNullOrEmpty(templateLocation))
                 return null;
 
-            Trl.TrlParser overrideParser = new TrlParser(templateLocation);
+            TrlParser overrideParser = new TrlParser(templateLocation);
 
             if (string.IsNullOrEmpty(overrideParser.DatabaseObject))
                 return null;
@@ -668,7 +666,7 @@ namespace Quest.Toad.DB2.Doe.SubroutineZOS
                     unknown = (string)overrideParser.Extra[1];
             }
 
-            string trlStr = Connection.TypeTrlPath + overrideParser.Type + "/" + Trl.TrlParser.Encode(overrideParser.Schema) + "/" + Trl.TrlParser.Encode(overrideParser.DatabaseObject) + "/" + Trl.TrlParser.Encode(specName) + "/" + Trl.TrlParser.Encode(unknown);
+            string trlStr = Connection.TypeTrlPath + overrideParser.Type + "/" + TrlParser.Encode(overrideParser.Schema) + "/" + TrlParser.Encode(overrideParser.DatabaseObject) + "/" + TrlParser.Encode(specName) + "/" + TrlParser.Encode(unknown);
             BaseTrl trl = new BaseTrl(trlStr, Connection);
             trl.Name = specName;
             return trl;

@@ -4,10 +4,8 @@ using Quest.Toad.Util;
 using Quest.Toad.DB2.Doe;
 using Quest.Toad.DB2.Trl;
 using Quest.Toad.DB2.Trl.Subroutine;
-using Quest.Toad.DB2.Trl.DataType;
 using Quest.Toad.DB2.Doe.Table;
 
-using DoeMessages = Quest.Toad.Properties.DoeStrings;
 
 namespace Quest.Toad.DB2.Doe.Table
 {

@@ -21,6 +21,7 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
+using Quest.Toad.DB2.Doe.TableZOS;
 
 namespace Quest.Toad.DB2.Doe.Table
 {
@@ -769,11 +770,11 @@ namespace Quest.Toad.DB2.Doe.Table
       // Before any column is known to exist, move-up is blocked only for row 0.
       _upRowIndex = 1;
       // XML and DB2SECURITYLABEL are offered only on server versions that support them.
-      if (ParentForm.Connection.Version >= Quest.DB2.Common.Constants.Versions.V9)
+      if (ParentForm.Connection.Version >= Quest.Toad.DB2.Constants.Versions.V9)
       {
         repositoryDataTypes.Items.Add("XML");
 
-        if (ParentForm.Connection.Version >= Quest.DB2.Common.Constants.Versions.V97)
+        if (ParentForm.Connection.Version >= Quest.Toad.DB2.Constants.Versions.V97)
         {
           repositoryDataTypes.Items.Add("DB2SECURITYLABEL");
         }
@@ -870,7 +871,7 @@ namespace Quest.Toad.DB2.Doe.Table
                 } //For CLOB (L Default) value is auto-set to 128.
               }
 
-              if (Connection.Version >= Quest.DB2.Common.Constants.Versions.V97)
+              if (Connection.Version >= Quest.Toad.DB2.Constants.Versions.V97)
               {
                 if (column.InlineLength != 0)
                 {
@@ -940,7 +941,7 @@ namespace Quest.Toad.DB2.Doe.Table
               break;
 
             case "XML":
-              if (Connection.Version >= Quest.DB2.Common.Constants.Versions.V97)
+              if (Connection.Version >= Quest.Toad.DB2.Constants.Versions.V97)
               {
                 // On V97 and later, an XML inline length must be 0 or at least 292. Values from 1
                 // to 291 and negative values are rejected.
@@ -953,7 +954,7 @@ namespace Quest.Toad.DB2.Doe.Table
               break;
 
             case "TIMESTAMP":
-              if (Connection.Version >= Quest.DB2.Common.Constants.Versions.V97)
+              if (Connection.Version >= Quest.Toad.DB2.Constants.Versions.V97)
                 if ((column.Precision < 0) || (column.Precision > 12))
                 {
                   isError = true;

@@ -13,7 +13,7 @@ namespace Quest.Toad.DB2.Doe.Table
         bool AppendData { get; set; }
 
         string Clustering { get; set; }
-        Trl.ITrl TablespaceForIndexes { get; set; }
+        global::Quest.Toad.Trl.ITrl TablespaceForIndexes { get; set; }
 
         bool Cycle { get; set; }
         
@@ -43,7 +43,7 @@ namespace Quest.Toad.DB2.Doe.Table
         
         LoggingEnum LogUOW { get; set; }
 
-        Trl.ITrl TablespaceForLongData { get; set; }
+        global::Quest.Toad.Trl.ITrl TablespaceForLongData { get; set; }
 
 
         /// <summary>
@@ -59,7 +59,7 @@ namespace Quest.Toad.DB2.Doe.Table
         /// </summary>
         DorleRia.Schema.DB2.DBModel.CNS2Table_UDB.RowCompressionModeInd RowCompressionMode { get; set; }
 
-        Trl.ITrl SecurityPolicy { get; set; }
+        global::Quest.Toad.Trl.ITrl SecurityPolicy { get; set; }
 
         bool WithEmptyTable { get; set; }
         #endregion

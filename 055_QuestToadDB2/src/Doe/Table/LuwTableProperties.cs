@@ -9,37 +9,17 @@ using Quest.Toad.Db;
 using Quest.Toad.Trl;
 using Quest.Toad.GlobalizedProperties;
 using Quest.Toad.Util;
-using Quest.Toad.Sql;
 using Quest.Toad.Doe.Base;
 using Quest.Toad.DB2.Doe.Tablespace;
 
-using ColumnName_ = DorleRia.Schema.DB2.DBModel.CNS2Column_UDB.ColumnName;
-using DataType_ = DorleRia.Schema.DB2.DBModel.CNS2Column_UDB.DataType_;
-using Length = DorleRia.Schema.DB2.DBModel.CNS2Column_UDB.Length;
-using Nullable = DorleRia.Schema.DB2.DBModel.CNS2Column_UDB.Nullable_;
-using RowChangeTimestamp_ = DorleRia.Schema.DB2.DBModel.CNS2Column_UDB.RowChangeTimestamp_;
-using Scale_ = DorleRia.Schema.DB2.DBModel.CNS2Column_UDB.Scale_;
-using TableSchema_ = DorleRia.Schema.DB2.DBModel.CNS2Table_UDB.TableSchema;
-using TableName_ = DorleRia.Schema.DB2.DBModel.CNS2Column_UDB.TableName;
-using DBColumnInfo = DorleRia.Schema.DB2.DBModel.CNS2Column_UDB.DBColumnInfo;
-using IndexTypes = DorleRia.Schema.DB2.DBModel.CNS2Table_UDB.IndexTypes;
-using PageSizeind = DorleRia.Schema.DB2.Scripter.CNS2Tablespace_UDB.PageSizeind;
 using RowCompressionModeInd = DorleRia.Schema.DB2.DBModel.CNS2Table_UDB.RowCompressionModeInd;
-using TableName = DorleRia.Schema.DB2.DBModel.CNS2Table_UDB.TableName;
 using TabOrgTypeInd = DorleRia.Schema.DB2.DBModel.CNS2Table_UDB.TableOrgInd;
-using TablespaceIndexName = DorleRia.Schema.DB2.DBModel.CNS2TableSpace_UDB.TablespaceName;
-using TablespaceLongName = DorleRia.Schema.DB2.DBModel.CNS2TableSpace_UDB.TablespaceName;
-using ConstraintName_ = DorleRia.Schema.DB2.DBModel.CNS2FKConstraint_UDB.ConstraintName;
-using DeleteRule = DorleRia.Schema.DB2.DBModel.CNS2RefConstraint_UDB.DeleteRule;
-using RefConstraintName_ = DorleRia.Schema.DB2.DBModel.CNS2RefConstraint_UDB.ConstraintName;
-using RefTableName_ = DorleRia.Schema.DB2.DBModel.CNS2RefConstraint_UDB.ReferencedTable;
-using RefTableSchema_ = DorleRia.Schema.DB2.DBModel.CNS2RefConstraint_UDB.ReferencedTableSchema;
 using TableBase = Quest.Toad.Doe.Base;
 using Quest.Toad.DB2.Trl;
 using Quest.Toad.DB2.Doe.Base;
 using System.Xml.Serialization;
 using DB2ModelDll = DorleRia.Schema.DB2.DBModel;
-using PeriodNameChange_ = DorleRia.Schema.DB2.Scripter.PeriodName;
+using Quest.Toad.DB2.Doe.TableZOS;
 
 namespace Quest.Toad.DB2.Doe.Table
 {

@@ -5,7 +5,6 @@ using System.Diagnostics;
 using System.Xml.Serialization;
 
 using Quest.Toad.Db;
-using Quest.Toad.UI.Database;
 
 namespace Quest.Toad.DB2.Doe.Table
 {

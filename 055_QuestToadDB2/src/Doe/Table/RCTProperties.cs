@@ -1,7 +1,5 @@
 using System.ComponentModel;
-using Quest.Toad.DB2.Doe.Common;
 using Quest.Toad.GlobalizedProperties;
-using Quest.Toad.UI.Database;
 
 
 namespace Quest.Toad.DB2.Doe.Table

@@ -1,5 +1,4 @@
 using System.Windows.Forms;
-using Quest.Toad.DB2.Doe.Common;
 using Quest.Toad.Db;
 
 namespace Quest.Toad.DB2.Doe.Table

@@ -14,6 +14,7 @@ using Quest.Toad.Gui.Confirmations;
 using Quest.Toad.Trl;
 using Quest.Toad.Trl.Predefined;
 using Quest.Toad.Util;
+using Quest.Toad.DB2.Doe.TableZOS;
 
 namespace Quest.Toad.DB2.Doe.Table
 {
@@ -1312,7 +1313,7 @@ namespace Quest.Toad.DB2.Doe.Table
                         if (column.ColDatatype == ColumnDatatypeEnum.UDDT &&
                             column.DistinctTypeName is Trl.DistinctType.DistinctTypeTrl)
                         {
-                            dataType = Compare.Schema.DB2.DBModel.CNS2Loader.GetLuwType((column.DistinctTypeName as Trl.DistinctType.DistinctTypeTrl).SourceTypeID).ToString().ToUpper();
+                            dataType = DorleRia.Schema.DB2.DBModel.CNS2Loader.GetLuwType((column.DistinctTypeName as Trl.DistinctType.DistinctTypeTrl).SourceTypeID).ToString().ToUpper();
                         }
                         else
                             dataType = column.DataType;

@@ -34,6 +34,8 @@ using Quest.Toad.DB2.Trl.LbacSystem;
 using Quest.Toad.DB2.Trl.NodeGroup;
 using Quest.Toad.DB2.DB;
 using Quest.Toad.DB2.Common;
+using DorleRia.Schema.Common.Pl.DBModel;
+using Quest.Toad.DB2.Doe.TableZOS;
 
 namespace Quest.Toad.DB2.Doe.Table
 {

@@ -1,11 +1,10 @@
-using Quest.Toad.DB2.Constants;
+using static Quest.Toad.DB2.Constants;
 using Quest.Toad.DB2.Common;
 using System;
 using System.ComponentModel;
 using System.Drawing.Design;
 using Quest.Toad.GlobalizedProperties;
 using DorleRia.Schema.Common;
-using DorleRia.Schema.Common.Pl.DocumentNodes;
 using DorleRia.Schema.DB2.DBModel;
 using DorleRia.Schema.DB2.Scripter;
 using Quest.Toad.Db;

@@ -2,7 +2,7 @@ using System;
 using System.Text;
 using Quest.Toad.Db;
 using Quest.Toad.DB2.Common;
-using Quest.Toad.DB2.Constants;
+using static Quest.Toad.DB2.Constants;
 using Quest.Toad.Gui;
 using Quest.Toad.Gui.Confirmations;
 using Quest.Toad.ToadUI;
@@ -92,8 +92,8 @@ namespace Quest.Toad.DB2.Doe.Table
             // unquoted, and only the literals ROW or COLUMN are passed by the public handlers
             // below.
             string statement = String.Format("ALTER TABLE {0}.{1} " + (activate ? "ACTIVATE" : "DEACTIVATE") + " {2} ACCESS CONTROL",
-                Compare.Schema.Common.Pl.CNSTextHelper.QuoteDouble(tableTrl.Parser.Schema),
-                Compare.Schema.Common.Pl.CNSTextHelper.QuoteDouble(tableTrl.Parser.DatabaseObject),
+                DorleRia.Schema.Common.Pl.CNSTextHelper.QuoteDouble(tableTrl.Parser.Schema),
+                DorleRia.Schema.Common.Pl.CNSTextHelper.QuoteDouble(tableTrl.Parser.DatabaseObject),
                 mode);
             
             ScriptEngine eng = new ScriptEngine(tableTrl.Connection);

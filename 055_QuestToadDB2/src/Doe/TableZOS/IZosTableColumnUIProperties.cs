@@ -16,10 +16,10 @@ namespace Quest.Toad.DB2.Doe.TableZOS
         /// Settable properties of a z/OS table column, with the values the editor allows for each.
         /// </summary>
         string Name { get; set; }
-        Trl.ITrl DatatypeTrl { get; set; }
+        global::Quest.Toad.Trl.ITrl DatatypeTrl { get; set; }
         
-        Trl.ITrl DistinctTypeSchema { get; set; }
-        Trl.ITrl DistinctType { get; set; }
+        global::Quest.Toad.Trl.ITrl DistinctTypeSchema { get; set; }
+        global::Quest.Toad.Trl.ITrl DistinctType { get; set; }
         
         TabColSubTypeEnum SubType { get; set; }
         

@@ -10,12 +10,9 @@ using DorleRia.Schema.Common.Pl;
 using DorleRia.Schema.Common.PlInterfaces;
 using DorleRia.Schema.DB2.DBModel;
 using Quest.Toad.DB2.Doe.Base;
-using Quest.Toad.DB2.Doe.Database;
 using Quest.Toad.DB2.Doe.DistinctType;
 using Quest.Toad.DB2.Doe.Sequence;
 using Quest.Toad.DB2.Doe.Table;
-using Quest.Toad.DB2.Security;
-using Quest.Toad.DB2.Trl.Database;
 using Quest.Toad.DB2.Trl.DistinctType;
 using Quest.Toad.DB2.Trl.QualifiedName;
 using Quest.Toad.DB2.Trl.Sequence;
@@ -26,6 +23,7 @@ using Quest.Toad.Exceptions;
 using Quest.Toad.GlobalizedProperties;
 using Quest.Toad.Trl;
 using Quest.Toad.Trl.QualifiedName;
+using Quest.Toad.DB2Utility;
 
 namespace Quest.Toad.DB2.Doe.TableZOS
 {

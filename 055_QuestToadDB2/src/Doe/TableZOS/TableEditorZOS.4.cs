@@ -1,6 +1,6 @@
+using DorleRia.Schema.DB2.DBModel;
 namespace Quest.Toad.DB2.Doe.TableZOS
 {
-    using Quest.Toad.Connection.Providers;
     using Quest.Toad.DB2.AdditionalFunctionality;
     using Quest.Toad.DB2.Trl.Table;
     using Quest.Toad.Doe;
@@ -14,7 +14,6 @@ namespace Quest.Toad.DB2.Doe.TableZOS
     using Quest.Toad.Trl;
     using Quest.Toad.Util;
     using Quest.Toad.Versioning;
-    using Compare.Schema.DB2.DBModel;
     using DevExpress.XtraBars;
     using DevExpress.XtraEditors;
     using System;

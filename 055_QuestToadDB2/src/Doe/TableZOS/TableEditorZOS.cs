@@ -13,7 +13,6 @@ using DorleRia.Schema.Common.PlInterfaces;
 using DorleRia.Schema.DB2.DBModel;
 using Quest.Toad.ActionManagement;
 using Quest.Toad.Doe.Base;
-using Quest.Toad.DB2.Doe.Common;
 using Quest.Toad.DB2.Trl.Table;
 using Quest.Toad.Doe.Base.Validation;
 using Quest.Toad.GlobalizedProperties;

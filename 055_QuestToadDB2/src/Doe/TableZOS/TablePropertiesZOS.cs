@@ -18,8 +18,6 @@ using Quest.Toad.Db;
 using Quest.Toad.Exceptions;
 using Quest.Toad.Exceptions.Menu;
 using Quest.Toad.GlobalizedProperties;
-using Quest.Toad.Menu;
-using Quest.Toad.Script;
 using Quest.Toad.Trl;
 using Quest.Toad.Util;
 
@@ -75,6 +73,7 @@ namespace Quest.Toad.DB2.Doe.TableZOS
         private string m_databaseVersion;
         private string m_toadVersion;
         private TableEditorZOS _table;
+        private IConnection connection { get { return Connection; } set { Connection = value; } }
         private const String DataOrganizationCategory = " Data Organization";
         private const string CategoryArchivation = " Archiving";
         private const string CategoryGeneral = " \t\tGeneral";

@@ -6,6 +6,7 @@ using Quest.Toad.Doe;
 using Quest.Toad.DB2.Trl.Tablespace;
 using Quest.Toad.Trl;
 using StartStopEnum = Quest.Toad.DB2.Trl.Tablespace.TablespaceTrl.ActionType;
+using Quest.Toad.GlobalizedProperties;
 
 namespace Quest.Toad.DB2.Doe.Tablespace
 {

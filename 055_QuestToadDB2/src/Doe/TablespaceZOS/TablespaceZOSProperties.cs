@@ -5,7 +5,6 @@ using System.Windows.Forms;
 
 using DorleRia.Schema.DB2.DBModel;
 using Quest.Toad.Compare;
-using Quest.Toad.Compare.Common;
 using Quest.Toad.DB2.Trl;
 using Quest.Toad.DB2.Trl.BufferPool;
 using Quest.Toad.GlobalizedProperties;

@@ -1,3 +1,4 @@
+using DorleRia.Schema.Common.PlInterfaces;
 namespace Quest.Toad.DB2.Doe.Trigger
 {
     using DevExpress.LookAndFeel;
@@ -27,6 +28,7 @@ namespace Quest.Toad.DB2.Doe.Trigger
     using System.Drawing;
     using System.Drawing.Printing;
     using System.Windows.Forms;
+    using Shortcut = Quest.Toad.Shortcuts.Shortcut;
 
     /// <summary>
     /// Editor form for creating and altering table and view triggers. Controls are filled from the

@@ -1,3 +1,4 @@
+using Quest.Toad.DB2.Doe.VariableZOS;
 namespace Quest.Toad.DB2.Doe.Variable
 {
     using System;

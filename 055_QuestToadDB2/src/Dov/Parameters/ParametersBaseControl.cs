@@ -1,3 +1,4 @@
+using Quest.Toad.Controls;
 namespace Quest.Toad.DB2.Dov.Parameters
 {
    using System;

@@ -1,5 +1,4 @@
 using System;
-using Quest.Toad.DB2.Db.Entity;
 using Quest.Toad.DB2.Dov.ScriptHelper;
 
 namespace Quest.Toad.DB2.Dov.PureScale

@@ -1,10 +1,6 @@
-using Quest.Data.Control.Query;
-using Quest.Data.DB2.Query.Provider;
 using Quest.Toad.DB2.Doe;
 using Quest.Toad.DB2.Editor;
 using Quest.Toad.DB2.Editor.Viewing.Dialogs;
-using LongRunningOperation = Quest.Toad.DB2.Editor.Viewing.Dialogs.LongRunningOperation;
-using Message = Quest.Toad.DB2.Editor.Viewing.Dialogs.Message;
 
 namespace Quest.Toad.DB2.Dov.PureScale{
     /// <summary>

@@ -1,4 +1,3 @@
-using Quest.Data.Control.Json;
 
 namespace Quest.Toad.DB2.Explain.ZOS
 {

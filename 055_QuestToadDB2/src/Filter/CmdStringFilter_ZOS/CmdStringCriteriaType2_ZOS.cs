@@ -1,5 +1,4 @@
 using Quest.Toad.GlobalizedProperties;
-using Quest.Toad.DB2.Doe.Filter;
 
 namespace Quest.Toad.DB2.Filter.CmdStringFilter_ZOS
 {

@@ -20,7 +20,6 @@ namespace Quest.Toad.DB2.SpaceAdmin.SpaceUsage
     using DevExpress.XtraGrid.Views.Base;
     using Quest.Toad.Config;
     using Quest.Toad.Controls;
-    using Quest.Toad.DB2.Util;
     using Quest.Toad.DB2Wrapper;
     using Quest.Toad.Db;
     using Quest.Toad.DB2.Trl.LUWDatabase;

@@ -17,7 +17,6 @@ using Quest.Toad.Doe;
 using Quest.Toad.DB2.Doe.Tablespace;
 using Quest.Toad.DB2.Trl.Tablespace;
 using Quest.Toad.Db;
-using Quest.Toad.DB2.Resources;
 using Quest.Toad.DB2.Utilities.Base;
 using Quest.Toad.Gui.Confirmations;
 using Quest.Toad.Notification;

@@ -4,7 +4,6 @@ using System.Text;
 using System.Windows.Forms;
 
 using Quest.Toad.Controls;
-using Quest.Toad.Control;
 using Quest.Toad.Notification;
 using Quest.Toad.Db;
 using Quest.Toad.Settings;

@@ -20,14 +20,10 @@ using Quest.Toad.DB2.DB2117_c;
 using Quest.Toad.DB2.DB2117_z;
 using Quest.Toad.DB2.DB2912_c;
 using Quest.Toad.DB2.SpaceAdmin;
-using Quest.Toad.DB2.Util;
 using Quest.Toad.Logging;
 using Quest.Toad.Notification;
 using Quest.Toad.Reporting.Services;
 using Quest.Toad.SQLEditor;
-using Toad.Grid;
-using Toad.Parser;
-using Toad.Utility;
 
 namespace Quest.Toad.DB2.SpaceAdmin.SpaceUsage
 {

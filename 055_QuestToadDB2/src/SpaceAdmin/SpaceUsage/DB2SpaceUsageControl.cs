@@ -26,7 +26,7 @@ namespace Quest.Toad.DB2.SpaceAdmin.SpaceUsage
 
 		private readonly DevExpress.XtraCharts.Palette m_palette;
 
-		private readonly Quest.Toad.DB2.SpaceAdmin.SpaceUsage.SpaceAdminUnitFormatter m_formatter;
+		private readonly Quest.Toad.DB2.SpaceAdmin.SpaceAdminUnitFormatter m_formatter;
 
 		private bool m_buffmonchecked;
 
@@ -34,9 +34,9 @@ namespace Quest.Toad.DB2.SpaceAdmin.SpaceUsage
 
 		private System.Threading.Thread m_tThread;
 
-		private System.Collections.Generic.List<Quest.Toad.DB2.SpaceAdmin.SpaceUsage.SpaceAdminTablespace> m_tablespaces;
+		private System.Collections.Generic.List<Quest.Toad.DB2.SpaceAdmin.SpaceAdminTablespace> m_tablespaces;
 
-		private System.Collections.Generic.List<Quest.Toad.DB2.SpaceAdmin.SpaceUsage.SpaceAdminTablespaceDPF> m_tablespacesDpf;
+		private System.Collections.Generic.List<Quest.Toad.DB2.SpaceAdmin.SpaceAdminTablespaceDPF> m_tablespacesDpf;
 
 		/// <summary>
 		/// Page totals are held as int. A sum of page counts above int.MaxValue would overflow.
@@ -529,7 +529,7 @@ namespace Quest.Toad.DB2.SpaceAdmin.SpaceUsage
 				// display.
 				gridControlDPF.ForceInitialize();
 				gridTablespaces.ForceInitialize();
-				m_formatter = new Quest.Toad.DB2.SpaceAdmin.SpaceUsage.SpaceAdminUnitFormatter();
+				m_formatter = new Quest.Toad.DB2.SpaceAdmin.SpaceAdminUnitFormatter();
 				// The size unit is read once, at construction. Changing the setting later only
 				// takes effect through the settings notification.
 				Quest.Toad.DB2.Settings.LUW.SpaceAdminSettingsLUW spaceAdminSettings = Quest.Toad.DB2.Settings.DB2Settings.Instance.LUWSettings.SpaceAdminSettings;

@@ -1,4 +1,3 @@
-using DevExpress.Utils.Design;
 
 namespace Quest.Toad.DB2.SpaceAdmin.ViewGrowth
 {

@@ -5,6 +5,7 @@ using IBM.Data.DB2;
 using Quest.Toad.Util;
 using Quest.Toad.Notification;
 using Quest.Toad.Db;
+using SqlDocument = Quest.Toad.Gui.SqlDocument;
 
 namespace Quest.Toad.DB2.SpaceAdmin.ViewGrowth
 {

@@ -7,7 +7,6 @@ using DevExpress.XtraCharts;
 using DevExpress.XtraEditors;
 using DevExpress.XtraGrid.Columns;
 using Quest.Toad.Controls;
-using Quest.Toad.DB2.Db;
 using Quest.Toad.DB2.Doe;
 using Quest.Toad.DB2.Doe.Tablespace;
 using Quest.Toad.DB2.Settings.LUW;

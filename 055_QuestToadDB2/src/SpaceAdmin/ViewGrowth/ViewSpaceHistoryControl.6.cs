@@ -11,7 +11,6 @@ using DevExpress.XtraEditors;
 using DevExpress.XtraLayout;
 using Quest.Toad.Controls;
 using Quest.Toad.DB2;
-using Quest.Toad.DB2SysDB2;
 using Quest.Toad.Gui.Confirmations;
 using Quest.Toad.Notification;
 using Quest.Toad.Processing;

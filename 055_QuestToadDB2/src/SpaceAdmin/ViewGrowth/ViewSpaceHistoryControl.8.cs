@@ -8,7 +8,6 @@ using DevExpress.XtraCharts;
 using DevExpress.XtraEditors;
 using DevExpress.Utils;
 
-using Toad;
 using Quest.Toad.Localization;
 using Quest.Toad.Controls;
 using Quest.Toad.Notification;
@@ -18,8 +17,6 @@ using System.Xml.Linq;
 using DevExpress.XtraGrid.Columns;
 using DevExpress.XtraCharts.Native;
 using DevExpress.XtraLayout;
-using Quest.Toad.DB2.Util;
-using Toad.Context.Object;
 using Quest.Data.DB2.Admin;
 using Quest.Data.DB2.Admin.Essentials;
 using Quest.Toad.DB2.SpaceAdmin.ViewGrowth;

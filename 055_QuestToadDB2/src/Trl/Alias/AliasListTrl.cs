@@ -375,6 +375,16 @@ for fetch only with UR", "DB2", "9.7");
             {
             }
 
+            public override string Caption
+            {
+                get { return Name; }
+            }
+
+            public override string Id
+            {
+                get { return Name; }
+            }
+
             public override object GetColumnValue(ITrl trl, FastRow row, int currentExtraColumnIndex)
             {
                 // Codes are trimmed because catalog CHAR columns may be blank-padded, and an

@@ -3,7 +3,6 @@ using Quest.FastData;
 using Quest.Toad.DB2.Common;
 using Quest.Toad.DB2.DB;
 using Quest.Toad.DB2.Trl.MasterDetail;
-using Quest.Toad.DB2.Trl.Routine;
 using Quest.Toad.Db;
 using Quest.Toad.Trl;
 

@@ -19,7 +19,7 @@ namespace Quest.Toad.DB2.Trl.ArrayType
 		/// <summary>
 		/// Builds the location from the connection's type path, "ARRAYTYPE" and the schema name.
 		/// </summary>
-		public ArrayTypeListTrl(IConnection conn, string schemaName) : this(CombineLocation(conn.TypeTrlPath, "ARRAYTYPE", schemaName), conn) 
+		public ArrayTypeListTrl(IConnection conn, string schemaName = null) : this(CombineLocation(conn.TypeTrlPath, "ARRAYTYPE", schemaName), conn) 
 		{
 			// The schema argument must be a plain name, not a full location.
 			CheckStringIsNotTrl(schemaName);

@@ -3,12 +3,10 @@ using Quest.Toad.Db;
 using Quest.Toad.Trl;
 using Quest.Toad.DB2.Trl.Archive;
 using Quest.Toad.DB2.Trl.Security.Authorizations;
-using Quest.Toad.DB2.Trl.Database;
 using Quest.Toad.DB2.Trl.Schema;
 using Quest.Toad.Util;
 using Quest.Toad.DB2.Trl.DistinctType;
 using Quest.Toad.DB2.Trl.DropObjects;
-using Quest.Toad.DB2.Util;
 
 namespace Quest.Toad.DB2.Trl.ArrayType
 {

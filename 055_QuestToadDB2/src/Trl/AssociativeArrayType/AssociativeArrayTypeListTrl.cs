@@ -3,10 +3,10 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Text;
 using Quest.Toad.Trl;
-using Quest.Toad.DB.Trl;
 using Quest.Toad.Util;
 using Quest.Toad.Db;
 using Quest.Toad.Loading;
+using Quest.FastData;
 
 namespace Quest.Toad.DB2.Trl.AssociativeArrayType {
     /// <summary>
@@ -19,7 +19,7 @@ namespace Quest.Toad.DB2.Trl.AssociativeArrayType {
         /// The schema is folded into the location path, so it must not itself be a location string;
         /// CheckStringIsNotTrl guards that after the path is built.
         /// </summary>
-        public AssociativeArrayTypeListTrl(IConnection conn, string schemaName)
+        public AssociativeArrayTypeListTrl(IConnection conn, string schemaName = null)
             : this(CombineLocation(conn.TypeTrlPath, "ASSOCIATIVEARRAYTYPE", schemaName), conn) {
             CheckStringIsNotTrl(schemaName);
         }

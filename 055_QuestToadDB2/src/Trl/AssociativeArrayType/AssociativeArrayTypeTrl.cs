@@ -3,7 +3,6 @@ using Quest.Toad.Trl;
 using Quest.Toad.DB2.DB;
 using Quest.Toad.Db;
 using Quest.Toad.Parser;
-using Quest.Toad.Trl.Sql;
 
 namespace Quest.Toad.DB2.Trl.AssociativeArrayType {
     /// <summary>

@@ -16,8 +16,6 @@ using Quest.Toad.Cache;
 using Quest.Toad.Cache.Controller;
 using Quest.Toad.Dov.Base;
 using Quest.Toad.DB2.DB;
-using Quest.Toad.DB2.DB.Utility;
-using Quest.Toad.DB2.Dov.Utility;
 
 
 namespace Quest.Toad.DB2.Trl.AuxTable

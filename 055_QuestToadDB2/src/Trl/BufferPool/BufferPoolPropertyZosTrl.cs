@@ -8,6 +8,7 @@ using Quest.Toad.DB2.Dov;
 using Quest.Toad.DB2.Trl.Table;
 using Quest.Toad.Parser;
 using Quest.Toad.Trl;
+using Quest.Toad.DB2.DB;
 
 namespace Quest.Toad.DB2.Trl.BufferPool
 {

@@ -5,7 +5,6 @@ using Quest.Toad.Db;
 using Quest.Toad.DB2.Gui.Resources;
 using Quest.Toad.Dialogs.ComponentTypeInfoDialogs;
 using Quest.Toad.Trl;
-using Quest.Toad.DB2.Util;
 using Quest.Toad.DB2.Common;
 using Quest.Toad.Util;
 

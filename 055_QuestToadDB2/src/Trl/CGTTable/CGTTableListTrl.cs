@@ -7,7 +7,6 @@ using Quest.Toad.DB2.Common;
 using Quest.Toad.DB2.DB;
 using Quest.Toad.DB2.Filter;
 using Quest.Toad.DB2.Trl.Table;
-using Quest.Toad.DB2.Util;
 using Quest.Toad.Db;
 using Quest.Toad.Filter;
 using Quest.Toad.Trl;

@@ -7,7 +7,6 @@ using Quest.Toad.DB2.Run;
 using Quest.Toad.DB2.Trl.DropObjects;
 using Quest.Toad.DB2.Trl.Schema;
 using Quest.Toad.DB2.Trl.Table;
-using Quest.Toad.DB2.Util;
 using Quest.Toad.Db;
 using Quest.Toad.Trl;
 using System;

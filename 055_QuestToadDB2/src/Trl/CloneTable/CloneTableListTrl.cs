@@ -7,7 +7,6 @@ using Quest.Toad.Loading;
 using Quest.Toad.FastTleDown;
 using Quest.Toad.DB2.Queries;
 
-using Logger=Quest.Toad.Util.Logger;
 
 namespace Quest.Toad.DB2.Trl.CloneTable
 {

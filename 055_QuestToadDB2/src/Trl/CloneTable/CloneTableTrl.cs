@@ -3,7 +3,6 @@ using Quest.Toad.Merrill;
 using Quest.Toad.Db;
 using Quest.Toad.Trl;
 
-using Logger=Quest.Toad.Util.Logger;
 
 namespace Quest.Toad.DB2.Trl.CloneTable
 {

@@ -6,7 +6,6 @@ using Quest.Toad.Trl;
 using Quest.Toad.Util;
 using Quest.FastData;
 
-using Logger=Quest.Toad.Util.Logger;
 using Quest.Toad.DB2.DB;
 
 namespace Quest.Toad.DB2.Trl.Collection

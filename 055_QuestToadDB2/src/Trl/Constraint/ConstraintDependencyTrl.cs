@@ -4,7 +4,6 @@ using Quest.Toad.Trl;
 using Quest.Toad.Db;
 using Quest.Toad.DB2.DB;
 using Quest.FastData;
-using Quest.Util.App;
 
 namespace Quest.Toad.DB2.Trl.Constraint
 {

@@ -18,7 +18,6 @@ using Quest.Toad.Cache;
 using Quest.Toad.DB2.Trl.VersionHistory;
 using System.Linq;
 using System.Linq.Expressions;
-using DorleRia.Schema.DB2.DBModel.Objects;
 using DorleRia.Schema.Common.PlInterfaces;
 
 namespace Quest.Toad.DB2.Trl.Constraint

@@ -9,16 +9,12 @@ using Quest.Toad.DB2.Common;
 using System.Windows.Forms;
 using Quest.Toad.Util;
 using Quest.Toad.UserControls;
-using Quest.Data.Common;
 using Quest.Toad.DB2.Parsing;
 using Quest.Toad.DB2.Trl.VersionHistory;
 using System.Data.Common;
-using Quest.Toad.DB2.Script.Generators;
 using Quest.Toad.Settings;
-using Quest.Toad.Script;
 using System.Linq;
 using System.Linq.Expressions;
-using Quest.Toad.DB2.Script;
 using Quest.Toad.Trl.Presentation;
 
 namespace Quest.Toad.DB2.Trl.Constraint

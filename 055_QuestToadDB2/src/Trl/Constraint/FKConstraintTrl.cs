@@ -3,7 +3,6 @@ using Quest.Toad.Util.Output;
 using Quest.Toad.Trl;
 using Quest.Toad.Db;
 
-using Logger=Quest.Toad.Util.Logger;
 
 namespace Quest.Toad.DB2.Trl.Constraint
 {

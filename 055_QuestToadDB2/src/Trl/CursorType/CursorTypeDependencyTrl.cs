@@ -5,7 +5,6 @@ using Quest.Toad.Trl;
 using Quest.FastData;
 using Quest.Toad.Db;
 using Quest.Toad.DB2.DB;
-using Quest.Toad.DB2.Util;
 
 namespace Quest.Toad.DB2.Trl.CursorType
 {

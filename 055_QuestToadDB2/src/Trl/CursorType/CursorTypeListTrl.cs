@@ -23,7 +23,7 @@ namespace Quest.Toad.DB2.Trl.CursorType
         /// The public constructor takes a plain schema name and builds the location from it; a
         /// value that is already a location string fails the check.
         /// </summary>
-        public CursorTypeListTrl(IConnection conn, string schemaName)
+        public CursorTypeListTrl(IConnection conn, string schemaName = null)
             : this(CombineLocation(conn.TypeTrlPath, DB2TypeStrings.CURSORTYPE, schemaName), conn)
         {
             CheckStringIsNotTrl(schemaName);

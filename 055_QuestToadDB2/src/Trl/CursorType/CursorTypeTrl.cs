@@ -3,7 +3,6 @@ using System.Windows.Forms;
 using Quest.Toad.Db;
 using Quest.Toad.DB2.DB;
 using Quest.Toad.DB2.Trl.Schema;
-using Quest.Toad.DB2.Util;
 using Quest.Toad.Trl;
 using Quest.Toad.DB2.Trl.DistinctType;
 

@@ -4,7 +4,6 @@ using Quest.FastData;
 using Quest.Toad.Db;
 using Quest.Toad.DB2.DB;
 using Quest.Toad.DB2.Dov.DBPartitionGroups;
-using Quest.Toad.DB2.Trl.Tables;
 using Quest.Toad.Dov;
 using Quest.Toad.Trl;
 using Quest.Toad.Util;

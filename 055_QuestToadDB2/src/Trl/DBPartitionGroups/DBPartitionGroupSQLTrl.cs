@@ -2,7 +2,6 @@ using System.Data;
 using Quest.FastData;
 using Quest.Toad.Cache;
 using Quest.Toad.DB2.DB;
-using Quest.Toad.DB2.Trl.Tables;
 using Quest.Toad.Db;
 using Quest.Toad.Trl;
 using Quest.Toad.Util;

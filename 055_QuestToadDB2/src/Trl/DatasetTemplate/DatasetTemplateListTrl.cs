@@ -73,7 +73,7 @@ namespace Quest.Toad.DB2.Trl.DatasetTemplate
       base.Done(sender, args);
     }
 
-    public override TrlCollection GetFilteredTrls(Filter.FilterInfo info)
+    public override TrlCollection GetFilteredTrls(Quest.Toad.Filter.FilterInfo info)
     {
       // When the connection reports no template support, the user is told once and an empty
       // collection is returned, so no statement runs against a repository table that may not

@@ -10,7 +10,6 @@ using Quest.Toad.Loading;
 using Quest.Toad.Util;
 using Quest.Toad.Trl;
 using Quest.Toad.DB2;
-using Quest.Toad.DB2.Util;
 using Quest.Toad.DB2.Common;
 using Quest.Toad.DB2.Filter;
 

@@ -6,6 +6,8 @@ using Quest.Toad.DB2.DB;
 using Quest.Toad.DB2.Dov;
 using Quest.Toad.Dov;
 using Quest.Toad.Trl;
+using Quest.Toad.Util;
+using Quest.Toad.DB2.Common;
 
 namespace Quest.Toad.DB2.Trl.Events
 {

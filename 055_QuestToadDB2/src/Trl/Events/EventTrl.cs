@@ -6,17 +6,14 @@ using IBM.Data.DB2;
 using Quest.FastData;
 using Quest.Toad.ActionManagement;
 using Quest.Toad.Db;
-using Quest.Toad.DB2.Db;
 using Quest.Toad.DB2.Dov;
 using Quest.Toad.Exceptions;
 using Quest.Toad.Gui.Confirmations;
 using Quest.Toad.Notification;
-using Quest.Toad.Options.Storage;
 using Quest.Toad.Processing;
 using Quest.Toad.Trl;
 using Quest.Toad.UI;
 using Quest.Toad.Util;
-using Quest.Toad.DB2.Doe.Event;
 
 namespace Quest.Toad.DB2.Trl.Events
 {

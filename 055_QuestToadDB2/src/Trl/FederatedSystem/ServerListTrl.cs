@@ -122,7 +122,7 @@ FOR FETCH ONLY WITH UR";
 
 			// The cache is locked, and the finally block releases it even if building the paths
 			// throws.
-			ILiveCache itcev = LiveCache.FindAndLockCache(this);
+			ILiveCache itcev = global::Quest.Toad.Cache.LiveCache.FindAndLockCache(this);
 			FollowChildCache itfcc = itcev as FollowChildCache;
 			if (itcev != null)
 			{

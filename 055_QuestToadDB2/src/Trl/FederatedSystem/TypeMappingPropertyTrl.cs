@@ -1,6 +1,5 @@
 using Quest.Toad.DB2.DB;
 using Quest.Toad.Db;
-using Quest.Toad.Dov.Db;
 using Quest.Toad.Trl;
 
 namespace Quest.Toad.DB2.Trl.FederatedSystem

@@ -1,4 +1,3 @@
-using Quest.Toad.DB2.Trl.Common;
 using Quest.Toad.Db;
 using Quest.Toad.Trl;
 using Quest.Toad.Util;

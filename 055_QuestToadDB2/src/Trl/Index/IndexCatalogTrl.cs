@@ -8,7 +8,6 @@ using Quest.Toad.Trl;
 using Quest.Toad.DB2.DB;
 using Quest.Toad.DB2.Trl.Table;
 using Quest.Toad.DB2.Dov;
-using Quest.Toad.Trl.TableProperties;
 
 namespace Quest.Toad.DB2.Trl.Index
 {

@@ -16,7 +16,7 @@ namespace Quest.Toad.DB2.Trl.Index
 	public sealed class IndexListTrl : DB2BaseSubSchemaObjectListTrl, ITrlListSource, ITrlExtraColumnsAvailable	
 	{
         #region Constructor
-		public IndexListTrl(IConnection conn, string schemaName)
+		public IndexListTrl(IConnection conn, string schemaName = null)
             :this(CombineLocation( conn.TypeTrlPath , "INDEX", schemaName), conn)
         {
             CheckStringIsNotTrl(schemaName);

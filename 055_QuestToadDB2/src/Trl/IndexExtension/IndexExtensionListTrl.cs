@@ -15,7 +15,7 @@ namespace Quest.Toad.DB2.Trl.IndexExtension
         /// path, the fixed type key and the schema name, and the schema name is then checked with
         /// CheckStringIsNotTrl.
         /// </summary>
-        public IndexExtensionListTrl(IConnection conn, string schemaName)
+        public IndexExtensionListTrl(IConnection conn, string schemaName = null)
             : this(CombineLocation(conn.TypeTrlPath, "INDEXEXTENSION", schemaName), conn)
         {
             CheckStringIsNotTrl(schemaName);

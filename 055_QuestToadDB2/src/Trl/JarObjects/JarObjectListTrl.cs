@@ -5,6 +5,7 @@ using Quest.Toad.Trl;
 using Quest.Toad.Loading;
 using Quest.Toad.Util;
 using Quest.Toad.DB2.DB;
+using Quest.Toad.DB2.Common;
 
 namespace Quest.Toad.DB2.Trl.JarObjects
 {

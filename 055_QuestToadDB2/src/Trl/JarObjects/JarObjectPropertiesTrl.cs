@@ -6,7 +6,6 @@ using Quest.Toad.DB2.DB;
 using Quest.Toad.DB2.Dov;
 using Quest.Toad.Db;
 using Quest.Toad.Dov;
-using Quest.Toad.Event;
 using Quest.Toad.Trl;
 
 namespace Quest.Toad.DB2.Trl.JarObjects

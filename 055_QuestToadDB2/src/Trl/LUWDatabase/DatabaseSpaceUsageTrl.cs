@@ -1,6 +1,5 @@
 using System.Windows.Forms;
 using Quest.Toad.Db;
-using Quest.Toad.DB2.Db;
 using Quest.Toad.DB2.DB;
 using Quest.Toad.DB2.Dov;
 using Quest.Toad.Trl;

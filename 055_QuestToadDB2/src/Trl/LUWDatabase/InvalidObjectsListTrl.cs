@@ -7,6 +7,7 @@ using System.Windows.Forms;
 using DevExpress.XtraBars;
 using DevExpress.XtraGrid.Views.Base;
 using DevExpress.XtraGrid.Views.Grid;
+using GridView = DevExpress.XtraGrid.Views.Grid.GridView;
 using Quest.FastData;
 using Quest.Toad.ActionManagement;
 using Quest.Toad.Db;

@@ -9,7 +9,6 @@ using Quest.Toad.DB2.DB;
 using Quest.Toad.Date;
 using Quest.Toad.DB2.Shared;
 using Quest.Toad.Dov;
-using Quest.Toad.File;
 using Quest.Toad.Trl;
 using Quest.Toad.DB2.Trl.Package;
 using Quest.Toad.Trl.Property;

@@ -15,7 +15,7 @@ namespace Quest.Toad.DB2.Trl.Mask
         /// The public constructor builds the location from the connection type path, "MASK" and the
         /// schema, and rejects a schema name that is itself a location string.
         /// </summary>
-        public MaskListTrl(IConnection conn, string schemaName) : this(DB2BaseSubSchemaObjectListTrl.CombineLocation(conn.TypeTrlPath, "MASK", schemaName), conn) { CheckStringIsNotTrl(schemaName); }
+        public MaskListTrl(IConnection conn, string schemaName = null) : this(DB2BaseSubSchemaObjectListTrl.CombineLocation(conn.TypeTrlPath, "MASK", schemaName), conn) { CheckStringIsNotTrl(schemaName); }
         private MaskListTrl(string trl, IConnection conn) : base(GlobalString.Masks, 754, "164", trl, conn) { }
 
         protected internal override Sql GenerateSql()

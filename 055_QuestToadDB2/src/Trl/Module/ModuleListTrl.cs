@@ -15,7 +15,7 @@ namespace Quest.Toad.DB2.Trl.Module
         /// The public constructor builds the location from the schema and rejects a schema string
         /// that is itself a location.
         /// </summary>
-        public ModuleListTrl(IConnection conn, String schemaName)
+        public ModuleListTrl(IConnection conn, String schemaName = null)
             : this(CombineLocation(conn.TypeTrlPath, "MODULE", schemaName), conn)
         {
             // Runs after the chained constructor, so the check happens once the node is already

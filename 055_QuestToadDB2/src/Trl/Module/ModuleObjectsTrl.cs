@@ -103,7 +103,7 @@ namespace Quest.Toad.DB2.Trl.Module
                     bool published = (String)fr["PUBLISHED"] == "Yes";
                     String conditionName = (String)fr["OBJECTNAME"];
                     String sqlState = (String)fr["CONDSQLSTATE"];
-                    return Compare.Schema.DB2.DBModel.CNS2PairModule_LUW.GetConditionCreateScript(
+                    return DorleRia.Schema.DB2.DBModel.CNS2PairModule_LUW.GetConditionCreateScript(
                         DB2TrlParser.DoubleQuote(Parser.Schema) + "." + DB2TrlParser.DoubleQuote(Parser.DatabaseObject),
                         published,
                         conditionName,

@@ -7,7 +7,6 @@ namespace Quest.Toad.DB2.Trl.Nickname
     using Quest.Toad.DB2.Common;
     using Quest.Toad.DB2.DB;
     using Quest.Toad.DB2.Dov;
-    using Quest.Toad.DB2.Trl.Connection;
     using Quest.Toad.DB2.Trl.Table;
     using Quest.Toad.Trl;
     using System.Windows.Forms;

@@ -8,7 +8,6 @@ namespace Quest.Toad.DB2.Trl.Nickname
     using Quest.Toad.DB2;
     using Quest.Toad.DB2.Common;
     using Quest.Toad.DB2.Filter;
-    using Quest.Toad.DB2.Trl.Connection;
     using Quest.Toad.Trl;
     using Quest.Toad.Util;
 

@@ -160,14 +160,14 @@ namespace Quest.Toad.DB2.Trl.Nickname {
 			base.InvalidateCache(update);
 			// Base state is cleared first, then the references and the user and group views under
 			// this path.
-			LiveCache.InvalidateCache(base.TrlPath + "/REFERENCESTRL", update);
-			LiveCache.InvalidateCache(base.TrlPath + "/USER", update);
-			LiveCache.InvalidateCache(base.TrlPath + "/GROUP", update);
+			global::Quest.Toad.Cache.LiveCache.InvalidateCache(base.TrlPath + "/REFERENCESTRL", update);
+			global::Quest.Toad.Cache.LiveCache.InvalidateCache(base.TrlPath + "/USER", update);
+			global::Quest.Toad.Cache.LiveCache.InvalidateCache(base.TrlPath + "/GROUP", update);
 			DatabaseVersion versionnumber = conn.Version;
 			// The ROLE view is cleared only for server version 9.5 or later, for example 9.5, 9.7
 			// or 10.1, but not 9.1.
 			if (versionnumber.Major > 9 || (versionnumber.Major == 9 && versionnumber.Minor >= 5)) {
-				LiveCache.InvalidateCache(base.TrlPath + "/ROLE", update);
+				global::Quest.Toad.Cache.LiveCache.InvalidateCache(base.TrlPath + "/ROLE", update);
 			}
 		}
 

@@ -13,7 +13,6 @@ using Quest.Toad.DB2.Filter;
 using Quest.Toad.DB2.Trl;
 
 using Quest.Toad.Trl;
-using Quest.Toad.Trl.Package;
 
 namespace Quest.Toad.DB2.Trl.Package
 {

@@ -299,18 +299,18 @@ FOR FETCH ONLY WITH UR", "DB2", "9.0");
 			{
 				// LUW finds dependents by package schema and name only; the token in parameters2
 				// stays unused here. Results reuse the LUW "Uses" formatter.
-				newNodes.AddRange(TrlUtil.CreateDependencyCollection(this.Location + "/USEDBY/SQL1", Connection, sqlUsedByProcedure, parameters2, new Toad.Db.QueryDoneProcessing(UsesQueryDone_LUW)));
-				newNodes.AddRange(TrlUtil.CreateDependencyCollection(this.Location + "/USEDBY/SQL2", Connection, sqlUsedByTrigger, parameters2, new Toad.Db.QueryDoneProcessing(UsesQueryDone_LUW)));
+				newNodes.AddRange(TrlUtil.CreateDependencyCollection(this.Location + "/USEDBY/SQL1", Connection, sqlUsedByProcedure, parameters2, new QueryDoneProcessing(UsesQueryDone_LUW)));
+				newNodes.AddRange(TrlUtil.CreateDependencyCollection(this.Location + "/USEDBY/SQL2", Connection, sqlUsedByTrigger, parameters2, new QueryDoneProcessing(UsesQueryDone_LUW)));
 			}
 			else
 			{
-				newNodes.AddRange(TrlUtil.CreateDependencyCollection(this.Location + "/USEDBY/SQL1", Connection, sqlUsedByPlan, parameters2, new Toad.Db.QueryDoneProcessing(UsedByQueryDone_ZOS)));
-				newNodes.AddRange(TrlUtil.CreateDependencyCollection(this.Location + "/USEDBY/SQL2", Connection, sqlUsedByProcedure, parameters2, new Toad.Db.QueryDoneProcessing(UsedByQueryDone_ZOS)));
-				newNodes.AddRange(TrlUtil.CreateDependencyCollection(this.Location + "/USEDBY/SQL3", Connection, sqlUsedByTrigger, parameters2, new Toad.Db.QueryDoneProcessing(UsedByQueryDone_ZOS)));
+				newNodes.AddRange(TrlUtil.CreateDependencyCollection(this.Location + "/USEDBY/SQL1", Connection, sqlUsedByPlan, parameters2, new QueryDoneProcessing(UsedByQueryDone_ZOS)));
+				newNodes.AddRange(TrlUtil.CreateDependencyCollection(this.Location + "/USEDBY/SQL2", Connection, sqlUsedByProcedure, parameters2, new QueryDoneProcessing(UsedByQueryDone_ZOS)));
+				newNodes.AddRange(TrlUtil.CreateDependencyCollection(this.Location + "/USEDBY/SQL3", Connection, sqlUsedByTrigger, parameters2, new QueryDoneProcessing(UsedByQueryDone_ZOS)));
 				// The native SQL procedure query is registered only for z/OS 9.1 and later, so
 				// older servers skip it.
 				if (Connection.Version.Major >= 9)
-					newNodes.AddRange(TrlUtil.CreateDependencyCollection(this.Location + "/USEDBY/SQL4", Connection, sqlUsedByNativeSQLProcedure, parameters3, new Toad.Db.QueryDoneProcessing(UsedByQueryDone_ZOS)));
+					newNodes.AddRange(TrlUtil.CreateDependencyCollection(this.Location + "/USEDBY/SQL4", Connection, sqlUsedByNativeSQLProcedure, parameters3, new QueryDoneProcessing(UsedByQueryDone_ZOS)));
 
 			}
 
@@ -323,18 +323,18 @@ FOR FETCH ONLY WITH UR", "DB2", "9.0");
 			
 			if(Connection.Type == "DB2")
 			{
-				newNodes.AddRange(TrlUtil.CreateDependencyCollection(this.Location + "/USES/SQL1", Connection, sqlUsesPackDep, parameters1, new Toad.Db.QueryDoneProcessing(UsesQueryDone_LUW)));
-				newNodes.AddRange(TrlUtil.CreateDependencyCollection(this.Location + "/USES/SQL2", Connection, sqlUsesFunction, parameters1, new Toad.Db.QueryDoneProcessing(UsesQueryDone_LUW)));
-				newNodes.AddRange(TrlUtil.CreateDependencyCollection(this.Location + "/USES/SQL3", Connection, sqlUsesTrigger, parameters1, new Toad.Db.QueryDoneProcessing(UsesQueryDone_LUW)));
+				newNodes.AddRange(TrlUtil.CreateDependencyCollection(this.Location + "/USES/SQL1", Connection, sqlUsesPackDep, parameters1, new QueryDoneProcessing(UsesQueryDone_LUW)));
+				newNodes.AddRange(TrlUtil.CreateDependencyCollection(this.Location + "/USES/SQL2", Connection, sqlUsesFunction, parameters1, new QueryDoneProcessing(UsesQueryDone_LUW)));
+				newNodes.AddRange(TrlUtil.CreateDependencyCollection(this.Location + "/USES/SQL3", Connection, sqlUsesTrigger, parameters1, new QueryDoneProcessing(UsesQueryDone_LUW)));
 				// The schema query uses only the first two markers. It returns a single row naming
 				// the package's own schema.
-				newNodes.AddRange(TrlUtil.CreateDependencyCollection(this.Location + "/USES/SQL4", Connection, sqlUsesSchema, parameters1, new Toad.Db.QueryDoneProcessing(UsesQueryDone_LUW)));
+				newNodes.AddRange(TrlUtil.CreateDependencyCollection(this.Location + "/USES/SQL4", Connection, sqlUsesSchema, parameters1, new QueryDoneProcessing(UsesQueryDone_LUW)));
 			}
 			else
 			{
 				// On z/OS, one query returns every used object, including routines and types,
 				// through its joins.
-				newNodes.AddRange(TrlUtil.CreateDependencyCollection(this.Location + "/USES/SQL1", Connection, sqlUsesPackDep, parameters1, new Toad.Db.QueryDoneProcessing(UsesQueryDone_ZOS)));
+				newNodes.AddRange(TrlUtil.CreateDependencyCollection(this.Location + "/USES/SQL1", Connection, sqlUsesPackDep, parameters1, new QueryDoneProcessing(UsesQueryDone_ZOS)));
 			}
 
 			

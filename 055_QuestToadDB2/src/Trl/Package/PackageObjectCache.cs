@@ -24,24 +24,24 @@ namespace Quest.Toad.DB2.Trl.Package {
 		public override void InvalidateCache(bool update) {
 			base.InvalidateCache(update);
 
-			LiveCache.InvalidateCache(TrlPath + "/PROPERTIES", update);
-			LiveCache.InvalidateCache(TrlPath + "/DEPENDENCY", update);
-			LiveCache.InvalidateCache(TrlPath + "/PRIVILEGE", update);
-			LiveCache.InvalidateCache(TrlPath + "/SQL", update);
-			LiveCache.InvalidateCache(TrlPath + "/SCRIPT", update);
-			LiveCache.InvalidateCache(TrlPath + "/USER", update);
+			global::Quest.Toad.Cache.LiveCache.InvalidateCache(TrlPath + "/PROPERTIES", update);
+			global::Quest.Toad.Cache.LiveCache.InvalidateCache(TrlPath + "/DEPENDENCY", update);
+			global::Quest.Toad.Cache.LiveCache.InvalidateCache(TrlPath + "/PRIVILEGE", update);
+			global::Quest.Toad.Cache.LiveCache.InvalidateCache(TrlPath + "/SQL", update);
+			global::Quest.Toad.Cache.LiveCache.InvalidateCache(TrlPath + "/SCRIPT", update);
+			global::Quest.Toad.Cache.LiveCache.InvalidateCache(TrlPath + "/USER", update);
 
 			// Group and role entries are cleared only when the connection type is exactly "DB2".
 			if (conn.Type == "DB2") {
 				DatabaseVersion v = conn.Version;
 
-				LiveCache.InvalidateCache(TrlPath + "/GROUP", update);
+				global::Quest.Toad.Cache.LiveCache.InvalidateCache(TrlPath + "/GROUP", update);
 
 				// Role entries are cleared only from version 9.5 on: any major above 9, or major 9
 				// with minor 5 or more. For example 9.1 skips roles, while 9.5 and 10.1 clear
 				// them.
 				if (v.Major > 9 || (v.Major == 9 && v.Minor >= 5))
-					LiveCache.InvalidateCache(TrlPath + "/ROLE", update);
+					global::Quest.Toad.Cache.LiveCache.InvalidateCache(TrlPath + "/ROLE", update);
 			}
 		}
 	}

@@ -7,7 +7,6 @@ namespace Quest.Toad.DB2.Trl.Package
     using Quest.Toad.DB2;
     using Quest.Toad.DB2.Common;
     using Quest.Toad.DB2.Trl.Views;
-    using Quest.Toad.DB2.Trl.Connection;
     using Quest.Toad.Trl;
 
     /** <summary>Callable TRL for getting versions for a user defined package</summary> */

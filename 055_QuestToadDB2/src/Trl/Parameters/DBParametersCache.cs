@@ -1,6 +1,7 @@
 using System;
 using Quest.Toad.Cache;
 using Quest.Toad.Db;
+using Quest.Toad.Trl;
 
 namespace Quest.Toad.DB2.Trl.Parameters
 {
@@ -17,7 +18,7 @@ namespace Quest.Toad.DB2.Trl.Parameters
 		{
 			// Drops the cached aggregate entry kept under this path plus "/ALL" before any
 			// per-node caches are touched.
-			LiveCache.InvalidateCache(TrlPath + "/ALL", update);
+			global::Quest.Toad.Cache.LiveCache.InvalidateCache(TrlPath + "/ALL", update);
 			// Node caches are reached only when data is loaded; otherwise nothing below has been
 			// built.
 			if (HasData)

@@ -8,7 +8,6 @@ using Quest.Toad.Dm;
 using Quest.Toad.ActionManagement;
 using Quest.Toad.Db;
 using Quest.Toad.Dov;
-using Quest.Toad.Dov.Data;
 using Quest.Toad.Fmt;
 using Quest.Toad.Gen;
 using Quest.Toad.Properties;

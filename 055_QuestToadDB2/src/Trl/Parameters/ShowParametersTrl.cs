@@ -4,10 +4,8 @@ using System.Xml;
 
 using Quest.Toad;
 using Quest.Toad.Util;
-using Quest.Toad.Sql;
 using Quest.Toad.Editors;
 using Quest.Toad.Plugins;
-using Quest.Toad.Connection;
 using Quest.Toad.Controls;
 using Quest.Toad.Databases;
 using Quest.Toad.Trl;

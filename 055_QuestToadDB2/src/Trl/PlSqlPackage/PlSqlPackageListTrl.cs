@@ -19,7 +19,7 @@ namespace Quest.Toad.DB2.Trl.PlSqlPackage
   [DB2InitStep(InitPriority.Properties)]
   public sealed class PlSqlPackageListTrl : DB2BaseSubSchemaObjectListTrl, ITrlExtraColumnsAvailable
   {
-    public PlSqlPackageListTrl(IConnection conn, string schemaName)
+    public PlSqlPackageListTrl(IConnection conn, string schemaName = null)
       : this(CombineLocation(conn.TypeTrlPath, "PLSQLPACKAGE", schemaName), conn)
     {
       CheckStringIsNotTrl(schemaName);

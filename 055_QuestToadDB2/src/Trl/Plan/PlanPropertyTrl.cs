@@ -15,8 +15,6 @@ using Quest.Toad.DB2.Trl.Package;
 using Quest.Toad.DB2.Types;
 using Quest.Toad.Dov;
 using Quest.Toad.Grid;
-using Quest.Toad.Grid.Columns;
-using Quest.Toad.Skin;
 using Quest.Toad.Trl;
 using Quest.Toad.Util;
 
@@ -250,7 +248,7 @@ namespace Quest.Toad.DB2.Trl.Plan
 		private void replaceRowValue(FastTable table)
 		{
 			//Only replace value for zOS.
-			if (this.Connection.Type != DB2BaseConnection.DB2ZOS)
+			if (this.Connection.Type != DB2ObjectTypeInfo.DB2ZOS)
 				return;
 
 			// Several code tables are borrowed from PackagePropertyTrl because plans and packages
@@ -291,9 +289,9 @@ namespace Quest.Toad.DB2.Trl.Plan
             // Each registration is keyed by z/OS and a minimum version, so 9.0 and later get
             // ROUNDING and 10.0 and later also get CONCUR_ACC_RES; the three statements must stay
             // identical apart from those added columns.
-            sqlPlanProperty = new Sql(typeof(PlanPropertyTrl), "ShowPlanProperties", "Show Plan Properties", strPlanProperty_ZOS, DB2BaseConnection.DB2ZOS, "8.1");
-			sqlPlanProperty.Add(strPlanProperty_ZOSV9, DB2BaseConnection.DB2ZOS, "9.0");
-			sqlPlanProperty.Add(strPlanProperty_ZOSV10, DB2BaseConnection.DB2ZOS, "10.0");
+            sqlPlanProperty = new Sql(typeof(PlanPropertyTrl), "ShowPlanProperties", "Show Plan Properties", strPlanProperty_ZOS, DB2ObjectTypeInfo.DB2ZOS, "8.1");
+			sqlPlanProperty.Add(strPlanProperty_ZOSV9, DB2ObjectTypeInfo.DB2ZOS, "9.0");
+			sqlPlanProperty.Add(strPlanProperty_ZOSV10, DB2ObjectTypeInfo.DB2ZOS, "10.0");
         }
 
         /// <summary>

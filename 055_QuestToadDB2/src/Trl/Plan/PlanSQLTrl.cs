@@ -42,7 +42,7 @@ namespace Quest.Toad.DB2.Trl.Plan
 
         public static void Init()
         {
-            sqlSQLs = new Sql(typeof(PlanSQLTrl), "ShowPlanSQLStatements", "Show Plan SQL Statements", strSQL_ZOS, DB2BaseConnection.DB2ZOS, "8.1");
+            sqlSQLs = new Sql(typeof(PlanSQLTrl), "ShowPlanSQLStatements", "Show Plan SQL Statements", strSQL_ZOS, DB2ObjectTypeInfo.DB2ZOS, "8.1");
         }
 
         /// <summary>

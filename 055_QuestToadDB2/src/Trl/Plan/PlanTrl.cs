@@ -9,6 +9,7 @@ using Quest.Toad.DB2.Common;
 using Quest.Toad.Trl;
 using Quest.Toad.Util;
 using Quest.Toad.DB2.DB;
+using Quest.Toad.DB2.Doe;
 
 namespace Quest.Toad.DB2.Trl.Plan
 {
@@ -133,8 +134,8 @@ namespace Quest.Toad.DB2.Trl.Plan
 
         public static void Init()
         {
-            sqlPlanGrants = new Sql(typeof(ObjectGrantsViewControl), "ShowPlanAuth", "Show Plan Auth", strPlanGrants, DB2BaseConnection.DB2ZOS, "8.1");
-            sqlPlanComment = new Sql(typeof(PlanTrl), "GetPlanComment", "Get Plan Comment", strPlanComment_ZOS, DB2BaseConnection.DB2ZOS, "8.1");
+            sqlPlanGrants = new Sql(typeof(ObjectGrantsViewControl), "ShowPlanAuth", "Show Plan Auth", strPlanGrants, DB2ObjectTypeInfo.DB2ZOS, "8.1");
+            sqlPlanComment = new Sql(typeof(PlanTrl), "GetPlanComment", "Get Plan Comment", strPlanComment_ZOS, DB2ObjectTypeInfo.DB2ZOS, "8.1");
         }
 
         /// <summary>
@@ -275,7 +276,7 @@ namespace Quest.Toad.DB2.Trl.Plan
             // explain flag; the owner is looked up again.
             PlanTrl element = new PlanTrl(this.Location, Connection);
             element.CachedComment = CachedComment;
-            if (this.Connection.Type == DB2BaseConnection.DB2ZOS)
+            if (this.Connection.Type == DB2ObjectTypeInfo.DB2ZOS)
             {
                 element.m_explain = this.m_explain;
             }

@@ -6,6 +6,7 @@ using Quest.Toad.Dov;
 using Quest.Toad.Loading;
 using Quest.Toad.Trl;
 using Quest.Toad.Util;
+using Quest.Toad.DB2.DB;
 
 namespace Quest.Toad.DB2.Trl.QMFQueries
 {

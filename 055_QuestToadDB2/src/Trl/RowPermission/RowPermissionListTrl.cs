@@ -24,7 +24,7 @@ namespace Quest.Toad.DB2.Trl.RowPermission
 		/// <summary>
 		/// Creates a new row permission list trl
 		/// </summary>
-		public RowPermissionListTrl(IConnection conn, string schemaName) : this(CombineLocation(conn.TypeTrlPath, "ROWPERMISSION", schemaName), conn)
+		public RowPermissionListTrl(IConnection conn, string schemaName = null) : this(CombineLocation(conn.TypeTrlPath, "ROWPERMISSION", schemaName), conn)
 		{
 			// Runs after the location has already been built from schemaName.
 			CheckStringIsNotTrl(schemaName);

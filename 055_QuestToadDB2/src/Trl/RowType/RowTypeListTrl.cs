@@ -22,7 +22,7 @@ namespace Quest.Toad.DB2.Trl.RowType
         /// The location is built as ROWTYPE under the connection's type path, so the schema name
         /// must not itself be a location string.
         /// </summary>
-        public RowTypeListTrl(IConnection conn, string schemaName)
+        public RowTypeListTrl(IConnection conn, string schemaName = null)
             : this(CombineLocation(conn.TypeTrlPath, "ROWTYPE", schemaName), conn)
         {
             // Runs after the location is already combined, so a bad schema name is rejected only

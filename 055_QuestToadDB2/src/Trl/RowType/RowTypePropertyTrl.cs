@@ -6,8 +6,6 @@ using Quest.Toad.Db;
 using Quest.Toad.DB2;
 using Quest.Toad.DB2.DB;
 using Quest.Toad.DB2.Dov;
-using Quest.Toad.DB2.Loading.Steps;
-using Quest.Toad.DB2.Util;
 using Quest.Toad.Dov;
 using Quest.Toad.Loading;
 using Quest.Toad.Trl;

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using Quest.Toad.Trl;
-using Quest.Toad.DB.Trl;
 using Quest.Toad.DB2.Trl.Tablespace;
 using Quest.Toad.Loading;
 using Quest.Toad.Db;

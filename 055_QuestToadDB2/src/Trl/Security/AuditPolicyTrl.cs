@@ -1,7 +1,6 @@
 using System;
 using Quest.Toad.Db;
 using Quest.Toad.Trl;
-using Quest.Toad.DB.Trl;
 using Quest.Toad.Util;
 
 namespace Quest.Toad.DB2.Trl.Security {

@@ -1,14 +1,12 @@
 using Quest.Toad.Db;
 using Quest.Toad.Trl;
 using Quest.Toad.Parser;
-using Quest.Toad.DB.Trl;
 using Quest.FastData;
 using Quest.Toad.DB2.Trl.Tablespace;
 using Quest.Toad.DB2.DB;
 using Quest.Toad.Loading;
 using Quest.Toad.DB2.Filter;
 using Quest.Toad.DB2.Trl.Schema;
-using Quest.Toad.Trl.Sql;
 using Quest.Toad.Util;
 using Quest.Toad.DB2.Common;
 

@@ -1,5 +1,4 @@
 using Quest.Toad.Trl;
-using Quest.Toad.DB.Actions;
 using Quest.Toad.Db;
 
 namespace Quest.Toad.DB2.Trl.Security {

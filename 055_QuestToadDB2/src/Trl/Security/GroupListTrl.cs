@@ -1,6 +1,5 @@
 using Quest.Toad.Db;
 using Quest.Toad.Trl;
-using SqlBuilder = Quest.Toad.Db.SqlBuilder;
 
 namespace Quest.Toad.DB2.Trl.Security
 {

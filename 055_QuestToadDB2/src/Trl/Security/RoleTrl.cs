@@ -1,5 +1,4 @@
 using System.Windows.Forms;
-using Quest.Toad.DB2.Trl.Database;
 using Quest.Toad.DB2.Trl.Security.Auth;
 using Quest.Toad.Db;
 using Quest.Toad.Dov;

@@ -5,7 +5,6 @@ using Quest.Toad.Trl;
 using System;
 using System.Collections.Generic;
 using System.Data;
-using Constants = Quest.Toad.DB2.DB.DB2Constants;
 
 namespace Quest.Toad.DB2.Trl.Security
 {

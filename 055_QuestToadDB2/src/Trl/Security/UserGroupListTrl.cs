@@ -2,8 +2,7 @@ using Quest.Toad.Db;
 using Quest.Toad.DB2.Common;
 using Quest.Toad.DB2.DB;
 using Quest.Toad.Trl;
-using SqlBuilder = Quest.Toad.Db.SqlBuilder;
-using Constants = Quest.Toad.DB2.DB.DB2Constants;
+using Constants = Quest.Toad.DB2.Constants;
 
 
 namespace Quest.Toad.DB2.Trl.Security

@@ -4,6 +4,7 @@ using Quest.Toad.Db;
 using Quest.Toad.DB2.DB;
 using Quest.Toad.Trl;
 using Quest.Toad.Util;
+using Quest.Toad.DB2.Common;
 
 namespace Quest.Toad.DB2.Trl.Sequence
 {

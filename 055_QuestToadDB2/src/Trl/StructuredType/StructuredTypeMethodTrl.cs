@@ -64,7 +64,7 @@ namespace Quest.Toad.DB2.Trl.StructuredType
             DBUtil.AddParamsToDataTable(ft);
             // The cache is locked and must be released in finally, even if building the paths
             // throws an exception.
-            ILiveCache c = LiveCache.FindAndLockCache(this);
+            ILiveCache c = global::Quest.Toad.Cache.LiveCache.FindAndLockCache(this);
             // Only a FollowChildCache takes listen paths; for any other cache, it is just locked
             // and released.
             FollowChildCache fc = c as FollowChildCache;

@@ -1,6 +1,5 @@
 using Quest.Toad.DB2.Trl.DistinctType;
 using Quest.Toad.DB2.Trl.DropObjects;
-using Quest.Toad.ICollection;
 using Quest.Toad.Trl;
 
 namespace Quest.Toad.DB2.Trl.StructuredType

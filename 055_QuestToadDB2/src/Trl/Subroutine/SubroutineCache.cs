@@ -22,8 +22,8 @@ namespace Quest.Toad.DB2.Trl.Subroutine
         {
             base.InvalidateCache(update);
 
-            LiveCache.InvalidateCache(this.TrlPath + "/PARAMETER", update);
-            LiveCache.InvalidateCache(this.TrlPath + "/SCRIPT", update);
+            global::Quest.Toad.Cache.LiveCache.InvalidateCache(this.TrlPath + "/PARAMETER", update);
+            global::Quest.Toad.Cache.LiveCache.InvalidateCache(this.TrlPath + "/SCRIPT", update);
         }
     }
 }

@@ -1,13 +1,8 @@
 using System;
 using System.Data;
 using System.ComponentModel;
-using FetchDDLProject;
 using Quest.Toad.Db;
-using Quest.Toad.Tree;
-using Quest.Toad.Tree.Detail;
-using Toad.Error;
 using Quest.Toad.Trl;
-using Toad.Trl.ExceptionHandling;
 using Quest.Toad.Exceptions;
 using Quest.FastData;
 using Quest.Toad.DB2.Common;
@@ -967,7 +962,7 @@ WHERE
     /// and hides the specific name column. Codes without a case, as well as already spelled-out
     /// types such as "Function", are left unchanged.
     /// </summary>
-    public static void QueryDone_ZOS( object sender, EventArgs e)
+    public void QueryDone_ZOS( object sender, EventArgs e)
     {
       FastTable table = TrlUtil.GetDataTable(sender);
       if (table == null)

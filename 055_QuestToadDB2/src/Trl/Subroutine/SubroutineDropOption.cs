@@ -3,7 +3,6 @@ using Quest.Toad.GlobalizedProperties;
 using Quest.Toad.Diagnostics;
 using Quest.Toad.Db;
 using Quest.Toad.Drop;
-using Quest.Toad.Tree.Actions;
 
 namespace Quest.Toad.DB2.Trl.Subroutine
 {

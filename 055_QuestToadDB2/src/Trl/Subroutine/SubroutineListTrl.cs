@@ -404,7 +404,7 @@ namespace Quest.Toad.DB2.Trl.Subroutine {
             }
             else {
                 // Only DB2 and DB2ZOS connections are supported; any other type throws here.
-                throw new Exceptions.BaseException("Wrong call to SubroutineListTrl.Done. Unsupported DB2 type.");
+                throw new global::Quest.Toad.Exceptions.BaseException("Wrong call to SubroutineListTrl.Done. Unsupported DB2 type.");
             }
             base.Done(sender, args);
         }
@@ -592,6 +592,10 @@ namespace Quest.Toad.DB2.Trl.Subroutine {
         /// </summary>
         sealed class TypeExtraColumn : TrlExtraColumn {
             public TypeExtraColumn(string type) : base(type, true) { }
+
+            public override string Caption { get { return Name; } }
+
+            public override string Id { get { return Name; } }
 
             public override object GetColumnValue(ITrl trl, FastRow row, int currentExtraColumnIndex) {
                 var subroutine = trl as SubroutineTrl;

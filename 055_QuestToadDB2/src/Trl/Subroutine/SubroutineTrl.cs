@@ -743,7 +743,7 @@ namespace Quest.Toad.DB2.Trl.Subroutine
 
 		private static void createSubroutine(string template)
 		{
-			Quest.Toad.Util.SqlDocument.NewSqlDocument().ReceiveSql(template);
+			Quest.Toad.Gui.SqlDocument.NewSqlDocument().ReceiveSql(template);
 		}
 
 		private static void createSubroutine(ITrl trl, string sql)

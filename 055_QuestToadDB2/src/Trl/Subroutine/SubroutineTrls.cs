@@ -6,11 +6,8 @@ using System.Data;
 using System.Data.Common;
 using System.Diagnostics.CodeAnalysis;
 using System.Linq;
-using FastData;
 using Quest.Toad.Db;
 using Quest.Toad.Trl;
-using Quest.Toad.Tree;
-using Quest.Toad.Tree.Actions;
 using Quest.Toad.Filter;
 using Quest.Toad.Util;
 

@@ -6,8 +6,6 @@ using Quest.Toad.ActionManagement;
 using Quest.Toad.Dov;
 using Quest.Toad.DB2.DB;
 using Quest.Toad.Db;
-using Quest.Toad.DB2.Loading;
-using Quest.Toad.DB2.Utility;
 using Quest.Toad.Loading;
 using Quest.Toad.Trl;
 using Quest.Toad.Util;

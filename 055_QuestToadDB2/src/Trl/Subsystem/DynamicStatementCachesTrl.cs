@@ -1,8 +1,6 @@
 using Quest.Toad.DB2.DB;
 using Quest.Toad.DB2.Dov;
 using Quest.Toad.DB2.Filter;
-using Quest.Toad.DB2.Loading;
-using Quest.Toad.DB2.Utility;
 using Quest.Toad.Db;
 using Quest.Toad.Util;
 using Quest.Toad.Filter;

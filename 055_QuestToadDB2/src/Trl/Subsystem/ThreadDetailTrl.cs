@@ -1,6 +1,5 @@
 using System;
 using System.Windows.Forms;
-using DB2LUW = Quest.Toad.DB2.Map.DB2LUW;
 
 using Quest.Toad.Db;
 using Quest.Toad.Trl;

@@ -1,13 +1,10 @@
 using Quest.Toad.DB2.Common;
 using Quest.Toad.DB2.Trl.Schema;
-using Quest.Toad.DB2.Trl.Utility;
 using Quest.Toad.Db;
 using Quest.Toad.Parsing.Cds;
 using Quest.Toad.Trl;
 using System;
-using Quest.Toad.Trl.Settings;
 using System.Linq;
-using Quest.Toad.Resources;
 using Quest.Toad.DB2.Trl.DistinctType;
 
 namespace Quest.Toad.DB2.Trl.SystemDataTypes

@@ -2,7 +2,6 @@ using System;
 using Quest.FastData;
 using Quest.Toad.Db;
 using Quest.Toad.DB2;
-using Quest.Toad.DB2.LiveCache;
 using Quest.Toad.Trl;
 using Quest.Toad.Util;
 using System.Data;

@@ -8,9 +8,7 @@ using Quest.Toad.Trl.References;
 using Quest.Toad.DB2.Trl.Schema;
 using Quest.Toad.Dov;
 using Quest.Toad.DB2.Dov;
-using Quest.Toad.DB2.Common.Stats;
 using Quest.Toad.DB2.DB;
-using Quest.Toad.Core.Generic;
 using Quest.Toad.Map;
 using Quest.Toad.DB2.Interface;
 

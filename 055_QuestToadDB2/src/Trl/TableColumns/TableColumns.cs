@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Diagnostics.CodeAnalysis;
 using System.Linq;
 using Quest.Toad.Db;
-using Quest.Toad.Messages;
 using Quest.Toad.Notification;
 using Quest.Toad.Trl;
 using Quest.Toad.Trl.Parameters;

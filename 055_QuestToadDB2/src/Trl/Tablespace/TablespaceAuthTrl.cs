@@ -76,7 +76,7 @@ namespace Quest.Toad.DB2.Trl.Tablespace
 				default:
 					// Any other connection type fails here rather than running a query with the
 					// wrong number of parameters.
-					throw new Exceptions.BaseException("Wrong DB2 provider type");
+					throw new global::Quest.Toad.Exceptions.BaseException("Wrong DB2 provider type");
 			}
 		}
 

@@ -25,13 +25,13 @@ namespace Quest.Toad.DB2.Trl.Tablespace
 			// swapped in.
 			parser.DatabaseObject = null;
 			parser.Type = "TABLESPACEREGULARLIST";
-			LiveCache.InvalidateCache(parser.ToString(), update);
+			global::Quest.Toad.Cache.LiveCache.InvalidateCache(parser.ToString(), update);
 
 			parser.Type = "TABLESPACEDMSREGULARLARGELIST";
-			LiveCache.InvalidateCache(parser.ToString(), update);
+			global::Quest.Toad.Cache.LiveCache.InvalidateCache(parser.ToString(), update);
 
 			parser.Type = "TABLESPACEDMSLARGELIST";
-			LiveCache.InvalidateCache(parser.ToString(), update);
+			global::Quest.Toad.Cache.LiveCache.InvalidateCache(parser.ToString(), update);
 		}
 	}
 }

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using ToadDB2.Constants;
 using Quest.FastData;
 using Quest.Toad.Trl;
 using Quest.Toad.Common;
@@ -15,6 +14,7 @@ using System.Data;
 using Quest.Toad.DB2Wrapper;
 using Quest.Toad.DB2.Dov;
 using Quest.Toad.DB2.Common;
+using Quest.Toad.DB2.DB;
 
 namespace Quest.Toad.DB2.Trl.Tablespace
 {

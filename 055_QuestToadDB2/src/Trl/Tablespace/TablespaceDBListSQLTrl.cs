@@ -8,8 +8,6 @@ using Quest.Toad.Cache;
 using Quest.Toad.Filter;
 using Quest.Toad.DB2.DB;
 using Quest.Toad.DB2.Common;
-using QDBFetch1;
-using Quest.Toad.DB2.Forms.DBImage;
 using Quest.Toad.DB2.Dov;
 using Quest.Toad.Util;
 

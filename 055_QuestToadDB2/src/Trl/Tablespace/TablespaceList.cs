@@ -4,7 +4,7 @@ using Quest.Toad.Trl;
 using Quest.Toad.DB2.DB;
 using Quest.Toad.DB2.Trl.Tablespace;
 using Quest.Toad.Cresc;
-using FT = FastData.FastTable;
+using FT = Quest.FastData.FastTable;
 using Quest.Toad.DB2.Common;
 
 

@@ -4,7 +4,6 @@ using Quest.Toad.DB2.Dal;
 using Quest.Toad.DB2.DB;
 using Quest.Toad.DB2.Dov;
 using Quest.Toad.DB2.Common;
-using Quest.Toad.DB2.Util;
 using Quest.Toad.Dov;
 using Quest.Toad.Exceptions;
 using Quest.Toad.Trl;

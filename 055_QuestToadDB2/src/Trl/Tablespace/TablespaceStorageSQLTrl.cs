@@ -1,6 +1,7 @@
 using Quest.Toad.DB2.Dov;
 using Quest.Toad.DB2.DB;
 using Quest.Toad.Trl;
+using Quest.Toad.Dov;
 
 namespace Quest.Toad.DB2.Trl.Tablespace {
     using Quest.Toad.Db;

@@ -11,7 +11,7 @@ using Quest.Toad.DB2.DB;
 
 namespace Quest.Toad.DB2.Trl.Tablespace
 {
-	public sealed class TablespaceTrl : DB2ObjectTrl, ITrlDrop, ITrlRename, ITrlSource, ICloneable, ITrlDependencies, ITrlObjectList
+	public sealed partial class TablespaceTrl : DB2ObjectTrl, ITrlDrop, ITrlRename, ITrlSource, ICloneable, ITrlDependencies, ITrlObjectList
 	{
 		public TablespaceTrl ( string trl, Quest.Toad.Db.IConnection conn ) : base ( trl, conn )
 		{

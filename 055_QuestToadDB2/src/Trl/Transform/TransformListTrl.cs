@@ -10,7 +10,7 @@ namespace Quest.Toad.DB2.Trl.Transform
 	/// <summary>
 	/// TransformListTrl class
 	/// </summary>
-	[Loading.DB2InitStep(Loading.InitPriority.Low)]
+	[DB2InitStep(Loading.InitPriority.Low)]
 	public sealed class TransformListTrl : DB2BaseSubSchemaObjectListTrl, ITrlExtraColumnsAvailable
 	{
 		#region Fields
@@ -23,7 +23,7 @@ namespace Quest.Toad.DB2.Trl.Transform
 		/// </summary>
 		/// <param name="conn">DataConnection</param>
 		/// <param name="schemaName">Schema</param>
-		public TransformListTrl(IConnection conn, string schemaName) :
+		public TransformListTrl(IConnection conn, string schemaName = null) :
 			this(CombineLocation(conn.TypeTrlPath, ConstTypePrefix, schemaName), conn)
 		{
 			CheckStringIsNotTrl(schemaName);

@@ -1,8 +1,8 @@
 using Quest.Toad.Db;
 using Quest.Toad.DB2.Queries;
-using Quest.Toad.FastData;
 using Quest.Toad.Loading;
 using Quest.Toad.Trl;
+using Quest.FastData;
 
 namespace Quest.Toad.DB2.Trl.Trigger
 {

@@ -13,7 +13,7 @@ namespace Quest.Toad.DB2.Trl.Trigger
 	/// <summary>
 	/// TriggerListTrl class
 	/// </summary>
-	[Loading.DB2InitStep(Loading.InitPriority.Low)]
+	[DB2InitStep(Loading.InitPriority.Low)]
 	public sealed class TriggerListTrl :
 		DB2BaseSubSchemaObjectListTrl, ITrlListSource, ITrlExtraColumnsAvailable
 	{
@@ -22,7 +22,7 @@ namespace Quest.Toad.DB2.Trl.Trigger
 		/// </summary>
 		/// <param name="conn">DataConnection</param>
 		/// <param name="schemaName">Schema</param>
-		public TriggerListTrl(IConnection conn, string schemaName) :
+		public TriggerListTrl(IConnection conn, string schemaName = null) :
 			this(CombineLocation(conn.TypeTrlPath, ConstTypePrefix, schemaName), conn)
 		{
 			// The schema name is checked after the location has already been built from it, so a

@@ -10,7 +10,6 @@ using Quest.Toad.DB2.Dov;
 
 using Quest.Toad.DB2.DB;
 using Quest.Toad.DB2.Common;
-using Quest.Toad.DB2.Trl.Script;
 
 namespace Quest.Toad.DB2.Trl.Trigger
 {

@@ -1,5 +1,4 @@
 using Quest.Toad.Db;
-using Quest.Toad.DB2.Db;
 using Quest.Toad.DB2.DB;
 using Quest.Toad.DB2.Trl;
 using Quest.Toad.Util;

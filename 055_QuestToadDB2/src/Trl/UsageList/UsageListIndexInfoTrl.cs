@@ -3,7 +3,6 @@ using Quest.Toad.DB2.Common;
 using Quest.Toad.DB2.Trl;
 using Quest.Toad.Util;
 using System;
-using Quest.Toad.Db.Trl;
 
 namespace Quest.Toad.DB2.Trl.UsageList
 {

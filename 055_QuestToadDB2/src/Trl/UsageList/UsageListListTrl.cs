@@ -4,10 +4,10 @@ using System.Data;
 
 using Quest.Toad.Db;
 using Quest.Toad.DB2.DB;
-using Quest.Toad.FastData;
 using Quest.Toad.Loading;
 using Quest.Toad.Trl;
 using Quest.Toad.Util;
+using Quest.FastData;
 
 namespace Quest.Toad.DB2.Trl.UsageList
 {
@@ -22,7 +22,7 @@ namespace Quest.Toad.DB2.Trl.UsageList
         /// The schema is put into the tree location, so it must be a plain name and not itself a
         /// location string.
         /// </summary>
-        public UsageListListTrl(IConnection conn, string schemaName)
+        public UsageListListTrl(IConnection conn, string schemaName = null)
             : this(CombineLocation(conn.TypeTrlPath, "USAGELIST", schemaName), conn)
         {
             CheckStringIsNotTrl(schemaName);

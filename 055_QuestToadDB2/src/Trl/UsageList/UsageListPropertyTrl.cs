@@ -4,7 +4,7 @@ using Quest.Toad.Db;
 using Quest.Toad.DB2.DB;
 using Quest.Toad.Util;
 using Quest.Toad.Trl;
-using Quest.Toad.FastData;
+using Quest.FastData;
 
 namespace Quest.Toad.DB2.Trl.UsageList
 {

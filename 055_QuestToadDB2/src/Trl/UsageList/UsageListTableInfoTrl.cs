@@ -1,7 +1,6 @@
 using System;
 using Quest.Toad.Db;
 using Quest.Toad.DB2.DB;
-using Quest.Toad.FastData;
 using Quest.Toad.Trl;
 using Quest.Toad.Util;
 

@@ -5,7 +5,6 @@ using Quest.Toad.Db;
 using Quest.Toad.UI.Db2.ToolGrid;
 using Quest.Toad.Trl;
 using Quest.Toad.DB2.Common;
-using Quest.Toad.DB2.Db;
 using Quest.Toad.Util;
 
 using Quest.Toad.DB2.Trl;
@@ -27,7 +26,7 @@ namespace Quest.Toad.DB2.Trl.Variable
         /// "VARIABLE" type and the schema, then passes it to the private constructor, which hands
         /// it to the base together with image 751 and the "32" argument.
         /// </summary>
-        public VariableListTrl(IConnection conn, string schemaName) : this(CombineLocation(conn.TypeTrlPath, "VARIABLE", schemaName), conn)
+        public VariableListTrl(IConnection conn, string schemaName = null) : this(CombineLocation(conn.TypeTrlPath, "VARIABLE", schemaName), conn)
         {
             // The schema name must be a plain name, not a location string, since it is combined
             // into the location above.

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using Quest.Toad.Db;
 using Quest.Toad.DB2.Common;
-using Quest.Toad.DB2.Db;
 using Quest.Toad.Util;
 
 namespace Quest.Toad.DB2.Trl.Variable

@@ -1,7 +1,6 @@
 using System;
 
 using Quest.Toad.Db;
-using Quest.Toad.DB2.Db;
 using Quest.Toad.DB2.Trl;
 using Quest.Toad.Trl;
 using Quest.Toad.Util;

@@ -1,5 +1,4 @@
 using System;
-using Quest.Toad.DB.DatabaseObject;
 using Quest.FastData;
 using Quest.Toad.DB2.DB;
 using Quest.Toad.DB2.Common;

@@ -1,3 +1,4 @@
+using Quest.Toad.Dov;
 namespace Quest.Toad.DB2.Trl.View
 {
     using System;
@@ -14,13 +15,12 @@ namespace Quest.Toad.DB2.Trl.View
     using Quest.Toad.DB2.Trl.DropObjects;
     using Quest.Toad.DB2.Trl.Schema;
     using Quest.Toad.DB2.Trl.Table;
-    using Quest.Toad.DB2.Util;
     using Quest.Toad.Db;
     using Quest.Toad.Formatting;
     using Quest.Toad.Incubator.Trl;
     using Quest.Toad.Trl;
 
-    using DB2Settings=Quest.Toad.DB2.DB.DB2Settings;
+    using DB2Settings = Quest.Toad.DB2.DB2Settings;
 
     /// <summary>
     /// Browser node for one view; its children depend on the platform, and its drop statement can

@@ -1,5 +1,4 @@
 using System.ComponentModel;
-using Quest.Toad.Db.Utility;
 using Quest.Toad.DB2.Common;
 using Quest.Toad.DB2.Metadata;
 using Quest.Toad.DB2.Utilities.Templates;

@@ -7,7 +7,6 @@ using Quest.Toad.DB2.Common;
 using Quest.Toad.DB2.Settings;
 using Quest.Toad.DB2.Settings.LUW;
 using Quest.Toad.DB2.Utilities.Base;
-using Quest.Toad.DB2.Utilities.DB2Utils;
 using Quest.Toad.GlobalizedProperties;
 
 namespace Quest.Toad.DB2.Utilities.Export

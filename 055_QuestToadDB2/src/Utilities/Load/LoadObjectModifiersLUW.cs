@@ -1,5 +1,4 @@
 using System.ComponentModel;
-using Quest.Toad.DB2.Object;
 using Quest.Toad.Db;
 using Quest.Toad.Common;
 using Quest.Toad.DB2.Utilities.Base;

@@ -9,7 +9,7 @@ using Quest.Toad.DB2.Utilities.Base;
 using Quest.Toad.DB2.Utilities.Common;
 using Quest.Toad.DB2.Utilities.Reorg;
 using Quest.Toad.DB2.Utilities.Runstats;
-using Quest.Toad.DB2.Utilities.Common.UtilityCommonEnums;
+using static Quest.Toad.DB2.Utilities.Common.UtilityCommonEnums;
 
 using static Quest.Toad.DB2.Utilities.Rebuild.RebuildIXCmdPropZOS;
 

@@ -6,7 +6,6 @@ using Quest.Toad.DB2.Utilities.Common;
 using Quest.Toad.DB2.Utilities.Runstats;
 using Quest.Toad.DB2.Common;
 using Quest.Toad.DB2.Settings;
-using Quest.Toad.DB2.Options;
 using Quest.Toad.GlobalizedProperties;
 
 namespace Quest.Toad.DB2.Utilities.Reorg

@@ -21,7 +21,7 @@ namespace Quest.Toad.DB2.Utilities.Repair
   /// </summary>
   public class RepairObjGeneralProp : DB2BaseUtilObject
   {
-    private Trl.ITrl m_keyIndexTrl;
+    private global::Quest.Toad.Trl.ITrl m_keyIndexTrl;
     private string m_indexName;
     private SqlTrl m_IxListTrl;
     /// <summary>

@@ -6,20 +6,14 @@ using System.Windows.Forms;
 
 using Quest.Toad;
 using Quest.Toad.Controls;
-using Quest.Toad.DB;
 using Quest.Toad.FTP;
 using Quest.Toad.Forms;
 using Quest.Toad.GlobalizedProperties;
-using Quest.Toad.Object;
 using Quest.Toad.Trl;
 using Quest.Toad.Util.Base;
 
 using Quest.FastData;
-using Quest.FastData.Configuration;
-using Quest.Toad.DB.Objects.Trl.Oracle;
-using Quest.Toad.DB.Job;
 
-using Quest.Toad.DB2.Db;
 using Quest.Toad.DB2.DB;
 using Quest.Toad.DB2.Utilities.Base;
 using Quest.Toad.DB2.Common;
@@ -28,7 +22,7 @@ using Quest.Toad.DB2.Trl;
 using Quest.Toad.DB2.Trl.DBPartitionGroups;
 
 using Quest.Toad.DB2.FTP;
-using Constants=Quest.Toad.DB2.Common.Constants;
+using Constants=Quest.Toad.DB2.Constants;
 
 namespace Quest.Toad.DB2.Utilities.Restore
 {

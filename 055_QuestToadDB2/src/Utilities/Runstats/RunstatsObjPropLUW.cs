@@ -207,7 +207,7 @@ FOR FETCH ONLY WITH UR", this.Schema, this.Name);
 
       // Schema and name pairs are grouped into predicates of up to 500 pairs each, which keeps
       // each statement's WHERE clause bounded.
-      var predicates = Compare.Schema.Common.Pl.CNSTextHelper.GenerateGroupedSchemaNameClause(objects, o => o.Schema, o => o.Name, 500);
+      var predicates = DorleRia.Schema.Common.Pl.CNSTextHelper.GenerateGroupedSchemaNameClause(objects, o => o.Schema, o => o.Name, 500);
 
       var index = new Dictionary<Key<string, string>, string>();
 

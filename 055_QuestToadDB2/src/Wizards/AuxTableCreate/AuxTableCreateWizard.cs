@@ -36,6 +36,7 @@ using DorleRia.Schema.Common.PlInterfaces;
 using DorleRia.Schema.DB2.DBModel;
 using NODEId = DorleRia.Schema.Common.PlInterfaces.NodeId;
 using Quest.Toad.Parser;
+using SqlDocument = Quest.Toad.Gui.SqlDocument;
 
 
 namespace Quest.Toad.DB2.Wizards.AuxTableCreate {
@@ -1198,7 +1199,7 @@ namespace Quest.Toad.DB2.Wizards.AuxTableCreate {
 		private Wizard wizard;
 		private WizardPage pageWelcome;
 		private WizardPage pageScript;
-		private Editor.EditorControl editor;
+		private Quest.Toad.Editor.EditorControl editor;
 		private WizardPage pageBaseColumn;
 		private CheckEdit cbxNoWelcome;
 

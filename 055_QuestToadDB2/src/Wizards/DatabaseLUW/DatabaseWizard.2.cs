@@ -9,7 +9,6 @@ namespace Quest.Toad.DB2.Wizards.DatabaseLUW
     using global::Quest.Toad.DB2.FTP;
     using global::Quest.Toad.DB2.Trl;
     using global::Quest.Toad.DB2Wrapper;
-    using global::Quest.Toad.DB2Wrapper.LUW.InstanceNode;
     using global::Quest.Toad.Db;
     using global::Quest.Toad.Gui;
     using global::Quest.Toad.Gui.Confirmations;

@@ -30,7 +30,6 @@ using Quest.Toad.Grid;
 using Quest.Toad.Parser;
 using Quest.Toad.Plugin;
 using Quest.Toad.Util;
-using Quest.Toad.Util.Task;
 using Quest.Toad.DB2.Common;
 using Quest.Toad.Controls.Wizard;
 

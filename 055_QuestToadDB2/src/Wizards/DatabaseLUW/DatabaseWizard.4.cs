@@ -10,7 +10,6 @@ using DevExpress.LookAndFeel;
 using DevExpress.Utils;
 using DevExpress.XtraBars;
 using DevExpress.XtraCharts;
-using DevExpress.XtraCharts.Wizard;
 using DevExpress.XtraDataLayout;
 using DevExpress.XtraEditors;
 using DevExpress.XtraEditors.Controls;
@@ -40,9 +39,6 @@ using Quest.Toad.DB2.Common;
 using Quest.Toad.DB2.DB;
 using Quest.Toad.DB2.Doe;
 using Quest.Toad.DB2.Doe.BufferPool;
-using Quest.Toad.DB2.Doe.Common;
-using Quest.Toad.DB2.Doe.Database;
-using Quest.Toad.DB2.Doe.Environment.DBM;
 using Quest.Toad.DB2.Doe.Schema;
 using Quest.Toad.DB2.Doe.Storage.Path;
 using Quest.Toad.DB2.Doe.Tablespace;
@@ -62,12 +58,6 @@ namespace Quest.Toad.DB2.Wizards.DatabaseLUW
     public sealed partial class DatabaseWizard : BaseDialogForm
     {
         #region Variables and Constructors
-
-        enum ActionType
-        {
-            Create,
-            Drop
-        }
 
         #endregion Variables and Constructors
 

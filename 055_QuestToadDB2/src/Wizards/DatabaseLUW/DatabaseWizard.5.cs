@@ -7,8 +7,6 @@ using DevExpress.XtraGrid.Columns;
 using DevExpress.XtraGrid.Views.Grid;
 using Quest.FastData;
 using Quest.Toad.Data;
-using Quest.Toad.DB;
-using Quest.Toad.DB.Internal;
 using Quest.Toad.Editor;
 using Quest.Toad.Grid;
 using Quest.Toad.Gui;
@@ -20,7 +18,6 @@ using System.Text;
 using System.Windows.Forms;
 
 using db2DB = Quest.Toad.DB2.DB;
-using db2Properties = Quest.Toad.DB2.Properties;
 using ToadGlobalString = Quest.Toad.DB2.Common.GlobalString;
 
 namespace Quest.Toad.DB2.Wizards.DatabaseLUW

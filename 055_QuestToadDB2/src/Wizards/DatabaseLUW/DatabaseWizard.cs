@@ -33,12 +33,6 @@ namespace Quest.Toad.DB2.Wizards.DatabaseLUW
 {
     public sealed partial class DatabaseWizard : BaseDialogForm
     {
-        private enum ActionType
-        {
-            Create,
-            Drop,
-        }
-
         private ActionType actionType;
         private DatabaseVersion instanceVersion;
 

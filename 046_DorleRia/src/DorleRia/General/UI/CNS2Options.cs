@@ -5,7 +5,7 @@ using DorleRia.Schema.Common.PlInterfaces;
 using DorleRia.General.SysInterfaces;
 using DorleRia.Schema.DB2.DBModel;
 using DorleRia.General.UI.Help;
-using DorleRia.Schema.DB2.DBModel.CNS2Loader;
+using static DorleRia.Schema.DB2.DBModel.CNS2Loader;
 using DorleRia.General.UI.SchemaCompareBase;
 
 namespace DorleRia.General.UI

@@ -3,6 +3,7 @@ using System.Collections;
 
 using DorleRia.General.Sys;
 using DorleRia.General.SysInterfaces;
+using DorleRia.Schema.Common.PlInterfaces;
 
 namespace DorleRia.General.UI
 {

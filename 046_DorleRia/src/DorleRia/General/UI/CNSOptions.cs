@@ -995,7 +995,7 @@ namespace DorleRia.General.UI
 
                             // Registered connections are not loaded for the SC application type,
                             // although SaveOptions always writes them.
-                            if (this.InstanceType.ApplicationType != ApplicationTypeInd.SC)
+                            if (this.InstanceType.ApplicationType != ApplicationInd.SC)
                             {
                                 //Registered connection List
                                 nodeFilter = root.SelectSingleNode("RegisteredConnections");

@@ -6,7 +6,6 @@ using System.IO;
 using System.Collections;
 using DorleRia.Schema.Common.PlInterfaces;
 
-using DorleRia.Schema.Common.TransferObjects;
 
 using DevExpress.XtraPrinting;
 using DevExpress.XtraPrinting.Localization;

@@ -199,7 +199,7 @@ namespace DorleRia.General.UI
             // pnlEq1
             // 
             resources.ApplyResources(this.pnlEq1, "pnlEq1");
-            this.pnlEq1.Borders = DevExpress.XtraPrinting.BorderSide.Top | DevExpress.XtraPrinting.BorderSide.Bottom;
+            this.pnlEq1.Borders = DevExpress.XtraReports.UI.BorderSide.Top | DevExpress.XtraReports.UI.BorderSide.Bottom;
             this.pnlEq1.BorderWidth = 2;
             this.pnlEq1.Controls.AddRange(new DevExpress.XtraReports.UI.XRControl[] {
             this.tblEq1});
@@ -258,7 +258,7 @@ namespace DorleRia.General.UI
             // pnlEq2
             // 
             resources.ApplyResources(this.pnlEq2, "pnlEq2");
-            this.pnlEq2.Borders = DevExpress.XtraPrinting.BorderSide.Top | DevExpress.XtraPrinting.BorderSide.Bottom;
+            this.pnlEq2.Borders = DevExpress.XtraReports.UI.BorderSide.Top | DevExpress.XtraReports.UI.BorderSide.Bottom;
             this.pnlEq2.BorderWidth = 2;
             this.pnlEq2.Controls.AddRange(new DevExpress.XtraReports.UI.XRControl[] {
             this.tblEq2});
@@ -314,7 +314,7 @@ namespace DorleRia.General.UI
             // pnlEq3
             // 
             resources.ApplyResources(this.pnlEq3, "pnlEq3");
-            this.pnlEq3.Borders = DevExpress.XtraPrinting.BorderSide.Top | DevExpress.XtraPrinting.BorderSide.Bottom;
+            this.pnlEq3.Borders = DevExpress.XtraReports.UI.BorderSide.Top | DevExpress.XtraReports.UI.BorderSide.Bottom;
             this.pnlEq3.BorderWidth = 2;
             this.pnlEq3.Controls.AddRange(new DevExpress.XtraReports.UI.XRControl[] {
             this.tblEq3});
@@ -370,7 +370,7 @@ namespace DorleRia.General.UI
             // pnlEq4
             // 
             resources.ApplyResources(this.pnlEq4, "pnlEq4");
-            this.pnlEq4.Borders = DevExpress.XtraPrinting.BorderSide.Top | DevExpress.XtraPrinting.BorderSide.Bottom;
+            this.pnlEq4.Borders = DevExpress.XtraReports.UI.BorderSide.Top | DevExpress.XtraReports.UI.BorderSide.Bottom;
             this.pnlEq4.BorderWidth = 2;
             this.pnlEq4.Controls.AddRange(new DevExpress.XtraReports.UI.XRControl[] {
             this.tblEq4});
@@ -590,7 +590,7 @@ namespace DorleRia.General.UI
             // xrLine5
             // 
             resources.ApplyResources(this.xrLine5, "xrLine5");
-            this.xrLine5.Borders = DevExpress.XtraPrinting.BorderSide.Top | DevExpress.XtraPrinting.BorderSide.Bottom;
+            this.xrLine5.Borders = DevExpress.XtraReports.UI.BorderSide.Top | DevExpress.XtraReports.UI.BorderSide.Bottom;
             this.xrLine5.BorderWidth = 1;
             this.xrLine5.LineWidth = 23;
             this.xrLine5.Name = "xrLine5";
@@ -768,7 +768,7 @@ namespace DorleRia.General.UI
             // xrPanel7
             // 
             resources.ApplyResources(this.xrPanel7, "xrPanel7");
-            this.xrPanel7.Borders = DevExpress.XtraPrinting.BorderSide.Top | DevExpress.XtraPrinting.BorderSide.Bottom;
+            this.xrPanel7.Borders = DevExpress.XtraReports.UI.BorderSide.Top | DevExpress.XtraReports.UI.BorderSide.Bottom;
             this.xrPanel7.BorderWidth = 2;
             this.xrPanel7.Controls.AddRange(new DevExpress.XtraReports.UI.XRControl[] {
             this.xrTable2});
@@ -818,7 +818,7 @@ namespace DorleRia.General.UI
             // 
             // xrTableCell21
             // 
-            this.xrTableCell21.Borders = DevExpress.XtraPrinting.BorderSide.None;
+            this.xrTableCell21.Borders = DevExpress.XtraReports.UI.BorderSide.None;
             resources.ApplyResources(this.xrTableCell21, "xrTableCell21");
             this.xrTableCell21.Name = "xrTableCell21";
             this.xrTableCell21.Padding = new DevExpress.XtraPrinting.PaddingInfo(2, 2, 0, 0, 100F);
@@ -838,7 +838,7 @@ namespace DorleRia.General.UI
             // 
             // xrTableCell11
             // 
-            this.xrTableCell11.Borders = DevExpress.XtraPrinting.BorderSide.None;
+            this.xrTableCell11.Borders = DevExpress.XtraReports.UI.BorderSide.None;
             resources.ApplyResources(this.xrTableCell11, "xrTableCell11");
             this.xrTableCell11.Name = "xrTableCell11";
             this.xrTableCell11.Padding = new DevExpress.XtraPrinting.PaddingInfo(2, 2, 0, 0, 100F);
@@ -847,7 +847,7 @@ namespace DorleRia.General.UI
             // xrPanel6
             // 
             resources.ApplyResources(this.xrPanel6, "xrPanel6");
-            this.xrPanel6.Borders = DevExpress.XtraPrinting.BorderSide.Top | DevExpress.XtraPrinting.BorderSide.Bottom;
+            this.xrPanel6.Borders = DevExpress.XtraReports.UI.BorderSide.Top | DevExpress.XtraReports.UI.BorderSide.Bottom;
             this.xrPanel6.BorderWidth = 2;
             this.xrPanel6.Controls.AddRange(new DevExpress.XtraReports.UI.XRControl[] {
             this.xrTable3});
@@ -910,7 +910,7 @@ namespace DorleRia.General.UI
             // 
             // xrTableRow5
             // 
-            this.xrTableRow5.Borders = DevExpress.XtraPrinting.BorderSide.Bottom;
+            this.xrTableRow5.Borders = DevExpress.XtraReports.UI.BorderSide.Bottom;
             this.xrTableRow5.BorderWidth = 2;
             this.xrTableRow5.Cells.AddRange(new DevExpress.XtraReports.UI.XRTableCell[] {
             this.xrTableCell16,
@@ -985,7 +985,7 @@ namespace DorleRia.General.UI
             // 
             // rowSummary
             // 
-            this.rowSummary.Borders = DevExpress.XtraPrinting.BorderSide.Bottom;
+            this.rowSummary.Borders = DevExpress.XtraReports.UI.BorderSide.Bottom;
             this.rowSummary.BorderWidth = 2;
             this.rowSummary.Cells.AddRange(new DevExpress.XtraReports.UI.XRTableCell[] {
             this.xrTableCell5,
@@ -1075,7 +1075,7 @@ namespace DorleRia.General.UI
             // 
             // rowSummaryTotal
             // 
-            this.rowSummaryTotal.Borders = DevExpress.XtraPrinting.BorderSide.Bottom;
+            this.rowSummaryTotal.Borders = DevExpress.XtraReports.UI.BorderSide.Bottom;
             this.rowSummaryTotal.BorderWidth = 2;
             this.rowSummaryTotal.Cells.AddRange(new DevExpress.XtraReports.UI.XRTableCell[] {
             this.xrTableCell27,
@@ -1181,7 +1181,7 @@ namespace DorleRia.General.UI
             // 
             // xrTableCompDetails
             // 
-            this.xrTableCompDetails.Borders = DevExpress.XtraPrinting.BorderSide.None;
+            this.xrTableCompDetails.Borders = DevExpress.XtraReports.UI.BorderSide.None;
             this.xrTableCompDetails.BorderWidth = 2;
             resources.ApplyResources(this.xrTableCompDetails, "xrTableCompDetails");
             this.xrTableCompDetails.Name = "xrTableCompDetails";
@@ -1191,7 +1191,7 @@ namespace DorleRia.General.UI
             // 
             // xrTableRowComparedObjectTitle
             // 
-            this.xrTableRowComparedObjectTitle.Borders = DevExpress.XtraPrinting.BorderSide.None;
+            this.xrTableRowComparedObjectTitle.Borders = DevExpress.XtraReports.UI.BorderSide.None;
             this.xrTableRowComparedObjectTitle.BorderWidth = 1;
             this.xrTableRowComparedObjectTitle.Cells.AddRange(new DevExpress.XtraReports.UI.XRTableCell[] {
             this.xrTableCell1});
@@ -1202,7 +1202,7 @@ namespace DorleRia.General.UI
             // 
             // xrTableCell1
             // 
-            this.xrTableCell1.Borders = DevExpress.XtraPrinting.BorderSide.None;
+            this.xrTableCell1.Borders = DevExpress.XtraReports.UI.BorderSide.None;
             this.xrTableCell1.BorderWidth = 2;
             this.xrTableCell1.Name = "xrTableCell1";
             this.xrTableCell1.StylePriority.UseBorders = false;
@@ -1259,7 +1259,7 @@ namespace DorleRia.General.UI
             // 
             this.xrControlStyle1.BackColor = System.Drawing.Color.LightCyan;
             this.xrControlStyle1.BorderColor = System.Drawing.SystemColors.ControlText;
-            this.xrControlStyle1.Borders = DevExpress.XtraPrinting.BorderSide.None;
+            this.xrControlStyle1.Borders = DevExpress.XtraReports.UI.BorderSide.None;
             this.xrControlStyle1.BorderWidth = 1F;
             this.xrControlStyle1.Font = new System.Drawing.Font("Times New Roman", 9.75F);
             this.xrControlStyle1.ForeColor = System.Drawing.SystemColors.ControlText;
@@ -1269,7 +1269,7 @@ namespace DorleRia.General.UI
             // 
             this.xrControlStyle2.BackColor = System.Drawing.Color.Transparent;
             this.xrControlStyle2.BorderColor = System.Drawing.SystemColors.ControlText;
-            this.xrControlStyle2.Borders = DevExpress.XtraPrinting.BorderSide.None;
+            this.xrControlStyle2.Borders = DevExpress.XtraReports.UI.BorderSide.None;
             this.xrControlStyle2.BorderWidth = 1F;
             this.xrControlStyle2.Font = new System.Drawing.Font("Times New Roman", 9.75F);
             this.xrControlStyle2.ForeColor = System.Drawing.SystemColors.ControlText;
@@ -1316,7 +1316,7 @@ namespace DorleRia.General.UI
             // xrPanelNotEqualDetailed
             // 
             resources.ApplyResources(this.xrPanelNotEqualDetailed, "xrPanelNotEqualDetailed");
-            this.xrPanelNotEqualDetailed.Borders = DevExpress.XtraPrinting.BorderSide.Top | DevExpress.XtraPrinting.BorderSide.Bottom;
+            this.xrPanelNotEqualDetailed.Borders = DevExpress.XtraReports.UI.BorderSide.Top | DevExpress.XtraReports.UI.BorderSide.Bottom;
             this.xrPanelNotEqualDetailed.BorderWidth = 2;
             this.xrPanelNotEqualDetailed.Controls.AddRange(new DevExpress.XtraReports.UI.XRControl[] {
             this.xrNotEqualDetailed});

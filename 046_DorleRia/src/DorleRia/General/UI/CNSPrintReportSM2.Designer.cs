@@ -185,7 +185,7 @@ namespace DorleRia.General.UI
 				if (iRootManager.IsItemSelectedForMigration(NodeId))
 				{
 					NodeId key = NodeId;
-					ICNSPair item = rootPair.FindPairByRealId(key);
+					ICNSPair item = ((DorleRia.Schema.DB2.DBModel.CNS2PairDatabase)rootPair).FindPairByRealId(key);
 
 					if (item != null)
 					{
@@ -429,7 +429,7 @@ namespace DorleRia.General.UI
 			// pnlEq1
 			// 
 			resources.ApplyResources(this.pnlEq1, "pnlEq1");
-			this.pnlEq1.Borders = BorderSide.Top | BorderSide.Bottom;
+			this.pnlEq1.Borders = DevExpress.XtraReports.UI.BorderSide.Top | DevExpress.XtraReports.UI.BorderSide.Bottom;
 			this.pnlEq1.BorderWidth = 2F;
 			this.pnlEq1.Controls.AddRange(new XRControl[] { this.tblEq1 });
 			this.pnlEq1.KeepTogether = false;
@@ -487,7 +487,7 @@ namespace DorleRia.General.UI
 			// pnlEq2
 			// 
 			resources.ApplyResources(this.pnlEq2, "pnlEq2");
-			this.pnlEq2.Borders = BorderSide.Top | BorderSide.Bottom;
+			this.pnlEq2.Borders = DevExpress.XtraReports.UI.BorderSide.Top | DevExpress.XtraReports.UI.BorderSide.Bottom;
 			this.pnlEq2.BorderWidth = 2F;
 			this.pnlEq2.Controls.AddRange(new XRControl[] { this.tblEq2 });
 			this.pnlEq2.KeepTogether = false;
@@ -543,7 +543,7 @@ namespace DorleRia.General.UI
 			// pnlEq3
 			// 
 			resources.ApplyResources(this.pnlEq3, "pnlEq3");
-			this.pnlEq3.Borders = BorderSide.Top | BorderSide.Bottom;
+			this.pnlEq3.Borders = DevExpress.XtraReports.UI.BorderSide.Top | DevExpress.XtraReports.UI.BorderSide.Bottom;
 			this.pnlEq3.BorderWidth = 2F;
 			this.pnlEq3.Controls.AddRange(new XRControl[] { this.tblEq3 });
 			this.pnlEq3.KeepTogether = false;
@@ -599,7 +599,7 @@ namespace DorleRia.General.UI
 			// pnlEq4
 			// 
 			resources.ApplyResources(this.pnlEq4, "pnlEq4");
-			this.pnlEq4.Borders = BorderSide.Top | BorderSide.Bottom;
+			this.pnlEq4.Borders = DevExpress.XtraReports.UI.BorderSide.Top | DevExpress.XtraReports.UI.BorderSide.Bottom;
 			this.pnlEq4.BorderWidth = 2F;
 			this.pnlEq4.Controls.AddRange(new XRControl[] { this.tblEq4 });
 			this.pnlEq4.KeepTogether = false;
@@ -699,7 +699,7 @@ namespace DorleRia.General.UI
 			// xrLine5
 			// 
 			resources.ApplyResources(this.xrLine5, "xrLine5");
-			this.xrLine5.Borders = BorderSide.Top | BorderSide.Bottom;
+			this.xrLine5.Borders = DevExpress.XtraReports.UI.BorderSide.Top | DevExpress.XtraReports.UI.BorderSide.Bottom;
 			this.xrLine5.BorderWidth = 1F;
 			this.xrLine5.LineWidth = 23;
 			this.xrLine5.Name = "xrLine5";
@@ -1024,7 +1024,7 @@ namespace DorleRia.General.UI
 			// 
 			this.xrControlStyle1.BackColor = Color.LightCyan;
 			this.xrControlStyle1.BorderColor = SystemColors.ControlText;
-			this.xrControlStyle1.Borders = BorderSide.None;
+			this.xrControlStyle1.Borders = DevExpress.XtraReports.UI.BorderSide.None;
 			this.xrControlStyle1.BorderWidth = 1F;
 			this.xrControlStyle1.Font = new Font("Times New Roman", 9.75F);
 			this.xrControlStyle1.ForeColor = SystemColors.ControlText;
@@ -1034,7 +1034,7 @@ namespace DorleRia.General.UI
 			// 
 			this.xrControlStyle2.BackColor = Color.Transparent;
 			this.xrControlStyle2.BorderColor = SystemColors.ControlText;
-			this.xrControlStyle2.Borders = BorderSide.None;
+			this.xrControlStyle2.Borders = DevExpress.XtraReports.UI.BorderSide.None;
 			this.xrControlStyle2.BorderWidth = 1F;
 			this.xrControlStyle2.Font = new Font("Times New Roman", 9.75F);
 			this.xrControlStyle2.ForeColor = SystemColors.ControlText;
@@ -1079,7 +1079,7 @@ namespace DorleRia.General.UI
 			// xrPanel7
 			// 
 			resources.ApplyResources(this.xrPanel7, "xrPanel7");
-			this.xrPanel7.Borders = BorderSide.Top | BorderSide.Bottom;
+			this.xrPanel7.Borders = DevExpress.XtraReports.UI.BorderSide.Top | DevExpress.XtraReports.UI.BorderSide.Bottom;
 			this.xrPanel7.BorderWidth = 2F;
 			this.xrPanel7.Controls.AddRange(new XRControl[] { this.xrTable2 });
 			this.xrPanel7.KeepTogether = false;
@@ -1130,7 +1130,7 @@ namespace DorleRia.General.UI
 			// 
 			// xrTableCell21
 			// 
-			this.xrTableCell21.Borders = BorderSide.None;
+			this.xrTableCell21.Borders = DevExpress.XtraReports.UI.BorderSide.None;
 			resources.ApplyResources(this.xrTableCell21, "xrTableCell21");
 			this.xrTableCell21.Name = "xrTableCell21";
 			this.xrTableCell21.Padding = new PaddingInfo(2, 2, 0, 0, 100F);
@@ -1152,7 +1152,7 @@ namespace DorleRia.General.UI
 			// 
 			// xrTableCell11
 			// 
-			this.xrTableCell11.Borders = BorderSide.None;
+			this.xrTableCell11.Borders = DevExpress.XtraReports.UI.BorderSide.None;
 			resources.ApplyResources(this.xrTableCell11, "xrTableCell11");
 			this.xrTableCell11.Name = "xrTableCell11";
 			this.xrTableCell11.Padding = new PaddingInfo(2, 2, 0, 0, 100F);

@@ -2,7 +2,6 @@ using System;
 using System.Windows.Forms;
 using DorleRia.General.Sys;
 using DorleRia.General.UI.Base;
-using DorleRia.Schema.DB2.DBModel.UI;
 
 namespace DorleRia.General.UI
 {
@@ -21,7 +20,7 @@ namespace DorleRia.General.UI
 		/// Required designer variable.
 		/// </summary>
 		private System.ComponentModel.IContainer components = null;
-		private DorleRia.General.Sys.ConnectParams m_ConnectParameters;
+		private ConnectParams m_ConnectParameters;
 		private string m_EmptySchemaText;
 		private DevExpress.XtraEditors.SimpleButton btnRefresh;
 		private DevExpress.XtraEditors.ComboBoxEdit cbSchema;
@@ -57,7 +56,7 @@ namespace DorleRia.General.UI
 			//
 			//m_ConnectParameters
 			//
-			m_ConnectParameters = new DorleRia.General.Sys.ConnectParams();
+			m_ConnectParameters = new ConnectParams();
 			// 
 			// Events layout
 			// 
@@ -518,7 +517,7 @@ namespace DorleRia.General.UI
 			get{return m_InProgress;}
 		}
 
-		public DorleRia.General.Sys.ConnectParams ConnectParameters 
+		public ConnectParams ConnectParameters 
 		{
 			// Every read copies the current control values into the shared ConnectParams instance
 			// first, so callers always get the same object, freshly updated.

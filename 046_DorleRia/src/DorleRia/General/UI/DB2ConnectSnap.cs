@@ -4,20 +4,7 @@ using System.Drawing;
 using System.Windows.Forms;
 using System.IO;
 
-using AppServices;
 
-using ToadUtilityPlugins;
-using ToadUtilities;
-using ToadCore;
-using ToadPlugin;
-using ToadIDE;
-using ToadWorkspace;
-using ToadPublish;
-using ToadPublishData;
-using ToadDB2;
-using ToadEnvironment;
-using ToadKeyManagement;
-using ToadDB2Provider;
 
 
 using DorleRia.Schema.Common.Pl;
@@ -78,7 +65,7 @@ namespace DorleRia.General.UI
 		private void InitializeComponent()
 		{
             System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(DB2ConnectSnap));
-            DorleRia.General.SysInterfaces.ConnectParams connectParams1 = new DorleRia.General.SysInterfaces.ConnectParams();
+            ConnectParams connectParams1 = new ConnectParams();
             this.m_connectSnapshot = new DorleRia.General.UI.UCConnectSnapshot();
             this.panel1 = new System.Windows.Forms.Panel();
             this.lblConnType = new System.Windows.Forms.Label();
@@ -890,7 +877,6 @@ namespace DorleRia.General.UI
 	#endregion  //ServerEventArgs
 
 	#region Delegate ServerConnectEventHandler
-	public delegate void ServerEventHandler(object sender, ServerEventArgs e);
 	#endregion //ServerEventHandler
 	#endregion
 

@@ -6,7 +6,7 @@ using System.Windows.Forms;
 using DorleRia.Schema.Common.PlInterfaces;
 using DorleRia.Schema.Common.Pl;
 using DorleRia.Schema.DB2.DBModel;
-using DorleRia.Schema.DB2.DBModel.CNS2Loader;
+using static DorleRia.Schema.DB2.DBModel.CNS2Loader;
 using Quest.Toad.Db;
 using Quest.Toad.Notification;
 using Quest.Toad.Processing;

@@ -14,7 +14,6 @@ using DorleRia.Schema.Common.PlInterfaces;
 using DorleRia.Schema.DB2.DBModel;
 
 using DorleRia.General.UI.DevExHelpers;
-using DorleRia.General.UI.DevExHelpers.ImageCollector;
 
 namespace DorleRia.General.UI
 {

@@ -1,4 +1,4 @@
-using DorleRia.General.Sys.Logger;
+using static DorleRia.General.Sys.Logger;
 using DorleRia.General.SysInterfaces;
 using DorleRia.General.SysInterfaces.Progress;
 using System;

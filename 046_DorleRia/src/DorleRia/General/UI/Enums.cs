@@ -9,7 +9,12 @@ namespace DorleRia.General.UI
 	{
 		Unknown = -1,
 		TOAD = 0,
-		Console = 1
+		Console = 1,
+		Add_In = 2,
+		Plugins = 3,
+		UNDEF = Unknown,
+		SC = Console,
+		ATI_ENTERPRISE = 4
 	}
 
 	/// <summary>
@@ -25,7 +30,8 @@ namespace DorleRia.General.UI
 		Disabled = 5,
 		GrayDisabled = 6,
 		GreyCheckedDisabled = 7,
-		CheckedDisabled = 8
+		CheckedDisabled = 8,
+		Mixed = GreyChecked
 	}
 
 	/// <summary>
@@ -80,12 +86,6 @@ namespace DorleRia.General.UI
 		Addition = 8,
 		NoneEqual = 14,
 		All = 15
-	}
-
-	public enum ImageGroupList
-	{
-		ToolBarList = 0,
-		ObjectList = 1
 	}
 
 	/// <summary>
@@ -217,7 +217,19 @@ namespace DorleRia.General.UI
 		OpenProject = 4,
 		CompareObjectLists = 5,
 		CompareObjects = 6,
-		CompareDDLToLiveObjects = 7
+		CompareDDLToLiveObjects = 7,
+		/// <summary>Extract the DDL of objects (the wizard opened on its own, with no mode set).</summary>
+		ReverseEngineering = 8,
+		/// <summary>The mode the stand-alone compare and migration wrappers start the wizard in.</summary>
+		DB2ToSQL = 9,
+		// The names the desktop program's entries use for the modes above.
+		NotSet = None,
+		Migration = Entry,
+		ObjectList = MigrateObjectLists,
+		ObjectListComparing = CompareObjectLists,
+		Tool = MigrateObjects,
+		ToolComparing = CompareObjects,
+		DDLComparing = CompareDDLToLiveObjects
 	}
 
 	/// <summary>
@@ -228,6 +240,7 @@ namespace DorleRia.General.UI
 		WaitingUser = 1,
 		Processing = 2,
 		Finished = 3,
-		Refreshing = 4
+		Refreshing = 4,
+		Executing = 5
 	}
 }

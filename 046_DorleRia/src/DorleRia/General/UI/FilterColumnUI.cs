@@ -73,7 +73,7 @@ namespace DorleRia.General.UI
                     return new RepositoryItemDateEdit();
 
                 // for selects show combo box
-                if (m_FilterColumnPL.ClauseClass == FilterColumnClauseType.Select)
+                if (FilterColumnClauseType.Select.Equals(m_FilterColumnPL.ClauseClass))
                 {
                     // A new editor is built on every read, so AllowGatherInfo must be set before
                     // the control asks for it.
@@ -124,7 +124,7 @@ namespace DorleRia.General.UI
         /// </summary>
 		public override Image Image
 		{
-			get { return m_FilterColumnPL.Image; }
+			get { return m_FilterColumnPL.Image as Image; }
 		}
 
 

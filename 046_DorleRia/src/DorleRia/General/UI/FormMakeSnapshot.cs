@@ -463,9 +463,9 @@ namespace DorleRia.General.UI
             get { return (this.rbOptionConnected.Checked && this.cbxDBList.Text.Trim().Length > 0) || this.rbOptionServer.Checked; }
         }
 
-        public Schema.Common.Pl.CNSParameters Link
+        public CNSParameters Link
         {
-            get { return (Schema.Common.Pl.CNSParameters)this.ConnectArgs.InstanceEnvironment.LinkParameters; }
+            get { return (CNSParameters)this.ConnectArgs.InstanceEnvironment.LinkParameters; }
         }
 
         public Control ParentOwner
@@ -562,7 +562,7 @@ namespace DorleRia.General.UI
             {
                 // The dialog closes with OK whatever the result. A failure is only reported first,
                 // and only when an exception is attached.
-                if (e.ExecutionResult != ExecuteResult.erSucceed)
+                if (e.ExecutionResult != LogicalCommandResult.Successful)
                 {
                     if (e.ErrorException != null)
                         Link.Options.DoRaiseException(this, e.ErrorException);
@@ -572,7 +572,7 @@ namespace DorleRia.General.UI
             }
             if (typeCmd == typeof(CNSCmdSaveSnapshot) || typeCmd.IsSubclassOf(typeof(CNSCmdSaveSnapshot)))
             {
-                if (e.ExecutionResult != ExecuteResult.erSucceed)
+                if (e.ExecutionResult != LogicalCommandResult.Successful)
                 {
                     if (e.ErrorException != null)
                         Link.Options.DoRaiseException(this, e.ErrorException);
@@ -591,7 +591,7 @@ namespace DorleRia.General.UI
                     // On failure an empty array is still passed on, so the schema combo is cleared
                     // and Refreshing is reset.
                     string[] saSchemas = new string[0];
-                    if (e.ExecutionResult == ExecuteResult.erSucceed)
+                    if (e.ExecutionResult == LogicalCommandResult.Successful)
                     {
                         // fill combobox item list with returned databaase list
                         int i = 0;
@@ -613,7 +613,7 @@ namespace DorleRia.General.UI
             {
                 // For this command, oParams[0] holds the object kind and oParams[1] holds the
                 // list. A null list is skipped, so no server items are added.
-                if ((e.ExecutionResult == ExecuteResult.erSucceed) && ((SQLObject)oParams[0] == SQLObject.SERVERS))
+                if ((e.ExecutionResult == LogicalCommandResult.Successful) && ((SQLObject)oParams[0] == SQLObject.SERVERS))
                 {
                     ArrayList dbList = (ArrayList)oParams[1];
                     if (dbList != null)

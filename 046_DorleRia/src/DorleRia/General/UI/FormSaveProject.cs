@@ -213,7 +213,7 @@ namespace DorleRia.General.UI
             {
                 // An ExecutionResult of 1 counts as success; on any other value the dialog stays
                 // open and only a non-null ErrorException is reported.
-                if (e.ExecutionResult == 1)
+                if (e.ExecutionResult == LogicalCommandResult.Successful)
                 {
                     Link.Options.AddRecentFile(teFile.Text);
                     Link.Options.Save();

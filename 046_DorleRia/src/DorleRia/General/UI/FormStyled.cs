@@ -1,7 +1,6 @@
 using System;
 using System.Windows.Forms;
 using DorleRia.General.UI.Help;
-using DorleRia.General.UI.Util;
 
 namespace DorleRia.General.UI
 {

@@ -11,7 +11,6 @@ namespace DorleRia.General.UI
 	/// <summary>
 	/// The meaning of stateCode is defined by the implementer that raises StateChanged.
 	/// </summary>
-	public delegate void StateEventHandler(int stateCode);
 	/// <summary>
 	/// Supplies the registered connection list on demand; implementations hold it through the
 	/// RegisteredListHandler property.

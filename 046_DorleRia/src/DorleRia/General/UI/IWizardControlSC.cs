@@ -8,7 +8,7 @@ namespace DorleRia.General.UI
 	/// <summary>
 	/// Interface to implement a window
 	/// </summary>
-	public interface IWizardControlSC : IWizardControl, ICNSInstantiated
+	public interface IWizardControlSC : IWizardControl, ICNSInstantiated, System.IDisposable
 	{
 		/// <summary>
 		/// These members repeat Control signatures so an ordinary Control subclass satisfies them

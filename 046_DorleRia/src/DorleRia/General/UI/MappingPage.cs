@@ -2,14 +2,10 @@ using System;
 using System.Drawing;
 using System.Windows.Forms;
 
-using Quest.Main.DBCommon;
-using Quest.Main.Engine.Model;
 using Quest.Windows.UI;
 using DorleRia.Schema.Common.PlInterfaces;
 using DorleRia.General.Sys;
-using DorleRia.General.UI.Panels;
 
-using DorleRia.Schema.DB2.Common;
 using DorleRia.Schema.DB2.DBModel;
 
 

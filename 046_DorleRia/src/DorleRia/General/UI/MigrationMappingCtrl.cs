@@ -163,6 +163,13 @@ namespace DorleRia.General.UI
             toolTipController1.GetActiveObjectInfo += toolTipController1_GetActiveObjectInfo;
         }
 
+        /// <summary>A row's object type was changed: the row is taken at once, so the owner and name lists of
+        /// the row follow the new type.</summary>
+        private void riCBType_EditValueChanged(object sender, EventArgs e)
+        {
+            gvMapping.UpdateCurrentRow();
+        }
+
         private void gcMapping_PreviewKeyDown(object sender, PreviewKeyDownEventArgs e)
         {
             if (e.KeyCode == Keys.Delete)
@@ -219,7 +226,7 @@ namespace DorleRia.General.UI
 
             _mappingLink.Init(false);
 
-            var cbEdit = gvMapping.ActiveEditor as ComboBoxEdit;
+            var cbEdit = (object)gvMapping.ActiveEditor as ComboBoxEdit;
             if (cbEdit != null)
             {
                 List<NodeId> datasource;
@@ -303,13 +310,13 @@ namespace DorleRia.General.UI
                 }
                 else if (field == FieldOwner)
                 {
-                    var checkedCb = cb as CheckedComboBoxEdit;
+                    var checkedCb = (object)cb as CheckedComboBoxEdit;
                     CurrentRow.Owners.Clear();
                     foreach (DevExpress.XtraEditors.Controls.CheckedListBoxItem c in checkedCb.Properties.Items)
                     {
                         if (c.CheckState == CheckState.Checked)
                         {
-                            CurrentRow.Owners.Add((NodeId)((DevExpress.XtraEditors.Controls.ListBoxItem)c).Value);
+                            CurrentRow.Owners.Add((NodeId)c.Value);
                         }
                     }
                 }

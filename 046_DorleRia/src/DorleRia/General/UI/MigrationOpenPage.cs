@@ -2,13 +2,10 @@ using System;
 using System.Drawing;
 using System.Windows.Forms;
 
-using Quest.Main.DBCommon;
-using Quest.Main.Engine.Model;
 using Quest.Windows.UI;
 using DorleRia.Schema.Common.PlInterfaces;
 using DorleRia.General.Sys;
 
-using DorleRia.Schema.DB2.Common;
 
 
 namespace DorleRia.General.UI

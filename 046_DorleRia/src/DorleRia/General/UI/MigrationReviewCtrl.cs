@@ -14,8 +14,6 @@ using DevExpress.XtraEditors.Repository;
 using DorleRia.General.Sys;
 using DorleRia.General.SysInterfaces;
 using DorleRia.Schema.Common.PlInterfaces;
-using Quest.Toad.Compare.Schema.DB2.DBModel;
-using Quest.Toad.DB2.ScriptGeneration;
 using Quest.Toad.Grid;
 using Quest.Toad.Trl;
 using Quest.Windows.UI;

@@ -2,13 +2,12 @@ using System;
 using System.Drawing;
 using System.Windows.Forms;
 
-using Quest.Main.DBCommon;
-using Quest.Main.Engine.Model;
 using Quest.Windows.UI;
 using DorleRia.Schema.Common.PlInterfaces;
 using DorleRia.General.Sys;
 
 using DorleRia.General.UI.Help;
+using HelpEventHandler = System.Windows.Forms.HelpEventHandler;
 using DorleRia.Schema.DB2.DBModel;
 
 

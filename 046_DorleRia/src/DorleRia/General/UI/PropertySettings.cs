@@ -7,7 +7,6 @@ using DorleRia.General.Sys;
 using DorleRia.Schema.Common.Sys;
 using DorleRia.Schema.DB2.DBModel;
 
-using DbCmplibX;
 
 namespace DorleRia.General.UI
 {

@@ -17,5 +17,4 @@ namespace DorleRia.General.UI
     /// typeCmd is the type of the command that ended. Success and cancellation arrive as two
     /// separate flags.
     /// </summary>
-    public delegate void SCPFinishedEventHandler( System.Type typeCmd, bool bSuccess, bool bCanceled );
 }

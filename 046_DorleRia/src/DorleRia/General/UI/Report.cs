@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
 using DevExpress.XtraReports.UI;
-using DorleRia.General.Sys.Logger;
+using static DorleRia.General.Sys.Logger;
 using DorleRia.General.SysInterfaces;
 using DorleRia.General.UI.Properties;
 using DorleRia.Schema.Common.Pl;
@@ -151,7 +151,7 @@ namespace DorleRia.General.UI
       // mode this also keeps NodeFirst from being null when it is dereferenced further down.
       if (!isAssessmentMode)
       {
-        items = items.Where(p => p.NodeFirst != null);
+        items = items.Where(p => p.NodeFirst != null).ToList();
       }
 
       foreach (var pair in items.Where(p => rootManager.IsForObjectCompareReport(p)))

@@ -1,6 +1,6 @@
 using System;
 using System.Collections.Generic;
-using DorleRia.General.Sys.Logger;
+using static DorleRia.General.Sys.Logger;
 using DorleRia.Schema.Common.Pl;
 using DorleRia.Schema.Common.PlInterfaces;
 using DorleRia.Schema.DB2.DBModel;

@@ -1160,10 +1160,10 @@ namespace DorleRia.General.UI
     public event DorleRia.General.UI.Help.HelpEventHandler HelpActivated
     {
         add
-        { if (SchemaCompareIntf.LinkParameters.UsedBy.DBType != UsedBy.Plugin)
+        { if (SchemaCompareIntf.LinkParameters.UsedBy.ApplicationType != ApplicationInd.Plugins)
         SchemaCompareIntf.LinkParameters.Options.HelpActivated += value; }
         remove
-        { if (SchemaCompareIntf.LinkParameters.UsedBy.DBType != UsedBy.Plugin)
+        { if (SchemaCompareIntf.LinkParameters.UsedBy.ApplicationType != ApplicationInd.Plugins)
         SchemaCompareIntf.LinkParameters.Options.HelpActivated -= value; }
     }
 

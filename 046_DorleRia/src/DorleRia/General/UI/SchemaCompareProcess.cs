@@ -269,7 +269,7 @@ namespace DorleRia.General.UI
             LinkParameters.Options.ConnectionList[1] = Args.Connect2;
 
             // Registered parameters are updated only for the enterprise application type.
-            if (Args.Parameters.UsedBy.ApplicationType == ApplicationTypeInd.ATI_ENTERPRISE)
+            if (Args.Parameters.UsedBy.ApplicationType == ApplicationInd.ATI_ENTERPRISE)
             {
                 LinkParameters.Options.UpdateRegisteredParameters(Args.Connect1);
                 LinkParameters.Options.UpdateRegisteredParameters(Args.Connect2);
@@ -319,7 +319,7 @@ namespace DorleRia.General.UI
             LinkParameters.Options.ConnectionList[0] = Args.Connect1;
             LinkParameters.Options.ConnectionList[1] = Args.Connect2;
 
-            if (Args.Parameters.UsedBy.ApplicationType == ApplicationTypeInd.ATI_ENTERPRISE)
+            if (Args.Parameters.UsedBy.ApplicationType == ApplicationInd.ATI_ENTERPRISE)
             {
                 LinkParameters.Options.UpdateRegisteredParameters(Args.Connect1);
                 LinkParameters.Options.UpdateRegisteredParameters(Args.Connect2);
@@ -649,7 +649,7 @@ namespace DorleRia.General.UI
             {
                 // The progress is cloned because the refresh runs later on the UI thread, while
                 // the command keeps changing its own progress object.
-                ICommandProgress cmdProg = (ICommandProgress)e.Progress.Clone();
+                ICommandProgress cmdProg = (ICommandProgress)((ICloneable)e.Progress).Clone();
                 // Nothing is posted once the progress window is closed or before the invoke
                 // control has a handle, since BeginInvoke would throw.
                 if (ProgressCtrl.GetProgressState() != ProgressStateInd.PSI_CLOSE && 
@@ -660,6 +660,70 @@ namespace DorleRia.General.UI
                         new object[] { ProgressCtrl, cmdProg, indFlag });
                 }
             }
+        }
+
+        /// <summary>
+        /// A command ended: keeps what it gave (the sync script and its conflicts, the script's
+        /// output), runs the main script after the unload script, and reports the end on the
+        /// control's thread.
+        /// </summary>
+        private void OnCmdStop(Type typeCmd, CommandStopEventArgs e, params object[] oParams)
+        {
+            bool bSuccess = e.ExecutionResult == LogicalCommandResult.Successful;
+            if (typeCmd == typeof(CNSCmdGetTreeSyncScript) || typeCmd.IsSubclassOf(typeof(CNSCmdGetTreeSyncScript)))
+            {
+                if (bSuccess)
+                {
+                    m_CNSScript = (ICNSScript)oParams[1];
+                    m_Script = m_CNSScript == null ? string.Empty : m_CNSScript.Text;
+                    ICNSRootManager rootManager = m_Commander == null ? null : m_Commander.RootManager;
+                    m_CNSUnloadScript = rootManager == null ? null : rootManager.UnloadMigrateData(m_Direction, false);
+                    if (m_CNSUnloadScript == null)
+                        m_CNSUnloadScript = new CNSScript();
+                    m_ScriptUnLoadMigrateData = m_CNSUnloadScript.Text;
+                    ArrayList conflicts = rootManager == null ? new ArrayList() : BindList(rootManager.GetFullPairList(), m_Direction, null);
+                    m_ConflictsCount = 0;
+                    foreach (ConflictedItem item in conflicts)
+                        if (item.MessTypeInd == 2)
+                            m_ConflictsCount++;
+                    if (ProgressCtrl != null)
+                        m_InvokeControl.BeginInvoke(new MethodInvoker(() => ProgressCtrl.SetExtendedErrorPage(conflicts)));
+                }
+            }
+            else if (typeCmd == typeof(CNSCmdExecuteScript) || typeCmd.IsSubclassOf(typeof(CNSCmdExecuteScript)))
+            {
+                LogicalCommandArgs args = oParams.Length > 0 ? oParams[oParams.Length - 1] as LogicalCommandArgs : null;
+                object[] next = args == null ? null : args.Tag as object[];
+                if (bSuccess && next != null && next.Length == 3)
+                {
+                    // The unload script ran; the main script follows.
+                    Commander.ExecuteScript((bool)next[0], (ICNSScript)next[1], (LogicalCommandArgs)next[2]);
+                    return;
+                }
+                m_ScriptExecutionError = bSuccess ? null : ErrorSystem.GetShortExceptionText(e.ErrorException);
+            }
+
+            Type cmd = typeCmd;
+            bool bCanceled = e.CmdCanceled;
+            Exception error = e.ErrorException;
+            MethodInvoker finish = () =>
+            {
+                LinkParameters.State.Processing = false;
+                if (ProgressCtrl != null)
+                {
+                    ProgressCtrl.Abort -= new EventHandlerAdv(this.OnCallback_Abort);
+                    ProgressCtrl.SetProgressState(bSuccess ? "Completed" : (bCanceled ? "Canceled" : "Error"),
+                        bSuccess ? ProgressStateInd.Stop : ProgressStateInd.Error);
+                }
+                if (!bSuccess && !bCanceled && error != null)
+                    LinkParameters.Options.DoRaiseException(this, error, ExceptionTypes.ET_EXCEPTION, String.Empty);
+                LinkParameters.RaiseRefreshStates();
+                RaiseProcessFinished(cmd, bSuccess, bCanceled);
+            };
+            if (m_InvokeControl.InvokeRequired)
+                m_InvokeControl.BeginInvoke(finish);
+            else
+                finish();
         }
 
         private void OnCallback_Abort(object sender, EventArgsAdv e)

@@ -1219,7 +1219,7 @@ namespace DorleRia.General.UI
 
                 // An ExecutionResult of 1 means success. Only then is the visible tree rebuilt
                 // from the pair tree.
-                if (e.ExecutionResult == 1)
+                if (e.ExecutionResult == LogicalCommandResult.Successful)
                 {
                     try
                     {
@@ -1274,7 +1274,7 @@ namespace DorleRia.General.UI
                 || typeCmd.IsSubclassOf(typeof(CNSCmdGetServer)))
             {
                 var bfirst = (bool)oParams[0];
-                if (e.ExecutionResult == 1)
+                if (e.ExecutionResult == LogicalCommandResult.Successful)
                 {
                     var iCtl = (ICNSNode)oParams[1];
                     if (iCtl != null)
@@ -1308,7 +1308,7 @@ namespace DorleRia.General.UI
             if (typeCmd == typeof(CNSCmdGetDDLScripts) ||
                 typeCmd.IsSubclassOf(typeof(CNSCmdGetDDLScripts)))
             {
-                if (e.ExecutionResult == 1)
+                if (e.ExecutionResult == LogicalCommandResult.Successful)
                 {
                     // oParams[2] is passed through as the event Tag. ScriptsFilled is raised
                     // without a null check, so a handler must be attached before scripts are
@@ -1327,7 +1327,7 @@ namespace DorleRia.General.UI
                 || typeCmd.IsSubclassOf(typeof(CNSCmdGetConnectParams)))
             {
                 var bfirst = (bool)oParams[0];
-                if (e.ExecutionResult == 1)
+                if (e.ExecutionResult == LogicalCommandResult.Successful)
                 {
                     m_states |= bfirst ? States.ConnectParamsGotFirst : States.ConnectParamsGotSecond;
                     if (bfirst)
@@ -1374,7 +1374,7 @@ namespace DorleRia.General.UI
                 || typeCmd.IsSubclassOf(typeof(CNSCmdGetFilter)))
             {
                 var filter = (IFilterComponent)oParams[0];
-                if (e.ExecutionResult == 1)
+                if (e.ExecutionResult == LogicalCommandResult.Successful)
                 {
                     m_filter = filter;
                 }
@@ -1385,7 +1385,7 @@ namespace DorleRia.General.UI
                 || typeCmd.IsSubclassOf(typeof(CNSCmdGetMapper)))
             {
                 var mapper = (ICNSMapper)oParams[0];
-                if (e.ExecutionResult == 1)
+                if (e.ExecutionResult == LogicalCommandResult.Successful)
                 {
                     m_mapper = mapper;
                 }

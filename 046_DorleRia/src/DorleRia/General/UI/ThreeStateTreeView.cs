@@ -7,7 +7,6 @@ namespace DorleRia.General.UI
     using DevExpress.Skins;
     using Quest.Toad.Util;
 
-    public delegate void RecollectImageListHandler(object sender, ReCollectTreeEventArgs e);
 
 	/// <summary>
 	/// Summary description for ThreeStateTreeView.
@@ -356,7 +355,7 @@ namespace DorleRia.General.UI
 		public ThreeStateTreeView()
 			: base()
 		{
-			SetStyle(ControlStyles.DoubleBuffer, true);
+			SetStyle(System.Windows.Forms.ControlStyles.DoubleBuffer, true);
 
 			this.m_checkImages = null;
 			this.m_iconImages = null;

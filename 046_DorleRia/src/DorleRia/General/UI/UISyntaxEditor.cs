@@ -15,17 +15,13 @@ using System.ComponentModel.Design;
 using DevExpress.XtraTreeList.Columns;
 using DevExpress.XtraTreeList.Nodes;
 
-using DorleRia.General.UI.ControlFactory;
 using Quest.Windows.UI;
 using Quest.Windows.UI.Wizard;
 using DevExpress.Utils;
 using System.Runtime.InteropServices.ComTypes;
-using DorleRia.General.UI.StringLoader;
-using DorleRia.General.UI.StringLoader.Reader;
 using System.ComponentModel.Design.Serialization;
 using ActiproSoftware.SyntaxEditor;
 using System.CodeDom;
-using DorleRia.General.UI.Controls;
 using VT = System.Type;
 
 namespace DorleRia.General.UI

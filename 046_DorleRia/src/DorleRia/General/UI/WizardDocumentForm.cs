@@ -12,7 +12,6 @@ using Quest.Toad.Gui;
 using Quest.Toad.Util;
 using Quest.Toad.Analyst;
 using Quest.Toad.Plugin;
-using DorleRia.General.UI.ConnectWizardPages;
 using Quest.Toad.Controls;
 using Quest.Windows.UI;
 
@@ -26,6 +25,9 @@ namespace DorleRia.General.UI
     [System.Runtime.InteropServices.ComVisible(false)]
     public class WizardDocumentForm : ActionDocument
     {
+        /// <summary>Whether the document offers "Save As" (the wizard turns it on once there is a project to save).</summary>
+        public new bool CanSaveFileAs { get; set; }
+
         private BarManager barManager1;
         private Bar bar1;
         private BarDockControl barDockControlTop;

@@ -11,7 +11,7 @@ namespace DorleRia.General.UI
 	/// members through IWizardFormSC and IWizardForm, so callers can drive it without the concrete
 	/// Form type.
 	/// </summary>
-	public class WizardFormSC : Windows.UI.WizardForm, IWizardFormSC
+	public class WizardFormSC : Quest.Windows.UI.WizardForm, IWizardFormSC
 	{
 
 		private object m_oEnvironment;
@@ -49,7 +49,7 @@ namespace DorleRia.General.UI
 		/// Every step must be a Control, or this cast throws; steps are stretched to fill the
 		/// wizard area before the base class registers them.
 		/// </summary>
-		public override int Add(Windows.UI.IWizardStepControl control)
+		public override int Add(Quest.Windows.UI.IWizardStepControl control)
 		{
 			((Control)(object)control).Dock = DockStyle.Fill;
 			return base.Add(control);

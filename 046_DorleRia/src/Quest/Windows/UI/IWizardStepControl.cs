@@ -10,6 +10,9 @@ namespace Quest.Windows.UI
 	[ComVisible(false)]
 	public interface IWizardStepControl
 	{
+		int Height { get; set; }
+		int Width { get; set; }
+		System.Drawing.Size Size { get; set; }
 		string StepName { get; set; }
 		int Index { get; set; }
 		bool NoFocus { get; set; }

@@ -8,6 +8,7 @@ using Quest.Toad.GlobalizedProperties;
 using Quest.Toad.Trl;
 using Quest.Toad.DB2.Trl.WLMAdmin.WorkClassSet;
 using static DorleRia.Schema.DB2.DBModel.CNS2WorkClass;
+using PositionInd = DorleRia.Schema.DB2.DBModel.CNS2WorkClass.PositionInd;
 
 
 namespace Quest.Toad.DB2.Doe.WLMAdmin.WorkClassSet

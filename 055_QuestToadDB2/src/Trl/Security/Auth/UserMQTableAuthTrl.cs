@@ -5,7 +5,6 @@ using Quest.FastData;
 using Quest.Toad.DB2.Common;
 using Quest.Toad.DB2.DB;
 using Quest.Toad.DB2.Dov;
-using Quest.Toad.DB2.Security.Auth;
 using Quest.Toad.Db;
 using Quest.Toad.Dov;
 using Quest.Toad.Exceptions;

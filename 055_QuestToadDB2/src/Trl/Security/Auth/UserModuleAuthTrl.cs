@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Windows.Forms;
 using Quest.FastData;
 using Quest.Toad.DB2.DB;
-using Quest.Toad.DB2.Security.Auth;
 using Quest.Toad.Db;
 using Quest.Toad.Dov;
 using Quest.Toad.Grid;

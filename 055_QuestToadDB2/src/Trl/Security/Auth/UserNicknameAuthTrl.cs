@@ -4,7 +4,6 @@ using System.Windows.Forms;
 using Quest.FastData;
 using Quest.Toad.DB2.Common;
 using Quest.Toad.DB2.DB;
-using Quest.Toad.DB2.Security.Auth;
 using Quest.Toad.Db;
 using Quest.Toad.Dov;
 using Quest.Toad.Grid;

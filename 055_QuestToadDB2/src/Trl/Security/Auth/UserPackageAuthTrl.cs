@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Windows.Forms;
 using Quest.FastData;
 using Quest.Toad.Db;
-using Quest.Toad.DB2.Db.Auth;
 using Quest.Toad.DB2.Common;
 using Quest.Toad.Util;
 using Quest.Toad.DB2.DB;

@@ -7,7 +7,6 @@ using Quest.FastData;
 using Quest.Toad.Db;
 using Quest.Toad.DB2.Common;
 using Quest.Toad.DB2.DB;
-using Quest.Toad.DB2.Db.Auth;
 using Quest.Toad.DB2.Trl.Security.ObjectPrivileges;
 using Quest.Toad.Dov;
 using Quest.Toad.Loading;

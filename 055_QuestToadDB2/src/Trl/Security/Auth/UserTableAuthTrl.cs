@@ -222,7 +222,7 @@ FOR FETCH ONLY WITH UR");
                }
                break;
             default:
-               throw new Exceptions.BaseException( "Invalid DB2 provider type" );
+               throw new global::Quest.Toad.Exceptions.BaseException( "Invalid DB2 provider type" );
          }
       }
 

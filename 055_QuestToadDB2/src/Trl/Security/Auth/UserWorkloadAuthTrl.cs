@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Windows.Forms;
 using Quest.Toad.DB2.DB;
-using Quest.Toad.DB2.Trl.Util;
 using Quest.Toad.Db;
 using Quest.Toad.Dov;
 using Quest.Toad.Exceptions;

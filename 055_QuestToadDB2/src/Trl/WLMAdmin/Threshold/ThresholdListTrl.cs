@@ -1,12 +1,10 @@
 using System;
 using Quest.Toad.Db;
 using Quest.FastData;
-using Quest.Toad.DB;
 using Quest.Toad.Trl;
 using Quest.Toad.Images;
 using Quest.Toad.Dov;
 using Quest.Toad.Util;
-using Quest.Toad.DB2.Db;
 using System.Collections.Generic;
 
 namespace Quest.Toad.DB2.Trl.WLMAdmin.Threshold

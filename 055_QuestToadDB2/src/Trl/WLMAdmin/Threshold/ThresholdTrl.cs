@@ -2,12 +2,10 @@ using System;
 using Quest.Toad.Db;
 using System.Text;
 using Quest.FastData;
-using Quest.Toad.DB.DA;
 using Quest.Toad.Trl;
 using Quest.Toad.Dov;
 using Quest.Toad.Util;
 using Quest.Toad.DB2.Dov;
-using Quest.Toad.DB2.Db;
 using System.Collections.Generic;
 using Quest.Toad.DB2.Settings;
 

@@ -13,7 +13,6 @@ using Quest.Toad.DB2.Common;
 using Quest.Toad.DB2.Dov;
 using Quest.Toad.Util;
 using Quest.FastData;
-using Quest.Toad.IBM.RoutineMonitor;
 using Quest.Toad.SqlModeling;
 
 namespace Quest.Toad.DB2.Trl.WLMAdmin.WorkClassSet

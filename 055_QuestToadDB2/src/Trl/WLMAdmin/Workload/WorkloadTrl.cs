@@ -10,7 +10,6 @@ using Quest.Toad.Cache;
 using Quest.Toad.DB2.Common;
 using Quest.Toad.DB2.Dov;
 using Quest.Toad.Util;
-using Quest.Toad.IBM.RoutineMonitor;
 using Quest.Toad.SqlModeling;
 using Quest.Toad.Dov;
 

@@ -640,6 +640,48 @@ namespace DorleRia.General.UI.DB2ConnectDlg {
 		/// <summary>
 		/// Server instances are requested once, with no side and no connection options.
 		/// </summary>
+		/// <summary>
+		/// A schema or alias list came back: it is shown in the panel it was asked for (source or
+		/// target; direct, catalog or registered connection), with the item that was chosen before.
+		/// </summary>
+		private void OnCmdStopConnPage(Type typeCmd, CommandStopEventArgs e, params object[] oParams) {
+			if(!(typeCmd == typeof(CNSCmdGetObjectsList) || typeCmd.IsSubclassOf(typeof(CNSCmdGetObjectsList))) || oParams.Length < 4)
+				return;
+			LogicalCommandArgs lArg = oParams[oParams.Length - 1] as LogicalCommandArgs;
+			ConnectMoveArgs cmArgs = lArg == null ? null : lArg.Tag as ConnectMoveArgs;
+			if(cmArgs == null)
+				return;
+			bool bSource = (bool)oParams[0];
+			SQLObject kind = (SQLObject)oParams[1];
+			ArrayList list = e.ExecutionResult == LogicalCommandResult.Successful ? (oParams[2] as ArrayList ?? new ArrayList()) : new ArrayList();
+			MethodInvoker show = () => {
+				DB2GroupedSnapConnectDB dbcntrl = bSource ? this.m_DualConnect.ConnectDB1 : this.m_DualConnect.ConnectDB2;
+				dbcntrl.Refreshing = false;
+				if(kind == SQLObject.soDB2DatabaseAlias) {
+					StopGetAliasesList(dbcntrl.ConnectSnap.ConnectCatalog, list, cmArgs.CurrentItem);
+					return;
+				}
+				string[] schemas = new string[list.Count];
+				for(int i = 0; i < list.Count; i++)
+					schemas[i] = Convert.ToString(list[i]);
+				switch(cmArgs.SelectedConnect) {
+					case ConnectType.FullConnect:
+						StopGetSchemasList(dbcntrl.LinkConnectDB, schemas, cmArgs.CurrentItem);
+						break;
+					case ConnectType.CatalogConnect:
+						StopGetSchemasList(dbcntrl.ConnectSnap.ConnectCatalog, schemas, cmArgs.CurrentItem);
+						break;
+					case ConnectType.RegisteredConnect:
+						StopGetSchemasList(dbcntrl.ConnectSnap.ConnectRegistered, schemas, cmArgs.CurrentItem);
+						break;
+				}
+			};
+			if(this.InvokeRequired)
+				this.BeginInvoke(show);
+			else
+				show();
+		}
+
 		private void StartGetServersList() {
 			ICNSCommander cmCmder = this.GetCurrentCommander();
 			LogicalCommandArgs lArg = new LogicalCommandArgs();

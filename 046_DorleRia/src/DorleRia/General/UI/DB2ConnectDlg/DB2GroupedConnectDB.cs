@@ -3,7 +3,6 @@
 using System;
 using System.Windows.Forms;
 using System.Data.Common ;
-using DorleRia.General.MetaData.Full.Shared;
 
 #endregion
 

@@ -1,7 +1,6 @@
 #region namespaces
 using System.Windows.Forms;
 using System.Data.Common ;
-using DorleRia.General.MetaData.Full.Shared;
 #endregion
 
 namespace DorleRia.General.UI.DB2ConnectDlg

@@ -69,7 +69,7 @@ namespace DorleRia.General.UI.DB2ConnectDlg
 		private void InitializeComponent()
 		{
 			this.gbConnect = new DevExpress.XtraEditors.GroupControl();
-			this.dB2ConnectDB1 = new DorleRia.General.UI.DB2ConnectDlg.DB2ConnectSnap();
+			this.dB2ConnectDB1 = new DorleRia.General.UI.DB2ConnectSnap();
 			((System.ComponentModel.ISupportInitialize)(this.gbConnect)).BeginInit();
 			this.gbConnect.SuspendLayout();
 			this.SuspendLayout();
@@ -87,7 +87,7 @@ namespace DorleRia.General.UI.DB2ConnectDlg
 			// dB2ConnectDB1
 			// 
 			this.dB2ConnectDB1.CanChangeConnection = true;
-			this.dB2ConnectDB1.ConnectionTypes = DorleRia.General.UI.DB2ConnectDlg.ConnectType.None;
+			this.dB2ConnectDB1.ConnectionTypes = DorleRia.General.UI.ConnectType.None;
 			this.dB2ConnectDB1.Dock = System.Windows.Forms.DockStyle.Fill;
 			this.dB2ConnectDB1.FileText = "";
 			this.dB2ConnectDB1.GUID = null;
@@ -97,7 +97,7 @@ namespace DorleRia.General.UI.DB2ConnectDlg
 			this.dB2ConnectDB1.Name = "dB2ConnectDB1";
 			this.dB2ConnectDB1.Padding = new System.Windows.Forms.Padding(11);
 			this.dB2ConnectDB1.Refreshing = false;
-			this.dB2ConnectDB1.SelectedConnection = DorleRia.General.UI.DB2ConnectDlg.ConnectType.CatalogConnect;
+			this.dB2ConnectDB1.SelectedConnection = DorleRia.General.UI.ConnectType.CatalogConnect;
 			this.dB2ConnectDB1.Size = new System.Drawing.Size(260, 265);
 			this.dB2ConnectDB1.TabIndex = 0;
 			// 

@@ -13,13 +13,13 @@ using DevExpress.XtraEditors.Controls;
 
 using DevExpress.Data;
 using DevExpress.Data.Filtering;
+using GroupOperator = DevExpress.Data.Filtering.GroupOperator;
 
 using DorleRia.Schema.Common.PlInterfaces;
 using DorleRia.Schema.Common.Pl;
 
 using DorleRia.General.Sys;
 
-using DorleRia.General.UI.Wizards;
 
 using DorleRia.General.UI.MigrationWizard.Pages;
 

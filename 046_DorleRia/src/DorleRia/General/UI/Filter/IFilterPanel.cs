@@ -13,7 +13,10 @@ namespace DorleRia.General.UI.Filter
         NoChecks,
         AllChecked,
         PartlyChecked,
-        Empty
+        Empty,
+        Checked = AllChecked,
+        Mixed = PartlyChecked,
+        Unchecked = NoChecks
     }
 
     /// <summary>

@@ -7,6 +7,7 @@ namespace DorleRia.General.UI.MigrationWizard
     {
         Unknown = -1,
         TrlCollection = 0,
-        FileMode
+        FileMode,
+        TrlMode = TrlCollection
     }
 }

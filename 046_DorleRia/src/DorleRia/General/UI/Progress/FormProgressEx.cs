@@ -6,7 +6,6 @@ using System.Windows.Forms;
 using System.Threading;
 
 using DorleRia.General.SysInterfaces;
-using DorleRia.General.UI.Objects;
 using DorleRia.General.UI.Properties;
 using DorleRia.Schema.Common.PlInterfaces;
 

@@ -3,6 +3,7 @@ namespace DorleRia.General.UI.Progress
     using DevExpress.XtraBars;
     using DevExpress.XtraEditors.Repository;
     using DorleRia.General.SysInterfaces;
+    using DorleRia.General.UI.Interfaces;
     using DorleRia.Schema.Common.PlInterfaces;
     using System;
     using System.Windows.Forms;
@@ -185,6 +186,10 @@ namespace DorleRia.General.UI.Progress
         }
 
         public event EventHandlerAdv CancelAction;
+
+        public AsyncCallback CallBack { get; set; }
+
+        public System.Threading.AutoResetEvent FinishEvent { get; set; }
 
         public bool IsAborting
         {

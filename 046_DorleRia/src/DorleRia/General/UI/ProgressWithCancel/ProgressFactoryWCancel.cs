@@ -62,7 +62,7 @@ namespace DorleRia.General.UI.ProgressWithCancel
 			// Finish picks the Deinit target from the runtime type of Progress, so Progress must
 			// be set to the instance that was prepared; with any other type nothing is finished.
 			IProgressStatus ips = this.Progress;
-			if( ips is ProgressWithCancel.DoubleProgress )
+			if( ips is DoubleProgress )
 			{
 				DoubleProgressInDialog.Deinit();
 			}

@@ -46,6 +46,13 @@ namespace DorleRia.General.UI.SchemaCompareBase
         /// Returns the full set of comparable types for one engine. Any engine without a case gets
         /// null, so callers must handle that or pass only ORACLE, SQL or DB2.
         /// </summary>
+        /// <summary>The types the compare tree shows for the engine; the tree lists target-only objects too when they
+        /// are dropped by the script (bDropInScript), which needs no other types.</summary>
+        public static SQLObject[] GetFilteredObjects(DBInd indDB, object context, bool bDropInScript)
+        {
+            return GetFilteredObjects(indDB);
+        }
+
         public static SQLObject[] GetFilteredObjects(DBInd indDB)
         {
             switch (indDB)

@@ -148,7 +148,7 @@ namespace DorleRia.General.UI.SchemaCompareBase
 			((Control)editorControl.SyncControl2.Grid).DoubleClick += new EventHandler(Grid_DoubleClick);
 			// Option and filter events are wired only for a known database type. Load applies
 			// options under the same condition.
-			if (LinkParameters.UsedBy.DBType != DBInd.UNDEF)
+			if (LinkParameters.UsedBy.DBType != DBTypeInd.Unknown)
 			{
 				CNSOptions.OptionsChanged += new OptionsEventHandler(Options_OptionsChanged);
 				LinkParameters.Options.OnApplyFilter += new EventHandler(Instance_OnApplyFilter);
@@ -214,9 +214,9 @@ namespace DorleRia.General.UI.SchemaCompareBase
 			this.barDockControlRight = new DevExpress.XtraBars.BarDockControl();
 			this.cnscmder = new DorleRia.Schema.Common.Pl.CNSCommander();
 			this.gcTree = new DevExpress.XtraEditors.GroupControl();
-			this.treeControl = new DorleRia.General.UI.SchemaCompareBase.TreeControl();
+			this.treeControl = new DorleRia.General.UI.TreeControl();
 			this.pnlLeft = new System.Windows.Forms.Panel();
-			this.editorControl = new DorleRia.General.UI.SchemaCompareBase.UICompareEditorPanel2();
+			this.editorControl = new DorleRia.General.UI.UICompareEditorPanel2();
 			this.splitter1 = new DevExpress.XtraEditors.SplitterControl();
 			((System.ComponentModel.ISupportInitialize)(this.bm_highlight)).BeginInit();
 			((System.ComponentModel.ISupportInitialize)(this.gcTree)).BeginInit();
@@ -349,7 +349,7 @@ namespace DorleRia.General.UI.SchemaCompareBase
 		[Browsable(false)]
 		[System.ComponentModel.DesignerSerializationVisibility(
 		System.ComponentModel.DesignerSerializationVisibility.Hidden)]
-		public DorleRia.General.UI.SchemaCompareBase.CNSParameters LinkParameters
+		public CNSParameters LinkParameters
 		{
 			get { return this.m_LinkParameters; }
 			set
@@ -416,7 +416,7 @@ namespace DorleRia.General.UI.SchemaCompareBase
 				treeControl.Tree.CheckBoxImages = il_checklist;
 			if (LinkParameters == null)
 				return;
-			if (LinkParameters.UsedBy.DBType != DBInd.UNDEF)
+			if (LinkParameters.UsedBy.DBType != DBTypeInd.Unknown)
 				ApplyNewOptions();
 		}
 
@@ -471,7 +471,7 @@ namespace DorleRia.General.UI.SchemaCompareBase
 				{
 					LinkParameters.Options.ConnectionList[0] = args.Connect1;
 					LinkParameters.Options.ConnectionList[1] = args.Connect2;
-					if (UsedBy.ApplicationType != ApplicationTypeInd.UNDEF)
+					if (UsedBy.ApplicationType != ApplicationInd.UNDEF)
 					{
 						LinkParameters.Options.UpdateRegisteredParameters(
 							args.Connect1);
@@ -827,7 +827,7 @@ namespace DorleRia.General.UI.SchemaCompareBase
 		{
 			// Only a finished build resets the editors and reapplies the filter. Otherwise the
 			// error is shown on whichever progress display exists.
-			if (args.StopArgs.ExecutionResult == ExecutionResultInd.Finished)
+			if (args.StopArgs.ExecutionResult == LogicalCommandResult.Successful)
 			{
 				ResetReferences();
 				FilterSimple();
@@ -868,7 +868,7 @@ namespace DorleRia.General.UI.SchemaCompareBase
 			try
 			{
 				LinkParameters.PLSettings = LinkParameters.Options.PLSettings;
-				if (UsedBy.ApplicationType != ApplicationTypeInd.UNDEF)
+				if (UsedBy.ApplicationType != ApplicationInd.UNDEF)
 					LinkParameters.Options.ApplyStyle(LinkParameters.Options.GeneralPageOptions.LookAndFeel);
 			}
 			finally
@@ -904,8 +904,8 @@ namespace DorleRia.General.UI.SchemaCompareBase
 				ResetNodeReferences();
 			else
 			{
-				string script1 = doc.DocFirst.GetText();
-				string script2 = doc.DocSecond.GetText();
+				string script1 = ((ITextDocument)doc.DocFirst).GetText();
+				string script2 = ((ITextDocument)doc.DocSecond).GetText();
 				editorControl.UpdateTextDiff(script1, script2);
             }
 		}
@@ -1424,7 +1424,7 @@ namespace DorleRia.General.UI.SchemaCompareBase
 			{
 				ICNSCommander cmd = GetCurrentCommander();
 
-				if(e.ExecutionResult == ExecutionResultInd.Finished)
+				if(e.ExecutionResult == LogicalCommandResult.Successful)
 				{
 					if (ProgressStatusCtrl != null)
 					{
@@ -1457,7 +1457,7 @@ namespace DorleRia.General.UI.SchemaCompareBase
 			    if (typeCmd == typeof(CNSCmdGetRootPair) || typeCmd.IsSubclassOf(typeof(CNSCmdGetRootPair)))
 			{
 				ICNSCommander cmd = GetCurrentCommander();				
-				if(e.ExecutionResult == ExecutionResultInd.Finished)
+				if(e.ExecutionResult == LogicalCommandResult.Successful)
 				{
 					try
 					{
@@ -1505,7 +1505,7 @@ namespace DorleRia.General.UI.SchemaCompareBase
 				// oParams[0] says which side was fetched, and oParams[1] holds the server node on
 				// success.
 				bool first = (bool) oParams[0];
-				if(e.ExecutionResult == ExecutionResultInd.Finished)
+				if(e.ExecutionResult == LogicalCommandResult.Successful)
 				{
 					ICNSNode server = (ICNSNode) oParams[1];
 					if (first) LinkParameters.SourceServer = server; else LinkParameters.TargetServer = server; 
@@ -1570,7 +1570,7 @@ namespace DorleRia.General.UI.SchemaCompareBase
 			else
 				if (typeCmd == typeof(CNSCmdGetNodeSyncScript) || typeCmd.IsSubclassOf(typeof(CNSCmdGetNodeSyncScript)))
 			{
-				if(e.ExecutionResult == ExecutionResultInd.Finished)
+				if(e.ExecutionResult == LogicalCommandResult.Successful)
 				{
 					IScriptBuilder sb = (IScriptBuilder) oParams[1];
 					// Direction true fills the first script view, and false fills the second.

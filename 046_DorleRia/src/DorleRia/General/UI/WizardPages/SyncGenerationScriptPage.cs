@@ -1,5 +1,4 @@
 using DorleRia.General.Sys;
-using DorleRia.General.Sys.Schema;
 using DorleRia.Schema.Common.PlInterfaces;
 using DorleRia.Schema.DB2.DBModel;
 
@@ -12,7 +11,6 @@ namespace DorleRia.General.UI.WizardPages
 
 	using DorleRia.General.SysInterfaces;
 	using DorleRia.Schema.Common;
-	using Quest.Windows.Helpers;
 	using Quest.Windows.UI;
 	using DorleRia.Schema.Common.Pl;
 	using DorleRia.Schema.Common.PlInterfaces;
@@ -215,7 +213,7 @@ namespace DorleRia.General.UI.WizardPages
             if ((typeCmd == typeof(CNSCmdGetTreeSyncScript)) || typeCmd.IsSubclassOf(typeof(CNSCmdGetTreeSyncScript)) ||
                 (typeCmd == typeof(CNSCmdGetPairsAndScript)) || typeCmd.IsSubclassOf(typeof(CNSCmdGetPairsAndScript)))
             {
-                if (e.ExecutionResult == CommandStopEventArgs.Result.Success)
+                if (e.ExecutionResult == LogicalCommandResult.Successful)
                 {
                     // The script is expected at oParams[1]; index 0 is not used here.
                     ICNSScript cnsscript = (ICNSScript)oParams[1];

@@ -15,7 +15,7 @@ namespace DorleRia.General.UI.WizardPages
 	/// <summary>
 	/// Wizard page holding the sync script options plus a sample script that reflects them.
 	/// </summary>
-	public class SyncObjectProperties : DorleRia.General.UI.WizardPages.WizardBaseSC, ICNSInstantiated
+	public class SyncObjectProperties : WizardBaseSC, ICNSInstantiated
 	{
         /// <summary>
         /// Preview text only. Each piece ends with CRLF, so any combination of pieces concatenates

@@ -1398,7 +1398,7 @@ namespace DorleRia.Schema.General.UI
 		///	</param>
 		private void AddCommanderTo(Control sender)
 		{
-			sender.Controls.Add(m_SCProcess.Commander);
+			sender.Controls.Add((Control)m_SCProcess.Commander);
 		}
 
 		private void ConnectionPage_HandleCreated(object sender, EventArgs e)

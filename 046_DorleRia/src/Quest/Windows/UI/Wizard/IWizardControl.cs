@@ -4,6 +4,7 @@ using System.Windows.Forms;
 using DevExpress.XtraWaitForm;
 
 using Quest.Toad.Controls;
+using Quest.Toad.Gui;
 
 namespace Quest.Windows.UI.Wizard
 {

@@ -2,6 +2,7 @@ using System;
 using System.Windows.Forms;
 using DorleRia.General.UI.Base;
 using DorleRia.General.UI.Help;
+using HelpEventHandler = System.Windows.Forms.HelpEventHandler;
 
 namespace DorleRia.General.UI.MigrationWizard.Controls
 {

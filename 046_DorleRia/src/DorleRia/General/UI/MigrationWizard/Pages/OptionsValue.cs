@@ -3,9 +3,7 @@ using System.Windows.Forms;
 using Quest.Toad;
 using Quest.Toad.Controls;
 using DorleRia.General.Sys;
-using DorleRia.General.UI.UserControls;
 
-using Quest.Windows.UI.UIControlsLib;
 
 namespace DorleRia.General.UI.MigrationWizard.Pages
 {

@@ -873,7 +873,7 @@ namespace DorleRia.Schema.DB2.Migration.Wrapper
                 }
                 else
                 {
-                    Quest.Toad.Plugin.ConfirmationForm.Show(ConfirmationButtons.OK, "Warning", "A Database connection is required before proceeding. Please connect and retry.");
+                    ConfirmationForm.Show(ConfirmationButtons.OK, "Warning", "A Database connection is required before proceeding. Please connect and retry.");
                     return;
                 }
             }

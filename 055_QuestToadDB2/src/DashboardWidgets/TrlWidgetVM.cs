@@ -1,0 +1,38 @@
+using System.Windows.Input;
+using Quest.Toad.Dashboard;
+using Quest.Toad.Trl;
+
+namespace Quest.Toad.DB2.DashboardWidgets
+{
+    /// <summary>A widget view model showing a node's data: the node is read on refresh and the data handed to OnAfterTrlUpdated.</summary>
+    public abstract class TrlWidgetVM : WidgetVM
+    {
+        private ITrl trl;
+
+        public ITrl Trl
+        {
+            get { return trl; }
+            set { trl = value; NotifyPropertyChanged("Trl"); }
+        }
+
+        /// <summary>Goes back to the previous node (none by default).</summary>
+        public virtual ICommand GoBackCommand { get { return null; } }
+
+        protected virtual ITrl GetContextTrl() { return trl; }
+
+        protected virtual object GetDataObject(ITrl trl)
+        {
+            BaseTrl baseTrl = trl as BaseTrl;
+            return baseTrl == null ? null : baseTrl.Data;
+        }
+
+        protected virtual void OnAfterTrlUpdated(object data) { }
+
+        protected override void RefreshDataWidgetSpecific()
+        {
+            ITrl context = GetContextTrl();
+            if (context != null)
+                OnAfterTrlUpdated(GetDataObject(context));
+        }
+    }
+}

@@ -1,0 +1,41 @@
+using Quest.Toad.Db;
+using Quest.Toad.Doe;
+using Quest.Toad.Trl;
+
+namespace Quest.Toad.DB2.Doe.Index
+{
+    /// <summary>
+    /// The z/OS index editor, also opened by the auxiliary table wizard to write the auxiliary
+    /// index's script: the node the index goes on, its default schema and connection.
+    /// </summary>
+    public class IndexEditorFormZos : DB2BaseDoeForm
+    {
+        public IndexEditorFormZos(ITrl trl, string defaultSchema, IConnection connection)
+        {
+            ContextTrl = trl;
+            DefaultSchema = defaultSchema;
+            EditorConnection = connection;
+        }
+
+        public ITrl ContextTrl { get; set; }
+
+        public string DefaultSchema { get; private set; }
+
+        public IConnection EditorConnection { get; private set; }
+
+        /// <summary>Caption of the OK button (the wizard shows "Return Script").</summary>
+        public string OKButtonText { get; set; }
+
+        /// <summary>The script the editor made when it was closed with OK.</summary>
+        public ScriptInfo LastScriptInfo { get; protected set; }
+
+        /// <summary>Name of the index entered.</summary>
+        public string IndexName { get; set; }
+
+        /// <summary>Called when the wizard that opened the editor is closed.</summary>
+        public virtual void AuxWizardClosed()
+        {
+            LastScriptInfo = null;
+        }
+    }
+}

@@ -1,0 +1,24 @@
+using Quest.Toad.Db;
+using Quest.Toad.Dov;
+
+namespace Quest.Toad.DB2.Dov
+{
+	/// <summary>
+	/// The space usage viewer of an LUW database, table space or table: the usage rows its space
+	/// usage node reads from the catalog, in a grid.
+	/// </summary>
+	public class SpaceUsageViewControl : BaseGridViewControl
+	{
+		public SpaceUsageViewControl() : this(ToadObjectType.TableSpace)
+		{
+		}
+
+		public SpaceUsageViewControl(ToadObjectType objectType)
+		{
+			ObjectType = objectType;
+		}
+
+		/// <summary>The kind of object whose space is shown.</summary>
+		public ToadObjectType ObjectType { get; private set; }
+	}
+}

@@ -1,0 +1,15 @@
+using System;
+
+namespace Quest.Toad.DB2.Settings.LUW
+{
+    /// <summary>Options every LUW utility script uses.</summary>
+    [Serializable]
+    public sealed class AllUtilSettingsLUW
+    {
+        /// <summary>Whether generated alter scripts may copy data through temporary tables.</summary>
+        public bool UseTempTables { get; set; }
+
+        /// <summary>Whether generated alter scripts add the REORG the change needs.</summary>
+        public bool UseReorg { get; set; }
+    }
+}

@@ -1,0 +1,50 @@
+using System;
+using System.IO;
+using DorleRia.Schema.Common.PlInterfaces;
+using DorleRia.Schema.DB2.DBModel;
+using DorleRia.Schema.DB2.Migration.Wrapper;
+using Xunit;
+
+namespace DorleRia.Schema.DB2.Migration.Wrapper.Tests
+{
+    public class CompareEngineTests
+    {
+        private static string Temp(string ext, string text)
+        {
+            string path = Path.Combine(Path.GetTempPath(), "cmp-" + Guid.NewGuid().ToString("N") + ext);
+            if (text != null) File.WriteAllText(path, text);
+            return path;
+        }
+
+        /// <summary>
+        /// The wrapper's project job: a compare of two DDL scripts saved as a project runs headless
+        /// (load project, load models, fill, script) and gives the sync script.
+        /// </summary>
+        [Fact]
+        public void SavedDdlProject_RunsAndGivesSyncScript()
+        {
+            var rm = new CNS2RootManager();
+            rm.ManageMode = ManageModeInd.ManageModeSync;
+            rm.SetServerFirst(new ConnectionOptions { ConnectionType = ConnectionTypeInd.DDLFile, IsFake = true, DbType = "DB2/LINUXX8664",
+                Path = Temp(".sql", "CREATE TABLE APP.ITEMS (ID INTEGER NOT NULL, LABEL VARCHAR(40));\nCREATE TABLE APP.STOCK (ITEM_ID INTEGER NOT NULL);") });
+            rm.SetServerSecond(new ConnectionOptions { ConnectionType = ConnectionTypeInd.DDLFile, IsFake = true, DbType = "DB2/LINUXX8664",
+                Path = Temp(".sql", "CREATE TABLE APP.ITEMS (ID INTEGER NOT NULL, LABEL VARCHAR(40));") });
+            var filter = (CNS2DDLFilterComponent)rm.FilterComponent;
+            filter.Init();
+            filter.GetRoutinesOnSource(null);
+            filter.RefreshList();
+            rm.SyncIdList = filter.GetCheckedIDsListSource(false);
+            string project = Temp(".prj", null);
+            rm.SaveProject(project, new CNSProjectOptions { NoSnapshots = true, IncludeFilter = true, IncludeMapping = true, IncludePLSettings = true });
+
+            using (var activity = new CompareActivityInterface(project))
+            {
+                activity.LoadProjectAndExecute();
+                string script = activity.GetSyncScript();
+
+                Assert.Contains("CREATE TABLE APP.STOCK", script);
+                Assert.DoesNotContain("APP.ITEMS", script);
+            }
+        }
+    }
+}
