@@ -10,6 +10,13 @@ namespace DorleRia.Schema.DB2.DBModel
         Database = 0,
         [GlobalizedName("Service Class")]
         ServiceClass,
-        Workload
+        Workload,
+        // names the DB2 plug-in (055) uses
+        SYSDEFAULTSYSTEMSERVICECLASS,
+        ActionSetForDatabase = Database,
+        ActionSetForSubClass = ServiceClass,
+        ActionSetForWorkload = Workload,
+        SUBCLASS = ServiceClass,
+        WORKLOAD = Workload,
     }
 }

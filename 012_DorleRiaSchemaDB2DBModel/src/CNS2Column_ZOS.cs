@@ -21,6 +21,16 @@ namespace DorleRia.Schema.DB2.DBModel
         CURRENT_DATE = 7,
         CURDATE = 8,
         EMPTY = 9,
+        // names the DB2 plug-in (055) uses
+        DEFAULT,
+        DateTimeNone,
+        DateTimeCurrentSQLID = CURRENT_SQLID,
+        DateTimeSessionUser = SESSION_USER,
+        DateTimeUser = USER,
+        NONE = None,
+        NotDefined = Undefined,
+        Null = NULL,
+        SpecifiedInDefault = DataDefaultValue,
  }
 
         public enum GenerateExpressionInd
@@ -100,7 +110,9 @@ namespace DorleRia.Schema.DB2.DBModel
             /// 
             /// VARCHAR(122)
             /// </summary>
-            SYSIBM_PACKAGE_VERSION = 12
+            SYSIBM_PACKAGE_VERSION = 12,
+            // names the DB2 plug-in (055) uses
+            NONDETERMINISTIC,
         };
 
         [DataMember] private DefaultInd m_indDefault;

@@ -29,7 +29,11 @@ namespace DorleRia.Schema.DB2.DBModel
             Empty,
             NONE,
             DB_ONLY,
-            DB_AND_DBM
+            DB_AND_DBM,
+            // names the DB2 plug-in (055) uses
+            Dictionary,
+            Both = DB_AND_DBM,
+            DB = DB_ONLY,
         }
         /// <summary>
         /// create new database object
@@ -66,7 +70,11 @@ namespace DorleRia.Schema.DB2.DBModel
                 /// <summary>
                 /// by the database
                 /// </summary>
-                Database
+                Database,
+                // names the DB2 plug-in (055) uses
+                AUTOMATIC = Automatic,
+                DATABASE = Database,
+                SYSTEM = System,
             }
             /// <summary>
             /// type of container

@@ -341,7 +341,9 @@ namespace DorleRia.Schema.DB2.DBModel
             Default,
             Asc,
             Desc,
-            Random
+            Random,
+            // names the DB2 plug-in (055) uses
+            ASC = Asc,
         }
 
         /// <summary>

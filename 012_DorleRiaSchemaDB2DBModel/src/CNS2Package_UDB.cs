@@ -350,7 +350,14 @@ namespace DorleRia.Schema.DB2.DBModel
 			/// Undefined shares the value 2 with EUR, so the two compare equal and cannot be told
 			/// apart.
 			/// </summary>
-			Undefined = 2
+			Undefined = 2,
+			// names the DB2 plug-in (055) uses
+			LDDATETIME = LOC,
+			TIMEDEF = DEF,
+			TIMEEUR = EUR,
+			TIMEISO = ISO,
+			TIMEJIS = JIS,
+			TIMEUSA = USA,
 		}
 
 		#endregion
@@ -365,6 +372,12 @@ namespace DorleRia.Schema.DB2.DBModel
 			REOPT,
 			ONLY,
 			Undefined = 5,
+			// names the DB2 plug-in (055) uses
+			EXPALLREOPT,
+			EXPALL = ALL,
+			EXPNO = NO,
+			EXPREOPT = REOPT,
+			EXPYES = YES,
 		}
 
 		#endregion
@@ -391,7 +404,12 @@ namespace DorleRia.Schema.DB2.DBModel
 			UNAMBIG,
 			ALL,
 			NO,
-			Undefined = 3
+			Undefined = 3,
+			// names the DB2 plug-in (055) uses
+			BLOCKALL = ALL,
+			BLOCKDEF = Undefined,
+			NOBLOCK = NO,
+			UBLOCKNOT = UNAMBIG,
 		}
 
 		#endregion
@@ -402,7 +420,11 @@ namespace DorleRia.Schema.DB2.DBModel
 		{
 			BIND,
 			RUN,
-			Undefined = 2
+			Undefined = 2,
+			// names the DB2 plug-in (055) uses
+			IBMDEFAULT = Undefined,
+			VALBIND = BIND,
+			VALRUN = RUN,
 		}
 
 		#endregion

@@ -134,13 +134,24 @@ namespace DorleRia.Schema.DB2.DBModel
 			USER,
 			DEFINER,
 			Unknown = None,
+			// names the DB2 plug-in (055) uses
+			Definer = DEFINER,
+			User = USER,
+			__EXTERNAL_SECUR_DB2 = DB2,
+			__EXTERNAL_SECUR_DEFINER = DEFINER,
+			__EXTERNAL_SECUR_USER = USER,
+			__UNDEF = Unknown,
 		}
 
 		public enum UpdateClause
 		{
 			REQUIRED,
 			OPTIONAL,
-			NULL
+			NULL,
+			// names the DB2 plug-in (055) uses
+			Read,
+			NotRequired = OPTIONAL,
+			Update = REQUIRED,
 		}
 
 		public enum ApplicationEncoding
@@ -150,6 +161,9 @@ namespace DorleRia.Schema.DB2.DBModel
 			UNICODE,
 			NULL,
 			USA = 4,
+			// names the DB2 plug-in (055) uses
+			Unicode = UNICODE,
+			__UNDEF = NULL,
 		}
 
 		public enum DateTimeFormat
@@ -159,7 +173,11 @@ namespace DorleRia.Schema.DB2.DBModel
 			LOCAL,
 			EUR,
 			JIS,
-			NULL
+			NULL,
+			// names the DB2 plug-in (055) uses
+			Local = LOCAL,
+			__ISO = ISO,
+			__UNDEF = NULL,
 		}
 
 		public enum DebugModeInd
@@ -167,7 +185,12 @@ namespace DorleRia.Schema.DB2.DBModel
 			ALLOW,
 			DISABLE,
 			DISALLOW,
-			NULL
+			NULL,
+			// names the DB2 plug-in (055) uses
+			Allow = ALLOW,
+			Disable = DISABLE,
+			Disallow = DISALLOW,
+			__UNDEF = NULL,
 		}
 
 		public enum SpecRegisters
@@ -181,7 +204,10 @@ namespace DorleRia.Schema.DB2.DBModel
 		{
 			ANY,
 			ONE,
-			NULL
+			NULL,
+			// names the DB2 plug-in (055) uses
+			One = ONE,
+			__1 = ONE,
 		}
 
 		public enum WithWithOutYesNo
@@ -199,6 +225,9 @@ namespace DorleRia.Schema.DB2.DBModel
 			NULTERM,
 			STRUCTURE,
 			Unknown = Undefined,
+			// names the DB2 plug-in (055) uses
+			Structure = STRUCTURE,
+			__UNDEF = Undefined,
 		}
 
 		public enum CompatibilityLevel
@@ -207,6 +236,8 @@ namespace DorleRia.Schema.DB2.DBModel
 			V10R1,
 			V11R1,
 			Unknown = Default,
+			// names the DB2 plug-in (055) uses
+			V9R1,
 		}
 
 		// PROPERTIES

@@ -62,7 +62,9 @@ namespace DorleRia.Schema.DB2.DBModel
       WithDetailsAndSection,
       [Quest.Toad.GlobalizedProperties.GlobalizedName("With details, section and values")]
       
-      WithDetailsAndSectionAndValues        
+      WithDetailsAndSectionAndValues,
+      // names the DB2 plug-in (055) uses
+      All,        
     }
 
     #endregion

@@ -1148,13 +1148,21 @@ namespace DorleRia.Schema.DB2.DBModel
         public enum ExtTableIgnoreZeroInd : int{
             OFF = 0,
             ON = 1,
-            KEEP = 2
+            KEEP = 2,
+            // names the DB2 plug-in (055) uses
+            Keep = KEEP,
+            No = OFF,
+            Yes = ON,
         }
 
         public enum ExtTableQuotedValueInd : int{
             NO = 0,
             SINGLE = 1,
-            DOUBLE = 2
+            DOUBLE = 2,
+            // names the DB2 plug-in (055) uses
+            Double = DOUBLE,
+            No = NO,
+            Single = SINGLE,
         }
         public enum ExtTableRemoteSourceInd : int{
             LOCAL = 0,
@@ -1182,7 +1190,11 @@ namespace DorleRia.Schema.DB2.DBModel
         {
             ROW = 0,
             TABLE,
-            BLOCKINSERT
+            BLOCKINSERT,
+            // names the DB2 plug-in (055) uses
+            BlockInsert = BLOCKINSERT,
+            Row = ROW,
+            Table = TABLE,
         };
         
         public enum TableClusteredInd : int
@@ -1192,6 +1204,9 @@ namespace DorleRia.Schema.DB2.DBModel
             Dimension=2,
             Time = InsertTime,
             None = Normal,
+            // names the DB2 plug-in (055) uses
+            INSERT_TIME = InsertTime,
+            MDC = Dimension,
         }
 
         public enum RowCompressionModeInd : int

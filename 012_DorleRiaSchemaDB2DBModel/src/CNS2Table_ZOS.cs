@@ -1856,7 +1856,10 @@ namespace DorleRia.Schema.DB2.DBModel
             /// Row is identified by his absolute index in table. Index is not local for specified table partition.
             /// </summary>
 
-            ABSOLUTE = 2
+            ABSOLUTE = 2,
+            // names the DB2 plug-in (055) uses
+            Absolute = ABSOLUTE,
+            Relative = RELATIVE,
         }
         /// <summary>
         /// Options for describing AUDITING table attribute.
@@ -1875,6 +1878,9 @@ namespace DorleRia.Schema.DB2.DBModel
             /// Audit only CHANGES of table.
             /// </summary>
             CHANGES = 2,
+            // names the DB2 plug-in (055) uses
+            Any = ALL,
+            Changes = CHANGES,
         }
 
         [Flags]

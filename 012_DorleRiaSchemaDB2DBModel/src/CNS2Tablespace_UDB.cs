@@ -999,6 +999,10 @@ namespace DorleRia.Schema.DB2.DBModel
                 Reduce,
                 Extend,
                 CannotChange = 3,
+                // names the DB2 plug-in (055) uses
+                None,
+                Subtract,
+                Sum,
             }
         };
 

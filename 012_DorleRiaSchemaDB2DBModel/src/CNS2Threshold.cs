@@ -32,7 +32,14 @@ namespace DorleRia.Schema.DB2.DBModel
             WD,
 
             [GlobalizedName( "Statement text" )]
-            SQ
+            SQ,
+            // names the DB2 plug-in (055) uses
+            HISTOGRAM,
+            DBPARTITIONNUM = DB,
+            SERVICE_CLASS = SP,
+            SQLTEXT = SQ,
+            SUBCLASS = SB,
+            WORKLOAD = WD,
         }
 
         public enum PredicateInd
@@ -92,6 +99,30 @@ namespace DorleRia.Schema.DB2.DBModel
             UOWTOTALTIME, // Unit of work total time
             DBCONN10 = 18,
             SCCONN10 = 19,
+            // names the DB2 plug-in (055) uses
+            CARDINALITY,
+            COORDPARTITIONNUM,
+            CardDbaseContIsNotNULL,
+            EVALUATEUOWEND,
+            HISTOGRAM_DATA_COLLECTION,
+            QUEUEDCONNECTIONS,
+            SQLLOCKS,
+            SQLROWSMODIFIED,
+            SQLROWSREADPERSECOND,
+            SQLROWSRETURNEDPERSECOND,
+            SQLROWSWRITTEN,
+            CONCURRENTDBCOORDACTIVITIES = CONCDBC,
+            CONNECTIONIDLETIME = CONNIDLETIME,
+            ConcurrentDBCoordActivitiesIsNotNULL = CONCDBC,
+            ConcurrentWorkloadOccurrencesIsNotNULL = CONCWOC,
+            ESTIMATEDSQLCOST = ESTSQLCOST,
+            ROWSRETURNED = ROWSRET,
+            RowsReturnedIsNotNULL = ROWSRET,
+            SQLCostIsNotNULL = ESTSQLCOST,
+            SQLRowsReadIsNotNULL = SQLROWSREAD,
+            SQLRowsReturnedIsNotNULL = ROWSRET,
+            SQLTEMPSPACE = TEMPSPACE,
+            TOTALRQSTTIME = TOTALTIME,
         }
 
         public enum OriginInd
@@ -115,7 +146,12 @@ namespace DorleRia.Schema.DB2.DBModel
             W,
 
             [GlobalizedName( "Member" )]
-            M
+            M,
+            // names the DB2 plug-in (055) uses
+            NONE,
+            STOP,
+            DATABASE = D,
+            UOW = W,
         }
 
         public enum CollectDataInd
@@ -136,7 +172,11 @@ namespace DorleRia.Schema.DB2.DBModel
             S,
 
             [GlobalizedName( "Activity data with details, section and values" )]
-            X
+            X,
+            // names the DB2 plug-in (055) uses
+            COLLECT_DETAILS,
+            COLLECT_DETAILS_PARTITION,
+            COLLECT_HISTOGRAM,
         }
 
         public enum ExecutionInd
@@ -151,7 +191,12 @@ namespace DorleRia.Schema.DB2.DBModel
             F,
 
             [GlobalizedName( "Remap activity to" )]
-            R
+            R,
+            // names the DB2 plug-in (055) uses
+            COLLECT_AND_CONTINUE = C,
+            Continue = C,
+            STOP = S,
+            Stop = S,
         }
         #endregion
 

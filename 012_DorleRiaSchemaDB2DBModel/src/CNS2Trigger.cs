@@ -25,7 +25,11 @@ namespace DorleRia.Schema.DB2.DBModel
 
             UPDATE,
 
-            DELETE
+            DELETE,
+            // names the DB2 plug-in (055) uses
+            Delete = DELETE,
+            Insert = INSERT,
+            Update = UPDATE,
         }
         public enum TimingInd
         {
@@ -33,7 +37,11 @@ namespace DorleRia.Schema.DB2.DBModel
 
             AFTER,
 
-            INSTEAD_OF
+            INSTEAD_OF,
+            // names the DB2 plug-in (055) uses
+            AfterTiming = AFTER,
+            BeforeTiming = BEFORE,
+            InsteadOfTiming = INSTEAD_OF,
         }
         #endregion
 

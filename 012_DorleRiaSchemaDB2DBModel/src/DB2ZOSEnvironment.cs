@@ -91,6 +91,13 @@ namespace DorleRia.Schema.DB2.DBModel
             DEALLOCATE, 
             INHERITFROMPLAN,
             NOT_SPECIFIED = Undefined,
+            // names the DB2 plug-in (055) uses
+            Commit = COMMIT,
+            Deallocate = DEALLOCATE,
+            InheritFromPlan = INHERITFROMPLAN,
+            Unspec = NOT_SPECIFIED,
+            __COMMIT = COMMIT,
+            __DEALLOCATE = DEALLOCATE,
         }
         public enum DBProtocolInd
         {
@@ -98,6 +105,9 @@ namespace DorleRia.Schema.DB2.DBModel
             DRDA,
             PRIVATE,
             NOT_SPECIFIED = Undefined,
+            // names the DB2 plug-in (055) uses
+            Private = PRIVATE,
+            Unspec = NOT_SPECIFIED,
         }
         public enum DeferPrepareInd
         {
@@ -107,6 +117,13 @@ namespace DorleRia.Schema.DB2.DBModel
             INHERITFROMPLAN,
             NO = 4,
             NOT_SPECIFIED = Undefined,
+            // names the DB2 plug-in (055) uses
+            YES,
+            Defer = DEFER,
+            NoDefer = NODEFER,
+            PkgRelease = INHERITFROMPLAN,
+            Unspec = NOT_SPECIFIED,
+            __UNDEF = Undefined,
         }
     }
 }

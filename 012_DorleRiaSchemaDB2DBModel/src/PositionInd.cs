@@ -14,6 +14,10 @@ namespace DorleRia.Schema.DB2.DBModel
         [GlobalizedName("After")]
         AFTER_WORKLOADNAME = 2,
         [GlobalizedName("At Position")]
-        AT_POSITION = 3
+        AT_POSITION = 3,
+        // names the DB2 plug-in (055) uses
+        AFTER = AFTER_WORKLOADNAME,
+        AT = AT_POSITION,
+        BEFORE = BEFORE_WORKLOADNAME,
     }
 }

@@ -11,7 +11,9 @@ namespace DorleRia.Schema.DB2.DBModel
         Tablespace_ZeroPartition_Tracked,
         Tablespace_ZeroPartition_Compressed,
         Tablespace_ZeroPartition_FreePage,
-        Tablespace_ZeroPartition_PCTFree
+        Tablespace_ZeroPartition_PCTFree,
+        // names the DB2 plug-in (055) uses
+        CREATE_IMMEDIATE,
     }
     public enum QueryAccelerationInd
     {
@@ -23,6 +25,8 @@ namespace DorleRia.Schema.DB2.DBModel
         Enable,
         EnableWithFailback,
         Eligible,
-        All
+        All,
+        // names the DB2 plug-in (055) uses
+        Blank,
     }
 }

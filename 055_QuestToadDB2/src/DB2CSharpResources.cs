@@ -274,7 +274,9 @@ namespace Quest.Toad.DB2
     public enum PreserveDataMethodEnum
     {
         CommandsUtilities = 0,
-        TemporaryTables = 1
+        TemporaryTables = 1,
+        // names the DB2 plug-in uses
+        Unset,
     }
 
     /// <summary>

@@ -22,5 +22,11 @@ namespace Quest.Toad.DB2
                 return value;
             return value.Substring(1, value.Length - 2).Replace("\"\"", "\"");
         }
+    
+        /// <summary>The catalog name of a written name (see TrlUtil.RealObjectName).</summary>
+        public static string RealObjectName(this string value)
+        {
+            return Trl.TrlUtil.RealObjectName(value);
+        }
     }
 }

@@ -14,7 +14,9 @@ namespace DorleRia.Schema.Common.PlInterfaces.Scripter
         /// <summary>The object had to be dropped and created again.</summary>
         StateRecreate,
         /// <summary>A recreate was needed but not allowed: the full drop-and-create script was returned instead.</summary>
-        StateFullDropAndCreate
+        StateFullDropAndCreate,
+        // names the DB2 plug-in (055) uses
+        Run,
     }
 
     public enum ScripterOptionInd

@@ -122,5 +122,16 @@ CREATE INDEX APP.IX_ORDERS_CUST ON APP.ORDERS (CUSTOMER_ID DESC) INCLUDE (AMOUNT
             Assert.Equal(expected, loaded.ScriptGenerate(true, null).Text);
             Assert.Contains("CREATE TABLE APP.ORDERS", expected);
         }
+
+        [Fact]
+        public void SyncScript_WidensColumnInPlace()
+        {
+            var rm = Load("CREATE TABLE APP.T1 (ID INTEGER NOT NULL, NAME VARCHAR(40));",
+                          "CREATE TABLE APP.T1 (ID INTEGER NOT NULL, NAME VARCHAR(20));");
+            string script = rm.ScriptGenerate(true, null).Text.Replace("\r\n", "\n");
+
+            Assert.Contains("ALTER TABLE APP.T1\n  ALTER COLUMN NAME SET DATA TYPE VARCHAR(40)", script);
+            Assert.DoesNotContain("DROP TABLE", script);
+        }
     }
 }

@@ -46,3 +46,54 @@ public class TransformStepTests
         Assert.Equal(3, result.Rows.Count);
     }
 }
+
+public class MergeJoinStepTests
+{
+    [Fact]
+    public void MergeJoinStep_AddsTheOtherDatasetsColumnByTheKey()
+    {
+        var s = new SalesStore();
+        var managers = new Quest.FastData.FastTable("managers");
+        managers.Columns.Add("Area", typeof(string));
+        managers.Columns.Add("Manager", typeof(string));
+        managers.AddRowAccepted(new object[] { "East", "Ann" });
+        managers.AddRowAccepted(new object[] { "West", "Bob" });
+        var other = s.Load("managers", managers);
+        var ds = s.Load("joined", SalesStore.Sales(), dsf =>
+        {
+            var step = (MergeStep)dsf.AddNewDataSetStep(DataSetFactStepType.MergeJoin);
+            var mine = dsf.SourceStep.FactColumnsSourceConfigured;
+            step.PrimaryDatasetFact = dsf.Name;
+            step.SecondaryDatasetFact = other.Name;
+            step.SecondaryDatasetName = other.FriendlyName;
+            step.SelectedJoinOperation = JoinType.InnerJoin;
+            step.JoinKeyColumnList.Add(new KeyValuePair<FactColumn, FactColumn>(mine.First(c => c.FriendlyName == "Region"), other.FactColumnsConfigured.First(c => c.FriendlyName == "Area")));
+            step.MergeColumnList.Add(new KeyValuePair<FactColumn, FactColumn>(mine.First(c => c.FriendlyName == "Region"), other.FactColumnsConfigured.First(c => c.FriendlyName == "Manager")));
+        });
+        var columns = new MirandaList<FactColumn> { ds.FactColumnsConfigured.First(c => c.FriendlyName == "Region"), ds.FactColumnsConfigured.First(c => c.FriendlyName == "Manager") };
+        var result = s.Imdb.GetFastDataTable(columns, ResultType.AllRows, string.Empty);
+        Assert.Equal(new[] { "East Ann", "West Bob" }, SalesStore.Rows(result).Select(r => r[0] + " " + r[1]).Distinct().OrderBy(x => x));
+    }
+}
+
+public class ValidateStepTests
+{
+    [Fact]
+    public void ValidateStep_ColumnRuleLeavesOutTheMatchingRows()
+    {
+        var s = new SalesStore();
+        var ds = s.Load("validated", SalesStore.Sales(), dsf =>
+        {
+            var step = (ValidateStep)dsf.AddNewDataSetStep(DataSetFactStepType.Validate);
+            step.LevelOperation = Validatelevel.ColumnValidation;
+            step.ColumnValidationRule.ValidateRuleList.Add(new ValueRule
+            {
+                SourceColumnExpression = "[Region]", Operator = "starts with", SourceValue = "W", SourceExprType = DataType.String,
+                validateAction = ValueRule.ValidateAction.CollectRow
+            });
+        });
+        var region = ds.FactColumnsConfigured.First(c => c.FriendlyName == "Region");
+        var result = s.Imdb.GetFastDataTable(new MirandaList<FactColumn> { region }, ResultType.AllRows, string.Empty);
+        Assert.Equal(new[] { "East" }, SalesStore.Rows(result).Select(r => (string)r[0]).Distinct());
+    }
+}

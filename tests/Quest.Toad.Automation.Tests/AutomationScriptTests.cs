@@ -122,6 +122,44 @@ namespace Quest.Toad.Automation.Tests
         }
 
         [Fact]
+        public void SendEmailActivity_sends_the_mail_to_the_mail_server()
+        {
+            string inbox = Path.Combine(dir, "inbox");
+            Directory.CreateDirectory(inbox);
+            int port = FreePort();
+            // a mail server on this machine that keeps each message it receives as a file in the inbox
+            ProcessStartInfo info = new ProcessStartInfo("/usr/bin/python3", "-W ignore -c \"import smtpd,asyncore,uuid\n"
+                + "class S(smtpd.SMTPServer):\n  def process_message(self,p,f,t,d,**k): open('" + inbox + "/'+uuid.uuid4().hex+'.eml','wb').write(d)\n"
+                + "S(('127.0.0.1'," + port + "),None,decode_data=False); asyncore.loop()\"");
+            info.UseShellExecute = false;
+            using (Process server = Process.Start(info))
+            {
+                try
+                {
+                    for (int i = 0; i < 50; i++)
+                    {
+                        try { using (new TcpClient("127.0.0.1", port)) break; }
+                        catch (SocketException) { Thread.Sleep(200); }
+                    }
+                    string mail = "<ns1:SendEmailActivity x:Name=\"Email_1\" To=\"boss@example.com\" From=\"toad@example.com\" Subject=\"Nightly copy\""
+                        + " Body=\"done\" SmtpServer=\"127.0.0.1\" SmtpPort=\"" + port + "\" />";
+                    bool built;
+                    ToadWorkflowService service = Run(Write("mail.xoml", mail), out built);
+
+                    Assert.True(built);
+                    Assert.Equal(0, service.ErrorCount);
+                    string received = File.ReadAllText(Directory.GetFiles(inbox, "*.eml")[0]);
+                    Assert.Contains("Subject: Nightly copy", received);
+                    Assert.Contains("boss@example.com", received);
+                }
+                finally
+                {
+                    server.Kill();
+                }
+            }
+        }
+
+        [Fact]
         public void Batch_mode_runs_the_automation_script_file()
         {
             string dst = Path.Combine(dir, "batch");

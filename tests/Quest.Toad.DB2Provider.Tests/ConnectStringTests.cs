@@ -35,5 +35,14 @@ namespace DB2ProviderTests
             Assert.Equal("db2host:50000", builder.Server);
             Assert.Null(builder.Password);
         }
+
+        [Fact]
+        public void ConnectionStringMethod_PassesTheUsersStringUnchanged()
+        {
+            var mediator = new DB2ConnectMediator { Database = "SAMPLE", UserName = "u", DB2ConnectionMethod = DB2ConnectionMethod.CustomDefinedConnString,
+                CustomConnectionString = "Server=db2host:50000;Database=SAMPLE;CurrentSchema=APP" };
+
+            Assert.Equal("Server=db2host:50000;Database=SAMPLE;CurrentSchema=APP", new Quest.Toad.DB2.DB2Provider().ConnectString(mediator));
+        }
     }
 }

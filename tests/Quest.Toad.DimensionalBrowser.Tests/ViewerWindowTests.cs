@@ -91,6 +91,13 @@ public class ViewerWindowTests : IDisposable
         return o.GetType().GetMethods(Any).First(m => m.Name == name && m.GetParameters().Length == args.Length).Invoke(o, args);
     }
 
+    private static void Execute(params string[] sqls)
+    {
+        using (var conn = DesktopStart.Batch.Connect("PostgreSQL", null, new[] { "DataSourceName=" + Env("TOAD_PG_DSN"), "UsesDataSourceName=true",
+            "UserName=" + Env("TOAD_PG_USER"), "Password=" + Quest.Toad.Util.Encryption.Encrypt(Env("TOAD_PG_PASSWORD")) }))
+            foreach (string sql in sqls) conn.Execute(sql);
+    }
+
     /// <summary>The main window, connected, with the viewer open on dim_sales and its columns listed.</summary>
     private ToadDimensionalBrowser OpenViewer()
     {
@@ -98,14 +105,10 @@ public class ViewerWindowTests : IDisposable
             "-set", "UserName=" + Env("TOAD_PG_USER"), "-password", Env("TOAD_PG_PASSWORD") };
         if (!tableMade)
         {
-            using (var conn = DesktopStart.Batch.Connect("PostgreSQL", null, connect.Where((a, i) => i % 2 == 1 && connect[i - 1] == "-set")
-                .Concat(new[] { "Password=" + Quest.Toad.Util.Encryption.Encrypt(Env("TOAD_PG_PASSWORD")) })))
-            {
-                conn.Execute("drop table if exists public.dim_sales");
-                conn.Execute("create table public.dim_sales(id int primary key, region varchar(20), product varchar(20), amount numeric(10,2), qty int)");
-                conn.Execute("insert into public.dim_sales values (1,'East','Apple',10.00,1),(2,'West','Apple',20.00,2),(3,'East','Pear',5.00,1)," +
+            Execute("drop table if exists public.dim_sales",
+                "create table public.dim_sales(id int primary key, region varchar(20), product varchar(20), amount numeric(10,2), qty int)",
+                "insert into public.dim_sales values (1,'East','Apple',10.00,1),(2,'West','Apple',20.00,2),(3,'East','Pear',5.00,1)," +
                     "(4,'North','Plum',7.50,3),(5,'West','Pear',12.50,5),(6,'East','Plum',30.00,2)");
-            }
             tableMade = true;
         }
         _main = new DesktopStart.MainWindow(loader);
@@ -263,6 +266,92 @@ public class ViewerWindowTests : IDisposable
             Assert.Contains("<t>East</t></is></c><c><v>45</v>", sheet);
             Assert.Contains("<t>North</t></is></c><c><v>7.5</v>", sheet);
         }
+    }
+
+    [Fact]
+    public void QuickCalculationAddsAColumnWithItsValues()
+    {
+        var viewer = OpenViewer();
+        _onDialog = f =>
+        {
+            if (f.GetType().Name != "QuickCalculations") return false;
+            ((DevExpress.XtraEditors.ComboBoxEdit)Field(f, "cmbCalculationType")).SelectedItem = "Sum";
+            ((DevExpress.XtraEditors.ComboBoxEdit)Field(f, "cmbTargetColumn")).SelectedItem = "qty";
+            _onDialog = g => false;
+            f.BeginInvoke(new Action(() => Call(f, "btnOk_Click", null, EventArgs.Empty)));
+            return true;
+        };
+        Focus(viewer, "Columns/amount");
+        Call(viewer, "calcFieldButton_ItemClick", null, null);
+        Pump(500);
+        TreeListNode calc = Node(viewer, "Calculations").Nodes.Cast<TreeListNode>().Last();
+        Drop(viewer, "Columns/region");
+        Drop(viewer, "Calculations/" + calc.GetValue(0) + "/Sum");
+        Assert.Equal(new[] { "East | 49", "North | 10.5", "West | 39.5" }, Rows(viewer).OrderBy(r => r));
+    }
+
+    [Fact]
+    public void RefreshReloadsTheTable()
+    {
+        var viewer = OpenViewer();
+        Drop(viewer, "Columns/region");
+        Drop(viewer, "Columns/amount/Sum");
+        Execute("insert into public.dim_sales values (7,'South','Kiwi',3.00,1)");
+        try
+        {
+            viewer.DoRefresh();
+            Wait(() => Rows(viewer).Any(r => r.StartsWith("South")) ? viewer : null);
+        }
+        finally { Execute("delete from public.dim_sales where id = 7"); }
+        Assert.Equal(new[] { "East | 45", "North | 7.5", "South | 3", "West | 32.5" }, Rows(viewer).OrderBy(r => r));
+    }
+
+    [Fact]
+    public void EditedQueryWithABindVariableReloadsTheRowsItSelects()
+    {
+        var viewer = OpenViewer();
+        Drop(viewer, "Columns/region");
+        Drop(viewer, "Columns/amount/Sum");
+        _onDialog = f =>
+        {
+            if (f.GetType().Name == "FullProfileOptionForm") Controls(f).OfType<TextBox>().First().Text = "SELECT * FROM public.dim_sales WHERE region = :reg";
+            else if (f.Text == "Bind variables") Controls(f).First(c => c.Name == "value0").Text = "West";
+            else return false;
+            f.DialogResult = DialogResult.OK;
+            return true;
+        };
+        viewer.EditQuery();
+        Wait(() => Rows(viewer).Count == 1 ? viewer : null);
+        Assert.Equal(new[] { "West | 32.5" }, Rows(viewer));
+    }
+
+    [Fact]
+    public void NumberFormatShowsTheSumsWithPrefixAndPrecision()
+    {
+        var viewer = OpenViewer();
+        _onDialog = f =>
+        {
+            if (f.GetType().Name != "ViewDisplayProperties") return false;
+            var number = (NumberFormatUC)Field(f, "numberformatUC");
+            number.ApplyFormatting = true;
+            number.Precision = 1;
+            number.CurrencyPrefix = "$";
+            _onDialog = g => false;
+            f.BeginInvoke(new Action(() => Call(f, "btnOk_Click", null, EventArgs.Empty)));
+            return true;
+        };
+        Drop(viewer, "Columns/region");
+        Drop(viewer, "Columns/amount/Sum");
+        var grid = ((Control)Field(viewer, "xtraScrollableControl1")).Controls.OfType<ResizeableToadGridControl>().First();
+        var view = grid.Grid.GridView;
+        var sum = view.Columns.Cast<DevExpress.XtraGrid.Columns.GridColumn>().Last();
+        // The column header's menu: Display Format.
+        grid.GetType().GetField("_gridBucket", Any).SetValue(grid, sum);
+        Call(grid, "DisplayFormat_Click", null, EventArgs.Empty);
+        Pump(300);
+        sum = view.Columns.Cast<DevExpress.XtraGrid.Columns.GridColumn>().Last();
+        var shown = Enumerable.Range(0, view.RowCount).Select(i => sum.DisplayFormat.GetDisplayText(view.GetRowCellValue(i, sum)));
+        Assert.Equal(new[] { "$32.5", "$45.0", "$7.5" }, shown.OrderBy(x => x));
     }
 
     private static IEnumerable<Control> Controls(Control c)

@@ -21,7 +21,7 @@ namespace Quest.WorkflowImplementation.Tests
         private static DesktopStart.PluginLoader loader;
 
         /// <summary>A workbook file whose one workflow has a SQL-editor step summing public.wf_orders by customer, and a CSV report named report.</summary>
-        private static string MakeWorkbook(string report, string sql = "select customer, sum(amount) as total from public.wf_orders group by customer order by customer")
+        private static string MakeWorkbook(string report, string sql = "select customer, sum(amount) as total from public.wf_orders group by customer order by customer", params ReportTypeEnum[] kinds)
         {
             if (loader == null)
             {
@@ -44,7 +44,8 @@ namespace Quest.WorkflowImplementation.Tests
             var engine = new Quest.WorkflowEngine.WorkflowEngine(new ModuleFactory());
             var step = engine.AddWorkflow("Totals").AddModule(null, ProjectTypeEnum.Process, Path.Combine(dir, "totals.sql"));
             step.SetConnection(conn);
-            step.CreateReport(ReportTypeEnum.Csv, report).ReportName = report;
+            foreach (var kind in kinds.Length == 0 ? new[] { ReportTypeEnum.Csv } : kinds)
+                step.CreateReport(kind, report).ReportName = report;
             engine.FileSaveAs(Path.Combine(dir, "totals.twf"));
             for (int i = 0; i < 100 && engine.IsFileSaving; i++) Thread.Sleep(100);
             return Path.Combine(dir, "totals.twf");
@@ -62,6 +63,89 @@ namespace Quest.WorkflowImplementation.Tests
             string csv = Path.Combine(Quest.Toad.ImportExport.ImportExportSettings.Instance.DefaultExportFolder, report + ".csv");
             Assert.Equal(new[] { "customer,total", "Ann,15.75", "Bob,7.00" }, File.ReadAllLines(csv).Where(l => l.Length > 0));
             File.Delete(csv);
+        }
+
+        [Fact]
+        public void ABatchRunWritesTheWorkbooksExcelAndPdfReports()
+        {
+            string report = "wf_xp_" + Guid.NewGuid().ToString("N"), file;
+            lock (typeof(BatchRunTests)) file = MakeWorkbook(report, kinds: new[] { ReportTypeEnum.Excel, ReportTypeEnum.Pdf });
+            var run = Process.Start(new ProcessStartInfo("mono", "DesktopStart.exe -batch \"" + file + "\"")
+                { WorkingDirectory = AppDomain.CurrentDomain.BaseDirectory, UseShellExecute = false });
+            Assert.True(run.WaitForExit(120000), "the batch run did not end");
+            Assert.Equal(0, run.ExitCode);
+            string folder = Quest.Toad.ImportExport.ImportExportSettings.Instance.DefaultExportFolder;
+            using (var xlsx = System.IO.Compression.ZipFile.OpenRead(Path.Combine(folder, report + ".xlsx")))
+            using (var sheet = new StreamReader(xlsx.GetEntry("xl/worksheets/sheet1.xml").Open()))
+                Assert.Contains("<t>Ann</t></is></c><c><v>15.75</v>", sheet.ReadToEnd());
+            string pdf = File.ReadAllText(Path.Combine(folder, report + ".pdf"));
+            Assert.StartsWith("%PDF", pdf);
+            Assert.Contains("Bob", pdf);
+        }
+
+        [Fact]
+        public void ARunSendsTheWorkbooksShareEmailWithItsReportToTheMailServer()
+        {
+            string file, dir = Path.Combine(Path.GetTempPath(), "wfmail-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(dir);
+            lock (typeof(BatchRunTests)) file = MakeWorkbook("wf_mail_" + Guid.NewGuid().ToString("N"));
+            var free = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
+            free.Start(); int port = ((System.Net.IPEndPoint)free.LocalEndpoint).Port; free.Stop();
+            // a mail server on this machine that keeps each message it receives as a file in dir
+            var smtp = Process.Start(new ProcessStartInfo("python3", "-W ignore -c \"import smtpd,asyncore,uuid\n" +
+                "class S(smtpd.SMTPServer):\n  def process_message(self,p,f,t,d,**k): open('" + dir + "/'+uuid.uuid4().hex+'.eml','wb').write(d)\n" +
+                "S(('127.0.0.1'," + port + "),None,decode_data=False); asyncore.loop()\"") { UseShellExecute = false });
+            try
+            {
+                var setting = (WorkflowSetting)WorkflowSetting.Instance;
+                setting.EmailUseAutodetect = false; setting.EmailServer = "127.0.0.1"; setting.EmailPort = port;
+                var engine = new Quest.WorkflowEngine.WorkflowEngine(new ModuleFactory());
+                var opened = new ManualResetEvent(false);
+                engine.FileOpenCompleted += (o, e) => opened.Set();
+                engine.FileOpen(file);
+                Assert.True(opened.WaitOne(30000), "the workbook did not open");
+                var email = engine.ShareItem.CreateNewEmail("Totals of %workbookname%", "See the report.");
+                email.SendTo = "boss@example.com"; email.SendFrom = "toad@example.com";
+                email.ReportsGuid.Add(engine.Workflows[0].MainStep.Reports[0].Guid);
+                engine.ShareItem.AddToEmailList(email);
+                var finished = new ManualResetEvent(false);
+                engine.RunAllWorkflowsFinished += (o, e) => finished.Set();
+                Thread.Sleep(500);
+                engine.RunAllWorkflows();
+                Assert.True(finished.WaitOne(60000), "the run did not end");
+                string mail = File.ReadAllText(Directory.GetFiles(dir, "*.eml").Single());
+                Assert.Contains("Subject: Totals of totals", mail);
+                Assert.Contains("boss@example.com", mail);
+                Assert.Contains("wf_mail_", mail); // the CSV report attached
+            }
+            finally { smtp.Kill(); }
+        }
+
+        [Fact]
+        public void AScheduledWorkbookIsListedAndItsTaskRunsTheDesktopProgramInBatchMode()
+        {
+            string report = "wf_sched_" + Guid.NewGuid().ToString("N"), file;
+            lock (typeof(BatchRunTests)) file = MakeWorkbook(report);
+            // the desktop program under the name the scheduler starts it by (as its build leaves it)
+            string dir = AppDomain.CurrentDomain.BaseDirectory;
+            File.Copy(Path.Combine(dir, "DesktopStart.exe"), Path.Combine(dir, "Toad.exe"), true);
+            File.Copy(Path.Combine(dir, "DesktopStart.exe.config"), Path.Combine(dir, "Toad.exe.config"), true);
+            var setting = new ScheduleSetting { ScheduleName = report, FileName = file, Frequency = Windows.TSA.Interfaces.Frequency.Once, StartAt = DateTime.Now.AddYears(1) };
+            WorkflowScheduler.Schedule(setting);
+            try
+            {
+                Assert.Equal(report, WorkflowScheduler.GetTasks(file).Single().Name);
+                Assert.Equal("-batch=true \"" + file + "\"", WorkflowScheduler.GetTaskInfo(report).Parameters);
+                var ended = new ManualResetEvent(false);
+                EventHandler onUpdate = (o, e) => { if (((Windows.TSA.Scheduling.WindowsTask)WorkflowScheduler.GetTask(report)).LastRun != null) ended.Set(); };
+                WorkflowScheduler.JobsUpdated += onUpdate;
+                WorkflowScheduler.StartTask(report);
+                Assert.True(ended.WaitOne(120000), "the task's run did not end");
+                WorkflowScheduler.JobsUpdated -= onUpdate;
+                Assert.Equal(0, WorkflowScheduler.GetTask(report).LastResult);
+                Assert.True(File.Exists(Path.Combine(Quest.Toad.ImportExport.ImportExportSettings.Instance.DefaultExportFolder, report + ".csv")));
+            }
+            finally { WorkflowScheduler.DeleteTask(report); }
         }
 
         [Fact]

@@ -745,7 +745,16 @@ namespace Quest.Toad.DB2Wrapper
     public enum Required { 
       Connection,
       Attach,
-      None 
+      None,
+      // names the DB2 plug-in (055) uses
+      CLP,
+      OSCommand,
+      Attachment = Attach,
+      Connect = Connection,
+      Ignored = None,
+      Instance = Attach,
+      NO = None,
+      No = None, 
     }
 
     public void TerminateCLPDB2bp()

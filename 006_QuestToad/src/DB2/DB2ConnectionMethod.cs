@@ -7,6 +7,13 @@ namespace Quest.Toad.DB2
     {
         Catalog,
         FreeForm,
-        CustomDefinedConnString
+        CustomDefinedConnString,
+        // names the DB2 plug-in (055) uses
+        JustBaseInfo,
+        LocalDB2Instance,
+        ODBC,
+        ODBCDriver,
+        CustomConnectionString = CustomDefinedConnString,
+        GUI = FreeForm,
     }
 }

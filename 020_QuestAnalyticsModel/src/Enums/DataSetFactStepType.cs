@@ -16,11 +16,11 @@ namespace Quest.Analytics.Model.Enums
         DeltaRowDeleted,
         Export,
         Incremental,
-        Join,
-        Merge,
-        Union,
-        Append,
-        Conforming,
+        Join = MergeJoin,
+        Merge = MergeJoin,
+        Union = MergeUnion,
+        Append = MergeUnion,
+        Conforming = 15,
         Transformcols
     }
 }

@@ -7,7 +7,7 @@ namespace Quest.Analytics.Model.Enums
     {
         ColumnValidation = 0,
         RowValidation = 1,
-        Column,
-        Rows
+        Column = ColumnValidation,
+        Rows = RowValidation
     }
 }

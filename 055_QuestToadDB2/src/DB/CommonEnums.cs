@@ -9,7 +9,12 @@ namespace Quest.Toad.DB2.DB
 	{
 		Unknown,
 		Yes,
-		No
+		No,
+		// names the DB2 plug-in uses
+		False,
+		Notset,
+		Null,
+		True,
 	}
 
     public enum ConsType
@@ -66,7 +71,9 @@ namespace Quest.Toad.DB2.DB
     {
         Unknown,
         RestoreFilePermissions,
-        DeleteFile
+        DeleteFile,
+        // names the DB2 plug-in uses
+        No,
     }
 
     public enum DeleteAction

@@ -59,7 +59,9 @@ namespace Quest.Toad.DB2.Debugger
             ClientCommand = 0,
             ClientRequest = 1,
             ConnectionRequest = 2,
-            RoutineRequest = 3
+            RoutineRequest = 3,
+            // names the DB2 plug-in uses
+            XMLCommand,
         }
 
         /// <summary>

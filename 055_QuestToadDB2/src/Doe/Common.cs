@@ -26,6 +26,9 @@ namespace Quest.Toad.DB2.Doe
         [GlobalizedName("True")]
         True,
         [GlobalizedName("False")]
-        False
+        False,
+        // names the DB2 plug-in uses
+        False_Check,
+        True_Check,
     }
 }

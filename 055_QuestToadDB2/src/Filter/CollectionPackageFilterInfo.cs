@@ -445,6 +445,9 @@ namespace Quest.Toad.DB2.Filter
             DEGREE_1 = 1 << 0,
             [SqlLiteral("'ANY'"), GlobalizedName("DEGREE(ANY) ")]
             DEGREE_ANY = 1 << 1,
+            // names the DB2 plug-in uses
+            Default,
+            None,
         }
 
         [Serializable]

@@ -137,6 +137,9 @@ namespace Quest.Toad.DB2.Filter {
             [GlobalizedName("RUN")]
             [SqlLiteral("'R'")]
             RunTime = 0x2,
+            // names the DB2 plug-in uses
+            No,
+            Yes,
         }
 
         ValidateEnum validate;
@@ -299,6 +302,9 @@ namespace Quest.Toad.DB2.Filter {
             [GlobalizedName("DEGREE(1); Migrated Plan")]
             [SqlLiteral("'   '")]
             Degree1Migrated = 0x4,
+            // names the DB2 plug-in uses
+            Default,
+            None,
         }
 
         DegreeEnum degree;

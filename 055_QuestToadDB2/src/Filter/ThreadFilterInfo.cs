@@ -309,7 +309,9 @@ namespace Quest.Toad.DB2.Filter
 			[GlobalizedName("All")]
 			All,
 			[GlobalizedName("Specified limit")]
-			Specified
+			Specified,
+			// names the DB2 plug-in uses
+			None,
 		}
 		
 		[Serializable]

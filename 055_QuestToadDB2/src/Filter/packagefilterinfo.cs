@@ -343,6 +343,9 @@ namespace Quest.Toad.DB2.Filter
 			/// </summary>
 			[GlobalizedName("DEGREE(1)"), SqlLiteral("'1  '")] DEGREE_1 = 1,
 			[GlobalizedName("DEGREE(ANY) "), SqlLiteral("'ANY'")] DEGREE_ANY = 2,
+			// names the DB2 plug-in uses
+			Default,
+			None,
 		}		
 		
 		/// <summary>

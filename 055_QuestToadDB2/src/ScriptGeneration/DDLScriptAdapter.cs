@@ -952,8 +952,8 @@ namespace Quest.Toad.DB2.ScriptGeneration
             {
                 // Only ExtendedStorage yields true; any other value, including unlisted ones,
                 // gives false. From version 9 on, extended storage is always off.
-                bp.UseExtStorage = property.Storage == BufferpoolProperty.BufferpoolExtendedStorage.ExtendedStorage ? true : 
-                    property.Storage == BufferpoolProperty.BufferpoolExtendedStorage.NotExtendedStorage ? false : false;
+                bp.UseExtStorage = property.Storage == BufferpoolExtendedStorage.ExtendedStorage ? true : 
+                    property.Storage == BufferpoolExtendedStorage.NotExtendedStorage ? false : false;
             }
             else
             {
@@ -1390,7 +1390,7 @@ namespace Quest.Toad.DB2.ScriptGeneration
                     newOne.NPages = property.Size;
                     newOne.NumBlockPages = property.NumBlockPagesInt;
                     newOne.PageSize = property.PageSizeInt;
-                    newOne.UseExtStorage = property.Storage == BufferpoolProperty.BufferpoolExtendedStorage.ExtendedStorage ? true : property.Storage == BufferpoolProperty.BufferpoolExtendedStorage.NotExtendedStorage ? false : false;
+                    newOne.UseExtStorage = property.Storage == BufferpoolExtendedStorage.ExtendedStorage ? true : property.Storage == BufferpoolExtendedStorage.NotExtendedStorage ? false : false;
                     // Only IMMEDIATE maps to true. DEFERRED additionally hides the property so the
                     // scripter omits the clause.
                     newOne.CreateImmediate = property.CreateImmediate == BufferpoolProperty.CreateType.IMMEDIATE ? true : false;

@@ -22,7 +22,9 @@ namespace Quest.Toad.DB2.SpaceAdmin
         [Quest.Toad.GlobalizedProperties.GlobalizedName("Gigabytes")]
         Gigabytes,
         [Quest.Toad.GlobalizedProperties.GlobalizedName("Pages")]
-        Pages
+        Pages,
+        // names the DB2 plug-in uses
+        KBytes,
     }
 
     /// <summary>

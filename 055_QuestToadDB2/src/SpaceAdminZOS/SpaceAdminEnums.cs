@@ -28,7 +28,9 @@ namespace Quest.Toad.DB2.SpaceAdminZOS
         [Quest.Toad.GlobalizedProperties.GlobalizedName("Gigabytes")]
         Gigabytes,
         [Quest.Toad.GlobalizedProperties.GlobalizedName("Pages")]
-        Pages
+        Pages,
+        // names the DB2 plug-in uses
+        KBytes,
     }
 
     /// <summary>

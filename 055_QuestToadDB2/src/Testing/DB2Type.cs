@@ -9,6 +9,13 @@ namespace Quest.Toad.DB2.Testing
         /// Names the platform a test runs against, so platform-specific steps can be picked.
         /// </summary>
         LUW,
-        zOS
+        zOS,
+        // names the DB2 plug-in uses
+        Cursor,
+        IndexedRows,
+        Real370,
+        RowId,
+        TimestampOffset,
+        XmlReference,
     }
 }

@@ -11,6 +11,9 @@ namespace Quest.Toad.DB2.Trl
 {
     public sealed class TrlUtil
     {
+        /// <summary>The schema segment of a TRL whose object has no schema.</summary>
+        public const string SchemaPlaceHolder = Constants.NoneSchema;
+
         internal static readonly Dictionary<string, string> DictionaryYesNo = new Dictionary<string, string>
                                                                                   {
                                                                                       { "Y", GlobalString.Yes },

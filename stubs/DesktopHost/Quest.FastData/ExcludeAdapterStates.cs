@@ -8,5 +8,7 @@ namespace Quest.FastData
     /// <summary>Whether a column is left out of the statements an adapter builds for saving edits.</summary>
     public enum ExcludeAdapterStates { Never, Always, WhenNull, Force, SetExcludeAdapter, NoAdapter, NotExcluded, AdapterOnly,
         // Oracle part (052):
-        OverLimit }
+        OverLimit,
+        // names the DB2 plug-in uses
+        Excluded, }
 }

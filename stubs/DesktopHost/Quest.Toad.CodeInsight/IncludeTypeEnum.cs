@@ -7,5 +7,8 @@ namespace Quest.Toad.CodeInsight
 {
     public enum IncludeTypeEnum { Object, Schema, Column, Keyword, ParameterList,
         // Oracle part (052):
-        DbObject }
+        DbObject,
+        // names the DB2 plug-in uses
+        DatabaseObject,
+        SchemaThenMember, }
 }

@@ -21,6 +21,8 @@ namespace Quest.Toad.ConnectionManager
     ForcedConnectWindow,
     EditProperties,
     ConnectWindow,
-    DatabaseBrowser, EditorNoProvider, Clone, AddNewConnection
+    DatabaseBrowser, EditorNoProvider, Clone, AddNewConnection,
+    // names the DB2 plug-in uses
+    ViewOnly,
     }
 }

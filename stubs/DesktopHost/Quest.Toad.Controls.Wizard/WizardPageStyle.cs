@@ -8,5 +8,7 @@ namespace Quest.Toad.Controls.Wizard
         Finish,
         Custom,
         // Oracle part (052):
-        Interior }
+        Interior,
+        // names the DB2 plug-in uses
+        Completion, }
 }

@@ -52,5 +52,23 @@ namespace Quest.Toad.DatabaseMap.ViewModel
 
         /// <summary>The connection a saved map is opened on (null when none is open).</summary>
         protected virtual Connection GetConnectionForExportedMap(ExportedMap expMap) { return null; }
+    
+        /// <summary>Most objects a map loads; CheckLimits reports when a load reaches it.</summary>
+        public int ObjectLimit { get; set; } = 1000;
+
+        /// <summary>Set when the user stops the load; the loader checks it between steps.</summary>
+        public bool IsAbortingLoad { get; set; }
+
+        protected bool GetAbortLoad() { return IsAbortingLoad; }
+
+        /// <summary>Whether the count of loaded objects has reached the limit.</summary>
+        protected virtual bool CheckLimits(int count) { return count >= ObjectLimit; }
+
+        /// <summary>Which object types the map loads.</summary>
+        public DatabaseMapSettings DatabaseMapSettings { get; set; } = new DatabaseMapSettings();
+
+        /// <summary>Dependencies to load, and those the current graph was loaded with.</summary>
+        public ReferenceFilter ReferenceFilter { get; set; } = new ReferenceFilter();
+        protected ReferenceFilter referenceFilterLoaded = new ReferenceFilter();
     }
 }

@@ -71,5 +71,18 @@ namespace Quest.Toad.Db
         {
             if (!string.IsNullOrEmpty(statement) && !startupSql.Contains(statement)) startupSql.Add(statement);
         }
+    
+        /// <summary>Index of the overlay drawn on the connection's image (set by the provider's connection).</summary>
+        public int ImageOverlayIndex { get; set; }
+
+        /// <summary>Puts the command in the open transaction, starting one when the connection is not in auto-commit.</summary>
+        protected void EnsureTransaction(IDbCommand command)
+        {
+            if (_transaction == null && !AutoCommit)
+                _transaction = BeginTransaction(command.Connection);
+            IDbTransaction tx = _transaction as IDbTransaction;
+            if (tx != null)
+                command.Transaction = tx;
+        }
     }
 }

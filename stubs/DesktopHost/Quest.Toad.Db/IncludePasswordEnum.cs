@@ -15,6 +15,9 @@ namespace Quest.Toad.Db
         // Oracle part (052):
         No, QuestCodeReplacement, Yes,
         // SAP ASE/SA part (010):
-        Exclude, Include, PasswordPlaceholder
+        Exclude, Include, PasswordPlaceholder,
+        // names the DB2 plug-in uses
+        YesDecrypted,
+        YesEncrypted,
     }
 }

@@ -2,5 +2,7 @@
 namespace Quest.Toad.Db
 {
     /// <summary>What a statement gives back: rows, an update count, or both.</summary>
-    public enum QueryResultType { None, Query, UpdateCount, QueryAndUpdateCount }
+    public enum QueryResultType { None, Query, UpdateCount, QueryAndUpdateCount,
+    // names the DB2 plug-in uses
+    Result, }
 }

@@ -9,5 +9,7 @@ namespace Quest.Toad.Gui.Confirmations
         // Oracle part (052):
         MB_OK = OK, OKOnly = OK, YesNoCustomized = YesNo,
         // hub client part (019):
-        Close = OK }
+        Close = OK,
+        // names the DB2 plug-in uses
+        RetryAbort, }
 }

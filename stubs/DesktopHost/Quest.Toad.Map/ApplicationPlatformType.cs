@@ -6,6 +6,9 @@ namespace Quest.Toad.Map
     {
         DataPoint,
         Analyst,
-        DB2
+        DB2,
+        // names the DB2 plug-in uses
+        Desktop,
+        DevStudio,
     }
 }

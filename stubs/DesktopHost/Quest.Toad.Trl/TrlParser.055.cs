@@ -3,6 +3,9 @@ namespace Quest.Toad.Trl
 {
     public partial class TrlParser
     {
+        /// <summary>The schema segment of a TRL whose object has no schema.</summary>
+        public const string QUEST_SCHEMA_PLACE_HOLDER = "QUEST_SCHEMA_PLACE_HOLDER";
+
         /// <summary>Whether the path has segments after the object (e.g. /COLUMNS).</summary>
         public bool HasExtra()
         {

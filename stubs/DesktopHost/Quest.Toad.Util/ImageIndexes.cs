@@ -8,6 +8,8 @@ namespace Quest.Toad.Util
         View = 71,
         Index = 72,
         Sequence = 73,
-        RecycleBin = 74
+        RecycleBin = 74,
+        // names the DB2 plug-in uses
+        Tablespaces,
     }
 }

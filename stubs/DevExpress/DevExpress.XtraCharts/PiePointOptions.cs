@@ -2,7 +2,7 @@
 namespace DevExpress.XtraCharts
 {
     /// <summary>How a pie's point labels show their values.</summary>
-    public class PiePointOptions
+    public partial class PiePointOptions
     {
     }
 }

@@ -2,7 +2,7 @@
 namespace DevExpress.XtraCharts
 {
     /// <summary>The part of an axis' range that is shown.</summary>
-    public class VisualAxisRange
+    public partial class VisualAxisRange
     {
         public bool Auto { get; set; } = true;
         public bool AutoSideMargins { get; set; }

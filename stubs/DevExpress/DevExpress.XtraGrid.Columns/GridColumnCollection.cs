@@ -14,6 +14,6 @@ namespace DevExpress.XtraGrid.Columns
         public GridColumn ColumnByFieldName(string fieldName) { return this.FirstOrDefault(c => string.Equals(c.FieldName, fieldName, StringComparison.OrdinalIgnoreCase)); }
         public GridColumn ColumnByName(string name) { return this.FirstOrDefault(c => c.Name == name); }
         public GridColumn this[string fieldName] { get { return ColumnByFieldName(fieldName); } }
-        protected override void InsertItem(int index, GridColumn item) { item.AbsoluteIndex = index; base.InsertItem(index, item); }
+        protected override void InsertItem(int index, GridColumn item) { item.AbsoluteIndex = index; if (OwnerView != null) item.View = OwnerView; base.InsertItem(index, item); }
     }
 }

@@ -2,7 +2,7 @@
 using System;
 namespace DevExpress.XtraGrid.Views.Base
 {
-    public class CustomColumnDataEventArgs : EventArgs
+    public partial class CustomColumnDataEventArgs : EventArgs
     {
         public CustomColumnDataEventArgs(DevExpress.XtraGrid.Columns.GridColumn column, int listSourceRowIndex, object value, bool isGetData)
         {

@@ -16,7 +16,7 @@ namespace DevExpress.XtraGrid.Views.Grid
 
         public GridView()
         {
-            Columns = new GridColumnCollection();
+            Columns = new GridColumnCollection { OwnerView = this };
             OptionsView = new GridOptionsView();
             OptionsSelection = new GridOptionsSelection();
             OptionsNavigation = new GridOptionsNavigation();

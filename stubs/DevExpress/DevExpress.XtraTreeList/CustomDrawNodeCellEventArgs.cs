@@ -7,7 +7,7 @@ using DevExpress.XtraTreeList.Nodes;
 namespace DevExpress.XtraTreeList
 {
     /// <summary>Drawing of a tree cell.</summary>
-    public class CustomDrawNodeCellEventArgs : EventArgs
+    public partial class CustomDrawNodeCellEventArgs : EventArgs
     {
         public CustomDrawNodeCellEventArgs(Graphics graphics, Rectangle bounds, TreeListNode node, TreeListColumn column, object cellValue, string cellText)
         {

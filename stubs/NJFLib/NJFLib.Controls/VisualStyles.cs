@@ -5,5 +5,7 @@ using System.Data;
 
 namespace NJFLib.Controls
 {
-    public enum VisualStyles { Mozilla, XP, Win9x, DoubleDots, Lines, Toad, /* SAP ASE/SA part (010): */ Explorer, NET, Office2003 }
+    public enum VisualStyles { Mozilla, XP, Win9x, DoubleDots, Lines, Toad, /* SAP ASE/SA part (010): */ Explorer, NET, Office2003,
+    // names the DB2 plug-in uses
+    Default, }
 }

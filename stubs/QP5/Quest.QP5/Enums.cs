@@ -53,7 +53,9 @@ namespace Quest.QP5
         // SAP ASE/SA part (010):
         Edition2007R3p1,
         // DB2 part (055):
-        ExtendedV3 = 40, PARSEINFO_VERSION_LATEST = Current, Ver32 = V32, Version1 = 41, Version5_4 = 42
+        ExtendedV3 = 40, PARSEINFO_VERSION_LATEST = Current, Ver32 = V32, Version1 = 41, Version5_4 = 42,
+        // names the DB2 plug-in uses
+        DBMS,
     }
     public enum LanguageExtensions { None = 0, DB2_V9_7, ParseTable, Ext_SQLPL_7,
         // ODBC/PostgreSQL parts:

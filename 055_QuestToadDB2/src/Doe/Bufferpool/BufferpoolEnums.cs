@@ -15,7 +15,9 @@ namespace Quest.Toad.DB2.Doe.Bufferpool
 		NotExtendedStorage,
 
 		[GlobalizedName("EXTENDED STORAGE")]
-		ExtendedStorage
+		ExtendedStorage,
+		// names the DB2 plug-in uses
+		NonExtendedStorage = NotExtendedStorage,
 	}
 
 	/// <summary>

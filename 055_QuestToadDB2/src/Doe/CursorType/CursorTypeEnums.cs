@@ -27,7 +27,9 @@ namespace Quest.Toad.DB2.Doe.CursorType
 		RowOfTableView,
 
 		[GlobalizedName("Row of Cursor Type Global Variable")]
-		RowOfCursorType
+		RowOfCursorType,
+		// names the DB2 plug-in uses
+		RowOfRowType,
 	}
 
 }

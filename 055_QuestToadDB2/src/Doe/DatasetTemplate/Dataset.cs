@@ -44,7 +44,9 @@ namespace Quest.Toad.DB2.Doe.DatasetTemplate
         [GlobalizedName("Disk")]
         Disk,
         [GlobalizedName("Tape")]
-        Tape
+        Tape,
+        // names the DB2 plug-in uses
+        None,
     }
 
     public enum RetentionEnum

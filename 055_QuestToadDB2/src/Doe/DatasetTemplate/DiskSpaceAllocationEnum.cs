@@ -8,6 +8,8 @@ namespace Quest.Toad.DB2.Doe.DatasetTemplate
 	public enum DiskSpaceAllocationEnum
 	{
 		[GlobalizedName("User specified")]
-		User = 0
+		User = 0,
+		// names the DB2 plug-in uses
+		Absolute,
 	}
 }

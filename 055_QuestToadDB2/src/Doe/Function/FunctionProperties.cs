@@ -100,7 +100,9 @@ namespace Quest.Toad.DB2.Doe.Function
             /// Aggregate Interface
             /// </summary>
             [GlobalizedName("Aggregate Interface")]
-            AggregateInterface
+            AggregateInterface,
+            // names the DB2 plug-in uses
+            FuctionDBType,
         }
 
         /// <summary>
@@ -124,7 +126,9 @@ namespace Quest.Toad.DB2.Doe.Function
             /// No
             /// </summary>
             [GlobalizedName("No")]
-            NO
+            NO,
+            // names the DB2 plug-in uses
+            NONE,
         }
 
         /// <summary>

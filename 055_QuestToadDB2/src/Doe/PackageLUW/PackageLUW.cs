@@ -137,7 +137,9 @@ namespace Quest.Toad.DB2.Doe.PackageLUW
         [GlobalizedName("Always")]
         Always,
         [GlobalizedName("On first run only")]
-        Once
+        Once,
+        // names the DB2 plug-in uses
+        Na,
     }
 
     public enum ResolveEnum
@@ -147,7 +149,9 @@ namespace Quest.Toad.DB2.Doe.PackageLUW
         [GlobalizedName("Any")]
         Any,
         [GlobalizedName("Conservative")]
-        Conservative
+        Conservative,
+        // names the DB2 plug-in uses
+        Na,
     }
 
     public enum SQLErrorEnum
@@ -169,7 +173,10 @@ namespace Quest.Toad.DB2.Doe.PackageLUW
         [GlobalizedName("Run")]
         Run,
         [GlobalizedName("Bind")]
-        Bind
+        Bind,
+        // names the DB2 plug-in uses
+        No,
+        Yes,
     }
 
     #endregion

@@ -111,7 +111,9 @@ namespace Quest.Toad.DB2.Doe.PackageZOS
         [GlobalizedName("RRSAF")]
         RRSAF,
         [GlobalizedName("Unkown")]
-        Unknown
+        Unknown,
+        // names the DB2 plug-in uses
+        GENERIC,
     }
 
     /// <summary>
@@ -178,7 +180,10 @@ namespace Quest.Toad.DB2.Doe.PackageZOS
         [GlobalizedName("1")]
         One,
         [GlobalizedName("Any")]
-        Any
+        Any,
+        // names the DB2 plug-in uses
+        Default,
+        None,
     }
 
     public enum DynamicRulesEnum

@@ -11,6 +11,9 @@ namespace Quest.Toad.DB2.Doe.PackageZOS
 		Run,
 
 		[GlobalizedNameAttribute( "Bind" )]
-		Bind
+		Bind,
+		// names the DB2 plug-in uses
+		No,
+		Yes,
 	}
 }

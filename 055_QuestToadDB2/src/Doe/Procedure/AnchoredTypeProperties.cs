@@ -19,7 +19,12 @@ namespace Quest.Toad.DB2.Doe.Procedure
 			[Quest.Toad.GlobalizedProperties.GlobalizedName("Global Variable value type")]	GlobalVariableValue,
 			[Quest.Toad.GlobalizedProperties.GlobalizedName("Table or View column value type")]	TableViewColumnValue,
 			[Quest.Toad.GlobalizedProperties.GlobalizedName("Table or View row type")]	TableViewRowType,
-			[Quest.Toad.GlobalizedProperties.GlobalizedName("Gloval Variable Cusor row type")] GVCursorRowType
+			[Quest.Toad.GlobalizedProperties.GlobalizedName("Gloval Variable Cusor row type")] GVCursorRowType,
+			// names the DB2 plug-in uses
+			Table,
+			TableColumn,
+			TableRowColumn,
+			TableViewColumnRowType,
 		}
 
 		#region Static and Constant variables

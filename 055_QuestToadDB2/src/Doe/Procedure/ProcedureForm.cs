@@ -240,7 +240,7 @@ namespace Quest.Toad.DB2.Doe.Procedure
 					properties.SourceSchema = m_origcnsProcedure.SourceRoutine.SchemaName;
 					// A source package is recorded only when the source routine's parent is not a
 					// schema. Otherwise SourcePackage stays null.
-					properties.SourcePackage = m_origcnsProcedure.SourceRoutine.Parent.Type != Constants.SQLObject.SCHEMA ? m_origcnsProcedure.SourceRoutine.Owner : null;
+					properties.SourcePackage = m_origcnsProcedure.SourceRoutine.Parent.Type != SQLObject.SCHEMA ? m_origcnsProcedure.SourceRoutine.Owner : null;
 					properties.SourceName = m_origcnsProcedure.SourceRoutine.Name;
 					properties.ParamCount = m_origcnsProcedure.SourceParameterCount;
 					properties.UniqueID = m_origcnsProcedure.SourceUniqueID;
@@ -667,16 +667,16 @@ namespace Quest.Toad.DB2.Doe.Procedure
 
                     string schemaName = properties.SourceSchema;
                     NodeId nodeId = NodeId.Create(TrlUtil.RealObjectName(schemaName),
-                                                  Constants.SQLObject.SCHEMA, null);
+                                                  SQLObject.SCHEMA, null);
 
                     string packageName = properties.SourcePackage;
                     if (!string.IsNullOrEmpty(packageName))
                     {
-                        nodeId = NodeId.Create(nodeId, TrlUtil.RealObjectName(packageName), Constants.SQLObject.PACKAGE, null);
+                        nodeId = NodeId.Create(nodeId, TrlUtil.RealObjectName(packageName), SQLObject.PACKAGE, null);
                     }
 
                     string procName = properties.SourceName;
-                    nodeId = NodeId.Create(nodeId, TrlUtil.RealObjectName(procName), Constants.SQLObject.REMOTE_PROCEDURE, null);
+                    nodeId = NodeId.Create(nodeId, TrlUtil.RealObjectName(procName), SQLObject.REMOTE_PROCEDURE, null);
                     _cnsProcedure.SourceRoutine = nodeId;
                     _cnsProcedure.SourceParameterCount = properties.ParamCount;
                     _cnsProcedure.SourceUniqueID = properties.UniqueID;
@@ -1274,10 +1274,10 @@ namespace Quest.Toad.DB2.Doe.Procedure
 					factory.SetConnection(dbConn, false);
 					// for creation
 
-					NodeId newNodeId = NodeId.Create(NameToModel(schemaListControl.SchemaName), Constants.SQLObject.SCHEMA, null);
+					NodeId newNodeId = NodeId.Create(NameToModel(schemaListControl.SchemaName), SQLObject.SCHEMA, null);
 					if (!String.IsNullOrWhiteSpace(moduleTextEdit.Text))
 					{
-						newNodeId = NodeId.Create(newNodeId, NameToModel(moduleTextEdit.Text), Constants.SQLObject.MODULE, null);
+						newNodeId = NodeId.Create(newNodeId, NameToModel(moduleTextEdit.Text), SQLObject.MODULE, null);
 					}
 
 					string specificName;
@@ -1291,7 +1291,7 @@ namespace Quest.Toad.DB2.Doe.Procedure
 					else
 						specificName = m_origcnsProcedure.SpecificName;
 
-					newNodeId = NodeId.Create(newNodeId, specificName, Constants.SQLObject.PROCEDURE, null);
+					newNodeId = NodeId.Create(newNodeId, specificName, SQLObject.PROCEDURE, null);
 					if (IsCreate || IsCreateLike)
 					{
 						DDLScriptAdapter.setFactorySettings(factory, Connection);
@@ -1320,7 +1320,7 @@ namespace Quest.Toad.DB2.Doe.Procedure
 					// initialize trl
 					TrlParser trlParser = new TrlParser(Connection.TypeTrl);
 					trlParser.Type = "PROCEDURE"; //No LOC
-					trlParser.Schema = TrlUtil.RealObjectName(newNodeId.GetParent(Constants.SQLObject.SCHEMA).Name);
+					trlParser.Schema = TrlUtil.RealObjectName(newNodeId.GetParent(SQLObject.SCHEMA).Name);
 					// Compares with String.Empty, not IsNullOrEmpty, so a null SpecificName takes
 					// the first branch and passes null to RealObjectName.
 					if (properties.SpecificName != String.Empty)
@@ -1978,10 +1978,10 @@ namespace Quest.Toad.DB2.Doe.Procedure
 				factory.SetConnection(dbConn, false);
 				// for creation
 
-				NodeId newNodeId = NodeId.Create(NameToModel(schemaListControl.SchemaName), Constants.SQLObject.SCHEMA, null);
+				NodeId newNodeId = NodeId.Create(NameToModel(schemaListControl.SchemaName), SQLObject.SCHEMA, null);
 				if (!String.IsNullOrWhiteSpace(moduleTextEdit.Text))
 				{
-					newNodeId = NodeId.Create(newNodeId, NameToModel(moduleTextEdit.Text), Constants.SQLObject.MODULE, null);
+					newNodeId = NodeId.Create(newNodeId, NameToModel(moduleTextEdit.Text), SQLObject.MODULE, null);
 				}
 
 				string specificName;
@@ -1994,7 +1994,7 @@ namespace Quest.Toad.DB2.Doe.Procedure
 				else
 					specificName = m_origcnsProcedure.SpecificName;
 
-				newNodeId = NodeId.Create(newNodeId, specificName, Constants.SQLObject.PROCEDURE, null);
+				newNodeId = NodeId.Create(newNodeId, specificName, SQLObject.PROCEDURE, null);
 				if (IsCreate || IsCreateLike)
 				{
 					DDLScriptAdapter.setFactorySettings(factory, Connection);

@@ -26,7 +26,9 @@ namespace Quest.Toad.DB2.Doe.Procedure
             [GlobalizedName("External")]
             EXTERNAL,
             [GlobalizedName("Sourced")]
-            SOURCED
+            SOURCED,
+            // names the DB2 plug-in uses
+            SQLPL,
         }
 
         public enum Language

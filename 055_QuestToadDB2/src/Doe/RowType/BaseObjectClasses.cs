@@ -16,6 +16,8 @@ namespace Quest.Toad.DB2.Doe.RowType
 		[GlobalizedNameAttribute( "Row of Table/View" )]
 		RowOfTableView,
 		[GlobalizedNameAttribute( "Row of Cursor Type Global Variable" )]
-		RowOfCursorType
+		RowOfCursorType,
+		// names the DB2 plug-in uses
+		RowOfRowType,
 	}
 }

@@ -13,6 +13,8 @@ namespace Quest.Toad.DB2.Doe.StructuredType
 
 		ReadSqlData,
 
-		ModifiesSqlData
+		ModifiesSqlData,
+		// names the DB2 plug-in uses
+		ReadsSqlData,
 	}
 }

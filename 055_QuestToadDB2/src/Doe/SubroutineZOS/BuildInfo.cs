@@ -18,7 +18,10 @@ namespace Quest.Toad.DB2.Doe.SubroutineZOS
 		{
 			Create,
 			Alter,
-			Compile
+			Compile,
+			// names the DB2 plug-in uses
+			ALTER = Alter,
+			CREATE = Create,
 		}
 
 		private const string baseCompile = "CALL SYSPROC.DSNTPSMP(";

@@ -36,6 +36,8 @@ namespace Quest.Toad.DB2.Doe.SubroutineZOS
 		Scale8,
 
 		[GlobalizedNameAttribute( "9" )]
-		Scale9
+		Scale9,
+		// names the DB2 plug-in uses
+		Default,
 	}
 }

@@ -21,6 +21,8 @@ namespace Quest.Toad.DB2.Doe.SubroutineZOS
 		ALTER_REBUILD_DEBUG,
 
 		[GlobalizedNameAttribute( "ALTER_REBIND" )]
-		ALTER_REBIND
+		ALTER_REBIND,
+		// names the DB2 plug-in uses
+		NONE = None,
 	}
 }

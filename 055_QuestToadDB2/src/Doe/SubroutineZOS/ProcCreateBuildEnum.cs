@@ -14,6 +14,8 @@ namespace Quest.Toad.DB2.Doe.SubroutineZOS
 		BUILD,
 
 		[GlobalizedNameAttribute( "BUILD_DEBUG" )]
-		BUILD_DEBUG
+		BUILD_DEBUG,
+		// names the DB2 plug-in uses
+		NONE = None,
 	}
 }

@@ -17,6 +17,8 @@ namespace Quest.Toad.DB2.Doe.SubroutineZOS
 		Megabytes,
 
 		[GlobalizedNameAttribute( "Gigabytes" )]
-		Gigabytes
+		Gigabytes,
+		// names the DB2 plug-in uses
+		Column,
 	}
 }

@@ -17,6 +17,9 @@ namespace Quest.Toad.DB2.Doe.SubroutineZOS
 		SBCS,
 
 		[GlobalizedNameAttribute( "MIXED" )]
-		Mixed
+		Mixed,
+		// names the DB2 plug-in uses
+		Bytes,
+		Default,
 	}
 }

@@ -17,6 +17,8 @@ namespace Quest.Toad.DB2.Doe.Table
 		Structured,
 
 		[GlobalizedNameAttribute( "Referenced" )]
-		Referenced
+		Referenced,
+		// names the DB2 plug-in uses
+		Standard,
 	}
 }

@@ -36,6 +36,11 @@ namespace Quest.Toad.DB2.Doe.Table
 		CurrentTimestamp,
 
 		[GlobalizedNameAttribute( "CURRENT MEMBER" )]
-		CurrentMember
+		CurrentMember,
+		// names the DB2 plug-in uses
+		EmptyString,
+		NullString,
+		RoutineDefault,
+		UserDefined,
 	}
 }

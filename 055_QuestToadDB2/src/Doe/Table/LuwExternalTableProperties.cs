@@ -277,7 +277,9 @@ namespace Quest.Toad.DB2.Doe.Table
 			[GlobalizedName("Dot")]
 			Dot = 0,
 			[GlobalizedName("Comma")]
-			Comma = 1
+			Comma = 1,
+			// names the DB2 plug-in uses
+			Period,
 		}
 		public enum IgnoreZeroEnum
 		{
@@ -310,7 +312,9 @@ namespace Quest.Toad.DB2.Doe.Table
 			[GlobalizedName("\\n")]
 			NL = 0,
 			[GlobalizedName("\\r")]
-			CR = 1
+			CR = 1,
+			// names the DB2 plug-in uses
+			LF,
 		}
 		#endregion ExternalTable properties
 

@@ -92,7 +92,9 @@ namespace Quest.Toad.DB2.Doe.TableZOS
         [Quest.Toad.GlobalizedProperties.GlobalizedName("Field Procedure")]
         FieldProc,
         [Quest.Toad.GlobalizedProperties.GlobalizedName("Generated")]
-        Gerenated
+        Gerenated,
+        // names the DB2 plug-in uses
+        Null,
     };
 
     /// <summary>

@@ -19,7 +19,9 @@ namespace Quest.Toad.DB2.Doe.Tablespace
         [Quest.Toad.GlobalizedProperties.GlobalizedName("System temporary")]
         SYSTEM_TEMPORARY,
         [Quest.Toad.GlobalizedProperties.GlobalizedName("User temporary")]
-        USER_TEMPORARY
+        USER_TEMPORARY,
+        // names the DB2 plug-in uses
+        STANDARD,
     }
     /// <summary>
     /// Member names start with an underscore because an identifier cannot start with a digit.

@@ -29,6 +29,8 @@ namespace Quest.Toad.DB2.Doe.TablespaceZOS
         [GlobalizedName("Range-partitioned")]
         RangePart,
         [GlobalizedName("Partition-by-growth")]
-        PartByGrowth
+        PartByGrowth,
+        // names the DB2 plug-in uses
+        Segmented,
     };
 }

@@ -54,7 +54,9 @@ namespace Quest.Toad.DB2.SpaceAdmin.ViewGrowth
     {
         Tablespace,
         Tables_Indexes,
-        Tablespace_Tables_Indexes
+        Tablespace_Tables_Indexes,
+        // names the DB2 plug-in uses
+        None,
     }
 
     /// <summary>

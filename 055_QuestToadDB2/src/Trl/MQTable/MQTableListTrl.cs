@@ -20,6 +20,9 @@ namespace Quest.Toad.DB2.Trl.MQTable
 	/// </summary>
 	public sealed class MQTableListTrl : DB2FilteredSqlTrl, ITrlImages, ITrlHelpTopic, ITrlListSource, ITrlHasColumnList, ITrlTypeExtended, ITrlExtraColumnsAvailable
 	{
+		/// <summary>The TRL type of the list (DB2ObjectTypeInfo.MQTable).</summary>
+		public const string TYPE = DB2ObjectTypeInfo.MQTable;
+
 		/// <summary>
 		/// Builds the location under the connection's type path with an MQTABLE segment, then
 		/// rejects a schema name that is itself a location string.

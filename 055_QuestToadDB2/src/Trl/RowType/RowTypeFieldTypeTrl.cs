@@ -27,7 +27,9 @@ namespace Quest.Toad.DB2.Trl.RowType
         /// Tells the type screen how to treat the Length field for this type. NA means length does
         /// not apply.
         /// </summary>
-        public enum LengthType { Fixed, Variable, PrecisionBased, Large, NA };
+        public enum LengthType { Fixed, Variable, PrecisionBased, Large, NA,
+        // names the DB2 plug-in uses
+        LengthBased, };
 
         string dtName;
         int dtLength;

@@ -16,7 +16,12 @@ namespace Quest.Toad.DB2.Trl.Subroutine
             Variable, // BINARY, VARBINARY, CHARACTER, VARCHAR, GRAPHIC, VARGRAPHIC, NCHAR, NVARCHAR
             PrecisionBased, // TIMESTAMP, DECFLOAT, DECIMAL
             Large, // BLOB, CLOB, DBCLOB, NCLOB
-            NA // TABLE LIKE, Distinct Type, Structured Type, Reference, Array Type, Cursor Type, Row Type, Anchored Type
+            NA, // TABLE LIKE, Distinct Type, Structured Type, Reference, Array Type, Cursor Type, Row Type, Anchored Type
+            // names the DB2 plug-in uses
+            FixedLength,
+            Length,
+            LengthBased,
+            StrictTypes,
         }
 
         /// <summary>

@@ -18,6 +18,9 @@ namespace Quest.Toad.DB2.Trl.Synonym
 	/// </summary>
 	public sealed class SynonymListTrl : DB2FilteredSqlTrl, ITrlImages, ITrlListSource, ITrlHelpTopic, ITrlTypeExtended, ITrlExtraColumnsAvailable
 	{
+		/// <summary>The TRL type of the list (DB2ObjectTypeInfo.Synonym).</summary>
+		public const string TYPE = DB2ObjectTypeInfo.Synonym;
+
 		static private Sql sqlSynonymListAll;
 
 		/// <summary>

@@ -379,7 +379,9 @@ namespace Quest.Toad.DB2.Trl.TableColumns
 			/// <summary>
 			/// Not applicable
 			/// </summary>
-			NA
+			NA,
+			// names the DB2 plug-in uses
+			Bytes,
 		}
 
 		private readonly TrlCollection trls;

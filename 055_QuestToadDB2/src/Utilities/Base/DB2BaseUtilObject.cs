@@ -90,7 +90,9 @@ namespace Quest.Toad.DB2.Utilities.Base
         public enum ReorgModeEnum
         {
             Tablespace = 0,
-            Index = 1
+            Index = 1,
+            // names the DB2 plug-in uses
+            TableSpace = Tablespace,
         }
 
         public enum CopyModeEnum

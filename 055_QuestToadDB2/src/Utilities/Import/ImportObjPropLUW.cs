@@ -96,6 +96,8 @@ namespace Quest.Toad.DB2.Utilities.Import
             [GlobalizedNameAttribute("None exist in target table")]X,
             [GlobalizedNameAttribute("Ignore input data")]IDENTITYIGNORE,
             [GlobalizedNameAttribute("Missing input data")]IDENTITYMISSING,
+            // names the DB2 plug-in uses
+            Default,
         }
 
         public enum ImpFileTypeEnum

@@ -55,5 +55,7 @@ namespace Quest.Toad.DB2.Utilities.Recover{
 
         [GlobalizedName("Error range")]
         ERRORRANGE,
+        // names the DB2 plug-in uses
+        PRIMARYONLY,
     }
 }

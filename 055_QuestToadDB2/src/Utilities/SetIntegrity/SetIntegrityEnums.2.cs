@@ -15,7 +15,9 @@ namespace Quest.Toad.DB2.Utilities.SetIntegrity
         [GlobalizedNameAttribute("Immediate")]
         Immediate = 0,
         [GlobalizedNameAttribute("Deferred")]
-        Deferred = 1
+        Deferred = 1,
+        // names the DB2 plug-in uses
+        Cascaded,
     }
 
     /// <summary>
@@ -59,6 +61,8 @@ namespace Quest.Toad.DB2.Utilities.SetIntegrity
         Prune = 3,
         [GlobalizedNameAttribute("Off")]
         Off = 4,
+        // names the DB2 plug-in uses
+        Immediate,
 
     }
     /// <summary>

@@ -1,0 +1,8 @@
+// Stand-in for DevExpress (not served): only the members the parts call, over the WinForms control that does the job.
+namespace DevExpress.XtraBars
+{
+    public partial class Bar
+    {
+        public void AddItems(BarItem[] items) { foreach (var i in items) ItemLinks.Add(i); }
+    }
+}
