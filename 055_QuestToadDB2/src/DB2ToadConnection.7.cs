@@ -659,11 +659,11 @@ namespace Quest.Toad.DB2
         {
             get 
             {
-                bool isLuw = Map.MapValidation.CurrToadOptions.DB2LUWCore;
-                bool isZos = Map.MapValidation.CurrToadOptions.DB2ZOSCore;
+                bool isLuw = Quest.Toad.Map.MapValidation.CurrToadOptions.DB2LUWCore;
+                bool isZos = Quest.Toad.Map.MapValidation.CurrToadOptions.DB2ZOSCore;
                 return ((Type == "DB2ZOS") && isZos
                         ||(Type == "DB2") && isLuw
-                        ||Map.MapValidation.IsAnalystsApp());
+                        ||Quest.Toad.Map.MapValidation.IsAnalystsApp());
             }
         }
 

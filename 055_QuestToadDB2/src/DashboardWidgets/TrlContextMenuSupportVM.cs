@@ -8,6 +8,15 @@ namespace Quest.Toad.DB2.DashboardWidgets
     {
         public event PropertyChangedEventHandler PropertyChanged;
 
+        public TrlContextMenuSupportVM() { }
+
+        /// <summary>A row for the object, named by it.</summary>
+        public TrlContextMenuSupportVM(ITrl trl)
+        {
+            Trl = trl;
+            Name = trl == null ? null : trl.Name;
+        }
+
         public ITrl Trl { get; set; }
 
         /// <summary>The name shown for the row.</summary>

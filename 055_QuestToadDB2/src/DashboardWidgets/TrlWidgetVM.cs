@@ -7,7 +7,7 @@ namespace Quest.Toad.DB2.DashboardWidgets
     /// <summary>A widget view model showing a node's data: the node is read on refresh and the data handed to OnAfterTrlUpdated.</summary>
     public abstract class TrlWidgetVM : WidgetVM
     {
-        private ITrl trl;
+        protected ITrl trl;
 
         public ITrl Trl
         {

@@ -23,6 +23,12 @@ namespace Quest.Toad.DB2.Doe
   /// </summary>
   public class BaseEditorForm : BaseDialogForm, IConnectionEventSink
   {
+    /// <summary>Name as shown in the editor (see DB2BaseDoeForm.NameToUI).</summary>
+    public static string NameToUI(string name) { return DB2BaseDoeForm.NameToUI(name); }
+
+    /// <summary>Name as the model holds it (see DB2BaseDoeForm.NameToModel).</summary>
+    public static string NameToModel(string text) { return DB2BaseDoeForm.NameToModel(text); }
+
     private IConnection m_connection;
     private bool m_commitInDDL = true;
     private static readonly object connectionChangedEvent = new object();

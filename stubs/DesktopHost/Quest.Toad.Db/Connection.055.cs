@@ -84,5 +84,9 @@ namespace Quest.Toad.Db
             if (tx != null)
                 command.Transaction = tx;
         }
+    
+        /// <summary>Keys of a saved DB2 connection's extra parameters: the chosen ODBC driver, and that it is the 64-bit one.</summary>
+        public const string DB2ODBCDriverName = "DB2ODBCDriverName";
+        public const string DB2ODBCDriver64BitSuffix = "DB2ODBCDriver64BitSuffix";
     }
 }

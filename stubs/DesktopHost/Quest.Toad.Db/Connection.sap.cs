@@ -20,7 +20,7 @@ namespace Quest.Toad.Db
         public virtual string ImportConvertColumnName(string originalName) { return originalName; }
     
         /// <summary>The transaction the session is in (the connection's explicit one), else null.</summary>
-        public virtual object GetExistingTransaction(System.Data.IDbConnection connection) { return _transaction; }
+        public virtual System.Data.IDbTransaction GetExistingTransaction(System.Data.IDbConnection connection) { return _transaction as System.Data.IDbTransaction; }
 
         /// <summary>Sets a parameter's provider type from a database type name.</summary>
         public void AssignParameterType(System.Data.IDataParameter par, string datatype) { AssignParameterType(par, datatype, null); }

@@ -3,6 +3,9 @@ namespace Quest.Toad.Debugger
 {
     public abstract partial class DebugProviderBase
     {
+        /// <summary>The thread that inspects the session (the one the provider is made and initialized on).</summary>
+        protected System.Threading.Thread inspectingThread = System.Threading.Thread.CurrentThread;
+
         /// <summary>Frees the session's resources; disposing is true when called from Dispose().</summary>
         protected virtual void Dispose(bool disposing) { }
 

@@ -5,7 +5,5 @@ namespace Quest.Toad.Doe
     {
         /// <summary>Shows how many of the drop steps are done.</summary>
         protected virtual void UpdateProgressBar(int finishedSteps, int totalSteps) { }
-        /// <summary>Whether the drop script may run on a background thread (the default).</summary>
-        protected virtual bool AllowBackgroundExecute { get { return true; } }
     }
 }

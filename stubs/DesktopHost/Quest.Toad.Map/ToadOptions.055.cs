@@ -12,5 +12,8 @@ namespace Quest.Toad.Map
         public bool DB2LUWSQLAnalysis { get; private set; }
         /// <summary>Whether the edition is DB2 z/OS Xpert.</summary>
         public bool DB2ZOSXpert { get; private set; }
+        /// <summary>Whether the edition includes the DB2 LUW / z/OS core modules (dashboard, compare).</summary>
+        public bool DB2LUWCore { get; private set; }
+        public bool DB2ZOSCore { get; private set; }
     }
 }

@@ -10,7 +10,7 @@ namespace Quest.Toad.Trl
         private readonly string _caption;
         private readonly string _id;
         public SimpleExtraColumn(string caption, string id) : this(caption, id, false) { }
-        public SimpleExtraColumn(string caption, string id, bool visibleByDefault) { _caption = caption; _id = id; VisibleByDefault = visibleByDefault; }
+        public SimpleExtraColumn(string caption, string id, bool isDefault) { _caption = caption; _id = id; VisibleByDefault = isDefault; }
         public override string Caption { get { return _caption; } }
         public override string Id { get { return _id; } }
         public bool VisibleByDefault { get; private set; }

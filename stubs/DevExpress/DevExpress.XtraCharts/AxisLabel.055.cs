@@ -4,6 +4,6 @@ namespace DevExpress.XtraCharts
     public partial class AxisLabel
     {
         public int Angle { get; set; }
-        public bool EnableAntialiasing { get; set; }
+        public DevExpress.Utils.DefaultBoolean EnableAntialiasing { get; set; }
     }
 }

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 
 namespace DevExpress.XtraCharts
 {
-    public class SeriesCollection : List<Series>
+    public partial class SeriesCollection : List<Series>
     {
         /// <summary>The series with that name, or null.</summary>
         public Series this[string name] { get { return Find(s => s.Name == name); } }

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 
 namespace DevExpress.XtraCharts
 {
-    public class SeriesPointCollection : List<SeriesPoint>
+    public partial class SeriesPointCollection : List<SeriesPoint>
     {
     }
 }

@@ -6,7 +6,7 @@ namespace DevExpress.XtraCharts
         public string Name { get; set; }
         public int PaneID { get; set; }
         public ChartElementVisibility Visibility { get; set; }
-        public bool EnableAxisXScrolling { get; set; }
+        public DevExpress.Utils.DefaultBoolean EnableAxisXScrolling { get; set; }
         public PaneLayoutOptions LayoutOptions { get; } = new PaneLayoutOptions();
     }
 }

@@ -16,6 +16,6 @@ namespace DevExpress.XtraTreeList.Columns
         public bool Visible { get; set; } = true;
         public int Width { get; set; }
         public RepositoryItem ColumnEdit { get; set; }
-        public DevExpress.XtraGrid.Columns.OptionsColumn OptionsColumn { get; } = new DevExpress.XtraGrid.Columns.OptionsColumn();
+        public TreeListOptionsColumn OptionsColumn { get; } = new TreeListOptionsColumn();
     }
 }

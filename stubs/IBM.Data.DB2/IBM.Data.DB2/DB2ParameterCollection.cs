@@ -7,7 +7,7 @@ using System.Linq;
 
 namespace IBM.Data.DB2
 {
-    public class DB2ParameterCollection : DbParameterCollection
+    public partial class DB2ParameterCollection : DbParameterCollection
     {
         private readonly List<DB2Parameter> _items = new List<DB2Parameter>();
         public DB2Parameter Add(string name, DB2Type type, int size) { var p = new DB2Parameter(name, type, size); _items.Add(p); return p; }

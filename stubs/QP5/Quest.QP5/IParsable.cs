@@ -3,7 +3,7 @@ using System.Xml;
 
 namespace Quest.QP5
 {
-    public interface IParsable
+    public partial interface IParsable
     {
         ChunkTypes ChunkType { get; }
         XmlDocument ParseInfo(ParseInfoFlag flags);

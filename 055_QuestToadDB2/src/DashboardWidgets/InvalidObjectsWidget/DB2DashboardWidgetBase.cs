@@ -5,8 +5,11 @@ using Quest.Toad.Trl;
 namespace Quest.Toad.DB2.DashboardWidgets.InvalidObjectsWidget
 {
     /// <summary>Base of the DB2 dashboard widgets: the server type a widget is for and the database it shows.</summary>
-    public abstract class DB2DashboardWidgetBase : WidgetBase
+    public abstract class DB2DashboardWidgetBase : WidgetBase, IWidgetSingle
     {
+        /// <summary>The name the widget is listed under in a summary widget (its connection).</summary>
+        public string SummaryName { get; set; }
+
         /// <summary>The DB2 server type a widget works with.</summary>
         public enum DatabaseType
         {

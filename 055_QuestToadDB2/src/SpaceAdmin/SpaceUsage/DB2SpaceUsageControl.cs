@@ -532,7 +532,7 @@ namespace Quest.Toad.DB2.SpaceAdmin.SpaceUsage
 				m_formatter = new Quest.Toad.DB2.SpaceAdmin.SpaceAdminUnitFormatter();
 				// The size unit is read once, at construction. Changing the setting later only
 				// takes effect through the settings notification.
-				Quest.Toad.DB2.Settings.LUW.SpaceAdminSettingsLUW spaceAdminSettings = Quest.Toad.DB2.Settings.DB2Settings.Instance.LUWSettings.SpaceAdminSettings;
+				Quest.Toad.DB2.Settings.LUW.SpaceAdminSettingsLUW spaceAdminSettings = Quest.Toad.DB2.DB2Settings.Instance.LUWSettings.SpaceAdminSettings;
 				m_formatter.Unit = spaceAdminSettings.Unit;
 				gridviewTablespaces.CustomUnboundColumnData += new DevExpress.XtraGrid.Views.Base.CustomColumnDataEventHandler(this.gridviewTablespaces_CustomUnboundColumnData);
 				// Tablespace page counts display through the unit formatter. The DPF calculated

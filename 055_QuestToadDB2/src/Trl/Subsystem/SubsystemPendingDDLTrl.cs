@@ -21,7 +21,7 @@ namespace Quest.Toad.DB2.Trl.Subsystem
         /// </summary>
         public static void SubsystemPendingDDLQueryDone(object sender, EventArgs e)
 		{
-			FastTable dt = Quest.Toad.Trl.TrlUtil.GetDataTable(sender);
+			FastTable dt = TrlUtil.GetDataTable(sender);
 			if (dt == null)
 				return;
 
@@ -31,7 +31,7 @@ namespace Quest.Toad.DB2.Trl.Subsystem
 
 		public static void DescribeSubsystemPendingDDLColumns(FastTable dt)
 		{
-            Quest.Toad.Trl.TrlUtil.TranslateColumn(dt, "OBJTYPE", new string[,] { { "I", "Index" }, { "S", "Tablespace" } });
+            TrlUtil.TranslateColumn(dt, "OBJTYPE", new string[,] { { "I", "Index" }, { "S", "Tablespace" } });
 		}
 	}
 }

@@ -10,6 +10,9 @@ namespace Quest.Toad.DB2.Utilities.Base
     /// </summary>
     public class BaseUtilForm : DB2BaseDoeForm
     {
+        /// <summary>The tree of the objects the utility runs on.</summary>
+        protected DevExpress.XtraTreeList.TreeList ObjectTreeList { get; } = new DevExpress.XtraTreeList.TreeList();
+
         /// <summary>Opens the utility the action names for the nodes.</summary>
         public static void Execute(object sender, ITrl[] trls)
         {

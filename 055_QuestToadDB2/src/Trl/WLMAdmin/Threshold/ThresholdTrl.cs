@@ -371,7 +371,7 @@ namespace Quest.Toad.DB2.Trl.WLMAdmin.Threshold
                     "CREATE " + sDB2ObjectType.ToUpper()
                     + " " + thresholdName
                     + "    HIGH BIN VALUE " + highBinValue
-                    + Quest.Toad.DB2.Settings.DB2Settings.Instance.StatementTerminator);
+                    + Quest.Toad.DB2.DB2Settings.Instance.StatementTerminator);
             }
             else
             {
