@@ -10,18 +10,18 @@ namespace Quest.Toad.ConnectionManager
 
         public static IList<Connection> OpenConnections { get { lock (open) return open.ToArray(); } }
 
-        public static IConnection GetConnection(ConnectMediator mediator)
+        public static Connection GetConnection(ConnectMediator mediator)
         {
             return GetConnection(mediator, true, null);
         }
 
-        public static IConnection GetConnection(ConnectMediator mediator, bool connect)
+        public static Connection GetConnection(ConnectMediator mediator, bool connect)
         {
             return GetConnection(mediator, connect, null);
         }
 
         /// <summary>The open connection with the same description, or a new one through its provider; null when there is no description.</summary>
-        public static IConnection GetConnection(ConnectMediator mediator, bool connect, bool? showErrors)
+        public static Connection GetConnection(ConnectMediator mediator, bool connect, bool? showErrors)
         {
             if (mediator == null)
                 return null;

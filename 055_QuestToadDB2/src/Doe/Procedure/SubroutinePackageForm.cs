@@ -23,6 +23,7 @@ using Quest.Toad.Gui.Confirmations;
 using Quest.Toad.ActionManagement;
 
 using Quest.Toad.DB2.Doe.PackageLUW;
+using ConnectApreuseEnum = Quest.Toad.DB2.Common.YesNoEnum;
 using Quest.Toad.DB2.Gui.Trl.Tasks;
 using Quest.Toad.DB2.Printing;
 using Quest.Toad.DB2.Trl.Package;

@@ -4,7 +4,7 @@ using Quest.Toad.CloudDB.Publishing;
 using Quest.Toad.Publishing;
 using Xunit;
 
-namespace ToadCloudDB.Tests
+namespace ToadLocalDB.Tests
 {
     public class PublishingTests : IClassFixture<HubFixture>
     {

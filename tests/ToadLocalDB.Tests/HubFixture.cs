@@ -6,7 +6,7 @@ using System.Net.Sockets;
 using Quest.Toad.MySQL;
 using Quest.Toad.Util;
 
-namespace ToadCloudDB.Tests
+namespace ToadLocalDB.Tests
 {
     /// <summary>
     /// A local hub for the tests: MariaDB with the hub schema and the hub user hubadmin

@@ -8,7 +8,7 @@ using Xunit;
 // Each test class starts its own hub database; starting them one at a time keeps their set-ups apart.
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
-namespace ToadCloudDB.Tests
+namespace ToadLocalDB.Tests
 {
     public class ConnectTests : IClassFixture<HubFixture>
     {

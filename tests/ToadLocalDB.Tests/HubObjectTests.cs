@@ -5,7 +5,7 @@ using Quest.Toad.CloudDB.Trl;
 using Quest.Toad.Publishing;
 using Xunit;
 
-namespace ToadCloudDB.Tests
+namespace ToadLocalDB.Tests
 {
     public class HubObjectTests : IClassFixture<HubFixture>
     {
