@@ -11,12 +11,5 @@ namespace DorleRia.Schema.DB2.DBModel
         [GlobalizedName("Service Class")]
         ServiceClass,
         Workload,
-        // names the DB2 plug-in (055) uses
-        SYSDEFAULTSYSTEMSERVICECLASS,
-        ActionSetForDatabase = Database,
-        ActionSetForSubClass = ServiceClass,
-        ActionSetForWorkload = Workload,
-        SUBCLASS = ServiceClass,
-        WORKLOAD = Workload,
     }
 }

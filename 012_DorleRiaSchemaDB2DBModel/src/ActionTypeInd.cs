@@ -32,17 +32,5 @@ namespace DorleRia.Schema.DB2.DBModel
         Collect_Aggregate_Activity_Data_Base = 11,
         [GlobalizedName("Collect Aggregate Activity Data Extended")]
         Collect_Aggregate_Activity_Data_Extended = 12,
-        // names the DB2 plug-in (055) uses
-        CollectAggregateRequestData,
-        ThresholdTypeAction,
-        CollectActivityDataWithDetails = Collect_Activity_Data_With_Details,
-        CollectActivityDataWithDetailsAndValues = Collect_Activity_Data_With_Details_And_Values,
-        CollectActivityDataWithDetailsSection = Collect_Activity_Data_With_Details_And_Section,
-        CollectActivityDataWithDetailsSectionAndValues = Collect_Activity_Data_With_Details_And_Section_And_Values,
-        CollectActivityDataWithoutDetails = Collect_Activity_Data_Without_Details,
-        CollectAggregateActivityData = Collect_Aggregate_Activity_Data_Base,
-        MapActivityWithNested = Map_Activity_With_Nested,
-        MapActivityWithoutNested = Map_Activity_Without_Nested,
-        ThresholdActionTypeNULL = None,
     }
 }

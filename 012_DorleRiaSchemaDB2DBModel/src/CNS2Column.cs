@@ -50,18 +50,6 @@ namespace DorleRia.Schema.DB2.DBModel
          AsRowBegin = RowBegin,
          AsRowEnd = RowEnd,
          AsTransactionId = TransactionStartId,
-         // names the DB2 plug-in (055) uses
-         Expression,
-         TransactionId,
-         AsRowChange = AsRowChangeTimestamp,
-         AsTransaction = AsTransactionId,
-         NonDetExpression = NonDeterministicExpression,
-         RowBeginningTimestamp = RowBegin,
-         RowBeginningTransactionStartID = TransactionStartId,
-         RowChange = RowChangeTimestamp,
-         RowEndingTimestamp = RowEnd,
-         TransactionStart = TransactionStartId,
-         TransactionStartID = TransactionStartId,
       }
 
       #endregion

@@ -21,16 +21,6 @@ namespace DorleRia.Schema.DB2.DBModel
         CURRENT_DATE = 7,
         CURDATE = 8,
         EMPTY = 9,
-        // names the DB2 plug-in (055) uses
-        DEFAULT,
-        DateTimeNone,
-        DateTimeCurrentSQLID = CURRENT_SQLID,
-        DateTimeSessionUser = SESSION_USER,
-        DateTimeUser = USER,
-        NONE = None,
-        NotDefined = Undefined,
-        Null = NULL,
-        SpecifiedInDefault = DataDefaultValue,
  }
 
         public enum GenerateExpressionInd
@@ -111,8 +101,6 @@ namespace DorleRia.Schema.DB2.DBModel
             /// VARCHAR(122)
             /// </summary>
             SYSIBM_PACKAGE_VERSION = 12,
-            // names the DB2 plug-in (055) uses
-            NONDETERMINISTIC,
         };
 
         [DataMember] private DefaultInd m_indDefault;

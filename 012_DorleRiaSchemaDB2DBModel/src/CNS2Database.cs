@@ -30,10 +30,6 @@ namespace DorleRia.Schema.DB2.DBModel
             NONE,
             DB_ONLY,
             DB_AND_DBM,
-            // names the DB2 plug-in (055) uses
-            Dictionary,
-            Both = DB_AND_DBM,
-            DB = DB_ONLY,
         }
         /// <summary>
         /// create new database object
@@ -71,10 +67,6 @@ namespace DorleRia.Schema.DB2.DBModel
                 /// by the database
                 /// </summary>
                 Database,
-                // names the DB2 plug-in (055) uses
-                AUTOMATIC = Automatic,
-                DATABASE = Database,
-                SYSTEM = System,
             }
             /// <summary>
             /// type of container

@@ -442,10 +442,6 @@ namespace DorleRia.Schema.DB2.DBModel
             ///     1. All predicates are available
             /// </summary>
             WeakTyping = 2,
-            // names the DB2 plug-in (055) uses
-            DEFAULT_TYPE_RULES = NotApplicable,
-            STRONG_TYPE_RULES = StrongTyping,
-            WEAK_TYPE_RULES = WeakTyping,
         }
 
         /// <summary>
@@ -532,8 +528,6 @@ namespace DorleRia.Schema.DB2.DBModel
             FOR_BIT_DATA = 2,
             FOR_MIXED_DATA = 3,
             NONE = None,
-            // names the DB2 plug-in (055) uses
-            SUBTYPE_UNKNOWN = None,
         }
 
         DB2EncodingInd m_indEncoding;

@@ -116,8 +116,6 @@ namespace DorleRia.Schema.DB2.DBModel
 			BLOCKED,
 			NONBLOCKED,
 			Blocked = BLOCKED,
-			// names the DB2 plug-in (055) uses
-			Nonblocking = NONBLOCKED,
 		}
 
 		#endregion
@@ -130,9 +128,6 @@ namespace DorleRia.Schema.DB2.DBModel
 			Global,
 			Blank,
 			TSExists,
-			// names the DB2 plug-in (055) uses
-			Database,
-			Node,
 		}
 
 		#endregion

@@ -342,8 +342,6 @@ namespace DorleRia.Schema.DB2.DBModel
             Asc,
             Desc,
             Random,
-            // names the DB2 plug-in (055) uses
-            ASC = Asc,
         }
 
         /// <summary>

@@ -162,8 +162,6 @@ namespace DorleRia.Schema.DB2.DBModel
 			Undefined = 2,
 			NO = NONE,
 			YES = 4,
-			// names the DB2 plug-in (055) uses
-			Error = ERROR,
 		}
 
 		#endregion
@@ -176,12 +174,6 @@ namespace DorleRia.Schema.DB2.DBModel
 			WAIT,
 			Undefined = 2,
 			USE_CURRENTLY_COMMITTED = 3,
-			// names the DB2 plug-in (055) uses
-			DEFAULT = Undefined,
-			USECURBEHAVIOR = USE_CURRENTLY_COMMITTED,
-			UseCurrentlyCommitted = USE_CURRENTLY_COMMITTED,
-			WAITFOROUTCOME = WAIT,
-			WaitForOutcome = WAIT,
 		}
 
 		#endregion

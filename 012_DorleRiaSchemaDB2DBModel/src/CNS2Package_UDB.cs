@@ -351,13 +351,6 @@ namespace DorleRia.Schema.DB2.DBModel
 			/// apart.
 			/// </summary>
 			Undefined = 2,
-			// names the DB2 plug-in (055) uses
-			LDDATETIME = LOC,
-			TIMEDEF = DEF,
-			TIMEEUR = EUR,
-			TIMEISO = ISO,
-			TIMEJIS = JIS,
-			TIMEUSA = USA,
 		}
 
 		#endregion
@@ -372,12 +365,6 @@ namespace DorleRia.Schema.DB2.DBModel
 			REOPT,
 			ONLY,
 			Undefined = 5,
-			// names the DB2 plug-in (055) uses
-			EXPALLREOPT,
-			EXPALL = ALL,
-			EXPNO = NO,
-			EXPREOPT = REOPT,
-			EXPYES = YES,
 		}
 
 		#endregion
@@ -405,11 +392,6 @@ namespace DorleRia.Schema.DB2.DBModel
 			ALL,
 			NO,
 			Undefined = 3,
-			// names the DB2 plug-in (055) uses
-			BLOCKALL = ALL,
-			BLOCKDEF = Undefined,
-			NOBLOCK = NO,
-			UBLOCKNOT = UNAMBIG,
 		}
 
 		#endregion
@@ -421,10 +403,6 @@ namespace DorleRia.Schema.DB2.DBModel
 			BIND,
 			RUN,
 			Undefined = 2,
-			// names the DB2 plug-in (055) uses
-			IBMDEFAULT = Undefined,
-			VALBIND = BIND,
-			VALRUN = RUN,
 		}
 
 		#endregion

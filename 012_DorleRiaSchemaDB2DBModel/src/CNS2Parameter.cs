@@ -54,14 +54,6 @@ namespace DorleRia.Schema.DB2.DBModel
             OUT = 1,
             INOUT = 2,
             Unknown = 3,
-            // names the DB2 plug-in (055) uses
-            InOut = INOUT,
-            Input = IN,
-            Out = OUT,
-            Output = OUT,
-            ptIN = IN,
-            ptINOUT = INOUT,
-            ptOUT = OUT,
         }
         #endregion
 

@@ -53,14 +53,6 @@ namespace DorleRia.Schema.DB2.DBModel
             ROW = 2,
             Unknown = NONE,
             Blank = NONE,
-            // names the DB2 plug-in (055) uses
-            ColumnType,
-            VALUE,
-            VariableType,
-            Inapplicable = Blank,
-            None = NONE,
-            Row = ROW,
-            RowTypeInd = ROW,
         }
         #endregion
         #region setters and getters

@@ -102,9 +102,6 @@ namespace DorleRia.Schema.DB2.DBModel
             USE = 0,
             WAIT = 1,
             Undefined = 2,
-            // names the DB2 plug-in (055) uses
-            UseCurrentlyCommitted = USE,
-            WaitForOutcome = WAIT,
         }
 
         public enum DisconnectInd
@@ -112,10 +109,6 @@ namespace DorleRia.Schema.DB2.DBModel
             EXPLICIT = 0,
             AUTOMATIC = 1,
             CONDITIONAL = 2,
-            // names the DB2 plug-in (055) uses
-            Automatic = AUTOMATIC,
-            Conditional = CONDITIONAL,
-            Explicit = EXPLICIT,
         }
 
         /// <summary>

@@ -22,21 +22,6 @@ namespace DorleRia.Schema.DB2.DBModel
             READS_SQL_DATA = 3,
             NO_SQL = 4,
             Unknown = 5,
-            // names the DB2 plug-in (055) uses
-            ContainsSQL = CONTAINS_SQL,
-            DEFAULT = None,
-            ModifiesSQLData = MODIFIES_SQL_DATA,
-            NoSQL = NO_SQL,
-            ReadsSQLData = READS_SQL_DATA,
-            __CONTAINSSQL = CONTAINS_SQL,
-            __MODIFIESSQLDATA = MODIFIES_SQL_DATA,
-            __NOSQL = NO_SQL,
-            __READSSQLDATA = READS_SQL_DATA,
-            cDEFAULT = None,
-            cMODIFIES = MODIFIES_SQL_DATA,
-            cNONE = None,
-            cNONSQL = NO_SQL,
-            cREAD = READS_SQL_DATA,
         }
 
         public enum FunctionTypeInd
@@ -48,16 +33,6 @@ namespace DorleRia.Schema.DB2.DBModel
             Row = 4,
             Table = 5,
             UserDefinedAggregateInterface = 6,
-            // names the DB2 plug-in (055) uses
-            Aggregate_Interface = UserDefinedAggregateInterface,
-            FUNCTION_SCALAR = Scalar,
-            FUNCTION_TABLE = Table,
-            NONE = Blank,
-            NO_SPECIFIED = Blank,
-            ftAggregate = Aggregate,
-            ftROW = Row,
-            ftSCALAR = Scalar,
-            ftTABLE = Table,
         }
 
         public enum LanguageInd
@@ -76,21 +51,6 @@ namespace DorleRia.Schema.DB2.DBModel
             PLI = 8,
             REXX = 9,
             CLR = 10,
-            // names the DB2 plug-in (055) uses
-            Assembler = ASSEMBLE,
-            Cobol = COBOL,
-            Java = JAVA,
-            Rexx = REXX,
-            __ASM = ASSEMBLE,
-            __C = C,
-            __COBOL = COBOL,
-            __JAVA = JAVA,
-            __NULL = Blank,
-            __PLI = PLI,
-            __REXX = REXX,
-            __UNDEF = Unknown,
-            ltNone = Blank,
-            ltSQL = SQL,
         }
 
         public enum OriginInd
@@ -106,10 +66,6 @@ namespace DorleRia.Schema.DB2.DBModel
             Native = 8,
             UserDefinedAggregateInterfaceFx = 9,
             Unknown = 10,
-            // names the DB2 plug-in (055) uses
-            USER,
-            EXTERNAL = UserDefinedExternal,
-            SOURCED = UserDefinedSourced,
         }
 
         public enum ParameterStyleInd
@@ -123,19 +79,6 @@ namespace DorleRia.Schema.DB2.DBModel
             GENERAL = 6,
             GENERAL_WITH_NULLS = 7,
             Unknown = 8,
-            // names the DB2 plug-in (055) uses
-            DEFAULT = Blank,
-            General = GENERAL,
-            GeneralWithNulls = GENERAL_WITH_NULLS,
-            Java = JAVA,
-            __GENERAL = GENERAL,
-            __GENERAL_WITH_NULLS_V8 = GENERAL_WITH_NULLS,
-            __UNDEF = Unknown,
-            psDB2GENERAL = DB2GENERAL,
-            psDB2SQL = DB2SQL,
-            psJAVA = JAVA,
-            psNONE = Blank,
-            psSQL = SQL,
         }
 
         // SYSCAT.ROUTINES.PROGRAMTYPE
@@ -145,14 +88,6 @@ namespace DorleRia.Schema.DB2.DBModel
             MAIN = 1,
             SUB = 2,
             Unknown = 3,
-            // names the DB2 plug-in (055) uses
-            DEFAULT = None,
-            Main = MAIN,
-            SUBROUTINE = SUB,
-            Sub = SUB,
-            __MAIN = MAIN,
-            __SUBROUTINE = SUB,
-            __UNDEF = Unknown,
         }
 
         [DataMember]

@@ -21,10 +21,6 @@ namespace DorleRia.Schema.DB2.DBModel
       ClientAll = 1,
       ClientSpecified = 2,
       None = 3,
-      // names the DB2 plug-in (055) uses
-      CALLERALL = CallerAll,
-      CLIENTALL = ClientAll,
-      CLIENTSPECIFIED = ClientSpecified,
     }
 
     private bool m_bInvalid;

@@ -134,13 +134,6 @@ namespace DorleRia.Schema.DB2.DBModel
 			USER,
 			DEFINER,
 			Unknown = None,
-			// names the DB2 plug-in (055) uses
-			Definer = DEFINER,
-			User = USER,
-			__EXTERNAL_SECUR_DB2 = DB2,
-			__EXTERNAL_SECUR_DEFINER = DEFINER,
-			__EXTERNAL_SECUR_USER = USER,
-			__UNDEF = Unknown,
 		}
 
 		public enum UpdateClause
@@ -148,10 +141,6 @@ namespace DorleRia.Schema.DB2.DBModel
 			REQUIRED,
 			OPTIONAL,
 			NULL,
-			// names the DB2 plug-in (055) uses
-			Read,
-			NotRequired = OPTIONAL,
-			Update = REQUIRED,
 		}
 
 		public enum ApplicationEncoding
@@ -161,9 +150,6 @@ namespace DorleRia.Schema.DB2.DBModel
 			UNICODE,
 			NULL,
 			USA = 4,
-			// names the DB2 plug-in (055) uses
-			Unicode = UNICODE,
-			__UNDEF = NULL,
 		}
 
 		public enum DateTimeFormat
@@ -174,10 +160,6 @@ namespace DorleRia.Schema.DB2.DBModel
 			EUR,
 			JIS,
 			NULL,
-			// names the DB2 plug-in (055) uses
-			Local = LOCAL,
-			__ISO = ISO,
-			__UNDEF = NULL,
 		}
 
 		public enum DebugModeInd
@@ -186,11 +168,6 @@ namespace DorleRia.Schema.DB2.DBModel
 			DISABLE,
 			DISALLOW,
 			NULL,
-			// names the DB2 plug-in (055) uses
-			Allow = ALLOW,
-			Disable = DISABLE,
-			Disallow = DISALLOW,
-			__UNDEF = NULL,
 		}
 
 		public enum SpecRegisters
@@ -205,9 +182,6 @@ namespace DorleRia.Schema.DB2.DBModel
 			ANY,
 			ONE,
 			NULL,
-			// names the DB2 plug-in (055) uses
-			One = ONE,
-			__1 = ONE,
 		}
 
 		public enum WithWithOutYesNo
@@ -225,9 +199,6 @@ namespace DorleRia.Schema.DB2.DBModel
 			NULTERM,
 			STRUCTURE,
 			Unknown = Undefined,
-			// names the DB2 plug-in (055) uses
-			Structure = STRUCTURE,
-			__UNDEF = Undefined,
 		}
 
 		public enum CompatibilityLevel
@@ -236,8 +207,6 @@ namespace DorleRia.Schema.DB2.DBModel
 			V10R1,
 			V11R1,
 			Unknown = Default,
-			// names the DB2 plug-in (055) uses
-			V9R1,
 		}
 
 		// PROPERTIES

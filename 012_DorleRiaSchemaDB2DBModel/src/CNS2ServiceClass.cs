@@ -63,8 +63,6 @@ namespace DorleRia.Schema.DB2.DBModel
       [Quest.Toad.GlobalizedProperties.GlobalizedName("With details, section and values")]
       
       WithDetailsAndSectionAndValues,
-      // names the DB2 plug-in (055) uses
-      All,        
     }
 
     #endregion

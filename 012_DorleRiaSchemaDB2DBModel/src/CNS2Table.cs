@@ -217,10 +217,6 @@ namespace DorleRia.Schema.DB2.DBModel
             Clone,
             AcceleratorOnly,
             External,
-            // names the DB2 plug-in (055) uses
-            AUXIN = Auxilary,
-            Auxiliary = Auxilary,
-            EXTERN = External,
         };
         #endregion
         #region DataCaptureInd enum
@@ -232,9 +228,6 @@ namespace DorleRia.Schema.DB2.DBModel
             Yes = Changes,
             No = None,
             IncludeLobColumns = Changes_IncludeLongvar,
-            // names the DB2 plug-in (055) uses
-            Changed_Including_Longvar_Columns = Changes_IncludeLongvar,
-            NONE = None,
         }
         #endregion
         #region MaintenanceInd enum

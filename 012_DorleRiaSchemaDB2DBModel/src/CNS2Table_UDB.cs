@@ -1149,20 +1149,12 @@ namespace DorleRia.Schema.DB2.DBModel
             OFF = 0,
             ON = 1,
             KEEP = 2,
-            // names the DB2 plug-in (055) uses
-            Keep = KEEP,
-            No = OFF,
-            Yes = ON,
         }
 
         public enum ExtTableQuotedValueInd : int{
             NO = 0,
             SINGLE = 1,
             DOUBLE = 2,
-            // names the DB2 plug-in (055) uses
-            Double = DOUBLE,
-            No = NO,
-            Single = SINGLE,
         }
         public enum ExtTableRemoteSourceInd : int{
             LOCAL = 0,
@@ -1191,10 +1183,6 @@ namespace DorleRia.Schema.DB2.DBModel
             ROW = 0,
             TABLE,
             BLOCKINSERT,
-            // names the DB2 plug-in (055) uses
-            BlockInsert = BLOCKINSERT,
-            Row = ROW,
-            Table = TABLE,
         };
         
         public enum TableClusteredInd : int
@@ -1204,9 +1192,6 @@ namespace DorleRia.Schema.DB2.DBModel
             Dimension=2,
             Time = InsertTime,
             None = Normal,
-            // names the DB2 plug-in (055) uses
-            INSERT_TIME = InsertTime,
-            MDC = Dimension,
         }
 
         public enum RowCompressionModeInd : int

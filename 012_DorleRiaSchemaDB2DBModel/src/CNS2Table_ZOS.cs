@@ -1857,9 +1857,6 @@ namespace DorleRia.Schema.DB2.DBModel
             /// </summary>
 
             ABSOLUTE = 2,
-            // names the DB2 plug-in (055) uses
-            Absolute = ABSOLUTE,
-            Relative = RELATIVE,
         }
         /// <summary>
         /// Options for describing AUDITING table attribute.
@@ -1878,9 +1875,6 @@ namespace DorleRia.Schema.DB2.DBModel
             /// Audit only CHANGES of table.
             /// </summary>
             CHANGES = 2,
-            // names the DB2 plug-in (055) uses
-            Any = ALL,
-            Changes = CHANGES,
         }
 
         [Flags]

@@ -359,10 +359,6 @@ namespace DorleRia.Schema.DB2.DBModel
             AUTOMATIC_STORAGE = 0,
             SYSTEM = 1,
             DATABASE = 2,
-            // names the DB2 plug-in (055) uses
-            Auto = AUTOMATIC_STORAGE,
-            DMS = DATABASE,
-            SMS = SYSTEM,
         }
 
         [Serializable]
@@ -388,12 +384,6 @@ namespace DorleRia.Schema.DB2.DBModel
             RANGE = 7,
             IMPLICITFORXML = 8,
             UNIVERSAL = 9,
-            // names the DB2 plug-in (055) uses
-            Large = LARGE,
-            NONE = Undefined,
-            PBGTablespace = GROWTH,
-            Partition_By_Size = GROWTH,
-            Regular = REGULAR,
         }
         #endregion // Nested types
     }

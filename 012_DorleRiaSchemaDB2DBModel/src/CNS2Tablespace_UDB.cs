@@ -999,10 +999,6 @@ namespace DorleRia.Schema.DB2.DBModel
                 Reduce,
                 Extend,
                 CannotChange = 3,
-                // names the DB2 plug-in (055) uses
-                None,
-                Subtract,
-                Sum,
             }
         };
 

@@ -33,13 +33,6 @@ namespace DorleRia.Schema.DB2.DBModel
 
             [GlobalizedName( "Statement text" )]
             SQ,
-            // names the DB2 plug-in (055) uses
-            HISTOGRAM,
-            DBPARTITIONNUM = DB,
-            SERVICE_CLASS = SP,
-            SQLTEXT = SQ,
-            SUBCLASS = SB,
-            WORKLOAD = WD,
         }
 
         public enum PredicateInd
@@ -99,30 +92,6 @@ namespace DorleRia.Schema.DB2.DBModel
             UOWTOTALTIME, // Unit of work total time
             DBCONN10 = 18,
             SCCONN10 = 19,
-            // names the DB2 plug-in (055) uses
-            CARDINALITY,
-            COORDPARTITIONNUM,
-            CardDbaseContIsNotNULL,
-            EVALUATEUOWEND,
-            HISTOGRAM_DATA_COLLECTION,
-            QUEUEDCONNECTIONS,
-            SQLLOCKS,
-            SQLROWSMODIFIED,
-            SQLROWSREADPERSECOND,
-            SQLROWSRETURNEDPERSECOND,
-            SQLROWSWRITTEN,
-            CONCURRENTDBCOORDACTIVITIES = CONCDBC,
-            CONNECTIONIDLETIME = CONNIDLETIME,
-            ConcurrentDBCoordActivitiesIsNotNULL = CONCDBC,
-            ConcurrentWorkloadOccurrencesIsNotNULL = CONCWOC,
-            ESTIMATEDSQLCOST = ESTSQLCOST,
-            ROWSRETURNED = ROWSRET,
-            RowsReturnedIsNotNULL = ROWSRET,
-            SQLCostIsNotNULL = ESTSQLCOST,
-            SQLRowsReadIsNotNULL = SQLROWSREAD,
-            SQLRowsReturnedIsNotNULL = ROWSRET,
-            SQLTEMPSPACE = TEMPSPACE,
-            TOTALRQSTTIME = TOTALTIME,
         }
 
         public enum OriginInd
@@ -147,11 +116,6 @@ namespace DorleRia.Schema.DB2.DBModel
 
             [GlobalizedName( "Member" )]
             M,
-            // names the DB2 plug-in (055) uses
-            NONE,
-            STOP,
-            DATABASE = D,
-            UOW = W,
         }
 
         public enum CollectDataInd
@@ -173,10 +137,6 @@ namespace DorleRia.Schema.DB2.DBModel
 
             [GlobalizedName( "Activity data with details, section and values" )]
             X,
-            // names the DB2 plug-in (055) uses
-            COLLECT_DETAILS,
-            COLLECT_DETAILS_PARTITION,
-            COLLECT_HISTOGRAM,
         }
 
         public enum ExecutionInd
@@ -192,11 +152,6 @@ namespace DorleRia.Schema.DB2.DBModel
 
             [GlobalizedName( "Remap activity to" )]
             R,
-            // names the DB2 plug-in (055) uses
-            COLLECT_AND_CONTINUE = C,
-            Continue = C,
-            STOP = S,
-            Stop = S,
         }
         #endregion
 

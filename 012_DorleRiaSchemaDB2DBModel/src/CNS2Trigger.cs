@@ -26,10 +26,6 @@ namespace DorleRia.Schema.DB2.DBModel
             UPDATE,
 
             DELETE,
-            // names the DB2 plug-in (055) uses
-            Delete = DELETE,
-            Insert = INSERT,
-            Update = UPDATE,
         }
         public enum TimingInd
         {
@@ -38,10 +34,6 @@ namespace DorleRia.Schema.DB2.DBModel
             AFTER,
 
             INSTEAD_OF,
-            // names the DB2 plug-in (055) uses
-            AfterTiming = AFTER,
-            BeforeTiming = BEFORE,
-            InsteadOfTiming = INSTEAD_OF,
         }
         #endregion
 

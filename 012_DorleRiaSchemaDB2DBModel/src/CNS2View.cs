@@ -20,9 +20,6 @@ namespace DorleRia.Schema.DB2.DBModel
         /// </summary>
         public enum CheckOptionInd { None, CASCADED, LOCAL,
         NONE = None,
-        // names the DB2 plug-in (055) uses
-        Cascaded = CASCADED,
-        Local = LOCAL,
  }
         #endregion
 

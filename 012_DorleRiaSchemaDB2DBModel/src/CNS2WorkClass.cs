@@ -29,8 +29,6 @@ public class CNS2WorkClass : CNS2Node
             CARDINALITY = 1,
             TIMERONCOST = 2,
             None = none,
-            // names the DB2 plug-in (055) uses
-            ESTIMATED_PROC_TIME = TIMERONCOST,
         }
 
         public enum PositionInd
@@ -43,10 +41,6 @@ public class CNS2WorkClass : CNS2Node
             [GlobalizedName("Before")] BEFORE_WORKCLASSNAME = 2, //mus specify WorkClassName at Parameter PositionWorkClassName
             [GlobalizedName("After")] AFTER_WORKCLASSNAME = 3, //mus specify WorkClassName at Parameter PositionWorkClassName
             [GlobalizedName("At Position")] AT_POSITION = 4,
-            // names the DB2 plug-in (055) uses
-            ABSOLUTE = AT_POSITION,
-            AFTER = AFTER_WORKCLASSNAME,
-            BEFORE = BEFORE_WORKCLASSNAME,
         }
 
         private WorkTypeInd mWorkType;

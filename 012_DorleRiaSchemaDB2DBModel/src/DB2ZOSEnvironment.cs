@@ -91,13 +91,6 @@ namespace DorleRia.Schema.DB2.DBModel
             DEALLOCATE, 
             INHERITFROMPLAN,
             NOT_SPECIFIED = Undefined,
-            // names the DB2 plug-in (055) uses
-            Commit = COMMIT,
-            Deallocate = DEALLOCATE,
-            InheritFromPlan = INHERITFROMPLAN,
-            Unspec = NOT_SPECIFIED,
-            __COMMIT = COMMIT,
-            __DEALLOCATE = DEALLOCATE,
         }
         public enum DBProtocolInd
         {
@@ -105,9 +98,6 @@ namespace DorleRia.Schema.DB2.DBModel
             DRDA,
             PRIVATE,
             NOT_SPECIFIED = Undefined,
-            // names the DB2 plug-in (055) uses
-            Private = PRIVATE,
-            Unspec = NOT_SPECIFIED,
         }
         public enum DeferPrepareInd
         {
@@ -117,13 +107,6 @@ namespace DorleRia.Schema.DB2.DBModel
             INHERITFROMPLAN,
             NO = 4,
             NOT_SPECIFIED = Undefined,
-            // names the DB2 plug-in (055) uses
-            YES,
-            Defer = DEFER,
-            NoDefer = NODEFER,
-            PkgRelease = INHERITFROMPLAN,
-            Unspec = NOT_SPECIFIED,
-            __UNDEF = Undefined,
         }
     }
 }

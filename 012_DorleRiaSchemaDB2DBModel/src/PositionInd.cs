@@ -15,9 +15,5 @@ namespace DorleRia.Schema.DB2.DBModel
         AFTER_WORKLOADNAME = 2,
         [GlobalizedName("At Position")]
         AT_POSITION = 3,
-        // names the DB2 plug-in (055) uses
-        AFTER = AFTER_WORKLOADNAME,
-        AT = AT_POSITION,
-        BEFORE = BEFORE_WORKLOADNAME,
     }
 }

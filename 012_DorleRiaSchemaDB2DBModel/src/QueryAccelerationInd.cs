@@ -12,8 +12,6 @@ namespace DorleRia.Schema.DB2.DBModel
         Tablespace_ZeroPartition_Compressed,
         Tablespace_ZeroPartition_FreePage,
         Tablespace_ZeroPartition_PCTFree,
-        // names the DB2 plug-in (055) uses
-        CREATE_IMMEDIATE,
     }
     public enum QueryAccelerationInd
     {
@@ -26,7 +24,5 @@ namespace DorleRia.Schema.DB2.DBModel
         EnableWithFailback,
         Eligible,
         All,
-        // names the DB2 plug-in (055) uses
-        Blank,
     }
 }

@@ -13,8 +13,5 @@ namespace DorleRia.Schema.DB2.DBModel
         Percent = 5,
         BLANK = 6,
         None = 7,
-        // names the DB2 plug-in (055) uses
-        GB = G,
-        Kilobytes = K,
     }
 }

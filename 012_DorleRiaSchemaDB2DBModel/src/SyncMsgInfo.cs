@@ -69,10 +69,6 @@ namespace DorleRia.Schema.DB2.DBModel
         NO = 0,
         YES = 1,
         ONLY = 2,
-        // names the DB2 plug-in (055) uses
-        No = NO,
-        Only = ONLY,
-        Yes = YES,
     }
     //BIND_IMMEDWRITE_
     public enum ImmedWriteInd
@@ -86,13 +82,6 @@ namespace DorleRia.Schema.DB2.DBModel
         /// </summary>
         PH1 = 4,
         NOT_SPECIFIED = 5,
-        // names the DB2 plug-in (055) uses
-        No = NO,
-        Phase1 = PH1,
-        SamePlanSame = INHERITFROMPLAN,
-        Yes = YES,
-        __NO = NO,
-        __YES = YES,
     }
     /// <summary>
     /// Concurrent Access Resolution to decide what will happen if a statement encounters an uncommitted transaction or a cursor stability 
@@ -104,11 +93,6 @@ namespace DorleRia.Schema.DB2.DBModel
         Undefined = 0,
         USE_CURRENTLY_COMMITED = 1,
         WAIT_FOR_OUTCOME = 2,
-        // names the DB2 plug-in (055) uses
-        Blank = Undefined,
-        None = Undefined,
-        UseCurrentlyCommitted = USE_CURRENTLY_COMMITED,
-        WaitForOutcome = WAIT_FOR_OUTCOME,
     }
     public enum Rounding
     {
@@ -120,24 +104,6 @@ namespace DorleRia.Schema.DB2.DBModel
         HALF_UP = 5,
         UP = 6,
         NULL = 7,
-        // names the DB2 plug-in (055) uses
-        Ceiling = CEILING,
-        Default = NULL,
-        Down = DOWN,
-        Floor = FLOOR,
-        HalfDown = HALF_DOWN,
-        HalfEven = HALF_EVEN,
-        HalfUp = HALF_UP,
-        Unspec = NULL,
-        Up = UP,
-        __CEILING = CEILING,
-        __DOWN = DOWN,
-        __FLOOR = FLOOR,
-        __HALF_DOWN = HALF_DOWN,
-        __HALF_EVEN = HALF_EVEN,
-        __HALF_UP = HALF_UP,
-        __UNDEF = NULL,
-        __UP = UP,
     }
     public enum ApplicationCompatibilityInd
     {
@@ -149,8 +115,6 @@ namespace DorleRia.Schema.DB2.DBModel
     {
         Array = 0,
         AssociativeArray = 1,
-        // names the DB2 plug-in (055) uses
-        INDEXED_BY_SUBTYPE = AssociativeArray,
     }
     public enum ConnectionAttrib
     {
@@ -188,10 +152,6 @@ namespace DorleRia.Schema.DB2.DBModel
         WithDetailsAndSection = 4,
         [GlobalizedName("With Details, Section and Values")]
         WithDetailsSectionAndValues = 5,
-        // names the DB2 plug-in (055) uses
-        NONE = None,
-        WITH_DETAILS = WithDetails,
-        WITH_DETAILS_AND_VALUES = WithDetailsAndValues,
     }
     public enum indCollectUOWData
     {
@@ -216,9 +176,6 @@ namespace DorleRia.Schema.DB2.DBModel
         WithHistory = 2,
         [GlobalizedName("With History and Values")]
         WithHistoryAndValues = 3,
-        // names the DB2 plug-in (055) uses
-        N,
-        Y,
     }
     public enum DynamicRulesInd
     {
@@ -230,25 +187,6 @@ namespace DorleRia.Schema.DB2.DBModel
         INVOKEBIND = 5,
         DEFINEBIND = 6,
         NOT_SPECIFIED = Undefined,
-        // names the DB2 plug-in (055) uses
-        Bind = BIND,
-        BindYes = BIND,
-        BindYesDefRunYes = DEFINEBIND,
-        DefRunYes = DEFINERUN,
-        DefineBind = DEFINEBIND,
-        DefineRun = DEFINERUN,
-        InvokeBind = INVOKEBIND,
-        InvokeBindYes = INVOKEBIND,
-        InvokeRun = INVOKERUN,
-        InvokeRunYes = INVOKERUN,
-        Run = RUN,
-        RunYes = RUN,
-        __BIND = BIND,
-        __DEFINEBIND = DEFINEBIND,
-        __DEFINERUN = DEFINERUN,
-        __INVOKEBIND = INVOKEBIND,
-        __INVOKERUN = INVOKERUN,
-        __RUN = RUN,
     }
     public enum DB2EncodingInd
     {
@@ -267,24 +205,12 @@ namespace DorleRia.Schema.DB2.DBModel
         Unknown = Undefined,
         Undefined = NONE,
         NOT_SPECIFIED = Undefined,
-        // names the DB2 plug-in (055) uses
-        UTF8,
-        DEFAULT = None,
-        Default = None,
-        ENCODING_UNKNOWN = Unknown,
-        UNICODE_ENCODING = UNICODE,
-        __UNDEF = Undefined,
-        encASCII = ASCII,
-        encEBCDIC = EBCDIC,
-        encUNICODE = UNICODE,
     }
     public enum GetAccelArchiveInd
     {
         Undefined = 0,
         No = 1,
         Yes = 2,
-        // names the DB2 plug-in (055) uses
-        Blank,
     }
     public enum GrantInd
     {
@@ -307,25 +233,12 @@ namespace DorleRia.Schema.DB2.DBModel
         UR = 4,
         NC = 5,
         NOT_SPECIFIED = Undefined,
-        // names the DB2 plug-in (055) uses
-        CursorStability = CS,
-        Read = UR,
-        ReadStability = RS,
-        RepeatableRead = RR,
-        Unspec = NOT_SPECIFIED,
-        __CS = CS,
-        __RR = RR,
-        __RS = RS,
-        __UR = UR,
     }
     public enum ConcentrateStatementsInd
     {
         Undefined = 0,
         Off = 1,
         WithLiterals = 2,
-        // names the DB2 plug-in (055) uses
-        Default = Undefined,
-        None = Off,
     }
     public enum ReoptVarInd
     {
@@ -334,17 +247,6 @@ namespace DorleRia.Schema.DB2.DBModel
         ONCE = 2,
         AUTO = 3,
         NULL = 4,
-        // names the DB2 plug-in (055) uses
-        Always = ALWAYS,
-        Auto = AUTO,
-        DoNot = NONE,
-        EveryExec = ALWAYS,
-        FirstExec = ONCE,
-        None = NONE,
-        Once = ONCE,
-        __ALWAYS = ALWAYS,
-        __NONE = NONE,
-        __VAR_ONCE = ONCE,
     }
     public enum ResolveInd
     {

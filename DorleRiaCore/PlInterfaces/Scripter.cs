@@ -15,8 +15,6 @@ namespace DorleRia.Schema.Common.PlInterfaces.Scripter
         StateRecreate,
         /// <summary>A recreate was needed but not allowed: the full drop-and-create script was returned instead.</summary>
         StateFullDropAndCreate,
-        // names the DB2 plug-in (055) uses
-        Run,
     }
 
     public enum ScripterOptionInd

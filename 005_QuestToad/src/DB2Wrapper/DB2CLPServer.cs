@@ -746,15 +746,6 @@ namespace Quest.Toad.DB2Wrapper
       Connection,
       Attach,
       None,
-      // names the DB2 plug-in (055) uses
-      CLP,
-      OSCommand,
-      Attachment = Attach,
-      Connect = Connection,
-      Ignored = None,
-      Instance = Attach,
-      NO = None,
-      No = None, 
     }
 
     public void TerminateCLPDB2bp()

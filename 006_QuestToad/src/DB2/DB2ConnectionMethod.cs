@@ -8,12 +8,5 @@ namespace Quest.Toad.DB2
         Catalog,
         FreeForm,
         CustomDefinedConnString,
-        // names the DB2 plug-in (055) uses
-        JustBaseInfo,
-        LocalDB2Instance,
-        ODBC,
-        ODBCDriver,
-        CustomConnectionString = CustomDefinedConnString,
-        GUI = FreeForm,
     }
 }

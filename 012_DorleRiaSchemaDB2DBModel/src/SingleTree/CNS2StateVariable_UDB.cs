@@ -8,10 +8,6 @@ namespace DorleRia.Schema.DB2.DBModel.SingleTree
     public class CNS2StateVariable_UDB : CNS2Parameter
     {
         public enum ParmAnchoredInd { NONE, OBJECT, ROW,
-        // names the DB2 plug-in (055) uses
-        ColumnType,
-        VariableType,
-        Inapplicable = NONE,
         RowTypeInd = ROW, }
 
         /// <summary>

@@ -14,15 +14,5 @@ namespace Quest.Toad.DB2.ProviderCommon
         DataServerRuntimeClient,
         /// <summary>A cloud connection: no local client catalog to read.</summary>
         Cloud,
-        // names the DB2 plug-in (055) uses
-        CONNECT,
-        DB2Connect,
-        DB2_11xz,
-        WAS,
-        CLI = DataServerDriverForODBC,
-        Client = DataServerClient,
-        DataServer = DataServerClient,
-        DotNetDataProvider = DataServerDriverPackage,
-        LocalClient = DataServerClient,
     }
 }
