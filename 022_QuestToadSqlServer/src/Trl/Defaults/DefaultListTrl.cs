@@ -1,4 +1,3 @@
-using System.Data.SqlClient;
 using Quest.FastData;
 using Quest.Toad.Db;
 using Quest.Toad.Trl;
@@ -9,19 +8,10 @@ namespace Quest.Toad.SqlServer.Trl.Defaults
     /// <summary>The defaults of a database (sys.objects of type 'D').</summary>
     public sealed class DefaultListTrl : LhsListInSchemaSqlTrl, ITrlWithDatabaseAsSchema
     {
-        public const string ListQuery = @"DECLARE @sql nvarchar(max)
-SET @sql = N'SELECT o.name AS Name, s.name AS Owner, o.is_ms_shipped AS IsSystemObject, o.create_date, o.modify_date
-FROM ' + QUOTENAME(@DatabaseName) + N'.sys.objects o
-JOIN ' + QUOTENAME(@DatabaseName) + N'.sys.schemas s ON s.schema_id = o.schema_id
-WHERE o.type IN (''D''){{SysFilter}}{{Filter}}
-ORDER BY s.name, o.name'
-EXEC sp_executesql @sql";
-
         public DefaultListTrl(string trl, IConnection conn)
             : base(trl, conn)
         {
-            Statement = ListQuery;
-            Parameters = new object[] { new SqlParameter("@DatabaseName", Parser.Schema) };
+            ListSysObjects("''D''");
         }
 
         public override string Name
