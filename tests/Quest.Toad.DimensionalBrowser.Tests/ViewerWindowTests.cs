@@ -99,7 +99,7 @@ public class ViewerWindowTests : IDisposable
     }
 
     /// <summary>The main window, connected, with the viewer open on dim_sales and its columns listed.</summary>
-    private ToadDimensionalBrowser OpenViewer()
+    private ToadDimensionalBrowser OpenViewer(string table = "dim_sales")
     {
         var connect = new[] { "-provider", "PostgreSQL", "-set", "DataSourceName=" + Env("TOAD_PG_DSN"), "-set", "UsesDataSourceName=true",
             "-set", "UserName=" + Env("TOAD_PG_USER"), "-password", Env("TOAD_PG_PASSWORD") };
@@ -115,7 +115,7 @@ public class ViewerWindowTests : IDisposable
         Quest.Toad.Util.Global.MainForm = _main;
         _main.Show();
         Pump(300);
-        _main.ConnectFromArguments(connect.Concat(new[] { "-open", "Tables/dim_sales", "-dimensional" }).ToArray());
+        _main.ConnectFromArguments(connect.Concat(new[] { "-open", "Tables/" + table, "-dimensional" }).ToArray());
         var viewer = Wait(() => Application.OpenForms.OfType<ToadDimensionalBrowser>().LastOrDefault());
         Wait(() => Node(viewer, "Columns").Nodes.Count > 0 ? viewer : null);
         return viewer;
@@ -173,6 +173,17 @@ public class ViewerWindowTests : IDisposable
         Drop(viewer, "Columns/region");
         Drop(viewer, "Columns/amount/Sum");
         Assert.Equal(new[] { "East | 45", "North | 7.5", "West | 32.5" }, Rows(viewer).OrderBy(r => r));
+    }
+
+    [Fact]
+    public void DateColumnLoadsAsADate()
+    {
+        Execute("drop table if exists public.dim_dates", "create table public.dim_dates(id int primary key, sold date)",
+            "insert into public.dim_dates values (1,'2024-01-02'),(2,'2024-03-04')");
+        var viewer = OpenViewer("dim_dates");
+        var sold = (Quest.Analytics.Model.FactColumn)typeof(ToadDimensionalBrowser).Assembly.GetType("Quest.Toad.DimensionalBrowser.UIDimentionalExtensions")
+            .GetMethod("GetFactColumn", new[] { typeof(object) }).Invoke(null, new[] { Node(viewer, "Columns/sold").Tag });
+        Assert.Equal(Quest.Analytics.Model.Enums.DataType.Date, sold.DataType);
     }
 
     [Fact]

@@ -136,7 +136,7 @@ namespace Quest.FastData
                 dt.Columns.Add(c.ColumnName, conversion.Convert(c.DataType));
             dt.BeginLoadData();
             foreach (FastRow r in Rows)
-                dt.Rows.Add(r.ItemArray.Select(v => v ?? System.DBNull.Value).ToArray());
+                dt.Rows.Add(r.ItemArray.Select(SystemDatatypeConversion.ConvertValue).ToArray());
             dt.EndLoadData();
             return dt;
         }

@@ -7,7 +7,21 @@ namespace Quest.FastData
         /// <summary>The .NET type a column of the given type is given in a DataTable.</summary>
         public virtual System.Type Convert(System.Type type)
         {
-            return type == null || type == typeof(System.DBNull) ? typeof(object) : type;
+            if (type == null || type == typeof(System.DBNull))
+                return typeof(object);
+            // A provider type (the native ODBC reader's OdbcDate/OdbcTime) becomes the plain type of its Value.
+            var value = System.Type.GetTypeCode(type) == System.TypeCode.Object ? type.GetProperty("Value") : null;
+            return value != null && System.Type.GetTypeCode(value.PropertyType) != System.TypeCode.Object ? value.PropertyType : type;
+        }
+
+        /// <summary>A cell value as the plain .NET value of the type Convert gives its column.</summary>
+        public static object ConvertValue(object value)
+        {
+            if (value == null)
+                return System.DBNull.Value;
+            var type = value.GetType();
+            var plain = new SystemDatatypeConversion().Convert(type);
+            return plain == type ? value : type.GetProperty("Value").GetValue(value, null);
         }
     }
 }
