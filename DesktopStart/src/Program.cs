@@ -16,9 +16,12 @@ namespace DesktopStart
         {
             var loader = new PluginLoader();
             loader.Load(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "plugins.txt"));
+            // The file of the given kind that a batch run (-batch, -batch="true") names, if any
+            bool batch = args.Any(a => a.StartsWith("-batch", StringComparison.OrdinalIgnoreCase));
+            Func<string, string> batchFile = ext => batch ? args.FirstOrDefault(a => a.EndsWith(ext, StringComparison.OrdinalIgnoreCase)) : null;
             // An automation script (.tas) in batch mode, as the scheduler starts it: -batch="true" "<script>" -datadir="<folder>"
-            string script = args.FirstOrDefault(a => a.EndsWith(".tas", StringComparison.OrdinalIgnoreCase));
-            if (script != null && args.Any(a => a.StartsWith("-batch", StringComparison.OrdinalIgnoreCase)))
+            string script = batchFile(".tas");
+            if (script != null)
             {
                 Quest.Toad.Util.Global.BatchMode = true;
                 using (var form = new Quest.Toad.Automation.AutomationForm()) form.DoFileOpen(Path.GetFullPath(script));
@@ -26,8 +29,8 @@ namespace DesktopStart
             }
             // A workbook (.twf) in batch mode: -batch "<workbook>" - opened and all its workflows run by the engine with
             // the plug-in's module factory, as WorkflowControl.DoFileOpen does in batch mode (its WPF dock does not run here)
-            string workbook = args.FirstOrDefault(a => a.EndsWith(".twf", StringComparison.OrdinalIgnoreCase));
-            if (workbook != null && args.Any(a => a.StartsWith("-batch", StringComparison.OrdinalIgnoreCase)))
+            string workbook = batchFile(".twf");
+            if (workbook != null)
             {
                 Quest.Toad.Util.Global.BatchMode = Quest.Toad.Util.Global.WorkflowMode = true;
                 // WorkflowControl.Init's logger (that init step cannot load the WPF-hosting control here)
