@@ -14,8 +14,10 @@ if [ -z "${TOAD_PG_DSN:-}" ]; then
   trap 'su postgres -s /bin/sh -c "/usr/lib/postgresql/15/bin/pg_ctl -D $svc/pg/data stop -m fast" >/dev/null 2>&1; kill $(cat $svc/my/pid) ${xvfb:-} 2>/dev/null' EXIT
 fi
 if [ -z "${DISPLAY:-}" ]; then
-  Xvfb :$((100 + $$ % 400)) -nolisten tcp >/dev/null 2>&1 & xvfb=$!
-  export DISPLAY=:$((100 + $$ % 400)); sleep 1
+  # -noreset: a client connecting just as the last one leaves would otherwise find the server resetting
+  Xvfb :$((100 + $$ % 400)) -nolisten tcp -noreset >/dev/null 2>&1 & xvfb=$!
+  export DISPLAY=:$((100 + $$ % 400))
+  for _ in $(seq 1 20); do [ -S "/tmp/.X11-unix/X${DISPLAY#:}" ] && break; sleep 0.5; done
 fi
 runner=$(ls ~/.nuget/packages/xunit.runner.console/2.9.3/tools/net462/xunit.console.exe)
 passed=0; failed=0; broken=0

@@ -15,7 +15,7 @@ if [ -z "${DISPLAY:-}" ]; then
   # a display left by an earlier start of this server goes first
   [ -f "$app/../hubdata/xvfb.pid" ] && kill "$(cat "$app/../hubdata/xvfb.pid")" 2>/dev/null || true
   display=":$(( 90 + RANDOM % 400 ))"
-  Xvfb "$display" -nolisten tcp >/dev/null 2>&1 &
+  Xvfb "$display" -nolisten tcp -noreset >/dev/null 2>&1 &
   echo $! > "$app/../hubdata/xvfb.pid"
   export DISPLAY="$display"
   for _ in $(seq 1 20); do [ -S "/tmp/.X11-unix/X${display#:}" ] && break; sleep 0.5; done
