@@ -24,11 +24,11 @@ passed=0; failed=0; broken=0
 for proj in $(dotnet sln All.sln list | grep -E '^tests[/\\]' | tr '\\' '/'); do
   dir=$(dirname "$proj"); name=$(basename "$proj" .csproj)
   if grep -q '<TargetFramework>net48<' "$proj"; then
-    out=$(cd "$dir/bin/Debug/net48" && mono "$runner" "$name.dll" -noshadow -parallel none 2>&1); rc=$?
-    # Mono 6.8 at times aborts while unloading the test domain when WCF's net.pipe listener thread is still
-    # there ("Native Crash Reporting"): such a run is made once more.
-    if echo "$out" | grep -q 'Native Crash Reporting'; then
-      out=$(cd "$dir/bin/Debug/net48" && mono "$runner" "$name.dll" -noshadow -parallel none 2>&1); rc=$?
+    out=$(cd "$dir/bin/Debug/net48" && timeout 600 mono "$runner" "$name.dll" -noshadow -parallel none 2>&1); rc=$?
+    # Mono 6.8 at times aborts ("Native Crash Reporting") or hangs while unloading the test domain when WCF's
+    # net.pipe listener thread is still there: such a run is made once more.
+    if [ $rc -eq 124 ] || echo "$out" | grep -q 'Native Crash Reporting'; then
+      out=$(cd "$dir/bin/Debug/net48" && timeout 600 mono "$runner" "$name.dll" -noshadow -parallel none 2>&1); rc=$?
     fi
     echo "$out"
     line=$(echo "$out" | grep -oE 'Total: [0-9]+, Errors: [0-9]+, Failed: [0-9]+, Skipped: [0-9]+' | tail -1)
