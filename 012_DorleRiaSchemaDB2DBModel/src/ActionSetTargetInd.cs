@@ -11,5 +11,7 @@ namespace DorleRia.Schema.DB2.DBModel
         [GlobalizedName("Service Class")]
         ServiceClass,
         Workload,
+        // members the DB2 plug-in (055) uses
+        SYSDEFAULTSYSTEMSERVICECLASS = 3,
     }
 }

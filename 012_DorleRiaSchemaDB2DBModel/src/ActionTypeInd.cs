@@ -32,5 +32,7 @@ namespace DorleRia.Schema.DB2.DBModel
         Collect_Aggregate_Activity_Data_Base = 11,
         [GlobalizedName("Collect Aggregate Activity Data Extended")]
         Collect_Aggregate_Activity_Data_Extended = 12,
+        // members the DB2 plug-in (055) uses
+        CollectAggregateRequestData = 13,
     }
 }

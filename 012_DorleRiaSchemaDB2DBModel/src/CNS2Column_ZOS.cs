@@ -101,6 +101,8 @@ namespace DorleRia.Schema.DB2.DBModel
             /// VARCHAR(122)
             /// </summary>
             SYSIBM_PACKAGE_VERSION = 12,
+            // members the DB2 plug-in (055) uses
+            NONDETERMINISTIC = 13,
         };
 
         [DataMember] private DefaultInd m_indDefault;

@@ -30,6 +30,8 @@ namespace DorleRia.Schema.DB2.DBModel
             NONE,
             DB_ONLY,
             DB_AND_DBM,
+            // members the DB2 plug-in (055) uses
+            Dictionary = 4,
         }
         /// <summary>
         /// create new database object

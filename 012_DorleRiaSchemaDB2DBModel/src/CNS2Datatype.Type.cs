@@ -156,6 +156,30 @@ namespace DorleRia.Schema.DB2.DBModel
             return false;
         }
 
+        /// <summary>
+        /// Whether the type takes a string unit, and which: character types count in OCTETS or
+        /// CODEUNITS32, graphic types in CODEUNITS16 or CODEUNITS32 (used by the DB2 plug-in's
+        /// column editors).
+        /// </summary>
+        public static bool StringUnitSupported(DataTypeInd ind, out StringUnitInd[] units)
+        {
+            switch (ind)
+            {
+                case DataTypeInd.Char:
+                case DataTypeInd.VarChar:
+                case DataTypeInd.CLOB:
+                    units = new[] { StringUnitInd.OCTETS, StringUnitInd.CODEUNITS32 };
+                    return true;
+                case DataTypeInd.GRAPHIC:
+                case DataTypeInd.VARGRAPHIC:
+                case DataTypeInd.DBCLOB:
+                    units = new[] { StringUnitInd.CODEUNITS16, StringUnitInd.CODEUNITS32 };
+                    return true;
+            }
+            units = new StringUnitInd[0];
+            return false;
+        }
+
         /// <summary>Types written with a length: character, graphic, binary and LOB types.</summary>
         public static bool IsPreciseType(DataTypeInd ind)
         {

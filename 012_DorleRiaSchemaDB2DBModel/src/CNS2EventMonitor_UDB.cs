@@ -128,6 +128,9 @@ namespace DorleRia.Schema.DB2.DBModel
 			Global,
 			Blank,
 			TSExists,
+			// members the DB2 plug-in (055) uses
+			Database = 4,
+			Node = 5,
 		}
 
 		#endregion

@@ -365,6 +365,8 @@ namespace DorleRia.Schema.DB2.DBModel
 			REOPT,
 			ONLY,
 			Undefined = 5,
+			// members the DB2 plug-in (055) uses
+			EXPALLREOPT = 6,
 		}
 
 		#endregion

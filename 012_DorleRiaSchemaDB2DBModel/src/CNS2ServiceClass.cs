@@ -63,6 +63,8 @@ namespace DorleRia.Schema.DB2.DBModel
       [Quest.Toad.GlobalizedProperties.GlobalizedName("With details, section and values")]
       
       WithDetailsAndSectionAndValues,
+      // members the DB2 plug-in (055) uses
+      All = 6,
     }
 
     #endregion

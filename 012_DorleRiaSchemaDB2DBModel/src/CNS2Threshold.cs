@@ -33,6 +33,8 @@ namespace DorleRia.Schema.DB2.DBModel
 
             [GlobalizedName( "Statement text" )]
             SQ,
+            // members the DB2 plug-in (055) uses
+            HISTOGRAM = 6,
         }
 
         public enum PredicateInd
@@ -92,6 +94,25 @@ namespace DorleRia.Schema.DB2.DBModel
             UOWTOTALTIME, // Unit of work total time
             DBCONN10 = 18,
             SCCONN10 = 19,
+            // members the DB2 plug-in (055) uses
+            CARDINALITY = 20,
+            COORDPARTITIONNUM = 21,
+            EVALUATEUOWEND = 22,
+            HISTOGRAM_DATA_COLLECTION = 23,
+            QUEUEDCONNECTIONS = 24,
+            SQLLOCKS = 25,
+            SQLROWSMODIFIED = 26,
+            SQLROWSREADPERSECOND = 27,
+            SQLROWSRETURNEDPERSECOND = 28,
+            SQLROWSWRITTEN = 29,
+            TOTALRQSTTIME = 30,
+            CardDbaseContIsNotNULL = 31,
+            ConcurrentDBCoordActivitiesIsNotNULL = 32,
+            ConcurrentWorkloadOccurrencesIsNotNULL = 33,
+            RowsReturnedIsNotNULL = 34,
+            SQLCostIsNotNULL = 35,
+            SQLRowsReadIsNotNULL = 36,
+            SQLRowsReturnedIsNotNULL = 37,
         }
 
         public enum OriginInd
@@ -116,6 +137,10 @@ namespace DorleRia.Schema.DB2.DBModel
 
             [GlobalizedName( "Member" )]
             M,
+            // members the DB2 plug-in (055) uses
+            NONE = 4,
+            STOP = 5,
+            UOW = 6,
         }
 
         public enum CollectDataInd
@@ -137,6 +162,9 @@ namespace DorleRia.Schema.DB2.DBModel
 
             [GlobalizedName( "Activity data with details, section and values" )]
             X,
+            // members the DB2 plug-in (055) uses
+            COLLECT_DETAILS_PARTITION = 6,
+            COLLECT_HISTOGRAM = 7,
         }
 
         public enum ExecutionInd
@@ -152,6 +180,8 @@ namespace DorleRia.Schema.DB2.DBModel
 
             [GlobalizedName( "Remap activity to" )]
             R,
+            // members the DB2 plug-in (055) uses
+            COLLECT_AND_CONTINUE = 4,
         }
         #endregion
 

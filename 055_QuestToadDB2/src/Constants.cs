@@ -301,74 +301,74 @@ namespace Quest.Toad.DB2
                 switch (type)
                 {
                     case BIGINT:
-                        return DataTypeInd.tpsBigInt;
+                        return DataTypeInd.BIGINT;
                     case BINARY:
-                        return DataTypeInd.tpsBINARY;
+                        return DataTypeInd.Binary;
                     // "BINARY LARGE OBJECT" is an alternate spelling that shares the BLOB code.
                     case "BINARY LARGE OBJECT":
                     case BLOB:
-                        return DataTypeInd.tpsBlob;
+                        return DataTypeInd.BLOB;
                     case "CHAR":
                     case CHARACTER:
-                        return DataTypeInd.tpsChar;
+                        return DataTypeInd.Char;
                     case CLOB:
-                        return DataTypeInd.tpsClob;
+                        return DataTypeInd.CLOB;
                     case DATE:
-                        return DataTypeInd.tpsDate;
+                        return DataTypeInd.Date;
                     case DBCLOB:
-                        return DataTypeInd.tpsDbClob;
+                        return DataTypeInd.DBCLOB;
                     case DECFLOAT:
-                        return DataTypeInd.tpsDecFloat;
+                        return DataTypeInd.DECFLOAT;
                     case "DEC":
                     case "NUMERIC":
                     case DECIMAL:
-                        return DataTypeInd.tpsDecimal;
+                        return DataTypeInd.Decimal;
                     case DOUBLE:
-                        return DataTypeInd.tpsDouble;
+                        return DataTypeInd.Double;
                     // "FLOAT" gets its own code, separate from DOUBLE and REAL.
                     case "FLOAT":
-                        return DataTypeInd.tpsFloat;
+                        return DataTypeInd.Float;
                     case GRAPHIC:
-                        return DataTypeInd.tpsGraphic;
+                        return DataTypeInd.GRAPHIC;
                     case "INT":
                     // This uses a literal "INTEGER", equal to the INTEGER constant. A duplicate
                     // case label would not compile, so only one of the two can appear.
                     case "INTEGER":
-                        return DataTypeInd.tpsInteger;
+                        return DataTypeInd.INTEGER;
                     case LONG_VARCHAR:
-                        return DataTypeInd.tpsLongVarChar;
+                        return DataTypeInd.LONG_VARCHAR;
                     case LONG_VARGRAPHIC:
-                        return DataTypeInd.tpsLongVarGraphic;
+                        return DataTypeInd.LONG_VARGRAPHIC;
                     case REAL:
-                        return DataTypeInd.tpsReal;
+                        return DataTypeInd.Real;
                     case ROWID:
-                        return DataTypeInd.tpsROWID;
+                        return DataTypeInd.ROWID;
                     case SMALLINT:
-                        return DataTypeInd.tpsSmallInt;
+                        return DataTypeInd.SMALLINT;
                     case TIME:
-                        return DataTypeInd.tpsTime;
+                        return DataTypeInd.Time;
                     case TIMESTAMP:
-                        return DataTypeInd.tpsTimestamp;
+                        return DataTypeInd.Timestamp;
                     case TIMESTAMP_WITH_TIME_ZONE:
-                        return DataTypeInd.tpsTimestampWithTimeZone;
+                        return DataTypeInd.TIMESTAMP_TZ;
                     case VARBINARY:
-                        return DataTypeInd.tpsVARBINARY;
+                        return DataTypeInd.VARBINARY;
                     case VARCHAR:
-                        return DataTypeInd.tpsVarChar;
+                        return DataTypeInd.VarChar;
                     case VARGRAPHIC:
-                        return DataTypeInd.tpsVarGraphic;
+                        return DataTypeInd.VARGRAPHIC;
                     case XML:
-                        return DataTypeInd.tpsXML;
+                        return DataTypeInd.XML;
                     case "UNKNOWN":
-                        return DataTypeInd.tpsUnknown;
+                        return DataTypeInd.Unknown;
                     // The casing and spacing of "Distinct Type" must match the caller's string
                     // exactly.
                     case "Distinct Type":
-                        return DataTypeInd.tpsDistinct;
+                        return DataTypeInd.Distinct;
                 }
 
                 // DB2SECURITYLABEL and BOOLEAN have no case here, so they also return tpsUnknown.
-                return DataTypeInd.tpsUnknown;
+                return DataTypeInd.Unknown;
             }
 
             /// <summary>

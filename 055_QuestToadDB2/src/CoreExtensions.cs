@@ -30,10 +30,17 @@ namespace Quest.Toad.DB2
             return ((Connection)connection).QueryTable(sql, parameters);
         }
 
-        /// <summary>Whether the node location has extra parts after the object name.</summary>
-        public static bool HasExtra(this Quest.Toad.Trl.TrlParser parser)
+        /// <summary>Whether the DB2 database is partitioned (more than one database partition).</summary>
+        public static bool IsDPF(this IConnection connection)
         {
-            return parser != null && parser.HasExtra();
+            DB2ToadConnection db2Connection = connection as DB2ToadConnection;
+            return db2Connection != null && db2Connection.IsDPF();
+        }
+
+        /// <summary>Whether the node location has extra parts after the object name.</summary>
+        public static bool HasExtra(this Quest.Toad.Trl.ITrlParser parser)
+        {
+            return parser != null && parser.Extra != null && parser.Extra.Length > 0;
         }
     }
 }

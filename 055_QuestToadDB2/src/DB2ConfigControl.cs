@@ -144,7 +144,7 @@ namespace Quest.Toad.DB2
             {
                 if (DB2Utils.SetToadLastUsedDb2Client(ci))
                 {
-                    Gui.Confirmations.ConfirmationForm.Show(System.Drawing.SystemIcons.Information, Global.GetString("Toad need to be restarted to apply this option"));
+                    Quest.Toad.Gui.Confirmations.ConfirmationForm.Show(System.Drawing.SystemIcons.Information, Global.GetString("Toad need to be restarted to apply this option"));
                     e.Cancel = false;
                 }
                 else e.Cancel = true;

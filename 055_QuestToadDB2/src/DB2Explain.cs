@@ -283,7 +283,7 @@ namespace Quest.Toad.DB2
                     doc.DocumentElement.AppendChild(planElem);
 
                     NotificationManager.SendOutput(this, OutputGroup.ExplainPlan,
-                        new OutputCategory(
+                        new OutputEventArgs.OutputCategory(
                             Global.GetString("DB2 LUW Explain Plan")), string.Empty);
 
                     PlanAsXml = doc.InnerXml;

@@ -213,7 +213,7 @@ WHERE r.NAME = ?
                     // {ODBC {object(params)}}
                     if (!match.Groups[2].Success)
                     {
-                        ToadView.ToadViewTrl viewTrl = ToadView.ToadViewScheme.FindView(match.Groups[1].Value);
+                        VirtualViews.ToadView.ToadViewTrl viewTrl = VirtualViews.ToadView.ToadViewScheme.FindView(match.Groups[1].Value);
                         if (viewTrl != null)
                         {
                             // A referenced view's statement is scanned recursively, so binds

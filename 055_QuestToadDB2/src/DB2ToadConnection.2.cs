@@ -366,7 +366,7 @@ namespace Quest.Toad.DB2
 				}
 				else if (Type == "DB2")
 				{
-					DB2CLPServer.Required value = DB2CLPServer.Required.Ignored;
+					DB2CLPServer.Required value = DB2CLPServer.Required.None;
 					if (listBPChunks.TryGetValue(chunkType, out value))
 					{
 						// From the editor, DB2 commands require DB2CommandSupportLicensed. The
@@ -484,7 +484,7 @@ namespace Quest.Toad.DB2
 			if (context.Result == null && context.UseCLP && context.ExecutedFromEditor)
 			{
 				CheckDSD(sql);
-				string text7 = CommandExec.ExecCmd(GetConnectionCLPClient(dbConnection), sql, DB2CLPServer.Required.No, Database, Node, User, Password, CurrentSchema(dbConnection));
+				string text7 = CommandExec.ExecCmd(GetConnectionCLPClient(dbConnection), sql, DB2CLPServer.Required.None, Database, Node, User, Password, CurrentSchema(dbConnection));
 				context.Result = (object)text7;
 				context.Processing = SpecialExecuteContext.SpecialExecuteProcessing.Completed;
 			}
@@ -500,11 +500,11 @@ namespace Quest.Toad.DB2
 		{
 			// CLP execution is refused both when the active client is a Data Server Driver install
 			// and when this connection was made through a connection string.
-			if (DB2Utils.ActiveDB2Interface != null && DB2Utils.ActiveDB2Interface.InstallationType == DB2InstallationType.DataServer)
+			if (DB2Utils.ActiveDB2Interface != null && DB2Utils.ActiveDB2Interface.InstallationType == DB2InstallationType.DataServerDriverPackage)
 			{
 				throw new InformationException(MessageBoxIcon.Hand, Global.GetString("Requested action is not supported by Data Server Driver.\r\n\r\n{0}", new object[1] { command }));
 			}
-			if (((DB2ConnectMediator)(object)base.ConnectOptions).DB2ConnectionType == DB2InstallationType.DataServer)
+			if (((DB2ConnectMediator)(object)base.ConnectOptions).DB2ConnectionType == DB2InstallationType.DataServerDriverPackage)
 			{
 				throw new InformationException(MessageBoxIcon.Hand, Global.GetString("Requested action is not supported by Connection string connection.\r\n\r\n{0}", new object[1] { command }));
 			}
@@ -696,7 +696,7 @@ namespace Quest.Toad.DB2
 
 		public static DB2CLPServer.Required GetCLPRequirement(ChunkTypes chunkType)
 		{
-			DB2CLPServer.Required value = DB2CLPServer.Required.Ignored;
+			DB2CLPServer.Required value = DB2CLPServer.Required.None;
 			listBPChunks.TryGetValue(chunkType, out value);
 			return value;
 		}

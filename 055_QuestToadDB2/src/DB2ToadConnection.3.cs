@@ -260,7 +260,7 @@ namespace Quest.Toad.DB2
                 // anything else maps to 8.
                 if (num4 >= 0)
                 {
-                    using (IEnumerator enumerator = fastTable.GetEnumerator())
+                    using (IEnumerator<FastRow> enumerator = fastTable.GetEnumerator())
                     {
                         while (enumerator.MoveNext())
                         {
@@ -310,7 +310,7 @@ namespace Quest.Toad.DB2
                             text2 = Global.GetString("Statement processed with errors.");
                             break;
                     }
-                    using (IEnumerator enumerator2 = fastTable.Rows.GetEnumerator())
+                    using (IEnumerator<FastRow> enumerator2 = fastTable.Rows.GetEnumerator())
                     {
                         while (enumerator2.MoveNext())
                         {
@@ -643,7 +643,7 @@ namespace Quest.Toad.DB2
             {
                 foreach (FastTable fastTable in (List<FastTable>)context.Result)
                 {
-                    using (IEnumerator enumerator = fastTable.GetEnumerator())
+                    using (IEnumerator<FastRow> enumerator = fastTable.GetEnumerator())
                     {
                         while (enumerator.MoveNext())
                         {
@@ -960,7 +960,7 @@ namespace Quest.Toad.DB2
         {
             // An 8.1 client gets positional "?" markers. Otherwise markers are named with 1-based
             // numbers, so index 0 gives ParameterMarker + "Parameter1".
-            if (this.ClientIs81())
+            if (ClientIs81())
             {
                 return "?";
             }

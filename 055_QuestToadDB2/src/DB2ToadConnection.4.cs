@@ -158,7 +158,7 @@ namespace Quest.Toad.DB2
 					driver = driver.Substring(0, driver.Length - SuffixFor64Bit.Length);
 				}
 			}
-			return BuildODBCString(driver, schema, includePassword, isGenericAdapterConnString: true);
+			return BuildODBCString(driver, schema, includePassword, forTeamServer: true);
 		}
 
 		private string SelectTeamServerODBCDriver(List<string> availableOdbcDrivers)

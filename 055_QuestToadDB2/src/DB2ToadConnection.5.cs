@@ -682,7 +682,7 @@ namespace Quest.Toad.DB2
                 try
                 {
                   CheckDSD(stmt);
-                  CommandExec.ExecCmd(GetConnectionCLPClient(conn), stmt, DB2CLPServer.Required.NO, this.Database, this.Node, this.User, this.Password, CurrentSchema(conn));
+                  CommandExec.ExecCmd(GetConnectionCLPClient(conn), stmt, DB2CLPServer.Required.None, this.Database, this.Node, this.User, this.Password, CurrentSchema(conn));
                 }
                 catch (Exception e)
                 {
@@ -1152,7 +1152,7 @@ namespace Quest.Toad.DB2
                                                                            base.ConnectOptions.UserName,
                                                                            Encryption.Decrypt(base.ConnectOptions.Password),
                                                                            new int[] { version.Major, version.Minor, version.Build },
-                                                                           new string[] { "FEDERATED" }, true
+                                                                           new string[] { "FEDERATED" }, true, -1, -1
                                                                           );
             ConfigParameter param = parameters["FEDERATED"];
             // The parameter value is compared as text, so only exactly "1" counts as enabled.

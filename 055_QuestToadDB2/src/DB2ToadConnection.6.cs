@@ -51,7 +51,7 @@ namespace Quest.Toad.DB2
             }
 
             serverOptions.CustomConnectionString = ((DB2ConnectMediator)base.ConnectOptions).CustomConnectionString;
-            serverOptions.UseCustomConnString = ((DB2ConnectMediator)base.ConnectOptions).DB2ConnectionMethod == DB2ConnectionMethod.CustomConnectionString;
+            serverOptions.UseCustomConnString = ((DB2ConnectMediator)base.ConnectOptions).DB2ConnectionMethod == DB2ConnectionMethod.CustomDefinedConnString;
 
 
             try

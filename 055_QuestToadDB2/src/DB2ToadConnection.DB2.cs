@@ -951,7 +951,7 @@ namespace Quest.Toad.DB2
 
             // The catalog is searched for the database whose alias matches the connection's
             // database, to get its node.
-            DB2NodeCollection dbNodes = this.CreateDB2NodeCollection(true, true);
+            DB2NodeCollection dbNodes = CreateDB2NodeCollection(true, true);
 
             DB2Node node = null;
             Quest.Toad.DB2Wrapper.Database database = null;

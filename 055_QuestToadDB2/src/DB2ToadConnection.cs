@@ -120,7 +120,7 @@ namespace Quest.Toad.DB2
             // three array lengths.
             listBPChunks = new SortedList<QP5.ChunkTypes, DB2CLPServer.Required>(BPConnectChunks.Length + BPAttachChunks.Length + BPNoneChunks.Length);
             foreach (QP5.ChunkTypes chunk in BPConnectChunks)
-                listBPChunks.Add(chunk, DB2CLPServer.Required.Connect);
+                listBPChunks.Add(chunk, DB2CLPServer.Required.Connection);
             foreach (QP5.ChunkTypes chunk in BPAttachChunks)
                 listBPChunks.Add(chunk, DB2CLPServer.Required.Attach);
             foreach (QP5.ChunkTypes chunk in BPNoneChunks)
@@ -578,7 +578,7 @@ namespace Quest.Toad.DB2
             {
             }
             if (!notgood)
-                throw new Exceptions.InformationException(Global.GetString("The alias name of this database was not found in the database directory."));
+                throw new Quest.Toad.Exceptions.InformationException(Global.GetString("The alias name of this database was not found in the database directory."));
         }
 
         public static Quest.Toad.DB2Wrapper.DB2NodeCollection CreateDB2NodeCollection(bool databasesScan, bool includeLDAP)
@@ -740,7 +740,7 @@ namespace Quest.Toad.DB2
                 }
                 // A local instance has no TCP/IP service name, so empty is returned without
                 // reading the directory.
-                if ((base.ConnectOptions as DB2ConnectMediator).DB2ConnectionMethod == DB2ConnectionMethod.LocalDB2Instance)
+                if ((base.ConnectOptions as DB2ConnectMediator).DB2ConnectionMethod == DB2ConnectionMethod.Catalog)
                 {
                     return m_serviceName;
                 }

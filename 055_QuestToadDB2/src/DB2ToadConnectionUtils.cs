@@ -358,7 +358,7 @@ namespace Quest.Toad.DB2 {
 						XmlAttribute attrib = node.Attributes[attribute] ?? node.Attributes.Append(configXmlDocument.CreateAttribute(attribute));
 						attrib.Value = value;
 					}
-					using (XmlTextWriter textWriter = new XmlTextWriter(file, Encoding.UTF8) { Indentation = 2, IndentChar = ' ', Formatting = Formatting.Indented }) {
+					using (XmlTextWriter textWriter = new XmlTextWriter(file, Encoding.UTF8) { Indentation = 2, IndentChar = ' ', Formatting = System.Xml.Formatting.Indented }) {
 						textWriter.WriteStartDocument();
 						configXmlDocument.WriteContentTo(textWriter);
 						textWriter.WriteEndDocument();

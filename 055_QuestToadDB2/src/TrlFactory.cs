@@ -46,41 +46,44 @@ namespace Quest.Toad.DB2
 					parent = nodeId.Version;
 					break;
 				}
-				case SQLObject.LUWDATABASE:
+				case SQLObject.Database:
 				{
+					// Only the LUW database locator has the INFO segment.
+					if (DBType == "DB2ZOS")
+						break;
 					schemaName = string.Empty;
 					parent = "INFO";
 					break;
 				}
-				case SQLObject.PrimaryKeyConstraint:
+				case SQLObject.PrimaryKey:
 				{
 					suffix = "P";
 					// Constraints dereference Parent without a null check, so a constraint node
 					// must always have a parent. "T" marks a table parent; every other parent type
 					// gives "N".
-					objectType = nodeId.Parent.Type == SQLObject.Tables ? "T" : "N";
+					objectType = nodeId.Parent.Type == SQLObject.Table ? "T" : "N";
 					break;
 				}
-				case SQLObject.ForeignKeyConstraint:
+				case SQLObject.ForeignKey:
 				{
 					suffix = "F";
-					objectType = nodeId.Parent.Type == SQLObject.Tables ? "T" : "N";
+					objectType = nodeId.Parent.Type == SQLObject.Table ? "T" : "N";
 					break;
 				}
 				case SQLObject.UniqueConstraint:
 				{
 					suffix = "U";
-					objectType = nodeId.Parent.Type == SQLObject.Tables ? "T" : "N";
+					objectType = nodeId.Parent.Type == SQLObject.Table ? "T" : "N";
 					break;
 				}
 				case SQLObject.CheckConstraint:
 				{
 					suffix = "K";
-					objectType = nodeId.Parent.Type == SQLObject.Tables ? "T" : "N";
+					objectType = nodeId.Parent.Type == SQLObject.Table ? "T" : "N";
 					break;
 				}
-				case SQLObject.SPECIFIC_FUNCTION:
-				case SQLObject.SPECIFIC_PROCEDURE:
+				case SQLObject.Function:
+				case SQLObject.Procedure:
 				{
 					parent = nodeId.Version;
 					// A "/" placeholder keeps an empty segment in place, so later segments keep
@@ -155,7 +158,11 @@ namespace Quest.Toad.DB2
 		{
 			switch (type)
 			{
-				case SQLObject.LUWDATABASE:
+				case SQLObject.Database:
+					// LUW and z/OS databases are one model kind; as for buffer pools, the static
+					// DBType picks the locator type name.
+					if (DBType == "DB2ZOS")
+						return "DATABASE";
 					return "LUWDATABASE";
 				case SQLObject.Server:
 					return "SERVER";
@@ -165,7 +172,7 @@ namespace Quest.Toad.DB2
 					return "ARRAYTYPE";
 				case SQLObject.TABLESPACE:
 					return "TABLESPACE";
-				case SQLObject.Tables:
+				case SQLObject.Table:
 					return "TABLE";
 				case SQLObject.Index:
 					return "INDEX";
@@ -177,31 +184,29 @@ namespace Quest.Toad.DB2
 					if (DBType == "DB2ZOS")
 						return "BUFFER";
 					return "BUFFERPOOL";
-				case SQLObject.STRUCTURED_TYPE:
+				case SQLObject.StructuredType:
 					return "STRUCTUREDTYPE";
 				case SQLObject.SYNONYM:
 					return "SYNONYM";
 				case SQLObject.SCHEMA:
 					return "SCHEMA";
-				case SQLObject.PrimaryKeyConstraint:
-				case SQLObject.ForeignKeyConstraint:
+				case SQLObject.PrimaryKey:
+				case SQLObject.ForeignKey:
 				case SQLObject.UniqueConstraint:
 				case SQLObject.CheckConstraint:
 				// All constraint kinds share one type name; ToTrl tells them apart through the
 				// P/F/U/K suffix segment.
-				case SQLObject.PseudoPrimaryKeyConstraint:
+				case SQLObject.Constraint:
 					return "CONSTRAINT";
-				case SQLObject.Views:
+				case SQLObject.View:
 					return "VIEW";
 				case SQLObject.SEQUENCE:
 					return "SEQUENCE";
-				case SQLObject.DATABASE:
-					return "DATABASE";
 				case SQLObject.NICKNAME:
 					return "NICKNAME";
-				case SQLObject.SPECIFIC_FUNCTION:
+				case SQLObject.Function:
 					return "FUNCTION";
-				case SQLObject.SPECIFIC_PROCEDURE:
+				case SQLObject.Procedure:
 					return "PROCEDURE";
 				case SQLObject.ALIAS:
 					return "ALIAS";
@@ -237,17 +242,17 @@ namespace Quest.Toad.DB2
 					return "THRESHOLD";
 				case SQLObject.WORKLOAD:
 					return "WORKLOAD";
-				case SQLObject.HISTOGRAM:
+				case SQLObject.HistogramTemplate:
 					return "HISTOGRAM";
-				case SQLObject.SERVICE_CLASS:
+				case SQLObject.ServiceClass:
 					return "SERVICECLASS";
 				case SQLObject.WORKACTIONSET:
 					return "WORKACTIONSET";
 				case SQLObject.WORKCLASSSET:
 					return "WORKCLASSSET";
-				case SQLObject.CURSOR_TYPE:
+				case SQLObject.CursorType:
 					return "CURSORTYPE";
-				case SQLObject.ROW_TYPE:
+				case SQLObject.RowType:
 					return "ROWTYPE";
 				case SQLObject.SECURITYLABELCOMPONENT:
 					return "SECURITYLABELCOMPONENT";
@@ -271,7 +276,7 @@ namespace Quest.Toad.DB2
 					return "INDEXEXTENSION";
 				case SQLObject.PackageBody:
 					return "PLSQLPACKAGE";
-				case SQLObject.USAGE_LIST:
+				case SQLObject.UsageList:
 					return "USAGELIST";
 			}
 			return type.ToString().ToUpper();

@@ -1123,6 +1123,8 @@ namespace DorleRia.Schema.Common.PlInterfaces
         Quotes,
         Blanks,
         Quoting_NO,
+        // members the DB2 plug-in (055) uses
+        BRACKETS = 21,
     }
 
     public enum ScriptActionType
@@ -1591,6 +1593,8 @@ namespace DorleRia.Schema.Common.PlInterfaces
         BothDependandReferenced,
         Dependand,
         Referenced,
+        // members the DB2 plug-in (055) uses
+        restrApplied = 27,
     }
 
     /// <summary>What of an object is migrated (flags).</summary>
@@ -1650,6 +1654,10 @@ namespace DorleRia.Schema.Common.PlInterfaces
         DataServerDriverInterfaces,
         DDLFile = DDL,
         Snapshot = SNAP,
+        // members the DB2 plug-in (055) uses
+        DB2 = 28,
+        DB2Connect = 29,
+        DB2_Direct = 30,
     }
 
     public enum CheckStatus

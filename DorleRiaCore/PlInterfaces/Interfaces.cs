@@ -179,6 +179,7 @@ namespace DorleRia.Schema.Common.PlInterfaces
         void InsertError(ManageModeInd manageMode, string text, NodeId ObjectName, SQLObject ObjectType);
         Dictionary<NodeId, string> CreateScripts { get; set; }
         bool Cancelled { get; set; }
+        void Clear();
         void ClearContent();
         void ClearRootPair();
         void ClearRootPair(bool RunGC);

@@ -15,6 +15,8 @@ namespace DorleRia.Schema.Common.PlInterfaces.Scripter
         StateRecreate,
         /// <summary>A recreate was needed but not allowed: the full drop-and-create script was returned instead.</summary>
         StateFullDropAndCreate,
+        // members the DB2 plug-in (055) uses
+        Run = 4,
     }
 
     public enum ScripterOptionInd

@@ -84,6 +84,26 @@ namespace Quest.WorkflowImplementation.Tests
         }
 
         [Fact]
+        public void ASecondBatchRunWritesTheExcelReportAgain()
+        {
+            string report = "wf_again_" + Guid.NewGuid().ToString("N"), file;
+            lock (typeof(BatchRunTests)) file = MakeWorkbook(report, "select customer, sum(amount) as total from public.wf_orders group by customer order by customer", ReportTypeEnum.Excel);
+            string xlsxPath = Path.Combine(Quest.Toad.ImportExport.ImportExportSettings.Instance.DefaultExportFolder, report + ".xlsx");
+            for (int i = 0; i < 2; i++)
+            {
+                if (i == 1) File.WriteAllText(xlsxPath, "the first run's report");
+                var run = Process.Start(new ProcessStartInfo("mono", "DesktopStart.exe -batch \"" + file + "\"")
+                    { WorkingDirectory = AppDomain.CurrentDomain.BaseDirectory, UseShellExecute = false });
+                Assert.True(run.WaitForExit(120000), "the batch run did not end");
+                Assert.Equal(0, run.ExitCode);
+            }
+            using (var xlsx = System.IO.Compression.ZipFile.OpenRead(xlsxPath))
+            using (var sheet = new StreamReader(xlsx.GetEntry("xl/worksheets/sheet1.xml").Open()))
+                Assert.Contains("<t>Ann</t></is></c><c><v>15.75</v>", sheet.ReadToEnd());
+            File.Delete(xlsxPath);
+        }
+
+        [Fact]
         public void ARunSendsTheWorkbooksShareEmailWithItsReportToTheMailServer()
         {
             string file, dir = Path.Combine(Path.GetTempPath(), "wfmail-" + Guid.NewGuid().ToString("N"));
@@ -117,6 +137,60 @@ namespace Quest.WorkflowImplementation.Tests
                 Assert.Contains("Subject: Totals of totals", mail);
                 Assert.Contains("boss@example.com", mail);
                 Assert.Contains("wf_mail_", mail); // the CSV report attached
+            }
+            finally
+            {
+                smtp.Kill();
+                // the mail server as it was, so the settings this process keeps name no server of this test
+                var setting = (WorkflowSetting)WorkflowSetting.Instance;
+                setting.EmailUseAutodetect = true; setting.EmailServer = null; setting.EmailPort = 25;
+            }
+        }
+
+        [Fact]
+        public void TheMailServerSetInOneRunOfTheProgramIsUsedByALaterBatchRun()
+        {
+            string file, dir = Path.Combine(Path.GetTempPath(), "wfkept-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(dir);
+            lock (typeof(BatchRunTests)) file = MakeWorkbook("wf_kept_" + Guid.NewGuid().ToString("N"));
+            // the workbook keeps a share e-mail with its report
+            var engine = new Quest.WorkflowEngine.WorkflowEngine(new ModuleFactory());
+            var opened = new ManualResetEvent(false);
+            engine.FileOpenCompleted += (o, e) => opened.Set();
+            engine.FileOpen(file);
+            Assert.True(opened.WaitOne(30000), "the workbook did not open");
+            var email = engine.ShareItem.CreateNewEmail("Kept totals", "See the report.");
+            email.SendTo = "boss@example.com"; email.SendFrom = "toad@example.com";
+            email.ReportsGuid.Add(engine.Workflows[0].MainStep.Reports[0].Guid);
+            engine.ShareItem.AddToEmailList(email);
+            engine.FileSaveAs(file);
+            for (int i = 0; i < 100 && engine.IsFileSaving; i++) Thread.Sleep(100);
+
+            var free = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
+            free.Start(); int port = ((System.Net.IPEndPoint)free.LocalEndpoint).Port; free.Stop();
+            var smtp = Process.Start(new ProcessStartInfo("python3", "-W ignore -c \"import smtpd,asyncore,uuid\n" +
+                "class S(smtpd.SMTPServer):\n  def process_message(self,p,f,t,d,**k): open('" + dir + "/'+uuid.uuid4().hex+'.eml','wb').write(d)\n" +
+                "S(('127.0.0.1'," + port + "),None,decode_data=False); asyncore.loop()\"") { UseShellExecute = false });
+            try
+            {
+                // each run of the program keeps its settings in its application data folder (here one of this test)
+                string appData = Path.Combine(dir, "appdata");
+                // one run sets the mail server (as the workbook window's mail server dialog does) and ends
+                var set = new ProcessStartInfo("csharp", "-r:DesktopHost.dll -r:Quest.WorkflowInterface.dll -r:Quest.WorkflowEngine.dll -e " +
+                    "\"var s = (Quest.WorkflowEngine.WorkflowSetting)Quest.WorkflowEngine.WorkflowSetting.Instance; " +
+                    "s.EmailUseAutodetect = false; s.EmailServer = \\\"127.0.0.1\\\"; s.EmailPort = " + port + ";\"")
+                    { WorkingDirectory = AppDomain.CurrentDomain.BaseDirectory, UseShellExecute = false };
+                set.EnvironmentVariables["XDG_CONFIG_HOME"] = appData;
+                var setRun = Process.Start(set);
+                Assert.True(setRun.WaitForExit(60000), "the settings run did not end");
+                // a later batch run of the workbook sends its e-mail to that server
+                var batch = new ProcessStartInfo("mono", "DesktopStart.exe -batch \"" + file + "\"")
+                    { WorkingDirectory = AppDomain.CurrentDomain.BaseDirectory, UseShellExecute = false };
+                batch.EnvironmentVariables["XDG_CONFIG_HOME"] = appData;
+                var run = Process.Start(batch);
+                Assert.True(run.WaitForExit(120000), "the batch run did not end");
+                Assert.Equal(0, run.ExitCode);
+                Assert.Contains("Subject: Kept totals", File.ReadAllText(Directory.GetFiles(dir, "*.eml").Single()));
             }
             finally { smtp.Kill(); }
         }

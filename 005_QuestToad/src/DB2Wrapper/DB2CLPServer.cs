@@ -746,6 +746,9 @@ namespace Quest.Toad.DB2Wrapper
       Connection,
       Attach,
       None,
+      // members the DB2 plug-in (055) uses
+      CLP = 3,
+      OSCommand = 4,
     }
 
     public void TerminateCLPDB2bp()

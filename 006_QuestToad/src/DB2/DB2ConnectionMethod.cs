@@ -8,5 +8,8 @@ namespace Quest.Toad.DB2
         Catalog,
         FreeForm,
         CustomDefinedConnString,
+        // members the DB2 plug-in (055) uses
+        GUI = 3,
+        ODBCDriver = 4,
     }
 }

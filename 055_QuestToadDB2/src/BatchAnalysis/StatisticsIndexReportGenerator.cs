@@ -53,8 +53,8 @@ namespace Quest.Toad.DB2.BatchAnalysis
             // both.
             IEnumerable<IndexTableNodeId> indexTableNodeIds = Items.Select(item => new IndexTableNodeId
             {
-                IndexNodeId = PlInterfaces.NodeId.Create(item.Schema, PlInterfaces.SQLObject.DB2, item.Name, PlInterfaces.SQLObject.IX, null),
-                TableNodeId = PlInterfaces.NodeId.Create(item.TableSchema, PlInterfaces.SQLObject.DB2, item.TableName, PlInterfaces.SQLObject.TA, null)
+                IndexNodeId = PlInterfaces.NodeId.Create(item.Schema, PlInterfaces.SQLObject.Schema, item.Name, PlInterfaces.SQLObject.IX, null),
+                TableNodeId = PlInterfaces.NodeId.Create(item.TableSchema, PlInterfaces.SQLObject.Schema, item.TableName, PlInterfaces.SQLObject.Table, null)
             });
 
             StatisticsScriptGenerator statisticsScriptGenerator = new StatisticsScriptGenerator();

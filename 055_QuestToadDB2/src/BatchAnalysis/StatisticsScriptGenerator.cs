@@ -49,12 +49,12 @@ namespace Quest.Toad.DB2.BatchAnalysis
         /// </summary>
         public string GetRunstatsScriptIndex(NodeId indexNodeId, NodeId tableNodeId)
         {
-            if (indexNodeId.Type != SQLObject.INDEX_)
+            if (indexNodeId.Type != SQLObject.Index)
             {
                 throw new ArgumentException("indexNodeId");
             }
 
-            if (tableNodeId.Type != SQLObject.TABLE_)
+            if (tableNodeId.Type != SQLObject.Table)
             {
                 throw new ArgumentException("tableNodeId");
             }
@@ -90,7 +90,7 @@ namespace Quest.Toad.DB2.BatchAnalysis
         /// </summary>
         public string GetRunstatsScriptTable(NodeId nodeId)
         {
-            if (nodeId.Type != SQLObject.INDEX_ && nodeId.Type != SQLObject.TABLE_)
+            if (nodeId.Type != SQLObject.Index && nodeId.Type != SQLObject.Table)
             {
                 throw new ArgumentException("Unsuported object type for runstats.");
             }
@@ -135,13 +135,13 @@ namespace Quest.Toad.DB2.BatchAnalysis
             // turned off.
             factory.PLSettings.SetOption(ScripterOptionInd.STATEMENT_TERMINATOR_, ";");
             factory.PLSettings.SetOption(ScripterOptionInd.QUOTING_TYPE_, QuoteType.BRACKETS);
-            factory.Db2Scripter.PLSettings.SetOption(PlOptionIdx.USE_QID_, false);
+            factory.Db2Scripter.PLSettings.SetOption(PlOptionIdx.QuoteIdentifier, false);
 
             // Both servers share these connection options; they only configure the scripter.
             var ConnectionOptions1 = new ConnectionOptions()
             {
                 DBAlias = "TEST",
-                ConnectionType = ConnectionTypeInd.V2NET_CONNECTION_TYPE_DOTNET_ADO,
+                ConnectionType = ConnectionTypeInd.Standard,
                 CurrentSchema = "SCHEMA1",
             };
 

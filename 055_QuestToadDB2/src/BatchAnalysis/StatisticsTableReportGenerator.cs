@@ -46,7 +46,7 @@ namespace Quest.Toad.DB2.BatchAnalysis
 
             // The script covers every item in Items, so with the issues-only filter it includes
             // only flagged tables.
-            var items = Items.Select(item => NodeId.Create(item.TableSchema, SQLObject.SCHEMA_, item.TableName, SQLObject.TABLE_, null));
+            var items = Items.Select(item => NodeId.Create(item.TableSchema, SQLObject.Schema, item.TableName, SQLObject.Table, null));
             var script = new StatisticsScriptGenerator().GetRunstatsScriptTable(items);
             // Overwrites any existing file at the path.
             File.WriteAllText(outputScriptFileName, script);

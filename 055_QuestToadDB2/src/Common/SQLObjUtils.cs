@@ -31,7 +31,7 @@ namespace Quest.Toad.DB2.Common
             if (pSqlObj == SQLObject.DBPartitionGroup) return 489;
             if (pSqlObj == SQLObject.Sequence) return 106;
             if (pSqlObj == SQLObject.StructuredType) return 231;
-            if (pSqlObj == SQLObject.ConstraintCheck) return 83;
+            if (pSqlObj == SQLObject.CheckConstraint) return 83;
             if (pSqlObj == SQLObject.ConstraintPrimaryKey) return 83;
             if (pSqlObj == SQLObject.ConstraintUnique) return 83;
             if (pSqlObj == SQLObject.ConstraintForeignKey) return 83;
@@ -41,25 +41,25 @@ namespace Quest.Toad.DB2.Common
             if (pSqlObj == SQLObject.Server) return 126;
             if (pSqlObj == SQLObject.CursorType) return 231;
             if (pSqlObj == SQLObject.RowType) return 231;
-            if (pSqlObj == SQLObject.WLMThreshold) return 701;
-            if (pSqlObj == SQLObject.WLMWorkLoad) return 675;
-            if (pSqlObj == SQLObject.WLMHistogram) return 699;
-            if (pSqlObj == SQLObject.WLMServiceClass) return 698;
-            if (pSqlObj == SQLObject.WLMWorkSet) return 703;
-            if (pSqlObj == SQLObject.WLMActionSet) return 702;
-            if (pSqlObj == SQLObject.SecurityLabelType) return 738;
-            if (pSqlObj == SQLObject.SecurityPolicyType) return 737;
+            if (pSqlObj == SQLObject.Threshold) return 701;
+            if (pSqlObj == SQLObject.Workload) return 675;
+            if (pSqlObj == SQLObject.HistogramTemplate) return 699;
+            if (pSqlObj == SQLObject.ServiceClass) return 698;
+            if (pSqlObj == SQLObject.WorkClassSet) return 703;
+            if (pSqlObj == SQLObject.WorkActionSet) return 702;
+            if (pSqlObj == SQLObject.SecurityLabel) return 738;
+            if (pSqlObj == SQLObject.SecurityPolicy) return 737;
             if (pSqlObj == SQLObject.GlobalVariable) return 751;
-            if (pSqlObj == SQLObject.GlobalModule) return 756;
-            if (pSqlObj == SQLObject.PackageSpec) return 755;
+            if (pSqlObj == SQLObject.Module) return 756;
+            if (pSqlObj == SQLObject.PlSqlPackage) return 755;
             if (pSqlObj == SQLObject.PackageBody) return 740;
             if (pSqlObj == SQLObject.Schema) return 80;
             if (pSqlObj == SQLObject.Role) return 480;
-            if (pSqlObj == SQLObject.RoleTrusted) return 234;
-            if (pSqlObj == SQLObject.Audit) return 621;
+            if (pSqlObj == SQLObject.TrustedContext) return 234;
+            if (pSqlObj == SQLObject.AuditPolicy) return 621;
             if (pSqlObj == SQLObject.Mask) return 754;
             if (pSqlObj == SQLObject.Module) return 94;
-            if (pSqlObj == SQLObject.MaterializedView) return 277;
+            if (pSqlObj == SQLObject.MQT) return 277;
 
             // Any kind not listed, including Server and Nickname, which return this same number,
             // gets icon 126.
@@ -97,7 +97,7 @@ namespace Quest.Toad.DB2.Common
                 m_SQLObjectCaption.Add(SQLObject.StructuredType, Global.GetString("Structured Types"));
                 // All four constraint kinds share one caption, so they display under a single
                 // group.
-                m_SQLObjectCaption.Add(SQLObject.ConstraintCheck, Global.GetString("Constraints"));
+                m_SQLObjectCaption.Add(SQLObject.CheckConstraint, Global.GetString("Constraints"));
                 m_SQLObjectCaption.Add(SQLObject.ConstraintPrimaryKey, Global.GetString("Constraints"));
                 m_SQLObjectCaption.Add(SQLObject.ConstraintUnique, Global.GetString("Constraints"));
                 m_SQLObjectCaption.Add(SQLObject.ConstraintForeignKey, Global.GetString("Constraints"));
@@ -108,19 +108,19 @@ namespace Quest.Toad.DB2.Common
                 m_SQLObjectCaption.Add(SQLObject.Server, Global.GetString("Server"));
                 m_SQLObjectCaption.Add(SQLObject.CursorType, Global.GetString("Cursor Types"));
                 m_SQLObjectCaption.Add(SQLObject.RowType, Global.GetString("Row Types"));
-                m_SQLObjectCaption.Add(SQLObject.WLMThreshold, Global.GetString("Threshhold Types"));
-                m_SQLObjectCaption.Add(SQLObject.WLMWorkLoad, Global.GetString("Workload Types"));
-                m_SQLObjectCaption.Add(SQLObject.WLMHistogram, Global.GetString("ServiceClass Types"));
-                m_SQLObjectCaption.Add(SQLObject.WLMServiceClass, Global.GetString("Histogram Types"));
-                m_SQLObjectCaption.Add(SQLObject.WLMWorkSet, Global.GetString("WorkClassSet Types"));
-                m_SQLObjectCaption.Add(SQLObject.WLMActionSet, Global.GetString("WorkActionSet Types"));
-                m_SQLObjectCaption.Add(SQLObject.SecurityLabelType, Global.GetString("Security Label Types"));
-                m_SQLObjectCaption.Add(SQLObject.SecurityPolicyType, Global.GetString("Security Policy Types"));
+                m_SQLObjectCaption.Add(SQLObject.Threshold, Global.GetString("Threshhold Types"));
+                m_SQLObjectCaption.Add(SQLObject.Workload, Global.GetString("Workload Types"));
+                m_SQLObjectCaption.Add(SQLObject.HistogramTemplate, Global.GetString("ServiceClass Types"));
+                m_SQLObjectCaption.Add(SQLObject.ServiceClass, Global.GetString("Histogram Types"));
+                m_SQLObjectCaption.Add(SQLObject.WorkClassSet, Global.GetString("WorkClassSet Types"));
+                m_SQLObjectCaption.Add(SQLObject.WorkActionSet, Global.GetString("WorkActionSet Types"));
+                m_SQLObjectCaption.Add(SQLObject.SecurityLabel, Global.GetString("Security Label Types"));
+                m_SQLObjectCaption.Add(SQLObject.SecurityPolicy, Global.GetString("Security Policy Types"));
                 // GlobalModule, PackageBody, Role, RoleTrusted and Audit have no entry here. They
                 // fall through to GlobalizedName below.
                 m_SQLObjectCaption.Add(SQLObject.GlobalVariable, Global.GetString("Variables"));
-                m_SQLObjectCaption.Add(SQLObject.PackageSpec, Global.GetString("PL/SQL Package"));
-                m_SQLObjectCaption.Add(SQLObject.MaterializedView, Global.GetString("Materialized Views"));
+                m_SQLObjectCaption.Add(SQLObject.PlSqlPackage, Global.GetString("PL/SQL Package"));
+                m_SQLObjectCaption.Add(SQLObject.MQT, Global.GetString("Materialized Views"));
                 m_SQLObjectCaption.Add(SQLObject.Module, Global.GetString("Modules"));
                 m_SQLObjectCaption.Add(SQLObject.Mask, Global.GetString("Masks"));
             }

@@ -89,7 +89,7 @@ namespace Quest.Toad.DB2.DB
                 AliasType = trlParser.Extra[0];
             }
             this.Connection = aliasTrl.Connection;
-            ShowListTrl trl = AliasTrl.CreateAliasPropertiesTrl(aliasTrl.Location + "/PROPERTIES", aliasTrl.Connection, "");
+            ShowListTrl trl = (ShowListTrl)AliasTrl.CreateAliasPropertiesTrl(aliasTrl.Location + "/PROPERTIES", aliasTrl.Connection, "");
             // The cache is cleared first so the properties are read fresh rather than from an
             // earlier load.
             trl.InvalidateCache();

@@ -98,7 +98,7 @@ namespace Quest.Toad.DB2.DB
                 // path.
                 if (!string.IsNullOrWhiteSpace(Module))
                     schemaId = NodeId.Create(schemaId, this.Module, SQLObject.MODULE);
-                NodeId objectId = NodeId.Create(schemaId, this.CursorTypeName, SQLObject.CURSOR_TYPE);
+                NodeId objectId = NodeId.Create(schemaId, this.CursorTypeName, SQLObject.CursorType);
 
                 CNS2CursorType cns2CursorType = (CNS2CursorType)factory.CreateAddNode(objectId);
                 CNS2CursorType cns2CursorTypeOld = null;
@@ -156,7 +156,7 @@ namespace Quest.Toad.DB2.DB
             CursorTypeSchema = trlParser.Schema;
             this.Connection = cursorTrl.Connection;
             // Note the double slash before PROPERTIES, unlike the single slash used for aliases.
-            ShowListTrl trl = CursorTypePropertyTrl.CreateCursorTypePropertiesTrl(cursorTrl.Location + "//PROPERTIES", cursorTrl.Connection, "");
+            ShowListTrl trl = (ShowListTrl)CursorTypePropertyTrl.CreateCursorTypePropertiesTrl(cursorTrl.Location + "//PROPERTIES", cursorTrl.Connection, "");
             trl.InvalidateCache();
             FastTable table = trl.FastTable;
             if (table.Rows.Count == 1)

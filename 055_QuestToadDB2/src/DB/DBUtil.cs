@@ -298,7 +298,7 @@ namespace Quest.Toad.DB2.DB
 			}
 		}
 
-		public static void ReplaceGrant(FastTable dt, string[] columnArray)
+		public static void ReplaceGrant(FastTable dt, params string[] columnArray)
 		{
 			foreach (FastRow dr in dt.Rows)
 			{

@@ -86,14 +86,14 @@ namespace Quest.Toad.DB2.DB2DatabaseMap
             {
                 srvFirstOption.DBAlias = conn.ConnectOptions.Database;
                 srvFirstOption.DataSource = conn.ConnectOptions.HostName;
-                srvFirstOption.ConnectionType = ConnectionTypeInd.UNKNOWN;
+                srvFirstOption.ConnectionType = ConnectionTypeInd.ct_None;
             }
 
             srvFirstOption.CustomConnectionString = ((conn.ConnectOptions as DB2ConnectMediator).CustomConnectionString);
             
             // The custom connection string is always copied, but it is only used when the
             // connection method selects it.
-            srvFirstOption.UseCustomConnString = ((conn.ConnectOptions as DB2ConnectMediator).DB2ConnectionMethod == DB2ConnectionMethod.CustomConnectionString);
+            srvFirstOption.UseCustomConnString = ((conn.ConnectOptions as DB2ConnectMediator).DB2ConnectionMethod == DB2ConnectionMethod.CustomDefinedConnString);
 
             try
             {

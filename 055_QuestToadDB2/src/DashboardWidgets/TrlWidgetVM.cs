@@ -28,6 +28,14 @@ namespace Quest.Toad.DB2.DashboardWidgets
 
         protected virtual void OnAfterTrlUpdated(object data) { }
 
+        /// <summary>Handler for the node's Updated event: hands the node's new data to OnAfterTrlUpdated.</summary>
+        protected void InternalTrlUpdated(object sender, System.EventArgs e)
+        {
+            ITrl updated = sender as ITrl ?? trl;
+            if (updated != null)
+                OnAfterTrlUpdated(GetDataObject(updated));
+        }
+
         protected override void RefreshDataWidgetSpecific()
         {
             ITrl context = GetContextTrl();

@@ -1405,7 +1405,7 @@ namespace Quest.Toad.DB2.Debugger
 
 		public override void Initialize(Connection connection)
 		{
-			string connSync = ((DB2ToadConnection)connection).GetConnectString;
+			string connSync = ((DB2ToadConnection)connection).ConnectString;
 			DB2Connection temp = new DB2Connection(connSync);
 			try
 			{

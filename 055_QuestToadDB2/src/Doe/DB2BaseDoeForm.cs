@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 
 using System.Text;
 using System.Collections.Generic;
@@ -34,6 +35,7 @@ using Quest.Toad.Help;
 using Quest.Toad.Map;
 using Quest.Toad.Notification;
 using static Quest.Toad.Notification.OutputEventArgs;
+using OutputCategory = Quest.Toad.Notification.OutputEventArgs.OutputCategory;
 using Quest.Toad.Settings;
 using Quest.Toad.Trl;
 using Quest.Toad.Util;
@@ -423,7 +425,7 @@ namespace Quest.Toad.DB2.Doe
             if (Global.Settings.AlwaysPreviewScript)
             {
                 DB2ToadConnection conn = (DB2ToadConnection)this.Connection;
-                IParserChunk[] chunks = conn.Parser.Chunks(script);
+                IParserChunk[] chunks = conn.Parser.Chunks(script).ToArray();
 
                 foreach (IParserChunk chk in chunks)
                 {

@@ -116,7 +116,7 @@ namespace Quest.Toad.DB2.Doe
                 _factory = new DB2Scripter.Factory();
                 // A create script has no existing object to read, so the factory gets a null
                 // connection.
-                _factory.SetConnection(null, true);
+                _factory.SetConnection((IDbConnection)null, true);
 
                 NodeId nodeId = null;
 
@@ -302,7 +302,7 @@ namespace Quest.Toad.DB2.Doe
 
             using (var xmlWriter = new XmlTextWriter(filePath, System.Text.Encoding.UTF8))
             {
-                xmlWriter.Formatting = Formatting.Indented;
+                xmlWriter.Formatting = System.Xml.Formatting.Indented;
 
                 using (var ms = XmlDictionaryWriter.CreateDictionaryWriter(xmlWriter))
                 {

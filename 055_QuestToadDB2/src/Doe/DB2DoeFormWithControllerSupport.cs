@@ -7,6 +7,7 @@ using Quest.Toad.DB2.Objects;
 using Quest.Toad.Doe;
 using Quest.Toad.Gui;
 using static Quest.Toad.Notification.OutputEventArgs;
+using OutputCategory = Quest.Toad.Notification.OutputEventArgs.OutputCategory;
 using Quest.Toad.Trl;
 using Quest.Toad.TrlTypes;
 using Quest.Toad.Util;

@@ -438,7 +438,7 @@ namespace Quest.Toad.DB2.Doe
 						dB2ConnectionOptions.ConnectionType = ConnectionTypeInd.DB2Connect;
 					}
 					dB2ConnectionOptions.CustomConnectionString = (base.Connection.ConnectOptions as DB2ConnectMediator).CustomConnectionString;
-					dB2ConnectionOptions.UseCustomConnString = (base.Connection.ConnectOptions as DB2ConnectMediator).DB2ConnectionMethod == DB2ConnectionMethod.CustomConnectionString;
+					dB2ConnectionOptions.UseCustomConnString = (base.Connection.ConnectOptions as DB2ConnectMediator).DB2ConnectionMethod == DB2ConnectionMethod.CustomDefinedConnString;
 				}
 				catch (NullReferenceException ex)
 				{
@@ -1009,7 +1009,7 @@ namespace Quest.Toad.DB2.Doe
 						}
 						list.Clear();
 						list = null;
-						ArrayList arrayList = new ArrayList(dependents);
+						ArrayList arrayList = new ArrayList(new List<ActionItem>(dependents));
 						if (arrayList.Count > 1)
 						{
 							DropImpactComparer comparer = new DropImpactComparer();
@@ -1038,7 +1038,7 @@ namespace Quest.Toad.DB2.Doe
 						foreach (ActionItem item4 in arrayList)
 						{
 							// Items with no final impact are not shown in any group.
-							if (item4.ImpactActionFinal == ActionImpactInd.none)
+							if (item4.ImpactActionFinal == ActionImpactInd.None)
 							{
 								continue;
 							}
@@ -1051,19 +1051,19 @@ namespace Quest.Toad.DB2.Doe
 								DevExpress.XtraTreeList.Nodes.TreeListNode treeListNode8 = null;
 								switch (item4.ImpactActionFinal)
 								{
-								case ActionImpactInd.update:
+								case ActionImpactInd.DropImpact:
 									treeListNode8 = treeListNode3;
 									break;
-								case ActionImpactInd.inoperate:
+								case ActionImpactInd.DropImpactInoperative:
 									treeListNode8 = treeListNode6;
 									break;
-								case ActionImpactInd.invalidate:
+								case ActionImpactInd.DropImpactInvalid:
 									treeListNode8 = treeListNode4;
 									break;
-								case ActionImpactInd.revalidate:
+								case ActionImpactInd.DropImpactRebind:
 									treeListNode8 = treeListNode5;
 									break;
-								case ActionImpactInd.restrict:
+								case ActionImpactInd.DropFailure:
 									treeListNode8 = treeListNode2;
 									break;
 								}

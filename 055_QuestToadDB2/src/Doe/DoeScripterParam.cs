@@ -1,17 +1,17 @@
-using DorleRia.Schema.Common.PlInterfaces.Scripter;
+using DorleRia.Schema.Common.PlInterfaces;
 
 namespace Quest.Toad.DB2.Doe
 {
     /// <summary>One scripter option an editor sets before its script is generated: the option and its value.</summary>
     public sealed class DoeScripterParam
     {
-        public DoeScripterParam(ScripterOptionInd paramName, object value)
+        public DoeScripterParam(PlOptionIdx paramName, object value)
         {
             ParamName = paramName;
             Value = value;
         }
 
-        public ScripterOptionInd ParamName { get; private set; }
+        public PlOptionIdx ParamName { get; private set; }
 
         public object Value { get; private set; }
     }

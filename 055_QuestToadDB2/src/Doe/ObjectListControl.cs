@@ -96,6 +96,12 @@ namespace Quest.Toad.DB2.Doe
 			return cbObject.GetValueForCreateStatement();
 		}
 
+		/// <summary>
+		/// The control this list is tied to on its form (the designer leaves it unset).
+		/// </summary>
+		[Browsable(false)]
+		public Control BindedControl { get; set; }
+
 		[Description("Object List Control")]
 		public DB2TrlComboBoxEdit ComboBoxControl
 		{

@@ -103,6 +103,12 @@ namespace Quest.Toad.DB2.Doe
             }
         }
 
+        /// <summary>
+        /// The control this list is tied to on its form (the designer leaves it unset).
+        /// </summary>
+        [Browsable(false)]
+        public Control BindedControl { get; set; }
+
         public SchemaListTrl SchemaListTrl
         {
             get { return (SchemaListTrl)_schemasComboBoxEdit.Trl; }

@@ -100,7 +100,7 @@ namespace Quest.Toad.DB2.Doe
             string trl = typeTrl.Location + "TABLE";
             trl = trl + "/" + TrlParser.Encode(tableSchema.TrimEnd()) + "/" + TrlParser.Encode(tableName.TrimEnd()) + "/COLUMNS";
 
-            var trlList = TableTrl.TableColumnsTrl(trl, conn) as BaseSqlTrl;
+            var trlList = TableTrl.TableColumnsTrl(trl, conn, null) as BaseSqlTrl;
             DataTable dt = dsColumns.Tables["Columns"];
             // Any earlier list is dropped, so each call replaces the grid contents rather than
             // adding to them.
@@ -108,7 +108,7 @@ namespace Quest.Toad.DB2.Doe
 
             var faTable = trlList.FastTable;
             foreach (Quest.FastData.FastRow row in faTable.Rows)
-                dt.Rows.Add(new object[] { dt.Rows.Count + 1, OrderInd.ASC.ToString(), row[0], row[2], row[3] });
+                dt.Rows.Add(new object[] { dt.Rows.Count + 1, OrderInd.Asc.ToString(), row[0], row[2], row[3] });
         }
 
         /// <summary>
@@ -125,7 +125,7 @@ namespace Quest.Toad.DB2.Doe
             string trl = typeTrl.Location + "TABLE";
             trl = trl + "/" + TrlParser.Encode(tableSchema.TrimEnd()) + "/" + TrlParser.Encode(tableName.TrimEnd()) + "/COLUMNS";
 
-            var trlList = TableTrl.TableColumnsTrl(trl, conn) as BaseSqlTrl;
+            var trlList = TableTrl.TableColumnsTrl(trl, conn, null) as BaseSqlTrl;
             DataTable dt = dsColumns.Tables["Columns"];
             dt.Clear();
 
@@ -137,10 +137,10 @@ namespace Quest.Toad.DB2.Doe
                     // Only rows whose nulls text reads "NOT NULL", in any case, are kept. Field 3
                     // must be a string, or the cast throws.
                     if (((string)row[3]).ToUpperInvariant() == "NOT NULL")
-                        dt.Rows.Add(new object[] { dt.Rows.Count + 1, OrderInd.ASC.ToString(), row[0], row[2], row[3] });
+                        dt.Rows.Add(new object[] { dt.Rows.Count + 1, OrderInd.Asc.ToString(), row[0], row[2], row[3] });
                 }
                 else
-                    dt.Rows.Add(new object[] { dt.Rows.Count + 1, OrderInd.ASC.ToString(), row[0], row[2], row[3] });
+                    dt.Rows.Add(new object[] { dt.Rows.Count + 1, OrderInd.Asc.ToString(), row[0], row[2], row[3] });
             }
             // Count after filtering, so zero means the table has no column that passes the filter.
             return dt.Rows.Count;
@@ -172,7 +172,7 @@ namespace Quest.Toad.DB2.Doe
             var faTable = trlList.FastTable;
             foreach (Quest.FastData.FastRow row in faTable.Rows)
             {
-                dt.Rows.Add(new object[] { dt.Rows.Count + 1, OrderInd.ASC.ToString(), row[0], row[2], row[3] });
+                dt.Rows.Add(new object[] { dt.Rows.Count + 1, OrderInd.Asc.ToString(), row[0], row[2], row[3] });
             }
         }
 
@@ -205,11 +205,11 @@ namespace Quest.Toad.DB2.Doe
                 // type from COLTYPE; every other type reads TYPENAME.
                 if (conn.Type == "DB2ZOS")
                 {
-                    dt.Rows.Add(new object[] { dt.Rows.Count + 1, OrderInd.ASC.ToString(), row["COLNAME"], row["COLTYPE"], row["NULLS"] });
+                    dt.Rows.Add(new object[] { dt.Rows.Count + 1, OrderInd.Asc.ToString(), row["COLNAME"], row["COLTYPE"], row["NULLS"] });
                 }
                 else
                 {
-                    dt.Rows.Add(new object[] { dt.Rows.Count + 1, OrderInd.ASC.ToString(), row["COLNAME"], row["TYPENAME"], row["NULLS"] });
+                    dt.Rows.Add(new object[] { dt.Rows.Count + 1, OrderInd.Asc.ToString(), row["COLNAME"], row["TYPENAME"], row["NULLS"] });
                 }
             }
         }

@@ -51,7 +51,7 @@ namespace Quest.Toad.DB2.Doe
             // blanks stay in the path.
             trl = trl + "/" + TrlParser.Encode(tableSchema.TrimEnd()) + "/" + TrlParser.Encode(tableName) + "/COLUMNS";
 
-            var trlList = TableTrl.TableColumnsTrl(trl, conn) as BaseSqlTrl;
+            var trlList = TableTrl.TableColumnsTrl(trl, conn, null) as BaseSqlTrl;
             lbTableCols.Items.Clear();
             // The list box shows each column's name with surrounding blanks removed. Earlier items
             // are cleared first, so repeat calls do not pile up.

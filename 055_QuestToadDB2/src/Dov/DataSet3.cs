@@ -1,3 +1,5 @@
+using System.Collections;
+using System.Collections.Generic;
 using System.ComponentModel;
 using System.Data;
 
@@ -28,7 +30,7 @@ namespace Quest.Toad.DB2.Dov
             AddTable("Details", "AGENT_ID", "Name", "Value");
         }
 
-        public DataTable Clients { get { return Tables["Clients"]; } }
+        public RowsTable Clients { get { return (RowsTable)Tables["Clients"]; } }
         public DataTable General { get { return Tables["General"]; } }
         public DataTable Locks { get { return Tables["Locks"]; } }
         public DataTable Stmts { get { return Tables["Stmts"]; } }
@@ -38,9 +40,24 @@ namespace Quest.Toad.DB2.Dov
 
         private void AddTable(string name, params string[] columns)
         {
-            DataTable table = Tables.Add(name);
+            RowsTable table = new RowsTable(name);
+            Tables.Add(table);
             foreach (string column in columns)
                 table.Columns.Add(column, typeof(string));
+        }
+    
+        /// <summary>A table of the set whose rows can be walked with foreach, like a typed data set's.</summary>
+        public class RowsTable : DataTable, IEnumerable<DataRow>
+        {
+            public RowsTable(string name) : base(name) { }
+
+            public IEnumerator<DataRow> GetEnumerator()
+            {
+                foreach (DataRow row in Rows)
+                    yield return row;
+            }
+
+            IEnumerator IEnumerable.GetEnumerator() { return GetEnumerator(); }
         }
     }
 }

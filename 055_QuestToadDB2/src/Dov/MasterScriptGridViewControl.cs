@@ -24,6 +24,37 @@ namespace Quest.Toad.DB2.Dov
             Controls.Add(grid);
             Controls.Add(script);
             grid.SelectionChanged += (s, e) => ShowScript();
+            grid.CellDoubleClick += (s, e) => { if (e.RowIndex >= 0 && GridRowDoubleClick != null) GridRowDoubleClick(this, EventArgs.Empty); };
+        }
+
+        /// <summary>Raised (with this control as sender) when a row of the grid is double-clicked.</summary>
+        public event EventHandler GridRowDoubleClick;
+
+        /// <summary>The name the actions for this grid are registered under (its menu and toolbar).</summary>
+        public string InvocationPoint { get; set; }
+
+        /// <summary>The nodes of the selected rows (the focused row when none is selected); null without rows.</summary>
+        public ITrl[] GetDataTrls()
+        {
+            if (dataSource == null || GetTrlForRowObject == null)
+                return null;
+            var trls = new System.Collections.Generic.List<ITrl>();
+            foreach (DataGridViewRow selected in grid.SelectedRows)
+            {
+                if (selected.Index >= 0 && selected.Index < dataSource.Rows.Count)
+                {
+                    ITrl trl = GetTrlForRowObject(dataSource.Rows[selected.Index]);
+                    if (trl != null)
+                        trls.Add(trl);
+                }
+            }
+            if (trls.Count == 0 && FocusedRow != null)
+            {
+                ITrl trl = GetTrlForRowObject(FocusedRow);
+                if (trl != null)
+                    trls.Add(trl);
+            }
+            return trls.ToArray();
         }
 
         /// <summary>Gives the script of a row (a FastRow).</summary>

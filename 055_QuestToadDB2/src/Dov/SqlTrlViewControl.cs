@@ -1,3 +1,4 @@
+using System.Data;
 using System.Windows.Forms;
 using Quest.Toad.Trl;
 
@@ -5,7 +6,7 @@ namespace Quest.Toad.DB2.Dov
 {
     /// <summary>
     /// Base of the detail tabs that show the rows of their node's catalog query in a grid: setting
-    /// Trl shows the node's data (its FastTable).
+    /// Trl shows the node's data (its FastTable, or the table a cached node holds).
     /// </summary>
     public class SqlTrlViewControl : BaseObjectViewControl
     {
@@ -24,9 +25,34 @@ namespace Quest.Toad.DB2.Dov
             set
             {
                 trl = value;
-                BaseSqlTrl sqlTrl = value as BaseSqlTrl;
-                grid.DataSource = sqlTrl != null && sqlTrl.FastTable != null ? sqlTrl.FastTable.ToDataTable() : null;
+                OnTrlChanged();
             }
+        }
+
+        /// <summary>Fills the grid from the node set (a derived tab may read its rows itself).</summary>
+        protected virtual void OnTrlChanged()
+        {
+            BaseSqlTrl sqlTrl = trl as BaseSqlTrl;
+            if (sqlTrl != null)
+            {
+                ShowRows(sqlTrl.FastTable);
+                return;
+            }
+            BaseTrl baseTrl = trl as BaseTrl;
+            ShowRows(baseTrl == null ? null : baseTrl.Data);
+        }
+
+        /// <summary>Shows rows: a FastTable, a DataTable, or a cache entry holding one (anything else empties the grid).</summary>
+        protected void ShowRows(object data)
+        {
+            Quest.Toad.Cache.DBObjectLiveCache liveCache = data as Quest.Toad.Cache.DBObjectLiveCache;
+            if (liveCache != null)
+                data = liveCache.Data;
+            Quest.Toad.Cache.SimpleObjectCache objectCache = data as Quest.Toad.Cache.SimpleObjectCache;
+            if (objectCache != null)
+                data = objectCache.Data;
+            Quest.FastData.FastTable fastTable = data as Quest.FastData.FastTable;
+            grid.DataSource = fastTable != null ? fastTable.ToDataTable() : data as DataTable;
         }
     }
 }

@@ -82,9 +82,9 @@ namespace Quest.Toad.DB2.ScriptGeneration
         {
             switch (cnsIdentifier.Type)
             {
-                case SQLObject.KeyPrimary:
-                case SQLObject.KeyUnique:
-                case SQLObject.KeyForeign:
+                case SQLObject.PrimaryKey:
+                case SQLObject.UniqueConstraint:
+                case SQLObject.ForeignKey:
                 case SQLObject.Check:
                     // Constraints have no standalone CREATE statement, so they are scripted as
                     // ALTER TABLE statements.
@@ -130,11 +130,11 @@ namespace Quest.Toad.DB2.ScriptGeneration
                 switch (parser.Extra[1])
                 {
                     case "P":
-                        return SQLObject.KeyPrimary;
+                        return SQLObject.PrimaryKey;
                     case "F":
-                        return SQLObject.KeyForeign;
+                        return SQLObject.ForeignKey;
                     case "U":
-                        return SQLObject.KeyUnique;
+                        return SQLObject.UniqueConstraint;
                     // Both "K" and "I" are scripted as check constraints.
                     case "K":
                     case "I":
@@ -163,7 +163,7 @@ namespace Quest.Toad.DB2.ScriptGeneration
             switch (type)
             {
                 case "LUWDATABASE":
-                    return SQLObject.LUWDatabase;
+                    return SQLObject.Database;
                 case "SERVER":
                     return SQLObject.Server;
                 case "DISTINCTTYPE":
@@ -183,7 +183,7 @@ namespace Quest.Toad.DB2.ScriptGeneration
                 case "INDEX":
                     return SQLObject.DB2Index;
                 case "MODULE":
-                    return SQLObject.DB2Module;
+                    return SQLObject.Module;
                 case "BUFFERPOOL":
                 case "BUFFER":
                     return SQLObject.DB2Buffer;
@@ -194,21 +194,21 @@ namespace Quest.Toad.DB2.ScriptGeneration
                 case "SCHEMA":
                     return SQLObject.Schema;
                 case "KEYPRIMARY":
-                    return SQLObject.KeyPrimary;
+                    return SQLObject.PrimaryKey;
                 case "KEYUNIQUE":
-                    return SQLObject.KeyUnique;
+                    return SQLObject.UniqueConstraint;
                 case "KEYFOREIGN":
-                    return SQLObject.KeyForeign;
+                    return SQLObject.ForeignKey;
                 case "CHECK":
                     return SQLObject.Check;
                 case "CONSTRAINT":
-                    return SQLObject.DB2TableConstraint;
+                    return SQLObject.Constraint;
                 case "VIEW":
                     return SQLObject.DB2View;
                 case "SEQUENCE":
                     return SQLObject.Sequence;
                 case "DATABASE":
-                    return SQLObject.Db;
+                    return SQLObject.Database;
                 case "NICKNAME":
                     return SQLObject.Nickname;
                 case "FUNCTION":
@@ -242,15 +242,15 @@ namespace Quest.Toad.DB2.ScriptGeneration
                 case "FUNCTIONMAPPING":
                     return SQLObject.FunctionMapping;
                 case "TYPEMAPPING":
-                    return SQLObject.MappingType;
+                    return SQLObject.TypeMapping;
                 case "USERMAPPING":
-                    return SQLObject.MappingUser;
+                    return SQLObject.UserMapping;
                 case "THRESHOLD":
                     return SQLObject.Threshold;
                 case "WORKLOAD":
                     return SQLObject.Workload;
                 case "HISTOGRAM":
-                    return SQLObject.Histogram;
+                    return SQLObject.HistogramTemplate;
                 case "SERVICECLASS":
                     return SQLObject.ServiceClass;
                 case "WORKACTIONSET":
@@ -278,7 +278,7 @@ namespace Quest.Toad.DB2.ScriptGeneration
                 case "TRANSFORM":
                     return SQLObject.Transform;
                 case "VARIABLE":
-                    return SQLObject.DB2Variable;
+                    return SQLObject.Variable;
                 case "INDEXEXTENSION":
                     return SQLObject.IndexExtension;
                 case "PLSQLPACKAGE":
@@ -328,7 +328,7 @@ namespace Quest.Toad.DB2.ScriptGeneration
                     }
 
                     return null;
-                case SQLObject.MappingUser:
+                case SQLObject.UserMapping:
                     if (parser.Extra != null)
                     {
                         return NodeId.Create(parser.Extra[0], SQLObject.Server, dbObject, cnsType);
@@ -364,9 +364,9 @@ namespace Quest.Toad.DB2.ScriptGeneration
                         return NodeId.Create(parser.Extra[0], SQLObject.ServiceClass, dbObject, SQLObject.ServiceClass);
                     }
                     break;
-                case SQLObject.KeyPrimary:
-                case SQLObject.KeyUnique:
-                case SQLObject.KeyForeign:
+                case SQLObject.PrimaryKey:
+                case SQLObject.UniqueConstraint:
+                case SQLObject.ForeignKey:
                 case SQLObject.Check:
                     {
                         string retCSDBobject = null;
@@ -402,7 +402,7 @@ namespace Quest.Toad.DB2.ScriptGeneration
                             + NodeId.Create(retCSDBobject, retCSDBobjecttype)
                             + NodeId.Create(dbObject ?? string.Empty, cnsType);
                     }
-                case SQLObject.DB2Variable:
+                case SQLObject.Variable:
                 case SQLObject.DistinctType:
                 case SQLObject.ArrayType:
                 case SQLObject.CursorType:
@@ -415,7 +415,7 @@ namespace Quest.Toad.DB2.ScriptGeneration
                     {
                         return
                             NodeId.Create(schema, SQLObject.Schema)
-                            + NodeId.Create(parser.Extra[0], SQLObject.DB2Module)
+                            + NodeId.Create(parser.Extra[0], SQLObject.Module)
                             + NodeId.Create(dbObject, cnsType);
                     }
                     break;
@@ -427,7 +427,7 @@ namespace Quest.Toad.DB2.ScriptGeneration
                     {
                         return
                             NodeId.Create(schema, SQLObject.Schema)
-                            + NodeId.Create(parser.Extra[1], SQLObject.DB2Module)
+                            + NodeId.Create(parser.Extra[1], SQLObject.Module)
                             + NodeId.Create(dbObject, cnsType);
                     }
 
@@ -449,7 +449,7 @@ namespace Quest.Toad.DB2.ScriptGeneration
                             if (schema != null)
                             {
                                 return
-                                    NodeId.Create(schema, SQLObject.Db)
+                                    NodeId.Create(schema, SQLObject.Database)
                                     + NodeId.Create(dbObject, cnsType);
                             }
                             else
@@ -460,13 +460,13 @@ namespace Quest.Toad.DB2.ScriptGeneration
                                 // throw IndexOutOfRangeException.
                                 string[] par = dbObject.Split('.');
                                 return
-                                    NodeId.Create(par[0], SQLObject.Db)
+                                    NodeId.Create(par[0], SQLObject.Database)
                                     + NodeId.Create(par[1], cnsType);
                             }
                         default:
                             return null;
                     }
-                case SQLObject.TypedView:
+                case SQLObject.View:
                     if (CoreExtensions.HasExtra(parser)) // Typed Views
                     {
                         return
@@ -486,8 +486,8 @@ namespace Quest.Toad.DB2.ScriptGeneration
                             NodeId.Create(schema, dbType == DBInd.DB2ZOS ? SQLObject.Collection : SQLObject.Schema)
                             + NodeId.Create(dbObject, SQLObject.Package, packageCollection);
                     }
-                case SQLObject.LUWDatabase:
-                    return NodeId.Create(schema, SQLObject.LUWDatabase);
+                case SQLObject.Database:
+                    return NodeId.Create(schema, SQLObject.Database);
                 case SQLObject.Unknown:
                     return null;
             }  // end of switch

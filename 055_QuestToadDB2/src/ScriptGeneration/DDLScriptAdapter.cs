@@ -245,7 +245,7 @@ namespace Quest.Toad.DB2.ScriptGeneration
                     {
                         retVal = tempFact.ScriptCreate(nodeID, false, false);
                     }
-                    else if (nodeID.Type == SQLObject.DATABASE || nodeID.Type == SQLObject.USERTABLESPACE)
+                    else if (nodeID.Type == SQLObject.DATABASE || nodeID.Type == SQLObject.Tablespace)
                     {
                         tempFact.PLSettings.SetOption(ScripterOptionInd.GENERATE_PERMISSION_COMMANDS, true);
                         // EMIT_SYSIBM is on only for an object named exactly "SYSIBM".
@@ -564,7 +564,7 @@ namespace Quest.Toad.DB2.ScriptGeneration
                 // as indexed by subtype.
                 if (property.MetaType == DistinctTypePropertyTrl.ArrayMetaName || property.MetaType == DistinctTypePropertyTrl.AssociatedMetaName)
                 {
-                    nodeId = NodeId.Create(schemaS, NodeId.Create(property.Name, SQLObject.ARRAY));
+                    nodeId = NodeId.Create(schemaS, NodeId.Create(property.Name, SQLObject.ArrayType));
                     var tempFactory = (CNS2ArrayType_UDB)factory.CreateAddNode(nodeId);
                     MapUddtPropertyToCnsObject(property, tempFactory, connection);
                     retVal = factory.ScriptCreate(tempFactory);
@@ -632,13 +632,13 @@ namespace Quest.Toad.DB2.ScriptGeneration
                     switch (((UDDTProperty)property).TypeRules)
                     {
                         case UDDTProperty.TypeRulesInd.Default:
-                            udbType.TypeRules = CNS2DistinctType_UDB.TypeRulesInd.DEFAULT_TYPE_RULES;
+                            udbType.TypeRules = CNS2DistinctType_UDB.TypeRulesInd.NotApplicable;
                             break;
                         case UDDTProperty.TypeRulesInd.Strong:
-                            udbType.TypeRules = CNS2DistinctType_UDB.TypeRulesInd.STRONG_TYPE_RULES;
+                            udbType.TypeRules = CNS2DistinctType_UDB.TypeRulesInd.StrongTyping;
                             break;
                         case UDDTProperty.TypeRulesInd.Weak:
-                            udbType.TypeRules = CNS2DistinctType_UDB.TypeRulesInd.WEAK_TYPE_RULES;
+                            udbType.TypeRules = CNS2DistinctType_UDB.TypeRulesInd.WeakTyping;
                             break;
                     }
                     udbType.Nulls = ((UDDTProperty)property).Nulls;
@@ -646,7 +646,7 @@ namespace Quest.Toad.DB2.ScriptGeneration
                 }
             }
             // Every type that is not marked for bit data is given SUBTYPE_YES.
-            type.BaseType.Subtype = ((UDDTProperty)property).ForBitData ? CNS2Datatype.SubtypeInd.FOR_BIT_DATA : CNS2Datatype.SubtypeInd.SUBTYPE_YES;
+            type.BaseType.Subtype = ((UDDTProperty)property).ForBitData ? CNS2Datatype.SubtypeInd.FOR_BIT_DATA : CNS2Datatype.SubtypeInd.NONE;
             type.Comments = property.Comment;
             // Published is set only when the node is the UDB variant; other nodes keep their
             // copied value.
@@ -686,7 +686,7 @@ namespace Quest.Toad.DB2.ScriptGeneration
                     type.BaseType.Precision = ((UDDTProperty)property).PrecisionInt;
                 }
             }
-            type.BaseType.Subtype = ((UDDTProperty)property).ForBitData ? CNS2Datatype.SubtypeInd.FOR_BIT_DATA : CNS2Datatype.SubtypeInd.SUBTYPE_YES;
+            type.BaseType.Subtype = ((UDDTProperty)property).ForBitData ? CNS2Datatype.SubtypeInd.FOR_BIT_DATA : CNS2Datatype.SubtypeInd.NONE;
             type.Comments = property.Comment;
             type.Published = ((UDDTProperty)property).Published;
             // An array length of 0 means no bound and is stored as int.MaxValue; any other value
@@ -702,13 +702,13 @@ namespace Quest.Toad.DB2.ScriptGeneration
 
             if (property.MetaType == DistinctTypePropertyTrl.AssociatedMetaName)
             {
-                type.ArraySubType = ArraySubTypeInd.INDEXED_BY_SUBTYPE;
+                type.ArraySubType = ArraySubTypeInd.AssociativeArray;
                 // The index type is set only for INTEGER and VARCHAR. Other values leave
                 // ArrayIndexType as it was, and only VARCHAR carries a length.
                 switch (((UDDTProperty)property).ArrayIndexDataTypeV97)
                 {
                     case UDDTProperty.BuildInAssociativeType.INTEGER:
-                        type.ArrayIndexType.TypeInd = DataTypeInd.DECML;
+                        type.ArrayIndexType.TypeInd = DataTypeInd.INTEGER;
                         break;
                     case UDDTProperty.BuildInAssociativeType.VARCHAR:
                         type.ArrayIndexType.TypeInd = DataTypeInd.VARCHAR;
@@ -746,7 +746,7 @@ namespace Quest.Toad.DB2.ScriptGeneration
             
             var schemaS = string.IsNullOrWhiteSpace(property.Module) ? NodeId.Create(property.Schema, SQLObject.SCHEMA) :
                                                                                NodeId.Create(property.Schema, SQLObject.SCHEMA, property.Module, SQLObject.MODULE);
-            var sqlType = property.MetaType == DistinctTypePropertyTrl.ArrayMetaName || property.MetaType == DistinctTypePropertyTrl.AssociatedMetaName ? SQLObject.ARRAY : SQLObject.DISTINCT;
+            var sqlType = property.MetaType == DistinctTypePropertyTrl.ArrayMetaName || property.MetaType == DistinctTypePropertyTrl.AssociatedMetaName ? SQLObject.ArrayType : SQLObject.DISTINCT;
 
             var udtID = NodeId.Create(schemaS, NodeId.Create(property.Name, sqlType));
             try
@@ -831,11 +831,11 @@ namespace Quest.Toad.DB2.ScriptGeneration
             // back from the server object.
             if (property.MetaType == DistinctTypePropertyTrl.ArrayMetaName)
             {
-                udtId = NodeId.Create(property.Schema, SQLObject.SCHEMA, property.Name, SQLObject.ARRAY);
+                udtId = NodeId.Create(property.Schema, SQLObject.SCHEMA, property.Name, SQLObject.ArrayType);
             }
             else if (property.MetaType == DistinctTypePropertyTrl.AssociatedMetaName)
             {
-                udtId = NodeId.Create(property.Schema, SQLObject.SCHEMA, property.Name, SQLObject.ARRAY);
+                udtId = NodeId.Create(property.Schema, SQLObject.SCHEMA, property.Name, SQLObject.ArrayType);
             }
             else
             {
@@ -892,12 +892,12 @@ namespace Quest.Toad.DB2.ScriptGeneration
                     // is, with 0 meaning unbounded (int.MaxValue).
                     if (newUDT is CNS2ArrayType_ZOS)
                     {
-                        if ((newUDT as CNS2ArrayType_ZOS).ArraySubType == ArraySubTypeInd.INDEXED_BY_SUBTYPE)
+                        if ((newUDT as CNS2ArrayType_ZOS).ArraySubType == ArraySubTypeInd.AssociativeArray)
                         {
                             switch (property.ArrayIndexDataType)
                             {
                                 case UDDTPropertyZOS.BuildInAssociativeType.INTEGER:
-                                    (newUDT as CNS2ArrayType_ZOS).ArrayIndexType.TypeInd = DataTypeInd.DECML;
+                                    (newUDT as CNS2ArrayType_ZOS).ArrayIndexType.TypeInd = DataTypeInd.INTEGER;
                                     break;
                                 case UDDTPropertyZOS.BuildInAssociativeType.VARCHAR:
                                     (newUDT as CNS2ArrayType_ZOS).ArrayIndexType.TypeInd = DataTypeInd.VARCHAR;
@@ -972,7 +972,7 @@ namespace Quest.Toad.DB2.ScriptGeneration
             foreach (var pg in property.Partitions.SelectedPartitionList)
             {
                 // Partition group names are double-quoted before they are added.
-                bp.PartitionGroups.Add(DB2TrlParser.DoubleQuote(pg));
+                bp.PartitionGroups.Add(DB2TrlParser.DoubleQuote((string)pg));
             }
             
             if (property.PartNumExceptionList != null)
@@ -1014,10 +1014,10 @@ namespace Quest.Toad.DB2.ScriptGeneration
                         seq.Datatype.TypeInd = DataTypeInd.BIGINT;
                         break;
                     case SequenceProperty.BaseSourceType.Int:
-                        seq.Datatype.TypeInd = DataTypeInd.DECML;
+                        seq.Datatype.TypeInd = DataTypeInd.INTEGER;
                         break;
                     case SequenceProperty.BaseSourceType.Decimal:
-                        seq.Datatype.TypeInd = DataTypeInd.FIXED;
+                        seq.Datatype.TypeInd = DataTypeInd.Decimal;
                         break;
                     case SequenceProperty.BaseSourceType.Smallint:
                         seq.Datatype.TypeInd = DataTypeInd.SMALLINT;
@@ -1026,7 +1026,7 @@ namespace Quest.Toad.DB2.ScriptGeneration
             }
             else
             {
-                seq.Datatype.TypeInd = DataTypeInd.USER;
+                seq.Datatype.TypeInd = DataTypeInd.Custom;
                 seq.Datatype.SetCustom(property.BaseType.Parser.Schema, property.BaseType.Parser.DatabaseObject);
 
                 switch (property.SourceType)
@@ -1035,10 +1035,10 @@ namespace Quest.Toad.DB2.ScriptGeneration
                         seq.Datatype.BaseTypeInd = DataTypeInd.BIGINT;
                         break;
                     case SequenceProperty.BaseSourceType.Decimal:
-                        seq.Datatype.BaseTypeInd = DataTypeInd.FIXED;
+                        seq.Datatype.BaseTypeInd = DataTypeInd.Decimal;
                         break;
                     case SequenceProperty.BaseSourceType.Int:
-                        seq.Datatype.BaseTypeInd = DataTypeInd.DECML;
+                        seq.Datatype.BaseTypeInd = DataTypeInd.INTEGER;
                         break;
                     case SequenceProperty.BaseSourceType.Smallint:
                         seq.Datatype.BaseTypeInd = DataTypeInd.SMALLINT;
@@ -1097,7 +1097,7 @@ namespace Quest.Toad.DB2.ScriptGeneration
             connection.RollbackConnection(con);
             factory.SetConnection(con, false);
 
-            var tmId = NodeId.Create(property.Name, SQLObject.TYPE_MAP);
+            var tmId = NodeId.Create(property.Name, SQLObject.TypeMapping);
             var tm = (CNS2TypeMapping_UDB)factory.CreateAddNode(tmId);
             FillTypeMappingNode(property, tm);
             try
@@ -1138,10 +1138,10 @@ namespace Quest.Toad.DB2.ScriptGeneration
                         type.Datatype.TypeInd = DataTypeInd.BIGINT;
                         break;
                     case SequenceProperty.BaseSourceType.Int:
-                        type.Datatype.TypeInd = DataTypeInd.DECML;
+                        type.Datatype.TypeInd = DataTypeInd.INTEGER;
                         break;
                     case SequenceProperty.BaseSourceType.Decimal:
-                        type.Datatype.TypeInd = DataTypeInd.FIXED;
+                        type.Datatype.TypeInd = DataTypeInd.Decimal;
                         // Only a SYSIBM DECIMAL carries precision in the alter node; in the create
                         // path every sequence gets it.
                         type.Datatype.Precision = property.Precision;
@@ -1153,7 +1153,7 @@ namespace Quest.Toad.DB2.ScriptGeneration
             }
             else
             {
-                type.Datatype.TypeInd = DataTypeInd.USER;
+                type.Datatype.TypeInd = DataTypeInd.Custom;
                 type.Datatype.SetCustom(property.BaseType.Parser.Schema, property.BaseType.Parser.DatabaseObject);
 
                 switch (property.SourceType)
@@ -1162,10 +1162,10 @@ namespace Quest.Toad.DB2.ScriptGeneration
                         type.Datatype.BaseTypeInd = DataTypeInd.BIGINT;
                         break;
                     case SequenceProperty.BaseSourceType.Decimal:
-                        type.Datatype.BaseTypeInd = DataTypeInd.FIXED;
+                        type.Datatype.BaseTypeInd = DataTypeInd.Decimal;
                         break;
                     case SequenceProperty.BaseSourceType.Int:
-                        type.Datatype.BaseTypeInd = DataTypeInd.DECML;
+                        type.Datatype.BaseTypeInd = DataTypeInd.INTEGER;
                         break;
                     case SequenceProperty.BaseSourceType.Smallint:
                         type.Datatype.BaseTypeInd = DataTypeInd.SMALLINT;
@@ -1258,7 +1258,7 @@ namespace Quest.Toad.DB2.ScriptGeneration
             try
             {
                 factory.SetConnection(con, false);
-                var tmId = NodeId.Create(property.Name, SQLObject.TYPE_MAP);
+                var tmId = NodeId.Create(property.Name, SQLObject.TypeMapping);
                 var tm = (CNS2TypeMapping_UDB)factory.CreateAddNode(tmId);
                 FillTypeMappingNode(property, tm);
 
@@ -1287,7 +1287,7 @@ namespace Quest.Toad.DB2.ScriptGeneration
             {
                 bool isMethod = false;
                 tempFactory.SetConnection(con, false);
-                SQLObject sqlType = SQLObject.UNKNOWN;
+                SQLObject sqlType = SQLObject.Unknown;
                 // An unlisted subroutine type leaves sqlType as UNKNOWN and the node lookup is
                 // made with it.
                 switch (property.SubroutineType)
@@ -1396,7 +1396,7 @@ namespace Quest.Toad.DB2.ScriptGeneration
                     newOne.CreateImmediate = property.CreateImmediate == BufferpoolProperty.CreateType.IMMEDIATE ? true : false;
                     if (property.CreateImmediate == BufferpoolProperty.CreateType.DEFERRED)
                     {
-                        newOne.HideProperty(PropertyToHideInd.CREATE_IMMEDIATE);
+                        newOne.HideProperty(PropertyToHideInd.Bufferpool_CreateImmediate);
                     }
                     // The partition groups copied from the server are cleared first so the list
                     // matches the edit exactly.
@@ -1442,7 +1442,7 @@ namespace Quest.Toad.DB2.ScriptGeneration
                 var schemaName = string.IsNullOrEmpty(property.Schema.TrimEnd(null)) ? "Fake" : property.Schema;
                 if (property.MetaType == DistinctTypePropertyTrl.ArrayMetaName)
                 {
-                    var udtId = NodeId.Create(schemaName, SQLObject.SCHEMA, property.Name, SQLObject.ARRAY);
+                    var udtId = NodeId.Create(schemaName, SQLObject.SCHEMA, property.Name, SQLObject.ArrayType);
                     var udt = (CNS2ArrayType_ZOS)factory.CreateAddNode(udtId);
                     udt.Comments = property.Comment;
                     udt.BaseType.TypeInd = Constants.DataTypes.ConvertToCnsTypeInd(property.SourceDataType.Name);
@@ -1502,7 +1502,7 @@ namespace Quest.Toad.DB2.ScriptGeneration
                 }
                 else if (property.MetaType == DistinctTypePropertyTrl.AssociatedMetaName)
                 {
-                    var udtId = NodeId.Create(schemaName, SQLObject.SCHEMA, property.Name, SQLObject.ARRAY);
+                    var udtId = NodeId.Create(schemaName, SQLObject.SCHEMA, property.Name, SQLObject.ArrayType);
                     var udt = (CNS2ArrayType_ZOS)factory.CreateAddNode(udtId);
                     udt.Comments = property.Comment;
                     udt.BaseType.TypeInd = Constants.DataTypes.ConvertToCnsTypeInd(property.SourceDataType.Name);
@@ -1510,11 +1510,11 @@ namespace Quest.Toad.DB2.ScriptGeneration
                     udt.BaseType.Precision = property.LengthInt;
                     udt.BaseType.Scale = property.ScaleInt;
                     udt.Name = property.Name;
-                    udt.ArraySubType = ArraySubTypeInd.INDEXED_BY_SUBTYPE;
+                    udt.ArraySubType = ArraySubTypeInd.AssociativeArray;
                     switch (property.ArrayIndexDataType)
                     {
                         case UDDTPropertyZOS.BuildInAssociativeType.INTEGER:
-                            udt.ArrayIndexType.TypeInd = DataTypeInd.DECML;
+                            udt.ArrayIndexType.TypeInd = DataTypeInd.INTEGER;
                             break;
                         case UDDTPropertyZOS.BuildInAssociativeType.VARCHAR:
                             udt.ArrayIndexType.TypeInd = DataTypeInd.VARCHAR;
@@ -1554,9 +1554,9 @@ namespace Quest.Toad.DB2.ScriptGeneration
                 case UDDTPropertyZOS.zOS_EncodingScheme.EBCDIC:
                     return DB2EncodingInd.EBCDIC;
                 case UDDTPropertyZOS.zOS_EncodingScheme.NONE:
-                    return DB2EncodingInd.ENCODING_UNKNOWN;
+                    return DB2EncodingInd.NOT_SPECIFIED;
                 case UDDTPropertyZOS.zOS_EncodingScheme.UNICODE:
-                    return DB2EncodingInd.UNICODE_ENCODING;
+                    return DB2EncodingInd.UNICODE;
                 default:
                     throw new Exception("Unsupported encoding");
             }
@@ -1571,7 +1571,7 @@ namespace Quest.Toad.DB2.ScriptGeneration
                 case UDDTPropertyZOS.zOS_SubType.MIXED:
                     return CNS2DistinctType_ZOS.SubtypeInd.FOR_MIXED_DATA;
                 case UDDTPropertyZOS.zOS_SubType.NONE:
-                    return CNS2DistinctType_ZOS.SubtypeInd.SUBTYPE_UNKNOWN;
+                    return CNS2DistinctType_ZOS.SubtypeInd.None;
                 case UDDTPropertyZOS.zOS_SubType.SBCS:
                     return CNS2DistinctType_ZOS.SubtypeInd.FOR_SBCS_DATA;
                 default:
@@ -1589,7 +1589,7 @@ namespace Quest.Toad.DB2.ScriptGeneration
                 case UDDTPropertyZOS.zOS_SubType_CLOB.MIXED:
                     return CNS2DistinctType_ZOS.SubtypeInd.FOR_MIXED_DATA;                   
                 case UDDTPropertyZOS.zOS_SubType_CLOB.NONE:
-                    return CNS2DistinctType_ZOS.SubtypeInd.SUBTYPE_UNKNOWN;
+                    return CNS2DistinctType_ZOS.SubtypeInd.None;
                 case UDDTPropertyZOS.zOS_SubType_CLOB.SBCS:
                     return CNS2DistinctType_ZOS.SubtypeInd.FOR_SBCS_DATA;
                 default:
@@ -1615,21 +1615,21 @@ namespace Quest.Toad.DB2.ScriptGeneration
                 case UDDTProperty.BuildInType.DATALINK:
                     return DataTypeInd.DATALINK;
                 case UDDTProperty.BuildInType.DATE:
-                    return DataTypeInd.DATE;
+                    return DataTypeInd.Date;
                 case UDDTProperty.BuildInType.DECIMAL:
-                    return DataTypeInd.FIXED;
+                    return DataTypeInd.Decimal;
                 case UDDTProperty.BuildInType.DOUBLE:
                     return DataTypeInd.DOUBLE;
                 case UDDTProperty.BuildInType.INTEGER:
-                    return DataTypeInd.DECML;
+                    return DataTypeInd.INTEGER;
                 case UDDTProperty.BuildInType.LONG_VARCHAR:
-                    return DataTypeInd.LNVARCHAR;
+                    return DataTypeInd.LONG_VARCHAR;
                 case UDDTProperty.BuildInType.REAL:
                     return DataTypeInd.FLOAT;
                 case UDDTProperty.BuildInType.SMALLINT:
                     return DataTypeInd.SMALLINT;
                 case UDDTProperty.BuildInType.TIME:
-                    return DataTypeInd.TIME;
+                    return DataTypeInd.Time;
                 case UDDTProperty.BuildInType.TIMESTAMP:
                     return DataTypeInd.TIMESTAMP;
                 case UDDTProperty.BuildInType.VARCHAR:
@@ -1637,13 +1637,13 @@ namespace Quest.Toad.DB2.ScriptGeneration
                 case UDDTProperty.BuildInType.DBCLOB:
                     return DataTypeInd.DBCLOB;
                 case UDDTProperty.BuildInType.VARGRAPHIC:
-                    return DataTypeInd.VARGRPH;
+                    return DataTypeInd.VARGRAPHIC;
                 case UDDTProperty.BuildInType.LONG_VARGRAPHIC:
-                    return DataTypeInd.LNVARGRPH;
+                    return DataTypeInd.LONG_VARGRAPHIC;
                 case UDDTProperty.BuildInType.GRAPHIC:
                     return DataTypeInd.GRAPHIC;
                 default:
-                    return DataTypeInd.UNDEFINED;
+                    return DataTypeInd.Undefined;
             }
         }
 
@@ -1660,23 +1660,23 @@ namespace Quest.Toad.DB2.ScriptGeneration
                 case UDDTProperty.BuildInTypeV9.CLOB:
                     return DataTypeInd.CLOB;
                 case UDDTProperty.BuildInTypeV9.DATE:
-                    return DataTypeInd.DATE;
+                    return DataTypeInd.Date;
                 case UDDTProperty.BuildInTypeV9.DECFLOAT:
                     return DataTypeInd.DECIMAL;
                 case UDDTProperty.BuildInTypeV9.DECIMAL:
-                    return DataTypeInd.FIXED;
+                    return DataTypeInd.Decimal;
                 case UDDTProperty.BuildInTypeV9.DOUBLE:
                     return DataTypeInd.DOUBLE;
                 case UDDTProperty.BuildInTypeV9.INTEGER:
-                    return DataTypeInd.DECML;
+                    return DataTypeInd.INTEGER;
                 case UDDTProperty.BuildInTypeV9.LONG_VARCHAR:
-                    return DataTypeInd.LNVARCHAR;
+                    return DataTypeInd.LONG_VARCHAR;
                 case UDDTProperty.BuildInTypeV9.REAL:
                     return DataTypeInd.FLOAT;
                 case UDDTProperty.BuildInTypeV9.SMALLINT:
                     return DataTypeInd.SMALLINT;
                 case UDDTProperty.BuildInTypeV9.TIME:
-                    return DataTypeInd.TIME;
+                    return DataTypeInd.Time;
                 case UDDTProperty.BuildInTypeV9.TIMESTAMP:
                     return DataTypeInd.TIMESTAMP;
                 case UDDTProperty.BuildInTypeV9.VARCHAR:
@@ -1684,13 +1684,13 @@ namespace Quest.Toad.DB2.ScriptGeneration
                 case UDDTProperty.BuildInTypeV9.DBCLOB:
                     return DataTypeInd.DBCLOB;
                 case UDDTProperty.BuildInTypeV9.VARGRAPHIC:
-                    return DataTypeInd.VARGRPH;
+                    return DataTypeInd.VARGRAPHIC;
                 case UDDTProperty.BuildInTypeV9.LONG_VARGRAPHIC:
-                    return DataTypeInd.LNVARGRPH;
+                    return DataTypeInd.LONG_VARGRAPHIC;
                 case UDDTProperty.BuildInTypeV9.GRAPHIC:
                     return DataTypeInd.GRAPHIC;
                 default:
-                    return DataTypeInd.UNDEFINED;
+                    return DataTypeInd.Undefined;
             }
         }
 
@@ -1709,19 +1709,19 @@ namespace Quest.Toad.DB2.ScriptGeneration
                 case "CLOB":
                     return DataTypeInd.CLOB;
                 case "DATE":
-                    return DataTypeInd.DATE;
+                    return DataTypeInd.Date;
                 case "DBCLOB":
                     return DataTypeInd.DBCLOB;
                 case "DECFLOAT":
                     return DataTypeInd.DECIMAL;
                 case "DECIMAL":
-                    return DataTypeInd.FIXED;
+                    return DataTypeInd.Decimal;
                 case "DOUBLE":
                     return DataTypeInd.DOUBLE;
                 case "GRAPHIC":
                     return DataTypeInd.GRAPHIC;
                 case "INTEGER":
-                    return DataTypeInd.DECML;
+                    return DataTypeInd.INTEGER;
                 case "REAL":
                     return DataTypeInd.FLOAT;
                 case "ROWID":
@@ -1729,7 +1729,7 @@ namespace Quest.Toad.DB2.ScriptGeneration
                 case "SMALLINT":
                     return DataTypeInd.SMALLINT;
                 case "TIME":
-                    return DataTypeInd.TIME;
+                    return DataTypeInd.Time;
                 case "TIMESTAMP":
                     return DataTypeInd.TIMESTAMP;
                 case "VARBINARY":
@@ -1737,9 +1737,9 @@ namespace Quest.Toad.DB2.ScriptGeneration
                 case "VARCHAR":
                     return DataTypeInd.VARCHAR;
                 case "VARGRAPHIC":
-                    return DataTypeInd.VARGRPH;
+                    return DataTypeInd.VARGRAPHIC;
                 default:
-                    return DataTypeInd.UNDEFINED;
+                    return DataTypeInd.Undefined;
             }
         }
 
@@ -1760,7 +1760,7 @@ namespace Quest.Toad.DB2.ScriptGeneration
                 var key = constraintProperties as Quest.Toad.DB2.Doe.Constraint.ColumnConstraintProperties;
                 var type = SQLObject.PRIMARY_KEY;
                 if (!key.IsPrimary)
-                    type = SQLObject.UNIQUE_CNSTR;
+                    type = SQLObject.UniqueConstraint;
                 retVal = createKey(connection, type, key);
             }
             else if (typeof(Quest.Toad.DB2.Doe.Constraint.ForeignKeyProperties).IsAssignableFrom(objType))
@@ -1791,7 +1791,7 @@ namespace Quest.Toad.DB2.ScriptGeneration
                 var key = constraintProperties as Quest.Toad.DB2.Doe.Constraint.ColumnConstraintProperties;
                 var type = SQLObject.PRIMARY_KEY;
                 if (!key.IsPrimary)
-                    type = SQLObject.UNIQUE_CNSTR;
+                    type = SQLObject.UniqueConstraint;
                 retVal = AlterPrimaryKey(connection, type, key, out validObject);
             }
             else if (typeof(Quest.Toad.DB2.Doe.Constraint.ForeignKeyProperties).IsAssignableFrom(objType))
@@ -2117,7 +2117,7 @@ namespace Quest.Toad.DB2.ScriptGeneration
             var retVal = string.Empty;
             var branchID = NodeId.Create(
                 NodeId.Create(DB2TrlParser.DoubleQuote(properties.TableSchema), SQLObject.SCHEMA, DB2TrlParser.DoubleQuote(properties.TableName), SQLObject.TABLE),
-                NodeId.Create(properties.Name, properties.IsPrimary ? SQLObject.PRIMARY_KEY : SQLObject.UNIQUE_CNSTR));
+                NodeId.Create(properties.Name, properties.IsPrimary ? SQLObject.PRIMARY_KEY : SQLObject.UniqueConstraint));
             using (var type = (CNS2Constraint)factory.CreateAddNode(branchID))
             {
                 type.Comments = properties.Comment;

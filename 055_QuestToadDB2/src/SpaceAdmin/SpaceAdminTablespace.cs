@@ -71,6 +71,11 @@ namespace Quest.Toad.DB2.SpaceAdmin
 				return this.TSType == "SMS";
 			}
 		}
+		/// <summary>
+		/// Set for an SMS tablespace whose figures cannot be shown because the BUFFERPOOL monitor
+		/// switch is off; the grid then marks the row and explains it in the tooltip.
+		/// </summary>
+		public bool Alert { get; set; }
 		public bool ContainersLoaded { get; set; }
 		public IList<SpaceAdminContainer> Containers { get; set; }
 

@@ -186,7 +186,7 @@ namespace Quest.Toad.DB2.Trl
             DataTypeInd typeInd = this.GetDataTypeMetaType(dataTypeSchema, baseDataType);
 
             System.Text.StringBuilder template = new System.Text.StringBuilder();
-            if (typeInd == DataTypeInd.DB2StructuredType)
+            if (typeInd == DataTypeInd.Structured)
             {
                 template.Append(this.GetStructuredTypeValueTemplate(dataTypeSchema, baseDataType));
             }
@@ -244,22 +244,22 @@ namespace Quest.Toad.DB2.Trl
 
                 if (datatypes.Rows.Count == 0)
                 {
-                    return DataTypeInd.BuiltinType;
+                    return DataTypeInd.SYSTYPE;
                 }
 
                 // METATYPE "R" marks a user-defined structured type in SYSCAT.DATATYPES.
                 string metaType = datatypes.Rows[0][2].ToString();
                 if (metaType == "R")
                 {
-                    return DataTypeInd.DB2StructuredType;
+                    return DataTypeInd.Structured;
                 }
                 else
                 {
-                    return DataTypeInd.BuiltinType;
+                    return DataTypeInd.SYSTYPE;
                 }
             }
 
-            return DataTypeInd.BuiltinType;
+            return DataTypeInd.SYSTYPE;
         }
 
         /// <summary>

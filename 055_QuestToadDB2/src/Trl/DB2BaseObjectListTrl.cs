@@ -97,7 +97,7 @@ namespace Quest.Toad.DB2.Trl
 
         protected override object EncapsulateData(object data)
         {
-            return new Cache.FilterLiveCache(this, data);
+            return new global::Quest.Toad.Cache.FilterLiveCache(this, data);
         }
 
         protected override string FilterString

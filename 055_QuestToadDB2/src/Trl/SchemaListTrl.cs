@@ -255,7 +255,7 @@ FOR FETCH ONLY WITH UR";
 
 		public int ImageIndex
 		{
-			get { return (int)DB2Images.Schema; }
+			get { return (int)Common.DB2Images.Schema; }
 		}
 
 		public int SelectedImageIndex

@@ -49,7 +49,7 @@ namespace Quest.Toad.DB2.Trl {
 
     public int ImageIndex
     {
-      get { return (int)DB2Images.Tablespace; }
+      get { return (int)Common.DB2Images.Tablespace; }
     }
 
     public int SelectedImageIndex

@@ -23,7 +23,7 @@ namespace Quest.Toad.DB2.Trl
         {
             // The Sql is static and set by Init, so Init must run before any instance is built or
             // Sql is null.
-            Sql = (ISql)sqlVolumeInfoZOS;
+            Sql = sqlVolumeInfoZOS;
         }
 
         public VolumeInfoZOSNoSpaceDetailTrl(string trl, IConnection conn) : this(trl, new TrlParser(trl), conn)
@@ -110,7 +110,7 @@ namespace Quest.Toad.DB2.Trl
 
         public VolumeInfoZOSWithSpaceDetailTrl(string trl, TrlParser parser, IConnection conn) : base(trl, conn)
         {
-            Sql = (ISql)sqlVolumeInfoZOS;
+            Sql = sqlVolumeInfoZOS;
         }
 
         public VolumeInfoZOSWithSpaceDetailTrl(string trl, IConnection conn) : this(trl, new TrlParser(trl), conn)

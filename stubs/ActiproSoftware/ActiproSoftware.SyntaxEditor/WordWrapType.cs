@@ -2,7 +2,7 @@
 namespace ActiproSoftware.SyntaxEditor
 {
     /// <summary>How lines wrap: none, at characters, at tokens, or at words (any wrap turns the text box's wrapping on).</summary>
-    public struct WordWrapType
+    public partial struct WordWrapType
     {
         private readonly int kind;
         private WordWrapType(int kind) { this.kind = kind; }

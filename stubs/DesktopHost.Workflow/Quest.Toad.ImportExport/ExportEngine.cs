@@ -55,7 +55,9 @@ namespace Quest.Toad.ImportExport
                     string path = options.FullPath;
                     if (tables.Length > 1)
                         path = Path.Combine(Path.GetDirectoryName(path), Path.GetFileNameWithoutExtension(path) + "_" + (i + 1) + Path.GetExtension(path));
-                    if (File.Exists(path) && !options.Overwrite)
+                    // Without Overwrite an existing CSV file is an error, while an Excel export adds its sheet to the
+                    // existing workbook (this stand-in's workbook has the one sheet, which it writes again).
+                    if (File.Exists(path) && !options.Overwrite && options.Format == ExportFormat.Csv)
                         throw new IOException("The file '" + path + "' already exists.");
                     string dir = Path.GetDirectoryName(path);
                     if (!string.IsNullOrEmpty(dir))

@@ -6,7 +6,7 @@ using System.Data;
 namespace Quest.FastData
 {
     /// <summary>The rows of a FastTable (a list of FastRow that also takes plain value arrays).</summary>
-    public partial class FastRowCollection : List<FastRow>
+    public partial class FastRowCollection : BaseRowCollection<FastTable>
     {
         internal FastTable Table { get; set; }
 

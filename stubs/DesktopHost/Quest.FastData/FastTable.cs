@@ -16,7 +16,7 @@ namespace Quest.FastData
         public FastTable(string tableName) { TableName = tableName; }
 
         public string TableName { get; set; }
-        public FastColumnCollection Columns { get { return columns; } }
+        public FastColumnCollection Columns { get { columns.Table = this; return columns; } }
         public FastRowCollection Rows { get { rows.Table = this; return rows; } }
         public int Count { get { return rows.Count; } }
 
@@ -34,7 +34,7 @@ namespace Quest.FastData
             return Clone();
         }
 
-        public FastRow AddRowAccepted(object[] values)
+        public FastRow AddRowAccepted(params object[] values)
         {
             var r = new FastRow(this, values);
             rows.Add(r);

@@ -11,7 +11,9 @@ namespace Quest.FastData
                 return typeof(object);
             // A provider type (the native ODBC reader's OdbcDate/OdbcTime) becomes the plain type of its Value.
             var value = System.Type.GetTypeCode(type) == System.TypeCode.Object ? type.GetProperty("Value") : null;
-            return value != null && System.Type.GetTypeCode(value.PropertyType) != System.TypeCode.Object ? value.PropertyType : type;
+            var plain = value != null && System.Type.GetTypeCode(value.PropertyType) != System.TypeCode.Object ? value.PropertyType : type;
+            // A time of day (OdbcTime: an Hour, no Day) is a TimeSpan, as a TIME column is in other readers.
+            return plain == typeof(System.DateTime) && type.GetProperty("Day") == null && type.GetProperty("Hour") != null ? typeof(System.TimeSpan) : plain;
         }
 
         /// <summary>A cell value as the plain .NET value of the type Convert gives its column.</summary>
@@ -21,7 +23,8 @@ namespace Quest.FastData
                 return System.DBNull.Value;
             var type = value.GetType();
             var plain = new SystemDatatypeConversion().Convert(type);
-            return plain == type ? value : type.GetProperty("Value").GetValue(value, null);
+            var v = plain == type ? value : type.GetProperty("Value").GetValue(value, null);
+            return plain == typeof(System.TimeSpan) && v is System.DateTime ? ((System.DateTime)v).TimeOfDay : v;
         }
     }
 }

@@ -2,7 +2,7 @@
 namespace Quest.Toad.ActionManagement
 {
     /// <summary>An extensible control whose actions also act on its context node.</summary>
-    public interface IContextSimpleExtensible
+    public partial interface IContextSimpleExtensible
     {
     }
 }

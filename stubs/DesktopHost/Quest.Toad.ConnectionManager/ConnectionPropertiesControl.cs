@@ -4,7 +4,7 @@ using System.Windows.Forms;
 namespace Quest.Toad.ConnectionManager
 {
     /// <summary>The panel of the connection dialog that holds a provider's connection panel and its buttons.</summary>
-    public class ConnectionPropertiesControl : UserControl
+    public partial class ConnectionPropertiesControl : UserControl
     {
     }
 }

@@ -10,6 +10,7 @@ namespace Quest.Toad.Controls
 
         public static GlobalComponent Instance { get { return s_instance; } }
 
-        public ImageList ImageList { get; } = new ImageList();
+        /// <summary>The application's one shared image list (Global.ImageList: the host's image numbers, blank images here).</summary>
+        public ImageList ImageList { get { return Quest.Toad.Util.Global.ImageList; } }
     }
 }

@@ -5,7 +5,7 @@ using DevExpress.XtraEditors.Repository;
 namespace Quest.Toad.Controls
 {
     /// <summary>A range chooser (minimum and maximum thumbs) marking a threshold band, e.g. of CPU use.</summary>
-    public class ThresholdControl : UserControl
+    public partial class ThresholdControl : UserControl
     {
         private readonly TrackBar _min = new TrackBar { Dock = DockStyle.Top };
         private readonly TrackBar _max = new TrackBar { Dock = DockStyle.Top };

@@ -2,7 +2,7 @@
 namespace Quest.Toad.Controls
 {
     /// <summary>The host's tool tip controller (a DevExpress tool tip controller).</summary>
-    public class ToadToolTipController : DevExpress.Utils.ToolTipController
+    public partial class ToadToolTipController : DevExpress.Utils.ToolTipController
     {
     }
 }

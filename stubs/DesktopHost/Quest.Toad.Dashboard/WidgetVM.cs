@@ -13,7 +13,7 @@ namespace Quest.Toad.Dashboard
         public IConnection Connection { get; set; }
 
         /// <summary>Order of the widget on the dashboard.</summary>
-        public int OrderValue { get; set; }
+        public double OrderValue { get; set; }
 
         protected void NotifyPropertyChanged(string propertyName)
         {

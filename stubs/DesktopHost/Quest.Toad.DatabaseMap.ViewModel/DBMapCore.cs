@@ -10,9 +10,6 @@ namespace Quest.Toad.DatabaseMap.ViewModel
     {
         protected List<ITrl> draggedTrls = new List<ITrl>();
 
-        public SearchViewModel SearchViewModel { get; } = new SearchViewModel();
-        public Dictionary<string, VisualVertex> Vertices { get; } = new Dictionary<string, VisualVertex>();
-        public List<KeyValuePair<string, string>> Edges { get; } = new List<KeyValuePair<string, string>>();
         public List<ITrl> DraggedTrls { get { return draggedTrls; } }
 
         protected virtual bool CompareTrls(ITrl trl1, ITrl trl2)

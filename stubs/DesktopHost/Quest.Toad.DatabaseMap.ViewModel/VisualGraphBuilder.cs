@@ -7,11 +7,11 @@ namespace Quest.Toad.DatabaseMap.ViewModel
     /// <summary>Collects vertices and edges for a map and applies them to it in one go.</summary>
     public partial class VisualGraphBuilder
     {
-        private readonly DBMapCore map;
+        private readonly DBMap map;
         private readonly bool replace;
         private readonly List<KeyValuePair<string, string>> edges = new List<KeyValuePair<string, string>>();
 
-        public VisualGraphBuilder(DBMapCore map, bool replace) { this.map = map; this.replace = replace; }
+        public VisualGraphBuilder(DBMap map, bool replace) { this.map = map; this.replace = replace; }
 
         public Dictionary<string, VisualVertex> Vertices { get; } = new Dictionary<string, VisualVertex>();
 

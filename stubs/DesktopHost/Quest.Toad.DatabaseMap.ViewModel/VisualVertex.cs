@@ -7,7 +7,7 @@ namespace Quest.Toad.DatabaseMap.ViewModel
     public partial class VisualVertex
     {
         public VisualVertex(ITrl trl) { Trl = trl; PrintName = trl.Name; }
-        public ITrl Trl { get; private set; }
+        public ITrl Trl { get; set; }
         public string PrintName { get; set; }
         public override string ToString() { return PrintName; }
     }

@@ -9,6 +9,6 @@ namespace Quest.Toad.Db
         public CommandResult(IConnection connection, IFastDataAdapter adapter) { Connection = connection; Adapter = adapter; }
         public IConnection Connection { get; set; }
         /// <summary>The values of the command's output parameters.</summary>
-        public object[] OutputParameters { get; set; }
+        public System.Data.IDataParameter[] OutputParameters { get; set; }
     }
 }

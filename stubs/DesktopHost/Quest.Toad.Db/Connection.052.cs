@@ -30,10 +30,10 @@ namespace Quest.Toad.Db
 
 
         /// <summary>The ODBC drivers installed on this machine (none known here).</summary>
-        protected string[] GetDSNDriverNames() { return new string[0]; }
-        protected bool IsODBCDriverInstalledSameBits(string driver) { return Array.IndexOf(GetDSNDriverNames(), driver) >= 0; }
-        protected bool Is64bitODBCDriverInstalled(string driver) { return Environment.Is64BitProcess && IsODBCDriverInstalledSameBits(driver); }
-        protected bool Is32bitODBCDriverInstalled(string driver) { return !Environment.Is64BitProcess && IsODBCDriverInstalledSameBits(driver); }
+        protected static string[] GetDSNDriverNames() { return new string[0]; }
+        protected static bool IsODBCDriverInstalledSameBits(string driver) { return Array.IndexOf(GetDSNDriverNames(), driver) >= 0; }
+        protected static bool Is64bitODBCDriverInstalled(string driver) { return Environment.Is64BitProcess && IsODBCDriverInstalledSameBits(driver); }
+        protected static bool Is32bitODBCDriverInstalled(string driver) { return !Environment.Is64BitProcess && IsODBCDriverInstalledSameBits(driver); }
         /// <summary>The culture settings of the operating system, for the support bundle.</summary>
         protected string OSCultureInfo() { return "Culture: " + CultureInfo.CurrentCulture.Name + ", UI culture: " + CultureInfo.CurrentUICulture.Name; }
         /// <summary>The display format the grid settings give a data type (none: the type's own).</summary>

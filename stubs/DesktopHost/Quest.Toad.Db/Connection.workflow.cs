@@ -6,7 +6,8 @@ namespace Quest.Toad.Db
         public bool Connected { get { return IsOpen; } }
 
         /// <summary>The provider's image in the connection lists.</summary>
-        public virtual int ImageIndex { get { return Provider == null ? 0 : Provider.ImageIndex; } }
+        public virtual int ImageIndex { get { return imageIndex ?? (Provider == null ? 0 : Provider.ImageIndex); } protected set { imageIndex = value; } }
+        private int? imageIndex;
 
         public virtual string ClientVersion
         {

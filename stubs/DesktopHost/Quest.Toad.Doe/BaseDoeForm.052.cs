@@ -20,7 +20,7 @@ namespace Quest.Toad.Doe
 
         private readonly List<object> registered = new List<object>();
         /// <summary>Watches a property object of the editor (its changes refresh the script).</summary>
-        protected void RegisterObject(object properties) { if (properties != null && !registered.Contains(properties)) registered.Add(properties); }
+        public void RegisterObject(object properties) { if (properties != null && !registered.Contains(properties)) registered.Add(properties); }
         protected void UnregisterObject(object properties) { registered.Remove(properties); }
 
         /// <summary>Opens the editor for altering the nodes an action was invoked on (sender and its click arguments).</summary>

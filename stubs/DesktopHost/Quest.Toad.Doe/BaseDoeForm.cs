@@ -53,6 +53,7 @@ namespace Quest.Toad.Doe
             Controls.Add(TopPanel);
             Controls.Add(_errors);
             Controls.Add(_buttons);
+            _tabs.BringToFront();   // the pages fill what the top panel and the button row leave
             CancelButton = cancel;
             Size = new Size(760, 560);
             StartPosition = FormStartPosition.CenterParent;

@@ -2,7 +2,7 @@
 namespace Quest.Toad.Doe
 {
     /// <summary>The action an editor was opened by (its ID names the menu command).</summary>
-    public class DoeInvokingAction
+    public partial class DoeInvokingAction
     {
         public DoeInvokingAction(string actionId) { ActionID = actionId; }
 

@@ -2,7 +2,7 @@
 namespace Quest.Toad.Grid
 {
     /// <summary>The record navigator of a grid: its Append, Remove, Edit, EndEdit and CancelEdit buttons.</summary>
-    public class GridNavigator
+    public partial class GridNavigator
     {
         public GridNavigatorButtons Buttons { get; } = new GridNavigatorButtons();
     }

@@ -36,6 +36,7 @@ namespace Quest.Toad.Parser
             public XmlDocument ParseInfo(ParseInfoFlag flags) { return _chunk.ParseInfo(flags); }
             public XmlDocument ParseInfo() { return _chunk.ParseInfo(); }
             public bool HasErrorMessages { get { return _chunk.Messages.Count > 0; } }
+            public void Dispose() { }
         }
 
         private sealed class MessageWrapper : IParserMessage

@@ -2,11 +2,11 @@
 namespace Quest.Toad.Processing
 {
     /// <summary>A background task with only a description (no steps, not cancellable).</summary>
-    public class SimpleBackgroundTask : IBackgroundTask
+    public partial class SimpleBackgroundTask : IBackgroundTask
     {
         public SimpleBackgroundTask(string description) { Description = description; }
         public string Description { get; private set; }
-        public bool CanCancel { get { return false; } }
+        public bool CanCancel { get; set; }
         public int TotalSteps { get { return 0; } }
         public bool Processing { get; set; } = true;
         public int FinishedSteps { get { return 0; } }

@@ -21,7 +21,7 @@ namespace Quest.Toad.Settings
             {
                 ModuleSettings s;
                 if (!_instances.TryGetValue(type, out s))
-                    _instances[type] = s = (ModuleSettings)Activator.CreateInstance(type);
+                    _instances[type] = s = Restore((ModuleSettings)Activator.CreateInstance(type));
                 return s;
             }
         }

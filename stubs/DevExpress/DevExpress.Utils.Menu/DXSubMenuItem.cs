@@ -6,6 +6,6 @@ namespace DevExpress.Utils.Menu
     {
         public DXSubMenuItem() { }
         public DXSubMenuItem(string caption) : base(caption) { }
-        public List<DXMenuItem> Items { get; } = new List<DXMenuItem>();
+        public DXMenuItemCollection Items { get; } = new DXMenuItemCollection();
     }
 }

@@ -6,7 +6,7 @@ using System.Windows.Forms;
 namespace DevExpress.XtraBars
 {
     /// <summary>A panel shown as a drop-down under a bar button (hidden until shown).</summary>
-    public class PopupControlContainer : Panel
+    public partial class PopupControlContainer : Panel
     {
         public PopupControlContainer() { Visible = false; }
         public PopupControlContainer(IContainer container) : this() { }

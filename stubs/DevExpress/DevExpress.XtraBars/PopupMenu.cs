@@ -26,6 +26,7 @@ namespace DevExpress.XtraBars
                 var it = item;
                 menu.Items.Add(new ToolStripMenuItem(it.Caption ?? it.Name, null, (s, e) => it.PerformClick()) { Enabled = it.Enabled });
             }
+            Shown(menu);
             menu.Show(point);
         }
         public void BeginInit() { }

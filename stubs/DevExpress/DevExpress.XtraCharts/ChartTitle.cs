@@ -4,9 +4,8 @@ using System.Drawing;
 namespace DevExpress.XtraCharts
 {
     /// <summary>A title of a chart (its text, font, colour and the side it stands on).</summary>
-    public class ChartTitle
+    public class ChartTitle : Title
     {
-        public string Text { get; set; }
         public ChartTitleDockStyle Dock { get; set; }
         public Font Font { get; set; }
         public Color TextColor { get; set; }

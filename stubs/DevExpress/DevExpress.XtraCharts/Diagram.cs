@@ -2,7 +2,7 @@
 namespace DevExpress.XtraCharts
 {
     /// <summary>Where a chart's series are drawn.</summary>
-    public class Diagram
+    public partial class Diagram
     {
     }
 }

@@ -4,7 +4,7 @@ using DevExpress.Utils;
 namespace DevExpress.XtraCharts
 {
     /// <summary>What every series (and a chart's series template) has: its view, label and data members.</summary>
-    public class SeriesBase
+    public partial class SeriesBase
     {
         public SeriesViewBase View { get; set; }
         public SeriesLabelBase Label { get; set; }

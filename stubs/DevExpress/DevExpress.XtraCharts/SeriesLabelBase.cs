@@ -4,7 +4,7 @@ using DevExpress.Utils;
 namespace DevExpress.XtraCharts
 {
     /// <summary>The labels a series shows by its points.</summary>
-    public class SeriesLabelBase
+    public partial class SeriesLabelBase
     {
         public DefaultBoolean LineVisibility { get; set; }
         public ResolveOverlappingMode ResolveOverlappingMode { get; set; }

@@ -8,6 +8,6 @@ namespace DevExpress.XtraCharts
         public SeriesPoint(object argument, params object[] values) { Argument = argument; Values = values == null ? new double[0] : System.Array.ConvertAll(values, v => System.Convert.ToDouble(v)); }
 
         public object Argument { get; private set; }
-        public double[] Values { get; private set; }
+        public double[] Values { get; set; }
     }
 }

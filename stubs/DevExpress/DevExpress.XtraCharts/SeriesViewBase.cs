@@ -4,7 +4,7 @@ using System.Drawing;
 namespace DevExpress.XtraCharts
 {
     /// <summary>How a series is drawn.</summary>
-    public class SeriesViewBase
+    public partial class SeriesViewBase
     {
         public Color Color { get; set; }
     }

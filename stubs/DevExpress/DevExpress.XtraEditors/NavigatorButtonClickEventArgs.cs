@@ -6,12 +6,12 @@ namespace DevExpress.XtraEditors
     /// <summary>A click on a data navigator button; Handled stops the button's own action.</summary>
     public class NavigatorButtonClickEventArgs : EventArgs
     {
-        public NavigatorButtonClickEventArgs(object button)
+        public NavigatorButtonClickEventArgs(NavigatorButton button)
         {
             Button = button;
         }
 
-        public object Button { get; private set; }
+        public NavigatorButton Button { get; private set; }
         public bool Handled { get; set; }
     }
 }

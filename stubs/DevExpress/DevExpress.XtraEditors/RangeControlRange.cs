@@ -2,7 +2,7 @@
 namespace DevExpress.XtraEditors
 {
     /// <summary>A selected range: from Minimum to Maximum (numbers or dates).</summary>
-    public class RangeControlRange
+    public partial class RangeControlRange
     {
         public RangeControlRange(object minimum, object maximum)
         {

@@ -53,8 +53,9 @@ namespace DevExpress.XtraTreeList
         }
 
         /// <summary>Re-sorts after the sort columns changed (the tree keeps its order).</summary>
-        public void EndSorting()
+        public void EndSort()
         {
+            EndSorting?.Invoke(this, System.EventArgs.Empty);
         }
 
         protected virtual void OnCellValueChanged(CellValueChangedEventArgs e)

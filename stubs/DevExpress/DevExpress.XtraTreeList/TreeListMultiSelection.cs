@@ -5,7 +5,7 @@ using DevExpress.XtraTreeList.Nodes;
 namespace DevExpress.XtraTreeList
 {
     /// <summary>The selected nodes of a tree list (also what a drag from the tree carries).</summary>
-    public class TreeListMultiSelection : List<TreeListNode>
+    public partial class TreeListMultiSelection : List<TreeListNode>
     {
     }
 }

@@ -5,7 +5,7 @@ using System.Data.Common;
 
 namespace IBM.Data.DB2
 {
-    public class DB2Connection : DbConnection
+    public partial class DB2Connection : DbConnection
     {
         private ConnectionState _state = ConnectionState.Closed;
         public DB2Connection() { }

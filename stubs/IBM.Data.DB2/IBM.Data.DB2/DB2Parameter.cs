@@ -4,7 +4,7 @@ using System.Data.Common;
 
 namespace IBM.Data.DB2
 {
-    public class DB2Parameter : DbParameter
+    public partial class DB2Parameter : DbParameter
     {
         public DB2Parameter() { }
         public DB2Parameter(string name, object value) { ParameterName = name; Value = value; }

@@ -6,10 +6,12 @@ namespace IBM.Data.DB2Types
 {
     /// <summary>A DB2 BLOB value or the SQL null.</summary>
     [Serializable]
-    public struct DB2Blob : System.Data.SqlTypes.INullable, IComparable
+    public sealed class DB2Blob : System.Data.SqlTypes.INullable, IComparable
     {
         private readonly byte[] value;
         private readonly bool hasValue;
+
+        private DB2Blob() { }
 
         public DB2Blob(byte[] value)
         {
@@ -42,7 +44,7 @@ namespace IBM.Data.DB2Types
 
         public int CompareTo(object obj)
         {
-            if (!(obj is DB2Blob)) return 1;
+            if (!(obj is DB2Blob) || obj == null) return 1;
             DB2Blob other = (DB2Blob)obj;
             if (IsNull) return other.IsNull ? 0 : -1;
             if (other.IsNull) return 1;

@@ -6,7 +6,7 @@ namespace IBM.Data.DB2Types
 {
     /// <summary>A DB2 TIMESTAMP value (to picoseconds in DB2; to ticks here) or the SQL null.</summary>
     [Serializable]
-    public struct DB2TimeStamp : System.Data.SqlTypes.INullable, IComparable
+    public partial struct DB2TimeStamp : System.Data.SqlTypes.INullable, IComparable
     {
         private readonly DateTime value;
         private readonly bool hasValue;

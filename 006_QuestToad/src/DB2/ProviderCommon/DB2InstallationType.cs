@@ -14,5 +14,11 @@ namespace Quest.Toad.DB2.ProviderCommon
         DataServerRuntimeClient,
         /// <summary>A cloud connection: no local client catalog to read.</summary>
         Cloud,
+        // members the DB2 plug-in (055) uses
+        DB2Connect = 7,
+        DB2_11xz = 8,
+        WAS = 9,
+        DotNetDataProvider = 10,
+        LocalClient = 11,
     }
 }

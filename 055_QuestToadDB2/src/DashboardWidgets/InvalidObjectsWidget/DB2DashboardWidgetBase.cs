@@ -25,7 +25,7 @@ namespace Quest.Toad.DB2.DashboardWidgets.InvalidObjectsWidget
         {
             if (m_connection == null)
                 return string.Empty;
-            string database = m_connection.Database;
+            string database = ((DB2ToadConnection)m_connection).Database;
             return TrlParser.Encode(database ?? string.Empty);
         }
     }

@@ -253,7 +253,7 @@ namespace Quest.Toad.DB2.DashboardWidgets.ViewModels
         private void ProcessData(FastTable ft)
         {
             // Replaces the whole table. The columns are whatever the query returned.
-            Data = ft.GetDataTable(null);
+            Data = ft.GetDataTable((IFastConversion)null);
 
             NotifyPropertyChanged("Data");
 

@@ -1,3 +1,4 @@
+using System;
 using Quest.FastData;
 using Quest.Toad.DB2.Types;
 

@@ -40,7 +40,7 @@ namespace Quest.Toad.DB2.Doe.Alias {
       this.InitializeComponent();
       this.helpTopicProvider.SetHelpFile(this.pageProperties, "TS90.chm");
       this.helpTopicProvider.SetHelpTopic(this.pageProperties, "1");
-      this.InitController(typeof(AliasTrl), SQLObject.DB2OBJ_ALIAS_CNS);
+      this.InitController(typeof(AliasTrl), SQLObject.Alias);
     }
 
     protected override void Dispose(bool disposing) {
@@ -62,8 +62,8 @@ namespace Quest.Toad.DB2.Doe.Alias {
 
       // The alias schema is set only when the original node has a schema parent; otherwise the
       // control keeps its current value.
-      if (origin.FullID.GetParent(SQLObject.DB2OBJ_SCHEMA) != null) {
-        this.schemaListControl.SchemaName = origin.FullID.GetParent(SQLObject.DB2OBJ_SCHEMA).Name;
+      if (origin.FullID.GetParent(SQLObject.Schema) != null) {
+        this.schemaListControl.SchemaName = origin.FullID.GetParent(SQLObject.Schema).Name;
       }
 
       this.edtAliasName.Text = NameToUI(origin.Name);
@@ -73,7 +73,7 @@ namespace Quest.Toad.DB2.Doe.Alias {
       // A new alias has no target yet, so the object schema starts at the connection's default
       // schema for editors.
       if (origin.Target != null) {
-        this.objectSchemaListControl.ObjectName = origin.Target.GetParent(SQLObject.DB2OBJ_SCHEMA).Name;
+        this.objectSchemaListControl.ObjectName = origin.Target.GetParent(SQLObject.Schema).Name;
         this.objectTableListControl.ObjectName = origin.Target.Name;
       } else {
         this.objectSchemaListControl.ObjectName = ((DB2ToadConnection)Connection).DefaultSchemaForDOE;
@@ -94,14 +94,14 @@ namespace Quest.Toad.DB2.Doe.Alias {
       // The target node is keyed by schema plus alias name, both converted back from the display
       // form with NameToModel.
       CNS2Alias_ZOS binding = this.Controller.CreateAddTargetNode<CNS2Alias_ZOS>(
-                                NodeId.Create(NameToModel(schemaListControl.SchemaName), SQLObject.DB2OBJ_SCHEMA,null) +
-                                NodeId.Create(NameToModel(((TextEdit)this.edtAliasName).Text), SQLObject.DB2OBJ_ALIAS_CNS,"T"));
+                                NodeId.Create(NameToModel(schemaListControl.SchemaName), SQLObject.Schema,null) +
+                                NodeId.Create(NameToModel(((TextEdit)this.edtAliasName).Text), SQLObject.Alias,"T"));
 
       binding.Location = this.cbLocations.ObjectName;
       // The target is always recorded as a table under its schema, whether it came from a local or
       // a remote list.
-      binding.Target = NodeId.Create(this.objectSchemaListControl.ObjectName, SQLObject.DB2OBJ_SCHEMA,
-                                     this.objectTableListControl.ObjectName, SQLObject.DB2OBJ_TABLE,null);
+      binding.Target = NodeId.Create(this.objectSchemaListControl.ObjectName, SQLObject.Schema,
+                                     this.objectTableListControl.ObjectName, SQLObject.Table,null);
 
       // Trailing blanks in the comment are dropped before it reaches the model.
       binding.Comments = this.edtComment.Text.TrimEnd();

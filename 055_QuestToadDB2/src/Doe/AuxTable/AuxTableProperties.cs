@@ -328,7 +328,7 @@ namespace Quest.Toad.DB2.Doe.AuxTable
 			// is warned, both the full and the per-schema auxiliary table list caches are
 			// invalidated so the stale entry disappears, and the object stays invalid with no
 			// fields set.
-			if (tableObject == null || (tableObject as CNS2Table).Type != CNS2Table.TypeInd.AUXIN)
+			if (tableObject == null || (tableObject as CNS2Table).Type != CNS2Table.TypeInd.Auxilary)
 			{
 				var schemaInSQL = connection.Scheme.NeedsQuoteInSql(connection, schema) ? DB2TrlParser.DoubleQuote(schema) : schema;
 				var tableName = connection.Scheme.NeedsQuoteInSql(connection, name) ? DB2TrlParser.DoubleQuote(name) : name;

@@ -675,16 +675,16 @@ namespace Quest.Toad.DB2.Doe.Base
                     else
                         sDatatype = "Double";
                     break;
-                case DataTypeInd.Lvarchar: // Change request #42004
+                case DataTypeInd.LONG_VARCHAR: // Change request #42004
                     sDatatype = "Long Varchar";
                     break;
-                case DataTypeInd.Lvargraphic: // Change request #42004
+                case DataTypeInd.LONG_VARGRAPHIC: // Change request #42004
                     sDatatype = "Long Vargraphic";
                     break;
                 case DataTypeInd.DistinctType: //change request #39614
                     sDatatype = "Distinct Type";
                     break;
-                case DataTypeInd.TimestampWithZone: // Change request #44352 
+                case DataTypeInd.TIMESTAMP_TZ: // Change request #44352 
                     sDatatype = "Timestamp With Time Zone";
                     break;
 
@@ -694,7 +694,7 @@ namespace Quest.Toad.DB2.Doe.Base
             switch (cnsColumn.Datatype.TypeInd)
             {
                 case DataTypeInd.Timestamp:
-                case DataTypeInd.TimestampWithZone:
+                case DataTypeInd.TIMESTAMP_TZ:
                     // The model stores timestamp digits swapped: its precision goes to Length and
                     // its scale goes to Precision. SaveCnsColumn swaps them back.
                     Precision = cnsColumn.Datatype.Scale;
@@ -744,10 +744,10 @@ namespace Quest.Toad.DB2.Doe.Base
             IsNotNulls = cnsColumn.NotNullable;
             switch (cnsColumn.Datatype.Subtype) 
             {
-                case CNS2Datatype.SubtypeInd.Bit:
+                case CNS2Datatype.SubtypeInd.FOR_BIT_DATA:
                     SubType = TableZOS.TabColSubTypeEnum.Bit;
                     break;
-                case CNS2Datatype.SubtypeInd.Mixed:
+                case CNS2Datatype.SubtypeInd.FOR_MIXED_DATA:
                     SubType = TableZOS.TabColSubTypeEnum.Mixed;
                     break;
                 case CNS2Datatype.SubtypeInd.SBCS:
@@ -926,7 +926,7 @@ namespace Quest.Toad.DB2.Doe.Base
                     }
                     break;
                 case DataTypeInd.Timestamp:
-                case DataTypeInd.TimestampWithZone:
+                case DataTypeInd.TIMESTAMP_TZ:
                     // Before V10 the timestamp is always written as 10 and 6.
                     newColumn.Datatype.Precision = 10; // This needs to always be 10 for default support
                     newColumn.Datatype.Scale = 6; // This needs to always be 6 for default support
@@ -947,16 +947,16 @@ namespace Quest.Toad.DB2.Doe.Base
 
             // Update subtype as needed
             if (newColumn.Datatype.TypeInd == DataTypeInd.Char || newColumn.Datatype.TypeInd == DataTypeInd.Varchar
-                || newColumn.Datatype.TypeInd == DataTypeInd.Lvarchar || newColumn.Datatype.TypeInd == DataTypeInd.Lvargraphic
+                || newColumn.Datatype.TypeInd == DataTypeInd.LONG_VARCHAR || newColumn.Datatype.TypeInd == DataTypeInd.LONG_VARGRAPHIC
                 || newColumn.Datatype.TypeInd == DataTypeInd.Graphic)
             {
                 switch (SubType)
                 {
                     case TableZOS.TabColSubTypeEnum.Bit:
-                        newColumn.Datatype.Subtype = CNS2Datatype.SubtypeInd.Bit;
+                        newColumn.Datatype.Subtype = CNS2Datatype.SubtypeInd.FOR_BIT_DATA;
                         break;
                     case TableZOS.TabColSubTypeEnum.Mixed:
-                        newColumn.Datatype.Subtype = CNS2Datatype.SubtypeInd.Mixed;
+                        newColumn.Datatype.Subtype = CNS2Datatype.SubtypeInd.FOR_MIXED_DATA;
                         break;
                     case TableZOS.TabColSubTypeEnum.SBCS:
                         newColumn.Datatype.Subtype = CNS2Datatype.SubtypeInd.SBCS;

@@ -67,7 +67,7 @@ namespace Quest.Toad.DB2.Doe.CGTTable
         case DataTypeInd.Reference:
           return "<Referenced>";
         case DataTypeInd.Graphic:
-        case DataTypeInd.Long_Graphic:
+        case DataTypeInd.LONG_VARGRAPHIC:
           return _type.ToString().ToUpperInvariant().Replace("_", " ");
         default:
           return _type.ToString().ToUpperInvariant();
@@ -285,7 +285,7 @@ namespace Quest.Toad.DB2.Doe.CGTTable
           ncp.ColumnDataEnum = ColumnDataEnum.Identity;
           ncp.StartWith = Convert.ToInt64(cnsColumn.IdSequence.Start);
           ncp.Increment = Convert.ToInt32(cnsColumn.IdSequence.Increment);
-          if (cnsColumn.Datatype.TypeInd == DataTypeInd.Int_64)
+          if (cnsColumn.Datatype.TypeInd == DataTypeInd.BIGINT)
           {
             // BIGINT limits may not fit the Convert path, so TryParse is used here. If the text
             // does not parse, the value becomes 0 and no exception is thrown.
@@ -374,7 +374,7 @@ namespace Quest.Toad.DB2.Doe.CGTTable
         {
           cnsColumn.Datatype.TypeInd = CNS2Datatype.SwitchType(ncp.DataType);
 
-          cnsColumn.Datatype.Subtype = ncp.IsForBitData ? CNS2Datatype.SubtypeInd.ForBitData : CNS2Datatype.SubtypeInd.NotForBitData;
+          cnsColumn.Datatype.Subtype = ncp.IsForBitData ? CNS2Datatype.SubtypeInd.FOR_BIT_DATA : CNS2Datatype.SubtypeInd.NONE;
         }
         else
         {
@@ -573,7 +573,7 @@ namespace Quest.Toad.DB2.Doe.CGTTable
         // -- columns -- ...
         if (DB2BaseDoeForm.IsNullOrWhiteSpace(column.Name))
         {
-          scriptInfo.Errors.Add(new ScriptError(Util.Global.GetString("Missing column name"), Util.Global.GetString("You must specify a column name"), pageControl, control.PropertyGrid, nameof(CGTTableColumnProperties.Name)));
+          scriptInfo.Errors.Add(new ScriptError(Util.Global.GetString("Missing column name"), Util.Global.GetString("You must specify a column name"), pageControl, control.PropertyGrid, nameof(CGTTableColumnProperties_LUW.Name)));
           // This break ends the outer loop, so later columns are not checked.
           break;
         }
@@ -585,7 +585,7 @@ namespace Quest.Toad.DB2.Doe.CGTTable
             continue;
           if (column.Name == column2.Name)
           {
-            scriptInfo.Errors.Add(new ScriptError(Util.Global.GetString("Duplicated column name"), string.Format(Util.Global.GetString("Column name \"{0}\" is specified twice"), column.Name), pageControl, control.PropertyGrid, nameof(CGTTableColumnProperties.Name)));
+            scriptInfo.Errors.Add(new ScriptError(Util.Global.GetString("Duplicated column name"), string.Format(Util.Global.GetString("Column name \"{0}\" is specified twice"), column.Name), pageControl, control.PropertyGrid, nameof(CGTTableColumnProperties_LUW.Name)));
             // This break leaves only the inner loop, so each duplicated name is reported once for
             // every column that carries it.
             break;
@@ -800,7 +800,7 @@ namespace Quest.Toad.DB2.Doe.CGTTable
           }
           if (isError)
           {
-            scriptInfo.Errors.Add(new ScriptError(Util.Global.GetString("Invalid column specification"), err, pageControl, control.PropertyGrid, nameof(CGTTableColumnProperties.Datatype)));
+            scriptInfo.Errors.Add(new ScriptError(Util.Global.GetString("Invalid column specification"), err, pageControl, control.PropertyGrid, nameof(CGTTableColumnProperties_LUW.DatatypeTrl)));
             // This break stops validating every later column, and their record length is not
             // counted.
             break;

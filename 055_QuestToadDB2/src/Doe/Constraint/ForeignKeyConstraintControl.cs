@@ -550,11 +550,11 @@ namespace Quest.Toad.DB2.Doe.Constraint
 			this.lblConstraint = new System.Windows.Forms.Label();
 			this.lblTableSchema = new System.Windows.Forms.Label();
 			this.lblTableName = new System.Windows.Forms.Label();
-			this.schemaTableControl = new Quest.Toad.DB2.Doe.Constraint.SchemaTableControl();
+			this.schemaTableControl = new Quest.Toad.DB2.Doe.SchemaTableControl();
 			this.pnlParentColumns = new System.Windows.Forms.Panel();
 			this.downParentColumnButton = new DevExpress.XtraEditors.SimpleButton();
 			this.upParentColumnButton = new DevExpress.XtraEditors.SimpleButton();
-			this.parentTableColumnsControl = new Quest.Toad.DB2.Doe.Constraint.TableColumnsGridControl();
+			this.parentTableColumnsControl = new Quest.Toad.DB2.Doe.TableColumnsGridControl();
 			this.grpThisTable = new DevExpress.XtraEditors.GroupControl();
 			this.pnlComment = new System.Windows.Forms.Panel();
 			this.edtComment = new DevExpress.XtraEditors.TextEdit();
@@ -699,7 +699,7 @@ namespace Quest.Toad.DB2.Doe.Constraint
 			this.schemaTableControl.IncludeMQT = false;
 			this.schemaTableControl.IncludeViews = false;
 			this.schemaTableControl.Name = "schemaTableControl";
-			this.schemaTableControl.ObjectType = Quest.Toad.Db.ObjectType.Table;
+			this.schemaTableControl.ObjectType = Quest.Toad.DB2.Doe.ObjectType.Table;
 			this.schemaTableControl.Tag = "";
 			// 
 			// pnlParentColumns

@@ -331,7 +331,7 @@ namespace Quest.Toad.DB2.Doe.DatabaseLUW
         {
             List<DatabaseLUWCommandForm.DatabaseLUWCommand> cmds = new List<DatabaseLUWCommandForm.DatabaseLUWCommand>();
 
-            DB2CLPServer.Required dbName = DB2CLPServer.Required.No;
+            DB2CLPServer.Required dbName = DB2CLPServer.Required.None;
             string sSQL = String.Empty;
 
            string stateTerminator = DB2Settings.Instance.StatementTerminator;
@@ -373,7 +373,7 @@ namespace Quest.Toad.DB2.Doe.DatabaseLUW
 
                 if (sSQL != null && sSQL != string.Empty)
                 {
-                    cmds.Add(new DatabaseLUWCommandForm.DatabaseLUWCommand(DB2CLPServer.Required.No, sSQL));
+                    cmds.Add(new DatabaseLUWCommandForm.DatabaseLUWCommand(DB2CLPServer.Required.None, sSQL));
                 }
             }
 
@@ -596,7 +596,7 @@ namespace Quest.Toad.DB2.Doe.DatabaseLUW
                     {
                         if (partition.Trim() != string.Empty)
                         {
-                            cmds.Add(new DatabaseLUWCommandForm.DatabaseLUWCommand(DB2CLPServer.Required.No, strNL + SetClient + partition + stateTerminator + strNL));
+                            cmds.Add(new DatabaseLUWCommandForm.DatabaseLUWCommand(DB2CLPServer.Required.None, strNL + SetClient + partition + stateTerminator + strNL));
                             cmds.Add(new DatabaseLUWCommandForm.DatabaseLUWCommand(dbName, sSQL + strNL));
                         }
                     }

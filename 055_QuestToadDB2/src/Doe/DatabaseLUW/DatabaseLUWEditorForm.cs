@@ -81,7 +81,7 @@ namespace Quest.Toad.DB2.Doe.DatabaseLUW
                 ITrl[] dataTrls = entry.UIInvocationPoint.GetDataTrls();
                 if (dataTrls != null && dataTrls.Length > 0)
                 {
-                    item.Enabled = (DB2Utils.ActiveDB2Interface.InstallationType !=DB2InstallationType.Client);
+                    item.Enabled = (DB2Utils.ActiveDB2Interface.InstallationType !=DB2InstallationType.DataServerClient);
                 }
                 else
                 {

@@ -644,7 +644,7 @@ namespace Quest.Toad.DB2.Doe.EventMonitor
         /// </summary>
         public bool IOModeFilter(CNS2EventMonitor_UDB.IOModeInd value)
         {
-            return !(value == CNS2EventMonitor_UDB.IOModeInd.Nonblocking && ActivitiesET);
+            return !(value == CNS2EventMonitor_UDB.IOModeInd.NONBLOCKED && ActivitiesET);
         }
 
         [GlobalizedNameAttribute("Max number of files")]

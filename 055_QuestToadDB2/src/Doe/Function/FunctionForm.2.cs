@@ -86,7 +86,7 @@ namespace Quest.Toad.DB2.Doe.Function
 
                // An anchored parameter is shown as Anchored Type whatever its base type, so this
                // check must come after the renaming switch.
-               if (parameter.AnchoredType != CNS2Parameter_UDB.ParmAnchoredInd.Inapplicable)
+               if (parameter.AnchoredType != CNS2Parameter_UDB.ParmAnchoredInd.NONE)
                   param.paramDatatype = "Anchored Type";
                TrlParser TypeTrl = new TrlParser(this.Connection.TypeTrl);
                // Owner and name are only passed for user-defined types; built-in types pass null
@@ -95,7 +95,7 @@ namespace Quest.Toad.DB2.Doe.Function
                // Rebuilds the anchor target only when one is present; the last argument says
                // whether the anchor is a row type.
                if (param.paramDatatype.StartsWith("Anchored") && parameter.AnchoredTo != null)
-                  param.RebuildAnchoredType(parameter.AnchoredTo.Schema, parameter.AnchoredTo.NameContext, parameter.AnchoredTo.Name, parameter.AnchoredType == CNS2Parameter_UDB.ParmAnchoredInd.RowTypeInd);
+                  param.RebuildAnchoredType(parameter.AnchoredTo.Schema, parameter.AnchoredTo.NameContext, parameter.AnchoredTo.Name, parameter.AnchoredType == CNS2Parameter_UDB.ParmAnchoredInd.ROW);
                // When the form hides directions, every parameter is treated as input.
                if (ShowDirection)
                   param.paramMode = XlateDirection(parameter.Type);
@@ -129,7 +129,7 @@ namespace Quest.Toad.DB2.Doe.Function
 
                }
                param.paramOrdinal = parameter.SeqNo;
-               param.paramBitData = parameter.Datatype.Subtype == CNS2Datatype.SubtypeInd.ForBitData;
+               param.paramBitData = parameter.Datatype.Subtype == CNS2Datatype.SubtypeInd.FOR_BIT_DATA;
                // Only a non-empty default is translated; otherwise the parameter keeps its default
                // settings.
                if (!string.IsNullOrEmpty(parameter.DataDefault))
@@ -207,7 +207,7 @@ namespace Quest.Toad.DB2.Doe.Function
                }
 
                // Anchored overrides the renamed type, so this must follow the switch.
-               if(stateVariable.AnchoredType != CNS2StateVariable_UDB.ParmAnchoredInd.Inapplicable)
+               if(stateVariable.AnchoredType != CNS2StateVariable_UDB.ParmAnchoredInd.NONE)
                   sv.StateVarType = "Anchored Type";
                TrlParser TypeTrl = new TrlParser(this.Connection.TypeTrl);
                sv.RebuildTypeTrls(TypeTrl,sv.StateVarType,stateVariable.Datatype.Custom==null ? null : stateVariable.Datatype.Custom.Owner, stateVariable.Datatype.Custom==null ? null : stateVariable.Datatype.Custom.Name);
@@ -242,7 +242,7 @@ namespace Quest.Toad.DB2.Doe.Function
 
                }
                sv.StateVarOrdinal = stateVariable.SeqNo;
-               sv.stateVarBitData = stateVariable.Datatype.Subtype == CNS2Datatype.SubtypeInd.ForBitData;
+               sv.stateVarBitData = stateVariable.Datatype.Subtype == CNS2Datatype.SubtypeInd.FOR_BIT_DATA;
                // State variable defaults are always kept as raw user default text; they are never
                // mapped to system defaults or global variables.
                if(!string.IsNullOrEmpty(stateVariable.DataDefault))
@@ -273,11 +273,11 @@ namespace Quest.Toad.DB2.Doe.Function
 
          switch(parmType)
          {
-            case CNS2Parameter.ParmTypeInd.Input:
+            case CNS2Parameter.ParmTypeInd.IN:
                return ParmDirEnum.Input;
-            case CNS2Parameter.ParmTypeInd.Output:
+            case CNS2Parameter.ParmTypeInd.OUT:
                return ParmDirEnum.Output;
-            case CNS2Parameter.ParmTypeInd.InOut:
+            case CNS2Parameter.ParmTypeInd.INOUT:
                return ParmDirEnum.InOut;
          }
          return ParmDirEnum.Input;
@@ -345,7 +345,7 @@ namespace Quest.Toad.DB2.Doe.Function
          // The default is tried as an object name; only a schema-qualified name leads to a catalog
          // lookup, so an unqualified name always ends up as a user default.
          TrlParser parser = new TrlParser(Connection.TypeTrlPath);
-         if(Trl.TrlUtil.ParseObjectName(cnsDataDefault, parser))
+         if(global::Quest.Toad.DB2.Trl.TrlUtil.ParseObjectName(cnsDataDefault, parser))
          {
             if(!string.IsNullOrEmpty(parser.Schema))
             {
@@ -461,7 +461,7 @@ namespace Quest.Toad.DB2.Doe.Function
 
                }
                param.columnOrdinal = parameter.SeqNo;
-               param.columnBitData = parameter.Datatype.Subtype == CNS2Datatype.SubtypeInd.ForBitData;
+               param.columnBitData = parameter.Datatype.Subtype == CNS2Datatype.SubtypeInd.FOR_BIT_DATA;
                param.asLocator = parameter.AsLocator;
                properties.Columns.Add(param);
             }

@@ -53,7 +53,7 @@ namespace Quest.Toad.DB2.Doe.Function {
 			}
 			// An anchored return type overrides whatever label the switch chose, so this check
 			// must come after it.
-			if(returnType.AnchoredType != CNS2Parameter_UDB.ParmAnchoredInd.None) {
+			if(returnType.AnchoredType != CNS2Parameter_UDB.ParmAnchoredInd.NONE) {
 				scalarProperties.ScalarDatatype = "Anchored Type";
 			}
 
@@ -61,7 +61,7 @@ namespace Quest.Toad.DB2.Doe.Function {
 			// The anchor detail is only filled when the label starts with "Anchored" and an anchor
 			// target exists; a missing target leaves that detail unset.
 			if(scalarProperties.ScalarDatatype.StartsWith("Anchored") && returnType.AnchoredTo != null) {
-				scalarProperties.RebuildAnchoredType(returnType.AnchoredTo.Schema, returnType.AnchoredTo.NameContext, returnType.AnchoredTo.Name, returnType.AnchoredType == CNS2Parameter_UDB.ParmAnchoredInd.Row);
+				scalarProperties.RebuildAnchoredType(returnType.AnchoredTo.Schema, returnType.AnchoredTo.NameContext, returnType.AnchoredTo.Name, returnType.AnchoredType == CNS2Parameter_UDB.ParmAnchoredInd.ROW);
 			}
 
 			// The label is upper-cased again for this test, so names such as "BLOB" and "CLOB"
@@ -92,12 +92,12 @@ namespace Quest.Toad.DB2.Doe.Function {
 			// cast-from setting from earlier.
 			scalarProperties.AsLocator = false;
 			scalarProperties.CastFrom = false;
-			if(properties.FunctionType == SelectFunctionTypeControl.eFunctionType.Scalar) {
+			if(properties.FunctionType == FunctionProperties.FunctionTypeEnum.External_Scalar) {
 				scalarProperties.AsLocator = function.ReturnType.AsLocator;
 
 				// A cast-from type counts only when it is a CNS2Parameter_UDB and its TypeInd is
 				// not None; otherwise CastFrom stays false.
-				if(function.ReturnTypeCastFrom is CNS2Parameter_UDB returnTypeCastFrom && returnTypeCastFrom.Datatype.TypeInd != DataTypeInd.None) {
+				if(function.ReturnTypeCastFrom is CNS2Parameter_UDB returnTypeCastFrom && returnTypeCastFrom.Datatype.TypeInd != DataTypeInd.Unknown) {
 					scalarProperties.CastFrom = true;
 
 					scalarProperties.ScalarDatatypeCast = function.ReturnTypeCastFrom.Datatype.TypeInd.ToString().Trim().ToUpperInvariant();

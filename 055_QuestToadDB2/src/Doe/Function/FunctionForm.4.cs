@@ -83,33 +83,33 @@ namespace Quest.Toad.DB2.Doe.Function
 					// Each user-defined type takes its schema and name from its own pair of
 					// properties. REFERENCE reuses the structured-type pair.
 					case "DISTINCT TYPE":
-						cnsparam.Datatype.TypeInd = DataTypeInd.DT_CUSTOM;
+						cnsparam.Datatype.TypeInd = DataTypeInd.Custom;
 						cnsparam.Datatype.SetCustom(ObjectSchema(param.DistinctTypeSchema.Name, currentmodel), ObjectName(param.DistinctType));
 						break;
 					case "STRUCTURED TYPE":
-						cnsparam.Datatype.TypeInd = DataTypeInd.DT_USRSTRUCT;
+						cnsparam.Datatype.TypeInd = DataTypeInd.Structured;
 						cnsparam.Datatype.SetCustom(ObjectSchema(param.StructuredTypeSchema.Name, currentmodel), ObjectName(param.StructuredType));
 						break;
 					case "REFERENCE":
-						cnsparam.Datatype.TypeInd = DataTypeInd.DT_REFERENCE;
+						cnsparam.Datatype.TypeInd = DataTypeInd.Reference;
 						cnsparam.Datatype.SetCustom(ObjectSchema(param.StructuredTypeSchema.Name, currentmodel), ObjectName(param.StructuredType));
 						break;
 					case "ARRAY TYPE":
-						cnsparam.Datatype.TypeInd = DataTypeInd.DT_UARRAY;
+						cnsparam.Datatype.TypeInd = DataTypeInd.ARRAY;
 						cnsparam.Datatype.SetCustom(ObjectSchema(param.ArrayTypeSchema.Name, currentmodel), ObjectName(param.ArrayTypeName));
 						break;
 					case "CURSOR TYPE":
-						cnsparam.Datatype.TypeInd = DataTypeInd.DT_UCURSOR;
+						cnsparam.Datatype.TypeInd = DataTypeInd.Cursor;
 						cnsparam.Datatype.SetCustom(ObjectSchema(param.CursorTypeSchema.Name, currentmodel), ObjectName(param.CursorTypeName));
 						break;
 					case "ROW TYPE":
-						cnsparam.Datatype.TypeInd = DataTypeInd.DT_USRROW;
+						cnsparam.Datatype.TypeInd = DataTypeInd.Row;
 						cnsparam.Datatype.SetCustom(ObjectSchema(param.RowTypeSchema.Name, currentmodel), ObjectName(param.RowTypeName));
 						break;
 					// Without AnchoredType only the type indicator is set; the anchor kind and
 					// target stay unset.
 					case "ANCHORED TYPE":
-						cnsparam.Datatype.TypeInd = DataTypeInd.DT_ANYCOLUMNTYPE;
+						cnsparam.Datatype.TypeInd = DataTypeInd.Custom;
 						if (param.AnchoredType != null)
 						{
 							// type
@@ -117,11 +117,11 @@ namespace Quest.Toad.DB2.Doe.Function
 							{
 								case AnchoredTypeProperties.AnchoredTypeEnum.Table:
 								case AnchoredTypeProperties.AnchoredTypeEnum.TableColumn:
-									cnsparam.AnchoredType = CNS2Parameter_UDB.ParmAnchoredInd.ColumnType;
+									cnsparam.AnchoredType = CNS2Parameter_UDB.ParmAnchoredInd.OBJECT;
 									break;
 								case AnchoredTypeProperties.AnchoredTypeEnum.TableRowColumn:
 								case AnchoredTypeProperties.AnchoredTypeEnum.TableViewColumnValue:
-									cnsparam.AnchoredType = CNS2Parameter_UDB.ParmAnchoredInd.VariableType;
+									cnsparam.AnchoredType = CNS2Parameter_UDB.ParmAnchoredInd.OBJECT;
 									break;
 							}
 
@@ -152,18 +152,18 @@ namespace Quest.Toad.DB2.Doe.Function
 						{
 							// For exact and decimal floating types, precision and scale come from
 							// their own fields.
-							cnsparam.Datatype.Precision = param.paramPrecision;
-							cnsparam.Datatype.Scale = param.paramScale;
+							cnsparam.Datatype.Precision = (int)param.paramPrecision;
+							cnsparam.Datatype.Scale = (int)param.paramScale;
 						}
 						else
 						{
-							cnsparam.Datatype.Precision = param.paramSize;
+							cnsparam.Datatype.Precision = (int)param.paramSize;
 						}
 						// This assignment runs after the branches above and overrides any scale
 						// set there. For TIMESTAMP, the precision value goes into Scale, so a
 						// TIMESTAMP with precision 6 gets Scale 6.
-						cnsparam.Datatype.Scale = (parmUptype == "TIMESTAMP") ? param.paramPrecision : param.paramScale;
-						cnsparam.Datatype.Subtype = param.paramBitData ? CNS2Datatype.SubtypeInd.for_bit_data : CNS2Datatype.SubtypeInd.not_sub_type;
+						cnsparam.Datatype.Scale = (int)((parmUptype == "TIMESTAMP") ? param.paramPrecision : param.paramScale);
+						cnsparam.Datatype.Subtype = param.paramBitData ? CNS2Datatype.SubtypeInd.FOR_BIT_DATA : CNS2Datatype.SubtypeInd.NONE;
 						break;
 				}
 
@@ -171,15 +171,15 @@ namespace Quest.Toad.DB2.Doe.Function
 				// to INOUT.
 				if (param.paramMode == 0)
 				{
-					cnsparam.Type = CNS2Parameter.ParmTypeInd.ptIN;
+					cnsparam.Type = CNS2Parameter.ParmTypeInd.IN;
 				}
 				else if (param.paramMode == ParmDirEnum.Output)
 				{
-					cnsparam.Type = CNS2Parameter.ParmTypeInd.ptOUT;
+					cnsparam.Type = CNS2Parameter.ParmTypeInd.OUT;
 				}
 				else
 				{
-					cnsparam.Type = CNS2Parameter.ParmTypeInd.ptINOUT;
+					cnsparam.Type = CNS2Parameter.ParmTypeInd.INOUT;
 				}
 				// An empty default is skipped and does not clear a default already on the model.
 				if (!String.IsNullOrEmpty(param.paramDefaultValue))
@@ -216,31 +216,31 @@ namespace Quest.Toad.DB2.Doe.Function
 				switch (statVarUptype)
 				{
 					case "DISTINCT TYPE":
-						cnsstatevar.Datatype.TypeInd = DataTypeInd.DT_CUSTOM;
+						cnsstatevar.Datatype.TypeInd = DataTypeInd.Custom;
 						cnsstatevar.Datatype.SetCustom(ObjectSchema(stateVar.DistinctTypeSchema.Name, currentmodel), ObjectName(stateVar.DistinctType));
 						break;
 					case "STRUCTURED TYPE":
-						cnsstatevar.Datatype.TypeInd = DataTypeInd.DT_USRSTRUCT;
+						cnsstatevar.Datatype.TypeInd = DataTypeInd.Structured;
 						cnsstatevar.Datatype.SetCustom(ObjectSchema(stateVar.StructuredTypeSchema.Name, currentmodel), ObjectName(stateVar.StructuredType));
 						break;
 					case "REFERENCE":
-						cnsstatevar.Datatype.TypeInd = DataTypeInd.DT_REFERENCE;
+						cnsstatevar.Datatype.TypeInd = DataTypeInd.Reference;
 						cnsstatevar.Datatype.SetCustom(ObjectSchema(stateVar.StructuredTypeSchema.Name, currentmodel), ObjectName(stateVar.StructuredType));
 						break;
 					case "ARRAY TYPE":
-						cnsstatevar.Datatype.TypeInd = DataTypeInd.DT_UARRAY;
+						cnsstatevar.Datatype.TypeInd = DataTypeInd.ARRAY;
 						cnsstatevar.Datatype.SetCustom(ObjectSchema(stateVar.ArrayTypeSchema.Name, currentmodel), ObjectName(stateVar.ArrayTypeName));
 						break;
 					case "CURSOR TYPE":
-						cnsstatevar.Datatype.TypeInd = DataTypeInd.DT_UCURSOR;
+						cnsstatevar.Datatype.TypeInd = DataTypeInd.Cursor;
 						cnsstatevar.Datatype.SetCustom(ObjectSchema(stateVar.CursorTypeSchema.Name, currentmodel), ObjectName(stateVar.CursorTypeName));
 						break;
 					case "ROW TYPE":
-						cnsstatevar.Datatype.TypeInd = DataTypeInd.DT_USRROW;
+						cnsstatevar.Datatype.TypeInd = DataTypeInd.Row;
 						cnsstatevar.Datatype.SetCustom(ObjectSchema(stateVar.RowTypeSchema.Name, currentmodel), ObjectName(stateVar.RowTypeName));
 						break;
 					case "ANCHORED TYPE":
-						cnsstatevar.Datatype.TypeInd = DataTypeInd.DT_ANYCOLUMNTYPE;
+						cnsstatevar.Datatype.TypeInd = DataTypeInd.Custom;
 						if (stateVar.AnchoredType != null)
 						{
 							// type
@@ -248,11 +248,11 @@ namespace Quest.Toad.DB2.Doe.Function
 							{
 								case AnchoredTypeProperties.AnchoredTypeEnum.Table:
 								case AnchoredTypeProperties.AnchoredTypeEnum.TableColumn:
-									cnsstatevar.AnchoredType = CNS2StateVariable_UDB.ParmAnchoredInd.ColumnType;
+									cnsstatevar.AnchoredType = CNS2StateVariable_UDB.ParmAnchoredInd.OBJECT;
 									break;
 								case AnchoredTypeProperties.AnchoredTypeEnum.TableRowColumn:
 								case AnchoredTypeProperties.AnchoredTypeEnum.TableViewColumnValue:
-									cnsstatevar.AnchoredType = CNS2StateVariable_UDB.ParmAnchoredInd.VariableType;
+									cnsstatevar.AnchoredType = CNS2StateVariable_UDB.ParmAnchoredInd.OBJECT;
 									break;
 							}
 
@@ -274,17 +274,17 @@ namespace Quest.Toad.DB2.Doe.Function
 						}
 						else if (statVarUptype == "DECIMAL" || statVarUptype == "DECFLOAT" || statVarUptype == "NUMBER" || statVarUptype == "NUMERIC")
 						{
-							cnsstatevar.Datatype.Precision = stateVar.stateVarPrecision;
-							cnsstatevar.Datatype.Scale = stateVar.stateVarScale;
+							cnsstatevar.Datatype.Precision = (int)stateVar.stateVarPrecision;
+							cnsstatevar.Datatype.Scale = (int)stateVar.stateVarScale;
 						}
 						else
 						{
-							cnsstatevar.Datatype.Precision = stateVar.stateVarSize;
+							cnsstatevar.Datatype.Precision = (int)stateVar.stateVarSize;
 						}
 						// For TIMESTAMP, the precision again goes into Scale, overriding any
 						// earlier value.
-						cnsstatevar.Datatype.Scale = (statVarUptype == "TIMESTAMP") ? stateVar.stateVarPrecision : stateVar.stateVarScale;
-						cnsstatevar.Datatype.Subtype = stateVar.stateVarBitData ? CNS2Datatype.SubtypeInd.for_bit_data : CNS2Datatype.SubtypeInd.not_sub_type;
+						cnsstatevar.Datatype.Scale = (int)((statVarUptype == "TIMESTAMP") ? stateVar.stateVarPrecision : stateVar.stateVarScale);
+						cnsstatevar.Datatype.Subtype = stateVar.stateVarBitData ? CNS2Datatype.SubtypeInd.FOR_BIT_DATA : CNS2Datatype.SubtypeInd.NONE;
 						break;
 				}
 
@@ -292,15 +292,15 @@ namespace Quest.Toad.DB2.Doe.Function
 				// Output is OUT, and anything else is INOUT.
 				if (stateVar.stateVarMode == 0)
 				{
-					cnsstatevar.Type = CNS2Parameter.ParmTypeInd.ptIN;
+					cnsstatevar.Type = CNS2Parameter.ParmTypeInd.IN;
 				}
 				else if (stateVar.stateVarMode == ParmDirEnum.Output)
 				{
-					cnsstatevar.Type = CNS2Parameter.ParmTypeInd.ptOUT;
+					cnsstatevar.Type = CNS2Parameter.ParmTypeInd.OUT;
 				}
 				else
 				{
-					cnsstatevar.Type = CNS2Parameter.ParmTypeInd.ptINOUT;
+					cnsstatevar.Type = CNS2Parameter.ParmTypeInd.INOUT;
 				}
 				if (!String.IsNullOrEmpty(stateVar.paramDefaultValue))
 				{
@@ -346,31 +346,31 @@ namespace Quest.Toad.DB2.Doe.Function
 				switch (columnUptype)
 				{
 					case "DISTINCT TYPE":
-						_cnsFunction.ReturnType.Datatype.TypeInd = DataTypeInd.DT_CUSTOM;
+						_cnsFunction.ReturnType.Datatype.TypeInd = DataTypeInd.Custom;
 						_cnsFunction.ReturnType.Datatype.SetCustom(ObjectSchema(scalarProperties.DistinctTypeSchema.Name, currentmodel), ObjectName(scalarProperties.DistinctType));
 						break;
 					case "STRUCTURED TYPE":
-						_cnsFunction.ReturnType.Datatype.TypeInd = DataTypeInd.DT_USRSTRUCT;
+						_cnsFunction.ReturnType.Datatype.TypeInd = DataTypeInd.Structured;
 						_cnsFunction.ReturnType.Datatype.SetCustom(ObjectSchema(scalarProperties.StructuredTypeSchema.Name, currentmodel), ObjectName(scalarProperties.StructuredType));
 						break;
 					case "REFERENCE":
-						_cnsFunction.ReturnType.Datatype.TypeInd = DataTypeInd.DT_REFERENCE;
+						_cnsFunction.ReturnType.Datatype.TypeInd = DataTypeInd.Reference;
 						_cnsFunction.ReturnType.Datatype.SetCustom(ObjectSchema(scalarProperties.StructuredTypeSchema.Name, currentmodel), ObjectName(scalarProperties.StructuredType));
 						break;
 					case "ARRAY TYPE":
-						_cnsFunction.ReturnType.Datatype.TypeInd = DataTypeInd.DT_UARRAY;
+						_cnsFunction.ReturnType.Datatype.TypeInd = DataTypeInd.ARRAY;
 						_cnsFunction.ReturnType.Datatype.SetCustom(ObjectSchema(scalarProperties.ArrayTypeSchema.Name, currentmodel), ObjectName(scalarProperties.ArrayTypeName));
 						break;
 					case "CURSOR TYPE":
-						_cnsFunction.ReturnType.Datatype.TypeInd = DataTypeInd.DT_UCURSOR;
+						_cnsFunction.ReturnType.Datatype.TypeInd = DataTypeInd.Cursor;
 						_cnsFunction.ReturnType.Datatype.SetCustom(ObjectSchema(scalarProperties.CursorTypeSchema.Name, currentmodel), ObjectName(scalarProperties.CursorTypeName));
 						break;
 					case "ROW TYPE":
-						_cnsFunction.ReturnType.Datatype.TypeInd = DataTypeInd.DT_USRROW;
+						_cnsFunction.ReturnType.Datatype.TypeInd = DataTypeInd.Row;
 						_cnsFunction.ReturnType.Datatype.SetCustom(ObjectSchema(scalarProperties.RowTypeSchema.Name, currentmodel), ObjectName(scalarProperties.RowTypeName));
 						break;
 					case "ANCHORED TYPE":
-						_cnsFunction.ReturnType.Datatype.TypeInd = DataTypeInd.DT_ANYCOLUMNTYPE;
+						_cnsFunction.ReturnType.Datatype.TypeInd = DataTypeInd.Custom;
 						// Unlike parameters, the return type's AnchoredType kind is not set here;
 						// only AnchoredTo is. The cast assumes ReturnType is a CNS2Parameter_UDB.
 						if (scalarProperties.AnchoredType != null)
@@ -400,16 +400,16 @@ namespace Quest.Toad.DB2.Doe.Function
 						}
 						else if (columnUptype == "DECIMAL" || columnUptype == "DECFLOAT" || columnUptype == "NUMBER" || columnUptype == "NUMERIC")
 						{
-							_cnsFunction.ReturnType.Datatype.Precision = scalarProperties.ScalarPrecision;
-							_cnsFunction.ReturnType.Datatype.Scale = scalarProperties.ScalarScale;
+							_cnsFunction.ReturnType.Datatype.Precision = (int)scalarProperties.ScalarPrecision;
+							_cnsFunction.ReturnType.Datatype.Scale = (int)scalarProperties.ScalarScale;
 						}
 						else
 						{
-							_cnsFunction.ReturnType.Datatype.Precision = scalarProperties.ScalarSize;
+							_cnsFunction.ReturnType.Datatype.Precision = (int)scalarProperties.ScalarSize;
 						}
 						// For TIMESTAMP, the precision goes into Scale, overriding the value set
 						// for decimal types.
-						_cnsFunction.ReturnType.Datatype.Scale = (columnUptype == "TIMESTAMP") ? scalarProperties.ScalarPrecision : scalarProperties.ScalarScale;
+						_cnsFunction.ReturnType.Datatype.Scale = (int)((columnUptype == "TIMESTAMP") ? scalarProperties.ScalarPrecision : scalarProperties.ScalarScale);
 						break;
 				}
 
@@ -431,15 +431,15 @@ namespace Quest.Toad.DB2.Doe.Function
                     switch (castUptype)
                     {
                         case "DISTINCT TYPE":
-                            _cnsFunction.ReturnTypeCastFrom.Datatype.TypeInd = DataTypeInd.DT_CUSTOM;
+                            _cnsFunction.ReturnTypeCastFrom.Datatype.TypeInd = DataTypeInd.Custom;
                             _cnsFunction.ReturnTypeCastFrom.Datatype.SetCustom(ObjectSchema(scalarProperties.DistinctTypeSchemaCast.Name, currentmodel), ObjectName(scalarProperties.DistinctTypeCast));
                             break;
                         case "STRUCTURED TYPE":
-                            _cnsFunction.ReturnTypeCastFrom.Datatype.TypeInd = DataTypeInd.DT_USRSTRUCT;
+                            _cnsFunction.ReturnTypeCastFrom.Datatype.TypeInd = DataTypeInd.Structured;
                             _cnsFunction.ReturnTypeCastFrom.Datatype.SetCustom(ObjectSchema(scalarProperties.StructuredTypeSchemaCast.Name, currentmodel), ObjectName(scalarProperties.StructuredTypeCast));
                             break;
                         case "REFERENCE":
-                            _cnsFunction.ReturnTypeCastFrom.Datatype.TypeInd = DataTypeInd.DT_REFERENCE;
+                            _cnsFunction.ReturnTypeCastFrom.Datatype.TypeInd = DataTypeInd.Reference;
                             _cnsFunction.ReturnTypeCastFrom.Datatype.SetCustom(ObjectSchema(scalarProperties.StructuredTypeSchemaCast.Name, currentmodel), ObjectName(scalarProperties.StructuredTypeCast));
                             break;
                         default:
@@ -455,14 +455,14 @@ namespace Quest.Toad.DB2.Doe.Function
                             }
                             else if (castUptype == "DECIMAL" || castUptype == "DECFLOAT")
                             {
-                                _cnsFunction.ReturnTypeCastFrom.Datatype.Precision = scalarProperties.ScalarPrecisionCast;
-                                _cnsFunction.ReturnTypeCastFrom.Datatype.Scale = scalarProperties.ScalarScaleCast;
+                                _cnsFunction.ReturnTypeCastFrom.Datatype.Precision = (int)scalarProperties.ScalarPrecisionCast;
+                                _cnsFunction.ReturnTypeCastFrom.Datatype.Scale = (int)scalarProperties.ScalarScaleCast;
                             }
                             else
                             {
-                                _cnsFunction.ReturnTypeCastFrom.Datatype.Precision = scalarProperties.ScalarSizeCast;
+                                _cnsFunction.ReturnTypeCastFrom.Datatype.Precision = (int)scalarProperties.ScalarSizeCast;
                             }
-                            _cnsFunction.ReturnTypeCastFrom.Datatype.Scale = (scalarProperties.ScalarDatatypeCast.ToUpperInvariant() == "TIMESTAMP") ? scalarProperties.ScalarPrecisionCast : scalarProperties.ScalarScaleCast;
+                            _cnsFunction.ReturnTypeCastFrom.Datatype.Scale = (int)((scalarProperties.ScalarDatatypeCast.ToUpperInvariant() == "TIMESTAMP") ? scalarProperties.ScalarPrecisionCast : scalarProperties.ScalarScaleCast);
                             break;
                     }
                     _cnsFunction.ReturnTypeCastFrom.AsLocator = scalarProperties.AsLocatorCast;
@@ -471,7 +471,7 @@ namespace Quest.Toad.DB2.Doe.Function
                 {
                     // DT_UNKNOWN marks that there is no CAST FROM type, rather than leaving the
                     // earlier cast type in place.
-                    _cnsFunction.ReturnTypeCastFrom.Datatype.TypeInd = DataTypeInd.DT_UNKNOWN;
+                    _cnsFunction.ReturnTypeCastFrom.Datatype.TypeInd = DataTypeInd.Unknown;
                 }
             }
 			else if (pgctlReturnedTable.ShowPage) // Returned Table tab
@@ -508,17 +508,17 @@ namespace Quest.Toad.DB2.Doe.Function
                     switch (colInfoUptype)
                     {
                         case "DISTINCT TYPE":
-                            cnsColumn.Datatype.TypeInd = DataTypeInd.DT_CUSTOM;
+                            cnsColumn.Datatype.TypeInd = DataTypeInd.Custom;
                             cnsColumn.Datatype.SetCustom(ObjectSchema(column.DistinctTypeSchema.Name, currentmodel), ObjectName(column.DistinctType));
                             break;
                         case "STRUCTURED TYPE":
-                            cnsColumn.Datatype.TypeInd = DataTypeInd.DT_USRSTRUCT;
+                            cnsColumn.Datatype.TypeInd = DataTypeInd.Structured;
                             // Structured and reference columns take their schema from
                             // DistinctTypeSchema, unlike the parameter and state variable code.
                             cnsColumn.Datatype.SetCustom(ObjectSchema(column.DistinctTypeSchema.Name, currentmodel), ObjectName(column.StructuredType));
                             break;
                         case "REFERENCE":
-                            cnsColumn.Datatype.TypeInd = DataTypeInd.DT_REFERENCE;
+                            cnsColumn.Datatype.TypeInd = DataTypeInd.Reference;
                             cnsColumn.Datatype.SetCustom(ObjectSchema(column.DistinctTypeSchema.Name, currentmodel), ObjectName(column.StructuredType));
                             break;
                         default:
@@ -529,17 +529,17 @@ namespace Quest.Toad.DB2.Doe.Function
                             }
                             else if (colInfoUptype == "DECIMAL" || colInfoUptype == "DECFLOAT")
                             {
-                                cnsColumn.Datatype.Precision = column.columnPrecision;
-                                cnsColumn.Datatype.Scale = column.columnScale;
+                                cnsColumn.Datatype.Precision = (int)column.columnPrecision;
+                                cnsColumn.Datatype.Scale = (int)column.columnScale;
                             }
                             else
                             {
-                                cnsColumn.Datatype.Precision = column.columnSize;
+                                cnsColumn.Datatype.Precision = (int)column.columnSize;
                             }
                             // For TIMESTAMP, the precision goes into Scale, overriding any earlier
                             // value.
-                            cnsColumn.Datatype.Scale = (column.columnDatatype.ToUpperInvariant() == "TIMESTAMP") ? column.columnPrecision : column.columnScale;
-                            cnsColumn.Datatype.Subtype = column.columnBitData ? CNS2Datatype.SubtypeInd.for_bit_data : CNS2Datatype.SubtypeInd.not_sub_type;
+                            cnsColumn.Datatype.Scale = (int)((column.columnDatatype.ToUpperInvariant() == "TIMESTAMP") ? column.columnPrecision : column.columnScale);
+                            cnsColumn.Datatype.Subtype = column.columnBitData ? CNS2Datatype.SubtypeInd.FOR_BIT_DATA : CNS2Datatype.SubtypeInd.NONE;
                             break;
                     }
 
@@ -550,33 +550,33 @@ namespace Quest.Toad.DB2.Doe.Function
 			switch (properties.FunctionType)
 			{
 				case FunctionProperties.FunctionTypeEnum.SQL_Scalar:
-					_cnsFunction.FunctionType = CNS2Routine.FunctionTypeInd.ftSCALAR;
-					_cnsFunction.Language = CNS2Routine.LanguageInd.ltSQL;
+					_cnsFunction.FunctionType = CNS2Routine.FunctionTypeInd.Scalar;
+					_cnsFunction.Language = CNS2Routine.LanguageInd.SQL;
 					break;
 
 				case FunctionProperties.FunctionTypeEnum.SQL_Table:
-					_cnsFunction.FunctionType = CNS2Routine.FunctionTypeInd.ftTABLE;
-					_cnsFunction.Language = CNS2Routine.LanguageInd.ltSQL;
+					_cnsFunction.FunctionType = CNS2Routine.FunctionTypeInd.Table;
+					_cnsFunction.Language = CNS2Routine.LanguageInd.SQL;
 					break;
 
 				case FunctionProperties.FunctionTypeEnum.External_Scalar:
-					_cnsFunction.FunctionType = CNS2Routine.FunctionTypeInd.ftSCALAR;
+					_cnsFunction.FunctionType = CNS2Routine.FunctionTypeInd.Scalar;
 					_cnsFunction.Language = XlateLanguage(properties.FuncLanguage);
 					break;
 
 				case FunctionProperties.FunctionTypeEnum.External_Table:
-					_cnsFunction.FunctionType = CNS2Routine.FunctionTypeInd.ftTABLE;
+					_cnsFunction.FunctionType = CNS2Routine.FunctionTypeInd.Table;
 					_cnsFunction.Language = XlateLanguage(properties.FuncLanguage);
 					break;
 
 				case FunctionProperties.FunctionTypeEnum.SQL_Row:
-					_cnsFunction.FunctionType = CNS2Routine.FunctionTypeInd.ftROW;
-					_cnsFunction.Language = CNS2Routine.LanguageInd.ltSQL;
+					_cnsFunction.FunctionType = CNS2Routine.FunctionTypeInd.Row;
+					_cnsFunction.Language = CNS2Routine.LanguageInd.SQL;
 					break;
 
 				case FunctionProperties.FunctionTypeEnum.PLSQL:
-					_cnsFunction.FunctionType = CNS2Routine.FunctionTypeInd.ftSCALAR;
-					_cnsFunction.Language = CNS2Routine.LanguageInd.ltSQL;
+					_cnsFunction.FunctionType = CNS2Routine.FunctionTypeInd.Scalar;
+					_cnsFunction.Language = CNS2Routine.LanguageInd.SQL;
 					_cnsFunction.PLSQL = true;
 					break;
 
@@ -590,19 +590,19 @@ namespace Quest.Toad.DB2.Doe.Function
 					}
 					else
 					{
-						_cnsFunction.FunctionType = CNS2Routine.FunctionTypeInd.ftSCALAR;
-						_cnsFunction.Language = CNS2Routine.LanguageInd.ltSQL;
+						_cnsFunction.FunctionType = CNS2Routine.FunctionTypeInd.Scalar;
+						_cnsFunction.Language = CNS2Routine.LanguageInd.SQL;
 					}
 					break;
 
 				case FunctionProperties.FunctionTypeEnum.Template:
-					_cnsFunction.FunctionType = CNS2Routine.FunctionTypeInd.ftSCALAR;
-					_cnsFunction.Language = CNS2Routine.LanguageInd.ltSQL;
+					_cnsFunction.FunctionType = CNS2Routine.FunctionTypeInd.Scalar;
+					_cnsFunction.Language = CNS2Routine.LanguageInd.SQL;
 					break;
                 // Aggregate interface functions have no language.
                 case FunctionProperties.FunctionTypeEnum.AggregateInterface:
-                    _cnsFunction.FunctionType = CNS2Routine.FunctionTypeInd.ftAggregate;
-                    _cnsFunction.Language = CNS2Routine.LanguageInd.ltNone;
+                    _cnsFunction.FunctionType = CNS2Routine.FunctionTypeInd.Aggregate;
+                    _cnsFunction.Language = CNS2Routine.LanguageInd.Blank;
                     break;
             }
 
@@ -624,19 +624,19 @@ namespace Quest.Toad.DB2.Doe.Function
 					switch (properties.ParamStyle)
 					{
 						case FunctionProperties.ParamStyleEnum.DB2GENERAL:
-							_cnsFunction.ParameterStyle = CNS2Routine.ParameterStyleInd.psDB2GENERAL;
+							_cnsFunction.ParameterStyle = CNS2Routine.ParameterStyleInd.DB2GENERAL;
 							break;
 						case FunctionProperties.ParamStyleEnum.JAVA:
-							_cnsFunction.ParameterStyle = CNS2Routine.ParameterStyleInd.psJAVA;
+							_cnsFunction.ParameterStyle = CNS2Routine.ParameterStyleInd.JAVA;
 							break;
 						case FunctionProperties.ParamStyleEnum.SQL:
-							_cnsFunction.ParameterStyle = CNS2Routine.ParameterStyleInd.psSQL;
+							_cnsFunction.ParameterStyle = CNS2Routine.ParameterStyleInd.SQL;
 							break;
 						case FunctionProperties.ParamStyleEnum.DB2SQL:
-							_cnsFunction.ParameterStyle = CNS2Routine.ParameterStyleInd.psDB2SQL;
+							_cnsFunction.ParameterStyle = CNS2Routine.ParameterStyleInd.DB2SQL;
 							break;
 						default:
-							_cnsFunction.ParameterStyle = CNS2Routine.ParameterStyleInd.psNONE;
+							_cnsFunction.ParameterStyle = CNS2Routine.ParameterStyleInd.Blank;
 							break;
 					}
 				}
@@ -645,16 +645,16 @@ namespace Quest.Toad.DB2.Doe.Function
 					switch (properties.ParamStyle)
 					{
 						case FunctionProperties.ParamStyleEnum.DB2GENERAL:
-							_cnsFunction.ParameterStyle = CNS2Routine.ParameterStyleInd.psDB2GENERAL;
+							_cnsFunction.ParameterStyle = CNS2Routine.ParameterStyleInd.DB2GENERAL;
 							break;
 						case FunctionProperties.ParamStyleEnum.SQL:
-							_cnsFunction.ParameterStyle = CNS2Routine.ParameterStyleInd.psSQL;
+							_cnsFunction.ParameterStyle = CNS2Routine.ParameterStyleInd.SQL;
 							break;
 						case FunctionProperties.ParamStyleEnum.DB2SQL:
-							_cnsFunction.ParameterStyle = CNS2Routine.ParameterStyleInd.psDB2SQL;
+							_cnsFunction.ParameterStyle = CNS2Routine.ParameterStyleInd.DB2SQL;
 							break;
 						default:
-							_cnsFunction.ParameterStyle = CNS2Routine.ParameterStyleInd.psNONE;
+							_cnsFunction.ParameterStyle = CNS2Routine.ParameterStyleInd.Blank;
 							break;
 					}
 				}
@@ -662,15 +662,15 @@ namespace Quest.Toad.DB2.Doe.Function
 				switch (properties.ParamCCSIDType)
 				{
 					case FunctionProperties.ParamCCSID.ASCII:
-						_cnsFunction.ParameterCCSID = DB2EncodingInd.encASCII;
+						_cnsFunction.ParameterCCSID = DB2EncodingInd.ASCII;
 						break;
 					case FunctionProperties.ParamCCSID.UNICODE:
-						_cnsFunction.ParameterCCSID = DB2EncodingInd.encUNICODE;
+						_cnsFunction.ParameterCCSID = DB2EncodingInd.UNICODE;
 						break;
 					// Anything other than ASCII or UNICODE, including no choice at all, maps to
 					// EBCDIC.
 					default:
-						_cnsFunction.ParameterCCSID = DB2EncodingInd.encEBCDIC;
+						_cnsFunction.ParameterCCSID = DB2EncodingInd.EBCDIC;
 						break;
 				}
 
@@ -679,7 +679,7 @@ namespace Quest.Toad.DB2.Doe.Function
 				if (properties.FunctionType == FunctionProperties.FunctionTypeEnum.Sourced)
 				{
 					_cnsFunction.Sourced = true;
-					_cnsFunction.SourceRoutine = NodeId.Create(properties.SourceSpecific.Parser.Schema, SQLObject.DB2Function, properties.SourceSpecific.Parser.DatabaseObject, SQLObject.DB2Procedure, null);
+					_cnsFunction.SourceRoutine = NodeId.Create(properties.SourceSpecific.Parser.Schema, SQLObject.DB2Function, properties.SourceSpecific.Parser.DatabaseObject, SQLObject.Procedure, null);
 					// Returning here skips data access, DBINFO, the remaining options, comments
 					// and the body for Sourced functions.
 					return;
@@ -712,19 +712,19 @@ namespace Quest.Toad.DB2.Doe.Function
 			switch (properties.SQLData)
 			{
 				case FunctionProperties.DataAccessClass.CONTAINS_SQL:
-					_cnsFunction.SqlDataAccess = CNS2Routine.DataAccessInd.cNONE;
+					_cnsFunction.SqlDataAccess = CNS2Routine.DataAccessInd.CONTAINS_SQL;
 					break;
 				case FunctionProperties.DataAccessClass.READS_SQL_DATA:
-					_cnsFunction.SqlDataAccess = CNS2Routine.DataAccessInd.cREAD;
+					_cnsFunction.SqlDataAccess = CNS2Routine.DataAccessInd.READS_SQL_DATA;
 					break;
 				case FunctionProperties.DataAccessClass.MODIFIES_SQL_DATA:
-					_cnsFunction.SqlDataAccess = CNS2Routine.DataAccessInd.cMODIFIES;
+					_cnsFunction.SqlDataAccess = CNS2Routine.DataAccessInd.MODIFIES_SQL_DATA;
 					break;
 				case FunctionProperties.DataAccessClass.NO_SQL:
-					_cnsFunction.SqlDataAccess = CNS2Routine.DataAccessInd.cNONSQL;
+					_cnsFunction.SqlDataAccess = CNS2Routine.DataAccessInd.NO_SQL;
 					break;
 				default:
-					_cnsFunction.SqlDataAccess = CNS2Routine.DataAccessInd.cDEFAULT;
+					_cnsFunction.SqlDataAccess = CNS2Routine.DataAccessInd.None;
 					break;
 			}
 			// DBINFO, External Action, Deterministic

@@ -114,7 +114,7 @@ namespace Quest.Toad.DB2.Doe.Function
                var fnid = DorleRia.Schema.Common.PlInterfaces.NodeId
                   .Create(
                      NameToModel(schemaListControl.SchemaName),
-                     DorleRia.Schema.Common.PlInterfaces.SQLObject.DB2Schema);
+                     DorleRia.Schema.Common.PlInterfaces.SQLObject.Schema);
 
                if (!string.IsNullOrWhiteSpace(moduleTextEdit.Text))
                {
@@ -432,7 +432,7 @@ namespace Quest.Toad.DB2.Doe.Function
                                new ConfIcon(System.Drawing.SystemIcons.Error),
                                new ConfButtons(),
                                new ConfCaption(Global.GetString("Function Template load error")),
-                               new ConfIdentifier(Gui.Confirmations.Confirmations.ObjectDoesNotExist));
+                               new ConfIdentifier(Quest.Toad.Gui.Confirmations.Confirmations.ObjectDoesNotExist));
          
       }
 

@@ -726,15 +726,15 @@ namespace Quest.Toad.DB2.Doe.Function
                 }
                 // Alias, host and connection type are set only for a client installation or the
                 // base-info connection method; otherwise they keep their defaults.
-                if (DB2Utils.ActiveDB2Interface.InstallationType == DB2InstallationType.Client
-                    || (this.Connection.ConnectOptions as DB2ConnectMediator).DB2ConnectionMethod == DB2ConnectionMethod.JustBaseInfo)
+                if (DB2Utils.ActiveDB2Interface.InstallationType == DB2InstallationType.DataServerClient
+                    || (this.Connection.ConnectOptions as DB2ConnectMediator).DB2ConnectionMethod == DB2ConnectionMethod.FreeForm)
                 {
                     result.DBAlias = connection.ConnectOptions.Database;
                     result.DataSource = connection.ConnectOptions.HostName;
                     result.ConnectionType = ConnectionTypeInd.DB2;
                 }
                 result.CustomConnectionString = (connection.ConnectOptions as DB2ConnectMediator).CustomConnectionString;
-                result.UseCustomConnString = (connection.ConnectOptions as DB2ConnectMediator).DB2ConnectionMethod == DB2ConnectionMethod.CustomConnectionString;
+                result.UseCustomConnString = (connection.ConnectOptions as DB2ConnectMediator).DB2ConnectionMethod == DB2ConnectionMethod.CustomDefinedConnString;
             }
             catch (NullReferenceException e)
             {

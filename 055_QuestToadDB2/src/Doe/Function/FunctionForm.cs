@@ -251,14 +251,14 @@ namespace Quest.Toad.DB2.Doe.Function
                             properties.FunctionType = FunctionProperties.FunctionTypeEnum.Template;
                         }
                         break;
-                    case CNS2Function_UDB.FunctionTypeInd.Aggregate_Interface:
+                    case CNS2Function_UDB.FunctionTypeInd.UserDefinedAggregateInterface:
                         if (m_cnsFunction.DBType == DBInd.UDB)
                         {
                             properties.FunctionType = FunctionProperties.FunctionTypeEnum.AggregateInterface;
                         }
                         break;
                     // A function with no recorded type is treated as sourced.
-                    case CNS2Function_UDB.FunctionTypeInd.NONE:
+                    case CNS2Function_UDB.FunctionTypeInd.Blank:
                         properties.FunctionType = FunctionProperties.FunctionTypeEnum.Sourced;
                         break;
                 }
@@ -519,7 +519,7 @@ namespace Quest.Toad.DB2.Doe.Function
                     // value and load return info. Every other type, including table and row
                     // functions, loads returned columns.
                     if (m_cnsFunction.FunctionType == CNS2Function_UDB.FunctionTypeInd.Scalar
-                        || (m_cnsFunction.FunctionType == CNS2Function_UDB.FunctionTypeInd.Aggregate_Interface
+                        || (m_cnsFunction.FunctionType == CNS2Function_UDB.FunctionTypeInd.UserDefinedAggregateInterface
                           && m_cnsFunction.DBType == DBInd.UDB)
                         || m_cnsFunction.FunctionType == CNS2Function_UDB.FunctionTypeInd.Aggregate)
                     {

@@ -572,7 +572,7 @@ namespace Quest.Toad.DB2.Doe.Function {
 								paramPrecision = paramTrl.DTPrecision;
 							else if (paramTrl.SupportsAttribute (SubroutineParamTypeTrl.attribLength) && m_Length == 0) {
 								m_Length = paramTrl.DTLength;
-								m_LobUnit = Quest.Toad.UI.SelectTypeControl.LOBUnits.Bytes;
+								m_LobUnit = SelectTypeControl.LOBUnits.Bytes;
 								if (paramTrl.SupportsAttribute (SubroutineParamTypeTrl.attribUnit))
 									FunctionForm.XlateLength ((int)m_Length, out m_Length, out m_LobUnit);
 							}
@@ -1841,9 +1841,9 @@ namespace Quest.Toad.DB2.Doe.Function {
 			// Byte units add no suffix; K, M and G follow the LOB length, e.g. 2 with MBytes gives
 			// BLOB(2M).
 			switch (m_LobUnit) {
-				case Quest.Toad.UI.SelectTypeControl.LOBUnits.KBytes: lobUnit = "K"; break;
-				case Quest.Toad.UI.SelectTypeControl.LOBUnits.MBytes: lobUnit = "M"; break;
-				case Quest.Toad.UI.SelectTypeControl.LOBUnits.GBytes: lobUnit = "G"; break;
+				case SelectTypeControl.LOBUnits.KBytes: lobUnit = "K"; break;
+				case SelectTypeControl.LOBUnits.MBytes: lobUnit = "M"; break;
+				case SelectTypeControl.LOBUnits.GBytes: lobUnit = "G"; break;
 			}
 
 

@@ -1219,16 +1219,16 @@ namespace Quest.Toad.DB2.Doe.PackageLUW
         {
             switch (pkgRowBlocking)
             {
-                case CNS2Package_UDB.PkgRowBlocking.BLOCKDEF:
+                case CNS2Package_UDB.PkgRowBlocking.Undefined:
                     return BlockingEnum.Default;
 
-                case CNS2Package_UDB.PkgRowBlocking.UBLOCKNOT:
+                case CNS2Package_UDB.PkgRowBlocking.UNAMBIG:
                     return BlockingEnum.Unambig;
 
-                case CNS2Package_UDB.PkgRowBlocking.BLOCKALL:
+                case CNS2Package_UDB.PkgRowBlocking.ALL:
                     return BlockingEnum.All;
 
-                case CNS2Package_UDB.PkgRowBlocking.NOBLOCK:
+                case CNS2Package_UDB.PkgRowBlocking.NO:
                     return BlockingEnum.No;
             }
             return BlockingEnum.Default;
@@ -1238,22 +1238,22 @@ namespace Quest.Toad.DB2.Doe.PackageLUW
         {
             switch (pkgDatetimeFormat)
             {
-                case CNS2Package_UDB.PkgDatetimeFormat.TIMEDEF:
+                case CNS2Package_UDB.PkgDatetimeFormat.DEF:
                     return DateTimeEnum.DEF;
 
-                case CNS2Package_UDB.PkgDatetimeFormat.TIMEEUR:
+                case CNS2Package_UDB.PkgDatetimeFormat.EUR:
                     return DateTimeEnum.EUR;
 
-                case CNS2Package_UDB.PkgDatetimeFormat.TIMEISO:
+                case CNS2Package_UDB.PkgDatetimeFormat.ISO:
                     return DateTimeEnum.ISO;
 
-                case CNS2Package_UDB.PkgDatetimeFormat.TIMEJIS:
+                case CNS2Package_UDB.PkgDatetimeFormat.JIS:
                     return DateTimeEnum.JIS;
 
-                case CNS2Package_UDB.PkgDatetimeFormat.LDDATETIME:
+                case CNS2Package_UDB.PkgDatetimeFormat.LOC:
                     return DateTimeEnum.LOC;
 
-                case CNS2Package_UDB.PkgDatetimeFormat.TIMEUSA:
+                case CNS2Package_UDB.PkgDatetimeFormat.USA:
                     return DateTimeEnum.USA;
             }
             return DateTimeEnum.Default;
@@ -1263,22 +1263,22 @@ namespace Quest.Toad.DB2.Doe.PackageLUW
         {
             switch (pkgDynamicRules)
             {
-                case DynamicRulesInd.BindYes:
+                case DynamicRulesInd.BIND:
                     return DynamicRulesEnum.Bind;
 
-                case DynamicRulesInd.BindYesDefRunYes:
+                case DynamicRulesInd.DEFINEBIND:
                     return DynamicRulesEnum.DefineBind;
 
-                case DynamicRulesInd.DefRunYes:
+                case DynamicRulesInd.DEFINERUN:
                     return DynamicRulesEnum.DefineRun;
 
-                case DynamicRulesInd.InvokeBindYes:
+                case DynamicRulesInd.INVOKEBIND:
                     return DynamicRulesEnum.InvokeBind;
 
-                case DynamicRulesInd.InvokeRunYes:
+                case DynamicRulesInd.INVOKERUN:
                     return DynamicRulesEnum.InvokeRun;
                 
-                case DynamicRulesInd.RunYes:
+                case DynamicRulesInd.RUN:
                     return DynamicRulesEnum.Run;
             }
             return DynamicRulesEnum.Default;
@@ -1292,19 +1292,19 @@ namespace Quest.Toad.DB2.Doe.PackageLUW
         {
             switch (pkgExplainMode)
             {
-                case CNS2Package_UDB.PkgExplainMode.EXPALL:
+                case CNS2Package_UDB.PkgExplainMode.ALL:
                     return ExplainEnum.Only;
 
                 case CNS2Package_UDB.PkgExplainMode.EXPALLREOPT:
                     return ExplainEnum.All;
 
-                case CNS2Package_UDB.PkgExplainMode.EXPNO:
+                case CNS2Package_UDB.PkgExplainMode.NO:
                     return ExplainEnum.No;
 
-                case CNS2Package_UDB.PkgExplainMode.EXPREOPT:
+                case CNS2Package_UDB.PkgExplainMode.REOPT:
                     return ExplainEnum.Reopt;
 
-                case CNS2Package_UDB.PkgExplainMode.EXPYES:
+                case CNS2Package_UDB.PkgExplainMode.YES:
                     return ExplainEnum.Yes;
             }
             return ExplainEnum.No;
@@ -1416,13 +1416,13 @@ namespace Quest.Toad.DB2.Doe.PackageLUW
         {
             switch (pkgValidate)
             {
-                case CNS2Package_UDB.PkgValidationMode.IBMDEFAULT:
+                case CNS2Package_UDB.PkgValidationMode.Undefined:
                     return ValidateEnum.Default;
 
-                case CNS2Package_UDB.PkgValidationMode.VALBIND:
+                case CNS2Package_UDB.PkgValidationMode.BIND:
                     return ValidateEnum.Bind;
 
-                case CNS2Package_UDB.PkgValidationMode.VALRUN:
+                case CNS2Package_UDB.PkgValidationMode.RUN:
                     return ValidateEnum.Run;
             }
             return ValidateEnum.Default;
@@ -1432,13 +1432,13 @@ namespace Quest.Toad.DB2.Doe.PackageLUW
         {
             switch (conAccessRes)
             {
-                case CNS2Package.ConcurrentAccessResolution.DEFAULT:
+                case CNS2Package.ConcurrentAccessResolution.Undefined:
                     return ConcurrentAccessResolutionEnum.Default;
 
-                case CNS2Package.ConcurrentAccessResolution.USECURBEHAVIOR:
+                case CNS2Package.ConcurrentAccessResolution.USE:
                     return ConcurrentAccessResolutionEnum.Use;
 
-                case CNS2Package.ConcurrentAccessResolution.WAITFOROUTCOME:
+                case CNS2Package.ConcurrentAccessResolution.WAIT:
                     return ConcurrentAccessResolutionEnum.Wait;
             }
             return ConcurrentAccessResolutionEnum.Default;

@@ -20,7 +20,7 @@ namespace Quest.Toad.DB2.Doe.PackageZOS
         private readonly Dictionary<ConnectionTypeEnum, List<string>> names = new Dictionary<ConnectionTypeEnum, List<string>>();
 
         [Browsable(false)]
-        public BaseDoeForm Form { get; set; }
+        public object Form { get; set; }
 
         public EnableActionEnum EnableAction { get; set; }
 

@@ -18,6 +18,13 @@ namespace Quest.Toad.DB2.Doe.PackageZOS
 
         public EnableButtonIndex ConnectionEnable { get; private set; }
 
+        /// <summary>The name of the package the editor binds (the object it works on).</summary>
+        public string PackageName
+        {
+            get { return DatabaseObject; }
+            set { DatabaseObject = value; }
+        }
+
         public void SetConnEnable(EnableButtonIndex index)
         {
             ConnectionEnable = index;

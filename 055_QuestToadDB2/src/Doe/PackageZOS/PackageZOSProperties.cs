@@ -2094,25 +2094,25 @@ namespace Quest.Toad.DB2.Doe.PackageZOS
                 case DB2ZOSEnvironment.DBProtocolInd.DRDA:
                     dbProtocol = DBProtocolEnum.DRDA;
                     break;
-                case DB2ZOSEnvironment.DBProtocolInd.Private:
+                case DB2ZOSEnvironment.DBProtocolInd.PRIVATE:
                     dbProtocol = DBProtocolEnum.Private;
                     break;
-                case DB2ZOSEnvironment.DBProtocolInd.Unspec:
+                case DB2ZOSEnvironment.DBProtocolInd.NOT_SPECIFIED:
                     dbProtocol = DBProtocolEnum.Default;
                     break;
             }
             switch (cnsPackageZOS.DeferedPrep)
             {
-                case DB2ZOSEnvironment.DeferPrepareInd.Defer:
+                case DB2ZOSEnvironment.DeferPrepareInd.DEFER:
                     deferPrepare = DeferPrepareEnum.Yes;
                     break;
-                case DB2ZOSEnvironment.DeferPrepareInd.NoDefer:
+                case DB2ZOSEnvironment.DeferPrepareInd.NODEFER:
                     deferPrepare = DeferPrepareEnum.No;
                     break;
-                case DB2ZOSEnvironment.DeferPrepareInd.PkgRelease:
+                case DB2ZOSEnvironment.DeferPrepareInd.INHERITFROMPLAN:
                     deferPrepare = DeferPrepareEnum.InheritFromPlan;
                     break;
-                case DB2ZOSEnvironment.DeferPrepareInd.Unspec:
+                case DB2ZOSEnvironment.DeferPrepareInd.NOT_SPECIFIED:
                     deferPrepare = DeferPrepareEnum.Default;
                     break;
             }
@@ -2121,13 +2121,13 @@ namespace Quest.Toad.DB2.Doe.PackageZOS
             degree = cnsPackageZOS.Degree == '1' ? DegreeEnum.Default : DegreeEnum.Any;
             switch (cnsPackageZOS.Explained)
             {
-                case ExplainInd.Yes:
+                case ExplainInd.YES:
                     explain = ExplainEnum.Yes;
                     break;
-                case ExplainInd.No:
+                case ExplainInd.NO:
                     explain = ExplainEnum.No;
                     break;
-                case ExplainInd.Only:
+                case ExplainInd.ONLY:
                     explain = ExplainEnum.Only;
                     break;
                 default:
@@ -2139,16 +2139,16 @@ namespace Quest.Toad.DB2.Doe.PackageZOS
             path = cnsPackageZOS.FuncPath;
             switch (cnsPackageZOS.ReleaseAtCommit)
             {
-                case DB2ZOSEnvironment.ReleaseInd.Commit:
+                case DB2ZOSEnvironment.ReleaseInd.COMMIT:
                     release = ReleaseEnum.Commit;
                     break;
-                case DB2ZOSEnvironment.ReleaseInd.Deallocate:
+                case DB2ZOSEnvironment.ReleaseInd.DEALLOCATE:
                     release = ReleaseEnum.Deallocate;
                     break;
-                case DB2ZOSEnvironment.ReleaseInd.InheritFromPlan:
+                case DB2ZOSEnvironment.ReleaseInd.INHERITFROMPLAN:
                     release = ReleaseEnum.InheritFromPlan;
                     break;
-                case DB2ZOSEnvironment.ReleaseInd.Unspec:
+                case DB2ZOSEnvironment.ReleaseInd.NOT_SPECIFIED:
                     release = ReleaseEnum.Default;
                     break;
             }
@@ -2170,10 +2170,10 @@ namespace Quest.Toad.DB2.Doe.PackageZOS
             {
                 switch (cnsPackageZOS.ConcurrAccessRes)
                 {
-                    case CNS2Package_ZOS.ConcurrentAccessResolution.UseCurrentlyCommitted:
+                    case CNS2Package_ZOS.ConcurrentAccessResolution.USE:
                         concurrentAccessResolution = ConcurrentAccessResolutionEnum.UseCurrentlyCommitted;
                         break;
-                    case CNS2Package_ZOS.ConcurrentAccessResolution.WaitForOutcome:
+                    case CNS2Package_ZOS.ConcurrentAccessResolution.WAIT:
                         concurrentAccessResolution = ConcurrentAccessResolutionEnum.WaitForOutcome;
                         break;
                     default:
@@ -2182,7 +2182,7 @@ namespace Quest.Toad.DB2.Doe.PackageZOS
                 }
                 aPCompare = AccessPathCompareEnum.None;
                 aPRetainDup = cnsPackageZOS.APRetainDup ? DefaultYesNoEnum.No : DefaultYesNoEnum.Yes;
-                aPReuse = cnsPackageZOS.APReuse == CNS2Package_ZOS.AccessPathReuse.Error ? AccessPathReuseEnum.Error : AccessPathReuseEnum.None;
+                aPReuse = cnsPackageZOS.APReuse == CNS2Package_ZOS.AccessPathReuse.ERROR ? AccessPathReuseEnum.Error : AccessPathReuseEnum.None;
                 extendedIndicator = cnsPackageZOS.ExtendedIndicator ? DefaultYesNoEnum.Yes : DefaultYesNoEnum.No;
             }
             // Temporal sensitivity and DESCSTAT exist from V11 on, and CONCENTRATESTMT from V12
@@ -2227,7 +2227,7 @@ namespace Quest.Toad.DB2.Doe.PackageZOS
             {
                 foreach (DB2ZOSEnvironment env in envValues)
                 {
-                    if (env.Id == ConnectionTypeEnum.GENERIC)
+                    if (env.Id == DB2ZOSEnvironment.EnvironmentInd.Unknown)
                     {
                         continue;
                     }
@@ -2288,7 +2288,7 @@ namespace Quest.Toad.DB2.Doe.PackageZOS
                 // selected, along with their connection names.
                 foreach (DB2ZOSEnvironment env in envValues)
                 {
-                    if (env.Id == ConnectionTypeEnum.GENERIC)
+                    if (env.Id == DB2ZOSEnvironment.EnvironmentInd.Unknown)
                     {
                         continue;
                     }
@@ -2312,22 +2312,22 @@ namespace Quest.Toad.DB2.Doe.PackageZOS
         {
             switch (CNSDynamicRules)
             {
-                case DynamicRulesInd.Bind:
+                case DynamicRulesInd.BIND:
                     dynamicRules = DynamicRulesEnum.Bind;
                     break;
-                case DynamicRulesInd.DefineBind:
+                case DynamicRulesInd.DEFINEBIND:
                     dynamicRules = DynamicRulesEnum.DefineBind;
                     break;
-                case DynamicRulesInd.DefineRun:
+                case DynamicRulesInd.DEFINERUN:
                     dynamicRules = DynamicRulesEnum.DefineRun;
                     break;
-                case DynamicRulesInd.InvokeBind:
+                case DynamicRulesInd.INVOKEBIND:
                     dynamicRules = DynamicRulesEnum.InvokeBind;
                     break;
-                case DynamicRulesInd.InvokeRun:
+                case DynamicRulesInd.INVOKERUN:
                     dynamicRules = DynamicRulesEnum.InvokeRun;
                     break;
-                case DynamicRulesInd.Run:
+                case DynamicRulesInd.RUN:
                     dynamicRules = DynamicRulesEnum.Run;
                     break;
                 default:
@@ -2340,16 +2340,16 @@ namespace Quest.Toad.DB2.Doe.PackageZOS
         {
             switch (CNSImmedWrite)
             {
-                case ImmedWriteInd.No:
+                case ImmedWriteInd.NO:
                     immedWrite = ImmedWriteEnum.No;
                     break;
-                case ImmedWriteInd.Phase1:
+                case ImmedWriteInd.PH1:
                     immedWrite = ImmedWriteEnum.PH1;
                     break;
-                case ImmedWriteInd.Yes:
+                case ImmedWriteInd.YES:
                     immedWrite = ImmedWriteEnum.Yes;
                     break;
-                case ImmedWriteInd.SamePlanSame:
+                case ImmedWriteInd.INHERITFROMPLAN:
                     immedWrite = ImmedWriteEnum.InheritFromPlan;
                     break;
                 // An unknown IMMEDWRITE value falls back to NO, not to a default.
@@ -2363,19 +2363,19 @@ namespace Quest.Toad.DB2.Doe.PackageZOS
         {
             switch (CNSIsolation)
             {
-                case IsolationInd.Unspec:
+                case IsolationInd.NOT_SPECIFIED:
                     isolation = IsolationEnum.Default;
                     break;
-                case IsolationInd.CursorStability:
+                case IsolationInd.CS:
                     isolation = IsolationEnum.CS;
                     break;
-                case IsolationInd.RepeatableRead:
+                case IsolationInd.RR:
                     isolation = IsolationEnum.RR;
                     break;
-                case IsolationInd.ReadStability:
+                case IsolationInd.RS:
                     isolation = IsolationEnum.RS;
                     break;
-                case IsolationInd.Read:
+                case IsolationInd.UR:
                     isolation = IsolationEnum.UR;
                     break;
                 // Any value not listed here, not only NC, is shown as NC.
@@ -2389,20 +2389,20 @@ namespace Quest.Toad.DB2.Doe.PackageZOS
         {
             switch (CNSReopt)
             {
-                case ReoptVarInd.Always:
+                case ReoptVarInd.ALWAYS:
                     reoptV8 = ReoptEnumV8.Always;
                     reoptV9 = ReoptEnumV9.Always;
                     break;
-                case ReoptVarInd.None:
+                case ReoptVarInd.NONE:
                     reoptV8 = ReoptEnumV8.None;
                     reoptV9 = ReoptEnumV9.None;
                     break;
-                case ReoptVarInd.Once:
+                case ReoptVarInd.ONCE:
                     reoptV8 = ReoptEnumV8.Once;
                     reoptV9 = ReoptEnumV9.Once;
                     break;
                 // AUTO exists only for V9 and later, so reoptV8 keeps its earlier value.
-                case ReoptVarInd.Auto:
+                case ReoptVarInd.AUTO:
                     reoptV9 = ReoptEnumV9.Auto;
                     break;
             }
@@ -2412,28 +2412,28 @@ namespace Quest.Toad.DB2.Doe.PackageZOS
         {
             switch (CNSRounding)
             {
-                case DorleRia.Schema.DB2.DBModel.Rounding.Ceiling:
+                case DorleRia.Schema.DB2.DBModel.Rounding.CEILING:
                     rounding = RoundingEnum.Ceiling;
                     break;
-                case DorleRia.Schema.DB2.DBModel.Rounding.Down:
+                case DorleRia.Schema.DB2.DBModel.Rounding.DOWN:
                     rounding = RoundingEnum.Down;
                     break;
-                case DorleRia.Schema.DB2.DBModel.Rounding.Floor:
+                case DorleRia.Schema.DB2.DBModel.Rounding.FLOOR:
                     rounding = RoundingEnum.Floor;
                     break;
-                case DorleRia.Schema.DB2.DBModel.Rounding.HalfDown:
+                case DorleRia.Schema.DB2.DBModel.Rounding.HALF_DOWN:
                     rounding = RoundingEnum.HalfDown;
                     break;
-                case DorleRia.Schema.DB2.DBModel.Rounding.HalfEven:
+                case DorleRia.Schema.DB2.DBModel.Rounding.HALF_EVEN:
                     rounding = RoundingEnum.HalfEven;
                     break;
-                case DorleRia.Schema.DB2.DBModel.Rounding.HalfUp:
+                case DorleRia.Schema.DB2.DBModel.Rounding.HALF_UP:
                     rounding = RoundingEnum.HalfUp;
                     break;
-                case DorleRia.Schema.DB2.DBModel.Rounding.Up:
+                case DorleRia.Schema.DB2.DBModel.Rounding.UP:
                     rounding = RoundingEnum.Up;
                     break;
-                case DorleRia.Schema.DB2.DBModel.Rounding.Unspec:
+                case DorleRia.Schema.DB2.DBModel.Rounding.NULL:
                     rounding = RoundingEnum.Default;
                     break;
                 default:

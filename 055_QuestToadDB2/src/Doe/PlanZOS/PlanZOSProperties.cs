@@ -1115,7 +1115,7 @@ namespace Quest.Toad.DB2.Doe.PlanZOS
 			PlanZOSEditorForm planZOSEditorForm = owningForm as PlanZOSEditorForm;
 			try
 			{
-				factory.SetConnection(dbConnection, leaveOpen: false);
+				factory.SetConnection(dbConnection, false);
 				plan = (CNS2Plan_ZOS)factory.GetNode(nodeId, false);
 			}
 			catch (UnableToFindSqlObjectException)
@@ -1189,13 +1189,13 @@ namespace Quest.Toad.DB2.Doe.PlanZOS
 			}
 			switch (plan.Explained)
 			{
-			case ExplainInd.Yes:
+			case ExplainInd.YES:
 				explain = ExplainEnum.Yes;
 				break;
-			case ExplainInd.No:
+			case ExplainInd.NO:
 				explain = ExplainEnum.No;
 				break;
-			case ExplainInd.Only:
+			case ExplainInd.ONLY:
 				explain = ExplainEnum.Only;
 				break;
 			default:
@@ -1227,10 +1227,10 @@ namespace Quest.Toad.DB2.Doe.PlanZOS
 			{
 				switch (plan.ConcurrAccessRes)
 				{
-				case CNS2Plan_ZOS.ConcurrentAccessResolution.UseCurrentlyCommitted:
+				case CNS2Plan_ZOS.ConcurrentAccessResolution.USE:
 					concurrentAccessResolution = ConcurrentAccessResolutionEnum.UseCurrentlyCommitted;
 					break;
-				case CNS2Plan_ZOS.ConcurrentAccessResolution.WaitForOutcome:
+				case CNS2Plan_ZOS.ConcurrentAccessResolution.WAIT:
 					concurrentAccessResolution = ConcurrentAccessResolutionEnum.WaitForOutcome;
 					break;
 				default:
@@ -1316,13 +1316,13 @@ namespace Quest.Toad.DB2.Doe.PlanZOS
 		{
 			switch (CNSDisconnect)
 			{
-			case CNS2Plan_ZOS.DisconnectInd.Conditional:
+			case CNS2Plan_ZOS.DisconnectInd.CONDITIONAL:
 				disconnect = DisconnectEnum.Conditional;
 				break;
-			case CNS2Plan_ZOS.DisconnectInd.Explicit:
+			case CNS2Plan_ZOS.DisconnectInd.EXPLICIT:
 				disconnect = DisconnectEnum.Explicit;
 				break;
-			case CNS2Plan_ZOS.DisconnectInd.Automatic:
+			case CNS2Plan_ZOS.DisconnectInd.AUTOMATIC:
 				disconnect = DisconnectEnum.Automatic;
 				break;
 			default:
@@ -1346,7 +1346,7 @@ namespace Quest.Toad.DB2.Doe.PlanZOS
 			{
 				foreach (DB2ZOSEnvironment envValue in envValues)
 				{
-					if (envValue.Id == ConnectionTypeInd.None)
+					if (envValue.Id == DB2ZOSEnvironment.EnvironmentInd.Unknown)
 					{
 						continue;
 					}
@@ -1416,13 +1416,13 @@ namespace Quest.Toad.DB2.Doe.PlanZOS
 		{
 			switch (CNSImmedWrite)
 			{
-			case ImmedWriteInd.Yes:
+			case ImmedWriteInd.YES:
 				immedWrite = ImmedWriteEnum.Yes;
 				break;
 			case ImmedWriteInd.PH1:
 				immedWrite = ImmedWriteEnum.PH1;
 				break;
-			case ImmedWriteInd.No:
+			case ImmedWriteInd.NO:
 				immedWrite = ImmedWriteEnum.No;
 				break;
 			default:
@@ -1459,21 +1459,21 @@ namespace Quest.Toad.DB2.Doe.PlanZOS
 			{
 			// EveryExec maps to Always, DoNot to None and FirstExec to Once, for both server
 			// versions.
-			case ReoptVarInd.EveryExec:
+			case ReoptVarInd.ALWAYS:
 				reoptV8 = ReoptEnumV8.Always;
 				reoptV9 = ReoptEnumV9.Always;
 				break;
-			case ReoptVarInd.DoNot:
+			case ReoptVarInd.NONE:
 				reoptV8 = ReoptEnumV8.None;
 				reoptV9 = ReoptEnumV9.None;
 				break;
-			case ReoptVarInd.FirstExec:
+			case ReoptVarInd.ONCE:
 				reoptV8 = ReoptEnumV8.Once;
 				reoptV9 = ReoptEnumV9.Once;
 				break;
 			// Auto exists only for V9, so reoptV8 keeps its previous value. Values that are not
 			// listed change neither field.
-			case ReoptVarInd.Auto:
+			case ReoptVarInd.AUTO:
 				reoptV9 = ReoptEnumV9.Auto;
 				break;
 			}
@@ -1483,28 +1483,28 @@ namespace Quest.Toad.DB2.Doe.PlanZOS
 		{
 			switch (CNSRounding)
 			{
-			case RoundingInd.Ceiling:
+			case RoundingInd.CEILING:
 				rounding = RoundingEnum.Ceiling;
 				break;
-			case RoundingInd.Down:
+			case RoundingInd.DOWN:
 				rounding = RoundingEnum.Down;
 				break;
-			case RoundingInd.Floor:
+			case RoundingInd.FLOOR:
 				rounding = RoundingEnum.Floor;
 				break;
-			case RoundingInd.HalfDown:
+			case RoundingInd.HALF_DOWN:
 				rounding = RoundingEnum.HalfDown;
 				break;
-			case RoundingInd.HalfEven:
+			case RoundingInd.HALF_EVEN:
 				rounding = RoundingEnum.HalfEven;
 				break;
-			case RoundingInd.HalfUp:
+			case RoundingInd.HALF_UP:
 				rounding = RoundingEnum.HalfUp;
 				break;
-			case RoundingInd.Up:
+			case RoundingInd.UP:
 				rounding = RoundingEnum.Up;
 				break;
-			case RoundingInd.Default:
+			case RoundingInd.NULL:
 				rounding = RoundingEnum.Default;
 				break;
 			default:

@@ -141,13 +141,13 @@ namespace Quest.Toad.DB2.Doe.Procedure
 
 				switch (m_origcnsProcedure.ProgramType)
 				{
-					case CNS2Procedure_UDB.ProgramTypeInd.DEFAULT:
+					case CNS2Procedure_UDB.ProgramTypeInd.None:
 						properties.ProgramType = ProcedureProperties.ProgramTypeEnum.DEFAULT;
 						break;
 					case CNS2Procedure_UDB.ProgramTypeInd.MAIN:
 						properties.ProgramType = ProcedureProperties.ProgramTypeEnum.MAIN;
 						break;
-					case CNS2Procedure_UDB.ProgramTypeInd.SUBROUTINE:
+					case CNS2Procedure_UDB.ProgramTypeInd.SUB:
 						properties.ProgramType = ProcedureProperties.ProgramTypeEnum.SUBROUTINE;
 						break;
 				}
@@ -252,13 +252,13 @@ namespace Quest.Toad.DB2.Doe.Procedure
 					}
 					switch (m_origcnsProcedure.SourceWithReturn)
 					{
-						case CNS2Procedure_UDB.WithReturnTypeInd.CALLERALL:
+						case CNS2Procedure_UDB.WithReturnTypeInd.CallerAll:
 							properties.WithReturn = ProcedureProperties.WithReturnEnum.CallerAll;
 							break;
-						case CNS2Procedure_UDB.WithReturnTypeInd.CLIENTALL:
+						case CNS2Procedure_UDB.WithReturnTypeInd.ClientAll:
 							properties.WithReturn = ProcedureProperties.WithReturnEnum.ClientAll;
 							break;
-						case CNS2Procedure_UDB.WithReturnTypeInd.CLIENTSPECIFIED:
+						case CNS2Procedure_UDB.WithReturnTypeInd.ClientSpecified:
 							properties.WithReturn = ProcedureProperties.WithReturnEnum.ClientSpecified;
 							properties.ReturnedResultSets = m_origcnsProcedure.SourceReturnedResultSets;
 							break;
@@ -375,7 +375,7 @@ namespace Quest.Toad.DB2.Doe.Procedure
 							newParam.paramScale = cnsParameter.Datatype.Scale;
 					}
 					newParam.paramOrdinal = cnsParameter.SeqNo;
-					newParam.paramBitData = cnsParameter.Datatype.Subtype == CNS2Datatype.SubtypeInd.FORBIT;
+					newParam.paramBitData = cnsParameter.Datatype.Subtype == CNS2Datatype.SubtypeInd.FOR_BIT_DATA;
 
 					if (!string.IsNullOrEmpty(cnsParameter.DataDefault))
 					{
@@ -543,7 +543,7 @@ namespace Quest.Toad.DB2.Doe.Procedure
                     switch (paramDatatype )
                     {
                         case "DISTINCT TYPE":
-                            cnsParameter.Datatype.TypeInd = DorleRia.Schema.Common.PlInterfaces.DataTypeInd.DISTTYPE;
+                            cnsParameter.Datatype.TypeInd = DorleRia.Schema.Common.PlInterfaces.DataTypeInd.Distinct;
                             cnsParameter.Datatype.SetCustom(ObjectSchema(param.DistinctTypeSchema.Name, newSchema), ObjectName(param.DistinctType));
                             break;
                         case "ARRAY TYPE":
@@ -559,7 +559,7 @@ namespace Quest.Toad.DB2.Doe.Procedure
                             cnsParameter.Datatype.SetCustom(ObjectSchema(param.RowTypeSchema.Name, newSchema), ObjectName(param.RowTypeName));
                             break;
                         case "ANCHORED TYPE":
-                            cnsParameter.Datatype.TypeInd = DorleRia.Schema.Common.PlInterfaces.DataTypeInd.REFTYPE;
+                            cnsParameter.Datatype.TypeInd = DorleRia.Schema.Common.PlInterfaces.DataTypeInd.Reference;
                             if (param.AnchoredType != null)
                             {
                                 AnchoredTypeProperties anchoredTypeProperties = param.AnchoredType;
@@ -571,7 +571,7 @@ namespace Quest.Toad.DB2.Doe.Procedure
                                         break;
                                     case AnchoredTypeProperties.AnchoredTypeEnum.TableViewColumnValue:
                                     case AnchoredTypeProperties.AnchoredTypeEnum.GlobalVariableValue:
-                                        cnsParameter.AnchoredType = CNS2Parameter_UDB.ParmAnchoredInd.VALUE;
+                                        cnsParameter.AnchoredType = CNS2Parameter_UDB.ParmAnchoredInd.OBJECT;
                                         break;
                                     default:
                                         break;
@@ -611,7 +611,7 @@ namespace Quest.Toad.DB2.Doe.Procedure
                             // TIMESTAMP
                             cnsParameter.Datatype.Scale = (paramDatatype == "TIMESTAMP") ? (int)param.paramPrecision : (int)param.paramScale;
 
-                            cnsParameter.Datatype.Subtype = param.paramBitData ? CNS2Datatype.SubtypeInd.FORBIT : CNS2Datatype.SubtypeInd.NONE;
+                            cnsParameter.Datatype.Subtype = param.paramBitData ? CNS2Datatype.SubtypeInd.FOR_BIT_DATA : CNS2Datatype.SubtypeInd.NONE;
 
                             break;
                     }
@@ -639,16 +639,16 @@ namespace Quest.Toad.DB2.Doe.Procedure
             switch (properties.ProcType)
             {
                 case ProcedureProperties.ProcedureTypeEnum.SQL:
-                    _cnsProcedure.Origin = CNS2Procedure_UDB.OriginInd.USER;
+                    _cnsProcedure.Origin = CNS2Procedure_UDB.OriginInd.SQLBodied;
                     break;
                 case ProcedureProperties.ProcedureTypeEnum.EXTERNAL:
-                    _cnsProcedure.Origin = CNS2Procedure_UDB.OriginInd.EXTERNAL;
+                    _cnsProcedure.Origin = CNS2Procedure_UDB.OriginInd.UserDefinedExternal;
                     break;
                 case ProcedureProperties.ProcedureTypeEnum.SOURCED:
-                    _cnsProcedure.Origin = CNS2Procedure_UDB.OriginInd.SOURCED;
+                    _cnsProcedure.Origin = CNS2Procedure_UDB.OriginInd.UserDefinedSourced;
                     break;
                 case ProcedureProperties.ProcedureTypeEnum.PLSQL:
-                    _cnsProcedure.Origin = CNS2Procedure_UDB.OriginInd.USER;
+                    _cnsProcedure.Origin = CNS2Procedure_UDB.OriginInd.SQLBodied;
                     _cnsProcedure.Language = CNS2Procedure_UDB.LanguageInd.SQL;
                     _cnsProcedure.PLSQL = true;
                     break;
@@ -676,7 +676,7 @@ namespace Quest.Toad.DB2.Doe.Procedure
                     }
 
                     string procName = properties.SourceName;
-                    nodeId = NodeId.Create(nodeId, TrlUtil.RealObjectName(procName), SQLObject.REMOTE_PROCEDURE, null);
+                    nodeId = NodeId.Create(nodeId, TrlUtil.RealObjectName(procName), SQLObject.Function, null);
                     _cnsProcedure.SourceRoutine = nodeId;
                     _cnsProcedure.SourceParameterCount = properties.ParamCount;
                     _cnsProcedure.SourceUniqueID = properties.UniqueID;
@@ -688,13 +688,13 @@ namespace Quest.Toad.DB2.Doe.Procedure
                     switch (properties.WithReturn)
                     {
                         case ProcedureProperties.WithReturnEnum.CallerAll:
-                            _cnsProcedure.SourceWithReturn = CNS2Procedure_UDB.WithReturnTypeInd.CALLERALL;
+                            _cnsProcedure.SourceWithReturn = CNS2Procedure_UDB.WithReturnTypeInd.CallerAll;
                             break;
                         case ProcedureProperties.WithReturnEnum.ClientAll:
-                            _cnsProcedure.SourceWithReturn = CNS2Procedure_UDB.WithReturnTypeInd.CLIENTALL;
+                            _cnsProcedure.SourceWithReturn = CNS2Procedure_UDB.WithReturnTypeInd.ClientAll;
                             break;
                         case ProcedureProperties.WithReturnEnum.ClientSpecified:
-                            _cnsProcedure.SourceWithReturn = CNS2Procedure_UDB.WithReturnTypeInd.CLIENTSPECIFIED;
+                            _cnsProcedure.SourceWithReturn = CNS2Procedure_UDB.WithReturnTypeInd.ClientSpecified;
                             _cnsProcedure.SourceReturnedResultSets = ResultSetsPropertyControl.GetString(ResultSetsPropertyControl.GetList(properties.ReturnedResultSets));
                             break;
                     }
@@ -732,13 +732,13 @@ namespace Quest.Toad.DB2.Doe.Procedure
                     switch (properties.ProgramType)
                     {
                         case ProcedureProperties.ProgramTypeEnum.DEFAULT:
-                            _cnsProcedure.ProgramType = CNS2Procedure_UDB.ProgramTypeInd.DEFAULT;
+                            _cnsProcedure.ProgramType = CNS2Procedure_UDB.ProgramTypeInd.None;
                             break;
                         case ProcedureProperties.ProgramTypeEnum.MAIN:
                             _cnsProcedure.ProgramType = CNS2Procedure_UDB.ProgramTypeInd.MAIN;
                             break;
                         case ProcedureProperties.ProgramTypeEnum.SUBROUTINE:
-                            _cnsProcedure.ProgramType = CNS2Procedure_UDB.ProgramTypeInd.SUBROUTINE;
+                            _cnsProcedure.ProgramType = CNS2Procedure_UDB.ProgramTypeInd.SUB;
                             break;
                     }
 
@@ -763,7 +763,7 @@ namespace Quest.Toad.DB2.Doe.Procedure
                             _cnsProcedure.ParameterCCSID = DB2EncodingInd.UNICODE;
                             break;
                         default:
-                            _cnsProcedure.ParameterCCSID = DB2EncodingInd.DEFAULT;
+                            _cnsProcedure.ParameterCCSID = DB2EncodingInd.NOT_SPECIFIED;
                             break;
                     }
 
@@ -788,7 +788,7 @@ namespace Quest.Toad.DB2.Doe.Procedure
                             _cnsProcedure.ParameterStyle = CNS2Procedure_UDB.ParameterStyleInd.SQL;
                             break;
                         default:
-                            _cnsProcedure.ParameterStyle = CNS2Procedure_UDB.ParameterStyleInd.DEFAULT;
+                            _cnsProcedure.ParameterStyle = CNS2Procedure_UDB.ParameterStyleInd.Blank;
                             break;
                     }
 
@@ -817,7 +817,7 @@ namespace Quest.Toad.DB2.Doe.Procedure
                         _cnsProcedure.SqlDataAccess = CNS2Procedure_UDB.DataAccessInd.NO_SQL;
                         break;
                     default:
-                        _cnsProcedure.SqlDataAccess = CNS2Procedure_UDB.DataAccessInd.DEFAULT;
+                        _cnsProcedure.SqlDataAccess = CNS2Procedure_UDB.DataAccessInd.None;
                         break;
                 }
 

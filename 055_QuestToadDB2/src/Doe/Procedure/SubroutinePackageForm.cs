@@ -108,7 +108,7 @@ namespace Quest.Toad.DB2.Doe.Procedure
 				}
 
 				dlg.Trl = currentTrl;
-				dlg.Connection = currentTrl.Connection;
+				dlg.Connection = (Quest.Toad.Db.Connection)currentTrl.Connection;
 
 				foreach (ITrl trl in dataTrls)
 				{

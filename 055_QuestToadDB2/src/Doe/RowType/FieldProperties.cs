@@ -171,7 +171,7 @@ namespace Quest.Toad.DB2.Doe.RowType
 									// For types that support a unit, the raw byte length is
 									// rewritten as a count plus a larger unit, and BuildColumnSQL
 									// then appends that unit's letter.
-									EditorForm.XlateLength((int)m_Length, out m_Length, out m_LobUnit);
+									Function.FunctionForm.XlateLength((int)m_Length, out m_Length, out m_LobUnit);
 								}
 							}
 						}

@@ -164,7 +164,7 @@ namespace Quest.Toad.DB2.Doe.StructuredType
             this.TypeControl.TypeRawLength = -1L;
             this.TypeControl.TypeScale = -1;
             this.TypeControl.VisibleOptions = SelectTypeControl.TypeOptions.Default;
-            this.TypeControl.OnSelectedTypeChanged += new Quest.Toad.DB2.Doe.StructuredType.SelectTypeControl.OnSelectedTypeChangedEventHandler(this.TypeControl_OnSelectedTypeChanged);
+            this.TypeControl.OnSelectedTypeChanged += new Quest.Toad.DB2.Doe.SelectTypeControl.OnSelectedTypeChangedEventHandler(this.TypeControl_OnSelectedTypeChanged);
             // 
             // txtName
             // 

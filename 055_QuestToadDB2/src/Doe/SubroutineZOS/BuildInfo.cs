@@ -24,6 +24,16 @@ namespace Quest.Toad.DB2.Doe.SubroutineZOS
 			CREATE = Create,
 		}
 
+		/// <summary>
+		/// The build function values shared by the create (ProcCreateBuildEnum) and alter
+		/// (ProcAlterBuildEnum) choices: None, the first member of both, is 0 and compares with
+		/// either.
+		/// </summary>
+		public static class BuildFunction
+		{
+			public const int None = 0;
+		}
+
 		private const string baseCompile = "CALL SYSPROC.DSNTPSMP(";
 		private const string buildUtility = "SYSPROC.DSNTPSMP";
 		private const string defaultBuildSchema = "SYSPROC";

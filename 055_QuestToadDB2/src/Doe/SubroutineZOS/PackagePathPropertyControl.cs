@@ -8,6 +8,7 @@ using DevExpress.XtraTreeList.Nodes;
 using DevExpress.XtraTreeList.Menu;
 using DevExpress.XtraEditors;
 using Quest.Toad.DB2.Trl.Collection;
+using Quest.Toad.Trl;
 
 namespace Quest.Toad.DB2.Doe.SubroutineZOS
 {

@@ -47,7 +47,7 @@ namespace Quest.Toad.DB2.Doe.SubroutineZOS {
             //
             // check for required elements 
             //
-            if (properties.SubroutineType == Trl.Subroutine.SubroutineTrl.Type.Function) {
+            if (properties.SubroutineType == DB2.Trl.Subroutine.SubroutineTrl.Type.Function) {
                 // For functions the return page must be read into properties before the return
                 // type and CCSID checks below use RetInfo.
                 GetReturnInfo();
@@ -75,7 +75,7 @@ namespace Quest.Toad.DB2.Doe.SubroutineZOS {
                     if (activeParamCount != properties.ParamProperties.Count) {
                         script.Errors.Add(new ScriptError(Global.GetString("Invalid parameter count"), Global.GetString("Changing the number of parameters in an active procedure with inactive versions is not supported"), ParmPageControl, parmList, parmList.FocusedNode));
                     }
-                    if (properties.RoutineObject.DebugMode == DorleRia.Schema.DB2.DBModel.CNS2Routine_ZOS.DebugModeInd.Disallow && properties.DebugMode != DebugModeEnum.Disable) {
+                    if (properties.RoutineObject.DebugMode == DorleRia.Schema.DB2.DBModel.CNS2Routine_ZOS.DebugModeInd.DISALLOW && properties.DebugMode != DebugModeEnum.Disable) {
                         script.Errors.Add(new ScriptError(Global.GetString("Invalid debug mode value"), Global.GetString("Changing the debug mode from 'DISALLOW' in an active procedure with inactive versions is not supported"), doePageControl1, ParameterPropertyGrid, "DebugMode"));
                     }
                 }

@@ -143,9 +143,9 @@ namespace Quest.Toad.DB2.Doe.SubroutineZOS
                 TrlParser parser = new TrlParser(properties.SourceSpecific.Location);
 
                 subrtnObject.SourceRoutine = NodeId.Create(properties.SourceSchema.Name,
-                    SQLObject.UdfClass,
+                    SQLObject.Schema,
                     parser.DatabaseObject,
-                    SQLObject.Signature,
+                    SQLObject.Function,
                     null);
             }
             else if (properties.SpecificType == SpecificTypeEnum.NativeSQLProcedure)
@@ -186,7 +186,7 @@ namespace Quest.Toad.DB2.Doe.SubroutineZOS
                 subrtnObject.TimeFormat = XlateDTFormat(properties.TimeFormat, subrtnObject.TimeFormat);
                 // Only an explicit No maps to the read clause. Any other ForUpdate value maps to
                 // update.
-                subrtnObject.UpdateClauses = properties.ForUpdate == YesNoEnum.No ? CNS2Routine_ZOS.UpdateClause.Read : CNS2Routine_ZOS.UpdateClause.Update;
+                subrtnObject.UpdateClauses = properties.ForUpdate == YesNoEnum.No ? CNS2Routine_ZOS.UpdateClause.OPTIONAL : CNS2Routine_ZOS.UpdateClause.REQUIRED;
                 subrtnObject.WLMEnvironment = properties.WLMForDebug;
                 subrtnObject.Body = properties.SQLBodyText;
                 subrtnObject.SqlDataAccess = XlateDataAccess(tDataAccess);
@@ -310,21 +310,21 @@ namespace Quest.Toad.DB2.Doe.SubroutineZOS
                 subrtnObject.Decimals = XlateDecimal(properties.DecimalPrecision, properties.DecimalScale);
                 // As in the native procedure branch, only an explicit No maps to the read clause.
                 subrtnObject.UpdateClauses = properties.ForUpdate == YesNoEnum.No
-                    ? CNS2Routine_ZOS.UpdateClause.Read
-                    : CNS2Routine_ZOS.UpdateClause.Update;
+                    ? CNS2Routine_ZOS.UpdateClause.OPTIONAL
+                    : CNS2Routine_ZOS.UpdateClause.REQUIRED;
 
                 switch (properties.ConcurrentAccessResolution)
                 {
                     case PackageZOS.ConcurrentAccessResolutionEnum.UseCurrentlyCommitted:
                         subrtnObject.ConcurrentAccessResolution =
-                            ConcurrentAccessResolutionInd.UseCurrentlyCommitted;
+                            ConcurrentAccessResolutionInd.USE_CURRENTLY_COMMITED;
                         break;
                     case PackageZOS.ConcurrentAccessResolutionEnum.WaitForOutcome:
                         subrtnObject.ConcurrentAccessResolution =
-                            ConcurrentAccessResolutionInd.WaitForOutcome;
+                            ConcurrentAccessResolutionInd.WAIT_FOR_OUTCOME;
                         break;
                     case PackageZOS.ConcurrentAccessResolutionEnum.Blank:
-                        subrtnObject.ConcurrentAccessResolution = ConcurrentAccessResolutionInd.Blank;
+                        subrtnObject.ConcurrentAccessResolution = ConcurrentAccessResolutionInd.Undefined;
                         break;
                 }
 
@@ -346,7 +346,7 @@ namespace Quest.Toad.DB2.Doe.SubroutineZOS
                         subrtnObject.QueryAcceleration = QueryAccelerationInd.All;
                         break;
                     case PackageZOS.QueryAccelerationEnum.Blank:
-                        subrtnObject.QueryAcceleration = QueryAccelerationInd.Blank;
+                        subrtnObject.QueryAcceleration = QueryAccelerationInd.Undefined;
                         break;
                 }
 
@@ -359,7 +359,7 @@ namespace Quest.Toad.DB2.Doe.SubroutineZOS
                         subrtnObject.GetAccelArchive = GetAccelArchiveInd.Yes;
                         break;
                     case PackageZOS.GetAccelArchiveEnum.Blank:
-                        subrtnObject.GetAccelArchive = GetAccelArchiveInd.Blank;
+                        subrtnObject.GetAccelArchive = GetAccelArchiveInd.Undefined;
                         break;
                 }
 
@@ -372,7 +372,7 @@ namespace Quest.Toad.DB2.Doe.SubroutineZOS
                         subrtnObject.ConcentrateStatements = ConcentrateStatementsInd.Off;
                         break;
                     case PackageZOS.ConcentrateStatementsEnum.Default:
-                        subrtnObject.ConcentrateStatements = ConcentrateStatementsInd.Default;
+                        subrtnObject.ConcentrateStatements = ConcentrateStatementsInd.Undefined;
                         break;
                 }
 
@@ -431,7 +431,7 @@ namespace Quest.Toad.DB2.Doe.SubroutineZOS
 
                     param.AsLocator = para.AsLocator;
 
-                    pType = para.DatatypeTrl;
+                    pType = (SubroutineParamTypeTrl)para.DatatypeTrl;
                     // The CCSID is copied only for types that support it, so other types keep the
                     // encoding from the model.
                     if (pType.SupportsAttribute(SubroutineParamTypeTrl.attribCCSID))
@@ -539,7 +539,7 @@ namespace Quest.Toad.DB2.Doe.SubroutineZOS
                         }
                         cnsCol.AsLocator = colProp.AsLocator;
                         cnsCol.Encoding = XlateCCSID(colProp.ParamCCSID);
-                        pType = colProp.DatatypeTrl;
+                        pType = (SubroutineParamTypeTrl)colProp.DatatypeTrl;
                         // Distinct and array column types both read their schema and name from the
                         // distinct-type fields.
                         if (pType.Name == "Distinct Type" || pType.Name == "Array Type")

@@ -39,31 +39,31 @@ namespace Quest.Toad.DB2.Doe.SubroutineZOS
             {
                 switch (strLanguage)
                 {
-                    case "Assemble": return CNS2Routine.LanguageInd.__ASM;
-                    case "C": return CNS2Routine.LanguageInd.__C;
-                    case "Cobol": return CNS2Routine.LanguageInd.__COBOL;
-                    case "Java": return CNS2Routine.LanguageInd.__JAVA;
-                    case "PLI": return CNS2Routine.LanguageInd.__PLI;
-                    case "Rexx": return CNS2Routine.LanguageInd.__REXX;
+                    case "Assemble": return CNS2Routine.LanguageInd.ASSEMBLE;
+                    case "C": return CNS2Routine.LanguageInd.C;
+                    case "Cobol": return CNS2Routine.LanguageInd.COBOL;
+                    case "Java": return CNS2Routine.LanguageInd.JAVA;
+                    case "PLI": return CNS2Routine.LanguageInd.PLI;
+                    case "Rexx": return CNS2Routine.LanguageInd.REXX;
                     case "SQL": return CNS2Routine.LanguageInd.SQL;
                     // An empty string maps to __NULL, but null or an unknown name maps to __UNDEF.
                     // Keep these two apart.
-                    case "": return CNS2Routine.LanguageInd.__NULL;
+                    case "": return CNS2Routine.LanguageInd.Blank;
                 }
             }
             // Reached for null input and for any language name not matched above. The match is
             // case-sensitive.
-            return CNS2Routine.LanguageInd.__UNDEF;
+            return CNS2Routine.LanguageInd.Unknown;
         }
 
         private CNS2Routine.ProgramTypeInd XlateProgramType(ProgramTypeEnum programType)
         {
             switch (programType)
             {
-                case ProgramTypeEnum.Subroutine: return CNS2Routine.ProgramTypeInd.__SUBROUTINE;
-                case ProgramTypeEnum.Mainroutine: return CNS2Routine.ProgramTypeInd.__MAIN;
+                case ProgramTypeEnum.Subroutine: return CNS2Routine.ProgramTypeInd.SUB;
+                case ProgramTypeEnum.Mainroutine: return CNS2Routine.ProgramTypeInd.MAIN;
             }
-            return CNS2Routine.ProgramTypeInd.__UNDEF;
+            return CNS2Routine.ProgramTypeInd.Unknown;
         }
 
         private CNS2Routine.ParameterStyleInd XlateParamStyle(string strParamStyle)
@@ -72,24 +72,24 @@ namespace Quest.Toad.DB2.Doe.SubroutineZOS
             {
                 switch (strParamStyle)
                 {
-                    case "General": return CNS2Routine.ParameterStyleInd.__GENERAL;
-                    case "GeneralWNulls": return CNS2Routine.ParameterStyleInd.__GENERAL_WITH_NULLS_V8;
+                    case "General": return CNS2Routine.ParameterStyleInd.GENERAL;
+                    case "GeneralWNulls": return CNS2Routine.ParameterStyleInd.GENERAL_WITH_NULLS;
                     case "Java": return CNS2Routine.ParameterStyleInd.JAVA;
                     case "SQL": return CNS2Routine.ParameterStyleInd.SQL;
                 }
             }
-            return CNS2Routine.ParameterStyleInd.__UNDEF;
+            return CNS2Routine.ParameterStyleInd.Unknown;
         }
 
         private CNS2Routine_ZOS.SecurityInd XlateSecurity(SecurityTypeEnum security)
         {
             switch (security)
             {
-                case SecurityTypeEnum.DB2: return CNS2Routine_ZOS.SecurityInd.__EXTERNAL_SECUR_DB2;
-                case SecurityTypeEnum.Definer: return CNS2Routine_ZOS.SecurityInd.__EXTERNAL_SECUR_DEFINER;
-                case SecurityTypeEnum.User: return CNS2Routine_ZOS.SecurityInd.__EXTERNAL_SECUR_USER;
+                case SecurityTypeEnum.DB2: return CNS2Routine_ZOS.SecurityInd.DB2;
+                case SecurityTypeEnum.Definer: return CNS2Routine_ZOS.SecurityInd.DEFINER;
+                case SecurityTypeEnum.User: return CNS2Routine_ZOS.SecurityInd.USER;
             }
-            return CNS2Routine_ZOS.SecurityInd.__UNDEF;
+            return CNS2Routine_ZOS.SecurityInd.None;
         }
 
         private CNS2Datatype.SubtypeInd XlateSubType(SubTypeEnum subtype)
@@ -100,7 +100,7 @@ namespace Quest.Toad.DB2.Doe.SubroutineZOS
                 case SubTypeEnum.Mixed: return CNS2Datatype.SubtypeInd.MIXED;
                 case SubTypeEnum.SBCS: return CNS2Datatype.SubtypeInd.SBCS;
             }
-            return CNS2Datatype.SubtypeInd.__UNDEF;
+            return CNS2Datatype.SubtypeInd.NONE;
         }
 
         private DB2EncodingInd XlateCCSID(CCSIDEnum ccsid)
@@ -111,7 +111,7 @@ namespace Quest.Toad.DB2.Doe.SubroutineZOS
                 case CCSIDEnum.EBCDIC: return DB2EncodingInd.EBCDIC;
                 case CCSIDEnum.Unicode: return DB2EncodingInd.UNICODE;
             }
-            return DB2EncodingInd.__UNDEF;
+            return DB2EncodingInd.NOT_SPECIFIED;
         }
 
         private CNS2Routine_ZOS.ParameterVarcharInd XlateParamVarchar(VarcharEnum paramVarchar)
@@ -120,10 +120,10 @@ namespace Quest.Toad.DB2.Doe.SubroutineZOS
             {
                 // On create, NULTERM yields UNDEF so nothing is stated for it, while on alter it
                 // is sent explicitly. STRUCTURE is stated in both cases.
-                case VarcharEnum.NULTERM: if(IsCreate) { return CNS2Routine_ZOS.ParameterVarcharInd.__UNDEF; } else { return CNS2Routine_ZOS.ParameterVarcharInd.NULTERM; }
+                case VarcharEnum.NULTERM: if(IsCreate) { return CNS2Routine_ZOS.ParameterVarcharInd.Undefined; } else { return CNS2Routine_ZOS.ParameterVarcharInd.NULTERM; }
                 case VarcharEnum.STRUCTURE: return CNS2Routine_ZOS.ParameterVarcharInd.STRUCTURE;
             }
-            return CNS2Routine_ZOS.ParameterVarcharInd.__UNDEF;
+            return CNS2Routine_ZOS.ParameterVarcharInd.Undefined;
         }
 
         private CNS2Parameter.ParmTypeInd XlateDirection(ParmDirEnum dir)
@@ -145,15 +145,15 @@ namespace Quest.Toad.DB2.Doe.SubroutineZOS
             {
                 switch (dataAccess)
                 {
-                    case "ReadsSQLData": return CNS2Routine.DataAccessInd.__READSSQLDATA;
-                    case "ContainsSQL": return CNS2Routine.DataAccessInd.__CONTAINSSQL;
-                    case "NoSQL": return CNS2Routine.DataAccessInd.__NOSQL;
-                    case "ModifiesSQLData": return CNS2Routine.DataAccessInd.__MODIFIESSQLDATA;
+                    case "ReadsSQLData": return CNS2Routine.DataAccessInd.READS_SQL_DATA;
+                    case "ContainsSQL": return CNS2Routine.DataAccessInd.CONTAINS_SQL;
+                    case "NoSQL": return CNS2Routine.DataAccessInd.NO_SQL;
+                    case "ModifiesSQLData": return CNS2Routine.DataAccessInd.MODIFIES_SQL_DATA;
                 }
             }
             // A null or unknown string still yields READS SQL DATA rather than UNDEF, so
             // procedures always get a data-access value.
-            return CNS2Routine.DataAccessInd.__READSSQLDATA;//for procedures if its null, set the default 
+            return CNS2Routine.DataAccessInd.READS_SQL_DATA;//for procedures if its null, set the default 
         }
 
         private CNS2Routine_ZOS.DebugModeInd XlateDebugMode(DebugModeEnum debugMode, CNS2Routine_ZOS.DebugModeInd currentValue)
@@ -168,7 +168,7 @@ namespace Quest.Toad.DB2.Doe.SubroutineZOS
             // alter it keeps the routine's existing value, so the option is left unchanged.
             if (IsCreate)
             {
-                return CNS2Routine_ZOS.DebugModeInd.__UNDEF;
+                return CNS2Routine_ZOS.DebugModeInd.NULL;
             }
             else
             {
@@ -209,7 +209,7 @@ namespace Quest.Toad.DB2.Doe.SubroutineZOS
                 default:
                     if (IsCreate)
                     {
-                        return CNS2Routine_ZOS.ApplicationEncoding.__UNDEF;
+                        return CNS2Routine_ZOS.ApplicationEncoding.NULL;
                     }
                     else
                     {
@@ -223,14 +223,14 @@ namespace Quest.Toad.DB2.Doe.SubroutineZOS
             switch (deferPrepare)
             {
                 case DeferPrepareEnum.No: return DB2ZOSEnvironment.DeferPrepareInd.NO;
-                case DeferPrepareEnum.Yes: return DB2ZOSEnvironment.DeferPrepareInd.YES;
+                case DeferPrepareEnum.Yes: return DB2ZOSEnvironment.DeferPrepareInd.DEFER;
                 
                 // An unset defer-prepare choice keeps the current value on alter and gives UNDEF
                 // on create.
                 default:
                     if (IsCreate)
                     {
-                        return DB2ZOSEnvironment.DeferPrepareInd.__UNDEF;
+                        return DB2ZOSEnvironment.DeferPrepareInd.NOT_SPECIFIED;
                     }
                     else
                     {
@@ -248,7 +248,7 @@ namespace Quest.Toad.DB2.Doe.SubroutineZOS
             }
             else
             {
-                return CNS2Routine_ZOS.Degree.__1;
+                return CNS2Routine_ZOS.Degree.ONE;
             }
         }
 
@@ -256,34 +256,34 @@ namespace Quest.Toad.DB2.Doe.SubroutineZOS
         {
             switch (dynamicRules)
             {
-                case DynamicRulesEnum.Run: return DynamicRulesInd.__RUN;
-                case DynamicRulesEnum.Bind: return DynamicRulesInd.__BIND;
-                case DynamicRulesEnum.DefineBind: return DynamicRulesInd.__DEFINEBIND;
-                case DynamicRulesEnum.DefineRun: return DynamicRulesInd.__DEFINERUN;
-                case DynamicRulesEnum.InvokeBind: return DynamicRulesInd.__INVOKEBIND;
-                case DynamicRulesEnum.InvokeRun: return DynamicRulesInd.__INVOKERUN;
+                case DynamicRulesEnum.Run: return DynamicRulesInd.RUN;
+                case DynamicRulesEnum.Bind: return DynamicRulesInd.BIND;
+                case DynamicRulesEnum.DefineBind: return DynamicRulesInd.DEFINEBIND;
+                case DynamicRulesEnum.DefineRun: return DynamicRulesInd.DEFINERUN;
+                case DynamicRulesEnum.InvokeBind: return DynamicRulesInd.INVOKEBIND;
+                case DynamicRulesEnum.InvokeRun: return DynamicRulesInd.INVOKERUN;
             }
             // An unrecognised choice falls back to RUN rather than UNDEF.
-            return DynamicRulesInd.__RUN;
+            return DynamicRulesInd.RUN;
         }
 
         private ImmedWriteInd XlateImmedWrite(YesNoEnum immedWrite)
         {
             // Only an explicit No gives NO. Every other value, the default included, gives YES.
-            return YesNoEnum.No == immedWrite ? ImmedWriteInd.__NO : ImmedWriteInd.__YES;
+            return YesNoEnum.No == immedWrite ? ImmedWriteInd.NO : ImmedWriteInd.YES;
         }
 
         private IsolationInd XlateIsolation(IsolationEnum isolation)
         {
             switch (isolation)
             {
-                case IsolationEnum.CS: return IsolationInd.__CS;
-                case IsolationEnum.RS: return IsolationInd.__RS;
-                case IsolationEnum.RR: return IsolationInd.__RR;
-                case IsolationEnum.UR: return IsolationInd.__UR;
+                case IsolationEnum.CS: return IsolationInd.CS;
+                case IsolationEnum.RS: return IsolationInd.RS;
+                case IsolationEnum.RR: return IsolationInd.RR;
+                case IsolationEnum.UR: return IsolationInd.UR;
             }
             // An unrecognised isolation falls back to CS.
-            return IsolationInd.__CS;
+            return IsolationInd.CS;
         }
 
         private DB2ZOSEnvironment.ReleaseInd XlateRelease(ReleaseEnum release)
@@ -291,11 +291,11 @@ namespace Quest.Toad.DB2.Doe.SubroutineZOS
             // Only Deallocate maps to DEALLOCATE. Everything else gives COMMIT.
             if (release == ReleaseEnum.Deallocate)
             {
-                return DB2ZOSEnvironment.ReleaseInd.__DEALLOCATE;
+                return DB2ZOSEnvironment.ReleaseInd.DEALLOCATE;
             }
             else
             {
-                return DB2ZOSEnvironment.ReleaseInd.__COMMIT;
+                return DB2ZOSEnvironment.ReleaseInd.COMMIT;
             }
         }
 
@@ -303,12 +303,12 @@ namespace Quest.Toad.DB2.Doe.SubroutineZOS
         {
             switch (reopt)
             {
-                case ReoptEnumV8.Always: return ReoptVarInd.__ALWAYS;
-                case ReoptEnumV8.Once: return ReoptVarInd.__VAR_ONCE;
+                case ReoptEnumV8.Always: return ReoptVarInd.ALWAYS;
+                case ReoptEnumV8.Once: return ReoptVarInd.ONCE;
                 
             }
             // Only Always and Once are mapped. Every other value means NONE.
-            return ReoptVarInd.__NONE;// none
+            return ReoptVarInd.NONE;// none
            
         }
 
@@ -316,19 +316,19 @@ namespace Quest.Toad.DB2.Doe.SubroutineZOS
         {
             switch (rounding)
             {
-                case RoundingEnum.Ceiling: return DorleRia.Schema.DB2.DBModel.Rounding.__CEILING;
-                case RoundingEnum.Down: return DorleRia.Schema.DB2.DBModel.Rounding.__DOWN;
-                case RoundingEnum.Floor: return DorleRia.Schema.DB2.DBModel.Rounding.__FLOOR;
-                case RoundingEnum.HalfDown: return DorleRia.Schema.DB2.DBModel.Rounding.__HALF_DOWN;
-                case RoundingEnum.HalfEven: return DorleRia.Schema.DB2.DBModel.Rounding.__HALF_EVEN;
-                case RoundingEnum.HalfUp: return DorleRia.Schema.DB2.DBModel.Rounding.__HALF_UP;
-                case RoundingEnum.Up: return DorleRia.Schema.DB2.DBModel.Rounding.__UP;
+                case RoundingEnum.Ceiling: return DorleRia.Schema.DB2.DBModel.Rounding.CEILING;
+                case RoundingEnum.Down: return DorleRia.Schema.DB2.DBModel.Rounding.DOWN;
+                case RoundingEnum.Floor: return DorleRia.Schema.DB2.DBModel.Rounding.FLOOR;
+                case RoundingEnum.HalfDown: return DorleRia.Schema.DB2.DBModel.Rounding.HALF_DOWN;
+                case RoundingEnum.HalfEven: return DorleRia.Schema.DB2.DBModel.Rounding.HALF_EVEN;
+                case RoundingEnum.HalfUp: return DorleRia.Schema.DB2.DBModel.Rounding.HALF_UP;
+                case RoundingEnum.Up: return DorleRia.Schema.DB2.DBModel.Rounding.UP;
                 // Unlisted rounding choices give UNDEF on create and keep the current value on
                 // alter.
                 default:
                     if (IsCreate)
                     {
-                        return DorleRia.Schema.DB2.DBModel.Rounding.__UNDEF;
+                        return DorleRia.Schema.DB2.DBModel.Rounding.NULL;
                     }
                     else
                     {
@@ -341,7 +341,7 @@ namespace Quest.Toad.DB2.Doe.SubroutineZOS
         {
             switch (dt)
             {
-                case DateTimeFormatEnum.ISO: return CNS2Routine_ZOS.DateTimeFormat.__ISO;
+                case DateTimeFormatEnum.ISO: return CNS2Routine_ZOS.DateTimeFormat.ISO;
                 case DateTimeFormatEnum.EUR: return CNS2Routine_ZOS.DateTimeFormat.EUR;
                 case DateTimeFormatEnum.USA: return CNS2Routine_ZOS.DateTimeFormat.USA;
                 case DateTimeFormatEnum.JIS: return CNS2Routine_ZOS.DateTimeFormat.JIS;
@@ -351,7 +351,7 @@ namespace Quest.Toad.DB2.Doe.SubroutineZOS
                 default:
                     if (IsCreate)
                     {
-                        return CNS2Routine_ZOS.DateTimeFormat.__UNDEF;
+                        return CNS2Routine_ZOS.DateTimeFormat.NULL;
                     }
                     else
                     {
@@ -389,7 +389,7 @@ namespace Quest.Toad.DB2.Doe.SubroutineZOS
                 case CompatibilityLevelEnum.V11R1: return CNS2Routine_ZOS.CompatibilityLevel.V11R1;
                 // Any level other than V10R1 or V11R1, the default included, gives V9R1.
                 default:
-                    return CNS2Routine_ZOS.CompatibilityLevel.V9R1;
+                    return CNS2Routine_ZOS.CompatibilityLevel.Default;
             }
         }
 

@@ -8,6 +8,7 @@ using DorleRia.Schema.Common.Pl;
 using DorleRia.Schema.Common.PlInterfaces;
 using DorleRia.Schema.DB2.DBModel;
 using DorleRia.Schema.DB2.Scripter;
+using Scripter = DorleRia.Schema.Common.PlInterfaces.Scripter;
 using Quest.Toad.Controls;
 using Quest.Toad.DB2.CNS;
 using Quest.Toad.DB2.Doe.SubroutineCommon;
@@ -511,7 +512,7 @@ namespace Quest.Toad.DB2.Doe.SubroutineZOS
         {
             // Only UDFs that are not external table functions have a return clause to rebuild from
             // the return controls.
-            if (properties.SubroutineType == SubroutineTypeEnum.UDF && properties.SpecificType != SpecificTypeEnum.ExternalTableFunction)
+            if (properties.SubroutineType == SubroutineTrl.Type.Function && properties.SpecificType != SpecificTypeEnum.ExternalTableFunction)
             {
                 GetReturnInfo();
                 properties.Returns = properties.RetInfo.ToString();
@@ -601,7 +602,7 @@ namespace Quest.Toad.DB2.Doe.SubroutineZOS
 
         internal override void MapControlsToTargetCnsObject()
         {
-            SQLObject objectType = (properties.SubroutineType == SubroutineTypeEnum.UDF) ? SQLObject.FUNCTION : SQLObject.PROCEDURE;
+            SQLObject objectType = (properties.SubroutineType == SubroutineTrl.Type.Function) ? SQLObject.FUNCTION : SQLObject.PROCEDURE;
 
             // A new routine is keyed by its edited name. An existing one is keyed by the original
             // node's SpecificName, so the target lines up with the source node for the compare.
@@ -644,19 +645,19 @@ namespace Quest.Toad.DB2.Doe.SubroutineZOS
             // function gets NO_SPECIFIED.
             if (IsCreate)
             {
-                if (properties.SubroutineType == SubroutineTypeEnum.UDF)
+                if (properties.SubroutineType == SubroutineTrl.Type.Function)
                 {
                     if (properties.SpecificType == SpecificTypeEnum.ExternalTableFunction || properties.SpecificType == SpecificTypeEnum.SQLTableFunction)
                     {
-                        target.FunctionType = CNS2Routine.FunctionTypeInd.FUNCTION_TABLE;
+                        target.FunctionType = CNS2Routine.FunctionTypeInd.Table;
                     }
                     else if (properties.SpecificType == SpecificTypeEnum.ExternalScalarFunction || properties.SpecificType == SpecificTypeEnum.SQLScalarFunction)
                     {
-                        target.FunctionType = CNS2Routine.FunctionTypeInd.FUNCTION_SCALAR;
+                        target.FunctionType = CNS2Routine.FunctionTypeInd.Scalar;
                     }
                     else
                     {
-                        target.FunctionType = CNS2Routine.FunctionTypeInd.NO_SPECIFIED;
+                        target.FunctionType = CNS2Routine.FunctionTypeInd.Blank;
                     }
                 }
                 target.TrueName = NameToModel(properties.Name);
@@ -689,7 +690,7 @@ namespace Quest.Toad.DB2.Doe.SubroutineZOS
             // because the form does not edit these z/OS attributes.
             if (IsCreateLike)
             {
-                if (properties.SubroutineType == SubroutineTypeEnum.UDF)
+                if (properties.SubroutineType == SubroutineTrl.Type.Function)
                 {
                     CNS2Routine_ZOS sourceNode = Controller.GetOriginalNode<CNS2Routine_ZOS>();
                     target.Origin = sourceNode.Origin;

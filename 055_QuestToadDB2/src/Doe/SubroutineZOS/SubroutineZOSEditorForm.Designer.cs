@@ -17,7 +17,7 @@ namespace Quest.Toad.DB2.Doe.SubroutineZOS
             this.cbxSpecificType = new DevExpress.XtraEditors.ComboBoxEdit();
             this.lblSpecificType = new System.Windows.Forms.Label();
             this.lblSchema = new System.Windows.Forms.Label();
-            this.schemaListControl = new Quest.Toad.DB2.Doe.SubroutineZOS.SchemaListControl();
+            this.schemaListControl = new Quest.Toad.DB2.Doe.SchemaListControl();
             this.lblName = new System.Windows.Forms.Label();
             this.edtSubroutineName = new DevExpress.XtraEditors.TextEdit();
             this.ParmPageControl = new Quest.Toad.Doe.Base.DoePageControl();

@@ -685,7 +685,7 @@ namespace Quest.Toad.DB2.Doe.SubroutineZOS
 
             ITrlParser trlParser = Trl.Parser;
 
-            InitController(typeof(Quest.Toad.DB2.Trl.Subroutine.SubroutineTrl), trlParser.Type == "FUNCTION" ? DorleRia.Schema.Common.PlInterfaces.SQLObject.CREATE_FUNCTION : DorleRia.Schema.Common.PlInterfaces.SQLObject.CREATE_PROCEDURE);
+            InitController(typeof(Quest.Toad.DB2.Trl.Subroutine.SubroutineTrl), trlParser.Type == "FUNCTION" ? DorleRia.Schema.Common.PlInterfaces.SQLObject.Function : DorleRia.Schema.Common.PlInterfaces.SQLObject.Procedure);
 
             bodyEditorControl.Connection = Connection;
 

@@ -2074,13 +2074,13 @@ FROM SYSIBM.SYSROUTINES WHERE routinetype = 'F' and SCHEMA = ? and name = ? and 
 
 						switch (subrtnObject.Reopt)
 						{
-							case ReoptVarInd.Always:
+							case ReoptVarInd.ALWAYS:
 								this.Reopt = ReoptEnumV8.Always;
 								break;
-							case ReoptVarInd.Once:
+							case ReoptVarInd.ONCE:
 								this.Reopt = ReoptEnumV8.Once;
 								break;
-							case ReoptVarInd.None:
+							case ReoptVarInd.NONE:
 								this.Reopt = ReoptEnumV8.None;
 								break;
 						}
@@ -2090,20 +2090,20 @@ FROM SYSIBM.SYSROUTINES WHERE routinetype = 'F' and SCHEMA = ? and name = ? and 
 
 						switch (subrtnObject.ConcurrentAccessResolution)
 						{
-							case ConcurrentAccessResolutionInd.UseCurrentlyCommitted:
+							case ConcurrentAccessResolutionInd.USE_CURRENTLY_COMMITED:
 								this.ConcurrentAccessResolution = ConcurrentAccessResolutionEnum.UseCurrentlyCommitted;
 								break;
-							case ConcurrentAccessResolutionInd.WaitForOutcome:
+							case ConcurrentAccessResolutionInd.WAIT_FOR_OUTCOME:
 								this.ConcurrentAccessResolution = ConcurrentAccessResolutionEnum.WaitForOutcome;
 								break;
-							case ConcurrentAccessResolutionInd.None:
+							case ConcurrentAccessResolutionInd.Undefined:
 								this.ConcurrentAccessResolution = ConcurrentAccessResolutionEnum.Blank;
 								break;
 						}
 
 						switch (subrtnObject.ConcentrateStatements)
 						{
-							case ConcentrateStatementsInd.None:
+							case ConcentrateStatementsInd.Undefined:
 							case ConcentrateStatementsInd.Off:
 								this.ConcentrateStatements = ConcentrateStatementsEnum.Default;
 								break;
@@ -2128,11 +2128,11 @@ FROM SYSIBM.SYSROUTINES WHERE routinetype = 'F' and SCHEMA = ? and name = ? and 
 							this.packageOwner = new UserTrl(this.Connection.TypeTrlPath + "USER/QUEST_SCHEMA_PLACE_HOLDER/" + TrlParser.Encode(subrtnObject.PackageOwner), this.Connection);
 						}
 						this.InitDecimal(subrtnObject);
-						this.Degree = subrtnObject.Degrees == CNS2Routine_ZOS.Degree.One ? DegreeEnum.One : DegreeEnum.Any;
+						this.Degree = subrtnObject.Degrees == CNS2Routine_ZOS.Degree.ONE ? DegreeEnum.One : DegreeEnum.Any;
 						this.DateFormat = this.InitDTFormat(subrtnObject.DateFormat);
 						this.TimeFormat = this.InitDTFormat(subrtnObject.TimeFormat);
 						this.InitIsolation(subrtnObject);
-						this.ForUpdate = subrtnObject.UpdateClauses == CNS2Routine_ZOS.UpdateClause.NotRequired ? YesNoEnum.No : YesNoEnum.Yes;
+						this.ForUpdate = subrtnObject.UpdateClauses == CNS2Routine_ZOS.UpdateClause.OPTIONAL ? YesNoEnum.No : YesNoEnum.Yes;
 						this.sqlPath = subrtnObject.SqlPath;
 						this.InitRounding(subrtnObject);
 					}
@@ -2232,7 +2232,7 @@ FROM SYSIBM.SYSROUTINES WHERE routinetype = 'F' and SCHEMA = ? and name = ? and 
 					this.InitWLMDebugEnvironment(subrtnObject);
 					this.InitDeferPrepare(subrtnObject);
 					this.CurrentData = subrtnObject.CurrentData ? YesNoEnum.Yes : YesNoEnum.No;
-					this.Degree = subrtnObject.Degrees == CNS2Routine_ZOS.Degree.One ? DegreeEnum.One : DegreeEnum.Any;
+					this.Degree = subrtnObject.Degrees == CNS2Routine_ZOS.Degree.ONE ? DegreeEnum.One : DegreeEnum.Any;
 					this.InitDynamicRules(subrtnObject);
 					this.InitApplicationEncoding(subrtnObject);
 					this.Explain = subrtnObject.Explain ? YesNoEnum.Yes : YesNoEnum.No;
@@ -2247,7 +2247,7 @@ FROM SYSIBM.SYSROUTINES WHERE routinetype = 'F' and SCHEMA = ? and name = ? and 
 					this.InitRounding(subrtnObject);
 					this.DateFormat = this.InitDTFormat(subrtnObject.DateFormat);
 					this.TimeFormat = this.InitDTFormat(subrtnObject.TimeFormat);
-					this.ForUpdate = subrtnObject.UpdateClauses == CNS2Routine_ZOS.UpdateClause.NotRequired ? YesNoEnum.No : YesNoEnum.Yes;
+					this.ForUpdate = subrtnObject.UpdateClauses == CNS2Routine_ZOS.UpdateClause.OPTIONAL ? YesNoEnum.No : YesNoEnum.Yes;
 					this.InitDecimal(subrtnObject);
 					this.SQLBodyText = subrtnObject.Body;
 					this.BusinessTimeSensitive = subrtnObject.BusinessTimeSensitive;
@@ -2353,7 +2353,7 @@ FROM SYSIBM.SYSROUTINES WHERE routinetype = 'F' and SCHEMA = ? and name = ? and 
 		{
 			switch (subrtnObject.ParameterStyle)
 			{
-				case CNS2Routine.ParameterStyleInd.Java:
+				case CNS2Routine.ParameterStyleInd.JAVA:
 					this.FuncParamStyle = FuncParamStyleEnum.Java;
 					this.ProcParamStyle = ProcParamStyleEnum.Java;
 					break;
@@ -2361,10 +2361,10 @@ FROM SYSIBM.SYSROUTINES WHERE routinetype = 'F' and SCHEMA = ? and name = ? and 
 					this.FuncParamStyle = FuncParamStyleEnum.SQL;
 					this.ProcParamStyle = ProcParamStyleEnum.SQL;
 					break;
-				case CNS2Routine.ParameterStyleInd.General:
+				case CNS2Routine.ParameterStyleInd.GENERAL:
 					this.ProcParamStyle = ProcParamStyleEnum.General;
 					break;
-				case CNS2Routine.ParameterStyleInd.GeneralWithNulls:
+				case CNS2Routine.ParameterStyleInd.GENERAL_WITH_NULLS:
 					this.ProcParamStyle = ProcParamStyleEnum.GeneralWNulls;
 					break;
 				// An unknown parameter style falls back to SQL. GENERAL styles only set the
@@ -2399,7 +2399,7 @@ FROM SYSIBM.SYSROUTINES WHERE routinetype = 'F' and SCHEMA = ? and name = ? and 
 
 		private void InitParameterVarchar(CNS2Routine_ZOS subrtnObject)
 		{
-			if (subrtnObject.ParameterVarchar == CNS2Routine_ZOS.ParameterVarcharInd.Structure)
+			if (subrtnObject.ParameterVarchar == CNS2Routine_ZOS.ParameterVarcharInd.STRUCTURE)
 			{
 				this.ParameterVarchar = VarcharEnum.STRUCTURE;
 				return;
@@ -2416,7 +2416,7 @@ FROM SYSIBM.SYSROUTINES WHERE routinetype = 'F' and SCHEMA = ? and name = ? and 
 
 			switch (subrtnObject.Language)
 			{
-				case CNS2Routine.LanguageInd.Assembler:
+				case CNS2Routine.LanguageInd.ASSEMBLE:
 					this.FuncLangES = FuncLangESEnum.Assemble;
 					this.FuncLangET = FuncLangETEnum.Assemble;
 					this.ProcLangExt = ProcLangExtEnum.Assemble;
@@ -2426,7 +2426,7 @@ FROM SYSIBM.SYSROUTINES WHERE routinetype = 'F' and SCHEMA = ? and name = ? and 
 					this.FuncLangET = FuncLangETEnum.C;
 					this.ProcLangExt = ProcLangExtEnum.C;
 					break;
-				case CNS2Routine.LanguageInd.Cobol:
+				case CNS2Routine.LanguageInd.COBOL:
 					this.FuncLangES = FuncLangESEnum.Cobol;
 					this.FuncLangET = FuncLangETEnum.Cobol;
 					this.ProcLangExt = ProcLangExtEnum.Cobol;
@@ -2436,11 +2436,11 @@ FROM SYSIBM.SYSROUTINES WHERE routinetype = 'F' and SCHEMA = ? and name = ? and 
 					this.FuncLangET = FuncLangETEnum.PLI;
 					this.ProcLangExt = ProcLangExtEnum.PLI;
 					break;
-				case CNS2Routine.LanguageInd.Java:
+				case CNS2Routine.LanguageInd.JAVA:
 					this.FuncLangES = FuncLangESEnum.Java;
 					this.ProcLangExt = ProcLangExtEnum.Java;
 					break;
-				case CNS2Routine.LanguageInd.Rexx:
+				case CNS2Routine.LanguageInd.REXX:
 					this.ProcLangExt = ProcLangExtEnum.Rexx;
 					break;
 				case CNS2Routine.LanguageInd.SQL:
@@ -2458,22 +2458,22 @@ FROM SYSIBM.SYSROUTINES WHERE routinetype = 'F' and SCHEMA = ? and name = ? and 
 		{
 			switch (subrtnObject.SqlDataAccess)
 			{
-				case CNS2Routine.DataAccessInd.ContainsSQL:
+				case CNS2Routine.DataAccessInd.CONTAINS_SQL:
 					this.DataAccessExt = DataAccessExtEnum.ContainsSQL;
 					this.FuncDataAccessET = FuncDataAccessETEnum.ContainsSQL;
 					this.FuncDataAccessSQL = FuncDataAccessSqlEnum.ContainsSQL;
 					this.ProcDataAccessSQL = ProcDataAccessSQLEnum.ContainsSQL;
 					break;
-				case CNS2Routine.DataAccessInd.ModifiesSQLData:
+				case CNS2Routine.DataAccessInd.MODIFIES_SQL_DATA:
 					this.DataAccessExt = DataAccessExtEnum.ModifiesSQLData;
 					this.FuncDataAccessSQL = FuncDataAccessSqlEnum.ModifiesSQLData;
 					this.ProcDataAccessSQL = ProcDataAccessSQLEnum.ModifiesSQLData;
 					break;
-				case CNS2Routine.DataAccessInd.NoSQL:
+				case CNS2Routine.DataAccessInd.NO_SQL:
 					this.DataAccessExt = DataAccessExtEnum.NoSQL;
 					this.FuncDataAccessET = FuncDataAccessETEnum.NoSQL;
 					break;
-				case CNS2Routine.DataAccessInd.ReadsSQLData:
+				case CNS2Routine.DataAccessInd.READS_SQL_DATA:
 					this.DataAccessExt = DataAccessExtEnum.ReadsSQLData;
 					this.FuncDataAccessET = FuncDataAccessETEnum.ReadsSQLData;
 					this.FuncDataAccessSQL = FuncDataAccessSqlEnum.ReadsSQLData;
@@ -2487,13 +2487,13 @@ FROM SYSIBM.SYSROUTINES WHERE routinetype = 'F' and SCHEMA = ? and name = ? and 
 		{
 			switch (subrtnObject.DebugMode)
 			{
-				case CNS2Routine_ZOS.DebugModeInd.Allow:
+				case CNS2Routine_ZOS.DebugModeInd.ALLOW:
 					this.DebugMode = DebugModeEnum.Allow;
 					break;
-				case CNS2Routine_ZOS.DebugModeInd.Disable:
+				case CNS2Routine_ZOS.DebugModeInd.DISABLE:
 					this.DebugMode = DebugModeEnum.Disable;
 					break;
-				case CNS2Routine_ZOS.DebugModeInd.Disallow:
+				case CNS2Routine_ZOS.DebugModeInd.DISALLOW:
 					this.DebugMode = DebugModeEnum.Disallow;
 					break;
 				default:
@@ -2507,10 +2507,10 @@ FROM SYSIBM.SYSROUTINES WHERE routinetype = 'F' and SCHEMA = ? and name = ? and 
 		{
 			switch (subrtnObject.ProgramType)
 			{
-				case CNS2Routine.ProgramTypeInd.Main:
+				case CNS2Routine.ProgramTypeInd.MAIN:
 					this.ProgramType = ProgramTypeEnum.Mainroutine;
 					break;
-				case CNS2Routine.ProgramTypeInd.Sub:
+				case CNS2Routine.ProgramTypeInd.SUB:
 					this.ProgramType = ProgramTypeEnum.Subroutine;
 					break;
 				default:
@@ -2527,10 +2527,10 @@ FROM SYSIBM.SYSROUTINES WHERE routinetype = 'F' and SCHEMA = ? and name = ? and 
 				case CNS2Routine_ZOS.SecurityInd.DB2:
 					this.Security = SecurityTypeEnum.DB2;
 					break;
-				case CNS2Routine_ZOS.SecurityInd.User:
+				case CNS2Routine_ZOS.SecurityInd.USER:
 					this.Security = SecurityTypeEnum.User;
 					break;
-				case CNS2Routine_ZOS.SecurityInd.Definer:
+				case CNS2Routine_ZOS.SecurityInd.DEFINER:
 					this.Security = SecurityTypeEnum.Definer;
 					break;
 			}
@@ -2577,10 +2577,10 @@ FROM SYSIBM.SYSROUTINES WHERE routinetype = 'F' and SCHEMA = ? and name = ? and 
 			this.DeferPrepare = DeferPrepareEnum.Default;
 			switch (subrtnObject.DeferPrepare)
 			{
-				case DB2ZOSEnvironment.DeferPrepareInd.Defer:
+				case DB2ZOSEnvironment.DeferPrepareInd.DEFER:
 					this.DeferPrepare = DeferPrepareEnum.Yes;
 					break;
-				case DB2ZOSEnvironment.DeferPrepareInd.NoDefer:
+				case DB2ZOSEnvironment.DeferPrepareInd.NODEFER:
 					this.DeferPrepare = DeferPrepareEnum.No;
 					break;
 			}
@@ -2592,19 +2592,19 @@ FROM SYSIBM.SYSROUTINES WHERE routinetype = 'F' and SCHEMA = ? and name = ? and 
 			this.DynamicRules = DynamicRulesEnum.Run;
 			switch (subrtnObject.DynamicRules)
 			{
-				case DynamicRulesInd.Bind:
+				case DynamicRulesInd.BIND:
 					this.DynamicRules = DynamicRulesEnum.Bind;
 					break;
-				case DynamicRulesInd.DefineBind:
+				case DynamicRulesInd.DEFINEBIND:
 					this.DynamicRules = DynamicRulesEnum.DefineBind;
 					break;
-				case DynamicRulesInd.DefineRun:
+				case DynamicRulesInd.DEFINERUN:
 					this.DynamicRules = DynamicRulesEnum.DefineRun;
 					break;
-				case DynamicRulesInd.InvokeBind:
+				case DynamicRulesInd.INVOKEBIND:
 					this.DynamicRules = DynamicRulesEnum.InvokeBind;
 					break;
-				case DynamicRulesInd.InvokeRun:
+				case DynamicRulesInd.INVOKERUN:
 					this.DynamicRules = DynamicRulesEnum.InvokeRun;
 					break;
 			}
@@ -2622,7 +2622,7 @@ FROM SYSIBM.SYSROUTINES WHERE routinetype = 'F' and SCHEMA = ? and name = ? and 
 				case CNS2Routine_ZOS.ApplicationEncoding.EBCDIC:
 					this.ApplicationEncoding = CCSIDEnum.EBCDIC;
 					break;
-				case CNS2Routine_ZOS.ApplicationEncoding.Unicode:
+				case CNS2Routine_ZOS.ApplicationEncoding.UNICODE:
 					this.ApplicationEncoding = CCSIDEnum.Unicode;
 					break;
 			}
@@ -2633,7 +2633,7 @@ FROM SYSIBM.SYSROUTINES WHERE routinetype = 'F' and SCHEMA = ? and name = ? and 
 		{
 			ImmedWriteInd immedWrite = subrtnObject.ImmediateWrite;
 			// PHASE1 is shown as Yes because this option only has yes or no.
-			if (immedWrite == ImmedWriteInd.Yes || immedWrite == ImmedWriteInd.Phase1)
+			if (immedWrite == ImmedWriteInd.YES || immedWrite == ImmedWriteInd.PH1)
 			{
 				this.ImmediateWrite = YesNoEnum.Yes;
 				return;
@@ -2667,7 +2667,7 @@ FROM SYSIBM.SYSROUTINES WHERE routinetype = 'F' and SCHEMA = ? and name = ? and 
 
 		private void InitRelease(CNS2Routine_ZOS subrtnObject)
 		{
-			if (subrtnObject.ReleaseAt == DB2ZOSEnvironment.ReleaseInd.Deallocate)
+			if (subrtnObject.ReleaseAt == DB2ZOSEnvironment.ReleaseInd.DEALLOCATE)
 			{
 				this.Release = ReleaseEnum.Deallocate;
 				return;
@@ -2681,10 +2681,10 @@ FROM SYSIBM.SYSROUTINES WHERE routinetype = 'F' and SCHEMA = ? and name = ? and 
 			this.Reopt = ReoptEnumV8.None;
 			switch (subrtnObject.Reopt)
 			{
-				case ReoptVarInd.Always:
+				case ReoptVarInd.ALWAYS:
 					this.Reopt = ReoptEnumV8.Always;
 					break;
-				case ReoptVarInd.Once:
+				case ReoptVarInd.ONCE:
 					this.Reopt = ReoptEnumV8.Once;
 					break;
 			}
@@ -2696,25 +2696,25 @@ FROM SYSIBM.SYSROUTINES WHERE routinetype = 'F' and SCHEMA = ? and name = ? and 
 			this.Rounding = RoundingEnum.Default;
 			switch (subrtnObject.Roundings)
 			{
-				case DorleRia.Schema.DB2.DBModel.Rounding.Ceiling:
+				case DorleRia.Schema.DB2.DBModel.Rounding.CEILING:
 					this.Rounding = RoundingEnum.Ceiling;
 					break;
-				case DorleRia.Schema.DB2.DBModel.Rounding.Down:
+				case DorleRia.Schema.DB2.DBModel.Rounding.DOWN:
 					this.Rounding = RoundingEnum.Down;
 					break;
-				case DorleRia.Schema.DB2.DBModel.Rounding.Floor:
+				case DorleRia.Schema.DB2.DBModel.Rounding.FLOOR:
 					this.Rounding = RoundingEnum.Floor;
 					break;
-				case DorleRia.Schema.DB2.DBModel.Rounding.HalfDown:
+				case DorleRia.Schema.DB2.DBModel.Rounding.HALF_DOWN:
 					this.Rounding = RoundingEnum.HalfDown;
 					break;
-				case DorleRia.Schema.DB2.DBModel.Rounding.HalfEven:
+				case DorleRia.Schema.DB2.DBModel.Rounding.HALF_EVEN:
 					this.Rounding = RoundingEnum.HalfEven;
 					break;
-				case DorleRia.Schema.DB2.DBModel.Rounding.HalfUp:
+				case DorleRia.Schema.DB2.DBModel.Rounding.HALF_UP:
 					this.Rounding = RoundingEnum.HalfUp;
 					break;
-				case DorleRia.Schema.DB2.DBModel.Rounding.Up:
+				case DorleRia.Schema.DB2.DBModel.Rounding.UP:
 					this.Rounding = RoundingEnum.Up;
 					break;
 			}
@@ -2731,7 +2731,7 @@ FROM SYSIBM.SYSROUTINES WHERE routinetype = 'F' and SCHEMA = ? and name = ? and 
 					return DateTimeFormatEnum.ISO;
 				case CNS2Routine_ZOS.DateTimeFormat.JIS:
 					return DateTimeFormatEnum.JIS;
-				case CNS2Routine_ZOS.DateTimeFormat.Local:
+				case CNS2Routine_ZOS.DateTimeFormat.LOCAL:
 					return DateTimeFormatEnum.Local;
 				case CNS2Routine_ZOS.DateTimeFormat.USA:
 					return DateTimeFormatEnum.USA;
@@ -2982,15 +2982,15 @@ FROM SYSIBM.SYSROUTINES WHERE routinetype = 'F' and SCHEMA = ? and name = ? and 
 						this.SpecificType == SpecificTypeEnum.ExternalSQLProcedure ||
 						this.SpecificType == SpecificTypeEnum.NativeSQLProcedure)
 					{
-						if (param.Type == CNS2Parameter.ParmTypeInd.In)
+						if (param.Type == CNS2Parameter.ParmTypeInd.IN)
 						{
 							parentParam.Direction = ParmDirEnum.Input;
 						}
-						else if (param.Type == CNS2Parameter.ParmTypeInd.Out)
+						else if (param.Type == CNS2Parameter.ParmTypeInd.OUT)
 						{
 							parentParam.Direction = ParmDirEnum.Output;
 						}
-						else if (param.Type == CNS2Parameter.ParmTypeInd.InOut)
+						else if (param.Type == CNS2Parameter.ParmTypeInd.INOUT)
 						{
 							parentParam.Direction = ParmDirEnum.InOut;
 						}
@@ -3095,7 +3095,7 @@ FROM SYSIBM.SYSROUTINES WHERE routinetype = 'F' and SCHEMA = ? and name = ? and 
 				// and shown as Precision.
 				if (this.Connection.Version.Major >= 10)
 				{
-					if (param.Datatype.TypeInd == DataTypeInd.Timestamp || param.Datatype.TypeInd == DataTypeInd.TimestampWithTimeZone)
+					if (param.Datatype.TypeInd == DataTypeInd.Timestamp || param.Datatype.TypeInd == DataTypeInd.TIMESTAMP_TZ)
 					{
 						currentParam.Precision = param.Datatype.Scale;
 					}
@@ -3213,9 +3213,9 @@ FROM SYSIBM.SYSROUTINES WHERE routinetype = 'F' and SCHEMA = ? and name = ? and 
 					return "GRAPHIC";
 				case DataTypeInd.Integer:
 					return "INTEGER";
-				case DataTypeInd.LongVarchar:
+				case DataTypeInd.LONG_VARCHAR:
 					return "LONGVAR";
-				case DataTypeInd.LongVarGraphic:
+				case DataTypeInd.LONG_VARGRAPHIC:
 					return "LONGVARG";
 				case DataTypeInd.Real:
 					return "REAL";
@@ -3227,7 +3227,7 @@ FROM SYSIBM.SYSROUTINES WHERE routinetype = 'F' and SCHEMA = ? and name = ? and 
 					return "TIME";
 				case DataTypeInd.Timestamp:
 					return "TIMESTMP";
-				case DataTypeInd.TimestampWithTimeZone:
+				case DataTypeInd.TIMESTAMP_TZ:
 					return "TIMESTAMP WITH TIME ZONE";
 				case DataTypeInd.VarBinary:
 					return "VARBIN";
@@ -3247,9 +3247,9 @@ FROM SYSIBM.SYSROUTINES WHERE routinetype = 'F' and SCHEMA = ? and name = ? and 
 		{
 			switch (subtype)
 			{
-				case CNS2Datatype.SubtypeInd.Bit:
+				case CNS2Datatype.SubtypeInd.FOR_BIT_DATA:
 					return SubTypeEnum.Bit;
-				case CNS2Datatype.SubtypeInd.Mixed:
+				case CNS2Datatype.SubtypeInd.FOR_MIXED_DATA:
 					return SubTypeEnum.Mixed;
 				case CNS2Datatype.SubtypeInd.SBCS:
 					return SubTypeEnum.SBCS;

@@ -643,7 +643,7 @@ namespace Quest.Toad.DB2.Doe.Table
 				if (uddt != null)
 				{
 					DataTypeInd dt = CNS2Loader.GetLuwType(uddt.SourceTypeID);
-					if (dt == DataTypeInd.UDT_BLOB || dt == DataTypeInd.UDT_CLOB || dt == DataTypeInd.UDT_DBCS || dt == DataTypeInd.XML)
+					if (dt == DataTypeInd.BLOB || dt == DataTypeInd.CLOB || dt == DataTypeInd.DBCLOB || dt == DataTypeInd.XML)
 						return true;
 				}
 				return false;

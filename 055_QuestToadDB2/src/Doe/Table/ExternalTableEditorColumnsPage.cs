@@ -865,7 +865,7 @@ namespace Quest.Toad.DB2.Doe.Table
                 isCharType = true;
                 // A default-unit CLOB shorter than 128 does not count as character data for the
                 // 128-length system-default check further down.
-                if (column.LobUnit == ColumnLobUnitEnum.Default && column.Length < 128)
+                if (column.LobUnit == SelectTypeControl.LOBUnits.Bytes && column.Length < 128)
                 {
                   isCharType = false;
                 } //For CLOB (L Default) value is auto-set to 128.
@@ -1025,7 +1025,7 @@ namespace Quest.Toad.DB2.Doe.Table
 
                 // A CLOB with an explicit LOB unit counts as character data here whatever its
                 // length.
-                if (column.DataType == "CLOB" && column.LobUnit != ColumnLobUnitEnum.Default)
+                if (column.DataType == "CLOB" && column.LobUnit != SelectTypeControl.LOBUnits.Bytes)
                 {
                   isCharType = true;
                 }

@@ -136,7 +136,7 @@ namespace Quest.Toad.DB2.Doe.Table
 		public ExternalTableEditorLUW()
 		{
 			InitializeComponent();
-			base.InitController(typeof(ExtTableTrl), SQLObject.ExtTable);
+			base.InitController(typeof(ExtTableTrl), SQLObject.Table);
 			base.ActivePage = this.pgctlGeneral;
 			m_slRenamedColumns = null;
 
@@ -213,14 +213,14 @@ namespace Quest.Toad.DB2.Doe.Table
 				NameToModel(schemaListControl.SchemaName),
 				SQLObject.Schema,
 				NameToModel(this.txtName.Text),
-				SQLObject.ExtTable,
+				SQLObject.Table,
 				null);
 
 			CNS2Table_UDB cnsImTab = Controller.CreateAddTargetNode<CNS2Table_UDB>(m_cnsTableName);
 
 			// The node is always typed EXTERN. Its qualifier is the connection's default schema,
 			// not the schema picked in the editor.
-			cnsImTab.Type = CNS2Table.TypeInd.EXTERN;
+			cnsImTab.Type = CNS2Table.TypeInd.External;
 			cnsImTab.Qualifier = Connection.DefaultSchema;
 			CNS2Table_UDB origTable = Controller.GetOriginalNode<CNS2Table_UDB>();
 
@@ -284,11 +284,11 @@ namespace Quest.Toad.DB2.Doe.Table
 				if (col.ColDatatype == ColumnDatatypeEnum.Standard)
 				{
 					newColumn.Datatype.TypeInd = CNS2Datatype.SwitchType(col.DataType);
-					newColumn.Datatype.Subtype = col.IsForBitData ? CNS2Datatype.SubtypeInd.Is_For_Bit_Data : CNS2Datatype.SubtypeInd.Default;
+					newColumn.Datatype.Subtype = col.IsForBitData ? CNS2Datatype.SubtypeInd.FOR_BIT_DATA : CNS2Datatype.SubtypeInd.NONE;
 				}
 				else if (col.ColDatatype == ColumnDatatypeEnum.Referenced)
 				{
-					newColumn.Datatype.TypeInd = DataTypeInd.Referenced;
+					newColumn.Datatype.TypeInd = DataTypeInd.Reference;
 					newColumn.Datatype.SetCustom(col.ReferencedTypeSchema.Parser.DatabaseObject,
 					                             col.ReferencedTypeName.Parser.DatabaseObject);
 
@@ -297,7 +297,7 @@ namespace Quest.Toad.DB2.Doe.Table
 					if (col.ScopeTable != null)
 					{
 						newColumn.ScopeTable = NodeId.Create(col.ScopeSchema, SQLObject.Schema, col.ScopeTable,
-						                                     SQLObject.ExtTable, null);
+						                                     SQLObject.Table, null);
 					}
 				}
 				else
@@ -583,10 +583,10 @@ namespace Quest.Toad.DB2.Doe.Table
 			cnsImTab.ExtTableIsFillRecord = m_tableProperties.IsFillRecord == DefaultYesNoEnum.Yes;
 			// The three choices map one to one; any value other than Yes or Keep becomes No.
 			cnsImTab.ExtTableIgnoreZero = (m_tableProperties.IgnoreZero == LuwExternalTableProperties.IgnoreZeroEnum.Yes)
-			                              	? CNS2Table_UDB.ExtTableIgnoreZeroInd.Yes
+			                              	? CNS2Table_UDB.ExtTableIgnoreZeroInd.ON
 			                              	: ((m_tableProperties.IgnoreZero == LuwExternalTableProperties.IgnoreZeroEnum.Keep)
-			                              	   	? CNS2Table_UDB.ExtTableIgnoreZeroInd.Keep
-			                              	   	: CNS2Table_UDB.ExtTableIgnoreZeroInd.No);
+			                              	   	? CNS2Table_UDB.ExtTableIgnoreZeroInd.KEEP
+			                              	   	: CNS2Table_UDB.ExtTableIgnoreZeroInd.OFF);
 			cnsImTab.ExtTableIsIncludeHeader = m_tableProperties.IsIncludeHeader == DefaultYesNoEnum.Yes;
 			cnsImTab.ExtTableIsIncludeZeroSeconds = m_tableProperties.IsIncludeZeroSeconds == DefaultYesNoEnum.Yes;
 			cnsImTab.ExtTableIsTimeRoundNanos = m_tableProperties.IsTimeRoundNanos == DefaultYesNoEnum.Yes;
@@ -597,10 +597,10 @@ namespace Quest.Toad.DB2.Doe.Table
 			cnsImTab.ExtTableNullValue = m_tableProperties.NullValue;
 			cnsImTab.ExtTableQuotedValue =
 				(m_tableProperties.QuotedValue == LuwExternalTableProperties.QuotedValueEnum.Single)
-					? CNS2Table_UDB.ExtTableQuotedValueInd.Single
+					? CNS2Table_UDB.ExtTableQuotedValueInd.SINGLE
 					: ((m_tableProperties.QuotedValue == LuwExternalTableProperties.QuotedValueEnum.Double)
-					   	? CNS2Table_UDB.ExtTableQuotedValueInd.Double
-					   	: CNS2Table_UDB.ExtTableQuotedValueInd.No);
+					   	? CNS2Table_UDB.ExtTableQuotedValueInd.DOUBLE
+					   	: CNS2Table_UDB.ExtTableQuotedValueInd.NO);
 			// Only CR maps to '\r'; every other choice maps to '\n'. Loading reverses this,
 			// treating anything but '\r' as LF.
 			cnsImTab.ExtTableRecordDelimiter =
@@ -620,10 +620,10 @@ namespace Quest.Toad.DB2.Doe.Table
 					cnsImTab.Encoding = DB2EncodingInd.ASCII;
 					break;
 				case EncodingEnum.Unicode:
-					cnsImTab.Encoding = DB2EncodingInd.UTF8;
+					cnsImTab.Encoding = DB2EncodingInd.UNICODE;
 					break;
 				default:
-					cnsImTab.Encoding = DB2EncodingInd.Default;
+					cnsImTab.Encoding = DB2EncodingInd.NOT_SPECIFIED;
 					break;
 			}
 
@@ -678,7 +678,7 @@ namespace Quest.Toad.DB2.Doe.Table
 			m_tableProperties.IsFillRecord = m_cnsTable.ExtTableIsFillRecord
 			                                 	? DefaultYesNoEnum.Yes
 			                                 	: DefaultYesNoEnum.No;
-			m_tableProperties.IgnoreZero = (m_cnsTable.ExtTableIgnoreZero == CNS2Table_UDB.ExtTableIgnoreZeroInd.Yes)
+			m_tableProperties.IgnoreZero = (m_cnsTable.ExtTableIgnoreZero == CNS2Table_UDB.ExtTableIgnoreZeroInd.ON)
 			                               	? LuwExternalTableProperties.IgnoreZeroEnum.Yes
 			                               	: LuwExternalTableProperties.IgnoreZeroEnum.No;
 			m_tableProperties.IsIncludeHeader = (m_cnsTable.ExtTableIsIncludeHeader)
@@ -697,9 +697,9 @@ namespace Quest.Toad.DB2.Doe.Table
 			m_tableProperties.MaxError = m_cnsTable.ExtTableMaxErrors;
 			m_tableProperties.MaxRows = m_cnsTable.ExtTableMaxRows;
 			m_tableProperties.NullValue = m_cnsTable.ExtTableNullValue;
-			m_tableProperties.QuotedValue = (m_cnsTable.ExtTableQuotedValue == CNS2Table_UDB.ExtTableQuotedValueInd.Single)
+			m_tableProperties.QuotedValue = (m_cnsTable.ExtTableQuotedValue == CNS2Table_UDB.ExtTableQuotedValueInd.SINGLE)
 			                                	? LuwExternalTableProperties.QuotedValueEnum.Single
-			                                	: ((m_cnsTable.ExtTableQuotedValue == CNS2Table_UDB.ExtTableQuotedValueInd.Double)
+			                                	: ((m_cnsTable.ExtTableQuotedValue == CNS2Table_UDB.ExtTableQuotedValueInd.DOUBLE)
 			                                	   	? LuwExternalTableProperties.QuotedValueEnum.Double
 			                                	   	: LuwExternalTableProperties.QuotedValueEnum.No);
 			m_tableProperties.RecDelim = (m_cnsTable.ExtTableRecordDelimiter == '\r')
@@ -719,7 +719,7 @@ namespace Quest.Toad.DB2.Doe.Table
 				case DB2EncodingInd.ASCII:
 					m_tableProperties.CCSID = EncodingEnum.ASCII;
 					break;
-				case DB2EncodingInd.UTF8:
+				case DB2EncodingInd.UNICODE:
 					m_tableProperties.CCSID = EncodingEnum.Unicode;
 					break;
 				default:
@@ -754,7 +754,7 @@ namespace Quest.Toad.DB2.Doe.Table
 
 				if (column.Datatype.TypeInd != DataTypeInd.Distinct &&
 				    column.Datatype.TypeInd != DataTypeInd.Structured &&
-				    column.Datatype.TypeInd != DataTypeInd.Referenced)
+				    column.Datatype.TypeInd != DataTypeInd.Reference)
 				{
 					// Built-in type names have underscores turned into spaces. The placeholder
 					// names for distinct, structured and referenced types are left unchanged.
@@ -774,7 +774,7 @@ namespace Quest.Toad.DB2.Doe.Table
 				{
 					case DataTypeInd.Distinct:
 					case DataTypeInd.Structured:
-					case DataTypeInd.Referenced:
+					case DataTypeInd.Reference:
 						string customOwner = column.Datatype.Custom.Owner;
 						string customName = column.Datatype.Custom.Name;
 						TabColumnTypeTrl distTrl;
@@ -813,7 +813,7 @@ namespace Quest.Toad.DB2.Doe.Table
 								}
 
 								break;
-							case DataTypeInd.Referenced:
+							case DataTypeInd.Reference:
 								ReferencedTypeTrl reftype;
 								m_tableProperties.FindReferencedTypeTrls(Connection, customOwner, customName,
 								                                         out distTrl,out crule,  out reftype);
@@ -871,8 +871,7 @@ namespace Quest.Toad.DB2.Doe.Table
 					case "LONG VARCHAR":
 						switch (column.Datatype.Subtype)
 						{
-							case CNS2Datatype.SubtypeInd.Is_For_Bit_Data:
-							case CNS2Datatype.SubtypeInd.BINARY:
+							case CNS2Datatype.SubtypeInd.FOR_BIT_DATA:
 								tableColumn.IsForBitData = true;
 								break;
 							default:
@@ -889,16 +888,16 @@ namespace Quest.Toad.DB2.Doe.Table
 							case CNS2Column.GenerateTypeInd.None:
 								tableColumn.RowChangeTimestamp = "None";
 								break;
-							case CNS2Column.GenerateTypeInd.RowBeginningTimestamp:
+							case CNS2Column.GenerateTypeInd.RowBegin:
 								tableColumn.RowChangeTimestamp = "AS ROW BEGIN";
 								break;
-							case CNS2Column.GenerateTypeInd.RowEndingTimestamp:
+							case CNS2Column.GenerateTypeInd.RowEnd:
 								tableColumn.RowChangeTimestamp = "AS ROW END";
 								break;
 							case CNS2Column.GenerateTypeInd.RowChangeTimestamp:
 								tableColumn.RowChangeTimestamp = "AS ROW CHANGE";
 								break;
-							case CNS2Column.GenerateTypeInd.RowBeginningTransactionStartID:
+							case CNS2Column.GenerateTypeInd.TransactionStartId:
 								tableColumn.RowChangeTimestamp = "AS TRANSACTION START ID";
 								break;
 						}
@@ -1133,7 +1132,7 @@ namespace Quest.Toad.DB2.Doe.Table
 					return "<User defined>";
 				case DataTypeInd.Structured:
 					return "<Structured type>";
-				case DataTypeInd.Referenced:
+				case DataTypeInd.Reference:
 					return "<Referenced>";
 				case DataTypeInd.Array:
 				case DataTypeInd.Graphic:
@@ -1253,7 +1252,7 @@ namespace Quest.Toad.DB2.Doe.Table
 
 				List<DoeScripterParam> optionList = new List<DoeScripterParam>();
 				// The drop-restrict choice comes from the columns page.
-				optionList.Add(new DoeScripterParam(PlOptionIdx.DROPRESTRICT, tableEditorColumnsPage.ColumnDropRestrict));
+				optionList.Add(new DoeScripterParam(PlOptionIdx.ALTER_DROPS_RESTRICT, tableEditorColumnsPage.ColumnDropRestrict));
 
 				curTRecord.Append(GenerateScript(optionList));
 				scriptInfo.NotificationInfo.Add(curTRecord);

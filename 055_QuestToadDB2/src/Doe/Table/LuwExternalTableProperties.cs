@@ -525,10 +525,10 @@ namespace Quest.Toad.DB2.Doe.Table
 		{
 			switch (value)
 			{
-				case TypeChange: return CNS2Column.GenerateTypeInd.AsRowChange;
+				case TypeChange: return CNS2Column.GenerateTypeInd.RowChangeTimestamp;
 				case TypeBegin: return CNS2Column.GenerateTypeInd.AsRowBegin;
 				case TypeEnd: return CNS2Column.GenerateTypeInd.AsRowEnd;
-				case TypeTransaction: return CNS2Column.GenerateTypeInd.AsTransaction;
+				case TypeTransaction: return CNS2Column.GenerateTypeInd.TransactionStartId;
 			}
 			return CNS2Column.GenerateTypeInd.None;
 		}

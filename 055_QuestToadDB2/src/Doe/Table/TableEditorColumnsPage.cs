@@ -1049,7 +1049,7 @@ namespace Quest.Toad.DB2.Doe.Table
                             if (column.DataType == "CLOB")
                             {
                                 notNullable = true;
-                                if (column.LobUnit == LobUnit.None && column.Length < 128)
+                                if (column.LobUnit == SelectTypeControl.LOBUnits.Bytes && column.Length < 128)
                                 {
                                     notNullable = false;
                                 }
@@ -1228,7 +1228,7 @@ namespace Quest.Toad.DB2.Doe.Table
                                 notNullable = false;
                                 // A CLOB sized with a unit is accepted without checking its
                                 // numeric length.
-                                if ((column.DataType == "CLOB") && (column.LobUnit != LobUnit.None))
+                                if ((column.DataType == "CLOB") && (column.LobUnit != SelectTypeControl.LOBUnits.Bytes))
                                 {
                                     //if LOB use k/m/g to specify size, it should > 128k
                                     notNullable = true;

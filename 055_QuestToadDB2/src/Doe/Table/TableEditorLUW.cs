@@ -367,12 +367,12 @@ namespace Quest.Toad.DB2.Doe.Table
                 if (column.ColDatatype == ColumnDatatypeEnum.Standard)
                 {
                     colNode.Datatype.TypeInd = CNS2Datatype.SwitchType(column.DataType);
-                    colNode.Datatype.Subtype = column.IsForBitData ? CNS2Datatype.SubtypeInd.ForBitData : CNS2Datatype.SubtypeInd.None;
+                    colNode.Datatype.Subtype = column.IsForBitData ? CNS2Datatype.SubtypeInd.FOR_BIT_DATA : CNS2Datatype.SubtypeInd.None;
                 }
                 else
                     if (column.ColDatatype == ColumnDatatypeEnum.Referenced)
                     {
-                        colNode.Datatype.TypeInd = DataTypeInd.Referenced;
+                        colNode.Datatype.TypeInd = DataTypeInd.Reference;
                         colNode.Datatype.SetCustom(column.ReferencedTypeSchema.Parser.DatabaseObject, column.ReferencedTypeName.Parser.DatabaseObject);
 
                         if (column.ScopeTable != null)
@@ -391,7 +391,7 @@ namespace Quest.Toad.DB2.Doe.Table
                         }
                         else
                         {
-                            colNode.Datatype.TypeInd = DataTypeInd.StructuredType;
+                            colNode.Datatype.TypeInd = DataTypeInd.Structured;
                             schemaName = column.StructuredTypeSchema.Name;
                             typeName = column.StructuredTypeName.Name;
                         }
@@ -469,7 +469,7 @@ namespace Quest.Toad.DB2.Doe.Table
                 // use the InlineLength property.
                 if (column.SupportsInlineLength())
                 {
-                    if (colNode.Datatype.TypeInd == DataTypeInd.StructuredType)
+                    if (colNode.Datatype.TypeInd == DataTypeInd.Structured)
                         colNode.Datatype.Precision = column.InlineLength;
                     else
                         colNode.InlineLength = column.InlineLength;
@@ -552,7 +552,7 @@ namespace Quest.Toad.DB2.Doe.Table
                         {
                             if (column.RowChangeTimestamp == "AS ROW CHANGE")
                             {
-                                colNode.GenerateType = CNS2Column.GenerateTypeInd.RowChange;
+                                colNode.GenerateType = CNS2Column.GenerateTypeInd.RowChangeTimestamp;
                             }
                         }
                     }
@@ -652,7 +652,7 @@ namespace Quest.Toad.DB2.Doe.Table
             // clustering type then leaves no columns behind from the previous type.
             if (m_tableProperties.Clustering == ClusterStringListConverter.ClusteringMDC)
             {
-                tableNode.ClusteredStatus = CNS2Table_UDB.TableClusteredInd.MDC;
+                tableNode.ClusteredStatus = CNS2Table_UDB.TableClusteredInd.Dimension;
                 if (Dimensions.Count > 0)
                 {
                     foreach (var dimension in Dimensions)
@@ -675,7 +675,7 @@ namespace Quest.Toad.DB2.Doe.Table
 
             }
             else if (m_tableProperties.Clustering == ClusterStringListConverter.ClusteringInsertTime)
-                tableNode.ClusteredStatus = CNS2Table_UDB.TableClusteredInd.INSERT_TIME;
+                tableNode.ClusteredStatus = CNS2Table_UDB.TableClusteredInd.InsertTime;
             else
                 tableNode.ClusteredStatus = CNS2Table_UDB.TableClusteredInd.None;
 
@@ -710,7 +710,7 @@ namespace Quest.Toad.DB2.Doe.Table
             // CHANGES with long varchar columns is a distinct capture mode. The checkbox only
             // matters when capture is CHANGES.
             if (m_tableProperties.DataCapture == LuwTableProperties.DataCaptureEnum.Changes)
-                tableNode.DataCapture = m_tableProperties.IsIncludeLongvarColumns ? CNS2Table.DataCaptureInd.Changed_Including_Longvar_Columns : CNS2Table.DataCaptureInd.Changes;
+                tableNode.DataCapture = m_tableProperties.IsIncludeLongvarColumns ? CNS2Table.DataCaptureInd.Changes_IncludeLongvar : CNS2Table.DataCaptureInd.Changes;
             else
                 tableNode.DataCapture = CNS2Table.DataCaptureInd.None;
             tableNode.ValueCompression = m_tableProperties.IsValueCompression;
@@ -755,13 +755,13 @@ namespace Quest.Toad.DB2.Doe.Table
                 switch (m_tableProperties.Locksize)
                 {
                     case LocksizeEnum.BlockInsert:
-                        tableNode.LockSize = CNS2Table_UDB.LockSizeInd.BlockInsert;
+                        tableNode.LockSize = CNS2Table_UDB.LockSizeInd.BLOCKINSERT;
                         break;
                     case LocksizeEnum.Row:
-                        tableNode.LockSize = CNS2Table_UDB.LockSizeInd.Row;
+                        tableNode.LockSize = CNS2Table_UDB.LockSizeInd.ROW;
                         break;
                     case LocksizeEnum.Table:
-                        tableNode.LockSize = CNS2Table_UDB.LockSizeInd.Table;
+                        tableNode.LockSize = CNS2Table_UDB.LockSizeInd.TABLE;
                         break;
                 }
 
@@ -818,7 +818,7 @@ namespace Quest.Toad.DB2.Doe.Table
                 case CNS2Table.DataCaptureInd.Changes:
                     m_tableProperties.DataCapture = LuwTableProperties.DataCaptureEnum.Changes;
                     break;
-                case CNS2Table.DataCaptureInd.Changed_Including_Longvar_Columns:
+                case CNS2Table.DataCaptureInd.Changes_IncludeLongvar:
                     m_tableProperties.DataCapture = LuwTableProperties.DataCaptureEnum.Changes;
                     m_tableProperties.IsIncludeLongvarColumns = true;
                     break;
@@ -879,13 +879,13 @@ namespace Quest.Toad.DB2.Doe.Table
 
             switch (m_cnsTable.LockSize)
             {
-                case CNS2Table_UDB.LockSizeInd.BlockInsert:
+                case CNS2Table_UDB.LockSizeInd.BLOCKINSERT:
                     m_tableProperties.Locksize = LocksizeEnum.BlockInsert;
                     break;
-                case CNS2Table_UDB.LockSizeInd.Row:
+                case CNS2Table_UDB.LockSizeInd.ROW:
                     m_tableProperties.Locksize = LocksizeEnum.Row;
                     break;
-                case CNS2Table_UDB.LockSizeInd.Table:
+                case CNS2Table_UDB.LockSizeInd.TABLE:
                     m_tableProperties.Locksize = LocksizeEnum.Table;
                     break;
             }
@@ -899,10 +899,10 @@ namespace Quest.Toad.DB2.Doe.Table
 
             switch (m_cnsTable.ClusteredStatus)
             {
-                case CNS2Table_UDB.TableClusteredInd.INSERT_TIME:
+                case CNS2Table_UDB.TableClusteredInd.InsertTime:
                     m_tableProperties.Clustering = ClusterStringListConverter.ClusteringInsertTime;
                     break;
-                case CNS2Table_UDB.TableClusteredInd.MDC:
+                case CNS2Table_UDB.TableClusteredInd.Dimension:
                     m_tableProperties.Clustering = ClusterStringListConverter.ClusteringMDC;
                     break;
                 default:
@@ -925,8 +925,8 @@ namespace Quest.Toad.DB2.Doe.Table
                 // Model type names use underscores. Every built-in type turns them into spaces for
                 // display, while the three placeholder type names are left as they are.
                 if (column.Datatype.TypeInd != DataTypeInd.DistinctType && 
-                    column.Datatype.TypeInd != DataTypeInd.StructuredType &&
-                    column.Datatype.TypeInd != DataTypeInd.Referenced)
+                    column.Datatype.TypeInd != DataTypeInd.Structured &&
+                    column.Datatype.TypeInd != DataTypeInd.Reference)
                     tableColumn.DataType = tableColumn.DataType.Replace('_', ' ');
                 // A CHARACTER type with a precision of exactly 32700 is shown as LONG VARCHAR.
                 // This is why the case list below includes "LONG VARCHAR", and the FOR BIT DATA
@@ -954,7 +954,7 @@ namespace Quest.Toad.DB2.Doe.Table
                             tableColumn.InlineLength = column.InlineLength;
                             break;
                         }
-                    case DataTypeInd.StructuredType:
+                    case DataTypeInd.Structured:
                         {
                             string schemaName = column.Datatype.Custom.Owner;
                             string typeName = column.Datatype.Custom.Name;
@@ -973,7 +973,7 @@ namespace Quest.Toad.DB2.Doe.Table
                                 tableColumn.Length = maxLengthLongint;
                             break;
                         }
-                    case DataTypeInd.Referenced:
+                    case DataTypeInd.Reference:
                         {
                             string schemaName = column.Datatype.Custom.Owner;
                             string typeName = column.Datatype.Custom.Name;
@@ -1035,8 +1035,7 @@ namespace Quest.Toad.DB2.Doe.Table
                     case "LONG VARCHAR":
                         switch (column.Datatype.Subtype)
                         {
-                            case CNS2Datatype.SubtypeInd.BitData:
-                            case CNS2Datatype.SubtypeInd.ForBitData:
+                            case CNS2Datatype.SubtypeInd.FOR_BIT_DATA:
                                 tableColumn.IsForBitData = true;
                                 break;
                             default:
@@ -1059,10 +1058,10 @@ namespace Quest.Toad.DB2.Doe.Table
                             case CNS2Column.GenerateTypeInd.RowEnd:
                                 tableColumn.RowChangeTimestamp = "AS ROW END";
                                 break;
-                            case CNS2Column.GenerateTypeInd.RowChange:
+                            case CNS2Column.GenerateTypeInd.RowChangeTimestamp:
                                 tableColumn.RowChangeTimestamp = "AS ROW CHANGE";
                                 break;
-                            case CNS2Column.GenerateTypeInd.TransactionId:
+                            case CNS2Column.GenerateTypeInd.TransactionStartId:
                                 tableColumn.RowChangeTimestamp = "AS TRANSACTION START ID";
                                 break;
                         }
@@ -1201,7 +1200,7 @@ namespace Quest.Toad.DB2.Doe.Table
 
                 // Non-identity columns count as generated when they are GENERATED ALWAYS or AS ROW
                 // CHANGE. A ROW CHANGE column may therefore have no expression.
-                if (!tableColumn.IsIdentity && (column.GeneratedAlways || column.GenerateType == CNS2Column.GenerateTypeInd.RowChange))
+                if (!tableColumn.IsIdentity && (column.GeneratedAlways || column.GenerateType == CNS2Column.GenerateTypeInd.RowChangeTimestamp))
                 {
                     tableColumn.IsGenerated = true;
                     if (column.GenerationExpression != null)
@@ -1317,12 +1316,12 @@ namespace Quest.Toad.DB2.Doe.Table
             {
                 case DataTypeInd.DistinctType:
                     return "<User defined>";
-                case DataTypeInd.StructuredType:
+                case DataTypeInd.Structured:
                     return "<Structured type>";
-                case DataTypeInd.Referenced:
+                case DataTypeInd.Reference:
                     return "<Referenced>";
                 case DataTypeInd.CHARACTER:
-                case DataTypeInd.LONG_CHARACTER:
+                case DataTypeInd.LONG_VARCHAR:
                     return _type.ToString().ToUpperInvariant().Replace("_", " ");
                 default:
                     return _type.ToString().ToUpperInvariant();
@@ -1645,7 +1644,7 @@ namespace Quest.Toad.DB2.Doe.Table
                 var parms = new List<DoeScripterParam>();
                 // The drop-restrict choice from the Columns page goes to the scripter as an option
                 // and is not stored in the node.
-                parms.Add(new DoeScripterParam(LuwAdminScripterOptionInd.ColumnDropRestrict, tableEditorColumnsPage.ColumnDropRestrict));
+                parms.Add(new DoeScripterParam(PlOptionIdx.ALTER_DROPS_RESTRICT, tableEditorColumnsPage.ColumnDropRestrict));
                 ni.Append(GenerateScript(parms));
                 si.NotificationInfo.Add(ni);
             }

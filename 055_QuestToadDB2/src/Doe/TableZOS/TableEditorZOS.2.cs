@@ -24,7 +24,7 @@ namespace Quest.Toad.DB2.Doe.TableZOS
 			{
 				// A create-like table starts with no tablespace links and is not marked as a clone
 				// of the source table.
-				target.CollectionPack[SQLObject.CNSTablespace].Clear();
+				target.CollectionPack[SQLObject.Tablespace].Clear();
 				target.CloneBaseTableName = null;
 			}
 
@@ -103,10 +103,10 @@ namespace Quest.Toad.DB2.Doe.TableZOS
 			switch (_tableProps.PageNum)
 			{
 				case PageNumEnum.Relative:
-					target.PageNum = CNS2Table_ZOS.PageNumInd.Relative;
+					target.PageNum = CNS2Table_ZOS.PageNumInd.RELATIVE;
 					break;
 				case PageNumEnum.Absolute:
-					target.PageNum = CNS2Table_ZOS.PageNumInd.Absolute;
+					target.PageNum = CNS2Table_ZOS.PageNumInd.ABSOLUTE;
 					break;
 				default:
 					target.PageNum = CNS2Table_ZOS.PageNumInd.NONE;
@@ -125,16 +125,16 @@ namespace Quest.Toad.DB2.Doe.TableZOS
 					target.Auditing = CNS2Table_ZOS.AuditingInd.NONE;
 					break;
 				case AuditingEnum.Any:
-					target.Auditing = CNS2Table_ZOS.AuditingInd.Any;
+					target.Auditing = CNS2Table_ZOS.AuditingInd.ALL;
 					break;
 				case AuditingEnum.Changes:
-					target.Auditing = CNS2Table_ZOS.AuditingInd.Changes;
+					target.Auditing = CNS2Table_ZOS.AuditingInd.CHANGES;
 					break;
 			}
 
 			if (_tableProps.DataEnum == DataCaptureEnum.None)
 			{
-				target.DataCapture = CNS2Table.DataCaptureInd.NONE;
+				target.DataCapture = CNS2Table.DataCaptureInd.None;
 			}
 			else if (_tableProps.DataEnum == DataCaptureEnum.Changes)
 			{
@@ -278,7 +278,6 @@ namespace Quest.Toad.DB2.Doe.TableZOS
 						}
 						break;
 					case DataTypeInd.DecFloat:
-					case DataTypeInd.DecimalFloat:
 						// Before V10 the DECFLOAT settings are fixed at these values. From V10
 						// they come from the column's length and precision.
 						col.Datatype.Precision = 10;
@@ -297,32 +296,32 @@ namespace Quest.Toad.DB2.Doe.TableZOS
 						break;
 				}
 
-				if (col.Datatype.TypeInd == DataTypeInd.Character || col.Datatype.TypeInd == DataTypeInd.CharacterVarying || col.Datatype.TypeInd == DataTypeInd.CharVarying
-					|| col.Datatype.TypeInd == DataTypeInd.LongVarchar || col.Datatype.TypeInd == DataTypeInd.Clob)
+				if (col.Datatype.TypeInd == DataTypeInd.Character || col.Datatype.TypeInd == DataTypeInd.VarChar || col.Datatype.TypeInd == DataTypeInd.VarChar
+					|| col.Datatype.TypeInd == DataTypeInd.LONG_VARCHAR || col.Datatype.TypeInd == DataTypeInd.Clob)
 				{
 					switch (column.SubType)
 					{
 						case TabColSubTypeEnum.Bit:
-							col.Datatype.Subtype = CNS2Datatype.SubtypeInd.BitData;
+							col.Datatype.Subtype = CNS2Datatype.SubtypeInd.FOR_BIT_DATA;
 							break;
 						case TabColSubTypeEnum.Mixed:
-							col.Datatype.Subtype = CNS2Datatype.SubtypeInd.MixedData;
+							col.Datatype.Subtype = CNS2Datatype.SubtypeInd.FOR_MIXED_DATA;
 							break;
 						case TabColSubTypeEnum.SBCS:
-							col.Datatype.Subtype = CNS2Datatype.SubtypeInd.SBCSdata;
+							col.Datatype.Subtype = CNS2Datatype.SubtypeInd.FOR_SBCS_DATA;
 							break;
 						case TabColSubTypeEnum.CCSID_1200:
-							col.Datatype.Subtype = CNS2Datatype.SubtypeInd.CCSID1200;
+							col.Datatype.Subtype = CNS2Datatype.SubtypeInd.CCSID_1200;
 							break;
 						case TabColSubTypeEnum.CCSID_1208:
-							col.Datatype.Subtype = CNS2Datatype.SubtypeInd.CCSID1208;
+							col.Datatype.Subtype = CNS2Datatype.SubtypeInd.CCSID_1208;
 							break;
 						default:
 							// Character types with no subtype chosen default to SBCS data. CLOB
 							// and long varchar fall back to no subtype.
-							if (col.Datatype.TypeInd == DataTypeInd.Character || col.Datatype.TypeInd == DataTypeInd.CharacterVarying)
+							if (col.Datatype.TypeInd == DataTypeInd.Character || col.Datatype.TypeInd == DataTypeInd.VarChar)
 							{
-								col.Datatype.Subtype = CNS2Datatype.SubtypeInd.SBCSdata;
+								col.Datatype.Subtype = CNS2Datatype.SubtypeInd.FOR_SBCS_DATA;
 								break;
 							}
 							col.Datatype.Subtype = CNS2Datatype.SubtypeInd.NONE;
@@ -337,12 +336,12 @@ namespace Quest.Toad.DB2.Doe.TableZOS
 				col.Identity = false;
 				// Default is reset for each column so that a value left from a previous pass never
 				// survives when the editor picks nothing.
-				col.Default = CNS2Column_ZOS.DefaultInd.NONE;
+				col.Default = CNS2Column_ZOS.DefaultInd.None;
 
 				switch (column.EnumDflt)
 				{
 					case TabColDfltEnum.None:
-						col.Default = CNS2Column_ZOS.DefaultInd.NONE;
+						col.Default = CNS2Column_ZOS.DefaultInd.None;
 						break;
 					case TabColDfltEnum.Default:
 						switch (column.EnumDfltVal)
@@ -351,7 +350,7 @@ namespace Quest.Toad.DB2.Doe.TableZOS
 								col.Default = CNS2Column_ZOS.DefaultInd.NULL;
 								break;
 							case TabColDfltValEnum.NONE:
-								col.Default = CNS2Column_ZOS.DefaultInd.DEFAULT;
+								col.Default = CNS2Column_ZOS.DefaultInd.Undefined;
 								break;
 							case TabColDfltValEnum.Current_SQLID:
 								col.Default = CNS2Column_ZOS.DefaultInd.CURRENT_SQLID;
@@ -368,7 +367,7 @@ namespace Quest.Toad.DB2.Doe.TableZOS
 								col.DataDefault = column.DefaultValue;
 								break;
 							default:
-								col.Default = CNS2Column_ZOS.DefaultInd.DEFAULT;
+								col.Default = CNS2Column_ZOS.DefaultInd.Undefined;
 								break;
 						}
 						break;
@@ -387,7 +386,7 @@ namespace Quest.Toad.DB2.Doe.TableZOS
 								col.Default = CNS2Column_ZOS.DefaultInd.NULL;
 								break;
 							case TabColDfltValEnum.NONE:
-								col.Default = CNS2Column_ZOS.DefaultInd.DEFAULT;
+								col.Default = CNS2Column_ZOS.DefaultInd.Undefined;
 								break;
 							case TabColDfltValEnum.Current_SQLID:
 								col.Default = CNS2Column_ZOS.DefaultInd.CURRENT_SQLID;
@@ -402,12 +401,12 @@ namespace Quest.Toad.DB2.Doe.TableZOS
 								col.DataDefault = column.DefaultValue;
 								break;
 							default:
-								col.Default = CNS2Column_ZOS.DefaultInd.DEFAULT;
+								col.Default = CNS2Column_ZOS.DefaultInd.Undefined;
 								break;
 						}
 						break;
 					case TabColDfltEnum.SecurityLabel:
-						col.Default = CNS2Column_ZOS.DefaultInd.NONE;
+						col.Default = CNS2Column_ZOS.DefaultInd.None;
 						col.AsSecurityLabel = true;
 						break;
 				}
@@ -544,8 +543,8 @@ namespace Quest.Toad.DB2.Doe.TableZOS
                         {
                             // The versioning node is added only for a system period with a history
                             // table name; otherwise Versioning keeps the null set above.
-                            target.CollectionPack.Add(SQLObject.CNSVersioning, new NodeCollection());
-                            var verid = NodeId.Create(target.FullID, NodeId.Create(target.Name, SQLObject.CNSVersioning));
+                            target.CollectionPack.Add(SQLObject.TableVersioning, new NodeCollection());
+                            var verid = NodeId.Create(target.FullID, NodeId.Create(target.Name, SQLObject.TableVersioning));
                             var versioning = Controller.CreateAddNode<CNS2Table.CNS2Versioning>(verid);
                             target.Versioning = versioning;
                             versioning.Parent = target;
@@ -629,16 +628,16 @@ namespace Quest.Toad.DB2.Doe.TableZOS
             {
                 target.Partitioning.Clear();
                 // Partition-by-size growth is given in gigabytes, e.g. 4 gives 4 GB.
-                target.DSSize = new DorleRia.Schema.DB2.DBModel.SizeExt(_tableProps.TsPartitionGrowthSize, SizeMarkerInd.GB);
+                target.DSSize = new DorleRia.Schema.DB2.DBModel.SizeExt(_tableProps.TsPartitionGrowthSize, SizeMarkerInd.G);
                 // The tablespace type is switched only between NONE and partition-by-size. Other
                 // tablespace types are left unchanged.
-                if (target.TablespaceType == CNS2Tablespace.TypeInd.NONE && _tableProps.TsPartitionGrowthSize > 0 && _tableProps.IsPartitionedBySize)
+                if (target.TablespaceType == CNS2Tablespace.TypeInd.Undefined && _tableProps.TsPartitionGrowthSize > 0 && _tableProps.IsPartitionedBySize)
                 {
-                    target.TablespaceType = CNS2Tablespace.TypeInd.Partition_By_Size;
+                    target.TablespaceType = CNS2Tablespace.TypeInd.GROWTH;
                 }
-                else if (target.TablespaceType == CNS2Tablespace.TypeInd.Partition_By_Size && !_tableProps.IsPartitionedBySize)
+                else if (target.TablespaceType == CNS2Tablespace.TypeInd.GROWTH && !_tableProps.IsPartitionedBySize)
                 {
-                    target.TablespaceType = CNS2Tablespace.TypeInd.NONE;
+                    target.TablespaceType = CNS2Tablespace.TypeInd.Undefined;
                 }
             }
 

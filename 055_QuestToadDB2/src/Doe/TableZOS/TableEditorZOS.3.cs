@@ -198,16 +198,16 @@ namespace Quest.Toad.DB2.Doe.TableZOS
                             datatype = "Double";
                         }
                         break;
-                    case DataTypeInd.LongVarchar:
+                    case DataTypeInd.LONG_VARCHAR:
                         datatype = "Long Varchar";
                         break;
-                    case DataTypeInd.LongVarGraphic:
+                    case DataTypeInd.LONG_VARGRAPHIC:
                         datatype = "Long Vargraphic";
                         break;
                     case DataTypeInd.DistinctType:
                         datatype = "Distinct Type";
                         break;
-                    case DataTypeInd.TimestampWithTimeZone:
+                    case DataTypeInd.TIMESTAMP_TZ:
                         datatype = "Timestamp With Time Zone";
                         break;
                 }
@@ -276,7 +276,7 @@ namespace Quest.Toad.DB2.Doe.TableZOS
                         break;
                     #endregion
                     case DataTypeInd.TIMESTAMP:
-                    case DataTypeInd.TimestampWithTimeZone:
+                    case DataTypeInd.TIMESTAMP_TZ:
                         // For timestamps the two fields are swapped relative to their names: the
                         // fractional-second precision comes from Scale and the length from
                         // Precision.
@@ -311,19 +311,19 @@ namespace Quest.Toad.DB2.Doe.TableZOS
 
                 switch (col.Datatype.Subtype)
                 {
-                    case CNS2Datatype.SubtypeInd.SBCSData:
+                    case CNS2Datatype.SubtypeInd.FOR_BIT_DATA:
                         cp.SubType = TabColSubTypeEnum.Bit;
                         break;
-                    case CNS2Datatype.SubtypeInd.MixedData:
+                    case CNS2Datatype.SubtypeInd.FOR_MIXED_DATA:
                         cp.SubType = TabColSubTypeEnum.Mixed;
                         break;
-                    case CNS2Datatype.SubtypeInd.CharByte:
+                    case CNS2Datatype.SubtypeInd.FOR_SBCS_DATA:
                         cp.SubType = TabColSubTypeEnum.SBCS;
                         break;
-                    case CNS2Datatype.SubtypeInd.CCSID_ASCII:
+                    case CNS2Datatype.SubtypeInd.CCSID_1200:
                         cp.SubType = TabColSubTypeEnum.CCSID_1200;
                         break;
-                    case CNS2Datatype.SubtypeInd.CCSID_EBCDIC:
+                    case CNS2Datatype.SubtypeInd.CCSID_1208:
                         cp.SubType = TabColSubTypeEnum.CCSID_1208;
                         break;
                     default:
@@ -371,31 +371,31 @@ namespace Quest.Toad.DB2.Doe.TableZOS
                 {
                     switch (col.Default)
                     {
-                        case CNS2Column_ZOS.DefaultInd.NotDefined:
+                        case CNS2Column_ZOS.DefaultInd.None:
                             cp.EnumDflt = TabColDfltEnum.None;
                             cp.EnumDfltVal = TabColDfltValEnum.NONE;
                             break;
-                        case CNS2Column_ZOS.DefaultInd.Null:
+                        case CNS2Column_ZOS.DefaultInd.NULL:
                             cp.EnumDflt = TabColDfltEnum.Default;
                             cp.EnumDfltVal = TabColDfltValEnum.NULL;
                             break;
-                        case CNS2Column_ZOS.DefaultInd.DateTimeNone:
+                        case CNS2Column_ZOS.DefaultInd.Undefined:
                             cp.EnumDflt = TabColDfltEnum.Default;
                             cp.EnumDfltVal = TabColDfltValEnum.NONE;
                             break;
-                        case CNS2Column_ZOS.DefaultInd.DateTimeCurrentSQLID:
+                        case CNS2Column_ZOS.DefaultInd.CURRENT_SQLID:
                             cp.EnumDflt = TabColDfltEnum.Default;
                             cp.EnumDfltVal = TabColDfltValEnum.Current_SQLID;
                             break;
-                        case CNS2Column_ZOS.DefaultInd.DateTimeUser:
+                        case CNS2Column_ZOS.DefaultInd.USER:
                             cp.EnumDflt = TabColDfltEnum.Default;
                             cp.EnumDfltVal = TabColDfltValEnum.User;
                             break;
-                        case CNS2Column_ZOS.DefaultInd.DateTimeSessionUser:
+                        case CNS2Column_ZOS.DefaultInd.SESSION_USER:
                             cp.EnumDflt = TabColDfltEnum.Default;
                             cp.EnumDfltVal = TabColDfltValEnum.SessionUser;
                             break;
-                        case CNS2Column_ZOS.DefaultInd.SpecifiedInDefault:
+                        case CNS2Column_ZOS.DefaultInd.DataDefaultValue:
                             cp.EnumDflt = TabColDfltEnum.Default;
                             cp.EnumDfltVal = TabColDfltValEnum.Const;
                             cp.DefaultValue = col.DataDefault;
@@ -425,13 +425,13 @@ namespace Quest.Toad.DB2.Doe.TableZOS
                         case CNS2Column_ZOS.GenerateTypeInd.RowEnd:
                             cp.GeneratedType = "AS ROW END";
                             break;
-                        case CNS2Column_ZOS.GenerateTypeInd.RowChange:
+                        case CNS2Column_ZOS.GenerateTypeInd.RowChangeTimestamp:
                             cp.GeneratedType = "AS ROW CHANGE";
                             break;
-                        case CNS2Column_ZOS.GenerateTypeInd.TransactionStartID:
+                        case CNS2Column_ZOS.GenerateTypeInd.TransactionStartId:
                             cp.GeneratedType = "AS TRANSACTION START ID";
                             break;
-                        case CNS2Column_ZOS.GenerateTypeInd.Expression:
+                        case CNS2Column_ZOS.GenerateTypeInd.NonDeterministicExpression:
                             cp.GeneratedType = "AS expression";
                             cp.GeneratedExpression = col.GetGeneratedExpression();
                             break;
@@ -602,10 +602,10 @@ namespace Quest.Toad.DB2.Doe.TableZOS
 
             switch (cnsTable.Auditing)
             {
-                case CNS2Table_ZOS.AuditingInd.Any:
+                case CNS2Table_ZOS.AuditingInd.ALL:
                     _tableProps.AuditEnum = AuditingEnum.Any;
                     break;
-                case CNS2Table_ZOS.AuditingInd.Changes:
+                case CNS2Table_ZOS.AuditingInd.CHANGES:
                     _tableProps.AuditEnum = AuditingEnum.Changes;
                     break;
                 default:
@@ -615,10 +615,10 @@ namespace Quest.Toad.DB2.Doe.TableZOS
 
             switch (cnsTable.PageNum)
             {
-                case CNS2Table_ZOS.PageNumInd.Relative:
+                case CNS2Table_ZOS.PageNumInd.RELATIVE:
                     _tableProps.PageNum = PageNumEnum.Relative;
                     break;
-                case CNS2Table_ZOS.PageNumInd.Absolute:
+                case CNS2Table_ZOS.PageNumInd.ABSOLUTE:
                     _tableProps.PageNum = PageNumEnum.Absolute;
                     break;
                 default:
@@ -665,7 +665,7 @@ namespace Quest.Toad.DB2.Doe.TableZOS
             // A DSSize above zero or a partition-by-growth tablespace marks the table as
             // partitioned by size. This can set IsPartitioned even when no partitions were loaded
             // above.
-            if (cnsTable.DSSize.Value > 0 || cnsTable.TablespaceType == CNS2Tablespace.TypeInd.PBGTablespace)
+            if (cnsTable.DSSize.Value > 0 || cnsTable.TablespaceType == CNS2Tablespace.TypeInd.GROWTH)
             {
                 _tableProps.IsPartitioned = true;
                 _tableProps.IsPartitionedBySize = true;

@@ -370,7 +370,7 @@ namespace Quest.Toad.DB2.Doe.TableZOS
                         bool searchWildcard = false;
                         // searchWildcard is set by the lookup. If it comes back false, the column
                         // gets an error even when its type name matches.
-                        CNS2Datatype correctDataType = CNS2Column_ZOS.GetDatatypeForGeneratedExpr(columnProps.GeneratedExpression, columnProps.Length, ref searchWildcard);
+                        CNS2Datatype correctDataType = CNS2Column_ZOS.GetDatatypeForGeneratedExpr(columnProps.GeneratedExpression, columnProps.Length, out searchWildcard);
                         if (correctDataType != null && (columnProps.DatatypeTrl == null || columnProps.DatatypeTrl.Name != correctDataType.GetName() || !searchWildcard))
                         {
                             scriptInfo.Errors.Add(new ScriptError(

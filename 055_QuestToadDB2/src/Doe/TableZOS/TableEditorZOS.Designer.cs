@@ -33,7 +33,7 @@ namespace Quest.Toad.DB2.Doe.TableZOS {
             this.propertyGrid = new Quest.Toad.GlobalizedProperties.LivePropertyGrid();
             this.panelTop = new System.Windows.Forms.Panel();
             this.tbName = new DevExpress.XtraEditors.TextEdit();
-            this.schemaListControl = new Quest.Toad.DB2.Doe.TableZOS.SchemaListControl();
+            this.schemaListControl = new Quest.Toad.DB2.Doe.SchemaListControl();
             this.labelName = new System.Windows.Forms.Label();
             this.labelCreator = new System.Windows.Forms.Label();
             this.pageColumns = new Quest.Toad.Doe.Base.DoePageControl();
@@ -53,7 +53,7 @@ namespace Quest.Toad.DB2.Doe.TableZOS {
             this.moveUp = new DevExpress.XtraEditors.SimpleButton();
             this.columnPropertyGrid = new Quest.Toad.GlobalizedProperties.LivePropertyGrid();
             this.pagePartitions = new Quest.Toad.Doe.Base.DoePageControl();
-            this.partitionControl = new Quest.Toad.DB2.Doe.TableZOS.IndexPartitionsControl();
+            this.partitionControl = new Quest.Toad.DB2.Doe.IndexPartitionsControl();
             this.panelPartitionButtons = new DevExpress.XtraEditors.PanelControl();
             this.btnRemovePartition = new DevExpress.XtraEditors.SimpleButton();
             this.buttonAddPartition = new DevExpress.XtraEditors.SimpleButton();
@@ -547,7 +547,7 @@ namespace Quest.Toad.DB2.Doe.TableZOS {
             this.helpTopicProvider.SetHelpFile(this.partitionControl, "");
             this.helpTopicProvider.SetHelpTopic(this.partitionControl, "");
             this.partitionControl.Name = "partitionControl";
-            this.partitionControl.ObjectType = Quest.Toad.DB2.Doe.TableZOS.ObjectType.Table;
+            this.partitionControl.ObjectType = Quest.Toad.DB2.Doe.ObjectType.Table;
             this.partitionControl.TabStop = false;
             // 
             // panelPartitionButtons

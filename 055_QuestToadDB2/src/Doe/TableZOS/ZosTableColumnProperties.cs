@@ -246,15 +246,15 @@ namespace Quest.Toad.DB2.Doe.TableZOS
                 switch (value)
                 {
                     case TypeChange:
-                        return M.CNS2Column.GenerateTypeInd.RowChange;
+                        return M.CNS2Column.GenerateTypeInd.RowChangeTimestamp;
                     case TypeBegin:
                         return M.CNS2Column.GenerateTypeInd.RowBegin;
                     case TypeEnd:
                         return M.CNS2Column.GenerateTypeInd.RowEnd;
                     case TypeTransaction:
-                        return M.CNS2Column.GenerateTypeInd.TransactionStart;
+                        return M.CNS2Column.GenerateTypeInd.TransactionStartId;
                     case TypeNonDetExpression:
-                        return M.CNS2Column.GenerateTypeInd.NonDetExpression;
+                        return M.CNS2Column.GenerateTypeInd.NonDeterministicExpression;
                     default:
                         return M.CNS2Column.GenerateTypeInd.None;
                 }

@@ -54,7 +54,7 @@ namespace Quest.Toad.DB2.Doe.Tablespace
         public bool IsNew { get; set; }
 
         [Browsable(false)]
-        public ContainerPartitions Partitions { get; private set; }
+        public ContainerPartitions Partitions { get; set; }
 
         /// <summary>The editor's tree node of the container.</summary>
         [Browsable(false)]

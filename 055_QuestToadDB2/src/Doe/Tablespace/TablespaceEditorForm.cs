@@ -84,7 +84,7 @@ namespace Quest.Toad.DB2.Doe.Tablespace
                 long.TryParse(stripeSet, out m_stripeSet);
                 m_partition = 0;
                 int.TryParse(partition, out m_partition);
-                m_changeType = CNS2Tablespace_UDB.TSContainer.ChangeSizeInd.None;
+                m_changeType = CNS2Tablespace_UDB.TSContainer.ChangeSizeInd.Resize;
                 m_origSize = origSize;
                 m_sizeChange = string.Empty;
             }
@@ -113,20 +113,20 @@ namespace Quest.Toad.DB2.Doe.Tablespace
             /// </summary>
             public void Adjust(CNS2Tablespace_UDB.TSContainer.ChangeSizeInd changeType, string sizeAmount)
             {
-                if (string.IsNullOrEmpty(m_sizeChange) || changeType == CNS2Tablespace_UDB.TSContainer.ChangeSizeInd.None)
+                if (string.IsNullOrEmpty(m_sizeChange) || changeType == CNS2Tablespace_UDB.TSContainer.ChangeSizeInd.Resize)
                 {
                     m_changeType = changeType;
                     m_sizeChange = sizeAmount;
                 }
-                else if (m_changeType == CNS2Tablespace_UDB.TSContainer.ChangeSizeInd.None)
+                else if (m_changeType == CNS2Tablespace_UDB.TSContainer.ChangeSizeInd.Resize)
                 {
-                    if (changeType == CNS2Tablespace_UDB.TSContainer.ChangeSizeInd.Sum)
+                    if (changeType == CNS2Tablespace_UDB.TSContainer.ChangeSizeInd.Extend)
                         Add(sizeAmount);
                     else
                         Subtract(m_sizeChange, sizeAmount);
                 }
-                else if ((m_changeType == CNS2Tablespace_UDB.TSContainer.ChangeSizeInd.Sum && changeType == CNS2Tablespace_UDB.TSContainer.ChangeSizeInd.Sum) ||
-                    (m_changeType == CNS2Tablespace_UDB.TSContainer.ChangeSizeInd.Subtract && changeType == CNS2Tablespace_UDB.TSContainer.ChangeSizeInd.Subtract))
+                else if ((m_changeType == CNS2Tablespace_UDB.TSContainer.ChangeSizeInd.Extend && changeType == CNS2Tablespace_UDB.TSContainer.ChangeSizeInd.Extend) ||
+                    (m_changeType == CNS2Tablespace_UDB.TSContainer.ChangeSizeInd.Reduce && changeType == CNS2Tablespace_UDB.TSContainer.ChangeSizeInd.Reduce))
                     Add(sizeAmount);
                 else
                 {
@@ -135,7 +135,7 @@ namespace Quest.Toad.DB2.Doe.Tablespace
                     int compare = Compare(sizeAmount);
                     if (compare == 0)
                     {
-                        m_changeType = CNS2Tablespace_UDB.TSContainer.ChangeSizeInd.None;
+                        m_changeType = CNS2Tablespace_UDB.TSContainer.ChangeSizeInd.Resize;
                         m_sizeChange = string.Empty;
                     }
                     else if (compare < 0)
@@ -768,10 +768,10 @@ namespace Quest.Toad.DB2.Doe.Tablespace
 
             switch (node.Type)
             {
-                case CNS2Tablespace.TypeInd.Regular:
+                case CNS2Tablespace.TypeInd.REGULAR:
                     m_tablespaceProperties.TSDataType = TSType.REGULAR;
                     break;
-                case CNS2Tablespace.TypeInd.Large:
+                case CNS2Tablespace.TypeInd.LARGE:
                     m_tablespaceProperties.TSDataType = TSType.LARGE;
                     break;
                 case CNS2Tablespace.TypeInd.SYSTEM_TEMPORARY:
@@ -788,7 +788,7 @@ namespace Quest.Toad.DB2.Doe.Tablespace
             TSManagedByAuto managedByAuto = TSManagedByAuto.SYSTEM;
             this.CurrentContainerType = ContainerType.System;
 
-            if (node.ManagedBy == CNS2Tablespace.StorageManagementInd.DMS)
+            if (node.ManagedBy == CNS2Tablespace.StorageManagementInd.DATABASE)
             {
                 managedBy = TSManagedBy.DATABASE;
                 managedByAuto = TSManagedByAuto.DATABASE;
@@ -928,7 +928,7 @@ namespace Quest.Toad.DB2.Doe.Tablespace
         private void Init89Properties(CNS2Tablespace_UDB node)
         {
             m_tablespaceProperties.FSCaching = node.FileSystemCaching;
-            if (node.ManagedBy == CNS2Tablespace.StorageManagementInd.Auto)
+            if (node.ManagedBy == CNS2Tablespace.StorageManagementInd.AUTOMATIC_STORAGE)
             {
                 m_tablespaceProperties.ManagedByAuto = TSManagedByAuto.AUTOMATIC;
             }
@@ -1487,7 +1487,7 @@ namespace Quest.Toad.DB2.Doe.Tablespace
                     else if (origSize != container.Size)
                     {
                         foreach (Quest.Toad.Trl.ITrl trlPartition in container.Partitions.PartitionList)
-                            this.RecordContainerAction(container, trlPartition.Name, CNS2Tablespace_UDB.TSContainer.ChangeSizeInd.None, container.Size);
+                            this.RecordContainerAction(container, trlPartition.Name, CNS2Tablespace_UDB.TSContainer.ChangeSizeInd.Resize, container.Size);
                         this.SetStorage();
                     }
                     else if (origPartitions != container.Partitions.ToString())
@@ -1554,7 +1554,7 @@ namespace Quest.Toad.DB2.Doe.Tablespace
             else if (this.IsAlter && bSizeChange && !container.IsNew)
             {
                 foreach (Quest.Toad.Trl.ITrl trlPartition in container.Partitions.PartitionList)
-                    this.RecordContainerAction(container, trlPartition.Name, CNS2Tablespace_UDB.TSContainer.ChangeSizeInd.None, container.Size);
+                    this.RecordContainerAction(container, trlPartition.Name, CNS2Tablespace_UDB.TSContainer.ChangeSizeInd.Resize, container.Size);
                 this.SetStorage();
             }
         }
@@ -1605,7 +1605,7 @@ namespace Quest.Toad.DB2.Doe.Tablespace
                         }
                         else
                         {
-                            container.Size = containerSizePropertyControl.PropertyValue;
+                            container.Size = (string)containerSizePropertyControl.PropertyValue;
                         }
                         container.OnPropertiesUpdated(m_tablespaceProperties, null);
                         container.PropertiesUpdated += this.ContainerPropertiesUpdated;
@@ -1784,16 +1784,16 @@ namespace Quest.Toad.DB2.Doe.Tablespace
                         string origStripHSize = node[4] as string;
                         origSize = TablespaceProperties.XlateSizeText(origStripHSize, m_tablespaceProperties.PageSize);
 
-                        CNS2Tablespace_UDB.TSContainer.ChangeSizeInd oper = CNS2Tablespace_UDB.TSContainer.ChangeSizeInd.None;
+                        CNS2Tablespace_UDB.TSContainer.ChangeSizeInd oper = CNS2Tablespace_UDB.TSContainer.ChangeSizeInd.Resize;
                         switch (sizeEditor.ActionIndex)
                         {
                             case 0: // Increase
                                 origSize += newSize;
-                                oper = CNS2Tablespace_UDB.TSContainer.ChangeSizeInd.Sum;
+                                oper = CNS2Tablespace_UDB.TSContainer.ChangeSizeInd.Extend;
                                 break;
                             case 1: // Decrease
                                 origSize -= newSize;
-                                oper = CNS2Tablespace_UDB.TSContainer.ChangeSizeInd.Subtract;
+                                oper = CNS2Tablespace_UDB.TSContainer.ChangeSizeInd.Reduce;
                                 break;
                             case 2: // Replace
                                 origSize = newSize;
@@ -2661,19 +2661,19 @@ namespace Quest.Toad.DB2.Doe.Tablespace
             }
             if (managedByValue == TSManagedByAuto.SYSTEM.ToString())
             {
-                tablespace.ManagedBy = CNS2Tablespace.StorageManagementInd.SMS;
+                tablespace.ManagedBy = CNS2Tablespace.StorageManagementInd.SYSTEM;
             }
             else if (managedByValue == TSManagedByAuto.DATABASE.ToString())
             {
-                tablespace.ManagedBy = CNS2Tablespace.StorageManagementInd.DMS;
+                tablespace.ManagedBy = CNS2Tablespace.StorageManagementInd.DATABASE;
             }
             else if (managedByValue == TSManagedByAuto.AUTOMATIC.ToString())
             {
-                tablespace.ManagedBy = CNS2Tablespace.StorageManagementInd.Auto;
+                tablespace.ManagedBy = CNS2Tablespace.StorageManagementInd.AUTOMATIC_STORAGE;
             }
             else
             {
-                tablespace.ManagedBy = CNS2Tablespace.StorageManagementInd.SMS;
+                tablespace.ManagedBy = CNS2Tablespace.StorageManagementInd.SYSTEM;
 
             }
             if (this.Connection.Version >= Constants.Versions.V10)
@@ -2686,10 +2686,10 @@ namespace Quest.Toad.DB2.Doe.Tablespace
             switch (m_tablespaceProperties.TSDataType)
             {
                 case TSType.REGULAR:
-                    tablespace.Type = CNS2Tablespace.TypeInd.Regular;
+                    tablespace.Type = CNS2Tablespace.TypeInd.REGULAR;
                     break;
                 case TSType.LARGE:
-                    tablespace.Type = CNS2Tablespace.TypeInd.Large;
+                    tablespace.Type = CNS2Tablespace.TypeInd.LARGE;
                     break;
                 case TSType.SYSTEM_TEMPORARY:
                     tablespace.Type = CNS2Tablespace.TypeInd.SYSTEM_TEMPORARY;
@@ -2698,7 +2698,7 @@ namespace Quest.Toad.DB2.Doe.Tablespace
                     tablespace.Type = CNS2Tablespace.TypeInd.USER_TEMPORARY;
                     break;
                 default:
-                    tablespace.Type = CNS2Tablespace.TypeInd.Regular;
+                    tablespace.Type = CNS2Tablespace.TypeInd.REGULAR;
                     break;
             }
 
@@ -2786,7 +2786,7 @@ namespace Quest.Toad.DB2.Doe.Tablespace
                         containerType = (container.Type == TSContainerType.File) ?
                             CNS2Tablespace_UDB.TSContainer.TypeInd.File : CNS2Tablespace_UDB.TSContainer.TypeInd.Device;
                         // SMS containers have no size, so 0 is written.
-                        containerSize = tablespace.ManagedBy == CNS2Tablespace.StorageManagementInd.SMS ? (SizeExt)0 : GenerateSizeExt(container.Size);
+                        containerSize = tablespace.ManagedBy == CNS2Tablespace.StorageManagementInd.SYSTEM ? (SizeExt)0 : GenerateSizeExt(container.Size);
 
                         long containerStripeSet = 0;
                         long.TryParse(container.StripeSet, out containerStripeSet);

@@ -147,15 +147,15 @@ namespace Quest.Toad.DB2.Doe.Trigger
                 rbInsteadOf.CheckedChanged -= new EventHandler(this.TriggerTiming_Changed);
                 switch (node.Timing)
                 {
-                    case CNS2Trigger.TimingInd.AfterTiming:
+                    case CNS2Trigger.TimingInd.AFTER:
                         rbAfter.Checked = true;
                         break;
 
-                    case CNS2Trigger.TimingInd.BeforeTiming:
+                    case CNS2Trigger.TimingInd.BEFORE:
                         rbBefore.Checked = true;
                         break;
 
-                    case CNS2Trigger.TimingInd.InsteadOfTiming:
+                    case CNS2Trigger.TimingInd.INSTEAD_OF:
                         rbInsteadOf.Checked = true;
                         break;
                 }
@@ -166,15 +166,15 @@ namespace Quest.Toad.DB2.Doe.Trigger
                 {
                     switch (ind2)
                     {
-                        case CNS2Trigger.EventInd.Insert:
+                        case CNS2Trigger.EventInd.INSERT:
                             insertCheckEdit.Checked = true;
                             break;
 
-                        case CNS2Trigger.EventInd.Delete:
+                        case CNS2Trigger.EventInd.DELETE:
                             deleteCheckEdit.Checked = true;
                             break;
 
-                        case CNS2Trigger.EventInd.Update:
+                        case CNS2Trigger.EventInd.UPDATE:
                             updateCheckEdit.Checked = true;
                             break;
                     }
@@ -269,17 +269,17 @@ namespace Quest.Toad.DB2.Doe.Trigger
 
             if (rbAfter.Checked)
             {
-                trigger.Timing = CNS2Trigger.TimingInd.AfterTiming;
+                trigger.Timing = CNS2Trigger.TimingInd.AFTER;
             }
             else if (rbBefore.Checked)
             {
-                trigger.Timing = CNS2Trigger.TimingInd.BeforeTiming;
+                trigger.Timing = CNS2Trigger.TimingInd.BEFORE;
             }
             // Tested apart from after and before. The three share radio group 1, so at most one of
             // them is checked.
             if (rbInsteadOf.Checked)
             {
-                trigger.Timing = CNS2Trigger.TimingInd.InsteadOfTiming;
+                trigger.Timing = CNS2Trigger.TimingInd.INSTEAD_OF;
             }
 
             // Events are rebuilt from scratch, so unchecking one in the form removes it from the
@@ -287,15 +287,15 @@ namespace Quest.Toad.DB2.Doe.Trigger
             trigger.Events.Clear();
             if (insertCheckEdit.Checked)
             {
-                trigger.Events.Add(CNS2Trigger.EventInd.Insert);
+                trigger.Events.Add(CNS2Trigger.EventInd.INSERT);
             }
             if (deleteCheckEdit.Checked)
             {
-                trigger.Events.Add(CNS2Trigger.EventInd.Delete);
+                trigger.Events.Add(CNS2Trigger.EventInd.DELETE);
             }
             if (updateCheckEdit.Checked)
             {
-                trigger.Events.Add(CNS2Trigger.EventInd.Update);
+                trigger.Events.Add(CNS2Trigger.EventInd.UPDATE);
             }
 
             if (rbRow.Checked)

@@ -60,7 +60,7 @@ namespace Quest.Toad.DB2.Doe.Variable
             _dataType = obj.SourceDataType.Clone();
             switch (obj.SourceDataType.TypeInd)
             {
-                case DataTypeInd.DB2_ARRAY:
+                case DataTypeInd.ARRAY:
                     _baseObject = BaseObjectEnum.ArrayType;
                     break;
                 case DataTypeInd.CURSOR:
@@ -69,7 +69,7 @@ namespace Quest.Toad.DB2.Doe.Variable
                 case DataTypeInd.DISTINCT:
                     _baseObject = BaseObjectEnum.DistinctType;
                     break;
-                case DataTypeInd.DB2_ROW:
+                case DataTypeInd.Row:
                     _baseObject = BaseObjectEnum.RowType;
                     break;
                 case DataTypeInd.REF:
@@ -82,7 +82,7 @@ namespace Quest.Toad.DB2.Doe.Variable
 
             // An UNKNOWN built-in type leaves BuiltInType at its defaults and falls through to the
             // Custom branch check below.
-            if (_baseObject == BaseObjectEnum.BuiltInType && _dataType.TypeInd != DataTypeInd.UNKNOWN)
+            if (_baseObject == BaseObjectEnum.BuiltInType && _dataType.TypeInd != DataTypeInd.Unknown)
             {
                 BuiltInType.ItemType = BuildInTypeConvertor.StringToBuildInType(_dataType.TypeInd.ToString());
                 BuiltInType.Length = obj.SourceDataType.Precision;
@@ -131,7 +131,7 @@ namespace Quest.Toad.DB2.Doe.Variable
 
             // Default is read as null-or-not before Value is set, since setting DefaultIsNull to
             // Yes clears Value.
-            _defaultValue.DefaultOrConstant = obj.IsConstant ? DefaultOrConstantEnum.Constant : DefaultOrConstantEnum.Default;
+            _defaultValue.DefaultOrConstant = obj.IsConstant ? VariableZOS.DefaultOrConstantEnum.Constant : VariableZOS.DefaultOrConstantEnum.Default;
             _defaultValue.DefaultIsNull = obj.Default == null ? NoYesEnum.Yes : NoYesEnum.No;
             _defaultValue.Value = obj.Default;
 
@@ -183,12 +183,12 @@ namespace Quest.Toad.DB2.Doe.Variable
                 if (_baseObject != BaseObjectEnum.BuiltInType)
                 {
                     _dataType.TypeInd = _baseObject == BaseObjectEnum.ArrayType
-                        ? DataTypeInd.DB2_ARRAY
+                        ? DataTypeInd.ARRAY
                         : _baseObject == BaseObjectEnum.CursorType
                             ? DataTypeInd.CURSOR
                             : _baseObject == BaseObjectEnum.DistinctType
                                 ? DataTypeInd.DISTINCT
-                                : _baseObject == BaseObjectEnum.RowType ? DataTypeInd.DB2_ROW : DataTypeInd.REF;
+                                : _baseObject == BaseObjectEnum.RowType ? DataTypeInd.Row : DataTypeInd.REF;
                 }
                 else
                 {
@@ -209,7 +209,7 @@ namespace Quest.Toad.DB2.Doe.Variable
                 // Scale and FOR BIT DATA are copied even for user-defined types, taken from the
                 // hidden built-in settings.
                 _dataType.Scale = BuiltInType.Scale;
-                _dataType.Subtype = BuiltInType.ForBitData ? CNS2Datatype.SubtypeInd.FOR_BIT_DATA : CNS2Datatype.SubtypeInd.NULL;
+                _dataType.Subtype = BuiltInType.ForBitData ? CNS2Datatype.SubtypeInd.FOR_BIT_DATA : CNS2Datatype.SubtypeInd.NONE;
 
                 // A null TypeName leaves whatever Custom id the cloned type already had; an empty
                 // name from a base object change still goes through.

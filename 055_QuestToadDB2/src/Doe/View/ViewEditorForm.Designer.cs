@@ -305,7 +305,7 @@ namespace Quest.Toad.DB2.Doe.View
         public static void CreateFromSql(object sender, ITrl trl, string sql)
         {
             ViewEditorForm form = new ViewEditorForm();
-            form.Connection = trl.Connection;
+            form.Connection = (Quest.Toad.Db.Connection)trl.Connection;
             if (form.HandleType(trl))
             {
                 form.Trl = trl;
@@ -808,10 +808,10 @@ namespace Quest.Toad.DB2.Doe.View
 
             switch (view.CheckOption)
             {
-                case CNS2View.CheckOptionInd.Cascaded:
+                case CNS2View.CheckOptionInd.CASCADED:
                     rbCascade.Checked = true;
                     break;
-                case CNS2View.CheckOptionInd.Local:
+                case CNS2View.CheckOptionInd.LOCAL:
                     rbLocal.Checked = true;
                     break;
                 default:
@@ -919,11 +919,11 @@ namespace Quest.Toad.DB2.Doe.View
             }
             if (rbLocal.Checked)
             {
-                view.CheckOption = CNS2View.CheckOptionInd.Local;
+                view.CheckOption = CNS2View.CheckOptionInd.LOCAL;
             }
             else if (rbCascade.Checked)
             {
-                view.CheckOption = CNS2View.CheckOptionInd.Cascaded;
+                view.CheckOption = CNS2View.CheckOptionInd.CASCADED;
             }
             else
             {

@@ -564,7 +564,7 @@ for fetch only with ur";
             }
         }
 
-        private void GetTableExceptions(string objschema, string objname, ObjectTrl trl)
+        private void GetTableExceptions(string objschema, string objname, ITrl trl)
         {
             using (var busy = new Busy())
             {
@@ -669,7 +669,7 @@ for fetch only with ur";
             }
         }
 
-        private void GetTableExceptionsForTs(string objschema, string objname, DateTime dtstatstime, ObjectTrl trl)
+        private void GetTableExceptionsForTs(string objschema, string objname, DateTime dtstatstime, ITrl trl)
         {
             using (var busy = new Busy())
             {
@@ -984,7 +984,7 @@ for fetch only with ur";
             return;
         }
 
-        private void GetIndexExceptions(string objschema, string objname, ObjectTrl trl)
+        private void GetIndexExceptions(string objschema, string objname, ITrl trl)
         {
             using (var busy = new Busy())
             {

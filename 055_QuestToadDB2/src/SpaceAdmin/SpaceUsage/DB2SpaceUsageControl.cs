@@ -14,7 +14,7 @@ namespace Quest.Toad.DB2.SpaceAdmin.SpaceUsage
 
 		private static Quest.Toad.Db.Sql m_indextsSql;
 
-		private static Quest.Toad.DB2.Trl.LUWDatabase.DatabaseSpaceUsageDPFTrl m_spaceusageDPFTrl;
+		private Quest.Toad.DB2.Trl.LUWDatabase.DatabaseSpaceUsageDPFTrl m_spaceusageDPFTrl;
 
 		private bool m_bIsPartitioned;
 

@@ -9,6 +9,7 @@ using IBM.Data.DB2;
 using DorleRia.Schema.Common.Pl;
 using Quest.FastData;
 using Quest.Toad.DB2.Common;
+using Quest.Toad.DB2.Trl.Table;
 using Quest.Toad.Db;
 using Quest.Toad.Notification;
 using Quest.Toad.Plugin;

@@ -10,7 +10,7 @@ namespace Quest.Toad.DB2.SpaceAdmin
     {
         private readonly HashSet<KeyValuePair<string, short>> relatedTablespaces = new HashSet<KeyValuePair<string, short>>();
 
-        public CaptureSpaceIndexObject(string tablespaceName, string tablespaceType, string tableSchema, string tableName, short dbPartitionNum, int dataPartitionId,
+        public CaptureSpaceIndexObject(string tablespaceName, short tablespaceType, string tableSchema, string tableName, short dbPartitionNum, int dataPartitionId,
             string schema, string name)
         {
             TablespaceName = tablespaceName;
@@ -26,7 +26,7 @@ namespace Quest.Toad.DB2.SpaceAdmin
         }
 
         public string TablespaceName { get; private set; }
-        public string TablespaceType { get; private set; }
+        public short TablespaceType { get; private set; }
         public string TableSchema { get; private set; }
         public string TableName { get; private set; }
         public short DbPartitionNum { get; private set; }

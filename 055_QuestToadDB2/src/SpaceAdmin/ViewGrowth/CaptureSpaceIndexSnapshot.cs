@@ -8,7 +8,7 @@ namespace Quest.Toad.DB2.SpaceAdmin
     /// </summary>
     public sealed class CaptureSpaceIndexSnapshot
     {
-        public CaptureSpaceIndexSnapshot(DB2TimeStamp snapshotTimeStamp, string tablespaceName, string tablespaceType, string tableSchema, string tableName,
+        public CaptureSpaceIndexSnapshot(DB2TimeStamp snapshotTimeStamp, string tablespaceName, short tablespaceType, string tableSchema, string tableName,
             short dbPartitionNum, int dataPartitionId, string schema, string name)
         {
             SnapshotTimeStamp = snapshotTimeStamp;
@@ -24,7 +24,7 @@ namespace Quest.Toad.DB2.SpaceAdmin
 
         public DB2TimeStamp SnapshotTimeStamp { get; private set; }
         public string TablespaceName { get; private set; }
-        public string TablespaceType { get; private set; }
+        public short TablespaceType { get; private set; }
         public string TableSchema { get; private set; }
         public string TableName { get; private set; }
         public short DbPartitionNum { get; private set; }

@@ -10,7 +10,7 @@ namespace Quest.Toad.DB2.SpaceAdmin
     {
         private readonly HashSet<KeyValuePair<string, short>> relatedTablespaces = new HashSet<KeyValuePair<string, short>>();
 
-        public CaptureSpaceTableObject(string tablespaceName, string tablespaceType, string schema, string name, short dbPartitionNum, int dataPartitionId)
+        public CaptureSpaceTableObject(string tablespaceName, short tablespaceType, string schema, string name, short dbPartitionNum, int dataPartitionId)
         {
             TablespaceName = tablespaceName;
             TablespaceType = tablespaceType;
@@ -23,7 +23,7 @@ namespace Quest.Toad.DB2.SpaceAdmin
         }
 
         public string TablespaceName { get; private set; }
-        public string TablespaceType { get; private set; }
+        public short TablespaceType { get; private set; }
         public string Schema { get; private set; }
         public string Name { get; private set; }
         public short DbPartitionNum { get; private set; }

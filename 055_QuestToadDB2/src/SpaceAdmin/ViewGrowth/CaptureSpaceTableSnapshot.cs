@@ -5,7 +5,7 @@ namespace Quest.Toad.DB2.SpaceAdmin
     /// <summary>One captured row of a table's space history (QUEST.SH_TABLES); sizes are in KB as ADMIN_GET_TAB_INFO gives them.</summary>
     public class CaptureSpaceTableSnapshot
     {
-        public CaptureSpaceTableSnapshot(DB2TimeStamp snapshotTimeStamp, string tablespaceName, string tablespaceType, string schema, string name, short dbPartitionNum, int dataPartitionId)
+        public CaptureSpaceTableSnapshot(DB2TimeStamp snapshotTimeStamp, string tablespaceName, short tablespaceType, string schema, string name, short dbPartitionNum, int dataPartitionId)
         {
             SnapshotTimeStamp = snapshotTimeStamp;
             TablespaceName = tablespaceName;
@@ -18,7 +18,7 @@ namespace Quest.Toad.DB2.SpaceAdmin
 
         public DB2TimeStamp SnapshotTimeStamp { get; private set; }
         public string TablespaceName { get; private set; }
-        public string TablespaceType { get; private set; }
+        public short TablespaceType { get; private set; }
         public string Schema { get; private set; }
         public string Name { get; private set; }
         public short DbPartitionNum { get; private set; }

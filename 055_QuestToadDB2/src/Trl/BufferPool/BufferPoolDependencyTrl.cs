@@ -136,7 +136,7 @@ namespace Quest.Toad.DB2.Trl.BufferPool
         {
             get 
             { 
-                return (int)Images.BufferPool; 
+                return (int)DB2Images.BufferPool; 
             }
         }
 

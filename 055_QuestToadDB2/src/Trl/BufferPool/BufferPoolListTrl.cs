@@ -86,7 +86,7 @@ namespace Quest.Toad.DB2.Trl.BufferPool
                 this.Sql = sqlBufferPoolsSubset;
                 m_bDB2CmdSupported = false;
             }
-            this.imageIndex = (int)Images.BufferPool;
+            this.imageIndex = (int)Common.DB2Images.BufferPool;
         }
 
         /// <summary>

@@ -66,7 +66,7 @@ namespace Quest.Toad.DB2.Trl.BufferPool
                     // kept.
                     foreach (IParserChunk chunk in ((DB2ToadConnection)this.Connection).Parser.Chunks(this.bpCmd))
                     {
-                        context.Chunk = chunk;
+                        context.Chunk = ParserShell.ToChunk(chunk);
                         context.SetSql(chunk.Text);
                         ((Connection)this.Connection).SpecialExecute(context);
                         if (context.Result is System.Collections.Generic.List<Quest.FastData.FastTable>)

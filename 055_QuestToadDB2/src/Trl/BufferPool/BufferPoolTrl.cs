@@ -26,7 +26,7 @@ namespace Quest.Toad.DB2.Trl.BufferPool
         public BufferPoolTrl(string trl, IConnection conn, object bufferPoolID)
             : base(trl, conn)
         {
-            this.ImageIndex = (int)Images.BufferPool;
+            this.ImageIndex = (int)Common.DB2Images.BufferPool;
             this.m_BufferPoolID = bufferPoolID;
             // Linux/Unix/Windows pool names beginning with "IBM" are marked as system objects.
             if (conn.Type == "DB2" && this.Parser.DatabaseObject.StartsWith("IBM"))
@@ -44,7 +44,7 @@ namespace Quest.Toad.DB2.Trl.BufferPool
         public BufferPoolTrl(string trl, IConnection conn, string name)
             : base(trl, conn)
         {
-            this.ImageIndex = (int)Images.BufferPool;
+            this.ImageIndex = (int)Common.DB2Images.BufferPool;
             this.m_BPName = name;
         }
         /// <summary>

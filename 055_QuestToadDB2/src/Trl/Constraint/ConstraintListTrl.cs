@@ -198,7 +198,7 @@ select {{Count(Start)}} ConstName, TabOwner, TabName, Type, Enforced {{Count(End
 
             // Enforced is set only for unique and foreign keys; any value other than Y or N leaves
             // the child's default untouched.
-            if (trl.ConstraintType == SQLObject.Unique || trl.ConstraintType == SQLObject.ForeignKey)
+            if (trl.ConstraintType == SQLObject.UniqueConstraint || trl.ConstraintType == SQLObject.ForeignKey)
             {
                 // Only the all-schemas statements name a column ENFORCED, so single-schema lists
                 // never set Enforced.

@@ -33,15 +33,15 @@ namespace Quest.Toad.DB2.Trl.Constraint
 				{
 					case "KEYPRIMARY":
 						ImageIndex = 58;
-						_constraintType = SQLObject.Primary_Key;
+						_constraintType = SQLObject.PrimaryKey;
 						return;
 					case "KEYFOREIGN":
 						ImageIndex = 490;
-						_constraintType = SQLObject.Foreign_Key;
+						_constraintType = SQLObject.ForeignKey;
 						return;
 					case "KEYUNIQUE":
 						ImageIndex = 88;
-						_constraintType = SQLObject.Unique_Key;
+						_constraintType = SQLObject.UniqueConstraint;
 						return;
 					case "CHECK":
 						ImageIndex = 213;
@@ -54,15 +54,15 @@ namespace Quest.Toad.DB2.Trl.Constraint
 			{
 				case "P":
 					ImageIndex = 58;
-					_constraintType = SQLObject.Primary_Key;
+					_constraintType = SQLObject.PrimaryKey;
 					return;
 				case "F":
 					ImageIndex = 490;
-					_constraintType = SQLObject.Foreign_Key;
+					_constraintType = SQLObject.ForeignKey;
 					return;
 				case "U":
 					ImageIndex = 88;
-					_constraintType = SQLObject.Unique_Key;
+					_constraintType = SQLObject.UniqueConstraint;
 					return;
 				case "K":
 				case "I":

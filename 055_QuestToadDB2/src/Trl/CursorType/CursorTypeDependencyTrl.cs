@@ -314,7 +314,7 @@ FOR FETCH ONLY WITH UR ",
         {
             get
             {
-                return DB2TrlImageOffset.UserDefinedType;
+                return (int)Common.DB2Images.UserDefinedType;
             }
         }
 

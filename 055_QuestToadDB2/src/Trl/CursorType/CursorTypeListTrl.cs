@@ -30,7 +30,7 @@ namespace Quest.Toad.DB2.Trl.CursorType
         }
 
         private CursorTypeListTrl(string trl, IConnection conn)
-            : base(GlobalString.CursorTypes, DB2TrlImageOffset.UserDefinedType, DB2VersionStrings.V8, trl, conn)
+            : base(GlobalString.CursorTypes, (int)Common.DB2Images.UserDefinedType, DB2VersionStrings.V8, trl, conn)
         {
         }
 

@@ -14,7 +14,7 @@ namespace Quest.Toad.DB2.Trl.LUWDatabase
 
         protected override object EncapsulateData(object data)
         {
-            return new Cache.DBObjectLiveCache(this, data);
+            return new global::Quest.Toad.Cache.DBObjectLiveCache(this, data);
         }
         public override string Description { get { return Global.GetString("LUW Database Real Time Statistics for Table"); } set { } }
         public string HelpTopic { get { return "14"; } }

@@ -90,7 +90,7 @@ namespace Quest.Toad.DB2.Trl.LUWDatabase
                     trls.Add(new ShowClientApplicationsTrl(Location + "/APPLICATIONS", Connection));
 
                     // With no active interface detected, the utilities folder is still added.
-                    if (DB2Utils.ActiveDB2Interface == null || DB2Utils.ActiveDB2Interface.InstallationType != DB2InstallationType.Client)
+                    if (DB2Utils.ActiveDB2Interface == null || DB2Utils.ActiveDB2Interface.InstallationType != DB2InstallationType.DataServerClient)
                     {
                         trls.Add(new UtilityDetailTrlV8(Location + "/UTILITIES", Connection));
                     }

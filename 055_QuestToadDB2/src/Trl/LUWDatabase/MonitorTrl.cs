@@ -149,7 +149,7 @@ namespace Quest.Toad.DB2.Trl.LUWDatabase
                 // null and nothing is cached, so the check runs again on each call.
                 if (monitor == null)
 				{
-					if ((this.Connection.ConnectOptions as DB2ConnectMediator).DB2ConnectionMethod == DB2ConnectionMethod.ODBC)
+					if ((this.Connection.ConnectOptions as DB2ConnectMediator).DB2ConnectionMethod == DB2ConnectionMethod.ODBCDriver)
 						return null;
 
 					// The admin-library monitor needs the admin DLL and a connection type other

@@ -51,7 +51,7 @@ namespace Quest.Toad.DB2.Trl.LUWDatabase
 					}
 					if (parserChunk != null)
 					{
-						specialExecuteContext.Chunk = parserChunk;
+						specialExecuteContext.Chunk = global::Quest.Toad.Parser.ParserShell.ToChunk(parserChunk);
 						specialExecuteContext.SetSql(((QP5.IParsable)parserChunk).Text);
 						((Quest.Toad.Db.Connection)Connection).SpecialExecute(specialExecuteContext);
 						fastTable = (specialExecuteContext.Result as Quest.FastData.FastTable);

@@ -555,7 +555,7 @@ FOR FETCH ONLY WITH UR", "DB2", "9.0");
 		/// is shown.
 		/// </summary>
 		public int ImageIndex {
-			get { return (int)DB2ImageIndex.Package; }
+			get { return (int)Common.DB2Images.Package; }
 		}
 
 		public int SelectedImageIndex {
@@ -563,7 +563,7 @@ FOR FETCH ONLY WITH UR", "DB2", "9.0");
 		}
 
 		public int StateImageIndex {
-			get { return (int)DB2StateImageIndex.None; }
+			get { return (int)StateImages.None; }
 		}
 
 		#endregion

@@ -461,11 +461,11 @@ namespace Quest.Toad.DB2.Trl.Package
 
             if (packageOptions != null)
 		    {
-                if (packageOptions.PlanmgmtScope == PackageZOS.PlanmgmtScopeEnum.All)
+                if (packageOptions.PlanmgmtScope == Doe.PackageZOS.PlanmgmtScopeEnum.All)
                 {
                     s += " PLANMGMTSCOPE(ALL)";
                 }
-                else if (packageOptions.PlanmgmtScope == PackageZOS.PlanmgmtScopeEnum.Inactive)
+                else if (packageOptions.PlanmgmtScope == Doe.PackageZOS.PlanmgmtScopeEnum.Inactive)
                 {
                     s += " PLANMGMTSCOPE(INACTIVE)";
                 }

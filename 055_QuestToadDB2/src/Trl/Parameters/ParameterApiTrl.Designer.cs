@@ -27,7 +27,7 @@ namespace Quest.Toad.DB2.Trl.Parameters
         {
             databasename = conn.ConnectOptions.Database;
             hostname = conn.ConnectOptions.HostName;
-            ImageIndex = (int)ImageIdx.Parameters;
+            ImageIndex = (int)Common.DB2Images.Parameters;
         }
 
         public override string Description

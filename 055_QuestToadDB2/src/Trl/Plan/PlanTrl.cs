@@ -53,7 +53,7 @@ namespace Quest.Toad.DB2.Trl.Plan
 			OnlyMemory = false;
 
 			// set the paket icon
-			ImageIndex = ((int)PseudoImageIndex.Plan);
+			ImageIndex = ((int)Common.DB2Images.Plan);
 
             // Plans whose names start with DSN are flagged as system objects.
             if (Parser.DatabaseObject.StartsWith("DSN"))

@@ -52,7 +52,7 @@ namespace Quest.Toad.DB2.Trl.Schema
             {
                 SystemObject = true;
             }
-            ImageIndex = (int)Constants.Images.SCHEMA;
+            ImageIndex = (int)Common.DB2Images.Schema;
         }
 
         #region TrlObject overrides

@@ -60,7 +60,7 @@ namespace Quest.Toad.DB2.Trl.Subsystem
 
                     if (parserChunk != null)
                     {
-                        ctxt.Chunk = parserChunk;
+                        ctxt.Chunk = ParserShell.ToChunk(parserChunk);
                         ctxt.SetSql(parserChunk.Text);
                         ((Quest.Toad.Db.Connection)this.Connection).SpecialExecute(ctxt);
 

@@ -91,7 +91,7 @@ namespace Quest.Toad.DB2.Trl.Subsystem
 
 						// The filter values are appended straight after the keyword, so GetSql
 						// must return them already in parentheses.
-						if (info.Detail == Quest.Toad.DB2.Filter.ThreadFilterInfo.DetailEnum.All)
+						if (info.Detail == Quest.Toad.DB2.Common.YesNoEnum.Yes)
 						{
 							command += " DETAIL";
 						}
@@ -113,8 +113,8 @@ namespace Quest.Toad.DB2.Trl.Subsystem
 								}
 								else if (info.LimitType == Quest.Toad.DB2.Filter.ThreadFilterInfo.LimitEnum.Specified
 										 &&
-										 !String.IsNullOrEmpty(info.LimitCount.Value) &&
-										 !String.IsNullOrEmpty(info.LimitCount.Value.Trim(new[] { '0' })))
+										 !String.IsNullOrEmpty(info.LimitCount.Value.ToString()) &&
+										 !String.IsNullOrEmpty(info.LimitCount.Value.ToString().Trim(new[] { '0' })))
 								{
 									command += " LIMIT(" + info.LimitCount.Value + ")";
 								}

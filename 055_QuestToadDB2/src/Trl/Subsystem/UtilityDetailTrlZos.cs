@@ -58,7 +58,7 @@ namespace Quest.Toad.DB2.Trl.Subsystem
                     }
                     if (chunk != null)
                     {
-                        context.Chunk = chunk;
+                        context.Chunk = ParserShell.ToChunk(chunk);
                         context.SetSql(chunk.Text);
                         ((Connection)Connection).SpecialExecute(context);
                         // When the execution returns several tables, only the first is shown; an

@@ -228,7 +228,7 @@ namespace Quest.Toad.DB2.Trl.Synonym
 		/// </summary>
 		public int ImageIndex
 		{
-			get { return (int)CustomImages.Synonym; }
+			get { return (int)Common.DB2Images.Synonym; }
 		}
 
 		/// <summary>

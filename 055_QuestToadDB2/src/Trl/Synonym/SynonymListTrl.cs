@@ -131,7 +131,7 @@ namespace Quest.Toad.DB2.Trl.Synonym
 		/// </summary>
 		public int ImageIndex
 		{
-			get { return (int)CustomImages.Synonym; }
+			get { return (int)Common.DB2Images.Synonym; }
 		}
 
 		/// <summary>

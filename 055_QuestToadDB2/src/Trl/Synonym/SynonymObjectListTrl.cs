@@ -92,7 +92,7 @@ namespace Quest.Toad.DB2.Trl.Synonym
 		/// </summary>
 		public int ImageIndex
 		{
-			get { return (int)CustomImages.Table; }
+			get { return (int)Common.DB2Images.Table; }
 		}
 
 		/// <summary>

@@ -9,6 +9,7 @@ using Quest.Toad.DB2.Queries;
 using System.Collections.Generic;
 using Quest.Toad.DB2.Common;
 using Quest.Toad.DB2.DB;
+using Quest.Toad.DB2.LiveCache;
 
 namespace Quest.Toad.DB2.Trl.Table
 {

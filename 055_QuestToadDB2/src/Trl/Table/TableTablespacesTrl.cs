@@ -82,7 +82,7 @@ namespace Quest.Toad.DB2.Trl.Table
 		{
 			// TrimEnd strips trailing blanks from the catalog name, and Encode keeps the name
 			// usable as one segment of the child location path.
-			return new Table.ColumnTrl(this.Location + "/" + TrlParser.Encode(row[0].ToString().TrimEnd()),
+			return new ColumnTrl(this.Location + "/" + TrlParser.Encode(row[0].ToString().TrimEnd()),
 										this.Connection);
 		}
 		#endregion

@@ -141,7 +141,7 @@ namespace Quest.Toad.DB2.Trl.TableColumns
 			// placeholder names differ per platform for the same reason.
 			switch (cnsType.TypeInd)
 			{
-				case DorleRia.Schema.Common.PlInterfaces.DataTypeInd.BIN_FLOAT:
+				case DorleRia.Schema.Common.PlInterfaces.DataTypeInd.Float:
                     // Off LUW, precision 4 maps to REAL and any other precision to DOUBLE. On LUW
                     // the enum name itself is looked up.
                     if ( !connection.IsLuw() )
@@ -150,20 +150,20 @@ namespace Quest.Toad.DB2.Trl.TableColumns
                         break;
                     }
                     goto default;
-				case DorleRia.Schema.Common.PlInterfaces.DataTypeInd.VARCHAR_BIT:
+				case DorleRia.Schema.Common.PlInterfaces.DataTypeInd.LONG_VARCHAR:
 					trlType = "LONG VARCHAR";
 					break;
 				case DorleRia.Schema.Common.PlInterfaces.DataTypeInd.LONG_VARGRAPHIC:
 					trlType = "LONG VARGRAPHIC";
 					break;
-				case DorleRia.Schema.Common.PlInterfaces.DataTypeInd.DISTINCT_TYPE:
+				case DorleRia.Schema.Common.PlInterfaces.DataTypeInd.Distinct:
                     // Luw = User defined Z = Distinct Type
 					trlType = connection.IsLuw() ? "<User defined>" : "Distinct Type";
 					break;
-                case DorleRia.Schema.Common.PlInterfaces.DataTypeInd.STRUCTURED_TYPE:
+                case DorleRia.Schema.Common.PlInterfaces.DataTypeInd.Structured:
                     trlType = "<Structured type>";
 					break;
-				case DorleRia.Schema.Common.PlInterfaces.DataTypeInd.REFERENCE_TYPE:
+				case DorleRia.Schema.Common.PlInterfaces.DataTypeInd.Reference:
 					trlType = "<Referenced>";
 					break;
 				case DorleRia.Schema.Common.PlInterfaces.DataTypeInd.TIMESTAMP_TZ:

@@ -92,7 +92,7 @@ namespace Quest.Toad.DB2.Trl.Tablespace
 
 		public int ImageIndex
 		{
-			get { return (int)MetaImageIndexes.TablespaceFolder; }
+			get { return (int)Common.DB2Images.TablespaceFolder; }
 		}
 
 		public int SelectedImageIndex

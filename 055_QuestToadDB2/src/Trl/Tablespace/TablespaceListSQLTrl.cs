@@ -383,7 +383,7 @@ namespace Quest.Toad.DB2.Trl.Tablespace
     {
       get
       {
-        return (int) DB.DBPic.Tablespace;
+        return (int) Common.DB2Images.Tablespace;
       }
     }
 

@@ -43,7 +43,7 @@ namespace Quest.Toad.DB2.Trl.UsageList
         {
             // Schema and name are trimmed and then quoted, so the names keep their case. The
             // user's statement terminator is added at the end.
-            return string.Format("DROP USAGE LIST {0}.{1}{2}", DB.DB2TrlParser.DoubleQuote(Parser.Schema.Trim()), DB.DB2TrlParser.DoubleQuote(Parser.DatabaseObject.Trim()), DB2Settings.Instance.StatementTerminator);
+            return string.Format("DROP USAGE LIST {0}.{1}{2}", DB2TrlParser.DoubleQuote(Parser.Schema.Trim()), DB2TrlParser.DoubleQuote(Parser.DatabaseObject.Trim()), DB2Settings.Instance.StatementTerminator);
         }
 
         #region ITrlSource Members

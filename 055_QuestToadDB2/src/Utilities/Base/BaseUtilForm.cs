@@ -8,7 +8,7 @@ namespace Quest.Toad.DB2.Utilities.Base
     /// Base of the utility dialogs (RUNSTATS, REORG, LOAD, IMPORT, REBUILD INDEX...): an editor
     /// that takes the selected nodes, shows the utility's option pages and writes its command.
     /// </summary>
-    public class BaseUtilForm : DB2BaseDoeForm
+    public partial class BaseUtilForm : DB2BaseDoeForm
     {
         /// <summary>The tree of the objects the utility runs on.</summary>
         protected DevExpress.XtraTreeList.TreeList ObjectTreeList { get; } = new DevExpress.XtraTreeList.TreeList();

@@ -16,5 +16,17 @@ namespace Quest.Toad.DB2.Utilities.Import
                 return;
             SourceFile = Path.ChangeExtension(SourceFile, fileType.ToString().ToLowerInvariant());
         }
+
+        /// <summary>The LOGFILE (message file) written by the import, named after the source file and the mode.</summary>
+        public string LogFile { get; set; }
+
+        /// <summary>Names the LOGFILE after the source file and the chosen import mode (e.g. data_insert.log).</summary>
+        public void UpdateImportMode(ImportObjPropLUW.ImpModeEnum importMode)
+        {
+            if (string.IsNullOrEmpty(SourceFile))
+                return;
+            LogFile = Path.Combine(Path.GetDirectoryName(SourceFile) ?? string.Empty,
+                Path.GetFileNameWithoutExtension(SourceFile) + "_" + importMode.ToString().ToLowerInvariant() + ".log");
+        }
     }
 }

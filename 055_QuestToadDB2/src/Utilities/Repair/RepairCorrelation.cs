@@ -5,6 +5,7 @@ using System;
 using System.ComponentModel;
 using System.Windows.Forms.Design;
 using System.Xml.Serialization;
+using Cci = Quest.Toad;
 
 namespace Quest.Toad.DB2.Utilities.Repair
 {

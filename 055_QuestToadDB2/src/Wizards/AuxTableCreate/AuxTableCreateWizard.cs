@@ -910,7 +910,7 @@ namespace Quest.Toad.DB2.Wizards.AuxTableCreate {
 				//auxiliary table.
 				NODEId auxTableId = NODEId.Create(DB2BaseDoeForm.NameToModel(baseTableSchemaControl.SchemaName), SQLObject.Table, DB2BaseDoeForm.NameToModel(txtAuxTableName.Text.TrimEnd()), SQLObject.Database, null);
 				CNS2Table_ZOS auxTableNode = (CNS2Table_ZOS)auxFactory.CreateAddNode(auxTableId);
-				auxTableNode.Type = CNS2Table.TypeInd.Auxiliary;
+				auxTableNode.Type = CNS2Table.TypeInd.Auxilary;
 
 				if (string.IsNullOrEmpty(AuxTableCommentEdit.Text) == false) {
 					auxTableNode.Comments = AuxTableCommentEdit.Text;

@@ -256,7 +256,7 @@ namespace Quest.Toad.DB2.Wizards.DatabaseLUW
                 }
                 // An exception leaves AttachInfo unassigned, but the completion callback below
                 // still runs.
-                AttachInfo = CommandExec.ExecCmd(String.Empty, DB2CLPServer.Required.Attachment, String.Empty, cbxNodes.Text,
+                AttachInfo = CommandExec.ExecCmd(String.Empty, DB2CLPServer.Required.Attach, String.Empty, cbxNodes.Text,
                     userid, password, String.Empty);
             }
             catch

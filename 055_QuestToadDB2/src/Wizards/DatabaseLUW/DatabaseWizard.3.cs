@@ -696,7 +696,7 @@ namespace Quest.Toad.DB2.Wizards.DatabaseLUW
 				{
 					dbAlias = TrlUtil.RealObjectName(txtDBName.Text);
 				}
-				NodeId nodeId = NodeId.Create(dbAlias, SQLObject.CNS2Database);
+				NodeId nodeId = NodeId.Create(dbAlias, SQLObject.Database);
 				// The factory is created once and reused, and the terminator option is set only at
 				// creation time.
 				if (factory == null)
@@ -754,16 +754,16 @@ namespace Quest.Toad.DB2.Wizards.DatabaseLUW
 				switch (properties.Pagesize)
 				{
 					case TSPageSize._4KB:
-						dB2Database.PageSize = new SizeExt(4, SizeMarkerInd.Kilobytes);
+						dB2Database.PageSize = new SizeExt(4, SizeMarkerInd.K);
 						break;
 					case TSPageSize._8KB:
-						dB2Database.PageSize = new SizeExt(8, SizeMarkerInd.Kilobytes);
+						dB2Database.PageSize = new SizeExt(8, SizeMarkerInd.K);
 						break;
 					case TSPageSize._16KB:
-						dB2Database.PageSize = new SizeExt(16, SizeMarkerInd.Kilobytes);
+						dB2Database.PageSize = new SizeExt(16, SizeMarkerInd.K);
 						break;
 					case TSPageSize._32KB:
-						dB2Database.PageSize = new SizeExt(32, SizeMarkerInd.Kilobytes);
+						dB2Database.PageSize = new SizeExt(32, SizeMarkerInd.K);
 						break;
 				}
 				dB2Database.NumSegs = properties.Numsegs;
@@ -797,13 +797,13 @@ namespace Quest.Toad.DB2.Wizards.DatabaseLUW
 					switch (cbxApply.SelectedIndex)
 					{
 						case 0:
-							dB2Database.Apply = CNS2Database.ApplyInd.DB;
+							dB2Database.Apply = CNS2Database.ApplyInd.DB_ONLY;
 							break;
 						case 1:
 							dB2Database.Apply = CNS2Database.ApplyInd.Dictionary;
 							break;
 						case 2:
-							dB2Database.Apply = CNS2Database.ApplyInd.Both;
+							dB2Database.Apply = CNS2Database.ApplyInd.DB_AND_DBM;
 							break;
 					}
 				}

@@ -76,17 +76,17 @@ namespace Quest.Toad.DB2.Wizards.DatabaseLUW
                 {
                     case Quest.Toad.DB2.Doe.Tablespace.TSManagedByAuto.AUTOMATIC:
                         {
-                            CNS2DBTS.Using = CNS2Database.CNS2TSDefinition.TSManagedBy.AUTOMATIC;
+                            CNS2DBTS.Using = CNS2Database.CNS2TSDefinition.TSManagedBy.Automatic;
                             break;
                         }
                     case Quest.Toad.DB2.Doe.Tablespace.TSManagedByAuto.DATABASE:
                         {
-                            CNS2DBTS.Using = CNS2Database.CNS2TSDefinition.TSManagedBy.DATABASE;
+                            CNS2DBTS.Using = CNS2Database.CNS2TSDefinition.TSManagedBy.Database;
                             break;
                         }
                     case Quest.Toad.DB2.Doe.Tablespace.TSManagedByAuto.SYSTEM:
                         {
-                            CNS2DBTS.Using = CNS2Database.CNS2TSDefinition.TSManagedBy.SYSTEM;
+                            CNS2DBTS.Using = CNS2Database.CNS2TSDefinition.TSManagedBy.System;
                             break;
                         }
                     default:
@@ -102,12 +102,12 @@ namespace Quest.Toad.DB2.Wizards.DatabaseLUW
                 {
                     case Quest.Toad.DB2.Doe.Tablespace.TSManagedBy.DATABASE:
                         {
-                            CNS2DBTS.Using = CNS2Database.CNS2TSDefinition.TSManagedBy.DATABASE;
+                            CNS2DBTS.Using = CNS2Database.CNS2TSDefinition.TSManagedBy.Database;
                             break;
                         }
                     case Quest.Toad.DB2.Doe.Tablespace.TSManagedBy.SYSTEM:
                         {
-                            CNS2DBTS.Using = CNS2Database.CNS2TSDefinition.TSManagedBy.SYSTEM;
+                            CNS2DBTS.Using = CNS2Database.CNS2TSDefinition.TSManagedBy.System;
                             break;
                         }
                     default:
@@ -135,7 +135,7 @@ namespace Quest.Toad.DB2.Wizards.DatabaseLUW
             CNS2DBTS.Overhead = Convert.ToDouble(TSProperties.Overhead);
             CNS2DBTS.Caching = TSProperties.FSCaching;
             // An initial size is only sent for automatic-storage tablespaces.
-            if (CNS2DBTS.Using == CNS2Database.CNS2TSDefinition.TSManagedBy.AUTOMATIC && !string.IsNullOrEmpty(TSProperties.InitialSize))
+            if (CNS2DBTS.Using == CNS2Database.CNS2TSDefinition.TSManagedBy.Automatic && !string.IsNullOrEmpty(TSProperties.InitialSize))
             {
                 CNS2DBTS.Initialize = TablespaceEditorForm.GenerateSizeExt(TSProperties.InitialSize);
             }
@@ -314,7 +314,7 @@ namespace Quest.Toad.DB2.Wizards.DatabaseLUW
                 if (!string.IsNullOrEmpty(DB2Userid))
                     DB2Password = txtCreatePassword.Text;
 
-                createResult = CommandExec.ExecCmd(createStatement, DB2CLPServer.Required.Instance, string.Empty, cbxNodes.Text, DB2Userid, DB2Password, string.Empty);
+                createResult = CommandExec.ExecCmd(createStatement, DB2CLPServer.Required.Attach, string.Empty, cbxNodes.Text, DB2Userid, DB2Password, string.Empty);
 
                 createResult = createResult.TrimStart();
                 if (!string.IsNullOrEmpty(createResult))
@@ -391,7 +391,7 @@ namespace Quest.Toad.DB2.Wizards.DatabaseLUW
                 if (!string.IsNullOrEmpty(DB2Userid))
                     DB2Password = txtDropPassword.Text;
 
-                dropResult = CommandExec.ExecCmd(dropScript, DB2CLPServer.Required.Instance, string.Empty, dbList[cbxAliasName.Text], DB2Userid, DB2Password, string.Empty);
+                dropResult = CommandExec.ExecCmd(dropScript, DB2CLPServer.Required.Attach, string.Empty, dbList[cbxAliasName.Text], DB2Userid, DB2Password, string.Empty);
                 dropResult = dropResult.TrimStart();
                 if (!string.IsNullOrEmpty(dropResult))
                 {
@@ -699,7 +699,7 @@ namespace Quest.Toad.DB2.Wizards.DatabaseLUW
             // because the work goes through the command-line processor.
             if (DB2Utils.DB2InstallationOK()
                 && DB2Utils.ActiveDB2Interface != null
-                && DB2Utils.ActiveDB2Interface.InstallationType == DB2InstallationType.CLI)
+                && DB2Utils.ActiveDB2Interface.InstallationType == DB2InstallationType.DataServerClient)
                 barItem.Visibility = BarItemVisibility.Always;
             else
                 barItem.Visibility = BarItemVisibility.Never;

@@ -247,7 +247,7 @@ namespace Quest.Toad.DB2.Doe.WLMAdmin.Threshold
                 {
                     // Queue-based predicates show both a queue size and a maximum value but no
                     // check interval.
-                    case CNS2Threshold.PredicateInd.CONCURRENTDBCOORDACTIVITIES:
+                    case CNS2Threshold.PredicateInd.CONCDBC:
                     case CNS2Threshold.PredicateInd.QUEUEDCONNECTIONS:
                         bShowQueueSize = true;
                         bShowMaxSize = true;
@@ -255,10 +255,10 @@ namespace Quest.Toad.DB2.Doe.WLMAdmin.Threshold
                         break;
                     // Plain limit predicates show only the maximum value.
                     case CNS2Threshold.PredicateInd.TOTALRQSTTIME:
-                    case CNS2Threshold.PredicateInd.ROWSRETURNED:
-                    case CNS2Threshold.PredicateInd.SQLTEMPSPACE:
+                    case CNS2Threshold.PredicateInd.ROWSRET:
+                    case CNS2Threshold.PredicateInd.TEMPSPACE:
                     case CNS2Threshold.PredicateInd.COORDPARTITIONNUM:
-                    case CNS2Threshold.PredicateInd.ESTIMATEDSQLCOST:
+                    case CNS2Threshold.PredicateInd.ESTSQLCOST:
                     case CNS2Threshold.PredicateInd.SQLROWSREAD:
                     case CNS2Threshold.PredicateInd.SQLROWSWRITTEN:
                     case CNS2Threshold.PredicateInd.CARDINALITY:
@@ -269,7 +269,7 @@ namespace Quest.Toad.DB2.Doe.WLMAdmin.Threshold
                         bShowMaxSize = true;
                         break;
                     // Time and rate predicates show the maximum value and how often it is checked.
-                    case CNS2Threshold.PredicateInd.CONNECTIONIDLETIME:
+                    case CNS2Threshold.PredicateInd.CONNIDLETIME:
                     case CNS2Threshold.PredicateInd.CPUTIME:
                     case CNS2Threshold.PredicateInd.SQLROWSREADPERSECOND:
                     case CNS2Threshold.PredicateInd.SQLROWSRETURNEDPERSECOND:
@@ -389,7 +389,7 @@ namespace Quest.Toad.DB2.Doe.WLMAdmin.Threshold
         {
             switch (type)
             {
-                case CNS2Threshold.EnforcementInd.DATABASE:
+                case CNS2Threshold.EnforcementInd.D:
                     return this.Connection.Version < Constants.Versions.V10;
                 case CNS2Threshold.EnforcementInd.UOW:
                     return this.Connection.Version >= Constants.Versions.V10;
@@ -407,7 +407,7 @@ namespace Quest.Toad.DB2.Doe.WLMAdmin.Threshold
             {
                 case CNS2Threshold.DomainInd.HISTOGRAM:
                     return false;
-                case CNS2Threshold.DomainInd.SQLTEXT:
+                case CNS2Threshold.DomainInd.SQ:
                     return (this.Connection.Version >= Constants.Versions.V10);
                 default:
                     return true;
@@ -423,7 +423,7 @@ namespace Quest.Toad.DB2.Doe.WLMAdmin.Threshold
         {
             switch (type)
             {
-                case CNS2Threshold.ExecutionInd.STOP:
+                case CNS2Threshold.ExecutionInd.S:
                     // CompareTo here is an ordinal-culture string comparison against "9.7", not
                     // the Versions constants used elsewhere.
                     if (m_conn.Version.CompareTo("9.7") < 0)
@@ -461,7 +461,7 @@ namespace Quest.Toad.DB2.Doe.WLMAdmin.Threshold
                 switch (type.Value)
                 {
                     case CNS2Threshold.CollectDataInd.COLLECT_HISTOGRAM:
-                    case CNS2Threshold.CollectDataInd.COLLECT_DETAILS:
+                    case CNS2Threshold.CollectDataInd.D:
                         return !(m_conn.Version.CompareTo("9.7") < 0);
                     default:
                         return true;
@@ -481,75 +481,75 @@ namespace Quest.Toad.DB2.Doe.WLMAdmin.Threshold
             {
                 switch (type.Value)
                 {
-                    case CNS2Threshold.PredicateInd.CONCURRENTDBCOORDACTIVITIES:
-                        return (this.Domain == CNS2Threshold.DomainInd.SERVICE_CLASS
-                                && this.Enforcement == CNS2Threshold.EnforcementInd.DATABASE
+                    case CNS2Threshold.PredicateInd.CONCDBC:
+                        return (this.Domain == CNS2Threshold.DomainInd.SP
+                                && this.Enforcement == CNS2Threshold.EnforcementInd.D
                                 && this.Connection.Version < Constants.Versions.V10);
                     case CNS2Threshold.PredicateInd.HISTOGRAM_DATA_COLLECTION:
-                        return (this.Domain == CNS2Threshold.DomainInd.SERVICE_CLASS
+                        return (this.Domain == CNS2Threshold.DomainInd.SP
                                 && this.Enforcement == CNS2Threshold.EnforcementInd.UOW
                                 && this.Connection.Version >= Constants.Versions.V10);
-                    case CNS2Threshold.PredicateInd.CONNECTIONIDLETIME:
-                        return (this.Enforcement == CNS2Threshold.EnforcementInd.DATABASE
+                    case CNS2Threshold.PredicateInd.CONNIDLETIME:
+                        return (this.Enforcement == CNS2Threshold.EnforcementInd.D
                                 && !(m_conn.Version.CompareTo("9.7") < 0));
                     case CNS2Threshold.PredicateInd.CPUTIME:
-                        return (this.Domain == CNS2Threshold.DomainInd.SUBCLASS
-                                && this.Enforcement == CNS2Threshold.EnforcementInd.DATABASE
+                        return (this.Domain == CNS2Threshold.DomainInd.SB
+                                && this.Enforcement == CNS2Threshold.EnforcementInd.D
                                 && !(m_conn.Version.CompareTo("9.7") < 0));
-                    case CNS2Threshold.PredicateInd.ESTIMATEDSQLCOST:
-                        return (this.Domain == CNS2Threshold.DomainInd.DBPARTITIONNUM
-                                && this.Enforcement == CNS2Threshold.EnforcementInd.DATABASE
+                    case CNS2Threshold.PredicateInd.ESTSQLCOST:
+                        return (this.Domain == CNS2Threshold.DomainInd.DB
+                                && this.Enforcement == CNS2Threshold.EnforcementInd.D
                                 && this.Connection.Version < Constants.Versions.V10);
                     case CNS2Threshold.PredicateInd.EVALUATEUOWEND:
-                        return (this.Domain == CNS2Threshold.DomainInd.DBPARTITIONNUM
+                        return (this.Domain == CNS2Threshold.DomainInd.DB
                                 && this.Enforcement == CNS2Threshold.EnforcementInd.UOW
                                 && this.Connection.Version >= Constants.Versions.V10);
                     case CNS2Threshold.PredicateInd.QUEUEDCONNECTIONS:
-                        return (this.Domain != CNS2Threshold.DomainInd.WORKLOAD 
+                        return (this.Domain != CNS2Threshold.DomainInd.WD 
                                 && this.Enforcement == CNS2Threshold.EnforcementInd.NONE);
-                    case CNS2Threshold.PredicateInd.ROWSRETURNED:
-                        return (this.Domain != CNS2Threshold.DomainInd.WORKLOAD
-                                && this.Enforcement == CNS2Threshold.EnforcementInd.DATABASE);
+                    case CNS2Threshold.PredicateInd.ROWSRET:
+                        return (this.Domain != CNS2Threshold.DomainInd.WD
+                                && this.Enforcement == CNS2Threshold.EnforcementInd.D);
                     case CNS2Threshold.PredicateInd.SQLLOCKS:
-                        return (this.Domain != CNS2Threshold.DomainInd.WORKLOAD
+                        return (this.Domain != CNS2Threshold.DomainInd.WD
                                 && this.Enforcement == CNS2Threshold.EnforcementInd.NONE);
                     case CNS2Threshold.PredicateInd.SQLROWSMODIFIED:
-                        return (this.Domain != CNS2Threshold.DomainInd.WORKLOAD
+                        return (this.Domain != CNS2Threshold.DomainInd.WD
                                 && this.Enforcement == CNS2Threshold.EnforcementInd.NONE);
                     case CNS2Threshold.PredicateInd.SQLROWSREAD:
-                        return (this.Domain != CNS2Threshold.DomainInd.WORKLOAD
+                        return (this.Domain != CNS2Threshold.DomainInd.WD
                                 && this.Enforcement == CNS2Threshold.EnforcementInd.NONE);
                     case CNS2Threshold.PredicateInd.SQLROWSREADPERSECOND:
-                        return (this.Domain == CNS2Threshold.DomainInd.SUBCLASS
-                                && this.Enforcement == CNS2Threshold.EnforcementInd.DATABASE
+                        return (this.Domain == CNS2Threshold.DomainInd.SB
+                                && this.Enforcement == CNS2Threshold.EnforcementInd.D
                                 && !(m_conn.Version.CompareTo("9.7") < 0));
                     case CNS2Threshold.PredicateInd.SQLROWSRETURNEDPERSECOND:
-                        return (this.Domain != CNS2Threshold.DomainInd.SERVICE_CLASS
-                                && this.Enforcement == CNS2Threshold.EnforcementInd.DATABASE
+                        return (this.Domain != CNS2Threshold.DomainInd.SP
+                                && this.Enforcement == CNS2Threshold.EnforcementInd.D
                                 && !(m_conn.Version.CompareTo("9.7") < 0));
                     case CNS2Threshold.PredicateInd.SQLROWSWRITTEN:
-                        return (this.Domain == CNS2Threshold.DomainInd.SUBCLASS
-                                && this.Enforcement == CNS2Threshold.EnforcementInd.DATABASE
+                        return (this.Domain == CNS2Threshold.DomainInd.SB
+                                && this.Enforcement == CNS2Threshold.EnforcementInd.D
                                 && !(m_conn.Version.CompareTo("9.7") < 0));
-                    case CNS2Threshold.PredicateInd.SQLTEMPSPACE:
-                        return (this.Domain == CNS2Threshold.DomainInd.WORKLOAD
+                    case CNS2Threshold.PredicateInd.TEMPSPACE:
+                        return (this.Domain == CNS2Threshold.DomainInd.WD
                                 && this.Enforcement == CNS2Threshold.EnforcementInd.STOP);
                     case CNS2Threshold.PredicateInd.TOTALRQSTTIME:
-                        return ((this.Domain == CNS2Threshold.DomainInd.SERVICE_CLASS
-                                 || this.Domain == CNS2Threshold.DomainInd.DBPARTITIONNUM)
+                        return ((this.Domain == CNS2Threshold.DomainInd.SP
+                                 || this.Domain == CNS2Threshold.DomainInd.DB)
                                  && this.Enforcement == CNS2Threshold.EnforcementInd.NONE);
                     case CNS2Threshold.PredicateInd.COORDPARTITIONNUM:
                         // The nested ifs give true only for these three domains with enforcement
                         // NONE on 9.7 or later. Every other path falls through to false.
-                        if (this.Domain == CNS2Threshold.DomainInd.DBPARTITIONNUM
-                            || this.Domain == CNS2Threshold.DomainInd.SERVICE_CLASS
-                            || this.Domain == CNS2Threshold.DomainInd.WORKLOAD)
+                        if (this.Domain == CNS2Threshold.DomainInd.DB
+                            || this.Domain == CNS2Threshold.DomainInd.SP
+                            || this.Domain == CNS2Threshold.DomainInd.WD)
                             if (this.Enforcement == CNS2Threshold.EnforcementInd.NONE)
                                 return (m_conn.Version.CompareTo("9.7") < 0) ? false : true;
                         return false;
                     case CNS2Threshold.PredicateInd.CARDINALITY:
-                        return (this.Domain == CNS2Threshold.DomainInd.WORKLOAD
-                                && this.Enforcement == CNS2Threshold.EnforcementInd.DATABASE);
+                        return (this.Domain == CNS2Threshold.DomainInd.WD
+                                && this.Enforcement == CNS2Threshold.EnforcementInd.D);
                     default:
                         return true;
 
@@ -572,14 +572,14 @@ namespace Quest.Toad.DB2.Doe.WLMAdmin.Threshold
                 case "DomainName":
                     // Only these three domains have a lookup statement in ServiceClassList. For
                     // any other domain the name stays locked.
-                    if (Domain == CNS2Threshold.DomainInd.SUBCLASS
-                        || Domain == CNS2Threshold.DomainInd.WORKLOAD
-                        || Domain == CNS2Threshold.DomainInd.SERVICE_CLASS)
+                    if (Domain == CNS2Threshold.DomainInd.SB
+                        || Domain == CNS2Threshold.DomainInd.WD
+                        || Domain == CNS2Threshold.DomainInd.SP)
                         return false;
                     return true;
                 case "ParentName":
                     // A parent service class applies only to a subclass.
-                    if (Domain == CNS2Threshold.DomainInd.SUBCLASS)
+                    if (Domain == CNS2Threshold.DomainInd.SB)
                         return false;
                     return true;
                 case "CollectAllPartitions":
@@ -604,7 +604,7 @@ namespace Quest.Toad.DB2.Doe.WLMAdmin.Threshold
             switch (property.Name)
             {
                 case "ParentName":
-                    if (Domain == CNS2Threshold.DomainInd.SUBCLASS)
+                    if (Domain == CNS2Threshold.DomainInd.SB)
                         return true;
                     return false;
                 case "Queuesize":
@@ -625,11 +625,11 @@ namespace Quest.Toad.DB2.Doe.WLMAdmin.Threshold
                 case "DomainName":
                     // An SQL text domain is described by StatementText instead of a workload or
                     // class name. So exactly one of the two is visible.
-                    if (this.Domain == CNS2Threshold.DomainInd.SQLTEXT)
+                    if (this.Domain == CNS2Threshold.DomainInd.SQ)
                         return false;
                     return true;
                 case "StatementText":
-                    if (this.Domain == CNS2Threshold.DomainInd.SQLTEXT)
+                    if (this.Domain == CNS2Threshold.DomainInd.SQ)
                         return true;
                     return false;
             }
@@ -697,18 +697,18 @@ namespace Quest.Toad.DB2.Doe.WLMAdmin.Threshold
                 // Only WORKLOAD, SUBCLASS and SERVICE_CLASS set a statement. For other domains the
                 // SqlTrl is returned with its Statement left unset, and ForceReadOnly locks
                 // DomainName for those domains.
-                if (Domain == CNS2Threshold.DomainInd.WORKLOAD)
+                if (Domain == CNS2Threshold.DomainInd.WD)
                 {
                     retTrl.Statement = "select workloadname from syscat.workloads for fetch only with ur";
                 }
-                else if (Domain == CNS2Threshold.DomainInd.SUBCLASS)
+                else if (Domain == CNS2Threshold.DomainInd.SB)
                 {
                     // Subclasses are the rows with a parent. Top-level service classes, in the
                     // next branch, are the rows with a null parent.
                     retTrl.Statement = @"select serviceclassname from syscat.serviceclasses 
                             where parentserviceclassname is not null for fetch only with ur";
                 }
-                else if (Domain == CNS2Threshold.DomainInd.SERVICE_CLASS)
+                else if (Domain == CNS2Threshold.DomainInd.SP)
                 {
                     retTrl.Statement = @"select serviceclassname from syscat.serviceclasses 
                             where parentserviceclassname is null for fetch only with ur";

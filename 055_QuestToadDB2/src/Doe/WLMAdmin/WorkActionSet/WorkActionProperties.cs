@@ -261,7 +261,7 @@ namespace Quest.Toad.DB2.Doe.WLMAdmin.WorkActionSet
             this.WorkClassName = null;
             // Allowed action types depend on the action set's target, so the type is reset to the
             // null entry, which the type filter hides.
-            this.ActionType = ActionTypeInd.ThresholdActionTypeNULL;
+            this.ActionType = ActionTypeInd.None;
 
             // Tells the grid to refresh so filters and visible properties are re-evaluated.
             OnPropertiesUpdated(null, null);
@@ -283,44 +283,44 @@ namespace Quest.Toad.DB2.Doe.WLMAdmin.WorkActionSet
         {
             switch (type)
             {
-                case ActionTypeInd.ThresholdActionTypeNULL:
+                case ActionTypeInd.None:
                     return false;
-                case ActionTypeInd.MapActivityWithoutNested:
-                case ActionTypeInd.MapActivityWithNested:
+                case ActionTypeInd.Map_Activity_Without_Nested:
+                case ActionTypeInd.Map_Activity_With_Nested:
                     // only on service subclass
-                    if (m_actionSetType == ActionSetTargetInd.ActionSetForSubClass)
+                    if (m_actionSetType == ActionSetTargetInd.ServiceClass)
                         return true;
                     else
                         return false;
 
-                case ActionTypeInd.ThresholdTypeAction:
+                case ActionTypeInd.When:
                     // only for database, and for workload in 9.7 or higher
                     if (m_conn.Version.CompareTo("9.7") < 0)
                     {
-                        if (m_actionSetType == ActionSetTargetInd.ActionSetForDatabase)
+                        if (m_actionSetType == ActionSetTargetInd.Database)
                             return true;
                         else
                             return false;
                     }
                     else
                     {
-                        if (m_actionSetType == ActionSetTargetInd.ActionSetForDatabase ||
-                            m_actionSetType == ActionSetTargetInd.ActionSetForWorkload)
+                        if (m_actionSetType == ActionSetTargetInd.Database ||
+                            m_actionSetType == ActionSetTargetInd.Workload)
                             return true;
                         else
                             return false;
                     }
 
-                case ActionTypeInd.CollectAggregateActivityData:
+                case ActionTypeInd.Collect_Aggregate_Activity_Data_Base:
                 case ActionTypeInd.CollectAggregateRequestData:
                     // not for database
-                    if (m_actionSetType != ActionSetTargetInd.ActionSetForDatabase)
+                    if (m_actionSetType != ActionSetTargetInd.Database)
                         return true;
                     else
                         return false;
 
-                case ActionTypeInd.CollectActivityDataWithDetailsSection:
-                case ActionTypeInd.CollectActivityDataWithDetailsSectionAndValues:
+                case ActionTypeInd.Collect_Activity_Data_With_Details_And_Section:
+                case ActionTypeInd.Collect_Activity_Data_With_Details_And_Section_And_Values:
                     // 9.7 or higher only
                     if (m_conn.Version.CompareTo("9.7") >= 0)
                         return true;
@@ -341,13 +341,13 @@ namespace Quest.Toad.DB2.Doe.WLMAdmin.WorkActionSet
         {
             switch (type)
             {
-                case ActionTypeInd.ThresholdActionTypeNULL:
-                case ActionTypeInd.CollectActivityDataWithoutDetails:
-                case ActionTypeInd.CollectActivityDataWithDetails:
-                case ActionTypeInd.CollectActivityDataWithDetailsAndValues:
+                case ActionTypeInd.None:
+                case ActionTypeInd.Collect_Activity_Data_Without_Details:
+                case ActionTypeInd.Collect_Activity_Data_With_Details:
+                case ActionTypeInd.Collect_Activity_Data_With_Details_And_Values:
                     return true;
-                case ActionTypeInd.CollectActivityDataWithDetailsSection:
-                case ActionTypeInd.CollectActivityDataWithDetailsSectionAndValues:
+                case ActionTypeInd.Collect_Activity_Data_With_Details_And_Section:
+                case ActionTypeInd.Collect_Activity_Data_With_Details_And_Section_And_Values:
                     if (m_conn.Version.CompareTo("9.7") >= 0)
                         return true;
                     else
@@ -363,9 +363,9 @@ namespace Quest.Toad.DB2.Doe.WLMAdmin.WorkActionSet
         {
             switch (type)
             {
-                case CNS2Threshold.ExecutionInd.Continue:
+                case CNS2Threshold.ExecutionInd.C:
                     return true;
-                case CNS2Threshold.ExecutionInd.Stop:
+                case CNS2Threshold.ExecutionInd.S:
                     return true;
                 // anything else
                 default:
@@ -406,7 +406,7 @@ namespace Quest.Toad.DB2.Doe.WLMAdmin.WorkActionSet
                 case "ThresholdCollectAllPartitions":
                     // Collecting on all partitions only makes sense when a threshold action is
                     // chosen, so it stays read-only while the action is the null entry.
-                    return (ThresholdActionType == ActionTypeInd.ThresholdActionTypeNULL);
+                    return (ThresholdActionType == ActionTypeInd.None);
             }
             return false;
         }
@@ -424,26 +424,26 @@ namespace Quest.Toad.DB2.Doe.WLMAdmin.WorkActionSet
                 case "MaxValue":
                 case "Execution":
                 case "ThresholdCollectAllPartitions":
-                    return (ActionType == ActionTypeInd.ThresholdTypeAction);
+                    return (ActionType == ActionTypeInd.When);
                 case "QueueSize":
                     // Queue size applies only to the database-concurrency threshold type, and it
                     // is checked without regard to the action type.
                     return (ThresholdPredicate == CNS2Threshold.PredicateInd.CardDbaseContIsNotNULL);
                 case "CheckInterval":
-                    return ((ActionType == ActionTypeInd.ThresholdTypeAction) &&
+                    return ((ActionType == ActionTypeInd.When) &&
                         ((ThresholdPredicate == CNS2Threshold.PredicateInd.ConcurrentDBCoordActivitiesIsNotNULL) ||
                         (ThresholdPredicate == CNS2Threshold.PredicateInd.ConcurrentWorkloadOccurrencesIsNotNULL)));
                 case "RefObject":
-                    return ((ActionType == ActionTypeInd.MapActivityWithNested) || (ActionType == ActionTypeInd.MapActivityWithoutNested));
+                    return ((ActionType == ActionTypeInd.Map_Activity_With_Nested) || (ActionType == ActionTypeInd.Map_Activity_Without_Nested));
                 case "HistTemplate":
                 case "HistogramName":
-                    return ((ActionType == ActionTypeInd.CollectAggregateActivityData) || (ActionType == ActionTypeInd.CollectAggregateRequestData));
+                    return ((ActionType == ActionTypeInd.Collect_Aggregate_Activity_Data_Base) || (ActionType == ActionTypeInd.CollectAggregateRequestData));
                 case "CollectAllPartitions":
-                    return ((ActionType == ActionTypeInd.CollectActivityDataWithDetails) ||
-                        (ActionType == ActionTypeInd.CollectActivityDataWithDetailsSection) ||
-                        (ActionType == ActionTypeInd.CollectActivityDataWithDetailsSectionAndValues) ||
-                        (ActionType == ActionTypeInd.CollectActivityDataWithDetailsAndValues) ||
-                        (ActionType == ActionTypeInd.CollectActivityDataWithoutDetails));
+                    return ((ActionType == ActionTypeInd.Collect_Activity_Data_With_Details) ||
+                        (ActionType == ActionTypeInd.Collect_Activity_Data_With_Details_And_Section) ||
+                        (ActionType == ActionTypeInd.Collect_Activity_Data_With_Details_And_Section_And_Values) ||
+                        (ActionType == ActionTypeInd.Collect_Activity_Data_With_Details_And_Values) ||
+                        (ActionType == ActionTypeInd.Collect_Activity_Data_Without_Details));
                         
             }
             // Properties not listed here are always shown.

@@ -163,7 +163,7 @@ namespace Quest.Toad.DB2.Doe.WLMAdmin.WorkActionSet
 		public bool ForFilter(ActionSetTargetInd type)
 		{
 			return
-				type != ActionSetTargetInd.WORKLOAD ||
+				type != ActionSetTargetInd.Workload ||
 				Connection.Version.CompareTo("9.7") >= 0;
 		}
 		#endregion non-UI properties
@@ -264,14 +264,14 @@ namespace Quest.Toad.DB2.Doe.WLMAdmin.WorkActionSet
 				string statement;
 				switch (m_forServiceClass)
 				{
-					case ActionSetTargetInd.SUBCLASS:
+					case ActionSetTargetInd.ServiceClass:
 						// Names starting with SYSDEFAULT are built-in service classes and are left
 						// out; a null parent keeps only top-level classes.
 						statement = "select * from " +
 							"syscat.serviceclasses where serviceclassname not like 'SYSDEFAULT%' and parentserviceclassname is null " +
 							"for fetch only with ur;";
 						break;
-					case ActionSetTargetInd.WORKLOAD:
+					case ActionSetTargetInd.Workload:
 						// The default administration workload is left out of the choices.
 						statement = "select workloadname from syscat.workloads " +
 							"where workloadname <> 'SYSDEFAULTADMWORKLOAD' " +

@@ -101,7 +101,7 @@ namespace Quest.Toad.DB2.Doe.WLMAdmin.WorkClassSet
                 m_rangeUnits = value;
                 // Estimated processing time, or no units at all, takes no FROM/TO range, so both
                 // bounds go back to 0.
-                if (m_rangeUnits == RangeUnitsInd.ESTIMATED_PROC_TIME
+                if (m_rangeUnits == RangeUnitsInd.None
                     || !m_rangeUnits.HasValue)
                 {
                     FromValue = 0;
@@ -135,13 +135,13 @@ namespace Quest.Toad.DB2.Doe.WLMAdmin.WorkClassSet
             set
             {
                 m_position = value;
-                if (m_position != PositionInd.BEFORE &&
-                    m_position != PositionInd.AFTER)
+                if (m_position != PositionInd.BEFORE_WORKCLASSNAME &&
+                    m_position != PositionInd.AFTER_WORKCLASSNAME)
                 {
                     PositionWorkClassName = null;
                 }
 
-                if (m_position != PositionInd.ABSOLUTE)
+                if (m_position != PositionInd.AT_POSITION)
                 {
                     // Leaving ABSOLUTE reverts any edited order to the first value ever assigned.
                     // If Position is set before any order was assigned, this stores 0, and 0 then
@@ -254,9 +254,9 @@ namespace Quest.Toad.DB2.Doe.WLMAdmin.WorkClassSet
             switch (property.Name)
             {
                 case "EvaluationOrder":
-                    return Position != PositionInd.ABSOLUTE;
+                    return Position != PositionInd.AT_POSITION;
                 case "PositionWorkClassName":
-                    return Position != PositionInd.BEFORE && Position != PositionInd.AFTER;
+                    return Position != PositionInd.BEFORE_WORKCLASSNAME && Position != PositionInd.AFTER_WORKCLASSNAME;
                 case "RoutineSchema":
                     return WorkType != WorkTypeInd.CALL
                            && WorkType != WorkTypeInd.ALL;
@@ -264,7 +264,7 @@ namespace Quest.Toad.DB2.Doe.WLMAdmin.WorkClassSet
                 case nameof(ToValue):
                     // This also covers the null case, because units are cleared whenever the work
                     // type has no range.
-                    return RangeUnits == RangeUnitsInd.ESTIMATED_PROC_TIME || RangeUnits == null;
+                    return RangeUnits == RangeUnitsInd.None || RangeUnits == null;
                 case nameof(RangeUnits):
                     return WorkType != WorkTypeInd.READ &&
                            WorkType != WorkTypeInd.WRITE &&

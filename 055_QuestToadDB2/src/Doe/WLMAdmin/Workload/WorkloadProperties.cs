@@ -39,8 +39,8 @@ namespace Quest.Toad.DB2.Doe.WLMAdmin.Workload
         {
             AllowAccess = true;
             Enabled = true;
-            CollectLockTimeoutData = indCollectLockTimeoutData.Y;
-            CollectDeadlockData = indCollectLockTimeoutData.Y;
+            CollectLockTimeoutData = indCollectLockTimeoutData.WithoutHistory;
+            CollectDeadlockData = indCollectLockTimeoutData.WithoutHistory;
         }
 
         /// <summary>
@@ -357,7 +357,7 @@ namespace Quest.Toad.DB2.Doe.WLMAdmin.Workload
         /// </summary>
         public bool CollectDataFilter(indCollectData type)
         {
-            if (type == indCollectData.WITH_DETAILS || type == indCollectData.WITH_DETAILS_AND_VALUES)
+            if (type == indCollectData.WithDetails || type == indCollectData.WithDetailsAndValues)
             {
                 return m_conn.Version.CompareTo("9.7") >= 0;
             }
@@ -401,29 +401,29 @@ namespace Quest.Toad.DB2.Doe.WLMAdmin.Workload
                 case "LockWaitUnitOfTime":
                     // The threshold and its unit apply only when lock wait collection is on, so
                     // they lock when it is N.
-                    return CollectLockWaitData == indCollectLockTimeoutData.N;
+                    return CollectLockWaitData == indCollectLockTimeoutData.None;
                 case "CollectForAllPartitions":
                     // Partition scope means nothing when no activity data is collected.
-                    return CollectData == indCollectData.NONE;
+                    return CollectData == indCollectData.None;
                 case "EvaluationOrder":
                     // AT places the workload by absolute order, so a relative anchor workload
                     // would conflict with it and is dropped.
-                    if (Position == PositionInd.AT)
+                    if (Position == PositionInd.AT_POSITION)
                     {
                         PositionWorkloadName = null;
                     }
-                    else if (Position == PositionInd.BEFORE || Position == PositionInd.AFTER)
+                    else if (Position == PositionInd.BEFORE_WORKLOADNAME || Position == PositionInd.AFTER_WORKLOADNAME)
                     {
                         // BEFORE and AFTER place the workload next to PositionWorkloadName, so any
                         // absolute order typed earlier is cleared.
                         EvaluationOrder = 0;
                     }
                     // Evaluation order can be edited only when Position is AT.
-                    return Position != PositionInd.AT;
+                    return Position != PositionInd.AT_POSITION;
                 case "PositionWorkloadName":
                     // The anchor workload can be edited only for a relative placement. It stays
                     // locked for AT and for any other Position value.
-                    if (Position == PositionInd.BEFORE || Position == PositionInd.AFTER)
+                    if (Position == PositionInd.BEFORE_WORKLOADNAME || Position == PositionInd.AFTER_WORKLOADNAME)
                     {
                         return false;
                     }

@@ -280,7 +280,7 @@ namespace Quest.Toad.DB2.Trl.Security.Auth
             FastTable newTable = new FastTable( );
             // Picks the column set by server version so the empty snapshot matches the query that
             // would have run.
-            newTable.Columns.AddRange( this.Connection.Version < Common.Constants.Versions.V91 ? SubsystemAuthColumns : SubsystemAuthColumnsv91 );
+            newTable.Columns.AddRange( this.Connection.Version < Constants.Versions.V91 ? SubsystemAuthColumns : SubsystemAuthColumnsv91 );
             ProcessDone( newTable );
 
             view.Grid.DataSource = newTable;

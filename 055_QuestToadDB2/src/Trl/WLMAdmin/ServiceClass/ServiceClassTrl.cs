@@ -98,7 +98,7 @@ namespace Quest.Toad.DB2.Trl.WLMAdmin.ServiceClass
 
         public ITrl CreatePropertiesTrl(string uri, IConnection conn, string description)
 		{
-            ShowListTrl trl = new ShowListTrl(uri, conn, sl => ObjectInfoViewControl.CreateControl(sl), null);
+            ShowListTrl trl = new ShowListTrl(uri, conn, ObjectInfoViewControl.CreateControl, null);
             TrlParser parser = new TrlParser(uri);
             trl.Sql = sqlProperties;
             trl.Name = GlobalString.Properties;
@@ -119,7 +119,7 @@ namespace Quest.Toad.DB2.Trl.WLMAdmin.ServiceClass
 
         public ITrl CreateScriptTrl(string uri, IConnection conn, string description)
 		{
-            ShowListTrl trl = new ShowListTrl(uri, conn, sl => ObjectScriptViewControl.CreateControlSqlScript(sl), null);
+            ShowListTrl trl = new ShowListTrl(uri, conn, ObjectScriptViewControl.CreateControlSqlScript, null);
             TrlParser parser = new TrlParser(uri);
             trl.Sql = sqlScript;
             trl.Name = GlobalString.Script;

@@ -45,7 +45,7 @@ namespace Quest.Toad.DB2.Trl.WLMAdmin.Workload
         public WorkloadListTrl(string trl, TrlParser parser, IConnection conn) : base(trl, conn)
         {
             // Sql is static and set by Init, which must run before construction.
-            Sql = (ISql)sqlList;
+            Sql = sqlList;
             Description = Global.GetString("{0}", sDB2ObjectType.ToUpper());
         }
 

@@ -37,7 +37,7 @@ namespace Quest.Toad.DB2.Utilities.Load.LoadZOS
         {
             Connection = connection;
 
-            m_settings = Settings.DB2Settings.Instance.ZOSSettings.LoadSettings;
+            m_settings = DB2Settings.Instance.ZOSSettings.LoadSettings;
             if (m_settings.PerformPrimaryLocalImageCopy)
                 m_usepricpy1 = YesNoEnum.Yes;
             PrimaryCopy1 = m_settings.PrimaryLocalTemplate;

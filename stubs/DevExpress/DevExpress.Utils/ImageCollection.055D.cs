@@ -1,0 +1,11 @@
+// Stand-in for DevExpress (not served): only the members the parts call, over the WinForms control that does the job.
+using System.Drawing;
+
+namespace DevExpress.Utils
+{
+    public partial class ImageCollection
+    {
+        /// <summary>The colour drawn transparent in the images.</summary>
+        public Color TransparentColor { get; set; }
+    }
+}

@@ -1,0 +1,11 @@
+// Stand-in for DevExpress (not served): only the members the parts call, over the WinForms control that does the job.
+using DevExpress.XtraEditors.Controls;
+
+namespace DevExpress.XtraEditors.Repository
+{
+    public partial class RepositoryItemImageComboBox
+    {
+        /// <summary>The border of the drop-down list.</summary>
+        public PopupBorderStyles PopupBorderStyle { get; set; }
+    }
+}

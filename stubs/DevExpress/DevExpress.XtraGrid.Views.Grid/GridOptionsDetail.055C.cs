@@ -1,0 +1,9 @@
+// Stand-in for DevExpress (not served): only the members the parts call, over the WinForms control that does the job.
+namespace DevExpress.XtraGrid.Views.Grid
+{
+    public partial class GridOptionsDetail
+    {
+        /// <summary>Whether an opened detail view fills the grid.</summary>
+        public bool AutoZoomDetail { get; set; }
+    }
+}

@@ -1,0 +1,8 @@
+// Stand-in for DevExpress (not served): only the members the parts call, over the WinForms control that does the job.
+namespace DevExpress.XtraGrid.Views.Grid
+{
+    public partial class GridOptionsView
+    {
+        public GroupFooterShowMode GroupFooterShowMode { get; set; } = GroupFooterShowMode.VisibleIfExpanded;
+    }
+}
