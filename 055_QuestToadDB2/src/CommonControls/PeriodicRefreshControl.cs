@@ -29,6 +29,13 @@ namespace Quest.Toad.DB2.CommonControls
             set { timer.Interval = (int)Math.Max(1, Math.Min(int.MaxValue, value)); }
         }
 
+        /// <summary>The refresh interval in seconds (RefreshIntervalMS in whole seconds).</summary>
+        public long RefreshIntervalS
+        {
+            get { return RefreshIntervalMS / 1000; }
+            set { RefreshIntervalMS = value * 1000; }
+        }
+
         protected override void Dispose(bool disposing)
         {
             if (disposing)

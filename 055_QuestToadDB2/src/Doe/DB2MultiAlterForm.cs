@@ -6,7 +6,9 @@ using Quest.Toad.ActionManagement;
 using Quest.Toad.Doe;
 using Quest.Toad.Doe.Base;
 using Quest.Toad.GlobalizedProperties;
+using Quest.Toad.Notification;
 using Quest.Toad.Trl;
+using Quest.Toad.Util;
 
 namespace Quest.Toad.DB2.Doe
 {

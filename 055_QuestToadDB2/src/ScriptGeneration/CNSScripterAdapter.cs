@@ -105,7 +105,7 @@ namespace Quest.Toad.DB2.ScriptGeneration
             switch (type)
             {
                 case "DB2":
-                    return DBInd.DB2;
+                    return DBInd.LUW;
                 case "DB2ZOS":
                     return DBInd.DB2ZOS;
                 default:
@@ -409,7 +409,7 @@ namespace Quest.Toad.DB2.ScriptGeneration
                 case SQLObject.RowType:
                     // LUW types and variables declared inside a module carry the module name in
                     // Extra[0]. z/OS connections never take this path.
-                    if (dbType == DBInd.DB2
+                    if (dbType == DBInd.LUW
                         && CoreExtensions.HasExtra(parser)
                         && !string.IsNullOrWhiteSpace(parser.Extra[0]))
                     {
@@ -423,7 +423,7 @@ namespace Quest.Toad.DB2.ScriptGeneration
                 case SQLObject.Routine:
                     // On LUW, a non-empty Extra[1] names the module that holds the routine, so the
                     // identifier runs schema, then module, then routine.
-                    if (dbType == DBInd.DB2 && parser.Extra != null && parser.Extra.Length >= 2 && !string.IsNullOrEmpty(parser.Extra[1]))
+                    if (dbType == DBInd.LUW && parser.Extra != null && parser.Extra.Length >= 2 && !string.IsNullOrEmpty(parser.Extra[1]))
                     {
                         return
                             NodeId.Create(schema, SQLObject.Schema)
@@ -443,7 +443,7 @@ namespace Quest.Toad.DB2.ScriptGeneration
                 case SQLObject.TableSpace:
                     switch (dbType)
                     {
-                        case DBInd.DB2:
+                        case DBInd.LUW:
                             return NodeId.Create(dbObject, cnsType);
                         case DBInd.DB2ZOS:
                             if (schema != null)

@@ -3,7 +3,7 @@ using System.Windows.Forms;
 
 namespace Quest.Toad.Gui.Confirmations
 {
-    public static partial class ConfirmationForm
+    public partial class ConfirmationForm
     {
         /// <summary>An information message with a title.</summary>
         public static DialogResult Show(string title, string message) { return MessageBox.Show(message, title, MessageBoxButtons.OK, MessageBoxIcon.Information); }

@@ -3,7 +3,7 @@ using System.Windows.Forms;
 
 namespace Quest.Toad.Gui.Confirmations
 {
-    public static partial class ConfirmationForm
+    public partial class ConfirmationForm
     {
         /// <summary>A message with its title and the help topic that explains it.</summary>
         public static DialogResult Show(string title, string message, string helpTopic) { return MessageBox.Show(message, title, MessageBoxButtons.OK, MessageBoxIcon.Information); }

@@ -4,7 +4,7 @@ using System.Windows.Forms;
 
 namespace Quest.Toad.Gui.Confirmations
 {
-    public static partial class ConfirmationForm
+    public partial class ConfirmationForm
     {
         /// <summary>A message with buttons, the default answer and an icon.</summary>
         public static DialogResult Show(Confirmations id, ConfirmationButtons buttons, DialogResult defaultResult, Icon icon, string title, string message)

@@ -4,7 +4,7 @@ using System.Windows.Forms;
 
 namespace Quest.Toad.Gui.Confirmations
 {
-    public static partial class ConfirmationForm
+    public partial class ConfirmationForm
     {
         public static DialogResult Show(Confirmations id, Icon icon, string title, string message)
         {

@@ -8,7 +8,7 @@ using System.Windows.Forms;
 namespace Quest.Toad.Gui.Confirmations
 {
     /// <summary>Asks the user (a message box here).</summary>
-    public static partial class ConfirmationForm
+    public partial class ConfirmationForm
     {
         private static MessageBoxButtons Map(ConfirmationButtons buttons)
         {

@@ -4,7 +4,7 @@ using Quest.Toad.Util;
 
 namespace Quest.Toad.Gui.Confirmations
 {
-    public static partial class ConfirmationForm
+    public partial class ConfirmationForm
     {
         public static DialogResult Show(string message, ConfExtra extra)
         {

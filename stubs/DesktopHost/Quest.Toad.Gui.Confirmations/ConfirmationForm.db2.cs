@@ -5,7 +5,7 @@ using System.Windows.Forms;
 
 namespace Quest.Toad.Gui.Confirmations
 {
-    public static partial class ConfirmationForm
+    public partial class ConfirmationForm
     {
         /// <summary>A message with the settings given (buttons, icon, caption, extra content).</summary>
         public static DialogResult Show(string message, params ConfParam[] parameters)

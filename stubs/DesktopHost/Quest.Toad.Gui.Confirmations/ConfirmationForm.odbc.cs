@@ -6,7 +6,7 @@ using System.Windows.Forms;
 
 namespace Quest.Toad.Gui.Confirmations
 {
-    public static partial class ConfirmationForm
+    public partial class ConfirmationForm
     {
         /// <summary>A message the user may choose not to see again (the choice is not kept here).</summary>
         public static DialogResult Show(Confirmations id, ConfirmationButtons buttons, string title, string message, string dontShowAgainText)

@@ -39,14 +39,19 @@ namespace Quest.Toad.Plugin
             return ConnectionFacade.GetConnection(mediator);
         }
 
-        /// <summary>Runs the script on the connection; the first failing statement's error is thrown.</summary>
-        public static void ExecuteScript(string script, IConnection connection)
+        /// <summary>Runs the script on the connection and returns the statements' results; the first failing statement's error is thrown.</summary>
+        public static System.Collections.Generic.List<CommandResult> ExecuteScript(string script, IConnection connection)
         {
+            var results = new System.Collections.Generic.List<CommandResult>();
             using (var engine = new ScriptEngine(connection))
             {
                 foreach (CommandResult r in engine.ExecuteScript(script))
+                {
+                    results.Add(r);
                     if (r.Exception != null) throw r.Exception;
+                }
             }
+            return results;
         }
 
         /// <summary>The members of an object list node.</summary>

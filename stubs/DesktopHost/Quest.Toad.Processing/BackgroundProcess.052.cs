@@ -4,7 +4,7 @@ namespace Quest.Toad.Processing
     public sealed partial class BackgroundProcess
     {
         /// <summary>A background task run for an owner (a window that shows its progress).</summary>
-        public BackgroundProcess(object owner, IBackgroundTask task) : this(task) { Owner = owner; }
+        public BackgroundProcess(IBackgroundTask task, object owner) : this(task) { Owner = owner; }
         public object Owner { get; private set; }
     }
 }

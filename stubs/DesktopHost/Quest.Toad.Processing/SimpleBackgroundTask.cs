@@ -10,6 +10,6 @@ namespace Quest.Toad.Processing
         public int TotalSteps { get { return 0; } }
         public bool Processing { get; set; } = true;
         public int FinishedSteps { get { return 0; } }
-        public void Cancel() { }
+        public void Cancel() { if (CancelInvoked != null) CancelInvoked(this, System.EventArgs.Empty); }
     }
 }

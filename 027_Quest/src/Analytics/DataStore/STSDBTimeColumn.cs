@@ -332,7 +332,7 @@ namespace Quest.Analytics.DataStore
 				t_dimbykey_buffer = null;
 				t_Datetime_fmrbykey_buffer = null;
 
-				if (mode == OpenMode.ReadWrite)
+				if (mode == OpenMode.Write)
 				{
 					//Dimension
 					t_dimbykey_buffer = new List<Nullable<DateTime>>(DICTIONARY_BUFFER_INITIAL_CAPACITY);
@@ -509,7 +509,7 @@ namespace Quest.Analytics.DataStore
 					this.LastFmrRowKey = tmpcol.t_existing_fmrbyrow_buffer.Max(kv => kv.Key);
 
 					Register();
-					this.Open(OpenMode.ReadWrite);
+					this.Open(OpenMode.Write);
 
 					try
 					{

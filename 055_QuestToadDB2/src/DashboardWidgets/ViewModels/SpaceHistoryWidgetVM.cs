@@ -86,7 +86,7 @@ namespace Quest.Toad.DB2.DashboardWidgets.ViewModels
             bool objExist = shobjCheck.CheckObjects(this);
             if (!objExist)
             {
-                ConfirmationForm.Show(Confirmations.Confirmations.KeyOk, ConfirmationButtons.OK, System.Drawing.SystemIcons.Warning, Global.ApplicationTitle, Global.GetString("When Space History objects have been created refresh to populate the charts."));
+                ConfirmationForm.Show(Confirmations.Ok, ConfirmationButtons.OK, System.Drawing.SystemIcons.Warning, Global.ApplicationTitle, Global.GetString("When Space History objects have been created refresh to populate the charts."));
             }
             if (Trls.Count > 0)
             {
@@ -110,7 +110,7 @@ namespace Quest.Toad.DB2.DashboardWidgets.ViewModels
             // this warning.
             if (Tablespaces.Count <= 0)
             {
-                ConfirmationForm.Show(Confirmations.Confirmations.KeyOk, ConfirmationButtons.OK, System.Drawing.SystemIcons.Warning, Global.ApplicationTitle, Global.GetString("Unable to obtain Tablespace information"));
+                ConfirmationForm.Show(Confirmations.Ok, ConfirmationButtons.OK, System.Drawing.SystemIcons.Warning, Global.ApplicationTitle, Global.GetString("Unable to obtain Tablespace information"));
             }
         }
 

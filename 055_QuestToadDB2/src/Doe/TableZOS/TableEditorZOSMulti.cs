@@ -3,6 +3,7 @@ using DorleRia.Schema.DB2.DBModel;
 using Quest.Toad.DB2.Common;
 using Quest.Toad.Doe;
 using Quest.Toad.Trl;
+using Quest.Toad.Util;
 
 namespace Quest.Toad.DB2.Doe.TableZOS
 {

@@ -3,6 +3,7 @@ using DevExpress.XtraBars;
 using Quest.Toad.DB2.Common;
 using Quest.Toad.Doe;
 using Quest.Toad.Trl;
+using Quest.Toad.Util;
 
 namespace Quest.Toad.DB2.Doe.Tablespace
 {

@@ -410,7 +410,7 @@ namespace Quest.Toad.DB2.Dov.Parameters
                         MinorVersion = v.Minor;
                         Revision = v.Revision;
                         ServerType = ((DB2ToadConnection)trl.Connection).ServerType;
-                        configurableParametersGridControl.Connection = trl.Connection;
+                        configurableParametersGridControl.Connection = (Quest.Toad.Db.Connection)trl.Connection;
                         this.trl.Updated += TrlUpdated;
                         ParametersDataSet = (DatabaseParametersDataSet)this.trl.Data;
                     }

@@ -245,7 +245,7 @@ namespace Quest.Toad.DB2.SpaceAdmin.SpaceUsage
                         var dversion = m_conn.Version;
 
                         var cp = new DBParametersCollection(m_conn.ConnectOptions.Database, m_conn.ConnectOptions.UserName, 
-                            Util.Encryption.Decrypt(m_conn.ConnectOptions.Password), new int[] { dversion.Major, dversion.Minor, dversion.Build }, 
+                            Quest.Toad.Util.Encryption.Decrypt(m_conn.ConnectOptions.Password), new int[] { dversion.Major, dversion.Minor, dversion.Build }, 
                             new string[] { "DFT_MON_BUFPOOL" }, true, -1, -1);
                         
                         var cp1 = cp["DFT_MON_BUFPOOL"];

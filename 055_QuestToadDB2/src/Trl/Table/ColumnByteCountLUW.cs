@@ -30,6 +30,25 @@ namespace Quest.Toad.DB2.Trl.Table
             return total;
         }
 
+        private const string sqlSourceType = @"select SourceName from SysCat.DataTypes where TypeSchema = ? and TypeName = ? and MetaType = 'T'";
+
+        /// <summary>
+        /// The bytes a column takes in a row, for a column of a built-in type or of a distinct type
+        /// (counted as its source type). System default compression does not lower the largest
+        /// size a row can take, so compress does not change the count.
+        /// </summary>
+        public static int CalculateCount(IConnection connection, string typeSchema, string typeName, long length, bool compress, bool nullable)
+        {
+            string builtInName = typeName;
+            if (!string.IsNullOrEmpty(typeSchema) && typeSchema.Trim() != "SYSIBM")
+            {
+                FastTable source = connection.ExecuteQuery(sqlSourceType, typeSchema.Trim(), typeName.Trim());
+                if (source.Rows.Count > 0 && source.Rows[0]["SOURCENAME"] != null && source.Rows[0]["SOURCENAME"] != DBNull.Value)
+                    builtInName = source.Rows[0]["SOURCENAME"].ToString().Trim();
+            }
+            return (int)CalculateColumnCount(builtInName.Trim(), length, 0, nullable);
+        }
+
         /// <summary>The bytes a column of the built-in type takes in a row.</summary>
         public static long CalculateColumnCount(string typeName, long length, int scale, bool nullable)
         {

@@ -1287,7 +1287,7 @@ namespace Quest.Toad.DB2.Wizards.AuxTableCreate {
 			this.AuxIndexRadioGroup = new RadioGroup();
 			this.pageScript = new WizardPage();
 			this.lblScriptExecute = new ToadLabel();
-			this.editor = new Editor.EditorControl();
+			this.editor = new Quest.Toad.Editor.EditorControl();
 			this.barDockControlLeft = new BarDockControl();
 			this.barDockControl1 = new BarDockControl();
 			this.barDockControlBottom = new BarDockControl();
@@ -1303,7 +1303,7 @@ namespace Quest.Toad.DB2.Wizards.AuxTableCreate {
 			this.btnToEditor = new BarButtonItem();
 			this.btnAppendEditor = new BarButtonItem();
 			this.barDockControlRight = new BarDockControl();
-			this.errorProvider.BeginInit();
+			((ISupportInitialize)this.errorProvider).BeginInit();
 			this.wizard.SuspendLayout();
 			this.pageBaseColumn.SuspendLayout();
 			((ISupportInitialize) (this.txtBaseColumn.Properties)).BeginInit();
@@ -1851,7 +1851,7 @@ namespace Quest.Toad.DB2.Wizards.AuxTableCreate {
 			this.Name = "AuxTableCreateWizard";
 			this.FormClosed += this.AuxTableCreateWizard_FormClosed;
 			this.Load += this.AuxTableCreateWizard_Load;
-			this.errorProvider.EndInit();
+			((ISupportInitialize)this.errorProvider).EndInit();
 			this.wizard.ResumeLayout(false);
 			this.pageBaseColumn.ResumeLayout(false);
 			((ISupportInitialize) (this.txtBaseColumn.Properties)).EndInit();
