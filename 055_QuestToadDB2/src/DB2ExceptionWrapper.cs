@@ -8,8 +8,8 @@ using Quest.Toad.DB2.DB;
 namespace Quest.Toad.DB2
 {
 	/// <summary>
-	/// Turns errors of the DB2 client into DatabaseException (with the SQLCODE and SQLSTATE of the
-	/// first error) before the desktop reports them.
+	/// Turns errors of the DB2 client into DatabaseException (with the SQLCODE of the first error)
+	/// before the desktop reports them.
 	/// </summary>
 	public sealed class DB2ExceptionWrapper : IExceptionEventSink, IDisposable
 	{
@@ -36,14 +36,12 @@ namespace Quest.Toad.DB2
 			DB2Exception db2Ex = ex as DB2Exception;
 			if (db2Ex != null)
 			{
+				// The SQLCODE of the first error is kept; its SQLSTATE stays with the client's
+				// exception, which becomes the inner exception.
 				int errorNumber = 0;
-				string sqlState = null;
 				if (db2Ex.Errors != null && db2Ex.Errors.Count > 0)
-				{
 					errorNumber = db2Ex.Errors[0].NativeError;
-					sqlState = db2Ex.Errors[0].SQLState;
-				}
-				args.Exception = new DatabaseException(DB2Captions.DB2DatabaseError, errorNumber, 0, 0, sqlState, db2Ex);
+				args.Exception = new DatabaseException(DB2Captions.DB2DatabaseError, errorNumber, sender as Quest.Toad.Db.IConnection, db2Ex);
 			}
 		}
 

@@ -187,6 +187,30 @@ public class ViewerWindowTests : IDisposable
     }
 
     [Fact]
+    public void DateColumnSlicedByDayShowsTheDays()
+    {
+        Execute("drop table if exists public.dim_days", "create table public.dim_days(id int primary key, sold date, amount numeric(10,2))",
+            "insert into public.dim_days values (1,'2024-01-02',10),(2,'2024-01-05',20),(3,'2024-03-05',5),(4,'2024-03-09',7)");
+        var viewer = OpenViewer("dim_days");
+        // The day level brings its year, quarter and month levels with it.
+        Drop(viewer, "Columns/sold/Day");
+        Drop(viewer, "Columns/amount/Sum");
+        Assert.Equal(new[] { "2024 | Q1 | 01 | 02 | 10", "2024 | Q1 | 01 | 05 | 20", "2024 | Q1 | 03 | 05 | 5", "2024 | Q1 | 03 | 09 | 7" },
+            Rows(viewer).OrderBy(r => r));
+    }
+
+    [Fact]
+    public void TimeColumnShowsItsTimes()
+    {
+        Execute("drop table if exists public.dim_times", "create table public.dim_times(id int primary key, at time, amount numeric(10,2))",
+            "insert into public.dim_times values (1,'08:15:30',10),(2,'13:45:00',20),(3,'08:15:30',5)");
+        var viewer = OpenViewer("dim_times");
+        Drop(viewer, "Columns/at");
+        Drop(viewer, "Columns/amount/Sum");
+        Assert.Equal(new[] { "08:15:30 | 15", "13:45:00 | 20" }, Rows(viewer).OrderBy(r => r));
+    }
+
+    [Fact]
     public void FilterKeepsTheCheckedValues()
     {
         var viewer = OpenViewer();

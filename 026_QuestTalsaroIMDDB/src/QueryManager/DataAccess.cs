@@ -223,7 +223,7 @@ namespace Quest.Talsaro.IMDDB.QueryManager
                                 {
                                     if (factColumns[col].DateViewOption == DateOptionView.DateTime || factColumns[col].DateViewOption == DateOptionView.Date)
                                         dbAccessRow[col] = ToDateDimValues(item2).ComputeDateAggregateValue(factColumns[col].Aggregate).ToString();
-                                    else if (factColumns[col].DateViewOption == DateOptionView.DQuarter)
+                                    else if (factColumns[col].DateViewOption == DateOptionView.Quarter)
                                         dbAccessRow[col] = ToDateDimQuartesValues(item2).ComputeStringAggregateValue(factColumns[col].Aggregate).ToString();
                                     else
                                         dbAccessRow[col] = ToDateDimPartValues(item2, factColumns[col].DateViewOption).ComputeAggregateValue(factColumns[col].Aggregate);
@@ -312,7 +312,7 @@ namespace Quest.Talsaro.IMDDB.QueryManager
                             fr[index] = LookUpDimValues(FilteredValues, col as STSDBStringColumn).ComputeStringAggregateValue(fc.Aggregate);
                             break;
                         case DataType.Date:
-                            if (fc.DateViewOption == DateOptionView.DQuarter)
+                            if (fc.DateViewOption == DateOptionView.Quarter)
                                 fr[index] = ToDateDimQuartesValues(FilteredValues).ComputeStringAggregateValue(factColumns[index].Aggregate).ToString();
                             else if (fc.DateViewOption == DateOptionView.DateTime || fc.DateViewOption == DateOptionView.Date)
                                 fr[index] = ToDateDimValues(FilteredValues).ComputeDateAggregateValue(factColumns[index].Aggregate).ToString();
@@ -1402,13 +1402,13 @@ namespace Quest.Talsaro.IMDDB.QueryManager
 
             switch (dateOptionView)
             {
-                case DateOptionView.DYear:
+                case DateOptionView.Year:
                     return GetYear(key.Substring(0, 4), key.Substring(4, 2), CatalogManager.CatalogManager.START_OF_YEAR);
-                case DateOptionView.DQuarter:
+                case DateOptionView.Quarter:
                     return GetQuarter(key.Substring(4, 2), CatalogManager.CatalogManager.START_OF_YEAR);
-                case DateOptionView.DMonth:
+                case DateOptionView.Month:
                     return GetMonth(key.Substring(4, 2), CatalogManager.CatalogManager.START_OF_YEAR);
-                case DateOptionView.DDay:
+                case DateOptionView.Day:
                     return key.Substring(6, 2);
                 default:
                     // Other options pick a two-digit field at position (option - 2) * 2 in the
@@ -1547,7 +1547,7 @@ namespace Quest.Talsaro.IMDDB.QueryManager
         {
             foreach (double item in lstkeys)
             {
-                yield return item.getDatePartfromKey(DateOptionView.DQuarter).ToString();
+                yield return item.getDatePartfromKey(DateOptionView.Quarter).ToString();
             }
         }
 
@@ -1555,7 +1555,7 @@ namespace Quest.Talsaro.IMDDB.QueryManager
         {
             foreach (var item in lstkeys)
             {
-                yield return item != null ? item.Value.getDatePartfromKey(DateOptionView.DQuarter).ToString() : null;
+                yield return item != null ? item.Value.getDatePartfromKey(DateOptionView.Quarter).ToString() : null;
             }
         }
 
