@@ -685,8 +685,8 @@ namespace Quest.Toad.DB2
                 // installation. Because of the "as" cast, any non-null ConnectOptions must be a
                 // DB2ConnectMediator, or the property throws.
                 return DB2Utils.ActiveDB2Interface == null || 
-                       DB2Utils.ActiveDB2Interface.InstallationType != DB2InstallationType.DB2Connect && 
-                       (ConnectOptions == null || !(ConnectOptions as DB2ConnectMediator).DB2ConnectionType.Equals(DB2InstallationType.DB2Connect));
+                       DB2Utils.ActiveDB2Interface.InstallationType != DB2InstallationType.DataServerDriverPackage && 
+                       (ConnectOptions == null || !(ConnectOptions as DB2ConnectMediator).DB2ConnectionType.Equals(DB2InstallationType.DataServerDriverPackage));
             }
         }
         #endregion

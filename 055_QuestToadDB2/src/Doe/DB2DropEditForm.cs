@@ -431,7 +431,7 @@ namespace Quest.Toad.DB2.Doe
 					{
 						dB2ConnectionOptions.DefaultSchemaAuth = base.Connection.ConnectOptions.ExtraParameters["DefaultSchema"];
 					}
-					if (DB2Utils.ActiveDB2Interface.InstallationType == DB2InstallationType.DB2Connect || (base.Connection.ConnectOptions as DB2ConnectMediator).DB2ConnectionMethod == DB2ConnectionMethod.GUI)
+					if (DB2Utils.ActiveDB2Interface.InstallationType == DB2InstallationType.DataServerDriverPackage || (base.Connection.ConnectOptions as DB2ConnectMediator).DB2ConnectionMethod == DB2ConnectionMethod.GUI)
 					{
 						dB2ConnectionOptions.DBAlias = base.Connection.ConnectOptions.Database;
 						dB2ConnectionOptions.DataSource = base.Connection.ConnectOptions.HostName;

@@ -69,6 +69,17 @@ namespace Quest.Toad.DB2.Doe
             Show();
         }
 
+        /// <summary>
+        /// Opens an editor made by create (given the objects) on the objects; nothing when there
+        /// are none.
+        /// </summary>
+        protected static void OpenEditor(ITrl[] trls, Func<ITrl[], DB2MultiAlterForm> create)
+        {
+            if (trls == null || trls.Length == 0)
+                return;
+            create(trls).OpenObjects(trls);
+        }
+
         /// <summary>The objects an action was invoked on (sender and its click arguments).</summary>
         protected static ITrl[] GetActionTrls(object sender, object args)
         {
@@ -131,6 +142,19 @@ namespace Quest.Toad.DB2.Doe
         protected static string Literal(string text)
         {
             return "'" + (text ?? string.Empty).Replace("'", "''") + "'";
+        }
+
+        /// <summary>True for a checked multi value (set on all objects).</summary>
+        protected static bool IsTrue(MultiTrueFalseEnum value)
+        {
+            return value == MultiTrueFalseEnum.True || value == MultiTrueFalseEnum.True_Check;
+        }
+
+        /// <summary>Appends COMMENT ON objectType for the object when a comment was set.</summary>
+        protected void AppendComment(NotificationInfo info, ITrl trl, string objectType, bool withSchema, string comment)
+        {
+            if (!string.IsNullOrEmpty(comment) && comment != Quest.Toad.DB2.Common.GlobalString.Unchanged)
+                AppendStatement(info, "COMMENT ON " + objectType + " " + QualifiedName(trl, withSchema) + " IS " + Literal(comment));
         }
 
         /// <summary>Appends one statement, ended by the connection's terminator.</summary>

@@ -13,36 +13,17 @@ namespace Quest.Toad.DB2.Doe
     /// (UTILITY/schema/id/type/priority/partition) gets the priority chosen, through the
     /// administrative API on its partition.
     /// </summary>
-    public class UtilityControlForm : Form
+    public class UtilityControlForm : DB2CommandListForm
     {
-        private readonly ListBox utilityList = new ListBox { Dock = DockStyle.Fill };
         private readonly NumericUpDown priority = new NumericUpDown { Minimum = 0, Maximum = 100, Value = 50, Width = 60 };
         private TrlCollection trlList;
 
         public UtilityControlForm()
+            : base("Utility Impact Priority", "Set Priority", 100)
         {
-            Text = Global.GetString("Utility Impact Priority");
-            Size = new System.Drawing.Size(420, 300);
-            StartPosition = FormStartPosition.CenterParent;
-            MinimizeBox = false;
-            MaximizeBox = false;
-            ShowInTaskbar = false;
-
-            FlowLayoutPanel buttons = new FlowLayoutPanel { Dock = DockStyle.Bottom, Height = 36, FlowDirection = FlowDirection.RightToLeft };
-            Button close = new Button { Text = Global.GetString("Close"), DialogResult = DialogResult.Cancel };
-            Button apply = new Button { Text = Global.GetString("Set Priority"), Width = 100 };
-            apply.Click += (s, e) => SetPriority();
-            close.Click += (s, e) => Close();
-            buttons.Controls.Add(close);
-            buttons.Controls.Add(apply);
             buttons.Controls.Add(priority);
             buttons.Controls.Add(new Label { Text = Global.GetString("Priority:"), AutoSize = true, Padding = new Padding(0, 6, 0, 0) });
-            Controls.Add(utilityList);
-            Controls.Add(buttons);
-            CancelButton = close;
         }
-
-        public IConnection Connection { get; set; }
 
         /// <summary>The utility nodes whose priority is set.</summary>
         public TrlCollection TrlList
@@ -51,14 +32,15 @@ namespace Quest.Toad.DB2.Doe
             set
             {
                 trlList = value;
-                utilityList.Items.Clear();
-                if (value != null)
-                    foreach (ITrl trl in value)
-                    {
-                        string[] parts = Parts(trl);
-                        utilityList.Items.Add(string.Format("{0} {1} ({2})", parts[0], parts[1], parts[2]));
-                    }
+                ListItems(value, Describe);
             }
+        }
+
+        /// <summary>The list line of a utility node: its id, type and priority.</summary>
+        private static string Describe(ITrl trl)
+        {
+            string[] parts = Parts(trl);
+            return string.Format("{0} {1} ({2})", parts[0], parts[1], parts[2]);
         }
 
         /// <summary>Id, type, priority and partition of a utility node.</summary>
@@ -71,7 +53,7 @@ namespace Quest.Toad.DB2.Doe
             return parts;
         }
 
-        private void SetPriority()
+        protected override void RunAction()
         {
             if (trlList == null || Connection == null)
                 return;

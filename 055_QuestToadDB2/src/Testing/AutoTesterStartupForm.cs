@@ -1,5 +1,5 @@
 using System.Drawing;
-using System.Windows.Forms;
+using Quest.Toad.DB2.CommonControls;
 
 namespace Quest.Toad.DB2.Testing
 {
@@ -7,26 +7,13 @@ namespace Quest.Toad.DB2.Testing
 	/// Start dialog of the DB2 DOE auto tests: the settings of the run (results path, logging,
 	/// thread) in a property grid. The settings are edited on a copy and handed back on OK.
 	/// </summary>
-	internal sealed class AutoTesterStartupForm : Form
+	internal sealed class AutoTesterStartupForm : PropertyGridDialog
 	{
-		private readonly PropertyGrid grid;
 		private AutoTesterSettings settings;
 
 		public AutoTesterStartupForm()
+			: base("Run DB2 DOE tests", new Size(480, 360), "Run", "Cancel")
 		{
-			Text = "Run DB2 DOE tests";
-			StartPosition = FormStartPosition.CenterParent;
-			Size = new Size(480, 360);
-			grid = new PropertyGrid { Dock = DockStyle.Fill, ToolbarVisible = false };
-			FlowLayoutPanel buttons = new FlowLayoutPanel { Dock = DockStyle.Bottom, FlowDirection = FlowDirection.RightToLeft, Height = 36 };
-			Button cancel = new Button { Text = "Cancel", DialogResult = DialogResult.Cancel };
-			Button ok = new Button { Text = "Run", DialogResult = DialogResult.OK };
-			buttons.Controls.Add(cancel);
-			buttons.Controls.Add(ok);
-			AcceptButton = ok;
-			CancelButton = cancel;
-			Controls.Add(grid);
-			Controls.Add(buttons);
 		}
 
 		/// <summary>The settings shown (a copy is edited; reading gives the edited copy).</summary>

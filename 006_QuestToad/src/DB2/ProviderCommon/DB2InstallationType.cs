@@ -15,7 +15,6 @@ namespace Quest.Toad.DB2.ProviderCommon
         /// <summary>A cloud connection: no local client catalog to read.</summary>
         Cloud,
         // members the DB2 plug-in (055) uses
-        DB2Connect = 7,
         DB2_11xz = 8,
         WAS = 9,
         DotNetDataProvider = 10,

@@ -1,6 +1,5 @@
 using DevExpress.XtraBars;
 using DorleRia.Schema.DB2.DBModel;
-using Quest.Toad.DB2.Common;
 using Quest.Toad.Doe;
 using Quest.Toad.Trl;
 using Quest.Toad.Util;
@@ -16,11 +15,11 @@ namespace Quest.Toad.DB2.Doe.Table
     {
         private readonly TablePropertiesMulti properties;
 
-        public TableEditorLUWMulti(Quest.Toad.Db.IConnection connection)
+        public TableEditorLUWMulti(Quest.Toad.Db.IConnection connection, int tableCount)
         {
             DatabaseType = "Table";
             Operation = Global.GetString("Alter Tables");
-            properties = new TablePropertiesMulti(connection);
+            properties = new TablePropertiesMulti(connection) { TableCount = tableCount };
         }
 
         protected override object MultiProperties
@@ -31,12 +30,7 @@ namespace Quest.Toad.DB2.Doe.Table
         /// <summary>Opens the editor on the tables the action was invoked on.</summary>
         public static void AlterTable(object sender, ItemClickEventArgs e)
         {
-            ITrl[] trls = GetActionTrls(sender, e);
-            if (trls.Length == 0)
-                return;
-            TableEditorLUWMulti form = new TableEditorLUWMulti(trls[0].Connection);
-            form.properties.TableCount = trls.Length;
-            form.OpenObjects(trls);
+            OpenEditor(GetActionTrls(sender, e), trls => new TableEditorLUWMulti(trls[0].Connection, trls.Length));
         }
 
         protected override void AppendStatements(NotificationInfo info, ITrl trl)
@@ -70,13 +64,7 @@ namespace Quest.Toad.DB2.Doe.Table
                     compress += " " + properties.RowCompressionMode.Value.ToString().ToUpperInvariant();
                 AppendStatement(info, alter + compress);
             }
-            if (!string.IsNullOrEmpty(properties.Comment) && properties.Comment != GlobalString.Unchanged)
-                AppendStatement(info, "COMMENT ON TABLE " + QualifiedName(trl, true) + " IS " + Literal(properties.Comment));
-        }
-
-        private static bool IsTrue(MultiTrueFalseEnum value)
-        {
-            return value == MultiTrueFalseEnum.True || value == MultiTrueFalseEnum.True_Check;
+            AppendComment(info, trl, "TABLE", true, properties.Comment);
         }
     }
 }

@@ -1,6 +1,5 @@
 using DevExpress.XtraBars;
 using DorleRia.Schema.DB2.DBModel;
-using Quest.Toad.DB2.Common;
 using Quest.Toad.Doe;
 using Quest.Toad.Trl;
 using Quest.Toad.Util;
@@ -15,11 +14,11 @@ namespace Quest.Toad.DB2.Doe.TableZOS
     {
         private readonly TablePropertiesZOSMulti properties;
 
-        public TableEditorZOSMulti(Quest.Toad.Db.IConnection connection)
+        public TableEditorZOSMulti(Quest.Toad.Db.IConnection connection, int tableCount)
         {
             DatabaseType = "Table";
             Operation = Global.GetString("Alter Tables");
-            properties = new TablePropertiesZOSMulti(connection) { TableCount = 0 };
+            properties = new TablePropertiesZOSMulti(connection) { TableCount = tableCount };
         }
 
         protected override object MultiProperties
@@ -30,12 +29,7 @@ namespace Quest.Toad.DB2.Doe.TableZOS
         /// <summary>Opens the editor on the tables the action was invoked on.</summary>
         public static void AlterTable(object sender, ItemClickEventArgs e)
         {
-            ITrl[] trls = GetActionTrls(sender, e);
-            if (trls.Length == 0)
-                return;
-            TableEditorZOSMulti form = new TableEditorZOSMulti(trls[0].Connection);
-            form.properties.TableCount = trls.Length;
-            form.OpenObjects(trls);
+            OpenEditor(GetActionTrls(sender, e), trls => new TableEditorZOSMulti(trls[0].Connection, trls.Length));
         }
 
         protected override void AppendStatements(NotificationInfo info, ITrl trl)
@@ -55,13 +49,7 @@ namespace Quest.Toad.DB2.Doe.TableZOS
                 AppendStatement(info, alter + "DROP VERSIONING");
             if (properties.DisableArchive.HasValue)
                 AppendStatement(info, alter + "DISABLE ARCHIVE");
-            if (!string.IsNullOrEmpty(properties.Comment) && properties.Comment != GlobalString.Unchanged)
-                AppendStatement(info, "COMMENT ON TABLE " + QualifiedName(trl, true) + " IS " + Literal(properties.Comment));
-        }
-
-        private static bool IsTrue(MultiTrueFalseEnum value)
-        {
-            return value == MultiTrueFalseEnum.True || value == MultiTrueFalseEnum.True_Check;
+            AppendComment(info, trl, "TABLE", true, properties.Comment);
         }
     }
 }

@@ -41,25 +41,21 @@ namespace Quest.Toad.DB2.Doe.Tablespace
 
         private static void ShowEditor(ITrl[] trls)
         {
-            if (trls == null || trls.Length == 0)
-                return;
-            TablespaceEditorMulti form = new TablespaceEditorMulti(trls[0].Connection);
-            form.OpenObjects(trls);
+            OpenEditor(trls, objects => new TablespaceEditorMulti(objects[0].Connection));
         }
 
         protected override void AppendStatements(NotificationInfo info, ITrl trl)
         {
             string alter = "ALTER TABLESPACE " + QualifiedName(trl, false) + " ";
             if (properties.TableRecovery.HasValue)
-                AppendStatement(info, alter + "DROPPED TABLE RECOVERY " + (properties.TableRecovery.Value == MultiTrueFalseEnum.True || properties.TableRecovery.Value == MultiTrueFalseEnum.True_Check ? "ON" : "OFF"));
+                AppendStatement(info, alter + "DROPPED TABLE RECOVERY " + (IsTrue(properties.TableRecovery.Value) ? "ON" : "OFF"));
             if (!string.IsNullOrEmpty(properties.PrefetchSize) && properties.PrefetchSize != GlobalString.Unchanged)
                 AppendStatement(info, alter + "PREFETCHSIZE " + properties.PrefetchSize);
             if (properties.TransferRate.HasValue)
                 AppendStatement(info, alter + "TRANSFERRATE " + properties.TransferRate.Value.ToString(CultureInfo.InvariantCulture));
             if (properties.Overhead.HasValue)
                 AppendStatement(info, alter + "OVERHEAD " + properties.Overhead.Value.ToString(CultureInfo.InvariantCulture));
-            if (!string.IsNullOrEmpty(properties.Comment) && properties.Comment != GlobalString.Unchanged)
-                AppendStatement(info, "COMMENT ON TABLESPACE " + QualifiedName(trl, false) + " IS " + Literal(properties.Comment));
+            AppendComment(info, trl, "TABLESPACE", false, properties.Comment);
         }
     }
 }

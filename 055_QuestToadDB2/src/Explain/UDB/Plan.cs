@@ -14,7 +14,7 @@ namespace Quest.Toad.DB2.Explain.UDB
 	/// &lt;ExplainPlan&gt;&lt;PlanElement StatementId Cost&gt;&lt;PlanElements&gt;&lt;PlanElement Id Operator Cost ...&gt;...
 	/// The explain tables must exist (SYSPROC.SYSINSTALLOBJECTS('EXPLAIN', 'C', ...)).
 	/// </summary>
-	public sealed class Plan
+	public sealed class Plan : ExplainPlanBase
 	{
 		private const string sqlStatement =
 			"SELECT EXPLAIN_TIME, TOTAL_COST FROM EXPLAIN_STATEMENT WHERE QUERYNO = ? AND EXPLAIN_LEVEL = 'P' ORDER BY EXPLAIN_TIME DESC FETCH FIRST 1 ROW ONLY";
@@ -37,16 +37,8 @@ namespace Quest.Toad.DB2.Explain.UDB
 		/// <summary>Explains the statement and returns the plan as XML (the markers need no values).</summary>
 		public string Explain(string sqlText, object[] parameters)
 		{
-			IDbConnection db = connection.Db(ConnectionType.NonTransaction);
-			try
+			return Explain(connection, currentSchema, sqlText, (db, queryNo) =>
 			{
-				if (!string.IsNullOrEmpty(currentSchema))
-					Execute(db, "SET CURRENT SCHEMA = ?", currentSchema);
-
-				// The statement number ties the explain rows to this request.
-				int queryNo = new Random().Next(1, int.MaxValue);
-				Execute(db, "EXPLAIN PLAN SET QUERYNO = " + queryNo.ToString(CultureInfo.InvariantCulture) + " FOR " + sqlText);
-
 				DataTable statement = Query(db, sqlStatement, queryNo);
 				if (statement.Rows.Count == 0)
 					return string.Empty;
@@ -54,11 +46,7 @@ namespace Quest.Toad.DB2.Explain.UDB
 				DataTable operators = Query(db, sqlOperators, explainTime, 1);
 				DataTable streams = Query(db, sqlStreams, explainTime, 1);
 				return BuildXml(statement.Rows[0]["TOTAL_COST"], operators, streams);
-			}
-			finally
-			{
-				connection.Release(db);
-			}
+			});
 		}
 
 		/// <summary>
@@ -134,41 +122,6 @@ namespace Quest.Toad.DB2.Explain.UDB
 			if (children.HasChildNodes)
 				element.AppendChild(children);
 			return element;
-		}
-
-		private static void Execute(IDbConnection db, string sql, params object[] values)
-		{
-			using (IDbCommand command = db.CreateCommand())
-			{
-				command.CommandText = sql;
-				AddValues(command, values);
-				command.ExecuteNonQuery();
-			}
-		}
-
-		private static DataTable Query(IDbConnection db, string sql, params object[] values)
-		{
-			using (IDbCommand command = db.CreateCommand())
-			{
-				command.CommandText = sql;
-				AddValues(command, values);
-				DataTable table = new DataTable();
-				using (IDataReader reader = command.ExecuteReader())
-					table.Load(reader);
-				return table;
-			}
-		}
-
-		private static void AddValues(IDbCommand command, object[] values)
-		{
-			if (values == null)
-				return;
-			foreach (object value in values)
-			{
-				IDbDataParameter parameter = command.CreateParameter();
-				parameter.Value = value ?? DBNull.Value;
-				command.Parameters.Add(parameter);
-			}
 		}
 	}
 }

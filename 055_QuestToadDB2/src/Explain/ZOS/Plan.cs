@@ -12,7 +12,7 @@ namespace Quest.Toad.DB2.Explain.ZOS
 	/// back, grouped by query block:
 	/// &lt;ExplainPlan&gt;&lt;PlanElement StatementId Cost&gt;&lt;PlanElements&gt;&lt;PlanElement QueryBlock&gt;&lt;PlanElements&gt;&lt;PlanElement Step ...&gt;
 	/// </summary>
-	public sealed class Plan
+	public sealed class Plan : ExplainPlanBase
 	{
 		private const string sqlSteps =
 			"SELECT QBLOCKNO, PLANNO, MIXOPSEQ, METHOD, CREATOR, TNAME, ACCESSTYPE, ACCESSCREATOR, ACCESSNAME, MATCHCOLS, INDEXONLY, PREFETCH, SORTN_JOIN, SORTC_JOIN, QBLOCK_TYPE\n" +
@@ -27,27 +27,15 @@ namespace Quest.Toad.DB2.Explain.ZOS
 		/// <summary>Explains the statement and returns the access path as XML (the markers need no values).</summary>
 		public string BuildPlan(string text, Connection connection, string currentSchema, object[] parameters)
 		{
-			IDbConnection db = connection.Db(ConnectionType.NonTransaction);
-			try
+			return Explain(connection, currentSchema, text, (db, queryNo) =>
 			{
-				if (!string.IsNullOrEmpty(currentSchema))
-					Execute(db, "SET CURRENT SCHEMA = ?", currentSchema);
-
-				// The query number ties the PLAN_TABLE rows to this request.
-				int queryNo = new Random().Next(1, int.MaxValue);
-				Execute(db, "EXPLAIN PLAN SET QUERYNO = " + queryNo.ToString(CultureInfo.InvariantCulture) + " FOR " + text);
-
 				Cost = 0;
 				DataTable cost = Query(db, sqlCost, queryNo);
 				if (cost.Rows.Count > 0 && cost.Rows[0]["PROCSU"] != DBNull.Value)
 					Cost = Convert.ToDouble(cost.Rows[0]["PROCSU"], CultureInfo.InvariantCulture);
 
 				return BuildXml(Query(db, sqlSteps, queryNo));
-			}
-			finally
-			{
-				connection.Release(db);
-			}
+			});
 		}
 
 		/// <summary>
@@ -100,41 +88,6 @@ namespace Quest.Toad.DB2.Explain.ZOS
 				blockSteps.AppendChild(step);
 			}
 			return doc.OuterXml;
-		}
-
-		private static void Execute(IDbConnection db, string sql, params object[] values)
-		{
-			using (IDbCommand command = db.CreateCommand())
-			{
-				command.CommandText = sql;
-				AddValues(command, values);
-				command.ExecuteNonQuery();
-			}
-		}
-
-		private static DataTable Query(IDbConnection db, string sql, params object[] values)
-		{
-			using (IDbCommand command = db.CreateCommand())
-			{
-				command.CommandText = sql;
-				AddValues(command, values);
-				DataTable table = new DataTable();
-				using (IDataReader reader = command.ExecuteReader())
-					table.Load(reader);
-				return table;
-			}
-		}
-
-		private static void AddValues(IDbCommand command, object[] values)
-		{
-			if (values == null)
-				return;
-			foreach (object value in values)
-			{
-				IDbDataParameter parameter = command.CreateParameter();
-				parameter.Value = value ?? DBNull.Value;
-				command.Parameters.Add(parameter);
-			}
 		}
 	}
 }

@@ -4,6 +4,7 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Reflection;
 using System.Windows.Forms;
+using Quest.Toad.DB2.CommonControls;
 using Quest.Toad.Util;
 
 namespace Quest.Toad.DB2.SpaceAdmin.SpaceUsage
@@ -12,31 +13,19 @@ namespace Quest.Toad.DB2.SpaceAdmin.SpaceUsage
 	/// Dialog that edits one object of the space calculator (a container, table or index) in a
 	/// property grid. The object is changed in place; Cancel puts back the values it had.
 	/// </summary>
-	public class SpaceObjectEditForm : Form
+	public class SpaceObjectEditForm : PropertyGridDialog
 	{
 		private readonly object editedObject;
 		private readonly Dictionary<PropertyInfo, object> savedValues = new Dictionary<PropertyInfo, object>();
 
 		protected SpaceObjectEditForm(object editedObject, string caption)
+			: base(caption, new Size(420, 480), Global.GetString("OK"), Global.GetString("Cancel"))
 		{
 			this.editedObject = editedObject;
-			Text = caption;
-			StartPosition = FormStartPosition.CenterParent;
-			Size = new Size(420, 480);
 			MinimizeBox = false;
 			MaximizeBox = false;
 			ShowInTaskbar = false;
-
-			PropertyGrid grid = new PropertyGrid { Dock = DockStyle.Fill, SelectedObject = editedObject, ToolbarVisible = false };
-			FlowLayoutPanel buttons = new FlowLayoutPanel { Dock = DockStyle.Bottom, FlowDirection = FlowDirection.RightToLeft, Height = 36 };
-			Button cancel = new Button { Text = Global.GetString("Cancel"), DialogResult = DialogResult.Cancel };
-			Button ok = new Button { Text = Global.GetString("OK"), DialogResult = DialogResult.OK };
-			buttons.Controls.Add(cancel);
-			buttons.Controls.Add(ok);
-			AcceptButton = ok;
-			CancelButton = cancel;
-			Controls.Add(grid);
-			Controls.Add(buttons);
+			grid.SelectedObject = editedObject;
 
 			foreach (PropertyInfo property in editedObject.GetType().GetProperties(BindingFlags.Public | BindingFlags.Instance))
 			{

@@ -137,7 +137,7 @@ namespace Quest.Toad.DB2.Trl.AssociativeArrayType {
         public override Type FilterInfoType {
             get {
                 if (Connection.Type == "DB2" || Connection.Type == "DB2ZOS")
-                    return typeof(Quest.Toad.DB2.Filter.AssociativeArrayTypeFilterInfo);
+                    return typeof(Quest.Toad.DB2.Filter.RowTypeFilterInfo);
                 return null;
             }
         }
