@@ -25,6 +25,7 @@ namespace DesktopStart
         private readonly Button sqlButton = new Button { Text = "SQL editor", Name = "sqlButton", AutoSize = true, Enabled = false };
         private readonly Button dimButton = new Button { Text = "Dimensional viewer", Name = "dimButton", AutoSize = true, Enabled = false };
         private readonly Button publishButton = new Button { Text = "Publish to hub...", Name = "publishButton", AutoSize = true, Enabled = false };
+        private readonly Button cmdButton = new Button { Text = "Commands", Name = "cmdButton", AutoSize = true };
         private readonly Label status = new Label { AutoSize = true, Name = "status", Padding = new Padding(6, 6, 0, 0) };
         private readonly Panel connectPanel = new Panel { Dock = DockStyle.Top, Height = 300, Name = "connectPanel", AutoScroll = true };
         private readonly TreeView tree = new TreeView { Dock = DockStyle.Left, Width = 320, Name = "tree", HideSelection = false };
@@ -39,7 +40,7 @@ namespace DesktopStart
             Text = "Toad desktop (start)";
             Width = 1100; Height = 760;
             var bar = new FlowLayoutPanel { Dock = DockStyle.Top, Height = 34, Name = "bar" };
-            bar.Controls.AddRange(new Control[] { new Label { Text = "Provider:", AutoSize = true, Padding = new Padding(0, 6, 0, 0) }, providerBox, connectButton, editButton, sqlButton, dimButton, publishButton, status });
+            bar.Controls.AddRange(new Control[] { new Label { Text = "Provider:", AutoSize = true, Padding = new Padding(0, 6, 0, 0) }, providerBox, connectButton, editButton, sqlButton, dimButton, publishButton, cmdButton, status });
             Controls.Add(tabs);
             Controls.Add(new Splitter { Dock = DockStyle.Left });
             Controls.Add(tree);
@@ -56,6 +57,12 @@ namespace DesktopStart
             dimButton.Click += (s, e) => Run(DimensionalViewSelected);
             // The host's publish action on the selected node (019's wizard; it publishes through an open hub connection).
             publishButton.Click += (s, e) => Run(() => { if (tree.SelectedNode != null && tree.SelectedNode.Tag is ITrl) Quest.Toad.CloudDB.Publishing.PublishingWizardAero.PublishObject(this, (ITrl)tree.SelectedNode.Tag); });
+            // Plug-in commands (plugins.txt "command" lines): handlers (sender, ITrl[]) run on the selected node;
+            // a handler taking one file name (open a saved project) gets the file picked in an open-file dialog.
+            var cmdMenu = new ContextMenuStrip { Name = "cmdMenu" };
+            foreach (var c in loader.Commands) { var m = c.Value; cmdMenu.Items.Add(c.Key, null, (s, e) => Run(() => InvokeCommand(m))); }
+            cmdButton.Click += (s, e) => cmdMenu.Show(cmdButton, 0, cmdButton.Height);
+            cmdButton.Visible = cmdMenu.Items.Count > 0;
             tree.BeforeExpand += (s, e) => Run(() => Expand(e.Node));
             tree.AfterSelect += (s, e) => Run(() => ShowNode(e.Node.Tag as ITrl));
             if (providerBox.Items.Count > 0) providerBox.SelectedIndex = 0;
@@ -213,6 +220,17 @@ namespace DesktopStart
             control.Dock = DockStyle.Fill;
             page.Controls.Add(control);
             tabs.TabPages.Add(page);
+        }
+
+        private void InvokeCommand(System.Reflection.MethodInfo m)
+        {
+            if (m.GetParameters().Length == 1)
+            {
+                using (var dlg = new OpenFileDialog { Title = m.Name })
+                    if (dlg.ShowDialog(this) == DialogResult.OK) m.Invoke(null, new object[] { dlg.FileName });
+                return;
+            }
+            m.Invoke(null, new object[] { this, tree.SelectedNode != null && tree.SelectedNode.Tag is ITrl ? new[] { (ITrl)tree.SelectedNode.Tag } : new ITrl[0] });
         }
 
         /// <summary>Opens the Dimensional Viewer on the selected table or view (its data is loaded in the background).</summary>

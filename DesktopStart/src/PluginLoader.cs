@@ -20,6 +20,7 @@ namespace DesktopStart
         public List<Assembly> Assemblies { get; } = new List<Assembly>();
         public List<Type> EditorTypes { get; } = new List<Type>();
         public List<string> Log { get; } = new List<string>();
+        public List<KeyValuePair<string, MethodInfo>> Commands { get; } = new List<KeyValuePair<string, MethodInfo>>();
 
         private void Note(string text) { Log.Add(text); }
 
@@ -28,6 +29,7 @@ namespace DesktopStart
             var facilities = new List<KeyValuePair<string, string>>();
             var providers = new List<string>();
             var editors = new List<string>();
+            var commands = new List<KeyValuePair<string, string>>();
             foreach (string raw in File.ReadAllLines(listFile))
             {
                 string line = raw.Trim();
@@ -49,6 +51,10 @@ namespace DesktopStart
                         Quest.Toad.ActionManagement.ActionManager.Register(new Quest.Toad.ActionManagement.ActionEntry(rest.Substring(0, ae).Trim(),
                             new Quest.Toad.ActionManagement.ActionInvoker(ResolveType(rest.Substring(ae + 1).Trim()))) { Guid = Guid.NewGuid() });
                         break;
+                    case "command":
+                        int ceq = rest.IndexOf('=');
+                        commands.Add(new KeyValuePair<string, string>(rest.Substring(0, ceq).Trim(), rest.Substring(ceq + 1).Trim()));
+                        break;
                     default: throw new InvalidDataException("plugins.txt: unknown directive " + verb);
                 }
             }
@@ -66,6 +72,11 @@ namespace DesktopStart
                 Note("provider: " + provider.Type + " (" + provider.GetType().FullName + ")");
             }
             foreach (string e in editors) EditorTypes.Add(ResolveType(e));
+            foreach (var c in commands)
+            {
+                int comma = c.Value.IndexOf(','), dot = c.Value.LastIndexOf('.', comma);
+                Commands.Add(new KeyValuePair<string, MethodInfo>(c.Key, ResolveType(c.Value.Substring(0, dot) + c.Value.Substring(comma)).GetMethod(c.Value.Substring(dot + 1, comma - dot - 1))));
+            }
         }
 
         private Assembly LoadAssembly(string name)

@@ -1,6 +1,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Drawing;
 using System.IO;
 using System.IO.Compression;
 using System.Linq;
@@ -29,6 +30,8 @@ public class ViewerWindowTests : IDisposable
     private readonly System.Windows.Forms.Timer _dialogs = new System.Windows.Forms.Timer { Interval = 200 };
     private Func<Form, bool> _onDialog = f => false;
     private DesktopStart.MainWindow _main;
+    // The X pointer is the display's, so it is put back for whatever runs on the display next.
+    private readonly Point _pointer = Cursor.Position;
 
     public ViewerWindowTests()
     {
@@ -55,6 +58,7 @@ public class ViewerWindowTests : IDisposable
         _dialogs.Stop();
         foreach (Form f in Application.OpenForms.Cast<Form>().Where(f => f is ToadDimensionalBrowser).ToList()) ((ToadDimensionalBrowser)f).CloseForce();
         if (_main != null) _main.Dispose();
+        Cursor.Position = _pointer;
         Pump(200);
         try { Directory.Delete(_dir, true); } catch { }
     }
@@ -134,12 +138,35 @@ public class ViewerWindowTests : IDisposable
         return found;
     }
 
-    /// <summary>Drops a column node on the viewer's canvas, as dragging it from the column tree does.</summary>
+    /// <summary>
+    /// Runs a viewer job and waits until the grid refreshes it starts have finished (the viewer raises
+    /// AfterEngineCompleted when its grids are refreshed).
+    /// </summary>
+    private static void AndRefreshed(ToadDimensionalBrowser viewer, Action job)
+    {
+        int done = 0;
+        EventHandler completed = (s, e) => Interlocked.Increment(ref done);
+        viewer.AfterEngineCompleted += completed;
+        try
+        {
+            job();
+            Wait(() => Volatile.Read(ref done) > 0 ? viewer : null);
+        }
+        finally { viewer.AfterEngineCompleted -= completed; }
+    }
+
+    /// <summary>
+    /// Drops a column node on the viewer's canvas, as dragging it from the column tree does: the viewer takes the
+    /// grid under the mouse pointer (Control.MousePosition), so the pointer is on the canvas, at one place for all
+    /// drops (where the main window lands depends on how many windows the process made before).
+    /// </summary>
     private static void Drop(ToadDimensionalBrowser viewer, string path)
     {
+        var canvas = (Control)Field(viewer, "xtraScrollableControl1");
+        Cursor.Position = canvas.PointToScreen(new Point(40, 40));
+        Wait(() => canvas.PointToClient(Control.MousePosition) == new Point(40, 40) ? canvas : null);
         var data = new DataObject(typeof(TreeListNode).FullName, Node(viewer, path));
-        Call(viewer, "toadGridControl1_DragDrop", viewer, new DragEventArgs(data, 0, 0, 0, DragDropEffects.Move, DragDropEffects.Move));
-        Pump(300);
+        AndRefreshed(viewer, () => Call(viewer, "toadGridControl1_DragDrop", viewer, new DragEventArgs(data, 0, 0, 0, DragDropEffects.Move, DragDropEffects.Move)));
     }
 
     /// <summary>The rows of the viewer's grids (what export and publishing take), one "a | b" line a row.</summary>
@@ -155,15 +182,14 @@ public class ViewerWindowTests : IDisposable
     private static void ExcludeWest(ToadDimensionalBrowser viewer)
     {
         Focus(viewer, "Columns/region");
-        Call(viewer, "barButtonItem1_ItemClick", null, null);
+        // The filter is added on a worker thread, which then refreshes the grids.
+        AndRefreshed(viewer, () => Call(viewer, "barButtonItem1_ItemClick", null, null));
         object filter = Wait(() => ((IList)Field(viewer, "_filters")).Cast<object>().FirstOrDefault());
-        Pump(300);
         var values = (TreeList)Field(filter, "toadTreeList1");
         TreeListNode west = values.Nodes.Cast<TreeListNode>().First(n => Convert.ToString(n.GetValue(0)) == "West");
         west.Checked = false;
         var inner = (TreeNode)west.GetType().GetProperty("Inner", Any).GetValue(west, null);
-        typeof(TreeList).GetMethod("OnAfterCheck", Any).Invoke(values, new object[] { new TreeViewEventArgs(inner, TreeViewAction.ByMouse) });
-        Pump(500);
+        AndRefreshed(viewer, () => typeof(TreeList).GetMethod("OnAfterCheck", Any).Invoke(values, new object[] { new TreeViewEventArgs(inner, TreeViewAction.ByMouse) }));
     }
 
     [Fact]
@@ -255,7 +281,7 @@ public class ViewerWindowTests : IDisposable
         };
         Focus(viewer, "Columns/product");
         Call(viewer, "rollupButton_ItemClick", null, null);
-        Pump(500);
+        Wait(() => Node(viewer, "Calculations").Nodes.Cast<TreeListNode>().Any(n => Convert.ToString(n.GetValue(0)) == "G-product") ? viewer : null);
         Drop(viewer, "Calculations/G-product");
         Drop(viewer, "Columns/amount/Sum");
         Assert.Equal(new[] { "Fruit | 47.5", "Plum | 37.5" }, Rows(viewer).OrderBy(r => r));
@@ -274,7 +300,8 @@ public class ViewerWindowTests : IDisposable
         var opened = new ToadDimensionalBrowser();
         _main.AddDocument(opened);
         opened.DoFileOpen(file);
-        Pump(500);
+        // The opened view fills its grid on a worker thread.
+        Wait(() => Rows(opened).Count > 0 ? opened : null);
         Assert.Equal(new[] { "East | 45", "North | 7.5" }, Rows(opened).OrderBy(r => r));
     }
 
@@ -317,8 +344,9 @@ public class ViewerWindowTests : IDisposable
             return true;
         };
         Focus(viewer, "Columns/amount");
+        int calcs = Node(viewer, "Calculations").Nodes.Count;
         Call(viewer, "calcFieldButton_ItemClick", null, null);
-        Pump(500);
+        Wait(() => Node(viewer, "Calculations").Nodes.Count > calcs ? viewer : null);
         TreeListNode calc = Node(viewer, "Calculations").Nodes.Cast<TreeListNode>().Last();
         Drop(viewer, "Columns/region");
         Drop(viewer, "Calculations/" + calc.GetValue(0) + "/Sum");

@@ -204,14 +204,14 @@ namespace Quest.WorkflowImplementation.Tests
             string dir = AppDomain.CurrentDomain.BaseDirectory;
             File.Copy(Path.Combine(dir, "DesktopStart.exe"), Path.Combine(dir, "Toad.exe"), true);
             File.Copy(Path.Combine(dir, "DesktopStart.exe.config"), Path.Combine(dir, "Toad.exe.config"), true);
-            var setting = new ScheduleSetting { ScheduleName = report, FileName = file, Frequency = Windows.TSA.Interfaces.Frequency.Once, StartAt = DateTime.Now.AddYears(1) };
+            var setting = new ScheduleSetting { ScheduleName = report, FileName = file, Frequency = global::Windows.TSA.Interfaces.Frequency.Once, StartAt = DateTime.Now.AddYears(1) };
             WorkflowScheduler.Schedule(setting);
             try
             {
                 Assert.Equal(report, WorkflowScheduler.GetTasks(file).Single().Name);
                 Assert.Equal("-batch=true \"" + file + "\"", WorkflowScheduler.GetTaskInfo(report).Parameters);
                 var ended = new ManualResetEvent(false);
-                EventHandler onUpdate = (o, e) => { if (((Windows.TSA.Scheduling.WindowsTask)WorkflowScheduler.GetTask(report)).LastRun != null) ended.Set(); };
+                EventHandler onUpdate = (o, e) => { if (((global::Windows.TSA.Scheduling.WindowsTask)WorkflowScheduler.GetTask(report)).LastRun != null) ended.Set(); };
                 WorkflowScheduler.JobsUpdated += onUpdate;
                 WorkflowScheduler.StartTask(report);
                 Assert.True(ended.WaitOne(120000), "the task's run did not end");

@@ -4,6 +4,7 @@ using System;
 using System.Linq;
 using System.Windows.Forms;
 using DevExpress.XtraEditors;
+using DorleRia.Schema.Common.Pl;
 using DorleRia.Schema.Common.PlInterfaces;
 using Quest.Toad.ConnectionManager;
 using Quest.Toad.DB2;
@@ -23,6 +24,41 @@ namespace DorleRia.General.UI
             Controls.Add(DualConnect);
             Controls.Add(m_tbDescription);
             Controls.Add(LinkLog);
+            DualConnect.ConnectionChanged += (s, e) => ApplyConnections();
+            if (commander != null)
+                commander.CmdStop += OnCmdStop;
+        }
+
+        /// <summary>Once both sides are chosen the commander takes their connection options (its servers are made from them).</summary>
+        private void ApplyConnections()
+        {
+            if (Commander == null || DualConnect.SourceConnOpts == null || DualConnect.TargetConnOpts == null)
+                return;
+            Commander.SetConnectParams(ConnMediatorToOpt(DualConnect.SourceConnOpts), true, LogicalCommandArgs.Empty);
+            Commander.SetConnectParams(ConnMediatorToOpt(DualConnect.TargetConnOpts), false, LogicalCommandArgs.Empty);
+        }
+
+        /// <summary>
+        /// A server made from a side's connection options becomes the parameters' source or target; with both, the
+        /// parameters raise their state change (the wizard then connects both and sets up the filter).
+        /// </summary>
+        private void OnCmdStop(Type typeCmd, CommandStopEventArgs e, params object[] oParams)
+        {
+            if (typeCmd != typeof(CNSCmdSetConnectParams) || e.ExecutionResult != LogicalCommandResult.Successful || LinkParameters == null)
+                return;
+            // A DDL source is read here (once): its filter then lists the script's objects (all of them when none are
+            // preselected) and the page's link shows the load log.
+            var ddlFilter = (bool)oParams[1] ? ((ICNSNode)oParams[2]).RootManager.FilterComponent as DorleRia.Schema.DB2.DBModel.CNS2DDLFilterComponent : null;
+            if (ddlFilter != null)
+                ddlFilter.GetRoutinesOnSource(null);
+            MethodInvoker apply = () =>
+            {
+                if ((bool)oParams[1]) LinkParameters.SourceServer = (ICNSNode)oParams[2];
+                else LinkParameters.TargetServer = (ICNSNode)oParams[2];
+                if (LinkParameters.Connected)
+                    LinkParameters.RaiseRefreshStates();
+            };
+            if (InvokeRequired) BeginInvoke(apply); else apply();
         }
 
         public ICNSCommander Commander { get; private set; }

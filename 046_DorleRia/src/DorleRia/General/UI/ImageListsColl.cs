@@ -146,7 +146,7 @@ namespace DorleRia.General.UI
                 {SQLObject.seq, 706},
                 {SQLObject.synonym, 623},
                 {SQLObject.MSSQLView, 231},
-                {SQLObject.PLSQLPackage, 733},
+                // {SQLObject.PLSQLPackage, 733}: one member with PlSqlPackage (listed below) in the engine's SQLObject.
                 {SQLObject.PlSqlPackageBody, 707},
                 {SQLObject.PLSQLType, 754},
                 {SQLObject.PLSQLTypebody, 756},

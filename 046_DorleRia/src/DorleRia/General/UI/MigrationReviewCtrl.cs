@@ -14,6 +14,7 @@ using DevExpress.XtraEditors.Repository;
 using DorleRia.General.Sys;
 using DorleRia.General.SysInterfaces;
 using DorleRia.Schema.Common.PlInterfaces;
+using Quest.Toad.DB2.ScriptGeneration;
 using Quest.Toad.Grid;
 using Quest.Toad.Trl;
 using Quest.Windows.UI;

@@ -17,6 +17,17 @@ namespace Quest.Windows.UI
         [DllImport("user32.dll")]
         public static extern int GetDialogBaseUnits();
 
+        /// <summary>
+        /// GetDialogBaseUnits; under Mono, whose user32 stand-in has no such entry, the base units of the
+        /// usual system font (8 x 16 pixels) that Windows returns at 96 DPI.
+        /// </summary>
+        private static int DialogBaseUnits()
+        {
+            try { return GetDialogBaseUnits(); }
+            catch (System.EntryPointNotFoundException) { return (16 << 16) | 8; }
+            catch (System.DllNotFoundException) { return (16 << 16) | 8; }
+        }
+
         #region Constants/Member Variables
 
         /// <summary>
@@ -130,7 +141,7 @@ namespace Quest.Windows.UI
             //independently of the physical pixel dimensions of the display, are equal to
             //one-fourth of the average character width in pixels of the system font.
 
-            int StrVal = GetDialogBaseUnits();
+            int StrVal = DialogBaseUnits();
             // This keeps the low 16 bits, the horizontal base units.
             int BaseUnits = (System.UInt16)(65535 & StrVal);
             // DLU * BaseUnits / 4 uses integer division, so the fraction is dropped before the
@@ -147,7 +158,7 @@ namespace Quest.Windows.UI
             //Vertical Dialog Units, which are used to express distances and sizes
             //independently of the physical pixel dimensions of the display, are
             //equal to the average character height in pixels divided by 8.
-            int StrVal = GetDialogBaseUnits();
+            int StrVal = DialogBaseUnits();
             // This shifts the high word down to get the vertical base units.
             int BaseUnits = StrVal >> 16;
             // The same integer truncation applies here. Base units 16 and DLU 14 give 224 / 8 =

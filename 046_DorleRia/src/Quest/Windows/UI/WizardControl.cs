@@ -171,8 +171,10 @@ namespace Quest.Windows.UI
             int index = m_links.Add(control);
             // The wizard listens to page state changes to re-evaluate buttons and page visibility.
             control.StateChangedInternal += new WizardControlEventHandler(WizardStepChanged);
-            (control as Control).CreateControl();
+            // Parented (RefreshLayout) before its handle is made: Mono leaves a control whose handle was made
+            // without a parent under its hidden parking window, so the page would never be drawn.
             RefreshLayout();
+            (control as Control).CreateControl();
             return index;
         }
 

@@ -31,6 +31,7 @@ using Quest.Common.Communication;
 using Quest.Toad.ConnectionManager;
 using Quest.Toad.Notification;
 using NodeId = DorleRia.Schema.Common.PlInterfaces.NodeId;
+using Logger = DorleRia.General.Sys.Logger;
 using System.Threading;
 using Quest.Toad.Util;
 using Quest.Toad.Gui;
@@ -741,6 +742,7 @@ namespace DorleRia.Schema.General.UI
 
 		void RaiseOpenScript()
 		{
+			Console.Error.WriteLine("DBG RaiseOpenScript " + (this.ScriptGenerated != null) + " [" + SCProcess.Script + "]");
 			if (this.ScriptGenerated != null)
 			{
 				bool hasMigrationScript = false;

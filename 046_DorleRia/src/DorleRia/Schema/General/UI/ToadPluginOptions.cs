@@ -8,8 +8,8 @@ namespace DorleRia.Schema.General.UI
 {
     public class ToadPluginOptions
     {
-        /// <summary>The objects selected in the browser (null when the tool was started without a selection).</summary>
-        public IList<NodeId> MigratedIDCollection { get; set; }
+        /// <summary>The objects selected in the browser (empty when the tool was started without a selection, as the wizard's entry reads it).</summary>
+        public IList<NodeId> MigratedIDCollection { get; set; } = new List<NodeId>();
         public Dictionary<NodeId, string> DisplayNames { get; set; }
         public ICNSPLSettings PLSettings { get; set; }
         public InitRegisteredListHandler RegisteredListHandler { get; set; }
