@@ -46,11 +46,6 @@ namespace DorleRia.General.UI
         {
             if (typeCmd != typeof(CNSCmdSetConnectParams) || e.ExecutionResult != LogicalCommandResult.Successful || LinkParameters == null)
                 return;
-            // A DDL source is read here (once): its filter then lists the script's objects (all of them when none are
-            // preselected) and the page's link shows the load log.
-            var ddlFilter = (bool)oParams[1] ? ((ICNSNode)oParams[2]).RootManager.FilterComponent as DorleRia.Schema.DB2.DBModel.CNS2DDLFilterComponent : null;
-            if (ddlFilter != null)
-                ddlFilter.GetRoutinesOnSource(null);
             MethodInvoker apply = () =>
             {
                 if ((bool)oParams[1]) LinkParameters.SourceServer = (ICNSNode)oParams[2];

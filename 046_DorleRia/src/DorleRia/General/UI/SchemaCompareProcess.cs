@@ -677,7 +677,7 @@ namespace DorleRia.General.UI
                     m_CNSScript = (ICNSScript)oParams[1];
                     m_Script = m_CNSScript == null ? string.Empty : m_CNSScript.Text;
                     ICNSRootManager rootManager = m_Commander == null ? null : m_Commander.RootManager;
-                    m_CNSUnloadScript = rootManager == null ? null : rootManager.UnloadMigrateData(m_Direction, false);
+                    m_CNSUnloadScript = rootManager == null ? null : rootManager.UnloadMigrateData(m_Direction, true);
                     if (m_CNSUnloadScript == null)
                         m_CNSUnloadScript = new CNSScript();
                     m_ScriptUnLoadMigrateData = m_CNSUnloadScript.Text;
@@ -717,7 +717,8 @@ namespace DorleRia.General.UI
                 }
                 if (!bSuccess && !bCanceled && error != null)
                     LinkParameters.Options.DoRaiseException(this, error, ExceptionTypes.ET_EXCEPTION, String.Empty);
-                LinkParameters.RaiseRefreshStates();
+                // No RaiseRefreshStates here: the wizard reads a state change as new connections (it connects both
+                // sides again and resets the filter's selection); the panels and the wizard refresh their own states.
                 RaiseProcessFinished(cmd, bSuccess, bCanceled);
             };
             if (m_InvokeControl.InvokeRequired)

@@ -742,7 +742,6 @@ namespace DorleRia.Schema.General.UI
 
 		void RaiseOpenScript()
 		{
-			Console.Error.WriteLine("DBG RaiseOpenScript " + (this.ScriptGenerated != null) + " [" + SCProcess.Script + "]");
 			if (this.ScriptGenerated != null)
 			{
 				bool hasMigrationScript = false;
