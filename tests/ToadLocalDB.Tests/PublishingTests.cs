@@ -37,6 +37,27 @@ namespace ToadLocalDB.Tests
         }
 
         [Fact]
+        public void PublishesTheWizardsStatementOnALocalConnectionAsTheRowsItReads()
+        {
+            using (var hubConnection = hub.Connect())
+            using (var local = hub.Connect())
+            {
+                // As the wizard fills the action for a table of a local connection: its SELECT and that connection.
+                local.Execute("CREATE TABLE IF NOT EXISTS test.customer (id INT, city VARCHAR(40))");
+                local.Execute("DELETE FROM test.customer");
+                local.Execute("INSERT INTO test.customer VALUES (?, ?), (?, ?), (?, ?)", 1, "Oslo", 2, "Rome", 3, "Lima");
+                var action = new PublishingAction { ObjectName = "customer", OriginalConnection = local, DerivedSql = "SELECT id, city FROM test.customer", FileOwner = "hubadmin" };
+                var engine = new PublishingEngine(new List<PublishingAction> { action }, local, string.Empty, hubConnection);
+                engine.Start(false);
+
+                Assert.True(engine.FinishedSteps == 1, engine.PublishingResults);
+                Assert.Equal("DATASET", hub.RootSql("SELECT object_type FROM hub_information_schema.hub_objects WHERE database_name = 'data_hubadmin' AND object_name = 'customer'").Trim());
+                Assert.Equal("BASE TABLE", hub.RootSql("SELECT table_type FROM information_schema.tables WHERE table_schema = 'data_hubadmin' AND table_name = 'customer'").Trim());
+                Assert.Equal("3", hub.RootSql("SELECT COUNT(*) FROM data_hubadmin.customer").Trim());
+            }
+        }
+
+        [Fact]
         public void AFailedActionIsReportedAndTheOthersArePublished()
         {
             using (var connection = hub.Connect())

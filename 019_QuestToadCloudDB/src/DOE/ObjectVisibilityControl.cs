@@ -16,7 +16,7 @@ namespace Quest.Toad.CloudDB.DOE
     /// </summary>
     public partial class ObjectVisibilityControl : UserControl
     {
-        private static readonly string[] settings = { "PRIVATE", "PUBLIC", "SHARED" };
+        private static readonly string[] settings = { nameof(Visibility.Private), nameof(Visibility.Public), nameof(Visibility.Shared) };
         private readonly RadioButton[] choices = new RadioButton[3];
         private readonly CheckBox publicCanManage = new CheckBox { Text = "Public users can manage", AutoSize = true };
         private readonly CheckedListBox users = new CheckedListBox { Dock = DockStyle.Fill, CheckOnClick = true };
@@ -50,7 +50,7 @@ namespace Quest.Toad.CloudDB.DOE
             }
         }
 
-        /// <summary>The visibility as the hub names it (a Visibility member name), "NONE" when nothing is chosen.</summary>
+        /// <summary>The visibility as a Visibility member name (the wizard parses it), "NONE" when nothing is chosen.</summary>
         public string VisibilitySetting { get { return sharingSetting >= 0 && sharingSetting < settings.Length ? settings[sharingSetting] : "NONE"; } }
         public bool PublicCanManageChecked { get { return publicCanManage.Checked; } set { publicCanManage.Checked = value; } }
         public bool CanPublicManage { get { return sharingSetting == 1 && publicCanManage.Checked; } }
@@ -88,7 +88,7 @@ namespace Quest.Toad.CloudDB.DOE
             {
                 if (reader.Read())
                 {
-                    SharingSetting = Array.IndexOf(settings, reader.GetString(0).ToUpperInvariant());
+                    SharingSetting = Array.FindIndex(settings, s => s.Equals(reader.GetString(0), StringComparison.OrdinalIgnoreCase));
                     PublicCanManageChecked = !reader.IsDBNull(1) && Convert.ToInt32(reader.GetValue(1)) != 0;
                     Description = reader.IsDBNull(2) ? null : reader.GetString(2);
                 }

@@ -126,9 +126,12 @@ namespace Quest.Toad.CloudDB.Publishing
                 RemovePreviousObject(action, false);
 
             string type;
-            if (action.TableToUse != null)
+            // a statement on a connection other than a hub session (an object of a local database): its rows are read there and published as the data set
+            FastTable table = action.TableToUse;
+            if (table == null && !string.IsNullOrEmpty(action.DerivedSql) && action.OriginalConnection is Connection source && source != connection && !(source is CloudDBConnection))
+                table = source.QueryTable(action.DerivedSql);
+            if (table != null)
             {
-                FastTable table = action.TableToUse;
                 HubExec("CREATE TABLE " + target + " (" +
                     string.Join(", ", table.Columns.Select(c => Quote(c.ColumnName) + " " + SqlType(c.DataType))) + ")");
                 int n = table.Columns.Count;

@@ -10,7 +10,7 @@ using Quest.Toad.Trl;
 namespace Quest.Toad.MySQL
 {
     /// <summary>A MySQL session: opens a MySql.Data connection with the provider's connect string.</summary>
-    public class MySQLConnection : Connection
+    public partial class MySQLConnection : Connection
     {
         protected bool _executionReadOnly;
 

@@ -12,8 +12,15 @@ namespace Quest.Toad.ConnectionManager
         /// <summary>The columns the connection tree can show.</summary>
         public enum ColumnNames { Name, Server, User, Database, Category }
 
-        /// <summary>The open connection of the node chosen (set by FocusChange or by the owner).</summary>
-        public IConnection Connection { get; set; }
+        private IConnection connection;
+        private ConnectMediator chosen;
+
+        /// <summary>The open connection of the node chosen (set by the owner, else the open connection of the node picked in the tree).</summary>
+        public IConnection Connection
+        {
+            get { return connection ?? (chosen == null ? null : ConnectionFacade.OpenConnections.FirstOrDefault(c => c.ConnectOptions != null && c.ConnectOptions.IsEqual(chosen))); }
+            set { connection = value; }
+        }
 
         /// <summary>Raised when another connection node is chosen.</summary>
         public event EventHandler<ConnectionControlSelectionArgs> FocusChange;
@@ -33,6 +40,27 @@ namespace Quest.Toad.ConnectionManager
         public void HideAllGroupsExceptThisOne(ConnectMediator mediator) { onlyGroupOf = mediator; }
 
         public void ShowColumns(params ColumnNames[] columns) { }
+
+        /// <summary>When shown, the tree lists the saved connections (of the kind kept by HideAllGroupsExceptThisOne); picking one raises FocusChange.</summary>
+        protected override void OnVisibleChanged(EventArgs e)
+        {
+            base.OnVisibleChanged(e);
+            if (!Visible) return;
+            ConnectionTree.FocusedNodeChanged -= TreeNodeChosen;
+            ConnectionTree.ClearNodes();
+            foreach (ConnectMediator m in ConnectionHierarchy.Instance.Items.Where(m => onlyGroupOf == null || onlyGroupOf.GetType().IsInstanceOfType(m)))
+                ConnectionTree.AppendNode(new object[] { m.Name }, null).Tag = m;
+            ConnectionTree.FocusedNodeChanged += TreeNodeChosen;
+        }
+
+        private void TreeNodeChosen(object sender, DevExpress.XtraTreeList.FocusedNodeChangedEventArgs e)
+        {
+            var mediator = e.Node == null ? null : e.Node.Tag as ConnectMediator;
+            if (mediator == null) return;
+            connection = null;
+            chosen = mediator;
+            FocusChange?.Invoke(this, new ConnectionControlSelectionArgs(new ConnHostNode(mediator)));
+        }
 
         /// <summary>Chooses the node of the saved connection (raising FocusChange when asked).</summary>
         public void SelectTreeNode(ConnectMediator mediator, bool raiseEvent)

@@ -52,7 +52,7 @@ namespace DevExpress.XtraEditors
             {
                 dropDown.Close();
                 dropDown.Items.Clear();
-                dropDown.Dispose();
+                // not disposed here: ClosePopup runs from a click inside the drop-down, whose window the message loop still reads
                 dropDown = null;
             }
         }

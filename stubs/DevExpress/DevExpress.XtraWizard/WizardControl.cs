@@ -14,26 +14,25 @@ namespace DevExpress.XtraWizard
     /// </summary>
     public partial class WizardControl : Panel
     {
-        private readonly Panel buttons = new Panel();
-        private readonly BaseButton btnBack = new BaseButton();
-        private readonly BaseButton btnNext = new BaseButton();
-        private readonly BaseButton btnFinish = new BaseButton();
-        private readonly BaseButton btnCancel = new BaseButton();
+        private readonly WizardButton btnBack = new WizardButton();
+        private readonly WizardButton btnNext = new WizardButton();
+        private readonly WizardButton btnFinish = new WizardButton();
+        private readonly WizardButton btnCancel = new WizardButton();
         private BaseWizardPage selectedPage;
         private int updating;
 
         public WizardControl()
         {
             Pages = new WizardPageCollection(this);
-            buttons.Dock = DockStyle.Bottom;
-            buttons.Height = 40;
+            Padding = new Padding(0, 0, 0, 40); // the buttons' row, below the pages
             btnBack.Text = "< Back"; btnNext.Text = "Next >"; btnFinish.Text = "Finish"; btnCancel.Text = "Cancel";
             int x = 8;
             foreach (var b in new[] { btnBack, btnNext, btnFinish, btnCancel })
             {
-                b.SetBounds(x, 8, 80, 24);
+                b.SetBounds(x, Height - 32, 80, 24);
+                b.Anchor = AnchorStyles.Bottom | AnchorStyles.Left;
                 x += 88;
-                buttons.Controls.Add(b);
+                Controls.Add(b); // the wizard's own children, Controls[0..3]
             }
             btnBack.Click += (s, e) => Move(Direction.Backward);
             btnNext.Click += (s, e) => Move(Direction.Forward);
@@ -49,7 +48,6 @@ namespace DevExpress.XtraWizard
                 CancelClick?.Invoke(this, args);
                 if (!args.Cancel) FindForm()?.Close();
             };
-            Controls.Add(buttons);
         }
 
         public WizardPageCollection Pages { get; private set; }
@@ -104,13 +102,13 @@ namespace DevExpress.XtraWizard
             UpdateButtons();
         }
 
-        private void UpdateButtons()
+        internal void UpdateButtons()
         {
             BaseWizardPage page = SelectedPage;
             btnBack.Visible = btnNext.Visible = btnFinish.Visible = btnCancel.Visible = true;
             btnFinish.Enabled = page == null || page.AllowFinish || SelectedPageIndex == Pages.Count - 1;
             CustomizeCommandButtons?.Invoke(this, new CustomizeCommandButtonsEventArgs(
-                new WizardButton(btnBack), new WizardButton(btnNext), new WizardButton(btnCancel), new WizardButton(btnFinish), page));
+                btnBack, btnNext, btnCancel, btnFinish, page));
         }
 
         protected override void OnCreateControl()

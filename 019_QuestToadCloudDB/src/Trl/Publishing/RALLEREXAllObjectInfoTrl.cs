@@ -7,7 +7,12 @@ namespace Quest.Toad.CloudDB.Trl.Publishing
     /// <summary>All hub objects the user sees, with their owner and visibility (read from the hub; kept until InvalidateAndRefetch).</summary>
     public class RALLEREXAllObjectInfoTrl : SqlTrl
     {
-        public const string Query = "SELECT database_name, object_name, object_type, display_name, description, owner, visibility, modified_at FROM hub_information_schema.hub_objects";
+        public const string Query = "SELECT o.database_name, o.object_name, o.object_type, o.display_name, o.description, o.owner, o.visibility, o.modified_at, " +
+            "COALESCE(NULLIF(o.display_name, ''), o.object_name) AS FinalName, " +
+            "(SELECT MIN(f.folder_id) FROM hub_information_schema.ui_get_folder_objects f WHERE f.database_name = o.database_name AND f.object_name = o.object_name) AS folder_id, " +
+            "(SELECT GROUP_CONCAT(s.shared_with SEPARATOR ', ') FROM hub_information_schema.hub_get_object_shares s WHERE s.database_name = o.database_name AND s.object_name = o.object_name) AS shared_with, " +
+            "(SELECT GROUP_CONCAT(g.shared_with SEPARATOR ', ') FROM hub_information_schema.hub_get_object_groups g WHERE g.database_name = o.database_name AND g.object_name = o.object_name) AS groupname " +
+            "FROM hub_information_schema.hub_objects o";
 
         public RALLEREXAllObjectInfoTrl(string location, IConnection conn) : base(location, conn)
         {
