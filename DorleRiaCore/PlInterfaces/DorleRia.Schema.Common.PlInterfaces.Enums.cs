@@ -1041,8 +1041,9 @@ namespace DorleRia.Schema.Common.PlInterfaces
         UNSET,
         Common,
         BASE,
-        UDB_iSeries,
-        ISeries,
+        // The column's zero-based Position is its SeqNo on this server kind: LUW (catalog COLNO from 0).
+        UDB_iSeries = UDB,
+        ISeries = BASE + 2,
         DB2iSeries,
         None,
         DB2CMAP,

@@ -133,5 +133,16 @@ CREATE INDEX APP.IX_ORDERS_CUST ON APP.ORDERS (CUSTOMER_ID DESC) INCLUDE (AMOUNT
             Assert.Contains("ALTER TABLE APP.T1\n  ALTER COLUMN NAME SET DATA TYPE VARCHAR(40)", script);
             Assert.DoesNotContain("DROP TABLE", script);
         }
+
+        [Fact]
+        public void SyncScript_AddsColumnAtEndInPlace()
+        {
+            var rm = Load("CREATE TABLE APP.T1 (ID INTEGER NOT NULL, NAME VARCHAR(40), EMAIL VARCHAR(100));",
+                          "CREATE TABLE APP.T1 (ID INTEGER NOT NULL, NAME VARCHAR(20));");
+            string script = rm.ScriptGenerate(true, null).Text.Replace("\r\n", "\n");
+
+            Assert.Contains("ALTER TABLE APP.T1\n  ADD COLUMN EMAIL\tVARCHAR(100)", script);
+            Assert.DoesNotContain("DROP TABLE", script);
+        }
     }
 }

@@ -210,6 +210,58 @@ namespace Quest.Toad.Automation.Tests
         }
 
         [Fact]
+        public void A_scheduled_script_is_recorded_and_its_task_runs_the_script_in_the_desktop_program()
+        {
+            string dst = Path.Combine(dir, "task");
+            string xoml = Header.Replace("ScriptName=\"test\"", "ScriptName=\"test\" ScriptVersion=\"3.3\"") + Copy(Path.Combine(dir, "src", "a.txt"), dst) + Footer;
+            string name = "tas_sched_" + Guid.NewGuid().ToString("N");
+            string tas = Path.Combine(dir, name + ".tas");
+            File.WriteAllText(tas, "<?xml version=\"1.0\" encoding=\"utf-8\"?><ScriptDocument><Xoml><Name>" + name + ".xoml</Name><Source>"
+                + SecurityElement.Escape(xoml) + "</Source></Xoml><ConnectionTrl /></ScriptDocument>");
+            // the job-management actions as the desktop program registers them, and the program under the name the task starts
+            string actions = Path.Combine(dir, "plugins.txt");
+            File.WriteAllLines(actions, System.Linq.Enumerable.Where(File.ReadAllLines(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "plugins.txt")), l => l.StartsWith("action JobManagementPlugin.")));
+            new DesktopStart.PluginLoader().Load(actions);
+            File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "DesktopStart.exe"), Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Toad.exe"), true);
+            File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "DesktopStart.exe.config"), Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Toad.exe.config"), true);
+
+            Quest.Toad.Util.Global.MainForm = new Quest.Toad.Gui.ToadMainForm();
+            try
+            {
+                using (AutomationForm form = new AutomationForm())
+                {
+                    Quest.Toad.Util.Global.MainForm.ActiveDocument = form;
+                    form.DoFileOpen(tas);
+                    AutomationForm.ScheduleAutomationScript();
+                }
+                // the scheduling window the action opened, through which the task is started
+                var jobs = (global::Windows.TSA.Interfaces.ISchedulingService)Quest.Toad.Util.Global.MainForm.ActiveDocument;
+                try
+                {
+                    Assert.Equal("-batch=true \"" + tas + "\"", ((global::Windows.TSA.Interfaces.IScheduleSetting)jobs.GetTaskInfo(name)).Parameters);
+                    ManualResetEvent ended = new ManualResetEvent(false);
+                    EventHandler onUpdate = (o, e) => { if (((global::Windows.TSA.Scheduling.WindowsTask)jobs.GetTask(name)).LastRun != null) ended.Set(); };
+                    jobs.JobsUpdated += onUpdate;
+                    jobs.StartTask(name);
+                    Assert.True(ended.WaitOne(120000), "the task's run did not end");
+                    jobs.JobsUpdated -= onUpdate;
+                    Assert.Equal(0, jobs.GetTask(name).LastResult);
+                }
+                finally
+                {
+                    jobs.DeleteTask(name);
+                }
+            }
+            finally
+            {
+                Quest.Toad.Util.Global.MainForm.Dispose();
+                Quest.Toad.Util.Global.MainForm = null;
+            }
+
+            Assert.Equal("hello automation", File.ReadAllText(Path.Combine(dst, "a.txt")));
+        }
+
+        [Fact]
         public void A_visualization_to_an_unsupported_file_type_is_reported_by_its_validator()
         {
             string doc = Path.Combine(dir, "chart.tdv");

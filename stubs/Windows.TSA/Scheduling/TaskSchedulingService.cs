@@ -15,18 +15,44 @@ namespace Windows.TSA.Scheduling
         private readonly string storePath;
         private readonly List<WindowsTask> tasks;
         private readonly Timer timer;
-        private readonly object sync = new object();
+        private readonly object sync;
+        private readonly Store store;
+
+        /// <summary>What the services of this process on one store file share (as they would share the system's scheduler): its tasks, their lock, the timer that starts them, who hears of changes.</summary>
+        private sealed class Store
+        {
+            public List<WindowsTask> Tasks;
+            public readonly object Sync = new object();
+            public Timer Timer;
+            public EventHandler JobsUpdated;
+        }
+
+        private static readonly Dictionary<string, Store> stores = new Dictionary<string, Store>();
 
         public TaskSchedulingService() : this(Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), "Windows.TSA", "tasks.xml"), TimeSpan.FromSeconds(30)) { }
 
         public TaskSchedulingService(string storePath, TimeSpan checkInterval)
         {
             this.storePath = storePath;
-            tasks = Load();
-            timer = new Timer(s => RunDueTasks(DateTime.Now), null, checkInterval, checkInterval);
+            lock (stores)
+            {
+                if (!stores.TryGetValue(storePath, out store))
+                {
+                    store = new Store { Tasks = Load() };
+                    store.Timer = new Timer(s => RunDueTasks(DateTime.Now), null, checkInterval, checkInterval);
+                    stores.Add(storePath, store);
+                }
+            }
+            tasks = store.Tasks;
+            sync = store.Sync;
+            timer = store.Timer;
         }
 
-        public event EventHandler JobsUpdated;
+        public event EventHandler JobsUpdated
+        {
+            add { lock (sync) store.JobsUpdated += value; }
+            remove { lock (sync) store.JobsUpdated -= value; }
+        }
 
         public WindowsTask SelectedTask { get; private set; }
 
@@ -213,11 +239,17 @@ namespace Windows.TSA.Scheduling
 
         private void OnJobsUpdated()
         {
-            JobsUpdated?.Invoke(this, EventArgs.Empty);
+            EventHandler handler;
+            lock (sync)
+                handler = store.JobsUpdated;
+            handler?.Invoke(this, EventArgs.Empty);
         }
 
         public void Dispose()
         {
+            lock (stores)
+                if (stores.ContainsKey(storePath) && stores[storePath] == store)
+                    stores.Remove(storePath);
             timer.Dispose();
         }
     }

@@ -7,7 +7,7 @@ using Windows.TSA.Interfaces;
 namespace Windows.TSA.Scheduling
 {
     [Serializable]
-    public class WindowsTask : IWindowsTask
+    public class WindowsTask : IWindowsTask, Quest.Toad.Automation.IWindowsTask
     {
         public string Name { get; set; }
         public string Folder { get; set; }
