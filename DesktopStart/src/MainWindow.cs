@@ -26,6 +26,7 @@ namespace DesktopStart
         private readonly Button dimButton = new Button { Text = "Dimensional viewer", Name = "dimButton", AutoSize = true, Enabled = false };
         private readonly Button publishButton = new Button { Text = "Publish to hub...", Name = "publishButton", AutoSize = true, Enabled = false };
         private readonly Button cmdButton = new Button { Text = "Commands", Name = "cmdButton", AutoSize = true };
+        private readonly Button automationButton = new Button { Text = "Automation", Name = "automationButton", AutoSize = true };
         private readonly Label status = new Label { AutoSize = true, Name = "status", Padding = new Padding(6, 6, 0, 0) };
         private readonly Panel connectPanel = new Panel { Dock = DockStyle.Top, Height = 300, Name = "connectPanel", AutoScroll = true };
         private readonly TreeView tree = new TreeView { Dock = DockStyle.Left, Width = 320, Name = "tree", HideSelection = false };
@@ -40,7 +41,7 @@ namespace DesktopStart
             Text = "Toad desktop (start)";
             Width = 1100; Height = 760;
             var bar = new FlowLayoutPanel { Dock = DockStyle.Top, Height = 34, Name = "bar" };
-            bar.Controls.AddRange(new Control[] { new Label { Text = "Provider:", AutoSize = true, Padding = new Padding(0, 6, 0, 0) }, providerBox, connectButton, editButton, sqlButton, dimButton, publishButton, cmdButton, status });
+            bar.Controls.AddRange(new Control[] { new Label { Text = "Provider:", AutoSize = true, Padding = new Padding(0, 6, 0, 0) }, providerBox, connectButton, editButton, sqlButton, dimButton, publishButton, cmdButton, automationButton, status });
             Controls.Add(tabs);
             Controls.Add(new Splitter { Dock = DockStyle.Left });
             Controls.Add(tree);
@@ -63,6 +64,8 @@ namespace DesktopStart
             foreach (var c in loader.Commands) { var m = c.Value; cmdMenu.Items.Add(c.Key, null, (s, e) => Run(() => InvokeCommand(m))); }
             cmdButton.Click += (s, e) => cmdMenu.Show(cmdButton, 0, cmdButton.Height);
             cmdButton.Visible = cmdMenu.Items.Count > 0;
+            // The host's "new automation script" document: 067's designer (toolbox, design surface, properties).
+            automationButton.Click += (s, e) => Run(() => AddDocument(new Quest.Toad.Automation.AutomationForm()));
             tree.BeforeExpand += (s, e) => Run(() => Expand(e.Node));
             tree.AfterSelect += (s, e) => Run(() => ShowNode(e.Node.Tag as ITrl));
             if (providerBox.Items.Count > 0) providerBox.SelectedIndex = 0;
