@@ -44,8 +44,24 @@ namespace DevExpress.XtraEditors
             }
         }
 
+        // Writing back the text it holds leaves the caret alone; a changed text keeps the caret where it was while typing.
+        public override string Text
+        {
+            get { return base.Text; }
+            set { if (value == base.Text) return; int caret = SelectionStart; base.Text = value; if (Focused && DropDownStyle != ComboBoxStyle.DropDownList) SelectionStart = Math.Min(caret, Text.Length); }
+        }
+
         protected override void OnSelectedIndexChanged(EventArgs e) { base.OnSelectedIndexChanged(e); EditValueChanged?.Invoke(this, EventArgs.Empty); }
-        protected override void OnTextUpdate(EventArgs e) { base.OnTextUpdate(e); EditValueChanged?.Invoke(this, EventArgs.Empty); }
+        protected override void OnTextUpdate(EventArgs e)
+        {
+            base.OnTextUpdate(e);
+            if (Properties.EditValueChangedFiringMode != EditValueChangedFiringMode.Buffered) { EditValueChanged?.Invoke(this, EventArgs.Empty); return; }
+            // Buffered: raised once typing has paused for EditValueChangedDelay milliseconds
+            if (bufferTimer == null) { bufferTimer = new Timer(); bufferTimer.Tick += (s, a) => { bufferTimer.Stop(); EditValueChanged?.Invoke(this, EventArgs.Empty); }; }
+            bufferTimer.Stop(); bufferTimer.Interval = Math.Max(1, Properties.EditValueChangedDelay); bufferTimer.Start();
+        }
+
+        private Timer bufferTimer;
 
         protected override void OnDropDown(EventArgs e)
         {
