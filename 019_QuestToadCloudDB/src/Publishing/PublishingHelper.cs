@@ -142,6 +142,8 @@ namespace Quest.Toad.CloudDB.Publishing
         /// <summary>Marks the hub session as publishing (or not), so the hub keeps the objects it creates as published objects.</summary>
         public static void SetPublishSessionVariable(IConnection connection, bool publishing, IDbConnection session)
         {
+            // No hub chosen yet (the wizard fills its object list before the user picks one): nothing to mark.
+            if (connection == null) return;
             connection.Execute("SET @hub_publishing = @publishing", new MySql.Data.MySqlClient.MySqlParameter("@publishing", publishing ? 1 : 0));
         }
 

@@ -21,7 +21,7 @@ namespace Quest.Toad.CloudDB.Trl.Publishing
 
         public static RALLEREXAllObjectInfoTrl CreateAllobjectInfoTrl(IConnection conn)
         {
-            return new RALLEREXAllObjectInfoTrl(conn.TrlBase + "/RALLEREXALLOBJECTINFO", conn);
+            return conn == null ? null : new RALLEREXAllObjectInfoTrl(conn.TrlBase + "/RALLEREXALLOBJECTINFO", conn);
         }
 
         /// <summary>Drops the kept list of the connection and reads it again.</summary>
