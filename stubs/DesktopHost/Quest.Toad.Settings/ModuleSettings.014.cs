@@ -11,7 +11,8 @@ namespace Quest.Toad.Settings
 {
     public partial class ModuleSettings
     {
-        private static bool _saveOnExit;
+        /// <summary>The store as this process found it: read once, for the first settings object.</summary>
+        private static XmlDocument _stored;
 
         private static string StoreFile
         {
@@ -40,13 +41,13 @@ namespace Quest.Toad.Settings
         /// <summary>Gives a new settings object the values stored for its type; the settings are stored again when the program ends.</summary>
         private static ModuleSettings Restore(ModuleSettings settings)
         {
-            if (!_saveOnExit)
+            if (_stored == null)
             {
-                _saveOnExit = true;
+                _stored = LoadStore();
                 AppDomain.CurrentDomain.ProcessExit += (o, e) => Save();
             }
             Type type = settings.GetType();
-            XmlNode stored = LoadStore().DocumentElement.SelectSingleNode("Settings[@type='" + type.FullName + "']");
+            XmlNode stored = _stored.DocumentElement.SelectSingleNode("Settings[@type='" + type.FullName + "']");
             if (stored == null)
                 return settings;
             foreach (PropertyInfo property in StoredProperties(type))
