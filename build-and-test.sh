@@ -24,12 +24,11 @@ passed=0; failed=0; broken=0
 for proj in $(dotnet sln All.sln list | grep -E '^tests[/\\]' | tr '\\' '/'); do
   dir=$(dirname "$proj"); name=$(basename "$proj" .csproj)
   if grep -q '<TargetFramework>net48<' "$proj"; then
-    out=$(cd "$dir/bin/Debug/net48" && timeout 600 mono "$runner" "$name.dll" -noshadow -parallel none 2>&1); rc=$?
+    run() { out=$(cd "$dir/bin/Debug/net48" && timeout 600 mono "$runner" "$name.dll" -noshadow -parallel none 2>&1); rc=$?; }
+    run
     # Mono 6.8 at times aborts ("Native Crash Reporting") or hangs while unloading the test domain when WCF's
     # net.pipe listener thread is still there: such a run is made once more.
-    if [ $rc -eq 124 ] || echo "$out" | grep -q 'Native Crash Reporting'; then
-      out=$(cd "$dir/bin/Debug/net48" && timeout 600 mono "$runner" "$name.dll" -noshadow -parallel none 2>&1); rc=$?
-    fi
+    if [ $rc -eq 124 ] || echo "$out" | grep -q 'Native Crash Reporting'; then run; fi
     echo "$out"
     line=$(echo "$out" | grep -oE 'Total: [0-9]+, Errors: [0-9]+, Failed: [0-9]+, Skipped: [0-9]+' | tail -1)
     total=$(echo "$line" | sed -E 's/Total: ([0-9]+).*/\1/'); err=$(echo "$line" | sed -E 's/.*Errors: ([0-9]+).*/\1/')
