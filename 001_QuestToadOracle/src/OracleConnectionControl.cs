@@ -1360,7 +1360,7 @@ namespace Quest.Toad.Oracle
 
     private static bool TnsNamesExists(ToadOracleHome oracleHome)
     {
-      return OraFileExists(oracleHome, "TnsNames.ora");
+      return OraFileExists(oracleHome, "tnsnames.ora");
     }
 
     /// <summary>
@@ -1391,7 +1391,7 @@ namespace Quest.Toad.Oracle
       {
         return tns_admin;
       }
-      string oracleHomeDir = oracleHome.Path + "\\NETWORK\\ADMIN\\";
+      string oracleHomeDir = oracleHome.Path + "\\network\\admin\\";
       if(System.IO.File.Exists(oracleHomeDir + fileName))
       {
         return oracleHomeDir;
@@ -1409,9 +1409,9 @@ namespace Quest.Toad.Oracle
 
     public static string TnsNamesFilePath(ToadOracleHome oracleHome)
     {
-      string fileLocation = OraFilePath(oracleHome, "TnsNames.ora");
+      string fileLocation = OraFilePath(oracleHome, "tnsnames.ora");
       if(!String.IsNullOrEmpty(fileLocation))
-        return System.IO.Path.Combine(fileLocation, "TnsNames.ora");
+        return System.IO.Path.Combine(fileLocation, "tnsnames.ora");
 
       return null;
     }
@@ -1459,7 +1459,7 @@ namespace Quest.Toad.Oracle
     {
       string path = getTNS_ADMINForProcess();
       string ldapFileName = "ldap.ora";
-      string tnsnamesFileName = "TnsNames.ora";
+      string tnsnamesFileName = "tnsnames.ora";
       if(!string.IsNullOrEmpty(path) && File.Exists(path + "\\" + tnsnamesFileName) && File.Exists(path + "\\" + ldapFileName))
       {
         return path + "\\" + ldapFileName;
@@ -1500,7 +1500,7 @@ namespace Quest.Toad.Oracle
     /// </summary>
     private static string OracleInstantClientPath(ToadOracleHome oracleHome)
     {
-      return OraFilePath(oracleHome, "TnsNames.ora");
+      return OraFilePath(oracleHome, "tnsnames.ora");
     }
     #endregion
 

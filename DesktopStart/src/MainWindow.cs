@@ -27,6 +27,7 @@ namespace DesktopStart
         private readonly Button publishButton = new Button { Text = "Publish to hub...", Name = "publishButton", AutoSize = true, Enabled = false };
         private readonly Button cmdButton = new Button { Text = "Commands", Name = "cmdButton", AutoSize = true };
         private readonly Button automationButton = new Button { Text = "Automation", Name = "automationButton", AutoSize = true };
+        private readonly Button importButton = new Button { Text = "Import connections", Name = "importButton", AutoSize = true, Visible = false };
         private readonly Label status = new Label { AutoSize = true, Name = "status", Padding = new Padding(6, 6, 0, 0) };
         private readonly Panel connectPanel = new Panel { Dock = DockStyle.Top, Height = 300, Name = "connectPanel", AutoScroll = true };
         private readonly TreeView tree = new TreeView { Dock = DockStyle.Left, Width = 320, Name = "tree", HideSelection = false };
@@ -47,6 +48,11 @@ namespace DesktopStart
             Controls.Add(tree);
             Controls.Add(connectPanel);
             Controls.Add(bar);
+            bar.MinimumSize = new Size(0, bar.Height); bar.AutoSize = true; // a long status (a connection error) wraps onto a second row instead of under the connection panel
+            // The host's connection manager "Import": a provider's importer of another tool's saved connections.
+            bar.Controls.Add(importButton); bar.Controls.SetChildIndex(importButton, bar.Controls.IndexOf(status));
+            importButton.Click += (s, e) => Run(ImportConnections);
+            providerBox.SelectedIndexChanged += (s, e) => importButton.Visible = ((ProviderItem)providerBox.SelectedItem).Provider.CreateImporter(null) != null;
             foreach (Provider p in Provider.Providers) providerBox.Items.Add(new ProviderItem(p));
             providerBox.SelectedIndexChanged += (s, e) => ShowPanel();
             connectButton.Click += (s, e) => Run(ConnectNow);
@@ -132,6 +138,28 @@ namespace DesktopStart
                 if (open != null && edit) EditSelected();
                 if (open != null && args.Contains("-dimensional", StringComparer.OrdinalIgnoreCase)) DimensionalViewSelected();
             });
+        }
+
+        /// <summary>
+        /// Runs the provider's importer (Read, PruneConnectionList, Import into the saved connections) and
+        /// lists what it added; the one picked is loaded into the connection panel.
+        /// </summary>
+        private void ImportConnections()
+        {
+            var provider = ((ProviderItem)providerBox.SelectedItem).Provider;
+            ConnectionImporter importer = provider.CreateImporter(mediator);
+            if (importer == null) { status.Text = provider.DisplayName + ": no connections to import"; return; }
+            importer.Read();
+            importer.PruneConnectionList();
+            importer.Import();
+            status.Text = "Imported " + importer.FoundMediators.Count + " connection(s)";
+            var menu = new ContextMenuStrip { Name = "importMenu" };
+            foreach (ConnectMediator m in importer.FoundMediators)
+            {
+                ConnectMediator found = m;
+                menu.Items.Add(found.DescriptionLong, null, (s, e) => Run(() => { found.Provider = provider; mediator = found; panel.RefreshUI(mediator); }));
+            }
+            if (menu.Items.Count > 0) menu.Show(importButton, 0, importButton.Height);
         }
 
         /// <summary>Expands the tree along a node name path (a/b/c) and selects the last node.</summary>
@@ -227,6 +255,8 @@ namespace DesktopStart
 
         private void InvokeCommand(System.Reflection.MethodInfo m)
         {
+            if (!m.IsStatic) { InvokeOnDocument(m); return; }
+            if (m.GetParameters().Length == 0) { m.Invoke(null, null); return; } // a document's command, on the active document (067's Run, Save)
             if (m.GetParameters().Length == 1)
             {
                 using (var dlg = new OpenFileDialog { Title = m.Name })
@@ -234,6 +264,48 @@ namespace DesktopStart
                 return;
             }
             m.Invoke(null, new object[] { this, tree.SelectedNode != null && tree.SelectedNode.Tag is ITrl ? new[] { (ITrl)tree.SelectedNode.Tag } : new ITrl[0] });
+        }
+
+        /// <summary>
+        /// A command naming a document type's own method (067's Stop, Open): it runs on the active document when that is
+        /// of the type; one taking a file name opens the file picked in an open-file dialog in a new document of the
+        /// type, as the host's File Open does.
+        /// </summary>
+        private void InvokeOnDocument(System.Reflection.MethodInfo m)
+        {
+            if (m.GetParameters().Length == 0)
+            {
+                if (m.ReflectedType.IsInstanceOfType(ActiveDocument)) m.Invoke(ActiveDocument, null);
+                return;
+            }
+            string file;
+            using (var dlg = new OpenFileDialog { Title = m.Name, Filter = FileAssociations.DialogFilterForClass(m.ReflectedType.FullName) })
+            {
+                if (dlg.ShowDialog(this) != DialogResult.OK) return;
+                file = dlg.FileName;
+            }
+            var document = (Form)Activator.CreateInstance(m.ReflectedType);
+            AddDocument(document);
+            if (!document.IsDisposed) m.Invoke(document, new object[] { file });
+        }
+
+        /// <summary>
+        /// Shows a document as the host stand-in does; the host's active document (Global.MainForm.ActiveDocument, which
+        /// a document's commands act on) is the document shown or activated last.
+        /// </summary>
+        public override void AddDocument(Form document)
+        {
+            bool shown = document.Parent is MdiDocumentForm;
+            base.AddDocument(document);
+            var active = document as Quest.Toad.Gui.Module.IDocumentForm;
+            var window = document.Parent as Form;
+            if (active == null || window == null || document.IsDisposed) return;
+            if (!shown)
+            {
+                window.Activated += (s, e) => { if (!document.IsDisposed && ActiveDocument != active) ActiveDocument = active; };
+                document.FormClosed += (s, e) => { Documents.Remove(document as DocumentForm); if (ActiveDocument == active) ActiveDocument = null; };
+            }
+            ActiveDocument = active;
         }
 
         /// <summary>Opens the Dimensional Viewer on the selected table or view (its data is loaded in the background).</summary>

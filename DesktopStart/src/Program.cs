@@ -57,6 +57,9 @@ namespace DesktopStart
             if (args.Contains("-provider", StringComparer.OrdinalIgnoreCase))
                 main.Shown += (s, e) => main.ConnectFromArguments(args);
             Quest.Toad.Util.Global.MainForm = main;
+            // The host's handler of an error raised in a plug-in's own event handler (a panel's button, a menu item):
+            // shown in a message box, the window stays (e.g. browsing an ASE panel's databases with no server).
+            Application.ThreadException += (s, e) => { Console.Error.WriteLine(e.Exception); MessageBox.Show(main, e.Exception.Message, e.Exception.GetType().Name); };
             Application.Run(main);
             return 0;
         }

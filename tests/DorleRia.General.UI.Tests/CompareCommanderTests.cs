@@ -1,10 +1,15 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Threading;
 using DorleRia.Schema.Common.Pl;
 using DorleRia.Schema.Common.PlInterfaces;
 using DorleRia.Schema.DB2.DBModel;
 using Xunit;
+
+// The tests make WinForms controls (the commander, the wizard's pages); Mono's WinForms takes them one at a time.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 namespace DorleRia.General.UI.Tests
 {
@@ -68,6 +73,47 @@ CREATE TABLE APP.ORDERS (
                 Assert.Contains("CREATE TABLE APP.ORDERS", script);
                 Assert.Contains("NAME\tVARCHAR(50)\tNOT NULL", script);
                 Assert.DoesNotContain("VARCHAR(80)", script);
+            }
+        }
+
+        /// <summary>
+        /// The compare wizard's start of a compare (FillPairTree2): loading and comparing end as the load-model
+        /// command, whose end the wizard builds its report of differences from; the pair-tree command follows.
+        /// </summary>
+        [Fact]
+        public void FillPairTree2_EndsAsLoadModelWithComparedPairs_ThenPairTree()
+        {
+            using (var commander = new CNSCommander())
+            {
+                var stops = new List<Type>();
+                List<ReportItem> items = null;
+                Exception error = null;
+                var done = new ManualResetEvent(false);
+                commander.CmdStop += (type, e, p) =>
+                {
+                    stops.Add(type);
+                    if (e.ErrorException != null) { error = e.ErrorException; done.Set(); }
+                    else if (type == typeof(CNSCmdLoadModel)) items = Report.PrepareReportItems(commander.RootManager);
+                    else if (type == typeof(CNSCmdFillPairTree)) done.Set();
+                };
+                commander.SetPLSettings(null, ManageModeInd.ManageModeSync, LogicalCommandArgs.Empty);
+                commander.SetConnectParams(Ddl("CREATE TABLE APP.T1 (ID INTEGER NOT NULL, NAME VARCHAR(40), EMAIL VARCHAR(100));"), true, LogicalCommandArgs.Empty);
+                commander.SetConnectParams(Ddl("CREATE TABLE APP.T1 (ID INTEGER NOT NULL, NAME VARCHAR(20));"), false, LogicalCommandArgs.Empty);
+                var filter = (CNS2DDLFilterComponent)commander.RootManager.FilterComponent;
+                filter.Init();
+                filter.GetRoutinesOnSource(null);
+                filter.RefreshList();
+                commander.CreateCmdManager(true);
+                commander.Start();
+                commander.FillPairTree2(false);
+
+                Assert.True(done.WaitOne(60000));
+                Assert.Null(error);
+                Assert.Equal(new[] { typeof(CNSCmdLoadModel), typeof(CNSCmdFillPairTree) }, stops.Skip(stops.Count - 2).ToArray());
+                var table = items.Single(i => i.Type == SQLObject.Table.ToString());
+                Assert.Equal(CompareStatus.Different.ToString(), table.Result);
+                Assert.Contains("EMAIL", table.ScriptFirst);
+                Assert.DoesNotContain("EMAIL", table.ScriptSecond);
             }
         }
     }

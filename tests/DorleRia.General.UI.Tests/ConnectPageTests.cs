@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using DorleRia.Schema.Common.Pl;
+using DorleRia.Schema.Common.PlInterfaces;
 using Quest.Toad.DB2;
 using Xunit;
 
@@ -42,6 +43,28 @@ namespace DorleRia.General.UI.Tests
                 Assert.Same(commander.RootManager.ServerFirst, parameters.SourceServer);
                 Assert.Same(commander.RootManager.ServerSecond, parameters.TargetServer);
                 Assert.Equal(1, raised);
+            }
+        }
+
+        /// <summary>
+        /// A DDL side reaches the wizard's arguments as a side without a server (as the DDL compare entry
+        /// starts its source), so the script hand-off offers the current connection instead of opening a DB2 one.
+        /// </summary>
+        [Fact]
+        public void DdlSides_ReachWizardArgsAsSidesWithoutServer()
+        {
+            using (var commander = new CNSCommander())
+            {
+                var args = new ConnectDlgEventArgs { Connect1 = new ConnectParams(), Connect2 = new ConnectParams() };
+                var page = new ConnectToDBPage(new CNSParameters(), commander) { ConnectArgs = args };
+                var target = Ddl("CREATE TABLE APP.T1 (ID INTEGER NOT NULL, NAME VARCHAR(20));");
+
+                page.DualConnect.SourceConnOpts = Ddl("CREATE TABLE APP.T1 (ID INTEGER NOT NULL, NAME VARCHAR(40));");
+                page.DualConnect.TargetConnOpts = target;
+
+                Assert.Equal(ConnectionTypeInd.UnRegisteredD, args.Connect1.ConnectionType);
+                Assert.Equal(ConnectionTypeInd.UnRegisteredD, args.Connect2.ConnectionType);
+                Assert.Equal(target.ExtraParameters["DDLFiles"].TrimEnd(';'), args.Connect2.ToStructure().Path);
             }
         }
     }

@@ -144,5 +144,20 @@ CREATE INDEX APP.IX_ORDERS_CUST ON APP.ORDERS (CUSTOMER_ID DESC) INCLUDE (AMOUNT
             Assert.Contains("ALTER TABLE APP.T1\n  ADD COLUMN EMAIL\tVARCHAR(100)", script);
             Assert.DoesNotContain("DROP TABLE", script);
         }
+
+        /// <summary>
+        /// DDL written for z/OS (a table in database.tablespace) is read by the DDL loader (DB2 LUW statements
+        /// only): a column added at the end is added in place.
+        /// </summary>
+        [Fact]
+        public void SyncScript_ZosStyleTableAddsColumnAtEndInPlace()
+        {
+            var rm = Load("CREATE TABLE APP.T1 (ID INTEGER NOT NULL, NAME VARCHAR(40), EMAIL VARCHAR(100)) IN DB1.TS1;",
+                          "CREATE TABLE APP.T1 (ID INTEGER NOT NULL, NAME VARCHAR(40)) IN DB1.TS1;");
+            string script = rm.ScriptGenerate(true, null).Text.Replace("\r\n", "\n");
+
+            Assert.Contains("ALTER TABLE APP.T1\n  ADD COLUMN EMAIL\tVARCHAR(100)", script);
+            Assert.DoesNotContain("DROP TABLE", script);
+        }
     }
 }

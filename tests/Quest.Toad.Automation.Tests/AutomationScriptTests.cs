@@ -122,6 +122,40 @@ namespace Quest.Toad.Automation.Tests
         }
 
         [Fact]
+        public void FtpActivity_downloads_the_files_matching_the_mask_from_the_ftp_server()
+        {
+            string root = Path.Combine(dir, "ftproot");
+            Directory.CreateDirectory(root);
+            File.WriteAllText(Path.Combine(root, "report.txt"), "from the server");
+            File.WriteAllText(Path.Combine(root, "other.csv"), "not this one");
+            string down = Path.Combine(dir, "down");
+            Directory.CreateDirectory(down);
+            int port = FreePort();
+            using (Process server = StartFtpServer(root, port))
+            {
+                try
+                {
+                    string connection = "<FTPConnection><ServerAddress>127.0.0.1</ServerAddress><ServerPort>" + port + "</ServerPort>"
+                        + "<UserName>toad</UserName><Password>" + Quest.Toad.Util.Encryption.Encrypt("toad") + "</Password><Protocol>FTP</Protocol></FTPConnection>";
+                    string ftp = "<ns1:FtpActivity x:Name=\"FTP_1\" FtpXmlData=\"" + SecurityElement.Escape(connection) + "\">"
+                        + "<ns1:FtpActivity.FtpOperationOptions><ns1:FtpOperationOptions Operation=\"Download\" UseFileMask=\"True\" FileMask=\"*.txt\""
+                        + " LocalDirectory=\"" + SecurityElement.Escape(down) + "\" RemoteDirectory=\"/\" /></ns1:FtpActivity.FtpOperationOptions></ns1:FtpActivity>";
+                    bool built;
+                    ToadWorkflowService service = Run(Write("ftpdown.xoml", ftp), out built);
+
+                    Assert.True(built);
+                    Assert.Equal(0, service.ErrorCount);
+                    Assert.Equal(new[] { Path.Combine(down, "report.txt") }, Directory.GetFiles(down));
+                    Assert.Equal("from the server", File.ReadAllText(Path.Combine(down, "report.txt")));
+                }
+                finally
+                {
+                    server.Kill();
+                }
+            }
+        }
+
+        [Fact]
         public void SendEmailActivity_sends_the_mail_to_the_mail_server()
         {
             string inbox = Path.Combine(dir, "inbox");
@@ -308,6 +342,41 @@ namespace Quest.Toad.Automation.Tests
             Run(savedXoml, out built);
 
             Assert.True(built);
+            Assert.Equal("hello automation", File.ReadAllText(Path.Combine(dst, "a.txt")));
+        }
+
+        [Fact]
+        public void The_window_runs_the_script_open_in_its_designer_by_the_Run_command()
+        {
+            string dst = Path.Combine(dir, "window");
+            string xoml = Header.Replace("ScriptName=\"test\"", "ScriptName=\"test\" ScriptVersion=\"3.3\"") + Copy(Path.Combine(dir, "src", "a.txt"), dst) + Footer;
+            string tas = Path.Combine(dir, "window.tas");
+            File.WriteAllText(tas, "<?xml version=\"1.0\" encoding=\"utf-8\"?><ScriptDocument><Xoml><Name>window.xoml</Name><Source>"
+                + SecurityElement.Escape(xoml) + "</Source></Xoml><ConnectionTrl /></ScriptDocument>");
+            // the designer's commands as the desktop program lists them (its window's Commands menu)
+            string commands = Path.Combine(dir, "plugins.txt");
+            File.WriteAllLines(commands, System.Linq.Enumerable.Where(File.ReadAllLines(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "plugins.txt")), l => l.StartsWith("command Automation:")));
+            DesktopStart.PluginLoader loader = new DesktopStart.PluginLoader();
+            loader.Load(commands);
+
+            DesktopStart.MainWindow main = new DesktopStart.MainWindow(loader);
+            Quest.Toad.Util.Global.MainForm = main;
+            try
+            {
+                main.Show();
+                ((System.Windows.Forms.Button)main.Controls.Find("automationButton", true)[0]).PerformClick();
+                ((AutomationForm)main.ActiveDocument).DoFileOpen(tas);
+                typeof(DesktopStart.MainWindow).GetMethod("InvokeCommand", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic)
+                    .Invoke(main, new object[] { System.Linq.Enumerable.First(loader.Commands, c => c.Key == "Automation: Run").Value });
+                for (DateTime end = DateTime.Now.AddSeconds(60); !File.Exists(Path.Combine(dst, "a.txt")) && DateTime.Now < end; Thread.Sleep(50))
+                    System.Windows.Forms.Application.DoEvents();
+            }
+            finally
+            {
+                main.Dispose();
+                Quest.Toad.Util.Global.MainForm = null;
+            }
+
             Assert.Equal("hello automation", File.ReadAllText(Path.Combine(dst, "a.txt")));
         }
 

@@ -417,6 +417,47 @@ public class ViewerWindowTests : IDisposable
         Assert.Equal(new[] { "$32.5", "$45.0", "$7.5" }, shown.OrderBy(x => x));
     }
 
+    [Fact]
+    public void ColumnDroppedOnTheFilterAreaBecomesAFilter()
+    {
+        var viewer = OpenViewer();
+        // The strip right of the canvas takes dropped columns as filters.
+        var data = new DataObject(typeof(TreeListNode).FullName, Node(viewer, "Columns/region"));
+        AndRefreshed(viewer, () => Call(viewer, "filterPanel_DragDrop", Field(viewer, "panelControl1"), new DragEventArgs(data, 0, 0, 0, DragDropEffects.Move, DragDropEffects.Move)));
+        object filter = Wait(() => ((IList)Field(viewer, "_filters")).Cast<object>().FirstOrDefault());
+        var values = ((TreeList)Field(filter, "toadTreeList1")).Nodes.Cast<TreeListNode>().Select(n => Convert.ToString(n.GetValue(0)));
+        Assert.Equal(new[] { "East", "North", "West" }, values.Where(v => v != "All").OrderBy(v => v));
+    }
+
+    [Fact]
+    public void GridMenuSendsTheGridToThePublishingWizard()
+    {
+        var viewer = OpenViewer();
+        Drop(viewer, "Columns/region");
+        Drop(viewer, "Columns/amount/Sum");
+        var grid = ((Control)Field(viewer, "xtraScrollableControl1")).Controls.OfType<ResizeableToadGridControl>().First();
+        var cells = Controls(grid.Grid).OfType<DataGridView>().First();
+        Point cell = cells.GetCellDisplayRectangle(0, 0, false).Location + new Size(5, 5);
+        Cursor.Position = cells.PointToScreen(cell);
+        Wait(() => cells.PointToClient(Control.MousePosition) == cell ? cells : null);
+        // A right-click in the grid opens the grid's context menu.
+        typeof(Control).GetMethod("OnMouseUp", Any).Invoke(cells, new object[] { new MouseEventArgs(MouseButtons.Right, 1, cell.X, cell.Y, 0) });
+        var menu = (ContextMenuStrip)Field(grid.Grid.PopupMenu, "shownMenu");
+        var publish = menu.Items.OfType<ToolStripMenuItem>().First(i => i.Text == "Send To").DropDownItems.OfType<ToolStripMenuItem>().First(i => i.Text == "Publish Container");
+        // Without a hub connection the publishing wizard stops at its connection check, which tells the user.
+        string shownFrom = null;
+        _onDialog = f =>
+        {
+            if (!f.GetType().Name.Contains("MessageBox")) return false;
+            shownFrom = Environment.StackTrace;
+            f.Close();
+            return true;
+        };
+        publish.PerformClick();
+        menu.Close();
+        Assert.Contains("PublishingWizardAero.PublishDimViewerDatasets", shownFrom);
+    }
+
     private static IEnumerable<Control> Controls(Control c)
     {
         foreach (Control k in c.Controls)

@@ -1,6 +1,8 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Windows.Forms;
+using Quest.Toad.ConnectionManager;
 using Quest.Toad.SAP;
 using Quest.Toad.SAP.Util;
 using Quest.Toad.Util;
@@ -84,6 +86,50 @@ namespace Quest.Toad.SAPProvider.Tests
             Assert.Equal("sa1", back.Server);
             Assert.Equal(2638, back.Port);
             Assert.Equal(SybaseConnectMediator.BroadcastOptions.None, back.BroadcastOption);
+        }
+
+        [Fact]
+        public void AsePanel_ListsSqlIniServersAndConnectsToThePickedOne()
+        {
+            // SqlInterface reads TOADSYBASE once; the start test above may already have set it.
+            if (string.IsNullOrEmpty(Environment.GetEnvironmentVariable("TOADSYBASE")))
+                Environment.SetEnvironmentVariable("TOADSYBASE", Path.Combine(Path.GetTempPath(), "sybase-" + Guid.NewGuid().ToString("N")));
+            Directory.CreateDirectory(Path.GetDirectoryName(SqlInterface.FilePath));
+            File.WriteAllText(SqlInterface.FilePath, "[ASEPROD]\nquery=TCP,asehost1,5000\n[ASEDEV]\nquery=TCP,asehost2,5101\n");
+
+            var provider = new SybaseProvider();
+            var med = new SybaseConnectMediator();
+            var panel = (SybaseConnectionControl)provider.CreateConnectionPanel(provider);
+            panel.InitUI(med, ConnectionFormStyle.Normal);
+            var servers = (ComboBox)panel.Controls.Find("cbeServers", true)[0];
+            Assert.Equal(new[] { "User Defined", "ASEPROD", "ASEDEV" }, servers.Items.Cast<object>().Select(o => o.ToString()).ToArray());
+
+            servers.SelectedIndex = 2;
+            Assert.Equal("asehost2", panel.Controls.Find("teHost", true)[0].Text);
+            Assert.False(panel.Controls.Find("tePort", true)[0].Enabled);
+            panel.Controls.Find("editCtrlUser", true)[0].Text = "sa";
+            panel.SaveChanges(med);
+            Assert.Equal("ASEDEV", med.InterfaceServer);
+            Assert.StartsWith("Data Source=asehost2:5101;", provider.ConnectString(med));
+        }
+
+        [Fact]
+        public void IqPanel_DirectBroadcastNamesEngineHostAndDatabase()
+        {
+            var provider = new IQProvider();
+            var med = new IQConnectMediator();
+            var panel = provider.CreateConnectionPanel(provider);
+            panel.InitUI(med, ConnectionFormStyle.Normal);
+            panel.Controls.Find("teEngine", true)[0].Text = "iqdemo";
+            panel.Controls.Find("teServer", true)[0].Text = "iqhost";
+            panel.Controls.Find("editCtrlUser", true)[0].Text = "dba";
+            panel.Controls.Find("teDatabase", true)[0].Text = "iqdb";
+            ((ComboBox)panel.Controls.Find("cbBroadcast", true)[0]).SelectedItem = "Direct";
+            Assert.False(panel.Controls.Find("tePort", true)[0].Enabled);
+            panel.SaveChanges(med);
+            string cs = provider.ConnectString(med);
+            Assert.StartsWith("ENG=iqdemo;LINKS=TCPIP(DOBROADCAST=DIRECT;HOST=iqhost;);UID=dba;", cs);
+            Assert.Contains("DBN=iqdb;", cs);
         }
 
         [Fact]

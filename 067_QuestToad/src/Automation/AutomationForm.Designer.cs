@@ -89,9 +89,9 @@ namespace Quest.Toad.Automation
 			this.uiDesigner.Dock = DockStyle.Fill;
 			this.uiDesigner.Name = "uiDesigner";
 			this.uiDesigner.PropertyGrid = this.designerPropertyGrid;
+			// The design surface is the designer AutomationForm_Load puts into panel1 (this first one
+			// serves the property grid until then); the tabs sit under it, between the side panels.
 			this.panel1.Dock = DockStyle.Fill;
-			this.panel1.Controls.Add(this.uiDesigner);
-			this.panel1.Controls.Add(this.pnlDescription);
 			this.panel3.Dock = DockStyle.Right;
 			this.panel3.Width = 320;
 			this.panel3.Controls.Add(this.toolWindowContainer2);
@@ -99,10 +99,12 @@ namespace Quest.Toad.Automation
 			this.collapsibleSplitter2.Dock = DockStyle.Right;
 
 			this.Controls.Add(this.panel1);
+			this.Controls.Add(this.pnlDescription);
 			this.Controls.Add(this.collapsibleSplitter2);
 			this.Controls.Add(this.panel3);
 			this.Controls.Add(this.collapsibleSplitter1);
 			this.Controls.Add(this.toolWindowContainer1);
+			this.ClientSize = new System.Drawing.Size(1000, 650);
 			this.Text = "Automation";
 			this.Load += new System.EventHandler(this.AutomationForm_Load);
 			this.ResumeLayout(false);

@@ -84,6 +84,8 @@ namespace Quest.Toad.Db
         {
             Provider provider = Find(mediator);
             if (provider == null) throw new InvalidOperationException("No provider for " + mediator.ProviderType + " connections is loaded.");
+            // the host opens no connection of a kind the edition's licence doesn't cover
+            if (!mediator.IsLicensed) throw new Quest.Toad.Exceptions.InformationException("Your licence does not cover " + provider.DisplayName + " connections.");
             return provider.OpenConnection(mediator);
         }
 

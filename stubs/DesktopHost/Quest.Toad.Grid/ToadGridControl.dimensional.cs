@@ -75,8 +75,23 @@ namespace Quest.Toad.Grid
             }
         }
 
-        /// <summary>The grid's context menu; plug-ins add their items to it.</summary>
-        public DevExpress.XtraBars.PopupMenu PopupMenu { get { return _popupMenu ?? (_popupMenu = new DevExpress.XtraBars.PopupMenu { Manager = BarManager }); } }
+        /// <summary>
+        /// The grid's context menu; plug-ins add their items to it. It holds the grid's "Send To" submenu and opens on a
+        /// right-click in the grid (bound to the grid control through the bar manager).
+        /// </summary>
+        public DevExpress.XtraBars.PopupMenu PopupMenu
+        {
+            get
+            {
+                if (_popupMenu == null)
+                {
+                    _popupMenu = new DevExpress.XtraBars.PopupMenu { Manager = BarManager };
+                    _popupMenu.AddItem(BarManager.Items.FindById(15));
+                    BarManager.SetPopupContextMenu(GridControl, _popupMenu);
+                }
+                return _popupMenu;
+            }
+        }
 
         public event GridDoubleClickHandler GridDoubleClick;
 

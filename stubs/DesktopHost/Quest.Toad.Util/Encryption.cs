@@ -18,8 +18,15 @@ namespace Quest.Toad.Util
         public static string Decrypt(string text)
         {
             if (string.IsNullOrEmpty(text)) return text;
-            try { return Encoding.UTF8.GetString(Convert.FromBase64String(text)); }
+            // a panel's typed password reaches here as it was typed: text that isn't what Encrypt makes stays as it is
+            try
+            {
+                string plain = new UTF8Encoding(false, true).GetString(Convert.FromBase64String(text));
+                foreach (char c in plain) if (char.IsControl(c)) return text;
+                return plain;
+            }
             catch (FormatException) { return text; }
+            catch (ArgumentException) { return text; }
         }
     }
 }

@@ -20,11 +20,12 @@ namespace DevExpress.XtraBars
         public void AddItems(BarItem[] items) { foreach (var i in items) ItemLinks.Add(i); }
         public void ShowPopup(Point point)
         {
+            if (!RaiseBeforePopup()) return;
             var menu = new ContextMenuStrip();
             foreach (var item in ItemLinks)
             {
                 var it = item;
-                menu.Items.Add(new ToolStripMenuItem(it.Caption ?? it.Name, null, (s, e) => it.PerformClick()) { Enabled = it.Enabled });
+                if (IsShown(it)) menu.Items.Add(MenuItemOf(it));
             }
             Shown(menu);
             menu.Show(point);

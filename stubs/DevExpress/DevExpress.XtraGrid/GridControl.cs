@@ -44,6 +44,7 @@ namespace DevExpress.XtraGrid
                 v.RaiseCellValueChanged(e.RowIndex, col, _grid.Rows[e.RowIndex].Cells[e.ColumnIndex].Value);
             };
             _grid.MouseDown += (s, e) => { var v = MainView as GridView; if (v != null) v.RaiseMouseDown(e); };
+            _grid.MouseUp += (s, e) => RaiseGridMouseUp(e);
             _grid.DataError += (s, e) => { e.ThrowException = false; };
         }
 

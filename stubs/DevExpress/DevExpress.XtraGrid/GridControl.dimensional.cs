@@ -32,6 +32,16 @@ namespace DevExpress.XtraGrid
             ApplyColumns();
         }
 
+        /// <summary>
+        /// A mouse button released over the grid is the grid control's MouseUp (the grid is one control), so a
+        /// context menu bound to the control (BarManager.SetPopupContextMenu) opens on a right-click in the grid.
+        /// </summary>
+        private void RaiseGridMouseUp(MouseEventArgs e)
+        {
+            System.Drawing.Point p = PointToClient(_grid.PointToScreen(e.Location));
+            OnMouseUp(new MouseEventArgs(e.Button, e.Clicks, p.X, p.Y, e.Delta));
+        }
+
         private void AddViewColumns(GridView view)
         {
             foreach (DataGridViewColumn dc in _grid.Columns.Cast<DataGridViewColumn>().OrderBy(c => c.DisplayIndex))

@@ -25,6 +25,7 @@ namespace Windows.TSA.Scheduling
             public readonly object Sync = new object();
             public Timer Timer;
             public EventHandler JobsUpdated;
+            public int Sharers;
         }
 
         private static readonly Dictionary<string, Store> stores = new Dictionary<string, Store>();
@@ -42,6 +43,7 @@ namespace Windows.TSA.Scheduling
                     store.Timer = new Timer(s => RunDueTasks(DateTime.Now), null, checkInterval, checkInterval);
                     stores.Add(storePath, store);
                 }
+                store.Sharers++;
             }
             tasks = store.Tasks;
             sync = store.Sync;
@@ -248,8 +250,12 @@ namespace Windows.TSA.Scheduling
         public void Dispose()
         {
             lock (stores)
+            {
+                // The last service on the store stops its timer; the others keep theirs running.
+                if (--store.Sharers > 0) return;
                 if (stores.ContainsKey(storePath) && stores[storePath] == store)
                     stores.Remove(storePath);
+            }
             timer.Dispose();
         }
     }

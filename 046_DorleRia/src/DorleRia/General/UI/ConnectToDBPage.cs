@@ -36,6 +36,25 @@ namespace DorleRia.General.UI
                 return;
             Commander.SetConnectParams(ConnMediatorToOpt(DualConnect.SourceConnOpts), true, LogicalCommandArgs.Empty);
             Commander.SetConnectParams(ConnMediatorToOpt(DualConnect.TargetConnOpts), false, LogicalCommandArgs.Empty);
+            // The wizard's arguments describe the sides too (progress, summary, the script hand-off): a DDL side
+            // as the unregistered side without a server that the DDL compare entry also starts with.
+            ConnectDlgEventArgs args = ConnectArgs as ConnectDlgEventArgs;
+            if (args != null)
+            {
+                ConnectParams side = DDLConnectParams(DualConnect.SourceConnOpts);
+                if (side != null) args.Connect1 = side;
+                side = DDLConnectParams(DualConnect.TargetConnOpts);
+                if (side != null) args.Connect2 = side;
+            }
+        }
+
+        /// <summary>The wizard's connect parameters of a DDL side (its script files), null for a database side.</summary>
+        private static ConnectParams DDLConnectParams(ConnectMediator mediator)
+        {
+            ConnectionOptions options = ConnMediatorToOpt(mediator);
+            if (options.ConnectionType != ConnectionTypeInd.DDLFile)
+                return null;
+            return new ConnectParams { ConnectionType = ConnectionTypeInd.UnRegisteredD, Path = options.Path };
         }
 
         /// <summary>

@@ -195,10 +195,19 @@ namespace DorleRia.Schema.Common.Pl
             Run(typeof(CNSCmdFillPairTree), args, () => new object[] { LoadAndFill(true) });
         }
 
-        /// <summary>As FillPairTree; with bPrimarySync the second model is not loaded.</summary>
+        /// <summary>
+        /// As FillPairTree; with bPrimarySync the second model is not loaded. Loading and comparing end as the
+        /// load-model command (the compare wizard builds its report of the compared pairs then); after it the
+        /// pair-tree command hands on the filled tree.
+        /// </summary>
         public void FillPairTree2(bool bPrimarySync)
         {
-            Run(typeof(CNSCmdFillPairTree), LogicalCommandArgs.Empty, () => new object[] { LoadAndFill(!bPrimarySync) });
+            Run(typeof(CNSCmdLoadModel), LogicalCommandArgs.Empty, () =>
+            {
+                ICNSPair pair = LoadAndFill(!bPrimarySync);
+                Run(typeof(CNSCmdFillPairTree), LogicalCommandArgs.Empty, () => new object[] { pair });
+                return new object[] { pair };
+            });
         }
 
         private ICNSPair LoadAndFill(bool loadSecond)
