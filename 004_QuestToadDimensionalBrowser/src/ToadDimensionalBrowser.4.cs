@@ -88,7 +88,7 @@ namespace Quest.Toad.DimensionalBrowser
             foreach (XmlNode filterNode in doc.SelectSingleNode("//Workspace/Filters").ChildNodes)
             {
                 var colName = filterNode.Attributes["column"].Value;
-                var datepart = DateOptionView.NotDate;
+                var datepart = DateOptionView.None;
                 if (filterNode.Attributes["datepart"] != null)
                 {
                     datepart = (DateOptionView)Enum.Parse(typeof(DateOptionView), filterNode.Attributes["datepart"].Value);
@@ -790,7 +790,7 @@ namespace Quest.Toad.DimensionalBrowser
             //The rollup options are only offered for columns that are not
             //already split into date parts.
             if (!focusedFact.FriendlyName.Equals("Count of rows")
-                && (focusedFact.DateViewOption == DateOptionView.NotDate
+                && (focusedFact.DateViewOption == DateOptionView.None
                 || focusedFact.DateViewOption == DateOptionView.NoAggregation
                 || focusedFact.DateViewOption == DateOptionView.Timestamp))
             {

@@ -73,6 +73,8 @@ namespace DesktopStart
             // The host's "new automation script" document: 067's designer (toolbox, design surface, properties).
             automationButton.Click += (s, e) => Run(() => AddDocument(new Quest.Toad.Automation.AutomationForm()));
             tree.BeforeExpand += (s, e) => Run(() => Expand(e.Node));
+            // the object menu of a node (drop, rename, lock): the node is listed again after it
+            NodeMenu.Attach(tree, Run, n => { if (n == null || !(n.Tag is ITrl)) return; Quest.Toad.Cache.LiveCache.InvalidateCache(((ITrl)n.Tag).Location, true); (n.Tag as BaseTrl)?.Refresh(); n.Collapse(); n.Nodes.Clear(); AddChildren(n, (ITrl)n.Tag); n.Expand(); ShowNode(tree.SelectedNode == null ? null : tree.SelectedNode.Tag as ITrl); });
             tree.AfterSelect += (s, e) => Run(() => ShowNode(e.Node.Tag as ITrl));
             if (providerBox.Items.Count > 0) providerBox.SelectedIndex = 0;
         }

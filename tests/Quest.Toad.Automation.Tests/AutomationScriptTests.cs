@@ -158,6 +158,27 @@ namespace Quest.Toad.Automation.Tests
         [Fact]
         public void SendEmailActivity_sends_the_mail_to_the_mail_server()
         {
+            string received = SendMail("<ns1:SendEmailActivity x:Name=\"Email_1\" To=\"boss@example.com\" From=\"toad@example.com\" Subject=\"Nightly copy\""
+                + " Body=\"done\" SmtpServer=\"127.0.0.1\" SmtpPort=\"{0}\" />");
+
+            Assert.Contains("Subject: Nightly copy", received);
+            Assert.Contains("boss@example.com", received);
+        }
+
+        [Fact]
+        public void SendEmailActivity_attaches_the_files_listed_in_the_script()
+        {
+            string received = SendMail("<ns1:SendEmailActivity x:Name=\"Email_1\" To=\"boss@example.com\" From=\"toad@example.com\" Subject=\"Report\""
+                + " Body=\"attached\" SmtpServer=\"127.0.0.1\" SmtpPort=\"{0}\"><ns1:SendEmailActivity.AttachmentFiles>"
+                + "<ns1:FileDescription FileName=\"" + SecurityElement.Escape(Path.Combine(dir, "src", "a.txt")) + "\" Description=\"a\" />"
+                + "</ns1:SendEmailActivity.AttachmentFiles></ns1:SendEmailActivity>");
+
+            Assert.Contains("filename=a.txt", received);
+        }
+
+        /// <summary>Runs the e-mail activity ({0}: the port) against a mail server on this machine; the message it received.</summary>
+        private string SendMail(string activity)
+        {
             string inbox = Path.Combine(dir, "inbox");
             Directory.CreateDirectory(inbox);
             int port = FreePort();
@@ -175,16 +196,12 @@ namespace Quest.Toad.Automation.Tests
                         try { using (new TcpClient("127.0.0.1", port)) break; }
                         catch (SocketException) { Thread.Sleep(200); }
                     }
-                    string mail = "<ns1:SendEmailActivity x:Name=\"Email_1\" To=\"boss@example.com\" From=\"toad@example.com\" Subject=\"Nightly copy\""
-                        + " Body=\"done\" SmtpServer=\"127.0.0.1\" SmtpPort=\"" + port + "\" />";
                     bool built;
-                    ToadWorkflowService service = Run(Write("mail.xoml", mail), out built);
+                    ToadWorkflowService service = Run(Write("mail.xoml", string.Format(activity, port)), out built);
 
                     Assert.True(built);
                     Assert.Equal(0, service.ErrorCount);
-                    string received = File.ReadAllText(Directory.GetFiles(inbox, "*.eml")[0]);
-                    Assert.Contains("Subject: Nightly copy", received);
-                    Assert.Contains("boss@example.com", received);
+                    return File.ReadAllText(Directory.GetFiles(inbox, "*.eml")[0]);
                 }
                 finally
                 {
@@ -343,6 +360,68 @@ namespace Quest.Toad.Automation.Tests
 
             Assert.True(built);
             Assert.Equal("hello automation", File.ReadAllText(Path.Combine(dst, "a.txt")));
+        }
+
+        [Fact]
+        public void A_new_script_in_the_designer_starts_from_the_template_with_its_error_handler()
+        {
+            Quest.Toad.Gui.ToadMainForm main = new Quest.Toad.Gui.ToadMainForm();
+            Quest.Toad.Util.Global.MainForm = main;
+            try
+            {
+                AutomationForm form = new AutomationForm();
+                main.AddDocument(form);
+                Quest.Toad.Workflow.UI.Designer designer = (Quest.Toad.Workflow.UI.Designer)typeof(AutomationForm).GetField("uiDesigner", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(form);
+                ToadAutomationScript script = designer.GetToadAutomationScript();
+
+                Assert.Equal("Script_1", script.Name);
+                Assert.NotNull(designer.GetDefaultDescriptionActivity());
+                Assert.NotNull(System.Linq.Enumerable.Single(System.Linq.Enumerable.OfType<System.Workflow.ComponentModel.FaultHandlersActivity>(script.Activities)).GetActivityByName("ExceptionHandler"));
+                form.Close();
+            }
+            finally
+            {
+                main.Dispose();
+                Quest.Toad.Util.Global.MainForm = null;
+            }
+        }
+
+        [Fact]
+        public void An_activity_added_from_the_toolbox_gets_the_next_name_of_its_kind_and_is_saved()
+        {
+            string xoml = Header.Replace("ScriptName=\"test\"", "ScriptName=\"test\" ScriptVersion=\"3.3\"") + Copy(Path.Combine(dir, "src", "a.txt"), Path.Combine(dir, "dst")) + Footer;
+            string tas = Path.Combine(dir, "toolbox.tas");
+            string saved = Path.Combine(dir, "toolbox-saved.tas");
+            File.WriteAllText(tas, "<?xml version=\"1.0\" encoding=\"utf-8\"?><ScriptDocument><Xoml><Name>toolbox.xoml</Name><Source>"
+                + SecurityElement.Escape(xoml) + "</Source></Xoml><ConnectionTrl /></ScriptDocument>");
+
+            Quest.Toad.Gui.ToadMainForm main = new Quest.Toad.Gui.ToadMainForm();
+            Quest.Toad.Util.Global.MainForm = main;
+            try
+            {
+                AutomationForm form = new AutomationForm();
+                main.AddDocument(form);
+                main.ActiveDocument = form;
+                form.DoFileOpen(tas);
+                // a double click on the toolbox's "Copy File" item
+                Quest.Toad.Workflow.UI.Designer designer = (Quest.Toad.Workflow.UI.Designer)typeof(AutomationForm).GetField("uiDesigner", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(form);
+                System.Windows.Forms.ListView items = (System.Windows.Forms.ListView)typeof(Quest.Toad.Workflow.UI.Toolbox).GetField("listView", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(designer.Toolbox);
+                System.Linq.Enumerable.First(System.Linq.Enumerable.Cast<System.Windows.Forms.ListViewItem>(items.Items), i => i.Text == "Copy File").Selected = true;
+                typeof(Quest.Toad.Workflow.UI.Toolbox).GetMethod("listView_DoubleClick", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).Invoke(designer.Toolbox, new object[] { items, EventArgs.Empty });
+                form.DoFileSave(saved);
+                form.Close();
+            }
+            finally
+            {
+                main.Dispose();
+                Quest.Toad.Util.Global.MainForm = null;
+            }
+
+            System.Xml.XmlDocument document = new System.Xml.XmlDocument();
+            document.Load(saved);
+            string savedXoml = document.SelectSingleNode("/ScriptDocument/Xoml/Source").InnerText;
+            Assert.Contains("x:Name=\"Copy_1\"", savedXoml);
+            Assert.Contains("x:Name=\"Copy_2\"", savedXoml);
         }
 
         [Fact]

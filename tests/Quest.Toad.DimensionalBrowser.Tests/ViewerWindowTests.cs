@@ -413,8 +413,22 @@ public class ViewerWindowTests : IDisposable
         Call(grid, "DisplayFormat_Click", null, EventArgs.Empty);
         Pump(300);
         sum = view.Columns.Cast<DevExpress.XtraGrid.Columns.GridColumn>().Last();
-        var shown = Enumerable.Range(0, view.RowCount).Select(i => sum.DisplayFormat.GetDisplayText(view.GetRowCellValue(i, sum)));
+        // The text the grid's cells show.
+        var cells = grid.Grid.GridControl.Controls.OfType<DataGridView>().Single();
+        int column = cells.Columns.Cast<DataGridViewColumn>().Single(c => c.DataPropertyName == sum.FieldName).Index;
+        var shown = cells.Rows.Cast<DataGridViewRow>().Select(r => Convert.ToString(r.Cells[column].FormattedValue));
         Assert.Equal(new[] { "$32.5", "$45.0", "$7.5" }, shown.OrderBy(x => x));
+    }
+
+    [Fact]
+    public void DateColumnsOfferTheirLevelsByName()
+    {
+        Execute("drop table if exists public.dim_levels", "create table public.dim_levels(id int primary key, sold date, stamped timestamp)",
+            "insert into public.dim_levels values (1,'2024-01-02','2024-01-02 08:15:30')");
+        var viewer = OpenViewer("dim_levels");
+        foreach (string column in new[] { "Columns/sold", "Columns/stamped" })
+            Assert.Equal(new[] { "Year", "Quarter", "Month", "Day", "Hour", "Minute", "Second" },
+                Node(viewer, column).Nodes.Cast<TreeListNode>().Take(7).Select(n => Convert.ToString(n.GetValue(0))));
     }
 
     [Fact]

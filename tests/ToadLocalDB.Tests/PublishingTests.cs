@@ -76,6 +76,51 @@ namespace ToadLocalDB.Tests
             }
         }
 
+        [Fact]
+        public void PublishesAnAutomationScriptWithItsConnectionAsTheWizardFillsTheAction()
+        {
+            using (var connection = hub.Connect())
+            {
+                string script = System.IO.Path.GetTempFileName();
+                System.IO.File.WriteAllText(script, "<ScriptDocument />");
+                var source = new Quest.Toad.MySQL.MySqlConnectMediator { Host = "127.0.0.1", Port = 3306, UserName = "sales" };
+                // as PublishToadArtifactInternal fills it for PublishAutomationScript
+                var action = new PublishingAction { ObjectType = ObjectType.File, FileType = "SCRIPT", FileLocation = script, OriginalFileName = "nightly", ObjectName = "nightly", FileOwner = "hubadmin",
+                    ConnectionMedidators = new List<Quest.Toad.ConnectionManager.ConnectMediator> { source } };
+                var engine = new PublishingEngine(new List<PublishingAction> { action }, null, string.Empty, connection);
+                engine.Start(false);
+
+                Assert.True(engine.FinishedSteps == 1, engine.PublishingResults);
+                Assert.Equal("SCRIPT", hub.RootSql("SELECT object_type FROM hub_information_schema.hub_objects WHERE database_name = 'data_hubadmin' AND object_name = 'nightly'").Trim());
+                Assert.Equal("<ScriptDocument />", hub.RootSql("SELECT CONVERT(script USING utf8) FROM _toad_automation.toad_auto_scripts WHERE owner = 'hubadmin' AND script_id = 'nightly'").Trim());
+                Assert.Equal(source.RALLEREXPublishingName, hub.RootSql("SELECT connection_id FROM _toad_automation.toad_auto_script_connection WHERE script_id = 'nightly'").Trim());
+                System.IO.File.Delete(script);
+            }
+        }
+
+        [Fact]
+        public void ASnapshotPublishedWithARefreshScheduleShowsItsNextRefresh()
+        {
+            using (var connection = hub.Connect())
+            {
+                var table = new FastTable();
+                table.Columns.Add("n", typeof(int));
+                table.Rows.Add(new object[] { 1 });
+                var start = System.DateTime.Now.Date.AddDays(1).AddHours(6);
+                // as the wizard fills it for its Snapshot type and refresh page: every 2 hours from tomorrow 6:00
+                var action = new PublishingAction { ObjectType = ObjectType.SNAPSHOT, ObjectName = "hourly", TableToUse = table, DerivedSql = "SELECT 1 AS n", FileOwner = "hubadmin", OverwriteObject = true,
+                    SchedulingType = SchedulingType.Advanced, SchedulingTimeStart = start, RepetitionValue = 2, RepetitionTimeUnit = RepetitionTimeUnit.Hours };
+                var engine = new PublishingEngine(new List<PublishingAction> { action }, null, string.Empty, connection);
+                engine.Start(false);
+
+                Assert.True(engine.FinishedSteps == 1, engine.PublishingResults);
+                Assert.Equal("SNAPSHOT", hub.RootSql("SELECT object_type FROM hub_information_schema.hub_objects WHERE database_name = 'data_hubadmin' AND object_name = 'hourly'").Trim());
+                var status = new Quest.Toad.CloudDB.Trl.SnapshotStatusUtils.ArtifactStatus();
+                new Quest.Toad.CloudDB.Trl.SnapshotStatusUtils.SnapshotStatusHelper("data_hubadmin", "hourly").DealWithSnapshot(connection, status);
+                Assert.Equal(Quest.Toad.CloudDB.Trl.SnapshotStatusUtils.ArtifactsScheduleEvent.FormatFullString(start), status.NextRefresh);
+            }
+        }
+
         [Theory]
         [InlineData("Orders by city", "Orders_by_city")]
         [InlineData(" sales-2024 (Q1) ", "sales2024_Q1")]

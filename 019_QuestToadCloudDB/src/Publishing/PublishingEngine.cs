@@ -122,6 +122,11 @@ namespace Quest.Toad.CloudDB.Publishing
             string name = PublishingHelper.GetValidRALLEREXObjectName(action.ObjectName);
             string target = Quote(database) + "." + Quote(name);
             HubExec("CREATE DATABASE IF NOT EXISTS " + Quote(database));
+            if (action.ObjectType == ObjectType.File)
+            {
+                PublishFile(action, database, name);
+                return;
+            }
             if (action.OverwriteObject || !string.IsNullOrEmpty(action.ExistsObjectName))
                 RemovePreviousObject(action, false);
 
@@ -144,12 +149,12 @@ namespace Quest.Toad.CloudDB.Publishing
                     SetSessionValues(set, values);
                     HubExec(insert);
                 }
-                type = action.ObjectType == ObjectType.Snapshot ? "SNAPSHOT" : "DATASET";
+                type = (action.ObjectType == ObjectType.Snapshot || action.ObjectType == ObjectType.SNAPSHOT) ? "SNAPSHOT" : "DATASET";
             }
             else if (!string.IsNullOrEmpty(action.DerivedSql))
             {
                 HubExec("CREATE VIEW " + target + " AS " + action.DerivedSql);
-                type = action.ObjectType == ObjectType.Snapshot ? "SNAPSHOT" : (action.ObjectType == ObjectType.View ? "VIEW" : "DATASET");
+                type = (action.ObjectType == ObjectType.Snapshot || action.ObjectType == ObjectType.SNAPSHOT) ? "SNAPSHOT" : ((action.ObjectType == ObjectType.View || action.ObjectType == ObjectType.VIEW) ? "VIEW" : "DATASET");
             }
             else
             {
@@ -157,6 +162,57 @@ namespace Quest.Toad.CloudDB.Publishing
             }
 
             connection.Execute("CALL hub_information_schema.hub_register_object(?, ?, ?, ?)", database, name, type, action.Description ?? string.Empty);
+            if (type == "SNAPSHOT")
+                ScheduleSnapshot(action, database, name);
+            if (action.Tags != null)
+                foreach (string tag in action.Tags)
+                    connection.Execute("CALL hub_information_schema.ui_tag_add(?, ?, ?)", database, name, tag);
+        }
+
+        /// <summary>
+        /// A snapshot keeps the statement it is refreshed with and, when the wizard's refresh page asks for it
+        /// (Advanced), its refresh schedule: start, end, and every RepetitionValue units (none: once).
+        /// </summary>
+        private void ScheduleSnapshot(PublishingAction action, string database, string name)
+        {
+            connection.Execute("REPLACE INTO hub_information_schema.hub_snapshots (database_name, snapshot_name, query_text, status, last_executed) VALUES (?, ?, ?, 'done', NOW(6))", database, name, action.DerivedSql);
+            connection.Execute("CALL hub_information_schema.hub_snapshot_schedule_clear(?, ?)", database, name);
+            if (action.SchedulingType != SchedulingType.Advanced) return;
+            string unit;
+            switch (action.RepetitionTimeUnit)
+            {
+                case RepetitionTimeUnit.Minutes: unit = "MINUTE"; break;
+                case RepetitionTimeUnit.Hours: unit = "HOUR"; break;
+                case RepetitionTimeUnit.Days: case RepetitionTimeUnit.Day: unit = "DAY"; break;
+                case RepetitionTimeUnit.Weeks: unit = "WEEK"; break;
+                case RepetitionTimeUnit.Months: unit = "MONTH"; break;
+                default: unit = null; break;
+            }
+            connection.Execute("INSERT INTO hub_information_schema.hub_snapshot_schedule (database_name, snapshot_name, sequence, start_at, end_at, repeat_quantity, repeat_time_unit) VALUES (?, ?, 0, ?, ?, ?, ?)",
+                database, name, action.SchedulingTimeStart, (object)action.SchedulingTimeEnd ?? DBNull.Value, unit == null ? (object)DBNull.Value : action.RepetitionValue, (object)unit ?? DBNull.Value);
+        }
+
+        /// <summary>
+        /// A file (an automation script, a connection set, any file): its content as the hub's blob of the object,
+        /// registered under its file type (SCRIPT, DBCONNECTION, GENERICFILE...); a script and its connections also go
+        /// to the automation store, where the scheduler runs it.
+        /// </summary>
+        private void PublishFile(PublishingAction action, string database, string name)
+        {
+            string type = string.IsNullOrEmpty(action.FileType) ? "GENERICFILE" : action.FileType.ToUpperInvariant();
+            string owner = database.StartsWith("data_") ? database.Substring(5) : database;
+            byte[] data = string.IsNullOrEmpty(action.FileLocation) ? new byte[0] : System.IO.File.ReadAllBytes(action.FileLocation);
+            connection.Execute("CALL hub_information_schema.hub_blob_store(?, ?, ?, ?, ?)", database, name, "application/octet-stream", null, data);
+            connection.Execute("CALL hub_information_schema.hub_register_object(?, ?, ?, ?)", database, name, type, action.Description ?? string.Empty);
+            if (type == "SCRIPT")
+                connection.Execute("CALL _toad_automation.toad_auto_add_artifact(?, ?, ?, ?, ?, ?, ?, ?)", owner, name, action.OriginalFileName ?? name, action.Description ?? string.Empty, data, type, "Toad", string.Empty);
+            if (action.ConnectionMedidators != null)
+                foreach (var mediator in action.ConnectionMedidators)
+                {
+                    connection.Execute("CALL _toad_automation.toad_auto_add_connection(?, ?, ?, ?)", owner, mediator.RALLEREXPublishingName, mediator.ToXml().OuterXml, null);
+                    if (type == "SCRIPT")
+                        connection.Execute("CALL _toad_automation.toad_auto_associate_script_with_connection(?, ?, ?)", owner, mediator.RALLEREXPublishingName, name);
+                }
             if (action.Tags != null)
                 foreach (string tag in action.Tags)
                     connection.Execute("CALL hub_information_schema.ui_tag_add(?, ?, ?)", database, name, tag);
@@ -170,7 +226,7 @@ namespace Quest.Toad.CloudDB.Publishing
             HubExec("DROP VIEW IF EXISTS " + Quote(database) + "." + Quote(name));
             HubExec("DROP TABLE IF EXISTS " + Quote(database) + "." + Quote(name));
             if (unregister)
-                connection.Execute("CALL hub_information_schema.hub_drop_object(?, ?, ?)", database, name, action.ObjectType == ObjectType.Snapshot ? "SNAPSHOT" : (action.ObjectType == ObjectType.View ? "VIEW" : "DATASET"));
+                connection.Execute("CALL hub_information_schema.hub_drop_object(?, ?, ?)", database, name, (action.ObjectType == ObjectType.Snapshot || action.ObjectType == ObjectType.SNAPSHOT) ? "SNAPSHOT" : ((action.ObjectType == ObjectType.View || action.ObjectType == ObjectType.VIEW) ? "VIEW" : "DATASET"));
         }
 
         /// <summary>The snapshots published from the data source (by their source data source name).</summary>

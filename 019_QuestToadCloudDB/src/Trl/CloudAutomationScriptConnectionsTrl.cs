@@ -16,7 +16,7 @@ namespace Quest.Toad.CloudDB.Trl
             Sql = new Sql(typeof(CloudAutomationScriptConnectionsTrl), "ScriptConnections", "Automation script connections",
                 "SELECT c.connection_id, c.test_date, c.test_result, c.test_description FROM _toad_automation.toad_auto_script_connections c WHERE c.owner = ?", "MySQL", "5.0.0");
             TrlParser p = new TrlParser(location);
-            Parameters = new object[] { p.Schema };
+            Parameters = new object[] { p.Schema.StartsWith("data_") ? p.Schema.Substring(5) : p.Schema };
         }
 
         public override string Name { get { return Global.GetString("Connections"); } }

@@ -16,7 +16,7 @@ namespace Quest.Toad.CloudDB.Trl
             Sql = new Sql(typeof(CloudAutomationScriptLogsTrl), "ScriptLogs", "Automation script runs",
                 "SELECT execution_start, execution_end, status, exit_code, execution_log FROM _toad_automation.toad_auto_script_executions WHERE owner = ? AND script_id = ? ORDER BY execution_start DESC", "MySQL", "5.0.0");
             TrlParser p = new TrlParser(location);
-            Parameters = new object[] { p.Schema, p.DatabaseObject };
+            Parameters = new object[] { p.Schema.StartsWith("data_") ? p.Schema.Substring(5) : p.Schema, p.DatabaseObject };
         }
 
         public override string Name { get { return Global.GetString("Logs"); } }

@@ -27,8 +27,21 @@ namespace Quest.Toad.CloudDB.Trl
                     return string.IsNullOrEmpty(parser.DatabaseObject) ? (ITrl)new CloudSnapshotListTrl(trl, conn) : new CloudSnapshotTrl(trl, conn, null);
                 case "USERANDGROUPLIST":
                     return new CloudUserAndGroupListTrl(trl, conn);
-                default:
+                case "FOLDER":
+                    if (string.IsNullOrEmpty(parser.DatabaseObject)) return new CloudFolderListTrl(trl, conn);
+                    return parser.Extra != null && parser.Extra.Length > 2 ? new CloudDBSecuredFolderTrl(trl, conn) : new CloudDBFolderTrl(trl, conn);
+                case "NOTIFICATION":
+                    return string.IsNullOrEmpty(parser.DatabaseObject) && parser.Extra == null ? (ITrl)new CloudNotificationListTrl(trl, conn) : new CloudNotificationTrl(trl, conn);
+                case "AUTOSCRIPT":
+                case "SCRIPT":
+                    return new CloudAutomationScriptTrl(trl, conn);
+                case "TABLE":
+                case "VIEW":
+                case "DATASET":
                     return new CloudDatabaseTrl(trl, conn);
+                default:
+                    // the other published files (ARTIFACT, GENERICFILE, DBCONNECTION, WORKBOOK...)
+                    return new CloudArtifactTrl(trl, conn);
             }
         }
 

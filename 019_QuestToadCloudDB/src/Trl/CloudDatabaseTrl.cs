@@ -19,14 +19,18 @@ namespace Quest.Toad.CloudDB.Trl
         public override TrlCollection GetTrls()
         {
             var result = new TrlCollection();
-            if (!string.IsNullOrEmpty(Parser.DatabaseObject)) return result;
+            if (!string.IsNullOrEmpty(Parser.DatabaseObject))
+            {
+                result.Add(new CloudInformationTrl(Location + "/INFORMATION", Connection));
+                return result;
+            }
             using (IDataReader reader = Connection.Query("SELECT object_name, object_type FROM hub_information_schema.hub_objects WHERE database_name = ? AND object_type <> 'DATABASE' ORDER BY object_name", Parser.Schema))
                 while (reader.Read())
                 {
                     var parser = new TrlParser(Location);
                     parser.Type = reader.GetString(1);
                     parser.DatabaseObject = reader.GetString(0);
-                    result.Add(new CloudDatabaseTrl(parser.Trl, Connection));
+                    result.Add(Connection.Scheme.ImplementTrl(parser.Trl, Connection));
                 }
             return result;
         }

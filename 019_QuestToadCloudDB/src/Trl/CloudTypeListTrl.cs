@@ -18,6 +18,10 @@ namespace Quest.Toad.CloudDB.Trl
             var parser = new TrlParser(Location);
             parser.Type = "DATABASE";
             result.Add(new CloudDatabaseListTrl(parser.Trl, Connection));
+            parser.Type = "FOLDER";
+            result.Add(new CloudFolderListTrl(parser.Trl, Connection));
+            parser.Type = "NOTIFICATION";
+            result.Add(new CloudNotificationListTrl(parser.Trl, Connection));
             return result;
         }
     }

@@ -103,6 +103,7 @@ CREATE TABLE IF NOT EXISTS hub_information_schema.hub_objects (
   modified_at DATETIME(6) NULL,
   force_update TINYINT(1) NOT NULL DEFAULT 0,
   locked_by VARCHAR(80) NULL,
+  locked_at DATETIME(6) NULL,
   PRIMARY KEY (database_name, object_name)
 );
 

@@ -24,7 +24,7 @@ CREATE OR REPLACE VIEW hub_information_schema.hub_get_audit AS
   SELECT id AS audit_id, audit_time, audit_event, audit_description, username, database_name, object_name, sent AS sent_to_reactive FROM hub_information_schema.hub_audit;
 
 CREATE OR REPLACE VIEW hub_information_schema.hub_get_objects AS
-  SELECT database_name, object_name, object_type, display_name, description, visibility, public_can_manage, owner, created_at, modified_by, modified_at, force_update, locked_by
+  SELECT database_name, object_name, object_type, display_name, description, visibility, public_can_manage, owner, created_at, modified_by, modified_at, force_update, locked_by, locked_at
   FROM hub_information_schema.hub_objects;
 
 CREATE OR REPLACE VIEW hub_information_schema.hub_get_object_types AS
@@ -86,7 +86,7 @@ CREATE OR REPLACE VIEW hub_information_schema.hub_get_snapshot_schedule_alter_dd
   SELECT database_name, snapshot_name, CONCAT('ALTER EVENT `', database_name, '`.`', snapshot_name, '` ENABLE') AS ddl FROM hub_information_schema.hub_snapshot_schedule;
 
 CREATE OR REPLACE VIEW hub_information_schema.hub_get_snapshot_schedule_drop_ddl AS
-  SELECT database_name, snapshot_name, CONCAT('DROP EVENT IF EXISTS `', database_name, '`.`', snapshot_name, '`') AS ddl FROM hub_information_schema.hub_snapshot_schedule;
+  SELECT database_name, snapshot_name, sequence, CONCAT('DROP EVENT IF EXISTS `', database_name, '`.`', snapshot_name, '`') AS create_ddl FROM hub_information_schema.hub_snapshot_schedule;
 
 CREATE OR REPLACE VIEW hub_information_schema.hub_get_user_keys AS
   SELECT database_name, username, username AS key_name, credentials AS hub_configuration FROM hub_information_schema.hub_user_keys;

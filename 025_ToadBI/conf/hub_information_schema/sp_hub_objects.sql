@@ -184,7 +184,7 @@ CREATE PROCEDURE hub_information_schema.hub_lock_object(IN database_name VARCHAR
   SQL SECURITY DEFINER
 BEGIN
   CALL hub_information_schema.hub_require_manager(database_name, object_name);
-  UPDATE hub_information_schema.hub_objects o SET o.locked_by = hub_information_schema.hub_caller() WHERE o.database_name = database_name AND o.object_name = object_name;
+  UPDATE hub_information_schema.hub_objects o SET o.locked_by = hub_information_schema.hub_caller(), o.locked_at = NOW(6) WHERE o.database_name = database_name AND o.object_name = object_name;
 END $
 
 DROP PROCEDURE IF EXISTS hub_information_schema.hub_unlock_object $
@@ -192,7 +192,7 @@ CREATE PROCEDURE hub_information_schema.hub_unlock_object(IN database_name VARCH
   SQL SECURITY DEFINER
 BEGIN
   CALL hub_information_schema.hub_require_manager(database_name, object_name);
-  UPDATE hub_information_schema.hub_objects o SET o.locked_by = NULL WHERE o.database_name = database_name AND o.object_name = object_name;
+  UPDATE hub_information_schema.hub_objects o SET o.locked_by = NULL, o.locked_at = NULL WHERE o.database_name = database_name AND o.object_name = object_name;
 END $
 
 DROP PROCEDURE IF EXISTS hub_information_schema.hub_rename_dataset $

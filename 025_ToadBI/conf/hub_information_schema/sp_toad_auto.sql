@@ -27,6 +27,9 @@ BEGIN
   DELETE FROM _toad_automation.toad_auto_script_variables WHERE owner = ownerName AND script_id = objectName;
   DELETE FROM _toad_automation.toad_auto_script_connection WHERE script_owner = ownerName AND script_id = objectName;
   DELETE FROM _toad_automation.toad_auto_scripts WHERE owner = ownerName AND script_id = objectName;
+  -- the script's hub object and content go with it (its callers, the desktop client and the scheduler, call nothing else)
+  DELETE FROM hub_information_schema.hub_blobs WHERE database_name = CONCAT('data_', ownerName) AND blob_name = objectName;
+  DELETE FROM hub_information_schema.hub_objects WHERE database_name = CONCAT('data_', ownerName) AND object_name = objectName AND object_type = 'SCRIPT';
 END $
 
 DROP PROCEDURE IF EXISTS _toad_automation.toad_auto_add_connection $

@@ -55,13 +55,13 @@ namespace Quest.Talsaro.IMDDB.OperationManager
                     // is the row number that gets returned.
                     indexlist = (from p in dbCol.t_existing_fmrbyrow_buffer
                                  where p.Value.HasValue &&
-                                 Convert.ToInt32(p.Value.Value.getDatePartfromKey(DateOptionView.YEAR)) == thisYear
+                                 Convert.ToInt32(p.Value.Value.getDatePartfromKey(DateOptionView.Year)) == thisYear
                                  select p.Key);
                     break;
                 case BizFilterExpType.LastYear:
                     indexlist = (from p in dbCol.t_existing_fmrbyrow_buffer
                                  where p.Value.HasValue &&
-                                 Convert.ToInt32(p.Value.Value.getDatePartfromKey(DateOptionView.YEAR)) == lastYear
+                                 Convert.ToInt32(p.Value.Value.getDatePartfromKey(DateOptionView.Year)) == lastYear
                                  select p.Key);
                     break;
                 // A row matches if its fiscal year appears anywhere in YearFirstNList. An empty
@@ -69,50 +69,50 @@ namespace Quest.Talsaro.IMDDB.OperationManager
                 case BizFilterExpType.N_YearRanges:
                     indexlist = (from p in dbCol.t_existing_fmrbyrow_buffer
                                  where p.Value.HasValue &&
-                                 (businessFilter.YearFirstNList.Contains(Convert.ToInt32(p.Value.Value.getDatePartfromKey(DateOptionView.YEAR))))
+                                 (businessFilter.YearFirstNList.Contains(Convert.ToInt32(p.Value.Value.getDatePartfromKey(DateOptionView.Year))))
                                  select p.Key);
 
                     break;
                 case BizFilterExpType.ThisQuarter:
                     indexlist = (from p in dbCol.t_existing_fmrbyrow_buffer
                                  where p.Value.HasValue &&
-                                 Convert.ToInt32(p.Value.Value.getDatePartfromKey(DateOptionView.YEAR)) == thisYear &&
-                                 Convert.ToString(p.Value.Value.getDatePartfromKey(DateOptionView.QUARTER)) == thisQuarter
+                                 Convert.ToInt32(p.Value.Value.getDatePartfromKey(DateOptionView.Year)) == thisYear &&
+                                 Convert.ToString(p.Value.Value.getDatePartfromKey(DateOptionView.Quarter)) == thisQuarter
                                  select p.Key);
                     break;
                 case BizFilterExpType.LastQuarter:
                     indexlist = (from p in dbCol.t_existing_fmrbyrow_buffer
                                  where p.Value.HasValue &&
-                                 Convert.ToInt32(p.Value.Value.getDatePartfromKey(DateOptionView.YEAR)) == lastYear &&
-                                 Convert.ToString(p.Value.Value.getDatePartfromKey(DateOptionView.QUARTER)) == thisQuarter
+                                 Convert.ToInt32(p.Value.Value.getDatePartfromKey(DateOptionView.Year)) == lastYear &&
+                                 Convert.ToString(p.Value.Value.getDatePartfromKey(DateOptionView.Quarter)) == thisQuarter
                                  select p.Key);
                     break;
                 case BizFilterExpType.N_QuarterRanges:
                     indexlist = (from p in dbCol.t_existing_fmrbyrow_buffer
                                  where p.Value.HasValue &&
-                                 Convert.ToInt32(p.Value.Value.getDatePartfromKey(DateOptionView.YEAR)) == thisYear &&
-                                 Convert.ToString(p.Value.Value.getDatePartfromKey(DateOptionView.QUARTER)) == lastQuarter
+                                 Convert.ToInt32(p.Value.Value.getDatePartfromKey(DateOptionView.Year)) == thisYear &&
+                                 Convert.ToString(p.Value.Value.getDatePartfromKey(DateOptionView.Quarter)) == lastQuarter
                                  select p.Key);
                     break;
                 case BizFilterExpType.N_QuarterYearRanges:
                     // The quarter is fixed while the year may be any value in YearSecondNList.
                     indexlist = (from p in dbCol.t_existing_fmrbyrow_buffer
-                                 where p.Value.HasValue && Convert.ToString(p.Value.Value.getDatePartfromKey(DateOptionView.QUARTER)) == thisQuarter &&
-                                  businessFilter.YearSecondNList.Contains(Convert.ToInt32(p.Value.Value.getDatePartfromKey(DateOptionView.YEAR)))
+                                 where p.Value.HasValue && Convert.ToString(p.Value.Value.getDatePartfromKey(DateOptionView.Quarter)) == thisQuarter &&
+                                  businessFilter.YearSecondNList.Contains(Convert.ToInt32(p.Value.Value.getDatePartfromKey(DateOptionView.Year)))
                                  select p.Key);
                     break;
                 case BizFilterExpType.LastQuarter_LastYear:
                     indexlist = (from p in dbCol.t_existing_fmrbyrow_buffer
                                  where p.Value.HasValue &&
-                                 Convert.ToInt32(p.Value.Value.getDatePartfromKey(DateOptionView.YEAR)) == lastYear &&
-                                 Convert.ToString(p.Value.Value.getDatePartfromKey(DateOptionView.QUARTER)) == lastQuarter
+                                 Convert.ToInt32(p.Value.Value.getDatePartfromKey(DateOptionView.Year)) == lastYear &&
+                                 Convert.ToString(p.Value.Value.getDatePartfromKey(DateOptionView.Quarter)) == lastQuarter
                                  select p.Key);
                     break;
                 case BizFilterExpType.N_QuarterYearanges_LastYear:
                     indexlist = (from p in dbCol.t_existing_fmrbyrow_buffer
                                  where p.Value.HasValue &&
-                                 Convert.ToString(p.Value.Value.getDatePartfromKey(DateOptionView.QUARTER)) == lastQuarter &&
-                                 businessFilter.YearSecondNList.Contains(Convert.ToInt32(p.Value.Value.getDatePartfromKey(DateOptionView.YEAR)))
+                                 Convert.ToString(p.Value.Value.getDatePartfromKey(DateOptionView.Quarter)) == lastQuarter &&
+                                 businessFilter.YearSecondNList.Contains(Convert.ToInt32(p.Value.Value.getDatePartfromKey(DateOptionView.Year)))
                                  select p.Key);
                     break;
                 case BizFilterExpType.ThisQuarter_N_QuarterRanges:
@@ -131,58 +131,58 @@ namespace Quest.Talsaro.IMDDB.OperationManager
                 case BizFilterExpType.ThisMonth:
                     indexlist = (from p in dbCol.t_existing_fmrbyrow_buffer
                                  where p.Value.HasValue &&
-                                 Convert.ToInt32(p.Value.Value.getDatePartfromKey(DateOptionView.YEAR)) == thisYear &&
-                                 Convert.ToInt32(p.Value.Value.getDatePartfromKey(DateOptionView.MONTH)) == thisMonth
+                                 Convert.ToInt32(p.Value.Value.getDatePartfromKey(DateOptionView.Year)) == thisYear &&
+                                 Convert.ToInt32(p.Value.Value.getDatePartfromKey(DateOptionView.Month)) == thisMonth
                                  select p.Key);
                     break;
                 case BizFilterExpType.LastMonth:
                     indexlist = (from p in dbCol.t_existing_fmrbyrow_buffer
                                  where p.Value.HasValue &&
-                                 Convert.ToInt32(p.Value.Value.getDatePartfromKey(DateOptionView.YEAR)) == lastYear &&
-                                 Convert.ToInt32(p.Value.Value.getDatePartfromKey(DateOptionView.MONTH)) == thisMonth 
+                                 Convert.ToInt32(p.Value.Value.getDatePartfromKey(DateOptionView.Year)) == lastYear &&
+                                 Convert.ToInt32(p.Value.Value.getDatePartfromKey(DateOptionView.Month)) == thisMonth 
                                  select p.Key);
                     break;
                 case BizFilterExpType.N_MonthRanges:
                     indexlist = (from p in dbCol.t_existing_fmrbyrow_buffer
                                  where p.Value.HasValue &&
-                                 businessFilter.YearSecondNList.Contains(Convert.ToInt32(p.Value.Value.getDatePartfromKey(DateOptionView.YEAR))) &&
-                                 Convert.ToInt32(p.Value.Value.getDatePartfromKey(DateOptionView.MONTH)) == thisMonth 
+                                 businessFilter.YearSecondNList.Contains(Convert.ToInt32(p.Value.Value.getDatePartfromKey(DateOptionView.Year))) &&
+                                 Convert.ToInt32(p.Value.Value.getDatePartfromKey(DateOptionView.Month)) == thisMonth 
                                  select p.Key);
                     break;
                 case BizFilterExpType.ThisMonth_LastYear:
                     indexlist = (from p in dbCol.t_existing_fmrbyrow_buffer
                                  where p.Value.HasValue &&
-                                 Convert.ToInt32(p.Value.Value.getDatePartfromKey(DateOptionView.YEAR)) == thisYear &&
-                                 Convert.ToInt32(p.Value.Value.getDatePartfromKey(DateOptionView.MONTH)) == lastMonth 
+                                 Convert.ToInt32(p.Value.Value.getDatePartfromKey(DateOptionView.Year)) == thisYear &&
+                                 Convert.ToInt32(p.Value.Value.getDatePartfromKey(DateOptionView.Month)) == lastMonth 
                                  select p.Key);
                     break;
                 case BizFilterExpType.LastMonth_LastYear:
                     indexlist = (from p in dbCol.t_existing_fmrbyrow_buffer
                                  where p.Value.HasValue &&
-                                 Convert.ToInt32(p.Value.Value.getDatePartfromKey(DateOptionView.YEAR)) == lastYear &&
-                                 Convert.ToInt32(p.Value.Value.getDatePartfromKey(DateOptionView.MONTH)) == lastMonth 
+                                 Convert.ToInt32(p.Value.Value.getDatePartfromKey(DateOptionView.Year)) == lastYear &&
+                                 Convert.ToInt32(p.Value.Value.getDatePartfromKey(DateOptionView.Month)) == lastMonth 
                                  select p.Key);
                     break;
                 case BizFilterExpType.LastMonth_N_MonthRanges:
                     indexlist = (from p in dbCol.t_existing_fmrbyrow_buffer
                                  where p.Value.HasValue &&
-                                 businessFilter.YearSecondNList.Contains(Convert.ToInt32(p.Value.Value.getDatePartfromKey(DateOptionView.YEAR))) &&
-                                 Convert.ToInt32(p.Value.Value.getDatePartfromKey(DateOptionView.MONTH)) == lastMonth 
+                                 businessFilter.YearSecondNList.Contains(Convert.ToInt32(p.Value.Value.getDatePartfromKey(DateOptionView.Year))) &&
+                                 Convert.ToInt32(p.Value.Value.getDatePartfromKey(DateOptionView.Month)) == lastMonth 
                                  select p.Key);
                     break;
                 // The month list is read as fiscal-month positions, the same way thisMonth is.
                 case BizFilterExpType.N_MonthRanges_ThisYear:
                     indexlist = (from p in dbCol.t_existing_fmrbyrow_buffer
                                  where p.Value.HasValue &&
-                                 businessFilter.MonthFirstNList.Contains(Convert.ToInt32(p.Value.Value.getDatePartfromKey(DateOptionView.MONTH))) &&
-                                 Convert.ToInt32(p.Value.Value.getDatePartfromKey(DateOptionView.YEAR)) == thisYear
+                                 businessFilter.MonthFirstNList.Contains(Convert.ToInt32(p.Value.Value.getDatePartfromKey(DateOptionView.Month))) &&
+                                 Convert.ToInt32(p.Value.Value.getDatePartfromKey(DateOptionView.Year)) == thisYear
                                  select p.Key);
                     break;
                 case BizFilterExpType.N_MonthRanges_LastYear:
                     indexlist = (from p in dbCol.t_existing_fmrbyrow_buffer
                                  where p.Value.HasValue &&
-                                 businessFilter.MonthFirstNList.Contains(Convert.ToInt32(p.Value.Value.getDatePartfromKey(DateOptionView.MONTH))) &&
-                                 Convert.ToInt32(p.Value.Value.getDatePartfromKey(DateOptionView.YEAR)) == lastYear
+                                 businessFilter.MonthFirstNList.Contains(Convert.ToInt32(p.Value.Value.getDatePartfromKey(DateOptionView.Month))) &&
+                                 Convert.ToInt32(p.Value.Value.getDatePartfromKey(DateOptionView.Year)) == lastYear
                                  select p.Key);
                     break;
                 // The two lists form a cross product. A row matches any listed month in any listed
@@ -190,8 +190,8 @@ namespace Quest.Talsaro.IMDDB.OperationManager
                 case BizFilterExpType.N_MonthRanges_N_MonthYearRanges:
                     indexlist = (from p in dbCol.t_existing_fmrbyrow_buffer
                                  where p.Value.HasValue &&
-                                 businessFilter.MonthFirstNList.Contains(Convert.ToInt32(p.Value.Value.getDatePartfromKey(DateOptionView.MONTH))) &&
-                                 businessFilter.YearSecondNList.Contains(Convert.ToInt32(p.Value.Value.getDatePartfromKey(DateOptionView.YEAR)))
+                                 businessFilter.MonthFirstNList.Contains(Convert.ToInt32(p.Value.Value.getDatePartfromKey(DateOptionView.Month))) &&
+                                 businessFilter.YearSecondNList.Contains(Convert.ToInt32(p.Value.Value.getDatePartfromKey(DateOptionView.Year)))
                                  select p.Key);
                     break;
             }

@@ -116,7 +116,7 @@ namespace Quest.Talsaro.IMDDB.ResultManager
                     lstBoundaries.Add(Convert.ToString(lower));
                     lstBoundaries.Add(Convert.ToString(upper));
                 }
-                else if (factColumn.DateViewOption == Quest.Analytics.Model.Enums.DateOptionView.DateTime_)
+                else if (factColumn.DateViewOption == Quest.Analytics.Model.Enums.DateOptionView.DateTime)
                 {
                     List<string> lstStrings = new List<string>();
                     foreach (var dbCol in connectedColumns)
@@ -127,7 +127,7 @@ namespace Quest.Talsaro.IMDDB.ResultManager
                         // therefore follow the text order of that form, not the order of the
                         // underlying keys.
                         var values = stsbColumn.t_existing_fmrbyrow_buffer.Where(f => f.Value.HasValue)
-                            .Select(f => Convert.ToString(DataAccess.getDatePartfromKey(f.Value.Value, Quest.Analytics.Model.Enums.DateOptionView.DateTime_)));
+                            .Select(f => Convert.ToString(DataAccess.getDatePartfromKey(f.Value.Value, Quest.Analytics.Model.Enums.DateOptionView.DateTime)));
                         lstStrings.Add(values.Min());
                         lstStrings.Add(values.Max());
                     }
@@ -312,7 +312,7 @@ namespace Quest.Talsaro.IMDDB.ResultManager
                         distinctList.Rows.Add(dr);
                     }
                 }
-                else if (factColumn.DateViewOption == Quest.Analytics.Model.Enums.DateOptionView.DateTime_)
+                else if (factColumn.DateViewOption == Quest.Analytics.Model.Enums.DateOptionView.DateTime)
                 {
                     distinctList.Columns.Add(new DataColumn(factColumn.InternalName, typeof(string)));
 
@@ -325,7 +325,7 @@ namespace Quest.Talsaro.IMDDB.ResultManager
                         // Null dates are filtered out here, so this view never produces a "{null}"
                         // row. Deduplication and sorting use the text form.
                         var values = stsbColumn.t_existing_fmrbyrow_buffer.Where(f => f.Value.HasValue)
-                            .Select(f => Convert.ToString(DataAccess.getDatePartfromKey(f.Value.Value, Quest.Analytics.Model.Enums.DateOptionView.DateTime_)));
+                            .Select(f => Convert.ToString(DataAccess.getDatePartfromKey(f.Value.Value, Quest.Analytics.Model.Enums.DateOptionView.DateTime)));
                         foreach (string s in values)
                         {
                             if (!dateValues.ContainsKey(s))
@@ -378,7 +378,7 @@ namespace Quest.Talsaro.IMDDB.ResultManager
             else if (factColumn.DataType == Quest.Analytics.Model.Enums.DataType.Time)
             {
                 // TimeSpan
-                if (factColumn.DateViewOption == Quest.Analytics.Model.Enums.DateOptionView.time)
+                if (factColumn.DateViewOption == Quest.Analytics.Model.Enums.DateOptionView.Time)
                 {
                     distinctList.Columns.Add(new DataColumn(factColumn.InternalName, typeof(string)));
 
@@ -409,7 +409,7 @@ namespace Quest.Talsaro.IMDDB.ResultManager
                         {
                             // Only the time of day is shown, for example 14:05:00. Any date part
                             // of the converted value is dropped.
-                            dr[0] = Convert.ToDateTime(FilterExtensions.getTimePartfromKey(dat.Value, Quest.Analytics.Model.Enums.DateOptionView.time)).ToString("HH:mm:ss");
+                            dr[0] = Convert.ToDateTime(FilterExtensions.getTimePartfromKey(dat.Value, Quest.Analytics.Model.Enums.DateOptionView.Time)).ToString("HH:mm:ss");
                         }
                         else
                             dr[0] = "{null}";

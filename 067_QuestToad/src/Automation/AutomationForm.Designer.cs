@@ -60,7 +60,7 @@ namespace Quest.Toad.Automation
 			this.toolWindowContainer1.Width = 200;
 
 			// The property grid of the selected activity, with the description of the property
-			// below it, in the properties tool window.
+			// below it, in the properties tool window (beside the container Load hides).
 			this.designerPropertyGrid.Dock = DockStyle.Fill;
 			this.propertyDescriptionControl1.Dock = DockStyle.Bottom;
 			this.panel4.Dock = DockStyle.Fill;
@@ -69,7 +69,7 @@ namespace Quest.Toad.Automation
 			this.propertiesWindow.Text = "Properties";
 			this.propertiesWindow.Dock = DockStyle.Fill;
 			this.propertiesWindow.Controls.Add(this.panel4);
-			this.toolWindowContainer2.Controls.Add(this.propertiesWindow);
+			this.panel3.Controls.Add(this.propertiesWindow);
 			this.toolWindowContainer2.Dock = DockStyle.Right;
 			this.toolWindowContainer2.Width = 320;
 

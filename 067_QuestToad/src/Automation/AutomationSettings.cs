@@ -31,6 +31,9 @@ namespace Quest.Toad.Automation
 			BakFileDir = Path.Combine(automationDir, "Backup");
 			PublishingFileDir = Path.Combine(automationDir, "Publishing");
 			StartTemplatePath = Path.Combine(automationDir, "Start.tas");
+			// the template the program ships, while the user's Automation folder has none of its own
+			if (!File.Exists(StartTemplatePath))
+				StartTemplatePath = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Automation", "Start.tas");
 			LastFileOpenPath = string.Empty;
 			LogLevel = LoggingLevelEnum.Full;
 			LogType = LoggingTypeEnum.File;

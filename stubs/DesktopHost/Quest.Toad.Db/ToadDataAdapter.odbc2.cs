@@ -30,8 +30,6 @@ namespace Quest.Toad.Db
                     {
                         object[] values = new object[reader.FieldCount];
                         reader.GetValues(values);
-                        for (int i = 0; i < values.Length; i++)
-                            if (values[i] is DBNull) values[i] = null;
                         table.AddRowAccepted(values);
                     }
                     tables.Add(table);

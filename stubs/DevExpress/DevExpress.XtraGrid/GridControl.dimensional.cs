@@ -42,6 +42,19 @@ namespace DevExpress.XtraGrid
             OnMouseUp(new MouseEventArgs(e.Button, e.Clicks, p.X, p.Y, e.Delta));
         }
 
+        /// <summary>
+        /// A cell shows its value as its column's DisplayFormat gives it (FormatType/FormatString, or the Format
+        /// provider for Custom); a column with FormatType None shows the plain value.
+        /// </summary>
+        private void FormatCell(DataGridViewCellFormattingEventArgs e)
+        {
+            if (e.ColumnIndex < 0 || e.Value == null || e.Value is System.DBNull || e.DesiredType != typeof(string)) return;
+            var col = _grid.Columns[e.ColumnIndex].Tag as GridColumn;
+            if (col == null || col.DisplayFormat.FormatType == DevExpress.Utils.FormatType.None) return;
+            e.Value = col.DisplayFormat.GetDisplayText(e.Value);
+            e.FormattingApplied = true;
+        }
+
         private void AddViewColumns(GridView view)
         {
             foreach (DataGridViewColumn dc in _grid.Columns.Cast<DataGridViewColumn>().OrderBy(c => c.DisplayIndex))

@@ -8,5 +8,16 @@ namespace DevExpress.XtraWizard
     {
         public void BeginInit() { }
         public void EndInit() { }
+
+        /// <summary>
+        /// The command buttons keep to the bottom row also while hidden (Mono does not move hidden anchored controls,
+        /// and the publishing wizard places its own Apply and Reset buttons where Next and Cancel are).
+        /// </summary>
+        protected override void OnLayout(System.Windows.Forms.LayoutEventArgs levent)
+        {
+            base.OnLayout(levent);
+            int x = 8;
+            foreach (var b in new[] { btnBack, btnNext, btnFinish, btnCancel }) { b.SetBounds(x, Height - 32, 80, 24); x += 88; }
+        }
     }
 }

@@ -66,7 +66,7 @@ namespace Quest.Talsaro.ToadSTSdb
                 {
                     case "DATE":
                         fc.DataType = DataType.Date;
-                        fc.DateViewOption = DateOptionView.day;
+                        fc.DateViewOption = DateOptionView.Day;
                         break;
                     case "DECIMAL":
                         fc.DataType = DataType.Numeric;
@@ -97,7 +97,7 @@ namespace Quest.Talsaro.ToadSTSdb
                         break;
                     case "TIME":
                         fc.DataType = DataType.Time;
-                        fc.DateViewOption = DateOptionView.timeonly;
+                        fc.DateViewOption = DateOptionView.Time;
                         break;
                     default:
                         fc.DataType = DataType.String;

@@ -7,6 +7,7 @@ using System.IO;
 using System.Reflection;
 using System.Windows.Forms;
 using System.Workflow.ComponentModel;
+using System.Workflow.ComponentModel.Design;
 using Quest.Toad.Workflow.Activities;
 
 namespace Quest.Toad.Workflow.UI
@@ -150,13 +151,24 @@ namespace Quest.Toad.Workflow.UI
 			{
 				return;
 			}
+			// a new activity is named by its type's instance name base (Copy_1, Copy_2...), unique in the script
+			object[] nameBase = activity.GetType().GetCustomAttributes(typeof(InstanceNameBaseAttribute), false);
+			if (string.IsNullOrEmpty(activity.Name) && nameBase.Length > 0)
+			{
+				activity.Name = ((InstanceNameBaseAttribute)nameBase[0]).BaseName + "1";
+			}
+			IIdentifierCreationService identifiers = host.GetService(typeof(IIdentifierCreationService)) as IIdentifierCreationService;
+			if (identifiers != null)
+			{
+				identifiers.EnsureUniqueIdentifiers(root, new Activity[] { activity });
+			}
 			IComponentChangeService changeService = host.GetService(typeof(IComponentChangeService)) as IComponentChangeService;
 			if (changeService != null)
 			{
 				changeService.OnComponentChanging(root, null);
 			}
 			root.Activities.Add(activity);
-			host.Container.Add(activity);
+			host.Container.Add(activity, activity.Name);
 			if (changeService != null)
 			{
 				changeService.OnComponentChanged(root, null, null, null);

@@ -14,6 +14,7 @@ namespace System.Workflow.ComponentModel.Design
 		private readonly List<WorkflowDesignerMessageFilter> filters = new List<WorkflowDesignerMessageFilter>();
 		private readonly TreeView tree = new TreeView();
 		private int zoom = 100;
+		private bool redrawing;
 
 		public WorkflowView() : this(null) { }
 
@@ -26,11 +27,22 @@ namespace System.Workflow.ComponentModel.Design
 			tree.Dock = DockStyle.Fill;
 			tree.AfterSelect += (s, e) =>
 			{
+				if (redrawing)
+					return;
 				ISelectionService selection = GetService(typeof(ISelectionService)) as ISelectionService;
 				if (selection != null && e.Node != null && e.Node.Tag != null)
 					selection.SetSelectedComponents(new object[] { e.Node.Tag });
 			};
 			Controls.Add(tree);
+			// the view is redrawn when the activity tree changes, as the designer's drawing follows its activities
+			IComponentChangeService changes = GetService(typeof(IComponentChangeService)) as IComponentChangeService;
+			if (changes != null)
+			{
+				changes.ComponentAdded += (s, e) => OnActivitiesChanged();
+				changes.ComponentRemoved += (s, e) => OnActivitiesChanged();
+				changes.ComponentChanged += (s, e) => OnActivitiesChanged();
+				changes.ComponentRename += (s, e) => OnActivitiesChanged();
+			}
 		}
 
 		public ActivityDesigner RootDesigner { get; set; }
@@ -69,15 +81,38 @@ namespace System.Workflow.ComponentModel.Design
 			return serviceProvider != null ? serviceProvider.GetService(serviceType) : base.GetService(serviceType);
 		}
 
+		private void OnActivitiesChanged()
+		{
+			if (IsDisposed)
+				return;
+			if (IsHandleCreated && InvokeRequired)
+				BeginInvoke((MethodInvoker)Refresh);
+			else
+				Refresh();
+		}
+
 		/// <summary>Redraws the activity tree of the root designer.</summary>
 		public override void Refresh()
 		{
-			tree.BeginUpdate();
-			tree.Nodes.Clear();
-			if (RootDesigner != null && RootDesigner.Activity != null)
-				tree.Nodes.Add(NodeFor(RootDesigner.Activity));
-			tree.ExpandAll();
-			tree.EndUpdate();
+			// the redrawn tree marks the selected activity again, without selecting it anew
+			ISelectionService selection = GetService(typeof(ISelectionService)) as ISelectionService;
+			object selected = selection != null ? selection.PrimarySelection : null;
+			redrawing = true;
+			try
+			{
+				tree.BeginUpdate();
+				tree.Nodes.Clear();
+				if (RootDesigner != null && RootDesigner.Activity != null)
+					tree.Nodes.Add(NodeFor(RootDesigner.Activity));
+				tree.ExpandAll();
+				tree.EndUpdate();
+				if (selected != null)
+					tree.SelectedNode = Find(tree.Nodes, selected);
+			}
+			finally
+			{
+				redrawing = false;
+			}
 			base.Refresh();
 		}
 
@@ -97,6 +132,17 @@ namespace System.Workflow.ComponentModel.Design
 				foreach (Activity child in composite.Activities)
 					node.Nodes.Add(NodeFor(child));
 			return node;
+		}
+
+		private static TreeNode Find(TreeNodeCollection nodes, object activity)
+		{
+			foreach (TreeNode node in nodes)
+			{
+				TreeNode found = node.Tag == activity ? node : Find(node.Nodes, activity);
+				if (found != null)
+					return found;
+			}
+			return null;
 		}
 
 		protected override void OnHandleCreated(EventArgs e)

@@ -318,6 +318,15 @@ namespace System.Workflow.ComponentModel.Serialization
 					foreach (XmlNode n in child.ChildNodes)
 						if (n is XmlElement)
 							items.Add(ReadObject((XmlElement)n));
+					if (pd.PropertyType.IsArray && !pd.IsReadOnly)
+					{
+						// an array property takes a new array of the items (an array's size is fixed)
+						Array array = Array.CreateInstance(pd.PropertyType.GetElementType(), items.Count);
+						for (int i = 0; i < items.Count; i++)
+							array.SetValue(items[i], i);
+						pd.SetValue(obj, array);
+						continue;
+					}
 					IList current = typeof(IList).IsAssignableFrom(pd.PropertyType) ? pd.GetValue(obj) as IList : null;
 					if (current != null && (pd.IsReadOnly || !(items.Count == 1 && pd.PropertyType.IsInstanceOfType(items[0]))))
 					{

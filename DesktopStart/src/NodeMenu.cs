@@ -1,0 +1,71 @@
+using System;
+using System.Windows.Forms;
+using Quest.Toad.Cache;
+using Quest.Toad.Db;
+using Quest.Toad.Trl;
+
+namespace DesktopStart
+{
+    /// <summary>
+    /// The host browser's object menu on a node (right click): Drop (the node's drop script), Rename (its rename
+    /// script for the name typed), Lock and Unlock (hub objects, through the hub client's lock helper).
+    /// </summary>
+    public static class NodeMenu
+    {
+        public static void Attach(TreeView tree, Action<Action> run, Action<TreeNode> refresh)
+        {
+            var menu = new ContextMenuStrip { Name = "nodeMenu" };
+            ITrl trl = null;
+            TreeNode node = null;
+            var drop = menu.Items.Add("Drop", null, (s, e) => run(() => { if (Ask("Drop " + trl.Name + "?")) { Execute(trl, ((ITrlDrop)trl).GetDropSql(null)); refresh(node.Parent); } }));
+            var rename = menu.Items.Add("Rename...", null, (s, e) => run(() =>
+            {
+                string name = Prompt("Rename " + trl.Name, trl.Name);
+                if (string.IsNullOrEmpty(name) || name == trl.Name) return;
+                Execute(trl, ((ITrlRename)trl).GetRenameSQL(name));
+                var post = trl as ITrlPostRename;
+                if (post != null && post.GetPostRenameSQL(name) != null) Execute(trl, post.GetPostRenameSQL(name));
+                refresh(node.Parent);
+            }));
+            var lockItem = menu.Items.Add("Lock", null, (s, e) => run(() => { Quest.Toad.CloudDB.Trl.LockUnlock.LockObject(trl, new[] { trl }, false); refresh(node); }));
+            var unlockItem = menu.Items.Add("Unlock", null, (s, e) => run(() => { Quest.Toad.CloudDB.Trl.LockUnlock.UnlockObject(trl, new[] { trl }, false); refresh(node); }));
+            tree.NodeMouseClick += (s, e) =>
+            {
+                if (e.Button != MouseButtons.Right) return;
+                node = e.Node;
+                trl = node.Tag as ITrl;
+                if (trl == null) return;
+                tree.SelectedNode = node;
+                bool hubObject = trl is ITrlLockable || trl is Quest.Toad.CloudDB.Trl.CloudDatabaseTrl && !string.IsNullOrEmpty(new TrlParser(trl).DatabaseObject);
+                drop.Enabled = trl is ITrlDrop;
+                rename.Enabled = trl is ITrlRename;
+                lockItem.Enabled = unlockItem.Enabled = hubObject;
+                menu.Show(tree, e.Location);
+            };
+        }
+
+        private static void Execute(ITrl trl, string sql)
+        {
+            ((Connection)trl.Connection).Execute(sql);
+            LiveCache.InvalidateCache(trl.Location, true);
+        }
+
+        private static bool Ask(string question)
+        {
+            return MessageBox.Show(question, "Drop", MessageBoxButtons.YesNo) == DialogResult.Yes;
+        }
+
+        private static string Prompt(string title, string value)
+        {
+            using (var form = new Form { Text = title, Width = 360, Height = 120, StartPosition = FormStartPosition.CenterParent, Name = "renameForm" })
+            {
+                var box = new TextBox { Text = value, Dock = DockStyle.Top, Name = "newName" };
+                var ok = new Button { Text = "OK", DialogResult = DialogResult.OK, Dock = DockStyle.Bottom };
+                form.Controls.Add(box);
+                form.Controls.Add(ok);
+                form.AcceptButton = ok;
+                return form.ShowDialog() == DialogResult.OK ? box.Text.Trim() : null;
+            }
+        }
+    }
+}

@@ -1,0 +1,91 @@
+using System.Linq;
+using Quest.FastData;
+using Quest.Toad.CloudDB;
+using Quest.Toad.CloudDB.TeamServer;
+using Quest.Toad.CloudDB.Trl;
+using Quest.Toad.ConnectionManager;
+using Quest.Toad.Db;
+using Quest.Toad.Trl;
+using Quest.Toad.Util;
+using Xunit;
+
+namespace ToadLocalDB.Tests
+{
+    public class BrowseTests : IClassFixture<HubFixture>
+    {
+        private readonly HubFixture hub;
+
+        public BrowseTests(HubFixture hub) { this.hub = hub; }
+
+        /// <summary>A hub server connection, as the desktop's connect opens it.</summary>
+        private Connection ConnectHubServer()
+        {
+            FacilityFactory.Register("Database:Cloud Database/Connection:Cloud Database", typeof(CloudDBConnection));
+            Global.BatchMode = true;
+            if (Global.MainForm == null) Global.MainForm = new Quest.Toad.Gui.ToadMainForm();
+            var provider = new TeamServerProvider();
+            TrlScheme.RegisterSchemeHandler(provider.Scheme, new CloudDBScheme());
+            var mediator = (TeamServerConnectMediator)provider.CreateMediator();
+            mediator.Provider = provider;
+            mediator.Host = "127.0.0.1";
+            mediator.Port = hub.Port;
+            mediator.UserName = "hubadmin";
+            mediator.Password = Encryption.Encrypt("hubadmin");
+            return (Connection)ConnectionFacade.GetConnection(mediator, false);
+        }
+
+        [Fact]
+        public void APublishedDataSetIsListedUnderItsDatabaseAndItsInformationTabShowsItsLock()
+        {
+            hub.RootSql("CREATE DATABASE IF NOT EXISTS data_hubadmin; CREATE TABLE IF NOT EXISTS data_hubadmin.towns (id INT)");
+            var connection = ConnectHubServer();
+            connection.Execute("CALL hub_information_schema.hub_register_object(?, ?, ?, ?)", "data_hubadmin", "towns", "DATASET", "the towns");
+
+            var root = connection.TypeTrl;
+            var database = root.GetTrls().Cast<ITrl>().Single(t => t.Name == "Databases").GetTrls().Cast<ITrl>().Single(t => t.Name == "data_hubadmin");
+            var towns = database.GetTrls().Cast<ITrl>().Single(t => t.Name == "towns");
+            LockUnlock.LockObject(towns, new[] { towns }, false);
+            var info = (ShowTrl)towns.GetTrls().Cast<ITrl>().Single(t => t.Name == "Information");
+
+            var row = ((FastTable)info.Data).Rows[0];
+            Assert.Equal("DATASET", row["Type"]);
+            Assert.Equal("the towns", row["Description"]);
+            Assert.Equal("hubadmin", row["Owner"]);
+            Assert.StartsWith("hubadmin at ", row["Locked by"].ToString());
+        }
+
+        [Fact]
+        public void AnAutomationScriptIsListedUnderItsDatabaseAndDroppedFromItsNode()
+        {
+            var connection = ConnectHubServer();
+            string file = System.IO.Path.GetTempFileName();
+            var action = new Quest.Toad.Publishing.PublishingAction { ObjectType = Quest.Toad.Publishing.ObjectType.File, FileType = "SCRIPT", FileLocation = file, ObjectName = "weekly", FileOwner = "hubadmin" };
+            new Quest.Toad.CloudDB.Publishing.PublishingEngine(new System.Collections.Generic.List<Quest.Toad.Publishing.PublishingAction> { action }, null, string.Empty, connection).Start(false);
+
+            var database = connection.TypeTrl.GetTrls().Cast<ITrl>().Single(t => t.Name == "Databases").GetTrls().Cast<ITrl>().Single(t => t.Name == "data_hubadmin");
+            var script = (CloudAutomationScriptTrl)database.GetTrls().Cast<ITrl>().Single(t => t.Name == "weekly");
+            Assert.Equal(new[] { "Information", "Logs", "Connections" }, script.GetTrls().Cast<ITrl>().Select(t => t.Name).ToArray());
+
+            connection.Execute(script.GetDropSql(script.DropOptions));
+            Assert.Equal("0", hub.RootSql("SELECT COUNT(*) FROM _toad_automation.toad_auto_scripts WHERE script_id = 'weekly'").Trim());
+            Assert.Equal("0", hub.RootSql("SELECT COUNT(*) FROM hub_information_schema.hub_objects WHERE object_name = 'weekly'").Trim());
+            System.IO.File.Delete(file);
+        }
+
+        [Fact]
+        public void ANotificationAboutAnObjectIsListedWithItsObject()
+        {
+            var connection = ConnectHubServer();
+            connection.Execute("CALL hub_information_schema.hub_notification_create(NULL, 'OBJECT_SHARED', ?, 'hubadmin', 'someone')",
+                "{\"database_name\":\"data_hubadmin\",\"object_name\":\"report\",\"object_type\":\"SCRIPT\",\"display_name\":\"Nightly report\"}");
+
+            var notifications = connection.TypeTrl.GetTrls().Cast<ITrl>().Single(t => t.Name == "Notifications");
+            var notification = (CloudNotificationTrl)((ITrlList)notifications).GetTrls().Cast<ITrl>().Single(t => t.Name == "Nightly report");
+
+            Assert.Equal("OBJECT_SHARED", notification.EventType);
+            Assert.Equal("someone", notification.Sender);
+            Assert.Equal("teamserver", new TrlParser(notification.GetLinkObjectTrl()).Scheme);
+            Assert.Equal("report", new TrlParser(notification.GetLinkObjectTrl()).DatabaseObject);
+        }
+    }
+}
