@@ -24,7 +24,8 @@ namespace Quest.WorkflowInterface
     public enum ModuleEnum
     {
         QueryEditor, SqlEditor = QueryEditor, QueryBuilder, Pivot, DataCleansing, TransfomeCleanse = DataCleansing,
-        DimensionViewer, DimensionalBrowser = DimensionViewer, VisualProfiler
+        // The engine asks for the pivot grid as Pivot, the plug-in's factory makes it for VisualProfiler: one module, two names.
+        DimensionViewer, DimensionalBrowser = DimensionViewer, VisualProfiler = Pivot
     }
 
     public enum StepStateEnum

@@ -159,5 +159,44 @@ CREATE INDEX APP.IX_ORDERS_CUST ON APP.ORDERS (CUSTOMER_ID DESC) INCLUDE (AMOUNT
             Assert.Contains("ALTER TABLE APP.T1\n  ADD COLUMN EMAIL\tVARCHAR(100)", script);
             Assert.DoesNotContain("DROP TABLE", script);
         }
+
+        /// <summary>
+        /// Object filters: a table unticked on the review page (its Migrate mark) is left out of the compare
+        /// and of the sync script; the table missing on the target is still created.
+        /// </summary>
+        [Fact]
+        public void ObjectFilter_UntickedTableLeftOutOfSyncScript()
+        {
+            var rm = new CNS2RootManager();
+            rm.ManageMode = ManageModeInd.ManageModeSync;
+            rm.SetServerFirst(new ConnectionOptions { ConnectionType = ConnectionTypeInd.DDLFile, Path = WriteScript(Source), IsFake = true, DbType = "DB2/LINUXX8664" });
+            rm.SetServerSecond(new ConnectionOptions { ConnectionType = ConnectionTypeInd.DDLFile, Path = WriteScript(Target), IsFake = true, DbType = "DB2/LINUXX8664" });
+            var filter = (CNS2DDLFilterComponent)rm.FilterComponent;
+            filter.Init();
+            filter.GetRoutinesOnSource(null);
+            filter.RefreshList();
+            foreach (var item in filter.GetIDsListPreview().Where(i => i.KeyObject.ToString().StartsWith("APP.CUSTOMER")))
+                item.MigrateStructure = false;
+            rm.SyncIdList = filter.GetCheckedIDsListSource(false);
+            rm.LoadModel(null, true);
+            rm.GetRootPair().Fill();
+            string script = rm.ScriptGenerate(true, null).Text;
+
+            Assert.Contains("CREATE TABLE APP.ORDERS", script);
+            Assert.DoesNotContain("APP.CUSTOMER", script);
+        }
+
+        /// <summary>
+        /// ScriptShrinker: a schema setting is written once, just before the statements that follow it;
+        /// setting the same schema again adds nothing.
+        /// </summary>
+        [Fact]
+        public void ScriptShrinker_WritesEachSchemaSettingOnce()
+        {
+            string script = ScriptShrinker.PatchScript("SET SCHEMA APP;\nCREATE TABLE T1 (ID INTEGER);\nSET SCHEMA APP;\nCREATE TABLE T2 (ID INTEGER);\nSET SCHEMA SALES;\nCREATE TABLE T3 (ID INTEGER);", Quest.QP5.Language.UDB, ";");
+            string[] lines = script.Split(new[] { '\r', '\n' }, StringSplitOptions.RemoveEmptyEntries);
+
+            Assert.Equal(new[] { "SET SCHEMA APP;", "CREATE TABLE T1 (ID INTEGER);", "CREATE TABLE T2 (ID INTEGER);", "SET SCHEMA SALES;", "CREATE TABLE T3 (ID INTEGER);" }, lines);
+        }
     }
 }

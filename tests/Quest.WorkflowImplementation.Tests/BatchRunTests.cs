@@ -242,6 +242,87 @@ namespace Quest.WorkflowImplementation.Tests
             Assert.Equal(new[] { "Ann", "Bob" }, workflow.MainStep.SelectedOutput.Rows.Cast<Quest.FastData.FastRow>().Select(r => Convert.ToString(r[0])));
         }
 
+        /// <summary>Opens the workbook file in a new engine.</summary>
+        private static Quest.WorkflowEngine.WorkflowEngine Open(string file)
+        {
+            var engine = new Quest.WorkflowEngine.WorkflowEngine(new ModuleFactory());
+            var opened = new ManualResetEvent(false);
+            engine.FileOpenCompleted += (o, e) => opened.Set();
+            engine.FileOpen(file);
+            Assert.True(opened.WaitOne(30000), "the workbook did not open");
+            return engine;
+        }
+
+        /// <summary>Saves the engine's workbook to its file and runs it in the desktop program's batch mode.</summary>
+        private static void SaveAndRunInBatch(Quest.WorkflowEngine.WorkflowEngine engine, string file)
+        {
+            engine.FileSaveAs(file);
+            for (int i = 0; i < 100 && engine.IsFileSaving; i++) Thread.Sleep(100);
+            var run = Process.Start(new ProcessStartInfo("mono", "DesktopStart.exe -batch \"" + file + "\"")
+                { WorkingDirectory = AppDomain.CurrentDomain.BaseDirectory, UseShellExecute = false });
+            Assert.True(run.WaitForExit(120000), "the batch run did not end");
+            Assert.Equal(0, run.ExitCode);
+        }
+
+        private static string[] CsvReport(string report)
+        {
+            return File.ReadAllLines(Path.Combine(Quest.Toad.ImportExport.ImportExportSettings.Instance.DefaultExportFolder, report + ".csv")).Where(l => l.Length > 0).ToArray();
+        }
+
+        [Fact]
+        public void AQueryBuilderStepRunsItsQueryInABatchRun()
+        {
+            string report = "wf_qb_" + Guid.NewGuid().ToString("N"), file;
+            lock (typeof(BatchRunTests)) file = MakeWorkbook(report + "_sql");
+            var engine = Open(file);
+            var step = engine.AddWorkflow("Built").AddNewModule(null, ProjectTypeEnum.Query);
+            step.SetConnection(engine.Workflows[0].MainStep.StepConnection);
+            ((Quest.Toad.QueryBuilder.QueryBuilder)step.ModuleWorkflow.Module).Sql = "select customer, amount from public.wf_orders where amount > 5 order by id";
+            step.CreateReport(ReportTypeEnum.Csv, report).ReportName = report;
+            SaveAndRunInBatch(engine, file);
+            Assert.Equal(new[] { "customer,amount", "Ann,12.50", "Bob,7.00" }, CsvReport(report));
+        }
+
+        [Fact]
+        public void PivotAndTransformStepsTakeTheQueryOutputInABatchRun()
+        {
+            string report = "wf_steps_" + Guid.NewGuid().ToString("N"), file;
+            lock (typeof(BatchRunTests)) file = MakeWorkbook(report + "_sql");
+            var engine = Open(file);
+            var main = engine.Workflows[0].MainStep;
+            var pivot = engine.Workflows[0].AddNewModule(main, ProjectTypeEnum.PivotTable);
+            pivot.CreateReport(ReportTypeEnum.Csv, report + "_pivot").ReportName = report + "_pivot";
+            var transform = engine.Workflows[0].AddNewModule(main, ProjectTypeEnum.ETL);
+            ((Quest.Toad.ETL.ETLTransformCleanse.ETLForm)transform.ModuleWorkflow.Module).SetSteps(new Quest.FastETL.IETLStep[] { new Quest.FastETL.Steps.CalculateColumnStep { ColumnName = "twice", Expression = "[total] * 2" } });
+            transform.CreateReport(ReportTypeEnum.Csv, report + "_tc").ReportName = report + "_tc";
+            SaveAndRunInBatch(engine, file);
+            Assert.Equal(new[] { "customer,total", "Ann,15.75", "Bob,7.00" }, CsvReport(report + "_pivot"));
+            Assert.Equal(new[] { "customer,total,twice", "Ann,15.75,31.50", "Bob,7.00,14.00" }, CsvReport(report + "_tc"));
+        }
+
+        [Fact]
+        public void TheBindVariablesOfAStepAreKeptAsTheWorkbooksVariables()
+        {
+            string file;
+            lock (typeof(BatchRunTests)) file = MakeWorkbook("wf_vars_" + Guid.NewGuid().ToString("N"), "select customer, amount from public.wf_orders where customer = :cust");
+            var engine = Open(file);
+            var parameters = ((IModuleWithConnection)engine.Workflows[0].MainStep.ModuleWorkflow).Parameters;
+            Assert.Equal("cust", parameters.Single().ParameterName);
+            parameters[0].Value = "Ann"; parameters[0].Description = "the customer";
+            // the workbook window hands its variables to the engine when it saves
+            Quest.Toad.Util.Global.WorkflowMode = true;
+            Quest.Toad.Util.Global.GetVariablesMethod = () => parameters;
+            try
+            {
+                engine.FileSaveAs(file);
+                for (int i = 0; i < 100 && engine.IsFileSaving; i++) Thread.Sleep(100);
+            }
+            finally { Quest.Toad.Util.Global.GetVariablesMethod = null; }
+            var variable = Open(file).WorkbookVariablesItem.GetVariable("cust");
+            Assert.Equal("Ann", variable.Value);
+            Assert.Equal("the customer", variable.Description);
+        }
+
         [Fact]
         public void CancellingARunningWorkbookStartsNoFurtherWorkflow()
         {

@@ -1,8 +1,10 @@
 // Stand-in for the desktop host's Transform and Cleanse window (a whole module of the host, not in the repository): a document
 // page holding the transformation steps; a new source gives an engine over those steps.
 using System;
+using System.Linq;
 using Quest.FastData;
 using Quest.FastETL;
+using Quest.FastETL.Steps;
 using Quest.FastETL.Profiling;
 using Quest.Toad.Gui;
 using Quest.Toad.Gui.Module;
@@ -45,11 +47,18 @@ namespace Quest.Toad.ETL.ETLTransformCleanse
             RulesUpdated?.Invoke(this, EventArgs.Empty);
         }
 
-        /// <summary>Takes the new source and returns an engine over the window's steps.</summary>
+        /// <summary>Takes the new source and returns an engine over the window's steps, which it runs at once (source, the steps in order, the result).</summary>
         public ETLEngine UpdateETLSource(FastTable source)
         {
             Source = source;
-            return new ETLEngine(Steps);
+            FastTableInput input = new FastTableInput(source);
+            FastTableOutput result = new FastTableOutput();
+            IETLOutput last = input.Outputs[0];
+            foreach (IETLStep step in Steps) { last.Input = step.Inputs[0]; last = step.Outputs[0]; }
+            last.Input = result;
+            ETLEngine engine = new ETLEngine(new IETLStep[] { input }.Concat(Steps).Concat(new IETLStep[] { result }).ToArray());
+            Run(engine, result);
+            return engine;
         }
     }
 }

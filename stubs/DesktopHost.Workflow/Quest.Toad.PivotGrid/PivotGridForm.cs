@@ -14,7 +14,7 @@ using Quest.Toad.ImportExport;
 
 namespace Quest.Toad.PivotGrid
 {
-    public class PivotGridForm : DocumentForm, IPivotGridForm
+    public partial class PivotGridForm : DocumentForm, IPivotGridForm
     {
         private FastTable source;
         private System.Windows.Forms.WebBrowser preview;
@@ -44,11 +44,12 @@ namespace Quest.Toad.PivotGrid
 
         public bool UpdatePivotTable(FastTable table)
         {
-            if (table == null)
+            if (table == null || !RaiseBeforeEngineExecute())
                 return false;
             source = table;
             ToadPivotGrid.DataSource = table.ToDataTable();
             DataChanged?.Invoke(this, EventArgs.Empty);
+            AfterEngineCompleted?.Invoke(this, EventArgs.Empty);
             return true;
         }
 
@@ -78,12 +79,13 @@ namespace Quest.Toad.PivotGrid
 
         public void ExportDirect(PivotGridExportEnum format, string fileName)
         {
-            if (source == null)
+            // An empty grid's HTML preview is an empty page (a new workbook step saves one before its first run).
+            if (source == null && format != PivotGridExportEnum.Html)
                 throw new InvalidOperationException("The pivot grid has no data.");
             switch (format)
             {
                 case PivotGridExportEnum.Html:
-                    File.WriteAllText(fileName, ToHtml(source));
+                    File.WriteAllText(fileName, source == null ? "<html><body></body></html>" : ToHtml(source));
                     break;
                 case PivotGridExportEnum.Pdf:
                     ToPdf(source, fileName);

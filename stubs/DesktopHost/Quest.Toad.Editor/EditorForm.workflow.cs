@@ -9,7 +9,7 @@ using Quest.Toad.Gui.Module;
 
 namespace Quest.Toad.Editor
 {
-    public partial class EditorForm : IQueryEditorForm, IConnectionControl, IEngineExecute, IRowLimit
+    public partial class EditorForm : IQueryEditorForm, IConnectionControl, IEngineExecute, IRowLimit, IWorkflowDocument
     {
         private readonly List<FastTable> results = new List<FastTable>();
 
@@ -21,6 +21,9 @@ namespace Quest.Toad.Editor
         public override FastTable Data { get { return results.Count == 1 ? results[0] : null; } }
 
         public string EditorText { get { return EditorControl.Text; } }
+
+        /// <summary>The statements the step runs (its bind variables are the step's parameters).</summary>
+        public string SQL { get { return EditorControl.Text; } }
 
         public bool IncludeData { get; set; }
 

@@ -14,7 +14,10 @@ namespace DevExpress.XtraReports.UI
         public StylePriority StylePriority { get { return m_stylePriority; } }
         public XRControlStyles Styles { get { return m_styles; } }
         public PaddingInfo Padding { get; set; }
-        public Font Font { get; set; }
+        // Unset, an element writes in the report's default font (as DevExpress's own controls do).
+        private static readonly Font s_defaultFont = new Font("Times New Roman", 9.75f);
+        private Font m_font;
+        public Font Font { get { return m_font ?? s_defaultFont; } set { m_font = value; } }
         public Color ForeColor { get; set; }
         public Color BorderColor { get; set; }
         public float BorderWidth { get; set; }

@@ -93,13 +93,13 @@ namespace Quest.QP5
         CreateView = 14,
         CreateStructType = 15,
         CreateComment = 16, CommentOn = CreateComment,
-        Set = 17,
+        // A SET SCHEMA/SQLID/PATH statement: the DDL loader calls it Set, the script shrinker ConnectionContext.
+        ConnectionContext = 17, Set = ConnectionContext,
         CreateTrigger = 18,
         CreateSchema = 19,
         CreateAlias = 20, AliasClause = CreateAlias,
         CreateProcedure = 21, ChunkCreateProcedureBody = CreateProcedure,
         CreateFunction = 22, ChunkCreateFunctionBody = CreateFunction,
-        ConnectionContext = 23,
         CHUNK_TABLE = 100, CHUNK_TABLE_HIERARCHY, CHUNK_FUNCTION, CHUNK_FUNCTION_CREATE, CHUNK_VIEW, CHUNK_INDEX, CHUNK_ALTER_TABLE,
         CHUNK_TABLESPACE, CHUNK_COMMENT, CHUNK_SET, CHUNK_TRIGGER, CHUNK_SCHEMA, CHUNK_ALIAS, CHUNK_PROCEDURE, CHUNK_TYPE, CHUNK_OTHER,
         // ODBC/PostgreSQL/MySQL parts:

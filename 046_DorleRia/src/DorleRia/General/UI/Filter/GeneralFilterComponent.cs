@@ -212,6 +212,11 @@ namespace DorleRia.General.UI.Filter
        
         private void CheckValidation()
         {
+            // Valid once there is a filter and the control's criteria read back (an empty filter takes every object).
+            bool valid;
+            try { valid = m_Filter != null && (UIFilterControl.FilterCriteria != null || string.IsNullOrWhiteSpace(UIFilterControl.FilterString)); }
+            catch (Exception) { valid = false; }
+            if (valid != m_Validated) IsValidated = valid;
         }
 
         private void UIFilterControl_Validated(object sender, EventArgs e)
