@@ -259,6 +259,13 @@ namespace DesktopStart
         {
             if (!m.IsStatic) { InvokeOnDocument(m); return; }
             if (m.GetParameters().Length == 0) { m.Invoke(null, null); return; } // a document's command, on the active document (067's Run, Save)
+            // a handler taking connections (019's publish connections): the connection of the selected node, as the host's connection manager hands on its selection
+            if (m.GetParameters().Length == 1 && m.GetParameters()[0].ParameterType == typeof(System.Collections.Generic.List<ConnectMediator>))
+            {
+                var selected = tree.SelectedNode != null ? tree.SelectedNode.Tag as ITrl : null;
+                if (selected != null && selected.Connection != null) m.Invoke(null, new object[] { new System.Collections.Generic.List<ConnectMediator> { (ConnectMediator)selected.Connection.ConnectOptions } });
+                return;
+            }
             if (m.GetParameters().Length == 1)
             {
                 using (var dlg = new OpenFileDialog { Title = m.Name })

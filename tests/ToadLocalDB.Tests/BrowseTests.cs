@@ -87,5 +87,21 @@ namespace ToadLocalDB.Tests
             Assert.Equal("teamserver", new TrlParser(notification.GetLinkObjectTrl()).Scheme);
             Assert.Equal("report", new TrlParser(notification.GetLinkObjectTrl()).DatabaseObject);
         }
+
+        [Fact]
+        public void APublishedDataSetIsAMappableDataObjectWithItsFields()
+        {
+            hub.RootSql("CREATE DATABASE IF NOT EXISTS data_hubadmin; CREATE TABLE IF NOT EXISTS data_hubadmin.rivers (id INT, name VARCHAR(40))");
+            var connection = ConnectHubServer();
+            connection.Execute("CALL hub_information_schema.hub_register_object(?, ?, ?, ?)", "data_hubadmin", "rivers", "DATASET", "");
+
+            // the location the cross-connection mapping looks a data object up under
+            var parser = new TrlParser(connection.TypeTrlPath) { Type = "CLOUDDB REMOTE OBJECTS", Schema = "data_hubadmin" };
+            var rivers = (CloudObjectFieldListTrl)new CloudObjectListTrl(parser.Trl, connection).GetTrls().Cast<ITrl>().Single(t => t.Name == "rivers");
+            var fields = rivers.GetColumnTrls().Cast<CloudObjectFieldTrl>().ToList();
+
+            Assert.Equal(new[] { "int", "varchar" }, fields.Select(f => f.RemoteDataType).ToArray());
+            Assert.Equal(40, fields[1].Size);
+        }
     }
 }

@@ -23,7 +23,7 @@ namespace ToadLocalDB.Tests
                 connection.Execute("INSERT INTO test.orders VALUES (?, ?), (?, ?)", 1, "Oslo", 2, "Lima");
                 FastTable orders = connection.QueryTable("SELECT id, city FROM test.orders ORDER BY id");
 
-                var action = new PublishingAction { ObjectName = "Orders by city", TableToUse = orders, Description = "orders", FileOwner = "hubadmin" };
+                var action = new PublishingAction { ObjectType = ObjectType.Dataset, ObjectName = "Orders by city", TableToUse = orders, Description = "orders", FileOwner = "hubadmin" };
                 var engine = new PublishingEngine(new List<PublishingAction> { action }, null, string.Empty, connection);
                 engine.Start(false);
 
@@ -46,7 +46,7 @@ namespace ToadLocalDB.Tests
                 local.Execute("CREATE TABLE IF NOT EXISTS test.customer (id INT, city VARCHAR(40))");
                 local.Execute("DELETE FROM test.customer");
                 local.Execute("INSERT INTO test.customer VALUES (?, ?), (?, ?), (?, ?)", 1, "Oslo", 2, "Rome", 3, "Lima");
-                var action = new PublishingAction { ObjectName = "customer", OriginalConnection = local, DerivedSql = "SELECT id, city FROM test.customer", FileOwner = "hubadmin" };
+                var action = new PublishingAction { ObjectType = ObjectType.Dataset, ObjectName = "customer", OriginalConnection = local, DerivedSql = "SELECT id, city FROM test.customer", FileOwner = "hubadmin" };
                 var engine = new PublishingEngine(new List<PublishingAction> { action }, local, string.Empty, hubConnection);
                 engine.Start(false);
 
@@ -127,6 +127,26 @@ namespace ToadLocalDB.Tests
         public void HubObjectNamesKeepLettersDigitsAndUnderscores(string name, string expected)
         {
             Assert.Equal(expected, PublishingHelper.GetValidRALLEREXObjectName(name));
+        }
+
+        [Fact]
+        public void AScriptKeepsItsFileTypeWhenTheWizardRestoresTheLastConfigurationForThePickedConnection()
+        {
+            Quest.Toad.Util.Global.BatchMode = true;
+            Quest.Toad.CloudDB.Publishing.PublishingSettings.Instance.LastPublishingType = ObjectType.Dataset;
+            using (var connection = hub.Connect())
+            using (var wizard = new PublishingWizardAero())
+            {
+                wizard.publishingAction = new PublishingAction(Destination.RALLEREXServer) { ObjectType = ObjectType.File, FileType = "SCRIPT", FileLocation = "nightly.tas" };
+                Assert.True(wizard.InitializeAllControls());
+
+                // what picking the hub connection runs
+                var flags = System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance;
+                typeof(PublishingWizardAero).GetField("publishingConnection", flags).SetValue(wizard, connection);
+                typeof(PublishingWizardAero).GetMethod("LoadLastConfiguration", flags).Invoke(wizard, null);
+
+                Assert.Equal(ObjectType.File, wizard.publishingAction.ObjectType);
+            }
         }
     }
 }

@@ -171,3 +171,24 @@ CREATE OR REPLACE VIEW _toad_automation.toad_auto_get_all_connection_info AS
 
 CREATE OR REPLACE VIEW _toad_automation.toad_auto_get_public_keys AS
   SELECT key_name, key_type, key_pem FROM _toad_automation.toad_auto_public_keys;
+
+-- The hub's data objects a connection can query across connections (the client's cross-connection mapping and its
+-- "Mappable Objects" list): the published data sets, snapshots and views, and the remote objects of the data
+-- sources mapped into hub tables.
+CREATE OR REPLACE VIEW hub_information_schema.hub_get_data_objects AS
+  SELECT database_name, object_name AS remote_data_object, object_type AS remote_object_type
+  FROM hub_information_schema.hub_objects WHERE object_type IN ('DATASET', 'SNAPSHOT', 'VIEW')
+  UNION
+  SELECT database_name, remote_data_object, 'TABLE' FROM hub_information_schema.hub_tables WHERE remote_data_object IS NOT NULL;
+
+-- The fields of those data objects: the columns of the hub table or view that holds each one (size and scale as
+-- INT, the type the client reads them as; sizes capped at 65535 as it caps them).
+CREATE OR REPLACE VIEW hub_information_schema.hub_get_fields AS
+  SELECT d.database_name, d.remote_data_object, c.COLUMN_NAME AS remote_field_name, c.DATA_TYPE AS data_type,
+         CAST(CAST(LEAST(IFNULL(c.CHARACTER_MAXIMUM_LENGTH, IFNULL(c.NUMERIC_PRECISION, 0)), 65535) AS DECIMAL(5,0)) AS INT) AS size,
+         CAST(CAST(IFNULL(c.NUMERIC_SCALE, 0) AS DECIMAL(5,0)) AS INT) AS scale, c.ORDINAL_POSITION AS position
+  FROM (SELECT database_name, object_name AS remote_data_object, object_name AS table_name
+        FROM hub_information_schema.hub_objects WHERE object_type IN ('DATASET', 'SNAPSHOT', 'VIEW')
+        UNION ALL
+        SELECT database_name, remote_data_object, table_name FROM hub_information_schema.hub_tables WHERE remote_data_object IS NOT NULL) d
+  JOIN information_schema.COLUMNS c ON c.TABLE_SCHEMA = d.database_name AND c.TABLE_NAME = d.table_name;

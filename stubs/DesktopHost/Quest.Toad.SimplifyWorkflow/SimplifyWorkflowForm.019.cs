@@ -15,5 +15,24 @@ namespace Quest.Toad.SimplifyWorkflow
         public bool PublishFile { get; set; }
         public string FileName { get; set; }
         public string CurrentSchema { get; set; }
+
+        /// <summary>When picking what to publish, a "File..." button offers a file (PublishFile, FileName) instead of a query.</summary>
+        protected override void OnLoad(System.EventArgs e)
+        {
+            base.OnLoad(e);
+            if (!IsPubish) return;
+            var file = new System.Windows.Forms.Button { Dock = System.Windows.Forms.DockStyle.Bottom, Text = "File..." };
+            file.Click += (s, a) =>
+            {
+                using (var open = new System.Windows.Forms.OpenFileDialog())
+                {
+                    if (open.ShowDialog(this) != System.Windows.Forms.DialogResult.OK) return;
+                    PublishFile = true;
+                    FileName = open.FileName;
+                    DialogResult = System.Windows.Forms.DialogResult.OK;
+                }
+            };
+            Controls.Add(file);
+        }
     }
 }

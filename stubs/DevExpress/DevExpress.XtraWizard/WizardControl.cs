@@ -40,7 +40,8 @@ namespace DevExpress.XtraWizard
             {
                 var args = new CancelEventArgs();
                 FinishClick?.Invoke(this, args);
-                if (!args.Cancel) FindForm()?.Close();
+                // a modal wizard's Finish closes its window with OK (its callers test ShowDialog() == OK)
+                if (!args.Cancel) { Form f = FindForm(); if (f != null && f.Modal) f.DialogResult = DialogResult.OK; else f?.Close(); }
             };
             btnCancel.Click += (s, e) =>
             {
