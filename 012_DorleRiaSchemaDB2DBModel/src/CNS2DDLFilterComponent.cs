@@ -163,6 +163,8 @@ namespace DorleRia.Schema.DB2.DBModel
 
         public void AfterDeserilization()
         {
+            // The column list is not serialized; as in the live filter, it starts empty again.
+            m_icollFilterColumns = new List<IFilterColumn>();
         }
         #endregion
 

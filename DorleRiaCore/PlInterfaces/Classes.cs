@@ -265,7 +265,8 @@ namespace DorleRia.Schema.Common.PlInterfaces
         public string DataSource { get; set; }
         public string CurrentDB { get; set; }
         public string ProjectDescription { get; set; }
-        public MigrationExecutionOptions MigrationAdvOptions { get; set; }
+        /// <summary>Every project carries them (the wizard reads them from any project it opens).</summary>
+        public MigrationExecutionOptions MigrationAdvOptions { get; set; } = new MigrationExecutionOptions();
         public bool DoRaiseException() { return !NoConnections; }
     }
 }

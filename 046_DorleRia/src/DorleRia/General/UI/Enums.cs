@@ -220,8 +220,8 @@ namespace DorleRia.General.UI
 		CompareDDLToLiveObjects = 7,
 		/// <summary>Extract the DDL of objects (the wizard opened on its own, with no mode set).</summary>
 		ReverseEngineering = 8,
-		/// <summary>The mode the stand-alone compare and migration wrappers start the wizard in.</summary>
-		DB2ToSQL = 9,
+		/// <summary>The mode the compare and migration wrappers start the wizard in: they open a saved project.</summary>
+		DB2ToSQL = OpenProject,
 		// The names the desktop program's entries use for the modes above.
 		NotSet = None,
 		Migration = Entry,
