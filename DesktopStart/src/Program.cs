@@ -36,13 +36,17 @@ namespace DesktopStart
                 // WorkflowControl.Init's logger (that init step cannot load the WPF-hosting control here)
                 Quest.WorkflowEngine.WorkflowLogging.SetLogger(new Quest.WorkflowImplementation.WorkflowLogger());
                 Quest.Toad.Util.Global.MainForm = new MainWindow(loader); // the host's main form, not shown in batch mode
+                // This thread is the host's UI thread: the main form's handle is made here (not shown), and its messages are
+                // pumped below while the workbook runs, so the steps' forms are made and shown here (ModuleFactory, Invoke)
+                IntPtr uiThread = Quest.Toad.Util.Global.MainForm.Handle;
                 var engine = new Quest.WorkflowEngine.WorkflowEngine(new Quest.WorkflowImplementation.ModuleFactory());
                 var done = new System.Threading.ManualResetEvent(false);
                 engine.FileOpenCompleted += (o, e) => engine.RunAllWorkflows();
                 engine.FileLoadingCompleted += (o, e) => { if (e.Cancel) done.Set(); };
                 engine.RunAllWorkflowsFinished += (o, e) => { engine.WorkbookSchedulerItem.CheckNotificationEmail(); done.Set(); };
                 engine.FileOpen(Path.GetFullPath(workbook));
-                done.WaitOne();
+                while (!done.WaitOne(20)) Application.DoEvents();
+                Quest.Toad.Util.Global.MainForm.Close(); // as WorkflowControl's batch branch ends (the steps' windows with it)
                 return Quest.Toad.Util.Global.ExitCode;
             }
             if (args.Contains("-batch", StringComparer.OrdinalIgnoreCase))

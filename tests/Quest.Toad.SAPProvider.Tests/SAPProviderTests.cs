@@ -137,6 +137,9 @@ namespace Quest.Toad.SAPProvider.Tests
         {
             Assert.False(new IQConnectMediator().IsLicensed);
             Assert.False(new SQLAnywhereConnectMediator().IsLicensed);
+            // the host opens no connection its licence doesn't cover
+            var med = new IQConnectMediator { Provider = new IQProvider(), Host = "iqhost" };
+            Assert.Throws<Quest.Toad.Exceptions.InformationException>(() => Quest.Toad.Db.Provider.Connect(med));
         }
     }
 }

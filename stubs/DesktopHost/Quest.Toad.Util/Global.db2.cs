@@ -32,7 +32,8 @@ namespace Quest.Toad.Util
 
         private static void RunPendingUi(object state)
         {
-            if (MainForm == null || !MainForm.IsHandleCreated)
+            // A batch run's main window (a workbook run makes its handle to pump the steps' forms) is never shown: neither are these
+            if (MainForm == null || !MainForm.IsHandleCreated || BatchMode)
                 return;
             Action[] actions;
             lock (pendingUi)
