@@ -24,7 +24,8 @@ passed=0; failed=0; broken=0
 for proj in $(dotnet sln All.sln list | grep -E '^tests[/\\]' | tr '\\' '/'); do
   dir=$(dirname "$proj"); name=$(basename "$proj" .csproj)
   if grep -q '<TargetFramework>net48<' "$proj"; then
-    run() { out=$(cd "$dir/bin/Debug/net48" && timeout 600 mono "$runner" "$name.dll" -noshadow -parallel none 2>&1); rc=$?; }
+    # (the output goes through a file: a program a test started and left running can't hold it open)
+    run() { f="$PWD/$dir/test.out"; (cd "$dir/bin/Debug/net48" && timeout 600 mono "$runner" "$name.dll" -noshadow -parallel none > "$f" 2>&1); rc=$?; out=$(cat "$f"); rm -f "$f"; }
     run
     # Mono 6.8 at times aborts ("Native Crash Reporting") or hangs while unloading the test domain when WCF's
     # net.pipe listener thread is still there: such a run is made once more.
