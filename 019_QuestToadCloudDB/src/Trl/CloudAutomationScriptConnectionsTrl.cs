@@ -28,7 +28,7 @@ namespace Quest.Toad.CloudDB.Trl
             var table = Data as FastTable;
             if (table != null)
                 foreach (FastRow row in table.Rows)
-                    if (row[2] != null && !string.Equals(row[2].ToString(), "SUCCESS", System.StringComparison.OrdinalIgnoreCase))
+                    if (row[2] != null && !(row[2] is System.DBNull) && !string.Equals(row[2].ToString(), "SUCCESS", System.StringComparison.OrdinalIgnoreCase))
                         failed.Add(row[0] + ": " + row[3]);
             return failed.Count == 0;
         }
