@@ -5,6 +5,8 @@ set -uo pipefail
 cd "$(dirname "$0")"
 export MONO_IOMAP=all temp="${TMPDIR:-/tmp}"
 dotnet build All.sln -nologo -v q -clp:ErrorsOnly || exit 1
+# The Text/CSV provider's ODBC driver (a stand-in over the SQLite ODBC driver), registered with unixODBC.
+bash stubs/TextOdbcDriver/build-text-driver.sh "$temp/toad-textodbc" || exit 1
 # The desktop ODBC/PostgreSQL/MariaDB tests use local servers and an X display; start them unless given.
 if [ -z "${TOAD_PG_DSN:-}" ]; then
   svc=$(mktemp -d /tmp/toad-odbc.XXXXXX); chmod 755 "$svc"

@@ -47,6 +47,7 @@ namespace DesktopStart
                 engine.FileOpen(Path.GetFullPath(workbook));
                 while (!done.WaitOne(20)) Application.DoEvents();
                 Quest.Toad.Util.Global.MainForm.Close(); // as WorkflowControl's batch branch ends (the steps' windows with it)
+                Application.DoEvents(); // what a step's thread (a viewer's grid refresh) invoked before the close: Mono, unlike .NET, would leave it waiting for ever
                 return Quest.Toad.Util.Global.ExitCode;
             }
             if (args.Contains("-batch", StringComparer.OrdinalIgnoreCase))

@@ -1,6 +1,7 @@
 // Own code: the compare engine's options (one value per option index, with the defaults the engine reads).
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 using System.Text;
 using DorleRia.General.SysInterfaces;
@@ -32,7 +33,23 @@ namespace DorleRia.Schema.Common.Pl
             // A table's constraints belong to it: they count in its comparison, and a table that
             // is dropped and created again gets its unchanged keys and checks back in the script.
             { PlOptionIdx.bolIndexConstraints, true },
+            // Data-movement scripts (export, import, load of a recreated table's data) read the LUW utility template:
+            // a new template of the DB2 utility library (a part above this core), its files in the temp folder.
+            { PlOptionIdx.UtilTemplateSettings, NewUtilTemplate() },
+            // Their "replace the table's rows" switches, read as bool: off (INSERT INTO the recreated table).
+            { PlOptionIdx.CreatemReplaceTabElements, false },
+            { PlOptionIdx.Option_ReplaceData, false },
+            { PlOptionIdx.Subpanel_UDB_DataReplaceRows, false },
         };
+
+        private static object NewUtilTemplate()
+        {
+            Type type = Type.GetType("Quest.Toad.DB2Utility.UtilTemplateSettings, Quest.Toad.DB2Utility");
+            if (type == null) return null;
+            object template = Activator.CreateInstance(type);
+            type.GetProperty("ExportDataDirectory").SetValue(template, Path.GetTempPath(), null);
+            return template;
+        }
 
         public void SetOption(PlOptionIdx index, object value)
         {

@@ -25,7 +25,7 @@ namespace Quest.Toad.Odbc.Tests
         private static readonly object Gate = new object();
         private static DesktopStart.PluginLoader loader;
 
-        private static DesktopStart.PluginLoader Loader()
+        internal static DesktopStart.PluginLoader Loader()
         {
             lock (Gate)
             {

@@ -14,7 +14,7 @@ namespace Quest.WorkflowImplementation.Tests
     /// (TOAD_PG_DSN, TOAD_PG_USER, TOAD_PG_PASSWORD; ODBCINI when the DSN is not in the default odbc.ini) with a CSV report.
     /// Needs an X display (DISPLAY).
     /// </summary>
-    public class BatchRunTests
+    public partial class BatchRunTests
     {
         private static string Env(string name) { return Environment.GetEnvironmentVariable(name) ?? throw new InvalidOperationException(name + " is not set"); }
 

@@ -5,7 +5,7 @@ using Quest.Toad.Trl;
 namespace Quest.Toad.MySQL.Trl
 {
     /// <summary>A MySQL table node: its drop SQL and the node of a table it references.</summary>
-    public class BaseTableTrl : ObjectTrl
+    public partial class BaseTableTrl : ObjectTrl
     {
         private readonly int typeIndex = -1;
 

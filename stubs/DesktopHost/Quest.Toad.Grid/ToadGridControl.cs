@@ -16,6 +16,8 @@ namespace Quest.Toad.Grid
         {
             GridControl = new GridControl { Dock = DockStyle.Fill };
             Controls.Add(GridControl);
+            // A button released over the grid is the wrapper's MouseUp too, so a context menu bound to the wrapper opens on a right-click.
+            GridControl.MouseUp += (s, e) => OnMouseUp(new MouseEventArgs(e.Button, e.Clicks, e.X + GridControl.Left, e.Y + GridControl.Top, e.Delta));
         }
 
         public GridControl GridControl { get; private set; }

@@ -9,7 +9,7 @@ namespace DevExpress.XtraBars
     public partial class Bar
     {
         public Bar() { ItemLinks = new BarItemLinkCollection(); }
-        public Bar(BarManager manager, string name) : this() { Manager = manager; BarName = name; }
+        public Bar(BarManager manager, string name) : this() { Manager = manager; BarName = name; if (manager != null) manager.Bars.Add(this); }
         public string BarName { get; set; }
         public string Text { get; set; }
         public bool Visible { get; set; } = true;

@@ -21,7 +21,7 @@ namespace DevExpress.XtraGrid
 
         public GridControl()
         {
-            _grid = new DataGridView
+            _grid = new LeftClickSortGrid
             {
                 Dock = DockStyle.Fill,
                 AllowUserToAddRows = false,

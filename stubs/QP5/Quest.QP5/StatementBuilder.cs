@@ -27,6 +27,7 @@ namespace Quest.QP5
             switch (type)
             {
                 case ChunkTypes.CreateTable: return ChunkTypes.CHUNK_TABLE.ToString();
+                case ChunkTypes.AlterTable: return ChunkTypes.CHUNK_TABLE.ToString();
                 case ChunkTypes.CreateView: return ChunkTypes.CHUNK_VIEW.ToString();
                 case ChunkTypes.CreateFunction: return ChunkTypes.CHUNK_FUNCTION.ToString();
                 default: return ChunkTypes.CHUNK_OTHER.ToString();

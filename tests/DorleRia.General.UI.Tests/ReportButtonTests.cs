@@ -1,0 +1,77 @@
+using System;
+using System.IO;
+using System.Windows.Forms;
+using DorleRia.Schema.Common.PlInterfaces;
+using DorleRia.Schema.DB2.DBModel;
+using Xunit;
+
+namespace DorleRia.General.UI.Tests
+{
+    public class ReportButtonTests
+    {
+        private static ConnectionOptions Ddl(string text)
+        {
+            string path = Path.Combine(Path.GetTempPath(), "ddl-" + Guid.NewGuid().ToString("N") + ".sql");
+            File.WriteAllText(path, text);
+            return new ConnectionOptions { ConnectionType = ConnectionTypeInd.DDLFile, Path = path, IsFake = true, DbType = "DB2/LINUXX8664" };
+        }
+
+        private static ToolStripItem FindEntry(Control control, string name)
+        {
+            var strip = control as ToolStrip;
+            if (strip != null)
+                foreach (ToolStripItem entry in strip.Items)
+                    if (entry.Name == name)
+                        return entry;
+            foreach (Control child in control.Controls)
+            {
+                ToolStripItem found = FindEntry(child, name);
+                if (found != null)
+                    return found;
+            }
+            return null;
+        }
+
+        /// <summary>
+        /// The report page's "Generate report" button, shown once the page makes it visible, runs the
+        /// document's ViewReportClick subscribers: here, as the wizard's handler does, saving the report.
+        /// </summary>
+        [Fact]
+        public void ReportButton_ShownOnTheToolbar_RunsTheHandlerThatSavesTheReport()
+        {
+            var rm = new CNS2RootManager();
+            rm.ManageMode = ManageModeInd.ManageModeSync;
+            rm.SetServerFirst(Ddl("CREATE TABLE APP.CUSTOMER (ID INTEGER NOT NULL, NAME VARCHAR(40) NOT NULL);\nCREATE TABLE APP.ORDERS (ORDER_ID INTEGER NOT NULL);"));
+            rm.SetServerSecond(Ddl("CREATE TABLE APP.CUSTOMER (ID INTEGER NOT NULL, NAME VARCHAR(20) NOT NULL);"));
+            var filter = (CNS2DDLFilterComponent)rm.FilterComponent;
+            filter.Init();
+            filter.GetRoutinesOnSource(null);
+            filter.RefreshList();
+            rm.SyncIdList = filter.GetCheckedIDsListSource(false);
+            rm.LoadModel(null, true);
+            string file = Path.Combine(Path.GetTempPath(), "report-" + Guid.NewGuid().ToString("N") + ".csv");
+
+            using (var document = new WizardDocumentForm())
+            {
+                // As Report.SaveReport fills and exports it (that takes its version from the entry program).
+                document.ViewReportClick += (s, e) =>
+                {
+                    var report = new CNSPrintReportSM();
+                    report.FillReport(new CNSPrintEventArgs { RootManager = rm, Version = "1.0", ReportItems = Report.PrepareReportItems(rm) });
+                    report.CreateDocument();
+                    report.PrintingSystem.ExportToCsv(file);
+                };
+                document.ViewReportVisible = true;
+                document.Show();
+
+                ToolStripItem button = FindEntry(document, "bbiGenerateReport");
+                Assert.NotNull(button);
+                Assert.True(button.Available);
+                Assert.False(FindEntry(document, "bbiAdvOpts").Available);
+                button.PerformClick();
+            }
+
+            Assert.Contains(",SQLObject_DB2Table,1,0,1,0,2", File.ReadAllText(file));
+        }
+    }
+}
