@@ -138,8 +138,16 @@ namespace DorleRia.Schema.DB2.DBModel
             }
         }
 
+        /// <summary>
+        /// Starts with no objects picked, so RefreshList selects every object of the script, and
+        /// resets the dependency and migration switches to their defaults.
+        /// </summary>
         public void ApplyDefaultFilter()
         {
+            SelectedItems = new List<NodeId>();
+            DependenciesKind = this.DefaultDependenciesKind;
+            MigrateData = this.DefaultMigrateData;
+            MigrateStructure = this.DefaultMigrateStructure;
         }
         #endregion
 

@@ -72,6 +72,8 @@ namespace DesktopStart
             cmdButton.Visible = cmdMenu.Items.Count > 0;
             // The host's "new automation script" document: 067's designer (toolbox, design surface, properties).
             automationButton.Click += (s, e) => Run(() => AddDocument(new Quest.Toad.Automation.AutomationForm()));
+            // The host's module toolbars (plugins.txt "toolbar" lines) on the main window's bar manager.
+            HostToolbars.Attach(this, loader.Toolbars, m => Run(() => InvokeCommand(m)));
             tree.BeforeExpand += (s, e) => Run(() => Expand(e.Node));
             // the object menu of a node (drop, rename, lock): the node is listed again after it
             NodeMenu.Attach(tree, Run, n => { if (n == null || !(n.Tag is ITrl)) return; Quest.Toad.Cache.LiveCache.InvalidateCache(((ITrl)n.Tag).Location, true); (n.Tag as BaseTrl)?.Refresh(); n.Collapse(); n.Nodes.Clear(); AddChildren(n, (ITrl)n.Tag); n.Expand(); ShowNode(tree.SelectedNode == null ? null : tree.SelectedNode.Tag as ITrl); });
@@ -104,6 +106,7 @@ namespace DesktopStart
             {
                 connectPanel.Controls.Clear();
                 connectPanel.Height = 300; // shown again for a further connection
+                connectPanel.Visible = true;
                 var provider = ((ProviderItem)providerBox.SelectedItem).Provider;
                 mediator = provider.CreateMediator();
                 mediator.Provider = provider;
@@ -193,6 +196,7 @@ namespace DesktopStart
             Global.CurrentConnection = connection;
             status.Text = "Connected: " + connection.TypeTrl.Location;
             connectPanel.Height = 0;
+            connectPanel.Visible = false; // Mono gives a docked panel its first height back at the next layout (e.g. when the toolbars change)
             tree.Nodes.Clear();
             var root = new TreeNode(connection.TypeTrl.Name) { Tag = connection.TypeTrl };
             AddChildren(root, connection.TypeTrl);

@@ -21,6 +21,8 @@ namespace DesktopStart
         public List<Type> EditorTypes { get; } = new List<Type>();
         public List<string> Log { get; } = new List<string>();
         public List<KeyValuePair<string, MethodInfo>> Commands { get; } = new List<KeyValuePair<string, MethodInfo>>();
+        /// <summary>The host's toolbar entries ("toolbar" lines): bar name / caption, and the handler its button runs.</summary>
+        public List<KeyValuePair<string, MethodInfo>> Toolbars { get; } = new List<KeyValuePair<string, MethodInfo>>();
 
         private void Note(string text) { Log.Add(text); }
 
@@ -30,6 +32,7 @@ namespace DesktopStart
             var providers = new List<string>();
             var editors = new List<string>();
             var commands = new List<KeyValuePair<string, string>>();
+            var toolbars = new List<KeyValuePair<string, string>>();
             foreach (string raw in File.ReadAllLines(listFile))
             {
                 string line = raw.Trim();
@@ -50,6 +53,10 @@ namespace DesktopStart
                         int ae = rest.IndexOf('=');
                         Quest.Toad.ActionManagement.ActionManager.Register(new Quest.Toad.ActionManagement.ActionEntry(rest.Substring(0, ae).Trim(),
                             new Quest.Toad.ActionManagement.ActionInvoker(ResolveType(rest.Substring(ae + 1).Trim()))) { Guid = Guid.NewGuid() });
+                        break;
+                    case "toolbar":
+                        int teq = rest.IndexOf('=');
+                        toolbars.Add(new KeyValuePair<string, string>(rest.Substring(0, teq).Trim(), rest.Substring(teq + 1).Trim()));
                         break;
                     case "command":
                         int ceq = rest.IndexOf('=');
@@ -76,6 +83,11 @@ namespace DesktopStart
             {
                 int comma = c.Value.IndexOf(','), dot = c.Value.LastIndexOf('.', comma);
                 Commands.Add(new KeyValuePair<string, MethodInfo>(c.Key, ResolveType(c.Value.Substring(0, dot) + c.Value.Substring(comma)).GetMethod(c.Value.Substring(dot + 1, comma - dot - 1))));
+            }
+            foreach (var t in toolbars)
+            {
+                int comma = t.Value.IndexOf(','), dot = t.Value.LastIndexOf('.', comma);
+                Toolbars.Add(new KeyValuePair<string, MethodInfo>(t.Key, ResolveType(t.Value.Substring(0, dot) + t.Value.Substring(comma)).GetMethod(t.Value.Substring(dot + 1, comma - dot - 1), Type.EmptyTypes)));
             }
         }
 

@@ -36,9 +36,8 @@ namespace DorleRia.Schema.Common.Pl
             // Data-movement scripts (export, import, load of a recreated table's data) read the LUW utility template:
             // a new template of the DB2 utility library (a part above this core), its files in the temp folder.
             { PlOptionIdx.UtilTemplateSettings, NewUtilTemplate() },
-            // Their "replace the table's rows" switches, read as bool: off (INSERT INTO the recreated table).
-            { PlOptionIdx.CreatemReplaceTabElements, false },
-            { PlOptionIdx.Option_ReplaceData, false },
+            // Their "replace the table's rows" switch (also named CreatemReplaceTabElements, Option_ReplaceData,
+            // IsEmtyTableTarget), read as bool: off (INSERT INTO the recreated table).
             { PlOptionIdx.Subpanel_UDB_DataReplaceRows, false },
         };
 

@@ -1903,7 +1903,6 @@ namespace DorleRia.Schema.Common.PlInterfaces
         IgnoreWhiteSpaces,
         ModeRecreateAlways,
         DB2_MergedSecurityObjects,
-        USE_DATA_PRESERVATION,
         CheckForSchema,
         IgnoreRemarks,
         IgnorePermissions,
@@ -1973,7 +1972,6 @@ namespace DorleRia.Schema.Common.PlInterfaces
         DONT_LOG_TABLE_RECREATE,
         IGNORE_WARNING_MESSAGES,
         INCLUDE_TABLESPACE,
-        ALWAYS_GENERATE_DML_COMMENTS,
         AUTO_RESOLVE_CONFLICTS,
         IGNORE_ROW_MOVEMENTS,
         IGNORE_RANGE_PARTITION,
@@ -2090,7 +2088,6 @@ namespace DorleRia.Schema.Common.PlInterfaces
         IsReserve,
         AllowDropTarget,
         ForseDrop,
-        IsEmtyTableTarget,
         IsMigratePermiscions,
         IsPreservePermissions,
         SrcDestEncoding,
@@ -2228,8 +2225,6 @@ namespace DorleRia.Schema.Common.PlInterfaces
         Subpanel_ZOS_RunstatsTemplate_update_all_indexes,
         Subpanel_UDB_LoadRestoreSqlGenerator_UseLoadWithClauseFalse,
         ProcessOriginalText,
-        Option_ReplaceData,
-        CreatemReplaceTabElements,
         UseRESUMENO,
         QuoteName,
         AddRunstatsStatementForIndex,
@@ -2308,6 +2303,14 @@ namespace DorleRia.Schema.Common.PlInterfaces
         DatasetsTemplates = Subpanel_ZOS_DataMovementTemplate,
         OPT_CREATEDATA = UseDataPreservation,
         ScriptDataAddedToTables = AlwaysGenerateDmlCommands,
+        // The options dialog's names of the same two switches.
+        USE_DATA_PRESERVATION = UseDataPreservation,
+        ALWAYS_GENERATE_DML_COMMENTS = AlwaysGenerateDmlCommands,
+        // The migration review's "replace existing data": the data-movement scripts' replace-rows switch
+        // (delete or LOAD/IMPORT REPLACE INTO the target's rows instead of INSERT INTO).
+        IsEmtyTableTarget = Subpanel_UDB_DataReplaceRows,
+        Option_ReplaceData = Subpanel_UDB_DataReplaceRows,
+        CreatemReplaceTabElements = Subpanel_UDB_DataReplaceRows,
     }
 
     /// <summary>The kind of object an action item stands for.</summary>

@@ -14,7 +14,7 @@ namespace Quest.Toad.Dov
         public virtual string InvocationPoint { get; set; }
         public virtual Bar Toolbar { get { return null; } }
         /// <summary>The bar manager the viewer's toolbar belongs to (made when first asked for).</summary>
-        public BarManager BarManager { get { return _barManager ?? (_barManager = new BarManager()); } }
+        public BarManager BarManager { get { return _barManager ?? (_barManager = new BarManager { Form = this }); } }
         /// <summary>The connection the viewer reads with when it has no node.</summary>
         public Quest.Toad.Db.IConnection Connection { get; set; }
 

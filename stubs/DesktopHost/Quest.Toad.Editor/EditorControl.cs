@@ -21,6 +21,9 @@ namespace Quest.Toad.Editor
             BarManager = new BarManager();
             BarManager.Categories.Add(new BarManagerCategory("Edit", Guid.NewGuid()));
             PopupMenu = new PopupMenu { Manager = BarManager };
+            // The editor's context menu is the bar manager's popup (its plug-ins add their items on QueryShowPopupMenu), not the text box's own.
+            Editor.ContextMenu = null;
+            BarManager.SetPopupContextMenu(Editor, PopupMenu);
         }
 
         public SyntaxEditor Editor { get; private set; }

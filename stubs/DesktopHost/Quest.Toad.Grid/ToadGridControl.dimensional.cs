@@ -68,7 +68,7 @@ namespace Quest.Toad.Grid
             {
                 if (_barManager == null)
                 {
-                    _barManager = new DevExpress.XtraBars.BarManager();
+                    _barManager = new DevExpress.XtraBars.BarManager { Form = this };
                     _barManager.Items.Add(new DevExpress.XtraBars.BarSubItem { Id = 15, Caption = "Send To", Manager = _barManager });
                 }
                 return _barManager;

@@ -26,7 +26,7 @@ namespace Quest.Toad.Gui
                 {
                     barManager = new BarManager { Form = this };
                     menuBar = new Bar();
-                    statusBar = new Bar();
+                    statusBar = new Bar { DockStyle = BarDockStyle.Bottom };
                     barManager.Bars.Add(menuBar);
                     barManager.Bars.Add(statusBar);
                 }

@@ -23,6 +23,7 @@ namespace Quest.Toad.Gui
 
         public void SetActiveForm(IDocumentForm document)
         {
+            if (InvokeRequired) { Invoke(new Action(() => SetActiveForm(document))); return; } // e.g. a workbook step's form, opened on the workbook's loading thread: shown on the UI thread
             activeDocument = document;
             DocumentForm form = document as DocumentForm;
             if (form != null)

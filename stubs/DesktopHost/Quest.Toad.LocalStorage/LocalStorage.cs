@@ -49,6 +49,8 @@ namespace Quest.Toad.LocalStorage
 
         private static void Save(FastTable table, string databaseName, string tableName, bool truncate)
         {
+            // A caller naming no database (the dimensional viewer's "Local Storage", a grid's send-to) saves to the default one, as the destination form offers.
+            databaseName = string.IsNullOrEmpty(databaseName) ? "localstorage" : databaseName;
             using (OdbcConnection connection = Open())
             {
                 Execute(connection, "create database if not exists " + Quote(databaseName));

@@ -18,7 +18,7 @@ namespace DevExpress.XtraBars
         public List<BarDockControl> DockControls { get; } = new List<BarDockControl>();
         public List<RepositoryItem> RepositoryItems { get; } = new List<RepositoryItem>();
         public BarManagerCategoryCollection Categories { get; } = new BarManagerCategoryCollection();
-        public Control Form { get; set; }
+        public Control Form { get { return form; } set { form = value; if (value != null) WatchBars(); } }
         public object Images { get; set; }
         public int MaxItemId { get; set; }
         public bool AllowShowToolbarsPopup { get; set; }

@@ -31,7 +31,7 @@ namespace DevExpress.XtraBars
         {
             Bar = bar;
             Manager = manager;
-            Name = bar.BarName;
+            Name = bar.BarName ?? string.Empty; // (Mono's Controls.Find reads every control's name)
             GripStyle = ToolStripGripStyle.Hidden;
             RenderMode = ToolStripRenderMode.System;
         }

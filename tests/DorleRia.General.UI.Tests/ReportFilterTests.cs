@@ -1,0 +1,67 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using DorleRia.Schema.Common.PlInterfaces;
+using DorleRia.Schema.DB2.DBModel;
+using Xunit;
+
+namespace DorleRia.General.UI.Tests
+{
+    public class ReportFilterTests
+    {
+        private static ConnectionOptions Ddl(string text)
+        {
+            string path = Path.Combine(Path.GetTempPath(), "ddl-" + Guid.NewGuid().ToString("N") + ".sql");
+            File.WriteAllText(path, text);
+            return new ConnectionOptions { ConnectionType = ConnectionTypeInd.DDLFile, Path = path, IsFake = true, DbType = "DB2/LINUXX8664" };
+        }
+
+        private static DataGridView FindGrid(Control control)
+        {
+            if (control is DataGridView) return (DataGridView)control;
+            return control.Controls.Cast<Control>().Select(FindGrid).FirstOrDefault(g => g != null);
+        }
+
+        /// <summary>
+        /// The report page's filter buttons: with "equal" or "source only" off, the compare's identical or
+        /// dropped objects leave the grid; on again, they come back.
+        /// </summary>
+        [Fact]
+        public void FilterButtons_HideAndShowTheRowsOfTheirStatus()
+        {
+            var rm = new CNS2RootManager();
+            rm.ManageMode = ManageModeInd.ManageModeSync;
+            rm.SetServerFirst(Ddl("CREATE TABLE APP.CUSTOMER (ID INTEGER NOT NULL, NAME VARCHAR(40) NOT NULL);\nCREATE TABLE APP.ITEM (ID INTEGER NOT NULL);\nCREATE TABLE APP.ORDERS (ORDER_ID INTEGER NOT NULL);"));
+            rm.SetServerSecond(Ddl("CREATE TABLE APP.CUSTOMER (ID INTEGER NOT NULL, NAME VARCHAR(20) NOT NULL);\nCREATE TABLE APP.ITEM (ID INTEGER NOT NULL);"));
+            var filter = (CNS2DDLFilterComponent)rm.FilterComponent;
+            filter.Init();
+            filter.GetRoutinesOnSource(null);
+            filter.RefreshList();
+            rm.SyncIdList = filter.GetCheckedIDsListSource(false);
+            rm.LoadModel(null, true);
+
+            using (var form = new Form())
+            {
+                var page = new MigrationReportCtrl(new CNSParameters()) { Dock = DockStyle.Fill };
+                form.Controls.Add(page);
+                form.Show();
+                foreach (ReportItem item in Report.PrepareReportItems(rm))
+                    page.Source.Add(item);
+                DataGridView grid = FindGrid(page);
+                Func<string> shown = () => string.Join(",", grid.Rows.Cast<DataGridViewRow>().Where(r => r.Visible)
+                    .Select(r => ((ReportItem)r.DataBoundItem).SourceName).OrderBy(n => n));
+
+                page.ShowEqual = false;
+                Assert.Equal("CUSTOMER,ORDERS", shown());
+
+                page.ShowSourceOnly = false;
+                Assert.Equal("CUSTOMER", shown());
+
+                page.ShowEqual = true;
+                page.ShowSourceOnly = true;
+                Assert.Equal("CUSTOMER,ITEM,ORDERS", shown());
+            }
+        }
+    }
+}
