@@ -188,7 +188,7 @@ namespace DorleRia.Schema.DB2.DBModel
             set { _columnsSpecifiedExplisitly = value; }
         }
 
-        public override SQLObject ItemType { get { return SQLObject.TABLEVIEW; } }
+        public override SQLObject ItemType { get { return SQLObject.View; } }
 
         protected override SQLObject ColumnType { get { return SQLObject.COLUMN; } }
 

@@ -85,7 +85,7 @@ static int read_record(FILE *f, char sep, char ***fields)
             if (n == cap) *fields = realloc(*fields, (cap *= 2) * sizeof(char *));
             (*fields)[n++] = strdup(buf);
             len = 0;
-            if (c != sep) return n;
+            if (c != sep) { free(buf); return n; }
             continue;
         } else buf[len++] = (char)c;
         if (len + 2 >= bcap) buf = realloc(buf, bcap *= 2);
@@ -174,7 +174,7 @@ static int load_folder(const char *dir, const char *extensions, char *out, size_
     if (fd < 0) return -1;
     close(fd);
     sqlite3 *db;
-    if (sqlite3_open(out, &db) != SQLITE_OK) return -1;
+    if (sqlite3_open(out, &db) != SQLITE_OK) { sqlite3_close(db); unlink(out); return -1; }
     sqlite3_exec(db, "BEGIN", NULL, NULL, NULL);
     DIR *d = opendir(dir);
     struct dirent *e;
@@ -183,12 +183,14 @@ static int load_folder(const char *dir, const char *extensions, char *out, size_
         if (!ext || e->d_name[0] == '.') continue;
         char list[512];
         snprintf(list, sizeof list, "%s", extensions ? extensions : "txt,csv,tab,asc");
-        for (char *t = strtok(list, ","); t; t = strtok(NULL, ","))
+        char *rest;
+        for (char *t = strtok_r(list, ",", &rest); t; t = strtok_r(NULL, ",", &rest))
             if (strcasecmp(t, ext + 1) == 0) { load_file(db, dir, e->d_name); break; }
     }
     if (d) closedir(d);
     sqlite3_exec(db, "COMMIT", NULL, NULL, NULL);
     sqlite3_close(db);
+    if (!d) unlink(out);
     return d ? 0 : -1;
 }
 

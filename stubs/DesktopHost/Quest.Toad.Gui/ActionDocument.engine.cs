@@ -37,10 +37,19 @@ namespace Quest.Toad.Gui
             return string.IsNullOrEmpty(FileName) || IsModified;
         }
 
-        /// <summary>Publishes the document's file to the hub; no hub can be reached here, so publishing fails.</summary>
+        /// <summary>
+        /// Publishes the document's file to the hub as its file type (GetFileType): a document not saved yet is saved
+        /// first (Save As), then the file goes to the hub client's publishing wizard (loaded by name, as the plug-ins call it).
+        /// </summary>
         protected virtual void DoPublish()
         {
-            throw new InformationException(Quest.Toad.Util.Global.GetString("The hub is not available: publishing needs a connection to the hub server."));
+            if (MustBeSavedForProject())
+                Quest.Toad.Util.Global.MainForm.SaveFileAs(this);
+            if (MustBeSavedForProject())
+                return;
+            System.Type wizard = Quest.Toad.Util.Global.AssemblyLoader.GetAssembly("ToadLocalDB.dll", true).GetType("Quest.Toad.CloudDB.Publishing.PublishingWizardAero");
+            wizard.GetMethod("PublishToadArtifact", new[] { typeof(string), typeof(string), typeof(string), typeof(System.Collections.Generic.List<Quest.Toad.ConnectionManager.ConnectMediator>), typeof(string), typeof(EventHandler) })
+                .Invoke(null, new object[] { GetFileType(), FileName, FileName, null, null, null });
         }
     }
 }

@@ -9,8 +9,8 @@ namespace Quest.Toad.Gui
             using (var dlg = new System.Windows.Forms.SaveFileDialog { Filter = document.FilterForSave })
             {
                 if (dlg.ShowDialog(this) != System.Windows.Forms.DialogResult.OK) return;
-                document.DoFileSaveAs(dlg.FileName);
                 document.FileName = dlg.FileName;
+                document.DoFileSaveAs(dlg.FileName); // a document that gives its file its own extension keeps that name
             }
         }
     }

@@ -25,7 +25,7 @@ namespace DevExpress.XtraBars
             foreach (var item in ItemLinks)
             {
                 var it = item;
-                if (IsShown(it)) menu.Items.Add(MenuItemOf(it));
+                if (BarToolStrip.IsShown(it)) menu.Items.Add(MenuItemOf(it));
             }
             Shown(menu);
             menu.Show(point);

@@ -14,12 +14,6 @@ namespace DevExpress.XtraBars
             return !e.Cancel;
         }
 
-        /// <summary>Whether a menu shows the item (items set to Never or to customizing only are left out).</summary>
-        private static bool IsShown(BarItem item)
-        {
-            return item.Visibility != BarItemVisibility.Never && item.Visibility != BarItemVisibility.OnlyInCustomizing;
-        }
-
         /// <summary>The menu entry of an item: a sub-item opens its links (and persisted links) as a sub-menu, a check item shows its check.</summary>
         private static ToolStripMenuItem MenuItemOf(BarItem item)
         {
@@ -33,9 +27,9 @@ namespace DevExpress.XtraBars
                 return entry;
             }
             foreach (BarItemLink link in sub.ItemLinks)
-                if (link.Item != null && IsShown(link.Item)) entry.DropDownItems.Add(MenuItemOf(link.Item));
+                if (link.Item != null && BarToolStrip.IsShown(link.Item)) entry.DropDownItems.Add(MenuItemOf(link.Item));
             foreach (LinkPersistInfo link in sub.LinksPersistInfo)
-                if (link.Item != null && IsShown(link.Item)) entry.DropDownItems.Add(MenuItemOf(link.Item));
+                if (link.Item != null && BarToolStrip.IsShown(link.Item)) entry.DropDownItems.Add(MenuItemOf(link.Item));
             return entry;
         }
     }

@@ -31,7 +31,7 @@ namespace DevExpress.XtraGrid.Views.Grid
 
         public void MoveFirst() { if (RowCount > 0) FocusedRowHandle = 0; }
         public void MoveLast() { if (RowCount > 0) FocusedRowHandle = RowCount - 1; }
-        public void RefreshRow(int rowHandle) { if (Grid != null && rowHandle >= 0 && rowHandle < Grid.Rows.Count) Grid.InvalidateRow(rowHandle); }
+        public void RefreshRow(int rowHandle) { InvalidateRow(rowHandle); }
 
         /// <summary>The visible columns' captions and the rows' shown texts.</summary>
         private List<string[]> ShownTable()

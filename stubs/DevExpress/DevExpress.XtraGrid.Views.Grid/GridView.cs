@@ -44,16 +44,17 @@ namespace DevExpress.XtraGrid.Views.Grid
 
         private DataGridView Grid { get { return GridControl == null ? null : GridControl.InnerGrid; } }
 
-        public int RowCount { get { return Grid == null ? 0 : Grid.Rows.Count; } }
+        public int RowCount { get { return ShownRowCount(); } }
 
         public int FocusedRowHandle
         {
-            get { return Grid == null || Grid.CurrentRow == null ? InvalidRowHandle : Grid.CurrentRow.Index; }
+            get { return Grid == null || Grid.CurrentRow == null ? InvalidRowHandle : HandleOfGridRow(Grid.CurrentRow.Index); }
             set
             {
-                if (Grid == null || value < 0 || value >= Grid.Rows.Count) return;
+                int row = GridRowOfHandle(value);
+                if (Grid == null || row < 0) return;
                 int col = Grid.CurrentCell == null ? FirstVisibleColumn() : Grid.CurrentCell.ColumnIndex;
-                if (col >= 0) Grid.CurrentCell = Grid.Rows[value].Cells[col];
+                if (col >= 0) Grid.CurrentCell = Grid.Rows[row].Cells[col];
             }
         }
 
@@ -65,8 +66,9 @@ namespace DevExpress.XtraGrid.Views.Grid
 
         public object GetRow(int rowHandle)
         {
-            if (Grid == null || rowHandle < 0 || rowHandle >= Grid.Rows.Count) return null;
-            return Grid.Rows[rowHandle].DataBoundItem;
+            int row = GridRowOfHandle(rowHandle);
+            if (row < 0) return null;
+            return Grid.Rows[row].DataBoundItem;
         }
 
         public object GetFocusedRow() { return GetRow(FocusedRowHandle); }
@@ -99,7 +101,7 @@ namespace DevExpress.XtraGrid.Views.Grid
             var info = new DevExpress.XtraGrid.Views.Grid.ViewInfo.GridHitInfo();
             if (Grid == null) return info;
             var hit = Grid.HitTest(point.X, point.Y);
-            if (hit.RowIndex >= 0) info.RowHandle = hit.RowIndex;
+            if (hit.RowIndex >= 0) info.RowHandle = HandleOfGridRow(hit.RowIndex);
             if (hit.ColumnIndex >= 0) info.Column = Grid.Columns[hit.ColumnIndex].Tag as GridColumn;
             return info;
         }
@@ -129,8 +131,8 @@ namespace DevExpress.XtraGrid.Views.Grid
         public void BestFitColumns() { if (Grid != null) Grid.AutoResizeColumns(); }
         public void ExpandAllGroups() { }
 
-        internal void RaiseFocusedRowChanged(int prev, int now) { FocusedRowChanged?.Invoke(this, new FocusedRowChangedEventArgs(prev, now)); }
-        internal void RaiseCellValueChanged(int row, GridColumn column, object value) { CellValueChanged?.Invoke(this, new CellValueChangedEventArgs(row, column, value)); }
+        internal void RaiseFocusedRowChanged(int prev, int now) { FocusedRowChanged?.Invoke(this, new FocusedRowChangedEventArgs(HandleOfGridRow(prev), HandleOfGridRow(now))); }
+        internal void RaiseCellValueChanged(int row, GridColumn column, object value) { CellValueChanged?.Invoke(this, new CellValueChangedEventArgs(HandleOfGridRow(row), column, value)); }
         internal void RaiseMouseDown(MouseEventArgs e) { MouseDown?.Invoke(this, e); }
     }
 }

@@ -11,8 +11,8 @@ namespace DevExpress.XtraGrid.Views.Grid
         {
             var rows = new List<int>();
             if (Grid == null) return rows.ToArray();
-            foreach (DataGridViewRow r in Grid.SelectedRows) rows.Add(r.Index);
-            if (rows.Count == 0 && Grid.CurrentRow != null) rows.Add(Grid.CurrentRow.Index);
+            foreach (DataGridViewRow r in Grid.SelectedRows) if (r.Visible) rows.Add(HandleOfGridRow(r.Index));
+            if (rows.Count == 0 && Grid.CurrentRow != null) rows.Add(HandleOfGridRow(Grid.CurrentRow.Index));
             rows.Sort();
             return rows.ToArray();
         }
@@ -38,7 +38,8 @@ namespace DevExpress.XtraGrid.Views.Grid
         /// <summary>Selects a row (a handle outside the rows selects nothing).</summary>
         public void SelectRow(int rowHandle)
         {
-            if (Grid != null && rowHandle >= 0 && rowHandle < Grid.Rows.Count) Grid.Rows[rowHandle].Selected = true;
+            int row = GridRowOfHandle(rowHandle);
+            if (row >= 0) Grid.Rows[row].Selected = true;
         }
     }
 }

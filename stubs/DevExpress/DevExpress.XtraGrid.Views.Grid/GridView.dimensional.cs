@@ -38,21 +38,22 @@ namespace DevExpress.XtraGrid.Views.Grid
             if (row == null || column == null) return;
             var p = System.ComponentModel.TypeDescriptor.GetProperties(row)[column.FieldName];
             if (p != null && !p.IsReadOnly) p.SetValue(row, value);
-            if (Grid != null) Grid.InvalidateRow(rowHandle);
+            InvalidateRow(rowHandle);
         }
         /// <summary>The selected cells of the grid.</summary>
         public GridCell[] GetSelectedCells()
         {
             if (Grid == null) return new GridCell[0];
             return Grid.SelectedCells.Cast<DataGridViewCell>()
-                .Select(c => new GridCell(c.RowIndex, Columns.ColumnByFieldName(Grid.Columns[c.ColumnIndex].DataPropertyName)))
+                .Select(c => new GridCell(HandleOfGridRow(c.RowIndex), Columns.ColumnByFieldName(Grid.Columns[c.ColumnIndex].DataPropertyName)))
                 .ToArray();
         }
         public void UnselectCell(GridCell cell)
         {
-            if (Grid == null || cell == null || cell.Column == null || cell.RowHandle < 0) return;
+            int row = cell == null ? -1 : GridRowOfHandle(cell.RowHandle);
+            if (row < 0 || cell.Column == null) return;
             foreach (DataGridViewColumn c in Grid.Columns)
-                if (c.DataPropertyName == cell.Column.FieldName) Grid.Rows[cell.RowHandle].Cells[c.Index].Selected = false;
+                if (c.DataPropertyName == cell.Column.FieldName) Grid.Rows[row].Cells[c.Index].Selected = false;
         }
         /// <summary>Shows the filter editor for the view's criteria; OK applies the edited criteria.</summary>
         public void ShowFilterEditor(GridColumn defaultColumn)

@@ -28,12 +28,17 @@ namespace DevExpress.XtraGrid.Views.Grid
             if (grid == null || handler == null) return;
             int count = grid.Rows.Count;
             var shown = new bool[count];
-            for (int i = 0; i < count; i++)
+            _rowFilterPass = true;
+            try
             {
-                var e = new RowFilterEventArgs { ListSourceRow = i };
-                handler(this, e);
-                shown[i] = !e.Handled || e.Visible;
+                for (int i = 0; i < count; i++)
+                {
+                    var e = new RowFilterEventArgs { ListSourceRow = i };
+                    handler(this, e);
+                    shown[i] = !e.Handled || e.Visible;
+                }
             }
+            finally { _rowFilterPass = false; }
             for (int i = 0; i < count; i++)
                 if (shown[i] && !grid.Rows[i].Visible) grid.Rows[i].Visible = true;
 

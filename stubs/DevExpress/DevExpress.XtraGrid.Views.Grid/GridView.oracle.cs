@@ -18,10 +18,11 @@ namespace DevExpress.XtraGrid.Views.Grid
         public int GetDataSourceRowIndex(int rowHandle)
         {
             DataGridView grid = InnerRows;
-            if (grid == null || rowHandle < 0 || rowHandle >= grid.Rows.Count)
+            int row = GridRowOfHandle(rowHandle);
+            if (grid == null || row < 0)
                 return rowHandle;
-            DataRowView view = grid.Rows[rowHandle].DataBoundItem as DataRowView;
-            return view == null ? rowHandle : view.Row.Table.Rows.IndexOf(view.Row);
+            DataRowView view = grid.Rows[row].DataBoundItem as DataRowView;
+            return view == null ? row : view.Row.Table.Rows.IndexOf(view.Row);
         }
 
         /// <summary>The handle of the row that shows a data source row.</summary>
@@ -30,7 +31,7 @@ namespace DevExpress.XtraGrid.Views.Grid
             DataGridView grid = InnerRows;
             if (grid == null)
                 return InvalidRowHandle;
-            for (int i = 0; i < grid.Rows.Count; i++)
+            for (int i = 0; i < RowCount; i++)
             {
                 if (GetDataSourceRowIndex(i) == dataSourceIndex)
                     return i;
@@ -41,16 +42,18 @@ namespace DevExpress.XtraGrid.Views.Grid
         public DataRow GetDataRow(int rowHandle)
         {
             DataGridView grid = InnerRows;
-            if (grid == null || rowHandle < 0 || rowHandle >= grid.Rows.Count)
+            int row = GridRowOfHandle(rowHandle);
+            if (grid == null || row < 0)
                 return null;
-            return (grid.Rows[rowHandle].DataBoundItem as DataRowView)?.Row;
+            return (grid.Rows[row].DataBoundItem as DataRowView)?.Row;
         }
 
         public void InvalidateRow(int rowHandle)
         {
             DataGridView grid = InnerRows;
-            if (grid != null && rowHandle >= 0 && rowHandle < grid.Rows.Count)
-                grid.InvalidateRow(rowHandle);
+            int row = GridRowOfHandle(rowHandle);
+            if (grid != null && row >= 0)
+                grid.InvalidateRow(row);
         }
 
         /// <summary>Takes over another view's layout (columns); the mode says which parts.</summary>

@@ -63,6 +63,8 @@ namespace DorleRia.Schema.DB2.DBModel.Loader.DDL
              */
             // //VIEW/CREATE_AS/EXPR
             node.Body = ParseInfo.SelectSingleItem("//VIEW/CREATE_AS/EXPR").SqlText.WithDefault(string.Empty);
+            // Qualifier (the schema the body's unqualified names are read in): the script's current schema, else the view's own
+            node.Qualifier = Context.CurrentSchema ?? node.FullID.SchemaName;
 
             // Type
             // ALTER VIEW table1 ADD SCOPE scope;

@@ -284,7 +284,9 @@ namespace DorleRia.General.UI
 					var idx = lst.Keys[i];
 					if (iRootManager.PLSettings.ContainsOption(idx))
 					{
-						var text = Properties.Resources.ResourceManager.GetString("er" + idx);
+						// An option may have several names (aliases of one index): the label is the text of the one that has it.
+						var text = Enum.GetNames(typeof(PlOptionIdx)).Where(n => Enum.Parse(typeof(PlOptionIdx), n).Equals(idx))
+						    .Select(n => Properties.Resources.ResourceManager.GetString("er" + n)).FirstOrDefault(t => !string.IsNullOrEmpty(t));
 						if (string.IsNullOrEmpty(text))
                             text = idx.ToString();
 

@@ -1,0 +1,49 @@
+using System;
+using System.IO;
+using System.Linq;
+using DorleRia.Schema.Common.PlInterfaces;
+using DorleRia.Schema.DB2.DBModel;
+using Xunit;
+
+namespace DorleRia.General.UI.Tests
+{
+    public class DialogOptionNamesTests
+    {
+        private static ConnectionOptions Ddl(string text)
+        {
+            string path = Path.Combine(Path.GetTempPath(), "ddl-" + Guid.NewGuid().ToString("N") + ".sql");
+            File.WriteAllText(path, text);
+            return new ConnectionOptions { ConnectionType = ConnectionTypeInd.DDLFile, Path = path, IsFake = true, DbType = "DB2/LINUXX8664" };
+        }
+
+        private static CompareStatus CustomerStatus(bool ignoreRemarks)
+        {
+            var rm = new CNS2RootManager();
+            rm.ManageMode = ManageModeInd.ManageModeSync;
+            var settings = new PropertySettings();
+            settings.CommonPL.IgnoreRemarks = ignoreRemarks;
+            settings.CommonPL.Save(rm.PLSettings);
+            rm.SetServerFirst(Ddl("CREATE TABLE APP.CUSTOMER (ID INTEGER NOT NULL);\nCOMMENT ON TABLE APP.CUSTOMER IS 'people';"));
+            rm.SetServerSecond(Ddl("CREATE TABLE APP.CUSTOMER (ID INTEGER NOT NULL);\nCOMMENT ON TABLE APP.CUSTOMER IS 'clients';"));
+            var filter = (CNS2DDLFilterComponent)rm.FilterComponent;
+            filter.Init();
+            filter.GetRoutinesOnSource(null);
+            filter.RefreshList();
+            rm.SyncIdList = filter.GetCheckedIDsListSource(false);
+            rm.LoadModel(null, true);
+            rm.GetRootPair().Fill();
+            return rm.GetFullPairList().Single(p => p.FullID.Name == "CUSTOMER").GetCompareStatus();
+        }
+
+        /// <summary>
+        /// The options dialog's "ignore remarks" (saved under the dialog's option name) reaches the compare: two
+        /// tables that differ only in their comment are identical with it on and different with it off.
+        /// </summary>
+        [Fact]
+        public void IgnoreRemarksFromTheDialog_CommentOnlyDifferenceIgnored()
+        {
+            Assert.Equal(CompareStatus.Identical, CustomerStatus(true));
+            Assert.Equal(CompareStatus.Different, CustomerStatus(false));
+        }
+    }
+}
