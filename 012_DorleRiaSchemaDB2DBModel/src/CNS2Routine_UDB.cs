@@ -135,7 +135,7 @@ namespace DorleRia.Schema.DB2.DBModel
 
       // An external action change forces a recreate for functions and methods, and for procedures
       // only when they are sourced; other procedures fall through to the alter check.
-      if (((ItemType != SQLObject.SQLRoutine) || Sourced) &&
+      if (((ItemType != SQLObject.Procedure) || Sourced) &&
            (HasExternalAction != oSecond.HasExternalAction))
         return true;
 
@@ -522,7 +522,7 @@ namespace DorleRia.Schema.DB2.DBModel
     {
       get
       {
-        return SQLObject.SQLRoutine;
+        return SQLObject.Procedure;
       }
     }
   }

@@ -39,6 +39,14 @@ namespace DorleRia.Schema.Common.Pl
         public MigrateStatiscticType Statistics { get; set; }
         /// <summary>The kind of table (or other object) the entry shows, when the filter tells kinds apart.</summary>
         public ActionObjectType TableType { get; set; }
+        /// <summary>The caption of the entry's kind of table, when the model names one.</summary>
+        public string DisplayTableType { get { string caption; return GetDisplayType(Type, TableType, out caption) ? caption : null; } }
+        /// <summary>The object's kind as the type lists show it.</summary>
+        public string DisplayType { get { return DisplayTableType ?? CNSSwitcher.Instance.GetTypeName(Type); } }
+        /// <summary>Picked by the filter itself (not brought in by a reference).</summary>
+        public bool SelectedByUser { get { return RefObject == null; } }
+        /// <summary>The name of the object whose reference brought this one in.</summary>
+        public string DependentObjectDisplayName { get { return RefObject == null ? null : RefObject.ToString(); } }
 
         /// <summary>The caption of a kind of object shown as its own entry (e.g. kinds of tables), when the model names one.</summary>
         public static bool GetDisplayType(SQLObject type, ActionObjectType subType, out string caption)

@@ -382,6 +382,10 @@ namespace DorleRia.Schema.Common.PlInterfaces
         /// <summary>What is done with the object's statistics (skip, migrate, run).</summary>
         MigrateStatiscticType Statistics { get; set; }
         ReferencesKindInd DependencyKind { get; set; }
+        string DisplayType { get; }
+        string DisplayTableType { get; }
+        bool SelectedByUser { get; }
+        string DependentObjectDisplayName { get; }
     }
 
     /// <summary>Labelled parts of a script (label to text), as the compare view lays two scripts side by side.</summary>

@@ -7,7 +7,7 @@ namespace DevExpress.XtraGrid
     {
         /// <summary>The inner grid: a column header sorts on a left click only (Mono's DataGridView sorts on any button;
         /// a right click is the grid's context menu).</summary>
-        private sealed class LeftClickSortGrid : DataGridView
+        private sealed partial class LeftClickSortGrid : DataGridView
         {
             protected override void OnColumnHeaderMouseClick(DataGridViewCellMouseEventArgs e)
             {

@@ -8,7 +8,7 @@ namespace Quest.QP5
 {
     /// <summary>
     /// Parse trees for the DB2 DDL statements a schema script holds: CREATE TABLE, CREATE INDEX,
-    /// CREATE VIEW, ALTER TABLE ... ADD, CREATE SCHEMA, SET SCHEMA/PATH and COMMENT ON. Each
+    /// CREATE VIEW, CREATE TRIGGER (StatementBuilder.Trigger.cs), ALTER TABLE ... ADD, CREATE SCHEMA, SET SCHEMA/PATH and COMMENT ON. Each
     /// element carries _s/_e (its text's start and end in the statement); names are QNAME elements
     /// with one IDENTIFIER per part (value as written, dbvalue as the catalog keeps it).
     /// Anything else is Unknown.
@@ -38,6 +38,11 @@ namespace Quest.QP5
                 {
                     chunk.Add(CreateView(k));
                     return ChunkTypes.CreateView;
+                }
+                if (Is(k, "TRIGGER"))
+                {
+                    chunk.Add(CreateTrigger(k));
+                    return ChunkTypes.CreateTrigger;
                 }
                 if (Is(k, "SCHEMA"))
                 {

@@ -25,7 +25,7 @@ namespace DorleRia.Schema.DB2.DBModel.Loader.DDL
 
         public override SQLObject ReadSQLObjectType()
         {
-            return SQLObject.DB2Function;
+            return SQLObject.Function;
         }
 
         private void FillNode(CNS2Function_UDB node)

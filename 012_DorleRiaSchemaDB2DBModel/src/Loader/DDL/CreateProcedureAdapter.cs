@@ -19,7 +19,7 @@ namespace DorleRia.Schema.DB2.DBModel.Loader.DDL {
 
 
 		public override SQLObject ReadSQLObjectType() {
-			return SQLObject.Procedure_UDB;
+			return SQLObject.Procedure;
 		}
 
 		/// <summary>

@@ -56,6 +56,9 @@ namespace DorleRia.Schema.DB2.DBModel.Loader.DDL
                 }
             }
             var eventsPi = ParseInfo.SelectItems("//TRIGGER_BODY/EVENTS");
+            // Cleared first so that loading the statement again (the same node) rebuilds the lists instead of adding to them.
+            node.Events.Clear();
+            node.ColumnsUpdate.Clear();
             foreach (var eventItem in eventsPi)
             {
                 // One EVENTS element can name several events, so each of INSERT, DELETE and UPDATE
