@@ -11,27 +11,14 @@ namespace DorleRia.General.UI.Tests
 {
     public class ColumnMenuTests
     {
-        private static ConnectionOptions Ddl(string text)
-        {
-            string path = Path.Combine(Path.GetTempPath(), "ddl-" + Guid.NewGuid().ToString("N") + ".sql");
-            File.WriteAllText(path, text);
-            return new ConnectionOptions { ConnectionType = ConnectionTypeInd.DDLFile, Path = path, IsFake = true, DbType = "DB2/LINUXX8664" };
-        }
-
-        private static DataGridView FindGrid(Control control)
-        {
-            if (control is DataGridView) return (DataGridView)control;
-            return control.Controls.Cast<Control>().Select(FindGrid).FirstOrDefault(g => g != null);
-        }
-
         /// <summary>A right-click on the report page's Selected header opens its column menu; its Select All ticks every row.</summary>
         [Fact]
         public void ReportPage_SelectedHeaderMenu_SelectAllTicksTheRows()
         {
             var rm = new CNS2RootManager();
             rm.ManageMode = ManageModeInd.ManageModeSync;
-            rm.SetServerFirst(Ddl("CREATE TABLE APP.CUSTOMER (ID INTEGER NOT NULL, NAME VARCHAR(40) NOT NULL);\nCREATE TABLE APP.ORDERS (ORDER_ID INTEGER NOT NULL);"));
-            rm.SetServerSecond(Ddl("CREATE TABLE APP.CUSTOMER (ID INTEGER NOT NULL, NAME VARCHAR(20) NOT NULL);"));
+            rm.SetServerFirst(CompareCommanderTests.Ddl("CREATE TABLE APP.CUSTOMER (ID INTEGER NOT NULL, NAME VARCHAR(40) NOT NULL);\nCREATE TABLE APP.ORDERS (ORDER_ID INTEGER NOT NULL);"));
+            rm.SetServerSecond(CompareCommanderTests.Ddl("CREATE TABLE APP.CUSTOMER (ID INTEGER NOT NULL, NAME VARCHAR(20) NOT NULL);"));
             var filter = (CNS2DDLFilterComponent)rm.FilterComponent;
             filter.Init();
             filter.GetRoutinesOnSource(null);
@@ -50,7 +37,7 @@ namespace DorleRia.General.UI.Tests
                     item.Selected = false;
                     page.Source.Add(item);
                 }
-                DataGridView grid = FindGrid(page);
+                DataGridView grid = ReviewGridTests.FindGrid(page);
                 DataGridViewColumn selected = grid.Columns.Cast<DataGridViewColumn>().Single(c => c.DataPropertyName == "Selected" && c.Visible);
                 grid.FirstDisplayedScrollingColumnIndex = selected.Index;
                 var header = grid.GetCellDisplayRectangle(selected.Index, -1, false);

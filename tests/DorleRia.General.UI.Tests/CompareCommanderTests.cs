@@ -31,7 +31,7 @@ CREATE TABLE APP.ORDERS (
   CONSTRAINT PK_CUSTOMER PRIMARY KEY (ID)
 );";
 
-        private static ConnectionOptions Ddl(string text)
+        internal static ConnectionOptions Ddl(string text)
         {
             string path = Path.Combine(Path.GetTempPath(), "ddl-" + Guid.NewGuid().ToString("N") + ".sql");
             File.WriteAllText(path, text);

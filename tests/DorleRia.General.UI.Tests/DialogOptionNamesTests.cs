@@ -9,13 +9,6 @@ namespace DorleRia.General.UI.Tests
 {
     public class DialogOptionNamesTests
     {
-        private static ConnectionOptions Ddl(string text)
-        {
-            string path = Path.Combine(Path.GetTempPath(), "ddl-" + Guid.NewGuid().ToString("N") + ".sql");
-            File.WriteAllText(path, text);
-            return new ConnectionOptions { ConnectionType = ConnectionTypeInd.DDLFile, Path = path, IsFake = true, DbType = "DB2/LINUXX8664" };
-        }
-
         private static CompareStatus CustomerStatus(bool ignoreRemarks)
         {
             var rm = new CNS2RootManager();
@@ -23,8 +16,8 @@ namespace DorleRia.General.UI.Tests
             var settings = new PropertySettings();
             settings.CommonPL.IgnoreRemarks = ignoreRemarks;
             settings.CommonPL.Save(rm.PLSettings);
-            rm.SetServerFirst(Ddl("CREATE TABLE APP.CUSTOMER (ID INTEGER NOT NULL);\nCOMMENT ON TABLE APP.CUSTOMER IS 'people';"));
-            rm.SetServerSecond(Ddl("CREATE TABLE APP.CUSTOMER (ID INTEGER NOT NULL);\nCOMMENT ON TABLE APP.CUSTOMER IS 'clients';"));
+            rm.SetServerFirst(CompareCommanderTests.Ddl("CREATE TABLE APP.CUSTOMER (ID INTEGER NOT NULL);\nCOMMENT ON TABLE APP.CUSTOMER IS 'people';"));
+            rm.SetServerSecond(CompareCommanderTests.Ddl("CREATE TABLE APP.CUSTOMER (ID INTEGER NOT NULL);\nCOMMENT ON TABLE APP.CUSTOMER IS 'clients';"));
             var filter = (CNS2DDLFilterComponent)rm.FilterComponent;
             filter.Init();
             filter.GetRoutinesOnSource(null);

@@ -12,13 +12,6 @@ namespace DorleRia.General.UI.Tests
 {
     public class OptionsDialogTests
     {
-        private static ConnectionOptions Ddl(string text)
-        {
-            string path = Path.Combine(Path.GetTempPath(), "ddl-" + Guid.NewGuid().ToString("N") + ".sql");
-            File.WriteAllText(path, text);
-            return new ConnectionOptions { ConnectionType = ConnectionTypeInd.DDLFile, Path = path, IsFake = true, DbType = "DB2/LINUXX8664" };
-        }
-
         /// <summary>
         /// The wizard's options dialog saves "use data preservation" and "always generate data manipulation
         /// commands/utilities" on: the sync script exports a recreated table's rows before the drop and imports them.
@@ -32,8 +25,8 @@ namespace DorleRia.General.UI.Tests
             settings.CommonPL.UseDataPreservation = true;
             settings.CommonPL.AlwaysGenerateDmlComands = true;
             settings.CommonPL.Save(rm.PLSettings);
-            rm.SetServerFirst(Ddl("CREATE TABLE APP.CUSTOMER (ID INTEGER NOT NULL, NAME VARCHAR(50) NOT NULL, CITY VARCHAR(30));"));
-            rm.SetServerSecond(Ddl("CREATE TABLE APP.CUSTOMER (ID INTEGER NOT NULL, NAME VARCHAR(80) NOT NULL);"));
+            rm.SetServerFirst(CompareCommanderTests.Ddl("CREATE TABLE APP.CUSTOMER (ID INTEGER NOT NULL, NAME VARCHAR(50) NOT NULL, CITY VARCHAR(30));"));
+            rm.SetServerSecond(CompareCommanderTests.Ddl("CREATE TABLE APP.CUSTOMER (ID INTEGER NOT NULL, NAME VARCHAR(80) NOT NULL);"));
             var filter = (CNS2DDLFilterComponent)rm.FilterComponent;
             filter.Init();
             filter.GetRoutinesOnSource(null);
@@ -55,7 +48,7 @@ namespace DorleRia.General.UI.Tests
         public void AdvancedOptionsOk_RowsTakenIntoSettings()
         {
             var rm = new CNS2RootManager();
-            rm.SetServerFirst(Ddl("CREATE TABLE APP.T1 (ID INTEGER NOT NULL);"));
+            rm.SetServerFirst(CompareCommanderTests.Ddl("CREATE TABLE APP.T1 (ID INTEGER NOT NULL);"));
             var pl = new CNSPLSettings();
             pl.SetOption(PlOptionIdx.UseDataPreservation, true);
             using (var form = new Form())

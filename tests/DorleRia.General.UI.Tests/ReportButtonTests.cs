@@ -9,13 +9,6 @@ namespace DorleRia.General.UI.Tests
 {
     public class ReportButtonTests
     {
-        private static ConnectionOptions Ddl(string text)
-        {
-            string path = Path.Combine(Path.GetTempPath(), "ddl-" + Guid.NewGuid().ToString("N") + ".sql");
-            File.WriteAllText(path, text);
-            return new ConnectionOptions { ConnectionType = ConnectionTypeInd.DDLFile, Path = path, IsFake = true, DbType = "DB2/LINUXX8664" };
-        }
-
         private static ToolStripItem FindEntry(Control control, string name)
         {
             var strip = control as ToolStrip;
@@ -41,8 +34,8 @@ namespace DorleRia.General.UI.Tests
         {
             var rm = new CNS2RootManager();
             rm.ManageMode = ManageModeInd.ManageModeSync;
-            rm.SetServerFirst(Ddl("CREATE TABLE APP.CUSTOMER (ID INTEGER NOT NULL, NAME VARCHAR(40) NOT NULL);\nCREATE TABLE APP.ORDERS (ORDER_ID INTEGER NOT NULL);"));
-            rm.SetServerSecond(Ddl("CREATE TABLE APP.CUSTOMER (ID INTEGER NOT NULL, NAME VARCHAR(20) NOT NULL);"));
+            rm.SetServerFirst(CompareCommanderTests.Ddl("CREATE TABLE APP.CUSTOMER (ID INTEGER NOT NULL, NAME VARCHAR(40) NOT NULL);\nCREATE TABLE APP.ORDERS (ORDER_ID INTEGER NOT NULL);"));
+            rm.SetServerSecond(CompareCommanderTests.Ddl("CREATE TABLE APP.CUSTOMER (ID INTEGER NOT NULL, NAME VARCHAR(20) NOT NULL);"));
             var filter = (CNS2DDLFilterComponent)rm.FilterComponent;
             filter.Init();
             filter.GetRoutinesOnSource(null);

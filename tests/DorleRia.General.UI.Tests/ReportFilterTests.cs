@@ -10,19 +10,6 @@ namespace DorleRia.General.UI.Tests
 {
     public class ReportFilterTests
     {
-        private static ConnectionOptions Ddl(string text)
-        {
-            string path = Path.Combine(Path.GetTempPath(), "ddl-" + Guid.NewGuid().ToString("N") + ".sql");
-            File.WriteAllText(path, text);
-            return new ConnectionOptions { ConnectionType = ConnectionTypeInd.DDLFile, Path = path, IsFake = true, DbType = "DB2/LINUXX8664" };
-        }
-
-        private static DataGridView FindGrid(Control control)
-        {
-            if (control is DataGridView) return (DataGridView)control;
-            return control.Controls.Cast<Control>().Select(FindGrid).FirstOrDefault(g => g != null);
-        }
-
         /// <summary>
         /// The report page's filter buttons: with "equal" or "source only" off, the compare's identical or
         /// dropped objects leave the grid; on again, they come back.
@@ -32,8 +19,8 @@ namespace DorleRia.General.UI.Tests
         {
             var rm = new CNS2RootManager();
             rm.ManageMode = ManageModeInd.ManageModeSync;
-            rm.SetServerFirst(Ddl("CREATE TABLE APP.CUSTOMER (ID INTEGER NOT NULL, NAME VARCHAR(40) NOT NULL);\nCREATE TABLE APP.ITEM (ID INTEGER NOT NULL);\nCREATE TABLE APP.ORDERS (ORDER_ID INTEGER NOT NULL);"));
-            rm.SetServerSecond(Ddl("CREATE TABLE APP.CUSTOMER (ID INTEGER NOT NULL, NAME VARCHAR(20) NOT NULL);\nCREATE TABLE APP.ITEM (ID INTEGER NOT NULL);"));
+            rm.SetServerFirst(CompareCommanderTests.Ddl("CREATE TABLE APP.CUSTOMER (ID INTEGER NOT NULL, NAME VARCHAR(40) NOT NULL);\nCREATE TABLE APP.ITEM (ID INTEGER NOT NULL);\nCREATE TABLE APP.ORDERS (ORDER_ID INTEGER NOT NULL);"));
+            rm.SetServerSecond(CompareCommanderTests.Ddl("CREATE TABLE APP.CUSTOMER (ID INTEGER NOT NULL, NAME VARCHAR(20) NOT NULL);\nCREATE TABLE APP.ITEM (ID INTEGER NOT NULL);"));
             var filter = (CNS2DDLFilterComponent)rm.FilterComponent;
             filter.Init();
             filter.GetRoutinesOnSource(null);
@@ -48,7 +35,7 @@ namespace DorleRia.General.UI.Tests
                 form.Show();
                 foreach (ReportItem item in Report.PrepareReportItems(rm))
                     page.Source.Add(item);
-                DataGridView grid = FindGrid(page);
+                DataGridView grid = ReviewGridTests.FindGrid(page);
                 Func<string> shown = () => string.Join(",", grid.Rows.Cast<DataGridViewRow>().Where(r => r.Visible)
                     .Select(r => ((ReportItem)r.DataBoundItem).SourceName).OrderBy(n => n));
 

@@ -8,13 +8,6 @@ namespace DorleRia.General.UI.Tests
 {
     public class ReportTests
     {
-        private static ConnectionOptions Ddl(string text)
-        {
-            string path = Path.Combine(Path.GetTempPath(), "ddl-" + Guid.NewGuid().ToString("N") + ".sql");
-            File.WriteAllText(path, text);
-            return new ConnectionOptions { ConnectionType = ConnectionTypeInd.DDLFile, Path = path, IsFake = true, DbType = "DB2/LINUXX8664" };
-        }
-
         /// <summary>
         /// The compare report file: its summary counts each object type's pairs by status
         /// (different, equal, source only, target only, total).
@@ -24,8 +17,8 @@ namespace DorleRia.General.UI.Tests
         {
             var rm = new CNS2RootManager();
             rm.ManageMode = ManageModeInd.ManageModeSync;
-            rm.SetServerFirst(Ddl("CREATE TABLE APP.CUSTOMER (ID INTEGER NOT NULL, NAME VARCHAR(40) NOT NULL, CONSTRAINT PK_CUSTOMER PRIMARY KEY (ID));\nCREATE TABLE APP.ORDERS (ORDER_ID INTEGER NOT NULL);"));
-            rm.SetServerSecond(Ddl("CREATE TABLE APP.CUSTOMER (ID INTEGER NOT NULL, NAME VARCHAR(20) NOT NULL, CONSTRAINT PK_CUSTOMER PRIMARY KEY (ID));"));
+            rm.SetServerFirst(CompareCommanderTests.Ddl("CREATE TABLE APP.CUSTOMER (ID INTEGER NOT NULL, NAME VARCHAR(40) NOT NULL, CONSTRAINT PK_CUSTOMER PRIMARY KEY (ID));\nCREATE TABLE APP.ORDERS (ORDER_ID INTEGER NOT NULL);"));
+            rm.SetServerSecond(CompareCommanderTests.Ddl("CREATE TABLE APP.CUSTOMER (ID INTEGER NOT NULL, NAME VARCHAR(20) NOT NULL, CONSTRAINT PK_CUSTOMER PRIMARY KEY (ID));"));
             var filter = (CNS2DDLFilterComponent)rm.FilterComponent;
             filter.Init();
             filter.GetRoutinesOnSource(null);

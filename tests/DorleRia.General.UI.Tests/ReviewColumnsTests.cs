@@ -11,12 +11,6 @@ namespace DorleRia.General.UI.Tests
 {
     public class ReviewColumnsTests
     {
-        private static DataGridView FindGrid(Control control)
-        {
-            if (control is DataGridView) return (DataGridView)control;
-            return control.Controls.Cast<Control>().Select(FindGrid).FirstOrDefault(g => g != null);
-        }
-
         /// <summary>The review grid's Type column shows each script object's kind, named as the type lists name it.</summary>
         [Fact]
         public void ReviewGrid_TypeColumn_ShowsTheObjectKinds()
@@ -36,7 +30,7 @@ namespace DorleRia.General.UI.Tests
                 form.Show();
                 review.DataSource = filter.GetIDsListPreview();
 
-                DataGridView grid = FindGrid(review);
+                DataGridView grid = ReviewGridTests.FindGrid(review);
                 DataGridViewColumn name = grid.Columns.Cast<DataGridViewColumn>().Single(c => c.DataPropertyName == "Name" && c.Visible);
                 DataGridViewColumn type = grid.Columns.Cast<DataGridViewColumn>().Single(c => c.DataPropertyName == "DisplayType" && c.Visible);
                 var kinds = grid.Rows.Cast<DataGridViewRow>().Where(r => r.Visible)

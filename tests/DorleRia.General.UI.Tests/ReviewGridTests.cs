@@ -10,7 +10,7 @@ namespace DorleRia.General.UI.Tests
 {
     public class ReviewGridTests
     {
-        private static DataGridView FindGrid(Control control)
+        internal static DataGridView FindGrid(Control control)
         {
             if (control is DataGridView) return (DataGridView)control;
             return control.Controls.Cast<Control>().Select(FindGrid).FirstOrDefault(g => g != null);
@@ -52,8 +52,8 @@ namespace DorleRia.General.UI.Tests
         {
             var rm = new CNS2RootManager();
             rm.ManageMode = ManageModeInd.ManageModeSync;
-            rm.SetServerFirst(Ddl("CREATE TABLE APP.CUSTOMER (ID INTEGER NOT NULL, NAME VARCHAR(40) NOT NULL);\nCREATE TABLE APP.ORDERS (ORDER_ID INTEGER NOT NULL);"));
-            rm.SetServerSecond(Ddl("CREATE TABLE APP.CUSTOMER (ID INTEGER NOT NULL, NAME VARCHAR(20) NOT NULL);"));
+            rm.SetServerFirst(CompareCommanderTests.Ddl("CREATE TABLE APP.CUSTOMER (ID INTEGER NOT NULL, NAME VARCHAR(40) NOT NULL);\nCREATE TABLE APP.ORDERS (ORDER_ID INTEGER NOT NULL);"));
+            rm.SetServerSecond(CompareCommanderTests.Ddl("CREATE TABLE APP.CUSTOMER (ID INTEGER NOT NULL, NAME VARCHAR(20) NOT NULL);"));
             var filter = (CNS2DDLFilterComponent)rm.FilterComponent;
             filter.Init();
             filter.GetRoutinesOnSource(null);
@@ -78,13 +78,6 @@ namespace DorleRia.General.UI.Tests
                 page.ShowTargetOnly = false;
                 Assert.Equal("", diff.StringA + diff.StringB);
             }
-        }
-
-        private static ConnectionOptions Ddl(string text)
-        {
-            string path = Path.Combine(Path.GetTempPath(), "ddl-" + Guid.NewGuid().ToString("N") + ".sql");
-            File.WriteAllText(path, text);
-            return new ConnectionOptions { ConnectionType = ConnectionTypeInd.DDLFile, Path = path, IsFake = true, DbType = "DB2/LINUXX8664" };
         }
 
         private static T Find<T>(Control control) where T : Control

@@ -9,13 +9,6 @@ namespace DorleRia.Schema.DB2.DBModel.Tests
 {
     public class DataMovementTests
     {
-        private static string WriteScript(string text)
-        {
-            string path = Path.Combine(Path.GetTempPath(), "ddl-" + Guid.NewGuid().ToString("N") + ".sql");
-            File.WriteAllText(path, text);
-            return path;
-        }
-
         /// <summary>
         /// A table the sync must drop and create again (a column narrowed), with the wizard's "use data preservation"
         /// and "always generate data manipulation commands/utilities" options on: its rows are exported from the
@@ -24,19 +17,12 @@ namespace DorleRia.Schema.DB2.DBModel.Tests
         [Fact]
         public void SyncScript_RecreatedTableExportsAndImportsItsData()
         {
-            var rm = new CNS2RootManager();
-            rm.ManageMode = ManageModeInd.ManageModeSync;
-            rm.PLSettings.SetOption(PlOptionIdx.UseDataPreservation, true);
-            rm.PLSettings.SetOption(PlOptionIdx.AlwaysGenerateDmlCommands, true);
-            rm.SetServerFirst(new ConnectionOptions { ConnectionType = ConnectionTypeInd.DDLFile, Path = WriteScript("CREATE TABLE APP.CUSTOMER (ID INTEGER NOT NULL, NAME VARCHAR(50) NOT NULL, CITY VARCHAR(30));"), IsFake = true, DbType = "DB2/LINUXX8664" });
-            rm.SetServerSecond(new ConnectionOptions { ConnectionType = ConnectionTypeInd.DDLFile, Path = WriteScript("CREATE TABLE APP.CUSTOMER (ID INTEGER NOT NULL, NAME VARCHAR(80) NOT NULL);"), IsFake = true, DbType = "DB2/LINUXX8664" });
-            var filter = (CNS2DDLFilterComponent)rm.FilterComponent;
-            filter.Init();
-            filter.GetRoutinesOnSource(null);
-            filter.RefreshList();
-            rm.SyncIdList = filter.GetCheckedIDsListSource(false);
-            rm.LoadModel(null, true);
-            rm.GetRootPair().Fill();
+            var rm = DdlCompareTests.Load("CREATE TABLE APP.CUSTOMER (ID INTEGER NOT NULL, NAME VARCHAR(50) NOT NULL, CITY VARCHAR(30));",
+                "CREATE TABLE APP.CUSTOMER (ID INTEGER NOT NULL, NAME VARCHAR(80) NOT NULL);", r =>
+                {
+                    r.PLSettings.SetOption(PlOptionIdx.UseDataPreservation, true);
+                    r.PLSettings.SetOption(PlOptionIdx.AlwaysGenerateDmlCommands, true);
+                });
             string script = rm.ScriptGenerate(true, null).Text.Replace("\r\n", "\n");
 
             Match export = Regex.Match(script, @"EXPORT TO '(%DATA_PATH%\\APP_CUSTOMER_\d+\.ixf)'\n\tOF IXF\n\tSELECT ID, NAME FROM ""APP"".""CUSTOMER""");

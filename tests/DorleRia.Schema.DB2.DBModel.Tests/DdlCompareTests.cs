@@ -36,11 +36,15 @@ CREATE INDEX APP.IX_ORDERS_CUST ON APP.ORDERS (CUSTOMER_ID DESC) INCLUDE (AMOUNT
             return path;
         }
 
-        /// <summary>Two DDL scripts as source and target models, the source's objects selected (as the compare wizard does).</summary>
-        private static CNS2RootManager Load(string source, string target)
+        /// <summary>
+        /// Two DDL scripts as source and target models, the source's objects selected (as the compare wizard does);
+        /// options, when given, are set before the models load.
+        /// </summary>
+        internal static CNS2RootManager Load(string source, string target, Action<CNS2RootManager> options = null)
         {
             var rm = new CNS2RootManager();
             rm.ManageMode = ManageModeInd.ManageModeSync;
+            options?.Invoke(rm);
             rm.SetServerFirst(new ConnectionOptions { ConnectionType = ConnectionTypeInd.DDLFile, Path = WriteScript(source), IsFake = true, DbType = "DB2/LINUXX8664" });
             rm.SetServerSecond(new ConnectionOptions { ConnectionType = ConnectionTypeInd.DDLFile, Path = WriteScript(target), IsFake = true, DbType = "DB2/LINUXX8664" });
             var filter = (CNS2DDLFilterComponent)rm.FilterComponent;

@@ -8,30 +8,13 @@ namespace DorleRia.Schema.DB2.DBModel.Tests
 {
     public class TriggerRoutineCompareTests
     {
-        private static ConnectionOptions Ddl(string text)
-        {
-            string path = Path.Combine(Path.GetTempPath(), "ddl-" + Guid.NewGuid().ToString("N") + ".sql");
-            File.WriteAllText(path, text);
-            return new ConnectionOptions { ConnectionType = ConnectionTypeInd.DDLFile, Path = path, IsFake = true, DbType = "DB2/LINUXX8664" };
-        }
-
         /// <summary>A trigger whose body changed between two DDL scripts is dropped and created again with the source's body.</summary>
         [Fact]
         public void SyncScript_ChangedTriggerIsCreatedAgain()
         {
             const string tables = "CREATE TABLE APP.CUSTOMER (ID INTEGER NOT NULL, NAME VARCHAR(50));\nCREATE TABLE APP.AUDIT (ID INTEGER);\n";
             const string trigger = "CREATE TRIGGER APP.CUST_INS AFTER INSERT ON APP.CUSTOMER REFERENCING NEW AS N FOR EACH ROW ";
-            var rm = new CNS2RootManager();
-            rm.ManageMode = ManageModeInd.ManageModeSync;
-            rm.SetServerFirst(Ddl(tables + trigger + "INSERT INTO APP.AUDIT VALUES (N.ID + 1);"));
-            rm.SetServerSecond(Ddl(tables + trigger + "INSERT INTO APP.AUDIT VALUES (N.ID);"));
-            var filter = (CNS2DDLFilterComponent)rm.FilterComponent;
-            filter.Init();
-            filter.GetRoutinesOnSource(null);
-            filter.RefreshList();
-            rm.SyncIdList = filter.GetCheckedIDsListSource(false);
-            rm.LoadModel(null, true);
-            rm.GetRootPair().Fill();
+            var rm = DdlCompareTests.Load(tables + trigger + "INSERT INTO APP.AUDIT VALUES (N.ID + 1);", tables + trigger + "INSERT INTO APP.AUDIT VALUES (N.ID);");
             string script = rm.ScriptGenerate(true, null).Text;
 
             Assert.Contains("DROP TRIGGER APP.CUST_INS", script);
