@@ -231,7 +231,7 @@ namespace Quest.Toad.MySQL.Debugger
 
 						bool moreEnd;
 						// A body that is a single statement is wrapped in BEGIN ... END so that
-						// the trace calls can precede it. The matching END is appended at the end.
+						// the trace calls can precede it. The statement's ";" and the matching END are appended at the end.
 						if (statements[0].Element.Name != "BLOCK") 	{
 							moreEnd = true;
 							chunk.Append("BEGIN ");
@@ -597,7 +597,7 @@ namespace Quest.Toad.MySQL.Debugger
 						if (lastOffset < code.Length)
 							chunk.Append(code.Substring(lastOffset));
                         if (moreEnd)
-                            chunk.Append("END"); 
+                            chunk.Append(";\r\nEND"); 
                         return chunk.ToString();
 					}
 				}

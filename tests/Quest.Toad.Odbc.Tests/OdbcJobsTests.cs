@@ -1,6 +1,8 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
 using Quest.FastData;
 using Quest.Toad.Db;
 using Quest.Toad.MySQL.Debugger;
@@ -17,6 +19,7 @@ namespace Quest.Toad.Odbc.Tests
     ///   customer_id int, amount numeric(10,2))), TOAD_PG_USER, TOAD_PG_PASSWORD;
     ///   TOAD_MARIA_DSN (an ODBC DSN of a MariaDB database holding table customer with rows, and
     ///   procedure add_order), TOAD_MARIA_USER, TOAD_MARIA_PASSWORD;
+    ///   the MySQL debugger test reaches that server at 127.0.0.1 (its @@port) through the host's MySQL provider and makes database dbgtest;
     ///   ODBCINI when the DSNs are not in the default odbc.ini; DISPLAY (an X server, e.g. Xvfb) for the editors.
     /// A test whose DSN variable is not set fails with a message naming it.
     /// </summary>
@@ -150,6 +153,46 @@ namespace Quest.Toad.Odbc.Tests
                     Assert.Equal(expected, name);
                 }
                 Assert.Equal(40, name.Length);
+            }
+        }
+
+        [Fact]
+        public void MySqlDebuggerCommandInstrumentsTheSelectedProcedure()
+        {
+            MethodInfo instrument = Loader().Commands.Single(c => c.Key == "MySQL debugger: Instrument routine").Value;
+            object port;
+            using (Connection odbc = Connect("Odbc", "TOAD_MARIA"))
+                port = odbc.QueryScalar("select @@port");
+            using (Connection conn = DesktopStart.Batch.Connect("MySQL", null, new[] { "Host=127.0.0.1", "Port=" + port,
+                "UserName=" + Env("TOAD_MARIA_USER"), "Password=" + Quest.Toad.Util.Encryption.Encrypt(Env("TOAD_MARIA_PASSWORD")) }))
+            {
+                conn.Execute("drop database if exists dbgtest");
+                conn.Execute("create database dbgtest");
+                var dialogs = new Timer { Interval = 200 };
+                dialogs.Tick += (s, e) => { foreach (Form f in Application.OpenForms.Cast<Form>().Where(f => f.Modal && f.GetType().Name.Contains("MessageBox")).ToList()) f.Close(); };
+                try
+                {
+                    conn.Execute("create procedure dbgtest.half(in v int, out r int)\nset r = v div 2");
+                    conn.Execute("create procedure dbgtest.calc(in a int, out res int)\nbegin\n  declare x int default a + 1;\n  if x > 2 then\n    call half(x, res);\n"
+                        + "  else\n    set res = 0;\n  end if;\nend");
+                    ITrl calc = DesktopStart.Batch.Find(conn, "dbgtest/calc");
+                    dialogs.Start();
+                    instrument.Invoke(null, new object[] { null, new[] { calc } });
+
+                    FastTable lines = conn.QueryTable("select line from questsoftware.DEBUGTARGET where db = 'dbgtest' and name = 'calc' order by line");
+                    Assert.Equal(new[] { 4, 5, 6, 7, 8, 9 }, lines.Rows.Select(r => Convert.ToInt32(r[0])));
+                    conn.Execute("call questdebug." + MySQLDebugInstrumentation.InstrumentedName(calc) + "(5, @res)");
+                    Assert.Equal(3L, Convert.ToInt64(conn.QueryScalar("select @res")));
+                    // the trace of this session's last call: calc's lines, the instrumented call of half and its line
+                    FastTable trace = conn.QueryTable("select kind, name, line from questsoftware.DEBUGLOG where session = connection_id() and kind in ('ENTER', 'TRACE') order by id");
+                    Assert.Equal("ENTER calc ,TRACE calc 4,TRACE calc 5,ENTER half ,TRACE half 2,TRACE calc 6,TRACE calc 9",
+                        string.Join(",", trace.Rows.Skip(trace.Rows.Count - 7).Select(r => r[0] + " " + r[1] + " " + r[2])));
+                }
+                finally
+                {
+                    dialogs.Dispose();
+                    conn.Execute("drop database dbgtest");
+                }
             }
         }
     }

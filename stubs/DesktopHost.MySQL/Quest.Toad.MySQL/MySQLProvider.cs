@@ -4,6 +4,7 @@ using System.Collections.Generic;
 using MySql.Data.MySqlClient;
 using Quest.Toad.ConnectionManager;
 using Quest.Toad.Db;
+using Quest.Toad.Trl;
 using Quest.Toad.Util;
 
 namespace Quest.Toad.MySQL
@@ -12,6 +13,11 @@ namespace Quest.Toad.MySQL
     public class MySQLProvider : Provider
     {
         public const string BusinessConnectionCategory = "Business";
+
+        static MySQLProvider()
+        {
+            TrlScheme.RegisterSchemeHandler("mysql", new MySQLScheme());
+        }
 
         public override string Scheme { get { return "mysql"; } }
         public override string Type { get { return "MySQL"; } }
