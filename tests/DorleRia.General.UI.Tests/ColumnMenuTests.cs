@@ -1,10 +1,10 @@
 using System;
-using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
 using DorleRia.Schema.Common.PlInterfaces;
 using DorleRia.Schema.DB2.DBModel;
+using DorleRia.Schema.DB2.DBModel.Tests;
 using Xunit;
 
 namespace DorleRia.General.UI.Tests
@@ -15,16 +15,8 @@ namespace DorleRia.General.UI.Tests
         [Fact]
         public void ReportPage_SelectedHeaderMenu_SelectAllTicksTheRows()
         {
-            var rm = new CNS2RootManager();
-            rm.ManageMode = ManageModeInd.ManageModeSync;
-            rm.SetServerFirst(CompareCommanderTests.Ddl("CREATE TABLE APP.CUSTOMER (ID INTEGER NOT NULL, NAME VARCHAR(40) NOT NULL);\nCREATE TABLE APP.ORDERS (ORDER_ID INTEGER NOT NULL);"));
-            rm.SetServerSecond(CompareCommanderTests.Ddl("CREATE TABLE APP.CUSTOMER (ID INTEGER NOT NULL, NAME VARCHAR(20) NOT NULL);"));
-            var filter = (CNS2DDLFilterComponent)rm.FilterComponent;
-            filter.Init();
-            filter.GetRoutinesOnSource(null);
-            filter.RefreshList();
-            rm.SyncIdList = filter.GetCheckedIDsListSource(false);
-            rm.LoadModel(null, true);
+            var rm = DdlCompareTests.Load("CREATE TABLE APP.CUSTOMER (ID INTEGER NOT NULL, NAME VARCHAR(40) NOT NULL);\nCREATE TABLE APP.ORDERS (ORDER_ID INTEGER NOT NULL);",
+                "CREATE TABLE APP.CUSTOMER (ID INTEGER NOT NULL, NAME VARCHAR(20) NOT NULL);");
 
             using (var form = new Form { Width = 900, Height = 600 })
             {

@@ -1,8 +1,8 @@
 using System;
-using System.IO;
 using System.Linq;
 using DorleRia.Schema.Common.PlInterfaces;
 using DorleRia.Schema.DB2.DBModel;
+using DorleRia.Schema.DB2.DBModel.Tests;
 using Xunit;
 
 namespace DorleRia.General.UI.Tests
@@ -11,20 +11,13 @@ namespace DorleRia.General.UI.Tests
     {
         private static CompareStatus CustomerStatus(bool ignoreRemarks)
         {
-            var rm = new CNS2RootManager();
-            rm.ManageMode = ManageModeInd.ManageModeSync;
-            var settings = new PropertySettings();
-            settings.CommonPL.IgnoreRemarks = ignoreRemarks;
-            settings.CommonPL.Save(rm.PLSettings);
-            rm.SetServerFirst(CompareCommanderTests.Ddl("CREATE TABLE APP.CUSTOMER (ID INTEGER NOT NULL);\nCOMMENT ON TABLE APP.CUSTOMER IS 'people';"));
-            rm.SetServerSecond(CompareCommanderTests.Ddl("CREATE TABLE APP.CUSTOMER (ID INTEGER NOT NULL);\nCOMMENT ON TABLE APP.CUSTOMER IS 'clients';"));
-            var filter = (CNS2DDLFilterComponent)rm.FilterComponent;
-            filter.Init();
-            filter.GetRoutinesOnSource(null);
-            filter.RefreshList();
-            rm.SyncIdList = filter.GetCheckedIDsListSource(false);
-            rm.LoadModel(null, true);
-            rm.GetRootPair().Fill();
+            var rm = DdlCompareTests.Load("CREATE TABLE APP.CUSTOMER (ID INTEGER NOT NULL);\nCOMMENT ON TABLE APP.CUSTOMER IS 'people';",
+                "CREATE TABLE APP.CUSTOMER (ID INTEGER NOT NULL);\nCOMMENT ON TABLE APP.CUSTOMER IS 'clients';", r =>
+                {
+                    var settings = new PropertySettings();
+                    settings.CommonPL.IgnoreRemarks = ignoreRemarks;
+                    settings.CommonPL.Save(r.PLSettings);
+                });
             return rm.GetFullPairList().Single(p => p.FullID.Name == "CUSTOMER").GetCompareStatus();
         }
 

@@ -6,6 +6,7 @@ using DorleRia.General.UI.MigrationWizard.Controls;
 using DorleRia.Schema.Common.Pl;
 using DorleRia.Schema.Common.PlInterfaces;
 using DorleRia.Schema.DB2.DBModel;
+using DorleRia.Schema.DB2.DBModel.Tests;
 using Xunit;
 
 namespace DorleRia.General.UI.Tests
@@ -19,21 +20,14 @@ namespace DorleRia.General.UI.Tests
         [Fact]
         public void DataPreservationFromTheDialog_RecreatedTableExportedAndImported()
         {
-            var rm = new CNS2RootManager();
-            rm.ManageMode = ManageModeInd.ManageModeSync;
-            var settings = new PropertySettings();
-            settings.CommonPL.UseDataPreservation = true;
-            settings.CommonPL.AlwaysGenerateDmlComands = true;
-            settings.CommonPL.Save(rm.PLSettings);
-            rm.SetServerFirst(CompareCommanderTests.Ddl("CREATE TABLE APP.CUSTOMER (ID INTEGER NOT NULL, NAME VARCHAR(50) NOT NULL, CITY VARCHAR(30));"));
-            rm.SetServerSecond(CompareCommanderTests.Ddl("CREATE TABLE APP.CUSTOMER (ID INTEGER NOT NULL, NAME VARCHAR(80) NOT NULL);"));
-            var filter = (CNS2DDLFilterComponent)rm.FilterComponent;
-            filter.Init();
-            filter.GetRoutinesOnSource(null);
-            filter.RefreshList();
-            rm.SyncIdList = filter.GetCheckedIDsListSource(false);
-            rm.LoadModel(null, true);
-            rm.GetRootPair().Fill();
+            var rm = DdlCompareTests.Load("CREATE TABLE APP.CUSTOMER (ID INTEGER NOT NULL, NAME VARCHAR(50) NOT NULL, CITY VARCHAR(30));",
+                "CREATE TABLE APP.CUSTOMER (ID INTEGER NOT NULL, NAME VARCHAR(80) NOT NULL);", r =>
+                {
+                    var settings = new PropertySettings();
+                    settings.CommonPL.UseDataPreservation = true;
+                    settings.CommonPL.AlwaysGenerateDmlComands = true;
+                    settings.CommonPL.Save(r.PLSettings);
+                });
             string script = rm.ScriptGenerate(true, null).Text;
 
             Assert.Contains("SELECT ID, NAME FROM \"APP\".\"CUSTOMER\"", script);

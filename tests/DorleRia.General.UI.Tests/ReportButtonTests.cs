@@ -3,6 +3,7 @@ using System.IO;
 using System.Windows.Forms;
 using DorleRia.Schema.Common.PlInterfaces;
 using DorleRia.Schema.DB2.DBModel;
+using DorleRia.Schema.DB2.DBModel.Tests;
 using Xunit;
 
 namespace DorleRia.General.UI.Tests
@@ -32,16 +33,8 @@ namespace DorleRia.General.UI.Tests
         [Fact]
         public void ReportButton_ShownOnTheToolbar_RunsTheHandlerThatSavesTheReport()
         {
-            var rm = new CNS2RootManager();
-            rm.ManageMode = ManageModeInd.ManageModeSync;
-            rm.SetServerFirst(CompareCommanderTests.Ddl("CREATE TABLE APP.CUSTOMER (ID INTEGER NOT NULL, NAME VARCHAR(40) NOT NULL);\nCREATE TABLE APP.ORDERS (ORDER_ID INTEGER NOT NULL);"));
-            rm.SetServerSecond(CompareCommanderTests.Ddl("CREATE TABLE APP.CUSTOMER (ID INTEGER NOT NULL, NAME VARCHAR(20) NOT NULL);"));
-            var filter = (CNS2DDLFilterComponent)rm.FilterComponent;
-            filter.Init();
-            filter.GetRoutinesOnSource(null);
-            filter.RefreshList();
-            rm.SyncIdList = filter.GetCheckedIDsListSource(false);
-            rm.LoadModel(null, true);
+            var rm = DdlCompareTests.Load("CREATE TABLE APP.CUSTOMER (ID INTEGER NOT NULL, NAME VARCHAR(40) NOT NULL);\nCREATE TABLE APP.ORDERS (ORDER_ID INTEGER NOT NULL);",
+                "CREATE TABLE APP.CUSTOMER (ID INTEGER NOT NULL, NAME VARCHAR(20) NOT NULL);");
             string file = Path.Combine(Path.GetTempPath(), "report-" + Guid.NewGuid().ToString("N") + ".csv");
 
             using (var document = new WizardDocumentForm())

@@ -1,9 +1,9 @@
 using System;
-using System.IO;
 using System.Linq;
 using System.Windows.Forms;
 using DorleRia.Schema.Common.PlInterfaces;
 using DorleRia.Schema.DB2.DBModel;
+using DorleRia.Schema.DB2.DBModel.Tests;
 using Xunit;
 
 namespace DorleRia.General.UI.Tests
@@ -17,24 +17,12 @@ namespace DorleRia.General.UI.Tests
         [Fact]
         public void FilterButtons_HideAndShowTheRowsOfTheirStatus()
         {
-            var rm = new CNS2RootManager();
-            rm.ManageMode = ManageModeInd.ManageModeSync;
-            rm.SetServerFirst(CompareCommanderTests.Ddl("CREATE TABLE APP.CUSTOMER (ID INTEGER NOT NULL, NAME VARCHAR(40) NOT NULL);\nCREATE TABLE APP.ITEM (ID INTEGER NOT NULL);\nCREATE TABLE APP.ORDERS (ORDER_ID INTEGER NOT NULL);"));
-            rm.SetServerSecond(CompareCommanderTests.Ddl("CREATE TABLE APP.CUSTOMER (ID INTEGER NOT NULL, NAME VARCHAR(20) NOT NULL);\nCREATE TABLE APP.ITEM (ID INTEGER NOT NULL);"));
-            var filter = (CNS2DDLFilterComponent)rm.FilterComponent;
-            filter.Init();
-            filter.GetRoutinesOnSource(null);
-            filter.RefreshList();
-            rm.SyncIdList = filter.GetCheckedIDsListSource(false);
-            rm.LoadModel(null, true);
+            var rm = DdlCompareTests.Load("CREATE TABLE APP.CUSTOMER (ID INTEGER NOT NULL, NAME VARCHAR(40) NOT NULL);\nCREATE TABLE APP.ITEM (ID INTEGER NOT NULL);\nCREATE TABLE APP.ORDERS (ORDER_ID INTEGER NOT NULL);",
+                "CREATE TABLE APP.CUSTOMER (ID INTEGER NOT NULL, NAME VARCHAR(20) NOT NULL);\nCREATE TABLE APP.ITEM (ID INTEGER NOT NULL);");
 
             using (var form = new Form())
             {
-                var page = new MigrationReportCtrl(new CNSParameters()) { Dock = DockStyle.Fill };
-                form.Controls.Add(page);
-                form.Show();
-                foreach (ReportItem item in Report.PrepareReportItems(rm))
-                    page.Source.Add(item);
+                var page = ReviewGridTests.ShowReport(form, rm);
                 DataGridView grid = ReviewGridTests.FindGrid(page);
                 Func<string> shown = () => string.Join(",", grid.Rows.Cast<DataGridViewRow>().Where(r => r.Visible)
                     .Select(r => ((ReportItem)r.DataBoundItem).SourceName).OrderBy(n => n));

@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using DorleRia.Schema.Common.PlInterfaces;
 using DorleRia.Schema.DB2.DBModel;
+using DorleRia.Schema.DB2.DBModel.Tests;
 using Xunit;
 
 namespace DorleRia.General.UI.Tests
@@ -15,16 +16,8 @@ namespace DorleRia.General.UI.Tests
         [Fact]
         public void SavedReport_SummaryCountsPairsByStatus()
         {
-            var rm = new CNS2RootManager();
-            rm.ManageMode = ManageModeInd.ManageModeSync;
-            rm.SetServerFirst(CompareCommanderTests.Ddl("CREATE TABLE APP.CUSTOMER (ID INTEGER NOT NULL, NAME VARCHAR(40) NOT NULL, CONSTRAINT PK_CUSTOMER PRIMARY KEY (ID));\nCREATE TABLE APP.ORDERS (ORDER_ID INTEGER NOT NULL);"));
-            rm.SetServerSecond(CompareCommanderTests.Ddl("CREATE TABLE APP.CUSTOMER (ID INTEGER NOT NULL, NAME VARCHAR(20) NOT NULL, CONSTRAINT PK_CUSTOMER PRIMARY KEY (ID));"));
-            var filter = (CNS2DDLFilterComponent)rm.FilterComponent;
-            filter.Init();
-            filter.GetRoutinesOnSource(null);
-            filter.RefreshList();
-            rm.SyncIdList = filter.GetCheckedIDsListSource(false);
-            rm.LoadModel(null, true);
+            var rm = DdlCompareTests.Load("CREATE TABLE APP.CUSTOMER (ID INTEGER NOT NULL, NAME VARCHAR(40) NOT NULL, CONSTRAINT PK_CUSTOMER PRIMARY KEY (ID));\nCREATE TABLE APP.ORDERS (ORDER_ID INTEGER NOT NULL);",
+                "CREATE TABLE APP.CUSTOMER (ID INTEGER NOT NULL, NAME VARCHAR(20) NOT NULL, CONSTRAINT PK_CUSTOMER PRIMARY KEY (ID));");
             string file = Path.Combine(Path.GetTempPath(), "report-" + Guid.NewGuid().ToString("N") + ".csv");
 
             // As Report.SaveReport fills and exports it (that takes its version from the entry program).

@@ -1,5 +1,4 @@
 using System;
-using System.IO;
 using System.Linq;
 using System.Windows.Forms;
 using DorleRia.Schema.Common.Pl;
@@ -15,20 +14,9 @@ namespace DorleRia.General.UI.Tests
         [Fact]
         public void ReviewGrid_TypeColumn_ShowsTheObjectKinds()
         {
-            string path = Path.Combine(Path.GetTempPath(), "ddl-" + Guid.NewGuid().ToString("N") + ".sql");
-            File.WriteAllText(path, "CREATE TABLE APP.CUSTOMER (ID INTEGER NOT NULL);\nCREATE VIEW APP.V_CUSTOMER AS SELECT ID FROM APP.CUSTOMER;");
-            var rm = new CNS2RootManager();
-            rm.SetServerFirst(new ConnectionOptions { ConnectionType = ConnectionTypeInd.DDLFile, Path = path, IsFake = true, DbType = "DB2/LINUXX8664" });
-            var filter = (CNS2DDLFilterComponent)rm.FilterComponent;
-            filter.Init();
-            filter.RefreshList();
-
             using (var form = new Form())
             {
-                var review = new MigrationReviewCtrl { Dock = DockStyle.Fill };
-                form.Controls.Add(review);
-                form.Show();
-                review.DataSource = filter.GetIDsListPreview();
+                var review = ReviewGridTests.ShowReview(form, "CREATE TABLE APP.CUSTOMER (ID INTEGER NOT NULL);\nCREATE VIEW APP.V_CUSTOMER AS SELECT ID FROM APP.CUSTOMER;");
 
                 DataGridView grid = ReviewGridTests.FindGrid(review);
                 DataGridViewColumn name = grid.Columns.Cast<DataGridViewColumn>().Single(c => c.DataPropertyName == "Name" && c.Visible);

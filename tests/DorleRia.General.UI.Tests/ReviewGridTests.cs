@@ -1,9 +1,9 @@
 using System;
-using System.IO;
 using System.Linq;
 using System.Windows.Forms;
 using DorleRia.Schema.Common.PlInterfaces;
 using DorleRia.Schema.DB2.DBModel;
+using DorleRia.Schema.DB2.DBModel.Tests;
 using Xunit;
 
 namespace DorleRia.General.UI.Tests
@@ -16,24 +16,39 @@ namespace DorleRia.General.UI.Tests
             return control.Controls.Cast<Control>().Select(FindGrid).FirstOrDefault(g => g != null);
         }
 
+        /// <summary>The review page on the shown form, listing the objects of a DDL script as the wizard's source.</summary>
+        internal static MigrationReviewCtrl ShowReview(Form form, string ddl)
+        {
+            var rm = new CNS2RootManager();
+            rm.SetServerFirst(CompareCommanderTests.Ddl(ddl));
+            var filter = (CNS2DDLFilterComponent)rm.FilterComponent;
+            filter.Init();
+            filter.RefreshList();
+            var review = new MigrationReviewCtrl { Dock = DockStyle.Fill };
+            form.Controls.Add(review);
+            form.Show();
+            review.DataSource = filter.GetIDsListPreview();
+            return review;
+        }
+
+        /// <summary>The report page on the shown form, listing the compare's pairs.</summary>
+        internal static MigrationReportCtrl ShowReport(Form form, CNS2RootManager rm)
+        {
+            var page = new MigrationReportCtrl(new CNSParameters()) { Dock = DockStyle.Fill };
+            form.Controls.Add(page);
+            form.Show();
+            foreach (ReportItem item in Report.PrepareReportItems(rm))
+                page.Source.Add(item);
+            return page;
+        }
+
         /// <summary>The review page's grid lists the source script's objects by schema and name, each with its migrate box.</summary>
         [Fact]
         public void ReviewGrid_ShowsTheScriptsObjects()
         {
-            string path = Path.Combine(Path.GetTempPath(), "ddl-" + Guid.NewGuid().ToString("N") + ".sql");
-            File.WriteAllText(path, "CREATE TABLE APP.CUSTOMER (ID INTEGER NOT NULL);\nCREATE TABLE APP.ORDERS (ORDER_ID INTEGER NOT NULL);");
-            var rm = new CNS2RootManager();
-            rm.SetServerFirst(new ConnectionOptions { ConnectionType = ConnectionTypeInd.DDLFile, Path = path, IsFake = true, DbType = "DB2/LINUXX8664" });
-            var filter = (CNS2DDLFilterComponent)rm.FilterComponent;
-            filter.Init();
-            filter.RefreshList();
-
             using (var form = new Form())
             {
-                var review = new MigrationReviewCtrl { Dock = DockStyle.Fill };
-                form.Controls.Add(review);
-                form.Show();
-                review.DataSource = filter.GetIDsListPreview();
+                var review = ReviewGridTests.ShowReview(form, "CREATE TABLE APP.CUSTOMER (ID INTEGER NOT NULL);\nCREATE TABLE APP.ORDERS (ORDER_ID INTEGER NOT NULL);");
 
                 DataGridView grid = FindGrid(review);
                 DataGridViewColumn name = grid.Columns.Cast<DataGridViewColumn>().Single(c => c.DataPropertyName == "Name" && c.Visible);
@@ -50,24 +65,12 @@ namespace DorleRia.General.UI.Tests
         [Fact]
         public void ReportPage_AllStatusesFilteredOut_BlanksTheDiffPane()
         {
-            var rm = new CNS2RootManager();
-            rm.ManageMode = ManageModeInd.ManageModeSync;
-            rm.SetServerFirst(CompareCommanderTests.Ddl("CREATE TABLE APP.CUSTOMER (ID INTEGER NOT NULL, NAME VARCHAR(40) NOT NULL);\nCREATE TABLE APP.ORDERS (ORDER_ID INTEGER NOT NULL);"));
-            rm.SetServerSecond(CompareCommanderTests.Ddl("CREATE TABLE APP.CUSTOMER (ID INTEGER NOT NULL, NAME VARCHAR(20) NOT NULL);"));
-            var filter = (CNS2DDLFilterComponent)rm.FilterComponent;
-            filter.Init();
-            filter.GetRoutinesOnSource(null);
-            filter.RefreshList();
-            rm.SyncIdList = filter.GetCheckedIDsListSource(false);
-            rm.LoadModel(null, true);
+            var rm = DdlCompareTests.Load("CREATE TABLE APP.CUSTOMER (ID INTEGER NOT NULL, NAME VARCHAR(40) NOT NULL);\nCREATE TABLE APP.ORDERS (ORDER_ID INTEGER NOT NULL);",
+                "CREATE TABLE APP.CUSTOMER (ID INTEGER NOT NULL, NAME VARCHAR(20) NOT NULL);");
 
             using (var form = new Form())
             {
-                var page = new MigrationReportCtrl(new CNSParameters()) { Dock = DockStyle.Fill };
-                form.Controls.Add(page);
-                form.Show();
-                foreach (ReportItem item in Report.PrepareReportItems(rm))
-                    page.Source.Add(item);
+                var page = ReviewGridTests.ShowReport(form, rm);
                 var diff = Find<Quest.Toad.Diff.DiffControl>(page);
                 Application.DoEvents();
                 Assert.Contains("CUSTOMER", diff.StringA + diff.StringB);

@@ -7,7 +7,7 @@ using Xunit;
 
 namespace DorleRia.Schema.DB2.DBModel.Tests
 {
-    public class DdlCompareTests
+    public partial class DdlCompareTests
     {
         private const string Source = @"CREATE TABLE APP.CUSTOMER (
   ID INTEGER NOT NULL,
@@ -28,34 +28,6 @@ CREATE INDEX APP.IX_ORDERS_CUST ON APP.ORDERS (CUSTOMER_ID DESC) INCLUDE (AMOUNT
   NAME VARCHAR(80) NOT NULL,
   CONSTRAINT PK_CUSTOMER PRIMARY KEY (ID)
 ) IN USERSPACE1;";
-
-        private static string WriteScript(string text)
-        {
-            string path = Path.Combine(Path.GetTempPath(), "ddl-" + Guid.NewGuid().ToString("N") + ".sql");
-            File.WriteAllText(path, text);
-            return path;
-        }
-
-        /// <summary>
-        /// Two DDL scripts as source and target models, the source's objects selected (as the compare wizard does);
-        /// options, when given, are set before the models load.
-        /// </summary>
-        internal static CNS2RootManager Load(string source, string target, Action<CNS2RootManager> options = null)
-        {
-            var rm = new CNS2RootManager();
-            rm.ManageMode = ManageModeInd.ManageModeSync;
-            options?.Invoke(rm);
-            rm.SetServerFirst(new ConnectionOptions { ConnectionType = ConnectionTypeInd.DDLFile, Path = WriteScript(source), IsFake = true, DbType = "DB2/LINUXX8664" });
-            rm.SetServerSecond(new ConnectionOptions { ConnectionType = ConnectionTypeInd.DDLFile, Path = WriteScript(target), IsFake = true, DbType = "DB2/LINUXX8664" });
-            var filter = (CNS2DDLFilterComponent)rm.FilterComponent;
-            filter.Init();
-            filter.GetRoutinesOnSource(null);
-            filter.RefreshList();
-            rm.SyncIdList = filter.GetCheckedIDsListSource(false);
-            rm.LoadModel(null, true);
-            rm.GetRootPair().Fill();
-            return rm;
-        }
 
         [Fact]
         public void LoaderDdl_ReadsTablesColumnsAndKeys()

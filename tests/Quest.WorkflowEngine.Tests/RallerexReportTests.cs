@@ -3,6 +3,7 @@ using System.ComponentModel;
 using Quest.FastData;
 using Quest.Toad.Publishing;
 using Quest.WorkflowEngine.Reports;
+using ToadLocalDB.Tests;
 using Xunit;
 
 namespace Quest.WorkflowEngine.Tests
