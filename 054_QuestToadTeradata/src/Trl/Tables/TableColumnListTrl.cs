@@ -1,74 +1,36 @@
-using System;
-using System.Windows.Forms;
 using Quest.FastData;
 using Quest.Toad.Db;
-using Quest.Toad.Dov;
 using Quest.Toad.Loading;
 using Quest.Toad.Trl;
 using Quest.Toad.Util;
 using Quest.Toad.Teradata.SQLs;
 using Quest.Toad.Teradata.Trl.TdBaseTrls;
-using Quest.Toad.Teradata.Trl.Utils;
 
 namespace Quest.Toad.Teradata.Trl.Tables
 {
   /// <summary>
   /// Columns of a table from DBC.ColumnsV, in ColumnId order, each with its DDL type text; every
-  /// row becomes a column node.
+  /// row becomes a column node (read and shown as the parameter lists are).
   /// </summary>
   [InitStep(InitPriority.Low1)]
-  public class TableColumnListTrl : TdShowListTrl
+  public class TableColumnListTrl : TdBaseParamListTrl
   {
     private static Sql columnList = new Sql(typeof(TableColumnListTrl), "ShowTableColumnList",
       "Provide column list for a table.");
 
-    private static readonly string[] columnToHide = {
-      "ColumnId", "ColumnType", "DecimalTotalDigits", "DecimalFractionalDigits",
-      "ColumnLength", "UpperCaseFlag"
-    };
-
     public TableColumnListTrl(string location, IConnection connection)
-      : base(location, connection, CreateControl, CreateChildTrl)
+      : base(location, connection, columnList, Global.GetString("Columns"), CreateChildTrl)
     {
-      Sql = columnList;
-      Parameters = new object[] { Parser.Schema, Parser.DatabaseObject };
-      Name = Global.GetString("Columns");
     }
 
-    public static void Init()
+    public static new void Init()
     {
       columnList.Add(SelectStatements.TableColumnListSql, "Teradata", "6.0");
     }
 
-    protected override void OnQueryDone(object sender)
-    {
-      FastTable table = FastTable;
-      if (!table.Columns.Contains("Name"))
-        return;
-      foreach (FastRow row in table.Rows)
-        row["Name"] = row["Name"].ToString().TrimEnd();
-      CommonUtils.SetCaption(table, "CommentString", "Comment");
-      CommonUtils.HideColumns(table, columnToHide);
-    }
-
-    public static Control CreateControl(ShowTrl trl, Control oldControl)
-    {
-      BaseGridViewControl control = BaseGridViewControl.CheckControl(trl, oldControl, CreateChildTrl);
-      control.Trl = trl;
-      return control;
-    }
-
     private static ITrl CreateChildTrl(ITrl parent, FastRow row)
     {
-      if (!row.Table.Columns.Contains("Name"))
-        return null;
-      ColumnTrl.ColumnProperties properties = new ColumnTrl.ColumnProperties();
-      properties.DataType = row["Type"].ToString();
-      properties.AllowNull = !"N".Equals(row["Nullable"].ToString());
-      properties.DefaultValue = row["Default Value"];
-      properties.Comment = row["CommentString"].ToString();
-      return new ColumnTrl(parent.Location + "/" + TrlParser.Encode(row["Name"].ToString().TrimEnd()),
-        parent.Connection, properties);
+      return CreateColumnTrl(parent, row, true);
     }
   }
 }

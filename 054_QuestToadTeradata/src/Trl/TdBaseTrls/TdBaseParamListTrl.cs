@@ -28,11 +28,19 @@ namespace Quest.Toad.Teradata.Trl.TdBaseTrls
     };
 
     public TdBaseParamListTrl(string location, IConnection connection)
-      : base(location, connection, CreateControl, CreateChildTrl)
+      : this(location, connection, paramList, Global.GetString("Parameters"), CreateChildTrl)
     {
-      Sql = paramList;
+    }
+
+    /// <summary>
+    /// Another list of DBC.ColumnsV rows (a table's columns): its statement, caption and child nodes.
+    /// </summary>
+    protected TdBaseParamListTrl(string location, IConnection connection, Sql sql, string name, CreateTrlCallback createChild)
+      : base(location, connection, (trl, oldControl) => CreateControl(trl, oldControl, createChild), createChild)
+    {
+      Sql = sql;
       Parameters = new object[] { Parser.Schema, Parser.DatabaseObject };
-      Name = Global.GetString("Parameters");
+      Name = name;
     }
 
     public static void Init()
@@ -53,19 +61,35 @@ namespace Quest.Toad.Teradata.Trl.TdBaseTrls
 
     public static Control CreateControl(ShowTrl trl, Control oldControl)
     {
-      BaseGridViewControl control = BaseGridViewControl.CheckControl(trl, oldControl, CreateChildTrl);
+      return CreateControl(trl, oldControl, CreateChildTrl);
+    }
+
+    private static Control CreateControl(ShowTrl trl, Control oldControl, CreateTrlCallback createChild)
+    {
+      BaseGridViewControl control = BaseGridViewControl.CheckControl(trl, oldControl, createChild);
       control.Trl = trl;
       return control;
     }
 
     private static ITrl CreateChildTrl(ITrl parent, FastRow row)
     {
+      return CreateColumnTrl(parent, row, false);
+    }
+
+    /// <summary>
+    /// A row's column node: a table's column carries its default value; a parameter is never a key.
+    /// </summary>
+    protected static ITrl CreateColumnTrl(ITrl parent, FastRow row, bool tableColumn)
+    {
       if (!row.Table.Columns.Contains("Name"))
         return null;
       ColumnTrl.ColumnProperties properties = new ColumnTrl.ColumnProperties();
       properties.DataType = row["Type"].ToString();
-      properties.Key = false;
+      if (!tableColumn)
+        properties.Key = false;
       properties.AllowNull = !"N".Equals(row["Nullable"].ToString());
+      if (tableColumn)
+        properties.DefaultValue = row["Default Value"];
       properties.Comment = row["CommentString"].ToString();
       return new ColumnTrl(parent.Location + "/" + TrlParser.Encode(row["Name"].ToString().TrimEnd()),
         parent.Connection, properties);
