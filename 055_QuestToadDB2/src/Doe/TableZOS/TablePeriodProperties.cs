@@ -2,6 +2,7 @@ using DorleRia.Schema.DB2.DBModel;
 using Quest.Toad.DB2.Trl;
 using Quest.Toad.GlobalizedProperties;
 using System;
+using System.Collections.Generic;
 using System.ComponentModel;
 using System.Linq;
 using Quest.Toad.DB2.Doe.ZOSTable;
@@ -25,8 +26,8 @@ namespace Quest.Toad.DB2.Doe.TableZOS
 		#region Private fields
 
 		private bool _isAlter;
-		private ZosTableColumnProperties _beginColumn;
-		private ZosTableColumnProperties _endColumn;
+		private string _beginColumn;
+		private string _endColumn;
 		private string _historyTableSchema;
 
 		#endregion //Private fields
@@ -57,14 +58,14 @@ namespace Quest.Toad.DB2.Doe.TableZOS
 				if (_beginColumn == null)
 					return string.Empty;
 				else
-					return _beginColumn.Name;
+					return _beginColumn;
 			}
 			set
 			{
 				// Single throws when no column or more than one column has this name; values
 				// offered by StringListConverter come from the same Columns list, so a grid pick
 				// always matches exactly one.
-				_beginColumn = TableProps.Columns.Single(c => c.Name == value);
+				_beginColumn = ColumnNamed(value);
 			}
 		}
 
@@ -79,11 +80,11 @@ namespace Quest.Toad.DB2.Doe.TableZOS
 				if (_endColumn == null)
 					return string.Empty;
 				else
-					return _endColumn.Name;
+					return _endColumn;
 			}
 			set
 			{
-				_endColumn = TableProps.Columns.Single(c => c.Name == value);
+				_endColumn = ColumnNamed(value);
 			}
 		}
 
@@ -134,13 +135,50 @@ namespace Quest.Toad.DB2.Doe.TableZOS
 			}
 			else if (oProp.Name == "Inclusive")
 			{
-				// Inclusive is shown only for BUSINESS_TIME on connections newer than V11.
-				return Connection.Version > Constants.Versions.V11 ? Name == "BUSINESS_TIME" : false;
+				return InclusiveShown;
 			}
 			else
 			{
 				return true;
 			}
+		}
+
+		/// <summary>
+		/// Whether the grid offers Inclusive.
+		/// </summary>
+		protected virtual bool InclusiveShown
+		{
+			// Inclusive is shown only for BUSINESS_TIME on connections newer than V11.
+			get { return Connection.Version > Constants.Versions.V11 ? Name == "BUSINESS_TIME" : false; }
+		}
+
+		/// <summary>
+		/// The name of the table's column of that name.
+		/// </summary>
+		protected virtual string ColumnNamed(string name)
+		{
+			return TableProps.Columns.Single(c => c.Name == name).Name;
+		}
+
+		/// <summary>
+		/// The names of the table's periods.
+		/// </summary>
+		protected virtual IEnumerable<string> PeriodNames
+		{
+			get { return TableProps.Periods.Select(period => period.Name); }
+		}
+
+		/// <summary>
+		/// The names of the table's columns a period of this kind can begin or end with.
+		/// </summary>
+		protected virtual IEnumerable<string> PeriodColumns(string generatedType)
+		{
+			// System periods take NOT NULL TIMESTAMP(12) columns generated as row begin or row
+			// end; other periods take NOT NULL DATE or TIMESTAMP(6) columns that are not
+			// generated.
+			return TableProps.Columns.Where(colProps => colProps.IsNotNulls && (IsSystemPeriod
+				? (colProps.DataTypeDisplay.Contains("TIMESTAMP") && colProps.Precision == 12 && colProps.GeneratedType == generatedType)
+				: ((colProps.DataTypeDisplay == "DATE" || (colProps.DataTypeDisplay == "TIMESTAMP" && colProps.Precision == 6)) && (string.IsNullOrEmpty(colProps.GeneratedType) || colProps.GeneratedType == "None")))).Select(colProp => colProp.Name);
 		}
 
 		#endregion //Protected methods
@@ -152,6 +190,28 @@ namespace Quest.Toad.DB2.Doe.TableZOS
 		/// </summary>
 		public TablePeriodProperties(CNS2Table.Period period, TablePropertiesZOS tableProps, bool isAlter) : this(tableProps, isAlter)
 		{
+			SetPeriod(period);
+		}
+
+		public TablePeriodProperties(TablePropertiesZOS tableProps, bool isAlter) : this(tableProps.Connection, isAlter)
+		{
+			TableProps = tableProps;
+		}
+
+		/// <summary>
+		/// A period of another kind of table, whose columns and periods the overrides list.
+		/// </summary>
+		protected TablePeriodProperties(IConnection connection, bool isAlter)
+		{
+			Connection = connection;
+			_isAlter = isAlter;
+		}
+
+		/// <summary>
+		/// Takes an existing period's name, columns and Inclusive.
+		/// </summary>
+		protected void SetPeriod(CNS2Table.Period period)
+		{
 			Name = period.Name;
 			// BeginColumn and EndColumn setters look the name up in TableProps.Columns, so the
 			// constructor chained above must have set TableProps first.
@@ -159,13 +219,6 @@ namespace Quest.Toad.DB2.Doe.TableZOS
 			EndColumn = DB2BaseDoeForm.NameToUI(period.EndColName.Name);
 			// A period with no stored Inclusive value is treated as not inclusive.
 			Inclusive = period.Inclusive ?? false;
-		}
-
-		public TablePeriodProperties(TablePropertiesZOS tableProps, bool isAlter)
-		{
-			TableProps = tableProps;
-			Connection = tableProps.Connection;
-			_isAlter = isAlter;
 		}
 
 		#endregion //Constructor
@@ -194,7 +247,7 @@ namespace Quest.Toad.DB2.Doe.TableZOS
 					case "Name":
 						// Offers only period names the table does not already use, so one name
 						// cannot be defined twice.
-						var coll = CNS2Table.Period.SuitablePeriodNames.Except(periodProps.TableProps.Periods.Select(period => period.Name).ToList()).ToList();
+						var coll = CNS2Table.Period.SuitablePeriodNames.Except(periodProps.PeriodNames.ToList()).ToList();
 						return new StandardValuesCollection(coll);
 					case "BeginColumn":
 						return GetPeriodColumns("AS ROW BEGIN", periodProps);
@@ -235,13 +288,7 @@ namespace Quest.Toad.DB2.Doe.TableZOS
 
 			private StandardValuesCollection GetPeriodColumns(string generatedType, TablePeriodProperties periodProps)
 			{
-				// System periods take NOT NULL TIMESTAMP(12) columns generated as row begin or row
-				// end; other periods take NOT NULL DATE or TIMESTAMP(6) columns that are not
-				// generated.
-				return new StandardValuesCollection(periodProps.TableProps.Columns.Where(colProps => colProps.IsNotNulls && (periodProps.IsSystemPeriod
-					? (colProps.DataTypeDisplay.Contains("TIMESTAMP") && colProps.Precision == 12 && colProps.GeneratedType == generatedType)
-					: ((colProps.DataTypeDisplay == "DATE" || (colProps.DataTypeDisplay == "TIMESTAMP" && colProps.Precision == 6)) && (string.IsNullOrEmpty(colProps.GeneratedType) || colProps.GeneratedType == "None")))).Select(colProp => colProp.Name)
-					.ToList());
+				return new StandardValuesCollection(periodProps.PeriodColumns(generatedType).ToList());
 			}
 		}
 		#endregion //StringListConverter
