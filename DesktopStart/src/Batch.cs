@@ -90,7 +90,7 @@ namespace DesktopStart
             mediator.FromXml(mediator.ToXml());
             ApplySets(mediator, sets);
             mediator.Provider = provider;
-            Connection conn = provider.OpenConnection(mediator);
+            Connection conn = Provider.Connect(mediator); // the host's connect, which refuses a kind the licence doesn't cover
             Quest.Toad.Util.Global.CurrentConnection = conn;
             Console.WriteLine("connected: " + conn.GetType().FullName + " " + conn.TypeTrl.Location);
             return conn;

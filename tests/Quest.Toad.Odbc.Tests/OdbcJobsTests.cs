@@ -69,6 +69,14 @@ namespace Quest.Toad.Odbc.Tests
         }
 
         [Fact]
+        public void ACommandLineConnectionTheLicenceDoesNotCoverIsRefused()
+        {
+            Loader();
+            var refused = Assert.Throws<Quest.Toad.Exceptions.InformationException>(() => DesktopStart.Batch.Connect("IQ", null, new[] { "Host=127.0.0.1", "UserName=dba" }));
+            Assert.Contains("licence does not cover SAP IQ", refused.Message);
+        }
+
+        [Fact]
         public void OdbcApiListsTheInstalledDrivers()
         {
             var drivers = OdbcDriverManager.GetDriverList();
