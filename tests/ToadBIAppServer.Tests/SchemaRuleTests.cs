@@ -32,6 +32,15 @@ namespace ToadBIAppServer.Tests
         }
 
         [Fact]
+        public void APlainUserCannotWriteTheLicenceOrRolesDirectlyNorThroughHubExec()
+        {
+            hub.Sql("CALL hub_create_user('hank', 'Hank H', '', 'hankpw12')");
+            Assert.Contains("denied", Assert.Throws<MySqlException>(() => hub.Sql("INSERT INTO hub_license (license_key) VALUES ('ANY-KEY')", "hank", "hankpw12")).Message);
+            Assert.Contains("denied", Assert.Throws<MySqlException>(() => hub.Sql("UPDATE hub_users SET role = 'ADMIN' WHERE username = 'hank'", "hank", "hankpw12")).Message);
+            Assert.Contains("denied", Assert.Throws<MySqlException>(() => hub.Sql("CALL hub_exec('UPDATE hub_information_schema.hub_users SET role = ''ADMIN''')", "hank", "hankpw12")).Message);
+        }
+
+        [Fact]
         public void AnotherUsersObjectCannotBeChangedWithoutManageRights()
         {
             hub.Sql("CALL hub_register_object('data_hubadmin', 'budget', 'DATASET', 'Budget')");

@@ -90,8 +90,8 @@ namespace Quest.Toad.CloudDB.Publishing
         }
 
         /// <summary>
-        /// The hub user has no rights on the hub databases themselves: objects are made through the hub's
-        /// hub_exec procedure (it runs a statement with the hub's rights). Row values go in as session
+        /// Objects are made through the hub's hub_exec procedure, with the hub user's own rights (its own data_
+        /// database and the default published_objects; the hub's own tables it may not write). Row values go in as session
         /// variables set from command parameters, so no value is written into a statement.
         /// </summary>
         private void HubExec(string statement)

@@ -232,9 +232,10 @@ BEGIN
   DELETE FROM hub_information_schema.hub_snapshot_schedule WHERE hub_snapshot_schedule.database_name = database_name AND hub_snapshot_schedule.snapshot_name = snapshot_name;
 END $
 
+-- The snapshot's and the dropdown lists' statements run with the caller's rights (hub_exec).
 DROP PROCEDURE IF EXISTS hub_information_schema.hub_snapshot_execute $
 CREATE PROCEDURE hub_information_schema.hub_snapshot_execute(IN p_database_name VARCHAR(64), IN p_snapshot_name VARCHAR(255))
-  SQL SECURITY DEFINER
+  SQL SECURITY INVOKER
 BEGIN
   DECLARE v_query LONGTEXT;
   CALL hub_information_schema.hub_require_manager(p_database_name, p_snapshot_name);
@@ -334,7 +335,7 @@ END $
 
 DROP PROCEDURE IF EXISTS hub_information_schema.hub_dropdown_list_create $
 CREATE PROCEDURE hub_information_schema.hub_dropdown_list_create(INOUT id INT, IN name VARCHAR(255), IN query_text TEXT, IN order_by VARCHAR(255), IN max_rows INT, IN display_query_text TEXT, IN insert_values_sql TEXT)
-  SQL SECURITY DEFINER
+  SQL SECURITY INVOKER
 BEGIN
   INSERT INTO hub_information_schema.hub_dropdown_list (name, query_text, display_query_text, order_by, max_rows, owner, refreshed_at)
     VALUES (name, query_text, display_query_text, order_by, max_rows, hub_information_schema.hub_caller(), NOW(6));
@@ -346,7 +347,7 @@ END $
 
 DROP PROCEDURE IF EXISTS hub_information_schema.hub_dropdown_list_update $
 CREATE PROCEDURE hub_information_schema.hub_dropdown_list_update(IN id INT, IN name VARCHAR(255), IN query_text TEXT, IN display_query_text TEXT, IN order_by VARCHAR(255), IN max_rows INT, IN insert_values_sql TEXT)
-  SQL SECURITY DEFINER
+  SQL SECURITY INVOKER
 BEGIN
   UPDATE hub_information_schema.hub_dropdown_list d SET d.name = name, d.query_text = query_text, d.display_query_text = display_query_text, d.order_by = order_by, d.max_rows = max_rows, d.refreshed_at = NOW(6) WHERE d.id = id;
   DELETE FROM hub_information_schema.hub_dropdown_list_value WHERE dropdown_list_id = id;

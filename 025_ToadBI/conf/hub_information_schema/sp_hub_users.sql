@@ -12,9 +12,10 @@ BEGIN
   END IF;
 END $
 
+-- Runs a statement with the caller's rights: a hub user's own, the hub's when a hub procedure calls it.
 DROP PROCEDURE IF EXISTS hub_information_schema.hub_exec $
 CREATE PROCEDURE hub_information_schema.hub_exec(IN p_sql TEXT)
-  SQL SECURITY DEFINER
+  SQL SECURITY INVOKER
 BEGIN
   SET @hub_exec_sql = p_sql;
   PREPARE hub_exec_stmt FROM @hub_exec_sql;
@@ -26,7 +27,17 @@ DROP PROCEDURE IF EXISTS hub_information_schema.hub_grant_user $
 CREATE PROCEDURE hub_information_schema.hub_grant_user(IN p_username VARCHAR(80))
   SQL SECURITY DEFINER
 BEGIN
-  CALL hub_information_schema.hub_exec(CONCAT('GRANT SELECT, INSERT, UPDATE, DELETE, EXECUTE, CREATE TEMPORARY TABLES ON hub_information_schema.* TO ', QUOTE(p_username), '@''%'''));
+  -- the hub's tables change through its procedures; a user writes only the tables its callers write themselves,
+  -- and its own database (data_<user>) and the default one (published_objects), where the publishing engine creates objects
+  CALL hub_information_schema.hub_exec(CONCAT('REVOKE ALL PRIVILEGES, GRANT OPTION FROM ', QUOTE(p_username), '@''%'''));
+  CALL hub_information_schema.hub_exec(CONCAT('GRANT SELECT, EXECUTE, CREATE TEMPORARY TABLES ON hub_information_schema.* TO ', QUOTE(p_username), '@''%'''));
+  CALL hub_information_schema.hub_exec(CONCAT('GRANT INSERT ON hub_information_schema.hub_objects TO ', QUOTE(p_username), '@''%'''));
+  CALL hub_information_schema.hub_exec(CONCAT('GRANT INSERT, UPDATE, DELETE ON hub_information_schema.hub_snapshots TO ', QUOTE(p_username), '@''%'''));
+  CALL hub_information_schema.hub_exec(CONCAT('GRANT INSERT ON hub_information_schema.hub_snapshot_schedule TO ', QUOTE(p_username), '@''%'''));
+  CALL hub_information_schema.hub_exec(CONCAT('GRANT INSERT, UPDATE ON hub_information_schema.hub_dropdown_list TO ', QUOTE(p_username), '@''%'''));
+  CALL hub_information_schema.hub_exec(CONCAT('GRANT INSERT, DELETE ON hub_information_schema.hub_dropdown_list_value TO ', QUOTE(p_username), '@''%'''));
+  CALL hub_information_schema.hub_exec(CONCAT('GRANT ALL ON `data\\_', REPLACE(REPLACE(LOWER(p_username), '`', '``'), '_', '\\_'), '`.* TO ', QUOTE(p_username), '@''%'''));
+  CALL hub_information_schema.hub_exec(CONCAT('GRANT ALL ON `published\\_objects`.* TO ', QUOTE(p_username), '@''%'''));
   CALL hub_information_schema.hub_exec(CONCAT('GRANT SELECT, INSERT, UPDATE, DELETE, EXECUTE ON _toad_automation.* TO ', QUOTE(p_username), '@''%'''));
 END $
 
