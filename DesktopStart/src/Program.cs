@@ -32,23 +32,14 @@ namespace DesktopStart
             string workbook = batchFile(".twf");
             if (workbook != null)
             {
-                Quest.Toad.Util.Global.BatchMode = Quest.Toad.Util.Global.WorkflowMode = true;
-                // WorkflowControl.Init's logger (that init step cannot load the WPF-hosting control here)
-                Quest.WorkflowEngine.WorkflowLogging.SetLogger(new Quest.WorkflowImplementation.WorkflowLogger());
-                Quest.Toad.Util.Global.MainForm = new MainWindow(loader); // the host's main form, not shown in batch mode
-                // This thread is the host's UI thread: the main form's handle is made here (not shown), and its messages are
-                // pumped below while the workbook runs, so the steps' forms are made and shown here (ModuleFactory, Invoke)
-                IntPtr uiThread = Quest.Toad.Util.Global.MainForm.Handle;
-                var engine = new Quest.WorkflowEngine.WorkflowEngine(new Quest.WorkflowImplementation.ModuleFactory());
-                var done = new System.Threading.ManualResetEvent(false);
-                engine.FileOpenCompleted += (o, e) => engine.RunAllWorkflows();
-                engine.FileLoadingCompleted += (o, e) => { if (e.Cancel) done.Set(); };
-                engine.RunAllWorkflowsFinished += (o, e) => { engine.WorkbookSchedulerItem.CheckNotificationEmail(); done.Set(); };
-                engine.FileOpen(Path.GetFullPath(workbook));
-                while (!done.WaitOne(20)) Application.DoEvents();
-                Quest.Toad.Util.Global.MainForm.Close(); // as WorkflowControl's batch branch ends (the steps' windows with it)
-                Application.DoEvents(); // what a step's thread (a viewer's grid refresh) invoked before the close: Mono, unlike .NET, would leave it waiting for ever
-                return Quest.Toad.Util.Global.ExitCode;
+                // WorkflowControl.WorkflowMode's edition check, which DoFileOpen passes first (that class cannot load here):
+                // its refusal, on the error output (no one answers a message box in batch mode), and the program ends
+                if (!Quest.Toad.Map.MapValidation.IsAnalystProEdition)
+                {
+                    Console.Error.WriteLine("Professional License Required: This feature is available in the Professional Edition only.");
+                    return 1;
+                }
+                return RunWorkbook(loader, workbook);
             }
             if (args.Contains("-batch", StringComparer.OrdinalIgnoreCase))
             {
@@ -67,6 +58,28 @@ namespace DesktopStart
             Application.ThreadException += (s, e) => { Console.Error.WriteLine(e.Exception); MessageBox.Show(main, e.Exception.Message, e.Exception.GetType().Name); };
             Application.Run(main);
             return 0;
+        }
+
+        /// <summary>Runs all the workflows of the workbook in batch mode, behind the edition check; returns the exit code.</summary>
+        public static int RunWorkbook(PluginLoader loader, string workbook)
+        {
+            Quest.Toad.Util.Global.BatchMode = Quest.Toad.Util.Global.WorkflowMode = true;
+            // WorkflowControl.Init's logger (that init step cannot load the WPF-hosting control here)
+            Quest.WorkflowEngine.WorkflowLogging.SetLogger(new Quest.WorkflowImplementation.WorkflowLogger());
+            Quest.Toad.Util.Global.MainForm = new MainWindow(loader); // the host's main form, not shown in batch mode
+            // This thread is the host's UI thread: the main form's handle is made here (not shown), and its messages are
+            // pumped below while the workbook runs, so the steps' forms are made and shown here (ModuleFactory, Invoke)
+            IntPtr uiThread = Quest.Toad.Util.Global.MainForm.Handle;
+            var engine = new Quest.WorkflowEngine.WorkflowEngine(new Quest.WorkflowImplementation.ModuleFactory());
+            var done = new System.Threading.ManualResetEvent(false);
+            engine.FileOpenCompleted += (o, e) => engine.RunAllWorkflows();
+            engine.FileLoadingCompleted += (o, e) => { if (e.Cancel) done.Set(); };
+            engine.RunAllWorkflowsFinished += (o, e) => { engine.WorkbookSchedulerItem.CheckNotificationEmail(); done.Set(); };
+            engine.FileOpen(Path.GetFullPath(workbook));
+            while (!done.WaitOne(20)) Application.DoEvents();
+            Quest.Toad.Util.Global.MainForm.Close(); // as WorkflowControl's batch branch ends (the steps' windows with it)
+            Application.DoEvents(); // what a step's thread (a viewer's grid refresh) invoked before the close: Mono, unlike .NET, would leave it waiting for ever
+            return Quest.Toad.Util.Global.ExitCode;
         }
     }
 }

@@ -1,5 +1,4 @@
 using System;
-using System.Diagnostics;
 using System.Linq;
 using System.Threading;
 using Quest.WorkflowInterface;
@@ -51,12 +50,7 @@ namespace Quest.WorkflowImplementation.Tests
                 PumpUntil(() => !engine.IsFileSaving);
             }
             finally { viewer.CloseForce(); }
-            var run = Process.Start(new ProcessStartInfo("mono", "DesktopStart.exe -batch \"" + file + "\"")
-                { WorkingDirectory = AppDomain.CurrentDomain.BaseDirectory, UseShellExecute = false });
-            bool ended = run.WaitForExit(120000);
-            if (!ended) run.Kill(); // a hung run must not outlive the test (it holds the runner's output)
-            Assert.True(ended, "the batch run did not end");
-            Assert.Equal(0, run.ExitCode);
+            RunInBatch(file);
             Assert.Equal(new[] { "customer", "Ann", "Bob" }, CsvReport(report));
         }
     }

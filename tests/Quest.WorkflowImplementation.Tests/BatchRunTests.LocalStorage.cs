@@ -1,8 +1,8 @@
 using System;
 using System.Data.Odbc;
-using System.Diagnostics;
 using System.IO;
 using System.Linq;
+using Quest.WorkflowEngine;
 using Quest.WorkflowInterface;
 using Xunit;
 
@@ -18,25 +18,24 @@ namespace Quest.WorkflowImplementation.Tests
         public void ABatchRunWritesTheLocalStorageReportsTableAndFindsItsNode()
         {
             string report = "wf_ls_" + Guid.NewGuid().ToString("N"), file;
-            lock (typeof(BatchRunTests)) file = MakeWorkbook(report, kinds: ReportTypeEnum.LocalStorage);
-            string data = Path.Combine(Path.GetDirectoryName(file), "data");
             using (var maria = new OdbcConnection("DSN=" + Env("TOAD_MARIA_DSN") + ";UID=" + Env("TOAD_MARIA_USER") + ";PWD=" + Env("TOAD_MARIA_PASSWORD")))
             {
                 maria.Open();
                 object port = new OdbcCommand("select @@port", maria).ExecuteScalar();
+                Quest.Toad.LocalStorage.LocalStorage.OdbcConnectionString = "Driver={MariaDB Unicode};Server=127.0.0.1;Port=" + port + ";User=" + Env("TOAD_MARIA_USER") + ";Password=" + Env("TOAD_MARIA_PASSWORD") + ";Option=3;";
+                lock (typeof(BatchRunTests)) file = MakeWorkbook(report, kinds: ReportTypeEnum.LocalStorage);
+                // the Local Storage connection, registered as a start with this server's setting registers it (not the one of an earlier test's start)
+                var storage = Quest.Toad.Db.Provider.Instance("Local Storage");
+                foreach (var m in Quest.Toad.Util.Global.ConnHierarchy.Items.Where(storage.ConnectMediatorType.IsInstanceOfType).ToList()) Quest.Toad.Util.Global.ConnHierarchy.Items.Remove(m);
+                storage.ConnectToBundledDatabase(false);
+                string data = Directory.CreateDirectory(Path.Combine(Path.GetDirectoryName(file), "data")).FullName;
+                string logs = WorkflowSetting.Instance.LogFileDir;
+                WorkflowSetting.Instance.LogFileDir = data; // the workbook log folder setting: this test's own folder
                 try
                 {
                     // two runs: the second drops the table through the report's node and writes it again
-                    for (int i = 0; i < 2; i++)
-                    {
-                        var start = new ProcessStartInfo("mono", "DesktopStart.exe -batch \"" + file + "\"") { WorkingDirectory = AppDomain.CurrentDomain.BaseDirectory, UseShellExecute = false };
-                        start.EnvironmentVariables["TOAD_LOCAL_STORAGE_ODBC"] = "Driver={MariaDB Unicode};Server=127.0.0.1;Port=" + port + ";User=" + Env("TOAD_MARIA_USER") + ";Password=" + Env("TOAD_MARIA_PASSWORD") + ";Option=3;";
-                        start.EnvironmentVariables["TOAD_DATA_DIR"] = data;
-                        var run = Process.Start(start);
-                        Assert.True(run.WaitForExit(120000), "the batch run did not end");
-                        Assert.Equal(0, run.ExitCode);
-                    }
-                    string log = File.ReadAllText(Path.Combine(data, "Workbook Logs", "totals.silent"));
+                    for (int i = 0; i < 2; i++) RunInBatch(file);
+                    string log = File.ReadAllText(Path.Combine(data, "totals.silent"));
                     Assert.DoesNotContain("ERROR", log);
                     Assert.Contains("Report '" + report + "' trl: " + report, log);
                     using (var reader = new OdbcCommand("select customer, total from `" + report + "`.`" + report + "` order by customer", maria).ExecuteReader())
@@ -45,7 +44,7 @@ namespace Quest.WorkflowImplementation.Tests
                         Assert.Equal(new[] { "Ann 15.75", "Bob 7.00" }, rows);
                     }
                 }
-                finally { new OdbcCommand("drop database if exists `" + report + "`", maria).ExecuteNonQuery(); }
+                finally { WorkflowSetting.Instance.LogFileDir = logs; new OdbcCommand("drop database if exists `" + report + "`", maria).ExecuteNonQuery(); }
             }
         }
     }

@@ -10,7 +10,8 @@ using Xunit;
 namespace Quest.WorkflowImplementation.Tests
 {
     /// <summary>
-    /// A workbook run in the desktop program's batch mode (-batch x.twf): a SQL-editor step on PostgreSQL
+    /// A workbook run in the desktop program's batch mode (-batch x.twf), which its edition check refuses in this edition: the runs
+    /// below go on behind the check (Program.RunWorkbook, in this process). A SQL-editor step on PostgreSQL
     /// (TOAD_PG_DSN, TOAD_PG_USER, TOAD_PG_PASSWORD; ODBCINI when the DSN is not in the default odbc.ini) with a CSV report.
     /// Needs an X display (DISPLAY).
     /// </summary>
@@ -30,7 +31,7 @@ namespace Quest.WorkflowImplementation.Tests
             }
             Quest.Toad.Util.Global.BatchMode = true;
             // The host's main form (not shown in batch mode), as the desktop program's batch run has it.
-            if (Quest.Toad.Util.Global.MainForm == null) Quest.Toad.Util.Global.MainForm = new DesktopStart.MainWindow(loader);
+            if (Quest.Toad.Util.Global.MainForm == null || Quest.Toad.Util.Global.MainForm.IsDisposed) Quest.Toad.Util.Global.MainForm = new DesktopStart.MainWindow(loader);
             WorkflowLogging.SetLogger(new WorkflowLogger());
             string dir = Path.Combine(Path.GetTempPath(), "wfbatch-" + Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(dir);
@@ -56,10 +57,7 @@ namespace Quest.WorkflowImplementation.Tests
         {
             string report = "wf_totals_" + Guid.NewGuid().ToString("N"), file;
             lock (typeof(BatchRunTests)) file = MakeWorkbook(report);
-            var run = Process.Start(new ProcessStartInfo("mono", "DesktopStart.exe -batch \"" + file + "\"")
-                { WorkingDirectory = AppDomain.CurrentDomain.BaseDirectory, UseShellExecute = false });
-            Assert.True(run.WaitForExit(120000), "the batch run did not end");
-            Assert.Equal(0, run.ExitCode);
+            RunInBatch(file);
             string csv = Path.Combine(Quest.Toad.ImportExport.ImportExportSettings.Instance.DefaultExportFolder, report + ".csv");
             Assert.Equal(new[] { "customer,total", "Ann,15.75", "Bob,7.00" }, File.ReadAllLines(csv).Where(l => l.Length > 0));
             File.Delete(csv);
@@ -70,10 +68,7 @@ namespace Quest.WorkflowImplementation.Tests
         {
             string report = "wf_xp_" + Guid.NewGuid().ToString("N"), file;
             lock (typeof(BatchRunTests)) file = MakeWorkbook(report, kinds: new[] { ReportTypeEnum.Excel, ReportTypeEnum.Pdf });
-            var run = Process.Start(new ProcessStartInfo("mono", "DesktopStart.exe -batch \"" + file + "\"")
-                { WorkingDirectory = AppDomain.CurrentDomain.BaseDirectory, UseShellExecute = false });
-            Assert.True(run.WaitForExit(120000), "the batch run did not end");
-            Assert.Equal(0, run.ExitCode);
+            RunInBatch(file);
             string folder = Quest.Toad.ImportExport.ImportExportSettings.Instance.DefaultExportFolder;
             using (var xlsx = System.IO.Compression.ZipFile.OpenRead(Path.Combine(folder, report + ".xlsx")))
             using (var sheet = new StreamReader(xlsx.GetEntry("xl/worksheets/sheet1.xml").Open()))
@@ -92,10 +87,7 @@ namespace Quest.WorkflowImplementation.Tests
             for (int i = 0; i < 2; i++)
             {
                 if (i == 1) File.WriteAllText(xlsxPath, "the first run's report");
-                var run = Process.Start(new ProcessStartInfo("mono", "DesktopStart.exe -batch \"" + file + "\"")
-                    { WorkingDirectory = AppDomain.CurrentDomain.BaseDirectory, UseShellExecute = false });
-                Assert.True(run.WaitForExit(120000), "the batch run did not end");
-                Assert.Equal(0, run.ExitCode);
+                RunInBatch(file);
             }
             using (var xlsx = System.IO.Compression.ZipFile.OpenRead(xlsxPath))
             using (var sheet = new StreamReader(xlsx.GetEntry("xl/worksheets/sheet1.xml").Open()))
@@ -148,55 +140,7 @@ namespace Quest.WorkflowImplementation.Tests
         }
 
         [Fact]
-        public void TheMailServerSetInOneRunOfTheProgramIsUsedByALaterBatchRun()
-        {
-            string file, dir = Path.Combine(Path.GetTempPath(), "wfkept-" + Guid.NewGuid().ToString("N"));
-            Directory.CreateDirectory(dir);
-            lock (typeof(BatchRunTests)) file = MakeWorkbook("wf_kept_" + Guid.NewGuid().ToString("N"));
-            // the workbook keeps a share e-mail with its report
-            var engine = new Quest.WorkflowEngine.WorkflowEngine(new ModuleFactory());
-            var opened = new ManualResetEvent(false);
-            engine.FileOpenCompleted += (o, e) => opened.Set();
-            engine.FileOpen(file);
-            Assert.True(opened.WaitOne(30000), "the workbook did not open");
-            var email = engine.ShareItem.CreateNewEmail("Kept totals", "See the report.");
-            email.SendTo = "boss@example.com"; email.SendFrom = "toad@example.com";
-            email.ReportsGuid.Add(engine.Workflows[0].MainStep.Reports[0].Guid);
-            engine.ShareItem.AddToEmailList(email);
-            engine.FileSaveAs(file);
-            for (int i = 0; i < 100 && engine.IsFileSaving; i++) Thread.Sleep(100);
-
-            var free = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
-            free.Start(); int port = ((System.Net.IPEndPoint)free.LocalEndpoint).Port; free.Stop();
-            var smtp = Process.Start(new ProcessStartInfo("python3", "-W ignore -c \"import smtpd,asyncore,uuid\n" +
-                "class S(smtpd.SMTPServer):\n  def process_message(self,p,f,t,d,**k): open('" + dir + "/'+uuid.uuid4().hex+'.eml','wb').write(d)\n" +
-                "S(('127.0.0.1'," + port + "),None,decode_data=False); asyncore.loop()\"") { UseShellExecute = false });
-            try
-            {
-                // each run of the program keeps its settings in its application data folder (here one of this test)
-                string appData = Path.Combine(dir, "appdata");
-                // one run sets the mail server (as the workbook window's mail server dialog does) and ends
-                var set = new ProcessStartInfo("csharp", "-r:DesktopHost.dll -r:Quest.WorkflowInterface.dll -r:Quest.WorkflowEngine.dll -e " +
-                    "\"var s = (Quest.WorkflowEngine.WorkflowSetting)Quest.WorkflowEngine.WorkflowSetting.Instance; " +
-                    "s.EmailUseAutodetect = false; s.EmailServer = \\\"127.0.0.1\\\"; s.EmailPort = " + port + ";\"")
-                    { WorkingDirectory = AppDomain.CurrentDomain.BaseDirectory, UseShellExecute = false };
-                set.EnvironmentVariables["XDG_CONFIG_HOME"] = appData;
-                var setRun = Process.Start(set);
-                Assert.True(setRun.WaitForExit(60000), "the settings run did not end");
-                // a later batch run of the workbook sends its e-mail to that server
-                var batch = new ProcessStartInfo("mono", "DesktopStart.exe -batch \"" + file + "\"")
-                    { WorkingDirectory = AppDomain.CurrentDomain.BaseDirectory, UseShellExecute = false };
-                batch.EnvironmentVariables["XDG_CONFIG_HOME"] = appData;
-                var run = Process.Start(batch);
-                Assert.True(run.WaitForExit(120000), "the batch run did not end");
-                Assert.Equal(0, run.ExitCode);
-                Assert.Contains("Subject: Kept totals", File.ReadAllText(Directory.GetFiles(dir, "*.eml").Single()));
-            }
-            finally { smtp.Kill(); }
-        }
-
-        [Fact]
-        public void AScheduledWorkbookIsListedAndItsTaskRunsTheDesktopProgramInBatchMode()
+        public void AScheduledWorkbookIsListedAndItsTaskRunsTheDesktopProgramInBatchModeWhichRefusesItInThisEdition()
         {
             string report = "wf_sched_" + Guid.NewGuid().ToString("N"), file;
             lock (typeof(BatchRunTests)) file = MakeWorkbook(report);
@@ -216,8 +160,8 @@ namespace Quest.WorkflowImplementation.Tests
                 WorkflowScheduler.StartTask(report);
                 Assert.True(ended.WaitOne(120000), "the task's run did not end");
                 WorkflowScheduler.JobsUpdated -= onUpdate;
-                Assert.Equal(0, WorkflowScheduler.GetTask(report).LastResult);
-                Assert.True(File.Exists(Path.Combine(Quest.Toad.ImportExport.ImportExportSettings.Instance.DefaultExportFolder, report + ".csv")));
+                Assert.Equal(1, WorkflowScheduler.GetTask(report).LastResult);
+                Assert.False(File.Exists(Path.Combine(Quest.Toad.ImportExport.ImportExportSettings.Instance.DefaultExportFolder, report + ".csv")));
             }
             finally { WorkflowScheduler.DeleteTask(report); }
         }
@@ -253,15 +197,33 @@ namespace Quest.WorkflowImplementation.Tests
             return engine;
         }
 
+        /// <summary>Runs the workbook as the desktop program's batch mode does behind its edition check.</summary>
+        private static void RunInBatch(string file)
+        {
+            Quest.Toad.Util.Global.ExitCode = 0; // as a new run of the program starts
+            Assert.Equal(0, DesktopStart.Program.RunWorkbook(loader, file));
+        }
+
+        [Fact]
+        public void TheDesktopProgramRefusesAWorkbookInBatchModeInThisEdition()
+        {
+            string report = "wf_refused_" + Guid.NewGuid().ToString("N"), file;
+            lock (typeof(BatchRunTests)) file = MakeWorkbook(report);
+            var run = Process.Start(new ProcessStartInfo("mono", "DesktopStart.exe -batch \"" + file + "\"")
+                { WorkingDirectory = AppDomain.CurrentDomain.BaseDirectory, UseShellExecute = false, RedirectStandardError = true });
+            string error = run.StandardError.ReadToEnd();
+            Assert.True(run.WaitForExit(120000), "the batch run did not end");
+            Assert.Equal(1, run.ExitCode);
+            Assert.Contains("Professional License Required", error);
+            Assert.False(File.Exists(Path.Combine(Quest.Toad.ImportExport.ImportExportSettings.Instance.DefaultExportFolder, report + ".csv")));
+        }
+
         /// <summary>Saves the engine's workbook to its file and runs it in the desktop program's batch mode.</summary>
         private static void SaveAndRunInBatch(Quest.WorkflowEngine.WorkflowEngine engine, string file)
         {
             engine.FileSaveAs(file);
             for (int i = 0; i < 100 && engine.IsFileSaving; i++) Thread.Sleep(100);
-            var run = Process.Start(new ProcessStartInfo("mono", "DesktopStart.exe -batch \"" + file + "\"")
-                { WorkingDirectory = AppDomain.CurrentDomain.BaseDirectory, UseShellExecute = false });
-            Assert.True(run.WaitForExit(120000), "the batch run did not end");
-            Assert.Equal(0, run.ExitCode);
+            RunInBatch(file);
         }
 
         private static string[] CsvReport(string report)
