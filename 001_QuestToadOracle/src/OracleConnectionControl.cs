@@ -919,10 +919,11 @@ namespace Quest.Toad.Oracle
         edtExplainPlanTable.Text = connectMediator.ExplainPlanTable;
       }
 
-      // Detached so that setting SelectedTabPage below does not call
+      // Detached so that setting SelectedTabPage or radSid below does not call
       // xtraTabControlConnectionType_SelectedPageChanged, which would call RefreshUI again and
-      // recurse.
+      // recurse (and, from radSid while the TNS tab is still shown, turn the connection back into a TNS one).
       xtraTabControlConnectionType.SelectedPageChanged -= new DevExpress.XtraTab.TabPageChangedEventHandler(this.xtraTabControlConnectionType_SelectedPageChanged);
+      radSid.CheckedChanged -= new System.EventHandler(this.radSid_CheckedChanged);
       if(connectMediator.ConnectionType == OracleConnectionType.Client)
       {
         DebugLogging.Debug("ORACLE_HOME", "Oracle connection dialog set to use Oracle client");
@@ -982,6 +983,7 @@ namespace Quest.Toad.Oracle
         }
       }
       xtraTabControlConnectionType.SelectedPageChanged += new DevExpress.XtraTab.TabPageChangedEventHandler(this.xtraTabControlConnectionType_SelectedPageChanged);
+      radSid.CheckedChanged += new System.EventHandler(this.radSid_CheckedChanged);
 
       cmbServers.EditValueChanged += new System.EventHandler(this.cmbServers_EditValueChanged);
       directConnectServers.EditValueChanged += new System.EventHandler(this.cmbServers_EditValueChanged);

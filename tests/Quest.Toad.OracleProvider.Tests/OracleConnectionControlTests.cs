@@ -76,5 +76,29 @@ namespace Quest.Toad.OracleProvider.Tests
             Assert.Equal("orcl", m.Sid);
             Assert.Equal(1522, m.Port);
         }
+
+        [DisplayFact]
+        public void ImportedDirectConnectionLoadedOnTheTnsTabAfterServiceNameKeepsItsHostAndPort()
+        {
+            var imported = new OracleConnectMediator { ConnectionType = OracleConnectionType.Direct, HostName = "dbhost", Sid = "orcl", Port = 1522, UserName = "HR" };
+            using (var form = new Form())
+            using (var panel = (OracleConnectionControl)new Quest.Toad.Oracle.OracleProvider().CreateConnectionPanel(null))
+            {
+                form.Controls.Add(panel); // in a shown window, as the connection panel is: only then does the tab control change pages
+                form.Show();
+                panel.InitUI(new OracleConnectMediator(), ConnectionFormStyle.Normal);
+                var tabs = Find<DevExpress.XtraTab.XtraTabControl>(panel, "xtraTabControlConnectionType");
+                tabs.SelectedTabPage = Find<DevExpress.XtraTab.XtraTabPage>(panel, "xtraTabPageDirect");
+                Find<CheckEdit>(panel, "radServiceName").Checked = true;
+                tabs.SelectedTabPage = Find<DevExpress.XtraTab.XtraTabPage>(panel, "xtraTabPageOracleClient");
+
+                panel.RefreshUI(imported);
+                panel.SaveChanges(imported);
+            }
+
+            Assert.Equal(OracleConnectionType.Direct, imported.ConnectionType);
+            Assert.Equal("DBHOST", imported.HostName);
+            Assert.Equal(1522, imported.Port);
+        }
     }
 }
