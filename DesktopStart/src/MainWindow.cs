@@ -95,7 +95,7 @@ namespace DesktopStart
             try { action(); }
             catch (Exception ex)
             {
-                status.Text = ex.GetType().Name + ": " + ex.Message;
+                status.Text = ex.GetType().Name + ": " + ex.Message.Split('\r', '\n')[0]; // one line: a long error (nested client traces) would fill the window
                 Console.Error.WriteLine(ex);
             }
         }
@@ -187,7 +187,11 @@ namespace DesktopStart
             panel.SaveChanges(mediator);
             // kept among the host's saved and open connections, where the publish action finds the hub connection
             Quest.Toad.ConnectionManager.ConnectionHierarchy.Instance.Add(mediator);
-            ShowConnection((Connection)ConnectionFacade.GetConnection(mediator, false));
+            Connection opened;
+            // a connection error in the host's error window, over the panel, which stays for another try
+            try { opened = (Connection)ConnectionFacade.GetConnection(mediator, false); }
+            catch (Exception ex) { using (var form = new Quest.Toad.Exceptions.ExceptionForm(ex)) form.ShowDialog(this); throw; }
+            ShowConnection(opened);
         }
 
         private void ShowConnection(Connection opened)
