@@ -84,5 +84,20 @@ namespace Quest.Toad.SAPHanaProvider.Tests
             Assert.Equal("plain", QuotedPwdUtil.QuotePasswd("plain"));
             Assert.Equal("\"a;b\"", QuotedPwdUtil.QuotePasswd("a;b"));
         }
+
+        [Fact]
+        public void PanelWithThePasswordLeftEmptyHandsTheClientAnEmptyPassword()
+        {
+            var provider = new SAPHana.SAPHanaProvider();
+            var med = (SAPHanaConnectMediator)provider.CreateMediator();
+            using (var panel = provider.CreateConnectionPanel(provider))
+            {
+                panel.InitUI(med, Quest.Toad.ConnectionManager.ConnectionFormStyle.Normal);
+                panel.Controls.Find("txtHost", true).Single().Text = "hana1";
+                panel.Controls.Find("editCtrlUser", true).Single().Text = "U";
+                panel.SaveChanges(med);
+            }
+            Assert.StartsWith("Server=hana1:30015;UID=U;PWD=;", provider.ConnectString(med));
+        }
     }
 }

@@ -29,7 +29,8 @@ namespace Quest.Toad.ConnectionManager
     /// <summary>The database kind chosen in the connection dialog (a sub-provider's Type).</summary>
     public string SubProviderType { get { return SubProvider == null ? ProviderType : SubProvider.Type; } }
     public Dictionary<string, string> ExtraParameters { get; } = new Dictionary<string, string>();
-        public string Password { get; set; }
+        /// <summary>Empty until set: a panel whose password box was never edited hands an empty password on, not none.</summary>
+        public string Password { get; set; } = string.Empty;
         public string Database { get; set; }
         public string Schema { get; set; }
         public string Host { get; set; }
