@@ -92,6 +92,17 @@ namespace Quest.Toad.Odbc.Tests
         }
 
         [Fact]
+        public void DataTabShowsTheTableRows()
+        {
+            using (Connection conn = Connect("Odbc", "TOAD_PG"))
+            {
+                ITrl data = DesktopStart.Nodes.Children(DesktopStart.Batch.Find(conn, "Tables/customer")).First(t => t is DataTabShowTrl);
+                var view = (Quest.Toad.Dov.TableDataViewControl)((ITrlShow)data).Show();
+                Assert.Contains(((FastTable)view.Grid.DataSource).Rows, r => Convert.ToString(r["name"]) == "Ann");
+            }
+        }
+
+        [Fact]
         public void TableEditorGeneratesCreateLikeDdl()
         {
             using (Connection conn = Connect("Odbc", "TOAD_PG"))

@@ -4,6 +4,7 @@ using System.Collections.Generic;
 using System.Data;
 using Quest.Toad.Db;
 using Quest.Toad.Filter;
+using System.Windows.Forms;
 
 namespace Quest.Toad.Trl
 {
@@ -17,6 +18,15 @@ namespace Quest.Toad.Trl
         public string HelpTopic { get; set; }
 
         public int ReadRows { get; set; } = 1000;
+
+        /// <summary>The host's data grid of the rows, unless the plug-in shows the tab itself.</summary>
+        public override Control Show(Control previous)
+        {
+            if (ShowCallback != null) return base.Show(previous);
+            var c = previous as Quest.Toad.Dov.TableDataViewControl ?? new Quest.Toad.Dov.TableDataViewControl();
+            c.Trl = this;
+            return c;
+        }
 
         /// <summary>The statement made into a row count (countOnly) or left as it is.</summary>
         protected string PrepareCountAndExtraColumns(string sql, bool countOnly)
