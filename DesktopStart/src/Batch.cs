@@ -152,7 +152,7 @@ namespace DesktopStart
                 }
         }
 
-        /// <summary>Opens the node's editors (alter, or create-like: a new object like this one) and prints their scripts.</summary>
+        /// <summary>Opens the node's editors (alter, or create-like: a new object like this one, made on the server) and prints their scripts.</summary>
         private void Edit(ITrl trl, bool createLike, string newName = null)
         {
             trl = PluginLoader.EditTarget(trl);
@@ -164,6 +164,8 @@ namespace DesktopStart
                 if (newName != null) SetNewName(form, newName);
                 Console.WriteLine("-- " + form.GetType().FullName + " script for " + trl.Name + ":");
                 Console.WriteLine(form.GetScriptText());
+                // a create-like runs its script on the server, as the editor's OK (Execute) does
+                if (createLike) Console.WriteLine(form.Execute() ? "-- executed" : "-- not executed");
                 form.Dispose();
             }
         }

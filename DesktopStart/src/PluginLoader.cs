@@ -173,10 +173,15 @@ namespace DesktopStart
             catch (Exception) { return trl; }
         }
 
-        /// <summary>The editors that can open the node.</summary>
+        /// <summary>
+        /// The editors that can open the node: those of the plug-in of the node's connection (or of the nearest base
+        /// connection type's plug-in that has editors), as the host offers a connection's editors.
+        /// </summary>
         public IEnumerable<BaseDoeForm> EditorsFor(Quest.Toad.Trl.ITrl trl)
         {
-            foreach (Type t in EditorTypes)
+            Type owner = trl.Connection == null ? null : trl.Connection.GetType();
+            while (owner != null && !EditorTypes.Any(x => x.Assembly == owner.Assembly)) owner = owner.BaseType;
+            foreach (Type t in EditorTypes.Where(x => owner != null && x.Assembly == owner.Assembly))
             {
                 BaseDoeForm form = null;
                 try { form = (BaseDoeForm)Activator.CreateInstance(t); }

@@ -121,6 +121,19 @@ namespace Quest.Toad.Odbc.Tests
         }
 
         [Fact]
+        public void CreateLikeMakesTheTableOnTheServer()
+        {
+            using (Connection conn = Connect("PostgreSQL", "TOAD_PG"))
+            {
+                conn.ExecuteWithoutTransaction(ConnectionType.Execute, "drop table if exists sales.orders_like");
+                int rc = new DesktopStart.Batch(Loader()).Run(new[] { "-batch", "-provider", "PostgreSQL", "-set", "DataSourceName=" + Env("TOAD_PG_DSN"), "-set", "UsesDataSourceName=true",
+                    "-set", "UserName=" + Env("TOAD_PG_USER"), "-password", Env("TOAD_PG_PASSWORD"), "-createlike", "Schemas/sales/Tables/orders=orders_like" });
+                Assert.Equal(0, rc);
+                Assert.Equal("1", Convert.ToString(conn.QueryTable("select count(*) from information_schema.tables where table_schema = 'sales' and table_name = 'orders_like'").Rows[0][0]));
+            }
+        }
+
+        [Fact]
         public void PostgresPluginListsSchemaObjectsAndTableScript()
         {
             using (Connection conn = Connect("PostgreSQL", "TOAD_PG"))
