@@ -144,6 +144,9 @@ namespace Quest.Toad.Odbc.Tests
                 string script = DesktopStart.Batch.Script(DesktopStart.Batch.Find(conn, "Schemas/sales/Tables/orders/Script"));
                 Assert.StartsWith("CREATE TABLE sales.orders(", script);
                 Assert.Contains("CONSTRAINT orders_pkey  PRIMARY KEY (id)", script);
+                // its own foreign key, on an indexed plain int column
+                Assert.Contains("customer_id int4 ", script);
+                Assert.Contains("FOREIGN KEY (customer_id) REFERENCES sales.customer (id)", script);
             }
         }
 

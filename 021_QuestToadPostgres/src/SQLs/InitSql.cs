@@ -411,7 +411,8 @@ WHERE s.nspname = ?
 
 
         /// <summary>
-        /// Lists sequences that depend on columns of one table, given its schema and name.
+        /// Lists sequences that depend on columns of one table, given its schema and name (an index on a
+        /// column depends on it too, so only sequences are joined).
         /// </summary>
         internal static string GetSequenceForTable =
     @"SELECT 
@@ -423,6 +424,7 @@ FROM pg_depend    d
 JOIN   pg_attribute a ON a.attrelid = d.refobjid
                    AND a.attnum   = d.refobjsubid
 join pg_catalog.pg_class t on d.refobjid = t.oid
+join pg_catalog.pg_class sq on d.objid = sq.oid and sq.relkind = 'S'
 join pg_catalog.pg_namespace s on t.relnamespace = s.oid
 WHERE
 -- d.objid = ?::regclass-- your sequence here

@@ -158,15 +158,15 @@ namespace Quest.Toad.NativeOdbc
 		public enum ForeignKeyType
 		{
 			/// <summary>Keys of other tables that point at the given table's primary key.</summary>
-			SQL_FOREIGN_KEY_PK = 0,
 			FOREIGNKEYS_THAT_REFER_TO_THIS_TABLE = 0,
-			ExportedKeys = 0,
-			Exported = 0,
-			/// <summary>The given table's own foreign keys.</summary>
-			SQL_FOREIGN_KEY_FK = 1,
+			SQL_FOREIGN_KEY_FK = 0,
+			ImportedKeys = 0,
+			Imported = 0,
+			/// <summary>The given table's own foreign keys (what its script and Foreign Keys tab show).</summary>
 			FOREIGNKEYS_THAT_REFER_TO_OTHER_TABLES = 1,
-			ImportedKeys = 1,
-			Imported = 1
+			SQL_FOREIGN_KEY_PK = 1,
+			ExportedKeys = 1,
+			Exported = 1
 		}
 
 		public enum SQL_DATA_TYPES : short
