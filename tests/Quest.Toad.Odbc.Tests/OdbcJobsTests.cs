@@ -141,6 +141,7 @@ namespace Quest.Toad.Odbc.Tests
                 Assert.Equal("Quest.Toad.Postgres.PostgresToadConnection", conn.GetType().FullName);
                 var indexes = DesktopStart.Nodes.Children(DesktopStart.Batch.Find(conn, "Schemas/sales/Indexes")).Select(t => t.Name).ToList();
                 Assert.Contains("orders_pkey", indexes);
+                Assert.Contains(DesktopStart.Nodes.Children(DesktopStart.Batch.Find(conn, "Procedures")), t => t.Name == "add1");
                 string script = DesktopStart.Batch.Script(DesktopStart.Batch.Find(conn, "Schemas/sales/Tables/orders/Script"));
                 Assert.StartsWith("CREATE TABLE sales.orders(", script);
                 Assert.Contains("CONSTRAINT orders_pkey  PRIMARY KEY (id)", script);
@@ -157,6 +158,19 @@ namespace Quest.Toad.Odbc.Tests
             {
                 FastTable t = conn.QueryTable("select name from customer order by id");
                 Assert.Equal("Ann", Convert.ToString(t.Rows[0][0]));
+            }
+        }
+
+        [Fact]
+        public void MariaDbOverOdbcBrowsesTheDatabaseAndScriptsATable()
+        {
+            using (Connection conn = Connect("Odbc", "TOAD_MARIA"))
+            {
+                string database = Convert.ToString(conn.QueryTable("select database()").Rows[0][0]);
+                Assert.Equal(database, DesktopStart.Batch.Find(conn, "Tables/orders").Parser.Schema);
+                Assert.Equal(database, DesktopStart.Batch.Find(conn, "Procedures/add_order").Parser.Schema);
+                string script = DesktopStart.Batch.Script(DesktopStart.Batch.Find(conn, "Tables/orders/Script"));
+                Assert.Contains("FOREIGN KEY (customer_id) REFERENCES " + database + ".customer (id)", script);
             }
         }
 

@@ -1015,6 +1015,11 @@ namespace Quest.Toad.NativeOdbc
                                         Debug.WriteLine(string.Format("Calling SQLPrimaryKeysW in GetColumns: [CatalogName: {0}, SchemaName: {1}, TableName: {2}]", "null", "null", TableName ?? "null"));
                                         ret = OdbcAPI.SQLPrimaryKeysW(stmt, null, 0, null, 0, TableName, OdbcAPI.SQL_NTS);
                                     }
+                                    else if (HasCatalogSupport)
+                                    {
+                                        // With catalogs, the owner is passed as the catalog (as GetTables and GetIndexes do).
+                                        ret = OdbcAPI.SQLPrimaryKeysW(stmt, owner, OdbcAPI.SQL_NTS, null, 0, TableName, OdbcAPI.SQL_NTS);
+                                    }
                                     else
                                     {
                                         Debug.WriteLine(string.Format("Calling SQLPrimaryKeysW in GetColumns: [CatalogName: {0}, SchemaName: {1}, TableName: {2}]", "null", owner ?? "null", TableName ?? "null"));
@@ -1111,6 +1116,10 @@ namespace Quest.Toad.NativeOdbc
                                                 Debug.WriteLine(string.Format("Calling SQLForeginKeysW in GetForeginKeys: [CatalogName: {0}, SchemaName: {1}, TableName: {2}, CatalogName2: {3}, SchemaName2: {4}, TableName2: {5}]", "null", "null" ,"null", "null", "null", table ?? "null"));
                                                 ret = OdbcAPI.SQLForeignKeysW(stmt, null, 0, null, 0, null, 0, null, 0, null, 0, table, OdbcAPI.SQL_NTS);
                                             }
+                                            else if (HasCatalogSupport)
+                                            {
+                                                ret = OdbcAPI.SQLForeignKeysW(stmt, null, 0, null, 0, null, 0, owner, OdbcAPI.SQL_NTS, null, 0, table, OdbcAPI.SQL_NTS);
+                                            }
                                             else
                                             {
                                                 Debug.WriteLine(string.Format("Calling SQLForeginKeysW in GetForeginKeys: [CatalogName: {0}, SchemaName: {1}, TableName: {2}, CatalogName2: {3}, SchemaName2: {4}, TableName2: {5}]", "null", "null", "null", "null", owner ?? "null", table ?? "null"));
@@ -1123,6 +1132,10 @@ namespace Quest.Toad.NativeOdbc
                                             {
                                                 Debug.WriteLine(string.Format("Calling SQLForeginKeysW in GetForeginKeys: [CatalogName: {0}, SchemaName: {1}, TableName: {2}, CatalogName2: {3}, SchemaName2: {4}, TableName2: {5}]", "null", "null", table ?? "null", "null", "null", "null"));
                                                 ret = OdbcAPI.SQLForeignKeysW(stmt, null, 0, null, 0, table, OdbcAPI.SQL_NTS, null, 0, null, 0, null, 0);
+                                            }
+                                            else if (HasCatalogSupport)
+                                            {
+                                                ret = OdbcAPI.SQLForeignKeysW(stmt, owner, OdbcAPI.SQL_NTS, null, 0, table, OdbcAPI.SQL_NTS, null, 0, null, 0, null, 0);
                                             }
                                             else
                                             {

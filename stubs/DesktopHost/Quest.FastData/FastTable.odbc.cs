@@ -21,7 +21,8 @@ namespace Quest.FastData
             if (Columns.Count == 0)
                 for (int i = 0; i < reader.FieldCount; i++)
                     Columns.Add(reader.GetName(i), reader.GetFieldType(i) ?? typeof(object));
-            while (reader.Read())
+            // a statement without a result set (a CALL of a procedure) has no rows to fetch
+            while (reader.FieldCount > 0 && reader.Read())
             {
                 var values = new object[reader.FieldCount];
                 reader.GetValues(values);

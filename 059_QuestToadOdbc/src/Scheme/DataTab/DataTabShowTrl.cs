@@ -135,8 +135,9 @@ namespace Quest.Toad.Odbc.Scheme.DataTab
                         adapter = ((Connection)this.Connection).Adapter(connection, this.Parser, sql.String(Connection, false));
                     }
                 }
-                // The command cap is set for every branch. -1 means no cap.
-                if (ReadRows > 0)
+                // The command cap is set unless the statement limits its rows itself (MariaDB's driver adds a
+                // second LIMIT for a cap). -1 means no cap.
+                if (ReadRows > 0 && sql != CommonSql.SelectTableDataLimited)
                 {
                     ((OdbcCommand)adapter.DbDataAdapter.SelectCommand).RowLimit = ReadRows;
                 }

@@ -63,11 +63,29 @@ namespace Quest.Toad.Odbc.Scheme.ObjectList
 		{
 			if (session == null)
 				return new FastTable();
+			// Without a schema in the path: every schema's objects, or, where the driver reports databases as
+			// catalogs (MariaDB), those of the connection's current database.
+			string schema = !string.IsNullOrEmpty(Parser.Schema) ? Parser.Schema : session.HasCatalogSupport ? session.CurrentSchema : null;
 			switch (collection)
 			{
-				case "Tables": return session.GetTables(Parser.Schema, Quest.Toad.NativeOdbc.NativeOdbcConnection.TableTypes.Tables) ?? new FastTable();
-				case "Views": return session.GetTables(Parser.Schema, Quest.Toad.NativeOdbc.NativeOdbcConnection.TableTypes.Views) ?? new FastTable();
-				case "Procedures": return session.GetProcedures(Parser.Schema) ?? new FastTable();
+				case "Tables": return session.GetTables(schema, Quest.Toad.NativeOdbc.NativeOdbcConnection.TableTypes.Tables) ?? new FastTable();
+				case "Views": return session.GetTables(schema, Quest.Toad.NativeOdbc.NativeOdbcConnection.TableTypes.Views) ?? new FastTable();
+				case "Procedures":
+					if (schema != null)
+						return session.GetProcedures(schema) ?? new FastTable();
+					// A driver that lists only the current schema's procedures without one (PostgreSQL): those
+					// of every schema the schema list shows.
+					FastTable all = new FastTable();
+					foreach (FastRow row in session.GetSchemaList().Rows)
+					{
+						FastTable procedures = session.GetProcedures(row[0].ToString());
+						if (procedures != null && all.Columns.Count == 0)
+							all = procedures.Clone();
+						if (procedures != null)
+							foreach (FastRow procedure in procedures.Rows)
+								all.AddRowAccepted(procedure.ItemArray);
+					}
+					return all;
 				default: return new FastTable();
 			}
 		}
@@ -126,11 +144,19 @@ namespace Quest.Toad.Odbc.Scheme.ObjectList
 		protected virtual ITrl CreateTrl(FastRow row)
 		{
 			string name = BaseTrlDefinition.FindColumnString(row, _definition.NameColumn);
+			string owner = BaseTrlDefinition.FindColumnString(row, _definition.OwnerColumn);
+			// A catalog row is catalog, schema, name, ... (PROCEDURE_* for procedures); a driver that reports
+			// databases as catalogs (MariaDB) gives no schema, and the object's schema is its catalog.
+			if (_version.DataType == DataTypeEnum.Schema && row.Table.Columns.Count > 2)
+			{
+				if (string.IsNullOrEmpty(name)) name = System.Convert.ToString(row[2]);
+				if (string.IsNullOrEmpty(owner)) owner = System.Convert.ToString(row[1]);
+				if (string.IsNullOrEmpty(owner)) owner = System.Convert.ToString(row[0]);
+			}
 			if (string.IsNullOrEmpty(name) && row.Table.Columns.Count > 0 && row[0] != null)
 				name = row[0].ToString();
 			if (string.IsNullOrEmpty(name))
 				return null;
-			string owner = BaseTrlDefinition.FindColumnString(row, _definition.OwnerColumn);
 			// The object's node: this list's location with the row's schema (owner) and name.
 			TrlParser parser = new TrlParser(Location);
 			parser.Schema = string.IsNullOrEmpty(owner) ? Parser.Schema : owner;

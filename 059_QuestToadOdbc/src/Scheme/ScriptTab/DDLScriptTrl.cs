@@ -437,7 +437,8 @@ namespace Quest.Toad.Odbc.Scheme.ScriptTab
                             break;
 
                         case 2:
-                            ddl.Append(GetQuotedName(row["PKTABLE_SCHEM"].ToString()));
+                            // a driver that reports databases as catalogs (MariaDB) gives no schema: the catalog qualifies
+                            ddl.Append(GetQuotedName((row["PKTABLE_SCHEM"] ?? row["PKTABLE_CAT"]).ToString()));
                             ddl.Append(".");
                             ddl.Append(GetQuotedName(row["PKTABLE_NAME"].ToString()));
 

@@ -46,6 +46,12 @@ namespace Quest.Toad.Odbc.Scheme.TableList
             return objDef;
         }
 
+        /// <summary>A table of the list is the plug-in's table node (its tabs and its script), as a path naming it gives.</summary>
+        public override ObjectTrl CreateObjectTrl(IConnection connection, string path, ObjectListDefinition definition)
+        {
+            return new TableTrl(path, null, null, connection);
+        }
+
         public override ITrl CreateTrl(IConnection connection, string path, BaseTrlDefinition definition)
         {
             ObjectListDefinition simpleDefinition = (ObjectListDefinition)definition;
