@@ -269,7 +269,8 @@ namespace Quest.Toad.Odbc.Doe.Table
                         }
                     }
                 }
-                if (!string.IsNullOrEmpty(col.DefaultValue))
+                // a serial column's default is its own new sequence (PostgreSQL refuses a second default)
+                if (!string.IsNullOrEmpty(col.DefaultValue) && !data.EndsWith("serial", StringComparison.InvariantCultureIgnoreCase))
                 {
                     if (data.StartsWith("Char", StringComparison.InvariantCultureIgnoreCase) || data.StartsWith("Varchar", StringComparison.InvariantCultureIgnoreCase))
                     {
