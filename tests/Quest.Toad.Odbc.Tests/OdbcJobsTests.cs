@@ -69,6 +69,21 @@ namespace Quest.Toad.Odbc.Tests
         }
 
         [Fact]
+        public void PostgresPanelLaysOutItsFieldsOneARow()
+        {
+            Loader();
+            Provider provider = Provider.Providers.First(p => p.Type == "PostgreSQL");
+            var mediator = provider.CreateMediator();
+            mediator.Provider = provider;
+            using (var panel = provider.CreateConnectionPanel(provider))
+            {
+                panel.InitUI(mediator, Quest.Toad.ConnectionManager.ConnectionFormStyle.Normal);
+                var tops = new[] { "cmbDataSources", "editServer", "spinServerPort", "editCtrlUser", "editCtrlPassword" }.Select(n => panel.Controls.Find(n, true).Single().Top).ToList();
+                Assert.Equal(tops.Distinct().OrderBy(t => t), tops);
+            }
+        }
+
+        [Fact]
         public void OdbcApiListsTheInstalledDrivers()
         {
             var drivers = OdbcDriverManager.GetDriverList();
