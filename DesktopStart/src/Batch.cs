@@ -173,7 +173,9 @@ namespace DesktopStart
         /// <summary>Types a name into the editor's name field (its nameSchemaControl, as a user would).</summary>
         public static void SetNewName(Form form, string name)
         {
-            var field = form.GetType().GetField("nameSchemaControl", BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public);
+            FieldInfo field = null; // the field may be a base editor's (a plug-in's editor deriving from another's)
+            for (Type t = form.GetType(); field == null && t != null; t = t.BaseType)
+                field = t.GetField("nameSchemaControl", BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public);
             object control = field == null ? null : field.GetValue(form);
             if (control == null) throw new ArgumentException(form.GetType().Name + " has no name field");
             control.GetType().GetProperty("ObjectName").SetValue(control, name, null);

@@ -261,7 +261,7 @@ group by constraint_name;";
   co.conname as constraint_name,
   co.condeferrable as is_deferrable,
   co.condeferred as is_deferred,
-  co.consrc as expression
+  pg_get_expr(co.conbin, co.conrelid) as expression
 from
   pg_catalog.pg_class cl
   inner join

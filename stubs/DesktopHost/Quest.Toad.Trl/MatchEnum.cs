@@ -10,8 +10,8 @@ namespace Quest.Toad.Trl
     public enum MatchEnum
     {
         None, Simple, Partial, Full,
-        /// <summary>No MATCH clause is written.</summary>
-        Omit, Unmatched,
+        /// <summary>No MATCH clause is written. (Unmatched: PostgreSQL's unspecified match, which is simple.)</summary>
+        Omit, Unmatched = Simple,
         NONE = None, SIMPLE = Simple, PARTIAL = Partial, FULL = Full, OMIT = Omit, UNMATCHED = Unmatched
     }
 }

@@ -40,6 +40,7 @@ namespace Quest.Toad.Trl
         public static TrlCollection ListColumns(ITrl trl)
         {
             if (trl == null) return new TrlCollection();
+            if (trl is ITrlColumnList) return ((ITrlColumnList)trl).GetColumnTrls() ?? new TrlCollection(); // a table node that lists its own columns
             var parser = new TrlParser(trl) { Type = "COLUMN" };
             ITrl list = CreateTrl(parser.Trl, trl.Connection);
             return list == null ? new TrlCollection() : list.GetTrls();

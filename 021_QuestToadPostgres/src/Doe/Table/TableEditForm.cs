@@ -85,7 +85,8 @@ namespace Quest.Toad.Postgres.Doe.Table
 
             CreateTypeAndModifier(ninfo, columnProperties);
 
-            if (!string.IsNullOrEmpty(columnProperties.DefaultValue)) //Postgres says default need not be literal so no check
+            // a serial column's default is its own new sequence (PostgreSQL refuses a second default)
+            if (!string.IsNullOrEmpty(columnProperties.DefaultValue) && !dataType.EndsWith("serial", System.StringComparison.InvariantCultureIgnoreCase)) //Postgres says default need not be literal so no check
             {
                 ninfo.Append(string.Format(" DEFAULT {0}", columnProperties.DefaultValue));
             }
