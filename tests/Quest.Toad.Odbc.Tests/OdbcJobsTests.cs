@@ -145,6 +145,7 @@ namespace Quest.Toad.Odbc.Tests
                     "-set", "UserName=" + Env("TOAD_PG_USER"), "-password", Env("TOAD_PG_PASSWORD"), "-createlike", "Schemas/sales/Tables/orders=orders_like" });
                 Assert.Equal(0, rc);
                 Assert.Equal("1", Convert.ToString(conn.QueryTable("select count(*) from information_schema.table_constraints where table_schema = 'sales' and table_name = 'orders_like' and constraint_type = 'FOREIGN KEY'").Rows[0][0]));
+                conn.ExecuteWithoutTransaction(ConnectionType.Execute, "drop table sales.orders_like");
             }
         }
 
