@@ -152,7 +152,7 @@ namespace DesktopStart
                 }
         }
 
-        /// <summary>Opens the node's editors (alter, or create-like: a new object like this one) and prints their scripts.</summary>
+        /// <summary>Opens the node's editors (alter, or create-like: a new object like this one, made on the server) and prints their scripts.</summary>
         private void Edit(ITrl trl, bool createLike, string newName = null)
         {
             trl = PluginLoader.EditTarget(trl);
@@ -164,6 +164,8 @@ namespace DesktopStart
                 if (newName != null) SetNewName(form, newName);
                 Console.WriteLine("-- " + form.GetType().FullName + " script for " + trl.Name + ":");
                 Console.WriteLine(form.GetScriptText());
+                // a create-like runs its script on the server, as the editor's OK (Execute) does
+                if (createLike) Console.WriteLine(form.Execute() ? "-- executed" : "-- not executed");
                 form.Dispose();
             }
         }
@@ -171,7 +173,9 @@ namespace DesktopStart
         /// <summary>Types a name into the editor's name field (its nameSchemaControl, as a user would).</summary>
         public static void SetNewName(Form form, string name)
         {
-            var field = form.GetType().GetField("nameSchemaControl", BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public);
+            FieldInfo field = null; // the field may be a base editor's (a plug-in's editor deriving from another's)
+            for (Type t = form.GetType(); field == null && t != null; t = t.BaseType)
+                field = t.GetField("nameSchemaControl", BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public);
             object control = field == null ? null : field.GetValue(form);
             if (control == null) throw new ArgumentException(form.GetType().Name + " has no name field");
             control.GetType().GetProperty("ObjectName").SetValue(control, name, null);

@@ -80,6 +80,21 @@ namespace Quest.Toad.Odbc.Tests
         }
 
         [Fact]
+        public void PostgresPanelLaysOutItsFieldsOneARow()
+        {
+            Loader();
+            Provider provider = Provider.Providers.First(p => p.Type == "PostgreSQL");
+            var mediator = provider.CreateMediator();
+            mediator.Provider = provider;
+            using (var panel = provider.CreateConnectionPanel(provider))
+            {
+                panel.InitUI(mediator, Quest.Toad.ConnectionManager.ConnectionFormStyle.Normal);
+                var tops = new[] { "cmbDataSources", "editServer", "spinServerPort", "editCtrlUser", "editCtrlPassword" }.Select(n => panel.Controls.Find(n, true).Single().Top).ToList();
+                Assert.Equal(tops.Distinct().OrderBy(t => t), tops);
+            }
+        }
+
+        [Fact]
         public void OdbcApiListsTheInstalledDrivers()
         {
             var drivers = OdbcDriverManager.GetDriverList();
@@ -103,6 +118,17 @@ namespace Quest.Toad.Odbc.Tests
         }
 
         [Fact]
+        public void DataTabShowsTheTableRows()
+        {
+            using (Connection conn = Connect("Odbc", "TOAD_PG"))
+            {
+                ITrl data = DesktopStart.Nodes.Children(DesktopStart.Batch.Find(conn, "Tables/customer")).First(t => t is DataTabShowTrl);
+                var view = (Quest.Toad.Dov.TableDataViewControl)((ITrlShow)data).Show();
+                Assert.Contains(((FastTable)view.Grid.DataSource).Rows, r => Convert.ToString(r["name"]) == "Ann");
+            }
+        }
+
+        [Fact]
         public void TableEditorGeneratesCreateLikeDdl()
         {
             using (Connection conn = Connect("Odbc", "TOAD_PG"))
@@ -121,6 +147,20 @@ namespace Quest.Toad.Odbc.Tests
         }
 
         [Fact]
+        public void CreateLikeMakesTheTableOnTheServer()
+        {
+            using (Connection conn = Connect("PostgreSQL", "TOAD_PG"))
+            {
+                conn.ExecuteWithoutTransaction(ConnectionType.Execute, "drop table if exists sales.orders_like");
+                int rc = new DesktopStart.Batch(Loader()).Run(new[] { "-batch", "-provider", "PostgreSQL", "-set", "DataSourceName=" + Env("TOAD_PG_DSN"), "-set", "UsesDataSourceName=true",
+                    "-set", "UserName=" + Env("TOAD_PG_USER"), "-password", Env("TOAD_PG_PASSWORD"), "-createlike", "Schemas/sales/Tables/orders=orders_like" });
+                Assert.Equal(0, rc);
+                Assert.Equal("1", Convert.ToString(conn.QueryTable("select count(*) from information_schema.table_constraints where table_schema = 'sales' and table_name = 'orders_like' and constraint_type = 'FOREIGN KEY'").Rows[0][0]));
+                conn.ExecuteWithoutTransaction(ConnectionType.Execute, "drop table sales.orders_like");
+            }
+        }
+
+        [Fact]
         public void PostgresPluginListsSchemaObjectsAndTableScript()
         {
             using (Connection conn = Connect("PostgreSQL", "TOAD_PG"))
@@ -128,9 +168,13 @@ namespace Quest.Toad.Odbc.Tests
                 Assert.Equal("Quest.Toad.Postgres.PostgresToadConnection", conn.GetType().FullName);
                 var indexes = DesktopStart.Nodes.Children(DesktopStart.Batch.Find(conn, "Schemas/sales/Indexes")).Select(t => t.Name).ToList();
                 Assert.Contains("orders_pkey", indexes);
+                Assert.Contains(DesktopStart.Nodes.Children(DesktopStart.Batch.Find(conn, "Procedures")), t => t.Name == "add1");
                 string script = DesktopStart.Batch.Script(DesktopStart.Batch.Find(conn, "Schemas/sales/Tables/orders/Script"));
                 Assert.StartsWith("CREATE TABLE sales.orders(", script);
                 Assert.Contains("CONSTRAINT orders_pkey  PRIMARY KEY (id)", script);
+                // its own foreign key, on an indexed plain int column
+                Assert.Contains("customer_id int4 ", script);
+                Assert.Contains("FOREIGN KEY (customer_id) REFERENCES sales.customer (id)", script);
             }
         }
 
@@ -141,6 +185,19 @@ namespace Quest.Toad.Odbc.Tests
             {
                 FastTable t = conn.QueryTable("select name from customer order by id");
                 Assert.Equal("Ann", Convert.ToString(t.Rows[0][0]));
+            }
+        }
+
+        [Fact]
+        public void MariaDbOverOdbcBrowsesTheDatabaseAndScriptsATable()
+        {
+            using (Connection conn = Connect("Odbc", "TOAD_MARIA"))
+            {
+                string database = Convert.ToString(conn.QueryTable("select database()").Rows[0][0]);
+                Assert.Equal(database, DesktopStart.Batch.Find(conn, "Tables/orders").Parser.Schema);
+                Assert.Equal(database, DesktopStart.Batch.Find(conn, "Procedures/add_order").Parser.Schema);
+                string script = DesktopStart.Batch.Script(DesktopStart.Batch.Find(conn, "Tables/orders/Script"));
+                Assert.Contains("FOREIGN KEY (customer_id) REFERENCES " + database + ".customer (id)", script);
             }
         }
 
