@@ -69,6 +69,14 @@ namespace ToadBIAppServer.Tests
         }
 
         [Fact]
+        public void Groups_RemovingMembersReadsTheDeleteBody()
+        {
+            // a DELETE with the JSON body, as the web sends it: the members reach the group's check
+            HttpResponseMessage removed = Send(hub.Client(), HttpMethod.Delete, "rallerex/v1/groups/nosuchgroup/members", "{\"members\":[\"carol\"]}");
+            Assert.Equal(HttpStatusCode.NotFound, removed.StatusCode);
+        }
+
+        [Fact]
         public void Objects_APublicObjectIsListedForAnotherUserWithItsTags()
         {
             hub.Sql("CALL hub_register_object('data_hubadmin', 'orders', 'DATASET', 'Orders'); CALL hub_share_object('data_hubadmin', 'orders', 'Orders', 'PUBLIC', 0); CALL ui_tag_add('data_hubadmin', 'orders', 'sales')");
