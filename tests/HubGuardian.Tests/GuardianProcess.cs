@@ -27,11 +27,13 @@ namespace HubGuardian.Tests
             Directory.CreateDirectory(Root);
             string bin = AppDomain.CurrentDomain.BaseDirectory;
             string command = string.Format(
-                "mono '{0}' --data-dir '{1}' --conf-dir '{2}' --proxy-path '{3}' --mysql-path '{4}' {5} & read x",
-                Path.Combine(bin, "HubGuardian.exe"), Path.Combine(Root, "data"), Path.Combine(Root, "conf"), bin,
+                "mono '{0}' --data-dir '{1}' --conf-dir '{2}' --proxy-path '{3}' --mysql-path '{4}' {5} & exec >/dev/null; read x",
+                Path.Combine(bin, "HubGuardian.exe"), Path.Combine(Root, "data"), Path.Combine(Root, "conf"), ".",
                 Path.Combine(RepoDir(), "stubs", "HubMySqlBin"), string.Join(" ", extraArgs));
+            // the proxy's folder relative to the current one, as the README starts the guardian
             var info = new ProcessStartInfo("/bin/sh", "-c \"" + command + "\"")
             {
+                WorkingDirectory = bin,
                 UseShellExecute = false,
                 RedirectStandardInput = true,
                 RedirectStandardOutput = true

@@ -21,7 +21,8 @@ namespace HubGuardian.Model.Processes
             logger.Log("Start Hub Proxy with log dir: " + logsDir);
 
             //proxy depends on the Mysql Hub
-            var proxyLocation = Path.Combine(ctx.Opts.ProxyPath, "hubproxy.exe");
+            // a full path: Mono starts a program named by a relative path only if it is marked executable
+            var proxyLocation = Path.Combine(Path.GetFullPath(ctx.Opts.ProxyPath), "hubproxy.exe");
 
             // A fresh free port is chosen on each run; the proxy reaches mysqld through MysqlHost
             // and MysqlPort, so Hub.Run must have set them first.
