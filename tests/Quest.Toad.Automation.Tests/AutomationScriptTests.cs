@@ -216,7 +216,7 @@ namespace Quest.Toad.Automation.Tests
             string dst = Path.Combine(dir, "batch");
             string xoml = Header + Copy(Path.Combine(dir, "src", "a.txt"), dst) + Footer;
             string tas = Path.Combine(dir, "copy.tas");
-            File.WriteAllText(tas, "<?xml version=\"1.0\" encoding=\"utf-8\"?><ScriptDocument><Xoml><Name>copy.xoml</Name><Source>"
+            File.WriteAllText(tas, "<?xml version=\"1.0\" encoding=\"utf-8\"?><ScriptDocument><Xoml Name=\"copy.xoml\"><Source>"
                 + SecurityElement.Escape(xoml) + "</Source></Xoml><ConnectionTrl /></ScriptDocument>");
 
             Quest.Toad.Util.Global.BatchMode = true;
@@ -241,7 +241,7 @@ namespace Quest.Toad.Automation.Tests
             string dst = Path.Combine(dir, "scheduled");
             string xoml = Header + Copy(Path.Combine(dir, "src", "a.txt"), dst) + Footer;
             string tas = Path.Combine(dir, "scheduled.tas");
-            File.WriteAllText(tas, "<?xml version=\"1.0\" encoding=\"utf-8\"?><ScriptDocument><Xoml><Name>scheduled.xoml</Name><Source>"
+            File.WriteAllText(tas, "<?xml version=\"1.0\" encoding=\"utf-8\"?><ScriptDocument><Xoml Name=\"scheduled.xoml\"><Source>"
                 + SecurityElement.Escape(xoml) + "</Source></Xoml><ConnectionTrl /></ScriptDocument>");
             global::Toad.Scheduler.Helpers.Script script = (global::Toad.Scheduler.Helpers.Script)Activator.CreateInstance(typeof(global::Toad.Scheduler.Helpers.Script), true);
             script.FullName = tas;
@@ -267,7 +267,7 @@ namespace Quest.Toad.Automation.Tests
             string xoml = Header.Replace("ScriptName=\"test\"", "ScriptName=\"test\" ScriptVersion=\"3.3\"") + Copy(Path.Combine(dir, "src", "a.txt"), dst) + Footer;
             string name = "tas_sched_" + Guid.NewGuid().ToString("N");
             string tas = Path.Combine(dir, name + ".tas");
-            File.WriteAllText(tas, "<?xml version=\"1.0\" encoding=\"utf-8\"?><ScriptDocument><Xoml><Name>" + name + ".xoml</Name><Source>"
+            File.WriteAllText(tas, "<?xml version=\"1.0\" encoding=\"utf-8\"?><ScriptDocument><Xoml Name=\"" + name + ".xoml\"><Source>"
                 + SecurityElement.Escape(xoml) + "</Source></Xoml><ConnectionTrl /></ScriptDocument>");
             // the job-management actions as the desktop program registers them, and the program under the name the task starts
             string actions = Path.Combine(dir, "plugins.txt");
@@ -331,7 +331,7 @@ namespace Quest.Toad.Automation.Tests
             string xoml = Header.Replace("ScriptName=\"test\"", "ScriptName=\"test\" ScriptVersion=\"3.3\"") + Copy(Path.Combine(dir, "src", "a.txt"), dst) + Footer;
             string tas = Path.Combine(dir, "open.tas");
             string saved = Path.Combine(dir, "saved.tas");
-            File.WriteAllText(tas, "<?xml version=\"1.0\" encoding=\"utf-8\"?><ScriptDocument><Xoml><Name>open.xoml</Name><Source>"
+            File.WriteAllText(tas, "<?xml version=\"1.0\" encoding=\"utf-8\"?><ScriptDocument><Xoml Name=\"open.xoml\"><Source>"
                 + SecurityElement.Escape(xoml) + "</Source></Xoml><ConnectionTrl /></ScriptDocument>");
 
             Quest.Toad.Util.Global.MainForm = new Quest.Toad.Gui.ToadMainForm();
@@ -392,7 +392,7 @@ namespace Quest.Toad.Automation.Tests
             string xoml = Header.Replace("ScriptName=\"test\"", "ScriptName=\"test\" ScriptVersion=\"3.3\"") + Copy(Path.Combine(dir, "src", "a.txt"), Path.Combine(dir, "dst")) + Footer;
             string tas = Path.Combine(dir, "toolbox.tas");
             string saved = Path.Combine(dir, "toolbox-saved.tas");
-            File.WriteAllText(tas, "<?xml version=\"1.0\" encoding=\"utf-8\"?><ScriptDocument><Xoml><Name>toolbox.xoml</Name><Source>"
+            File.WriteAllText(tas, "<?xml version=\"1.0\" encoding=\"utf-8\"?><ScriptDocument><Xoml Name=\"toolbox.xoml\"><Source>"
                 + SecurityElement.Escape(xoml) + "</Source></Xoml><ConnectionTrl /></ScriptDocument>");
 
             Quest.Toad.Gui.ToadMainForm main = new Quest.Toad.Gui.ToadMainForm();
@@ -430,7 +430,7 @@ namespace Quest.Toad.Automation.Tests
             string dst = Path.Combine(dir, "window");
             string xoml = Header.Replace("ScriptName=\"test\"", "ScriptName=\"test\" ScriptVersion=\"3.3\"") + Copy(Path.Combine(dir, "src", "a.txt"), dst) + Footer;
             string tas = Path.Combine(dir, "window.tas");
-            File.WriteAllText(tas, "<?xml version=\"1.0\" encoding=\"utf-8\"?><ScriptDocument><Xoml><Name>window.xoml</Name><Source>"
+            File.WriteAllText(tas, "<?xml version=\"1.0\" encoding=\"utf-8\"?><ScriptDocument><Xoml Name=\"window.xoml\"><Source>"
                 + SecurityElement.Escape(xoml) + "</Source></Xoml><ConnectionTrl /></ScriptDocument>");
             // the designer's commands as the desktop program lists them (its window's Commands menu)
             string commands = Path.Combine(dir, "plugins.txt");

@@ -2,8 +2,11 @@ using System;
 using System.IO;
 using System.Text;
 using System.Threading;
+using System.Xml;
+using System.Xml.Serialization;
 using HubGuardian.Tests;
 using MySql.Data.MySqlClient;
+using Quest.Toad.Automation.Document;
 using Toad.Scheduler;
 using Xunit;
 
@@ -73,7 +76,18 @@ namespace Toad.Scheduler.Tests
             hub.Execute("INSERT INTO _toad_automation.toad_auto_scripts (owner, script_id, script_name, next_execution, status, script, test_connection, max_execution_minutes, object_type) " +
                 "VALUES (?owner, ?id, ?name, " + nextExecution + ", 'SCHEDULED', ?script, 1, 0, 'SCRIPT')",
                 new MySqlParameter("owner", owner), new MySqlParameter("id", scriptId), new MySqlParameter("name", scriptId + ".tas"),
-                new MySqlParameter("script", Encoding.UTF8.GetBytes("<Automation><Xoml Name=\"x.xoml\" /></Automation>")));
+                new MySqlParameter("script", DesignerScript(scriptId)));
+        }
+
+        // a script as 067's designer saves it (AutomationForm.SaveScript: its document through XmlSerializer, in UTF-16)
+        private static byte[] DesignerScript(string name)
+        {
+            var stream = new MemoryStream();
+            using (var writer = new XmlTextWriter(stream, Encoding.Unicode))
+            {
+                new XmlSerializer(typeof(ScriptDocument)).Serialize(writer, new ScriptDocument { Xoml = new XomlDocument { Name = name + ".xoml", Source = "<ToadAutomationScript />" }, ConnectionTrl = string.Empty });
+            }
+            return stream.ToArray();
         }
 
         private object[] LastExecution(string owner, string scriptId)

@@ -1,4 +1,5 @@
 using System;
+using System.Xml.Serialization;
 
 namespace Quest.Toad.Automation.Document
 {
@@ -8,6 +9,7 @@ namespace Quest.Toad.Automation.Document
 	[Serializable]
 	public class XomlDocument
 	{
+		[XmlAttribute]
 		public string Name { get; set; }
 
 		public string Source { get; set; }
