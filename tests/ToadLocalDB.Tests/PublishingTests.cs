@@ -85,7 +85,7 @@ namespace ToadLocalDB.Tests
                 System.IO.File.WriteAllText(script, "<ScriptDocument />");
                 var source = new Quest.Toad.MySQL.MySqlConnectMediator { Host = "127.0.0.1", Port = 3306, UserName = "sales" };
                 // as PublishToadArtifactInternal fills it for PublishAutomationScript
-                var action = new PublishingAction { ObjectType = ObjectType.File, FileType = "SCRIPT", FileLocation = script, OriginalFileName = "nightly", ObjectName = "nightly", FileOwner = "hubadmin",
+                var action = new PublishingAction { ObjectType = ObjectType.File, FileType = "SCRIPT", FileLocation = script, OriginalFileName = "nightly", ObjectName = "nightly", FileOwner = "hubadmin", DestinationSchema = "published_objects",
                     ConnectionMedidators = new List<Quest.Toad.ConnectionManager.ConnectMediator> { source } };
                 var engine = new PublishingEngine(new List<PublishingAction> { action }, null, string.Empty, connection);
                 engine.Start(false);
@@ -93,6 +93,8 @@ namespace ToadLocalDB.Tests
                 Assert.True(engine.FinishedSteps == 1, engine.PublishingResults);
                 Assert.Equal("SCRIPT", hub.RootSql("SELECT object_type FROM hub_information_schema.hub_objects WHERE database_name = 'data_hubadmin' AND object_name = 'nightly'").Trim());
                 Assert.Equal("<ScriptDocument />", hub.RootSql("SELECT CONVERT(script USING utf8) FROM _toad_automation.toad_auto_scripts WHERE owner = 'hubadmin' AND script_id = 'nightly'").Trim());
+                // under its file's extension, which the scheduler gives the script's copy it runs
+                Assert.Equal("nightly" + System.IO.Path.GetExtension(script), hub.RootSql("SELECT script_name FROM _toad_automation.toad_auto_scripts WHERE script_id = 'nightly'").Trim());
                 Assert.Equal(source.RALLEREXPublishingName, hub.RootSql("SELECT connection_id FROM _toad_automation.toad_auto_script_connection WHERE script_id = 'nightly'").Trim());
                 System.IO.File.Delete(script);
             }

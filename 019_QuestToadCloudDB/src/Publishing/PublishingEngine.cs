@@ -81,10 +81,11 @@ namespace Quest.Toad.CloudDB.Publishing
             PublishingDone?.Invoke(this, EventArgs.Empty);
         }
 
-        /// <summary>The hub database the action's object goes to: its destination schema, else the owner's data_ database.</summary>
+        /// <summary>The hub database the action's object goes to: a file's owner's data_ database (where the scheduler and
+        /// the script nodes look for a script), else its destination schema, else the owner's data_ database.</summary>
         public static string TargetDatabase(PublishingAction action, IConnection connection)
         {
-            if (!string.IsNullOrEmpty(action.DestinationSchema)) return action.DestinationSchema;
+            if (!string.IsNullOrEmpty(action.DestinationSchema) && (action.ObjectType != ObjectType.File || string.IsNullOrEmpty(action.FileOwner))) return action.DestinationSchema;
             string owner = action.FileOwner ?? (connection.ConnectOptions == null ? null : connection.ConnectOptions.UserName);
             return "data_" + (owner ?? string.Empty).ToLowerInvariant();
         }
@@ -195,7 +196,8 @@ namespace Quest.Toad.CloudDB.Publishing
         /// <summary>
         /// A file (an automation script, a connection set, any file): its content as the hub's blob of the object,
         /// registered under its file type (SCRIPT, DBCONNECTION, GENERICFILE...); a script and its connections also go
-        /// to the automation store, where the scheduler runs it.
+        /// to the automation store, where the scheduler runs it (under its file's extension, by which the desktop program
+        /// runs it in batch mode).
         /// </summary>
         private void PublishFile(PublishingAction action, string database, string name)
         {
@@ -205,7 +207,7 @@ namespace Quest.Toad.CloudDB.Publishing
             connection.Execute("CALL hub_information_schema.hub_blob_store(?, ?, ?, ?, ?)", database, name, "application/octet-stream", null, data);
             connection.Execute("CALL hub_information_schema.hub_register_object(?, ?, ?, ?)", database, name, type, action.Description ?? string.Empty);
             if (type == "SCRIPT")
-                connection.Execute("CALL _toad_automation.toad_auto_add_artifact(?, ?, ?, ?, ?, ?, ?, ?)", owner, name, action.OriginalFileName ?? name, action.Description ?? string.Empty, data, type, "Toad", string.Empty);
+                connection.Execute("CALL _toad_automation.toad_auto_add_artifact(?, ?, ?, ?, ?, ?, ?, ?)", owner, name, System.IO.Path.ChangeExtension(action.OriginalFileName ?? name, System.IO.Path.GetExtension(action.FileLocation)), action.Description ?? string.Empty, data, type, "Toad", string.Empty);
             if (action.ConnectionMedidators != null)
                 foreach (var mediator in action.ConnectionMedidators)
                 {
