@@ -721,9 +721,9 @@ public class CNS2PairDatabase: CNS2TopPair<CNS2Database, CNSPair>, IPairContaine
             }
             else
             {
-                // With this option the second side contributes all of its nodes, not only those
-                // named in the sync list.
-                if (RootManager.PLSettings.GetBoolean(PlOptionIdx.IncludeInSyntaxTreeNewNodesOnly))
+                // With this option, or with dropping of target objects allowed (the migration review's
+                // switch), the second side contributes all of its nodes, not only those named in the sync list.
+                if (RootManager.PLSettings.GetBoolean(PlOptionIdx.IncludeInSyntaxTreeNewNodesOnly) || RootManager.PLSettings.GetBoolean(PlOptionIdx.AllowDropTarget))
                 {
                     foreach (ICNSNode n in db.GetNodesFullList()) yield return n;
                     yield break;

@@ -2048,7 +2048,6 @@ namespace DorleRia.Schema.Common.PlInterfaces
         UtilTemplateSettings,
         ExecuteScript,
         IsReserve,
-        AllowDropTarget,
         ForseDrop,
         IsMigratePermiscions,
         IsPreservePermissions,
@@ -2186,7 +2185,6 @@ namespace DorleRia.Schema.Common.PlInterfaces
         RunstatsParameter,
         CompareExcludePrivileges,
         CalculateFullRecreation,
-        GENDDLSTATEMENTDELIM,
         DropSourceObjects,
         IsNoBackupandRestore,
         DB2TestPath,
@@ -2266,6 +2264,11 @@ namespace DorleRia.Schema.Common.PlInterfaces
         IsEmtyTableTarget = Subpanel_UDB_DataReplaceRows,
         Option_ReplaceData = Subpanel_UDB_DataReplaceRows,
         CreatemReplaceTabElements = Subpanel_UDB_DataReplaceRows,
+        // The migration review's "allow drop of target objects": the script machine's switch that selects the
+        // target's objects the source lacks (their drops).
+        AllowDropTarget = OPT_UPDATEREFERENCESTARGETDB,
+        // The root manager's name of the statement delimiter that ends each statement of the sync script.
+        GENDDLSTATEMENTDELIM = StatementDelimiter,
         // The options dialog's names (046 PropertySettings) and the options file's names of the switches the
         // compare reads: one option each.
         SHOW_DB_OBJECTS = ShowDBObjects,
