@@ -2284,6 +2284,13 @@ namespace DorleRia.Schema.General.UI
 		}
 		private void PageConnect_Deselecting(object sender, Quest.Windows.UI.WizardControlEventArgs e)
 		{
+			if (e.Direction == Quest.Windows.UI.WizardDirection.Forward && WizardArgs.Parameters.SourceServer == null)
+			{
+				// The later pages work on the connected source (and target): without them the page is not left.
+				e.Cancel = true;
+				MessageBox.Show("Choose the source and the target first.");
+				return;
+			}
 			try
 			{
 				// The source server or its root manager may not exist yet; a
