@@ -69,11 +69,11 @@ namespace DorleRia.Schema.Common.PlInterfaces
             return DBAlias ?? CurrentDB ?? DataSource;
         }
 
-        /// <summary>As GetFullDef, the parts of user@database joined with the separator.</summary>
+        /// <summary>As GetFullDef, the parts of user@database joined with the separator (a script by its file name: the callers make file names of it).</summary>
         public string GetFullDef(string separator)
         {
             if (!string.IsNullOrEmpty(DisplayName)) return DisplayName;
-            if (!string.IsNullOrEmpty(Path)) return Path;
+            if (!string.IsNullOrEmpty(Path)) return System.IO.Path.GetFileName(Path);
             return (string.IsNullOrEmpty(Login) ? string.Empty : Login + separator) + (DBAlias ?? CurrentDB ?? DataSource);
         }
 

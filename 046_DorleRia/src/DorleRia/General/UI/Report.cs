@@ -147,9 +147,10 @@ namespace DorleRia.General.UI
       // Only IDs marked for structure migration get the extra ScriptFirst scripts below.
       var filterIDs = new HashSet<NodeId>(rootManager.FilterComponent.GetIDsListPreview().Where(id => id.MigrateStructure).Select(id => id.KeyObject));
 
-      // Unless missing differences are shown, pairs with no source node are dropped. In migrate
-      // mode this also keeps NodeFirst from being null when it is dereferenced further down.
-      if (!isAssessmentMode)
+      // Unless missing differences are shown, pairs with no source node are dropped (kept outside migrate mode
+      // when the target's objects may be dropped: their drops are in the script). In migrate mode this also
+      // keeps NodeFirst from being null when it is dereferenced further down.
+      if (!isAssessmentMode && (isMigrateMode || !rootManager.PLSettings.GetBoolean(PlOptionIdx.AllowDropTarget)))
       {
         items = items.Where(p => p.NodeFirst != null).ToList();
       }
@@ -228,9 +229,9 @@ namespace DorleRia.General.UI
           }
         }
 
-        // Differences are computed only for "NonEqual" status; in migrate mode Result is always
+        // Differences are computed only for the different status; in migrate mode Result is always
         // "SourceOnly", so this never runs there.
-        if (reportitem.Result == "NonEqual")
+        if (reportitem.Result == CompareStatus.DiffObject.ToString())
         {
           reportitem.Differences = FindReportItemDifferences(reportitem);
         }
