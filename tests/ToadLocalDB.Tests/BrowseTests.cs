@@ -103,5 +103,29 @@ namespace ToadLocalDB.Tests
             Assert.Equal(new[] { "int", "varchar" }, fields.Select(f => f.RemoteDataType).ToArray());
             Assert.Equal(40, fields[1].Size);
         }
+
+        /// <summary>
+        /// A published data set: its publisher reads its rows, and the hub tree's Drop on its node (the node's drop
+        /// script) removes it with its data.
+        /// </summary>
+        [Fact]
+        public void APublishedDataSetIsReadByItsPublisherAndDroppedFromItsNode()
+        {
+            using (var connection = ConnectHubServer())
+            {
+                var table = new FastTable();
+                table.Columns.Add("n", typeof(int));
+                table.Rows.Add(new object[] { 7 });
+                var action = new Quest.Toad.Publishing.PublishingAction { ObjectName = "dropme", TableToUse = table, FileOwner = "hubadmin", OverwriteObject = true };
+                new Quest.Toad.CloudDB.Publishing.PublishingEngine(new System.Collections.Generic.List<Quest.Toad.Publishing.PublishingAction> { action }, null, string.Empty, connection).Start(false);
+                Assert.Equal(7, System.Convert.ToInt32(connection.QueryScalar("SELECT n FROM data_hubadmin.dropme")));
+
+                var node = (ITrlDrop)connection.Scheme.ImplementTrl(connection.TypeTrlPath + "DATASET/data_hubadmin/dropme", connection);
+                connection.Execute(node.GetDropSql(null));
+
+                Assert.Equal("0", hub.RootSql("SELECT COUNT(*) FROM hub_information_schema.hub_objects WHERE object_name = 'dropme'").Trim());
+                Assert.Equal("0", hub.RootSql("SELECT COUNT(*) FROM information_schema.tables WHERE table_name = 'dropme'").Trim());
+            }
+        }
     }
 }

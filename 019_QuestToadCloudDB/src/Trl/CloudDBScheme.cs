@@ -38,7 +38,7 @@ namespace Quest.Toad.CloudDB.Trl
                 case "TABLE":
                 case "VIEW":
                 case "DATASET":
-                    return new CloudDatabaseTrl(trl, conn);
+                    return new CloudDatabaseObjectTrl(trl, conn);
                 default:
                     // the other published files (ARTIFACT, GENERICFILE, DBCONNECTION, WORKBOOK...)
                     return new CloudArtifactTrl(trl, conn);

@@ -41,4 +41,19 @@ namespace Quest.Toad.CloudDB.Trl
             return true;
         }
     }
+
+    /// <summary>
+    /// A published data set, table or view of a hub database: dropped (its data and its hub registration) by the
+    /// hub's drop call a folder's drop makes for each of its objects.
+    /// </summary>
+    public class CloudDatabaseObjectTrl : CloudDatabaseTrl, ITrlDrop
+    {
+        public CloudDatabaseObjectTrl(string location, IConnection conn) : base(location, conn) { }
+
+        public string GetDropSql(object options)
+        {
+            return string.Format("CALL hub_information_schema.hub_drop_object({0}, {1}, {2})", Connection.Scheme.Quote(Connection, Parser.Schema, false),
+                Connection.Scheme.Quote(Connection, Parser.DatabaseObject, false), Connection.Scheme.Quote(Connection, Parser.Type, false));
+        }
+    }
 }

@@ -20,6 +20,11 @@ BEGIN
   INSERT INTO hub_information_schema.hub_objects (database_name, object_name, object_type, display_name, description, owner, modified_by, modified_at)
     VALUES (database_name, object_name, UPPER(object_type), object_name, description, hub_information_schema.hub_caller(), hub_information_schema.hub_caller(), NOW(6))
     ON DUPLICATE KEY UPDATE description = VALUES(description), modified_by = VALUES(modified_by), modified_at = VALUES(modified_at);
+  -- the publisher (a hub user) reads the rows of the data set, table, view or snapshot it published
+  IF UPPER(object_type) IN ('DATASET', 'TABLE', 'VIEW', 'SNAPSHOT') AND EXISTS (SELECT 1 FROM mysql.user u WHERE u.User = hub_information_schema.hub_caller() AND u.Host = '%') THEN
+    CALL hub_information_schema.hub_exec(CONCAT('GRANT SELECT ON `', REPLACE(database_name, '`', '``'), '`.`', REPLACE(object_name, '`', '``'), '` TO ',
+      QUOTE(hub_information_schema.hub_caller()), '@''%'''));
+  END IF;
   INSERT INTO hub_information_schema.hub_audit (audit_event, audit_description, username, database_name, object_name)
     VALUES ('OBJECT_PUBLISHED', CONCAT('Object ', object_name, ' published.'), hub_information_schema.hub_caller(), database_name, object_name);
 END $
@@ -38,6 +43,12 @@ CREATE PROCEDURE hub_information_schema.hub_drop_object(IN database_name VARCHAR
   SQL SECURITY DEFINER
 BEGIN
   CALL hub_information_schema.hub_require_manager(database_name, object_name);
+  -- a published data set, table, view or snapshot goes with its data
+  IF UPPER(object_type) IN ('DATASET', 'TABLE', 'VIEW', 'SNAPSHOT') THEN
+    SET @hub_drop_target = CONCAT('`', REPLACE(database_name, '`', '``'), '`.`', REPLACE(object_name, '`', '``'), '`');
+    CALL hub_information_schema.hub_exec(CONCAT('DROP VIEW IF EXISTS ', @hub_drop_target));
+    CALL hub_information_schema.hub_exec(CONCAT('DROP TABLE IF EXISTS ', @hub_drop_target));
+  END IF;
   DELETE FROM hub_information_schema.hub_object_shares WHERE hub_object_shares.database_name = database_name AND hub_object_shares.object_name = object_name;
   DELETE FROM hub_information_schema.hub_object_groups WHERE hub_object_groups.database_name = database_name AND hub_object_groups.object_name = object_name;
   DELETE FROM hub_information_schema.hub_object_properties WHERE hub_object_properties.database_name = database_name AND hub_object_properties.object_name = object_name;
