@@ -63,6 +63,9 @@ namespace DevExpress.XtraEditors
 
         private Timer bufferTimer;
 
+        // Mono raises no TextUpdate when the typed text is cleared (select all, delete): an emptied box is an edit too.
+        protected override void OnTextChanged(EventArgs e) { base.OnTextChanged(e); if (Focused && Text.Length == 0) OnTextUpdate(e); }
+
         protected override void OnDropDown(EventArgs e)
         {
             var args = new CancelEventArgs();
