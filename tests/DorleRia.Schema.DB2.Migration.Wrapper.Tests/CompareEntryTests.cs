@@ -10,7 +10,7 @@ namespace DorleRia.Schema.DB2.Migration.Wrapper.Tests
     public class CompareEntryTests
     {
         /// <summary>A main window that keeps the document it is given, unshown.</summary>
-        private class Host : ToadMainForm
+        internal class Host : ToadMainForm
         {
             public Form Document;
             public override void AddDocument(Form document) { Document = document; }
