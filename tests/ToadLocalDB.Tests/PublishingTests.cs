@@ -148,5 +148,35 @@ namespace ToadLocalDB.Tests
                 Assert.Equal(ObjectType.File, wizard.publishingAction.ObjectType);
             }
         }
+
+        /// <summary>The wizard's name box cleared by the user: "Name required" (Publish stays off).</summary>
+        [Fact]
+        public void AClearedNameIsRequired()
+        {
+            Quest.Toad.Util.Global.BatchMode = true;
+            using (var connection = hub.Connect())
+            using (var wizard = new PublishingWizardAero())
+            {
+                wizard.publishingAction = new PublishingAction(Destination.RALLEREXServer) { ObjectType = ObjectType.Dataset, ObjectName = "towns" };
+                Assert.True(wizard.InitializeAllControls());
+                var flags = System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance;
+                typeof(PublishingWizardAero).GetField("publishingConnection", flags).SetValue(wizard, connection);
+                var name = (System.Windows.Forms.Control)typeof(PublishingWizardAero).GetField("cbeObjectName", flags).GetValue(wizard);
+                wizard.Show();
+                System.Windows.Forms.Application.DoEvents();
+                name.Focus();
+                var warning = (System.Windows.Forms.Control)typeof(PublishingWizardAero).GetField("lblObjectWarning", flags).GetValue(wizard);
+                // a typed name (typing raises the box's value change)
+                name.Text = "towns";
+                typeof(PublishingWizardAero).GetMethod("cbeObjectName_EditValueChanged", flags).Invoke(wizard, new object[] { name, System.EventArgs.Empty });
+                Assert.NotEqual("Name required", warning.Text);
+
+                name.Text = string.Empty;
+                // the box raises its change once typing pauses (its buffered delay, 1 s)
+                for (int i = 0; i < 40 && warning.Text != "Name required"; i++) { System.Windows.Forms.Application.DoEvents(); System.Threading.Thread.Sleep(50); }
+
+                Assert.Equal("Name required", warning.Text);
+            }
+        }
     }
 }
