@@ -356,17 +356,15 @@ public class ViewerWindowTests : IDisposable
     [Fact]
     public void RefreshReloadsTheTable()
     {
-        var viewer = OpenViewer();
+        // A table with a date column (its default level and its day level are nodes of their own); a grid already on the canvas.
+        Execute("drop table if exists public.dim_refresh", "create table public.dim_refresh(id int primary key, region varchar(20), amount numeric(10,2), sold date)",
+            "insert into public.dim_refresh values (1,'East',10,'2024-01-02'),(2,'West',20,'2024-02-03')");
+        var viewer = OpenViewer("dim_refresh");
         Drop(viewer, "Columns/region");
         Drop(viewer, "Columns/amount/Sum");
-        Execute("insert into public.dim_sales values (7,'South','Kiwi',3.00,1)");
-        try
-        {
-            viewer.DoRefresh();
-            Wait(() => Rows(viewer).Any(r => r.StartsWith("South")) ? viewer : null);
-        }
-        finally { Execute("delete from public.dim_sales where id = 7"); }
-        Assert.Equal(new[] { "East | 45", "North | 7.5", "South | 3", "West | 32.5" }, Rows(viewer).OrderBy(r => r));
+        Execute("insert into public.dim_refresh values (3,'East',5,'2024-03-04'),(4,'South',3,'2024-04-05')");
+        AndRefreshed(viewer, viewer.DoRefresh);
+        Assert.Equal(new[] { "East | 15", "South | 3", "West | 20" }, Rows(viewer).OrderBy(r => r));
     }
 
     [Fact]
