@@ -178,7 +178,7 @@ public class ViewerWindowTests : IDisposable
 
     private static void Focus(ToadDimensionalBrowser viewer, string path) { ((TreeList)Field(viewer, "toadTreeList1")).FocusedNode = Node(viewer, path); }
 
-    /// <summary>Adds a filter on region from the column menu and unchecks West in it, as a click on its box does.</summary>
+    /// <summary>Adds a filter on region from the column menu and unchecks West in its list of check boxes.</summary>
     private static void ExcludeWest(ToadDimensionalBrowser viewer)
     {
         Focus(viewer, "Columns/region");
@@ -186,10 +186,9 @@ public class ViewerWindowTests : IDisposable
         AndRefreshed(viewer, () => Call(viewer, "barButtonItem1_ItemClick", null, null));
         object filter = Wait(() => ((IList)Field(viewer, "_filters")).Cast<object>().FirstOrDefault());
         var values = (TreeList)Field(filter, "toadTreeList1");
-        TreeListNode west = values.Nodes.Cast<TreeListNode>().First(n => Convert.ToString(n.GetValue(0)) == "West");
-        west.Checked = false;
-        var inner = (TreeNode)west.GetType().GetProperty("Inner", Any).GetValue(west, null);
-        AndRefreshed(viewer, () => typeof(TreeList).GetMethod("OnAfterCheck", Any).Invoke(values, new object[] { new TreeViewEventArgs(inner, TreeViewAction.ByMouse) }));
+        values.FocusedNode = values.Nodes.Cast<TreeListNode>().First(n => Convert.ToString(n.GetValue(0)) == "West");
+        // The space key toggles the focused value's check box, as a click on the box does.
+        AndRefreshed(viewer, () => typeof(Control).GetMethod("OnKeyDown", Any).Invoke(values, new object[] { new KeyEventArgs(Keys.Space) }));
     }
 
     [Fact]

@@ -16,6 +16,7 @@ namespace DevExpress.XtraTreeList
         public TreeList()
         {
             Nodes = new TreeListNodes(this, null, base.Nodes);
+            OptionsView.Owner = this;
             AfterSelect += (s, e) =>
             {
                 var node = e.Node == null ? null : e.Node.Tag as TreeListNode;

@@ -4,6 +4,9 @@ namespace DevExpress.XtraTreeList
 {
     public partial class TreeListOptionsView
     {
-        public bool ShowCheckBoxes { get; set; }
+        private bool showCheckBoxes;
+
+        /// <summary>Shows a check box before every node.</summary>
+        public bool ShowCheckBoxes { get { return showCheckBoxes; } set { showCheckBoxes = value; if (Owner != null) Owner.CheckBoxes = value; } }
     }
 }
