@@ -911,6 +911,12 @@ namespace Quest.Analytics.Utils
                     toks[1] = toks[1].Trim();
                 }
             }
+            else if (tokens[0].Contains("[") && tokens.Length == 4 && tokens[1].ToUpper() == "NOT" && tokens[2].ToUpper() == "IN")
+            {
+                // "[col] NOT IN (a,b)": the column is dropped, as for "[col] IN (a,b)" below.
+                toks[0] = "NOT IN";
+                toks[1] = tokens[3];
+            }
             else if (tokens.Length == 4)
             {
                 toks[0] = tokens[0];

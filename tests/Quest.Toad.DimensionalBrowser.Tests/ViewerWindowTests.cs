@@ -469,6 +469,28 @@ public class ViewerWindowTests : IDisposable
         Assert.Contains("PublishingWizardAero.PublishDimViewerDatasets", shownFrom);
     }
 
+    [Fact]
+    public void GridMenuExcludesTheClickedValue()
+    {
+        var viewer = OpenViewer();
+        Drop(viewer, "Columns/region");
+        Drop(viewer, "Columns/amount/Sum");
+        var grid = ((Control)Field(viewer, "xtraScrollableControl1")).Controls.OfType<ResizeableToadGridControl>().First();
+        var cells = Controls(grid.Grid).OfType<DataGridView>().First();
+        DataGridViewCell westCell = cells.Rows.Cast<DataGridViewRow>().SelectMany(r => r.Cells.Cast<DataGridViewCell>()).First(c => Convert.ToString(c.Value) == "West");
+        Point cell = cells.GetCellDisplayRectangle(westCell.ColumnIndex, westCell.RowIndex, false).Location + new Size(5, 5);
+        Cursor.Position = cells.PointToScreen(cell);
+        Wait(() => cells.PointToClient(Control.MousePosition) == cell ? cells : null);
+        // A click in the cell focuses it; a right-click opens the grid's menu.
+        foreach (MouseButtons button in new[] { MouseButtons.Left, MouseButtons.Right })
+            foreach (string e in new[] { "OnMouseDown", "OnMouseUp" })
+                typeof(Control).GetMethod(e, Any).Invoke(cells, new object[] { new MouseEventArgs(button, 1, cell.X, cell.Y, 0) });
+        var menu = (ContextMenuStrip)Field(grid.Grid.PopupMenu, "shownMenu");
+        AndRefreshed(viewer, () => menu.Items.OfType<ToolStripMenuItem>().First(i => i.Text == "Exclude").PerformClick());
+        menu.Close();
+        Assert.Equal(new[] { "East | 45", "North | 7.5" }, Rows(viewer).OrderBy(r => r));
+    }
+
     private static IEnumerable<Control> Controls(Control c)
     {
         foreach (Control k in c.Controls)

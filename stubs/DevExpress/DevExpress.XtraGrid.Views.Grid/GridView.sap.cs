@@ -7,8 +7,20 @@ namespace DevExpress.XtraGrid.Views.Grid
 {
     public partial class GridView
     {
-        /// <summary>The column of the focused cell.</summary>
-        public GridColumn FocusedColumn { get; set; }
+        private GridColumn focusedColumn;
+
+        /// <summary>The column of the focused cell (a click in a cell focuses its column; setting it moves the focused cell there).</summary>
+        public GridColumn FocusedColumn
+        {
+            get { var cell = Grid == null ? null : Grid.CurrentCell; return cell == null ? focusedColumn : Grid.Columns[cell.ColumnIndex].Tag as GridColumn ?? focusedColumn; }
+            set
+            {
+                focusedColumn = value;
+                if (Grid == null || Grid.CurrentCell == null) return;
+                foreach (System.Windows.Forms.DataGridViewColumn c in Grid.Columns)
+                    if (c.Tag == value && c.Visible) Grid.CurrentCell = Grid.Rows[Grid.CurrentCell.RowIndex].Cells[c.Index];
+            }
+        }
 
         /// <summary>Raised before a cell editor opens; setting Cancel keeps it closed.</summary>
         public event CancelEventHandler ShowingEditor;
