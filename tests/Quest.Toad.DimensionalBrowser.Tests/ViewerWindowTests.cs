@@ -296,9 +296,11 @@ public class ViewerWindowTests : IDisposable
         string file = Path.Combine(_dir, "view.tdm");
         viewer.DoFileSaveAs(file);
 
-        var opened = new ToadDimensionalBrowser();
+        // The window's command "Dimensional viewer: Open view...", as plugins.txt joins it: a new viewer document given the picked file.
+        var open = loader.Commands.Single(c => c.Key == "Dimensional viewer: Open view...").Value;
+        var opened = (ToadDimensionalBrowser)Activator.CreateInstance(open.ReflectedType);
         _main.AddDocument(opened);
-        opened.DoFileOpen(file);
+        open.Invoke(opened, new object[] { file });
         // The opened view fills its grid on a worker thread.
         Wait(() => Rows(opened).Count > 0 ? opened : null);
         Assert.Equal(new[] { "East | 45", "North | 7.5" }, Rows(opened).OrderBy(r => r));
