@@ -269,10 +269,12 @@ namespace Quest.Toad.Automation.Tests
             string tas = Path.Combine(dir, name + ".tas");
             File.WriteAllText(tas, "<?xml version=\"1.0\" encoding=\"utf-8\"?><ScriptDocument><Xoml><Name>" + name + ".xoml</Name><Source>"
                 + SecurityElement.Escape(xoml) + "</Source></Xoml><ConnectionTrl /></ScriptDocument>");
-            // the job-management actions as the desktop program registers them, and the program under the name the task starts
+            // the job-management actions and the designer's Schedule command as the desktop program registers them, and the program under the name the task starts
             string actions = Path.Combine(dir, "plugins.txt");
-            File.WriteAllLines(actions, System.Linq.Enumerable.Where(File.ReadAllLines(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "plugins.txt")), l => l.StartsWith("action JobManagementPlugin.")));
-            new DesktopStart.PluginLoader().Load(actions);
+            File.WriteAllLines(actions, System.Linq.Enumerable.Where(File.ReadAllLines(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "plugins.txt")),
+                l => l.StartsWith("action JobManagementPlugin.") || l.StartsWith("command Automation: Schedule")));
+            var loader = new DesktopStart.PluginLoader();
+            loader.Load(actions);
             File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "DesktopStart.exe"), Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Toad.exe"), true);
             File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "DesktopStart.exe.config"), Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Toad.exe.config"), true);
 
@@ -283,7 +285,8 @@ namespace Quest.Toad.Automation.Tests
                 {
                     Quest.Toad.Util.Global.MainForm.ActiveDocument = form;
                     form.DoFileOpen(tas);
-                    AutomationForm.ScheduleAutomationScript();
+                    // the window's command "Automation: Schedule" on the active script
+                    System.Linq.Enumerable.Single(loader.Commands, c => c.Key == "Automation: Schedule").Value.Invoke(null, null);
                 }
                 // the scheduling window the action opened, through which the task is started
                 var jobs = (global::Windows.TSA.Interfaces.ISchedulingService)Quest.Toad.Util.Global.MainForm.ActiveDocument;
