@@ -250,6 +250,7 @@ public class ViewerWindowTests : IDisposable
     {
         var viewer = OpenViewer();
         int stage = 0;
+        string title = null;
         _onDialog = f =>
         {
             if (f.GetType().Name == "ValueGroupManagerString" && stage == 0)
@@ -266,6 +267,7 @@ public class ViewerWindowTests : IDisposable
             if (f.GetType().Name == "EditInputBox" && stage == 1)
             {
                 stage = 2;
+                title = f.Text;
                 Controls(f).First(c => c.Name == "comboBoxEditValue").Text = "Fruit";
                 f.BeginInvoke(new Action(() => Call(f, "btnOK_Click", null, EventArgs.Empty)));
                 return true;
@@ -284,6 +286,8 @@ public class ViewerWindowTests : IDisposable
         Drop(viewer, "Calculations/G-product");
         Drop(viewer, "Columns/amount/Sum");
         Assert.Equal(new[] { "Fruit | 47.5", "Plum | 37.5" }, Rows(viewer).OrderBy(r => r));
+        // The group name box's title.
+        Assert.Equal("Value Group", title);
     }
 
     [Fact]
