@@ -591,6 +591,9 @@ namespace Quest.Toad.DimensionalBrowser
             switch (col.DataType)
             {
                 case DataType.Date:
+                    // The column's own node is the whole date (the loaded column's level is the day, which
+                    // its Day node below already is).
+                    col.DateViewOption = DateOptionView.None;
                     createSubColumns = GetDateSubColumns;
                     break;
                 case DataType.DateTime:

@@ -66,7 +66,7 @@ namespace Quest.Talsaro.ToadSTSdb
                 {
                     case "DATE":
                         fc.DataType = DataType.Date;
-                        fc.DateViewOption = DateOptionView.Date;
+                        fc.DateViewOption = DateOptionView.Day;
                         break;
                     case "DECIMAL":
                         fc.DataType = DataType.Numeric;
