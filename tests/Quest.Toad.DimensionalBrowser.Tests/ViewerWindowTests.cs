@@ -178,7 +178,7 @@ public class ViewerWindowTests : IDisposable
 
     private static void Focus(ToadDimensionalBrowser viewer, string path) { ((TreeList)Field(viewer, "toadTreeList1")).FocusedNode = Node(viewer, path); }
 
-    /// <summary>Adds a filter on region from the column menu and unchecks West in it, as a click on its box does.</summary>
+    /// <summary>Adds a filter on region from the column menu and unchecks West in its list of check boxes.</summary>
     private static void ExcludeWest(ToadDimensionalBrowser viewer)
     {
         Focus(viewer, "Columns/region");
@@ -186,10 +186,9 @@ public class ViewerWindowTests : IDisposable
         AndRefreshed(viewer, () => Call(viewer, "barButtonItem1_ItemClick", null, null));
         object filter = Wait(() => ((IList)Field(viewer, "_filters")).Cast<object>().FirstOrDefault());
         var values = (TreeList)Field(filter, "toadTreeList1");
-        TreeListNode west = values.Nodes.Cast<TreeListNode>().First(n => Convert.ToString(n.GetValue(0)) == "West");
-        west.Checked = false;
-        var inner = (TreeNode)west.GetType().GetProperty("Inner", Any).GetValue(west, null);
-        AndRefreshed(viewer, () => typeof(TreeList).GetMethod("OnAfterCheck", Any).Invoke(values, new object[] { new TreeViewEventArgs(inner, TreeViewAction.ByMouse) }));
+        values.FocusedNode = values.Nodes.Cast<TreeListNode>().First(n => Convert.ToString(n.GetValue(0)) == "West");
+        // The space key toggles the focused value's check box, as a click on the box does.
+        AndRefreshed(viewer, () => typeof(Control).GetMethod("OnKeyDown", Any).Invoke(values, new object[] { new KeyEventArgs(Keys.Space) }));
     }
 
     [Fact]
@@ -251,6 +250,7 @@ public class ViewerWindowTests : IDisposable
     {
         var viewer = OpenViewer();
         int stage = 0;
+        string title = null;
         _onDialog = f =>
         {
             if (f.GetType().Name == "ValueGroupManagerString" && stage == 0)
@@ -267,6 +267,7 @@ public class ViewerWindowTests : IDisposable
             if (f.GetType().Name == "EditInputBox" && stage == 1)
             {
                 stage = 2;
+                title = f.Text;
                 Controls(f).First(c => c.Name == "comboBoxEditValue").Text = "Fruit";
                 f.BeginInvoke(new Action(() => Call(f, "btnOK_Click", null, EventArgs.Empty)));
                 return true;
@@ -285,6 +286,8 @@ public class ViewerWindowTests : IDisposable
         Drop(viewer, "Calculations/G-product");
         Drop(viewer, "Columns/amount/Sum");
         Assert.Equal(new[] { "Fruit | 47.5", "Plum | 37.5" }, Rows(viewer).OrderBy(r => r));
+        // The group name box's title.
+        Assert.Equal("Value Group", title);
     }
 
     [Fact]
@@ -297,9 +300,11 @@ public class ViewerWindowTests : IDisposable
         string file = Path.Combine(_dir, "view.tdm");
         viewer.DoFileSaveAs(file);
 
-        var opened = new ToadDimensionalBrowser();
+        // The window's command "Dimensional viewer: Open view...", as plugins.txt joins it: a new viewer document given the picked file.
+        var open = loader.Commands.Single(c => c.Key == "Dimensional viewer: Open view...").Value;
+        var opened = (ToadDimensionalBrowser)Activator.CreateInstance(open.ReflectedType);
         _main.AddDocument(opened);
-        opened.DoFileOpen(file);
+        open.Invoke(opened, new object[] { file });
         // The opened view fills its grid on a worker thread.
         Wait(() => Rows(opened).Count > 0 ? opened : null);
         Assert.Equal(new[] { "East | 45", "North | 7.5" }, Rows(opened).OrderBy(r => r));
@@ -356,17 +361,15 @@ public class ViewerWindowTests : IDisposable
     [Fact]
     public void RefreshReloadsTheTable()
     {
-        var viewer = OpenViewer();
+        // A table with a date column (its default level and its day level are nodes of their own); a grid already on the canvas.
+        Execute("drop table if exists public.dim_refresh", "create table public.dim_refresh(id int primary key, region varchar(20), amount numeric(10,2), sold date)",
+            "insert into public.dim_refresh values (1,'East',10,'2024-01-02'),(2,'West',20,'2024-02-03')");
+        var viewer = OpenViewer("dim_refresh");
         Drop(viewer, "Columns/region");
         Drop(viewer, "Columns/amount/Sum");
-        Execute("insert into public.dim_sales values (7,'South','Kiwi',3.00,1)");
-        try
-        {
-            viewer.DoRefresh();
-            Wait(() => Rows(viewer).Any(r => r.StartsWith("South")) ? viewer : null);
-        }
-        finally { Execute("delete from public.dim_sales where id = 7"); }
-        Assert.Equal(new[] { "East | 45", "North | 7.5", "South | 3", "West | 32.5" }, Rows(viewer).OrderBy(r => r));
+        Execute("insert into public.dim_refresh values (3,'East',5,'2024-03-04'),(4,'South',3,'2024-04-05')");
+        AndRefreshed(viewer, viewer.DoRefresh);
+        Assert.Equal(new[] { "East | 15", "South | 3", "West | 20" }, Rows(viewer).OrderBy(r => r));
     }
 
     [Fact]
@@ -470,6 +473,28 @@ public class ViewerWindowTests : IDisposable
         publish.PerformClick();
         menu.Close();
         Assert.Contains("PublishingWizardAero.PublishDimViewerDatasets", shownFrom);
+    }
+
+    [Fact]
+    public void GridMenuExcludesTheClickedValue()
+    {
+        var viewer = OpenViewer();
+        Drop(viewer, "Columns/region");
+        Drop(viewer, "Columns/amount/Sum");
+        var grid = ((Control)Field(viewer, "xtraScrollableControl1")).Controls.OfType<ResizeableToadGridControl>().First();
+        var cells = Controls(grid.Grid).OfType<DataGridView>().First();
+        DataGridViewCell westCell = cells.Rows.Cast<DataGridViewRow>().SelectMany(r => r.Cells.Cast<DataGridViewCell>()).First(c => Convert.ToString(c.Value) == "West");
+        Point cell = cells.GetCellDisplayRectangle(westCell.ColumnIndex, westCell.RowIndex, false).Location + new Size(5, 5);
+        Cursor.Position = cells.PointToScreen(cell);
+        Wait(() => cells.PointToClient(Control.MousePosition) == cell ? cells : null);
+        // A click in the cell focuses it; a right-click opens the grid's menu.
+        foreach (MouseButtons button in new[] { MouseButtons.Left, MouseButtons.Right })
+            foreach (string e in new[] { "OnMouseDown", "OnMouseUp" })
+                typeof(Control).GetMethod(e, Any).Invoke(cells, new object[] { new MouseEventArgs(button, 1, cell.X, cell.Y, 0) });
+        var menu = (ContextMenuStrip)Field(grid.Grid.PopupMenu, "shownMenu");
+        AndRefreshed(viewer, () => menu.Items.OfType<ToolStripMenuItem>().First(i => i.Text == "Exclude").PerformClick());
+        menu.Close();
+        Assert.Equal(new[] { "East | 45", "North | 7.5" }, Rows(viewer).OrderBy(r => r));
     }
 
     private static IEnumerable<Control> Controls(Control c)
