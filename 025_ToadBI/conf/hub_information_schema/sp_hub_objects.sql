@@ -21,7 +21,8 @@ BEGIN
     VALUES (database_name, object_name, UPPER(object_type), object_name, description, hub_information_schema.hub_caller(), hub_information_schema.hub_caller(), NOW(6))
     ON DUPLICATE KEY UPDATE description = VALUES(description), modified_by = VALUES(modified_by), modified_at = VALUES(modified_at);
   -- the publisher (a hub user) reads the rows of the data set, table, view or snapshot it published
-  IF UPPER(object_type) IN ('DATASET', 'TABLE', 'VIEW', 'SNAPSHOT') AND EXISTS (SELECT 1 FROM mysql.user u WHERE u.User = hub_information_schema.hub_caller() AND u.Host = '%') THEN
+  IF UPPER(object_type) IN ('DATASET', 'TABLE', 'VIEW', 'SNAPSHOT') AND EXISTS (SELECT 1 FROM mysql.user u WHERE u.User = hub_information_schema.hub_caller() AND u.Host = '%')
+     AND EXISTS (SELECT 1 FROM information_schema.tables t WHERE t.table_schema = database_name AND t.table_name = object_name) THEN
     CALL hub_information_schema.hub_exec(CONCAT('GRANT SELECT ON `', REPLACE(database_name, '`', '``'), '`.`', REPLACE(object_name, '`', '``'), '` TO ',
       QUOTE(hub_information_schema.hub_caller()), '@''%'''));
   END IF;
