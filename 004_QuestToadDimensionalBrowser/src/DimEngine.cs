@@ -250,6 +250,8 @@ namespace Quest.Toad.DimensionalBrowser {
       dsf.OnPostRefresh();
       Workbook.DataSheet.DataSets.Add(dsf, new MirandaItemProperties {selected=true});
       CountOfRows = dsf.CountOfRows;
+      CountOfRows.ParentFactName = dsf.Name;
+      CountOfRows.IsCalcualtionUpdated = false;
       // A fresh view-filter id for each load, so filters from another dataset are not reused.
       dsf.objDataSourceFilter.SetViewFilterFact(Guid.NewGuid(), dsf.Name);
 

@@ -307,11 +307,13 @@ namespace Quest.Toad.DimensionalBrowser
                         {
                             // A clone is placed in the grid, so the grid column is not the object
                             // held by the tree node. The aggregate and the user-edited name are
-                            // carried over explicitly.
+                            // carried over explicitly; a calculated column (a quick calculation,
+                            // Count of rows) is computed again over the reloaded rows.
                             var newCol = (FactColumn)col.Clone();
                             newCol.Aggregate = col.Aggregate;
                             newCol.VisibleIndex = (short)++counter;
                             newCol.EditableName = col.EditableName;
+                            newCol.IsCalcualtionUpdated = false;
                             newCols.Add(newCol);
                         }
                     }

@@ -182,10 +182,10 @@ namespace Quest.Analytics.Model
             {
                 // An explicit display name wins. Otherwise the friendly name is used, with
                 // ".Aggregate" appended when an aggregate is set. For example, "Sales" with Sum
-                // gives "Sales.Sum". "Count of rows" never gets a suffix.
+                // gives "Sales.Sum". "Count of rows" gets no suffix for its own Count aggregate.
                 if (string.IsNullOrEmpty(_displayName))
                 {
-                    if (_friendlyName == "Count of rows")
+                    if (_friendlyName == "Count of rows" && Aggregate == AggregateType.Count)
                         return _friendlyName;
                     return Aggregate ==AggregateType.None? _friendlyName : _friendlyName + "." + Aggregate.ToString();
                 }

@@ -1887,7 +1887,7 @@ namespace Quest.Talsaro.IMDDB
             initDBcol.Register();
 
             var fcHelp = from fc in dsf.FactColumns
-                         where fc.CalcType == CalculationTypes.None
+                         where fc.CalcType == CalculationTypes.None || fc.CalcType == CalculationTypes.FactConfiguredColumn
                          select fc;
             var FC = fcHelp.FirstOrDefault();
 

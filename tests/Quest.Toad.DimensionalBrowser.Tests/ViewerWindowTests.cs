@@ -497,6 +497,16 @@ public class ViewerWindowTests : IDisposable
         Assert.Equal(new[] { "East | 45", "North | 7.5" }, Rows(viewer).OrderBy(r => r));
     }
 
+    [Fact]
+    public void CountOfRowsCountsEachGroupsRowsAsSumAndCountInOneGrid()
+    {
+        var viewer = OpenViewer();
+        Drop(viewer, "Columns/region");
+        Drop(viewer, "Calculations/Count of rows/Sum");
+        Drop(viewer, "Calculations/Count of rows/Count");
+        Assert.Equal(new[] { "East | 3 | 3", "North | 1 | 1", "West | 2 | 2" }, Rows(viewer).OrderBy(r => r));
+    }
+
     private static IEnumerable<Control> Controls(Control c)
     {
         foreach (Control k in c.Controls)

@@ -1483,7 +1483,7 @@ namespace Quest.Talsaro.IMDDB.QueryManager
                 }
                 else
                 {
-                    if (factColumns[i].FriendlyName != COUNT_OF_ROWS)
+                    if (factColumns[i].FriendlyName != COUNT_OF_ROWS || factColumns[i].Aggregate != AggregateType.Count)
                         col.ColumnName = factColumns[i].DisplayName;
                     else
                         col.ColumnName = factColumns[i].FriendlyName;
@@ -1504,7 +1504,7 @@ namespace Quest.Talsaro.IMDDB.QueryManager
                 }
                 else
                 {
-                    if (factColumns[i].FriendlyName != COUNT_OF_ROWS)
+                    if (factColumns[i].FriendlyName != COUNT_OF_ROWS || factColumns[i].Aggregate != AggregateType.Count)
                         col.ColumnName = factColumns[i].DisplayName;
                     else
                         col.ColumnName = factColumns[i].FriendlyName;
