@@ -13,6 +13,18 @@ namespace DevExpress.XtraEditors
             set { Text = ReferenceEquals(value, null) ? string.Empty : value.Text; }
         }
 
+        /// <summary>The value editor of a condition "[column] = value": the values the handlers give; a pick writes the condition.</summary>
+        internal ComboBox ShowValueEditor(string fieldName)
+        {
+            var e = new DevExpress.XtraEditors.Filtering.ShowValueEditorEventArgs(new DevExpress.XtraEditors.Filtering.ClauseNode(new DevExpress.Data.Filtering.OperandProperty(fieldName)));
+            OnBeforeShowValueEditor(e);
+            var values = e.CustomRepositoryItem as DevExpress.XtraEditors.Repository.RepositoryItemComboBox;
+            var box = new ComboBox { Dock = DockStyle.Top, DropDownStyle = ComboBoxStyle.DropDownList, Sorted = values != null && values.Sorted };
+            if (values != null) foreach (object v in values.Items) box.Items.Add(v);
+            box.SelectedIndexChanged += (s, a) => Text = new DevExpress.Data.Filtering.BinaryOperator(fieldName, box.SelectedItem).ToString();
+            return box;
+        }
+
         protected virtual void OnBeforeShowValueEditor(DevExpress.XtraEditors.Filtering.ShowValueEditorEventArgs e)
         {
             BeforeShowValueEditor?.Invoke(this, e);

@@ -26,7 +26,9 @@ namespace DevExpress.XtraGrid.Views.Grid
         public override void PopulateColumns() { Columns.Clear(); if (GridControl != null) GridControl.RepopulateColumns(); }
         public void ShowFindPanel() { _findPanelVisible = true; }
         public void HideFindPanel() { _findPanelVisible = false; }
-        public void ApplyFindFilter(string text) { ActiveFilterString = string.IsNullOrEmpty(text) ? string.Empty : text; }
+        /// <summary>The find panel's text (a search, not the view's filter criteria).</summary>
+        public string FindFilterText { get; private set; }
+        public void ApplyFindFilter(string text) { FindFilterText = text ?? string.Empty; }
         public void BeginSort() { }
         public void EndSort() { RefreshData(); }
         public void BeginSummaryUpdate() { }
@@ -55,7 +57,10 @@ namespace DevExpress.XtraGrid.Views.Grid
             foreach (DataGridViewColumn c in Grid.Columns)
                 if (c.DataPropertyName == cell.Column.FieldName) Grid.Rows[row].Cells[c.Index].Selected = false;
         }
-        /// <summary>Shows the filter editor for the view's criteria; OK applies the edited criteria.</summary>
+        /// <summary>
+        /// Shows the filter editor for the view's criteria, with the value editor of a condition on the given column
+        /// (its values as the FilterControl's BeforeShowValueEditor handlers list them); OK applies the edited criteria.
+        /// </summary>
         public void ShowFilterEditor(GridColumn defaultColumn)
         {
             using (var builder = new DevExpress.XtraGrid.FilterEditor.FilterBuilder())
@@ -64,10 +69,13 @@ namespace DevExpress.XtraGrid.Views.Grid
                 var args = new FilterControlEventArgs(builder);
                 FilterEditorCreated?.Invoke(this, args);
                 if (!args.ShowFilterEditor) return;
+                if (defaultColumn != null) builder.Controls.Add(builder.FilterControl.ShowValueEditor(defaultColumn.FieldName));
                 var ok = new Button { Text = "OK", DialogResult = DialogResult.OK, Dock = DockStyle.Bottom };
                 builder.Controls.Add(ok);
                 builder.AcceptButton = ok;
-                if (builder.ShowDialog() == DialogResult.OK) ActiveFilterString = builder.FilterControl.Text;
+                if (builder.ShowDialog() != DialogResult.OK) return;
+                ActiveFilterString = builder.FilterControl.Text;
+                ApplyCustomRowFilter();
             }
         }
     }

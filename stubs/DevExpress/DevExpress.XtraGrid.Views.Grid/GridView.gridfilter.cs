@@ -1,4 +1,4 @@
-// Stand-in for DevExpress XtraGrid (not served): the view's CustomRowFilter decides which of the grid's rows are shown.
+// Stand-in for DevExpress XtraGrid (not served): the view's CustomRowFilter and its active filter decide which of the grid's rows are shown.
 using System.Windows.Forms;
 using DevExpress.XtraGrid.Views.Base;
 
@@ -6,7 +6,7 @@ namespace DevExpress.XtraGrid.Views.Grid
 {
     public partial class GridView
     {
-        internal bool HasCustomRowFilter { get { return CustomRowFilter != null; } }
+        internal bool HasCustomRowFilter { get { return CustomRowFilter != null || ActiveFilterEnabled && ActiveFilterString.Length > 0; } }
 
         /// <summary>Shows the data source's rows again and filters them anew.</summary>
         public override void RefreshData()
@@ -17,15 +17,18 @@ namespace DevExpress.XtraGrid.Views.Grid
 
         /// <summary>
         /// Raises CustomRowFilter for each data row (ListSourceRow: its index in the bound list) and shows the rows it
-        /// leaves: a handled row as the handler's Visible says, a row it doesn't handle passes (the stand-in has no
-        /// filter of its own). The focus moves to the nearest row shown first: the grid can't hide the row its
-        /// currency manager stands on.
+        /// leaves: a handled row as the handler's Visible says, a row it doesn't handle passes; then the active filter
+        /// (ActiveFilterString, where enabled) keeps the rows its criteria is true for. The focus moves to the nearest
+        /// row shown first: the grid can't hide the row its currency manager stands on.
         /// </summary>
         internal void ApplyCustomRowFilter()
         {
             DataGridView grid = Grid;
             RowFilterEventHandler handler = CustomRowFilter;
-            if (grid == null || handler == null) return;
+            if (grid == null || !HasCustomRowFilter) return;
+            CurrencyManager manager = grid.DataSource == null || grid.BindingContext == null ? null : grid.BindingContext[grid.DataSource, grid.DataMember] as CurrencyManager;
+            var filter = manager == null || !ActiveFilterEnabled || ActiveFilterString.Length == 0 ? null
+                : new DevExpress.Data.Filtering.Helpers.ExpressionEvaluator(manager.GetItemProperties(), DevExpress.Data.Filtering.CriteriaOperator.Parse(ActiveFilterString));
             int count = grid.Rows.Count;
             var shown = new bool[count];
             _rowFilterPass = true;
@@ -34,8 +37,8 @@ namespace DevExpress.XtraGrid.Views.Grid
                 for (int i = 0; i < count; i++)
                 {
                     var e = new RowFilterEventArgs { ListSourceRow = i };
-                    handler(this, e);
-                    shown[i] = !e.Handled || e.Visible;
+                    if (handler != null) handler(this, e);
+                    shown[i] = (!e.Handled || e.Visible) && (filter == null || true.Equals(filter.Evaluate(manager.List[i])));
                 }
             }
             finally { _rowFilterPass = false; }
@@ -48,7 +51,6 @@ namespace DevExpress.XtraGrid.Views.Grid
             if (target < 0) grid.CurrentCell = null;
             else if (target != current && col >= 0) grid.CurrentCell = grid.Rows[target].Cells[col];
 
-            CurrencyManager manager = grid.DataSource == null || grid.BindingContext == null ? null : grid.BindingContext[grid.DataSource, grid.DataMember] as CurrencyManager;
             int position = manager == null ? -1 : manager.Position;
             if (target >= 0 && position >= 0 && position < count && !shown[position]) { manager.Position = target; position = target; }
             for (int i = 0; i < count; i++)
