@@ -479,6 +479,18 @@ public class ViewerWindowTests : IDisposable
     public void GridMenuExcludesTheClickedValue()
     {
         var viewer = OpenViewer();
+        var menu = GridMenuOnWest(viewer);
+        AndRefreshed(viewer, () => menu.Items.OfType<ToolStripMenuItem>().First(i => i.Text == "Exclude").PerformClick());
+        menu.Close();
+        Assert.Equal(new[] { "East | 45", "North | 7.5" }, Rows(viewer).OrderBy(r => r));
+    }
+
+    /// <summary>
+    /// Slices dim_sales by region with the sums of amount, then clicks the West cell and right-clicks it: the grid's
+    /// menu, shown.
+    /// </summary>
+    private static ContextMenuStrip GridMenuOnWest(ToadDimensionalBrowser viewer)
+    {
         Drop(viewer, "Columns/region");
         Drop(viewer, "Columns/amount/Sum");
         var grid = ((Control)Field(viewer, "xtraScrollableControl1")).Controls.OfType<ResizeableToadGridControl>().First();
@@ -491,10 +503,42 @@ public class ViewerWindowTests : IDisposable
         foreach (MouseButtons button in new[] { MouseButtons.Left, MouseButtons.Right })
             foreach (string e in new[] { "OnMouseDown", "OnMouseUp" })
                 typeof(Control).GetMethod(e, Any).Invoke(cells, new object[] { new MouseEventArgs(button, 1, cell.X, cell.Y, 0) });
-        var menu = (ContextMenuStrip)Field(grid.Grid.PopupMenu, "shownMenu");
-        AndRefreshed(viewer, () => menu.Items.OfType<ToolStripMenuItem>().First(i => i.Text == "Exclude").PerformClick());
+        return (ContextMenuStrip)Field(grid.Grid.PopupMenu, "shownMenu");
+    }
+
+    [Fact]
+    public void GridMenuColumnFilterOffersTheColumnsValuesAndKeepsThePickedOne()
+    {
+        var viewer = OpenViewer();
+        var menu = GridMenuOnWest(viewer);
+        List<string> offered = null;
+        _onDialog = f =>
+        {
+            if (!(f is DevExpress.XtraGrid.FilterEditor.FilterBuilder)) return false;
+            var values = Controls(f).OfType<ComboBox>().Single();
+            offered = values.Items.Cast<object>().Select(Convert.ToString).ToList();
+            values.SelectedItem = "West";
+            f.DialogResult = DialogResult.OK;
+            return true;
+        };
+        menu.Items.OfType<ToolStripMenuItem>().First(i => i.Text == "Column Filter").PerformClick();
         menu.Close();
-        Assert.Equal(new[] { "East | 45", "North | 7.5" }, Rows(viewer).OrderBy(r => r));
+        Assert.Equal(new[] { "East", "North", "West" }, offered);
+        var cells = Controls(((Control)Field(viewer, "xtraScrollableControl1")).Controls.OfType<ResizeableToadGridControl>().First().Grid).OfType<DataGridView>().First();
+        Assert.Equal(new[] { "West | 32.5" }, cells.Rows.Cast<DataGridViewRow>().Where(r => r.Visible)
+            .Select(r => string.Join(" | ", r.Cells.Cast<DataGridViewCell>().Where(c => c.Visible).Select(c => Convert.ToString(c.Value, System.Globalization.CultureInfo.InvariantCulture)))));
+    }
+
+    [Fact]
+    public void FilterListShowsAllItsValues()
+    {
+        var viewer = OpenViewer();
+        Focus(viewer, "Columns/region");
+        AndRefreshed(viewer, () => Call(viewer, "barButtonItem1_ItemClick", null, null));
+        var values = (TreeView)Field(Wait(() => ((IList)Field(viewer, "_filters")).Cast<object>().FirstOrDefault()), "toadTreeList1");
+        Pump(300);
+        // "All" and the three regions, each row in the list's view.
+        Assert.True(values.VisibleCount >= 4, "the filter list shows " + values.VisibleCount + " rows");
     }
 
     [Fact]
