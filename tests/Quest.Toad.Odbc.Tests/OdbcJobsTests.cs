@@ -202,6 +202,27 @@ namespace Quest.Toad.Odbc.Tests
         }
 
         [Fact]
+        public void MySqlPickedInTheWindowConnectsFromItsOptionsGrid()
+        {
+            object port;
+            using (Connection odbc = Connect("Odbc", "TOAD_MARIA"))
+                port = odbc.QueryScalar("select @@port");
+            using (var main = new DesktopStart.MainWindow(Loader()))
+            {
+                main.Show();
+                var providers = (ComboBox)main.Controls.Find("providerBox", true).Single();
+                providers.SelectedIndex = providers.Items.Cast<object>().Select(p => p.ToString()).ToList().IndexOf("MySQL");
+                var options = (Quest.Toad.ConnectionManager.ConnectMediator)((PropertyGrid)main.Controls.Find("connectPanel", true).Single().Controls[0].Controls[0].Controls[0]).SelectedObject;
+                options.Host = "127.0.0.1";
+                options.Port = Convert.ToInt32(port);
+                options.UserName = Env("TOAD_MARIA_USER");
+                options.Password = Env("TOAD_MARIA_PASSWORD");
+                ((Button)main.Controls.Find("connectButton", true).Single()).PerformClick();
+                Assert.Contains(((TreeView)main.Controls.Find("tree", true).Single()).Nodes[0].Nodes.Cast<TreeNode>(), n => n.Text == "mysql");
+            }
+        }
+
+        [Fact]
         public void MySqlDebuggerNamesTheInstrumentedCopy()
         {
             using (Connection conn = Connect("Odbc", "TOAD_MARIA"))

@@ -24,7 +24,19 @@ namespace Quest.Toad.MySQL
         public override string DisplayName { get { return "MySQL"; } }
         public override Type ConnectMediatorType { get { return typeof(MySqlConnectMediator); } }
 
-        public override BaseConnectionPropertiesPanel CreateConnectionPanel(IProvider subProvider) { return null; }
+        /// <summary>The host's MySQL panel isn't in the repository: the connection's options in the host's property grid.</summary>
+        public override BaseConnectionPropertiesPanel CreateConnectionPanel(IProvider subProvider) { return new OptionsPanel(); }
+
+        private sealed class OptionsPanel : BaseConnectionPropertiesPanel
+        {
+            private readonly ConnectionPropertiesControl options = new ConnectionPropertiesControl { Dock = System.Windows.Forms.DockStyle.Fill };
+
+            public OptionsPanel() { Controls.Add(options); }
+
+            public override void RefreshUI(ConnectMediator connectOptions) { options.AssignConnectOptions(connectOptions, _displayStyle); }
+
+            public override void SaveChanges(ConnectMediator connectOptions) { options.SaveChanges(); }
+        }
 
         public virtual ConnectMediator CreateConnectMediator(IProvider subProvider)
         {
