@@ -202,6 +202,17 @@ namespace Quest.Toad.Odbc.Tests
         }
 
         [Fact]
+        public void MariaDbOverOdbcListsTheServerDatabasesAndTheirTables()
+        {
+            using (Connection conn = Connect("Odbc", "TOAD_MARIA"))
+            {
+                Assert.Contains(DesktopStart.Nodes.Children(DesktopStart.Batch.Find(conn, "Databases")), t => t.Name == "mysql");
+                var columns = (FastTable)((CachedTrl)DesktopStart.Batch.Find(conn, "Databases/mysql/Tables/db/Columns")).Data;
+                Assert.Contains(columns.Rows, r => Convert.ToString(r["COLUMN_NAME"]) == "Db");
+            }
+        }
+
+        [Fact]
         public void MySqlPickedInTheWindowConnectsFromItsOptionsGrid()
         {
             object port;

@@ -57,7 +57,8 @@ namespace Quest.Toad.Odbc.Scheme.ObjectList
 
 		/// <summary>
 		/// The rows of an ODBC catalog collection (the ODBC catalog functions of the driver): Tables,
-		/// Views, Procedures; an unknown collection or a session that is not native ODBC gives no rows.
+		/// Views, Procedures, Databases (the catalogs or schemas); an unknown collection or a session that
+		/// is not native ODBC gives no rows.
 		/// </summary>
 		private FastTable CatalogData(Quest.Toad.NativeOdbc.NativeOdbcConnection session, string collection)
 		{
@@ -86,6 +87,7 @@ namespace Quest.Toad.Odbc.Scheme.ObjectList
 								all.AddRowAccepted(procedure.ItemArray);
 					}
 					return all;
+				case "Databases": return session.GetSchemaList() ?? new FastTable();
 				default: return new FastTable();
 			}
 		}

@@ -43,6 +43,12 @@ namespace Quest.Toad.Odbc.Scheme.SchemaList
 			}
 		}
 
+		/// <summary>A row of the Databases list is the database's node, which lists its tables, views and procedures.</summary>
+		public override Quest.Toad.Trl.ObjectTrl CreateObjectTrl(Quest.Toad.Db.IConnection connection, string path, ObjectList.ObjectListDefinition definition)
+		{
+			return new SchemaTrl(path, new Quest.Toad.Trl.TrlParser(path).DatabaseObject, connection);
+		}
+
 		public override BaseTrlDefinition CreateDefinition(Quest.Toad.Util.Facility facility, XmlElement rootElement)
 		{
 			return new ObjectList.ObjectListDefinition(facility, rootElement);
