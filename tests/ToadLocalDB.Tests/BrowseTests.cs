@@ -127,5 +127,25 @@ namespace ToadLocalDB.Tests
                 Assert.Equal("0", hub.RootSql("SELECT COUNT(*) FROM information_schema.tables WHERE table_name = 'dropme'").Trim());
             }
         }
+
+        /// <summary>A published connection file: the hub tree's Drop on its node removes it with the connection published with it.</summary>
+        [Fact]
+        public void APublishedConnectionIsDroppedFromItsNodeWithItsConnection()
+        {
+            using (var connection = ConnectHubServer())
+            {
+                var source = new Quest.Toad.MySQL.MySqlConnectMediator { Host = "127.0.0.1", Port = 3306, UserName = "sales" };
+                // as the wizard fills it for "Hub: Publish connection"
+                var action = new Quest.Toad.Publishing.PublishingAction { ObjectType = Quest.Toad.Publishing.ObjectType.File, FileType = "DBCONNECTION", ObjectName = "salesconn", FileOwner = "hubadmin",
+                    ConnectionMedidators = new System.Collections.Generic.List<ConnectMediator> { source } };
+                new Quest.Toad.CloudDB.Publishing.PublishingEngine(new System.Collections.Generic.List<Quest.Toad.Publishing.PublishingAction> { action }, null, string.Empty, connection).Start(false);
+
+                var node = (ITrlDrop)connection.Scheme.ImplementTrl(connection.TypeTrlPath + "DBCONNECTION/data_hubadmin/salesconn", connection);
+                connection.Execute(node.GetDropSql(null));
+
+                Assert.Equal("0", hub.RootSql("SELECT COUNT(*) FROM hub_information_schema.hub_objects WHERE object_name = 'salesconn'").Trim());
+                Assert.Equal("0", hub.RootSql("SELECT COUNT(*) FROM _toad_automation.toad_auto_script_connections WHERE connection_id = '" + source.RALLEREXPublishingName + "'").Trim());
+            }
+        }
     }
 }

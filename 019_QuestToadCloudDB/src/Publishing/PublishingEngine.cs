@@ -195,9 +195,9 @@ namespace Quest.Toad.CloudDB.Publishing
 
         /// <summary>
         /// A file (an automation script, a connection set, any file): its content as the hub's blob of the object,
-        /// registered under its file type (SCRIPT, DBCONNECTION, GENERICFILE...); a script and its connections also go
-        /// to the automation store, where the scheduler runs it (under its file's extension, by which the desktop program
-        /// runs it in batch mode).
+        /// registered under its file type (SCRIPT, DBCONNECTION, GENERICFILE...); its connections go to the automation store
+        /// with it (a drop of the file takes them along), and a script also goes there, where the scheduler runs it (under
+        /// its file's extension, by which the desktop program runs it in batch mode).
         /// </summary>
         private void PublishFile(PublishingAction action, string database, string name)
         {
@@ -212,8 +212,7 @@ namespace Quest.Toad.CloudDB.Publishing
                 foreach (var mediator in action.ConnectionMedidators)
                 {
                     connection.Execute("CALL _toad_automation.toad_auto_add_connection(?, ?, ?, ?)", owner, mediator.RALLEREXPublishingName, mediator.ToXml().OuterXml, null);
-                    if (type == "SCRIPT")
-                        connection.Execute("CALL _toad_automation.toad_auto_associate_script_with_connection(?, ?, ?)", owner, mediator.RALLEREXPublishingName, name);
+                    connection.Execute("CALL _toad_automation.toad_auto_associate_script_with_connection(?, ?, ?)", owner, mediator.RALLEREXPublishingName, name);
                 }
             if (action.Tags != null)
                 foreach (string tag in action.Tags)

@@ -19,6 +19,25 @@ BEGIN
   DELETE FROM _toad_automation.toad_auto_scripts WHERE owner = ownerName AND script_id = objectName;
 END $
 
+DROP PROCEDURE IF EXISTS _toad_automation.toad_auto_drop_artifact_and_connection $
+CREATE PROCEDURE _toad_automation.toad_auto_drop_artifact_and_connection(IN ownerOrDatabase VARCHAR(80), IN objectName VARCHAR(255), IN fileType VARCHAR(32))
+  SQL SECURITY DEFINER
+BEGIN
+  -- a published file or connection of the hub tree (the client passes its owner, or on hubs from 2.5 on its database):
+  -- its hub object and content, its automation entry and the connections published with it
+  DECLARE databaseName VARCHAR(64);
+  DECLARE ownerName VARCHAR(80);
+  SELECT o.database_name, o.owner INTO databaseName, ownerName FROM hub_information_schema.hub_objects o
+    WHERE (o.owner = ownerOrDatabase OR o.database_name = ownerOrDatabase) AND o.object_name = objectName AND o.object_type = UPPER(fileType) LIMIT 1;
+  CALL hub_information_schema.hub_drop_object(databaseName, objectName, fileType);
+  CALL _toad_automation.toad_auto_drop_artifact(ownerName, objectName, fileType);
+  -- the connections published with it (associated with it), unless another script or file uses them too
+  DELETE FROM _toad_automation.toad_auto_script_connections WHERE owner = ownerName
+    AND connection_id IN (SELECT sc.connection_id FROM _toad_automation.toad_auto_script_connection sc WHERE sc.script_owner = ownerName AND sc.script_id = objectName)
+    AND connection_id NOT IN (SELECT sc.connection_id FROM _toad_automation.toad_auto_script_connection sc WHERE sc.connection_owner = ownerName AND sc.script_id <> objectName);
+  DELETE FROM _toad_automation.toad_auto_script_connection WHERE script_owner = ownerName AND script_id = objectName;
+END $
+
 DROP PROCEDURE IF EXISTS _toad_automation.toad_auto_drop_script $
 CREATE PROCEDURE _toad_automation.toad_auto_drop_script(IN ownerName VARCHAR(80), IN objectName VARCHAR(255))
   SQL SECURITY DEFINER
