@@ -28,7 +28,7 @@ namespace Quest.Toad.Automation
         }
 
         /// <summary>
-        /// Appends "time [icon] message" to the log file and, when a message table is given (a
+        /// Appends "time [icon]: message" to the log file (the hub scheduler reads a run's outcome from its last line, ": Failed") and, when a message table is given (a
         /// DataTable with Time, Icon and Message columns, made here when missing), a row to it.
         /// </summary>
         public static void LogMessage(object storage, int icon, string message)
@@ -57,7 +57,7 @@ namespace Quest.Toad.Automation
                 string dir = Path.GetDirectoryName(Path.GetFullPath(file));
                 if (!Directory.Exists(dir))
                     Directory.CreateDirectory(dir);
-                File.AppendAllText(file, string.Format("{0:yyyy-MM-dd HH:mm:ss} [{1}] {2}{3}", now, icon, message, Environment.NewLine));
+                File.AppendAllText(file, string.Format("{0:yyyy-MM-dd HH:mm:ss} [{1}]: {2}{3}", now, icon, message, Environment.NewLine));
             }
         }
 
