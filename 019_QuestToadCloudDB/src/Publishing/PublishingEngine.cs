@@ -78,7 +78,8 @@ namespace Quest.Toad.CloudDB.Publishing
                     results.AppendLine(string.Format("Error: {0}: {1}", action.ObjectName, ex.GetBaseException().Message));
                 }
             }
-            PublishingDone?.Invoke(this, EventArgs.Empty);
+            // on the window's thread, as the callers' handlers expect (they reopen the published script, or wait in DoEvents)
+            Quest.Toad.Util.Global.Invoke(() => PublishingDone?.Invoke(this, EventArgs.Empty));
         }
 
         /// <summary>The hub database the action's object goes to: a file's owner's data_ database (where the scheduler and
@@ -179,18 +180,44 @@ namespace Quest.Toad.CloudDB.Publishing
             connection.Execute("REPLACE INTO hub_information_schema.hub_snapshots (database_name, snapshot_name, query_text, status, last_executed) VALUES (?, ?, ?, 'done', NOW(6))", database, name, action.DerivedSql);
             connection.Execute("CALL hub_information_schema.hub_snapshot_schedule_clear(?, ?)", database, name);
             if (action.SchedulingType != SchedulingType.Advanced) return;
-            string unit;
-            switch (action.RepetitionTimeUnit)
-            {
-                case RepetitionTimeUnit.Minutes: unit = "MINUTE"; break;
-                case RepetitionTimeUnit.Hours: unit = "HOUR"; break;
-                case RepetitionTimeUnit.Days: case RepetitionTimeUnit.Day: unit = "DAY"; break;
-                case RepetitionTimeUnit.Weeks: unit = "WEEK"; break;
-                case RepetitionTimeUnit.Months: unit = "MONTH"; break;
-                default: unit = null; break;
-            }
+            string unit = RepeatUnit(action.RepetitionTimeUnit);
             connection.Execute("INSERT INTO hub_information_schema.hub_snapshot_schedule (database_name, snapshot_name, sequence, start_at, end_at, repeat_quantity, repeat_time_unit) VALUES (?, ?, 0, ?, ?, ?, ?)",
                 database, name, action.SchedulingTimeStart, (object)action.SchedulingTimeEnd ?? DBNull.Value, unit == null ? (object)DBNull.Value : action.RepetitionValue, (object)unit ?? DBNull.Value);
+        }
+
+        /// <summary>The hub's name of a repetition unit (none: a single run).</summary>
+        private static string RepeatUnit(RepetitionTimeUnit unit)
+        {
+            switch (unit)
+            {
+                case RepetitionTimeUnit.Minutes: return "MINUTE";
+                case RepetitionTimeUnit.Hours: return "HOUR";
+                case RepetitionTimeUnit.Days: case RepetitionTimeUnit.Day: return "DAY";
+                case RepetitionTimeUnit.Weeks: return "WEEK";
+                case RepetitionTimeUnit.Months: return "MONTH";
+                default: return null;
+            }
+        }
+
+        /// <summary>
+        /// A script's run schedule from the wizard's automation page, in the rows the page reads back
+        /// (LoadAutomationIntervals) and the hub's own schedule update writes: the one-time run at its start, and each
+        /// refresh time repeated every RepetitionValue units until the end; the script is then due at the next of them.
+        /// </summary>
+        private void ScheduleScript(PublishingAction action, string owner, string name)
+        {
+            connection.Execute("CALL _toad_automation.toad_auto_reset_schedule(?, ?)", owner, name);
+            var starts = new List<DateTime>();
+            if (action.OneTimeRun) starts.Add(action.SchedulingTimeStart);
+            if (action.DoRefresh && action.SchedulingTimeRefresh != null) starts.AddRange(action.SchedulingTimeRefresh);
+            string unit = RepeatUnit(action.RepetitionTimeUnit);
+            for (int i = 0; i < starts.Count; i++)
+            {
+                bool repeats = unit != null && action.RepetitionValue != 0 && (i > 0 || !action.OneTimeRun);
+                connection.Execute("INSERT INTO _toad_automation.toad_auto_script_schedule (owner, script_id, sequence, start_at, end_at, repeat_quantity, repeat_time_unit) VALUES (?, ?, ?, ?, ?, ?, ?)",
+                    owner, name, i, starts[i], (object)action.SchedulingTimeEnd ?? DBNull.Value, repeats ? (object)action.RepetitionValue : DBNull.Value, repeats ? (object)unit : DBNull.Value);
+            }
+            connection.Execute("CALL _toad_automation.toad_auto_set_script_schedule(?, ?)", owner, name);
         }
 
         /// <summary>
@@ -215,6 +242,8 @@ namespace Quest.Toad.CloudDB.Publishing
                     if (type == "SCRIPT")
                         connection.Execute("CALL _toad_automation.toad_auto_associate_script_with_connection(?, ?, ?)", owner, mediator.RALLEREXPublishingName, name);
                 }
+            if (type == "SCRIPT" && action.EnableScheduling)
+                ScheduleScript(action, owner, name);
             if (action.Tags != null)
                 foreach (string tag in action.Tags)
                     connection.Execute("CALL hub_information_schema.ui_tag_add(?, ?, ?)", database, name, tag);

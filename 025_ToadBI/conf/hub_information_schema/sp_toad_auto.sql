@@ -89,6 +89,7 @@ DROP PROCEDURE IF EXISTS _toad_automation.toad_auto_reset_schedule $
 CREATE PROCEDURE _toad_automation.toad_auto_reset_schedule(IN p_owner VARCHAR(80), IN p_script VARCHAR(255))
   SQL SECURITY DEFINER
 BEGIN
+  DELETE FROM _toad_automation.toad_auto_script_schedule WHERE owner = p_owner AND script_id = p_script;
   UPDATE _toad_automation.toad_auto_scripts SET next_execution = NULL, status = 'INITIAL' WHERE owner = p_owner AND script_id = p_script;
 END $
 
