@@ -25,6 +25,8 @@ port="$(grep -o 'baseAddress="http://127.0.0.1:[0-9]*' "$app/ToadBIAppServer.exe
 
 cd "$app"
 rm -f "$lock"
+# the scheduler's runs of the desktop program write their log to "<data dir>\Automation", as on Windows
+export MONO_IOMAP="${MONO_IOMAP:-all}"
 mono-service -l:"$lock" -d:"$app" ToadBIAppServer.exe
 for _ in $(seq 1 30); do
   curl -s -o /dev/null "http://127.0.0.1:$port/rallerex/v1/version" && break

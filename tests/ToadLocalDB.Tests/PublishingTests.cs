@@ -101,6 +101,26 @@ namespace ToadLocalDB.Tests
         }
 
         [Fact]
+        public void AScriptPublishedWithTheWizardsScheduleIsDueAtItsRun()
+        {
+            using (var connection = hub.Connect())
+            {
+                string script = System.IO.Path.GetTempFileName();
+                System.IO.File.WriteAllText(script, "<ScriptDocument />");
+                var start = System.DateTime.Now.Date.AddDays(1).AddHours(7);
+                // as the wizard's automation schedule page fills it: run once, tomorrow 7:00
+                var action = new PublishingAction { ObjectType = ObjectType.File, FileType = "SCRIPT", FileLocation = script, OriginalFileName = "morning", ObjectName = "morning", FileOwner = "hubadmin",
+                    EnableScheduling = true, OneTimeRun = true, SchedulingType = SchedulingType.Advanced, SchedulingTimeStart = start };
+                var engine = new PublishingEngine(new List<PublishingAction> { action }, null, string.Empty, connection);
+                engine.Start(false);
+
+                Assert.True(engine.FinishedSteps == 1, engine.PublishingResults);
+                Assert.Equal("SCHEDULED " + start.ToString("yyyy-MM-dd HH:mm:ss"), hub.RootSql("SELECT CONCAT(status, ' ', CAST(next_execution AS DATETIME)) FROM _toad_automation.toad_auto_scripts WHERE owner = 'hubadmin' AND script_id = 'morning'").Trim());
+                System.IO.File.Delete(script);
+            }
+        }
+
+        [Fact]
         public void ASnapshotPublishedWithARefreshScheduleShowsItsNextRefresh()
         {
             using (var connection = hub.Connect())
