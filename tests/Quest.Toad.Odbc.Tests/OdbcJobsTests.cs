@@ -270,7 +270,7 @@ namespace Quest.Toad.Odbc.Tests
                 try
                 {
                     conn.Execute("create procedure dbgtest.half(in v int, out r int)\nset r = v div 2");
-                    conn.Execute("create procedure dbgtest.calc(in a int, out res int)\nbegin\n  declare x int default a + 1;\n  if x > 2 then\n    call half(x, res);\n"
+                    conn.Execute("create procedure dbgtest.calc(in a int, out res int)\nbegin\n  declare x decimal(10,2) default a + 1; declare s varchar(20) default concat('x', a);\n  if x > 2 then\n    call half(x, res);\n"
                         + "  else\n    set res = 0;\n  end if;\nend");
                     ITrl calc = DesktopStart.Batch.Find(conn, "dbgtest/calc");
                     dialogs.Start();

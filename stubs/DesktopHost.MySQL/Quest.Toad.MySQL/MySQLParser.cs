@@ -247,7 +247,10 @@ namespace Quest.Toad.MySQL
                         QName(decl);
                         while (!cursor && At(",")) { Take(decl); QName(decl); }
                     }
-                    Tail(decl, false);
+                    // a variable's type (its length, precision, CHARACTER SET, COLLATE...) is no name and no call; its DEFAULT value is an EXPR
+                    while (decl.Name == "VAR_DECL" && Cur != null && !At(";") && !At("DEFAULT")) Take(decl);
+                    if (decl.Name == "VAR_DECL" && At("DEFAULT")) { Take(decl); Tail(El(decl, "EXPR"), false); }
+                    else Tail(decl, false);
                 }
                 else if (At("SET"))
                 {
