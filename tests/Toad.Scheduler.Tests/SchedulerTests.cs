@@ -67,6 +67,13 @@ namespace Toad.Scheduler.Tests
         public SchedulerTests(HubDatabase hub)
         {
             this.hub = hub;
+
+            // the plug-in's own hub connection: a hub user named in InitService.xml
+            string initFile = Path.Combine(hub.Guardian.Root, "InitService.xml");
+            File.WriteAllText(initFile, string.Format(
+                "<ServerInfo><Server Name=\"localhost\" Port=\"{0}\" Username=\"{1}\" Password=\"{2}\" /></ServerInfo>",
+                hub.Guardian.ProxyPort, HubDatabase.User, HubDatabase.Password));
+            new Monitor(initFile);
         }
 
         private void AddScript(string owner, string scriptId, string nextExecution)
@@ -110,19 +117,9 @@ namespace Toad.Scheduler.Tests
             }
         }
 
-        [Fact]
-        public void DueScriptRunsAndItsFailedStartIsRecorded()
+        // the plug-in's pass over the due scripts (its main loop's CheckSchedule), until the script's run has ended
+        private object[] RunDueScripts(string owner, string scriptId)
         {
-            AddScript("alice", "nightly", "now() - INTERVAL 1 MINUTE");
-            AddScript("alice", "tomorrow", "now() + INTERVAL 1 DAY");
-
-            // the plug-in's own hub connection: a hub user named in InitService.xml
-            string initFile = Path.Combine(hub.Guardian.Root, "InitService.xml");
-            File.WriteAllText(initFile, string.Format(
-                "<ServerInfo><Server Name=\"localhost\" Port=\"{0}\" Username=\"{1}\" Password=\"{2}\" /></ServerInfo>",
-                hub.Guardian.ProxyPort, HubDatabase.User, HubDatabase.Password));
-            new Monitor(initFile);
-
             using (var conn = hub.Open())
             {
                 new Monitor(conn).TestGetScript(conn);
@@ -132,9 +129,18 @@ namespace Toad.Scheduler.Tests
             for (int i = 0; i < 60 && (run == null || "RUNNING".Equals(run[0])); i++)
             {
                 Thread.Sleep(500);
-                run = LastExecution("alice", "nightly");
+                run = LastExecution(owner, scriptId);
             }
+            return run;
+        }
 
+        [Fact]
+        public void DueScriptRunsAndItsFailedStartIsRecorded()
+        {
+            AddScript("alice", "nightly", "now() - INTERVAL 1 MINUTE");
+            AddScript("alice", "tomorrow", "now() + INTERVAL 1 DAY");
+
+            object[] run = RunDueScripts("alice", "nightly");
             Assert.NotNull(run);
             Assert.Equal("ERROR", run[0]);
             Assert.Equal((int)ExecuterExitCode.ExecutionException, Convert.ToInt32(run[1]));
@@ -151,19 +157,33 @@ namespace Toad.Scheduler.Tests
             hub.Execute("CALL _toad_automation.toad_auto_set_script_schedule_initial('bob', 'adhoc', NULL, 1)");
             Thread.Sleep(1100); // due once its time has passed
 
-            using (var conn = hub.Open())
-            {
-                new Monitor(conn).TestGetScript(conn);
-            }
-
-            object[] run = null;
-            for (int i = 0; i < 60 && (run == null || "RUNNING".Equals(run[0])); i++)
-            {
-                Thread.Sleep(500);
-                run = LastExecution("bob", "adhoc");
-            }
+            object[] run = RunDueScripts("bob", "adhoc");
             Assert.NotNull(run);
             Assert.Equal("ERROR", run[0]);
+        }
+
+        [Fact]
+        public void ARepeatingScriptIsDueAgainAtItsNextRepeatAfterItsRun()
+        {
+            // its schedule row as the publishing engine writes a run every minute, started 90 seconds ago
+            AddScript("erin", "everyminute", "now() - INTERVAL 1 SECOND");
+            hub.Execute("INSERT INTO _toad_automation.toad_auto_script_schedule (owner, script_id, sequence, start_at, repeat_quantity, repeat_time_unit) " +
+                "VALUES ('erin', 'everyminute', 0, now() - INTERVAL 90 SECOND, 1, 'MINUTE')");
+            Assert.NotNull(RunDueScripts("erin", "everyminute"));
+
+            // the plug-in reschedules it after the run: the next whole minute from its start
+            object seconds = null;
+            using (var conn = hub.Open())
+            using (var cmd = new MySqlCommand("SELECT TIMESTAMPDIFF(SECOND, sc.start_at, s.next_execution) FROM _toad_automation.toad_auto_scripts s JOIN _toad_automation.toad_auto_script_schedule sc " +
+                "ON sc.owner = s.owner AND sc.script_id = s.script_id WHERE s.owner = 'erin' AND s.next_execution > now()", conn))
+            {
+                for (int i = 0; i < 20 && seconds == null; i++)
+                {
+                    Thread.Sleep(500);
+                    seconds = cmd.ExecuteScalar();
+                }
+            }
+            Assert.Equal(120L, Convert.ToInt64(seconds));
         }
     }
 }

@@ -112,12 +112,35 @@ BEGIN
   UPDATE _toad_automation.toad_auto_scripts SET next_execution = NULL, status = 'INITIAL' WHERE owner = p_owner AND script_id = p_script;
 END $
 
+DROP FUNCTION IF EXISTS _toad_automation.toad_auto_next_start $
+CREATE FUNCTION _toad_automation.toad_auto_next_start(startAt DATETIME, endAt DATETIME, quantity INT, unit VARCHAR(16)) RETURNS DATETIME
+  NOT DETERMINISTIC NO SQL
+BEGIN
+  -- a schedule row's next start after now: its start_at, or with a repeat (every quantity units: MINUTE, HOUR, DAY,
+  -- WEEK or MONTH, as the publishing wizard and the web write them) the first start_at + n * quantity units after
+  -- now, each counted from start_at; none past the row's end
+  DECLARE n INT;
+  DECLARE nextAt DATETIME DEFAULT startAt;
+  IF startAt <= NOW() AND quantity > 0 THEN
+    SET n = CASE UPPER(unit) WHEN 'MINUTE' THEN TIMESTAMPDIFF(MINUTE, startAt, NOW()) WHEN 'HOUR' THEN TIMESTAMPDIFF(HOUR, startAt, NOW())
+      WHEN 'DAY' THEN TIMESTAMPDIFF(DAY, startAt, NOW()) WHEN 'WEEK' THEN TIMESTAMPDIFF(WEEK, startAt, NOW())
+      WHEN 'MONTH' THEN TIMESTAMPDIFF(MONTH, startAt, NOW()) END DIV quantity * quantity;
+    REPEAT
+      SET n = n + quantity;
+      SET nextAt = CASE UPPER(unit) WHEN 'MINUTE' THEN startAt + INTERVAL n MINUTE WHEN 'HOUR' THEN startAt + INTERVAL n HOUR
+        WHEN 'DAY' THEN startAt + INTERVAL n DAY WHEN 'WEEK' THEN startAt + INTERVAL n WEEK WHEN 'MONTH' THEN startAt + INTERVAL n MONTH END;
+    UNTIL nextAt IS NULL OR nextAt > NOW() END REPEAT;
+  END IF;
+  RETURN IF(nextAt > NOW() AND (endAt IS NULL OR nextAt <= endAt), nextAt, NULL);
+END $
+
 DROP PROCEDURE IF EXISTS _toad_automation.toad_auto_set_script_schedule $
 CREATE PROCEDURE _toad_automation.toad_auto_set_script_schedule(IN ownerName VARCHAR(80), IN objectName VARCHAR(255))
   SQL SECURITY DEFINER
 BEGIN
+  -- due next at the earliest next start of its schedule rows (a repeating row's next repeat after a run)
   UPDATE _toad_automation.toad_auto_scripts s SET s.next_execution =
-    (SELECT MIN(IF(sc.start_at > NOW(), sc.start_at, NULL)) FROM _toad_automation.toad_auto_script_schedule sc WHERE sc.owner = ownerName AND sc.script_id = objectName
+    (SELECT MIN(_toad_automation.toad_auto_next_start(sc.start_at, sc.end_at, sc.repeat_quantity, sc.repeat_time_unit)) FROM _toad_automation.toad_auto_script_schedule sc WHERE sc.owner = ownerName AND sc.script_id = objectName
        AND (sc.end_at IS NULL OR sc.end_at > NOW())),
     s.status = IF(s.status = 'RUNNING', s.status, 'SCHEDULED')
     WHERE s.owner = ownerName AND s.script_id = objectName AND s.enabled = 1;
