@@ -23,6 +23,14 @@ fi
 
 port="$(grep -o 'baseAddress="http://127.0.0.1:[0-9]*' "$app/ToadBIAppServer.exe.config" | head -1 | sed 's/.*://')"
 
+# the scheduler plug-in runs due scripts with the desktop program: DesktopStart's Toad.exe, when it is built and
+# InitService.xml names no other (<TDP path="..."/>); no installation is registered here
+toad="$here/../../DesktopStart/bin/Debug/net48/Toad.exe"
+if [ -f "$toad" ] && ! grep -q '<TDP ' "$app/InitService.xml"; then
+  toad="$(cd "$(dirname "$toad")" && pwd)/Toad.exe"
+  sed -i "s|</ServerInfo>|  <TDP path=\"$toad\" />\n</ServerInfo>|" "$app/InitService.xml"
+fi
+
 cd "$app"
 rm -f "$lock"
 # the scheduler's runs of the desktop program write their log to "<data dir>\Automation", as on Windows

@@ -164,6 +164,32 @@ namespace ToadBIAppServer.Tests
         }
 
         [Fact]
+        public void Scheduler_ADueScriptRunsInTheDesktopProgramAndCopiesItsFile()
+        {
+            // a published script with a Copy File activity, run now (the README's CALL): the server's scheduler starts DesktopStart's Toad.exe with it
+            string target = System.IO.Path.Combine(hub.Root, "copied");
+            string xoml = "<ns0:ToadAutomationScript x:Name=\"Script1\" xmlns:x=\"http://schemas.microsoft.com/winfx/2006/xaml\" xmlns:ns0=\"clr-namespace:Quest.Toad.Automation;Assembly=Quest.Toad.Automation\""
+                + " xmlns:ns1=\"clr-namespace:Quest.Toad.Workflow.Activities;Assembly=Quest.Toad.Automation\" xmlns=\"http://schemas.microsoft.com/winfx/2006/xaml/workflow\">"
+                + "<ns1:DefaultDescriptionActivity x:Name=\"DefaultDescription1\" ScriptName=\"copier\" /><ns1:CopyFileActivity x:Name=\"Copy_1\" SourceFileName=\"" + System.IO.Path.Combine(hub.Root, "net48", "InitService.xml") + "\" DestinationFolder=\"" + target + "\" /></ns0:ToadAutomationScript>";
+            string script = "<?xml version=\"1.0\" encoding=\"utf-8\"?><ScriptDocument><Xoml Name=\"copier.xoml\"><Source>" + System.Security.SecurityElement.Escape(xoml) + "</Source></Xoml><ConnectionTrl /></ScriptDocument>";
+            using (var connection = new MySql.Data.MySqlClient.MySqlConnection($"server=127.0.0.1;port={hub.DbPort};user={AppServerFixture.AdminUser};password={AppServerFixture.AdminPassword};database=hub_information_schema"))
+            {
+                connection.Open();
+                var publish = new MySql.Data.MySqlClient.MySqlCommand("CALL hub_register_object('data_hubadmin', 'copier', 'SCRIPT', ''); " +
+                    "CALL _toad_automation.toad_auto_add_artifact('hubadmin', 'copier', 'copier.tas', '', @script, 'SCRIPT', 'Toad', ''); " +
+                    "CALL _toad_automation.toad_auto_set_script_schedule_initial('hubadmin', 'copier', NULL, 1)", connection);
+                publish.Parameters.AddWithValue("@script", Encoding.UTF8.GetBytes(script));
+                publish.ExecuteNonQuery();
+            }
+            string copied = System.IO.Path.Combine(target, "InitService.xml");
+            for (int i = 0; i < 120 && !System.IO.File.Exists(copied); i++)
+            {
+                System.Threading.Thread.Sleep(1000);
+            }
+            Assert.Contains("DesktopStart/bin/Debug/net48/Toad.exe", System.IO.File.ReadAllText(copied));
+        }
+
+        [Fact]
         public void Objects_ADropdownListIsReadWithItsValues()
         {
             using (var connection = new MySql.Data.MySqlClient.MySqlConnection($"server=127.0.0.1;port={hub.DbPort};user={AppServerFixture.AdminUser};password={AppServerFixture.AdminPassword};database=hub_information_schema;AllowUserVariables=true"))
