@@ -77,6 +77,14 @@ namespace ToadBIAppServer.Tests
         }
 
         [Fact]
+        public void Keys_DroppingASharedKeyReadsTheDeleteBody()
+        {
+            // DELETE keys with its JSON body, as the web's ArtifactRepository.DropSharedKey sends it: the key reaches the action's check
+            HttpResponseMessage dropped = Send(hub.Client(), HttpMethod.Delete, "rallerex/v1/keys", "{\"artifact_key\":\"a.b.c\",\"shared_key_name\":\"k\"}");
+            Assert.Equal(HttpStatusCode.BadRequest, dropped.StatusCode);
+        }
+
+        [Fact]
         public void Objects_APublicObjectIsListedForAnotherUserWithItsTags()
         {
             hub.Sql("CALL hub_register_object('data_hubadmin', 'orders', 'DATASET', 'Orders'); CALL hub_share_object('data_hubadmin', 'orders', 'Orders', 'PUBLIC', 0); CALL ui_tag_add('data_hubadmin', 'orders', 'sales')");

@@ -4,7 +4,6 @@ using System.IO;
 using System.Linq;
 using System.Net;
 using System.Reflection;
-using System.Runtime.Serialization.Json;
 using System.ServiceModel;
 using System.ServiceModel.Activation;
 using System.ServiceModel.Web;
@@ -197,24 +196,9 @@ namespace RALLEREXService
 
         public void RemoveGroupMembers(string groupName, GroupMembers members) => Run(() =>
         {
-            members = members ?? DeleteBody<GroupMembers>();
             members.GroupName = groupName;
             GroupBLL.RemoveGroupMembers(members);
         });
-
-        /// <summary>
-        /// The JSON body of a DELETE: Mono's HTTP channel reads a body only for POST and PUT and hands
-        /// the operation none, so it is read from the HTTP request the channel's context keeps.
-        /// </summary>
-        private static T DeleteBody<T>()
-        {
-            object request = OperationContext.Current.RequestContext;
-            foreach (string name in new[] { "Context", "Request", "InputStream" })
-            {
-                request = request.GetType().GetProperty(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).GetValue(request);
-            }
-            return (T)new DataContractJsonSerializer(typeof(T)).ReadObject((Stream)request);
-        }
 
         public void ChangeGroupOwner(string groupName, RequestBody body) => Run(() => GroupBLL.ChangeGroupOwner(groupName, body.Owner));
 

@@ -12,7 +12,8 @@ namespace RALLEREXService.Misc
 {
     /// <summary>
     /// Put on a service class: every request and reply of the service goes through the
-    /// MessageLogger, and a failed request is answered as JSON (JsonErrorHandler). Operation
+    /// MessageLogger, after a DELETE's body is read where Mono's channel left it (DeleteBodyInspector), and a
+    /// failed request is answered as JSON (JsonErrorHandler). Operation
     /// behaviours declared as attributes on the contract's methods (TokenFilterAttribute) are
     /// applied here where the WCF runtime has not applied them itself (Mono's does not).
     /// </summary>
@@ -32,6 +33,7 @@ namespace RALLEREXService.Misc
                     channelDispatcher.ErrorHandlers.Add(new JsonErrorHandler());
                     foreach (EndpointDispatcher endpointDispatcher in channelDispatcher.Endpoints)
                     {
+                        endpointDispatcher.DispatchRuntime.MessageInspectors.Add(new DeleteBodyInspector());
                         endpointDispatcher.DispatchRuntime.MessageInspectors.Add(new MessageLogger());
                         ApplyDeclaredOperationBehaviors(serviceDescription, endpointDispatcher);
                     }
