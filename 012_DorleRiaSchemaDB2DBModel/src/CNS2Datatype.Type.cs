@@ -13,7 +13,7 @@ namespace DorleRia.Schema.DB2.DBModel
     /// </summary>
     [Serializable]
     [DataContract]
-    public class CNS2Datatype : ICloneable
+    public class CNS2Datatype : ICloneable, IModelDifferences
     {
         /// <summary>The type code a DDL parse gives a type that refers to a user type.</summary>
         public const DataTypeInd DatatypeCATTypeCustom = DataTypeInd.Custom;
@@ -575,6 +575,19 @@ namespace DorleRia.Schema.DB2.DBModel
         public override string ToString()
         {
             return GetFriendlyName();
+        }
+
+        /// <summary>
+        /// The compare report's rows for a column's (parameter's, field's) type: both definitions when the types
+        /// are not equal as the compare decides it (IsEquals, user types through the mapper); none when they are.
+        /// </summary>
+        public DifferenceTree GetDifferences(IModelDifferences pTarget)
+        {
+            var tree = new DifferenceTree();
+            var other = pTarget as CNS2Datatype;
+            if (other != null && !this.Compare(other, m_parent == null || m_parent.RootManager == null ? null : m_parent.RootManager.Mapper))
+                tree.AddNode("Definition", GetFriendlyName(), other.GetFriendlyName(), null);
+            return tree;
         }
     }
 }

@@ -128,6 +128,8 @@ namespace DorleRia.Schema.DB2.DBModel
         /// <summary>
         /// Text of the subselect in the SQL/PL dialect
         /// </summary>
+        // Compared for the compare report, as Body: a changed text (or body) is what makes a view different.
+        [PropertyCompare]
         public string Text
         {
             get
@@ -151,6 +153,7 @@ namespace DorleRia.Schema.DB2.DBModel
         }
 
 
+        [PropertyCompare]
         public string Body
         {
             get

@@ -31,5 +31,30 @@ namespace DorleRia.Schema.DB2.DBModel.Tests
             Assert.Contains(">EMAIL<", text);
             Assert.Contains(">APP.OLD_LOG<", text);
         }
+
+        /// <summary>
+        /// The HTML compare report (as the wizard saves it, without compare details) names a table whose column changed
+        /// its type, with the column and both types, and a view whose query changed, with both queries.
+        /// </summary>
+        [Fact]
+        public void HtmlReport_NamesChangedColumnTypeAndChangedViewText()
+        {
+            const string customer = "CREATE TABLE APP.CUSTOMER (ID INTEGER NOT NULL, NAME VARCHAR(50));\n";
+            var rm = DdlCompareTests.Load(customer + "CREATE TABLE APP.ACCOUNT (ID INTEGER, AMOUNT DECIMAL(12,2));\nCREATE VIEW APP.NAMES AS SELECT ID, NAME FROM APP.CUSTOMER WHERE ID > 10;",
+                customer + "CREATE TABLE APP.ACCOUNT (ID INTEGER, AMOUNT DECIMAL(10,2));\nCREATE VIEW APP.NAMES AS SELECT ID, NAME FROM APP.CUSTOMER;");
+            string file = Path.Combine(Path.GetTempPath(), "report-" + Guid.NewGuid().ToString("N") + ".html");
+            var report = new CNSPrintReportSM();
+            report.FillReport(new CNSPrintEventArgs { RootManager = rm, AddCompareDetails = false, IgnoreEqualObjects = true, Version = "1.0", ReportItems = Report.PrepareReportItems(rm) });
+            report.CreateDocument();
+            report.PrintingSystem.ExportToHtml(file);
+
+            string text = File.ReadAllText(file);
+            Assert.Contains(">APP.ACCOUNT<", text);
+            Assert.Contains(">AMOUNT<", text);
+            Assert.Contains(">DECIMAL(12, 2)<", text);
+            Assert.Contains(">DECIMAL(10, 2)<", text);
+            Assert.Contains(">APP.NAMES<", text);
+            Assert.Contains(">SELECT ID, NAME FROM APP.CUSTOMER WHERE ID &gt; 10<", text);
+        }
     }
 }
