@@ -69,11 +69,14 @@ namespace DorleRia.Schema.Common.PlInterfaces
             return DBAlias ?? CurrentDB ?? DataSource;
         }
 
-        /// <summary>As GetFullDef, the parts of user@database joined with the separator (a script by its file name: the callers make file names of it).</summary>
+        /// <summary>
+        /// As GetFullDef, the parts of user@database joined with the separator; a script by its file name without
+        /// its extension (the callers make file names of it and the save dialogs add the extension of the type picked).
+        /// </summary>
         public string GetFullDef(string separator)
         {
             if (!string.IsNullOrEmpty(DisplayName)) return DisplayName;
-            if (!string.IsNullOrEmpty(Path)) return System.IO.Path.GetFileName(Path);
+            if (!string.IsNullOrEmpty(Path)) return System.IO.Path.GetFileNameWithoutExtension(Path);
             return (string.IsNullOrEmpty(Login) ? string.Empty : Login + separator) + (DBAlias ?? CurrentDB ?? DataSource);
         }
 

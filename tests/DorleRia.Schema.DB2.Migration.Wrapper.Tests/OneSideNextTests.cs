@@ -18,6 +18,17 @@ namespace DorleRia.Schema.DB2.Migration.Wrapper.Tests
             return control.Controls.Cast<Control>().Select(Find<T>).FirstOrDefault(c => c != null);
         }
 
+        /// <summary>A DB2 side that is a DDL script (what the connect page's "DDL scripts..." picks).</summary>
+        private static Quest.Toad.DB2.DB2ConnectMediator DdlSide(string path, string text)
+        {
+            File.WriteAllText(path, text);
+            var side = new Quest.Toad.DB2.DB2ConnectMediator();
+            side.ExtraParameters["isDDL"] = "Yes";
+            side.ExtraParameters["DDLProvider"] = "DB2";
+            side.ExtraParameters["DDLFiles"] = path + ";";
+            return side;
+        }
+
         /// <summary>The compare wizard's Next with only the source picked stays on the first page and says so.</summary>
         [Fact]
         public void NextWithOnlyTheSource_StaysAndSaysSo()
@@ -28,12 +39,7 @@ namespace DorleRia.Schema.DB2.Migration.Wrapper.Tests
             {
                 MigrationFactory.CompareObjects(null, new ITrl[0]);
                 string path = Path.Combine(Path.GetTempPath(), "ddl-" + Guid.NewGuid().ToString("N") + ".sql");
-                File.WriteAllText(path, "CREATE TABLE APP.T1 (ID INTEGER NOT NULL);");
-                var source = new Quest.Toad.DB2.DB2ConnectMediator();
-                source.ExtraParameters["isDDL"] = "Yes";
-                source.ExtraParameters["DDLProvider"] = "DB2";
-                source.ExtraParameters["DDLFiles"] = path + ";";
-                Find<ConnectToDBPage>(host.Document).DualConnect.SourceConnOpts = source;
+                Find<ConnectToDBPage>(host.Document).DualConnect.SourceConnOpts = DdlSide(path, "CREATE TABLE APP.T1 (ID INTEGER NOT NULL);");
 
                 // The refusal is a message box: it is noted and closed as it shows (before, Next failed on the next page).
                 bool refused = false;
@@ -44,6 +50,35 @@ namespace DorleRia.Schema.DB2.Migration.Wrapper.Tests
                 timer.Stop();
 
                 Assert.True(refused);
+            }
+            finally
+            {
+                Quest.Toad.Util.Global.MainForm = null;
+            }
+        }
+
+        /// <summary>
+        /// Past the first page with two DDL scripts, the wizard's default file names (its project's, and the report
+        /// dialog's, made alike) are the scripts' names joined without their extensions, so the report's save dialog
+        /// adds the extension of the type picked.
+        /// </summary>
+        [Fact]
+        public void NextWithTwoScripts_DefaultNamesAreTheScriptNamesJoined()
+        {
+            var host = new CompareEntryTests.Host();
+            Quest.Toad.Util.Global.MainForm = host;
+            try
+            {
+                MigrationFactory.CompareObjects(null, new ITrl[0]);
+                string dir = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "ddl-" + Guid.NewGuid().ToString("N"))).FullName;
+                var connect = Find<ConnectToDBPage>(host.Document);
+                connect.DualConnect.SourceConnOpts = DdlSide(Path.Combine(dir, "src.sql"), "CREATE TABLE APP.T1 (ID INTEGER NOT NULL);");
+                connect.DualConnect.TargetConnOpts = DdlSide(Path.Combine(dir, "tgt.sql"), "CREATE TABLE APP.T1 (ID INTEGER);");
+                // The sides' servers are made by the wizard's commands, which report back on the window's thread.
+                for (int i = 0; i < 200 && !connect.LinkParameters.Connected; i++) { Application.DoEvents(); System.Threading.Thread.Sleep(50); }
+                Find<WizardControl>(host.Document).GoToNextStep();
+
+                Assert.Equal("src_tgt.db2mprj", Path.GetFileName(connect.LinkParameters.ProjectFileName));
             }
             finally
             {
