@@ -494,8 +494,8 @@ namespace Quest.Toad.DimensionalBrowser
             var filterKeyName = factColumn.FilterKeyName();
             var expressionValue = CreateExpressionValue(dataType, include, selectedValues, filterKeyName, valueSelectionType);
 
-            // The engine gets the raw value list only for numeric columns. Other types are
-            // filtered through the expression built above, with an empty value list.
+            // The engine gets the raw value list only for numeric columns, other types an empty
+            // value list; all are filtered through the expression built above.
             selectedValues = dataType == DataType.NumberName ? selectedValues : new List<string>();
             var aggs = new List<string> { "None" };
 
@@ -664,9 +664,10 @@ namespace Quest.Toad.DimensionalBrowser
         public Dictionary<string, ExpressionType> CreateCondition(DataType dataType, string name, bool include, ValueSelectionType selectType, List<string> checkedValues)
         {
             Dictionary<string, ExpressionType> list = new Dictionary<string, ExpressionType>();
-            // Numeric columns, and selections that cover all values or all other values, get the
-            // "All" placeholder and no expression.
-            if (dataType == DataType.NumberName || selectType == ValueSelectionType.AllTheValues || selectType == ValueSelectionType.AllOtherValues)
+            // Selections that keep all rows or none get the "All" placeholder and no expression. Other
+            // selections, numeric columns' too, are an IN expression: the in-memory database filters
+            // a number column only by its expressions.
+            if (selectType == ValueSelectionType.AllTheValues || selectType == ValueSelectionType.AllOtherValues)
             {
                 list.Add("All", ExpressionType.NotSet);
             }

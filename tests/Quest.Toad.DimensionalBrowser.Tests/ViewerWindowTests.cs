@@ -178,15 +178,15 @@ public class ViewerWindowTests : IDisposable
 
     private static void Focus(ToadDimensionalBrowser viewer, string path) { ((TreeList)Field(viewer, "toadTreeList1")).FocusedNode = Node(viewer, path); }
 
-    /// <summary>Adds a filter on region from the column menu and unchecks West in its list of check boxes.</summary>
-    private static void ExcludeWest(ToadDimensionalBrowser viewer)
+    /// <summary>Adds a filter on a column from the column menu and unchecks a value in its list of check boxes.</summary>
+    private static void Uncheck(ToadDimensionalBrowser viewer, string column = "Columns/region", string value = "West")
     {
-        Focus(viewer, "Columns/region");
+        Focus(viewer, column);
         // The filter is added on a worker thread, which then refreshes the grids.
         AndRefreshed(viewer, () => Call(viewer, "barButtonItem1_ItemClick", null, null));
         object filter = Wait(() => ((IList)Field(viewer, "_filters")).Cast<object>().FirstOrDefault());
         var values = (TreeList)Field(filter, "toadTreeList1");
-        values.FocusedNode = values.Nodes.Cast<TreeListNode>().First(n => Convert.ToString(n.GetValue(0)) == "West");
+        values.FocusedNode = values.Nodes.Cast<TreeListNode>().First(n => Convert.ToString(n.GetValue(0)) == value);
         // The space key toggles the focused value's check box, as a click on the box does.
         AndRefreshed(viewer, () => typeof(Control).GetMethod("OnKeyDown", Any).Invoke(values, new object[] { new KeyEventArgs(Keys.Space) }));
     }
@@ -241,8 +241,18 @@ public class ViewerWindowTests : IDisposable
         var viewer = OpenViewer();
         Drop(viewer, "Columns/region");
         Drop(viewer, "Columns/amount/Sum");
-        ExcludeWest(viewer);
+        Uncheck(viewer);
         Assert.Equal(new[] { "East | 45", "North | 7.5" }, Rows(viewer).OrderBy(r => r));
+    }
+
+    [Fact]
+    public void FilterOnANumberColumnKeepsTheCheckedValues()
+    {
+        var viewer = OpenViewer();
+        Drop(viewer, "Columns/region");
+        Drop(viewer, "Columns/amount/Sum");
+        Uncheck(viewer, "Columns/amount", "30");
+        Assert.Equal(new[] { "East | 15", "North | 7.5", "West | 32.5" }, Rows(viewer).OrderBy(r => r));
     }
 
     [Fact]
@@ -296,7 +306,7 @@ public class ViewerWindowTests : IDisposable
         var viewer = OpenViewer();
         Drop(viewer, "Columns/region");
         Drop(viewer, "Columns/amount/Sum");
-        ExcludeWest(viewer);
+        Uncheck(viewer);
         string file = Path.Combine(_dir, "view.tdm");
         viewer.DoFileSaveAs(file);
 
