@@ -472,8 +472,12 @@ namespace Quest.Toad.DimensionalBrowser {
     }
 
     public FastData.FastTable GetDimensionalData(MirandaList<FactColumn> colsToFetch) {
-      var table = new FastData.FastTable(_imdb.GetData(colsToFetch, ResultType.Dimensional, CurrentDataSet.objDataSourceFilter.ViewFilterFact));
-      return table;
+      // Each grid refreshes on a thread of its own, and the in-memory database is not safe for calls at once: the grids
+      // of a reopened view each calculated its Count of rows, and a grid whose calculation failed left the canvas.
+      lock (_imdb) {
+        var table = new FastData.FastTable(_imdb.GetData(colsToFetch, ResultType.Dimensional, CurrentDataSet.objDataSourceFilter.ViewFilterFact));
+        return table;
+      }
     }
 
     public List<object> GetUniqueData(FactColumn col) {

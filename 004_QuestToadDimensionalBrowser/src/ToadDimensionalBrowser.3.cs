@@ -225,7 +225,7 @@ namespace Quest.Toad.DimensionalBrowser
 
                         // Date columns store the view option as datepart and time columns as
                         // timepart; other types store neither.
-                        if (column.DataType == DataType.DateTime)
+                        if (column.DataType == DataType.Date || column.DataType == DataType.DateTime)
                         {
                             col.SetAttribute("datepart", Enum.GetName(typeof(DateOptionView), column.DateViewOption));
                         }
@@ -263,6 +263,7 @@ namespace Quest.Toad.DimensionalBrowser
 
                     switch (column.DataType)
                     {
+                        case DataType.Date:
                         case DataType.DateTime:
                             fltr.SetAttribute("datepart", Enum.GetName(typeof(DateOptionView), column.DateViewOption));
                             break;

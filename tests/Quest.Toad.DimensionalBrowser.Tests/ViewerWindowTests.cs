@@ -158,13 +158,13 @@ public class ViewerWindowTests : IDisposable
     /// <summary>
     /// Drops a column node on the viewer's canvas, as dragging it from the column tree does: the viewer takes the
     /// grid under the mouse pointer (Control.MousePosition), so the pointer is on the canvas, at one place for all
-    /// drops (where the main window lands depends on how many windows the process made before).
+    /// drops (where the main window lands depends on how many windows the process made before), x further right for a second grid.
     /// </summary>
-    private static void Drop(ToadDimensionalBrowser viewer, string path)
+    private static void Drop(ToadDimensionalBrowser viewer, string path, int x = 40)
     {
         var canvas = (Control)Field(viewer, "xtraScrollableControl1");
-        Cursor.Position = canvas.PointToScreen(new Point(40, 40));
-        Wait(() => canvas.PointToClient(Control.MousePosition) == new Point(40, 40) ? canvas : null);
+        Cursor.Position = canvas.PointToScreen(new Point(x, 40));
+        Wait(() => canvas.PointToClient(Control.MousePosition) == new Point(x, 40) ? canvas : null);
         var data = new DataObject(typeof(TreeListNode).FullName, Node(viewer, path));
         AndRefreshed(viewer, () => Call(viewer, "toadGridControl1_DragDrop", viewer, new DragEventArgs(data, 0, 0, 0, DragDropEffects.Move, DragDropEffects.Move)));
     }
@@ -309,15 +309,39 @@ public class ViewerWindowTests : IDisposable
         Uncheck(viewer);
         string file = Path.Combine(_dir, "view.tdm");
         viewer.DoFileSaveAs(file);
+        Assert.Equal(new[] { "East | 45", "North | 7.5" }, Rows(OpenView(file)).OrderBy(r => r));
+    }
 
-        // The window's command "Dimensional viewer: Open view...", as plugins.txt joins it: a new viewer document given the picked file.
+    /// <summary>
+    /// The window's command "Dimensional viewer: Open view...", as plugins.txt joins it: a new viewer document given the
+    /// picked file, which fills its grids on worker threads (a grid whose refresh fails is taken off the canvas).
+    /// </summary>
+    private ToadDimensionalBrowser OpenView(string file)
+    {
         var open = loader.Commands.Single(c => c.Key == "Dimensional viewer: Open view...").Value;
         var opened = (ToadDimensionalBrowser)Activator.CreateInstance(open.ReflectedType);
         _main.AddDocument(opened);
         open.Invoke(opened, new object[] { file });
-        // The opened view fills its grid on a worker thread.
-        Wait(() => Rows(opened).Count > 0 ? opened : null);
-        Assert.Equal(new[] { "East | 45", "North | 7.5" }, Rows(opened).OrderBy(r => r));
+        var grids = ((Control)Field(opened, "xtraScrollableControl1")).Controls.OfType<ResizeableToadGridControl>().ToList();
+        Wait(() => grids.All(g => g.IsDisposed || g.Grid.GridControl.DataSource != null) ? opened : null);
+        return opened;
+    }
+
+    [Fact]
+    public void SavedViewOpensWithItsDatePartGridsAndCountOfRows()
+    {
+        Execute("drop table if exists public.dim_saved", "create table public.dim_saved(id int primary key, sold date)",
+            "insert into public.dim_saved values (1,'2024-01-02'),(2,'2024-01-05'),(3,'2024-03-05')");
+        var viewer = OpenViewer("dim_saved");
+        // Two grids: the months with both Count of rows children, and the years with its Sum.
+        Drop(viewer, "Columns/sold/Month");
+        Drop(viewer, "Calculations/Count of rows/Sum");
+        Drop(viewer, "Calculations/Count of rows/Count");
+        Drop(viewer, "Columns/sold/Year", 450);
+        Drop(viewer, "Calculations/Count of rows/Sum", 450);
+        string file = Path.Combine(_dir, "dates.tdm");
+        viewer.DoFileSaveAs(file);
+        Assert.Equal(new[] { "2024 | 3", "2024 | Q1 | 01 | 2 | 2", "2024 | Q1 | 03 | 1 | 1" }, Rows(OpenView(file)).OrderBy(r => r));
     }
 
     [Fact]
