@@ -95,6 +95,8 @@ namespace DesktopStart
             try { action(); }
             catch (Exception ex)
             {
+                // A handler run by reflection (Commands, toolbars) fails wrapped: its own error is shown, as the host shows it.
+                if (ex is System.Reflection.TargetInvocationException && ex.InnerException != null) ex = ex.InnerException;
                 status.Text = ex.GetType().Name + ": " + ex.Message.Split('\r', '\n')[0]; // one line: a long error (nested client traces) would fill the window
                 Console.Error.WriteLine(ex);
             }

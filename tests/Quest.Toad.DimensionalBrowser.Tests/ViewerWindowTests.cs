@@ -345,6 +345,30 @@ public class ViewerWindowTests : IDisposable
     }
 
     [Fact]
+    public void OpenViewOnAFileThatIsNoViewShowsItsOwnError()
+    {
+        _main = new DesktopStart.MainWindow(loader);
+        Quest.Toad.Util.Global.MainForm = _main;
+        _main.Show();
+        string file = Path.Combine(_dir, "notes.tdm");
+        File.WriteAllText(file, "not a view");
+        // The open-file dialog, answered with the file.
+        _onDialog = f =>
+        {
+            if (f.Text != "DoFileOpen") return false;
+            Controls(f).OfType<ComboBox>().First(c => c.DropDownStyle == ComboBoxStyle.DropDown).Text = file;
+            Controls(f).OfType<Button>().First(b => b.Text == "Open").PerformClick();
+            return true;
+        };
+        // The Commands menu's item: Run(() => InvokeCommand(handler)).
+        var open = loader.Commands.Single(c => c.Key == "Dimensional viewer: Open view...").Value;
+        var invoke = (Action<MethodInfo>)_main.GetType().GetMethod("InvokeCommand", Any).CreateDelegate(typeof(Action<MethodInfo>), _main);
+        ((Action<Action>)_main.GetType().GetMethod("Run", Any).CreateDelegate(typeof(Action<Action>), _main))(() => invoke(open));
+        // The archive's own error, not the reflection wrapper's.
+        Assert.StartsWith("InvalidDataException: ", _main.Controls.Find("status", true).Single().Text);
+    }
+
+    [Fact]
     public void ExportWritesTheGridsToAnExcelFile()
     {
         var viewer = OpenViewer();
