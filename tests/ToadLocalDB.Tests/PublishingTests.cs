@@ -200,5 +200,30 @@ namespace ToadLocalDB.Tests
                 Assert.Equal("Name required", warning.Text);
             }
         }
+
+        /// <summary>The wizard's automation schedule page as the user fills it: its date box shows the date, its fields lie apart, a typed repeat count counts.</summary>
+        [Fact]
+        public void TheSchedulePageShowsItsDateKeepsItsFieldsApartAndTakesATypedRepeatCount()
+        {
+            using (var form = new System.Windows.Forms.Form { Width = 700, Height = 800 })
+            {
+                var page = new PublishingSnapshotSchedueler { Dock = System.Windows.Forms.DockStyle.Fill };
+                form.Controls.Add(page);
+                page.SetAutomationCaption();
+                form.Show();
+                System.Windows.Forms.Application.DoEvents();
+                var flags = System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance;
+                System.Func<string, System.Windows.Forms.Control> field = n => (System.Windows.Forms.Control)typeof(PublishingSnapshotSchedueler).GetField(n, flags).GetValue(page);
+                var date = (System.Windows.Forms.DateTimePicker)field("dateSnapshotCreationDate");
+                Assert.Equal(date.Value.ToLongDateString(), date.Text);
+                var shown = System.Linq.Enumerable.ToList(System.Linq.Enumerable.Where(System.Linq.Enumerable.Cast<System.Windows.Forms.Control>(field("layoutControl1").Controls), c => c.Visible && !(c is System.Windows.Forms.GroupBox)));
+                Assert.DoesNotContain(shown, a => shown.Exists(b => a != b && a.Bounds.IntersectsWith(b.Bounds)));
+
+                ((System.Windows.Forms.ComboBox)field("scheduleTypeEdit")).SelectedItem = "Other";
+                field("advancedSpinEdit").Text = "3";
+
+                Assert.Equal(3, page.RepetitionValue);
+            }
+        }
     }
 }

@@ -26,7 +26,17 @@ namespace DevExpress.XtraEditors
         protected override void OnCreateControl()
         {
             base.OnCreateControl();
-            if (!string.IsNullOrEmpty(Properties.DisplayFormat.FormatString)) CustomFormat = Properties.DisplayFormat.FormatString;
+            ShowFormat(Properties.DisplayFormat.FormatString);
+        }
+
+        // Focused, the date is typed in the edit mask's format (its parts numbers), else it shows in the display format.
+        protected override void OnGotFocus(EventArgs e) { base.OnGotFocus(e); ShowFormat(Properties.Mask.EditMask); }
+        protected override void OnLostFocus(EventArgs e) { base.OnLostFocus(e); ShowFormat(Properties.DisplayFormat.FormatString); Invalidate(); }
+
+        private void ShowFormat(string format)
+        {
+            // a standard format (one letter: "D", the long date) names the culture's pattern; the picker shows patterns only
+            if (!string.IsNullOrEmpty(format)) CustomFormat = format.Length == 1 ? System.Globalization.DateTimeFormatInfo.CurrentInfo.GetAllDateTimePatterns(format[0])[0] : format;
         }
 
         /// <summary>Opens the calendar (F4 on the focused picker).</summary>

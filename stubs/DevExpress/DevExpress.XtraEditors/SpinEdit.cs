@@ -32,7 +32,8 @@ namespace DevExpress.XtraEditors
             Minimum = limited ? Properties.MinValue : decimal.MinValue;
             Maximum = limited ? Properties.MaxValue : decimal.MaxValue;
             Increment = Properties.Increment == 0 ? 1 : Properties.Increment;
-            DecimalPlaces = Properties.IsFloatValue ? 2 : 0;
+            // set only when it changes: Mono's setter rewrites the same text and then takes the user's first typed edit for its own
+            if (DecimalPlaces != (Properties.IsFloatValue ? 2 : 0)) DecimalPlaces = Properties.IsFloatValue ? 2 : 0;
         }
 
         public object EditValue
