@@ -77,7 +77,7 @@ namespace DesktopStart
             }
         }
 
-        public static Connection Connect(string providerType, string connect, IEnumerable<string> sets)
+        public static Connection Connect(string providerType, string connect, IEnumerable<string> sets, bool keep = false)
         {
             Provider provider = Provider.Providers.FirstOrDefault(p => string.Equals(p.Type, providerType, StringComparison.OrdinalIgnoreCase)
                 || string.Equals(p.DisplayName, providerType, StringComparison.OrdinalIgnoreCase) || p.GetType().Name == providerType);
@@ -90,7 +90,10 @@ namespace DesktopStart
             mediator.FromXml(mediator.ToXml());
             ApplySets(mediator, sets);
             mediator.Provider = provider;
-            Connection conn = Provider.Connect(mediator); // the host's connect, which refuses a kind the licence doesn't cover
+            // kept (the window's) among the host's connections and opened through its connection service, as the window's
+            // Connect does: the publishing wizard finds the hub there; the host's connect refuses a kind the licence doesn't cover
+            if (keep) ConnectionHierarchy.Instance.Add(mediator);
+            Connection conn = keep ? ConnectionFacade.GetConnection(mediator, false) : Provider.Connect(mediator);
             Quest.Toad.Util.Global.CurrentConnection = conn;
             Console.WriteLine("connected: " + conn.GetType().FullName + " " + conn.TypeTrl.Location);
             return conn;

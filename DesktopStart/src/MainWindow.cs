@@ -138,7 +138,7 @@ namespace DesktopStart
                 bool edit = args.Contains("-editor", StringComparer.OrdinalIgnoreCase);
                 for (int i = 0; i < providerBox.Items.Count; i++)
                     if (string.Equals(((ProviderItem)providerBox.Items[i]).Provider.Type, provider, StringComparison.OrdinalIgnoreCase)) providerBox.SelectedIndex = i;
-                ShowConnection(Batch.Connect(provider, null, sets));
+                ShowConnection(Batch.Connect(provider, null, sets, true));
                 if (open != null) SelectPath(open);
                 if (open != null && edit) EditSelected();
                 if (open != null && args.Contains("-dimensional", StringComparer.OrdinalIgnoreCase)) DimensionalViewSelected();

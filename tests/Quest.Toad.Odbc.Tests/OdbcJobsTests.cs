@@ -79,6 +79,22 @@ namespace Quest.Toad.Odbc.Tests
             Assert.Contains("licence does not cover SAP IQ", refused.Message);
         }
 
+        /// <summary>A connection opened from the command line is kept among the host's connections, as the window's Connect keeps its own (the publishing wizard looks there for the hub).</summary>
+        [Fact]
+        public void ACommandLineConnectionIsAmongTheHostsConnections()
+        {
+            using (var main = new DesktopStart.MainWindow(Loader()))
+            {
+                main.Show();
+                main.ConnectFromArguments(new[] { "-provider", "PostgreSQL", "-set", "DataSourceName=" + Env("TOAD_PG_DSN"), "-set", "UsesDataSourceName=true",
+                    "-set", "UserName=" + Env("TOAD_PG_USER"), "-password", Env("TOAD_PG_PASSWORD") });
+                var connection = (Connection)Quest.Toad.Util.Global.CurrentConnection;
+
+                Assert.Contains(connection, Quest.Toad.ConnectionManager.ConnectionFacade.OpenConnections);
+                Assert.NotNull(Quest.Toad.Util.Global.ConnHierarchy.Find(connection.ConnectOptions, true));
+            }
+        }
+
         [Fact]
         public void PostgresPanelLaysOutItsFieldsOneARow()
         {
