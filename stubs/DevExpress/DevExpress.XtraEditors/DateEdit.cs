@@ -31,12 +31,13 @@ namespace DevExpress.XtraEditors
 
         // Focused, the date is typed in the edit mask's format (its parts numbers), else it shows in the display format.
         protected override void OnGotFocus(EventArgs e) { base.OnGotFocus(e); ShowFormat(Properties.Mask.EditMask); }
-        protected override void OnLostFocus(EventArgs e) { base.OnLostFocus(e); ShowFormat(Properties.DisplayFormat.FormatString); Invalidate(); }
+        protected override void OnLostFocus(EventArgs e) { base.OnLostFocus(e); ShowFormat(Properties.DisplayFormat.FormatString); }
 
         private void ShowFormat(string format)
         {
             // a standard format (one letter: "D", the long date) names the culture's pattern; the picker shows patterns only
             if (!string.IsNullOrEmpty(format)) CustomFormat = format.Length == 1 ? System.Globalization.DateTimeFormatInfo.CurrentInfo.GetAllDateTimePatterns(format[0])[0] : format;
+            Invalidate(); // Mono's picker doesn't repaint for a new format itself: shown stale, a click picks a part of the new one
         }
 
         /// <summary>Opens the calendar (F4 on the focused picker).</summary>
