@@ -352,6 +352,8 @@ public class ViewerWindowTests : IDisposable
         _main.Show();
         string file = Path.Combine(_dir, "notes.tdm");
         File.WriteAllText(file, "not a view");
+        // Mono's file dialog starts in the Desktop folder when it remembers no other, and refuses any name while that is missing.
+        Directory.CreateDirectory(Environment.GetFolderPath(Environment.SpecialFolder.DesktopDirectory));
         // The open-file dialog, answered with the file.
         _onDialog = f =>
         {
