@@ -256,6 +256,30 @@ public class ViewerWindowTests : IDisposable
     }
 
     [Fact]
+    public void FilterOnADateColumnsOwnNodeKeepsTheCheckedDates()
+    {
+        Execute("drop table if exists public.dim_days", "create table public.dim_days(id int primary key, sold date, amount numeric(10,2))",
+            "insert into public.dim_days values (1,'2024-01-02',10),(2,'2024-01-05',20),(3,'2024-03-05',5),(4,'2024-03-09',7)");
+        var viewer = OpenViewer("dim_days");
+        Drop(viewer, "Columns/sold");
+        Drop(viewer, "Columns/amount/Sum");
+        Uncheck(viewer, "Columns/sold", "2024-01-05 00:00:00");
+        Assert.Equal(new[] { " | 10", " | 5", " | 7" }, Rows(viewer).Select(r => r.Substring(r.LastIndexOf(" | "))).OrderBy(r => r));
+    }
+
+    [Fact]
+    public void ClosingTheFilterSummaryClearsTheFilters()
+    {
+        var viewer = OpenViewer();
+        Drop(viewer, "Columns/region");
+        Drop(viewer, "Columns/amount/Sum");
+        Uncheck(viewer);
+        AndRefreshed(viewer, () => ((Button)Field(viewer, "summaryClose")).PerformClick());
+        Assert.Empty((IList)Field(viewer, "_filters"));
+        Assert.Equal(new[] { "East | 45", "North | 7.5", "West | 32.5" }, Rows(viewer).OrderBy(r => r));
+    }
+
+    [Fact]
     public void RollupGroupsTheChosenValues()
     {
         var viewer = OpenViewer();

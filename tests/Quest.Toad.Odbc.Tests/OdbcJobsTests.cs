@@ -48,14 +48,27 @@ namespace Quest.Toad.Odbc.Tests
             return v;
         }
 
-        private static Connection Connect(string provider, string prefix)
+        private static Connection Connect(string provider, string prefix, bool keep = false)
         {
             Loader();
             return DesktopStart.Batch.Connect(provider, null, new[]
             {
                 "DataSourceName=" + Env(prefix + "_DSN"), "UsesDataSourceName=true", "UserName=" + Env(prefix + "_USER"),
                 "Password=" + Quest.Toad.Util.Encryption.Encrypt(Env(prefix + "_PASSWORD"))
-            });
+            }, keep);
+        }
+
+        [Fact]
+        public void ASecondDataSourceWithTheSameUserOpensItsOwnConnection()
+        {
+            // the window's Connect: through the host's connection service, which hands back an open connection it takes as equal
+            Assert.Equal(Env("TOAD_PG_USER") + "/" + Env("TOAD_PG_PASSWORD"), Env("TOAD_MARIA_USER") + "/" + Env("TOAD_MARIA_PASSWORD"));
+            using (Connection pg = Connect("Odbc", "TOAD_PG", true))
+            using (Connection maria = Connect("Odbc", "TOAD_MARIA", true))
+            {
+                Assert.NotSame(pg, maria);
+                Assert.Contains("MariaDB", Convert.ToString(maria.QueryScalar("select version()")));
+            }
         }
 
         [Fact]
@@ -269,8 +282,8 @@ namespace Quest.Toad.Odbc.Tests
             }
         }
 
-        [Fact]
-        public void MySqlDebuggerCommandInstrumentsTheSelectedProcedure()
+        /// <summary>Runs a debugger job on the MariaDB server through the host's MySQL provider, in a new database dbgtest, with the command's message boxes answered.</summary>
+        private static void InDebuggerDatabase(Action<Connection, Action<ITrl>> job)
         {
             MethodInfo instrument = Loader().Commands.Single(c => c.Key == "MySQL debugger: Instrument routine").Value;
             object port;
@@ -285,21 +298,7 @@ namespace Quest.Toad.Odbc.Tests
                 dialogs.Tick += (s, e) => { foreach (Form f in Application.OpenForms.Cast<Form>().Where(f => f.Modal && f.GetType().Name.Contains("MessageBox")).ToList()) f.Close(); };
                 try
                 {
-                    conn.Execute("create procedure dbgtest.half(in v int, out r int)\nset r = v div 2");
-                    conn.Execute("create procedure dbgtest.calc(in a int, out res int)\nbegin\n  declare x decimal(10,2) default a + 1; declare s varchar(20) default concat('x', a);\n  if x > 2 then\n    call half(x, res);\n"
-                        + "  else\n    set res = 0;\n  end if;\nend");
-                    ITrl calc = DesktopStart.Batch.Find(conn, "dbgtest/calc");
-                    dialogs.Start();
-                    instrument.Invoke(null, new object[] { null, new[] { calc } });
-
-                    FastTable lines = conn.QueryTable("select line from questsoftware.DEBUGTARGET where db = 'dbgtest' and name = 'calc' order by line");
-                    Assert.Equal(new[] { 4, 5, 6, 7, 8, 9 }, lines.Rows.Select(r => Convert.ToInt32(r[0])));
-                    conn.Execute("call questdebug." + MySQLDebugInstrumentation.InstrumentedName(calc) + "(5, @res)");
-                    Assert.Equal(3L, Convert.ToInt64(conn.QueryScalar("select @res")));
-                    // the trace of this session's last call: calc's lines, the instrumented call of half and its line
-                    FastTable trace = conn.QueryTable("select kind, name, line from questsoftware.DEBUGLOG where session = connection_id() and kind in ('ENTER', 'TRACE') order by id");
-                    Assert.Equal("ENTER calc ,TRACE calc 4,TRACE calc 5,ENTER half ,TRACE half 2,TRACE calc 6,TRACE calc 9",
-                        string.Join(",", trace.Rows.Skip(trace.Rows.Count - 7).Select(r => r[0] + " " + r[1] + " " + r[2])));
+                    job(conn, routine => { dialogs.Start(); instrument.Invoke(null, new object[] { null, new[] { routine } }); });
                 }
                 finally
                 {
@@ -307,6 +306,47 @@ namespace Quest.Toad.Odbc.Tests
                     conn.Execute("drop database dbgtest");
                 }
             }
+        }
+
+        [Fact]
+        public void MySqlDebuggerCommandInstrumentsTheSelectedProcedure()
+        {
+            InDebuggerDatabase((conn, instrument) =>
+            {
+                conn.Execute("create procedure dbgtest.half(in v int, out r int)\nset r = v div 2");
+                conn.Execute("create procedure dbgtest.calc(in a int, out res int)\nbegin\n  declare x decimal(10,2) default a + 1; declare s varchar(20) default concat('x', a);\n  if x > 2 then\n    call half(x, res);\n"
+                    + "  else\n    set res = 0;\n  end if;\nend");
+                ITrl calc = DesktopStart.Batch.Find(conn, "dbgtest/calc");
+                instrument(calc);
+
+                FastTable lines = conn.QueryTable("select line from questsoftware.DEBUGTARGET where db = 'dbgtest' and name = 'calc' order by line");
+                Assert.Equal(new[] { 4, 5, 6, 7, 8, 9 }, lines.Rows.Select(r => Convert.ToInt32(r[0])));
+                conn.Execute("call questdebug." + MySQLDebugInstrumentation.InstrumentedName(calc) + "(5, @res)");
+                Assert.Equal(3L, Convert.ToInt64(conn.QueryScalar("select @res")));
+                // the trace of this session's last call: calc's lines, the instrumented call of half and its line
+                FastTable trace = conn.QueryTable("select kind, name, line from questsoftware.DEBUGLOG where session = connection_id() and kind in ('ENTER', 'TRACE') order by id");
+                Assert.Equal("ENTER calc ,TRACE calc 4,TRACE calc 5,ENTER half ,TRACE half 2,TRACE calc 6,TRACE calc 9",
+                    string.Join(",", trace.Rows.Skip(trace.Rows.Count - 7).Select(r => r[0] + " " + r[1] + " " + r[2])));
+            });
+        }
+
+        [Fact]
+        public void MySqlDebuggerInstrumentsACursorLoopWithItsHandlers()
+        {
+            InDebuggerDatabase((conn, instrument) =>
+            {
+                conn.Execute("create table dbgtest.nums(n int)");
+                conn.Execute("insert into dbgtest.nums values (1), (2), (3)");
+                conn.Execute("create procedure dbgtest.total(out t int)\nbegin\n  declare done int default 0; declare v int;\n  declare no_table condition for 1146;\n"
+                    + "  declare c cursor for select n from nums;\n  declare continue handler for not found set done = 1;\n  declare exit handler for no_table, sqlstate value '42S02' begin set t = -1; end;\n"
+                    + "  set t = 0;\n  open c;\n  l: loop\n    fetch c into v;\n    if done = 1 then leave l; end if;\n    set t = t + v;\n  end loop;\n  close c;\nend");
+                ITrl total = DesktopStart.Batch.Find(conn, "dbgtest/total");
+                instrument(total);
+                conn.Execute("call questdebug." + MySQLDebugInstrumentation.InstrumentedName(total) + "(@t)");
+                Assert.Equal(6L, Convert.ToInt64(conn.QueryScalar("select @t")));
+                // the handlers declare nothing traced: the first trace is the first statement's line
+                Assert.Equal(8L, Convert.ToInt64(conn.QueryScalar("select min(line) from questsoftware.DEBUGLOG where session = connection_id() and kind = 'TRACE' and name = 'total'")));
+            });
         }
     }
 }

@@ -359,7 +359,7 @@ namespace Quest.Talsaro.IMDDB.OperationManager
                 rows = ApplyNumericFilter(factColumn, Operator, expressionValues, aggregationValues, selectionType);
                 return rows;
             }
-            else if (factColumn.DataType == DataType.Date && factColumn.DateViewOption == DateOptionView.DateValue_FullDate)
+            else if (factColumn.DataType == DataType.Date && (factColumn.DateViewOption == DateOptionView.DateValue_FullDate || factColumn.DateViewOption == DateOptionView.None))
             {
                 rows = ApplyDateFilter(factColumn, Operator, selectedValues, expressionValues, aggregationValues, selectionType);
                 return rows;

@@ -14,7 +14,7 @@ namespace Quest.Toad.MySQL
     /// The parser of MySQL sessions. A script splits at the ";" between statements; a CREATE PROCEDURE or CREATE FUNCTION
     /// runs to the end of its body and parses into PARSEINFO/CHUNK/CREATE/PROCEDURE_BODY (FUNCTION_BODY), whose last child
     /// is the body: a BLOCK (BEGIN, statements with their ";", END), or one statement. Statements: DECLARE (the keyword, then
-    /// VAR_DECL or CURSOR_DECL), SET (the keyword, then ASSIGN_LIST/ASSIGN/LHS/QNAME and EXPR), IF (EXPR, ELSIF, ELSE),
+    /// VAR_DECL, for a handler or condition too, or CURSOR_DECL), SET (the keyword, then ASSIGN_LIST/ASSIGN/LHS/QNAME and EXPR), IF (EXPR, ELSIF, ELSE),
     /// CASE_STMT (CASE_STMT_WHEN, CASE_STMT_ELSE), LOOP (LOOP, WHILE, REPEAT), LABEL, CALL (QNAME), SELECT (EXPR with
     /// INTO_LIST) and STATEMENT for any other. A routine called in an expression is a QNAME with its "(" as a TOKEN; the
     /// tables after FROM/JOIN of a query, INTO of an INSERT and UPDATE are TABLE_REF_LIST/TABLE_REF/QNAME. Every TOKEN has
@@ -241,15 +241,35 @@ namespace Quest.Toad.MySQL
                 {
                     Take(parent);
                     bool cursor = Peek(1) != null && Peek(1).IsWord("CURSOR");
-                    XmlElement decl = El(parent, cursor ? "CURSOR_DECL" : AtAny(new[] { "CONTINUE", "EXIT", "UNDO" }) || (Peek(1) != null && Peek(1).IsWord("CONDITION")) ? "STATEMENT" : "VAR_DECL");
-                    if (decl.Name != "STATEMENT")
+                    XmlElement decl = El(parent, cursor ? "CURSOR_DECL" : "VAR_DECL");
+                    if (AtAny(new[] { "CONTINUE", "EXIT", "UNDO" }))
                     {
-                        QName(decl);
-                        while (!cursor && At(",")) { Take(decl); QName(decl); }
+                        // a handler declares no variable: its kind, HANDLER FOR, its conditions, then the statement it runs
+                        Take(decl);
+                        Expect(decl, "HANDLER");
+                        Expect(decl, "FOR");
+                        do
+                        {
+                            if (At(",")) Take(decl);
+                            if (At("SQLSTATE")) { Take(decl); if (At("VALUE")) Take(decl); }
+                            else if (At("NOT")) Take(decl);
+                            Take(decl);
+                        } while (At(","));
+                        Statement(decl);
+                        return;
                     }
+                    if (Peek(1) != null && Peek(1).IsWord("CONDITION"))
+                    {
+                        // a condition's name is no variable
+                        Take(decl);
+                        Tail(decl, false);
+                        return;
+                    }
+                    QName(decl);
+                    while (!cursor && At(",")) { Take(decl); QName(decl); }
                     // a variable's type (its length, precision, CHARACTER SET, COLLATE...) is no name and no call; its DEFAULT value is an EXPR
-                    while (decl.Name == "VAR_DECL" && Cur != null && !At(";") && !At("DEFAULT")) Take(decl);
-                    if (decl.Name == "VAR_DECL" && At("DEFAULT")) { Take(decl); Tail(El(decl, "EXPR"), false); }
+                    while (!cursor && Cur != null && !At(";") && !At("DEFAULT")) Take(decl);
+                    if (!cursor && At("DEFAULT")) { Take(decl); Tail(El(decl, "EXPR"), false); }
                     else Tail(decl, false);
                 }
                 else if (At("SET"))

@@ -22,7 +22,7 @@ namespace Quest.Toad.ConnectionManager
             return IsEqual(mediator as ConnectMediator);
         }
 
-        /// <summary>Same connection; ignorePassword leaves passwords out, ignoreName leaves the custom name out.</summary>
+        /// <summary>Same connection (the provider's own options compared too); ignorePassword leaves passwords out, ignoreName leaves the custom name out.</summary>
         public bool IsEqual(ConnectMediator mediator, bool ignorePassword, bool ignoreName)
         {
             if (mediator == null || mediator.GetType() != GetType())
@@ -30,7 +30,7 @@ namespace Quest.Toad.ConnectionManager
             return string.Equals(Host, mediator.Host) && Port == mediator.Port && string.Equals(UserName, mediator.UserName)
                 && string.Equals(Database, mediator.Database) && string.Equals(Schema, mediator.Schema)
                 && (ignorePassword || string.Equals(Password, mediator.Password))
-                && (ignoreName || string.Equals(Name, mediator.Name));
+                && (ignoreName || string.Equals(Name, mediator.Name)) && IsEqualInternal(mediator);
         }
 
         /// <summary>A description read from its XML (the element names the provider type).</summary>

@@ -22,9 +22,12 @@ namespace DevExpress.XtraBars.Docking
 
         public event DockPanelEventHandler ClosedPanel;
 
-        /// <summary>Closes the panel: hides it and raises ClosedPanel.</summary>
+        /// <summary>Closes the panel unless a ClosingPanel handler cancels: hides it and raises ClosedPanel.</summary>
         public void Close()
         {
+            var closing = new DockPanelCancelEventArgs(this);
+            ClosingPanel?.Invoke(this, closing);
+            if (closing.Cancel) return;
             Visible = false;
             ClosedPanel?.Invoke(this, new DockPanelEventArgs(this));
         }

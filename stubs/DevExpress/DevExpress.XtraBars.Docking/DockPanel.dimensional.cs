@@ -5,16 +5,6 @@ namespace DevExpress.XtraBars.Docking
     {
         public event DockPanelCancelEventHandler ClosingPanel;
 
-        /// <summary>Closes the panel unless a ClosingPanel handler cancels.</summary>
-        public bool TryClose()
-        {
-            var e = new DockPanelCancelEventArgs(this);
-            ClosingPanel?.Invoke(this, e);
-            if (e.Cancel) return false;
-            Close();
-            return true;
-        }
-
         public bool IsTab { get { return ParentPanel != null; } }
         public DockPanel ParentPanel { get { return Parent as DockPanel; } }
         public DockPanel ActiveChild { get; set; }
