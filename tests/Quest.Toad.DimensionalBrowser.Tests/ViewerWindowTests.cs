@@ -211,12 +211,19 @@ public class ViewerWindowTests : IDisposable
         Assert.Equal(Quest.Analytics.Model.Enums.DataType.Date, sold.DataType);
     }
 
-    [Fact]
-    public void DateColumnSlicedByDayShowsTheDays()
+    /// <summary>The viewer on dim_days: four dates of 2024, each with its amount.</summary>
+    private ToadDimensionalBrowser OpenDays()
     {
         Execute("drop table if exists public.dim_days", "create table public.dim_days(id int primary key, sold date, amount numeric(10,2))",
             "insert into public.dim_days values (1,'2024-01-02',10),(2,'2024-01-05',20),(3,'2024-03-05',5),(4,'2024-03-09',7)");
         var viewer = OpenViewer("dim_days");
+        return viewer;
+    }
+
+    [Fact]
+    public void DateColumnSlicedByDayShowsTheDays()
+    {
+        var viewer = OpenDays();
         // The day level brings its year, quarter and month levels with it.
         Drop(viewer, "Columns/sold/Day");
         Drop(viewer, "Columns/amount/Sum");
@@ -258,9 +265,7 @@ public class ViewerWindowTests : IDisposable
     [Fact]
     public void FilterOnADateColumnsOwnNodeKeepsTheCheckedDates()
     {
-        Execute("drop table if exists public.dim_days", "create table public.dim_days(id int primary key, sold date, amount numeric(10,2))",
-            "insert into public.dim_days values (1,'2024-01-02',10),(2,'2024-01-05',20),(3,'2024-03-05',5),(4,'2024-03-09',7)");
-        var viewer = OpenViewer("dim_days");
+        var viewer = OpenDays();
         Drop(viewer, "Columns/sold");
         Drop(viewer, "Columns/amount/Sum");
         Uncheck(viewer, "Columns/sold", "2024-01-05 00:00:00");

@@ -248,29 +248,36 @@ namespace Quest.Toad.MySQL
                         Take(decl);
                         Expect(decl, "HANDLER");
                         Expect(decl, "FOR");
-                        do
+                        while (true)
                         {
-                            if (At(",")) Take(decl);
                             if (At("SQLSTATE")) { Take(decl); if (At("VALUE")) Take(decl); }
                             else if (At("NOT")) Take(decl);
                             Take(decl);
-                        } while (At(","));
+                            if (!At(",")) break;
+                            Take(decl);
+                        }
                         Statement(decl);
-                        return;
                     }
-                    if (Peek(1) != null && Peek(1).IsWord("CONDITION"))
+                    else if (Peek(1) != null && Peek(1).IsWord("CONDITION"))
                     {
                         // a condition's name is no variable
                         Take(decl);
                         Tail(decl, false);
-                        return;
                     }
-                    QName(decl);
-                    while (!cursor && At(",")) { Take(decl); QName(decl); }
-                    // a variable's type (its length, precision, CHARACTER SET, COLLATE...) is no name and no call; its DEFAULT value is an EXPR
-                    while (!cursor && Cur != null && !At(";") && !At("DEFAULT")) Take(decl);
-                    if (!cursor && At("DEFAULT")) { Take(decl); Tail(El(decl, "EXPR"), false); }
-                    else Tail(decl, false);
+                    else if (cursor)
+                    {
+                        QName(decl);
+                        Tail(decl, false);
+                    }
+                    else
+                    {
+                        QName(decl);
+                        while (At(",")) { Take(decl); QName(decl); }
+                        // a variable's type (its length, precision, CHARACTER SET, COLLATE...) is no name and no call; its DEFAULT value is an EXPR
+                        while (Cur != null && !At(";") && !At("DEFAULT")) Take(decl);
+                        if (At("DEFAULT")) { Take(decl); Tail(El(decl, "EXPR"), false); }
+                        else Tail(decl, false);
+                    }
                 }
                 else if (At("SET"))
                 {
