@@ -196,7 +196,7 @@ namespace DorleRia.Schema.DB2.DBModel
         {
             // The script is parsed only when the database has no nodes yet, so later filter
             // packets reuse the already loaded objects.
-            if (database.GetNodesFullList().Count() <= 0)//TFS:101606 - fill the data only on first filter packet creation
+            if (database.GetNodesFullList().Count() <= 0)// fill the data only on first filter packet creation
             {
                 // fill routines
                 loader.Fill();

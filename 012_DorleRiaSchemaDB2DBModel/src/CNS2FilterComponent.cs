@@ -85,7 +85,6 @@ namespace DorleRia.Schema.DB2.DBModel
 			if (PL.m_nVersion >= CURRENT_FILTER_VERSION)
 			{
 				PL.m_indDependenciesKind = (ReferencesKindInd)info.GetValue("m_indDependenciesKind", typeof(ReferencesKindInd));
-				//DEFECT 7703
 				PL.m_bMigrateData = info.GetBoolean("m_bMigrateData");
 				PL.m_bMigrateStructure = info.GetBoolean("m_bMigrateStructure");
 				//VERSION 3, int the previous versions no multiple filter
@@ -130,7 +129,6 @@ namespace DorleRia.Schema.DB2.DBModel
 			Init();
 			m_oFilterProcessor.RefreshFilterString();
 			m_oFilterProcessor.m_indDependenciesKind = m_indDependenciesKind;
-			//defect 7703
 			m_oFilterProcessor.m_bMigrateData = m_bMigrateData;
 
 			m_oFilterProcessor.m_ilistIDsSelected = m_ilistIDsFullPreview.ToDictionary(x => ((FilterNodeInfo)x).KeyObject);

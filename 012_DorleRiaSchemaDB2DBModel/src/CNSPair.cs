@@ -851,7 +851,7 @@ namespace DorleRia.Schema.DB2.DBModel
                 iSB.AddMessage(string.Format("{0} '{1}' is commented", sType, this.GetFriendlyName()));
             }
 
-            // for modules, variables, data types and functions - use of CREATE OR REPLACE  - issue #3020
+            // for modules, variables, data types and functions - use of CREATE OR REPLACE
         switch (oItem.ItemType)
 			    {
 				    case SQLObject.CNS2Function:

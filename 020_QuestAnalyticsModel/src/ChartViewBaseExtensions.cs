@@ -698,7 +698,7 @@ namespace Quest.Analytics.Model
                     // DateViewOption is used as a 1-based index into the date levels. For example,
                     // a value of 2 selects component index 1.
                     sortColumn.DateSotringColumnInfo[(int)fc.DateViewOption - 1].SortingOrder = SortColumnSortingOrder.Asc;
-                    query.SelectedColumns.Add(dc.GetDateGroupColumns(true)[(int)fc.DateViewOption - 1]);  //Grouping should be done in date option we are considering in order to avoid Bug #26450
+                    query.SelectedColumns.Add(dc.GetDateGroupColumns(true)[(int)fc.DateViewOption - 1]);  //Grouping should be done in date option we are considering
                 }
                 else if (fc.DataType == DataType.Time && fc.DateViewOption != DateOptionView.Time)
                 {
@@ -709,7 +709,7 @@ namespace Quest.Analytics.Model
                     dc.SetExpandLevel();
                     sortColumn = new SortColumn(dc, true);
                     sortColumn.DateSotringColumnInfo[(int)fc.DateViewOption - 1].SortingOrder = SortColumnSortingOrder.Asc;
-                    query.SelectedColumns.Add(dc.GetDateGroupColumns(true)[(int)fc.DateViewOption - 1]);  //Grouping should be done in date option we are considering in order to avoid Bug #26450
+                    query.SelectedColumns.Add(dc.GetDateGroupColumns(true)[(int)fc.DateViewOption - 1]);  //Grouping should be done in date option we are considering
                 }
                 else
                 {
@@ -1291,7 +1291,7 @@ namespace Quest.Analytics.Model
                 StackOptions so = StackOptions.Standard;
                 if (ch.GetAxisMarkType(ax) == ChartType.BarChart)
                 {
-                    so = StackOptions.Standard; /*Bug 30719*/
+                    so = StackOptions.Standard;
                 }
                 else
                 {
@@ -1634,7 +1634,7 @@ namespace Quest.Analytics.Model
             StackOptions retVal = o;
             if (ch.GetAxisMarkType(seriesAxis) == ChartType.BarChart)
             {
-                retVal = o; //Bug #30719
+                retVal = o;
                 seriesAxis.AxisStackOptions = retVal;
             }
             else if (ch.GetAxisMarkType(seriesAxis) == ChartType.AreaChart)
@@ -2160,7 +2160,7 @@ namespace Quest.Analytics.Model
                     }
                     // An extra colour entry for empty values is added only when the session has
                     // more than one dataset and no empty entry exists yet.
-                    if (!isEmptyExists && ch.DefaultDBSession.DatasetCount > 1) // a check added to make it applicable only for multiple dataset in bug 30285
+                    if (!isEmptyExists && ch.DefaultDBSession.DatasetCount > 1) // a check added to make it applicable only for multiple dataset
                     {
                         // Passing a null series makes the colour search look across every series
                         // in the chart rather than one axis.

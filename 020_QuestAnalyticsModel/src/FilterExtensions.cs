@@ -74,7 +74,7 @@ namespace Quest.Analytics.Model
                     {
                         //Sometime data source virtual columns can have '[' and ']' characters that are removed in the frontend for making a sql query.
                         //Thsi this should be added back.
-                        //Bug 56642 - Diamond explanation not honoring picklist by virtual column
+                        // Diamond explanation not honoring picklist by virtual column
                         var colName = string.Empty;
                         // The text between the first '[' and the next ']' is treated as the column
                         // name and replaced everywhere in the value with fc.Name. Numeric filters
@@ -245,7 +245,7 @@ namespace Quest.Analytics.Model
                                         }
                                     case "IS NULL":
                                         {
-                                            // Bug 106111: [DIAMOND] External data with a space in the virtual column name produce errors in the Explain
+                                            // [DIAMOND] External data with a space in the virtual column name produce errors in the Explain
                                             // as a result of the quotes we need to anchor the exp with the first column name and append the length check
                                             // so we don't end up with parmeter in quotes, rather than COL1 IS NULL OR length(COL1)=0
                                             Exp = ColumnName + " " + columnExpression + " OR " + ZeroLengthFormatForSQL(ColumnName, sqlSyntax, false);
@@ -253,7 +253,7 @@ namespace Quest.Analytics.Model
                                         break;
                                     case "IS NOT NULL":
                                         {
-                                            // Bug 106111: [DIAMOND] External data with a space in the virtual column name produce errors in the Explain
+                                            // [DIAMOND] External data with a space in the virtual column name produce errors in the Explain
                                             // as a result of the quotes we need to anchor the exp with the first column name and append the length check
                                             // so we don't end up with parmeter in quotes, rather than COL1 IS NOT NULL AND length(COL1)!=0
                                             Exp = ColumnName + " " + columnExpression + " AND " + ZeroLengthFormatForSQL(ColumnName, sqlSyntax, true);
@@ -343,7 +343,7 @@ namespace Quest.Analytics.Model
             }
             else
             {
-                query = ""; // Bug 95030: [Regression AW] Analytics.exe has stopped working After opening Data explanation
+                query = ""; // [Regression AW] Analytics.exe has stopped working After opening Data explanation
             }
 
 
@@ -690,7 +690,7 @@ namespace Quest.Analytics.Model
                 //70395 [Cloud] When we apply the filter on couple of columns the EXE throws an error
                 if (DataSource.IS_BI_DataSource(DStype))
                 {
-                    // Bug 91909: Queries Generated in Explanation are not supported in raw SQL - large
+                    // Queries Generated in Explanation are not supported in raw SQL - large
                     // Need to map the date data type to a cast function to make it work with SSAS
                     if (DStype == DataSourceType.SSAS && dt == DataType.Date)
                         return String.Format("str_to_date({0},'%M %d,%Y') {1} {2}", indentifer, operator_token, value.Replace(" 00:00:00", "")).Trim();
@@ -859,7 +859,7 @@ namespace Quest.Analytics.Model
             Regex regex = new Regex("[^A-Za-z0-9_]");
 
             bool hasSpaces = s.Contains(" ");
-            // Bug 69586 - Some of the Data Source Views getting duplicated with case difference after jan-24-2015-prod hot fix
+            // Some of the Data Source Views getting duplicated with case difference after jan-24-2015-prod hot fix
             // we need to enclose the names in Quotes in case of mixed case Identifiers
             bool isMixedCase = (s != s.ToUpper() && s != s.ToLower());
             // A name that already starts with a bracket, double quote or backtick is left as it
@@ -872,7 +872,7 @@ namespace Quest.Analytics.Model
             {
                 switch (dbSQLSyntax)
                 {
-                    // Bug 73248 - SAP: Explain Returns error
+                    // SAP: Explain Returns error
                     // Not sure why check for space has been added for db2. Seems to be a mistake.
                     case odbcSQLSyntaxType.db2:
                         if (!hasSpaces) break;
@@ -894,7 +894,7 @@ namespace Quest.Analytics.Model
                 }
             }
 
-            // Bug 69586 - this can be enhanced using regex.
+            // this can be enhanced using regex.
             // we can even quote all the simple identifers using regex.
             if (!encloseddlrs && !(hasSpaces || isMixedCase || isSpecialCharacters))
                 if (dbSQLSyntax == odbcSQLSyntaxType.sqlserver)
@@ -914,7 +914,7 @@ namespace Quest.Analytics.Model
 
             switch (dbSQLSyntax)
             {
-                // Bug 104148: Query fails in informix
+                // Query fails in informix
                 // Using length to compare a numeric value is only supported in sqlserver
                 case odbcSQLSyntaxType.sqlserver:
                     retVal = not ? String.Format("LEN({0})!=0", s) : String.Format("LEN({0})=0", s);

@@ -264,7 +264,7 @@ namespace Quest.Analytics.Model
         bool IsDimTablePresent(FactColumn fc);
         bool IsFMRTablePresent(FactColumn fc);
 
-        bool IsViewFactTablePresent(string ViewFactName);// May_Binning_Enhancements_STS CR 16944
+        bool IsViewFactTablePresent(string ViewFactName);
         void CreateDomain(DomainColumn domainColumn);
 
         /// <summary>
@@ -331,7 +331,7 @@ namespace Quest.Analytics.Model
         void FlushAllCachedBuffers(DataSetFact dsf);//May_Issue_Fix_Dashboard_Refresh
 
         /// <summary>
-        /// CR 17438 :fix The inner content has a tolerance to Refresh function .
+        /// The inner content has a tolerance to Refresh function .
         /// Method to Signal Dataset load iterator when new datset task is started or finished
         /// </summary>
         /// <param name="SignalType"></param>

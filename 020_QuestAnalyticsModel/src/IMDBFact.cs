@@ -330,7 +330,7 @@ namespace Quest.Analytics.Model
 
         /// <summary>
         /// This method will check for edited columns and copy for the edited columns to new columns.
-        /// This is column is added to rebuild the imdb in case of append to fix the TFS Defect 107892.
+        /// This is column is added to rebuild the imdb in case of append.
         /// The root cause of this defect is - while we edit a measure expression the data in the edited columns are not copied from old to new column because of which when the expression is evaluated the column data is removed as we are doing the fct for removal in the data load phase.
         /// A new fact column was getting created which was being created as a new dim and the fmr file was missing.
         /// </summary>

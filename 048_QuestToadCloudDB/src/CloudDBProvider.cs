@@ -293,14 +293,14 @@ namespace Quest.Toad.CloudDB
         {
             if (options != null && options.UserName != null)
             {
-                //bug 150444: lowercase everything from Rebus as RALLEREX can't handle mixed case
+                // lowercase everything from Rebus as RALLEREX can't handle mixed case
                 options.UserName = options.UserName.ToLower();
             }
             // Runs after the user name is lowercased, so the base connection string is built from
             // the lowercased name; the caller's mediator also keeps the lowercased value.
             var cs = base.ConnectString(options, forceDevArt, port);
 
-            //BUG 96968: tableau requires at least 60 seconds to connect to RALLEREX, so override the setting used by .Net DbConnection
+            // tableau requires at least 60 seconds to connect to RALLEREX, so override the setting used by .Net DbConnection
             cs = cs.Replace(
                 string.Format("Connection Timeout={0}", Global.Settings.ConnectionTimeout),
                 string.Format("Connection Timeout={0}", Global.Settings.RallerexConnectionTimeout));            

@@ -482,7 +482,7 @@ namespace Quest.Toad.DB2
                     // that the ubiquitous UG ought to favor SYSTOOLS over all other Explain schema; maybe
                     // our default config should be SYSTOOLS in future."
                     //
-                    // See Bug 28588: Need to check SYSTOOLS because if SYSTOOLS is found,
+                    // Need to check SYSTOOLS because if SYSTOOLS is found,
                     // then that's what we should use!
                     tableAliasSql = string.Empty;
                     foreach (string s in Tables)

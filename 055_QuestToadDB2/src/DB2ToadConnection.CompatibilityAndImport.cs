@@ -543,10 +543,10 @@ namespace Quest.Toad.DB2
 						bulkCopy.ColumnMappings.Add(column.ColumnName, column.ColumnName);
 					}
 
-                    //ticket# 367904 – Client decided they wanted DB2 imported even with larger files, we are getting OutOfMemory errors
+                    // Client decided they wanted DB2 imported even with larger files, we are getting OutOfMemory errors
                     // on very large imports.  10,000 seems to work but use a table limit of 15,000 until we support a setting or 
                     // determine a safe number based on rows and columns.
-                    // Bug: 920098 - When a buffer overflow occured we'd catch it below and throw a DB2Exception ... which is incorrect.  We need to catch buffer overflow
+                    // When a buffer overflow occured we'd catch it below and throw a DB2Exception ... which is incorrect.  We need to catch buffer overflow
                     //  errors and split up the datatable accordingly.
                     if (bulkData.Rows.Count < BULK_COPY_ROW_LIMIT)
                     {

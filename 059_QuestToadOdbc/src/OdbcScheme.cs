@@ -325,7 +325,7 @@ namespace Quest.Toad.Odbc {
             {
                 var HasOwner = false;
                 var defaultOwner = String.Empty;
-                //Bug# 8926 - User not defined on IBM Netezza Databases.
+                // User not defined on IBM Netezza Databases.
                 if (conn.IsNetezza)
                 {
                     // The lock serialises the default-owner lookup on this shared native

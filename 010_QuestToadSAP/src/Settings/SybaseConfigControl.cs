@@ -48,7 +48,6 @@ namespace Quest.Toad.SAP.Settings
             this.chePrint.Checked = SybaseSettings.Instance.ShowPrintStatement;
             this.edScriptDelimiter.Text = SybaseSettings.Instance.ScriptDelimiter;
 
-            //TFS1225389
             odbcDriversCombo1.Allow64BitODBC = true;
             // The ODBC group is shown only in Analysts editions, and SaveConfig checks the same
             // condition, so other editions never read or write the provider driver.
@@ -90,7 +89,7 @@ namespace Quest.Toad.SAP.Settings
             defaults.ShowPrintStatement = chePrint.Checked;
             defaults.ScriptDelimiter = this.edScriptDelimiter.Text;
 
-            // TFS1225389 to allow save only for Analysts, this setting is really provider setting
+            // to allow save only for Analysts, this setting is really provider setting
             if (MapValidation.IsAnalystsApp())
             {
                 SybaseProviderSettings.Instance.DefaultOdbcDriver = this.odbcDriversCombo1.SelectedODBCDriver;

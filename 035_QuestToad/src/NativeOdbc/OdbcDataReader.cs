@@ -488,7 +488,7 @@ namespace Quest.Toad.NativeOdbc
         {
             return (iReturn == OdbcAPI.RETURNCODE.SUCCESS ||
                    iReturn == OdbcAPI.RETURNCODE.SUCCESS_WITH_INFO ||
-                   (IsXactly && iReturn == OdbcAPI.RETURNCODE.NO_DATA && RowsFetched >= 1)); //Bug 8259: Some drivers don't support last batch, but no more rows
+                   (IsXactly && iReturn == OdbcAPI.RETURNCODE.NO_DATA && RowsFetched >= 1)); // Some drivers don't support last batch, but no more rows
         }
     }
 }

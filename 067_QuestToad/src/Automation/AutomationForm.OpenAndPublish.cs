@@ -747,7 +747,7 @@ namespace Quest.Toad.Automation
 				//get the params (variables) for connectionTrl TAS
 				IDataParameter[] parameters = Helpers.GetVariablesFromScript(tas, true);
 
-				// Bug# 35092 (TO-167): Workaround for publishing when a variable is the default...Since the XOML is copied to local temp directory.  The relative path is not the same 
+				// Workaround for publishing when a variable is the default...Since the XOML is copied to local temp directory.  The relative path is not the same 
 				// as the original script path.
 				List<FileDescription> fileDescriptions = new List<FileDescription>();
 				string fixedLogFileName = defaultDescriptionActivity.ScriptName + ".log";
@@ -765,7 +765,7 @@ namespace Quest.Toad.Automation
 					fileDescriptions.Add(newFileDescription);
 				}
 				TypeDescriptor.GetProperties(defaultDescriptionActivity).Find("Attachments", false).SetValue(defaultDescriptionActivity, fileDescriptions);
-				// Bug# 36338 (TO-160): We need to reset this to the publishing location 
+				// We need to reset this to the publishing location 
 				logFileDir = defaultDescriptionActivity.LogDir;
 				TypeDescriptor.GetProperties(defaultDescriptionActivity).Find("LogDir", false).SetValue(defaultDescriptionActivity, "Automation");
 				try

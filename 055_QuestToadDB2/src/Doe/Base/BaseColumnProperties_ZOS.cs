@@ -864,7 +864,7 @@ namespace Quest.Toad.DB2.Doe.Base
             {
                 // An alter must address the existing column, so the original name is used when
                 // there is one.
-                cname = OriginalName ?? Name; // Fixed bug 29651
+                cname = OriginalName ?? Name;
             }
             
             if (IsAlter && IsExisting == true && DB2BaseDoeForm.NameToModel(Name) != DB2BaseDoeForm.NameToModel(OriginalName) && !renamedColumns.ContainsKey(OriginalName))

@@ -420,7 +420,7 @@ namespace Quest.Toad.DB2.Doe.Function
 					_cnsFunction.ReturnType.AsLocator = scalarProperties.AsLocator;
 				}
 
-                //TFS 34011 - DB2 For LUW - Cast From button is active for Table type
+                // DB2 For LUW - Cast From button is active for Table type
                 if (scalarProperties.CastFrom && (properties.FunctionType != FunctionProperties.FunctionTypeEnum.Sourced && properties.FunctionType != FunctionProperties.FunctionTypeEnum.Template) && scalarProperties.ScalarDatatypeCast != null)
                 {
                     // The cast type is built only for function types other than Sourced and

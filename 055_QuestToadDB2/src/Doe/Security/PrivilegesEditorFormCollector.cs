@@ -320,7 +320,7 @@ namespace Quest.Toad.DB2.Doe.Security
                         // shifts the next row into the current position.
                         while (index < table.Rows.Count)
                         {
-                            if (table.Rows[index][0].ToString().StartsWith("SYS")) // PR176019 23/12/09
+                            if (table.Rows[index][0].ToString().StartsWith("SYS"))
                             {
                                 table.Rows.RemoveAt(index);
                             }
@@ -702,7 +702,7 @@ namespace Quest.Toad.DB2.Doe.Security
             if ((focusedRowHandle = _permissionsGridViewControl.Grid.GridView.FocusedRowHandle) >= 0) // single cell value change
             {
                 FastRow focusedRow = (FastRow)_permissionsGridViewControl.Grid.GridView.GetRow(focusedRowHandle);
-                if (m_isRole && focusedRow[0].ToString().StartsWith("SYS")) // cannot revoke or grantwg on system roles # PR176019 23/12/09
+                if (m_isRole && focusedRow[0].ToString().StartsWith("SYS")) // cannot revoke or grantwg on system roles
                 {
                     e.Cancel = true;
                 }

@@ -55,7 +55,7 @@ namespace Quest.Toad.Odbc.Doe.Table
 
             if (!DesignMode)
             {
-                // quick fix for Bug 90353; To prevent Excel crash, this is not ideal implementation
+                // To prevent Excel crash, this is not ideal implementation
                 if (this.Trl.Connection is OdbcToadConnection && ((OdbcToadConnection) this.Trl.Connection).OdbcDBType.Equals("Excel", StringComparison.InvariantCultureIgnoreCase))
                 {
                     doePageControlTable.Visible = false;

@@ -19,7 +19,7 @@ namespace Quest.Toad.SAP.Doe.ASE.JavaJar
         /// Adds one error per empty entry, so a form with both the path and the name blank reports
         /// two errors. Text that is only spaces counts as filled in.
         /// </summary>
-        private void CheckForErrors(ScriptInfo script) //Bug138082
+        private void CheckForErrors(ScriptInfo script)
         {
             if (string.IsNullOrEmpty(this.tePath.Text))
             {

@@ -454,13 +454,13 @@ namespace DorleRia.Schema.DB2.Migration.Wrapper
 
         public static void MigrateObjects(object sender, ITrl[] trls)
         {
-            // fix for bug 458002 - provide access for all object types except system objects
+            // provide access for all object types except system objects
             WizardForObjects(trls, ManageModeInd.Full, MigrationModeInd.Tool);
         }
 
         public static void CompareObjects(object sender, ITrl[] trls)
         {
-            // fix for bug 458002 - provide access for all object types except system objects
+            // provide access for all object types except system objects
             WizardForObjects(trls, ManageModeInd.Compare, MigrationModeInd.ToolComparing);
         }
 
@@ -632,11 +632,11 @@ namespace DorleRia.Schema.DB2.Migration.Wrapper
                     ConfirmationForm.Show(Resources.MigratingSysObjects_Text, sysObjectsStringBuilder);
                 }
 
-                // fix for bug 480597 if only system objects were submitted, do not show migration wizard
+                // if only system objects were submitted, do not show migration wizard
                 if (sysObjects.Count == trls.Length) return;
             }
 
-            // fix for bug 476970 migrationEntry mode should be set here
+            // migrationEntry mode should be set here
             var wrapper = new MigrationFactory(mode, migrationEntry);
             var param = (CNS2Parameters)wrapper.migrationWizard.WizardArgs.Parameters;
             param.PluginOptions.MigratedIDCollection = imageList;
