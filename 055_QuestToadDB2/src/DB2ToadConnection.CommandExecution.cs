@@ -38,8 +38,8 @@ namespace Quest.Toad.DB2
         {
             // An empty command statement means the connection has none configured; Processing
             // stays unhandled so the caller's normal path can run the text instead.
-            string text = this.db2CmdSql.String(this, false);
-            if (string.IsNullOrEmpty(text))
+            string cmdStatement = this.db2CmdSql.String(this, false);
+            if (string.IsNullOrEmpty(cmdStatement))
             {
                 return;
             }
@@ -51,62 +51,62 @@ namespace Quest.Toad.DB2
                 context.Result = string.Empty;
                 return;
             }
-            string text2 = this.StripBlanksAround("\t", context.Sql);
-            text2 = this.StripBlanksAround("\r", text2);
+            string cleanedSql = this.StripBlanksAround("\t", context.Sql);
+            cleanedSql = this.StripBlanksAround("\r", cleanedSql);
             // StripBlanksAround runs before the tab/CR/LF replacement, so blanks on either side of
             // a line break collapse to nothing rather than leaving runs of spaces. Commas are
             // stripped too, so "A , B" goes to the procedure as "A,B".
-            text2 = this.StripBlanksAround("\n", text2);
-            text2 = this.StripBlanksAround(",", text2);
-            text2 = text2.Replace('\t', ' ');
-            text2 = text2.Replace('\r', ' ');
-            text2 = text2.Replace('\n', ' ');
+            cleanedSql = this.StripBlanksAround("\n", cleanedSql);
+            cleanedSql = this.StripBlanksAround(",", cleanedSql);
+            cleanedSql = cleanedSql.Replace('\t', ' ');
+            cleanedSql = cleanedSql.Replace('\r', ' ');
+            cleanedSql = cleanedSql.Replace('\n', ' ');
             object[] parameter = new object[]
             {
-                text2
+                cleanedSql
             };
-            ToadDataAdapter toadDataAdapter = this.Adapter(context.DbConnection, text, parameter);
-            List<FastTable> list = toadDataAdapter.Fill();
-            if (list != null && list.Count > 0 && list[0].Rows.Count > 0)
+            ToadDataAdapter toadDataAdapter = this.Adapter(context.DbConnection, cmdStatement, parameter);
+            List<FastTable> resultTables = toadDataAdapter.Fill();
+            if (resultTables != null && resultTables.Count > 0 && resultTables[0].Rows.Count > 0)
             {
-                int num = 0;
-                int num2 = 0;
-                FastTable fastTable = list[0];
-                int num3 = fastTable.Columns.IndexOf("RETCODE");
-                int num4 = fastTable.Columns.IndexOf("REASCODE");
-                int num5 = fastTable.Columns.IndexOf("TEXTLIN");
-                if (num3 >= 0)
+                int returnCode = 0;
+                int reasonCode = 0;
+                FastTable fastTable = resultTables[0];
+                int retCodeIndex = fastTable.Columns.IndexOf("RETCODE");
+                int reasCodeIndex = fastTable.Columns.IndexOf("REASCODE");
+                int textLineIndex = fastTable.Columns.IndexOf("TEXTLIN");
+                if (retCodeIndex >= 0)
                 {
-                    int.TryParse(fastTable.Rows[0][num3].ToString(), out num);
+                    int.TryParse(fastTable.Rows[0][retCodeIndex].ToString(), out returnCode);
                     FastUtil.HideColumn(fastTable, "RETCODE");
                 }
-                if (num4 >= 0)
+                if (reasCodeIndex >= 0)
                 {
-                    int.TryParse(fastTable.Rows[0][num4].ToString(), out num2);
+                    int.TryParse(fastTable.Rows[0][reasCodeIndex].ToString(), out reasonCode);
                     FastUtil.HideColumn(fastTable, "REASCODE");
                 }
                 // With no RETCODE or no TEXTLIN column the output cannot be judged, so -999 forces
                 // the error path further down.
-                if (num3 < 0 || num5 < 0)
+                if (retCodeIndex < 0 || textLineIndex < 0)
                 {
-                    num = -999;
+                    returnCode = -999;
                 }
-                if (num5 >= 0)
+                if (textLineIndex >= 0)
                 {
                     fastTable.ExtendedProperties["Monospace"] = true;
                     FastUtil.RenameCaption(fastTable, "TEXTLIN", Global.GetString("DB2 Command Output"));
-                    string text3 = string.Empty;
-                    if (num == 0)
+                    string statusMessage = string.Empty;
+                    if (returnCode == 0)
                     {
-                        text3 = Global.GetString("Statement processed successfully.");
+                        statusMessage = Global.GetString("Statement processed successfully.");
                     }
-                    else if (num > 0 && num < 8)
+                    else if (returnCode > 0 && returnCode < 8)
                     {
-                        text3 = Global.GetString("Statement processed with warnings.");
+                        statusMessage = Global.GetString("Statement processed with warnings.");
                     }
                     else
                     {
-                        text3 = Global.GetString("Statement processed with errors.");
+                        statusMessage = Global.GetString("Statement processed with errors.");
                     }
                     // Each appended row must match the column layout (RETCODE, REASCODE, TEXTLIN);
                     // a blank row, then the status line. GenerateZOSDB2CmdException reads column
@@ -121,25 +121,25 @@ namespace Quest.Toad.DB2
                     {
                         0,
                         0,
-                        text3
+                        statusMessage
                     });
                 }
                 // Result is set before any throw, so the caller still gets the output table when
                 // the command fails.
-                context.Result = list;
+                context.Result = resultTables;
                 // Return codes 0 are success, 1 to 7 are warnings, and 8 and above or any negative
                 // value are errors. For example, RETCODE 4 raises an InformationException with a
                 // warning icon, and RETCODE 12 raises a DatabaseException.
-                if (num < 0 || num >= 8)
+                if (returnCode < 0 || returnCode >= 8)
                 {
-                    this.GenerateZOSDB2CmdException(context.Sql, num, num2, fastTable);
+                    this.GenerateZOSDB2CmdException(context.Sql, returnCode, reasonCode, fastTable);
                     return;
                 }
-                if (num > 0)
+                if (returnCode > 0)
                 {
                     // Warnings are reported by throwing as well, so the caller must treat
                     // InformationException as non-fatal; the result has already been stored.
-                    throw new InformationException(SystemIcons.Warning, this.GenerateZOSDB2CmdWarning(context.Sql, num, num2));
+                    throw new InformationException(SystemIcons.Warning, this.GenerateZOSDB2CmdWarning(context.Sql, returnCode, reasonCode));
                 }
             }
             else
@@ -156,40 +156,40 @@ namespace Quest.Toad.DB2
         /// </summary>
         private string StripBlanksAround(string targetString, string inString)
         {
-            string text = inString;
+            string strippedText = inString;
             string match = " " + targetString;
-            while (text.Contains(match))
+            while (strippedText.Contains(match))
             {
-                text = text.Replace(match, targetString);
+                strippedText = strippedText.Replace(match, targetString);
             }
             match = targetString + " ";
-            while (text.Contains(match))
+            while (strippedText.Contains(match))
             {
-                text = text.Replace(match, targetString);
+                strippedText = strippedText.Replace(match, targetString);
             }
-            return text;
+            return strippedText;
         }
 
         private void GenerateZOSDB2CmdException(string strCmd, int iRc, int iReasonCode, FastTable result)
         {
             // The command is cut to 35 characters plus "..." in the message heading; shorter
             // commands end with ".".
-            string text = Global.GetString("DB2 command failure: {0}", new object[]
+            string errorText = Global.GetString("DB2 command failure: {0}", new object[]
             {
                 (strCmd.Length > 35) ? (strCmd.Substring(0, 35) + "...") : (strCmd + ".")
             });
-            text = text.Replace('\t', ' ');
-            text = text.Replace('\r', ' ');
-            text = text.Replace('\n', ' ');
+            errorText = errorText.Replace('\t', ' ');
+            errorText = errorText.Replace('\r', ' ');
+            errorText = errorText.Replace('\n', ' ');
             if (result == null)
             {
-                text = text + Environment.NewLine + Global.GetString("No command output returned.") + Environment.NewLine;
+                errorText = errorText + Environment.NewLine + Global.GetString("No command output returned.") + Environment.NewLine;
             }
             else
             {
                 // The reason code is shown as eight hex digits, so 0x00E70005 prints as
                 // X'00E70005'.
-                text = text + Environment.NewLine + Global.GetString("Return code = {0}, Reason code = X'{1:X8}'", new object[]
+                errorText = errorText + Environment.NewLine + Global.GetString("Return code = {0}, Reason code = X'{1:X8}'", new object[]
                 {
                     iRc,
                     iReasonCode
@@ -200,24 +200,24 @@ namespace Quest.Toad.DB2
                 {
                     foreach (FastRow fastRow in result.Rows)
                     {
-                        text = text + fastRow[2] + Environment.NewLine;
+                        errorText = errorText + fastRow[2] + Environment.NewLine;
                     }
                 }
             }
-            DB2ZOSDB2CmdException innerException = new DB2ZOSDB2CmdException(text, this);
+            DB2ZOSDB2CmdException innerException = new DB2ZOSDB2CmdException(errorText, this);
             throw new DatabaseException(DB2Captions.DB2DatabaseError, this, innerException);
         }
 
         private string GenerateZOSDB2CmdWarning(string strCmd, int iRc, int iReasonCode)
         {
-            string text = Global.GetString("DB2 command warning: {0}", new object[]
+            string warningText = Global.GetString("DB2 command warning: {0}", new object[]
             {
                 (strCmd.Length > 35) ? (strCmd.Substring(0, 35) + "...") : (strCmd + ".")
             });
-            text = text.Replace('\t', ' ');
-            text = text.Replace('\r', ' ');
-            text = text.Replace('\n', ' ');
-            return text + Environment.NewLine + Global.GetString("Return code = {0}, Reason code = X'{1:X8}'", new object[]
+            warningText = warningText.Replace('\t', ' ');
+            warningText = warningText.Replace('\r', ' ');
+            warningText = warningText.Replace('\n', ' ');
+            return warningText + Environment.NewLine + Global.GetString("Return code = {0}, Reason code = X'{1:X8}'", new object[]
             {
                 iRc,
                 iReasonCode
@@ -238,57 +238,57 @@ namespace Quest.Toad.DB2
             {
                 DB2ToadConnectionUtils.ReformatDSNCmd(context.Sql)
             };
-            string text = this.db2DSNSql.String(this, false);
-            ToadDataAdapter toadDataAdapter = this.Adapter(context.DbConnection, text, parameter);
-            List<FastTable> list = toadDataAdapter.Fill();
-            if (list != null && list.Count > 0 && list[0].Rows.Count > 0)
+            string dsnSql = this.db2DSNSql.String(this, false);
+            ToadDataAdapter toadDataAdapter = this.Adapter(context.DbConnection, dsnSql, parameter);
+            List<FastTable> resultTables = toadDataAdapter.Fill();
+            if (resultTables != null && resultTables.Count > 0 && resultTables[0].Rows.Count > 0)
             {
                 // Both codes start at 8, so a table with no REASCDE column, or with no parsable
                 // value, counts as an error.
-                int num = 8;
-                int num2 = 8;
-                bool flag = false;
-                FastTable fastTable = list[0];
+                int returnCode = 8;
+                int reasonLevel = 8;
+                bool hasQspdError = false;
+                FastTable fastTable = resultTables[0];
                 if (fastTable.Columns.IndexOf("LINENUM") >= 0)
                 {
                     FastUtil.HideColumn(fastTable, "LINENUM");
                 }
-                int num3 = fastTable.Columns.IndexOf("RETCDE");
-                int num4 = fastTable.Columns.IndexOf("REASCDE");
+                int retCodeIndex = fastTable.Columns.IndexOf("RETCDE");
+                int reasCodeIndex = fastTable.Columns.IndexOf("REASCDE");
                 // The loop keeps only the last row's values, so the final line's reason and return
                 // codes decide the outcome. A reason code of 0 maps to 0, 4 maps to 4, and
                 // anything else maps to 8.
-                if (num4 >= 0)
+                if (reasCodeIndex >= 0)
                 {
                     using (IEnumerator<FastRow> enumerator = fastTable.GetEnumerator())
                     {
                         while (enumerator.MoveNext())
                         {
-                            FastRow fastRow = (FastRow)enumerator.Current;
-                            int num5;
-                            if (int.TryParse(fastRow[num4].ToString(), out num5))
+                            FastRow fastRow = enumerator.Current;
+                            int rawReasonCode;
+                            if (int.TryParse(fastRow[reasCodeIndex].ToString(), out rawReasonCode))
                             {
-                                num2 = 0;
-                                if (num5 != 0)
+                                reasonLevel = 0;
+                                if (rawReasonCode != 0)
                                 {
-                                    if (num5 == 4)
+                                    if (rawReasonCode == 4)
                                     {
-                                        num2 = 4;
+                                        reasonLevel = 4;
                                     }
                                     else
                                     {
-                                        num2 = 8;
+                                        reasonLevel = 8;
                                     }
                                 }
                             }
-                            if (num3 >= 0)
+                            if (retCodeIndex >= 0)
                             {
-                                int.TryParse(fastRow[num3].ToString(), out num);
+                                int.TryParse(fastRow[retCodeIndex].ToString(), out returnCode);
                             }
                         }
                     }
                     FastUtil.HideColumn(fastTable, "REASCDE");
-                    if (num3 >= 0)
+                    if (retCodeIndex >= 0)
                     {
                         FastUtil.HideColumn(fastTable, "RETCDE");
                     }
@@ -297,29 +297,29 @@ namespace Quest.Toad.DB2
                 {
                     fastTable.ExtendedProperties["Monospace"] = true;
                     FastUtil.RenameCaption(fastTable, "OUTPUTLINE", Global.GetString("DSN Command Output"));
-                    string text2;
-                    switch (num2)
+                    string statusMessage;
+                    switch (reasonLevel)
                     {
                         case 0:
-                            text2 = Global.GetString("Statement processed successfully.");
+                            statusMessage = Global.GetString("Statement processed successfully.");
                             break;
                         case 4:
-                            text2 = Global.GetString("Statement processed with warnings.");
+                            statusMessage = Global.GetString("Statement processed with warnings.");
                             break;
                         default:
-                            text2 = Global.GetString("Statement processed with errors.");
+                            statusMessage = Global.GetString("Statement processed with errors.");
                             break;
                     }
                     using (IEnumerator<FastRow> enumerator2 = fastTable.Rows.GetEnumerator())
                     {
                         while (enumerator2.MoveNext())
                         {
-                            FastRow fastRow2 = (FastRow)enumerator2.Current;
+                            FastRow outputRow = enumerator2.Current;
                             // A QSPD001E message anywhere in the output turns a warning (level 4)
                             // into an error at line 307.
-                            if (fastRow2["OUTPUTLINE"].ToString().ToUpper().Contains("QSPD001E"))
+                            if (outputRow["OUTPUTLINE"].ToString().ToUpper().Contains("QSPD001E"))
                             {
-                                flag = true;
+                                hasQspdError = true;
                             }
                         }
                     }
@@ -338,15 +338,15 @@ namespace Quest.Toad.DB2
                         99999,
                         0,
                         0,
-                        text2
+                        statusMessage
                     });
                 }
-                context.Result = list;
+                context.Result = resultTables;
                 // Plain warnings without QSPD001E return normally with no exception, unlike
                 // ExecDB2Cmd.
-                if (num2 >= 8 || (num2 == 4 && flag))
+                if (reasonLevel >= 8 || (reasonLevel == 4 && hasQspdError))
                 {
-                    this.GenerateZOSDSNCmdException(context.Sql, num, num2, fastTable);
+                    this.GenerateZOSDSNCmdException(context.Sql, returnCode, reasonLevel, fastTable);
                     return;
                 }
                 return;
@@ -369,11 +369,11 @@ namespace Quest.Toad.DB2
             DB2Command db2Command = db2Connection.CreateCommand();
             db2Command.CommandType = CommandType.StoredProcedure;
             db2Command.CommandText = "SYSPROC.ADMIN_COMMAND_DSN";
-            string text = context.Sql.Replace("\n", " ").Replace("\r", " ");
+            string subCommand = context.Sql.Replace("\n", " ").Replace("\r", " ");
             // The two parameter sizes must fit the procedure's declared VARCHAR lengths; longer
             // subcommand text is not checked here.
             db2Command.Parameters.Add("subcmd", DB2Type.VarChar, 32705);
-            db2Command.Parameters["subcmd"].Value = text;
+            db2Command.Parameters["subcmd"].Value = subCommand;
             db2Command.Parameters.Add("errmsg", DB2Type.VarChar, 1332);
             db2Command.Parameters["errmsg"].Direction = ParameterDirection.Output;
             DB2DataReader db2DataReader = db2Command.ExecuteReader();
@@ -388,12 +388,12 @@ namespace Quest.Toad.DB2
                 }
             }
             db2DataReader.Close();
-            string text2 = db2Command.Parameters["errmsg"].Value as string;
+            string errorMessage = db2Command.Parameters["errmsg"].Value as string;
             // Any non-empty errmsg fails the command, even when rows were returned; otherwise the
             // result is plain text, not a table.
-            if (!string.IsNullOrEmpty(text2))
+            if (!string.IsNullOrEmpty(errorMessage))
             {
-                DB2ZOSDSNCmdException innerException = new DB2ZOSDSNCmdException(text2, this);
+                DB2ZOSDSNCmdException innerException = new DB2ZOSDSNCmdException(errorMessage, this);
                 throw new DatabaseException(DB2Captions.DB2DatabaseError, this, innerException);
             }
             context.Result = stringBuilder.ToString();
@@ -401,22 +401,22 @@ namespace Quest.Toad.DB2
 
         private void GenerateZOSDSNCmdException(string strCmd, int iRc, int iReasonCode, FastTable result)
         {
-            string text = Global.GetString("DSN command failure: {0}", new object[]
+            string errorText = Global.GetString("DSN command failure: {0}", new object[]
             {
                 (strCmd.Length > 35) ? (strCmd.Substring(0, 35) + "...") : (strCmd + ".")
             });
-            text = text.Replace('\t', ' ');
-            text = text.Replace('\r', ' ');
-            text = text.Replace('\n', ' ');
+            errorText = errorText.Replace('\t', ' ');
+            errorText = errorText.Replace('\r', ' ');
+            errorText = errorText.Replace('\n', ' ');
             if (result == null)
             {
-                text = text + Environment.NewLine + Global.GetString("No command output returned.") + Environment.NewLine;
+                errorText = errorText + Environment.NewLine + Global.GetString("No command output returned.") + Environment.NewLine;
             }
             else
             {
                 // Unlike the DB2 command message, the reason code here is decimal, because it is
                 // the mapped level 0, 4 or 8 and not the raw value.
-                text = text + Environment.NewLine + Global.GetString("Return code = {0}, Reason code = {1}", new object[]
+                errorText = errorText + Environment.NewLine + Global.GetString("Return code = {0}, Reason code = {1}", new object[]
                 {
                     iRc,
                     iReasonCode
@@ -426,11 +426,11 @@ namespace Quest.Toad.DB2
                     foreach (FastRow fastRow in result.Rows)
                     {
                         // Column 3 is OUTPUTLINE in the DSN output layout.
-                        text = text + fastRow[3] + Environment.NewLine;
+                        errorText = errorText + fastRow[3] + Environment.NewLine;
                     }
                 }
             }
-            DB2ZOSDSNCmdException innerException = new DB2ZOSDSNCmdException(text, this);
+            DB2ZOSDSNCmdException innerException = new DB2ZOSDSNCmdException(errorText, this);
             throw new DatabaseException(DB2Captions.DB2DatabaseError, this, innerException);
         }
 
@@ -444,10 +444,10 @@ namespace Quest.Toad.DB2
             }
             // Only the first character is upper-cased, so an empty Sql would throw here; callers
             // must pass at least one character.
-            string text = context.Sql.Substring(0, 1).ToUpperInvariant() + context.Sql.Substring(1);
-            text = DB2ToadConnectionUtils.ReformatUtilCmd(text);
+            string utilityStatement = context.Sql.Substring(0, 1).ToUpperInvariant() + context.Sql.Substring(1);
+            utilityStatement = DB2ToadConnectionUtils.ReformatUtilCmd(utilityStatement);
             // Over-long statements only produce a warning dialog; execution still continues.
-            if (text.Length > 32760)
+            if (utilityStatement.Length > 32760)
             {
                 Quest.Toad.Gui.Confirmations.ConfirmationForm.Show(Quest.Toad.Gui.Confirmations.Confirmations.DB2ConfirmationLongUtilStatement, ConfirmationButtons.OK, SystemIcons.Warning, Global.ApplicationTitle, DB2ToadConnection.ZOSUtility_StatementTooLongMsg, null, null, "Don't show this message again.");
             }
@@ -455,7 +455,7 @@ namespace Quest.Toad.DB2
             // and sent in front of the next real utility statement on the same connection.
             if (context.Chunk.ChunkType != UtilityTemplateChunkType)
             {
-                int num = -1;
+                int returnCode = -1;
                 IDbConnection dbConnection = context.DbConnection;
                 ScriptUtilRestartTypeEnum scriptUtilRestartTypeEnum = ScriptUtilRestartTypeEnum.No;
                 // A restart request is one-shot: it is read and removed under the lock, so the
@@ -468,7 +468,7 @@ namespace Quest.Toad.DB2
                         this.connectionUtilityRestart.Remove(dbConnection);
                     }
                 }
-                string text2 = string.Empty;
+                string utilityId = string.Empty;
                 // A restart needs the previous utility ID; if none is stored, the request falls
                 // back to a fresh run.
                 if (scriptUtilRestartTypeEnum != ScriptUtilRestartTypeEnum.No)
@@ -477,7 +477,7 @@ namespace Quest.Toad.DB2
                     {
                         if (this.connectionUtilityIDs.ContainsKey(dbConnection))
                         {
-                            text2 = this.connectionUtilityIDs[dbConnection];
+                            utilityId = this.connectionUtilityIDs[dbConnection];
                         }
                         else
                         {
@@ -489,53 +489,53 @@ namespace Quest.Toad.DB2
                 // starts a new run under a new ID with RESTART "NO".
                 if (scriptUtilRestartTypeEnum == ScriptUtilRestartTypeEnum.TerminateRerun)
                 {
-                    this.TerminateUtility(context, dbConnection, text2);
+                    this.TerminateUtility(context, dbConnection, utilityId);
                     base.RollbackConnection(dbConnection);
                     scriptUtilRestartTypeEnum = ScriptUtilRestartTypeEnum.No;
                 }
-                string value = "NO";
+                string restartMode = "NO";
                 if (scriptUtilRestartTypeEnum == ScriptUtilRestartTypeEnum.Current)
                 {
-                    value = "CURRENT";
+                    restartMode = "CURRENT";
                 }
                 else if (scriptUtilRestartTypeEnum == ScriptUtilRestartTypeEnum.Phase)
                 {
-                    value = "PHASE";
+                    restartMode = "PHASE";
                 }
                 else
                 {
                     // A fresh run gets a new random ID, for example "TOADDB2#1234567". It stays
                     // within the 16-character @UTILITY_ID size because the number is at most 8
                     // digits.
-                    text2 = "TOADDB2#" + this.utilRandom.Next(0, 99999999).ToString();
+                    utilityId = "TOADDB2#" + this.utilRandom.Next(0, 99999999).ToString();
                 }
-                string text3 = "CALL \"SYSPROC\".\"DSNUTILU\"(@UTILITY_ID, @RESTART, @UTSTMT, @RETCODE)";
-                bool flag = false;
+                string callSql = "CALL \"SYSPROC\".\"DSNUTILU\"(@UTILITY_ID, @RESTART, @UTSTMT, @RETCODE)";
+                bool useClob = false;
                 // Above version 11 the procedure name comes from settings in schema.name form, and
                 // embedded quotes are doubled for the quoted identifiers. A name without a dot
-                // would make array[1] throw.
+                // would make procNameParts[1] throw.
                 if (this.db2Version.Major > 11)
                 {
-                    string[] array = DB2Settings.Instance.ZOSSettings.UtilityExecutionSettings.UtilityExecutionProcName.Split(new char[]
+                    string[] procNameParts = DB2Settings.Instance.ZOSSettings.UtilityExecutionSettings.UtilityExecutionProcName.Split(new char[]
                     {
                         '.'
                     });
-                    text3 = string.Format("CALL \"{0}\".\"{1}\"(@UTILITY_ID, @RESTART, @UTSTMT, @RETCODE)", array[0].Replace("\"", "\"\""), array[1].Replace("\"", "\"\""));
+                    callSql = string.Format("CALL \"{0}\".\"{1}\"(@UTILITY_ID, @RESTART, @UTSTMT, @RETCODE)", procNameParts[0].Replace("\"", "\"\""), procNameParts[1].Replace("\"", "\"\""));
                     // Only DSNUTILV accepts a CLOB statement; others are limited to
                     // VARCHAR(32704).
-                    flag = array[1].ToUpper().Equals("DSNUTILV");
+                    useClob = procNameParts[1].ToUpper().Equals("DSNUTILV");
                 }
-                ToadDataAdapter toadDataAdapter = this.Adapter(dbConnection, text3, null);
+                ToadDataAdapter toadDataAdapter = this.Adapter(dbConnection, callSql, null);
                 toadDataAdapter.DbDataAdapter.SelectCommand.Parameters.Clear();
                 IDataParameter dataParameter = this.CreateParameter("VarChar", "16");
                 dataParameter.ParameterName = "@UTILITY_ID";
-                dataParameter.Value = text2;
+                dataParameter.Value = utilityId;
                 toadDataAdapter.DbDataAdapter.SelectCommand.Parameters.Add(dataParameter);
                 dataParameter = this.CreateParameter("VarChar", "8");
                 dataParameter.ParameterName = "@RESTART";
-                dataParameter.Value = value;
+                dataParameter.Value = restartMode;
                 toadDataAdapter.DbDataAdapter.SelectCommand.Parameters.Add(dataParameter);
-                if (flag)
+                if (useClob)
                 {
                     dataParameter = this.CreateParameter("Clob", "2G");
                 }
@@ -550,11 +550,11 @@ namespace Quest.Toad.DB2
                 {
                     if (this.connectionTemplates.ContainsKey(dbConnection))
                     {
-                        text = this.connectionTemplates[dbConnection] + text;
+                        utilityStatement = this.connectionTemplates[dbConnection] + utilityStatement;
                         this.connectionTemplates.Remove(dbConnection);
                     }
                 }
-                dataParameter.Value = text;
+                dataParameter.Value = utilityStatement;
                 toadDataAdapter.DbDataAdapter.SelectCommand.Parameters.Add(dataParameter);
                 dataParameter = this.CreateParameter("Integer", null);
                 dataParameter.Direction = ParameterDirection.Output;
@@ -566,33 +566,33 @@ namespace Quest.Toad.DB2
                 {
                     if (this.connectionUtilityIDs.ContainsKey(dbConnection))
                     {
-                        this.connectionUtilityIDs[dbConnection] = text2;
+                        this.connectionUtilityIDs[dbConnection] = utilityId;
                     }
                     else
                     {
-                        this.connectionUtilityIDs.Add(dbConnection, text2);
+                        this.connectionUtilityIDs.Add(dbConnection, utilityId);
                     }
                 }
-                List<FastTable> list = toadDataAdapter.Fill();
-                foreach (FastTable fastTable in list)
+                List<FastTable> resultTables = toadDataAdapter.Fill();
+                foreach (FastTable fastTable in resultTables)
                 {
                     fastTable.ExtendedProperties["Monospace"] = true;
                 }
                 // Parameter index 3 is @RETCODE; this depends on the order the parameters were
                 // added above.
-                num = (int)((IDataParameter)((IList)toadDataAdapter.DbDataAdapter.SelectCommand.Parameters)[3]).Value;
-                context.Result = list;
-                if (list == null || list.Count <= 0)
+                returnCode = (int)((IDataParameter)((IList)toadDataAdapter.DbDataAdapter.SelectCommand.Parameters)[3]).Value;
+                context.Result = resultTables;
+                if (resultTables == null || resultTables.Count <= 0)
                 {
                     this.GenerateZOSUtilityException(context.Sql, 0, null);
                 }
-                else if (num >= 8)
+                else if (returnCode >= 8)
                 {
-                    this.GenerateZOSUtilityException(context.Sql, num, list[0]);
+                    this.GenerateZOSUtilityException(context.Sql, returnCode, resultTables[0]);
                 }
-                else if (num == 4)
+                else if (returnCode == 4)
                 {
-                    this.InspectZOSUtilityResult(context, num);
+                    this.InspectZOSUtilityResult(context, returnCode);
                 }
                 // The ID is removed only after a normal return; every error path above throws
                 // first and leaves it stored for a restart.
@@ -602,17 +602,17 @@ namespace Quest.Toad.DB2
                     return;
                 }
             }
-            string empty = string.Empty;
+            string heldTemplates = string.Empty;
             lock (this.connectionTemplates)
             {
                 if (this.connectionTemplates.ContainsKey(context.DbConnection))
                 {
-                    empty = this.connectionTemplates[context.DbConnection];
+                    heldTemplates = this.connectionTemplates[context.DbConnection];
                     this.connectionTemplates.Remove(context.DbConnection);
                 }
-                empty += text;
+                heldTemplates += utilityStatement;
                 // The key was removed just above, so Add cannot hit a duplicate.
-                this.connectionTemplates.Add(context.DbConnection, empty);
+                this.connectionTemplates.Add(context.DbConnection, heldTemplates);
                 context.Result = Global.GetString("Utility template command held for processing.");
             }
         }
@@ -647,19 +647,19 @@ namespace Quest.Toad.DB2
                     {
                         while (enumerator.MoveNext())
                         {
-                            FastRow fastRow = (FastRow)enumerator.Current;
+                            FastRow fastRow = enumerator.Current;
                             // Column 1 holds the message text; its first character is dropped
                             // before taking the message ID up to the first space.
-                            string text = fastRow[1].ToString();
-                            if (text.Length > 0)
+                            string messageText = fastRow[1].ToString();
+                            if (messageText.Length > 0)
                             {
-                                text = text.Substring(1);
-                                int num = text.IndexOf(' ');
-                                if (num < 0)
+                                messageText = messageText.Substring(1);
+                                int messageIdLength = messageText.IndexOf(' ');
+                                if (messageIdLength < 0)
                                 {
-                                    num = text.Length;
+                                    messageIdLength = messageText.Length;
                                 }
-                                if (DB2ToadConnection.ZOSCheckDataErrors.Contains(text.Substring(0, num)))
+                                if (DB2ToadConnection.ZOSCheckDataErrors.Contains(messageText.Substring(0, messageIdLength)))
                                 {
                                     this.GenerateZOSUtilityException(context.Sql, iRc, fastTable);
                                 }
@@ -672,20 +672,20 @@ namespace Quest.Toad.DB2
 
         private void GenerateZOSUtilityException(string strCmd, int iRc, FastTable result)
         {
-            string text = Global.GetString("Utility command failure: {0}", new object[]
+            string errorText = Global.GetString("Utility command failure: {0}", new object[]
             {
                 (strCmd.Length > 35) ? (strCmd.Substring(0, 35) + "...") : (strCmd + ".")
             });
-            text = text.Replace('\t', ' ');
-            text = text.Replace('\r', ' ');
-            text = text.Replace('\n', ' ');
+            errorText = errorText.Replace('\t', ' ');
+            errorText = errorText.Replace('\r', ' ');
+            errorText = errorText.Replace('\n', ' ');
             if (result == null)
             {
-                text = text + Environment.NewLine + Global.GetString("No command output returned.") + Environment.NewLine;
+                errorText = errorText + Environment.NewLine + Global.GetString("No command output returned.") + Environment.NewLine;
             }
             else
             {
-                text = text + Environment.NewLine + Global.GetString("Return code = {0}", new object[]
+                errorText = errorText + Environment.NewLine + Global.GetString("Return code = {0}", new object[]
                 {
                     iRc
                 }) + Environment.NewLine;
@@ -693,11 +693,11 @@ namespace Quest.Toad.DB2
                 {
                     foreach (FastRow fastRow in result.Rows)
                     {
-                        text = text + fastRow[1] + Environment.NewLine;
+                        errorText = errorText + fastRow[1] + Environment.NewLine;
                     }
                 }
             }
-            DB2ZOSUtilityException innerException = new DB2ZOSUtilityException(text, this);
+            DB2ZOSUtilityException innerException = new DB2ZOSUtilityException(errorText, this);
             throw new DatabaseException(DB2Captions.DB2DatabaseError, this, innerException);
         }
 
@@ -743,25 +743,25 @@ namespace Quest.Toad.DB2
         /// </summary>
         public override List<Exception> GetQueuedExceptions(IDbConnection dbConnection, CommandResult result)
         {
-            List<Exception> result2;
+            List<Exception> queuedExceptions;
             lock (this.connectionAdvancedErrors)
             {
                 if (dbConnection == null)
                 {
-                    result2 = null;
+                    queuedExceptions = null;
                 }
                 else if (!this.connectionAdvancedErrors.ContainsKey(dbConnection) || this.connectionAdvancedErrors[dbConnection].Count == 0)
                 {
-                    result2 = null;
+                    queuedExceptions = null;
                 }
                 else
                 {
-                    List<Exception> result3 = this.connectionAdvancedErrors[dbConnection];
+                    List<Exception> pendingExceptions = this.connectionAdvancedErrors[dbConnection];
                     this.connectionAdvancedErrors[dbConnection] = new List<Exception>();
-                    result2 = result3;
+                    queuedExceptions = pendingExceptions;
                 }
             }
-            return result2;
+            return queuedExceptions;
         }
 
         /// <summary>
@@ -780,7 +780,7 @@ namespace Quest.Toad.DB2
 
         public override string PrepareSqlText(string sql, ChunkTypes chunkType)
         {
-            string text = sql;
+            string preparedSql = sql;
             // With comment removal on, each parsable chunk is rebuilt from its token values joined
             // by single spaces, which drops comments and the original whitespace. The listed chunk
             // types keep their text unchanged.
@@ -794,8 +794,8 @@ namespace Quest.Toad.DB2
                         System.Xml.XmlDocument xmlDocument = parserChunk.ParseInfo(TokenValueParseInfo);
                         foreach (System.Xml.XmlElement xmlElement in xmlDocument.SelectNodes("/PARSEINFO/CHUNK/TOKEN"))
                         {
-                            string attribute = xmlElement.GetAttribute("value");
-                            stringBuilder.Append(attribute + " ");
+                            string tokenValue = xmlElement.GetAttribute("value");
+                            stringBuilder.Append(tokenValue + " ");
                         }
                     }
                     else
@@ -804,7 +804,7 @@ namespace Quest.Toad.DB2
                     }
                     parserChunk.Dispose();
                 }
-                text = stringBuilder.ToString().TrimEnd(new char[0]);
+                preparedSql = stringBuilder.ToString().TrimEnd(new char[0]);
             }
             if (this.Type == "DB2")
             {
@@ -812,7 +812,7 @@ namespace Quest.Toad.DB2
                 {
                     // This starts again from the raw sql, so comment stripping done above is
                     // discarded for these chunk types.
-                    text = sql.Replace("%DATA_PATH%", ((DB2Settings)ModuleSettings.GetInstance(typeof(DB2Settings))).LUWSettings.GeneralUtilSettings.DataDirectory);
+                    preparedSql = sql.Replace("%DATA_PATH%", ((DB2Settings)ModuleSettings.GetInstance(typeof(DB2Settings))).LUWSettings.GeneralUtilSettings.DataDirectory);
                 }
                 DatabaseVersion databaseVersion = this.DatabaseVersion();
                 // BinarySearch requires listAdminChunksV8 and listAdminChunksV9 to stay sorted.
@@ -820,10 +820,10 @@ namespace Quest.Toad.DB2
                 // the ADMIN_CMD call.
                 if (chunkType != NoAdminCmdChunkType && ((databaseVersion.Major == 8 && DB2ToadConnection.listAdminChunksV8.BinarySearch(chunkType) >= 0) || (databaseVersion.Major > 8 && DB2ToadConnection.listAdminChunksV9.BinarySearch(chunkType) >= 0)) && this.IsDB2AdminCmdSupported() && !this.DBIsImplicitUnicode())
                 {
-                    text = "CALL SYSPROC.ADMIN_CMD('" + sql.Replace("'", "''") + "')";
+                    preparedSql = "CALL SYSPROC.ADMIN_CMD('" + sql.Replace("'", "''") + "')";
                 }
             }
-            return text;
+            return preparedSql;
         }
 
         public override void ChangeSchema(IDbConnection conn, string schema)
@@ -857,8 +857,8 @@ namespace Quest.Toad.DB2
             // The cast to Type throws if the provider leaves DataType null for a column.
             FastColumn fastColumn = new FastColumn((string)schemaRow["ColumnName"], (Type)schemaRow["DataType"]);
             fastColumn.ReadOnly = (bool)schemaRow["IsReadOnly"];
-            string value = reader.GetDataTypeName(columnIndex).ToUpperInvariant();
-            fastColumn.ExtendedProperties["NativeDataType"] = value;
+            string nativeDataType = reader.GetDataTypeName(columnIndex).ToUpperInvariant();
+            fastColumn.ExtendedProperties["NativeDataType"] = nativeDataType;
             // The switch compares the raw provider name, which is case-sensitive, unlike the
             // upper-cased NativeDataType stored above.
             string dataTypeName = reader.GetDataTypeName(columnIndex);

@@ -95,43 +95,43 @@ namespace Quest.Toad.DB2
 			// Precision 5 and Scale 2. Empty or unparsable parts are skipped and keep the current
 			// value. Precision or scale above 255 (such as "300") fail byte.TryParse and are
 			// ignored.
-			string[] array = other.Split(new string[1] { CultureInfo.InvariantCulture.TextInfo.ListSeparator }, StringSplitOptions.None);
-			if (array.Length != 0 && array[0].Length > 0)
+			string[] parameterParts = other.Split(new string[1] { CultureInfo.InvariantCulture.TextInfo.ListSeparator }, StringSplitOptions.None);
+			if (parameterParts.Length != 0 && parameterParts[0].Length > 0)
 			{
-				int result = 0;
-				if (int.TryParse(array[0], NumberStyles.Integer, (IFormatProvider)CultureInfo.InvariantCulture, out result))
+				int sizeValue = 0;
+				if (int.TryParse(parameterParts[0], NumberStyles.Integer, (IFormatProvider)CultureInfo.InvariantCulture, out sizeValue))
 				{
-					((DbParameter)(object)dB2Parameter).Size = result;
+					((DbParameter)(object)dB2Parameter).Size = sizeValue;
 				}
 			}
-			if (array.Length > 1 && array[1].Length > 0)
+			if (parameterParts.Length > 1 && parameterParts[1].Length > 0)
 			{
-				byte result2 = 0;
-				if (byte.TryParse(array[1], NumberStyles.Integer, (IFormatProvider)CultureInfo.InvariantCulture, out result2))
+				byte precisionValue = 0;
+				if (byte.TryParse(parameterParts[1], NumberStyles.Integer, (IFormatProvider)CultureInfo.InvariantCulture, out precisionValue))
 				{
-					((DbParameter)(object)dB2Parameter).Precision = result2;
+					((DbParameter)(object)dB2Parameter).Precision = precisionValue;
 				}
 			}
-			if (array.Length > 2 && array[2].Length > 0)
+			if (parameterParts.Length > 2 && parameterParts[2].Length > 0)
 			{
-				byte result3 = 0;
-				if (byte.TryParse(array[2], NumberStyles.Integer, (IFormatProvider)CultureInfo.InvariantCulture, out result3))
+				byte scaleValue = 0;
+				if (byte.TryParse(parameterParts[2], NumberStyles.Integer, (IFormatProvider)CultureInfo.InvariantCulture, out scaleValue))
 				{
-					((DbParameter)(object)dB2Parameter).Scale = result3;
+					((DbParameter)(object)dB2Parameter).Scale = scaleValue;
 				}
 			}
 		}
 
 		public override string[] GetDataTypeNames()
 		{
-			List<string> list = new List<string>((IEnumerable<string>)Enum.GetNames(typeof(DB2Type)));
-			int num;
+			List<string> typeNames = new List<string>((IEnumerable<string>)Enum.GetNames(typeof(DB2Type)));
+			int invalidIndex;
 			// The Invalid member is removed so it is never offered as a selectable type.
-			if ((num = list.IndexOf(Enum.GetName(typeof(DB2Type), (object)DB2Type.Invalid))) >= 0)
+			if ((invalidIndex = typeNames.IndexOf(Enum.GetName(typeof(DB2Type), (object)DB2Type.Invalid))) >= 0)
 			{
-				list.RemoveAt(num);
+				typeNames.RemoveAt(invalidIndex);
 			}
-			return list.ToArray();
+			return typeNames.ToArray();
 		}
 
 		protected override string GetDataTypeNameExt(IDataParameter parameter)
@@ -159,7 +159,7 @@ namespace Quest.Toad.DB2
 
 		protected override object CommandBuilder(IDbDataAdapter adapter)
 		{
-			DB2Connection val = (DB2Connection)(object)((IDbDataAdapter)adapter).SelectCommand.Connection;
+			DB2Connection selectConnection = (DB2Connection)(object)((IDbDataAdapter)adapter).SelectCommand.Connection;
 			DB2CommandBuilder dB2CommandBuilder = new DB2CommandBuilder(adapter as DB2DataAdapter);
 			((DbCommandBuilder)(object)dB2CommandBuilder).QuoteSuffix = "\"";
 			((DbCommandBuilder)(object)dB2CommandBuilder).QuotePrefix = "\"";
@@ -171,11 +171,11 @@ namespace Quest.Toad.DB2
 				}
 				// The commands are derived under the connection's sync object, so another thread
 				// cannot run on the same connection while the catalog is read.
-				lock (SyncObject((IDbConnection)(object)val))
+				lock (SyncObject((IDbConnection)(object)selectConnection))
 				{
 					// A closed or broken connection raises InvalidOperationException on purpose.
 					// The catch below then rebuilds the commands on a fresh adapter connection.
-					if (((DbConnection)(object)val).State == ConnectionState.Broken || ((DbConnection)(object)val).State == ConnectionState.Closed)
+					if (((DbConnection)(object)selectConnection).State == ConnectionState.Broken || ((DbConnection)(object)selectConnection).State == ConnectionState.Closed)
 					{
 						throw new InvalidOperationException();
 					}
@@ -184,41 +184,41 @@ namespace Quest.Toad.DB2
 					dB2CommandBuilder.GetInsertCommand();
 					// With autocommit on, the connection is committed after the commands are
 					// derived, so the statements run to derive them are not left uncommitted.
-					if (AutoCommitEnabled((IDbConnection)(object)val))
+					if (AutoCommitEnabled((IDbConnection)(object)selectConnection))
 					{
-						CommitConnection((IDbConnection)(object)val);
+						CommitConnection((IDbConnection)(object)selectConnection);
 					}
 				}
 			}
 			catch (InvalidOperationException)
 			{
-				UpdateDataAdapter(adapter, dB2CommandBuilder, val);
+				UpdateDataAdapter(adapter, dB2CommandBuilder, selectConnection);
 			}
 			return dB2CommandBuilder;
 		}
 
-		private void UpdateDataAdapter(IDbDataAdapter adapter, DB2CommandBuilder result, DB2Connection conn)
+		private void UpdateDataAdapter(IDbDataAdapter adapter, DB2CommandBuilder callerBuilder, DB2Connection conn)
 		{
 			// A new base adapter supplies its own connection. The select text and a clone of each
 			// parameter are copied onto a command bound to that connection and its transaction.
 			ToadDataAdapter toadDataAdapter = base.Adapter(string.Empty, new object[0]);
-			DB2Connection val = (DB2Connection)(object)((IDbDataAdapter)toadDataAdapter.DbDataAdapter).SelectCommand.Connection;
-			((IDbDataAdapter)toadDataAdapter.DbDataAdapter).SelectCommand = (IDbCommand)new DB2Command(adapter.SelectCommand.CommandText, val, (DB2Transaction)(object)base.Transaction((IDbConnection)(object)val));
+			DB2Connection adapterConnection = (DB2Connection)(object)((IDbDataAdapter)toadDataAdapter.DbDataAdapter).SelectCommand.Connection;
+			((IDbDataAdapter)toadDataAdapter.DbDataAdapter).SelectCommand = (IDbCommand)new DB2Command(adapter.SelectCommand.CommandText, adapterConnection, (DB2Transaction)(object)base.Transaction((IDbConnection)(object)adapterConnection));
 			((IDbDataAdapter)toadDataAdapter.DbDataAdapter).SelectCommand.CommandTimeout = Global.Settings.CommandTimeout;
 			foreach (IDataParameter parameter in adapter.SelectCommand.Parameters)
 			{
 				((IDbDataAdapter)toadDataAdapter.DbDataAdapter).SelectCommand.Parameters.Add((object)CloneParameter(parameter));
 			}
-			object obj = SyncObject((IDbConnection)(object)val);
-			global::Quest.Toad.Processing.Lock.Acquire(obj);
+			object syncLock = SyncObject((IDbConnection)(object)adapterConnection);
+			global::Quest.Toad.Processing.Lock.Acquire(syncLock);
 			try
 			{
 				// The schema of the caller's connection is applied to the new connection, so
 				// unqualified names resolve the same way there.
-				string text = ConnectionSchema(conn);
-				if (!string.IsNullOrEmpty(text))
+				string callerSchema = ConnectionSchema(conn);
+				if (!string.IsNullOrEmpty(callerSchema))
 				{
-					ChangeSchema((IDbConnection)(object)val, text);
+					ChangeSchema((IDbConnection)(object)adapterConnection, callerSchema);
 				}
 				DB2CommandBuilder dB2CommandBuilder = new DB2CommandBuilder(toadDataAdapter.DbDataAdapter as DB2DataAdapter);
 				((DbCommandBuilder)(object)dB2CommandBuilder).QuoteSuffix = "\"";
@@ -236,7 +236,7 @@ namespace Quest.Toad.DB2
 			}
 			catch
 			{
-				((IDisposable)(object)result)?.Dispose();
+				((IDisposable)(object)callerBuilder)?.Dispose();
 				throw;
 			}
 			finally
@@ -246,28 +246,28 @@ namespace Quest.Toad.DB2
 				try
 				{
 					toadDataAdapter.Dispose();
-					if (AutoCommitEnabled((IDbConnection)(object)val))
+					if (AutoCommitEnabled((IDbConnection)(object)adapterConnection))
 					{
-						CommitConnection((IDbConnection)(object)val);
+						CommitConnection((IDbConnection)(object)adapterConnection);
 					}
 				}
 				finally
 				{
-					global::Quest.Toad.Processing.Lock.Release(obj);
+					global::Quest.Toad.Processing.Lock.Release(syncLock);
 				}
 			}
 		}
 
 		public override void PrepareCommandBuilder(object commandBuilder)
 		{
-			DB2CommandBuilder val = commandBuilder as DB2CommandBuilder;
-			if (val != null && val.DataAdapter.SelectCommand != null)
+			DB2CommandBuilder db2Builder = commandBuilder as DB2CommandBuilder;
+			if (db2Builder != null && db2Builder.DataAdapter.SelectCommand != null)
 			{
 				// RefreshSchema runs under the same sync object used when the commands were
 				// derived.
-				lock (SyncObject((IDbConnection)val.DataAdapter.SelectCommand.Connection))
+				lock (SyncObject((IDbConnection)db2Builder.DataAdapter.SelectCommand.Connection))
 				{
-					((DbCommandBuilder)(object)val).RefreshSchema();
+					((DbCommandBuilder)(object)db2Builder).RefreshSchema();
 				}
 			}
 		}
@@ -285,25 +285,25 @@ namespace Quest.Toad.DB2
 			{
 				if (!context.UseCLP && (chunkType == (ChunkTypes)223 || ((IParsable)context.Chunk).Text.StartsWith("#CONNECT", StringComparison.InvariantCultureIgnoreCase)))
 				{
-					string text = ((IParsable)context.Chunk).Text;
+					string chunkText = ((IParsable)context.Chunk).Text;
 					// The target database name is everything after the first space of the chunk
 					// text.
-					string text2 = text.Substring(text.IndexOf(" ")).Trim();
-					ConnectMediator val = FindToadConnectionByDBName(text2);
-					if (val != null)
+					string targetDbName = chunkText.Substring(chunkText.IndexOf(" ")).Trim();
+					ConnectMediator connectMediator = FindToadConnectionByDBName(targetDbName);
+					if (connectMediator != null)
 					{
-						Connection val2 = ConnectionFacade.GetConnection(val, true, null);
+						Connection nextConnection = ConnectionFacade.GetConnection(connectMediator, true, null);
 						// The current database connection is released only when the script moves
 						// to a different connection.
-						if (val2 != context.Connection)
+						if (nextConnection != context.Connection)
 						{
 							context.Connection.Release(context.DbConnection);
 						}
-						context.NextConnection = val2;
+						context.NextConnection = nextConnection;
 						return;
 					}
-					string text3 = $"Connection Name: \"{text2}\" was not found in the Connection Manager";
-					throw new DatabaseException(text3, (IConnection)(object)this);
+					string notFoundMsg = $"Connection Name: \"{targetDbName}\" was not found in the Connection Manager";
+					throw new DatabaseException(notFoundMsg, (IConnection)(object)this);
 				}
 				if (chunkType == (ChunkTypes)890)
 				{
@@ -317,22 +317,22 @@ namespace Quest.Toad.DB2
 							// The number after strSyncStatement is parsed. A missing, unparsable
 							// or negative number leaves -1, which removes any stored value for
 							// this connection. A value of 0 or more adds or replaces it.
-							int result = -1;
-							int.TryParse(context.Sql.Substring(strSyncStatement.Length).Trim(), out result);
+							int syncpointValue = -1;
+							int.TryParse(context.Sql.Substring(strSyncStatement.Length).Trim(), out syncpointValue);
 							if (connectionSyncpoints.ContainsKey(dbConnection))
 							{
-								if (result < 0)
+								if (syncpointValue < 0)
 								{
 									connectionSyncpoints.Remove(dbConnection);
 								}
 								else
 								{
-									connectionSyncpoints[dbConnection] = result;
+									connectionSyncpoints[dbConnection] = syncpointValue;
 								}
 							}
-							else if (result >= 0)
+							else if (syncpointValue >= 0)
 							{
-								connectionSyncpoints.Add(dbConnection, result);
+								connectionSyncpoints.Add(dbConnection, syncpointValue);
 							}
 						}
 					}
@@ -366,8 +366,8 @@ namespace Quest.Toad.DB2
 				}
 				else if (Type == "DB2")
 				{
-					DB2CLPServer.Required value = DB2CLPServer.Required.None;
-					if (listBPChunks.TryGetValue(chunkType, out value))
+					DB2CLPServer.Required clpRequirement = DB2CLPServer.Required.None;
+					if (listBPChunks.TryGetValue(chunkType, out clpRequirement))
 					{
 						// From the editor, DB2 commands require DB2CommandSupportLicensed. The
 						// message shown depends on which application is running.
@@ -385,13 +385,13 @@ namespace Quest.Toad.DB2
 							{
 								CheckPackages();
 							}
-							bool flag = false;
-							string text4 = chunkType.ToString();
+							bool showAsTable = false;
+							string chunkTypeName = chunkType.ToString();
 							// Output of these chunk types is shown as a one-column table, one row
 							// per line. Other output is kept as text or checked as utility output.
-							if (chunkType == (ChunkTypes)715 || text4.StartsWith("Get") || text4.StartsWith("List") || text4.StartsWith("Autoconfigure"))
+							if (chunkType == (ChunkTypes)715 || chunkTypeName.StartsWith("Get") || chunkTypeName.StartsWith("List") || chunkTypeName.StartsWith("Autoconfigure"))
 							{
-								flag = true;
+								showAsTable = true;
 							}
 							// When the statement has no USER clause, the connection's user and
 							// decrypted password are inserted after the first space found from
@@ -399,31 +399,31 @@ namespace Quest.Toad.DB2
 							// unchanged.
 							if (chunkType == (ChunkTypes)33 && !sql.Contains("USER"))
 							{
-								int num = sql.IndexOf(' ', 17);
-								if (num > 0)
+								int userInsertPos = sql.IndexOf(' ', 17);
+								if (userInsertPos > 0)
 								{
-									string text5 = "USER '" + base.ConnectOptions.UserName + "' USING '" + Encryption.Decrypt(base.ConnectOptions.Password) + "' ";
-									sql = sql.Insert(num + 1, text5);
+									string userClause = "USER '" + base.ConnectOptions.UserName + "' USING '" + Encryption.Decrypt(base.ConnectOptions.Password) + "' ";
+									sql = sql.Insert(userInsertPos + 1, userClause);
 								}
 							}
 							CheckDSD(sql);
-							string text6 = CommandExec.ExecCmd(GetConnectionCLPClient(dbConnection), sql, value, Database, Node, User, Password, CurrentSchema(dbConnection));
-							if (!flag)
+							string cmdOutput = CommandExec.ExecCmd(GetConnectionCLPClient(dbConnection), sql, clpRequirement, Database, Node, User, Password, CurrentSchema(dbConnection));
+							if (!showAsTable)
 							{
 								// BinarySearch needs listBPUtilChunks to stay sorted. The same
 								// holds for listUtilChunks and listDSNChunks.
 								if (listBPUtilChunks.BinarySearch(chunkType) >= 0)
 								{
-									InspectUtilityResult(context, this, text6);
+									InspectUtilityResult(context, this, cmdOutput);
 								}
 								else
 								{
-									context.Result = (object)text6;
+									context.Result = (object)cmdOutput;
 								}
 							}
 							else
 							{
-								ResultToTable(context, text6);
+								ResultToTable(context, cmdOutput);
 							}
 						}
 						else
@@ -462,13 +462,13 @@ namespace Quest.Toad.DB2
 						{
 							if (global::Quest.Toad.Map.MapValidation.IsAnalystsApp())
 							{
-								DB2ZOSDB2CmdException innerException = new DB2ZOSDB2CmdException(NoTDAMsg, this);
-								throw new DatabaseException(DB2CmdFailedMsg, (IConnection)(object)this, (Exception)innerException);
+								DB2ZOSDB2CmdException noTdaException = new DB2ZOSDB2CmdException(NoTDAMsg, this);
+								throw new DatabaseException(DB2CmdFailedMsg, (IConnection)(object)this, (Exception)noTdaException);
 							}
 							if (!IsDB2CmdSupported())
 							{
-								DB2ZOSDB2CmdException innerException2 = new DB2ZOSDB2CmdException(NoZOSComponentsMsg, this);
-								throw new DatabaseException(DB2CmdFailedMsg, (IConnection)(object)this, (Exception)innerException2);
+								DB2ZOSDB2CmdException noComponentsException = new DB2ZOSDB2CmdException(NoZOSComponentsMsg, this);
+								throw new DatabaseException(DB2CmdFailedMsg, (IConnection)(object)this, (Exception)noComponentsException);
 							}
 							ExecDB2Cmd(context);
 						}
@@ -484,8 +484,8 @@ namespace Quest.Toad.DB2
 			if (context.Result == null && context.UseCLP && context.ExecutedFromEditor)
 			{
 				CheckDSD(sql);
-				string text7 = CommandExec.ExecCmd(GetConnectionCLPClient(dbConnection), sql, DB2CLPServer.Required.None, Database, Node, User, Password, CurrentSchema(dbConnection));
-				context.Result = (object)text7;
+				string clpOutput = CommandExec.ExecCmd(GetConnectionCLPClient(dbConnection), sql, DB2CLPServer.Required.None, Database, Node, User, Password, CurrentSchema(dbConnection));
+				context.Result = (object)clpOutput;
 				context.Processing = SpecialExecuteContext.SpecialExecuteProcessing.Completed;
 			}
 			// An optional pause after each z/OS statement, applied only for values from 1 to 10000
@@ -569,19 +569,19 @@ namespace Quest.Toad.DB2
 
 		private void ExecuteSetStatement(IDbConnection dbConnection, string statement)
 		{
-			bool flag = false;
+			bool commitAfter = false;
 			// The SET is committed only when no transaction was open before it, so a caller's open
 			// transaction is not ended here.
 			if (!HasExistingTransaction(dbConnection))
 			{
-				flag = true;
+				commitAfter = true;
 			}
 			IDbCommand command = base.CreateCommand(dbConnection, statement, new object[0]);
 			try
 			{
 				base.EnsureTransaction(command);
 				command.ExecuteNonQuery();
-				if (flag)
+				if (commitAfter)
 				{
 					base.CommitConnection(dbConnection);
 				}
@@ -595,44 +595,44 @@ namespace Quest.Toad.DB2
 
 		private static void ResultToTable(SpecialExecuteContext context, string strResult)
 		{
-			FastTable val = new FastTable();
-			val.ExtendedProperties[(object)"Monospace"] = (object)true;
-			FastColumn val2 = new FastColumn(Global.GetString("Command Output"), System.Type.GetType("System.String"));
-			val2.ExtendedProperties[(object)"NoSort"] = (object)true;
-			val.Columns.Add(val2);
+			FastTable outputTable = new FastTable();
+			outputTable.ExtendedProperties[(object)"Monospace"] = (object)true;
+			FastColumn outputColumn = new FastColumn(Global.GetString("Command Output"), System.Type.GetType("System.String"));
+			outputColumn.ExtendedProperties[(object)"NoSort"] = (object)true;
+			outputTable.Columns.Add(outputColumn);
 			// Output is split on Environment.NewLine. A leftover '\r' from lone line breaks is
 			// trimmed from each row.
-			string[] array = strResult.Split(new string[1] { Environment.NewLine }, StringSplitOptions.None);
+			string[] outputLines = strResult.Split(new string[1] { Environment.NewLine }, StringSplitOptions.None);
 			char[] trimChars = new char[1] { '\r' };
-			for (int i = 0; i < array.Length; i++)
+			for (int i = 0; i < outputLines.Length; i++)
 			{
-				val.AddRowAccepted(new object[1] { array[i].Trim(trimChars) });
+				outputTable.AddRowAccepted(new object[1] { outputLines[i].Trim(trimChars) });
 			}
-			context.Result = (object)val;
+			context.Result = (object)outputTable;
 		}
 
 		private static void InspectUtilityResult(SpecialExecuteContext context, DB2ToadConnection conn, string strResult)
 		{
 			ChunkTypes chunkType = ((IParsable)context.Chunk).ChunkType;
 			context.Result = (object)strResult;
-			bool flag = false;
+			bool hasWarning = false;
 			// Empty utility output is treated as a failure.
 			if (string.IsNullOrEmpty(strResult))
 			{
 				throw new DB2LUWUtilityException(strResult, conn);
 			}
-			string[] array = strResult.Split('\n');
+			string[] outputLines = strResult.Split('\n');
 			int msgno = 0;
-			int num = 0;
-			string[] array2 = array;
-			foreach (string line in array2)
+			int lastMsgno = 0;
+			string[] linesToScan = outputLines;
+			foreach (string line in linesToScan)
 			{
-				// num holds the last nonzero message number seen. After 3221 any nonzero number
+				// lastMsgno holds the last nonzero message number seen. After 3221 any nonzero number
 				// other than 3222 flags a problem, and after 3519 any other than 3520 does. For
 				// chunk 597 the scan continues after a warning, so later lines can still throw.
-				if (IsWarningOrError(chunkType, line, strResult, conn, out msgno) || (num == 3221 && msgno != 3222 && msgno != 0) || (num == 3519 && msgno != 3520 && msgno != 0))
+				if (IsWarningOrError(chunkType, line, strResult, conn, out msgno) || (lastMsgno == 3221 && msgno != 3222 && msgno != 0) || (lastMsgno == 3519 && msgno != 3520 && msgno != 0))
 				{
-					flag = true;
+					hasWarning = true;
 					if (chunkType != (ChunkTypes)597)
 					{
 						break;
@@ -640,40 +640,40 @@ namespace Quest.Toad.DB2
 				}
 				if (msgno != 0)
 				{
-					num = msgno;
+					lastMsgno = msgno;
 				}
 			}
 			switch (chunkType)
 			{
 			case (ChunkTypes)597:
 			{
-				foreach (string text in array)
+				foreach (string outputLine in outputLines)
 				{
-					string text2 = text.TrimStart();
+					string trimmedLine = outputLine.TrimStart();
 					// Only the first matching partition line is reported.
-					if (text2.Length >= 33 && text2.StartsWith("LOAD           ") && int.TryParse(text2.Substring(15, 3), out var _) && text2[24] == '-')
+					if (trimmedLine.Length >= 33 && trimmedLine.StartsWith("LOAD           ") && int.TryParse(trimmedLine.Substring(15, 3), out var _) && trimmedLine[24] == '-')
 					{
-						string msg3 = Global.GetString("Invalid load parition number: ") + text2;
-						QueueException(conn, context.DbConnection, (Exception)new InformationException(SystemIcons.Warning, msg3));
+						string partitionMsg = Global.GetString("Invalid load parition number: ") + trimmedLine;
+						QueueException(conn, context.DbConnection, (Exception)new InformationException(SystemIcons.Warning, partitionMsg));
 						break;
 					}
 				}
-				Dictionary<string, int> dictionary2 = SummaryCounts(array);
+				Dictionary<string, int> loadCounts = SummaryCounts(outputLines);
 				// A missing or zero "Read" count queues a warning; the result itself is kept.
-				if (!dictionary2.ContainsKey("Read") || dictionary2["Read"] <= 0)
+				if (!loadCounts.ContainsKey("Read") || loadCounts["Read"] <= 0)
 				{
-					string msg = Global.GetString("No records loaded");
-					QueueException(conn, context.DbConnection, (Exception)new InformationException(SystemIcons.Warning, msg));
+					string loadMsg = Global.GetString("No records loaded");
+					QueueException(conn, context.DbConnection, (Exception)new InformationException(SystemIcons.Warning, loadMsg));
 				}
 				break;
 			}
 			case (ChunkTypes)576:
 			{
-				Dictionary<string, int> dictionary = SummaryCounts(array);
-				if (!dictionary.ContainsKey("Read") || dictionary["Read"] <= 0)
+				Dictionary<string, int> importCounts = SummaryCounts(outputLines);
+				if (!importCounts.ContainsKey("Read") || importCounts["Read"] <= 0)
 				{
-					string msg2 = Global.GetString("No records imported");
-					QueueException(conn, context.DbConnection, (Exception)new InformationException(SystemIcons.Warning, msg2));
+					string importMsg = Global.GetString("No records imported");
+					QueueException(conn, context.DbConnection, (Exception)new InformationException(SystemIcons.Warning, importMsg));
 				}
 				break;
 			}
@@ -683,12 +683,12 @@ namespace Quest.Toad.DB2
 			if (((IParsable)context.Chunk).ChunkType == (ChunkTypes)597)
 			{
 				ResultToTable(context, strResult);
-				if (flag)
+				if (hasWarning)
 				{
 					throw new InformationException(SystemIcons.Warning, Global.GetString("Execution successful - DB2 warnings enountered."));
 				}
 			}
-			else if (flag)
+			else if (hasWarning)
 			{
 				throw new InformationException(SystemIcons.Warning, strResult);
 			}
@@ -705,7 +705,7 @@ namespace Quest.Toad.DB2
 		{
 			// One line per row, with values separated by ", " and optionally prefixed by "column:
 			// ".
-			string text = string.Empty;
+			string resultText = string.Empty;
 			int count = table.Columns.Count;
 			foreach (FastRow row in (BaseRowCollection<FastTable>)(object)table.Rows)
 			{
@@ -713,17 +713,17 @@ namespace Quest.Toad.DB2
 				{
 					if (j > 0)
 					{
-						text += ", ";
+						resultText += ", ";
 					}
 					if (includeColName)
 					{
-						text = text + table.Columns[j].ColumnName + ": ";
+						resultText = resultText + table.Columns[j].ColumnName + ": ";
 					}
-					text += ((object)row[j]).ToString();
+					resultText += ((object)row[j]).ToString();
 				}
-				text += Environment.NewLine;
+				resultText += Environment.NewLine;
 			}
-			return text;
+			return resultText;
 		}
 
 		public static bool IsZOSUtility(ChunkTypes type)
@@ -738,21 +738,20 @@ namespace Quest.Toad.DB2
 			// Expects lines of the form "SQL1234W ...". Characters 3–6 are the message number and
 			// character 7 the severity. Lines shorter than 8 characters, or whose number does not
 			// parse, are neither warnings nor errors.
-			string text = line.TrimStart();
-			if (text.Length >= 8)
+			string trimmedLine = line.TrimStart();
+			if (trimmedLine.Length >= 8)
 			{
-				string text2 = text.Substring(3, 4);
-				char c = text[7];
-				bool flag = int.TryParse(text2, out msgno);
-				if (flag)
+				string msgNumberText = trimmedLine.Substring(3, 4);
+				char severityCode = trimmedLine[7];
+				if (int.TryParse(msgNumberText, out msgno))
 				{
-					if (text.StartsWith("DB2") && c == 'W')
+					if (trimmedLine.StartsWith("DB2") && severityCode == 'W')
 					{
 						result = true;
 					}
-					else if (text.StartsWith("SQL"))
+					else if (trimmedLine.StartsWith("SQL"))
 					{
-						if (c == 'W' && !LUWIgnoredUtilityWarning.Contains(msgno))
+						if (severityCode == 'W' && !LUWIgnoredUtilityWarning.Contains(msgno))
 						{
 							result = true;
 						}
@@ -762,7 +761,7 @@ namespace Quest.Toad.DB2
 						}
 						// Severity C or E always throws with the whole output, whatever the
 						// warning checks above decided.
-						if (c == 'C' || c == 'E')
+						if (severityCode == 'C' || severityCode == 'E')
 						{
 							throw new DB2LUWUtilityException(output, conn);
 						}
@@ -774,24 +773,24 @@ namespace Quest.Toad.DB2
 
 		public static Dictionary<string, int> SummaryCounts(string[] strLines)
 		{
-			int num = strLines.Length;
+			int lineIndex = strLines.Length;
 			Dictionary<string, int> dictionary = new Dictionary<string, int>();
 			// Lines are scanned from the end, and each "name = n" line takes the next label from
 			// the back of this array. The last count line becomes "Committed", the one before it
 			// "Deleted", and so on. With only two count lines, only "Deleted" and "Committed" are
 			// filled, and "Read" is absent.
-			string[] array = new string[6] { "Read", "Skipped", "Loaded", "Rejected", "Deleted", "Committed" };
-			int num2 = array.Length;
-			while (num2 > 0 && num > 0)
+			string[] labels = new string[6] { "Read", "Skipped", "Loaded", "Rejected", "Deleted", "Committed" };
+			int labelIndex = labels.Length;
+			while (labelIndex > 0 && lineIndex > 0)
 			{
-				int num3 = -1;
-				string text = strLines[--num];
-				if ((num3 = text.IndexOf('=')) > 0)
+				int equalsPos = -1;
+				string countLine = strLines[--lineIndex];
+				if ((equalsPos = countLine.IndexOf('=')) > 0)
 				{
-					string s = text.Substring(++num3).Trim();
-					if (int.TryParse(s, out var result))
+					string countText = countLine.Substring(++equalsPos).Trim();
+					if (int.TryParse(countText, out var countValue))
 					{
-						dictionary.Add(array[--num2], result);
+						dictionary.Add(labels[--labelIndex], countValue);
 					}
 				}
 			}
