@@ -67,40 +67,40 @@ namespace Quest.Toad.DB2.Doe
 		{
 			public int Compare(object x, object y)
 			{
-				int num = 0;
-				string left = (x as ActionItem).ImpactActionFinal.ToString();
-				string right = (y as ActionItem).ImpactActionFinal.ToString();
-				num = left.CompareTo(right);
-				if (num == 0)
+				int result = 0;
+				string leftAction = (x as ActionItem).ImpactActionFinal.ToString();
+				string rightAction = (y as ActionItem).ImpactActionFinal.ToString();
+				result = leftAction.CompareTo(rightAction);
+				if (result == 0)
 				{
-					string left2 = (x as ActionItem).KeyObject.Type.ToString();
-					string right2 = (y as ActionItem).KeyObject.Type.ToString();
-					num = left2.CompareTo(right2);
-					if (num == 0)
+					string leftType = (x as ActionItem).KeyObject.Type.ToString();
+					string rightType = (y as ActionItem).KeyObject.Type.ToString();
+					result = leftType.CompareTo(rightType);
+					if (result == 0)
 					{
-						string owner = (x as ActionItem).KeyObject.Owner;
-						string owner2 = (y as ActionItem).KeyObject.Owner;
-						if (owner != null && owner2 != null)
+						string leftOwner = (x as ActionItem).KeyObject.Owner;
+						string rightOwner = (y as ActionItem).KeyObject.Owner;
+						if (leftOwner != null && rightOwner != null)
 						{
-							num = owner.CompareTo(owner2);
-							if (num == 0)
+							result = leftOwner.CompareTo(rightOwner);
+							if (result == 0)
 							{
-								string name = (x as ActionItem).KeyObject.Name;
-								string name2 = (y as ActionItem).KeyObject.Name;
-								num = name.CompareTo(name2);
+								string leftName = (x as ActionItem).KeyObject.Name;
+								string rightName = (y as ActionItem).KeyObject.Name;
+								result = leftName.CompareTo(rightName);
 							}
 						}
-						else if (owner == null && owner2 != null)
+						else if (leftOwner == null && rightOwner != null)
 						{
 							return 1;
 						}
-						if (owner != null && owner2 == null)
+						if (leftOwner != null && rightOwner == null)
 						{
 							return -1;
 						}
 					}
 				}
-				return num;
+				return result;
 			}
 		}
 
@@ -179,14 +179,14 @@ namespace Quest.Toad.DB2.Doe
 			toadTreeList1.Columns[0].Caption = "Object Name - One level of dependencies displayed";
 			toadTreeList1.Columns[0].VisibleIndex = 0;
 			TrlCollection trlCollection = new TrlCollection();
-			string text = Global.GetString("Tablespace {0} contains object(s). Are you sure you want to drop the tablespace?");
-			string text2 = Global.GetString("Are you sure you want to drop the database {0}? \n\nThis action deletes all objects and data within the database. \nOnce the database is dropped, you cannot undo the action.");
-			string text3 = Global.GetString("{0}.{1} is a Trigger package and cannot be explicitly dropped.");
-			string text4 = Global.GetString("{0}.{1} is an active Native SQL procedure. All versions of this procedure will be dropped.");
+			string dropTablespaceQuestion = Global.GetString("Tablespace {0} contains object(s). Are you sure you want to drop the tablespace?");
+			string dropDatabaseQuestion = Global.GetString("Are you sure you want to drop the database {0}? \n\nThis action deletes all objects and data within the database. \nOnce the database is dropped, you cannot undo the action.");
+			string triggerPackageMessage = Global.GetString("{0}.{1} is a Trigger package and cannot be explicitly dropped.");
+			string dropNativeProcedureQuestion = Global.GetString("{0}.{1} is an active Native SQL procedure. All versions of this procedure will be dropped.");
 			// When every object is a schema on z/OS, dropping dependents is forced on and cannot
 			// be switched off.
-			bool flag = Enumerable.All(Trls, (ITrl trl) => trl.Parser.Type == "SCHEMA") && base.Connection.Type == "DB2ZOS";
-			if (flag && barButtonItem != null)
+			bool allSchemasOnZos = Enumerable.All(Trls, (ITrl trl) => trl.Parser.Type == "SCHEMA") && base.Connection.Type == "DB2ZOS";
+			if (allSchemasOnZos && barButtonItem != null)
 			{
 				barButtonItem.Down = true;
 				barButtonItem.Enabled = false;
@@ -197,7 +197,7 @@ namespace Quest.Toad.DB2.Doe
 			{
 				if (item is DatabaseTrl)
 				{
-					if (ConfirmationForm.Show(Confirmations.None, ConfirmationButtons.YesNo, DialogResult.No, SystemIcons.Warning, Global.ApplicationTitle, string.Format(text2, item.Name), (string)null, (Control)null) == DialogResult.Yes)
+					if (ConfirmationForm.Show(Confirmations.None, ConfirmationButtons.YesNo, DialogResult.No, SystemIcons.Warning, Global.ApplicationTitle, string.Format(dropDatabaseQuestion, item.Name), (string)null, (Control)null) == DialogResult.Yes)
 					{
 						trlCollection.Add(item);
 					}
@@ -207,7 +207,7 @@ namespace Quest.Toad.DB2.Doe
 					TablespaceObjectTrl tablespaceObjectTrl = new TablespaceObjectTrl(string.Concat(item.Location, "/OBJECTS"), item.Connection);
 					if (tablespaceObjectTrl.FastTable.Rows.Count > 0)
 					{
-						if (ConfirmationForm.Show(Confirmations.DropTablespaceWithObjects, ConfirmationButtons.YesNo, DialogResult.No, SystemIcons.Question, Global.ApplicationTitle, string.Format(text, item.Name), (string)null, (Control)null) == DialogResult.Yes)
+						if (ConfirmationForm.Show(Confirmations.DropTablespaceWithObjects, ConfirmationButtons.YesNo, DialogResult.No, SystemIcons.Question, Global.ApplicationTitle, string.Format(dropTablespaceQuestion, item.Name), (string)null, (Control)null) == DialogResult.Yes)
 						{
 							trlCollection.Add(item);
 						}
@@ -219,17 +219,17 @@ namespace Quest.Toad.DB2.Doe
 				}
 				else if (item is PackageTrl && base.Connection.Type == "DB2ZOS" && (item as PackageTrl).Type == PackageTrl.PackageType.Trigger)
 				{
-					string text5 = item.Parser.Schema;
-					if (base.Connection.Scheme.NeedsQuoteInSql(base.Connection, text5))
+					string packageSchema = item.Parser.Schema;
+					if (base.Connection.Scheme.NeedsQuoteInSql(base.Connection, packageSchema))
 					{
-						text5 = base.Connection.Scheme.Quote(base.Connection, text5, true);
+						packageSchema = base.Connection.Scheme.Quote(base.Connection, packageSchema, true);
 					}
-					string text6 = item.Parser.DatabaseObject;
-					if (base.Connection.Scheme.NeedsQuoteInSql(base.Connection, text6))
+					string packageName = item.Parser.DatabaseObject;
+					if (base.Connection.Scheme.NeedsQuoteInSql(base.Connection, packageName))
 					{
-						text6 = base.Connection.Scheme.Quote(base.Connection, text6, true);
+						packageName = base.Connection.Scheme.Quote(base.Connection, packageName, true);
 					}
-					ConfirmationForm.Show(Confirmations.None, ConfirmationButtons.OK, DialogResult.OK, SystemIcons.Warning, Global.ApplicationTitle, string.Format(text3, text5, text6), (string)null, (Control)null);
+					ConfirmationForm.Show(Confirmations.None, ConfirmationButtons.OK, DialogResult.OK, SystemIcons.Warning, Global.ApplicationTitle, string.Format(triggerPackageMessage, packageSchema, packageName), (string)null, (Control)null);
 				}
 				else if (item is SubroutineTrl && item.Parser.Type == "PROCEDURE" && (item as SubroutineTrl).ProcedureOrigin == SubroutineTrl.ProcOrigin.Native)
 				{
@@ -237,17 +237,17 @@ namespace Quest.Toad.DB2.Doe
 					// versions. Otherwise the procedure is added without asking.
 					if ((item as SubroutineTrl).Active && OtherVersionsExist(item as SubroutineTrl))
 					{
-						string text7 = item.Parser.Schema;
-						if (base.Connection.Scheme.NeedsQuoteInSql(base.Connection, text7))
+						string procedureSchema = item.Parser.Schema;
+						if (base.Connection.Scheme.NeedsQuoteInSql(base.Connection, procedureSchema))
 						{
-							text7 = base.Connection.Scheme.Quote(base.Connection, text7, true);
+							procedureSchema = base.Connection.Scheme.Quote(base.Connection, procedureSchema, true);
 						}
-						string text8 = item.Parser.DatabaseObject;
-						if (base.Connection.Scheme.NeedsQuoteInSql(base.Connection, text8))
+						string procedureName = item.Parser.DatabaseObject;
+						if (base.Connection.Scheme.NeedsQuoteInSql(base.Connection, procedureName))
 						{
-							text8 = base.Connection.Scheme.Quote(base.Connection, text8, true);
+							procedureName = base.Connection.Scheme.Quote(base.Connection, procedureName, true);
 						}
-						if (ConfirmationForm.Show(string.Format(text4, text7, text8), new ConfButtons(DialogResult.No, ConfirmationButtons.YesNo), new ConfIcon(SystemIcons.Question), new ConfCaption(Global.ApplicationTitle)) == DialogResult.Yes)
+						if (ConfirmationForm.Show(string.Format(dropNativeProcedureQuestion, procedureSchema, procedureName), new ConfButtons(DialogResult.No, ConfirmationButtons.YesNo), new ConfIcon(SystemIcons.Question), new ConfCaption(Global.ApplicationTitle)) == DialogResult.Yes)
 						{
 							trlCollection.Add(item);
 						}
@@ -328,11 +328,11 @@ namespace Quest.Toad.DB2.Doe
 				{
 					string sql = "Select DROPRULE from SYSCAT.TABLES WHERE TABSCHEMA = ? AND TABNAME = ?";
 					object[] parameters = new object[2] { Trls[0].Parser.Schema, Trls[0].Parser.DatabaseObject };
-					FastTable fastTable2 = ExecuteSql(sql, parameters);
-					if (fastTable2.Rows.Count == 1)
+					FastTable dropRuleTable = ExecuteSql(sql, parameters);
+					if (dropRuleTable.Rows.Count == 1)
 					{
-						FastRow fastRow2 = fastTable2.Rows[0];
-						(dropListItem.Options as TableDropOption).DropRule = fastRow2["DropRule"].ToString();
+						FastRow dropRuleRow = dropRuleTable.Rows[0];
+						(dropListItem.Options as TableDropOption).DropRule = dropRuleRow["DropRule"].ToString();
 					}
 				}
 				if (base.Connection.Type == "DB2")
@@ -368,10 +368,10 @@ namespace Quest.Toad.DB2.Doe
 		/// </summary>
 		private bool OtherVersionsExist(SubroutineTrl subrtnTrl)
 		{
-			string text = string.Empty;
+			string version = string.Empty;
 			if (subrtnTrl.Parser.Extra != null && subrtnTrl.Parser.Extra.Length >= 2)
 			{
-				text = subrtnTrl.Parser.Extra[1];
+				version = subrtnTrl.Parser.Extra[1];
 			}
 			TrlParser trlParser = new TrlParser(subrtnTrl);
 			// Clearing the object name and Extra turns the procedure TRL into the TRL of its
@@ -383,12 +383,12 @@ namespace Quest.Toad.DB2.Doe
 			{
 				if (item.ProcedureOrigin == SubroutineTrl.ProcOrigin.Native && item.Parser.Schema == subrtnTrl.Parser.Schema && item.Parser.DatabaseObject == subrtnTrl.Parser.DatabaseObject)
 				{
-					string text2 = string.Empty;
+					string otherVersion = string.Empty;
 					if (item.Parser.Extra != null && item.Parser.Extra.Length >= 2)
 					{
-						text2 = item.Parser.Extra[1];
+						otherVersion = item.Parser.Extra[1];
 					}
-					if (text2 != text)
+					if (otherVersion != version)
 					{
 						return true;
 					}
@@ -405,20 +405,20 @@ namespace Quest.Toad.DB2.Doe
 		{
 			ScriptInfo scriptInfo = new ScriptInfo();
 			NotificationInfo notificationInfo = new NotificationInfo(ObjectActivity.Drop, Trl);
-			bool flag = false;
+			bool dropDependents = false;
 			useBaseDoeFormExecuteAlgorythm = true;
-			// flag becomes true when the drop-dependencies toggle exists and is pressed. It is
+			// dropDependents becomes true when the drop-dependencies toggle exists and is pressed. It is
 			// passed to ScriptDrop.
 			if (doePageControl.BarItems != null && Enumerable.Any(Enumerable.OfType<BarButtonItem>((IEnumerable)doePageControl.BarItems), (BarButtonItem bi) => bi.Name == "DropDepenecies" && bi.Down))
 			{
-				flag = true;
+				dropDependents = true;
 			}
 			DB2Scripter.Factory factory = new DB2Scripter.Factory();
 			DDLScriptAdapter.setFactorySettings(factory, base.Connection);
 			IDbConnection dbConnection = base.Connection.DbWithoutTransaction();
 			try
 			{
-				DropListItem[] array = Enumerable.ToArray(Enumerable.Where(Enumerable.Cast<DropListItem>(imageListBoxControl.Items), (DropListItem item) => item.Trl is ITrlDropOption));
+				DropListItem[] itemsWithDropOptions = Enumerable.ToArray(Enumerable.Where(Enumerable.Cast<DropListItem>(imageListBoxControl.Items), (DropListItem item) => item.Trl is ITrlDropOption));
 				DorleRia.Schema.Common.PlInterfaces.ConnectionOptions dB2ConnectionOptions = new DorleRia.Schema.Common.PlInterfaces.ConnectionOptions();
 				// A missing connection setting shows up as a NullReferenceException. It is logged,
 				// and the options filled so far are still used.
@@ -454,7 +454,7 @@ namespace Quest.Toad.DB2.Doe
 					factory.PLSettings.SetOption(ScripterOptionInd.StatementTerminator, DB2Settings.Instance.StatementTerminator);
 					factory.PLSettings.SetOption(ScripterOptionInd.GenerateInArray, true);
 				}
-				DropListItem[] array2 = array;
+				DropListItem[] array2 = itemsWithDropOptions;
 				foreach (DropListItem dropListItem in array2)
 				{
 					NodeId cnsIdentifier = CNSScripterAdapter.GetCnsIdentifier(dropListItem.Trl);
@@ -468,7 +468,7 @@ namespace Quest.Toad.DB2.Doe
 					}
 					notificationInfo.ExtraTrls.Add(dropListItem.Trl);
 				}
-				notificationInfo.Append(factory.ScriptDrop(Enumerable.ToArray(Enumerable.Select(Trls, (ITrl trl) => CNSScripterAdapter.GetCnsIdentifier(trl))), flag, false));
+				notificationInfo.Append(factory.ScriptDrop(Enumerable.ToArray(Enumerable.Select(Trls, (ITrl trl) => CNSScripterAdapter.GetCnsIdentifier(trl))), dropDependents, false));
 			}
 			catch (NotSupportedException)
 			{
@@ -479,14 +479,14 @@ namespace Quest.Toad.DB2.Doe
 				base.Connection.Release(dbConnection);
 			}
 			scriptInfo.NotificationInfo.Add(notificationInfo);
-			NotificationInfo notificationInfo2 = new NotificationInfo(ObjectActivity.Activity, base.Connection.TypeTrl);
+			NotificationInfo commitNotificationInfo = new NotificationInfo(ObjectActivity.Activity, base.Connection.TypeTrl);
 			if (Trls != null && Trls.Count > 0)
 			{
 				// A COMMIT is appended unless the first object is a structured type or the script
 				// is blank.
 				if (!(Trls[0] is StructuredTypeTrl) && !string.IsNullOrWhiteSpace(scriptInfo.ToString()))
 				{
-					notificationInfo2.Append(Environment.NewLine + "COMMIT" + base.Connection.StatementTerminator);
+					commitNotificationInfo.Append(Environment.NewLine + "COMMIT" + base.Connection.StatementTerminator);
 				}
 				// Dropping a z/OS procedure also affects packages, so the package list is added to
 				// the first notification to be refreshed.
@@ -495,7 +495,7 @@ namespace Quest.Toad.DB2.Doe
 					scriptInfo.NotificationInfo[0].ExtraTrls.Add(new PackageListTrl(base.Connection.TypeTrl + "PACKAGE", base.Connection));
 				}
 			}
-			scriptInfo.NotificationInfo.Add(notificationInfo2);
+			scriptInfo.NotificationInfo.Add(commitNotificationInfo);
 			return scriptInfo;
 		}
 
@@ -673,59 +673,59 @@ namespace Quest.Toad.DB2.Doe
 		{
 			try
 			{
-				// num is kept equal to the list position of the current item, which is also the
+				// itemIndex is kept equal to the list position of the current item, which is also the
 				// index of its NotificationInfo in m_scriptInfo. This assumes GetScript produced
 				// one NotificationInfo per list item, in list order.
-				int num = imageListBoxControl.ItemCount - 1;
+				int itemIndex = imageListBoxControl.ItemCount - 1;
 				// The walk goes from last to first, so m_listItemsProcessed fills in descending
 				// order. ExecuteComplete can then call RemoveAt on each one without shifting the
 				// indices still to come. For example, with four items where 3 and 2 succeed,
 				// removing 3 and then 2 leaves items 0 and 1 in place.
 				foreach (DropListItem item in new IterReverse(imageListBoxControl.Items))
 				{
-					NotificationInfo notificationInfo = m_scriptInfo.NotificationInfo[num];
-					string text = notificationInfo.Statement.ToString();
+					NotificationInfo notificationInfo = m_scriptInfo.NotificationInfo[itemIndex];
+					string statement = notificationInfo.Statement.ToString();
 					// Empty statements and statements that are only comments are not sent to the
 					// server, but the item still counts as processed when no error has occurred.
-					if (text.Length > 0 && !text.StartsWith("--"))
+					if (statement.Length > 0 && !statement.StartsWith("--"))
 					{
 						try
 						{
-							List<CommandResult> list;
+							List<CommandResult> commandResults;
 							// A call to DSNTPSMP needs an output VARCHAR parameter to receive the
 							// utility's return code, so that statement is run with the extra
 							// parameter.
-							if (text.Contains("DSNTPSMP"))
+							if (statement.Contains("DSNTPSMP"))
 							{
 								IDataParameter dataParameter = base.Connection.CreateParameter("VarChar");
 								dataParameter.Value = string.Empty;
 								dataParameter.Direction = ParameterDirection.Output;
-								list = m_engine.ExecuteScript(text, dataParameter);
+								commandResults = m_engine.ExecuteScript(statement, dataParameter);
 							}
 							else
 							{
-								list = m_engine.ExecuteScript(text);
+								commandResults = m_engine.ExecuteScript(statement);
 							}
-							foreach (CommandResult item2 in list)
+							foreach (CommandResult commandResult in commandResults)
 							{
-								if (item2.Exception != null)
+								if (commandResult.Exception != null)
 								{
 									// A failing command is rethrown here so the outer handlers
 									// record it and roll back the item.
-									throw item2.Exception;
+									throw commandResult.Exception;
 								}
-								if (item2.Command.Contains("DSNTPSMP") && item2.OutputParameters != null)
+								if (commandResult.Command.Contains("DSNTPSMP") && commandResult.OutputParameters != null)
 								{
 									// The default 999 is above the failure threshold. If no string
 									// return code comes back, the step is treated as failed.
-									int num2 = 999;
+									int returnCode = 999;
 									try
 									{
-										if (item2.OutputParameters.Length >= 1 && item2.OutputParameters[0].Value is string)
+										if (commandResult.OutputParameters.Length >= 1 && commandResult.OutputParameters[0].Value is string)
 										{
 											// A return code that cannot be parsed is reported as
 											// its own error, separate from a destroy failure.
-											num2 = int.Parse((string)item2.OutputParameters[0].Value);
+											returnCode = int.Parse((string)commandResult.OutputParameters[0].Value);
 										}
 									}
 									catch
@@ -735,20 +735,20 @@ namespace Quest.Toad.DB2.Doe
 									// Return codes 0 through 4 count as success. Anything above 4
 									// makes the step fail, and the message is built from the
 									// textual result or from every column of every returned row.
-									if (num2 > 4)
+									if (returnCode > 4)
 									{
-										string text2 = Global.GetString("SQL Procedure destroy fails for {0}.{1}, rc = {2}.", DB2TrlParser.DoubleQuote(notificationInfo.Trl.Parser.Schema), DB2TrlParser.DoubleQuote(notificationInfo.Trl.Parser.DatabaseObject), num2);
-										text2 += Environment.NewLine;
-										string text3 = item2.Result as string;
-										FastTable fastTable = item2.Result as FastTable;
-										if (text3 != null)
+										string failureMessage = Global.GetString("SQL Procedure destroy fails for {0}.{1}, rc = {2}.", DB2TrlParser.DoubleQuote(notificationInfo.Trl.Parser.Schema), DB2TrlParser.DoubleQuote(notificationInfo.Trl.Parser.DatabaseObject), returnCode);
+										failureMessage += Environment.NewLine;
+										string resultText = commandResult.Result as string;
+										FastTable fastTable = commandResult.Result as FastTable;
+										if (resultText != null)
 										{
 											// The "Execution successful" text adds nothing to a
 											// failure message, so it is left out.
-											if (!text3.Contains("Execution successful"))
+											if (!resultText.Contains("Execution successful"))
 											{
-												text2 += text3;
-												text2 += Environment.NewLine;
+												failureMessage += resultText;
+												failureMessage += Environment.NewLine;
 											}
 										}
 										else if (fastTable != null && fastTable.Count > 0)
@@ -760,16 +760,16 @@ namespace Quest.Toad.DB2.Doe
 												{
 													if (i > 0)
 													{
-														text2 += ", ";
+														failureMessage += ", ";
 													}
-													text2 = text2 + fastTable.Columns[i].ColumnName + ": " + row[i]?.ToString();
+													failureMessage = failureMessage + fastTable.Columns[i].ColumnName + ": " + row[i]?.ToString();
 												}
-												text2 += Environment.NewLine;
+												failureMessage += Environment.NewLine;
 											}
 										}
 										// Messages are inserted at the front, so the most recent
 										// error is shown first.
-										m_errorMessages.Insert(0, text2);
+										m_errorMessages.Insert(0, failureMessage);
 										m_executeError = true;
 									}
 								}
@@ -785,7 +785,7 @@ namespace Quest.Toad.DB2.Doe
 					}
 					if (!m_executeError)
 					{
-						m_listItemsProcessed.Add(num);
+						m_listItemsProcessed.Add(itemIndex);
 						base.Connection.CommitConnection(m_engine.DbConnection);
 					}
 					else
@@ -793,7 +793,7 @@ namespace Quest.Toad.DB2.Doe
 						base.Connection.RollbackConnection(m_engine.DbConnection);
 						break;
 					}
-					num--;
+					itemIndex--;
 				}
 			}
 			catch (Exception ex2)
@@ -813,7 +813,7 @@ namespace Quest.Toad.DB2.Doe
 		/// </summary>
 		private void ExecuteComplete(object sender, EventArgs e)
 		{
-			bool flag = false;
+			bool closeForm = false;
 			try
 			{
 				try
@@ -850,7 +850,7 @@ namespace Quest.Toad.DB2.Doe
 				{
 					ScriptSuccessfull(m_engine);
 					NotifySuccess();
-					flag = true;
+					closeForm = true;
 				}
 			}
 			finally
@@ -858,7 +858,7 @@ namespace Quest.Toad.DB2.Doe
 				m_engine = null;
 				ClearExecution();
 				EnableUI();
-				if (flag)
+				if (closeForm)
 				{
 					Close();
 				}
@@ -968,7 +968,7 @@ namespace Quest.Toad.DB2.Doe
 			{
 				using (Busy busy = new Busy())
 				{
-					DevExpress.XtraTreeList.Nodes.TreeListNode treeListNode = null;
+					DevExpress.XtraTreeList.Nodes.TreeListNode rootNode = null;
 					DropListItem item = null;
 					if (imageListBoxControl.SelectedIndices.Count > 0)
 					{
@@ -979,36 +979,36 @@ namespace Quest.Toad.DB2.Doe
 						return;
 					}
 					ITrlImages trlImages = item.Trl as ITrlImages;
-					int num = -1;
+					int imageIndex = -1;
 					if (trlImages != null)
 					{
-						num = trlImages.ImageIndex;
+						imageIndex = trlImages.ImageIndex;
 					}
 					toadTreeList1.ClearNodes();
 					try
 					{
 						IList<ActionItem> dependents = GetDependents(item);
 						toadTreeList1.BeginUnboundLoad();
-						treeListNode = toadTreeList1.AppendNode(new object[1] { ((!string.IsNullOrEmpty(item.Trl.Parser.Schema)) ? (item.Trl.Parser.Schema + ".") : string.Empty) + item.Trl.Parser.DatabaseObject }, -1);
-						treeListNode.ImageIndex = (treeListNode.SelectImageIndex = num);
+						rootNode = toadTreeList1.AppendNode(new object[1] { ((!string.IsNullOrEmpty(item.Trl.Parser.Schema)) ? (item.Trl.Parser.Schema + ".") : string.Empty) + item.Trl.Parser.DatabaseObject }, -1);
+						rootNode.ImageIndex = (rootNode.SelectImageIndex = imageIndex);
 						toadTreeList1.EndUnboundLoad();
-						List<ActionItem> list = new List<ActionItem>();
-						foreach (ActionItem item2 in dependents)
+						List<ActionItem> restrAppliedItems = new List<ActionItem>();
+						foreach (ActionItem dependent in dependents)
 						{
 							// Items marked restrApplied are removed before display. They are
 							// collected first and removed afterwards because the list cannot
 							// change while it is being enumerated.
-							if (item2.ReferenceKind == ReferencesKindInd.restrApplied)
+							if (dependent.ReferenceKind == ReferencesKindInd.restrApplied)
 							{
-								list.Add(item2);
+								restrAppliedItems.Add(dependent);
 							}
 						}
-						foreach (ActionItem item3 in list)
+						foreach (ActionItem restrictedItem in restrAppliedItems)
 						{
-							dependents.Remove(item3);
+							dependents.Remove(restrictedItem);
 						}
-						list.Clear();
-						list = null;
+						restrAppliedItems.Clear();
+						restrAppliedItems = null;
 						ArrayList arrayList = new ArrayList(new List<ActionItem>(dependents));
 						if (arrayList.Count > 1)
 						{
@@ -1019,26 +1019,26 @@ namespace Quest.Toad.DB2.Doe
 						ActionItem actionItem = null;
 						toadTreeList1.OptionsBehavior.Editable = false;
 						toadTreeList1.OptionsView.ShowRoot = true;
-						DevExpress.XtraTreeList.Nodes.TreeListNode treeListNode2 = toadTreeList1.AppendNode(new object[1] { "Objects restricting drop" }, treeListNode);
-						treeListNode2.Tag = "RESTRICT";
-						DevExpress.XtraTreeList.Nodes.TreeListNode treeListNode3 = toadTreeList1.AppendNode(new object[1] { "Cascaded objects" }, treeListNode);
-						treeListNode3.Tag = "CASCADE";
-						DevExpress.XtraTreeList.Nodes.TreeListNode treeListNode4 = toadTreeList1.AppendNode(new object[1] { "Inoperative objects" }, treeListNode);
-						treeListNode4.Tag = "INOPERATIVE";
-						DevExpress.XtraTreeList.Nodes.TreeListNode treeListNode5 = toadTreeList1.AppendNode(new object[1] { "Invalidated objects" }, treeListNode);
-						treeListNode5.Tag = "INVALIDATE";
-						DevExpress.XtraTreeList.Nodes.TreeListNode treeListNode6 = toadTreeList1.AppendNode(new object[1] { "Auto-revalidated objects" }, treeListNode);
-						treeListNode6.Tag = "AUTOREVALIDATE";
-						treeListNode2.ImageIndex = (treeListNode2.SelectImageIndex = 129);
-						treeListNode3.ImageIndex = (treeListNode3.SelectImageIndex = 191);
-						treeListNode4.ImageIndex = (treeListNode4.SelectImageIndex = 199);
-						treeListNode6.ImageIndex = (treeListNode6.SelectImageIndex = 4);
-						treeListNode5.ImageIndex = (treeListNode5.SelectImageIndex = 330);
-						DevExpress.XtraTreeList.Nodes.TreeListNode treeListNode7 = null;
-						foreach (ActionItem item4 in arrayList)
+						DevExpress.XtraTreeList.Nodes.TreeListNode restrictNode = toadTreeList1.AppendNode(new object[1] { "Objects restricting drop" }, rootNode);
+						restrictNode.Tag = "RESTRICT";
+						DevExpress.XtraTreeList.Nodes.TreeListNode cascadeNode = toadTreeList1.AppendNode(new object[1] { "Cascaded objects" }, rootNode);
+						cascadeNode.Tag = "CASCADE";
+						DevExpress.XtraTreeList.Nodes.TreeListNode inoperativeNode = toadTreeList1.AppendNode(new object[1] { "Inoperative objects" }, rootNode);
+						inoperativeNode.Tag = "INOPERATIVE";
+						DevExpress.XtraTreeList.Nodes.TreeListNode invalidateNode = toadTreeList1.AppendNode(new object[1] { "Invalidated objects" }, rootNode);
+						invalidateNode.Tag = "INVALIDATE";
+						DevExpress.XtraTreeList.Nodes.TreeListNode autoRevalidateNode = toadTreeList1.AppendNode(new object[1] { "Auto-revalidated objects" }, rootNode);
+						autoRevalidateNode.Tag = "AUTOREVALIDATE";
+						restrictNode.ImageIndex = (restrictNode.SelectImageIndex = 129);
+						cascadeNode.ImageIndex = (cascadeNode.SelectImageIndex = 191);
+						inoperativeNode.ImageIndex = (inoperativeNode.SelectImageIndex = 199);
+						autoRevalidateNode.ImageIndex = (autoRevalidateNode.SelectImageIndex = 4);
+						invalidateNode.ImageIndex = (invalidateNode.SelectImageIndex = 330);
+						DevExpress.XtraTreeList.Nodes.TreeListNode currentGroupNode = null;
+						foreach (ActionItem impactItem in arrayList)
 						{
 							// Items with no final impact are not shown in any group.
-							if (item4.ImpactActionFinal == ActionImpactInd.None)
+							if (impactItem.ImpactActionFinal == ActionImpactInd.None)
 							{
 								continue;
 							}
@@ -1046,98 +1046,98 @@ namespace Quest.Toad.DB2.Doe
 							// impact or the SQL type differs from the previous item. Because the
 							// list is sorted, this drops repeated entries that sit next to each
 							// other.
-							if (actionItem == null || !(actionItem.KeyObject == item4.KeyObject) || actionItem.ImpactActionFinal != item4.ImpactActionFinal || actionItem.SQLType != item4.SQLType)
+							if (actionItem == null || !(actionItem.KeyObject == impactItem.KeyObject) || actionItem.ImpactActionFinal != impactItem.ImpactActionFinal || actionItem.SQLType != impactItem.SQLType)
 							{
-								DevExpress.XtraTreeList.Nodes.TreeListNode treeListNode8 = null;
-								switch (item4.ImpactActionFinal)
+								DevExpress.XtraTreeList.Nodes.TreeListNode bucketNode = null;
+								switch (impactItem.ImpactActionFinal)
 								{
 								case ActionImpactInd.DropImpact:
-									treeListNode8 = treeListNode3;
+									bucketNode = cascadeNode;
 									break;
 								case ActionImpactInd.DropImpactInoperative:
-									treeListNode8 = treeListNode6;
+									bucketNode = autoRevalidateNode;
 									break;
 								case ActionImpactInd.DropImpactInvalid:
-									treeListNode8 = treeListNode4;
+									bucketNode = inoperativeNode;
 									break;
 								case ActionImpactInd.DropImpactRebind:
-									treeListNode8 = treeListNode5;
+									bucketNode = invalidateNode;
 									break;
 								case ActionImpactInd.DropFailure:
-									treeListNode8 = treeListNode2;
+									bucketNode = restrictNode;
 									break;
 								}
-								DevExpress.XtraTreeList.Nodes.TreeListNode treeListNode9 = null;
+								DevExpress.XtraTreeList.Nodes.TreeListNode groupNode = null;
 								// Dependent MQTs always get a new "Materialized Query Tables"
 								// node. Other types reuse an existing group node under the same
 								// bucket that has the same icon and caption, if there is one.
-								if (item4.SQLType == SQLObject.MQT && item4.SubType == ActionObjectType.Dependent)
+								if (impactItem.SQLType == SQLObject.MQT && impactItem.SubType == ActionObjectType.Dependent)
 								{
-									treeListNode9 = toadTreeList1.AppendNode(new object[1] { "Materialized Query Tables" }, treeListNode8);
-									treeListNode9.ImageIndex = 277;
-									treeListNode9.SelectImageIndex = 277;
+									groupNode = toadTreeList1.AppendNode(new object[1] { "Materialized Query Tables" }, bucketNode);
+									groupNode.ImageIndex = 277;
+									groupNode.SelectImageIndex = 277;
 								}
 								else
 								{
-									List<DevExpress.XtraTreeList.Nodes.TreeListNode> list2 = Enumerable.ToList(Enumerable.Where(treeListNode8.Nodes, (DevExpress.XtraTreeList.Nodes.TreeListNode n) => n.ImageIndex == SQLObjUtils.GetIcon(item4.SQLType) && n.SelectImageIndex == SQLObjUtils.GetIcon(item4.SQLType) && n.GetDisplayText(0) == SQLObjUtils.GetGroupDisplayText(item4.SQLType)));
-									if (Enumerable.Count(list2) > 0)
+									List<DevExpress.XtraTreeList.Nodes.TreeListNode> matchingGroupNodes = Enumerable.ToList(Enumerable.Where(bucketNode.Nodes, (DevExpress.XtraTreeList.Nodes.TreeListNode n) => n.ImageIndex == SQLObjUtils.GetIcon(impactItem.SQLType) && n.SelectImageIndex == SQLObjUtils.GetIcon(impactItem.SQLType) && n.GetDisplayText(0) == SQLObjUtils.GetGroupDisplayText(impactItem.SQLType)));
+									if (Enumerable.Count(matchingGroupNodes) > 0)
 									{
-										treeListNode9 = list2[0];
+										groupNode = matchingGroupNodes[0];
 									}
 									else
 									{
-										treeListNode9 = toadTreeList1.AppendNode(new object[1] { SQLObjUtils.GetGroupDisplayText(item4.SQLType) }, treeListNode8);
-										treeListNode9.ImageIndex = SQLObjUtils.GetIcon(item4.SQLType);
-										treeListNode9.SelectImageIndex = SQLObjUtils.GetIcon(item4.SQLType);
+										groupNode = toadTreeList1.AppendNode(new object[1] { SQLObjUtils.GetGroupDisplayText(impactItem.SQLType) }, bucketNode);
+										groupNode.ImageIndex = SQLObjUtils.GetIcon(impactItem.SQLType);
+										groupNode.SelectImageIndex = SQLObjUtils.GetIcon(impactItem.SQLType);
 									}
 								}
-								treeListNode7 = treeListNode9;
-								if (!string.IsNullOrEmpty(item4.SubName))
+								currentGroupNode = groupNode;
+								if (!string.IsNullOrEmpty(impactItem.SubName))
 								{
-									if (item4.KeyObject.Owner != null)
+									if (impactItem.KeyObject.Owner != null)
 									{
 										toadTreeList1.AppendNode(new object[3]
 										{
-											item4.KeyObject.Owner + "." + item4.SubName,
-											item4.KeyObject.Type.ToString(),
-											item4.ImpactActionFinal.ToString()
-										}, treeListNode7.Id, treeListNode7.ImageIndex, treeListNode7.SelectImageIndex, treeListNode7.StateImageIndex);
+											impactItem.KeyObject.Owner + "." + impactItem.SubName,
+											impactItem.KeyObject.Type.ToString(),
+											impactItem.ImpactActionFinal.ToString()
+										}, currentGroupNode.Id, currentGroupNode.ImageIndex, currentGroupNode.SelectImageIndex, currentGroupNode.StateImageIndex);
 									}
 									else
 									{
 										toadTreeList1.AppendNode(new object[3]
 										{
-											item4.SubName,
-											item4.KeyObject.Type.ToString(),
-											item4.ImpactActionFinal.ToString()
-										}, treeListNode7.Id, treeListNode7.ImageIndex, treeListNode7.SelectImageIndex, treeListNode7.StateImageIndex);
+											impactItem.SubName,
+											impactItem.KeyObject.Type.ToString(),
+											impactItem.ImpactActionFinal.ToString()
+										}, currentGroupNode.Id, currentGroupNode.ImageIndex, currentGroupNode.SelectImageIndex, currentGroupNode.StateImageIndex);
 									}
 								}
-								else if (item4.KeyObject.Owner != null)
+								else if (impactItem.KeyObject.Owner != null)
 								{
 									toadTreeList1.AppendNode(new object[3]
 									{
-										item4.KeyObject.Owner + "." + item4.KeyObject.Name,
-										item4.KeyObject.Type.ToString(),
-										item4.ImpactActionFinal.ToString()
-									}, treeListNode7.Id, treeListNode7.ImageIndex, treeListNode7.SelectImageIndex, treeListNode7.StateImageIndex);
+										impactItem.KeyObject.Owner + "." + impactItem.KeyObject.Name,
+										impactItem.KeyObject.Type.ToString(),
+										impactItem.ImpactActionFinal.ToString()
+									}, currentGroupNode.Id, currentGroupNode.ImageIndex, currentGroupNode.SelectImageIndex, currentGroupNode.StateImageIndex);
 								}
 								else
 								{
 									toadTreeList1.AppendNode(new object[3]
 									{
-										item4.KeyObject.Name,
-										item4.KeyObject.Type.ToString(),
-										item4.ImpactActionFinal.ToString()
-									}, treeListNode7.Id, treeListNode7.ImageIndex, treeListNode7.SelectImageIndex, treeListNode7.StateImageIndex);
+										impactItem.KeyObject.Name,
+										impactItem.KeyObject.Type.ToString(),
+										impactItem.ImpactActionFinal.ToString()
+									}, currentGroupNode.Id, currentGroupNode.ImageIndex, currentGroupNode.SelectImageIndex, currentGroupNode.StateImageIndex);
 								}
-								actionItem = item4;
+								actionItem = impactItem;
 							}
 						}
 						toadTreeList1.EndUnboundLoad();
-						if (treeListNode != null)
+						if (rootNode != null)
 						{
-							treeListNode.ExpandAll();
+							rootNode.ExpandAll();
 						}
 					}
 					finally
@@ -1151,18 +1151,18 @@ namespace Quest.Toad.DB2.Doe
 			// is returned.
 			if (base.Connection.Type == "DB2" && Trl.Parser.Type == "TABLE" && tabControlExtra.SelectedTabPage.Name == "tabOptions")
 			{
-				DropListItem item5 = null;
+				DropListItem selectedItem = null;
 				if (imageListBoxControl.SelectedIndices.Count > 0)
 				{
-					item5 = (DropListItem)imageListBoxControl.Items[imageListBoxControl.SelectedIndex];
+					selectedItem = (DropListItem)imageListBoxControl.Items[imageListBoxControl.SelectedIndex];
 				}
-				if (item5 == null)
+				if (selectedItem == null)
 				{
 					return;
 				}
-				TableDropOption tableDropOption = item5.Options as TableDropOption;
+				TableDropOption tableDropOption = selectedItem.Options as TableDropOption;
 				string sql = "Select DROPRULE from SYSCAT.TABLES WHERE TABSCHEMA = ? AND TABNAME = ?";
-				object[] parameters = new object[2] { item5.Trl.Parser.Schema, item5.Trl.Parser.DatabaseObject };
+				object[] parameters = new object[2] { selectedItem.Trl.Parser.Schema, selectedItem.Trl.Parser.DatabaseObject };
 				FastTable fastTable = ExecuteSql(sql, parameters);
 				if (tableDropOption != null && fastTable.Rows.Count == 1)
 				{
@@ -1187,10 +1187,10 @@ namespace Quest.Toad.DB2.Doe
 			DevExpress.XtraTreeList.Nodes.TreeListNode node = treeListHitInfo.Node;
 			if (node != null)
 			{
-				string text = (string)node.Tag;
-				if (text != null)
+				string nodeTag = (string)node.Tag;
+				if (nodeTag != null)
 				{
-					switch (text)
+					switch (nodeTag)
 					{
 					case "RESTRICT":
 						toolTipController.ShowHint("The underlying object cannot be dropped as long as the object that depends on it exists.");
@@ -1246,16 +1246,16 @@ namespace Quest.Toad.DB2.Doe
 			// earlier does not affect the dependency lookup.
 			base.Connection.RollbackConnection(dbConnection);
 			NodeId cnsIdentifier = CNSScripterAdapter.GetCnsIdentifier(item.Trl);
-			List<NodeId> list = new List<NodeId>();
-			list.Add(cnsIdentifier);
-			return factory.GetDetailedLinkedObjectList(list, false, true, true);
+			List<NodeId> nodeIds = new List<NodeId>();
+			nodeIds.Add(cnsIdentifier);
+			return factory.GetDetailedLinkedObjectList(nodeIds, false, true, true);
 		}
 
 		private FastTable ExecuteSql(string sql, object[] parameters)
 		{
 			FastTable fastTable = new FastTable();
-			IFastDataAdapter obj = base.Connection.Adapter(sql, parameters);
-			obj.Fill(fastTable);
+			IFastDataAdapter adapter = base.Connection.Adapter(sql, parameters);
+			adapter.Fill(fastTable);
 			return fastTable;
 		}
 	}

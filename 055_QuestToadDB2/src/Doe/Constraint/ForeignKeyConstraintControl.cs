@@ -462,16 +462,16 @@ namespace Quest.Toad.DB2.Doe.Constraint
 					int row = grid.GetSelectedRows()[i];
 					if (row <= 0)
 						break;
-					System.Data.DataRow dataRow = grid.GetDataRow(row);
-					System.Data.DataRow dataRow1 = grid.GetDataRow(row - 1);
+					System.Data.DataRow selectedRow = grid.GetDataRow(row);
+					System.Data.DataRow aboveRow = grid.GetDataRow(row - 1);
 					try
 					{
 						// BeginUpdate and EndUpdate sit in try/finally so that a failing column
 						// access still releases the grid's update lock.
 						grid.BeginUpdate();
-						object value = dataRow["Order"];
-						dataRow["Order"] = dataRow1["Order"];
-						dataRow1["Order"] = value;
+						object selectedOrder = selectedRow["Order"];
+						selectedRow["Order"] = aboveRow["Order"];
+						aboveRow["Order"] = selectedOrder;
 					}
 					finally
 					{
@@ -497,14 +497,14 @@ namespace Quest.Toad.DB2.Doe.Constraint
 					// where they are. Moving up uses a check-all-first pass instead.
 					if (row >= grid.RowCount - 1)
 						break;
-					System.Data.DataRow dataRow = grid.GetDataRow(row);
-					System.Data.DataRow dataRow1 = grid.GetDataRow(row + 1);
+					System.Data.DataRow selectedRow = grid.GetDataRow(row);
+					System.Data.DataRow belowRow = grid.GetDataRow(row + 1);
 					try
 					{
 						grid.BeginUpdate();
-						object value = dataRow["Order"];
-						dataRow["Order"] = dataRow1["Order"];
-						dataRow1["Order"] = value;
+						object selectedOrder = selectedRow["Order"];
+						selectedRow["Order"] = belowRow["Order"];
+						belowRow["Order"] = selectedOrder;
 					}
 					finally
 					{

@@ -162,9 +162,9 @@ namespace Quest.Toad.DB2.Doe.Trigger
                 rbInsteadOf.CheckedChanged += new EventHandler(this.TriggerTiming_Changed);
                 // Several events can be checked only when the checkboxes are not a radio group
                 // (see Initialize). Otherwise the last event checked wins.
-                foreach (CNS2Trigger.EventInd ind2 in node.Events)
+                foreach (CNS2Trigger.EventInd triggerEvent in node.Events)
                 {
-                    switch (ind2)
+                    switch (triggerEvent)
                     {
                         case CNS2Trigger.EventInd.INSERT:
                             insertCheckEdit.Checked = true;
@@ -203,15 +203,15 @@ namespace Quest.Toad.DB2.Doe.Trigger
 
             // Stored update column names may be double-quoted. Quotes are stripped before
             // comparing, so "COL1" with quotes matches the list entry COL1.
-            foreach (TreeListNode node2 in treelistColumns.Nodes)
+            foreach (TreeListNode columnNode in treelistColumns.Nodes)
             {
-                string columnName = node2["colColumn"].ToString();
+                string columnName = columnNode["colColumn"].ToString();
                 foreach (string update in node.ColumnsUpdate)
                 {
 
                     if (update.Trim(new Char[] { '"' }) == columnName)
                     {
-                        node2["colSelected"] = true;
+                        columnNode["colSelected"] = true;
                     }
                 }
             }
@@ -221,9 +221,9 @@ namespace Quest.Toad.DB2.Doe.Trigger
             foreach (string update in node.ColumnsUpdate)
             {
                 bool addColumn = true;
-                foreach (TreeListNode node3 in treelistColumns.Nodes)
+                foreach (TreeListNode columnNode in treelistColumns.Nodes)
                 {
-                    if (node3["colColumn"].ToString() == update.Trim(new Char[] { '"' }))
+                    if (columnNode["colColumn"].ToString() == update.Trim(new Char[] { '"' }))
                     {
                         addColumn = false;
                         break;
@@ -449,8 +449,8 @@ namespace Quest.Toad.DB2.Doe.Trigger
             ITrl typeTrl = conn.TypeTrl;
             string newTrl = typeTrl.Location + "TABLE";
             newTrl = (((newTrl + "/" + TrlParser.Encode(tableSchema.TrimEnd())) + "/" + TrlParser.Encode(tableName.TrimEnd())) + "/COLUMNS");
-            BaseSqlTrl trl2 = (BaseSqlTrl)global::Quest.Toad.DB2.Trl.Table.TableTrl.TableColumnsTrl(newTrl, conn, null);
-            global::Quest.FastData.FastTable fastTable = trl2.FastTable;
+            BaseSqlTrl columnsTrl = (BaseSqlTrl)global::Quest.Toad.DB2.Trl.Table.TableTrl.TableColumnsTrl(newTrl, conn, null);
+            global::Quest.FastData.FastTable fastTable = columnsTrl.FastTable;
             treelistColumns.ClearNodes();
             foreach (global::Quest.FastData.FastRow row in (global::Quest.FastData.BaseRowCollection<global::Quest.FastData.FastTable>)fastTable.Rows)
             {
@@ -549,7 +549,7 @@ namespace Quest.Toad.DB2.Doe.Trigger
             }
             if (script.Errors.Count == 0)
             {
-                NotificationInfo item;
+                NotificationInfo triggerNotification;
 
                 // Create and create-like report a new trigger. The node the form was opened from
                 // is marked altered so it refreshes.
@@ -561,36 +561,36 @@ namespace Quest.Toad.DB2.Doe.Trigger
                         Schema = NameToModel(this.schemaListControl.SchemaName),
                         DatabaseObject = NameToModel(this.edtTriggerName.Text)
                     };
-                    item = new NotificationInfo(ObjectActivity.Create, new TriggerTrl(parser.Trl, base.Connection));
+                    triggerNotification = new NotificationInfo(ObjectActivity.Create, new TriggerTrl(parser.Trl, base.Connection));
                     if (this.Trl != null)
                     {
-                        NotificationInfo info2 = new NotificationInfo(ObjectActivity.Altered, this.Trl);
-                        script.NotificationInfo.Add(info2);
+                        NotificationInfo sourceNotification = new NotificationInfo(ObjectActivity.Altered, this.Trl);
+                        script.NotificationInfo.Add(sourceNotification);
                     }
                 }
                 else
                 {
                     // On alter, the owning object is reported as altered both as a table and as a
                     // view, because the trigger may belong to either.
-                    item = new NotificationInfo(ObjectActivity.Altered, this.Trl);
-                    TrlParser parser2 = new TrlParser(base.Connection.TypeTrl)
+                    triggerNotification = new NotificationInfo(ObjectActivity.Altered, this.Trl);
+                    TrlParser ownerParser = new TrlParser(base.Connection.TypeTrl)
                     {
                         Type = "TABLE",
                         Schema = NameToModel(this.schemaTableControl.SchemaName),
                         DatabaseObject = NameToModel(this.schemaTableControl.ObjectName)
                     };
-                    ITrl trl2 = new Quest.Toad.DB2.Trl.Table.TableTrl(parser2.Trl, base.Connection);
-                    NotificationInfo info3 = new NotificationInfo(ObjectActivity.Altered, trl2);
-                    script.NotificationInfo.Add(info3);
+                    ITrl tableTrl = new Quest.Toad.DB2.Trl.Table.TableTrl(ownerParser.Trl, base.Connection);
+                    NotificationInfo tableNotification = new NotificationInfo(ObjectActivity.Altered, tableTrl);
+                    script.NotificationInfo.Add(tableNotification);
                     // Reuses the same parser with only the type changed, so the schema and name
                     // are identical for both entries.
-                    parser2.Type = "VIEW";
-                    ITrl trl3 = new Quest.Toad.DB2.Trl.View.ViewTrl(parser2.Trl, base.Connection);
-                    NotificationInfo info4 = new NotificationInfo(ObjectActivity.Altered, trl3);
-                    script.NotificationInfo.Add(info4);
+                    ownerParser.Type = "VIEW";
+                    ITrl viewTrl = new Quest.Toad.DB2.Trl.View.ViewTrl(ownerParser.Trl, base.Connection);
+                    NotificationInfo viewNotification = new NotificationInfo(ObjectActivity.Altered, viewTrl);
+                    script.NotificationInfo.Add(viewNotification);
                 }
-                item.Append(this.GenerateScript());
-                script.NotificationInfo.Add(item);
+                triggerNotification.Append(this.GenerateScript());
+                script.NotificationInfo.Add(triggerNotification);
             }
             return script;
         }
@@ -635,8 +635,8 @@ namespace Quest.Toad.DB2.Doe.Trigger
                 }
                 var scripteng = new ScriptEngine(base.Connection, connection);
                 CommandResult result = new CommandResult();
-                bool flag = false;
-                short num2 = 0;
+                bool queryInvalid = false;
+                short statementCount = 0;
                 using (new Busy())
                 {
                     try
@@ -645,14 +645,14 @@ namespace Quest.Toad.DB2.Doe.Trigger
                         {
                             if (chunk.ChunkType != Quest.QP5.ChunkTypes.SelectStatement)
                             {
-                                string text = Quest.Toad.Util.Global.GetString("The query is not a valid SELECT statement");
-                                ConfirmationForm.Show(Confirmations.Ok, ConfirmationButtons.OK, SystemIcons.Information, Global.ApplicationTitle, text);
+                                string notSelectMessage = Quest.Toad.Util.Global.GetString("The query is not a valid SELECT statement");
+                                ConfirmationForm.Show(Confirmations.Ok, ConfirmationButtons.OK, SystemIcons.Information, Global.ApplicationTitle, notSelectMessage);
                                 return;
                             }
-                            if (++num2 > 1)
+                            if (++statementCount > 1)
                             {
-                                string str2 = Quest.Toad.Util.Global.GetString("Only a single statement can be specified in the query");
-                                ConfirmationForm.Show(Confirmations.Ok, ConfirmationButtons.OK, SystemIcons.Information, Global.ApplicationTitle, str2);
+                                string singleStatementMessage = Quest.Toad.Util.Global.GetString("Only a single statement can be specified in the query");
+                                ConfirmationForm.Show(Confirmations.Ok, ConfirmationButtons.OK, SystemIcons.Information, Global.ApplicationTitle, singleStatementMessage);
                                 return;
                             }
                         }
@@ -672,16 +672,16 @@ namespace Quest.Toad.DB2.Doe.Trigger
                     }
                     if ((result.Exception != null) && !result.Exception.InnerException.Message.Contains("SQL0540N"))
                     {
-                        flag = true;
+                        queryInvalid = true;
                     }
-                    if (!flag)
+                    if (!queryInvalid)
                     {
                         ConfirmationForm.Show(Confirmations.None, ConfirmationButtons.OK, Global.ApplicationTitle, Global.GetString("Query validated successfully"));
                     }
                     else
                     {
-                        string str3 = Global.GetString("Invalid query.  Check the syntax and re-validate.");
-                        ConfirmationForm.Show(Confirmations.Ok, ConfirmationButtons.OK, SystemIcons.Information, Global.ApplicationTitle, str3);
+                        string invalidQueryMessage = Global.GetString("Invalid query.  Check the syntax and re-validate.");
+                        ConfirmationForm.Show(Confirmations.Ok, ConfirmationButtons.OK, SystemIcons.Information, Global.ApplicationTitle, invalidQueryMessage);
                     }
                 }
             }

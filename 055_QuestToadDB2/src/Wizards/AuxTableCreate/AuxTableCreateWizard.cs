@@ -197,7 +197,7 @@ namespace Quest.Toad.DB2.Wizards.AuxTableCreate {
 		/// </summary>
 		private String RewriteScript(String script) {
 			String result = String.Empty;
-			String s;
+			String chunkText;
 			String terminator;
 			bool auxPresent;
 
@@ -209,19 +209,19 @@ namespace Quest.Toad.DB2.Wizards.AuxTableCreate {
 				try {
 					IParser parser = ((DB2ToadConnection) connection).Parser;
 					foreach (IParserChunk chunk in parser.Chunks(script)) {
-						s = chunk.Text.TrimStart(new char[] { });
+						chunkText = chunk.Text.TrimStart(new char[] { });
 						if (auxPresent) {
-							if ((s.StartsWith("SET") == false)
-							     && (s.StartsWith("COMMIT") == false)) {
-								result = result + s + terminator;
+							if ((chunkText.StartsWith("SET") == false)
+							     && (chunkText.StartsWith("COMMIT") == false)) {
+								result = result + chunkText + terminator;
 							} // if
 						} else {
-							if ((s.StartsWith("CREATE LOB TABLESPACE") == true)
-							     || (s.StartsWith("CREATE AUXILIARY") == true)
-							     || (s.StartsWith("CREATE UNIQUE INDEX") == true)) {
+							if ((chunkText.StartsWith("CREATE LOB TABLESPACE") == true)
+							     || (chunkText.StartsWith("CREATE AUXILIARY") == true)
+							     || (chunkText.StartsWith("CREATE UNIQUE INDEX") == true)) {
 								auxPresent = true;
 							} //if
-							result = result + s + terminator;
+							result = result + chunkText + terminator;
 						} //if
 						chunk.Dispose();
 					} //foreach
@@ -1074,8 +1074,8 @@ namespace Quest.Toad.DB2.Wizards.AuxTableCreate {
 		} // private string objectName(ObjectListControl objectListControl)
 
 		private void btnSave_ItemClick(object sender, ItemClickEventArgs e) {
-			string text = editor.Editor.Document.Text;
-			if (string.IsNullOrEmpty(text)) {
+			string script = editor.Editor.Document.Text;
+			if (string.IsNullOrEmpty(script)) {
 				return;
 			}
 			SaveFileDialog dlg = new SaveFileDialog();
@@ -1093,30 +1093,30 @@ namespace Quest.Toad.DB2.Wizards.AuxTableCreate {
 		}
 
 		private void btnToClipboard_ItemClick(object sender, ItemClickEventArgs e) {
-			string text = editor.Editor.Document.Text;
-			if (string.IsNullOrEmpty(text)) {
+			string script = editor.Editor.Document.Text;
+			if (string.IsNullOrEmpty(script)) {
 				return;
 			}
 			// Converts line feeds to CR LF for Windows clipboard consumers. The second argument
 			// keeps the text on the clipboard after the application exits.
-			text = text.Replace("\n", "\r\n");	// make CR LF
-			Clipboard.SetDataObject(text, true);
+			script = script.Replace("\n", "\r\n");	// make CR LF
+			Clipboard.SetDataObject(script, true);
 			ClipboardRing.ClipboardRing.AddClipboardText();
 			ConfirmationForm.Show(Confirmations.DocumentContentCopiedToClipboard, ConfirmationButtons.OK, Global.ApplicationTitle, Global.GetString("Script copied to clipboard"));
 		}
 
 		private void btnToEditor_ItemClick(object sender, ItemClickEventArgs e) {
-			string text = editor.Editor.Document.Text;
-			if (string.IsNullOrEmpty(text)) {
+			string script = editor.Editor.Document.Text;
+			if (string.IsNullOrEmpty(script)) {
 				return;
 			}
 			SqlDocument doc = SqlDocument.NewSqlDocument();
-			doc.ReceiveSql(text);
+			doc.ReceiveSql(script);
 		}
 
 		private void btnAppendEditor_ItemClick(object sender, ItemClickEventArgs e) {
-			string text = editor.Editor.Document.Text;
-			if (string.IsNullOrEmpty(text)) {
+			string script = editor.Editor.Document.Text;
+			if (string.IsNullOrEmpty(script)) {
 				return;
 			}
 			// Appends only when the active document is an editor. Otherwise the click does
@@ -1124,7 +1124,7 @@ namespace Quest.Toad.DB2.Wizards.AuxTableCreate {
 			EditorForm theEditorForm = Global.MainForm.ActiveDocument as EditorForm;
 			if (theEditorForm != null) {
 				Global.MainForm.ActiveDocument = theEditorForm; // make active doc, focused editorForm if exists
-				theEditorForm.Editor.Document.AppendText(text);
+				theEditorForm.Editor.Document.AppendText(script);
 			}
 		}
 
