@@ -45,19 +45,19 @@ namespace Quest.Toad.DB2.SpaceAdmin
 		{
 			get
 			{
-				long num = 0L;
+				long freePct = 0L;
 				if (this.UsablePages > 0L && this.FreePages > 0L)
 				{
 					if (this.SMS)
 					{
-						num = Convert.ToInt64(100.0 - (double)this.UsablePages / (double)this.FreePages * 100.0);
+						freePct = Convert.ToInt64(100.0 - (double)this.UsablePages / (double)this.FreePages * 100.0);
 					}
 					else
 					{
-						num = Convert.ToInt64(this.FreePages * 100L / this.UsablePages);
+						freePct = Convert.ToInt64(this.FreePages * 100L / this.UsablePages);
 					}
 				}
-				return num;
+				return freePct;
 			}
 		}
 		public long UsablePages { get; set; }
@@ -91,16 +91,16 @@ namespace Quest.Toad.DB2.SpaceAdmin
 		{
 			get
 			{
-				List<SpaceAdminIndex> list = new List<SpaceAdminIndex>();
+				List<SpaceAdminIndex> indexes = new List<SpaceAdminIndex>();
 				foreach (SpaceAdminTable current in this.Tables)
 				{
-					list.AddRange(current.Indexes);
+					indexes.AddRange(current.Indexes);
 				}
 				if (this.Indexes != null)
 				{
-					list.AddRange(this.Indexes);
+					indexes.AddRange(this.Indexes);
 				}
-				return list;
+				return indexes;
 			}
 		}
 		public void ClearAllIndexes()
@@ -171,51 +171,51 @@ namespace Quest.Toad.DB2.SpaceAdmin
 			foreach (var current in this.UsedPagesByDbPartition)
 			{
 				int dbPartitionNum = current.Key;
-				long num = current.Value;
+				long remainingPages = current.Value;
 				// Sorting by UsablePages makes small containers use up their capacity before the
 				// share is set for larger ones.
-				List<SpaceAdminContainer> list = Enumerable.ToList(Enumerable.OrderBy(Enumerable.Where(this.Containers, delegate(SpaceAdminContainer c)
+				List<SpaceAdminContainer> containers = Enumerable.ToList(Enumerable.OrderBy(Enumerable.Where(this.Containers, delegate(SpaceAdminContainer c)
 				{
 					return c.Status != ObjectStatusEnum.Removed && c.Partition == dbPartitionNum;
 				}), delegate(SpaceAdminContainer c)
 				{
 					return c.UsablePages;
 				}));
-				if (list.Count != 0)
+				if (containers.Count != 0)
 				{
-					long num2 = num / (long)list.Count;
-					for (int i = 0; i < list.Count; i++)
+					long sharePerContainer = remainingPages / (long)containers.Count;
+					for (int i = 0; i < containers.Count; i++)
 					{
-						SpaceAdminContainer spaceAdminContainer = list[i];
-						if (spaceAdminContainer.UsablePages > num2)
+						SpaceAdminContainer spaceAdminContainer = containers[i];
+						if (spaceAdminContainer.UsablePages > sharePerContainer)
 						{
-							spaceAdminContainer.UsedPages = num2;
-							num -= spaceAdminContainer.UsedPages;
+							spaceAdminContainer.UsedPages = sharePerContainer;
+							remainingPages -= spaceAdminContainer.UsedPages;
 						}
 						else
 						{
 							spaceAdminContainer.UsedPages = spaceAdminContainer.UsablePages;
-							num -= spaceAdminContainer.UsedPages;
-							int num3 = list.Count - i - 1;
-							if (num3 != 0)
+							remainingPages -= spaceAdminContainer.UsedPages;
+							int containersLeft = containers.Count - i - 1;
+							if (containersLeft != 0)
 							{
-								num2 = num / (long)num3;
+								sharePerContainer = remainingPages / (long)containersLeft;
 							}
 						}
 					}
 					// Pages left over from integer division go one each to containers in ID order,
 					// without checking their capacity.
-					long num4 = num % (long)list.Count;
-					if (num4 > 0L)
+					long leftoverPages = remainingPages % (long)containers.Count;
+					if (leftoverPages > 0L)
 					{
-						foreach (SpaceAdminContainer current2 in Enumerable.OrderBy(list, delegate(SpaceAdminContainer c)
+						foreach (SpaceAdminContainer container in Enumerable.OrderBy(containers, delegate(SpaceAdminContainer c)
 						{
 							return c.ID;
 						}))
 						{
-							current2.UsedPages += 1L;
-							num4 -= 1L;
-							if (num4 == 0L)
+							container.UsedPages += 1L;
+							leftoverPages -= 1L;
+							if (leftoverPages == 0L)
 							{
 								break;
 							}

@@ -58,47 +58,47 @@ namespace Quest.Toad.DB2.SpaceAdmin
         public string Format(string format, object arg, IFormatProvider formatProvider)
 		{
 			string result = Convert.ToString(arg);
-			decimal num;
-            decimal num2 = decimal.Zero;
-			if (decimal.TryParse(result, out num))
+			decimal pages;
+            decimal unitValue = decimal.Zero;
+			if (decimal.TryParse(result, out pages))
 			{
-				if (num < decimal.Zero)
+				if (pages < decimal.Zero)
 				{
-					num = decimal.Zero;
+					pages = decimal.Zero;
 				}
                 switch (m_unit)
 				{
                     case SpaceAdminUnitEnum.Bytes:
-                        num2 = num * this.PageSize;
+                        unitValue = pages * this.PageSize;
 						break;
                     case SpaceAdminUnitEnum.Kilobytes:
-                        num2 = num * this.PageSize / 1024m;
+                        unitValue = pages * this.PageSize / 1024m;
 						break;
                     case SpaceAdminUnitEnum.Megabytes:
-                        num2 = num * this.PageSize / 1024m / 1024m;
+                        unitValue = pages * this.PageSize / 1024m / 1024m;
 						break;
                     case SpaceAdminUnitEnum.Gigabytes:
-                        num2 = num * this.PageSize / 1024m / 1024m / 1024m;
+                        unitValue = pages * this.PageSize / 1024m / 1024m / 1024m;
 						break;
                     case SpaceAdminUnitEnum.Pages:
-                        if (num >= 0m)
+                        if (pages >= 0m)
                         {
-                            num2 = num;
+                            unitValue = pages;
                         }
                         else
                         {
-                            num2 = 0m;
+                            unitValue = 0m;
                         }
 						break;
 				}
 			}
             if (m_unit == SpaceAdminUnitEnum.Megabytes || m_unit == SpaceAdminUnitEnum.Gigabytes)
 			{
-				result = string.Format("{0:n3}", num2);
+				result = string.Format("{0:n3}", unitValue);
 			}
 			else
 			{
-				result = string.Format("{0:n0}", num2);
+				result = string.Format("{0:n0}", unitValue);
 			}
 			return result;
 		}
@@ -116,19 +116,19 @@ namespace Quest.Toad.DB2.SpaceAdmin
                 switch (this.Unit)
                 {
                     case SpaceAdminUnitEnum.Bytes:
-                        dValue = (decimal)value / (decimal)pagesize;
+                        dValue = value / (decimal)pagesize;
                         break;
                     case SpaceAdminUnitEnum.Kilobytes:
-                        dValue = (decimal)value * 1024m / (decimal)pagesize;
+                        dValue = value * 1024m / (decimal)pagesize;
                         break;
                     case SpaceAdminUnitEnum.Megabytes:
-                        dValue = (decimal)value * 1024m * 1024m / (decimal)pagesize;
+                        dValue = value * 1024m * 1024m / (decimal)pagesize;
                         break;
                     case SpaceAdminUnitEnum.Gigabytes:
-                        dValue = (decimal)value * 1024m * 1024m * 1024m / (decimal)pagesize;
+                        dValue = value * 1024m * 1024m * 1024m / (decimal)pagesize;
                         break;
                     case SpaceAdminUnitEnum.Pages:
-                        dValue = (decimal)value;
+                        dValue = value;
                         break;
                 }
             }

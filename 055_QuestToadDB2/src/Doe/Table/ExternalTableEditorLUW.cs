@@ -796,13 +796,13 @@ namespace Quest.Toad.DB2.Doe.Table
 								tableColumn.InlineLength = column.InlineLength;
 								break;
 							case DataTypeInd.Structured:
-								StructuredTypeTrl str;
+								StructuredTypeTrl structuredTypeTrl;
 								m_tableProperties.FindStructuredTypeTrls(Connection, customOwner, customName,
-								                                         out distTrl,out crule, out str);
+								                                         out distTrl,out crule, out structuredTypeTrl);
 								if (crule != null)
 								{
 									tableColumn.StructuredTypeSchema = crule;
-									tableColumn.StructuredTypeName = str;
+									tableColumn.StructuredTypeName = structuredTypeTrl;
 								}
 
 
@@ -1289,12 +1289,12 @@ namespace Quest.Toad.DB2.Doe.Table
 
 		void propertyGrid_PropertyValueChanged(object s, PropertyValueChangedEventArgs e)
 		{
-			GridItem item = e.ChangedItem;
-			switch (item.Label)
+			GridItem changedItem = e.ChangedItem;
+			switch (changedItem.Label)
 			{
 				case "Cycle":
-					bool val = (bool)item.Value;
-					this.tabpageTablespace.PageVisible = val;
+					bool cycle = (bool)changedItem.Value;
+					this.tabpageTablespace.PageVisible = cycle;
 					break;
 			}
 		}

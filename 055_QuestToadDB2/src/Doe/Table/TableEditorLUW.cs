@@ -1226,11 +1226,11 @@ namespace Quest.Toad.DB2.Doe.Table
 
                 if (column.DatalinkFeatures != null)
                 {
-                    string s = column.DatalinkFeatures.Trim();
+                    string datalinkFeatures = column.DatalinkFeatures.Trim();
                     DBTypeOptions options = new DBTypeOptions(tableColumn.TypeSchema, tableColumn.DataType);
                     // File-link control is true only for an exact match on the trimmed option
                     // string. Every other value sets it false.
-                    options.IsFileLinkControl = (s == "UNNFFNN") ? BoolOptionValues.True : BoolOptionValues.False;
+                    options.IsFileLinkControl = (datalinkFeatures == "UNNFFNN") ? BoolOptionValues.True : BoolOptionValues.False;
                     tableColumn.TypeOptions = options;
                 }
 
