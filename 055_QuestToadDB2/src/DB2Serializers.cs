@@ -96,8 +96,8 @@ namespace Quest.Toad.DB2
 
                     // The length is written before the bytes so Deserialize knows how many to
                     // read; an empty array writes 0 and reads back as an empty value.
-                    outStream.Write((int)data.Length);
-                    outStream.Write((byte[])data, 0, data.Length);
+                    outStream.Write(data.Length);
+                    outStream.Write(data, 0, data.Length);
                 }
             }
 
@@ -152,8 +152,8 @@ namespace Quest.Toad.DB2
 				{
 					byte[] data = value.Value;
 					
-					outStream.Write((int)data.Length);
-					outStream.Write((byte[])data, 0, data.Length);
+					outStream.Write(data.Length);
+					outStream.Write(data, 0, data.Length);
 				}
             }
 
@@ -260,7 +260,7 @@ namespace Quest.Toad.DB2
                     outStream.Write((byte)3);
                     // ToBinary keeps the DateTime Kind along with the ticks, and FromBinary
                     // restores both.
-                    outStream.Write((long)value.Value.ToBinary());
+                    outStream.Write(value.Value.ToBinary());
                 }
             }
 
@@ -858,7 +858,7 @@ namespace Quest.Toad.DB2
                 }
     
                 outStream.Write((byte)3);
-                outStream.Write((long)value.Value.ToBinary());
+                outStream.Write(value.Value.ToBinary());
             }
 
             return true;
@@ -933,14 +933,14 @@ namespace Quest.Toad.DB2
 
                     // Precision can be zero so we must encode timestamp and precision
                     // independantly.
-                    outStream.Write((long)value.DTValue.ToBinary());
-                    outStream.Write((int)value.Precision);
+                    outStream.Write(value.DTValue.ToBinary());
+                    outStream.Write(value.Precision);
                     outStream.Write(Convert.ToInt64(value.PicoSeconds));
                 }
                 else // Offset.HasValue
                 {
                     outStream.Write((byte)4);
-                    outStream.Write((long)value.DTValue.ToBinary());
+                    outStream.Write(value.DTValue.ToBinary());
                     // The offset is written as its TimeSpan string, for example "05:30:00", and
                     // parsed back on read.
                     outStream.Write(value.Offset.Value.ToString());
@@ -997,7 +997,7 @@ namespace Quest.Toad.DB2
                 else
                 {
                     outStream.Write((byte)3);
-                    outStream.Write((long)value.DTValue.ToBinary());
+                    outStream.Write(value.DTValue.ToBinary());
                 }
             }
 

@@ -328,7 +328,7 @@ namespace Quest.Toad.DB2.Dov
 		private void updateMemoAndExplain(int focusedRowHandle)
 		{
 			int index = -1;
-			string text = string.Empty;
+			string memoText = string.Empty;
 			if (focusedRowHandle >= 0)
 			{
 				ColumnView view = grid.GridView;
@@ -344,7 +344,7 @@ namespace Quest.Toad.DB2.Dov
 					// previous statement and section numbers stay in place.
 					if ((index = source.Columns.IndexOf(memoColumn)) >= 0)
 					{
-						text = row[index].ToString();
+						memoText = row[index].ToString();
 						m_StmtNo = row["STMTNO"].ToString();
 						m_SectNo = row["SECTNO"].ToString();
 					}
@@ -352,7 +352,7 @@ namespace Quest.Toad.DB2.Dov
 			}
 			// This assigns the editor text and tests it in one step. An empty statement clears the
 			// plan instead of explaining nothing.
-			if ((editorControl.Editor.Text = text).Length > 0)
+			if ((editorControl.Editor.Text = memoText).Length > 0)
 				this.displayExplainStatements();
 			else
                 explainPlanControl.Clear();
@@ -609,8 +609,7 @@ namespace Quest.Toad.DB2.Dov
                 extraVal = new string[] { parser.Extra[0], parser.Extra[1] };
             }
             parser.Extra = extraVal;
-            ITrl objectTrl = TrlScheme.CreateTrl(parser.Trl, this.trl.Connection);
-            return objectTrl;
+            return TrlScheme.CreateTrl(parser.Trl, this.trl.Connection);
         }
 
         public static void OptimizeIt(object sender, ItemClickEventArgs e)
@@ -633,11 +632,11 @@ namespace Quest.Toad.DB2.Dov
                         int index = -1;
                         if ((index = dataBindedRow.Table.Columns.IndexOf(pvc.memoColumn)) >= 0)
                         {
-                            string text = dataBindedRow[index].ToString();
+                            string statement = dataBindedRow[index].ToString();
                             // The first statement gets no delimiter in front of it.
                             if (!string.IsNullOrEmpty(tuningCode))
                                 tuningCode += endDelim;
-                            tuningCode += text;
+                            tuningCode += statement;
                         }
                     }
 

@@ -48,8 +48,8 @@ namespace Quest.Toad.DB2.Types
         {
             if (obj is DB2ToadDecimal)
             {
-                DB2ToadDecimal typeOCHangeforCaseAfterCase = (DB2ToadDecimal)obj;
-                return this.CompareTo(typeOCHangeforCaseAfterCase);
+                DB2ToadDecimal otherDecimal = (DB2ToadDecimal)obj;
+                return this.CompareTo(otherDecimal);
             }
             else if (obj is DB2ToadDecimalFloat)
             {

@@ -96,9 +96,9 @@ namespace Quest.Toad.DB2.Types
         {
             if (obj is DB2ToadDecimalFloat)
             {
-                DB2ToadDecimalFloat typeOCHangeforCaseAfterCase = (DB2ToadDecimalFloat)obj;
+                DB2ToadDecimalFloat otherFloat = (DB2ToadDecimalFloat)obj;
                 int val1Power = GetPower(Value);
-                int val2Power = GetPower(typeOCHangeforCaseAfterCase.Value);
+                int val2Power = GetPower(otherFloat.Value);
 
                 if (val1Power != val2Power )
                 {
@@ -112,8 +112,8 @@ namespace Quest.Toad.DB2.Types
                     // falling through to the text comparison.
                     try
                     {
-                        if (_value.Precision <= 29 && typeOCHangeforCaseAfterCase.Value.Precision <= 29)
-                            return _value.Value.CompareTo(typeOCHangeforCaseAfterCase.Value.Value);
+                        if (_value.Precision <= 29 && otherFloat.Value.Precision <= 29)
+                            return _value.Value.CompareTo(otherFloat.Value.Value);
                     }
                     catch (DB2TruncateException)
                     {
@@ -124,7 +124,7 @@ namespace Quest.Toad.DB2.Types
                         // Ignore.
                     }
                     // toString must be used since the precision may be > 29 and trying to get a exceded value causes exception.
-                    return CompareDecimalsByParts(_value, typeOCHangeforCaseAfterCase.Value);
+                    return CompareDecimalsByParts(_value, otherFloat.Value);
                 }
                 return 0; // values are the same
             }

@@ -47,13 +47,13 @@ namespace Quest.Toad.DB2.Types
                 }
                 // A leading "24" is replaced so that TimeSpan reads it as one day. For example,
                 // "24:00:00" becomes "1.00:00:00", which is a TimeSpan of 24 hours.
-                string str2 = str;
+                string timeText = str;
                 // need to fix a weird db2 bug - it only accepts 24.00 as that time, not 00.0
                 if (str.StartsWith("24")) // need to add value before . so TimeSpan can read the value
                 {
-                    str2 = "1.00" + str.Substring(2);
+                    timeText = "1.00" + str.Substring(2);
                 }
-                time = TimeSpan.Parse(str2);
+                time = TimeSpan.Parse(timeText);
             }
             catch
             {
@@ -90,12 +90,12 @@ namespace Quest.Toad.DB2.Types
         {
             if (obj is DB2ToadTime)
             {
-                DB2ToadTime typeOCHangeforCaseAfterCase = (DB2ToadTime)obj;
+                DB2ToadTime otherTime = (DB2ToadTime)obj;
 
-                if (this.IsNull || typeOCHangeforCaseAfterCase.IsNull)
-                    return (this.IsNull ? 0 : 1) - (typeOCHangeforCaseAfterCase.IsNull ? 0 : 1);
+                if (this.IsNull || otherTime.IsNull)
+                    return (this.IsNull ? 0 : 1) - (otherTime.IsNull ? 0 : 1);
 
-                return this.time.Value.CompareTo(typeOCHangeforCaseAfterCase.time.Value);
+                return this.time.Value.CompareTo(otherTime.time.Value);
             }
             throw new System.InvalidCastException("Invalid type " + obj.GetType() + " in comparison");
         }
@@ -129,8 +129,8 @@ namespace Quest.Toad.DB2.Types
                 string dtS = str.Substring(2).Trim();
                 if (!string.IsNullOrEmpty(dtS))
                 {
-                    char[] s = { '/', '-', '.', ':', ' ' };
-                    string[] bits = dtS.Split(s);
+                    char[] separators = { '/', '-', '.', ':', ' ' };
+                    string[] bits = dtS.Split(separators);
                     if (bits.Length >= 1 && bits[0] == "0")
                     {
                         str = "24" + dtS.Substring(1);

@@ -70,12 +70,12 @@ namespace Quest.Toad.DB2.Types
             get
             {
                 // Use 10000000000000,STRING TYPE OF "PicoSeconds",BECAUSE "m_fraction" MAY LOSE "0"
-                string s = this.Fraction;
+                string padded = this.Fraction;
                 for (int i = 0; i < 12 - this.Fraction.Length; i++)
                 {
-                    s += "0";
+                    padded += "0";
                 }
-                return s;
+                return padded;
             }
         }
 
@@ -169,9 +169,9 @@ namespace Quest.Toad.DB2.Types
                 }
                 bool parsePerformedAndSuccessFul = false;
                 // Used to split timezone and datetime, contains condition that aviod other case which contains "-" for example:"-0001-11-30-00.00.00.000000000000"
-                string str2 = str;
+                string timestampText = str;
                 char[] separator = new char[] { '/', '-', '.', ':', ' ' };
-                string[] splitSTR = str2.Split(separator, StringSplitOptions.RemoveEmptyEntries);
+                string[] splitSTR = timestampText.Split(separator, StringSplitOptions.RemoveEmptyEntries);
                 // First attempt - Parse as DB2TimeStamp
                 try
                 {
@@ -252,9 +252,9 @@ namespace Quest.Toad.DB2.Types
                         // 23.34.343.000099001055+08:00
                         if (ConvertToPicoseconds(splitSTR[splitSTR.Length - 1]) > 0)
                         {
-                            string s = TrimTimeZone(splitSTR[splitSTR.Length - 1]);
+                            string trimmedFraction = TrimTimeZone(splitSTR[splitSTR.Length - 1]);
 
-                            m_fraction = s;
+                            m_fraction = trimmedFraction;
                         }
                     }
                 }
@@ -334,9 +334,7 @@ namespace Quest.Toad.DB2.Types
             decimal.TryParse(secondFraction, out Time);
             // A negative exponent scales up: with 6 digits the divisor is 10^-6, so "123456" gives
             // 123456000000.
-            decimal timeOfRaise = Time / (decimal)Math.Pow(10, result);
-
-            return timeOfRaise;
+            return Time / (decimal)Math.Pow(10, result);
         }
         /// <summary>
         /// Cuts the fraction at the first '+', or else at the first '-', so "000099001055+08:00"
@@ -344,11 +342,10 @@ namespace Quest.Toad.DB2.Types
         /// </summary>
         private static string TrimTimeZone(string secondFraction)
         {
-            bool config = secondFraction.Contains("+") || secondFraction.Contains("-");
-            if (config)
+            if (secondFraction.Contains("+") || secondFraction.Contains("-"))
             {
-                int i = secondFraction.IndexOf("+") != -1 ? secondFraction.IndexOf("+") : secondFraction.IndexOf("-"); // TS-4737 -; TS-3117 +
-                secondFraction = secondFraction.Substring(0, i);
+                int cutAt = secondFraction.IndexOf("+") != -1 ? secondFraction.IndexOf("+") : secondFraction.IndexOf("-"); // TS-4737 -; TS-3117 +
+                secondFraction = secondFraction.Substring(0, cutAt);
             }
             return secondFraction;
         }
@@ -404,12 +401,12 @@ namespace Quest.Toad.DB2.Types
         {
             if (obj is DB2ToadTimeStamp)
             {
-                DB2ToadTimeStamp c = (DB2ToadTimeStamp)obj;
-                if (IsNull || c.IsNull)
-                    return (IsNull ? 0 : 1) - (c.IsNull ? 0 : 1);
-                int compare = GetDateTimeOffset().CompareTo(c.GetDateTimeOffset());
+                DB2ToadTimeStamp other = (DB2ToadTimeStamp)obj;
+                if (IsNull || other.IsNull)
+                    return (IsNull ? 0 : 1) - (other.IsNull ? 0 : 1);
+                int compare = GetDateTimeOffset().CompareTo(other.GetDateTimeOffset());
                 if (compare == 0)
-                    compare = m_fraction.CompareTo(c.m_fraction);
+                    compare = m_fraction.CompareTo(other.m_fraction);
                 return compare;
             }
             else

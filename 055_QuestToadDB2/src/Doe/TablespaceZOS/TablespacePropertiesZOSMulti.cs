@@ -103,15 +103,15 @@ namespace Quest.Toad.DB2.Doe.TablespaceZOS
 			private StandardValuesCollection GetBufferpools(TablespacePropertiesZOSMulti props)
 			{
 
-				var 	t 		= props.Connection.TypeTrl;
-				var 	trLoc	= t.Location + "BUFFERPOOL";
-				var 	list	= new BufferPoolListTrl(trLoc, props.Connection);
+				var 	typeTrl 		= props.Connection.TypeTrl;
+				var 	trLoc	= typeTrl.Location + "BUFFERPOOL";
+				var 	bufferPoolListTrl	= new BufferPoolListTrl(trLoc, props.Connection);
 				// Unchanged goes first so the user can always pick "leave alone" again after
 				// choosing a pool.
-				var 	list2	= new List<string> { GlobalString.Unchanged };
-				list2.AddRange(list.GetTrls().Select((trl) => (trl.Name)).ToList());
+				var 	bufferPoolNames	= new List<string> { GlobalString.Unchanged };
+				bufferPoolNames.AddRange(bufferPoolListTrl.GetTrls().Select((trl) => (trl.Name)).ToList());
 
-				return new StandardValuesCollection(list2);
+				return new StandardValuesCollection(bufferPoolNames);
 			}
 
 			private StandardValuesCollection GetSegmentSizes(TablespacePropertiesZOSMulti props)

@@ -102,12 +102,12 @@ namespace Quest.Toad.DB2.Trl.View
 				viewTrl.ShowSchema = true;
 			}
 			// V maps to a plain view and W to a typed view; any other code is shown as it stands.
-			string text = row["TYPE"].ToString();
-			if (text == "V")
+			string typeCode = row["TYPE"].ToString();
+			if (typeCode == "V")
 			{
 				viewTrl.Type = GlobalString.View;
 			}
-			else if (text == "W")
+			else if (typeCode == "W")
 			{
 				viewTrl.Type = GlobalString.TypedView;
 			}
@@ -244,30 +244,30 @@ namespace Quest.Toad.DB2.Trl.View
 		{
 			get
 			{
-				List<TrlExtraColumn> list = new List<TrlExtraColumn>();
+				List<TrlExtraColumn> extraColumns = new List<TrlExtraColumn>();
 				if (this.Connection.Type == "DB2")
 				{
-					list.Add(new SimpleExtraColumn(DB2Captions.Schema, "1", false));
-					list.Add(new SimpleExtraColumn(DB2Captions.Definer, "2", false));
-					list.Add(new SimpleExtraColumn(Global.GetString("Check Option"), "3", false));
-					list.Add(new SimpleExtraColumn(Global.GetString("Read Only"), "4", false));
-					list.Add(new SimpleExtraColumn(DB2Captions.Valid, "5", false));
-					list.Add(new SimpleExtraColumn(DB2Captions.Qualifier, "6", false));
-					list.Add(new SimpleExtraColumn(DB2Captions.FunctionPath, "7", false));
-					list.Add(new SimpleExtraColumn(DB2Captions.Created, "8", false));
-					list.Add(new SimpleExtraColumn(DB2Captions.Remarks, "9", false));
+					extraColumns.Add(new SimpleExtraColumn(DB2Captions.Schema, "1", false));
+					extraColumns.Add(new SimpleExtraColumn(DB2Captions.Definer, "2", false));
+					extraColumns.Add(new SimpleExtraColumn(Global.GetString("Check Option"), "3", false));
+					extraColumns.Add(new SimpleExtraColumn(Global.GetString("Read Only"), "4", false));
+					extraColumns.Add(new SimpleExtraColumn(DB2Captions.Valid, "5", false));
+					extraColumns.Add(new SimpleExtraColumn(DB2Captions.Qualifier, "6", false));
+					extraColumns.Add(new SimpleExtraColumn(DB2Captions.FunctionPath, "7", false));
+					extraColumns.Add(new SimpleExtraColumn(DB2Captions.Created, "8", false));
+					extraColumns.Add(new SimpleExtraColumn(DB2Captions.Remarks, "9", false));
 				}
 				else if (this.Connection.Type == "DB2ZOS")
 				{
-					list.Add(new SimpleExtraColumn(DB2Captions.Schema, "1", false));
-					list.Add(new SimpleExtraColumn(DB2Captions.Definer, "2", false));
-					list.Add(new SimpleExtraColumn(Global.GetString("Check Option"), "3", false));
-					list.Add(new SimpleExtraColumn(DB2Captions.Valid, "4", false));
-					list.Add(new SimpleExtraColumn(Global.GetString("Path Schemas"), "5", false));
-					list.Add(new SimpleExtraColumn(DB2Captions.Created, "6", false));
-					list.Add(new SimpleExtraColumn(DB2Captions.Remarks, "7", false));
+					extraColumns.Add(new SimpleExtraColumn(DB2Captions.Schema, "1", false));
+					extraColumns.Add(new SimpleExtraColumn(DB2Captions.Definer, "2", false));
+					extraColumns.Add(new SimpleExtraColumn(Global.GetString("Check Option"), "3", false));
+					extraColumns.Add(new SimpleExtraColumn(DB2Captions.Valid, "4", false));
+					extraColumns.Add(new SimpleExtraColumn(Global.GetString("Path Schemas"), "5", false));
+					extraColumns.Add(new SimpleExtraColumn(DB2Captions.Created, "6", false));
+					extraColumns.Add(new SimpleExtraColumn(DB2Captions.Remarks, "7", false));
 				}
-				return list;
+				return extraColumns;
 			}
 		}
 		/// <summary>
@@ -295,51 +295,51 @@ namespace Quest.Toad.DB2.Trl.View
 			{
 				this.rowReplace = new Dictionary<string, int>();
 				FastTable table = args.Table;
-				int num;
-				if ((num = table.Columns.IndexOf("VIEWCHECK")) >= 0)
+				int columnIndex;
+				if ((columnIndex = table.Columns.IndexOf("VIEWCHECK")) >= 0)
 				{
-					this.rowReplace.Add("VIEWCHECK", num);
+					this.rowReplace.Add("VIEWCHECK", columnIndex);
 				}
 				// READONLY and VALID are only rewritten on LUW; z/OS already yields Valid as text
 				// from its query.
 				if (this.Connection.Type == "DB2")
 				{
-					if ((num = table.Columns.IndexOf("READONLY")) >= 0)
+					if ((columnIndex = table.Columns.IndexOf("READONLY")) >= 0)
 					{
-						this.rowReplace.Add("READONLY", num);
+						this.rowReplace.Add("READONLY", columnIndex);
 					}
-					if ((num = table.Columns.IndexOf("VALID")) >= 0)
+					if ((columnIndex = table.Columns.IndexOf("VALID")) >= 0)
 					{
-						this.rowReplace.Add("VALID", num);
+						this.rowReplace.Add("VALID", columnIndex);
 					}
 				}
 			}
 			if (this.Connection.Type == "DB2ZOS")
 			{
-				int num;
-				if (this.rowReplace.TryGetValue("VIEWCHECK", out num))
+				int columnIndex;
+				if (this.rowReplace.TryGetValue("VIEWCHECK", out columnIndex))
 				{
-					data[num] = DBUtil.ReplaceColumnValue(data[num].ToString().TrimEnd(new char[0]), ViewListTrl.ZOS_CheckValues, ViewListTrl.DB2_CheckSubst);
+					data[columnIndex] = DBUtil.ReplaceColumnValue(data[columnIndex].ToString().TrimEnd(new char[0]), ViewListTrl.ZOS_CheckValues, ViewListTrl.DB2_CheckSubst);
 					// On z/OS only the check column is rewritten, so the row is done.
 					return;
 				}
 			}
 			else
 			{
-				int num;
-				if (this.rowReplace.TryGetValue("VIEWCHECK", out num))
+				int columnIndex;
+				if (this.rowReplace.TryGetValue("VIEWCHECK", out columnIndex))
 				{
 					// Values are trimmed first because catalog codes may carry padding; codes
 					// missing from the list go to ReplaceColumnValue unchanged.
-					data[num] = DBUtil.ReplaceColumnValue(data[num].ToString().TrimEnd(new char[0]), ViewListTrl.LUW_CheckValues, ViewListTrl.DB2_CheckSubst);
+					data[columnIndex] = DBUtil.ReplaceColumnValue(data[columnIndex].ToString().TrimEnd(new char[0]), ViewListTrl.LUW_CheckValues, ViewListTrl.DB2_CheckSubst);
 				}
-				if (this.rowReplace.TryGetValue("READONLY", out num))
+				if (this.rowReplace.TryGetValue("READONLY", out columnIndex))
 				{
-					data[num] = DBUtil.ReplaceColumnValue(data[num].ToString().TrimEnd(new char[0]), ViewListTrl.YesNoValues, ViewListTrl.YesNoSubst);
+					data[columnIndex] = DBUtil.ReplaceColumnValue(data[columnIndex].ToString().TrimEnd(new char[0]), ViewListTrl.YesNoValues, ViewListTrl.YesNoSubst);
 				}
-				if (this.rowReplace.TryGetValue("VALID", out num))
+				if (this.rowReplace.TryGetValue("VALID", out columnIndex))
 				{
-					data[num] = DBUtil.ReplaceColumnValue(data[num].ToString().TrimEnd(new char[0]), ViewListTrl.LUW_ValidValues, ViewListTrl.YesNoSubst);
+					data[columnIndex] = DBUtil.ReplaceColumnValue(data[columnIndex].ToString().TrimEnd(new char[0]), ViewListTrl.LUW_ValidValues, ViewListTrl.YesNoSubst);
 				}
 			}
 		}
