@@ -1691,7 +1691,7 @@ namespace Quest.Toad.SAP
             insertStatement.AppendFormat("insert into {0} (", tableName);
             int rowsToExecute = 0;
             ColumnInfo[] columns = ImportData.BuildColumnList(this, fastTable, insertStatement, Scheme);
-            string statement1 = insertStatement.ToString();
+            string insertHeader = insertStatement.ToString();
             insertStatement.Append(") ");
             int startOfSelect = insertStatement.Length;
             const int maxBatch = 1000;
@@ -1768,7 +1768,7 @@ namespace Quest.Toad.SAP
                 rowsToExecute++;
                 if (rowsToExecute >= maxBatch || insertStatement.Length > MAX_BATCH_LEN)
                 {
-                    ExecuteBatchSA(dbConnection, insertStatement.ToString(), ref imported, rowsToExecute, statement1);
+                    ExecuteBatchSA(dbConnection, insertStatement.ToString(), ref imported, rowsToExecute, insertHeader);
                     rowsToExecute = 0;
                 }
             }
@@ -1776,7 +1776,7 @@ namespace Quest.Toad.SAP
             // Execute anything remaining
             if (rowsToExecute > 0)
             {
-                ExecuteBatchSA(dbConnection, insertStatement.ToString(), ref imported, rowsToExecute, statement1);
+                ExecuteBatchSA(dbConnection, insertStatement.ToString(), ref imported, rowsToExecute, insertHeader);
             }
         }
 
@@ -1818,7 +1818,7 @@ namespace Quest.Toad.SAP
             int rowsToExecute = 0;
             ColumnInfo[] columns = ImportData.BuildColumnList(this, fastTable, columnList, Scheme);
             insertStatement.Append(columnList.ToString());
-            string statement1 = insertStatement.ToString();
+            string insertHeader = insertStatement.ToString();
             insertStatement.Append(") values ");
             int startOfValues = insertStatement.Length;
             const int maxBatch = 1000;
@@ -1900,7 +1900,7 @@ namespace Quest.Toad.SAP
                 rowsToExecute++;
                 if (rowsToExecute >= maxBatch || insertStatement.Length > MAX_BATCH_LEN)
                 {
-                    ExecuteBatchAse(dbConnection, insertStatement.ToString(), ref imported, rowsToExecute, statement1);
+                    ExecuteBatchAse(dbConnection, insertStatement.ToString(), ref imported, rowsToExecute, insertHeader);
                     rowsToExecute = 0;
                 }
             }
@@ -1908,7 +1908,7 @@ namespace Quest.Toad.SAP
             // Execute anything remaining
             if (rowsToExecute > 0)
             {
-                ExecuteBatchAse(dbConnection, insertStatement.ToString(), ref imported, rowsToExecute, statement1);
+                ExecuteBatchAse(dbConnection, insertStatement.ToString(), ref imported, rowsToExecute, insertHeader);
             }
         }
 
@@ -3455,10 +3455,10 @@ namespace Quest.Toad.SAP
             {
                 try
                 {
-                        IDataReader reader1 = Query("SELECT @@version", null);
-                        reader1.Read();
-                        ExactServerVersion= reader1.GetString(0);
-                        reader1.Close();   
+                        IDataReader versionReader = Query("SELECT @@version", null);
+                        versionReader.Read();
+                        ExactServerVersion= versionReader.GetString(0);
+                        versionReader.Close();   
                 }
                 catch
                 {
@@ -3490,41 +3490,41 @@ namespace Quest.Toad.SAP
                         {
                             continue;
                         }
-                        IDbConnection connection1 = adapter.SelectCommand.Connection;
+                        IDbConnection selectConnection = adapter.SelectCommand.Connection;
                         IDataParameterCollection parameters = adapter.SelectCommand.Parameters;
                         // Key columns are derived on a second adapter over a separate connection,
                         // so building the commands never disturbs the connection reading the grid.
-                        ToadDataAdapter adapter2 = Adapter(adapter.SelectCommand.CommandText, parameters);
+                        ToadDataAdapter helperAdapter = Adapter(adapter.SelectCommand.CommandText, parameters);
                         if (Capabilities.ReadStartsTransaction)
                         {
                             // Providers whose reads open a transaction have it rolled back on the
                             // helper connection before it is reused.
-                            RollbackConnection(adapter2.DbDataAdapter.SelectCommand.Connection);
+                            RollbackConnection(helperAdapter.DbDataAdapter.SelectCommand.Connection);
                         }
 
-                        IDbConnection connection3 = adapter2.DbDataAdapter.SelectCommand.Connection;
+                        IDbConnection helperConnection = helperAdapter.DbDataAdapter.SelectCommand.Connection;
                         // The helper connection is moved to the same database as the reading
                         // connection, so unqualified table names resolve the same way.
-                        if (adapter is AseDataAdapter && !connection3.Database.Equals(connection1.Database))
+                        if (adapter is AseDataAdapter && !helperConnection.Database.Equals(selectConnection.Database))
                         {
-                            connection3.ChangeDatabase(connection1.Database);
+                            helperConnection.ChangeDatabase(selectConnection.Database);
                         }
                         if (!(adapter is SADataAdapter))
                         {
-                            adapter2.DbDataAdapter.SelectCommand = new AseCommand(adapter.SelectCommand.CommandText, (AseConnection)connection3);
+                            helperAdapter.DbDataAdapter.SelectCommand = new AseCommand(adapter.SelectCommand.CommandText, (AseConnection)helperConnection);
                         }
                         foreach (IDataParameter parameter in adapter.SelectCommand.Parameters)
                         {
-                            adapter2.DbDataAdapter.SelectCommand.Parameters.Add(parameter);
+                            helperAdapter.DbDataAdapter.SelectCommand.Parameters.Add(parameter);
                         }
 
-                        object syncObj = SyncObject(connection3);
+                        object syncObj = SyncObject(helperConnection);
                         Lock.Acquire(syncObj);
                         try
                         {
                             if (adapter is AseDataAdapter)
                             {
-                                using (AseCommandBuilder builder = new AseCommandBuilder((AseDataAdapter)adapter2.DbDataAdapter))
+                                using (AseCommandBuilder builder = new AseCommandBuilder((AseDataAdapter)helperAdapter.DbDataAdapter))
                                 {
                                     // With SetAllValues false, only changed columns are written.
                                     // With OverwriteChanges, the WHERE clause uses keys only, so
@@ -3539,7 +3539,7 @@ namespace Quest.Toad.SAP
                             }
                             if (adapter is SADataAdapter)
                             {
-                                using (SACommandBuilder builder = new SACommandBuilder((SADataAdapter)adapter2.DbDataAdapter))
+                                using (SACommandBuilder builder = new SACommandBuilder((SADataAdapter)helperAdapter.DbDataAdapter))
                                 {
                                     builder.SetAllValues = false;
                                     builder.ConflictOption = ConflictOption.OverwriteChanges;
@@ -3957,31 +3957,31 @@ and l.login_option_name= 'password_grace_time'", (ConnectOptions.UserName ?? str
             AseException aseException = exception.InnerException as AseException;
             if (aseException?.Errors != null && aseException.Errors.Count > 0)
             {
-                int num = aseException.Errors[0].MessageNumber;
-                int num2 = aseException.Errors[0].LineNum;
+                int messageNumber = aseException.Errors[0].MessageNumber;
+                int lineNumber = aseException.Errors[0].LineNum;
                 string serverName = aseException.Errors[0].ServerName;
                 int state = aseException.Errors[0].State;
                 int severity = aseException.Errors[0].Severity;
                 if(!string.IsNullOrEmpty(retString))
-                    retString = string.Format("Msg {0}, Level {1}, State {2}, Server {3}, Line {4} - ", new object[] { num, severity, state, serverName, num2 }) + retString;
+                    retString = string.Format("Msg {0}, Level {1}, State {2}, Server {3}, Line {4} - ", new object[] { messageNumber, severity, state, serverName, lineNumber }) + retString;
             }
             
             if (!string.IsNullOrEmpty(retString))
             {
-                string text = string.Format("{0}.{1}.{2}", Version.Major, Version.Minor, Version.Build);
+                string versionText = string.Format("{0}.{1}.{2}", Version.Major, Version.Minor, Version.Build);
                 // A build of 0 is left out of the version text. Version 15.0.1 is written as 1501
                 // in the link.
                 if (Version.Build < 1)
                 {
-                    text = string.Format("{0}.{1}", Version.Major, Version.Minor);
+                    versionText = string.Format("{0}.{1}", Version.Major, Version.Minor);
                 }
-                if (text.Equals("15.0.1"))
+                if (versionText.Equals("15.0.1"))
                 {
-                    text = "1501";
+                    versionText = "1501";
                 }
                 //{0} - displays the body text of the regular exception
                 retString = string.Format("<link> - {0}", retString);
-                link = new DatabaseVersion(text) > new DatabaseVersion("15.0") ? string.Format("http://infocenter.sybase.com/help/index.jsp?topic=/com.sybase.infocenter.help.ase.{0}/title.htm", text) : string.Format("http://infocenter.sybase.com/help/index.jsp?topic=/com.sybase.help.ase_{0}/title.htm", text);
+                link = new DatabaseVersion(versionText) > new DatabaseVersion("15.0") ? string.Format("http://infocenter.sybase.com/help/index.jsp?topic=/com.sybase.infocenter.help.ase.{0}/title.htm", versionText) : string.Format("http://infocenter.sybase.com/help/index.jsp?topic=/com.sybase.help.ase_{0}/title.htm", versionText);
 
             }
             return retString;

@@ -71,8 +71,8 @@ namespace Quest.Toad.SAP.ProcessBrowser
 		{
 			if (e.Connection is SybaseConnection && e.Connection.Provider is SybaseProvider && this.ccbeConnection.Items[e.Connection] == null)
 			{
-				CheckedListBoxItem value = new CheckedListBoxItem(e.Connection, e.Connection.Name);
-				this.ccbeConnection.Items.Add(value);
+				CheckedListBoxItem connectionItem = new CheckedListBoxItem(e.Connection, e.Connection.Name);
+				this.ccbeConnection.Items.Add(connectionItem);
 			}
 		}
 
@@ -84,9 +84,9 @@ namespace Quest.Toad.SAP.ProcessBrowser
 				this.ccbeConnection.Items.Remove(this.ccbeConnection.Items[e.Connection]);
 				// The checked items are read again after removal; an empty result means no
 				// connection is left, so monitoring is switched off and the toolbar reset.
-				string text = (string)this.ccbeConnection.GetCheckedItems();
-				this.beConnection.EditValue = text;
-				if (string.IsNullOrEmpty(text))
+				string checkedItems = (string)this.ccbeConnection.GetCheckedItems();
+				this.beConnection.EditValue = checkedItems;
+				if (string.IsNullOrEmpty(checkedItems))
 				{
 					this.MonitoringEnabled = false;
 					this.bbEnable.ImageIndex = 0x15;
@@ -131,10 +131,10 @@ namespace Quest.Toad.SAP.ProcessBrowser
 
 		private void bbEnable_ItemClick(object sender, ItemClickEventArgs e)
 		{
-			string text = (string)this.ccbeConnection.GetCheckedItems();
+			string checkedItems = (string)this.ccbeConnection.GetCheckedItems();
 			// Monitoring cannot be switched on with no connection checked, but it can always be
 			// switched off.
-			if (!this.MonitoringEnabled && string.IsNullOrEmpty(text))
+			if (!this.MonitoringEnabled && string.IsNullOrEmpty(checkedItems))
 			{
 				return;
 			}
@@ -167,10 +167,10 @@ namespace Quest.Toad.SAP.ProcessBrowser
             InternalExecute();
             // The interval is entered in seconds and the timer takes milliseconds, so 5 becomes
             // 5000; an interval of 0 leaves the timer stopped after one refresh.
-            int num = (int)((decimal)beInterval.EditValue * 1000m);
-            if (MonitoringEnabled && num > 0)
+            int intervalMs = (int)((decimal)beInterval.EditValue * 1000m);
+            if (MonitoringEnabled && intervalMs > 0)
             {
-                _timer.Interval = num;
+                _timer.Interval = intervalMs;
                 _timer.Enabled = true;
             }
         }
@@ -227,12 +227,12 @@ namespace Quest.Toad.SAP.ProcessBrowser
                 // Rows within the threshold range, ends included, turn yellow and rows above it
                 // turn red; with the default range of 50 to 80, a CPU of 80 is yellow and 80.1 is
                 // red.
-                decimal num = Convert.ToDecimal(resultGridView.GetRowCellValue(e.RowHandle, "CPU"));
-                if (num >= (decimal)cpuThreshold.Value.Minimum && num <= (decimal)cpuThreshold.Value.Maximum)
+                decimal cpu = Convert.ToDecimal(resultGridView.GetRowCellValue(e.RowHandle, "CPU"));
+                if (cpu >= (decimal)cpuThreshold.Value.Minimum && cpu <= (decimal)cpuThreshold.Value.Maximum)
                 {
                     e.Appearance.BackColor = Color.Yellow;
                 }
-                if (num > (decimal)cpuThreshold.Value.Maximum)
+                if (cpu > (decimal)cpuThreshold.Value.Maximum)
                 {
                     e.Appearance.BackColor = Color.Red;
                 }
@@ -243,41 +243,41 @@ namespace Quest.Toad.SAP.ProcessBrowser
         {
             if (e.MenuType == GridMenuType.Row)
             {
-                string text = (string)resultGridView.GetRowCellValue(resultGridView.FocusedRowHandle, "Connection");
+                string connectionName = (string)resultGridView.GetRowCellValue(resultGridView.FocusedRowHandle, "Connection");
                 e.Menu.Items.Clear();
-                DXMenuItem item = new DXMenuItem("Kill Process", KillProcess, Global.ImageList.Images[152]);
-                e.Menu.Items.Add(item);
+                DXMenuItem killItem = new DXMenuItem("Kill Process", KillProcess, Global.ImageList.Images[152]);
+                e.Menu.Items.Add(killItem);
                 // The force option is offered from version 16.0 on; a connection not being
                 // monitored counts as not lower, so the option shows for it as well.
-                if (!DatabaseVersionIsLower(text, "16.0"))
+                if (!DatabaseVersionIsLower(connectionName, "16.0"))
                 {
-                    DXMenuItem item2 = new DXMenuItem("Kill Process with force", KillProcess, Global.ImageList.Images[152]);
-                    e.Menu.Items.Add(item2);
+                    DXMenuItem killWithForceItem = new DXMenuItem("Kill Process with force", KillProcess, Global.ImageList.Images[152]);
+                    e.Menu.Items.Add(killWithForceItem);
                 }
-                DXMenuItem item3 = new DXMenuItem("Open SQL In Editor", SendSQLToEditor, Global.ImageList.Images[278]);
-                e.Menu.Items.Add(item3);
+                DXMenuItem openSqlItem = new DXMenuItem("Open SQL In Editor", SendSQLToEditor, Global.ImageList.Images[278]);
+                e.Menu.Items.Add(openSqlItem);
             }
         }
 
         private void KillProcess(object sender, EventArgs e)
         {
-            int num = Convert.ToInt32(resultGridView.GetRowCellValue(resultGridView.FocusedRowHandle, "SPID"));
-            string text = (string)resultGridView.GetRowCellValue(resultGridView.FocusedRowHandle, "Connection");
-            string @string = Global.GetString("Are you sure you would like to kill process ({0})?");
-            string string2 = Global.GetString("kill {0}");
+            int spid = Convert.ToInt32(resultGridView.GetRowCellValue(resultGridView.FocusedRowHandle, "SPID"));
+            string connectionName = (string)resultGridView.GetRowCellValue(resultGridView.FocusedRowHandle, "Connection");
+            string confirmMessage = Global.GetString("Are you sure you would like to kill process ({0})?");
+            string killCommand = Global.GetString("kill {0}");
             DXMenuItem dXMenuItem = sender as DXMenuItem;
             // The force variant is told apart by its menu caption, so the caption here must match
             // the one set in the popup menu.
             if (dXMenuItem != null && dXMenuItem.Caption.Equals("Kill Process with force"))
             {
-                @string = Global.GetString("Are you sure you would like to kill process ({0}) with force?");
-                string2 = Global.GetString("kill {0} with force");
+                confirmMessage = Global.GetString("Are you sure you would like to kill process ({0}) with force?");
+                killCommand = Global.GetString("kill {0} with force");
             }
-            if (ConfirmationForm.Show(Confirmations.ToadSAP225, ConfirmationButtons.YesNo, Global.ApplicationTitle, string.Format(@string, num), Global.GetString("Don't show dialog in future")).Equals(DialogResult.Yes))
+            if (ConfirmationForm.Show(Confirmations.ToadSAP225, ConfirmationButtons.YesNo, Global.ApplicationTitle, string.Format(confirmMessage, spid), Global.GetString("Don't show dialog in future")).Equals(DialogResult.Yes))
             {
                 // The kill runs on the monitor connection whose name matches the row, compared
                 // without regard to case; no statement runs if no name matches.
-                ExecuteNonQueryOnConnection(text, string.Format(string2, num));
+                ExecuteNonQueryOnConnection(connectionName, string.Format(killCommand, spid));
             }
         }
 
@@ -429,10 +429,10 @@ namespace Quest.Toad.SAP.ProcessBrowser
             }
             // Monitoring with a zero interval opens the connections but starts no timer, so data
             // then arrives only through Refresh.
-            int num = (int)((decimal)beInterval.EditValue * 1000m);
-            if (num > 0)
+            int intervalMs = (int)((decimal)beInterval.EditValue * 1000m);
+            if (intervalMs > 0)
             {
-                _timer.Interval = num;
+                _timer.Interval = intervalMs;
                 _timer.Enabled = true;
                 beInterval.Enabled = false;
                 resultGrid.Enabled = true;
@@ -443,10 +443,10 @@ namespace Quest.Toad.SAP.ProcessBrowser
         {
             foreach (KeyValuePair<SybaseConnection, IDbConnection> keyValuePair in _monitorConnections)
             {
-                IDbConnection value = keyValuePair.Value;
-                if (value.State.Equals(ConnectionState.Open))
+                IDbConnection monitorConnection = keyValuePair.Value;
+                if (monitorConnection.State.Equals(ConnectionState.Open))
                 {
-                    value.Close();
+                    monitorConnection.Close();
                 }
             }
             _monitorConnections.Clear();
@@ -509,25 +509,25 @@ namespace Quest.Toad.SAP.ProcessBrowser
         private void InternalExecute()
         {
             DataTable dataTable = new DataTable();
-            DataTable dataTable2 = new DataTable();
-            List<string> list = new List<string>();
+            DataTable lockTable = new DataTable();
+            List<string> visitedNames = new List<string>();
             foreach (KeyValuePair<SybaseConnection, IDbConnection> keyValuePair in _monitorConnections)
             {
                 // Connections are visited once per name; a second entry with the same name is
                 // skipped so its rows cannot break the Connection plus SPID key.
-                if (!list.Contains(keyValuePair.Key.Name))
+                if (!visitedNames.Contains(keyValuePair.Key.Name))
                 {
-                    list.Add(keyValuePair.Key.Name);
+                    visitedNames.Add(keyValuePair.Key.Name);
                     if (!string.IsNullOrEmpty(CommandText(keyValuePair.Key)))
                     {
-                        IDbConnection value = keyValuePair.Value;
+                        IDbConnection monitorConnection = keyValuePair.Value;
                         // A monitor connection closed after an earlier failure is reopened here
                         // before the query runs.
-                        if (value.State == ConnectionState.Closed)
+                        if (monitorConnection.State == ConnectionState.Closed)
                         {
-                            value.Open();
+                            monitorConnection.Open();
                         }
-                        IDbCommand dbCommand = value.CreateCommand();
+                        IDbCommand dbCommand = monitorConnection.CreateCommand();
                         // The connection name goes into the SQL as a quoted literal with single
                         // quotes doubled, so a name such as O'Brien yields 'O''Brien' and cannot
                         // end the string early.
@@ -553,24 +553,24 @@ namespace Quest.Toad.SAP.ProcessBrowser
                     }
                     if (!string.IsNullOrEmpty(LockCommandText))
                     {
-                        IDbConnection value2 = keyValuePair.Value;
-                        IDbCommand dbCommand2 = value2.CreateCommand();
-                        dbCommand2.CommandText = LockCommandText;
-                        IDataReader dataReader2 = dbCommand2.ExecuteReader();
-                        dataTable2.BeginLoadData();
+                        IDbConnection monitorConnection = keyValuePair.Value;
+                        IDbCommand lockCommand = monitorConnection.CreateCommand();
+                        lockCommand.CommandText = LockCommandText;
+                        IDataReader lockReader = lockCommand.ExecuteReader();
+                        lockTable.BeginLoadData();
                         try
                         {
-                            dataTable2.Load(dataReader2);
+                            lockTable.Load(lockReader);
                         }
                         finally
                         {
-                            dataTable2.Constraints.Clear();
-                            dataTable2.EndLoadData();
+                            lockTable.Constraints.Clear();
+                            lockTable.EndLoadData();
                         }
                     }
                 }
             }
-            list = null;
+            visitedNames = null;
             // The key is set only after every server has loaded, so Connection plus SPID must be
             // unique across the whole snapshot; two connections with the same name are loaded once
             // only, which the name list above guarantees.
@@ -580,7 +580,7 @@ namespace Quest.Toad.SAP.ProcessBrowser
                 dataTable.Columns["SPID"]
             };
             Data = dataTable;
-            LockData = dataTable2;
+            LockData = lockTable;
             Execute();
         }
 
@@ -596,14 +596,14 @@ namespace Quest.Toad.SAP.ProcessBrowser
 				SybaseConnection key = keyValuePair.Key;
 				if (key.Name.Equals(connectionName, StringComparison.InvariantCultureIgnoreCase))
 				{
-					IDbConnection value = keyValuePair.Value;
+					IDbConnection monitorConnection = keyValuePair.Value;
 					if (infoEvent != null)
 					{
-						((AseConnection)value).InfoMessage += infoEvent;
+						((AseConnection)monitorConnection).InfoMessage += infoEvent;
 					}
 					try
 					{
-						IDbCommand dbCommand = value.CreateCommand();
+						IDbCommand dbCommand = monitorConnection.CreateCommand();
 						dbCommand.CommandText = sql;
 						dbCommand.ExecuteNonQuery();
 					}
@@ -611,7 +611,7 @@ namespace Quest.Toad.SAP.ProcessBrowser
 					{
 						if (infoEvent != null)
 						{
-							((AseConnection)value).InfoMessage -= infoEvent;
+							((AseConnection)monitorConnection).InfoMessage -= infoEvent;
 						}
 					}
 				}

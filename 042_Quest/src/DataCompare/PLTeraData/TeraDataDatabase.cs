@@ -62,7 +62,7 @@ namespace Quest.DataCompare.PLTeraData
             // The filter template is a format string with one placeholder for the name column; it
             // is used directly only by the column query, while the other queries go through
             // CombineQuery.
-            string text = this.GetFilterTemplate(objectList);
+            string nameFilterTemplate = this.GetFilterTemplate(objectList);
             Settings.LogInfo(Settings.Log__ReadingStarted);
             Settings.LogInfo(string.Format(">>> {0}.{1} <<<", this.Parent.Name, this.Name));
             try
@@ -193,26 +193,26 @@ namespace Quest.DataCompare.PLTeraData
                 Settings.LogInfo(Settings.Log__ReadingColumns);
                 // The catalogue view joined in the column query follows the same X or non-X choice
                 // as the table and view queries.
-                string text1;
+                string tablesViewName;
                 if (TeradataSettings.Instance.UseNonXView)
                 {
-                    text1 = "DBC.TablesV";
+                    tablesViewName = "DBC.TablesV";
                 }
                 else
                 {
-                    text1 = "DBC.TablesVX";
+                    tablesViewName = "DBC.TablesVX";
                 }
                 // The left join to IndicesV can return the same column more than once when it
                 // belongs to several indexes. DefaultValue is turned into an empty string when
                 // null, so it never reaches the reader as DBNull.
                 query = "select \r\n                Cols.TableName,\r\n                Tab.TableKind,\r\n" +
                           "                Cols.ColumnId , \r\n                Cols.ColumnName as \"Column Name\",  \r\n                Ind.IndexType as \"IdCol Type\",\r\n                Cols.ColumnType as ColumnType,\r\n                Cols.CharType as \"Char Type\",   \r\n                Cols.ColumnFormat as ColumnFormat, \r\n                Cols.ColumnTitle ColumnTitle, \r\n                Cols.Nullable,\r\n                Cols.IdColType as IsPrimary,       \r\n                COALESCE(Cols.DefaultValue, '') as \"DefaultValue\",\r\n                Cols.DecimalTotalDigits as \"Decimal Total Digits\", \r\n                Cols.DecimalFractionalDigits  as \"Decimal Fractional Digits\",\r\n                Cols.ColumnLength as \"Max Length\", \r\n                UpperCaseFlag             \r\n" +
-                          string.Format("           from (dbc.columnsV Cols inner join {0} Tab on Cols.DatabaseName = Tab.DataBaseName and Cols.TableName = Tab.TableName)\r\n            left outer join  dbc.IndicesV Ind on Cols.ColumnName = Ind.ColumnName and Cols.DatabaseName = Ind.DatabaseName and Cols.TableName = Ind.TableName\r\n           where Tab.DatabaseName = '{1}'", text1, databaseName);
+                          string.Format("           from (dbc.columnsV Cols inner join {0} Tab on Cols.DatabaseName = Tab.DataBaseName and Cols.TableName = Tab.TableName)\r\n            left outer join  dbc.IndicesV Ind on Cols.ColumnName = Ind.ColumnName and Cols.DatabaseName = Ind.DatabaseName and Cols.TableName = Ind.TableName\r\n           where Tab.DatabaseName = '{1}'", tablesViewName, databaseName);
                 // The filter and the ORDER BY are added only when a template exists, so without a
                 // filter the column rows come back in no set order.
-                if (!string.IsNullOrEmpty(text))
+                if (!string.IsNullOrEmpty(nameFilterTemplate))
                 {
-                    query = query + " and " + string.Format(text, "Tab.TableName") + " order by Cols.ColumnId";
+                    query = query + " and " + string.Format(nameFilterTemplate, "Tab.TableName") + " order by Cols.ColumnId";
                 }
                 using (this.CurrentCommand = this.Connection.CreateDbCommand(query, null))
                 {
@@ -281,37 +281,37 @@ namespace Quest.DataCompare.PLTeraData
                             try
                             {
                                 TeraDataIndex teraDataIndex = new TeraDataIndex();
-                                string text2 = string.Empty;
+                                string indexName = string.Empty;
                                 // An unnamed index gets a made-up name from its table, type and
                                 // column, e.g. noNamePK_Orders_P_Id. Each column of such an index
                                 // therefore becomes its own separate index.
                                 if (dataReader["index_name"] is DBNull)
                                 {
-                                    text2 = "noNamePK_" + dataReader["parent"].ToString() + "_" + dataReader["indextype"].ToString() + "_" + dataReader["column_name"].ToString();
+                                    indexName = "noNamePK_" + dataReader["parent"].ToString() + "_" + dataReader["indextype"].ToString() + "_" + dataReader["column_name"].ToString();
                                 }
                                 else
                                 {
-                                    text2 = dataReader["index_name"].ToString();
+                                    indexName = dataReader["index_name"].ToString();
                                 }
-                                this.InitEntity(teraDataIndex, text2);
-                                string text3 = dataReader["indextype"].ToString();
-                                if (text3.Equals("P", StringComparison.InvariantCultureIgnoreCase) || text3.Equals("Q", StringComparison.InvariantCultureIgnoreCase) || text3.Equals("K", StringComparison.InvariantCultureIgnoreCase))
+                                this.InitEntity(teraDataIndex, indexName);
+                                string indexType = dataReader["indextype"].ToString();
+                                if (indexType.Equals("P", StringComparison.InvariantCultureIgnoreCase) || indexType.Equals("Q", StringComparison.InvariantCultureIgnoreCase) || indexType.Equals("K", StringComparison.InvariantCultureIgnoreCase))
                                 {
                                     teraDataIndex.OnPrimaryKey = true;
                                 }
-                                else if (text3.Equals("U", StringComparison.InvariantCultureIgnoreCase))
+                                else if (indexType.Equals("U", StringComparison.InvariantCultureIgnoreCase))
                                 {
                                     teraDataIndex.OnUniqueConstraint = true;
                                     teraDataIndex.IsUnique = true;
                                 }
-                                string text4 = (string)dataReader["parent"];
+                                string parentName = (string)dataReader["parent"];
                                 // Index parents are looked up only among tables, so indexes on
                                 // other objects are never attached.
-                                if (text4 != string.Empty)
+                                if (parentName != string.Empty)
                                 {
                                     TeraDataObjectWithColumns teraDataObjectWithColumns = null;
                                     teraDataObjectWithColumns = (TeraDataObjectWithColumns)
-                                       this.m_itreecollTables[text4];
+                                       this.m_itreecollTables[parentName];
                                     if (teraDataObjectWithColumns != null)
                                     {
                                         teraDataIndex.Parent = teraDataObjectWithColumns;
@@ -326,8 +326,8 @@ namespace Quest.DataCompare.PLTeraData
                                         }
                                         if (dataReader["column_name"] != DBNull.Value)
                                         {
-                                            string text5 = (string)dataReader["column_name"];
-                                            TeraDataColumn teraDataColumn = (TeraDataColumn)teraDataObjectWithColumns.Columns[text5];
+                                            string columnName = (string)dataReader["column_name"];
+                                            TeraDataColumn teraDataColumn = (TeraDataColumn)teraDataObjectWithColumns.Columns[columnName];
                                             if (teraDataColumn != null)
                                             {
                                                 teraDataColumn.HasIndex = true;
@@ -337,7 +337,7 @@ namespace Quest.DataCompare.PLTeraData
                                                 {
                                                     teraDataColumn.Unique = true;
                                                 }
-                                                teraDataIndex.IndexedColumns.Add(text5, teraDataColumn);
+                                                teraDataIndex.IndexedColumns.Add(columnName, teraDataColumn);
                                             }
                                         }
                                         // The index is added again even when the column lookup
@@ -380,18 +380,18 @@ namespace Quest.DataCompare.PLTeraData
                             try
                             {
                                 TeraDataForeignKey teraDataForeignKey = new TeraDataForeignKey();
-                                string text6 = string.Empty;
+                                string foreignKeyName = string.Empty;
                                 if (dataReader["IndexName"] is DBNull)
                                 {
                                     // Unnamed foreign keys get a name built from the child table
                                     // and column and the parent table and column.
-                                    text6 = "noNameFK_" + dataReader["ChildTable"].ToString() + "_" + dataReader["ChildKeyColumn"].ToString() + "_" + dataReader["ParentTable"].ToString() + "_" + dataReader["ParentKeyColumn"].ToString();
+                                    foreignKeyName = "noNameFK_" + dataReader["ChildTable"].ToString() + "_" + dataReader["ChildKeyColumn"].ToString() + "_" + dataReader["ParentTable"].ToString() + "_" + dataReader["ParentKeyColumn"].ToString();
                                 }
                                 else
                                 {
-                                    text6 = dataReader["IndexName"].ToString();
+                                    foreignKeyName = dataReader["IndexName"].ToString();
                                 }
-                                this.InitEntity(teraDataForeignKey, text6);
+                                this.InitEntity(teraDataForeignKey, foreignKeyName);
                                 teraDataForeignKey.ReferencingTableName = (string)dataReader["ChildTable"];
                                 // The referencing database is always this database, since the
                                 // query filters on ChildDB.
@@ -404,13 +404,13 @@ namespace Quest.DataCompare.PLTeraData
                                    this.m_itreecollTables[teraDataForeignKey.ReferencingTableName];
                                 if (teraDataTable != null)
                                 {
-                                    foreach (string text7 in teraDataForeignKey.ReferencingColumns)
+                                    foreach (string referencingColumn in teraDataForeignKey.ReferencingColumns)
                                     {
                                         // If the child column was not loaded, the lookup returns
                                         // null, the line below throws, and the row is logged and
                                         // skipped before the key is added.
-                                        TeraDataColumn teraDataColumn2 = (TeraDataColumn)teraDataTable.Columns[text7];
-                                        teraDataColumn2.IsInForeignKey = true;
+                                        TeraDataColumn childColumn = (TeraDataColumn)teraDataTable.Columns[referencingColumn];
+                                        childColumn.IsInForeignKey = true;
                                     }
                                     teraDataTable.ForeignKeys.Add(teraDataForeignKey);
                                 }
@@ -541,15 +541,15 @@ namespace Quest.DataCompare.PLTeraData
                 }
                 string key = (string)reader["TableName"];
                 TeraDataObjectWithColumns teraDataObjectWithColumns = null;
-                string text = reader["TableKind"].ToString().Trim();
+                string tableKind = reader["TableKind"].ToString().Trim();
                 // TableKind is trimmed before it is compared; an unknown kind leaves the column
                 // without a parent, so it is dropped.
-                if (text == "V")
+                if (tableKind == "V")
                 {
                     teraDataObjectWithColumns = (TeraDataObjectWithColumns)
                        this.m_itreecollViews[key];
                 }
-                else if (text == "T" || text == "O")
+                else if (tableKind == "T" || tableKind == "O")
                 {
                     teraDataObjectWithColumns = (TeraDataObjectWithColumns)
                        this.m_itreecollTables[key];

@@ -468,8 +468,8 @@ namespace Quest.Toad.SAPHana.Doe.SAPHana.DataType
         /// </summary>
         public override bool Equals(object obj)
         {
-            ColumnProperties obj2 = obj as ColumnProperties;
-            if (obj2 == null)
+            ColumnProperties other = obj as ColumnProperties;
+            if (other == null)
             {
                 return (false);
             }
@@ -479,34 +479,34 @@ namespace Quest.Toad.SAPHana.Doe.SAPHana.DataType
             if (defaultValue != null)
                 defaultValue = defaultValue.Trim();
 
-            if (obj2.defaultValue != null)
-                obj2.defaultValue = obj2.defaultValue.Trim();
+            if (other.defaultValue != null)
+                other.defaultValue = other.defaultValue.Trim();
 
             // A null name or data type on this instance throws here. The comparison covers name,
             // type, unique, length, precision, scale, encryption and default value, but leaves out
             // primary key, identity and existing.
-            if (!name.Equals(obj2.name))
+            if (!name.Equals(other.name))
                 return (false);
 
-            if (!dataType.Equals((ITrl)obj2.dataType))
+            if (!dataType.Equals((ITrl)other.dataType))
                 return (false);
 
-            if (!unique.Equals(obj2.unique))
+            if (!unique.Equals(other.unique))
                 return (false);
 
-            if (!length.Equals(obj2.length))
+            if (!length.Equals(other.length))
                 return (false);
 
-            if (!precision.Equals(obj2.precision))
+            if (!precision.Equals(other.precision))
                 return (false);
 
-            if (!scale.Equals(obj2.scale))
+            if (!scale.Equals(other.scale))
                 return (false);
 
-            if (encryptColumn != obj2.encryptColumn)
+            if (encryptColumn != other.encryptColumn)
                 return (false);
 
-            if (defaultValue != obj2.defaultValue)
+            if (defaultValue != other.defaultValue)
                 return (false);
 
             return (true);
