@@ -289,20 +289,20 @@ namespace Quest.Toad.Oracle.Debugger.Cache
 			}
 			else
 			{
-				JdwpLocalVariable var = new JdwpLocalVariable();
-				var.Slot = (int)this.refId;
+				JdwpLocalVariable localVariable = new JdwpLocalVariable();
+				localVariable.Slot = (int)this.refId;
 				
 				JdwpSlotValue sValue = new JdwpSlotValue(this.typeTag, newValue);
 
-				List<JdwpLocalVariable> list1 = new List<JdwpLocalVariable>();
-				list1.Add(var);
+				List<JdwpLocalVariable> localVariables = new List<JdwpLocalVariable>();
+				localVariables.Add(localVariable);
  
-				List<JdwpSlotValue> list2 = new List<JdwpSlotValue>();
-				list2.Add(sValue);
+				List<JdwpSlotValue> slotValues = new List<JdwpSlotValue>();
+				slotValues.Add(sValue);
 
 				try
 				{
-					this.debugger.SetLocalVariableValues(this.threadId, this.frameId, list1, list2);
+					this.debugger.SetLocalVariableValues(this.threadId, this.frameId, localVariables, slotValues);
 				}
 				catch (JdwpException ex)
 				{

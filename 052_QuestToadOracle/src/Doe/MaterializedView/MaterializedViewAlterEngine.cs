@@ -667,11 +667,11 @@ namespace Quest.Toad.Oracle.Doe.MaterializedView
 			// A null or empty source gives an empty list. Items are trimmed but empty ones are
 			// kept, so "a, ,b" gives three entries: "a", "" and "b".
 			if ((source != null) && (source.Length > 0)) {
-				string[] s = source.Split(',');
+				string[] items = source.Split(',');
 
-				if ((s != null) && (s.Length > 0)) {
-					for (int i = 0; i < s.Length; i++) {
-						arr.Add(s[i].Trim());
+				if ((items != null) && (items.Length > 0)) {
+					for (int i = 0; i < items.Length; i++) {
+						arr.Add(items[i].Trim());
 					}
 				}
 			}
@@ -686,7 +686,7 @@ namespace Quest.Toad.Oracle.Doe.MaterializedView
 		/// <returns>A string containing comma-separated list.</returns>
 		public static string ArrayToStrList(ArrayList arr)
 		{
-			string str;
+			string itemText;
 			StringBuilder strList = new StringBuilder();
 
 			if (arr != null) {
@@ -694,17 +694,17 @@ namespace Quest.Toad.Oracle.Doe.MaterializedView
 					// Null elements become empty text, so they still occupy a slot between ", "
 					// separators.
 					if (arr[i] != null) {
-						str = arr[i].ToString();
+						itemText = arr[i].ToString();
 					}
 					else {
-						str = String.Empty;
+						itemText = String.Empty;
 					}
 
 					if (i == 0) {
-						strList.Append(str);
+						strList.Append(itemText);
 					}
 					else {
-						strList.Append(", ").Append(str);
+						strList.Append(", ").Append(itemText);
 					}
 				}
 			}

@@ -291,28 +291,28 @@ namespace Quest.Toad.Oracle.Doe.Partitions
         /// </summary>
         private bool calculatePropertyVisible(string propertyName)
         {
-            bool flag = true;
+            bool visible = true;
 
             switch (propertyName)
             {
                 case "SubpartitionColumnsBrowsable":
-                    flag = (PartitionsType == EnumPartitionType.Range);
+                    visible = (PartitionsType == EnumPartitionType.Range);
                     break;
                 case "HashPartitionType":
-                    flag = (PartitionsType == EnumPartitionType.Hash);
+                    visible = (PartitionsType == EnumPartitionType.Hash);
                     break;
                 case "Quantity":
-                    flag = ((PartitionsType == EnumPartitionType.Hash) && (NameGenerationMode == EnumPartitionNameGenerationMode.SystemNamed));
+                    visible = ((PartitionsType == EnumPartitionType.Hash) && (NameGenerationMode == EnumPartitionNameGenerationMode.SystemNamed));
                     break;
                 case "NameGenerationMode":
-                    flag = (PartitionsType == EnumPartitionType.Hash);
+                    visible = (PartitionsType == EnumPartitionType.Hash);
                     break;
                 default:
-                    flag = true;
+                    visible = true;
                     break;
             }
 
-            return flag;
+            return visible;
         }
 
         /// <summary>
@@ -506,7 +506,7 @@ namespace Quest.Toad.Oracle.Doe.Partitions
         {
             StringBuilder sb = new StringBuilder(string.Empty, 40);
             string storeIn = string.Empty;
-            StringBuilder s2 = new StringBuilder();
+            StringBuilder tablespaceList = new StringBuilder();
             int subPartitionTablespaceCounter = 0;
             ArrayList subPartitions = subpartTemplate.SubpartitionRecordList;
             for (int i = 0; i < subPartitions.Count; i++)
@@ -518,12 +518,12 @@ namespace Quest.Toad.Oracle.Doe.Partitions
                     subPartitionTablespaceCounter = subPartitionTablespaceCounter + 1;
                     if (subPartitionTablespaceCounter > 1)
                     {
-                        s2.Append(", ");
+                        tablespaceList.Append(", ");
                     }
-                    s2.Append(subpartitionTableSpaceName.TablespaceName.Trim());
+                    tablespaceList.Append(subpartitionTableSpaceName.TablespaceName.Trim());
                 }
             }
-            storeIn = s2.ToString().ToString();
+            storeIn = tablespaceList.ToString().ToString();
             // A one-character tablespace list is treated as empty, so STORE IN is dropped.
             if (storeIn.Length > 1)
             {
@@ -544,7 +544,7 @@ namespace Quest.Toad.Oracle.Doe.Partitions
             StringBuilder sb = new StringBuilder(string.Empty, 40);
             string storeIn = string.Empty;
             int subPartitionTablespaceCounter = 0;
-            StringBuilder s2 = new StringBuilder();
+            StringBuilder tablespaceList = new StringBuilder();
             for (int i = 0; i < this.PartitionsList.Count; i++)
             {
                 AttrPartitionRecord subPart = this.PartitionsList[i] as AttrPartitionRecord;
@@ -553,12 +553,12 @@ namespace Quest.Toad.Oracle.Doe.Partitions
                     subPartitionTablespaceCounter = subPartitionTablespaceCounter + 1;
                     if (subPartitionTablespaceCounter > 1)
                     {
-                        s2.Append(", ");
+                        tablespaceList.Append(", ");
                     }
-                    s2.Append(subPart.TablespaceName.Trim());
+                    tablespaceList.Append(subPart.TablespaceName.Trim());
                 }
             }
-            storeIn = s2.ToString();
+            storeIn = tablespaceList.ToString();
             if (storeIn.Length > 1) {
                 storeIn = string.Format("STORE IN ( {0} )", storeIn);
             }
@@ -574,30 +574,30 @@ namespace Quest.Toad.Oracle.Doe.Partitions
         /// settings, but the check uses the record's TablespaceName.
         /// </summary>
         private string CreateUserNamedHashPartition()  {
-            StringBuilder storageStr2 = new StringBuilder(string.Empty, 40);
-            storageStr2.Append("(\n");
+            StringBuilder partitionClause = new StringBuilder(string.Empty, 40);
+            partitionClause.Append("(\n");
             for (int i = 0; i < this.PartitionsList.Count; i++) {
                 AttrPartitionRecord subPart = this.PartitionsList[i] as AttrPartitionRecord;
                 if (subPart != null) {
                     if (!string.IsNullOrEmpty(subPart.PartitionName.Trim())) {
-                        storageStr2.Append(string.Format("PARTITION {0}", subPart.PartitionName));
+                        partitionClause.Append(string.Format("PARTITION {0}", subPart.PartitionName));
                     }
                     else {
-                        storageStr2.Append(string.Format("PARTITION"));
+                        partitionClause.Append(string.Format("PARTITION"));
                     }
                     if (!string.IsNullOrEmpty(subPart.TablespaceName.Trim())) {
-                        storageStr2.Append(string.Format("\nTABLESPACE {0}", subPart.StoragePhysical.Tablespace));
+                        partitionClause.Append(string.Format("\nTABLESPACE {0}", subPart.StoragePhysical.Tablespace));
                     }
                     if (this.PartitionsList.Count > 1 && i<(this.PartitionsList.Count-1)) {
-                        storageStr2.Append(",\n");
+                        partitionClause.Append(",\n");
                     }
                     else if (i == (this.PartitionsList.Count - 1)) {
-                        storageStr2.Append("\n");
+                        partitionClause.Append("\n");
                     }
                 }
             }
-            storageStr2.Append(")\n");
-            return storageStr2.ToString();
+            partitionClause.Append(")\n");
+            return partitionClause.ToString();
         }
 
         /// <summary>
@@ -608,16 +608,16 @@ namespace Quest.Toad.Oracle.Doe.Partitions
         private string CreateHashSubPartition(AttrPartitionSubPart subPartOfPartition) {
           StringBuilder storageStr = new StringBuilder(string.Empty, 60);
           if (subPartOfPartition.NameGenerationMode == EnumPartitionNameGenerationMode.SystemNamed) {
-              StringBuilder s = new StringBuilder();
+              StringBuilder tablespaceList = new StringBuilder();
               int subPartitionTablespaceCounter = 0;
               for (int i = 0; i < subPartOfPartition.SubPartitionsList.Count; i++) {
                   AttrPartitionSubPartRecord subPartitionTableSpaceName = subPartOfPartition.SubPartitionsList[i] as AttrPartitionSubPartRecord;
                   if (subPartitionTableSpaceName != null && !string.IsNullOrEmpty(subPartitionTableSpaceName.TablespaceName.Trim())) {
                       subPartitionTablespaceCounter = subPartitionTablespaceCounter + 1;
                       if (subPartitionTablespaceCounter > 1) {
-                          s.Append(",");
+                          tablespaceList.Append(",");
                       }
-                      s.Append(subPartitionTableSpaceName.TablespaceName.Trim());
+                      tablespaceList.Append(subPartitionTableSpaceName.TablespaceName.Trim());
                   }
               }
               // For example, two tablespaces with quantity 8 give "SUBPARTITIONS 8 STORE IN (
@@ -625,7 +625,7 @@ namespace Quest.Toad.Oracle.Doe.Partitions
               if (subPartOfPartition.Quantity > 0) {
                   subPartitionTablespaceCounter = subPartOfPartition.Quantity;
               }
-              string storeIn = s.ToString();
+              string storeIn = tablespaceList.ToString();
               if (!string.IsNullOrEmpty(storeIn))  {
                   storeIn = string.Format(" STORE IN ( {0} )", storeIn);
               }
@@ -747,32 +747,32 @@ namespace Quest.Toad.Oracle.Doe.Partitions
               AttrPartitionRecord partAct = this._partitionsList[i] as AttrPartitionRecord;
               AttrPartitionRecord partOrig = partAct.OriginalPartRecord;
               if (partAct != null && partOrig != null && partAct.StoragePhysical.NotEqual(partAct.OriginalPartRecord.StoragePhysical)) {
-              String t1 = "";
-              string t2 = partAct.StoragePhysical.GetCreateSql();
-              String t3 = "TABLESPACE " + partAct.StoragePhysical.Tablespace; // Under some conditions it must be added before t2
+              String alterFormat = "";
+              string storageSql = partAct.StoragePhysical.GetCreateSql();
+              String tablespaceClause = "TABLESPACE " + partAct.StoragePhysical.Tablespace; // Under some conditions it must be added before storageSql
               if (this.PartitionsType == EnumPartitionType.Range || this.PartitionsType == EnumPartitionType.List) {
                   if (sqbCounter < 1) {
-                      t1 = "{0} MOVE PARTITION {1}";
+                      alterFormat = "{0} MOVE PARTITION {1}";
                   } else {
-                      t1 = "{0} MODIFY DEFAULT ATTRIBUTES FOR PARTITION {1}";
+                      alterFormat = "{0} MODIFY DEFAULT ATTRIBUTES FOR PARTITION {1}";
                   }
               } else if (this.PartitionsType == EnumPartitionType.Hash && sqbCounter < 1) {
-                  t1 = "{0} MOVE PARTITION {1}";
-                  t2 = t3;
-                  t3 = "";
+                  alterFormat = "{0} MOVE PARTITION {1}";
+                  storageSql = tablespaceClause;
+                  tablespaceClause = "";
               } else {
-                  t1 = "{0} MODIFY DEFAULT ATTRIBUTES FOR PARTITION {1}";
+                  alterFormat = "{0} MODIFY DEFAULT ATTRIBUTES FOR PARTITION {1}";
               }
-              textAll.AppendFormat(t1, textAlter, partAct.PartitionName);
+              textAll.AppendFormat(alterFormat, textAlter, partAct.PartitionName);
               textAll.AppendLine();
               // Adds the tablespace line unless the storage text already contains the same
               // TABLESPACE clause.
-              if (!string.IsNullOrEmpty(t3) && !t2.Contains(t3)) {
+              if (!string.IsNullOrEmpty(tablespaceClause) && !storageSql.Contains(tablespaceClause)) {
                   // Add tablspace if it is not added in storageStr
-                  textAll.AppendLine(t3);
+                  textAll.AppendLine(tablespaceClause);
               }
-              if (!string.IsNullOrEmpty(t2)) {
-                  textAll.AppendLine(t2);
+              if (!string.IsNullOrEmpty(storageSql)) {
+                  textAll.AppendLine(storageSql);
               }
             }
           }
@@ -983,9 +983,9 @@ namespace Quest.Toad.Oracle.Doe.Partitions
           }
           else {
               for (int i = 0; i < this._parentAttrs.AttrSubPartitionTemplate.SubpartitionRecordList.Count; i++) {
-                  Quest.Toad.Oracle.Doe.Partitions.SubPartitionTemplate.AttrSubpartitionRecord rec1 = ((Quest.Toad.Oracle.Doe.Partitions.SubPartitionTemplate.AttrSubpartitionRecord)(this._parentAttrs.AttrSubPartitionTemplate.SubpartitionRecordList[i]));
-                  Quest.Toad.Oracle.Doe.Partitions.SubPartitionTemplate.AttrSubpartitionRecord rec2 = ((Quest.Toad.Oracle.Doe.Partitions.SubPartitionTemplate.AttrSubpartitionRecord)(this._parentAttrs.AttrSubPartitionTemplate.SubpartitionRecordListOrig[i]));
-                  if (rec1.SubPartSuffixName != rec2.SubPartSuffixName || rec1.SubPartValue != rec2.SubPartValue || rec1.TablespaceName != rec2.TablespaceName) {
+                  Quest.Toad.Oracle.Doe.Partitions.SubPartitionTemplate.AttrSubpartitionRecord currentRecord = ((Quest.Toad.Oracle.Doe.Partitions.SubPartitionTemplate.AttrSubpartitionRecord)(this._parentAttrs.AttrSubPartitionTemplate.SubpartitionRecordList[i]));
+                  Quest.Toad.Oracle.Doe.Partitions.SubPartitionTemplate.AttrSubpartitionRecord origRecord = ((Quest.Toad.Oracle.Doe.Partitions.SubPartitionTemplate.AttrSubpartitionRecord)(this._parentAttrs.AttrSubPartitionTemplate.SubpartitionRecordListOrig[i]));
+                  if (currentRecord.SubPartSuffixName != origRecord.SubPartSuffixName || currentRecord.SubPartValue != origRecord.SubPartValue || currentRecord.TablespaceName != origRecord.TablespaceName) {
                       isTemplateChanged = true;
                       break;
                   }

@@ -103,12 +103,12 @@ namespace Quest.Toad.Oracle.Doe.Utils
 		{
             if( trl != null )
             {
-                ColumnTrl trl2 = trl as ColumnTrl;
-                if( trl2 != null )
+                ColumnTrl columnTrl = trl as ColumnTrl;
+                if( columnTrl != null )
                 {
                     // Unquoting first keeps an already quoted column name from being quoted a
                     // second time.
-                    return QuoteSql( UnquoteSql( trl2.Name ) );
+                    return QuoteSql( UnquoteSql( columnTrl.Name ) );
                 }
                 else
                 {
@@ -262,13 +262,13 @@ namespace Quest.Toad.Oracle.Doe.Utils
 		/// </summary>
 		public static string GetUnitsValue(string extent, EnumStorageUnit units)
 		{
-			int num;
+			int extentValue;
 			
-			if ( Int32.TryParse(extent, out num))
+			if ( Int32.TryParse(extent, out extentValue))
 			{
 				if ( units == EnumStorageUnit.Gigabyte)
 				{
-					int gb = num;
+					int gb = extentValue;
 					int mb = gb * 1024;
 					return mb + "M";
 				}

@@ -441,7 +441,7 @@ namespace Quest.Toad.Oracle.Doe.View
 				{
 					for (int loop1 = 0; loop1 < cols.Count; loop1++)
 					{
-						HarFT.AddRowAccepted(new Object[] {(loop1 + 1).ToString(), cols[loop1], (string)string.Empty });
+						HarFT.AddRowAccepted(new Object[] {(loop1 + 1).ToString(), cols[loop1], string.Empty });
 					}
 
 					ColumnComments = HarFT;
@@ -844,20 +844,20 @@ namespace Quest.Toad.Oracle.Doe.View
 
 			for (int loop1 = 0; loop1 < colAliasesCount2; loop1++)
 			{
-				string str2 = string.Empty;
-				string str1 = string.Empty;
+				string comment = string.Empty;
+				string origComment = string.Empty;
 
 				if (_columnComments.Rows[loop1]["COLUMN_COMMENT"] != null)
 				{
-					str2 = _columnComments.Rows[loop1]["COLUMN_COMMENT"].ToString();
+					comment = _columnComments.Rows[loop1]["COLUMN_COMMENT"].ToString();
 				}
 
 				if (_columnCommentsOrig.Rows[loop1]["COLUMN_COMMENT"] != null)
 				{
-					str1 = _columnCommentsOrig.Rows[loop1]["COLUMN_COMMENT"].ToString();
+					origComment = _columnCommentsOrig.Rows[loop1]["COLUMN_COMMENT"].ToString();
 				}
 
-				if (str2 != str1)
+				if (comment != origComment)
 				{
 					return true;
 				}
@@ -948,24 +948,24 @@ namespace Quest.Toad.Oracle.Doe.View
 				return str;
 			}
 
-			string str2 = str.Trim().Replace("\r", "").Replace("\n", Environment.NewLine);
-			string str3 = "";
+			string squeezed = str.Trim().Replace("\r", "").Replace("\n", Environment.NewLine);
+			string previous = "";
 
 			string StNl = Environment.NewLine + Environment.NewLine;
 			string StsNl = " " + Environment.NewLine;
 			string NlSt = Environment.NewLine + " ";
 
-			while (str2 != str3)
+			while (squeezed != previous)
 			{
-				str3 = str2;
+				previous = squeezed;
 
-				str2 = str3.Replace("  ", " ");
-				str2 = str2.Replace(StNl, Environment.NewLine);
-				str2 = str2.Replace(StsNl, Environment.NewLine);
-				str2 = str2.Replace(NlSt, Environment.NewLine);
+				squeezed = previous.Replace("  ", " ");
+				squeezed = squeezed.Replace(StNl, Environment.NewLine);
+				squeezed = squeezed.Replace(StsNl, Environment.NewLine);
+				squeezed = squeezed.Replace(NlSt, Environment.NewLine);
 			}
 
-			return str2;
+			return squeezed;
 		}
 
 		private static string ParseToString(object o)

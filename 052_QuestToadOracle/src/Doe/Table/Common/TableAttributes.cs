@@ -743,12 +743,12 @@ namespace Quest.Toad.Oracle.Doe.Table.Common
                                 attrCol.ByteOrChar = TableEnumByteOrChar.Default;
                             else
                             {
-                                string s = objRes.ToString();
-                                if (s.ToUpper()[0] == 'B')
+                                string charUsed = objRes.ToString();
+                                if (charUsed.ToUpper()[0] == 'B')
                                 {
                                     attrCol.ByteOrChar = TableEnumByteOrChar.Byte;
                                 }
-                                else if (s.ToUpper()[0] == 'C')
+                                else if (charUsed.ToUpper()[0] == 'C')
                                 {
                                     attrCol.ByteOrChar = TableEnumByteOrChar.Char;
                                 }
@@ -997,9 +997,9 @@ namespace Quest.Toad.Oracle.Doe.Table.Common
                                     TableConstraintColumnsTrl tccTrl = new TableConstraintColumnsTrl(titp.ToString() + "/CONSTRAINTCOLUMNS", this._itrl.Connection);
                                     if (tccTrl.FastTable != null && tccTrl.FastTable.Rows != null && tccTrl.FastTable.Rows.Count > 0)
                                     {
-                                        foreach (FastRow dr2 in tccTrl.FastTable.Rows)
+                                        foreach (FastRow columnRow in tccTrl.FastTable.Rows)
                                         {
-                                            string columnName = readField(dr2, "COLUMN_NAME", "").ToString();
+                                            string columnName = readField(columnRow, "COLUMN_NAME", "").ToString();
                                             // Names are joined with a leading ", ", which
                                             // CutHeadIfEqual strips afterwards. Example: rows A, B
                                             // build ", A, B", which becomes "A, B".
@@ -1020,18 +1020,18 @@ namespace Quest.Toad.Oracle.Doe.Table.Common
                                             // The referenced owner and table are taken from the
                                             // last row. Every row is expected to name the same
                                             // parent.
-                                            foreach (FastRow dr2 in tfcTrl.FastTable.Rows)
+                                            foreach (FastRow referenceRow in tfcTrl.FastTable.Rows)
                                             {
                                                 if (count == 0)
                                                 {
-                                                    columns = dr2["R_COLUMN_NAME"].ToString();
+                                                    columns = referenceRow["R_COLUMN_NAME"].ToString();
                                                 }
                                                 else
                                                 {
-                                                    columns = columns + ", " + dr2["R_COLUMN_NAME"].ToString();
+                                                    columns = columns + ", " + referenceRow["R_COLUMN_NAME"].ToString();
                                                 }
-                                                schemaName = dr2["R_OWNER"].ToString();
-                                                tableName = dr2["R_TABLE_NAME"].ToString();
+                                                schemaName = referenceRow["R_OWNER"].ToString();
+                                                tableName = referenceRow["R_TABLE_NAME"].ToString();
                                                 count++;
                                             }
                                             attr.ForeignReferencedSchemaName = schemaName;
@@ -1083,13 +1083,13 @@ namespace Quest.Toad.Oracle.Doe.Table.Common
                             this.TableAttrExternal.DefaultDirectoryOwner = readField(dr, "DEFAULT_DIRECTORY_OWNER", "").ToString();
                             this.TableAttrExternal.DefaultDirectory = readField(dr, "DEFAULT_DIRECTORY_NAME", "").ToString();
 
-                            string str = readField(dr, "REJECT_LIMIT", "UNLIMITED").ToString().Trim().ToUpper();
+                            string rejectLimit = readField(dr, "REJECT_LIMIT", "UNLIMITED").ToString().Trim().ToUpper();
                             this.TableAttrExternal.RejectLimit = TableEnumExternalRejectLimit.Unlimited;
                             int iOut = int.MinValue;
                             // REJECT_LIMIT stays Unlimited unless the text parses as an integer.
                             // Example: "UNLIMITED" gives Unlimited, "50" gives Specified with
                             // value 50.
-                            if (int.TryParse(str, out iOut))
+                            if (int.TryParse(rejectLimit, out iOut))
                             {
                                 this.TableAttrExternal.RejectLimit = TableEnumExternalRejectLimit.Specified;
                                 this.TableAttrExternal.RejectLimitValue = iOut;
@@ -1128,10 +1128,10 @@ namespace Quest.Toad.Oracle.Doe.Table.Common
                             else
                                 this.TableAttrQueue.Payloadtype = TableEnumPayloadtype.Object;
 
-                            string str = readField(dr, "OBJECT_TYPE", ".").ToString().Trim();
+                            string objectType = readField(dr, "OBJECT_TYPE", ".").ToString().Trim();
                             // Split never returns an empty array, so the zero-length branch is not
                             // reached. The default "." yields two empty parts.
-                            string[] objectArray = str.Split('.');
+                            string[] objectArray = objectType.Split('.');
                             if (objectArray.Length == 0)
                             {
                                 this.TableAttrQueue.PayloadtypeSchema = "";
@@ -1317,8 +1317,8 @@ namespace Quest.Toad.Oracle.Doe.Table.Common
                 {
                     try
                     {
-                        string s = dr["COLUMN_NAME"].ToString();
-                        if (String.Compare(s.Trim(), columnName.Trim(), true) == 0)
+                        string rowColumnName = dr["COLUMN_NAME"].ToString();
+                        if (String.Compare(rowColumnName.Trim(), columnName.Trim(), true) == 0)
                         {
                             // Returns the raw field value, or null when no row matches or any
                             // lookup throws. Callers treat null as "no value".
@@ -1443,12 +1443,12 @@ namespace Quest.Toad.Oracle.Doe.Table.Common
             //cluster
             attrAdd.ClusterName = readField(DR, "CLUSTER_NAME", "").ToString();
             //compress
-            string s = readField(DR, "COMPRESSION", "").ToString().Trim();
-            if (s.Equals("ENABLED"))
+            string compression = readField(DR, "COMPRESSION", "").ToString().Trim();
+            if (compression.Equals("ENABLED"))
             {
                 attrAdd.Compress = EnumCompression.Compress;
             }
-            else if (s.Equals("DISABLED"))
+            else if (compression.Equals("DISABLED"))
             {
                 attrAdd.Compress = EnumCompression.NoCompress;
             }
@@ -1530,14 +1530,14 @@ namespace Quest.Toad.Oracle.Doe.Table.Common
         private bool parseToBool(object o)
         {
             bool res = false;
-            string s = "";
+            string fieldText = "";
             if (o != null)
-                s = o.ToString();
-            if (s != null && s.Length > 0)
+                fieldText = o.ToString();
+            if (fieldText != null && fieldText.Length > 0)
             {
                 // Only the first non-blank character decides. Any value starting with Y or T is
                 // true, so "YES" and "TRUE" both map to true.
-                if (s.Trim().ToUpper()[0] == 'Y' || s.Trim().ToUpper()[0] == 'T')
+                if (fieldText.Trim().ToUpper()[0] == 'Y' || fieldText.Trim().ToUpper()[0] == 'T')
                 {
                     res = true;
                 }
@@ -1553,13 +1553,13 @@ namespace Quest.Toad.Oracle.Doe.Table.Common
         private bool parseToBoolByNot(object o)
         {
             bool res = false;
-            string s = "";
+            string fieldText = "";
             if (o != null)
-                s = o.ToString();
+                fieldText = o.ToString();
             // A value starting with NOT gives false, any other non-empty value gives true, and
             // empty or null gives false. Example: "NOT DEFERRABLE" gives false, "DEFERRABLE" gives
             // true.
-            if (s != null && s.Trim().ToUpper().StartsWith("NOT"))
+            if (fieldText != null && fieldText.Trim().ToUpper().StartsWith("NOT"))
             {
                 res = false;
             }
@@ -1567,7 +1567,7 @@ namespace Quest.Toad.Oracle.Doe.Table.Common
             {
                 res = true;
             }
-            if (s == null || s.Length < 1)
+            if (fieldText == null || fieldText.Length < 1)
             {
                 res = false;
             }
@@ -1581,13 +1581,13 @@ namespace Quest.Toad.Oracle.Doe.Table.Common
         private bool parseEnableDisable(object o)
         {
             bool res = false;
-            string s = "";
+            string fieldText = "";
             if (o != null)
-                s = o.ToString();
-            if (s != null && s.Length > 0)
+                fieldText = o.ToString();
+            if (fieldText != null && fieldText.Length > 0)
             {
                 // Only a leading E counts, so "ENABLED" is true and "DISABLED" or empty is false.
-                if (s.Trim().ToUpper()[0] == 'E')
+                if (fieldText.Trim().ToUpper()[0] == 'E')
                 {
                     res = true;
                 }
@@ -1697,13 +1697,13 @@ namespace Quest.Toad.Oracle.Doe.Table.Common
         {
             // Example: "VARCHAR2(20)" gives "VARCHAR2". The closing parenthesis is cut first, then
             // the text before "(" is kept.
-            string str = TableAttributes.CutTailIfEqual(DataTypeWithLength.Trim(), ")");
-            if (str.Contains("("))
+            string dataType = TableAttributes.CutTailIfEqual(DataTypeWithLength.Trim(), ")");
+            if (dataType.Contains("("))
             {
-                string[] strs = str.Split('(');
-                str = strs[0];
+                string[] strs = dataType.Split('(');
+                dataType = strs[0];
             }
-            return str;
+            return dataType;
         }
         /// <summary>
         /// get length of data type
@@ -1719,9 +1719,9 @@ namespace Quest.Toad.Oracle.Doe.Table.Common
                 {
                     string[] strs = DataTypeWithLength.Split('(');
                     // Example: "NUMBER(10,2)" gives "10,2". Malformed text gives an empty string.
-                    string s = strs[1];
-                    int index = s.IndexOf(")");
-                    res = s.Substring(0, index);
+                    string lengthPart = strs[1];
+                    int index = lengthPart.IndexOf(")");
+                    res = lengthPart.Substring(0, index);
                 }
             }
             catch
@@ -1796,15 +1796,15 @@ namespace Quest.Toad.Oracle.Doe.Table.Common
         }
         private static string DataRowFieldToString(FastRow dr, string fieldName)
         {
-            string s = string.Empty;
+            string fieldText = string.Empty;
             try
             {
-                s = dr[fieldName].ToString().Trim();
+                fieldText = dr[fieldName].ToString().Trim();
             }
             catch
             {
             }
-            return s;
+            return fieldText;
         }
 
         /// <summary>
@@ -1817,16 +1817,16 @@ namespace Quest.Toad.Oracle.Doe.Table.Common
             string sDefault = Global.GetString("Default");
             // Non-digits are stripped before conversion. A value with no digits, or one that does
             // not convert, becomes the localized "Default" text.
-            string tmpStr = DoeUtils.RemoveNonNumber(str.ToCharArray());
-            if (string.IsNullOrEmpty(tmpStr))
+            string digits = DoeUtils.RemoveNonNumber(str.ToCharArray());
+            if (string.IsNullOrEmpty(digits))
             {
                 return sDefault;
             }
             else
             {
-                int num = DoeUtils.ConvertToInt(tmpStr, -1);
-                if (num >= 0)
-                    return num.ToString();
+                int number = DoeUtils.ConvertToInt(digits, -1);
+                if (number >= 0)
+                    return number.ToString();
                 else
                     return sDefault;
             }
@@ -2117,17 +2117,17 @@ namespace Quest.Toad.Oracle.Doe.Table.Common
             {
                 for (int i = 0; i < arrL.Count; i++)
                 {
-                    AttrColumn ac1 = (AttrColumn)arrL[i];
+                    AttrColumn column = (AttrColumn)arrL[i];
                     for (int j = 0; j < arrL.Count; j++)
                     {
-                        AttrColumn ac2 = (AttrColumn)arrL[j];
+                        AttrColumn otherColumn = (AttrColumn)arrL[j];
                         if (i != j)
                         {
                             // Names are compared trimmed and without regard to case or quotes. The
                             // second of a duplicate pair is returned.
-                            if (String.Compare(ac2.ColumnName.Trim(), ac1.ColumnName.Trim(), true) == 0)
+                            if (String.Compare(otherColumn.ColumnName.Trim(), column.ColumnName.Trim(), true) == 0)
                             {
-                                return ac2;
+                                return otherColumn;
                             }
                         }
                     }
@@ -2147,10 +2147,10 @@ namespace Quest.Toad.Oracle.Doe.Table.Common
             {
                 for (int i = 0; i < arrL.Count; i++)
                 {
-                    AttrColumn ac1 = (AttrColumn)arrL[i];
-                    if (string.IsNullOrEmpty(ac1.ColumnName.Trim()))
+                    AttrColumn column = (AttrColumn)arrL[i];
+                    if (string.IsNullOrEmpty(column.ColumnName.Trim()))
                     {
-                        return ac1;
+                        return column;
                     }
                 }
             }
@@ -2306,12 +2306,12 @@ namespace Quest.Toad.Oracle.Doe.Table.Common
                     sBuilder.Append(TableAttrQueue.PayloadtypeSchema + "." + TableAttrQueue.PayloadtypeType);
                 }
                 sBuilder.Append("',\n");
-                string s = createPhysicalAttributes(this._attrPhysical);
+                string storageClause = createPhysicalAttributes(this._attrPhysical);
                 // Storage text of 5 characters or fewer is treated as empty and not emitted.
-                if (s != null && s.Length > 5)
+                if (storageClause != null && storageClause.Length > 5)
                 {
                     sBuilder.Append("STORAGE_CLAUSE        =>        '");
-                    sBuilder.Append(s);
+                    sBuilder.Append(storageClause);
                     sBuilder.Append("',\n");
                 }
                 sBuilder.Append("SORT_LIST             =>        '");
@@ -2517,10 +2517,10 @@ namespace Quest.Toad.Oracle.Doe.Table.Common
                         sBuilder.AppendLine("COMPRESS " + this._attrAdditional.ColumnsForKeyCompression.ToString());
                     }
                 }
-                string s = createPhysicalAttributes(this._attrPhysical);
-                if (s != null && s.Length > 5)
+                string physicalSql = createPhysicalAttributes(this._attrPhysical);
+                if (physicalSql != null && physicalSql.Length > 5)
                 {
-                    sBuilder.AppendLine(s);
+                    sBuilder.AppendLine(physicalSql);
                 }
                 if (this._attrAdditional.Overflow == true)
                 {
@@ -2531,10 +2531,10 @@ namespace Quest.Toad.Oracle.Doe.Table.Common
                         sBuilder.AppendLine("INCLUDING " + this._attrAdditional.IncludeColumn);
                     }
                     sBuilder.AppendLine("OVERFLOW");
-                    s = createPhysicalAttributes(this._attrPhysicalOverflow);
-                    if (s != null && s.Length > 5)
+                    physicalSql = createPhysicalAttributes(this._attrPhysicalOverflow);
+                    if (physicalSql != null && physicalSql.Length > 5)
                     {
-                        sBuilder.AppendLine(s);
+                        sBuilder.AppendLine(physicalSql);
                     }
                 }
             }
@@ -2661,21 +2661,21 @@ namespace Quest.Toad.Oracle.Doe.Table.Common
             // and comments are created.
             if (CreateAction == EnumActionType.CreateLike && this.TableAttrIncludeData.IncludeData)
             {
-                string s = TableAttrIncludeData.GetSqlDataTransfer();
-                if (!string.IsNullOrEmpty(s))
+                string dataTransferSql = TableAttrIncludeData.GetSqlDataTransfer();
+                if (!string.IsNullOrEmpty(dataTransferSql))
                 {
-                    sBuilder.AppendLine(s);
+                    sBuilder.AppendLine(dataTransferSql);
                 }
 
             }
-            string s2 = sBuilder.ToString();
+            string script = sBuilder.ToString();
             // One leading newline and doubled newlines are removed. A single Replace pass turns
             // three newlines into two, not one.
-            if (s2.StartsWith(Environment.NewLine))
-                s2 = s2.Substring(Environment.NewLine.Length);
-            s2 = s2.Replace(Environment.NewLine + Environment.NewLine, Environment.NewLine);
-            s2 = s2.Replace("\r", "");// hard fix for CRLF 
-            return s2;
+            if (script.StartsWith(Environment.NewLine))
+                script = script.Substring(Environment.NewLine.Length);
+            script = script.Replace(Environment.NewLine + Environment.NewLine, Environment.NewLine);
+            script = script.Replace("\r", "");// hard fix for CRLF 
+            return script;
         }
 
         private static void addConstraintOptions(StringBuilder sBuilder, AttrConstraint constraint)
@@ -2971,8 +2971,8 @@ namespace Quest.Toad.Oracle.Doe.Table.Common
             {
                 // Spaces are trimmed around each name before quoting. Trailing separators are
                 // removed after the join.
-                string s = arr[i].TrimStart(new char[] { ' ' }).TrimEnd(new char[] { ' ' });
-                sB.Append(Quest.Toad.Oracle.Doe.Utils.DoeUtils.QuoteSql(s)).Append(", ");
+                string columnName = arr[i].TrimStart(new char[] { ' ' }).TrimEnd(new char[] { ' ' });
+                sB.Append(Quest.Toad.Oracle.Doe.Utils.DoeUtils.QuoteSql(columnName)).Append(", ");
             }
             return sB.ToString().TrimEnd(new char[] { ' ', ',' });
         }
@@ -3081,21 +3081,21 @@ namespace Quest.Toad.Oracle.Doe.Table.Common
                 }
             }
             string delFormat = Environment.NewLine + Environment.NewLine;
-            string str = sBuilder.ToString();
+            string script = sBuilder.ToString();
             // All leading newlines are removed and blank lines collapse repeatedly until none
             // remain.
-            while (str.StartsWith(Environment.NewLine))
-                str = str.Substring(Environment.NewLine.Length);
-            while (str.Contains(delFormat))
-                str = str.Replace(delFormat, Environment.NewLine);
-            str = str.Replace("\r", "");
+            while (script.StartsWith(Environment.NewLine))
+                script = script.Substring(Environment.NewLine.Length);
+            while (script.Contains(delFormat))
+                script = script.Replace(delFormat, Environment.NewLine);
+            script = script.Replace("\r", "");
             
-            string t = str.Replace(Environment.NewLine, "").Trim();
+            string t = script.Replace(Environment.NewLine, "").Trim();
             // A script made only of line breaks and spaces is returned as empty, which callers can
             // treat as "no changes".
             if (string.IsNullOrEmpty(t))
                 return string.Empty;
-            return str;
+            return script;
         }
 
         private AttrColumn FindOriginalColumn(string colName)
@@ -3242,9 +3242,9 @@ namespace Quest.Toad.Oracle.Doe.Table.Common
                 son.DeletedColumn = false;
             }
 
-            StringBuilder sBuilder1 = new StringBuilder();
-            StringBuilder sBuilder2 = new StringBuilder();
-            StringBuilder sBuilder3 = new StringBuilder();
+            StringBuilder alterScript = new StringBuilder();
+            StringBuilder dropScript = new StringBuilder();
+            StringBuilder renameScript = new StringBuilder();
             //rename columns
             //i remember this messy approach: loop through son columns
             //while you havent done any changes, not going again
@@ -3288,10 +3288,10 @@ namespace Quest.Toad.Oracle.Doe.Table.Common
                             acOriginal.RenamedColumn = true;
 
 
-                            sBuilder3.AppendLine();
+                            renameScript.AppendLine();
                             // The RENAME statement uses the trimmed original name as the source
                             // and the edited name as the target.
-                            sBuilder3.AppendFormat("ALTER TABLE {0} RENAME COLUMN {1} TO {2};", this.TableNameWithSchema, acOriginal.ColumnName.Trim(), ac.ColumnName);
+                            renameScript.AppendFormat("ALTER TABLE {0} RENAME COLUMN {1} TO {2};", this.TableNameWithSchema, acOriginal.ColumnName.Trim(), ac.ColumnName);
 
 
                             originalNames.Remove(acOriginal.ColumnName.Trim());
@@ -3311,16 +3311,16 @@ namespace Quest.Toad.Oracle.Doe.Table.Common
                     if (ac == null)
                     {
                         //deleted columns
-                        sBuilder2.AppendLine();
-                        sBuilder2.AppendFormat("ALTER TABLE {0} DROP COLUMN {1};", this.TableNameWithSchema, acOriginal.ColumnName);
+                        dropScript.AppendLine();
+                        dropScript.AppendFormat("ALTER TABLE {0} DROP COLUMN {1};", this.TableNameWithSchema, acOriginal.ColumnName);
                         originalNames.Remove(acOriginal.ColumnName.Trim());
                     }
                 }
             }
             // Output order is drops first, then renames, then adds and modifies. Dropping first
             // frees a name that a rename or add in the same script may reuse.
-            sBuilder1.AppendLine(sBuilder2.ToString());
-            sBuilder1.AppendLine(sBuilder3.ToString());
+            alterScript.AppendLine(dropScript.ToString());
+            alterScript.AppendLine(renameScript.ToString());
 
             for (int i = 0; i < arr.Count; i++)
             {
@@ -3332,14 +3332,14 @@ namespace Quest.Toad.Oracle.Doe.Table.Common
                     // Its NOT NULL is emitted even for external tables, unlike in MODIFY.
                     if (acOriginal == null)
                     {
-                        sBuilder1.AppendLine();
-                        sBuilder1.AppendFormat("ALTER TABLE {0} ADD ({1} {2}", this.TableNameWithSchema, ac.ColumnName, ac.DataTypeWithLength);
+                        alterScript.AppendLine();
+                        alterScript.AppendFormat("ALTER TABLE {0} ADD ({1} {2}", this.TableNameWithSchema, ac.ColumnName, ac.DataTypeWithLength);
 
                         if (!string.IsNullOrEmpty(ac.DefaultValue))
-                            sBuilder1.AppendFormat(" DEFAULT {0}", ac.DefaultValue);
+                            alterScript.AppendFormat(" DEFAULT {0}", ac.DefaultValue);
                         if (ac.NotNull)
-                            sBuilder1.Append(" NOT NULL");
-                        sBuilder1.Append(");");
+                            alterScript.Append(" NOT NULL");
+                        alterScript.Append(");");
                     }
                 }
             }
@@ -3357,28 +3357,28 @@ namespace Quest.Toad.Oracle.Doe.Table.Common
                         ac.DefaultValue != acOriginal.DefaultValue ||
                         ac.NotNull != acOriginal.NotNull && TableType != TableEnumTableType.External)
                     {
-                        sBuilder1.AppendLine();
-                        sBuilder1.AppendFormat("ALTER TABLE {0} MODIFY ({1}", this.TableNameWithSchema, ac.ColumnName);
+                        alterScript.AppendLine();
+                        alterScript.AppendFormat("ALTER TABLE {0} MODIFY ({1}", this.TableNameWithSchema, ac.ColumnName);
                         if (ac.DataTypeWithLength != acOriginal.DataTypeWithLength)
                         {
-                            sBuilder1.AppendFormat(" {0}", ac.DataTypeWithLength);
+                            alterScript.AppendFormat(" {0}", ac.DataTypeWithLength);
                         }
 
                         if (ac.DefaultValue != acOriginal.DefaultValue)
                         {
                             // The default is emitted whenever it differs. An emptied default
                             // produces "DEFAULT " with nothing after it.
-                            sBuilder1.AppendFormat(" DEFAULT {0}", ac.DefaultValue);
+                            alterScript.AppendFormat(" DEFAULT {0}", ac.DefaultValue);
                         }
 
                         if (ac.NotNull != acOriginal.NotNull && TableType != TableEnumTableType.External)
                         {
                             if (ac.NotNull)
-                                sBuilder1.Append(" NOT NULL");
+                                alterScript.Append(" NOT NULL");
                             else
-                                sBuilder1.Append(" NULL");
+                                alterScript.Append(" NULL");
                         }
-                        sBuilder1.Append(");");
+                        alterScript.Append(");");
                     }
                 }
             }
@@ -3398,32 +3398,32 @@ namespace Quest.Toad.Oracle.Doe.Table.Common
                             ac.DefaultValue != acOriginal.DefaultValue ||
                             ac.NotNull != acOriginal.NotNull && TableType != TableEnumTableType.External)
                         {
-                            sBuilder1.AppendLine();
-                            sBuilder1.Append("ALTER TABLE " + this.TableNameWithSchema + " MODIFY (" + ac.ColumnName + " ");
+                            alterScript.AppendLine();
+                            alterScript.Append("ALTER TABLE " + this.TableNameWithSchema + " MODIFY (" + ac.ColumnName + " ");
                             if (ac.DataTypeWithLength != acOriginal.DataTypeWithLength)
                             {
-                                sBuilder1.Append(ac.DataTypeWithLength);
+                                alterScript.Append(ac.DataTypeWithLength);
                             }
                             if (ac.NotNull != acOriginal.NotNull && TableType != TableEnumTableType.External)
                             {
                                 if (ac.NotNull)
-                                    sBuilder1.Append(" NOT NULL");
+                                    alterScript.Append(" NOT NULL");
                                 else
-                                    sBuilder1.Append(" NULL");
+                                    alterScript.Append(" NULL");
                             }
-                            sBuilder1.AppendLine(");");
+                            alterScript.AppendLine(");");
                         }
                         // For renamed columns the default change goes into a separate MODIFY
                         // statement instead of being merged with the type change.
                         if (ac.DefaultValue != acOriginal.DefaultValue)
                         {
-                            sBuilder1.AppendLine();
-                            sBuilder1.Append("ALTER TABLE " + this.TableNameWithSchema + " MODIFY (" + ac.ColumnName + " DEFAULT " + ac.DefaultValue + ");");
+                            alterScript.AppendLine();
+                            alterScript.Append("ALTER TABLE " + this.TableNameWithSchema + " MODIFY (" + ac.ColumnName + " DEFAULT " + ac.DefaultValue + ");");
                         }
                     }
                 }
             }
-            return sBuilder1.ToString();
+            return alterScript.ToString();
         }
 
         /// <summary>
@@ -3456,38 +3456,38 @@ namespace Quest.Toad.Oracle.Doe.Table.Common
         private string alterAdditionalAttrs()
         {
             StringBuilder sBuilder = new StringBuilder();
-            StringBuilder sBuilder2 = new StringBuilder();//тела
-            StringBuilder sBuilder3 = new StringBuilder();//сам ALters
+            StringBuilder alterClauses = new StringBuilder();//тела
+            StringBuilder parallelScript = new StringBuilder();//сам ALters
             //PARALLEL тольков скобочки alter
             if (this._tableAttrsOriginal.TableAttrAdditional.Parallel != this.TableAttrAdditional.Parallel ||
                 this._tableAttrsOriginal.TableAttrAdditional.Degree != this.TableAttrAdditional.Degree)
             {
-                sBuilder3.AppendLine();
-                sBuilder3.Append("ALTER TABLE " + this.TableNameWithSchema + " ");
+                parallelScript.AppendLine();
+                parallelScript.Append("ALTER TABLE " + this.TableNameWithSchema + " ");
                 if (this._attrAdditional.Parallel == true)
                 {
-                    sBuilder3.Append("PARALLEL ");
-                    if (this._attrAdditional.Degree != "Default") { sBuilder3.Append(this._attrAdditional.Degree.ToString()); }
+                    parallelScript.Append("PARALLEL ");
+                    if (this._attrAdditional.Degree != "Default") { parallelScript.Append(this._attrAdditional.Degree.ToString()); }
                 }
                 else
                 {
-                    sBuilder3.Append("NOPARALLEL ");
+                    parallelScript.Append("NOPARALLEL ");
                 }
-                sBuilder3.AppendLine(";");
+                parallelScript.AppendLine(";");
             }
             //ON COMMIT на тела
             if (this.TableType == TableEnumTableType.GlobalTemporary)
             {
                 if (this._tableAttrsOriginal.TableAttrAdditional.OnCommit != this.TableAttrAdditional.OnCommit)
                 {
-                    sBuilder2.AppendLine();
+                    alterClauses.AppendLine();
                     if (this._attrAdditional.OnCommit == TableEnumOnCommit.DeleteRows)
                     {
-                        sBuilder2.Append("ON COMMIT DELETE ROWS");
+                        alterClauses.Append("ON COMMIT DELETE ROWS");
                     }
                     else
                     {
-                        sBuilder2.Append("ON COMMIT PRESERVE ROWS");
+                        alterClauses.Append("ON COMMIT PRESERVE ROWS");
                     }
                 }
             }
@@ -3499,11 +3499,11 @@ namespace Quest.Toad.Oracle.Doe.Table.Common
                 {
                     // MONITORING is appended with no leading line break, so it can run straight
                     // onto ON COMMIT text written just before it.
-                    sBuilder2.Append("MONITORING");
+                    alterClauses.Append("MONITORING");
                 }
                 else if (this._attrAdditional.Monitoring == TableEnumMonitoring.NoMonitoring)
                 {
-                    sBuilder2.Append("NOMONITORING");
+                    alterClauses.Append("NOMONITORING");
                 }
             }
             if (this.TableType != TableEnumTableType.GlobalTemporary)
@@ -3515,14 +3515,14 @@ namespace Quest.Toad.Oracle.Doe.Table.Common
                     {
                         if (this._tableAttrsOriginal.TableAttrAdditional.Logging != this.TableAttrAdditional.Logging)
                         {
-                            sBuilder2.AppendLine();
+                            alterClauses.AppendLine();
                             if (this._attrAdditional.Logging == true)
                             {
-                                sBuilder2.AppendLine("LOGGING");
+                                alterClauses.AppendLine("LOGGING");
                             }
                             else
                             {
-                                sBuilder2.AppendLine("NOLOGGING");
+                                alterClauses.AppendLine("NOLOGGING");
                             }
                         }
                     }
@@ -3532,16 +3532,16 @@ namespace Quest.Toad.Oracle.Doe.Table.Common
                 {
                     if (this._tableAttrsOriginal.TableAttrAdditional.Compress != this.TableAttrAdditional.Compress)
                     {
-                        sBuilder2.AppendLine();
+                        alterClauses.AppendLine();
                         if (this._attrAdditional.Compress == EnumCompression.Compress)
                         {
-                            sBuilder2.AppendLine();
-                            sBuilder2.Append("COMPRESS");
+                            alterClauses.AppendLine();
+                            alterClauses.Append("COMPRESS");
                         }
                         else if (this._attrAdditional.Compress == EnumCompression.NoCompress)
                         {
-                            sBuilder2.AppendLine();
-                            sBuilder2.Append("NOCOMPRESS");
+                            alterClauses.AppendLine();
+                            alterClauses.Append("NOCOMPRESS");
                         }
                     }
                 }
@@ -3551,14 +3551,14 @@ namespace Quest.Toad.Oracle.Doe.Table.Common
             {
                 if (this._tableAttrsOriginal.TableAttrAdditional.Cache != this.TableAttrAdditional.Cache)
                 {
-                    sBuilder2.AppendLine();
+                    alterClauses.AppendLine();
                     if (this._attrAdditional.Cache == true)
                     {
-                        sBuilder2.Append("CACHE");
+                        alterClauses.Append("CACHE");
                     }
                     else
                     {
-                        sBuilder2.Append("NOCACHE");
+                        alterClauses.Append("NOCACHE");
                     }
                 }
             }
@@ -3568,30 +3568,30 @@ namespace Quest.Toad.Oracle.Doe.Table.Common
                 //ENABLE ROW MOVEMENT  на тела
                 if (this._tableAttrsOriginal.TableAttrAdditional.EnableRowMovement != this.TableAttrAdditional.EnableRowMovement)
                 {
-                    sBuilder2.AppendLine("");
+                    alterClauses.AppendLine("");
                     if (TableAttrAdditional.EnableRowMovement)
                     {
-                        sBuilder2.Append("ENABLE ROW MOVEMENT");
+                        alterClauses.Append("ENABLE ROW MOVEMENT");
                     }
                     else
                     {
-                        sBuilder2.Append("DISABLE ROW MOVEMENT");
+                        alterClauses.Append("DISABLE ROW MOVEMENT");
                     }
                 }
             }
 
             // Fewer than 6 characters means nothing was written beyond line breaks.
-            if (sBuilder3.ToString().Length > 5) //если если что-то изменилось
+            if (parallelScript.ToString().Length > 5) //если если что-то изменилось
             {
-                sBuilder.AppendLine(sBuilder3.ToString());
+                sBuilder.AppendLine(parallelScript.ToString());
             }
 
 
-            if (sBuilder2.ToString().Length > 5) //если если что-то изменилось
+            if (alterClauses.ToString().Length > 5) //если если что-то изменилось
             {
                 sBuilder.AppendLine();
                 sBuilder.Append("ALTER TABLE " + this.TableNameWithSchema + " ");
-                sBuilder.Append(sBuilder2.ToString());
+                sBuilder.Append(alterClauses.ToString());
                 sBuilder.AppendLine(";");
             }
 
@@ -3939,10 +3939,10 @@ namespace Quest.Toad.Oracle.Doe.Table.Common
             string res = "";
             // Gigabytes are written as megabytes. Example: size 2 with Gigabyte gives "2048M".
             // Large sizes overflow int.
-            int n1024 = size * 1024;
+            int sizeMb = size * 1024;
             if (unit == EnumStorageUnit.Gigabyte)
             {
-                res = n1024.ToString() + "M";
+                res = sizeMb.ToString() + "M";
             }
             else if (unit == EnumStorageUnit.Megabyte)
             {
@@ -4030,18 +4030,18 @@ namespace Quest.Toad.Oracle.Doe.Table.Common
             {
                 for (int i = 0; i < arr.Count; i++)
                 {
-                    string s;
+                    string itemText;
                     if (arr[i] != null)
-                        s = arr[i].ToString();
+                        itemText = arr[i].ToString();
                     else
-                        s = string.Empty;
+                        itemText = string.Empty;
                     if (i == 0)
                     {
-                        sB.Append(s);
+                        sB.Append(itemText);
                     }
                     else
                     {
-                        sB.Append(", ").Append(s);
+                        sB.Append(", ").Append(itemText);
                     }
                 }
             }

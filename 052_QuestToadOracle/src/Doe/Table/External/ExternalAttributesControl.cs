@@ -170,17 +170,17 @@ namespace Quest.Toad.Oracle.Doe.Table.External
 
         private void buttonLoadFromFile_Click(object sender, EventArgs e)
         {
-            OpenFileDialog openFileDialog1 = new OpenFileDialog();
-            openFileDialog1.Filter = Quest.Toad.Util.Global.GetString("All files (*.*)|*.*");
-            if (openFileDialog1.ShowDialog() != DialogResult.OK)
+            OpenFileDialog openFileDialog = new OpenFileDialog();
+            openFileDialog.Filter = Quest.Toad.Util.Global.GetString("All files (*.*)|*.*");
+            if (openFileDialog.ShowDialog() != DialogResult.OK)
                 return;
             // The file goes into whichever editor matches the driver. This test checks only the
             // driver, unlike the visibility rule, so for an existing table with another driver the
             // text can land in the hidden subquery editor.
             if (this._tableAttrs.TableAttrExternal.AccessDriverType == TableEnumAccessDriverType.ORACLE_LOADER)
-                this.actiProEditorAccessParameters.Text = File.ReadAllText(openFileDialog1.FileName, Encoding.Default);
+                this.actiProEditorAccessParameters.Text = File.ReadAllText(openFileDialog.FileName, Encoding.Default);
             else
-                this.actiProSubQuery.Text = File.ReadAllText(openFileDialog1.FileName, Encoding.Default);
+                this.actiProSubQuery.Text = File.ReadAllText(openFileDialog.FileName, Encoding.Default);
         }
 
         private void buttonCreateBySampling_Click(object sender, EventArgs e)
@@ -195,23 +195,23 @@ namespace Quest.Toad.Oracle.Doe.Table.External
             // untouched.
             for (int index = 0; index < this._tableAttrs.TableExternalFieldList.Count; ++index)
             {
-                AttrColumn attrColumn1 = (AttrColumn) null;
+                AttrColumn attrColumn = (AttrColumn) null;
                 AttrFieldColumn tableExternalField =
                     (AttrFieldColumn) this._tableAttrs.TableExternalFieldList[index];
                 if (index < this._tableAttrs.TableColumnsList.Count)
                 {
-                    attrColumn1 = (AttrColumn) this._tableAttrs.TableColumnsList[index];
-                    attrColumn1.ColumnName = tableExternalField.ColumnName;
+                    attrColumn = (AttrColumn) this._tableAttrs.TableColumnsList[index];
+                    attrColumn.ColumnName = tableExternalField.ColumnName;
                 }
                 else
                 {
                     // A newly appended column starts as VARCHAR2 so it has a type before the date
                     // and length rules below run.
-                    attrColumn1 = new AttrColumn(this._tableAttrs.AttributesChangedDelegate, this._tableAttrs);
-                    attrColumn1.ColumnName = tableExternalField.ColumnName;
+                    attrColumn = new AttrColumn(this._tableAttrs.AttributesChangedDelegate, this._tableAttrs);
+                    attrColumn.ColumnName = tableExternalField.ColumnName;
                     ColumnDataType columnDataType = new ColumnDataType(EnumBuiltInDatatype.VARCHAR2);
-                    attrColumn1.DataType = columnDataType.ToString();
-                    this._tableAttrs.TableColumnsList.Add((object) attrColumn1);
+                    attrColumn.DataType = columnDataType.ToString();
+                    this._tableAttrs.TableColumnsList.Add((object) attrColumn);
                 }
                 // A date field overrides any earlier type, including one already on a reused
                 // column, and takes its date mask from the sampled file description. The mask is
@@ -219,8 +219,8 @@ namespace Quest.Toad.Oracle.Doe.Table.External
                 if (tableExternalField.IsDate)
                 {
                     ColumnDataType columnDataType = new ColumnDataType(EnumBuiltInDatatype.DATE);
-                    attrColumn1.DataType = columnDataType.ToString();
-                    AttrFieldChar attrField = attrColumn1.ExternalFieldAttr.AttrField as AttrFieldChar;
+                    attrColumn.DataType = columnDataType.ToString();
+                    AttrFieldChar attrField = attrColumn.ExternalFieldAttr.AttrField as AttrFieldChar;
                     if (attrField != null)
                     {
                         attrField.DateFormat = ExternalTableDateFormatEnum.Date;
@@ -233,7 +233,7 @@ namespace Quest.Toad.Oracle.Doe.Table.External
                 if (this._tableAttrs.AttrFileDescription.FixedOrDelimeted ==
                     TableEnumFixedOrDelimeted.FixedWidth)
                 {
-                    BaseAttrField attrField = (BaseAttrField) attrColumn1.ExternalFieldAttr.AttrField;
+                    BaseAttrField attrField = (BaseAttrField) attrColumn.ExternalFieldAttr.AttrField;
                     attrField.TableFieldPositionOption = ExternalTableFieldPositionEnum.AbsolutePosition;
                     attrField.FieldPositionStart = tableExternalField.PositionBegin;
                     attrField.FieldPositionEnd = tableExternalField.PositionEnd;
@@ -241,17 +241,17 @@ namespace Quest.Toad.Oracle.Doe.Table.External
 
                 // A reused column may arrive with no data type; it falls back to VARCHAR2 so the
                 // length check below always has a type to parse.
-                if (string.IsNullOrEmpty(attrColumn1.DataType))
+                if (string.IsNullOrEmpty(attrColumn.DataType))
                 {
                     ColumnDataType columnDataType = new ColumnDataType(EnumBuiltInDatatype.VARCHAR2);
-                    attrColumn1.DataType = columnDataType.ToString();
+                    attrColumn.DataType = columnDataType.ToString();
                 }
 
-                ColumnDataType columnDataType1 = new ColumnDataType(attrColumn1.DataType);
+                ColumnDataType columnType = new ColumnDataType(attrColumn.DataType);
                 // Types that require a length get "20" only when no length is set, so a length the
                 // user already entered is kept.
-                if (columnDataType1.WithMandatoryLength && string.IsNullOrEmpty(attrColumn1.Length))
-                    attrColumn1.Length = "20";
+                if (columnType.WithMandatoryLength && string.IsNullOrEmpty(attrColumn.Length))
+                    attrColumn.Length = "20";
             }
             // The delimiter choice becomes the TERMINATED BY value. Space maps to the keyword
             // WHITESPACE rather than a literal space, and any other delimiter value leaves the
@@ -353,13 +353,13 @@ namespace Quest.Toad.Oracle.Doe.Table.External
             DataTableEditor dataTableEditor = DataTableEditor.EditValue(new DirectoryListTrl(_tableAttrs.ITrl.Location + "\\DirectoryListTrl", _tableAttrs.ITrl.Connection).FastTable, "DIRECTORY_PATH",2.5f);
             if (dataTableEditor.DialogResult != DialogResult.OK)
                 return;
-            string str = dataTableEditor.GetSelectedValue("DIRECTORY_NAME")?.ToString();
-            if (str == null)
+            string directoryName = dataTableEditor.GetSelectedValue("DIRECTORY_NAME")?.ToString();
+            if (directoryName == null)
                 return;
             // Writes both to the data table and to the focused cell so the grid shows the new
             // value while the row is still being edited.
-            this._tableAttrs.TableAttrExternal.DtLocations.Rows[dataSourceRowIndex]["DIRECTORY_NAME"] = (object) str;
-            this.gridViewLocations.SetFocusedRowCellValue(this.gridViewLocations.Columns["DIRECTORY_NAME"], (object) str);
+            this._tableAttrs.TableAttrExternal.DtLocations.Rows[dataSourceRowIndex]["DIRECTORY_NAME"] = (object) directoryName;
+            this.gridViewLocations.SetFocusedRowCellValue(this.gridViewLocations.Columns["DIRECTORY_NAME"], (object) directoryName);
         }
 
         private void fileButtonEdit_ButtonPressed(object sender, ButtonPressedEventArgs e)
@@ -367,25 +367,25 @@ namespace Quest.Toad.Oracle.Doe.Table.External
             int dataSourceRowIndex = this.gridViewLocations.GetDataSourceRowIndex(this.gridViewLocations.FocusedRowHandle);
             if (dataSourceRowIndex < 0)
                 return;
-            OpenFileDialog openFileDialog1 = new OpenFileDialog();
+            OpenFileDialog openFileDialog = new OpenFileDialog();
             // A DBNull value is not null, so an empty cell passes this check and its ToString
             // result becomes the initial directory.
             if (this._tableAttrs.TableAttrExternal.DtLocations.Rows[dataSourceRowIndex]["DIRECTORY_NAME"] != null)
-                openFileDialog1.InitialDirectory = this._tableAttrs.TableAttrExternal.DtLocations.Rows[dataSourceRowIndex]["DIRECTORY_NAME"].ToString();
-            openFileDialog1.Title = Quest.Toad.Util.Global.GetString("Browse for data files ...");
-            openFileDialog1.Filter = Quest.Toad.Util.Global.GetString("All files (*.*)|*.*");
-            if (openFileDialog1.ShowDialog() != DialogResult.OK)
+                openFileDialog.InitialDirectory = this._tableAttrs.TableAttrExternal.DtLocations.Rows[dataSourceRowIndex]["DIRECTORY_NAME"].ToString();
+            openFileDialog.Title = Quest.Toad.Util.Global.GetString("Browse for data files ...");
+            openFileDialog.Filter = Quest.Toad.Util.Global.GetString("All files (*.*)|*.*");
+            if (openFileDialog.ShowDialog() != DialogResult.OK)
                 return;
-            string fileName = openFileDialog1.FileName;
+            string fileName = openFileDialog.FileName;
             // Only the bare file name is kept, since the directory is chosen separately; both
             // slash kinds are checked and the later one wins. For example, "C:\data/in/a.csv"
             // keeps "a.csv".
-            int num1 = fileName.LastIndexOf("\\");
-            int num2 = fileName.LastIndexOf("/");
-            if (num2 > num1)
-                num1 = num2;
-            if (num1 >= 0)
-                fileName = fileName.Substring(num1 + 1);
+            int lastSeparator = fileName.LastIndexOf("\\");
+            int lastSlash = fileName.LastIndexOf("/");
+            if (lastSlash > lastSeparator)
+                lastSeparator = lastSlash;
+            if (lastSeparator >= 0)
+                fileName = fileName.Substring(lastSeparator + 1);
             this._tableAttrs.TableAttrExternal.DtLocations.Rows[dataSourceRowIndex]["LOCATION"] = (object) fileName;
             this.gridViewLocations.SetFocusedRowCellValue(this.gridViewLocations.Columns["LOCATION"], (object) fileName);
         }
