@@ -482,12 +482,12 @@ namespace DorleRia.Schema.DB2.DBModel
             }
         }
 
-        private static void ExtractLocalCatalogEntries(object obj)
+        private static void ExtractLocalCatalogEntries(object oLogger)
         {
             // Started is set before any work. Waiters poll until Finished, which the finally block
             // below always sets.
             n_indExtractLocalCatalogEntriesFlag = ThreadStateInd.Started;
-            ICNSPLLogger icplAdditionalLogger = obj as ICNSPLLogger;
+            ICNSPLLogger icplAdditionalLogger = oLogger as ICNSPLLogger;
             if (icplAdditionalLogger == null)
                 icplAdditionalLogger = new CNSPLLogger();
             Exception e1 = null;
@@ -726,13 +726,13 @@ namespace DorleRia.Schema.DB2.DBModel
             public UdpClient oUdpClient;
         }
 
-        private static void ProcessSignal(object obj)
+        private static void ProcessSignal(object oSignal)
         {
             try
             {
-                if (obj is Signal)
+                if (oSignal is Signal)
                 {
-                    Signal ss = (Signal)obj;
+                    Signal ss = (Signal)oSignal;
                     IList<string> data = CNS2Connection.SplitBytes(ss.Data);
                     // Only replies that split into exactly 4 fields are used. The 4th field is the
                     // server name, and the first address seen for a name is kept.
@@ -1502,14 +1502,14 @@ FOR READ ONLY WITH UR
             string s = @"(?:--.*?(\n|\z))|(?:/\*.*?\*/)|((?<match>\w+)(?=\W))";
             Regex regex = new Regex(s, RegexOptions.Singleline | RegexOptions.Compiled);
 
-            System.Collections.Generic.IEnumerator<string> enumerator = icollScript.GetEnumerator();
+            System.Collections.Generic.IEnumerator<string> scriptEnumerator = icollScript.GetEnumerator();
             
             string sScript = string.Empty;
             try
             {
-                while (enumerator.MoveNext())
+                while (scriptEnumerator.MoveNext())
                 {
-                    sScript = enumerator.Current;
+                    sScript = scriptEnumerator.Current;
                     int startOfFirstKeyword = -1;
 
                     foreach (Match match in regex.Matches(sScript))

@@ -623,25 +623,25 @@ public class CNS2PairDatabase: CNS2TopPair<CNS2Database, CNSPair>, IPairContaine
         // calls this.
         int nHalfProgress = (int)CNSLoader.s_nProgressForAssembling / 2;
         
-        IEnumerable<ICNSNode> list1 = this.GetNodesFullList(true); 
-        IEnumerable<ICNSNode> list2 = this.GetNodesFullList(false);
+        IEnumerable<ICNSNode> firstNodes = this.GetNodesFullList(true); 
+        IEnumerable<ICNSNode> secondNodes = this.GetNodesFullList(false);
 
         if (RootManager.TypeList != null)
         {
-            list1 = list1.Where(n => RootManager.TypeList.Contains(n.ItemType));
-            list2 = list2.Where(n => RootManager.TypeList.Contains(n.ItemType));
+            firstNodes = firstNodes.Where(n => RootManager.TypeList.Contains(n.ItemType));
+            secondNodes = secondNodes.Where(n => RootManager.TypeList.Contains(n.ItemType));
         }
 
         if (RootManager.PLSettings.GetBoolean(PlOptionIdx.NotifyChanges))
         {
-            FormatList(list1);
-            FormatList(list2);
+            FormatList(firstNodes);
+            FormatList(secondNodes);
         }
 
         // Both node lists are merged by FullID into pairs where either side may be null, then
         // sorted by that ID so pairs are created in a stable order; parents sort before their
         // children, so a child's Add normally finds its parent pair already present.
-        List<NodePair<ICNSNode, ICNSNode>> crossObjectsList = PairCollector.CollectPairs(list1, list2, n => n.FullID, (n1, n2) => new NodePair<ICNSNode, ICNSNode>(n1, n2)).OrderBy(p => (p.n1 ?? p.n2).FullID).ToList();
+        List<NodePair<ICNSNode, ICNSNode>> crossObjectsList = PairCollector.CollectPairs(firstNodes, secondNodes, n => n.FullID, (n1, n2) => new NodePair<ICNSNode, ICNSNode>(n1, n2)).OrderBy(p => (p.n1 ?? p.n2).FullID).ToList();
         bool useSchema = RootManager.SyncIdList != null;
         PairCollection = crossObjectsList.Select(p =>
             {

@@ -332,12 +332,12 @@ namespace DorleRia.Schema.DB2.DBModel
 						// with clob/xml columns cannot specify larger PIECESIZE values
 						foreach (CNS2PairColumn p1 in this.Columns)
 						{
-							CNS2Column_ZOS t2 = (CNS2Column_ZOS)p1.GetTarget(iSB.Direction);
+							CNS2Column_ZOS targetColumn = (CNS2Column_ZOS)p1.GetTarget(iSB.Direction);
 							if (RootManager.ManageMode == ManageModeInd.MigratingFull || iSB.Direction == false)
 							{
-								if (t2 != null)
+								if (targetColumn != null)
 								{
-									if (t2.Datatype.TypeInd == DataTypeInd.BLOB || t2.Datatype.TypeInd == DataTypeInd.CLOB || t2.Datatype.TypeInd == DataTypeInd.DBCLOB || t2.Datatype.TypeInd == DataTypeInd.XML)
+									if (targetColumn.Datatype.TypeInd == DataTypeInd.BLOB || targetColumn.Datatype.TypeInd == DataTypeInd.CLOB || targetColumn.Datatype.TypeInd == DataTypeInd.DBCLOB || targetColumn.Datatype.TypeInd == DataTypeInd.XML)
 									{
 										bAlteringPartitions = false;
 										break;
@@ -392,23 +392,23 @@ namespace DorleRia.Schema.DB2.DBModel
 			}
 
 			//RESTRICT ON DROP
-			CNS2Table_ZOS obj;
+			CNS2Table_ZOS oOptionsTable;
 			// Each Alter-based option, when set, makes the CREATE reuse the existing table's
 			// setting instead of the compared target's. The same pattern repeats for every option
 			// below.
 			if (bTargetSchemaExists && RootManager.PLSettings.GetBoolean(PlOptionIdx.AlterBasedOnRestrictedDrop))
 			{
-				obj = oTableSource;
+				oOptionsTable = oTableSource;
 			}
 			else
-			{ obj = oTable; }
+			{ oOptionsTable = oTable; }
 
-			if (obj.RestrictedDrop) {
+			if (oOptionsTable.RestrictedDrop) {
 				iSB.Append(BlockInd.Restrict.ToString(),"\r\n  WITH RESTRICT ON DROP");
 			}
 			//IN DATABASE
 			//IN TABLESPACE
-			if (obj.Type != CNS2Table.TypeInd.AcceleratorOnly) {
+			if (oOptionsTable.Type != CNS2Table.TypeInd.AcceleratorOnly) {
 				if (RootManager.PLSettings.GetBoolean(PlOptionIdx.CreateDatabaseAndTablespace) || oTable.ForceIncludeTablespace)
 				{
 					if (tableType == CNS2Table.TypeInd.Base ||
@@ -416,114 +416,114 @@ namespace DorleRia.Schema.DB2.DBModel
 						tableType == CNS2Table.TypeInd.Auxilary)
 					{
 						if (!RootManager.PLSettings.GetBoolean(PlOptionIdx.UseSourceTableOrIndexOptions))
-							obj = oTable;
+							oOptionsTable = oTable;
 						else
 						{
-							obj = oTableSource ?? oTable;
+							oOptionsTable = oTableSource ?? oTable;
 						}
 
-						NodeId oTableTablespaceID = obj.TablespaceId;
-						NodeId oTableDatabaseID   = obj.GetDatabaseID();
+						NodeId oTableTablespaceID = oOptionsTable.TablespaceId;
+						NodeId oTableDatabaseID   = oOptionsTable.GetDatabaseID();
 
                         // Operator precedence groups this as (tablespace known AND explicit) OR
                         // auxiliary. An auxiliary table therefore always gets IN, even when the
                         // tablespace is implicit.
-                        if ( (oTableTablespaceID!=null) && !obj.TablespaceImplicit || (tableType==CNS2Table.TypeInd.Auxilary)) {
+                        if ( (oTableTablespaceID!=null) && !oOptionsTable.TablespaceImplicit || (tableType==CNS2Table.TypeInd.Auxilary)) {
                             iSB.Append(BlockInd.Tablespace.ToString(),"\r\n  IN " + Quote(oTableTablespaceID));
                         }
-                        else if (oTableDatabaseID  != null && obj.TablespaceImplicit && !obj.DatabaseImplicit) {
+                        else if (oTableDatabaseID  != null && oOptionsTable.TablespaceImplicit && !oOptionsTable.DatabaseImplicit) {
                             iSB.Append(BlockInd.Tablespace.ToString(),"\r\n  IN DATABASE " + Quote(oTableDatabaseID));
                         }
 					}
 				}
 			}
-			if (RootManager.ServerForExecute.Connection.ServerVersion.Major > 11 && !string.IsNullOrEmpty(obj.AcceleratorName))
+			if (RootManager.ServerForExecute.Connection.ServerVersion.Major > 11 && !string.IsNullOrEmpty(oOptionsTable.AcceleratorName))
 			{
-				iSB.Append("\r\n  IN ACCELERATOR " + obj.AcceleratorName);
+				iSB.Append("\r\n  IN ACCELERATOR " + oOptionsTable.AcceleratorName);
 			}
             switch (tableType)
 			{
 				case CNS2Table.TypeInd.Base:
 				case CNS2Table.TypeInd.AcceleratorOnly:
 					if( bTargetSchemaExists && RootManager.PLSettings.GetBoolean(PlOptionIdx.AlterBasedOnValidProc)) 
-						obj = oTableSource;
+						oOptionsTable = oTableSource;
 					else
-					{ obj = oTable; }
+					{ oOptionsTable = oTable; }
 
-					if (obj.Type != CNS2Table.TypeInd.AcceleratorOnly) {
-						if(obj.EditProc!=null && obj.EditProc.TrimEnd()!=string.Empty)
-							iSB.Append(BlockInd.EditProc.ToString(),"\r\n  EDITPROC "+Quote(obj.EditProc));
+					if (oOptionsTable.Type != CNS2Table.TypeInd.AcceleratorOnly) {
+						if(oOptionsTable.EditProc!=null && oOptionsTable.EditProc.TrimEnd()!=string.Empty)
+							iSB.Append(BlockInd.EditProc.ToString(),"\r\n  EDITPROC "+Quote(oOptionsTable.EditProc));
 
-						if(obj.ValidProc!=null && obj.ValidProc.TrimEnd()!=string.Empty)
-							iSB.Append(BlockInd.ValidProc.ToString(),"\r\n  VALIDPROC "+Quote(obj.ValidProc));
+						if(oOptionsTable.ValidProc!=null && oOptionsTable.ValidProc.TrimEnd()!=string.Empty)
+							iSB.Append(BlockInd.ValidProc.ToString(),"\r\n  VALIDPROC "+Quote(oOptionsTable.ValidProc));
 					}
 
 					if (bTargetSchemaExists && RootManager.PLSettings.GetBoolean(PlOptionIdx.AlterBasedOnAuditing))
-						obj = oTableSource;
+						oOptionsTable = oTableSource;
 					else
-					{ obj = oTable; }
+					{ oOptionsTable = oTable; }
 
-					if (obj.Type != CNS2Table.TypeInd.AcceleratorOnly) {
-						iSB.Append(BlockInd.Audit.ToString(), "\r\n  AUDIT " + obj.Auditing.ToString());
+					if (oOptionsTable.Type != CNS2Table.TypeInd.AcceleratorOnly) {
+						iSB.Append(BlockInd.Audit.ToString(), "\r\n  AUDIT " + oOptionsTable.Auditing.ToString());
 					}
-					if (RootManager.ServerForExecute.Connection.ServerVersion.Major > 11 && obj.PageNum != 0)
+					if (RootManager.ServerForExecute.Connection.ServerVersion.Major > 11 && oOptionsTable.PageNum != 0)
 					{
-						iSB.Append("\r\n  PAGENUM " + obj.PageNum.ToString());
+						iSB.Append("\r\n  PAGENUM " + oOptionsTable.PageNum.ToString());
 					}
 					if (!iSB.IsModifierPresent(ScriptModifier.DB2FKLegacyMode) && RootManager.PLSettings.GetBoolean(PlOptionIdx.CreateOBID))
 					{
 						if (bTargetSchemaExists && RootManager.PLSettings.GetBoolean(PlOptionIdx.AlterBasedOnObid))
-							obj = oTableSource;
+							oOptionsTable = oTableSource;
 						else
-						{ obj = oTable; }
+						{ oOptionsTable = oTable; }
 
-						if(obj.ObjId>0)
-                            iSB.Append(BlockInd.ObjId.ToString(),"\r\n  OBID "+obj.ObjId.ToString());
+						if(oOptionsTable.ObjId>0)
+                            iSB.Append(BlockInd.ObjId.ToString(),"\r\n  OBID "+oOptionsTable.ObjId.ToString());
 					}
 
 					if (bTargetSchemaExists && RootManager.PLSettings.GetBoolean(PlOptionIdx.CreateDataCapture))
-						obj = oTableSource;
+						oOptionsTable = oTableSource;
 					else
-					{ obj = oTable; }
+					{ oOptionsTable = oTable; }
 
-					if (obj.Type != CNS2Table.TypeInd.AcceleratorOnly) {
-						iSB.Append(BlockInd.DataCaptureCreate.ToString(), "\r\n  DATA CAPTURE " + obj.DataCapture.ToString().ToUpperInvariant());
+					if (oOptionsTable.Type != CNS2Table.TypeInd.AcceleratorOnly) {
+						iSB.Append(BlockInd.DataCaptureCreate.ToString(), "\r\n  DATA CAPTURE " + oOptionsTable.DataCapture.ToString().ToUpperInvariant());
 					}
 
 					if (bTargetSchemaExists && RootManager.PLSettings.GetBoolean(PlOptionIdx.AlterAsVolatile))
-						obj = oTableSource;
+						oOptionsTable = oTableSource;
 					else
-					{ obj = oTable; }
+					{ oOptionsTable = oTable; }
 
-					if (obj.Type != CNS2Table.TypeInd.AcceleratorOnly) {
-						iSB.Append(BlockInd.VolatileCreate.ToString(), string.Format("\r\n  {0}VOLATILE",obj.Volatile?string.Empty:"NOT "));
+					if (oOptionsTable.Type != CNS2Table.TypeInd.AcceleratorOnly) {
+						iSB.Append(BlockInd.VolatileCreate.ToString(), string.Format("\r\n  {0}VOLATILE",oOptionsTable.Volatile?string.Empty:"NOT "));
 					}
 
-					if (obj.Cardinality) {
+					if (oOptionsTable.Cardinality) {
 						iSB.Append(BlockInd.Cardinality.ToString(),"  CARDINALITY");
 					}
 					// These storage options belong to the implicitly created tablespace, so they
 					// are only written when the tablespace is implicit and the version is 10 or
 					// later.
-					if (RootManager.ServerForExecute.Connection.ServerVersion.Major >= 10 && obj.Type != CNS2Table.TypeInd.AcceleratorOnly && obj.TablespaceImplicit) {
-						iSB.Append(BlockInd.LoggedCreate.ToString(), string.Format("\r\n  {0}LOGGED",obj.Logged?string.Empty:"NOT "));
+					if (RootManager.ServerForExecute.Connection.ServerVersion.Major >= 10 && oOptionsTable.Type != CNS2Table.TypeInd.AcceleratorOnly && oOptionsTable.TablespaceImplicit) {
+						iSB.Append(BlockInd.LoggedCreate.ToString(), string.Format("\r\n  {0}LOGGED",oOptionsTable.Logged?string.Empty:"NOT "));
 
 						if (!RootManager.PLSettings.GetBoolean(PlOptionIdx.DoNotGenerateObjectOptions2))
 						{
-							if (obj.Compress != null)
-								iSB.Append(BlockInd.LoggedCreate.ToString(), string.Format("\r\n  COMPRESS {0}", obj.Compress == true ? "YES" : "NO"));
+							if (oOptionsTable.Compress != null)
+								iSB.Append(BlockInd.LoggedCreate.ToString(), string.Format("\r\n  COMPRESS {0}", oOptionsTable.Compress == true ? "YES" : "NO"));
 						}
 
-						if (obj.Bufferpool != null)
-							iSB.Append(BlockInd.Bufferpool.ToString(), string.Format("\r\n  BUFFERPOOL {0}", Quote(obj.Bufferpool)));
+						if (oOptionsTable.Bufferpool != null)
+							iSB.Append(BlockInd.Bufferpool.ToString(), string.Format("\r\n  BUFFERPOOL {0}", Quote(oOptionsTable.Bufferpool)));
 
-						if (obj.MemberCluster)
+						if (oOptionsTable.MemberCluster)
 							iSB.Append(BlockInd.MemberCluster.ToString(), "\r\n  MEMBER CLUSTER");
-						iSB.Append(BlockInd.TrackMod.ToString(),string.Format("\r\n  TRACKMOD {0}", obj.TrackMod? "YES" : "NO"));
+						iSB.Append(BlockInd.TrackMod.ToString(),string.Format("\r\n  TRACKMOD {0}", oOptionsTable.TrackMod? "YES" : "NO"));
 					} //implicit tablespace
 
-					if (iActualTargetServerVersion.Major >= 9 && obj.Type != CNS2Table.TypeInd.AcceleratorOnly) {
-						iSB.AppendFormat(BlockInd.AppendProcessing.ToString(), "{0}  APPEND {1}", Environment.NewLine, obj.Append ? "YES":"NO");
+					if (iActualTargetServerVersion.Major >= 9 && oOptionsTable.Type != CNS2Table.TypeInd.AcceleratorOnly) {
+						iSB.AppendFormat(BlockInd.AppendProcessing.ToString(), "{0}  APPEND {1}", Environment.NewLine, oOptionsTable.Append ? "YES":"NO");
 					}
 					break;
 				case CNS2Table.TypeInd.Auxilary:
@@ -542,19 +542,19 @@ namespace DorleRia.Schema.DB2.DBModel
 
 			if (tableType == CNS2Table.TypeInd.Base || tableType == CNS2Table.TypeInd.GlobalTemporary || tableType == CNS2Table.TypeInd.AcceleratorOnly) {
 				if (bTargetSchemaExists && RootManager.PLSettings.GetBoolean(PlOptionIdx.AlterBasedOnEncoding))
-					obj = oTableSource;
+					oOptionsTable = oTableSource;
 				else
-				{ obj = oTable; }
+				{ oOptionsTable = oTable; }
 
 				// CCSID is written only for an implicit tablespace or a global temporary table. A
 				// global temporary table gets no line break before it.
-				if (obj.TablespaceImplicit || tableType == CNS2Table.TypeInd.GlobalTemporary) {
-					if (obj.Encoding != 0) {
+				if (oOptionsTable.TablespaceImplicit || tableType == CNS2Table.TypeInd.GlobalTemporary) {
+					if (oOptionsTable.Encoding != 0) {
 						if (tableType != CNS2Table.TypeInd.GlobalTemporary)
 						{
 							iSB.Append(BlockInd.Encoding.ToString(), "\r\n");
 						}
-						iSB.Append(BlockInd.Encoding.ToString(),"  CCSID " + obj.Encoding.ToString());
+						iSB.Append(BlockInd.Encoding.ToString(),"  CCSID " + oOptionsTable.Encoding.ToString());
 					} 
 				} 
 			}
@@ -1728,11 +1728,11 @@ namespace DorleRia.Schema.DB2.DBModel
 						set.SpaceID = spaceid;
 						set.Space = oParentDatabase.FindPair(spaceid);
 
-						foreach (ICNSNode node2 in oAuxTable.ReferencedBy)
+						foreach (ICNSNode referencingNode in oAuxTable.ReferencedBy)
 						{
-							if (node2.ItemType == SQLObject.DB2Index)
+							if (referencingNode.ItemType == SQLObject.DB2Index)
 							{
-								ICNSPair oTmpPairIndex2 = oParentDatabase.FindPair(node2.FullID);
+								ICNSPair oTmpPairIndex2 = oParentDatabase.FindPair(referencingNode.FullID);
 								if (oTmpPairIndex2 != null)
 								{
 									CNS2Index_ZOS zosIndex = (CNS2Index_ZOS)oTmpPairIndex2.GetTarget(bDirection);
@@ -2161,16 +2161,16 @@ namespace DorleRia.Schema.DB2.DBModel
 					if (nTsS==null && nTsT==null) return false;
 					if (nTsS!=null && nTsT == null) {return true;}
 
-					NodeId obj = nTsT;
+					NodeId targetTablespaceId = nTsT;
 
 					NodeId nmappedObj = null;
-					if(obj!=null) 
+					if(targetTablespaceId!=null) 
 					{
 						// Only the target tablespace identifier is mapped, one part at a time for
 						// the database and the space, before it is compared with the source
 						// identifier.
-						NodeId parent = NodeId.Create(obj.Parent.Name,SQLObject.Database,null);
-						NodeId current = NodeId.Create(obj.Current.Name,SQLObject.Tablespace,null);
+						NodeId parent = NodeId.Create(targetTablespaceId.Parent.Name,SQLObject.Database,null);
+						NodeId current = NodeId.Create(targetTablespaceId.Current.Name,SQLObject.Tablespace,null);
 						nmappedObj = NodeId.Create(NodeId.Create(oMapper.GetMappedOrEqual(parent, null).Name,SQLObject.Database,null),NodeId.Create(oMapper.GetMappedOrEqual(current, null).Name,SQLObject.Tablespace,null));
 					}
 
@@ -2299,15 +2299,15 @@ namespace DorleRia.Schema.DB2.DBModel
 						// with clob/xml columns cannot specify larger PIECESIZE values
 						foreach (CNS2PairColumn p in this.Columns)
 						{
-							CNS2Column_ZOS s2 = (CNS2Column_ZOS)p.GetSource(bDirection);
-							CNS2Column_ZOS t2 = (CNS2Column_ZOS)p.GetTarget(bDirection);
+							CNS2Column_ZOS sourceColumn = (CNS2Column_ZOS)p.GetSource(bDirection);
+							CNS2Column_ZOS targetColumn = (CNS2Column_ZOS)p.GetTarget(bDirection);
 
 							if (RootManager.ManageMode == ManageModeInd.MigratingFull || bDirection == false)
 							{
-								if (t2 != null)
+								if (targetColumn != null)
 								{
-									if (t2.Datatype.TypeInd == DataTypeInd.BLOB || t2.Datatype.TypeInd == DataTypeInd.CLOB
-										|| t2.Datatype.TypeInd == DataTypeInd.DBCLOB || t2.Datatype.TypeInd == DataTypeInd.XML)
+									if (targetColumn.Datatype.TypeInd == DataTypeInd.BLOB || targetColumn.Datatype.TypeInd == DataTypeInd.CLOB
+										|| targetColumn.Datatype.TypeInd == DataTypeInd.DBCLOB || targetColumn.Datatype.TypeInd == DataTypeInd.XML)
 									{
 										return true;
 									}
@@ -2315,10 +2315,10 @@ namespace DorleRia.Schema.DB2.DBModel
 							}
 							if (RootManager.ManageMode == ManageModeInd.Undefined && bDirection)
 							{
-								if (s2 != null)
+								if (sourceColumn != null)
 								{
-									if (s2.Datatype.TypeInd == DataTypeInd.BLOB || s2.Datatype.TypeInd == DataTypeInd.CLOB
-										|| s2.Datatype.TypeInd == DataTypeInd.DBCLOB || s2.Datatype.TypeInd == DataTypeInd.XML)
+									if (sourceColumn.Datatype.TypeInd == DataTypeInd.BLOB || sourceColumn.Datatype.TypeInd == DataTypeInd.CLOB
+										|| sourceColumn.Datatype.TypeInd == DataTypeInd.DBCLOB || sourceColumn.Datatype.TypeInd == DataTypeInd.XML)
 									{
 										return true;
 									}
@@ -2473,10 +2473,10 @@ namespace DorleRia.Schema.DB2.DBModel
 				.Select(m => m.Value[0] == '\'' || m.Value == "MINVALUE" || m.Value == "MAXVALUE"
 					? (IComparable) m.Value
 					: decimal.Parse(m.Value));
-			Func<IEnumerable<IComparable>, IEnumerable<IComparable>, int> compareLimitKey = (list1, list2) =>
+			Func<IEnumerable<IComparable>, IEnumerable<IComparable>, int> compareLimitKey = (limitKey1, limitKey2) =>
 			{
-				IEnumerator<IComparable> key1 = list1.GetEnumerator();
-				IEnumerator<IComparable> key2 = list2.GetEnumerator();
+				IEnumerator<IComparable> key1 = limitKey1.GetEnumerator();
+				IEnumerator<IComparable> key2 = limitKey2.GetEnumerator();
 				bool next1, next2;
 				// The non-short-circuit & advances both enumerators on every pass. That way next1
 				// and next2 still hold valid values after the loop, for the length tie-break

@@ -282,18 +282,18 @@ namespace DorleRia.Schema.DB2.DBModel
 
     internal void CheckNotExistingServTypes()
     {
-      var s1 = ServerFirst as CNS2Database;
-      var s2 = ServerSecond as CNS2Database;
+      var firstDatabase = ServerFirst as CNS2Database;
+      var secondDatabase = ServerSecond as CNS2Database;
 
-      if ( ( s1 != null ) && ( s2 != null ) )
+      if ( ( firstDatabase != null ) && ( secondDatabase != null ) )
       {
         // A server whose model is generated has no type of its own, so it takes the type of the
         // other server once that one is known; the source is checked before the target.
         if ( ServerFirst.Connection.Parameters.ConnectionType == ConnectionTypeInd.GenerateModel && ServerSecond.DBType != DBInd.Unknown )
-          s1.SetServType( ServerSecond.DBType );
+          firstDatabase.SetServType( ServerSecond.DBType );
         else
           if ( ServerSecond.Connection.Parameters.ConnectionType == ConnectionTypeInd.GenerateModel && ServerFirst.DBType != DBInd.Unknown )
-            s2.SetServType( ServerFirst.DBType );
+            secondDatabase.SetServType( ServerFirst.DBType );
       }
     }
 

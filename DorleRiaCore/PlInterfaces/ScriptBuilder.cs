@@ -73,16 +73,16 @@ namespace DorleRia.Schema.Common.PlInterfaces
         {
             get
             {
-                var list = new List<string>();
+                var pieces = new List<string>();
                 int start = 0;
                 foreach (var cp in m_checkpoints.Concat(new[] { m_text.Length }))
                 {
                     if (cp < start || cp > m_text.Length) continue;
                     var piece = m_text.ToString(start, cp - start);
-                    if (piece.Trim().Length > 0) list.Add(piece);
+                    if (piece.Trim().Length > 0) pieces.Add(piece);
                     start = cp;
                 }
-                return list;
+                return pieces;
             }
         }
 

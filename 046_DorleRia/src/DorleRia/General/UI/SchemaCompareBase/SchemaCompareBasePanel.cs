@@ -1107,13 +1107,13 @@ namespace DorleRia.General.UI.SchemaCompareBase
 			m_LastMessagesNode = tn;
 		}
 
-		private void GoNodeChildren(SyncTreeNode node, ArrayList array1, ArrayList array2, bool toSelected)
+		private void GoNodeChildren(SyncTreeNode node, ArrayList alFirstMessages, ArrayList alSecondMessages, bool toSelected)
 		{
 			SyncTreeView.Tuple incsTreeNode = node.RefNode;
 			if (incsTreeNode != null && toSelected)
 			{
-				FillListBox(array1, node, true);
-				FillListBox(array2, node, false);
+				FillListBox(alFirstMessages, node, true);
+				FillListBox(alSecondMessages, node, false);
 			}
 			// In selected mode only the node itself is filled. Children are walked only when
 			// collecting for checked nodes.
@@ -1122,7 +1122,7 @@ namespace DorleRia.General.UI.SchemaCompareBase
 
 			foreach (SyncTreeNode _node in node.Nodes)
 			{
-				GoNodeChildren(_node, array1, array2, toSelected);
+				GoNodeChildren(_node, alFirstMessages, alSecondMessages, toSelected);
 			}
 		}
 
@@ -1144,13 +1144,13 @@ namespace DorleRia.General.UI.SchemaCompareBase
 			}				
 		}
 
-		private static void DropUnselectedItems(ArrayList messagess1, SyncTreeNode excludenode)
+		private static void DropUnselectedItems(ArrayList alMessages, SyncTreeNode excludenode)
 		{
 			// Iterating backwards lets RemoveAt drop items without shifting the ones still to be
 			// checked.
-			for (int i = messagess1.Count - 1; i >= 0; --i)
+			for (int i = alMessages.Count - 1; i >= 0; --i)
 			{
-				WarningItem item = (WarningItem)messagess1[i];
+				WarningItem item = (WarningItem)alMessages[i];
 				SyncTreeNode ownernode = item.Tag as SyncTreeNode;
 				// Messages are kept for the excluded node, for items without an owner node, and
 				// for owners that are checked or grey-checked.
@@ -1159,7 +1159,7 @@ namespace DorleRia.General.UI.SchemaCompareBase
 					&& ownernode.CheckState != CheckStateAdv.Checked
 					&& ownernode.CheckState != CheckStateAdv.GreyChecked)
 				{
-					messagess1.RemoveAt(i);
+					alMessages.RemoveAt(i);
 				}
 			}
 		}
@@ -1629,23 +1629,23 @@ namespace DorleRia.General.UI.SchemaCompareBase
 			UpdateFilteredItems((ArrayList) e.Tag);
 		}
 
-		private void UpdateFilteredItems(ArrayList list)
+		private void UpdateFilteredItems(ArrayList filterItems)
 		{
 			DBInd _curind = DBIndex;
 			// The list is rebuilt from the object types only when the panel was already filled for
 			// some database. Checked states are then refreshed from the filter.
 			if(FilteredPanel != null && FilteredPanel.FilledForDB != DBInd.UNDEF)
 			{
-				list.Clear();
+				filterItems.Clear();
 				ArrayList publist =
 						CNSFilterSwitcher.GetFilteredObjects
 						(_curind, null, Convert.ToBoolean(LinkParameters.Options.PLSettings.GetOption(PlOptionIdx.ShowDefaultObject)));
 				foreach(SQLObject sqlItem in publist)
 				{
-					list.Add(AddFilterItem(sqlItem));
+					filterItems.Add(AddFilterItem(sqlItem));
 				}
 			}
-			foreach(IFilterItem fi in list)
+			foreach(IFilterItem fi in filterItems)
 			{
 				fi.IsItemChecked = Filter.ObjFilter.GetStatus(fi.ObjectType);
 			}
