@@ -655,8 +655,7 @@ namespace Quest.Talsaro.IMDDB
         /// <returns></returns>
         public IEnumerable<object[]> GetIMDBData( MirandaList<FactColumn> factColumns, ResultType resultType)
         {            
-            var rows = DataAccess.GetDataReaderQTypeAllRows(_imdbConnector, factColumns,String.Empty, false);                
-            return rows;
+            return DataAccess.GetDataReaderQTypeAllRows(_imdbConnector, factColumns,String.Empty, false);
         }
 
         /// <summary>
@@ -668,8 +667,7 @@ namespace Quest.Talsaro.IMDDB
         public IEnumerable<object[]> GetIMDBData( MirandaList<FactColumn> factColumns, ResultType resultType, string viewFilterFactName,bool getRowId)
         {
            
-                var rows = DataAccess.GetDataReaderQTypeAllRows(_imdbConnector, factColumns, viewFilterFactName, getRowId);
-                return rows;
+                return DataAccess.GetDataReaderQTypeAllRows(_imdbConnector, factColumns, viewFilterFactName, getRowId);
         }
 
         private FastTable CreateFastTable( MirandaList<FactColumn> factColumns, string flatTableName, IEnumerable<object[]> dtValues, bool isRowIDColumnPresent)
@@ -1176,8 +1174,7 @@ namespace Quest.Talsaro.IMDDB
         public List<string> GetSharedDimValuesByFilter(FactColumn FilteringFc, FactColumn filterDSFSharedFc, FactColumn otherDSFsharedFc, string filterfactTable)
         {
             var dimValues = _filterManager.GetSharedDimValuesByFilter(FilteringFc, filterDSFSharedFc, otherDSFsharedFc, filterfactTable);
-            var distinctStrValues = new List<string>(dimValues.Select(o => o.ToString()));
-            return distinctStrValues;
+            return new List<string>(dimValues.Select(o => o.ToString()));
         }
 
         private void UpdateCalculations(MirandaList<FactColumn> viewfactColumns, Dictionary<string, string> filterFacts, ViewJoinCollection joinSettings)
@@ -1832,36 +1829,36 @@ namespace Quest.Talsaro.IMDDB
                     {
                         if (key.Key != 0) //@MDB: Key 0 was crash application for general data type
                         {
-                            object vals2;
+                            object loadValue;
                             if (factColumn.DataType == DataType.String)
                             {
                                 if (isTrimRequired)
                                 {
-                                    vals2 = key.Value.ToString().Trim();
+                                    loadValue = key.Value.ToString().Trim();
                                 }
                                 else
                                 {
-                                    vals2 = key.Value.ToString();
+                                    loadValue = key.Value.ToString();
                                 }
                             }
                             else if (factColumn.DataType == DataType.Numeric  && (key.Value is string && ((string)key.Value)=="NaN"))
                             {
-                                vals2 = 0;
+                                loadValue = 0;
                             }
                             else
                             {
-                                vals2 = key.Value;
+                                loadValue = key.Value;
                             }
 
                             if (i == 0)
                             {
-                                factColumn.SampleData = vals2.ToString();
+                                factColumn.SampleData = loadValue.ToString();
                             }
 
                             col.NextFmrRowKey = Convert.ToUInt32(key.Key);
 
                             //~MDB: bug#20627, facing the same issue: Error loading nodes for the facttable 'calc_Status'. .Error converting value (Invalid class type.).to (System.Boolean)
-                            col.LoadValue(vals2);
+                            col.LoadValue(loadValue);
 
                             i = i + 1;
                         }
@@ -2028,11 +2025,11 @@ namespace Quest.Talsaro.IMDDB
                                 ms.Add(v.Groups[0].Value);
                         }
 
-                        string[] vals2 = ms.Where(s => s.StartsWith("[", StringComparison.CurrentCultureIgnoreCase) ||
+                        string[] columnKeys = ms.Where(s => s.StartsWith("[", StringComparison.CurrentCultureIgnoreCase) ||
                                                         s.StartsWith("[", StringComparison.CurrentCultureIgnoreCase)).ToArray();
 
                         List<string> processed = new List<string>();
-                        foreach (string key in vals2)
+                        foreach (string key in columnKeys)
                         {
                             if (!processed.Contains(key))
                             {
@@ -2156,13 +2153,13 @@ namespace Quest.Talsaro.IMDDB
                     {
                         foreach (FactColumn fcc in sec.Value)
                         {
-                            var fcc1 = fcc.Clone() as FactColumn;
-                            fcc1.FriendlyName = dslst[dsfIndx] + "." + fcc.FriendlyName;
-                            if (fcs.FindByFriendlyName(fcc1) == null)
+                            var prefixedColumn = fcc.Clone() as FactColumn;
+                            prefixedColumn.FriendlyName = dslst[dsfIndx] + "." + fcc.FriendlyName;
+                            if (fcs.FindByFriendlyName(prefixedColumn) == null)
                             {
                                 if (!sharedCols[sec.Key].Contains((fcc).MappedDomainColumn == null ? fcc.FriendlyName : (fcc).MappedDomainColumn.Properties.ColumnName))
                                 {
-                                    fcs.Add(fcc1);
+                                    fcs.Add(prefixedColumn);
                                 }
                             }
                         }
@@ -2404,17 +2401,17 @@ namespace Quest.Talsaro.IMDDB
                 int j = 0;
                 foreach (DataColumn dc in sec_dt.Columns)
                 {
-                    var fc2 = sec.Value[j];
-                    if (!sharedCols[sec.Key].Contains((fc2).MappedDomainColumn == null ? fc2.FriendlyName : (fc2).MappedDomainColumn.Properties.ColumnName))
+                    var secondaryColumn = sec.Value[j];
+                    if (!sharedCols[sec.Key].Contains((secondaryColumn).MappedDomainColumn == null ? secondaryColumn.FriendlyName : (secondaryColumn).MappedDomainColumn.Properties.ColumnName))
                     {
-                        dc.ColumnName = secondryDSName[indxSec] + "." + fc2.FriendlyName; 
+                        dc.ColumnName = secondryDSName[indxSec] + "." + secondaryColumn.FriendlyName; 
                     }
                     else
                     {
-                        if(fc2.MappedDomainColumn==null)
-                            dc.ColumnName = fc2.FriendlyName;
+                        if(secondaryColumn.MappedDomainColumn==null)
+                            dc.ColumnName = secondaryColumn.FriendlyName;
                         else
-                            dc.ColumnName = fc2.MappedDomainColumn.Properties.ColumnName;
+                            dc.ColumnName = secondaryColumn.MappedDomainColumn.Properties.ColumnName;
                     }
                     j++;
                 }
@@ -2481,24 +2478,24 @@ namespace Quest.Talsaro.IMDDB
                     int idx = sec_dt.DefaultView.Find(vals);
                     if (idx != -1)
                     {
-                        int idx2 = sec_dt.Rows.IndexOf(sec_dt.DefaultView[idx].Row);
+                        int rowIndex = sec_dt.Rows.IndexOf(sec_dt.DefaultView[idx].Row);
                         foreach (DataColumn dc in pendingCols)
                         {
-                            object vals2;
+                            object cellValue;
                             double val2 = 0;
                             //*Percentage porcessing by finding the aggregate value for the first set of shared cols for the count of rows
-                            if (double.TryParse(sec_dt.Rows[idx2][dc].ToString(), out val2))
+                            if (double.TryParse(sec_dt.Rows[rowIndex][dc].ToString(), out val2))
                             {
                                 val2 = val2 / tmac.Find(k => k.keyCol == strkey).aggValue;
-                                vals2 = val2;
+                                cellValue = val2;
 
                             }
                             else
                             {
-                                vals2 = sec_dt.Rows[idx2][dc];
+                                cellValue = sec_dt.Rows[rowIndex][dc];
                             }
 
-                            dr.SetField(dc.ColumnName, vals2);
+                            dr.SetField(dc.ColumnName, cellValue);
                         }
                     }
                     else

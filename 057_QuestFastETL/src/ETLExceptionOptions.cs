@@ -33,23 +33,23 @@ namespace Quest.FastETL
         {
             this.OutputFolder = sinfo.GetString("OutputFolder");
             this.ExportExceptionOutput = sinfo.GetBoolean("ExportExceptionOutput");
-            object obj3 = sinfo.GetValue("NumberErrorDefault", typeof(decimal));
-            if (obj3 == null)
+            object numberErrorDefault = sinfo.GetValue("NumberErrorDefault", typeof(decimal));
+            if (numberErrorDefault == null)
             {
                 this.NumberErrorDefault = null;
             }
             else
             {
-                this.NumberErrorDefault = (decimal?) obj3;
+                this.NumberErrorDefault = (decimal?) numberErrorDefault;
             }
-            object obj4 = sinfo.GetValue("DateTimeErrorDefault", typeof(DateTime?));
-            if (obj4 == null)
+            object dateTimeErrorDefault = sinfo.GetValue("DateTimeErrorDefault", typeof(DateTime?));
+            if (dateTimeErrorDefault == null)
             {
                 this.DateTimeErrorDefault = null;
             }
             else
             {
-                this.DateTimeErrorDefault = (DateTime?) obj4;
+                this.DateTimeErrorDefault = (DateTime?) dateTimeErrorDefault;
             }
             this.TextErrorDefault = sinfo.GetString("TextErrorDefault");
         }
@@ -118,26 +118,26 @@ namespace Quest.FastETL
 
                         case "DateTimeErrorDefault":
                         {
-                            string str2 = reader.ReadElementString();
-                            if (string.IsNullOrEmpty(str2))
+                            string dateText = reader.ReadElementString();
+                            if (string.IsNullOrEmpty(dateText))
                             {
                                 this.DateTimeErrorDefault = null;
                                 break;
                             }
                             // Dates are parsed with the current culture.
-                            this.DateTimeErrorDefault = new DateTime?(DateTime.Parse(str2));
+                            this.DateTimeErrorDefault = new DateTime?(DateTime.Parse(dateText));
                             break;
                         }
                         case "TextErrorDefault":
                         {
-                            string str3 = reader.ReadElementString();
-                            if (string.IsNullOrEmpty(str3))
+                            string defaultText = reader.ReadElementString();
+                            if (string.IsNullOrEmpty(defaultText))
                             {
                                 this.TextErrorDefault = null;
                             }
                             else
                             {
-                                this.TextErrorDefault = str3;
+                                this.TextErrorDefault = defaultText;
                             }
                             break;
                         }

@@ -65,16 +65,16 @@ namespace Quest.FastETL
                         this.AllStepsSummary.Add(item);
                         if (engine.ErrorOptions.ExportExceptionOutput)
                         {
-                            foreach (IETLOutput output2 in step.Outputs)
+                            foreach (IETLOutput output in step.Outputs)
                             {
-                                int num2 = engine.ProcessedRowsForOutput(output2);
-                                IETLInput input = output2.Input;
+                                int outputRows = engine.ProcessedRowsForOutput(output);
+                                IETLInput input = output.Input;
                                 // Only outputs attached to a CSV export and carrying at least one
                                 // row produce an extra file.
                                 if ((input != null) && (input is CsvExportStep))
                                 {
-                                    CsvExportStep step2 = input as CsvExportStep;
-                                    if (num2 > 0)
+                                    CsvExportStep csvExportStep = input as CsvExportStep;
+                                    if (outputRows > 0)
                                     {
                                         // Filter outputs are labelled but not counted as exception
                                         // files, and their path and row count are not recorded.
@@ -87,7 +87,7 @@ namespace Quest.FastETL
                                             this.ExceptionFileCount++;
                                             // The exception label depends on the caption text
                                             // "Exceptions".
-                                            if (output2.Caption.Contains("Exceptions"))
+                                            if (output.Caption.Contains("Exceptions"))
                                             {
                                                 item.OutputFileType = OutputFileType.ExceptionOutput;
                                             }
@@ -95,13 +95,13 @@ namespace Quest.FastETL
                                             {
                                                 item.OutputFileType = OutputFileType.DeduplicateOutput;
                                             }
-                                            string uniqueFileName = step2.UniqueFileName;
+                                            string uniqueFileName = csvExportStep.UniqueFileName;
                                             // Relative file names are resolved against the
                                             // configured output folder. Two steps exporting to the
                                             // same path make Add throw.
                                             item.ExtraOutputFile = Path.IsPathRooted(uniqueFileName) ? uniqueFileName : Path.Combine(engine.ErrorOptions.OutputFolder, uniqueFileName);
-                                            this.ExceptionOuputs.Add(item.ExtraOutputFile, num2);
-                                            item.RowsToExtraFile = num2;
+                                            this.ExceptionOuputs.Add(item.ExtraOutputFile, outputRows);
+                                            item.RowsToExtraFile = outputRows;
                                         }
                                     }
                                 }

@@ -57,28 +57,28 @@ namespace Quest.Analytics.Utils
                 fixed (char* str = data)
                 {
                     char* chPtr = str;
-                    int num = 0x15051505;
-                    int num2 = num;
+                    int hash1 = 0x15051505;
+                    int hash2 = hash1;
                     int* numPtr = (int*)chPtr;
                     // The counter drops by 4 because each pass reads numPtr[0] and numPtr[1], two
                     // ints, four chars. For a 5-character string, the first pass reads chars 0 to
-                    // 3, and the second pass (i = 1) reads chars 4 and 5 into num only, then
+                    // 3, and the second pass (i = 1) reads chars 4 and 5 into hash1 only, then
                     // stops.
                     for (int i = data.Length; i > 0; i -= 4)
                     {
-                        num = (((num << 5) + num) + (num >> 0x1b)) ^ numPtr[0];
+                        hash1 = (((hash1 << 5) + hash1) + (hash1 >> 0x1b)) ^ numPtr[0];
                         // With two or fewer characters left, only the first int holds string data,
                         // so the second accumulator is not advanced.
                         if (i <= 2)
                         {
                             break;
                         }
-                        num2 = (((num2 << 5) + num2) + (num2 >> 0x1b)) ^ numPtr[1];
+                        hash2 = (((hash2 << 5) + hash2) + (hash2 >> 0x1b)) ^ numPtr[1];
                         numPtr += 2;
                     }
                     // Combines both accumulators. Arithmetic wraps silently because the project
                     // does not use checked context here.
-                    return (num + (num2 * 0x5d588b65));
+                    return (hash1 + (hash2 * 0x5d588b65));
                 }
             }
         }
@@ -456,8 +456,7 @@ namespace Quest.Analytics.Utils
         {
             string escaped = oldValue.RegexPattern();
             Regex r = new Regex(escaped, RegexOptions.IgnoreCase);
-            string ret = r.Replace(s, newValue);
-            return ret;
+            return r.Replace(s, newValue);
         }
 
         public static string cropText(this string s, int maxLenght)
@@ -1571,8 +1570,7 @@ namespace Quest.Analytics.Utils
             // ASCII encoding turns any character above 127 into '?'. The caller owns the returned
             // stream.
             byte[] byteArray = System.Text.Encoding.ASCII.GetBytes(str);
-            MemoryStream stream = new MemoryStream(byteArray);
-            return stream;
+            return new MemoryStream(byteArray);
         }
         /// <summary>
         /// returns null if the string is {null}, otherwise the value as double

@@ -661,8 +661,8 @@ namespace Quest.Talsaro.IMDDB.LoadManager
             {
                 doesExpression = true;
                 // Skips the 8 characters of "does not" and assumes that exact spacing.
-                string exp1 = exp.Substring(8).Trim();
-                vals = exp1.Split(new char[] { ' ' }, 4, StringSplitOptions.RemoveEmptyEntries);
+                string afterDoesNot = exp.Substring(8).Trim();
+                vals = afterDoesNot.Split(new char[] { ' ' }, 4, StringSplitOptions.RemoveEmptyEntries);
                 vals[0] = vals[0].ToUpper();
             }
 
@@ -788,38 +788,38 @@ namespace Quest.Talsaro.IMDDB.LoadManager
             string tempExp = tokens[0] + " " + tokens[1];
             // The operands start after the column key and the rebuilt operator text. This assumes
             // single spaces, so "[A]  >  5" cuts into the value.
-            string val3 = exp.Remove(0, tempExp.Length).Trim();
+            string operandText = exp.Remove(0, tempExp.Length).Trim();
 
             if (tokens[1].Contains("BETWEEN"))
             {
                 // Either upper- or lower-case AND separates the bounds. With no separator found,
                 // the whole remainder becomes the lower bound and the upper bound is empty.
-                if (val3.Contains(" AND "))
+                if (operandText.Contains(" AND "))
                 {
-                    string[] strVals = val3.Split(new string[] { " AND " }, 2, StringSplitOptions.None);
+                    string[] strVals = operandText.Split(new string[] { " AND " }, 2, StringSplitOptions.None);
                     tokens[2] = strVals[0].Replace("'", "");
                     tokens[3] = strVals[1].Replace("'", "");
                 }
-                else if (val3.Contains(" and "))
+                else if (operandText.Contains(" and "))
                 {
-                    string[] strVals = val3.Split(new string[] { " and " }, 2, StringSplitOptions.None);
+                    string[] strVals = operandText.Split(new string[] { " and " }, 2, StringSplitOptions.None);
                     tokens[2] = strVals[0].Replace("'", "");
                     tokens[3] = strVals[1].Replace("'", "");
                 }
                 else
                 {
-                    tokens[2] = val3.Replace("'", "");
+                    tokens[2] = operandText.Replace("'", "");
                     tokens[3] = "";
                 }
             }
             else if (tokens[1] == "NOT IN")
             {
-                tokens[2] = val3.Replace("'", "");
+                tokens[2] = operandText.Replace("'", "");
                 tokens[3] = "";
             }
             else
             {
-                tokens[2] = val3.Replace("'", "");
+                tokens[2] = operandText.Replace("'", "");
             }
 
             return tokens.ToList();

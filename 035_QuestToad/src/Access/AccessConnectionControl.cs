@@ -124,12 +124,12 @@ namespace Quest.Toad.Access
 		private void cmbeDatabaseFile_EditValueChanged(object sender, EventArgs e)
 		{
 			// Trimming means whitespace-only edits compare equal and raise no change.
-			string text = cmbeDatabaseFile.Text.Trim();
-			if (!text.Equals(connectMediator.DataSourceName))
+			string databaseFile = cmbeDatabaseFile.Text.Trim();
+			if (!databaseFile.Equals(connectMediator.DataSourceName))
 			{
-				connectMediator.DataSourceName = text;
+				connectMediator.DataSourceName = databaseFile;
 				// The database value is derived from the file path each time the path changes.
-				connectMediator.Database = OdbcConnectionControl.MediatorDatabase(text);
+				connectMediator.Database = OdbcConnectionControl.MediatorDatabase(databaseFile);
 				OnChange(new ConnectionPanelEventArgs(connectMediator));
 			}
 		}
@@ -157,34 +157,34 @@ namespace Quest.Toad.Access
 
 		private void cmbeMDWFile_EditValueChanged(object sender, EventArgs e)
 		{
-			string text = cmbeMDWFile.Text.Trim();
-			if (!text.Equals(connectMediator.MDWFile))
+			string mdwFile = cmbeMDWFile.Text.Trim();
+			if (!mdwFile.Equals(connectMediator.MDWFile))
 			{
-				connectMediator.MDWFile = text;
-				teUser.Enabled = !string.IsNullOrEmpty(text);
+				connectMediator.MDWFile = mdwFile;
+				teUser.Enabled = !string.IsNullOrEmpty(mdwFile);
 				OnChange(new ConnectionPanelEventArgs(connectMediator));
 			}
 		}
 
 		private void teUser_EditValueChanged(object sender, EventArgs e)
 		{
-			string text = teUser.Text.Trim();
-			if (!text.Equals(connectMediator.UserName))
+			string userName = teUser.Text.Trim();
+			if (!userName.Equals(connectMediator.UserName))
 			{
-				connectMediator.UserName = text;
+				connectMediator.UserName = userName;
 				OnChange(new ConnectionPanelEventArgs(connectMediator));
 			}
 		}
 
 		private void tePassword_EditValueChanged(object sender, EventArgs e)
 		{
-			string text = tePassword.Text;
+			string password = tePassword.Text;
 			// Typing the stored password back clears the modified flag, so SaveChanges leaves the
 			// target password as is.
-			passwordModified = !text.Equals(connectMediator.Password);
+			passwordModified = !password.Equals(connectMediator.Password);
 			if (passwordModified)
 			{
-				connectMediator.Password = text;
+				connectMediator.Password = password;
 			}
 			// Unlike the other handlers, this raises OnChange even when nothing changed.
 			OnChange(new ConnectionPanelEventArgs(connectMediator));

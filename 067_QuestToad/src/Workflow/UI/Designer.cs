@@ -566,15 +566,15 @@ namespace Quest.Toad.Workflow.UI
 					if (act is ExecuteToEditorActivity || act is SelectDataActivity || act is SelectToExcelActivity)
 					{
 						prop = act.GetType().GetProperty("SqlScript");
-						string script2 = prop != null ? (string)prop.GetValue(act, null) : string.Empty;
+						string scriptText = prop != null ? (string)prop.GetValue(act, null) : string.Empty;
 
-						if (script2 == null)
-							script2 = string.Empty;
+						if (scriptText == null)
+							scriptText = string.Empty;
 
 						prop = act.GetType().GetProperty("LinkFile");
 						if (prop != null)
 						{
-							prop.SetValue(act, !string.IsNullOrEmpty(script2) && !SqlCheck.IsSql(script2), null);
+							prop.SetValue(act, !string.IsNullOrEmpty(scriptText) && !SqlCheck.IsSql(scriptText), null);
 						}
 					}
 				}
@@ -957,11 +957,11 @@ namespace Quest.Toad.Workflow.UI
 					prop = act.GetType().GetProperty("FtpOperationOptions");
 					if (prop != null)
 					{
-						object obj = prop.GetValue(act, null);
-						prop = obj.GetType().GetProperty("FileList");
+						object ftpOptions = prop.GetValue(act, null);
+						prop = ftpOptions.GetType().GetProperty("FileList");
 						if (prop != null)
 						{
-							var attachments = (List<FtpFileDescription>)prop.GetValue(obj, null);
+							var attachments = (List<FtpFileDescription>)prop.GetValue(ftpOptions, null);
 							if (attachments.Count > 0)
 							{
 								for (int i = attachments.Count - 1; i >= 0; i--)
@@ -986,7 +986,7 @@ namespace Quest.Toad.Workflow.UI
 										}
 									}
 								}
-								prop.SetValue(obj, attachments, null);
+								prop.SetValue(ftpOptions, attachments, null);
 							}
 						}
 					}
@@ -1069,20 +1069,20 @@ namespace Quest.Toad.Workflow.UI
 				// Excel grid type. If no supported type matches, the existing type is kept.
 				if (scriptVersion < 2.65 && act is RefreshPivotReportActivity)
 				{
-					var act2 = (RefreshPivotReportActivity)act;
-					string extension = Path.GetExtension(act2.ReportFileName);
+					var pivotReportActivity = (RefreshPivotReportActivity)act;
+					string extension = Path.GetExtension(pivotReportActivity.ReportFileName);
 					BaseExportType expType;
 					if (extension == ".xlsx")
 					{
-						expType = act2.SupportedExportTypes.FirstOrDefault(e => e.Type == BaseExportTypeEnum.ExcelGrid);
+						expType = pivotReportActivity.SupportedExportTypes.FirstOrDefault(e => e.Type == BaseExportTypeEnum.ExcelGrid);
 					}
 					else
 					{
-						expType = act2.SupportedExportTypes.FirstOrDefault(e => e.FileExtensions.Contains(extension));
+						expType = pivotReportActivity.SupportedExportTypes.FirstOrDefault(e => e.FileExtensions.Contains(extension));
 					}
 
 					if (expType != null)
-						act2.ExportType = expType;
+						pivotReportActivity.ExportType = expType;
 				}
 
 				currInd++;
@@ -1170,8 +1170,7 @@ namespace Quest.Toad.Workflow.UI
 			if (workflowView == null)
 				return null;
 			ToadAutomationScriptDesigner tmpady = (ToadAutomationScriptDesigner)workflowView.RootDesigner;
-			ToadAutomationScript parentTAS = (ToadAutomationScript)tmpady.Activity;
-			return parentTAS;
+			return (ToadAutomationScript)tmpady.Activity;
 		}
 
 		public SendEmailActivity GetExceptionEmailActivity()
@@ -1183,11 +1182,11 @@ namespace Quest.Toad.Workflow.UI
 				{
 					FaultHandlersActivity fhact = (FaultHandlersActivity)act;
 					FaultHandlerActivity fhdler = (FaultHandlerActivity)fhact.GetActivityByName("ExceptionHandler");
-					foreach (Activity act2 in fhdler.Activities)
+					foreach (Activity handlerActivity in fhdler.Activities)
 					{
-						if (act2 is SendEmailActivity)
+						if (handlerActivity is SendEmailActivity)
 						{
-							emailActivity = (SendEmailActivity)act2;
+							emailActivity = (SendEmailActivity)handlerActivity;
 							break;
 						}
 					}
@@ -1706,18 +1705,18 @@ namespace Quest.Toad.Workflow.UI
 		/// selection change is not taken for another drop. Activities already inside a branch, and
 		/// composites, are left where the designer put them.
 		/// </summary>
-		private void AddActivity(Activity obj)
+		private void AddActivity(Activity droppedActivity)
 		{
 			bool selectedIsComposite = false;
 			bool selectedIsBranch = false;
 
 			// added this as an initial fix to the generation of empty sequenceActivities
-			if (obj == null || !addedActivityFromToolBox)
+			if (droppedActivity == null || !addedActivityFromToolBox)
 			{
 				addedActivityFromToolBox = false;
 				return;
 			}
-			if (obj == null || IsBranch(obj.Parent) || IsComposite(obj))
+			if (droppedActivity == null || IsBranch(droppedActivity.Parent) || IsComposite(droppedActivity))
 			{
 				addedActivityFromToolBox = false;
 				return;
@@ -1732,34 +1731,34 @@ namespace Quest.Toad.Workflow.UI
 			// When a composite or branch was selected before the drop, the activity is moved into
 			// it. Grouping activities take children directly, and other composites take them in
 			// their first sequence.
-			if (obj != null && !(obj is ToadAutomationScript) && (selectedIsComposite || selectedIsBranch))
+			if (droppedActivity != null && !(droppedActivity is ToadAutomationScript) && (selectedIsComposite || selectedIsBranch))
 			{
-				if (IsComposite(obj) || IsBranch(obj))
+				if (IsComposite(droppedActivity) || IsBranch(droppedActivity))
 					return;
-				GetToadAutomationScript().RemoveActivity(obj);
+				GetToadAutomationScript().RemoveActivity(droppedActivity);
 
 				//the activity selected is composite and it can have only one sequence activity
 				//make the new activity as sequence and add it to the Sequence activity of the Composite activity selected.
 				if (selectedIsComposite || selectedIsBranch)
 				{
-					GenerateUniqueNameAndAddActivity(obj, false);
+					GenerateUniqueNameAndAddActivity(droppedActivity, false);
 					if (selectedIsComposite)
 					{
 						CompositeActivity com = previousSelectedObjects[0] as CompositeActivity;
 						if (com is GroupingActivity)
 						{
-							com.Activities.Add(obj);
+							com.Activities.Add(droppedActivity);
 						}
 						else
 						{
-							(com.Activities[0] as SequenceActivity).Activities.Add(obj);
+							(com.Activities[0] as SequenceActivity).Activities.Add(droppedActivity);
 						}
 					}
 					if (selectedIsBranch)
 					{
 						SequenceActivity seqSA =
 						 previousSelectedObjects[0] as SequenceActivity;
-						seqSA.Activities.Add(obj);
+						seqSA.Activities.Add(droppedActivity);
 					}
 				}
 			}
@@ -1767,12 +1766,12 @@ namespace Quest.Toad.Workflow.UI
 
 			//TFS 9946 -- Need special handling for Database Activities to
 			//ensure they are children of DatabaseConnectionActivity container
-			if (obj != null && obj is IDatabaseActivity &&
+			if (droppedActivity != null && droppedActivity is IDatabaseActivity &&
 				previousSelectedObjects != null &&
 				previousSelectedObjects.Count > 0 &&
 				previousSelectedObjects[0] is DatabaseConnectionActivity)
 			{
-				AddDatabaseActivity(obj);
+				AddDatabaseActivity(droppedActivity);
 			}
 
 			addedActivityFromToolBox = false;
