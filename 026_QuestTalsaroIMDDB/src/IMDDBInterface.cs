@@ -782,7 +782,6 @@ namespace Quest.Talsaro.IMDDB
                 {
                     //Exclude only Other type to get correct visible columns count
                     //Since other type of columns only will be hidden
-                    //for bug#20688. 
                     if (factColumn.DataType != DataType.OTHER)
                         factColumns.Add(factColumn);
                 }
