@@ -1856,7 +1856,7 @@ namespace Quest.Talsaro.IMDDB
 
                             col.NextFmrRowKey = Convert.ToUInt32(key.Key);
 
-                            //~MDB: bug#20627, facing the same issue: Error loading nodes for the facttable 'calc_Status'. .Error converting value (Invalid class type.).to (System.Boolean)
+                            //~MDB: facing the same issue: Error loading nodes for the facttable 'calc_Status'. .Error converting value (Invalid class type.).to (System.Boolean)
                             col.LoadValue(loadValue);
 
                             i = i + 1;
@@ -2826,7 +2826,6 @@ namespace Quest.Talsaro.IMDDB
         public MirandaList<FactColumn> GetFactColumnsFromSameDataSet(MirandaList<FactColumn> SelectedColumns, FactColumn sharedFC, ViewDataBase view, FactColumn FC, Dictionary<string, string> filterFacts)
         {
             MirandaList<FactColumn> facts1 = new MirandaList<FactColumn>();
-            //this fix is for bug #42449
             //here we are finding the factcolumns from same dataset
             foreach (var fc in SelectedColumns)
             {

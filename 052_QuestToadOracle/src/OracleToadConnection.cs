@@ -1297,7 +1297,7 @@ namespace Quest.Toad.Oracle
 		/// </summary>
 		protected override void OpenConnection(IDbConnection connection)
 		{
-			//see CR 230150 - need to set Ora format settings before oracle thread starts on refresh
+			// need to set Ora format settings before oracle thread starts on refresh
 			setOracleFormatSetting();
 
 			try
@@ -5063,7 +5063,7 @@ namespace Quest.Toad.Oracle
 				op.OracleValue = val;
 			}
 			else if (t == typeof(Devart.Data.Oracle.OracleTimeStamp))
-			{ // CR 260065 - previously defaulting this to TimestampLTZ
+			{ // previously defaulting this to TimestampLTZ
 				// Timestamps of every kind are bound as TimeStampTZ.
 				op.OracleDbType = OracleDbType.TimeStampTZ;
 				op.OracleValue = val;
@@ -5360,7 +5360,7 @@ namespace Quest.Toad.Oracle
 		/// </summary>
 		public override void ChangeSchema(IDbConnection conn, string database)
 		{
-			// CR 287199 - Toad Data uses a null database to get the current schema from the connection. Changing the
+			// Toad Data uses a null database to get the current schema from the connection. Changing the
 			//             schema doesn't make sense
 			if (string.IsNullOrEmpty(database) ||
 			    database.Equals("Public", StringComparison.InvariantCultureIgnoreCase))

@@ -176,7 +176,7 @@ namespace Quest.Toad.Oracle.Doe.View
 				_viewAttrs.ViewOwner = QuoteSQL(nameSchemaControl.SchemaControl.Text);
 			}
 			
-			_viewAttrs.UpdateQuery(actiProEditorSourceText.Text.TrimEnd(new char[]{';', '\n'}).Replace("\r", "")); // TFS:2036 removes 0x0d \r characters so background processes (PMG and Back Ground Query Runner) work properly
+			_viewAttrs.UpdateQuery(actiProEditorSourceText.Text.TrimEnd(new char[]{';', '\n'}).Replace("\r", "")); // removes 0x0d \r characters so background processes (PMG and Back Ground Query Runner) work properly
 
             Quest.Toad.Doe.ScriptInfo ret = new Quest.Toad.Doe.ScriptInfo();
 

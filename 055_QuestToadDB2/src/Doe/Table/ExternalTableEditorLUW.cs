@@ -1271,7 +1271,7 @@ namespace Quest.Toad.DB2.Doe.Table
 			{
 				try
 				{
-					// Fix Bug 1376: originally we tried to call RenameConstraint(), but
+					// originally we tried to call RenameConstraint(), but
 					// it failed because not all in-scope statements are listed as
 					// references of the reference constraint: for example the partitioning
 					// key is not. For this purpose it is better to simply omit renames

@@ -1514,7 +1514,7 @@ namespace Quest.Toad.Workflow.UI
 						targetCommand.Invoke();
 
 					if (targetCommand != null && !(compositeActivity is VariableWhileActivity || compositeActivity is VariableLoopDatasetActivity || compositeActivity is LoopConnectionsActivity))
-						targetCommand.Invoke(); //TFS 10089 -- DB activity containers get two activities added because invoking Add Branch already adds a child activity
+						targetCommand.Invoke(); // DB activity containers get two activities added because invoking Add Branch already adds a child activity
 				}
 			}
 		}
@@ -1647,7 +1647,7 @@ namespace Quest.Toad.Workflow.UI
 
 
 
-				//TFS 9946 -- Need to insert into a DatabaseConnectionActivity even if not directly 
+				// Need to insert into a DatabaseConnectionActivity even if not directly 
 				//under one
 
 				// Iterate backwards finding the last database connection adding this activity if found
@@ -1764,7 +1764,7 @@ namespace Quest.Toad.Workflow.UI
 			}
 
 
-			//TFS 9946 -- Need special handling for Database Activities to
+			// Need special handling for Database Activities to
 			//ensure they are children of DatabaseConnectionActivity container
 			if (droppedActivity != null && droppedActivity is IDatabaseActivity &&
 				previousSelectedObjects != null &&
@@ -1804,7 +1804,7 @@ namespace Quest.Toad.Workflow.UI
 		}
 
 		/// <summary>
-		/// For TFS 9946//In case we've added activity having parallel activity parent within a DatabaseConnectionActivity
+		/// In case we've added activity having parallel activity parent within a DatabaseConnectionActivity
 		/// </summary>
 		/// <param name="obj">Activity which is checked if it's a parallel activity</param>
 		/// <returns>
@@ -1821,7 +1821,7 @@ namespace Quest.Toad.Workflow.UI
 
 
 		/// <summary>
-		/// For TFS 9946//In case we've added seqirencial activity having parallel activity parent within a DatabaseConnectionActivity
+		/// In case we've added seqirencial activity having parallel activity parent within a DatabaseConnectionActivity
 		/// </summary>
 		/// <param name="obj">Activity which is checked if it's a sequence activity</param>
 		/// <returns>
