@@ -134,9 +134,9 @@ namespace Quest.Toad.SqlServer.Tests
             var function = new Quest.Toad.SqlServer.Doe.UDF.UDFCLRPropertiesData
             {
                 Owner = "dbo", Name = "RegexMatch", AssemblyName = "TextTools", AssemblyClass = "TextTools.Regex", AssemblyMethod = "Match",
-                ReturnValue = new Quest.Toad.SqlServer.Doe.Common.Parameters.ParameterPropertiesOld(null, new Quest.Toad.SqlServer.Doe.Common.DataTypes.DataTypeClass2(Quest.Toad.SqlServer.Doe.Common.DataTypes.EnumDataTypeStandard.bit_))
+                ReturnValue = new Quest.Toad.SqlServer.Doe.Common.Parameters.ParameterPropertiesOld(null, new Quest.Toad.SqlServer.Doe.Common.DataTypes.DataType(Quest.Toad.SqlServer.Doe.Common.DataTypes.EnumDataTypeStandard.bit_))
             };
-            function.Parameters.Add(new Quest.Toad.SqlServer.Doe.Common.Parameters.ParameterPropertiesOld("input", new Quest.Toad.SqlServer.Doe.Common.DataTypes.DataTypeClass2(Quest.Toad.SqlServer.Doe.Common.DataTypes.EnumDataTypeStandard.nvarchar_)) { Length = -1 });
+            function.Parameters.Add(new Quest.Toad.SqlServer.Doe.Common.Parameters.ParameterPropertiesOld("input", new Quest.Toad.SqlServer.Doe.Common.DataTypes.DataType(Quest.Toad.SqlServer.Doe.Common.DataTypes.EnumDataTypeStandard.nvarchar_)) { Length = -1 });
 
             string script = function.GetCreateScript();
 

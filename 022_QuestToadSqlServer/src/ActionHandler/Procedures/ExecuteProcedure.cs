@@ -343,7 +343,7 @@ namespace Quest.Toad.SqlServer.ActionHandler.Procedures
                     ScriptUtils.GetScriptChangeDB(trl.Parser.Schema, resultText, options);
 
                     // Declare the return value variable
-                    string datatypeScriptString = DataTypeClass2.DataTypeStandardList[EnumDataTypeStandard.int_].ScriptString;
+                    string datatypeScriptString = DataType.DataTypeStandardList[EnumDataTypeStandard.int_].ScriptString;
                     // AppendLine is evaluated first, so each DECLARE starts on a new line of the
                     // shared builder.
                     ScriptUtils.GetScriptDeclareVariable(resultText.AppendLine(), options, version, "@return_value", datatypeScriptString, null);

@@ -59,14 +59,14 @@ EXEC sp_executesql @sql, N'@Name sysname, @Owner sysname', @Name, @Owner";
 
         public event RoutedEventHandler LoadDone;
 
-        private static DataTypeClass2 DataType(ChildParam param)
+        private static DataType DataType(ChildParam param)
         {
             if (param.IsUDDT || param.IsCLRType || param.IsTableType)
-                return new DataTypeClass2(param.TypeSchema, param.Type, EnumDataTypeStandard.unknown_);
+                return new DataType(param.TypeSchema, param.Type, EnumDataTypeStandard.unknown_);
             EnumDataTypeStandard standard;
             if (!Enum.TryParse((param.GenericType ?? string.Empty) + "_", true, out standard))
                 standard = EnumDataTypeStandard.unknown_;
-            return new DataTypeClass2(standard);
+            return new DataType(standard);
         }
 
         private static ParameterPropertiesOld Parameter(ChildParam param)

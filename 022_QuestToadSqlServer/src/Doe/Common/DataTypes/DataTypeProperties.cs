@@ -20,13 +20,13 @@ namespace Quest.Toad.SqlServer.Doe.Common.DataTypes
         {
         }
 
-        public DataTypeProperties(DataTypeClass2 dataType)
+        public DataTypeProperties(DataType dataType)
         {
             DataType = dataType;
         }
 
         [GlobalizedCategory("General"), GlobalizedName("Data type"), PropertyOrder(20)]
-        public DataTypeClass2 DataType { get; set; }
+        public DataType DataType { get; set; }
 
         [GlobalizedCategory("General"), GlobalizedName("Length"), PropertyOrder(30)]
         public int Length { get; set; }

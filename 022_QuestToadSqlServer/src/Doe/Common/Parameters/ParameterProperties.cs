@@ -268,7 +268,7 @@ namespace Quest.Toad.SqlServer.Doe.Common.Parameters
         /// <param name="name"></param>
         /// <param name="type"></param>
         /// <param name="defaultValue"></param>
-        public ParameterProperties(ToadObjectType toadObjectType, string name, DataTypeClass2 type, string defaultValue)
+        public ParameterProperties(ToadObjectType toadObjectType, string name, DataType type, string defaultValue)
             : base(type)
         {
             IsVarying = false;

@@ -5,7 +5,7 @@ namespace Quest.Toad.SqlServer.Doe.Common.Parameters
     /// <summary>A parameter as read for a CLR routine (name, type and direction only; no editing rules).</summary>
     public sealed class ParameterPropertiesOld : DataTypeProperties
     {
-        public ParameterPropertiesOld(string name, DataTypeClass2 dataType)
+        public ParameterPropertiesOld(string name, DataType dataType)
             : base(dataType)
         {
             Name = name;

@@ -7,17 +7,17 @@ namespace Quest.Toad.SqlServer.Doe.Common.DataTypes
     /// A data type an editor offers: a system type (DataTypeStandard) or a user-defined type
     /// (UdtOwner.UdtName), and how a script writes it.
     /// </summary>
-    public sealed class DataTypeClass2 : IComparable
+    public sealed class DataType : IComparable
     {
-        private static readonly Dictionary<EnumDataTypeStandard, DataTypeClass2> _standardList = CreateStandardList();
+        private static readonly Dictionary<EnumDataTypeStandard, DataType> _standardList = CreateStandardList();
 
-        public DataTypeClass2(EnumDataTypeStandard standard)
+        public DataType(EnumDataTypeStandard standard)
         {
             DataTypeStandard = standard;
             DataTypeStandardIndicator = true;
         }
 
-        public DataTypeClass2(string udtOwner, string udtName, EnumDataTypeStandard baseType)
+        public DataType(string udtOwner, string udtName, EnumDataTypeStandard baseType)
         {
             UdtOwner = udtOwner;
             UdtName = udtName;
@@ -26,17 +26,17 @@ namespace Quest.Toad.SqlServer.Doe.Common.DataTypes
         }
 
         /// <summary>Every system type by its enum value.</summary>
-        public static IDictionary<EnumDataTypeStandard, DataTypeClass2> DataTypeStandardList
+        public static IDictionary<EnumDataTypeStandard, DataType> DataTypeStandardList
         {
             get { return _standardList; }
         }
 
-        private static Dictionary<EnumDataTypeStandard, DataTypeClass2> CreateStandardList()
+        private static Dictionary<EnumDataTypeStandard, DataType> CreateStandardList()
         {
-            Dictionary<EnumDataTypeStandard, DataTypeClass2> list = new Dictionary<EnumDataTypeStandard, DataTypeClass2>();
+            Dictionary<EnumDataTypeStandard, DataType> list = new Dictionary<EnumDataTypeStandard, DataType>();
             foreach (EnumDataTypeStandard standard in Enum.GetValues(typeof(EnumDataTypeStandard)))
                 if (standard != EnumDataTypeStandard.unknown_)
-                    list.Add(standard, new DataTypeClass2(standard));
+                    list.Add(standard, new DataType(standard));
             return list;
         }
 
@@ -98,7 +98,7 @@ namespace Quest.Toad.SqlServer.Doe.Common.DataTypes
 
         public override bool Equals(object obj)
         {
-            DataTypeClass2 other = obj as DataTypeClass2;
+            DataType other = obj as DataType;
             return other != null && other.DataTypeStandard == DataTypeStandard && other.DataTypeStandardIndicator == DataTypeStandardIndicator
                    && other.UdtOwner == UdtOwner && other.UdtName == UdtName;
         }
@@ -110,7 +110,7 @@ namespace Quest.Toad.SqlServer.Doe.Common.DataTypes
 
         public int CompareTo(object obj)
         {
-            return string.CompareOrdinal(ScriptString, obj == null ? null : ((DataTypeClass2)obj).ScriptString);
+            return string.CompareOrdinal(ScriptString, obj == null ? null : ((DataType)obj).ScriptString);
         }
 
         public override string ToString()
