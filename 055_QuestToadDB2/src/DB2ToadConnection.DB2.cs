@@ -399,9 +399,9 @@ namespace Quest.Toad.DB2
                     }
                     else if (type == typeof(Boolean))
                     {
-                        bool val = (bool)dataValue;
+                        bool boolValue = (bool)dataValue;
                         // Booleans are written as the numbers 1 and 0, without quotes.
-                        columns.Append(val ? "1" : "0");
+                        columns.Append(boolValue ? "1" : "0");
                     }
                     else if (type == typeof(string))
                     {
@@ -497,10 +497,10 @@ namespace Quest.Toad.DB2
                         // "2024-03-05-14.30.15.123456".
                         if (fc.ExtendedProperties.Contains("IsDate"))
                         {
-                            string str;
+                            string dateLiteral;
                             bool quoted;
-                            this.DateValueToSQLLiteral(dataValue, out quoted, out str);
-                            valueAsString = str;  
+                            this.DateValueToSQLLiteral(dataValue, out quoted, out dateLiteral);
+                            valueAsString = dateLiteral;  
                         }
                         else
                         {
@@ -862,10 +862,10 @@ namespace Quest.Toad.DB2
                     RegistryKey key = Registry.LocalMachine.OpenSubKey(@"SOFTWARE\IBM\DB2\InstalledCopies");
                     if (key != null)
                     {
-                        object obj = null;
-                        if ((obj = key.GetValue(null)) != null)
+                        object copyName = null;
+                        if ((copyName = key.GetValue(null)) != null)
                         {
-                            default32Driver = obj.ToString();
+                            default32Driver = copyName.ToString();
                             default32Driver = String.Format("{0} - {1}", ODBC_DEFAULT, default32Driver);
                         }
                     }

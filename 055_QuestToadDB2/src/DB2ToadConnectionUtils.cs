@@ -92,10 +92,10 @@ namespace Quest.Toad.DB2 {
 
 			strOutgoingLine = string.Empty;
 			strIncomingLine = string.Empty;
-			string buffer2 = string.Empty;
+			string recordBuffer = string.Empty;
 			int pos;
-			// Each pass first places the previous piece into buffer2 and then reads the next
-			// piece. Pieces are packed into buffer2 while the total stays within 72 characters,
+			// Each pass first places the previous piece into recordBuffer and then reads the next
+			// piece. Pieces are packed into recordBuffer while the total stays within 72 characters,
 			// and each full buffer is written out padded to exactly 80 characters. For example,
 			// pieces of 40 and 30 characters share one record, and a following piece of 10 starts
 			// a new record.
@@ -104,14 +104,14 @@ namespace Quest.Toad.DB2 {
 					// if the total length of the lines in the buffer is less
 					// than the max length of a line in the .exe input file,
 					// add this line to the buffer
-					if (buffer2.Length + strIncomingLine.Length <= 72) {
-						buffer2 += strIncomingLine;
+					if (recordBuffer.Length + strIncomingLine.Length <= 72) {
+						recordBuffer += strIncomingLine;
 					} else {
 						// write out existing buffer and store this line in the buffer
-						if (!string.IsNullOrEmpty(buffer2)) {
-							strOutgoingLine += buffer2.PadRight(80);
+						if (!string.IsNullOrEmpty(recordBuffer)) {
+							strOutgoingLine += recordBuffer.PadRight(80);
 						}
-						buffer2 = strIncomingLine;
+						recordBuffer = strIncomingLine;
 					}
 				}
 
@@ -202,8 +202,8 @@ namespace Quest.Toad.DB2 {
 			}
 
 			// fill last line with blanks and concatenate it to strOutgoingLine
-			if (!string.IsNullOrEmpty(buffer2)) {
-				strOutgoingLine += buffer2.PadRight(80);
+			if (!string.IsNullOrEmpty(recordBuffer)) {
+				strOutgoingLine += recordBuffer.PadRight(80);
 			}
 			// Any '\r' left inside a line becomes a blank, so the output contains no carriage
 			// returns.
@@ -223,17 +223,17 @@ namespace Quest.Toad.DB2 {
 			int i;
 			int apos;
 			char[] chs = new[] { '\r' };
-			string incoming2 = strDSNCmd.Replace('\t', ' ').TrimEnd(new char[] { });
-			while (!string.IsNullOrEmpty(incoming2)) {
-				if ((apos = incoming2.IndexOf('\n')) >= 0) {
-					cmd = incoming2.Substring(0, apos).TrimEnd(chs);
+			string remainingText = strDSNCmd.Replace('\t', ' ').TrimEnd(new char[] { });
+			while (!string.IsNullOrEmpty(remainingText)) {
+				if ((apos = remainingText.IndexOf('\n')) >= 0) {
+					cmd = remainingText.Substring(0, apos).TrimEnd(chs);
 					apos++;
 					if (string.IsNullOrEmpty(cmd)) {
-						incoming2 = incoming2.Substring(apos);
+						remainingText = remainingText.Substring(apos);
 						continue;
 					}
 				} else {
-					cmd = incoming2;
+					cmd = remainingText;
 					apos = cmd.Length;
 				}
 				if (buffer.Length > 0) {
@@ -251,17 +251,17 @@ namespace Quest.Toad.DB2 {
 				// first 70, whichever is further right. With neither, the split is a hard cut at
 				// 70. A blank at position 0 is ignored unless no comma exists.
 				if (cmd.Length > 70) {
-					cmd = incoming2.Substring(0, 70);
+					cmd = remainingText.Substring(0, 70);
 					i = cmd.LastIndexOf(',');
 					int j = cmd.LastIndexOf(' ');
 					apos = (j <= 0) ? i : ((j > i) ? j : i);
 					// apos is moved one past the break character, so the comma or blank stays on
 					// the current piece.
 					if (apos >= 0) { apos++; } else { apos = 70; }
-					cmd = incoming2.Substring(0, apos);
+					cmd = remainingText.Substring(0, apos);
 				}
 				buffer.Append(cmd);
-				incoming2 = apos < incoming2.Length ? incoming2.Substring(apos) : string.Empty;
+				remainingText = apos < remainingText.Length ? remainingText.Substring(apos) : string.Empty;
 			}
 			return buffer.ToString().Replace('\r', ' ');
 		}
@@ -275,7 +275,7 @@ namespace Quest.Toad.DB2 {
 			bool result = true;
 			int totalLength = 0;
 			foreach (P.IParserChunk chunk in parser.Chunks(strUtilCmd)) {
-				bool go = chunk.ChunkType == ChunkTypes.SemiColon;
+				bool isSemicolon = chunk.ChunkType == ChunkTypes.SemiColon;
 				if (DB2ToadConnection.listUtilChunks.BinarySearch(chunk.ChunkType) >= 0) {
 					totalLength += DB2ToadConnectionUtils.ReformatUtilCmd(chunk.Text.TrimStart(new char[] { })).Length;
 				}
@@ -289,7 +289,7 @@ namespace Quest.Toad.DB2 {
 				// The running total carries on only across semicolon chunks. Any other chunk
 				// resets it after its own length has been checked, so each chunk is measured
 				// together with the semicolon chunks directly before it.
-				if (!go) { totalLength = 0; }
+				if (!isSemicolon) { totalLength = 0; }
 			}
 			return result;
 		}
@@ -1257,15 +1257,14 @@ namespace Quest.Toad.DB2 {
 				}
 				// Only the exact display format "0x" selects the generic hex text. Every other
 				// format gets the DB2 literal form x'...'.
-				bool result = (format != null) && format.FormatString == "0x";
-				return result;
+				return (format != null) && format.FormatString == "0x";
 			}
 
 			private static string BinaryToHexDB2String( object binary, bool truncate ) {
 				// The first two characters of the generic hex string are removed, and the rest is
 				// wrapped as a DB2 binary literal.
-				string nodeb2 = Global.BinaryToHexString(binary, true).Remove(0, 2);
-				return String.Format("x'{0}'", nodeb2);
+				string hexDigits = Global.BinaryToHexString(binary, true).Remove(0, 2);
+				return String.Format("x'{0}'", hexDigits);
 
 			}
 

@@ -63,8 +63,8 @@ namespace Quest.Toad.DB2.Actions
                         UIActionEntry uiEntry = UIActionEntry.GetUIActionEntry(item);
                         if (uiEntry != null)
                         {
-                            string text = String.Format("{0}.{1}", uiEntry.InvocationPoint.Action.Module.Name, uiEntry.InvocationPoint.Action.ActionID);
-                            if (text == actionId)
+                            string qualifiedActionId = String.Format("{0}.{1}", uiEntry.InvocationPoint.Action.Module.Name, uiEntry.InvocationPoint.Action.ActionID);
+                            if (qualifiedActionId == actionId)
                             {
                                 UIActionEntry.Invoke(sender, new ItemClickEventArgs(item, item.Links.Count > 0 ? item.Links[0] : null));
                                 return;

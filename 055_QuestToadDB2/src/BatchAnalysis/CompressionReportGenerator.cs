@@ -75,9 +75,9 @@ namespace Quest.Toad.DB2.BatchAnalysis
             IEnumerable<NodeId> tableIds = filteredItems.Select(item => NodeId.Create(item.TableSchema, SQLObject.Table, item.TableName, SQLObject.Column));
             
             CompressionScriptGenerator scriptGenerator = new CompressionScriptGenerator();
-            string text = scriptGenerator.GetCompressTableStatements(tableIds);
+            string script = scriptGenerator.GetCompressTableStatements(tableIds);
             
-            File.WriteAllText(outputScriptFileName, text);
+            File.WriteAllText(outputScriptFileName, script);
         }
         
     

@@ -232,28 +232,28 @@ namespace Quest.Toad.DB2.BatchAnalysis
                 // is this a range of values?
                 string sStart = CompareStart(key, partition.StartInclusive);
                 string sEnd = CompareEnd(key, partition.EndInclusive);
-                string str;
+                string keyCondition;
                 if (!string.IsNullOrEmpty(sStart) && !string.IsNullOrEmpty(sEnd))
                 {
-                    str = sStart + " and " + sEnd;
+                    keyCondition = sStart + " and " + sEnd;
                 }
                 else
                 {
-                    str = sStart + sEnd;
+                    keyCondition = sStart + sEnd;
                 }
 
                 // now add this to the where clause
-                if (!string.IsNullOrEmpty(str))
+                if (!string.IsNullOrEmpty(keyCondition))
                 {
                     // Conditions of all partition key columns are joined with "and", each in its
                     // own parentheses.
                     if (!string.IsNullOrEmpty(where))
                     {
-                        where += string.Format("{0} and ({1}) ", Environment.NewLine, str);
+                        where += string.Format("{0} and ({1}) ", Environment.NewLine, keyCondition);
                     }
                     else
                     {
-                        where += string.Format("{0} ({1}) ", Environment.NewLine, str);
+                        where += string.Format("{0} ({1}) ", Environment.NewLine, keyCondition);
                     }
                 }
             }

@@ -161,10 +161,10 @@ namespace Quest.Toad.DB2.DB
             // way SQL would need them.
             String schema = this.Connection.Scheme.NeedsQuoteInSql(this.Connection, this.AliasSchema) ? DB2TrlParser.DoubleQuote(this.AliasSchema) : this.AliasSchema;
             String name = this.Connection.Scheme.NeedsQuoteInSql(this.Connection, this.AliasName) ? DB2TrlParser.DoubleQuote(this.AliasName) : this.AliasName;
-            String text = (String)(String.Format(Global.GetString("Unable to locate Alias {0}.{1}."), schema, name) +
-                        Environment.NewLine);
+            String message = String.Format(Global.GetString("Unable to locate Alias {0}.{1}."), schema, name) +
+                        Environment.NewLine;
             ConfirmationForm.Show(Quest.Toad.Gui.Confirmations.Confirmations._WarnInvalid, Quest.Toad.Gui.Confirmations.ConfirmationButtons.OK, DialogResult.OK, SystemIcons.Warning,
-                            Global.ApplicationTitle, text, null, null);
+                            Global.ApplicationTitle, message, null, null);
             AliasListTrl trl = new AliasListTrl(this.Connection.TypeTrl.Location + "ALIAS", this.Connection);
             trl.InvalidateCache();
             trl = new AliasListTrl(this.Connection.TypeTrl.Location + "ALIAS/" + TrlParser.Encode(this.AliasSchema), this.Connection);

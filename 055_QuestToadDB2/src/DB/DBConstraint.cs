@@ -144,10 +144,10 @@ namespace Quest.Toad.DB2.DB
             String constraintName = this.Connection.Scheme.NeedsQuoteInSql(this.Connection, this.ConstraintName) ? DB2TrlParser.DoubleQuote(this.ConstraintName) : this.ConstraintName;
             String tableSchema = this.Connection.Scheme.NeedsQuoteInSql(this.Connection, this.TableSchema) ? DB2TrlParser.DoubleQuote(this.TableSchema) : this.TableSchema;
             String tableName = this.Connection.Scheme.NeedsQuoteInSql(this.Connection, this.TableName) ? DB2TrlParser.DoubleQuote(this.TableName) : this.TableName;
-            String text = (String)(String.Format(Global.GetString("Unable to locate Constraint {0} for Table {1}.{2}."), constraintName, tableSchema, tableName) +
-                        Environment.NewLine);
+            String message = String.Format(Global.GetString("Unable to locate Constraint {0} for Table {1}.{2}."), constraintName, tableSchema, tableName) +
+                        Environment.NewLine;
             ConfirmationForm.Show(Quest.Toad.Gui.Confirmations.Confirmations._WarnInvalid, Quest.Toad.Gui.Confirmations.ConfirmationButtons.OK, DialogResult.OK, SystemIcons.Warning,
-                            Global.ApplicationTitle, text, null, null);
+                            Global.ApplicationTitle, message, null, null);
             ConstraintListTrl trl = new ConstraintListTrl(this.Connection.TypeTrl.Location + "CONSTRAINT", this.Connection);
             trl.InvalidateCache();
             trl = new ConstraintListTrl(this.Connection.TypeTrl.Location + "CONSTRAINT/" + TrlParser.Encode(this.TableSchema), this.Connection);
@@ -162,10 +162,10 @@ namespace Quest.Toad.DB2.DB
         {
             String tableSchema = this.Connection.Scheme.NeedsQuoteInSql(this.Connection, this.TableSchema) ? DB2TrlParser.DoubleQuote(this.TableSchema) : this.TableSchema;
             String tableName = this.Connection.Scheme.NeedsQuoteInSql(this.Connection, this.TableName) ? DB2TrlParser.DoubleQuote(this.TableName) : this.TableName;
-            String text = (String)(String.Format(Global.GetString("Unable to locate Table {0}.{1}."), tableSchema, tableName) +
-                        Environment.NewLine);
+            String message = String.Format(Global.GetString("Unable to locate Table {0}.{1}."), tableSchema, tableName) +
+                        Environment.NewLine;
             ConfirmationForm.Show(Quest.Toad.Gui.Confirmations.Confirmations._WarnInvalid, Quest.Toad.Gui.Confirmations.ConfirmationButtons.OK, DialogResult.OK, SystemIcons.Warning,
-                            Global.ApplicationTitle, text, null, null);
+                            Global.ApplicationTitle, message, null, null);
             ConstraintListTrl trl = new ConstraintListTrl(this.Connection.TypeTrl.Location + "TABLE", this.Connection);
             trl.InvalidateCache();
             trl = new ConstraintListTrl(this.Connection.TypeTrl.Location + "TABLE/" + TrlParser.Encode(this.TableSchema), this.Connection);

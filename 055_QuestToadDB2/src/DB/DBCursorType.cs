@@ -208,10 +208,10 @@ namespace Quest.Toad.DB2.DB
         {
             String type = this.Connection.Scheme.NeedsQuoteInSql(this.Connection, this.CursorTypeSchema) ? DB2TrlParser.DoubleQuote(this.CursorTypeSchema) : this.CursorTypeSchema;
             String name = this.Connection.Scheme.NeedsQuoteInSql(this.Connection, this.CursorTypeName) ? DB2TrlParser.DoubleQuote(this.CursorTypeName) : this.CursorTypeName;
-            String text = (String)(String.Format(Global.GetString("Unable to locate cursor type {0}.{1}."), type, name) +
-                        Environment.NewLine);
+            String message = String.Format(Global.GetString("Unable to locate cursor type {0}.{1}."), type, name) +
+                        Environment.NewLine;
             ConfirmationForm.Show(Quest.Toad.Gui.Confirmations.Confirmations._WarnInvalid, Quest.Toad.Gui.Confirmations.ConfirmationButtons.OK, DialogResult.OK, SystemIcons.Warning,
-                            Global.ApplicationTitle, text, null, null);
+                            Global.ApplicationTitle, message, null, null);
             // A null schema names the list across all schemas; both that list and this schema's
             // list are cleared.
             CursorTypeListTrl trl = new CursorTypeListTrl(Connection, null);

@@ -191,8 +191,8 @@ namespace Quest.Toad.DB2.DB
             string name = (Connection.Scheme.NeedsQuoteInSql(Connection, IndexName) ? DB2TrlParser.DoubleQuote(IndexName) : IndexName);
 
             // no index exists by that name.
-            string text = String.Format(Global.GetString("Unable to locate Index {0}.{1}."), schema, name) + Environment.NewLine;
-            ConfirmationForm.Show(Confirmations.Warning, ConfirmationButtons.OK, DialogResult.OK, System.Drawing.SystemIcons.Warning, Global.ApplicationTitle, text);
+            string message = String.Format(Global.GetString("Unable to locate Index {0}.{1}."), schema, name) + Environment.NewLine;
+            ConfirmationForm.Show(Confirmations.Warning, ConfirmationButtons.OK, DialogResult.OK, System.Drawing.SystemIcons.Warning, Global.ApplicationTitle, message);
             IndexListTrl trl = new IndexListTrl(Connection, null);
             trl.InvalidateCache();
             trl = new IndexListTrl(Connection, IndexSchema);

@@ -375,13 +375,13 @@ namespace Quest.Toad.DB2.Debugger
 					// I will make atLocation CodeLocation with the corresponding CallStack line.
 					if(atLocation != null)
 					{
-						CodeLocation[] list = this.callStack.GetLocations();
+						CodeLocation[] stackLocations = this.callStack.GetLocations();
 						
 						// When the current location is in the deepest frame, that frame takes its
 						// line so the stack view and the current line agree.
-						if(atLocation.CodeTrl.Location == list[list.Length - 1].CodeTrl.Location)
+						if(atLocation.CodeTrl.Location == stackLocations[stackLocations.Length - 1].CodeTrl.Location)
 						{
-							list[list.Length - 1].Line = atLocation.Line;
+							stackLocations[stackLocations.Length - 1].Line = atLocation.Line;
 							
 							return;
 						}
@@ -431,11 +431,11 @@ namespace Quest.Toad.DB2.Debugger
 					// I will make atLocation CodeLocation with the corresponding CallStack line.
 					if(atLocation != null)
 					{
-						CodeLocation[] list = this.callStack.GetLocations();
+						CodeLocation[] stackLocations = this.callStack.GetLocations();
 
-						if(atLocation.CodeTrl.Location == list[list.Length - 1].CodeTrl.Location)
+						if(atLocation.CodeTrl.Location == stackLocations[stackLocations.Length - 1].CodeTrl.Location)
 						{
-							list[list.Length - 1].Line = atLocation.Line;
+							stackLocations[stackLocations.Length - 1].Line = atLocation.Line;
 						}
 					}
                 }
@@ -492,13 +492,13 @@ namespace Quest.Toad.DB2.Debugger
 				
 				if(this.atLocation != null && this.callStack != null)
 				{
-					CodeLocation[] list = this.callStack.GetLocations();
+					CodeLocation[] stackLocations = this.callStack.GetLocations();
 
-					if(list.Length > 0)
+					if(stackLocations.Length > 0)
 					{
-						if(atLocation.CodeTrl.Location == list[list.Length - 1].CodeTrl.Location)
+						if(atLocation.CodeTrl.Location == stackLocations[stackLocations.Length - 1].CodeTrl.Location)
 						{
-							list[list.Length - 1].Line = atLocation.Line;
+							stackLocations[stackLocations.Length - 1].Line = atLocation.Line;
 						}
 					}
 				}
@@ -751,11 +751,11 @@ namespace Quest.Toad.DB2.Debugger
 				{
 					if(line.Length > 0)
 					{
-						CodeLocation[] list = this.callStack.GetLocations();
+						CodeLocation[] stackLocations = this.callStack.GetLocations();
 	
-						if(atLocation.CodeTrl.Location == list[list.Length - 1].CodeTrl.Location)
+						if(atLocation.CodeTrl.Location == stackLocations[stackLocations.Length - 1].CodeTrl.Location)
 						{
-							list[list.Length - 1].Line = atLocation.Line;
+							stackLocations[stackLocations.Length - 1].Line = atLocation.Line;
 						}
 					}
 				}
@@ -830,11 +830,11 @@ namespace Quest.Toad.DB2.Debugger
 			{
 				if(line.Length > 0)
 				{
-					CodeLocation[] list = this.callStack.GetLocations();
+					CodeLocation[] stackLocations = this.callStack.GetLocations();
 
-					if(atLocation.CodeTrl.Location == list[list.Length - 1].CodeTrl.Location)
+					if(atLocation.CodeTrl.Location == stackLocations[stackLocations.Length - 1].CodeTrl.Location)
 					{
-						list[list.Length - 1].Line = atLocation.Line;
+						stackLocations[stackLocations.Length - 1].Line = atLocation.Line;
 					}
 				}
 			}

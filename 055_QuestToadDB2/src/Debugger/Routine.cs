@@ -78,21 +78,21 @@ namespace Quest.Toad.DB2.Debugger
 		{
 			lock (variables.SyncRoot)
 			{
-				System.Collections.ArrayList list = new System.Collections.ArrayList(variables.Count);
+				System.Collections.ArrayList variableList = new System.Collections.ArrayList(variables.Count);
 				foreach (Variable v in variables.Values)
 				{
 					if (!visibleOnly || v.Visible)
-						list.Add(v);
+						variableList.Add(v);
 				}
-				return (Variable[])list.ToArray(typeof(Variable));
+				return (Variable[])variableList.ToArray(typeof(Variable));
 			}
 		}
 		
 		public Breakpoint[] GetBreakpoints()
 		{
-			System.Collections.ArrayList list = new System.Collections.ArrayList(breakpoints.Count);
-			list.AddRange(breakpoints.Values);
-			return (Breakpoint[])list.ToArray(typeof(Breakpoint));
+			System.Collections.ArrayList breakpointList = new System.Collections.ArrayList(breakpoints.Count);
+			breakpointList.AddRange(breakpoints.Values);
+			return (Breakpoint[])breakpointList.ToArray(typeof(Breakpoint));
 		}
 
 		public void AddBreakpoint(Breakpoint point)

@@ -83,17 +83,17 @@ namespace Quest.Toad.DB2.Doe
         /// <param name="e"></param>
         private void Form_AfterInitialize(object sender, EventArgs e)
         {
-            DB2DoeFormLoader.NodeWithFactory obj = null;
+            DB2DoeFormLoader.NodeWithFactory loadedNode = null;
 
             // Edit and create-like modes reuse the node and factory that DB2DoeFormLoader fetched
             // in the background, keyed by the same identifier.
             if (Form.IsCreate == false)
             {
                 _cnsIdentiffier = CNSScripterAdapter.GetCnsIdentifier(Form.Trl);
-                if (DB2DoeFormLoader.LoadedNodes.TryGetValue(_cnsIdentiffier, out obj))
+                if (DB2DoeFormLoader.LoadedNodes.TryGetValue(_cnsIdentiffier, out loadedNode))
                 {
-                    originalNode = obj.Node;
-                    _factory = obj.Factory;
+                    originalNode = loadedNode.Node;
+                    _factory = loadedNode.Factory;
                     // The entry is removed once taken, so the loader's "already open" check no
                     // longer blocks a later open of the same object.
                     DB2DoeFormLoader.LoadedNodes.Remove(_cnsIdentiffier);

@@ -454,8 +454,8 @@ namespace Quest.Toad.DB2.Doe
 					factory.PLSettings.SetOption(ScripterOptionInd.StatementTerminator, DB2Settings.Instance.StatementTerminator);
 					factory.PLSettings.SetOption(ScripterOptionInd.GenerateInArray, true);
 				}
-				DropListItem[] array2 = itemsWithDropOptions;
-				foreach (DropListItem dropListItem in array2)
+				DropListItem[] itemsToDrop = itemsWithDropOptions;
+				foreach (DropListItem dropListItem in itemsToDrop)
 				{
 					NodeId cnsIdentifier = CNSScripterAdapter.GetCnsIdentifier(dropListItem.Trl);
 					if (dropListItem.Options != null)

@@ -344,9 +344,9 @@ namespace Quest.Toad.DB2.Doe
 					break;
 				}
 				
-				object obj = source[index];
-				destination.Add(obj);
-				deletedCollection.Add(obj);
+				object movedItem = source[index];
+				destination.Add(movedItem);
+				deletedCollection.Add(movedItem);
 			}
 			
 			// DataSource is set to null first so the list box rebinds and shows the changed
@@ -361,9 +361,9 @@ namespace Quest.Toad.DB2.Doe
 			
 			// Removal goes by object, not by index, because removing by index would shift the
 			// positions of the later selected items.
-			foreach(object obj in deletedCollection)
+			foreach(object movedItem in deletedCollection)
 			{
-				source.Remove(obj);
+				source.Remove(movedItem);
 			}
 			
 			listSource.DataSource = null;

@@ -30,12 +30,12 @@ namespace Quest.Toad.DB2.Dov
             MaximizeBox = false;
             ShowInTaskbar = false;
 
-            ListView list = new ListView { Dock = DockStyle.Fill, View = System.Windows.Forms.View.Details, FullRowSelect = true, HeaderStyle = ColumnHeaderStyle.Nonclickable };
-            list.Columns.Add(Global.GetString("Feature"), 300);
-            list.Columns.Add(Global.GetString("Enabled"), 80);
+            ListView featureList = new ListView { Dock = DockStyle.Fill, View = System.Windows.Forms.View.Details, FullRowSelect = true, HeaderStyle = ColumnHeaderStyle.Nonclickable };
+            featureList.Columns.Add(Global.GetString("Feature"), 300);
+            featureList.Columns.Add(Global.GetString("Enabled"), 80);
             TextBox valueBox = new TextBox { Dock = DockStyle.Top, ReadOnly = true, Text = value ?? string.Empty };
             Button close = new Button { Dock = DockStyle.Bottom, Text = Global.GetString("Close"), DialogResult = DialogResult.OK };
-            Controls.Add(list);
+            Controls.Add(featureList);
             Controls.Add(valueBox);
             Controls.Add(close);
             AcceptButton = close;
@@ -47,7 +47,7 @@ namespace Quest.Toad.DB2.Dov
                 if (features[bit] == null)
                     continue;
                 bool on = vector < 0 || (vector & (1L << bit)) != 0;
-                list.Items.Add(new ListViewItem(new[] { Global.GetString(features[bit]), on ? Global.GetString("Yes") : Global.GetString("No") }));
+                featureList.Items.Add(new ListViewItem(new[] { Global.GetString(features[bit]), on ? Global.GetString("Yes") : Global.GetString("No") }));
             }
         }
 

@@ -303,7 +303,7 @@ namespace Quest.Toad.DB2.Dov
                 if (selRows == null)
                     return null;
 
-                ArrayList list = new ArrayList();
+                ArrayList selectedTrls = new ArrayList();
 
                 foreach (int selRow in selRows)
                 {
@@ -312,10 +312,10 @@ namespace Quest.Toad.DB2.Dov
                     ITrl trl = GetSubroutineTrl(selRow);
 
                     if (trl != null)
-                        list.Add(trl);
+                        selectedTrls.Add(trl);
                 }
 
-                return (ITrl[])list.ToArray(typeof(ITrl));
+                return (ITrl[])selectedTrls.ToArray(typeof(ITrl));
             }
 
             return null;

@@ -286,7 +286,7 @@ namespace Quest.Toad.DB2.Dov {
 				allData.AppendLine(row["TEXTLIN"].ToString());
 			}
 			var data = allData.ToString();
-			var regex1 = new Regex(@"DATABASE\s+=\s+(?<DATABASE>\w+)\s+?STATUS\s+=\s+(?<STATUS>\w+).+?LENGTH\s+=\s+(?<LENGTH>\d+)",
+			var databaseStatusRegex = new Regex(@"DATABASE\s+=\s+(?<DATABASE>\w+)\s+?STATUS\s+=\s+(?<STATUS>\w+).+?LENGTH\s+=\s+(?<LENGTH>\d+)",
 				RegexOptions.IgnoreCase
 				| RegexOptions.Multiline
 				| RegexOptions.Compiled
@@ -298,26 +298,26 @@ namespace Quest.Toad.DB2.Dov {
 					continue;
 				}
 				var group = match.Value;
-				var match1 = regex1.Match(group);
-				if (! match1.Success) {
+				var databaseStatusMatch = databaseStatusRegex.Match(group);
+				if (! databaseStatusMatch.Success) {
 					continue;
 				}
-				var database = match1.Groups["DATABASE"].Value;
-				var status = match1.Groups["STATUS"].Value;
-				var dataLength = match1.Groups["LENGTH"].Value;
+				var database = databaseStatusMatch.Groups["DATABASE"].Value;
+				var status = databaseStatusMatch.Groups["STATUS"].Value;
+				var dataLength = databaseStatusMatch.Groups["LENGTH"].Value;
 
 				// The column ruler is the first line made only of dashes and spaces; each run of
 				// dashes marks one fixed-width column, and its index and length are used to slice
 				// every data line below it.
-				var regex2 = new Regex(@"(?<=^)[-\s]+(?=$)",
+				var rulerRegex = new Regex(@"(?<=^)[-\s]+(?=$)",
 					RegexOptions.Multiline
 					| RegexOptions.Compiled
 					);
-				var match2 = regex2.Match(group);
-				if (! match2.Success) {
+				var rulerMatch = rulerRegex.Match(group);
+				if (! rulerMatch.Success) {
 					continue;
 				}
-				var delims = @match2.Value;
+				var delims = rulerMatch.Value;
 				var matchesd = Regex.Matches(delims, @"[-|~]+", RegexOptions.IgnoreCase);
 
 				// Data lines start one character past the ruler, which skips the line break after

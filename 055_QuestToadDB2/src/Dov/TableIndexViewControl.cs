@@ -489,16 +489,16 @@ namespace Quest.Toad.DB2.Dov
 				if (rows == null) return null;
 				else
 				{
-					ArrayList list = new ArrayList();
+					ArrayList selectedTrls = new ArrayList();
 					foreach (int r in rows)
 					{
 						FastRow row = ToadGridControl.GetFastRow(view, r);
 						// The list Trl is cast to ShowListTrl here, so it is expected to be one.
 						// Rows for which the callback returns null are skipped.
 						ITrl trl = ((ShowListTrl)m_trl).CreateTrlCallback(m_trl, row);
-						if (trl != null) list.Add(trl);
+						if (trl != null) selectedTrls.Add(trl);
 					}
-					return (ITrl[])list.ToArray(typeof(ITrl));
+					return (ITrl[])selectedTrls.ToArray(typeof(ITrl));
 				}
 			}
 			else return null;

@@ -118,7 +118,7 @@ namespace Quest.Toad.DB2.Doe.DatabaseZOS
             {
                 if (value is string && context.PropertyDescriptor != null)
                 {
-                    string text = value as string;
+                    string displayText = value as string;
                     switch (context.PropertyDescriptor.Name)
                     {
                         case "CCSID":
@@ -126,7 +126,7 @@ namespace Quest.Toad.DB2.Doe.DatabaseZOS
                             // sign second to last; strip them before parsing, e.g. "1140 (with €)"
                             // gives 1140. Any other text must parse as an integer as it stands or
                             // int.Parse throws.
-                            return int.Parse(text[text.Length - 2] == '€' ? text.Substring(0, text.Length - 9) : text);
+                            return int.Parse(displayText[displayText.Length - 2] == '€' ? displayText.Substring(0, displayText.Length - 9) : displayText);
 
                         default:
                             return value;

@@ -227,9 +227,9 @@ namespace Quest.Toad.DB2.Doe.Function
 			}
 
 
-			string text = String.Format(Global.GetString("Unable to locate Function {0} {1}."), trl.Parser.Type, trl.DisplayName()) + Environment.NewLine;
+			string message = String.Format(Global.GetString("Unable to locate Function {0} {1}."), trl.Parser.Type, trl.DisplayName()) + Environment.NewLine;
 			ConfirmationForm.Show(Quest.Toad.Gui.Confirmations.Confirmations.Never, ConfirmationButtons.OK, DialogResult.OK, SystemIcons.Warning,
-				Global.ApplicationTitle, text, null, null);
+				Global.ApplicationTitle, message, null, null);
 
 			// Clean the cache to make sure we don't get this again
 			CachedTrl listTrl = new SubroutineListTrl(Connection.TypeTrl.Location + trl.Parser.Type, Connection);

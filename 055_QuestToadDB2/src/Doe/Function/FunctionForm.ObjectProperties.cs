@@ -160,18 +160,18 @@ namespace Quest.Toad.DB2.Doe.Function
 
                // For alter, the original model is copied into the new node so the alter script
                // holds only the differences GenerateScript applies on top of it.
-               var cnsFunguse2 = (DorleRia.Schema.DB2.DBModel.CNS2Function_UDB)factory.CreateAddNode(ndid);
+               var newFunctionNode = (DorleRia.Schema.DB2.DBModel.CNS2Function_UDB)factory.CreateAddNode(ndid);
                if (IsAlter)
                {
-                  m_origcnsFunction.CopyTo(cnsFunguse2);
+                  m_origcnsFunction.CopyTo(newFunctionNode);
                }
                else
                {
-                  cnsFunguse2.TrueName = NameToModel(textName.Text);
-                  cnsFunguse2.SpecificName = NameToModel(properties.SpecificName);
+                  newFunctionNode.TrueName = NameToModel(textName.Text);
+                  newFunctionNode.SpecificName = NameToModel(properties.SpecificName);
                }
 
-               GenerateScript(cnsFunguse2);
+               GenerateScript(newFunctionNode);
 
                // Builds a comma-separated list of the parameters' BuildExtra output, with no
                // leading comma, e.g. "a,b,c".
@@ -203,7 +203,7 @@ namespace Quest.Toad.DB2.Doe.Function
                   nrec = new NotificationInfo(Notification.ObjectActivity.Altered, Trl);
 
                   script = factory.ScriptAlter(m_origcnsFunction,
-                     cnsFunguse2, true);
+                     newFunctionNode, true);
 
                   SetExecuteButtonText(factory);
                }
@@ -212,7 +212,7 @@ namespace Quest.Toad.DB2.Doe.Function
                   nrec = new NotificationInfo(Notification.ObjectActivity.Created,
                      new DB2.Trl.Subroutine.SubroutineTrl(trlParser.Trl, Connection));
 
-                  script = factory.ScriptCreate(cnsFunguse2);
+                  script = factory.ScriptCreate(newFunctionNode);
                }
 
                script = Toad.DB2.ScriptGeneration.DDLScriptAdapter
@@ -442,7 +442,7 @@ namespace Quest.Toad.DB2.Doe.Function
       /// </summary>
       private bool FindTemplateSchema(string templateSchema)
       {
-         bool flag = false;
+         bool schemaFound = false;
          var schemaListTrl = schemaListControl.SchemaListTrl;
          if (schemaListTrl != null)
          {
@@ -453,13 +453,13 @@ namespace Quest.Toad.DB2.Doe.Function
                {
                   if (trl.Name == templateSchema)
                   {
-                     flag = true;
+                     schemaFound = true;
                      break;
                   }
                }
             }
          }
-         return flag;
+         return schemaFound;
       }
 
       private void BuildFunctionTypeCombo()
@@ -554,14 +554,14 @@ namespace Quest.Toad.DB2.Doe.Function
          List<int> sortedSelRows = new List<int>(selRows);
          sortedSelRows.Sort();
 
-         ParameterProperties paramProp1 = (ParameterProperties)gridViewParam.GetRow(sortedSelRows[0]);
-         ParameterProperties paramProp2 = (ParameterProperties)gridViewParam.GetRow(sortedSelRows[sortedSelRows.Count - 1]);
+         ParameterProperties firstSelectedParam = (ParameterProperties)gridViewParam.GetRow(sortedSelRows[0]);
+         ParameterProperties lastSelectedParam = (ParameterProperties)gridViewParam.GetRow(sortedSelRows[sortedSelRows.Count - 1]);
          // Up is possible only if the topmost selected item is not at ordinal 1. Down is possible
          // only if the bottommost is below the last ordinal, the parameter count.
-         upParameterButton.Enabled = paramProp1.paramOrdinal > 1;
-         downParameterButton.Enabled = paramProp2.paramOrdinal < properties.Parameters.Count;
+         upParameterButton.Enabled = firstSelectedParam.paramOrdinal > 1;
+         downParameterButton.Enabled = lastSelectedParam.paramOrdinal < properties.Parameters.Count;
 
-         propertyGridParam.SelectedObject = paramProp1;
+         propertyGridParam.SelectedObject = firstSelectedParam;
          propertyGridParam.Enabled = true;
          propertyGridParam.Refresh();
       }
@@ -733,13 +733,13 @@ namespace Quest.Toad.DB2.Doe.Function
          List<int> sortedSelRows = new List<int>(selRows);
          sortedSelRows.Sort();
 
-         StateVariableProperties stateVarProp1 = (StateVariableProperties)gridViewStateVar.GetRow(sortedSelRows[0]);
-         StateVariableProperties stateVarProp2 = (StateVariableProperties)gridViewStateVar.GetRow(sortedSelRows[sortedSelRows.Count - 1]);
+         StateVariableProperties firstSelectedStateVar = (StateVariableProperties)gridViewStateVar.GetRow(sortedSelRows[0]);
+         StateVariableProperties lastSelectedStateVar = (StateVariableProperties)gridViewStateVar.GetRow(sortedSelRows[sortedSelRows.Count - 1]);
          // Same 1-based ordinal bounds check as for parameters, applied to state variables.
-         upStateVarButton.Enabled = stateVarProp1.StateVarOrdinal > 1;
-         downStateVarButton.Enabled = stateVarProp2.StateVarOrdinal < properties.StateVariables.Count;
+         upStateVarButton.Enabled = firstSelectedStateVar.StateVarOrdinal > 1;
+         downStateVarButton.Enabled = lastSelectedStateVar.StateVarOrdinal < properties.StateVariables.Count;
 
-         propertyGridStateVar.SelectedObject = stateVarProp1;
+         propertyGridStateVar.SelectedObject = firstSelectedStateVar;
          propertyGridStateVar.Enabled = true;
          propertyGridStateVar.Refresh();
       }

@@ -359,8 +359,8 @@ namespace Quest.Toad.DB2.Doe.Function
                // Lists every global variable in the parsed schema and keeps the first whose
                // location equals the parsed name, so the default only counts as a global variable
                // if it exists on this connection.
-               var list = new Trl.GlobalVariable.GlobalVariableListTrl(workingTrl.Trl, Connection);
-               var trls = list.GetTrls();
+               var globalVariableList = new Trl.GlobalVariable.GlobalVariableListTrl(workingTrl.Trl, Connection);
+               var trls = globalVariableList.GetTrls();
 
                foreach(Trl.GlobalVariable.GlobalVariableTrl trl in trls)
                {
@@ -391,8 +391,7 @@ namespace Quest.Toad.DB2.Doe.Function
 
       private TrlParser ParseGVName(string gvName)
       {
-         TrlParser ivarGVTrlParser = new TrlParser(Connection.TypeTrlPath);
-         return ivarGVTrlParser;
+         return new TrlParser(Connection.TypeTrlPath);
       }
 
       /// <summary>

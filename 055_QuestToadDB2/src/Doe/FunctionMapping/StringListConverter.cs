@@ -48,11 +48,11 @@ namespace Quest.Toad.DB2.Doe.FunctionMapping
 
             Db.IConnection connection = property.Connection;
 
-            System.Collections.ArrayList list = new System.Collections.ArrayList();
+            System.Collections.ArrayList standardValues = new System.Collections.ArrayList();
 
             // A leading empty entry lets the user clear the value, even though the schema and
             // module lists are exclusive.
-            list.Add(String.Empty);
+            standardValues.Add(String.Empty);
 
             switch (context.PropertyDescriptor.Name)
             {
@@ -64,7 +64,7 @@ namespace Quest.Toad.DB2.Doe.FunctionMapping
 
                         foreach (FastData.FastRow row in trl.FastTable.Rows)
                         {
-                            list.Add(row[0]);
+                            standardValues.Add(row[0]);
                         }// foreach
                     }// block
                     break;
@@ -75,7 +75,7 @@ namespace Quest.Toad.DB2.Doe.FunctionMapping
 
                         foreach (FastData.FastRow row in trl.FastTable.Rows)
                         {
-                            list.Add(row[0]);
+                            standardValues.Add(row[0]);
                         }// foreach
                     }// block
                     break;
@@ -88,7 +88,7 @@ namespace Quest.Toad.DB2.Doe.FunctionMapping
 
                         foreach (ITrl item in trl.GetTrls())
                         {
-                            list.Add(item.DisplayName());
+                            standardValues.Add(item.DisplayName());
                         }// foreach
                     }// block
                     break;
@@ -96,7 +96,7 @@ namespace Quest.Toad.DB2.Doe.FunctionMapping
             }// switch 
 
 
-            return new StandardValuesCollection(list);
+            return new StandardValuesCollection(standardValues);
         }// GetStandardValues
 
     }// StringListConverter class

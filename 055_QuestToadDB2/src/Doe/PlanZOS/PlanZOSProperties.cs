@@ -1308,8 +1308,8 @@ namespace Quest.Toad.DB2.Doe.PlanZOS
 		/// </summary>
 		private void InitCacheSize(decimal size)
 		{
-			int num = Convert.ToInt32(size);
-			cacheSize = (CacheSizeEnum)Enum.Parse(typeof(CacheSizeEnum), "Cache" + num);
+			int roundedSize = Convert.ToInt32(size);
+			cacheSize = (CacheSizeEnum)Enum.Parse(typeof(CacheSizeEnum), "Cache" + roundedSize);
 		}
 
 		private void InitDisconnect(CNS2Plan_ZOS.DisconnectInd CNSDisconnect)
@@ -1396,17 +1396,17 @@ namespace Quest.Toad.DB2.Doe.PlanZOS
 			{
 				return;
 			}
-			foreach (DB2ZOSEnvironment envValue2 in envValues)
+			foreach (DB2ZOSEnvironment environment in envValues)
 			{
 				// Only types that match the chosen mode are selected. Under EnableSelected these
 				// are the enabled ones, and under DisableSelected the disabled ones.
-				if (envValue2.Id != 0 && ((enableButtonIndex == PlanZOSEditorForm.EnableButtonIndex.EnableSelected && envValue2.Enabled) || (enableButtonIndex == PlanZOSEditorForm.EnableButtonIndex.DisableSelected && !envValue2.Enabled)))
+				if (environment.Id != 0 && ((enableButtonIndex == PlanZOSEditorForm.EnableButtonIndex.EnableSelected && environment.Enabled) || (enableButtonIndex == PlanZOSEditorForm.EnableButtonIndex.DisableSelected && !environment.Enabled)))
 				{
-					ConnectionTypeEnum connectionTypeEnum = editorForm.SetSelectedConnection(envValue2.Id);
+					ConnectionTypeEnum connectionTypeEnum = editorForm.SetSelectedConnection(environment.Id);
 					connections.SetSelected(connectionTypeEnum, selected: true);
-					if (envValue2.Connections != null && envValue2.Connections.Count > 0)
+					if (environment.Connections != null && environment.Connections.Count > 0)
 					{
-						connections.SetNames(connectionTypeEnum, envValue2.Connections);
+						connections.SetNames(connectionTypeEnum, environment.Connections);
 					}
 				}
 			}

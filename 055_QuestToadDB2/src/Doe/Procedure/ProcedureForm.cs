@@ -503,8 +503,7 @@ namespace Quest.Toad.DB2.Doe.Procedure
 
 		private TrlParser ParseGVName(string gvName)
 		{
-			TrlParser globalVariableParser = new TrlParser(Connection.TypeTrlPath);
-			return globalVariableParser;
+			return new TrlParser(Connection.TypeTrlPath);
 		}
 		// outer create cns string
 		private void GenerateScript(CNS2Procedure_UDB _cnsProcedure)
@@ -1561,11 +1560,11 @@ namespace Quest.Toad.DB2.Doe.Procedure
 		private bool FindTemplateSchema(string templateSchema)
 		{
 			bool foundTemplate = false;
-			SchemaListTrl list = schemaListControl.SchemaListTrl;
+			SchemaListTrl schemaListTrl = schemaListControl.SchemaListTrl;
 
-			if (list != null)
+			if (schemaListTrl != null)
 			{
-				foreach (ITrl trl in list.GetTrls())
+				foreach (ITrl trl in schemaListTrl.GetTrls())
 				{
 					if (trl.Name == templateSchema)
 					{

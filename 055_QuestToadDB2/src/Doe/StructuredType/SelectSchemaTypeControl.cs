@@ -42,10 +42,10 @@ namespace Quest.Toad.DB2.Doe.StructuredType
             get { return TypeSchema + "." + TypeName; }
             set
             {
-                string text = value ?? string.Empty;
-                int dot = text.IndexOf('.');
-                TypeSchema = dot < 0 ? string.Empty : text.Substring(0, dot);
-                TypeName = dot < 0 ? text : text.Substring(dot + 1);
+                string fullName = value ?? string.Empty;
+                int dot = fullName.IndexOf('.');
+                TypeSchema = dot < 0 ? string.Empty : fullName.Substring(0, dot);
+                TypeName = dot < 0 ? fullName : fullName.Substring(dot + 1);
             }
         }
 

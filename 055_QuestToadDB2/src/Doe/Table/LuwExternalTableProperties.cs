@@ -444,9 +444,8 @@ namespace Quest.Toad.DB2.Doe.Table
 		/// </summary>
 		private static Quest.Toad.DB2.Trl.TableColumns.TabColumnTypeTrl GetTypeTrl(Quest.Toad.Db.IConnection connection, string typeName)
 		{
-			TabColumnTypeListTrl list = TabColumnTypeListTrl.GetParameterTypesCollection(connection);
-			TabColumnTypeTrl result = list.GetTrls().Where(trl => ((TabColumnTypeTrl)trl).DTName == typeName).Cast<TabColumnTypeTrl>().FirstOrDefault() ?? new TabColumnTypeTrl(new TrlCollection(), connection.TypeTrl.Location + "PARAMETERTYPES/" + TrlParser.Encode(typeName), connection);
-			return result;
+			TabColumnTypeListTrl parameterTypes = TabColumnTypeListTrl.GetParameterTypesCollection(connection);
+			return parameterTypes.GetTrls().Where(trl => ((TabColumnTypeTrl)trl).DTName == typeName).Cast<TabColumnTypeTrl>().FirstOrDefault() ?? new TabColumnTypeTrl(new TrlCollection(), connection.TypeTrl.Location + "PARAMETERTYPES/" + TrlParser.Encode(typeName), connection);
 		}
 
 		#region ICloneable Members

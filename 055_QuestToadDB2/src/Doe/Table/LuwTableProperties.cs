@@ -79,8 +79,7 @@ namespace Quest.Toad.DB2.Doe.Table
                 ITrl trl = base.Connection.TypeTrl;
                 string sTrl = "TABLESPACEDMSREGULARLARGELIST/QUEST_SCHEMA_PLACE_HOLDER";
 
-                DB2.Trl.Tablespace.TablespaceDMSRegularLargeListTrl obj = new DB2.Trl.Tablespace.TablespaceDMSRegularLargeListTrl(trl.Location + sTrl, base.Connection);
-                return obj;
+                return new DB2.Trl.Tablespace.TablespaceDMSRegularLargeListTrl(trl.Location + sTrl, base.Connection);
             }
         }
 
@@ -94,8 +93,7 @@ namespace Quest.Toad.DB2.Doe.Table
                 ITrl trl = base.Connection.TypeTrl;
                 string sTrl = "TABLESPACEDMSLARGELIST/QUEST_SCHEMA_PLACE_HOLDER";
 
-                DB2.Trl.Tablespace.TablespaceDMSLargeListTrl obj = new DB2.Trl.Tablespace.TablespaceDMSLargeListTrl(trl.Location + sTrl, base.Connection);
-                return obj;
+                return new DB2.Trl.Tablespace.TablespaceDMSLargeListTrl(trl.Location + sTrl, base.Connection);
             }
         }
 
@@ -748,8 +746,7 @@ namespace Quest.Toad.DB2.Doe.Table
             string sTrl = trl.Location + "TABLESPACE/QUEST_SCHEMA_PLACE_HOLDER";
             TrlParser parser = new TrlParser(sTrl);
             parser.DatabaseObject = tablespaceName;
-            DB2.Trl.Tablespace.TablespaceTrl obj = new DB2.Trl.Tablespace.TablespaceTrl(parser.Trl, Connection);
-            return obj;
+            return new DB2.Trl.Tablespace.TablespaceTrl(parser.Trl, Connection);
         }
 
         /// <summary>Updates the tablespace-related properties.</summary>

@@ -281,8 +281,8 @@ namespace Quest.Toad.DB2.Doe.Table
                 return new DataRow[0];
             try
             {
-                TablespaceRegularListTrl list = new TablespaceRegularListTrl(Connection.TypeTrl.Location + "TABLESPACEREGULARLIST/QUEST_SCHEMA_PLACE_HOLDER", Connection);
-                FastTable table = list.FastTable;
+                TablespaceRegularListTrl tablespaceList = new TablespaceRegularListTrl(Connection.TypeTrl.Location + "TABLESPACEREGULARLIST/QUEST_SCHEMA_PLACE_HOLDER", Connection);
+                FastTable table = tablespaceList.FastTable;
                 if (table == null)
                     return new DataRow[0];
                 return table.ToDataTable().Rows.Cast<DataRow>()

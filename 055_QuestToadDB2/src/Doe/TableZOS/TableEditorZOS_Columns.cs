@@ -28,11 +28,11 @@ namespace Quest.Toad.DB2.Doe.TableZOS
 		/// <summary>
 		/// Checks each partition limit value against the datatype of its column. Only numeric types
 		/// are parsed; other types pass unchecked. Returns false on the first bad value and puts
-		/// the message in msg1.
+		/// the message in errorMessage.
 		/// </summary>
-		private bool LimitValuesValidated(out string msg1)
+		private bool LimitValuesValidated(out string errorMessage)
 		{
-			msg1 = string.Empty;
+			errorMessage = string.Empty;
 
 			foreach (DataRow rowcol in this.partitionControl.Columns.Rows)
 			{
@@ -66,7 +66,7 @@ namespace Quest.Toad.DB2.Doe.TableZOS
 							{
 								string _PartNum = rowcol["Partition"].ToString();
 								string _Colname = rowcol["Column"].ToString();
-								msg1 = string.Format(Global.GetString("Limit value '{0}' for column {1} of part {2} is invalid", LimitValue, _Colname, _PartNum));
+								errorMessage = string.Format(Global.GetString("Limit value '{0}' for column {1} of part {2} is invalid", LimitValue, _Colname, _PartNum));
 
 								return false;
 							}
@@ -566,13 +566,13 @@ namespace Quest.Toad.DB2.Doe.TableZOS
 				parent = parent.Parent;
 			}
 			//get a collection of the parent general.  This collection is categories
-			ArrayList list = new ArrayList();
+			ArrayList categories = new ArrayList();
 			foreach (GridItem c in parent.GridItems)
 			{
-				list.Add(c);
+				categories.Add(c);
 			}
 
-			foreach (Object item in list)
+			foreach (Object item in categories)
 			{
 				GridItem parentitem = (GridItem)item;
 				// search through the categories until we find the Database/Tablespace item

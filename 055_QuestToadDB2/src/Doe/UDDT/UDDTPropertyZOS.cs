@@ -232,7 +232,7 @@ namespace Quest.Toad.DB2.Doe.UDDT
 		/// </summary>
 		private UDDTPropertyZOS(IConnection connection, string name, string schema, string sourceDataType,
 				int length, int precision, int scale, int arrayLength, zOS_EncodingScheme encodingScheme, zOS_SubType subType, 
-				zOS_SubType_CLOB subType1, SizeUnit unit, string comment, string metatype,  BuildInAssociativeType sourceArrayDataType, int sourceAssosArrayLength)
+				zOS_SubType_CLOB subTypeClob, SizeUnit unit, string comment, string metatype,  BuildInAssociativeType sourceArrayDataType, int sourceAssosArrayLength)
 		{
 			this.Connection = connection;
 			this.Name = name;
@@ -244,7 +244,7 @@ namespace Quest.Toad.DB2.Doe.UDDT
 			this._originalLength = length;
 			this.EncodingScheme = encodingScheme;
 			this.SubType = subType;
-			this.SubType_CLOB = subType1;
+			this.SubType_CLOB = subTypeClob;
 			this.Unit = unit;
 			this.Comment = comment;
 			this.MetaType = metatype;
@@ -649,7 +649,7 @@ namespace Quest.Toad.DB2.Doe.UDDT
 					}
 				case "Precision":
 					{
-						bool flag = false;
+						bool showPrecision = false;
 						switch (this.SourceDataType.Name)
 						{
 							case "DECIMAL":
@@ -658,7 +658,7 @@ namespace Quest.Toad.DB2.Doe.UDDT
 									{
 										this._precision = MAX_PRECISION;
 									}
-									flag = true;
+									showPrecision = true;
 									break;
 								}
 							case "DECFLOAT":
@@ -667,7 +667,7 @@ namespace Quest.Toad.DB2.Doe.UDDT
 									{
 										this._precision = MAX_DECFLOAT_PRECISION;
 									}
-									flag = true;
+									showPrecision = true;
 									break;
 								}
 							case "TIMESTAMP":
@@ -676,13 +676,13 @@ namespace Quest.Toad.DB2.Doe.UDDT
 									// Timestamp precision is shown only on z/OS from V10 on.
 									if (this.Connection.IsZos())
 									{
-									  flag = this.Connection.Version >= Constants.Versions.V10;
+									  showPrecision = this.Connection.Version >= Constants.Versions.V10;
 									}
 									break;
 								}
 						}
 
-						return flag;
+						return showPrecision;
 					}	
 				case "Scale":
 					{

@@ -401,9 +401,9 @@ namespace Quest.Toad.DB2.Doe.Variable
         {
             VariableProperty routine = context.Instance as VariableProperty;
             IConnection connection = routine.Connection;
-            ArrayList list = new ArrayList();
+            ArrayList standardValues = new ArrayList();
             // An empty first entry lets the user clear the selection.
-            list.Add("");
+            standardValues.Add("");
             string name = context.PropertyDescriptor.Name;
             if (name != null)
             {
@@ -414,7 +414,7 @@ namespace Quest.Toad.DB2.Doe.Variable
                             connection.TypeTrl.Location + "QUEST_SCHEMA_PLACE_HOLDER", connection);
                         foreach (var row in schemas.FastTable.Rows)
                         {
-                            list.Add(row[0]);
+                            standardValues.Add(row[0]);
                         }
                         break;
 
@@ -422,7 +422,7 @@ namespace Quest.Toad.DB2.Doe.Variable
                         ModuleListTrl modules = new ModuleListTrl(connection, routine.TypeSchema);
                         foreach (var row in modules.FastTable.Rows)
                         {
-                            list.Add(row[0]);
+                            standardValues.Add(row[0]);
                         }
                         break;
 
@@ -461,14 +461,14 @@ namespace Quest.Toad.DB2.Doe.Variable
                             // this list is only asked for with a user-defined base object.
                             foreach (var trlObj in oTrl.GetTrls())
                             {
-                                list.Add(trlObj.DisplayName());
+                                standardValues.Add(trlObj.DisplayName());
                             }
                         }
                         break;
                 }
             }
 
-            return new StandardValuesCollection(list);
+            return new StandardValuesCollection(standardValues);
         }
         #endregion
     }
