@@ -293,10 +293,10 @@ namespace Quest.Toad.DB2.Trl
             TrlScheme schema = TrlScheme.SchemeHandler(TrlParser.GetScheme(this.Location));
             // The cast assumes the scheme handler returns a DistinctTypeListTrl for this location;
             // anything else throws InvalidCastException.
-            DistinctType.DistinctTypeListTrl list =
+            DistinctType.DistinctTypeListTrl distinctTypeList =
                 (DistinctType.DistinctTypeListTrl)schema.ImplementTrl(trl.BaseTrl + "/DISTINCTTYPE/" + TrlParser.Encode(trl.Schema), Connection);
 
-            TrlCollection listTrl = list.GetTrls();
+            TrlCollection listTrl = distinctTypeList.GetTrls();
 
 			foreach (DistinctType.DistinctTypeTrl distinct in listTrl)
 			{

@@ -347,9 +347,9 @@ namespace Quest.Toad.DB2.Trl
         
         public static TrlCollection CreateDependencyCollection(string uri, Quest.Toad.Db.IConnection conn, Sql sql, object[] parameters, QueryDoneProcessing queryDone)
         {
-            BaseSqlTrl trl1 = new BaseSqlTrl(uri, conn);
-            trl1.Sql = sql;
-            trl1.Parameters = parameters;
+            BaseSqlTrl queryTrl = new BaseSqlTrl(uri, conn);
+            queryTrl.Sql = sql;
+            queryTrl.Parameters = parameters;
             TrlCollection trls = new TrlCollection();
             // Only the first version entry matching the connection type is checked; if the server
             // is older than that version, an empty collection is returned without running the
@@ -376,13 +376,13 @@ namespace Quest.Toad.DB2.Trl
             {
                 // The handler must be attached before FastTable is read, since reading FastTable
                 // is what runs the query here.
-                trl1.QueryDone += new EventHandler(queryDone.Invoke);
+                queryTrl.QueryDone += new EventHandler(queryDone.Invoke);
             }
             
-            FastTable fastTable = trl1.FastTable;
+            FastTable fastTable = queryTrl.FastTable;
             foreach (FastRow row in fastTable.Rows)
             {
-                trls.Add(CreateDependencyTrl(trl1,  row));
+                trls.Add(CreateDependencyTrl(queryTrl,  row));
             }
 
             return trls;
@@ -482,7 +482,7 @@ namespace Quest.Toad.DB2.Trl
                 foreach (KeyValuePair<string, IDictionary<string, string>> pair in columnsToProcess)
                 {
                     string column = pair.Key;
-                    var dictionary = pair.Value;
+                    var replacements = pair.Value;
                     if (table.Columns.Contains(column))
                     {
                         object value = row[column];
@@ -490,7 +490,7 @@ namespace Quest.Toad.DB2.Trl
                         {
                             string s = value.ToString().Trim();
                             string newValue;
-                            if (dictionary.TryGetValue(s, out newValue))
+                            if (replacements.TryGetValue(s, out newValue))
                             {
                                 row[column] = newValue;
                             }

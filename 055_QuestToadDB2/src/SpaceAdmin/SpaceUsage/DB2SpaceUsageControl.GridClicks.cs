@@ -139,7 +139,7 @@ namespace Quest.Toad.DB2.SpaceAdmin.SpaceUsage
             // no tablespace has that name, and the direct cast throws if the row is not a
             // SpaceAdminTablespace.
             SpaceAdminTablespace ts = (SpaceAdminTablespace)gridviewTablespaces.GetRow(gridviewTablespaces.FocusedRowHandle);
-            TS_IDX = Tablespaces.ToList().FindIndex(obj => obj.Name == ts.Name);
+            TS_IDX = Tablespaces.ToList().FindIndex(tablespace => tablespace.Name == ts.Name);
             LoadContainers(ContainerLoadType.TSRowChanged);
         }
 
@@ -301,8 +301,8 @@ namespace Quest.Toad.DB2.SpaceAdmin.SpaceUsage
             if (!(e.Info.IsRowIndicator && e.RowHandle >= 0))
                 return;
 
-            SpaceAdminObject obj = view.GetRow(e.RowHandle) as SpaceAdminObject;
-            if (obj == null)
+            SpaceAdminObject rowObject = view.GetRow(e.RowHandle) as SpaceAdminObject;
+            if (rowObject == null)
                 return;
 
             Rectangle r = e.Bounds;
@@ -310,7 +310,7 @@ namespace Quest.Toad.DB2.SpaceAdmin.SpaceUsage
             e.Handled = true;
 
             Image img;
-            switch (obj.Status)
+            switch (rowObject.Status)
             {
                 case ObjectStatusEnum.New:
                     img = imageStatus.Images[1];
@@ -321,7 +321,7 @@ namespace Quest.Toad.DB2.SpaceAdmin.SpaceUsage
                 case ObjectStatusEnum.Existing:
                     // Existing rows that are not altered jump to default, so they get no custom
                     // icon and Handled is reset to false.
-                    if (obj.Altered)
+                    if (rowObject.Altered)
                         img = imageStatus.Images[2];
                     else
                         goto default;
@@ -500,10 +500,10 @@ namespace Quest.Toad.DB2.SpaceAdmin.SpaceUsage
             {
                 Tablespaces[TS_IDX].Tables.Add(newTable);
                 CalculateSpaceUsageTable(newTable);
-                GridView view2 = (GridView)gridTables.FocusedView;
-                int? handle = view2.GetRowHandleByRowObject(newTable);
+                GridView view = (GridView)gridTables.FocusedView;
+                int? handle = view.GetRowHandleByRowObject(newTable);
                 if (handle != null)
-                    view2.FocusedRowHandle = (int)handle;
+                    view.FocusedRowHandle = (int)handle;
                 gridviewTablesShort.UpdateTotalSummary();
                 gridviewTables.UpdateTotalSummary();
                 SetTSChart();
@@ -519,24 +519,24 @@ namespace Quest.Toad.DB2.SpaceAdmin.SpaceUsage
         private void editTableButton_Click(object sender, EventArgs e)
         {
             GridView view = (GridView)gridTables.FocusedView;
-            SpaceAdminTable table1 = view.GetFocusedObject<SpaceAdminTable>();
-            if (table1 == null)
+            SpaceAdminTable table = view.GetFocusedObject<SpaceAdminTable>();
+            if (table == null)
                 return;
 
-            if (EditTableForm.Execute(table1))
+            if (EditTableForm.Execute(table))
             {
                 foreach (SpaceAdminIndex index in GetAllIndexes())
                 {
                     // Indexes are matched by schema and name with exact, case-sensitive string
                     // comparison.
-                    if (index.TableSchema == table1.Schema && index.TableName == table1.Name)
+                    if (index.TableSchema == table.Schema && index.TableName == table.Name)
                     {
-                        index.Rids = table1.Cardinality;
+                        index.Rids = table.Cardinality;
                         index.Altered = true;
                         CalculateSpaceUsageIndex(index);
                     }
                 }
-                CalculateSpaceUsageTable(table1);
+                CalculateSpaceUsageTable(table);
                 gridTables.RefreshDataSource();
                 gridviewTablesShort.UpdateTotalSummary();
                 gridviewTables.UpdateTotalSummary();
@@ -614,21 +614,21 @@ namespace Quest.Toad.DB2.SpaceAdmin.SpaceUsage
             bool reloaded = false;
             foreach (var i in rows)
             {
-                SpaceAdminTable table1 = gridView.GetRow(i) as SpaceAdminTable;
-                if (table1 != null)
+                SpaceAdminTable table = gridView.GetRow(i) as SpaceAdminTable;
+                if (table != null)
                 {
-                    switch (table1.Status)
+                    switch (table.Status)
                     {
                         case ObjectStatusEnum.New:
                             break;
                         default:
-                            table1.Status = ObjectStatusEnum.Existing;
-                            table1.Altered = false;
+                            table.Status = ObjectStatusEnum.Existing;
+                            table.Altered = false;
                             break;
                     }
-                    if (table1.DatabaseObject)
+                    if (table.DatabaseObject)
                     {
-                        ReloadTable(table1);
+                        ReloadTable(table);
                         reloaded = true;
                     }
                 }

@@ -613,11 +613,11 @@ ORDER BY INDSCHEMA, INDNAME",
             {
                 container.FileSystemID = row["FS_ID"].ToString();
                 container.Partition = Convert.ToInt32(row["DBPARTITIONNUM"]);
-                long num;
-                Int64.TryParse(row["FSALLOC"].ToString(), out num);
-                container.FileSystemTotal = num;
-                Int64.TryParse(row["FSUSED"].ToString(), out num);
-                container.FileSystemUsed = num;
+                long fileSystemSize;
+                Int64.TryParse(row["FSALLOC"].ToString(), out fileSystemSize);
+                container.FileSystemTotal = fileSystemSize;
+                Int64.TryParse(row["FSUSED"].ToString(), out fileSystemSize);
+                container.FileSystemUsed = fileSystemSize;
             }
         }
 
@@ -833,10 +833,10 @@ ORDER BY INDSCHEMA, INDNAME",
         private DateTime GetDb2TimeStamp(object StatsTime)
         {
             DateTime date = DateTime.MinValue;
-            string str = StatsTime.ToString();
+            string statsTimeText = StatsTime.ToString();
             try
             {
-                DateTime.TryParse(str, out date);
+                DateTime.TryParse(statsTimeText, out date);
             }
             catch
             {
@@ -1141,15 +1141,15 @@ ORDER BY INDSCHEMA, INDNAME",
                                 // try the other query.
                                 if (dr.Read())
                                 {
-                                    object obj = dr.GetValue(0);
-                                    if (obj != DBNull.Value)
+                                    object columnValue = dr.GetValue(0);
+                                    if (columnValue != DBNull.Value)
                                     {
-                                        index.BaseTableTablespacePageSize = Convert.ToInt32(obj);
+                                        index.BaseTableTablespacePageSize = Convert.ToInt32(columnValue);
                                     }
-                                    obj = dr.GetValue(1);
-                                    if (obj != DBNull.Value)
+                                    columnValue = dr.GetValue(1);
+                                    if (columnValue != DBNull.Value)
                                     {
-                                        index.BaseTableTablespaceExtentSize = Convert.ToInt32(obj);
+                                        index.BaseTableTablespaceExtentSize = Convert.ToInt32(columnValue);
                                     }
                                 }
                             }

@@ -338,7 +338,7 @@ namespace Quest.Toad.DB2.Trl.Alias
 
         protected override TrlCollection GenerateDependUsedBy()
         {
-            TrlCollection list = new TrlCollection();
+            TrlCollection usedBy = new TrlCollection();
             // A connection type of "DB2" means Linux/Unix/Windows; any other type is handled as
             // z/OS, which has its own set of catalog queries.
             if (Connection.Type == "DB2")
@@ -346,10 +346,10 @@ namespace Quest.Toad.DB2.Trl.Alias
                 #region DB2LW UW
 								// The /USEDBY/SQLn suffix identifies each child node; the same
 								// suffix can stand for different queries on the two platforms.
-								list.AddRange(TrlUtil.CreateDependencyCollection(Location + "/USEDBY/SQL1", Connection, sqlUsedByTable, parameters, QueryDone));
-								list.AddRange(TrlUtil.CreateDependencyCollection(Location + "/USEDBY/SQL2", Connection, sqlUsedByFunction, parameters, QueryDone));
-								list.AddRange(TrlUtil.CreateDependencyCollection(Location + "/USEDBY/SQL3", Connection, sqlUsedByProcedure, parameters, QueryDone));
-								list.AddRange(TrlUtil.CreateDependencyCollection(Location + "/USEDBY/SQL4", Connection, sqlUsedByPackage, parameters, QueryDone));
+								usedBy.AddRange(TrlUtil.CreateDependencyCollection(Location + "/USEDBY/SQL1", Connection, sqlUsedByTable, parameters, QueryDone));
+								usedBy.AddRange(TrlUtil.CreateDependencyCollection(Location + "/USEDBY/SQL2", Connection, sqlUsedByFunction, parameters, QueryDone));
+								usedBy.AddRange(TrlUtil.CreateDependencyCollection(Location + "/USEDBY/SQL3", Connection, sqlUsedByProcedure, parameters, QueryDone));
+								usedBy.AddRange(TrlUtil.CreateDependencyCollection(Location + "/USEDBY/SQL4", Connection, sqlUsedByPackage, parameters, QueryDone));
                 #endregion DB2
             }
             else
@@ -357,47 +357,47 @@ namespace Quest.Toad.DB2.Trl.Alias
                 #region DB2ZOS
 								// The z/OS synonym and plan queries have no ORDER BY, so their
 								// rows come back in whatever order the server returns them.
-								list.AddRange(TrlUtil.CreateDependencyCollection(Location + "/USEDBY/SQL1", Connection, sqlUsedBySynonym, parameters, QueryDone));
-								list.AddRange(TrlUtil.CreateDependencyCollection(Location + "/USEDBY/SQL2", Connection, sqlUsedByPackage, parameters, QueryDone));
-								list.AddRange(TrlUtil.CreateDependencyCollection(Location + "/USEDBY/SQL3", Connection, sqlUsedByRoutine, parameters, QueryDone));
-								list.AddRange(TrlUtil.CreateDependencyCollection(Location + "/USEDBY/SQL4", Connection, sqlUsedByPlan, parameters, QueryDone));
+								usedBy.AddRange(TrlUtil.CreateDependencyCollection(Location + "/USEDBY/SQL1", Connection, sqlUsedBySynonym, parameters, QueryDone));
+								usedBy.AddRange(TrlUtil.CreateDependencyCollection(Location + "/USEDBY/SQL2", Connection, sqlUsedByPackage, parameters, QueryDone));
+								usedBy.AddRange(TrlUtil.CreateDependencyCollection(Location + "/USEDBY/SQL3", Connection, sqlUsedByRoutine, parameters, QueryDone));
+								usedBy.AddRange(TrlUtil.CreateDependencyCollection(Location + "/USEDBY/SQL4", Connection, sqlUsedByPlan, parameters, QueryDone));
 								// The native SQL routine query is registered only for DB2ZOS 9.1,
 								// so it is requested only when the major version is 9 or higher.
 								if (Connection.Version.Major >= 9)
-									list.AddRange(TrlUtil.CreateDependencyCollection(Location + "/USEDBY/SQL5", Connection, sqlUsedByNativeSQLRoutine, parameters, QueryDone));
+									usedBy.AddRange(TrlUtil.CreateDependencyCollection(Location + "/USEDBY/SQL5", Connection, sqlUsedByNativeSQLRoutine, parameters, QueryDone));
                 #endregion DB2ZOS
             }
-            return list;
+            return usedBy;
         }
         //**************************************************
 
         protected override TrlCollection GenerateDependUses()
         {
-            TrlCollection list = new TrlCollection();
+            TrlCollection uses = new TrlCollection();
             if (Connection.Type == "DB2")
             {
                 #region DB2
-							list.AddRange(TrlUtil.CreateDependencyCollection(Location + "/USES/SQL1", Connection, sqlUsesTable, parameters, QueryDone));
-							list.AddRange(TrlUtil.CreateDependencyCollection(Location + "/USES/SQL2", Connection, sqlUsesSchema, parameters, QueryDone));
+							uses.AddRange(TrlUtil.CreateDependencyCollection(Location + "/USES/SQL1", Connection, sqlUsesTable, parameters, QueryDone));
+							uses.AddRange(TrlUtil.CreateDependencyCollection(Location + "/USES/SQL2", Connection, sqlUsesSchema, parameters, QueryDone));
 							// Module and sequence aliases exist only from 9.7 on, matching the
 							// "9.7" registration of sqlUsesModule and sqlUsesSequence; the node
 							// path SQL4 is added before SQL3, so the location suffix does not
 							// follow insertion order and must not be renumbered on that
 							// assumption.
 							if (Connection.Version >= Constants.Versions.V97) //9.7
-              list.AddRange(TrlUtil.CreateDependencyCollection(Location + "/USES/SQL4", Connection, sqlUsesModule, parameters, QueryDone));
+              uses.AddRange(TrlUtil.CreateDependencyCollection(Location + "/USES/SQL4", Connection, sqlUsesModule, parameters, QueryDone));
 							if (Connection.Version >= Constants.Versions.V97) //9.7
-							list.AddRange(TrlUtil.CreateDependencyCollection(Location + "/USES/SQL3", Connection, sqlUsesSequence, parameters, QueryDone));
+							uses.AddRange(TrlUtil.CreateDependencyCollection(Location + "/USES/SQL3", Connection, sqlUsesSequence, parameters, QueryDone));
                 #endregion DB2
             }
             else
             {
                 #region DB2ZOS
 							// On z/OS the only "uses" dependency listed is the aliased table.
-							list.AddRange(TrlUtil.CreateDependencyCollection(Location + "/USES/SQL1", Connection, sqlUsesTable, parameters, QueryDone));
+							uses.AddRange(TrlUtil.CreateDependencyCollection(Location + "/USES/SQL1", Connection, sqlUsesTable, parameters, QueryDone));
                 #endregion DB2ZOS
             }
-            return list;
+            return uses;
         }
         //**************************************************
 

@@ -258,8 +258,7 @@ namespace Quest.Toad.DB2.Trl.CGTTable
         public TrlCollection GetColumnTrls()
         {
             var trl = (ITrlList) TableTrl.TableColumnsTrl(Location + "/COLUMNS", Connection, Description);
-            var list = trl.GetTrls();
-            return list;
+            return trl.GetTrls();
         }
 
         #endregion

@@ -222,23 +222,23 @@ FOR FETCH ONLY WITH UR ",
         /// </summary>
         protected override TrlCollection GenerateDependUsedBy()
         {
-            TrlCollection list = new TrlCollection();
+            TrlCollection usedBy = new TrlCollection();
 
             if (Connection.Type == DB2TypeStrings.DB2)
             {
                 // Each entry gets its own suffix under USEDBY so the locations stay distinct;
                 // changing a suffix changes that entry's location.
-                list.AddRange(TrlUtil.CreateDependencyCollection(Location + "/USEDBY/SQL1", Connection, sqlUsedByTable1, parameters, new QueryDoneProcessing(QueryDone_LUW)));
-                list.AddRange(TrlUtil.CreateDependencyCollection(Location + "/USEDBY/SQL2", Connection, sqlUsedByTable2, parameters, new QueryDoneProcessing(QueryDone_LUW)));
-                list.AddRange(TrlUtil.CreateDependencyCollection(Location + "/USEDBY/SQL3", Connection, sqlUsedByTable3, parameters, new QueryDoneProcessing(QueryDone_LUW)));
-                list.AddRange(TrlUtil.CreateDependencyCollection(Location + "/USEDBY/SQL4", Connection, sqlUsedByRoutine1, parameters, new QueryDoneProcessing(QueryDone_LUW)));
-                list.AddRange(TrlUtil.CreateDependencyCollection(Location + "/USEDBY/SQL5", Connection, sqlUsedByIndexExtension, parameters, new QueryDoneProcessing(QueryDone_LUW)));
-                list.AddRange(TrlUtil.CreateDependencyCollection(Location + "/USEDBY/SQL6", Connection, sqlUsedBySequence, parameters, new QueryDoneProcessing(QueryDone_LUW)));
-                list.AddRange(TrlUtil.CreateDependencyCollection(Location + "/USEDBY/SQL7", Connection, sqlUsedByStructuredType, parameters, new QueryDoneProcessing(QueryDone_LUW)));
-                list.AddRange(TrlUtil.CreateDependencyCollection(Location + "/USEDBY/SQL8", Connection, sqlUsedByVariable, parameters, new QueryDoneProcessing(QueryDone_LUW)));
+                usedBy.AddRange(TrlUtil.CreateDependencyCollection(Location + "/USEDBY/SQL1", Connection, sqlUsedByTable1, parameters, new QueryDoneProcessing(QueryDone_LUW)));
+                usedBy.AddRange(TrlUtil.CreateDependencyCollection(Location + "/USEDBY/SQL2", Connection, sqlUsedByTable2, parameters, new QueryDoneProcessing(QueryDone_LUW)));
+                usedBy.AddRange(TrlUtil.CreateDependencyCollection(Location + "/USEDBY/SQL3", Connection, sqlUsedByTable3, parameters, new QueryDoneProcessing(QueryDone_LUW)));
+                usedBy.AddRange(TrlUtil.CreateDependencyCollection(Location + "/USEDBY/SQL4", Connection, sqlUsedByRoutine1, parameters, new QueryDoneProcessing(QueryDone_LUW)));
+                usedBy.AddRange(TrlUtil.CreateDependencyCollection(Location + "/USEDBY/SQL5", Connection, sqlUsedByIndexExtension, parameters, new QueryDoneProcessing(QueryDone_LUW)));
+                usedBy.AddRange(TrlUtil.CreateDependencyCollection(Location + "/USEDBY/SQL6", Connection, sqlUsedBySequence, parameters, new QueryDoneProcessing(QueryDone_LUW)));
+                usedBy.AddRange(TrlUtil.CreateDependencyCollection(Location + "/USEDBY/SQL7", Connection, sqlUsedByStructuredType, parameters, new QueryDoneProcessing(QueryDone_LUW)));
+                usedBy.AddRange(TrlUtil.CreateDependencyCollection(Location + "/USEDBY/SQL8", Connection, sqlUsedByVariable, parameters, new QueryDoneProcessing(QueryDone_LUW)));
             }
 
-            return list;
+            return usedBy;
         }
 
         /// <summary>
@@ -247,19 +247,19 @@ FOR FETCH ONLY WITH UR ",
         /// </summary>
         protected override TrlCollection GenerateDependUses()
         {
-            TrlCollection list = new TrlCollection();
+            TrlCollection uses = new TrlCollection();
 
 
             if (Connection.Type == DB2TypeStrings.DB2)
             {
-                list.AddRange(TrlUtil.CreateDependencyCollection(Location + "/USES/SQL1", Connection, sqlUsesSchema, parameters, new QueryDoneProcessing(QueryDone_LUW)));
-                list.AddRange(TrlUtil.CreateDependencyCollection(Location + "/USES/SQL2", Connection, sqlUsesAnchor, parameters, new QueryDoneProcessing(QueryDone_LUW)));
+                uses.AddRange(TrlUtil.CreateDependencyCollection(Location + "/USES/SQL1", Connection, sqlUsesSchema, parameters, new QueryDoneProcessing(QueryDone_LUW)));
+                uses.AddRange(TrlUtil.CreateDependencyCollection(Location + "/USES/SQL2", Connection, sqlUsesAnchor, parameters, new QueryDoneProcessing(QueryDone_LUW)));
             }
             else
             {
-                list.AddRange(TrlUtil.CreateDependencyCollection(Location + "/USES/SQL1", Connection, sqlUsesSchema, parameters, new QueryDoneProcessing(QueryDone_ZOS)));
+                uses.AddRange(TrlUtil.CreateDependencyCollection(Location + "/USES/SQL1", Connection, sqlUsesSchema, parameters, new QueryDoneProcessing(QueryDone_ZOS)));
             }
-            return list;
+            return uses;
         }
 
         public void QueryDone_LUW(object sender, EventArgs e)

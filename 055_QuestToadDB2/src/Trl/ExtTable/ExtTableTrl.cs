@@ -326,8 +326,8 @@ For fetch only with UR";
         public TrlCollection GetColumnTrls()
         {
             // Builds a temporary columns node and returns its children.
-            ITrlList obj = CreateExtTableColumnsTrl(Location + "/COLUMNS", Connection, Description) as ITrlList;
-            return obj.GetTrls();
+            ITrlList columnsTrl = CreateExtTableColumnsTrl(Location + "/COLUMNS", Connection, Description) as ITrlList;
+            return columnsTrl.GetTrls();
         }
 
         public TrlCollection GetDependUses()

@@ -54,9 +54,8 @@ FOR FETCH ONLY WITH UR";
 		{
 			// Column 0 is COMPNAME; trailing blanks are trimmed before it is encoded into the node
 			// path.
-			string text = ((object)row[0]).ToString().TrimEnd(new char[0]);
-			SecurityLabelComponentTrl obj = new SecurityLabelComponentTrl(Location + "/" + TrlParser.Encode((object)text), Connection);
-			return obj;
+			string componentName = ((object)row[0]).ToString().TrimEnd(new char[0]);
+			return new SecurityLabelComponentTrl(Location + "/" + TrlParser.Encode((object)componentName), Connection);
 		}
 
 		public override string ParentDescription => GlobalString.Security;
@@ -92,12 +91,12 @@ FOR FETCH ONLY WITH UR";
 		{
 			get
 			{
-				List<TrlExtraColumn> list = new List<TrlExtraColumn>();
+				List<TrlExtraColumn> availableColumns = new List<TrlExtraColumn>();
 				// The column keys 1 to 3 are ordinals matching the query columns after COMPNAME.
-				list.Add(new SimpleExtraColumn(DB2Captions.Type, "1", false));
-				list.Add(new SimpleExtraColumn(DB2Captions.CreationTime, "2", false));
-				list.Add(new SimpleExtraColumn(DB2Captions.Remarks, "3", false));
-				return list;
+				availableColumns.Add(new SimpleExtraColumn(DB2Captions.Type, "1", false));
+				availableColumns.Add(new SimpleExtraColumn(DB2Captions.CreationTime, "2", false));
+				availableColumns.Add(new SimpleExtraColumn(DB2Captions.Remarks, "3", false));
+				return availableColumns;
 			}
 		}
 	}

@@ -148,16 +148,16 @@ namespace Quest.Toad.DB2.Trl.Nickname
         public TrlCollection GetColumnTrls()
         {
             FastTable table = this.FastTable;
-            TrlCollection list = new TrlCollection();
+            TrlCollection columnTrls = new TrlCollection();
             foreach (FastRow row in table.Rows)
             {
                 ITrl trl = createTrl(row);
                 if (trl != null)
                 {
-                    list.Add(trl);
+                    columnTrls.Add(trl);
                 }
             }
-            return list;
+            return columnTrls;
         }
 
         private ITrl createTrl(FastRow row)

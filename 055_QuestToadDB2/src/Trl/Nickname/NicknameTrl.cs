@@ -36,16 +36,16 @@ namespace Quest.Toad.DB2.Trl.Nickname {
 		#region Public Methods
 
 		protected internal override TrlCollection CreateTlrCollection() {
-			TrlCollection list = new TrlCollection();
+			TrlCollection children = new TrlCollection();
 
 			// Child paths append a fixed suffix to this node's location; cache invalidation is
 			// keyed on these paths.
-			list.Add(new NicknameColumnTrl(Location + "/COLUMNS", Connection));
-			list.Add(Quest.Toad.Dov.TableDataViewControl.CreateTrl(Location + "/DATA", Connection, "TS90.chm", "data.htm"));
-			list.Add(new NicknamePropertiesTrl(Location + "/PROPERTIES", Connection));
-			list.Add(CreateNicknameGrantsTrl(Location + "/GRANTS", Connection, Description));
-			list.Add(DB2ScriptTrl.GetScriptHistoryTrl(Location, Connection));
-			return list;
+			children.Add(new NicknameColumnTrl(Location + "/COLUMNS", Connection));
+			children.Add(Quest.Toad.Dov.TableDataViewControl.CreateTrl(Location + "/DATA", Connection, "TS90.chm", "data.htm"));
+			children.Add(new NicknamePropertiesTrl(Location + "/PROPERTIES", Connection));
+			children.Add(CreateNicknameGrantsTrl(Location + "/GRANTS", Connection, Description));
+			children.Add(DB2ScriptTrl.GetScriptHistoryTrl(Location, Connection));
+			return children;
 		}
 
 		#endregion

@@ -183,11 +183,11 @@ namespace Quest.Toad.DB2.Trl.Package
         {
             get
             {
-                var list = new List<TrlExtraColumn>();
+                var availableColumns = new List<TrlExtraColumn>();
                 // The numbers are column positions in the result: 0 is COLLID and 2 is VERSION.
-                list.Add(new SimpleExtraColumn(GlobalString.Collection, "0", true));
-                list.Add(new SimpleExtraColumn(GlobalString.Version, "2", true));
-                return list;
+                availableColumns.Add(new SimpleExtraColumn(GlobalString.Collection, "0", true));
+                availableColumns.Add(new SimpleExtraColumn(GlobalString.Version, "2", true));
+                return availableColumns;
             }
         }
     }

@@ -871,32 +871,32 @@ namespace Quest.Toad.DB2.Trl.Package
 		{
 			base.Sql = sqlPackageProperty;
 			base.Name = Quest.Toad.DB2.Common.GlobalString.Properties;
-			string text = string.Empty;
+			string token = string.Empty;
 			if (base.Parser.Extra.Length >= 1)
 			{
-				text = base.Parser.Extra[0];
+				token = base.Parser.Extra[0];
 			}
 			// The catalog queries render the token as X'<hex>' (see the UNIQUE_ID and CONTOKEN
 			// columns), so the same form may arrive in Extra. The prefix is dropped here so that
 			// only the hex digits remain.
-			if (text.StartsWith("X'"))
+			if (token.StartsWith("X'"))
 			{
-				text = text.Substring(2);
+				token = token.Substring(2);
 			}
 			// The token is 8 bytes, which is 16 hex digits. Any trailing characters, such as the
 			// closing quote of X'...', are cut off. Example: "X'0123456789ABCDEF'" becomes
 			// "0123456789ABCDEF'" (17 characters) after the prefix is stripped, then
 			// "0123456789ABCDEF".
-			if (text.Length > 16)
+			if (token.Length > 16)
 			{
-				text = text.Substring(0, 16);
+				token = token.Substring(0, 16);
 			}
 			// The steps below rely on exactly 16 characters. On z/OS the loop reads eight
 			// 2-character slices, so a shorter string would make Substring throw. Anything
 			// shorter, including a missing Extra value, is replaced by a fixed 16-digit string.
-			if (text.Length != 16)
+			if (token.Length != 16)
 			{
-				text = "0000000000000000";
+				token = "0000000000000000";
 			}
 			// On LUW the filter is HEX(UNIQUE_ID) = ?, which compares strings, so the hex text
 			// itself is bound. HEX yields uppercase digits, so a lowercase token would match no
@@ -909,7 +909,7 @@ namespace Quest.Toad.DB2.Trl.Package
 				{
 					base.Parser.Schema,
 					base.Parser.DatabaseObject,
-					text
+					token
 				};
 			}
 			else
@@ -917,14 +917,14 @@ namespace Quest.Toad.DB2.Trl.Package
 				// On z/OS the filter compares the CONTOKEN column directly, so the hex text is
 				// turned into 8 raw bytes. Example: "0123456789ABCDEF" gives 0x01, 0x23, 0x45,
 				// 0x67, 0x89, 0xAB, 0xCD, 0xEF.
-				byte[] array = new byte[8];
-				int num = 0;
+				byte[] tokenBytes = new byte[8];
+				int offset = 0;
 				for (int i = 0; i < 8; i++)
 				{
 					// When a pair is not valid hex, TryParse sets its out argument to 0. That byte
 					// becomes zero and no exception is raised.
-					byte.TryParse(text.Substring(num, 2), NumberStyles.HexNumber, NumberFormatInfo.InvariantInfo, out array[i]);
-					num += 2;
+					byte.TryParse(token.Substring(offset, 2), NumberStyles.HexNumber, NumberFormatInfo.InvariantInfo, out tokenBytes[i]);
+					offset += 2;
 				}
 				// The order must match the markers in every z/OS query: collection (compared after
 				// RTRIM), then name, then token.
@@ -932,7 +932,7 @@ namespace Quest.Toad.DB2.Trl.Package
 				{
 					base.Parser.Schema,
 					base.Parser.DatabaseObject,
-					array
+					tokenBytes
 				};
 			}
 		}
@@ -943,18 +943,18 @@ namespace Quest.Toad.DB2.Trl.Package
 		/// </summary>
 		public static ITrl CreatePackagePropertiesTrl(string uri, IConnection conn, string description)
 		{
-			ShowListTrl obj = new ShowListTrl(uri, conn, Dov.ObjectInfoViewControl.CreateControl, null)
+			ShowListTrl propertiesTrl = new ShowListTrl(uri, conn, Dov.ObjectInfoViewControl.CreateControl, null)
 			{
 				Sql = sqlPackageProperty
 			};
 			TrlParser trlParser = new TrlParser(uri);
-			obj.Name = Quest.Toad.DB2.Common.GlobalString.Properties;
-			obj.Parameters = new object[2]
+			propertiesTrl.Name = Quest.Toad.DB2.Common.GlobalString.Properties;
+			propertiesTrl.Parameters = new object[2]
 			{
 				trlParser.Schema,
 				trlParser.DatabaseObject
 			};
-			return obj;
+			return propertiesTrl;
 		}
 
 		/// <summary>
@@ -1283,49 +1283,49 @@ namespace Quest.Toad.DB2.Trl.Package
 			}
 			else
 			{
-				foreach (FastRow row2 in table.Rows)
+				foreach (FastRow row in table.Rows)
 				{
 					// The z/OS codes differ from the LUW codes for the same column names, such as
 					// VALID, ISOLATION and REOPTVAR. That is why each platform has its own table
 					// set.
-					replaceRowValue(row2, "TYPE", typeValuesZOS, typeReplZOS);
-					replaceRowValue(row2, "VALID", validValuesZOS, validReplZOS);
-					replaceRowValue(row2, "OPERATIVE", operativeValuesZOS, operativeReplZOS);
-					replaceRowValue(row2, "VALIDATE", validateValuesZOS, validateReplZOS);
-					replaceRowValue(row2, "ISOLATION", isolationValuesZOS, isolationReplZOS);
-					replaceRowValue(row2, "DEFERPREP", deferPrepValuesZOS, deferPrepReplZOS);
-					replaceRowValue(row2, "DEFERPREPARE", deferPrepareValuesZOS, deferPrepareReplZOS);
-					replaceRowValue(row2, "DEGREE", degreeValuesZOS, degreeReplZOS);
-					replaceRowValue(row2, "DYNAMICRULES", dynRulesValuesZOS, dynRulesReplZOS);
-					replaceRowValue(row2, "ENCODING_CCSID", encodingValuesZOS, encodingReplZOS);
+					replaceRowValue(row, "TYPE", typeValuesZOS, typeReplZOS);
+					replaceRowValue(row, "VALID", validValuesZOS, validReplZOS);
+					replaceRowValue(row, "OPERATIVE", operativeValuesZOS, operativeReplZOS);
+					replaceRowValue(row, "VALIDATE", validateValuesZOS, validateReplZOS);
+					replaceRowValue(row, "ISOLATION", isolationValuesZOS, isolationReplZOS);
+					replaceRowValue(row, "DEFERPREP", deferPrepValuesZOS, deferPrepReplZOS);
+					replaceRowValue(row, "DEFERPREPARE", deferPrepareValuesZOS, deferPrepareReplZOS);
+					replaceRowValue(row, "DEGREE", degreeValuesZOS, degreeReplZOS);
+					replaceRowValue(row, "DYNAMICRULES", dynRulesValuesZOS, dynRulesReplZOS);
+					replaceRowValue(row, "ENCODING_CCSID", encodingValuesZOS, encodingReplZOS);
 					// After this call EXPLAIN holds the localized word, which is the value the
 					// Explain property then tests with StartsWith("Y").
-					replaceRowValue(row2, "EXPLAIN", yesnoValues, yesnoRepl);
-					replaceRowValue(row2, "IMMEDWRITE", immedWriteValuesZOS, immedWriteReplZOS);
-					replaceRowValue(row2, "KEEPDYNAMIC", yesnoValues, yesnoRepl);
-					replaceRowValue(row2, "RELEASE", releaseValuesZOS, releaseReplZOS);
-					replaceRowValue(row2, "REOPTVAR", reoptValuesZOS, reoptReplZOS);
-					replaceRowValue(row2, "ROUNDING", roundingValuesZOS, roundingReplZOS);
-					replaceRowValue(row2, "SQLERROR", SQLErrorValuesZOS, SQLErrorReplZOS);
-					replaceRowValue(row2, "HOSTLANG", hostLangValuesZOS, hostLangReplZOS);
-					replaceRowValue(row2, "CHARSET", charSetValuesZOS, charSetReplZOS);
-					replaceRowValue(row2, "DEC31", yesnoValues, yesnoRepl);
-					replaceRowValue(row2, "MIXED", yesnoValues, yesnoRepl);
-					replaceRowValue(row2, "COMMA", commaValuesZOS, commaReplZOS);
-					replaceRowValue(row2, "QUOTE", quoteValuesZOS, quoteReplZOS);
-					replaceRowValue(row2, "REMOTE", remoteValuesZOS, remoteReplZOS);
-					replaceRowValue(row2, "DBPROTOCOL", DBProtValuesZOS, DBProtReplZOS);
-					replaceRowValue(row2, "RELBOUND", relboundValuesZOS, relboundReplZOS);
-					replaceRowValue(row2, "IBMREQD", IBMReqdValuesZOS, IBMReqdReplZOS);
-					replaceRowValue(row2, "CONCUR_ACC_RES", concurrentAccessResolutionValuesZOS, concurrentAccessResolutionReplZOS);
-					replaceRowValue(row2, "APRETAINDUP", yesnoValues, yesnoRepl);
-					replaceRowValue(row2, "APREUSE", APReuseValuesZOS, APReuseReplZOS);
-					replaceRowValue(row2, "EXTENDEDINDICATOR", yesnoValues, yesnoRepl);
-					replaceRowValue(row2, "BUSTIMESENSITIVE", yesnoValues, yesnoRepl);
-					replaceRowValue(row2, "ARCHIVESENSITIVE", yesnoValues, yesnoRepl);
-					replaceRowValue(row2, "SYSTIMESENSITIVE", yesnoValues, yesnoRepl);
-					replaceRowValue(row2, "DESCSTAT", yesnoValues, yesnoRepl);
-					replaceRowValue(row2, "CONC_STMT", yesnoValues, yesnoRepl);
+					replaceRowValue(row, "EXPLAIN", yesnoValues, yesnoRepl);
+					replaceRowValue(row, "IMMEDWRITE", immedWriteValuesZOS, immedWriteReplZOS);
+					replaceRowValue(row, "KEEPDYNAMIC", yesnoValues, yesnoRepl);
+					replaceRowValue(row, "RELEASE", releaseValuesZOS, releaseReplZOS);
+					replaceRowValue(row, "REOPTVAR", reoptValuesZOS, reoptReplZOS);
+					replaceRowValue(row, "ROUNDING", roundingValuesZOS, roundingReplZOS);
+					replaceRowValue(row, "SQLERROR", SQLErrorValuesZOS, SQLErrorReplZOS);
+					replaceRowValue(row, "HOSTLANG", hostLangValuesZOS, hostLangReplZOS);
+					replaceRowValue(row, "CHARSET", charSetValuesZOS, charSetReplZOS);
+					replaceRowValue(row, "DEC31", yesnoValues, yesnoRepl);
+					replaceRowValue(row, "MIXED", yesnoValues, yesnoRepl);
+					replaceRowValue(row, "COMMA", commaValuesZOS, commaReplZOS);
+					replaceRowValue(row, "QUOTE", quoteValuesZOS, quoteReplZOS);
+					replaceRowValue(row, "REMOTE", remoteValuesZOS, remoteReplZOS);
+					replaceRowValue(row, "DBPROTOCOL", DBProtValuesZOS, DBProtReplZOS);
+					replaceRowValue(row, "RELBOUND", relboundValuesZOS, relboundReplZOS);
+					replaceRowValue(row, "IBMREQD", IBMReqdValuesZOS, IBMReqdReplZOS);
+					replaceRowValue(row, "CONCUR_ACC_RES", concurrentAccessResolutionValuesZOS, concurrentAccessResolutionReplZOS);
+					replaceRowValue(row, "APRETAINDUP", yesnoValues, yesnoRepl);
+					replaceRowValue(row, "APREUSE", APReuseValuesZOS, APReuseReplZOS);
+					replaceRowValue(row, "EXTENDEDINDICATOR", yesnoValues, yesnoRepl);
+					replaceRowValue(row, "BUSTIMESENSITIVE", yesnoValues, yesnoRepl);
+					replaceRowValue(row, "ARCHIVESENSITIVE", yesnoValues, yesnoRepl);
+					replaceRowValue(row, "SYSTIMESENSITIVE", yesnoValues, yesnoRepl);
+					replaceRowValue(row, "DESCSTAT", yesnoValues, yesnoRepl);
+					replaceRowValue(row, "CONC_STMT", yesnoValues, yesnoRepl);
 				}
 			}
 		}

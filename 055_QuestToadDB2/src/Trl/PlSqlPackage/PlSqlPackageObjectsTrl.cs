@@ -93,11 +93,11 @@ namespace Quest.Toad.DB2.Trl.PlSqlPackage
             var propTable = srTrl.SubroutinePropertyTrl.Data as FastTable;
             if (propTable != null && propTable.Rows.Count > 0)
             {
-              foreach (FastRow row2 in propTable.Rows)
+              foreach (FastRow propRow in propTable.Rows)
               {
-                if (row2["ROUTINENAME"] != null && !string.IsNullOrWhiteSpace(row2["ROUTINENAME"].ToString()))
+                if (propRow["ROUTINENAME"] != null && !string.IsNullOrWhiteSpace(propRow["ROUTINENAME"].ToString()))
                 {
-                  name = row2["ROUTINENAME"].ToString();
+                  name = propRow["ROUTINENAME"].ToString();
                 }
               }
             }
@@ -223,7 +223,7 @@ namespace Quest.Toad.DB2.Trl.PlSqlPackage
                       {
                         var text = script.Substring(int.Parse(child.Attributes["offset"].Value),
                                                     int.Parse(child.Attributes["size"].Value));
-                        var name2 = TrlUtil.RealObjectName(child.FirstChild.Attributes["value"].Value);
+                        var objectName = TrlUtil.RealObjectName(child.FirstChild.Attributes["value"].Value);
                         // For cursors, variables and types, PARAM_SPEC_LIST is normally missing,
                         // so the key ends in an empty suffix, for example "VARIABLE/V1".
                         var pars = GetParams(child["PARAM_SPEC_LIST"]);
@@ -247,7 +247,7 @@ namespace Quest.Toad.DB2.Trl.PlSqlPackage
                             break;
                         }
 
-                        var objWithSchemaAndType = objType + "/" + name2 + pars;
+                        var objWithSchemaAndType = objType + "/" + objectName + pars;
                         _texts[objWithSchemaAndType.ToUpper()] = text;
                       }
                       break;

@@ -81,7 +81,7 @@ namespace Quest.Toad.DB2.Trl.References
       TrlParser pktrl = new TrlParser(Location);
       FastTable table = Data as FastTable;
       // Sized for the worst case of one relation per row, then trimmed to count at the end.
-      TrlRelation[] list = new TrlRelation[table.Rows.Count];
+      TrlRelation[] relations = new TrlRelation[table.Rows.Count];
       string lastFKName = string.Empty;
       string fkName = string.Empty;
       string tabschema = string.Empty;
@@ -165,7 +165,7 @@ namespace Quest.Toad.DB2.Trl.References
           // column.
           fktrl.Extra = null;
           ITrl refTrl = getRefTrl(fktrl.Type, fktrl.ToString(), trl.Connection);
-          list[count] = new TrlRelation(lastFKName,
+          relations[count] = new TrlRelation(lastFKName,
             refTrl,
             fkRelations.ToArray(),
             trl,
@@ -175,8 +175,8 @@ namespace Quest.Toad.DB2.Trl.References
         else
           index++;
       }
-      Array.Resize(ref list, count);
-      return list;
+      Array.Resize(ref relations, count);
+      return relations;
     }
 
     /// <summary>
@@ -188,7 +188,7 @@ namespace Quest.Toad.DB2.Trl.References
       TrlParser fktrl = new TrlParser(Location);
       TrlParser pktrl = new TrlParser(Location);
       FastTable table = Data as FastTable;
-      TrlRelation[] list = new TrlRelation[table.Rows.Count];
+      TrlRelation[] relations = new TrlRelation[table.Rows.Count];
       string lastFKName = string.Empty;
       string pkName = string.Empty;
       string tabschema = string.Empty;
@@ -261,7 +261,7 @@ namespace Quest.Toad.DB2.Trl.References
           }
           pktrl.Extra = null;
           ITrl refTrl = getRefTrl(pktrl.Type, pktrl.ToString(), trl.Connection);
-          list[count] = new TrlRelation(lastFKName,
+          relations[count] = new TrlRelation(lastFKName,
             trl,
             fkRelations.ToArray(),
             refTrl,
@@ -271,8 +271,8 @@ namespace Quest.Toad.DB2.Trl.References
         else
           index++;
       }
-      Array.Resize(ref list, count);
-      return list;
+      Array.Resize(ref relations, count);
+      return relations;
     }
 
     public static TrlRelation[] GetReferedBy(ITrl trl)

@@ -72,20 +72,20 @@ namespace Quest.Toad.DB2.Trl.Schema
         /// </summary>
         protected override TrlCollection GenerateDependUsedBy()
         {
-            var list = new TrlCollection();
-            list.AddRange(TrlUtil.CreateDependencyCollection(Location + "/USEDBY/SQL1", Connection
+            var usedBy = new TrlCollection();
+            usedBy.AddRange(TrlUtil.CreateDependencyCollection(Location + "/USEDBY/SQL1", Connection
                 , sqlUsedByDistinctType, parameters, QueryDone));
 
-            list.AddRange(TrlUtil.CreateDependencyCollection(Location + "/USEDBY/SQL2", Connection
+            usedBy.AddRange(TrlUtil.CreateDependencyCollection(Location + "/USEDBY/SQL2", Connection
                 , sqlUsedByFunction, parameters, QueryDone));
 
-            list.AddRange(TrlUtil.CreateDependencyCollection(Location + "/USEDBY/SQL3", Connection
+            usedBy.AddRange(TrlUtil.CreateDependencyCollection(Location + "/USEDBY/SQL3", Connection
                 , sqlUsedByProcedure, parameters, QueryDone));
 
-            list.AddRange(TrlUtil.CreateDependencyCollection(Location + "/USEDBY/SQL4", Connection
+            usedBy.AddRange(TrlUtil.CreateDependencyCollection(Location + "/USEDBY/SQL4", Connection
                 , sqlUsedByTrigger, parameters, QueryDone));
 
-            return list;
+            return usedBy;
         }
 
         protected override TrlCollection GenerateDependUses()

@@ -27,8 +27,8 @@ namespace Quest.Toad.DB2.Trl.Security
         {
             if (Connection.Type == "DB2")
             {
-                TrlCollection list = new TrlCollection();
-                list.AddRange(new TrlCollection(
+                TrlCollection children = new TrlCollection();
+                children.AddRange(new TrlCollection(
                     new RolePropertyTrl(Location + "/PROPERTIES", Connection),
                     new UserDatabaseAuthTrl(Location + "/DATABASE", Connection),
                     new UserRoleAuthTrl(Location + "/ROLE", Connection),
@@ -40,9 +40,9 @@ namespace Quest.Toad.DB2.Trl.Security
                 // the connection reports federation.
                 if (((DB2ToadConnection) Connection).IsDB2Federated())
                 {
-                    list.Add(new UserNicknameAuthTrl(Location + "/NICKNAME", Connection));
+                    children.Add(new UserNicknameAuthTrl(Location + "/NICKNAME", Connection));
                 }
-                list.AddRange(new TrlCollection(
+                children.AddRange(new TrlCollection(
                     new UserIndexAuthTrl(Location + "/INDEX", Connection),
                     new UserViewAuthTrl(Location + "/VIEW", Connection),
                     new UserTablespaceAuthTrl(Location + "/TABLESPACE", Connection),
@@ -54,26 +54,26 @@ namespace Quest.Toad.DB2.Trl.Security
                     ));
                 if (((DB2ToadConnection)Connection).IsDB2Federated())
                 {
-                    list.Add(new UserServerAuthTrl(Location + "/SERVER", Connection));
+                    children.Add(new UserServerAuthTrl(Location + "/SERVER", Connection));
                 }
                 // The version checks use >=, so later versions keep the MODULE, WORKLOAD,
                 // SECURITYLABEL and SESSIONUSER nodes.
                 if (Connection.Version >= Constants.Versions.V97)
                 {
-                    list.Add(new UserModuleAuthTrl(Location + "/MODULE", Connection));                    
+                    children.Add(new UserModuleAuthTrl(Location + "/MODULE", Connection));                    
                 }
                 if (Connection.Version >= Constants.Versions.V95)
                 {
-                    list.Add(new UserWorkloadAuthTrl(Location + "/WORKLOAD", Connection));
-                    list.Add(new UserSecurityLabelAuthTrl(Location + "/SECURITYLABEL", Connection));
-                    list.Add(new UserSessionUserAuthTrl(Location + "/SESSIONUSER", Connection));
+                    children.Add(new UserWorkloadAuthTrl(Location + "/WORKLOAD", Connection));
+                    children.Add(new UserSecurityLabelAuthTrl(Location + "/SECURITYLABEL", Connection));
+                    children.Add(new UserSessionUserAuthTrl(Location + "/SESSIONUSER", Connection));
                 }
 
                 // The grants script and the script history are added last so they stay at the
                 // bottom of the child list in both branches.
-                list.Add(new RoleGrantsScriptTrl(Location + "/GRANTSSCRIPT", Connection));
-                list.Add(DB2ScriptTrl.GetScriptHistoryTrl(Location, Connection));
-                return list;
+                children.Add(new RoleGrantsScriptTrl(Location + "/GRANTSSCRIPT", Connection));
+                children.Add(DB2ScriptTrl.GetScriptHistoryTrl(Location, Connection));
+                return children;
             }
             else
             {

@@ -82,22 +82,22 @@ namespace Quest.Toad.DB2.Trl.Security
             if (Connection.Type == "DB2")
             {
                 DatabaseVersion ver = Connection.Version;
-                TrlCollection list = new TrlCollection();
-                list.Add(new Auth.UserDatabaseAuthTrl(Location + "/DATABASE", Connection));
+                TrlCollection children = new TrlCollection();
+                children.Add(new Auth.UserDatabaseAuthTrl(Location + "/DATABASE", Connection));
                 // Role grants are listed only from version 9.5 onward; the check compares major
                 // and minor by hand, for example 9.5 and 10.1 pass while 9.1 does not.
                 if (ver.Major > 9 || (ver.Major == 9 && ver.Minor >= 5))
-                    list.Add(new Auth.UserRoleAuthTrl(Location + "/ROLE", Connection));
+                    children.Add(new Auth.UserRoleAuthTrl(Location + "/ROLE", Connection));
                 // schema table etc
-                list.AddRange(new TrlCollection(new Auth.UserSchemaAuthTrl(Location + "/SCHEMA", Connection),
+                children.AddRange(new TrlCollection(new Auth.UserSchemaAuthTrl(Location + "/SCHEMA", Connection),
                               new Auth.UserTableAuthTrl(Location + "/TABLE", Connection),
                               new Auth.UserMQTableAuthTrl(Location + "/MQTABLE", Connection),
                               new Auth.UserCGTTableAuthTrl(Location + "/CGTTABLE", Connection)));
                 // Nickname and server grants apply only to federated databases, so these nodes are
                 // added only when federation is detected.
                 if (((DB2ToadConnection)Connection).IsDB2Federated())
-                    list.Add(new Auth.UserNicknameAuthTrl(Location + "/NICKNAME", Connection));
-                list.AddRange(new TrlCollection(new Auth.UserIndexAuthTrl(Location + "/INDEX", Connection),
+                    children.Add(new Auth.UserNicknameAuthTrl(Location + "/NICKNAME", Connection));
+                children.AddRange(new TrlCollection(new Auth.UserIndexAuthTrl(Location + "/INDEX", Connection),
                               new Auth.UserViewAuthTrl(Location + "/VIEW", Connection), 
                               new Auth.UserTablespaceAuthTrl(Location + "/TABLESPACE", Connection),
                               new Auth.UserSubroutineAuthTrl(Location + "/PROCEDURE", Connection), 
@@ -106,21 +106,21 @@ namespace Quest.Toad.DB2.Trl.Security
                               new Auth.UserPackageAuthTrl(Location + "/PACKAGE", Connection),
                               new Auth.UserSequenceAuthTrl(Location + "/SEQUENCE", Connection)));
                 if (((DB2ToadConnection)Connection).IsDB2Federated())
-                    list.Add(new Auth.UserServerAuthTrl(Location + "/SERVER", Connection));
+                    children.Add(new Auth.UserServerAuthTrl(Location + "/SERVER", Connection));
                 // Modules need version 9.7; workloads, security labels and session users need 9.5.
                 // Each is gated separately so one version bump does not pull in the others.
                 if (Connection.Version >= Constants.Versions.V97)
-                    list.Add(new Auth.UserModuleAuthTrl(Location + "/MODULE", Connection));
+                    children.Add(new Auth.UserModuleAuthTrl(Location + "/MODULE", Connection));
                 if (Connection.Version >= Constants.Versions.V95)
-                    list.Add(new Auth.UserWorkloadAuthTrl(Location + "/WORKLOAD", Connection));
+                    children.Add(new Auth.UserWorkloadAuthTrl(Location + "/WORKLOAD", Connection));
                 if (Connection.Version >= Constants.Versions.V95)
-                    list.Add(new Auth.UserSecurityLabelAuthTrl(Location + "/SECURITYLABEL", Connection));
+                    children.Add(new Auth.UserSecurityLabelAuthTrl(Location + "/SECURITYLABEL", Connection));
                 if (Connection.Version >= Constants.Versions.V95)
-                    list.Add(new Auth.UserSessionUserAuthTrl(Location + "/SESSIONUSER", Connection));
+                    children.Add(new Auth.UserSessionUserAuthTrl(Location + "/SESSIONUSER", Connection));
                 // The script history node is always last in both branches, after every grant list.
-                list.Add(DB2ScriptTrl.GetScriptHistoryTrl(Location, Connection));
+                children.Add(DB2ScriptTrl.GetScriptHistoryTrl(Location, Connection));
 
-                return list;
+                return children;
             }
             // this is for DB2ZOS
             else return new TrlCollection(new Auth.UserSubsystemAuthTrlZOS    (Location + "/SUBSYSTEM",     Connection),

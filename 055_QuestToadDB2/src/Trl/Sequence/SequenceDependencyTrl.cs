@@ -268,29 +268,29 @@ namespace Quest.Toad.DB2.Trl.Sequence
         /// <returns></returns>
         protected override TrlCollection GenerateDependUsedBy()
         {
-            var list = new TrlCollection();
+            var usedBy = new TrlCollection();
 
             // The SQLn suffixes only number the nodes within each edition. SQL1 is triggers on
             // "DB2" but tables on the mainframe edition.
             if (Connection.Type == "DB2")
             {
-                list.AddRange(TrlUtil.CreateDependencyCollection(Location + "/USEDBY/SQL1", Connection, sqlUsedByTrigger, parameters, QueryDone_LUW));
-                list.AddRange(TrlUtil.CreateDependencyCollection(Location + "/USEDBY/SQL2", Connection, sqlUsedByPackageRoutine, parameters, QueryDone_LUW));
-                list.AddRange(TrlUtil.CreateDependencyCollection(Location + "/USEDBY/SQL3", Connection, sqlUsedByTable, parameters, QueryDone_LUW));
+                usedBy.AddRange(TrlUtil.CreateDependencyCollection(Location + "/USEDBY/SQL1", Connection, sqlUsedByTrigger, parameters, QueryDone_LUW));
+                usedBy.AddRange(TrlUtil.CreateDependencyCollection(Location + "/USEDBY/SQL2", Connection, sqlUsedByPackageRoutine, parameters, QueryDone_LUW));
+                usedBy.AddRange(TrlUtil.CreateDependencyCollection(Location + "/USEDBY/SQL3", Connection, sqlUsedByTable, parameters, QueryDone_LUW));
 
                 if (Connection.Version >= Constants.Versions.V97)
-                    list.AddRange(TrlUtil.CreateDependencyCollection(Location + "/USEDBY/SQL4", Connection, sqlUsedByAlias, parameters, QueryDone_LUW));
+                    usedBy.AddRange(TrlUtil.CreateDependencyCollection(Location + "/USEDBY/SQL4", Connection, sqlUsedByAlias, parameters, QueryDone_LUW));
             }
             else
             {
-                list.AddRange(TrlUtil.CreateDependencyCollection(Location + "/USEDBY/SQL1", Connection, sqlUsedByTable, parameters, QueryDone_ZOS));
-                list.AddRange(TrlUtil.CreateDependencyCollection(Location + "/USEDBY/SQL2", Connection, sqlUsedByTrigger, parameters, QueryDone_ZOS));
-                list.AddRange(TrlUtil.CreateDependencyCollection(Location + "/USEDBY/SQL3", Connection, sqlUsedByPackage, parameters, QueryDone_ZOS));
-                list.AddRange(TrlUtil.CreateDependencyCollection(Location + "/USEDBY/SQL4", Connection, sqlUsedByPlan, parameters, QueryDone_ZOS));
+                usedBy.AddRange(TrlUtil.CreateDependencyCollection(Location + "/USEDBY/SQL1", Connection, sqlUsedByTable, parameters, QueryDone_ZOS));
+                usedBy.AddRange(TrlUtil.CreateDependencyCollection(Location + "/USEDBY/SQL2", Connection, sqlUsedByTrigger, parameters, QueryDone_ZOS));
+                usedBy.AddRange(TrlUtil.CreateDependencyCollection(Location + "/USEDBY/SQL3", Connection, sqlUsedByPackage, parameters, QueryDone_ZOS));
+                usedBy.AddRange(TrlUtil.CreateDependencyCollection(Location + "/USEDBY/SQL4", Connection, sqlUsedByPlan, parameters, QueryDone_ZOS));
             }
 
 
-            return list;
+            return usedBy;
         }
 
         /// <summary>
@@ -299,16 +299,16 @@ namespace Quest.Toad.DB2.Trl.Sequence
         /// <returns></returns>
         protected override TrlCollection GenerateDependUses()
         {
-            var list = new TrlCollection();
+            var uses = new TrlCollection();
 
             // No "uses" queries exist for the mainframe edition, so there it returns an empty
             // collection.
             if (Connection.Type == "DB2")
             {
-                list.AddRange(TrlUtil.CreateDependencyCollection(Location + "/USES/SQL1", Connection, sqlUsesSchema, parameters, QueryDone_LUW));
-                list.AddRange(TrlUtil.CreateDependencyCollection(Location + "/USES/SQL2", Connection, sqlUsesDistinctType, parameters, QueryDone_LUW));
+                uses.AddRange(TrlUtil.CreateDependencyCollection(Location + "/USES/SQL1", Connection, sqlUsesSchema, parameters, QueryDone_LUW));
+                uses.AddRange(TrlUtil.CreateDependencyCollection(Location + "/USES/SQL2", Connection, sqlUsesDistinctType, parameters, QueryDone_LUW));
             }
-            return list;
+            return uses;
         }
 
         /// <summary>

@@ -96,11 +96,11 @@ namespace Quest.Toad.DB2.Trl.Subroutine
 						return dtName + "(" + scale + ")";
 					else if (dtName == "DECFLOAT")
 					{
-						int num = 0;
-						int.TryParse(length.ToString(), out num);
+						int storedLength = 0;
+						int.TryParse(length.ToString(), out storedLength);
 						// A stored length of 8 or less maps to DECFLOAT(16) and anything larger to
 						// DECFLOAT(34).
-						if (num <= 8)
+						if (storedLength <= 8)
 							return dtName + "(16)";
 						else
 							return dtName + "(34)";

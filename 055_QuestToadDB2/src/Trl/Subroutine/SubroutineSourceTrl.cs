@@ -71,9 +71,9 @@ namespace Quest.Toad.DB2.Trl.Subroutine
                 // the routine name. If there is no "(" or it comes first, the whole segment is
                 // used.
                 var parameters = Parser.Extra[0];
-                int i2 = parameters.IndexOf('(');
-                if (i2 <= 0)
-                    i2 = parameters.Length;
+                int nameLength = parameters.IndexOf('(');
+                if (nameLength <= 0)
+                    nameLength = parameters.Length;
                 string objectType = Parser.Type;
                 // Types other than FUNCTION and PROCEDURE leave Sql unset.
                 switch (objectType)
@@ -84,7 +84,7 @@ namespace Quest.Toad.DB2.Trl.Subroutine
                         // column, then Creator, then view Name.
                         Parameters = new object[]
                         {
-                    parameters.Substring(0, i2),
+                    parameters.Substring(0, nameLength),
                     Parser.Schema,
                     Parser.DatabaseObject
                         };
@@ -102,7 +102,7 @@ namespace Quest.Toad.DB2.Trl.Subroutine
                             {
                             Parser.DatabaseObject,
                             Parser.Schema,
-                            parameters.Substring(0, i2),
+                            parameters.Substring(0, nameLength),
                             Parser.Extra[1]
                             };
                         }
@@ -113,7 +113,7 @@ namespace Quest.Toad.DB2.Trl.Subroutine
                             {
                              Parser.DatabaseObject,
                              Parser.Schema,
-                             parameters.Substring(0, i2)
+                             parameters.Substring(0, nameLength)
                             };
                         }
 

@@ -65,11 +65,11 @@ namespace Quest.Toad.DB2.Trl.Subsystem
                         // empty list gives null.
                         if (context.Result is List<FastTable>)
                         {
-                            var list = context.Result as List<FastTable>;
-                            if (list.Count > 0)
+                            var tables = context.Result as List<FastTable>;
+                            if (tables.Count > 0)
                             {
                                 // use first result in the list
-                                dt = list[0];
+                                dt = tables[0];
                             }
                         }
                         else

@@ -212,48 +212,48 @@ FOR FETCH ONLY WITH UR", "DB2", "10.0");
 
 		protected override TrlCollection GenerateDependUsedBy()
 		{
-			TrlCollection list = new TrlCollection();
+			TrlCollection usedBy = new TrlCollection();
 			// Any connection type other than "DB2" gets the z/OS query set.
 			if(Connection.Type == "DB2")
 			{
 				// The SQLn suffix in each location has to be unique within the USEDBY group.
-				list.AddRange(TrlUtil.CreateDependencyCollection(Location + @"/USEDBY/SQL1", Connection, sqlUsedByTable, parameters1, UsedByQueryDoneLUW));
-                list.AddRange(TrlUtil.CreateDependencyCollection(Location + @"/USEDBY/SQL2", Connection, sqlUsedByIndex, parameters2, UsedByQueryDoneLUW));
+				usedBy.AddRange(TrlUtil.CreateDependencyCollection(Location + @"/USEDBY/SQL1", Connection, sqlUsedByTable, parameters1, UsedByQueryDoneLUW));
+                usedBy.AddRange(TrlUtil.CreateDependencyCollection(Location + @"/USEDBY/SQL2", Connection, sqlUsedByIndex, parameters2, UsedByQueryDoneLUW));
 			}
 			else
 			{
-				list.AddRange(TrlUtil.CreateDependencyCollection(Location + @"/USEDBY/SQL1", Connection, sqlUsedByTable, parameters1, UsedByQueryDone));
-				list.AddRange(TrlUtil.CreateDependencyCollection(Location + @"/USEDBY/SQL2", Connection, sqlUsedByProcedure, parameters1, UsedByQueryDone));
-                list.AddRange(TrlUtil.CreateDependencyCollection(Location + @"/USEDBY/SQL3", Connection, sqlUsedByPlan, parameters1, UsedByQueryDone));
-                list.AddRange(TrlUtil.CreateDependencyCollection(Location + @"/USEDBY/SQL4", Connection, sqlUsedByPackage, parameters1, UsedByQueryDone));
-                list.AddRange(TrlUtil.CreateDependencyCollection(Location + @"/USEDBY/SQL5", Connection, sqlUsedByTrigger, parameters1, UsedByQueryDone));
+				usedBy.AddRange(TrlUtil.CreateDependencyCollection(Location + @"/USEDBY/SQL1", Connection, sqlUsedByTable, parameters1, UsedByQueryDone));
+				usedBy.AddRange(TrlUtil.CreateDependencyCollection(Location + @"/USEDBY/SQL2", Connection, sqlUsedByProcedure, parameters1, UsedByQueryDone));
+                usedBy.AddRange(TrlUtil.CreateDependencyCollection(Location + @"/USEDBY/SQL3", Connection, sqlUsedByPlan, parameters1, UsedByQueryDone));
+                usedBy.AddRange(TrlUtil.CreateDependencyCollection(Location + @"/USEDBY/SQL4", Connection, sqlUsedByPackage, parameters1, UsedByQueryDone));
+                usedBy.AddRange(TrlUtil.CreateDependencyCollection(Location + @"/USEDBY/SQL5", Connection, sqlUsedByTrigger, parameters1, UsedByQueryDone));
                 if (Connection.Version.Major >= 9)
                 {
-                    list.AddRange(TrlUtil.CreateDependencyCollection(Location + @"/USEDBY/SQL6", Connection, sqlUsedByNativeSQLProcedure, parameters1, UsedByQueryDone));
+                    usedBy.AddRange(TrlUtil.CreateDependencyCollection(Location + @"/USEDBY/SQL6", Connection, sqlUsedByNativeSQLProcedure, parameters1, UsedByQueryDone));
                 }
 			}	
-			return list;
+			return usedBy;
 		}
 
 		protected override TrlCollection GenerateDependUses()
 		{
-			TrlCollection list = new TrlCollection();
+			TrlCollection uses = new TrlCollection();
 			if(Connection.Type == "DB2")
 			{
-                list.AddRange(TrlUtil.CreateDependencyCollection(Location + @"/USES/SQL1", Connection, sqlUsesBufferpool, parameters2, UsesQueryDoneLUW));
-                list.AddRange(TrlUtil.CreateDependencyCollection(Location + @"/USES/SQL2", Connection, sqlUsesDbPartitionGroup, parameters2, UsesQueryDoneLUW));
+                uses.AddRange(TrlUtil.CreateDependencyCollection(Location + @"/USES/SQL1", Connection, sqlUsesBufferpool, parameters2, UsesQueryDoneLUW));
+                uses.AddRange(TrlUtil.CreateDependencyCollection(Location + @"/USES/SQL2", Connection, sqlUsesDbPartitionGroup, parameters2, UsesQueryDoneLUW));
                 if (Connection.Version.Major >= 10)
                 {
-                    list.AddRange(TrlUtil.CreateDependencyCollection(Location + @"/USES/SQL3", Connection, sqlUsesStorageGroup, parameters2, UsesQueryDoneLUW));
+                    uses.AddRange(TrlUtil.CreateDependencyCollection(Location + @"/USES/SQL3", Connection, sqlUsesStorageGroup, parameters2, UsesQueryDoneLUW));
                 }
 			}
 			else
 			{
-				list.AddRange(TrlUtil.CreateDependencyCollection(Location + @"/USES/SQL1", Connection, sqlUsesDatabase, parameters1, UsesQueryDone));
-				list.AddRange(TrlUtil.CreateDependencyCollection(Location + @"/USES/SQL2", Connection, sqlUsesBufferpool, parameters1, UsesQueryDone));
-				list.AddRange(TrlUtil.CreateDependencyCollection(Location + @"/USES/SQL3", Connection, sqlUsesStorageGroup, parameters1, UsesQueryDone));
+				uses.AddRange(TrlUtil.CreateDependencyCollection(Location + @"/USES/SQL1", Connection, sqlUsesDatabase, parameters1, UsesQueryDone));
+				uses.AddRange(TrlUtil.CreateDependencyCollection(Location + @"/USES/SQL2", Connection, sqlUsesBufferpool, parameters1, UsesQueryDone));
+				uses.AddRange(TrlUtil.CreateDependencyCollection(Location + @"/USES/SQL3", Connection, sqlUsesStorageGroup, parameters1, UsesQueryDone));
 			}	
-			return list;
+			return uses;
 		}
 
 		/// <summary>

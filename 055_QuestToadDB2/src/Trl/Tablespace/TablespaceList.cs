@@ -22,12 +22,12 @@ namespace Quest.Toad.DB2.Trl.Tablespace
 		public override TrlCollection GetTrls()
 		{
 			FT table = FastTable;
-			TrlCollection list = new TrlCollection();
+			TrlCollection tablespaces = new TrlCollection();
 			// Returns an empty list while the table is still being processed, rather than reading
 			// rows that are only partly loaded.
 			if(Processing)
 			{
-				return list;
+				return tablespaces;
 			}
 			foreach (FastData.FastRow row in table.Rows)
 			{
@@ -37,11 +37,11 @@ namespace Quest.Toad.DB2.Trl.Tablespace
 					// A row that CreateTrl cannot turn into a Trl is skipped.
 					if (trl != null)
 					{
-						list.Add(trl);
+						tablespaces.Add(trl);
 					}
 				}
 			} 
-			return list;
+			return tablespaces;
 		}
 	}
 
@@ -59,10 +59,10 @@ namespace Quest.Toad.DB2.Trl.Tablespace
         public override TrlCollection GetTrls()
         {
             FT table = FastTable;
-            TrlCollection list = new TrlCollection();
+            TrlCollection tablespaces = new TrlCollection();
             if (Processing)
             {
-                return list;
+                return tablespaces;
             }
             foreach (FastData.FastRow row in table.Rows)
             {
@@ -71,11 +71,11 @@ namespace Quest.Toad.DB2.Trl.Tablespace
                     ITrl trl = CreateTrl(row);
                     if (trl != null)
                     {
-                        list.Add(trl);
+                        tablespaces.Add(trl);
                     }
                 }
             }
-            return list;
+            return tablespaces;
         }
     }
 }

@@ -17,7 +17,7 @@ namespace Quest.Toad.DB2.Trl.Tablespace
 			// one.
 			if(this.Processing) return new TrlCollection();
 
-			TrlCollection list = new TrlCollection();
+			TrlCollection tablespaces = new TrlCollection();
 			foreach(FastRow row in table.Rows)
 			{
 				// Only regular ("A") and large ("L") data types are listed. TrimEnd(null) removes
@@ -27,10 +27,10 @@ namespace Quest.Toad.DB2.Trl.Tablespace
 				{
 					ITrl trl = CreateTrl(row);
 					if(trl != null)
-						list.Add(trl);
+						tablespaces.Add(trl);
 				}
 			}
-			return list;
+			return tablespaces;
 		}
 	}
 }

@@ -180,46 +180,46 @@ FOR FETCH ONLY WITH UR", DB2Constants.DTYPE_DB2ZOS, DB2Constants.VERSION_8_1);
 		{
 			get
 			{
-				List<TrlExtraColumn> list = new List<TrlExtraColumn>();
+				List<TrlExtraColumn> availableColumns = new List<TrlExtraColumn>();
 				if (Connection.Type == DB2Constants.DTYPE_DB2)
 				{
-					list.Add(new SimpleExtraColumn(DB2Captions.Schema, "1", false));
-					list.Add(new SimpleExtraColumn(DB2Captions.Definer, "2", false));
-					list.Add(new SimpleExtraColumn(DB2Captions.TableName, "3", false));
-					list.Add(new SimpleExtraColumn(DB2Captions.TableSchema, "4", false));
+					availableColumns.Add(new SimpleExtraColumn(DB2Captions.Schema, "1", false));
+					availableColumns.Add(new SimpleExtraColumn(DB2Captions.Definer, "2", false));
+					availableColumns.Add(new SimpleExtraColumn(DB2Captions.TableName, "3", false));
+					availableColumns.Add(new SimpleExtraColumn(DB2Captions.TableSchema, "4", false));
 					// The Type column is offered only on PL/SQL-compatible databases, where the
 					// TRIGDEP check means something.
 					if (((DB2ToadConnection)Connection).DBIsPLSQLCompat())
 					{
-						list.Add(new SimpleExtraColumn(DB2Captions.Type, "13", true));
+						availableColumns.Add(new SimpleExtraColumn(DB2Captions.Type, "13", true));
 					}
-					list.Add(new SimpleExtraColumn(DB2Captions.Time, "5", false));
-					list.Add(new SimpleExtraColumn(DB2Captions.Event, "6", false));
-					list.Add(new SimpleExtraColumn(DB2Captions.Granularity, "7", false));
-					list.Add(new SimpleExtraColumn(DB2Captions.Valid, "8", false));
-					list.Add(new SimpleExtraColumn(DB2Captions.Qualifier, "9", false));
-					list.Add(new SimpleExtraColumn(DB2Captions.FunctionPath, "10", false));
-					list.Add(new SimpleExtraColumn(DB2Captions.Created, "11", false));
-					list.Add(new SimpleExtraColumn(DB2Captions.Remarks, "12", false));
+					availableColumns.Add(new SimpleExtraColumn(DB2Captions.Time, "5", false));
+					availableColumns.Add(new SimpleExtraColumn(DB2Captions.Event, "6", false));
+					availableColumns.Add(new SimpleExtraColumn(DB2Captions.Granularity, "7", false));
+					availableColumns.Add(new SimpleExtraColumn(DB2Captions.Valid, "8", false));
+					availableColumns.Add(new SimpleExtraColumn(DB2Captions.Qualifier, "9", false));
+					availableColumns.Add(new SimpleExtraColumn(DB2Captions.FunctionPath, "10", false));
+					availableColumns.Add(new SimpleExtraColumn(DB2Captions.Created, "11", false));
+					availableColumns.Add(new SimpleExtraColumn(DB2Captions.Remarks, "12", false));
 				}
 				else if (Connection.Type == DB2Constants.DTYPE_DB2ZOS)
 				{
-					list.Add(new SimpleExtraColumn(DB2Captions.Schema, "1", false));
-					list.Add(new SimpleExtraColumn(DB2Captions.Definer, "2", false));
-					list.Add(new SimpleExtraColumn(DB2Captions.TableName, "3", false));
-					list.Add(new SimpleExtraColumn(DB2Captions.TableSchema, "4", false));
-					list.Add(new SimpleExtraColumn(DB2Captions.Time, "5", false));
-					list.Add(new SimpleExtraColumn(DB2Captions.Event, "6", false));
-					list.Add(new SimpleExtraColumn(DB2Captions.Granularity, "7", false));
-					list.Add(new SimpleExtraColumn(DB2Captions.Valid, "8", false));
-					list.Add(new SimpleExtraColumn(DB2Captions.Qualifier, "9", false));
-					list.Add(new SimpleExtraColumn(DB2Captions.FunctionPath, "10", false));
-					list.Add(new SimpleExtraColumn(DB2Captions.Created, "11", false));
-					list.Add(new SimpleExtraColumn(Util.Global.GetString("DBID"), "12", false));
-					list.Add(new SimpleExtraColumn(Util.Global.GetString("OBID"), "13", false));
-					list.Add(new SimpleExtraColumn(DB2Captions.Remarks, "14", false));
+					availableColumns.Add(new SimpleExtraColumn(DB2Captions.Schema, "1", false));
+					availableColumns.Add(new SimpleExtraColumn(DB2Captions.Definer, "2", false));
+					availableColumns.Add(new SimpleExtraColumn(DB2Captions.TableName, "3", false));
+					availableColumns.Add(new SimpleExtraColumn(DB2Captions.TableSchema, "4", false));
+					availableColumns.Add(new SimpleExtraColumn(DB2Captions.Time, "5", false));
+					availableColumns.Add(new SimpleExtraColumn(DB2Captions.Event, "6", false));
+					availableColumns.Add(new SimpleExtraColumn(DB2Captions.Granularity, "7", false));
+					availableColumns.Add(new SimpleExtraColumn(DB2Captions.Valid, "8", false));
+					availableColumns.Add(new SimpleExtraColumn(DB2Captions.Qualifier, "9", false));
+					availableColumns.Add(new SimpleExtraColumn(DB2Captions.FunctionPath, "10", false));
+					availableColumns.Add(new SimpleExtraColumn(DB2Captions.Created, "11", false));
+					availableColumns.Add(new SimpleExtraColumn(Util.Global.GetString("DBID"), "12", false));
+					availableColumns.Add(new SimpleExtraColumn(Util.Global.GetString("OBID"), "13", false));
+					availableColumns.Add(new SimpleExtraColumn(DB2Captions.Remarks, "14", false));
 				}
-				return list;
+				return availableColumns;
 			}
 		}
 		

@@ -351,11 +351,9 @@ namespace Quest.Toad.DB2.Trl.View
 
         public TrlCollection GetColumnTrls()
         {
-            var list = CreateViewColumnsTrl(this.Location + "/COLUMNS", this.Connection, this.Description) as ITrlList;
+            var columnsTrl = CreateViewColumnsTrl(this.Location + "/COLUMNS", this.Connection, this.Description) as ITrlList;
             // Builds a fresh columns node on every call, so each call queries the catalog again.
-            var x = list.GetTrls();
-
-            return x;
+            return columnsTrl.GetTrls();
         }
 
         public object Clone()

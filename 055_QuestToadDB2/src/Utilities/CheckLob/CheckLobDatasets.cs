@@ -86,8 +86,7 @@ namespace Quest.Toad.DB2.Utilities.CheckLob
                 // The template file name is appended directly to the location string, so the
                 // location must already end with its separator.
                 string location = settingsLocation.Location + "CheckLobTEMPLATES";
-                DatasetTemplateListTrl list = new DatasetTemplateListTrl(location, Connection);
-                return list;
+                return new DatasetTemplateListTrl(location, Connection);
             }
         }
     }

@@ -289,13 +289,13 @@ namespace Quest.Toad.DB2.Utilities.Recover
             // other owner.
             TrlCollection trls = ((RecoverCmdPropertiesZOS)context.Instance).Trls;
 
-            using (RecoveryListZOSDialog list = new RecoveryListZOSDialog(trls, false))
+            using (RecoveryListZOSDialog dialog = new RecoveryListZOSDialog(trls, false))
             {
                 // Shown with no owner window, so the dialog is not parented to the grid's form.
-                DialogResult result = ((XtraForm)list).ShowDialog(null);
+                DialogResult result = ((XtraForm)dialog).ShowDialog(null);
                 if (result == DialogResult.OK)
                 {
-                    string rba = list.RBA;
+                    string rba = dialog.RBA;
                     // Strips an optional 0x prefix in either case so the hex parse accepts both
                     // forms, for example "0x00FF" gives 255.
                     if (rba.StartsWith("0x", StringComparison.OrdinalIgnoreCase))

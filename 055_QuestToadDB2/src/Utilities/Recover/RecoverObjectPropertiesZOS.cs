@@ -289,13 +289,13 @@ namespace Quest.Toad.DB2.Utilities.Recover
 
             // The second argument is true here and false in the RBA editor, selecting the dialog's
             // dataset mode.
-            using (RecoveryListZOSDialog list = new RecoveryListZOSDialog(trls, true))
+            using (RecoveryListZOSDialog dialog = new RecoveryListZOSDialog(trls, true))
             {
-                DialogResult result = ((XtraForm)list).ShowDialog(null);
+                DialogResult result = ((XtraForm)dialog).ShowDialog(null);
                 // A chosen dataset is trimmed; an empty or null selection yields an empty string.
                 if (result == DialogResult.OK)
-                    if (!string.IsNullOrEmpty(list.Dataset))
-                        return list.Dataset.Trim();
+                    if (!string.IsNullOrEmpty(dialog.Dataset))
+                        return dialog.Dataset.Trim();
                     else
                         return "";
             }

@@ -171,10 +171,9 @@ namespace Quest.Toad.DB2.Utilities.Reorg
 				// A new template list is built on every read, and the location is the connection's
 				// type list location with the fixed suffix appended. Connection must not be null
 				// here.
-				ITrl list = this.Connection.TypeTrl;
-				string location = list.Location + "REORGZOSTEMPLATES";
-				DatasetTemplateListTrl dtlist = new DatasetTemplateListTrl(location, this.Connection);
-				return dtlist;
+				ITrl typeTrl = this.Connection.TypeTrl;
+				string location = typeTrl.Location + "REORGZOSTEMPLATES";
+				return new DatasetTemplateListTrl(location, this.Connection);
 			}
 		}
 		#endregion

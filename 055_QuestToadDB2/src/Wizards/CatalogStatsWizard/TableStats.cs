@@ -462,29 +462,29 @@ for fetch only with ur",
 		/// </summary>
 		public TableStats Clone()
 		{
-			TableStats obj = new TableStats(tableTrl, connection);
-			obj.card              = this.card;
-			obj.fPages            = this.fPages;
-			obj.nPages            = this.nPages;
-			obj.overflow          = this.overflow;
-			obj.activeBlocks      = activeBlocks;
-			obj.avgCompressedRowSize = avgCompressedRowSize;
-			obj.avgCompressionRatio  = avgCompressionRatio;
-			obj.pctRowsCompressed    = pctRowsCompressed;
-			obj.pctPagesSaved        = pctPagesSaved;
-			obj.columnsStats         = new List<ColumnStats>();
+			TableStats copy = new TableStats(tableTrl, connection);
+			copy.card              = this.card;
+			copy.fPages            = this.fPages;
+			copy.nPages            = this.nPages;
+			copy.overflow          = this.overflow;
+			copy.activeBlocks      = activeBlocks;
+			copy.avgCompressedRowSize = avgCompressedRowSize;
+			copy.avgCompressionRatio  = avgCompressionRatio;
+			copy.pctRowsCompressed    = pctRowsCompressed;
+			copy.pctPagesSaved        = pctPagesSaved;
+			copy.columnsStats         = new List<ColumnStats>();
 			foreach (ColumnStats colStat in this.columnsStats)
 			{
 				ColumnStats colClone = colStat.Clone();
-				obj.columnsStats.Add(colClone);
+				copy.columnsStats.Add(colClone);
 			}
-			obj.indexStats        = new List<IndexStats>();
+			copy.indexStats        = new List<IndexStats>();
 			foreach (IndexStats indexStat in this.indexStats)
 			{
 				IndexStats indexClone = indexStat.Clone();
-				obj.indexStats.Add(indexClone);
+				copy.indexStats.Add(indexClone);
 			}
-			return obj;
+			return copy;
 		}
 
 		/// <summary>
