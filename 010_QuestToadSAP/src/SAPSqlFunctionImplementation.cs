@@ -534,7 +534,7 @@ namespace Quest.Toad.SAP
             // declared type.
             Dictionary<string, Tuple<string, string>> declaredVariableDict = ParseDeclaredVariables(connection, sql);
             Match m = r.Match(sql);
-            SortedDictionary<int, IDataParameter> dictionary = new SortedDictionary<int, IDataParameter>();
+            SortedDictionary<int, IDataParameter> parametersByOffset = new SortedDictionary<int, IDataParameter>();
             HashSet<string> addedParams = new HashSet<string>();
             while (m.Success)
             {
@@ -556,7 +556,7 @@ namespace Quest.Toad.SAP
                                 // Offsets from the recursive call are relative to the argument
                                 // text, so the argument's start index is added to put them back in
                                 // the coordinates of the whole statement.
-                                dictionary[pair.Key + m.Groups[2].Index] = pair.Value;
+                                parametersByOffset[pair.Key + m.Groups[2].Index] = pair.Value;
                                 addedParams.Add(pair.Value.ParameterName);
                             }
                         }
@@ -617,11 +617,11 @@ namespace Quest.Toad.SAP
                             // variable, so the parameter is keyed at the position of its '?'. This
                             // keeps its order among bare '?' markers and lets call parsing find it
                             // by the offset of the argument.
-                            dictionary.Add(sql.IndexOf('?', m.Index), parameter);
+                            parametersByOffset.Add(sql.IndexOf('?', m.Index), parameter);
                         }
                         else
                         {
-                            dictionary.Add(m.Index, parameter);
+                            parametersByOffset.Add(m.Index, parameter);
                         }
                         if(!paramName.Equals("?"))
                             addedParams.Add(paramName);
@@ -629,7 +629,7 @@ namespace Quest.Toad.SAP
                 }
                 m = m.NextMatch();
             }
-            return dictionary;
+            return parametersByOffset;
         }
 
         /// <summary>
@@ -639,7 +639,7 @@ namespace Quest.Toad.SAP
         /// </summary>
         private Dictionary<string, Tuple<string, string>> ParseDeclaredVariables(IConnection connection, string sql)
         {
-            Dictionary<string, Tuple<string, string>> dictionary = new Dictionary<string, Tuple<string, string>>();
+            Dictionary<string, Tuple<string, string>> declaredVariables = new Dictionary<string, Tuple<string, string>>();
             foreach (IParserChunk chunk in ((Connection)connection).Parser.Chunks(sql))
             {
                 if (!chunk.HasErrorMessages)
@@ -690,7 +690,7 @@ namespace Quest.Toad.SAP
                                             }
                                             // A later declaration of the same name overwrites an
                                             // earlier one.
-                                            dictionary[nameValue] = new Tuple<string, string>(typeValue, decl.ToString());
+                                            declaredVariables[nameValue] = new Tuple<string, string>(typeValue, decl.ToString());
                                         }
                                     }
                                 }
@@ -716,24 +716,24 @@ namespace Quest.Toad.SAP
                                         // The size, precision and scale are stored together in
                                         // this order, for example '10,10,2', in the same form used
                                         // for declared types.
-                                        dictionary[parameter.ParameterName] = new Tuple<string, string>(asePar.AseDbType.ToString(),
+                                        declaredVariables[parameter.ParameterName] = new Tuple<string, string>(asePar.AseDbType.ToString(),
                                             string.Join(CultureInfo.InvariantCulture.TextInfo.ListSeparator, asePar.Size, asePar.Precision, asePar.Scale));
 
                                     }
                                     else if (sapPar != null)
                                     {
-                                        dictionary[parameter.ParameterName] = new Tuple<string, string>(sapPar.SADbType.ToString(),
+                                        declaredVariables[parameter.ParameterName] = new Tuple<string, string>(sapPar.SADbType.ToString(),
                                             string.Join(CultureInfo.InvariantCulture.TextInfo.ListSeparator, sapPar.Size, sapPar.Precision, sapPar.Scale));
                                     }
                                     else
-                                        dictionary[parameter.ParameterName] = new Tuple<string, string>(parameter.DbType.ToString(), null);
+                                        declaredVariables[parameter.ParameterName] = new Tuple<string, string>(parameter.DbType.ToString(), null);
                                 }
                             }
                         }
                     }
                 }
             }
-            return dictionary;
+            return declaredVariables;
         }
 
         /// <summary>

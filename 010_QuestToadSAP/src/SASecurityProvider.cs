@@ -20,27 +20,27 @@ namespace Quest.Toad.SAP
     {
       // Entries are added in display order, each object type first and then its tabs, so keep a
       // new tab directly after its parent type.
-      var list = new Quest.Toad.Security.SecurityClassCollection();
+      var securityClasses = new Quest.Toad.Security.SecurityClassCollection();
 
       // Arguments are the category, a key, a localized description and a localized label. A key
       // without a dot names an object type; a dotted key names a tab of the type before the dot.
-      list.Add( new Quest.Toad.Security.SecurityClass( "Browser", "TABLE", Global.GetString( "List of Tables browser type" ),
+      securityClasses.Add( new Quest.Toad.Security.SecurityClass( "Browser", "TABLE", Global.GetString( "List of Tables browser type" ),
                 Global.GetString( "Tables" ) ) );
       // Tab keys must start with the exact key of their parent type followed by a dot, so that the
       // tab is tied to that type. Renaming a type key means renaming every tab key under it.
-      list.Add( new Quest.Toad.Security.SecurityClass( "Browser", "TABLE.COLUMNS", Global.GetString( "List of Tables browser tab Columns" ),
+      securityClasses.Add( new Quest.Toad.Security.SecurityClass( "Browser", "TABLE.COLUMNS", Global.GetString( "List of Tables browser tab Columns" ),
                 Global.GetString( "Columns" ) ) );
-      list.Add( new Quest.Toad.Security.SecurityClass( "Browser", "TABLE.DATA", Global.GetString( "List of Tables browser tab Data" ),
+      securityClasses.Add( new Quest.Toad.Security.SecurityClass( "Browser", "TABLE.DATA", Global.GetString( "List of Tables browser tab Data" ),
                 Global.GetString( "Data" ) ) );
-      list.Add( new Quest.Toad.Security.SecurityClass( "Browser", "TABLE.TABLEINFO", Global.GetString( "List of Tables browser tab Properties" ),
+      securityClasses.Add( new Quest.Toad.Security.SecurityClass( "Browser", "TABLE.TABLEINFO", Global.GetString( "List of Tables browser tab Properties" ),
                 Global.GetString( "Properties" ) ) );
-      list.Add( new Quest.Toad.Security.SecurityClass( "Browser", "TABLE.PRIMARYKEYS", Global.GetString( "List of Tables browser tab Primary Keys" ),
+      securityClasses.Add( new Quest.Toad.Security.SecurityClass( "Browser", "TABLE.PRIMARYKEYS", Global.GetString( "List of Tables browser tab Primary Keys" ),
                 Global.GetString( "Primary Keys" ) ) );
-      list.Add( new Quest.Toad.Security.SecurityClass( "Browser", "TABLE.FOREIGNKEYS", Global.GetString( "List of Tables browser tab Foreign Keys" ),
+      securityClasses.Add( new Quest.Toad.Security.SecurityClass( "Browser", "TABLE.FOREIGNKEYS", Global.GetString( "List of Tables browser tab Foreign Keys" ),
                 Global.GetString( "Foreign Keys" ) ) );
-      list.Add( new Quest.Toad.Security.SecurityClass( "Browser", "TABLE.INDEXES", Global.GetString( "List of Tables browser tab Indexes" ),
+      securityClasses.Add( new Quest.Toad.Security.SecurityClass( "Browser", "TABLE.INDEXES", Global.GetString( "List of Tables browser tab Indexes" ),
                 Global.GetString( "Indexes" ) ) );
-      list.Add( new Quest.Toad.Security.SecurityClass( "Browser", "TABLE.CONSTRAINTS", Global.GetString( "List of Tables browser tab Constraints" ),
+      securityClasses.Add( new Quest.Toad.Security.SecurityClass( "Browser", "TABLE.CONSTRAINTS", Global.GetString( "List of Tables browser tab Constraints" ),
                 Global.GetString( "Constraints" ) ) );
       // This is an ordinal, case-sensitive comparison. Any other spelling, an empty string or null
       // leaves out the Triggers tab, and every other entry is still added.
@@ -48,73 +48,73 @@ namespace Quest.Toad.SAP
       {
         // The part after the dot is mixed case here, unlike most tab keys in this list. Leave it
         // as written, because the key text is what ties the tab to its permission.
-        list.Add( new Quest.Toad.Security.SecurityClass( "Browser", "TABLE.Triggers", Global.GetString( "List of Tables browser tab Triggers" ),
+        securityClasses.Add( new Quest.Toad.Security.SecurityClass( "Browser", "TABLE.Triggers", Global.GetString( "List of Tables browser tab Triggers" ),
                   Global.GetString( "Triggers" ) ) );
       }
       // Script comes after the optional Triggers tab, so the table tabs keep the same relative
       // order whether or not Triggers is present.
-      list.Add( new Quest.Toad.Security.SecurityClass( "Browser", "TABLE.SCRIPT", Global.GetString( "List of Tables browser tab Script" ),
+      securityClasses.Add( new Quest.Toad.Security.SecurityClass( "Browser", "TABLE.SCRIPT", Global.GetString( "List of Tables browser tab Script" ),
                 Global.GetString( "Script" ) ) );
 
-      list.Add( new Quest.Toad.Security.SecurityClass( "Browser", "VIEW", Global.GetString( "List of Views browser type" ),
+      securityClasses.Add( new Quest.Toad.Security.SecurityClass( "Browser", "VIEW", Global.GetString( "List of Views browser type" ),
                 Global.GetString( "Views" ) ) );
-      list.Add( new Quest.Toad.Security.SecurityClass( "Browser", "VIEW.COLUMNS", Global.GetString( "List of Views browser tab Columns" ),
+      securityClasses.Add( new Quest.Toad.Security.SecurityClass( "Browser", "VIEW.COLUMNS", Global.GetString( "List of Views browser tab Columns" ),
                 Global.GetString( "Columns" ) ) );
-      list.Add( new Quest.Toad.Security.SecurityClass( "Browser", "VIEW.DATA", Global.GetString( "List of Views browser tab Data" ),
+      securityClasses.Add( new Quest.Toad.Security.SecurityClass( "Browser", "VIEW.DATA", Global.GetString( "List of Views browser tab Data" ),
                 Global.GetString( "Data" ) ) );
-      list.Add( new Quest.Toad.Security.SecurityClass( "Browser", "VIEW.VIEWINFO", Global.GetString( "List of Views browser tab Properties" ),
+      securityClasses.Add( new Quest.Toad.Security.SecurityClass( "Browser", "VIEW.VIEWINFO", Global.GetString( "List of Views browser tab Properties" ),
                 Global.GetString( "Properties" ) ) );
-      list.Add( new Quest.Toad.Security.SecurityClass( "Browser", "VIEW.SCRIPT", Global.GetString( "List of Views browser tab Script" ),
+      securityClasses.Add( new Quest.Toad.Security.SecurityClass( "Browser", "VIEW.SCRIPT", Global.GetString( "List of Views browser tab Script" ),
                 Global.GetString( "Script" ) ) );
 
-      list.Add( new Quest.Toad.Security.SecurityClass( "Browser", "USER", Global.GetString( "List of Users browser type" ),
+      securityClasses.Add( new Quest.Toad.Security.SecurityClass( "Browser", "USER", Global.GetString( "List of Users browser type" ),
                 Global.GetString( "Users" ) ) );
-      list.Add( new Quest.Toad.Security.SecurityClass( "Browser", "USER.USERINFO", Global.GetString( "List of Users browser tab Properties" ),
+      securityClasses.Add( new Quest.Toad.Security.SecurityClass( "Browser", "USER.USERINFO", Global.GetString( "List of Users browser tab Properties" ),
                 Global.GetString( "Properties" ) ) );
 
-      list.Add( new Quest.Toad.Security.SecurityClass( "Browser", "STOREDPROC", Global.GetString( "List of Procedures browser type" ),
+      securityClasses.Add( new Quest.Toad.Security.SecurityClass( "Browser", "STOREDPROC", Global.GetString( "List of Procedures browser type" ),
                 Global.GetString( "Procedures" ) ) );
-      list.Add( new Quest.Toad.Security.SecurityClass( "Browser", "STOREDPROC.PROCEDUREINFO", Global.GetString( "List of Procedures browser tab Properties" ),
+      securityClasses.Add( new Quest.Toad.Security.SecurityClass( "Browser", "STOREDPROC.PROCEDUREINFO", Global.GetString( "List of Procedures browser tab Properties" ),
                 Global.GetString( "Properties" ) ) );
-      list.Add( new Quest.Toad.Security.SecurityClass( "Browser", "STOREDPROC.SCRIPT", Global.GetString( "List of Procedures browser tab Script" ),
+      securityClasses.Add( new Quest.Toad.Security.SecurityClass( "Browser", "STOREDPROC.SCRIPT", Global.GetString( "List of Procedures browser tab Script" ),
                 Global.GetString( "Script" ) ) );
 
       // External Logins is added as a type with no tabs, so it is granted or denied only as a
       // whole.
-      list.Add( new Quest.Toad.Security.SecurityClass( "Browser", "EXTERNALLOGIN", Global.GetString( "External Logins browser type" ),
+      securityClasses.Add( new Quest.Toad.Security.SecurityClass( "Browser", "EXTERNALLOGIN", Global.GetString( "External Logins browser type" ),
                 Global.GetString( "External Logins" ) ) );
 
-      list.Add( new Quest.Toad.Security.SecurityClass( "Browser", "DBSPACE", Global.GetString( "List of DB Spaces browser type" ),
+      securityClasses.Add( new Quest.Toad.Security.SecurityClass( "Browser", "DBSPACE", Global.GetString( "List of DB Spaces browser type" ),
                 Global.GetString( "DB Spaces" ) ) );
-      list.Add( new Quest.Toad.Security.SecurityClass( "Browser", "DBSPACE.DBSPACEINFO", Global.GetString( "List of DB Spaces browser tab Properties" ),
+      securityClasses.Add( new Quest.Toad.Security.SecurityClass( "Browser", "DBSPACE.DBSPACEINFO", Global.GetString( "List of DB Spaces browser tab Properties" ),
                 Global.GetString( "Properties" ) ) );
 
       // Events also has no tabs, so it is granted or denied only as a whole.
-      list.Add( new Quest.Toad.Security.SecurityClass( "Browser", "EVENT", Global.GetString( "List of Events browser type" ),
+      securityClasses.Add( new Quest.Toad.Security.SecurityClass( "Browser", "EVENT", Global.GetString( "List of Events browser type" ),
                 Global.GetString( "Events" ) ) );
 
-      list.Add( new Quest.Toad.Security.SecurityClass( "Browser", "LOGINPOLICY", Global.GetString( "List of Login Policies browser type" ),
+      securityClasses.Add( new Quest.Toad.Security.SecurityClass( "Browser", "LOGINPOLICY", Global.GetString( "List of Login Policies browser type" ),
                 Global.GetString( "Login Policies" ) ) );
       // The Properties tab for login policies uses the key suffix Options rather than an
       // INFO-style name. The key and the label are separate, so change neither to match the other.
-      list.Add( new Quest.Toad.Security.SecurityClass( "Browser", "LOGINPOLICY.Options", Global.GetString( "List of Login Policies browser tab Properties" ),
+      securityClasses.Add( new Quest.Toad.Security.SecurityClass( "Browser", "LOGINPOLICY.Options", Global.GetString( "List of Login Policies browser tab Properties" ),
                 Global.GetString( "Properties" ) ) );
 
-      list.Add( new Quest.Toad.Security.SecurityClass( "Browser", "DOMAIN", Global.GetString( "List of Domains browser type" ),
+      securityClasses.Add( new Quest.Toad.Security.SecurityClass( "Browser", "DOMAIN", Global.GetString( "List of Domains browser type" ),
                 Global.GetString( "Domains" ) ) );
-      list.Add( new Quest.Toad.Security.SecurityClass( "Browser", "DOMAIN.DOMAININFO", Global.GetString( "List of Domains browser tab Properties" ),
+      securityClasses.Add( new Quest.Toad.Security.SecurityClass( "Browser", "DOMAIN.DOMAININFO", Global.GetString( "List of Domains browser tab Properties" ),
                 Global.GetString( "Properties" ) ) );
 
-      list.Add( new Quest.Toad.Security.SecurityClass( "Browser", "DATABASE", Global.GetString( "List of Databases browser type" ),
+      securityClasses.Add( new Quest.Toad.Security.SecurityClass( "Browser", "DATABASE", Global.GetString( "List of Databases browser type" ),
                 Global.GetString( "Databases" ) ) );
-      list.Add( new Quest.Toad.Security.SecurityClass( "Browser", "DATABASE.DATABASEINFO", Global.GetString( "List of Databases browser tab Properties" ),
+      securityClasses.Add( new Quest.Toad.Security.SecurityClass( "Browser", "DATABASE.DATABASEINFO", Global.GetString( "List of Databases browser tab Properties" ),
                 Global.GetString( "Properties" ) ) );
-      list.Add( new Quest.Toad.Security.SecurityClass( "Browser", "DATABASE.SCRIPT", Global.GetString( "List of Databases browser tab Script" ),
+      securityClasses.Add( new Quest.Toad.Security.SecurityClass( "Browser", "DATABASE.SCRIPT", Global.GetString( "List of Databases browser tab Script" ),
                 Global.GetString( "Script" ) ) );
 
       // The table Triggers tab is included only for the SQLAnywhere facility type; everything else
       // in the collection is the same for every caller.
-      return list;
+      return securityClasses;
     }
   }
 }

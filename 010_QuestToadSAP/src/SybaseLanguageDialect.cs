@@ -412,13 +412,13 @@ namespace Quest.Toad.SAP
         private static void AddGlobalTemp(IncludeInsight include, IConnection connection, string partialMatch, List<IInsightItem> result)
         {
             var parser = new TrlParser(connection.TypeTrlPath) { Type = "TABLE", Schema = @"tempdb" };
-            var list = TrlScheme.CreateTrl(parser.Trl, connection) as ITrlList;
-            if (list != null)
+            var tempTables = TrlScheme.CreateTrl(parser.Trl, connection) as ITrlList;
+            if (tempTables != null)
             {
                 // With an empty prefix every ## table in tempdb is listed. Otherwise the prefix
                 // must be longer than 2 characters, so "##" alone matches nothing while "##a"
                 // filters.
-                result.AddRange(list.GetTrls()
+                result.AddRange(tempTables.GetTrls()
                                     .Where(trl => ((partialMatch.Length == 0 && trl.Name.StartsWith("##")) || (partialMatch.Length > 2 && trl.Name.StartsWith(partialMatch, StringComparison.CurrentCultureIgnoreCase))))
                                     .Select(trl => new InsightItem(CompositeImageManager.CompositeImageIndex(IMG.Table, IMG.Global), trl, InsightItemTypeEnum.ExtraInformation, ToadObjectType.Unknown, trl.Name, include)));
             }

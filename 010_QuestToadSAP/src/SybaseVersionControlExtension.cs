@@ -115,21 +115,21 @@ namespace Quest.Toad.SAP
         public override ArrayList GetVCTypes()
         {
             IProvider provider = base.Connection.Provider;
-            ArrayList list = base.GetVCTypes();
-            base.AppendSingleItem( "SCRIPT", list );
-            base.AppendChangeAndCreateItems( "TABLE", list );
-            base.AppendChangeAndCreateItems( "VIEW", list );
-            base.AppendChangeAndCreateItems( "TRIGGER", list );
-            base.AppendChangeAndCreateItems( "STOREDPROC", list );
+            ArrayList vcTypes = base.GetVCTypes();
+            base.AppendSingleItem( "SCRIPT", vcTypes );
+            base.AppendChangeAndCreateItems( "TABLE", vcTypes );
+            base.AppendChangeAndCreateItems( "VIEW", vcTypes );
+            base.AppendChangeAndCreateItems( "TRIGGER", vcTypes );
+            base.AppendChangeAndCreateItems( "STOREDPROC", vcTypes );
             if( provider is SybaseProvider )
             {
                 
-                base.AppendChangeAndCreateItems( "UDDT", list );
-                base.AppendChangeAndCreateItems( "DEFAULT", list );
-                base.AppendChangeAndCreateItems( "RULE", list );
+                base.AppendChangeAndCreateItems( "UDDT", vcTypes );
+                base.AppendChangeAndCreateItems( "DEFAULT", vcTypes );
+                base.AppendChangeAndCreateItems( "RULE", vcTypes );
             }
-            base.AppendChangeAndCreateItems( "FUNCTION", list );
-            return list;
+            base.AppendChangeAndCreateItems( "FUNCTION", vcTypes );
+            return vcTypes;
         }
         
         /// <summary>

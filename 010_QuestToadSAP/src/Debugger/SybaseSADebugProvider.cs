@@ -207,7 +207,7 @@ namespace Quest.Toad.SAP.Debugger
 
         protected override CallStack GetCurrenCallStackImplementation()
         {
-            List<CodeLocation> list = new List<CodeLocation>();
+            List<CodeLocation> locations = new List<CodeLocation>();
 
             // get the trl scheme
             TrlScheme scheme = connection.Scheme;
@@ -244,12 +244,12 @@ namespace Quest.Toad.SAP.Debugger
                         trl = scheme.ImplementTrl("FUNCTION", callInfo[0], callInfo[2], null, callInfo[1], connection);
                     }
 
-                    list.Add(new CodeLocation(trl, line));
+                    locations.Add(new CodeLocation(trl, line));
                 }
 
             }
 
-            return new CallStack(list.ToArray());
+            return new CallStack(locations.ToArray());
         }
 
         protected override int[] BreakableLinesImplementation(ITrl trl)
@@ -505,7 +505,7 @@ namespace Quest.Toad.SAP.Debugger
             if (param != null && param.Length > 0)
             {
                 // Add input parameters
-                CommaDelimitedStringCollection list = new CommaDelimitedStringCollection();
+                CommaDelimitedStringCollection assignments = new CommaDelimitedStringCollection();
 
                 foreach (IDataParameter parameter in param)
                 {
@@ -519,23 +519,23 @@ namespace Quest.Toad.SAP.Debugger
                                 value = scheme.Unquote(trl.Connection, parameter.Value.ToString(), false);
                             }
 
-                            list.Add(parameter.ParameterName + " = " + scheme.Quote(trl.Connection, value, false));
+                            assignments.Add(parameter.ParameterName + " = " + scheme.Quote(trl.Connection, value, false));
                         }
                         else
                         {
                             // Non-string values go in as their ToString text, and a null value
                             // leaves nothing after "=".
-                            list.Add(parameter.ParameterName + " = " + parameter.Value?.ToString());
+                            assignments.Add(parameter.ParameterName + " = " + parameter.Value?.ToString());
                         }
                     }
                     else
                     {
-                        list.Add(parameter.ParameterName + "= " + parameter.ParameterName + "_out output");
+                        assignments.Add(parameter.ParameterName + "= " + parameter.ParameterName + "_out output");
                     }
                 }
 
                 sql.Append(" ");
-                sql.Append(list.ToString());
+                sql.Append(assignments.ToString());
             }
 
             return sql.ToString();
@@ -1610,32 +1610,32 @@ namespace Quest.Toad.SAP.Debugger
         /// Reads four bytes at offset as a big-endian signed int; e.g. bytes 00 00 01 2C give 300.
         /// The caller must supply at least offset + 4 bytes or indexing throws.
         /// </summary>
-        private int ConvertToInt(byte[] paramArrayOfByte, int offset)
+        private int ConvertToInt(byte[] bytes, int offset)
         {
-            int num = paramArrayOfByte[offset] & 0xFF;
-            num <<= 8;
-            num |= paramArrayOfByte[offset + 1] & 0xFF;
-            num <<= 8;
-            num |= paramArrayOfByte[offset + 2] & 0xFF;
-            num <<= 8;
-            num |= paramArrayOfByte[offset + 3] & 0xFF;
-            return num;
+            int value = bytes[offset] & 0xFF;
+            value <<= 8;
+            value |= bytes[offset + 1] & 0xFF;
+            value <<= 8;
+            value |= bytes[offset + 2] & 0xFF;
+            value <<= 8;
+            value |= bytes[offset + 3] & 0xFF;
+            return value;
         }
 
         /// <summary>
-        /// Writes paramInt1 into four bytes at offset, most significant byte first, so ConvertToInt
+        /// Writes value into four bytes at offset, most significant byte first, so ConvertToInt
         /// reads it back unchanged; e.g. 300 becomes 00 00 01 2C. Negative values keep their
         /// two's-complement bytes.
         /// </summary>
-        private void ConvertFromInt(int paramInt1, byte[] paramArrayOfByte, int offset)
+        private void ConvertFromInt(int value, byte[] bytes, int offset)
         {
-            paramArrayOfByte[offset + 3] = (byte)(paramInt1 & 0xFF);
-            paramInt1 >>= 8;
-            paramArrayOfByte[offset + 2] = (byte)(paramInt1 & 0xFF);
-            paramInt1 >>= 8;
-            paramArrayOfByte[offset + 1] = (byte)(paramInt1 & 0xFF);
-            paramInt1 >>= 8;
-            paramArrayOfByte[offset + 0] = (byte)(paramInt1 & 0xFF);
+            bytes[offset + 3] = (byte)(value & 0xFF);
+            value >>= 8;
+            bytes[offset + 2] = (byte)(value & 0xFF);
+            value >>= 8;
+            bytes[offset + 1] = (byte)(value & 0xFF);
+            value >>= 8;
+            bytes[offset + 0] = (byte)(value & 0xFF);
         }
         #endregion
 

@@ -67,7 +67,7 @@ namespace Quest.Toad.SAP.Dov
 				var data = ( FastTable ) ( ( ( ShowListTrl ) Trl ).Data );
 				if ( data != null )
 					{
-					var result = new StringBuilder ();
+					var sqlText = new StringBuilder ();
 
 					foreach ( FastRow row in data.Rows )
 						{
@@ -80,7 +80,7 @@ namespace Quest.Toad.SAP.Dov
 
 							if ( number.Equals ( 10 ) )
 								{
-								result.Append ( row[ 1 ].ToString () );
+								sqlText.Append ( row[ 1 ].ToString () );
 								}
 							else if ( number.Equals ( 100 ) )
 								{
@@ -89,11 +89,11 @@ namespace Quest.Toad.SAP.Dov
 							}
 						}
 
-					if ( result.Length > 0 )
+					if ( sqlText.Length > 0 )
 						{
 						// The SQL is formatted only when at least one code 10 row was found, and
 						// only with the parser of the SybaseConnection.
-						_editorControl.Editor.Text = SqlFormatter.FormatText ( ( ( SybaseConnection ) Trl.Connection ).Parser , result.ToString () ).TrimEnd ();
+						_editorControl.Editor.Text = SqlFormatter.FormatText ( ( ( SybaseConnection ) Trl.Connection ).Parser , sqlText.ToString () ).TrimEnd ();
 						}
 					}
 				}

@@ -116,9 +116,7 @@ namespace Quest.Toad.SAP.ExplainPlan
             // Only properties that have been added are listed, in AllProperty order, as
             // "name=value; " pairs.
             var info = this.AllProperty.Where(property => fPropertyList.ContainsKey(property));
-            var text = info.Aggregate(string.Empty, (current, property) => current + string.Format("{0}={1}; ", property, fPropertyList[property]));
-
-            return text;
+            return info.Aggregate(string.Empty, (current, property) => current + string.Format("{0}={1}; ", property, fPropertyList[property]));
         }
 
         /// <summary>

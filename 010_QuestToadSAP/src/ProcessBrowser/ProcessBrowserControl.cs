@@ -317,13 +317,13 @@ namespace Quest.Toad.SAP.ProcessBrowser
 
 		protected virtual void Clear()
 		{
-			DataTable dataTable = (DataTable)this.resultGrid.DataSource;
-			if (dataTable != null)
+			DataTable processTable = (DataTable)this.resultGrid.DataSource;
+			if (processTable != null)
 			{
 				this.resultGridView.BeginUpdate();
 				try
 				{
-					dataTable.Clear();
+					processTable.Clear();
 				}
 				finally
 				{
@@ -340,29 +340,29 @@ namespace Quest.Toad.SAP.ProcessBrowser
             {
                 if (resultGrid.DataSource != null)
                 {
-                    DataTable dataTable = (DataTable)resultGrid.DataSource;
+                    DataTable processTable = (DataTable)resultGrid.DataSource;
                     // Merging into the bound table, instead of rebinding, keeps the grid's focus,
                     // sort and scroll position between refreshes; rows match on the Connection
                     // plus SPID key set in InternalExecute.
-                    dataTable.Merge(Data);
-                    foreach (DataRow dataRow in dataTable.Rows)
+                    processTable.Merge(Data);
+                    foreach (DataRow row in processTable.Rows)
                     {
                         // A row is deleted when it is absent from the new snapshot; if the
                         // snapshot has no key, Find cannot be used, so every row is deleted and
                         // only the merged rows would survive this pass. Deleted rows are skipped
                         // so the loop does not touch them twice.
-                        if (dataRow.RowState != DataRowState.Deleted && (!Data.PrimaryKey.Any() || Data.Rows.Find(new object[]
+                        if (row.RowState != DataRowState.Deleted && (!Data.PrimaryKey.Any() || Data.Rows.Find(new object[]
                         {
-                dataRow["Connection"],
-                dataRow["SPID"]
+                row["Connection"],
+                row["SPID"]
                         }) == null))
                         {
-                            dataRow.Delete();
+                            row.Delete();
                         }
                     }
                     // AcceptChanges removes the rows marked deleted above and clears row states,
                     // so the next merge starts from an unchanged table.
-                    dataTable.AcceptChanges();
+                    processTable.AcceptChanges();
                 }
                 else
                 {
@@ -508,7 +508,7 @@ namespace Quest.Toad.SAP.ProcessBrowser
 
         private void InternalExecute()
         {
-            DataTable dataTable = new DataTable();
+            DataTable processTable = new DataTable();
             DataTable lockTable = new DataTable();
             List<string> visitedNames = new List<string>();
             foreach (KeyValuePair<SybaseConnection, IDbConnection> keyValuePair in _monitorConnections)
@@ -532,23 +532,23 @@ namespace Quest.Toad.SAP.ProcessBrowser
                         // quotes doubled, so a name such as O'Brien yields 'O''Brien' and cannot
                         // end the string early.
                         dbCommand.CommandText = CommandText(keyValuePair.Key).Replace("{connectionname}", "'" + (keyValuePair.Key.Name ?? string.Empty).Replace("'", "''") + "'");
-                        IDataReader dataReader = dbCommand.ExecuteReader();
-                        dataTable.BeginLoadData();
+                        IDataReader processReader = dbCommand.ExecuteReader();
+                        processTable.BeginLoadData();
                         try
                         {
-                            dataTable.Load(dataReader);
+                            processTable.Load(processReader);
                             // The Connection column is widened because its length is inferred from
                             // the first literal loaded, and a longer connection name from a later
                             // server would not fit.
-                            dataTable.Columns[0].MaxLength = 250;
+                            processTable.Columns[0].MaxLength = 250;
                         }
                         finally
                         {
                             // Constraints from the reader's schema are dropped so that rows from
                             // several servers, which can share an SPID, load into one table
                             // without a uniqueness failure.
-                            dataTable.Constraints.Clear();
-                            dataTable.EndLoadData();
+                            processTable.Constraints.Clear();
+                            processTable.EndLoadData();
                         }
                     }
                     if (!string.IsNullOrEmpty(LockCommandText))
@@ -574,12 +574,12 @@ namespace Quest.Toad.SAP.ProcessBrowser
             // The key is set only after every server has loaded, so Connection plus SPID must be
             // unique across the whole snapshot; two connections with the same name are loaded once
             // only, which the name list above guarantees.
-            dataTable.PrimaryKey = new DataColumn[]
+            processTable.PrimaryKey = new DataColumn[]
             {
-                dataTable.Columns["Connection"],
-                dataTable.Columns["SPID"]
+                processTable.Columns["Connection"],
+                processTable.Columns["SPID"]
             };
-            Data = dataTable;
+            Data = processTable;
             LockData = lockTable;
             Execute();
         }
@@ -633,17 +633,17 @@ namespace Quest.Toad.SAP.ProcessBrowser
 
 		protected bool DatabaseVersionIsLower(string connectionName, string version)
 		{
-			bool result = false;
+			bool isLower = false;
 			foreach (KeyValuePair<SybaseConnection, IDbConnection> keyValuePair in this._monitorConnections)
 			{
 				SybaseConnection key = keyValuePair.Key;
 				if (key.Name.Equals(connectionName))
 				{
-					result = (key.Version < new DatabaseVersion(version));
+					isLower = (key.Version < new DatabaseVersion(version));
 					break;
 				}
 			}
-			return result;
+			return isLower;
 		}
 
 		protected override void Dispose(bool disposing)

@@ -423,9 +423,9 @@ namespace Quest.Toad.SAP.Trl
 					// TryParse leaves 0. With no segment at all, -1 is passed instead.
 					if (oParser.Extra != null && oParser.Extra.Length >= 1 && oParser.Extra[0] != null)
 					{
-						int num;
-						int.TryParse(oParser.Extra[0],out num);
-						return new GroupTrl(oParser.Schema, oParser.DatabaseObject, num, null, conn);
+						int groupId;
+						int.TryParse(oParser.Extra[0],out groupId);
+						return new GroupTrl(oParser.Schema, oParser.DatabaseObject, groupId, null, conn);
 					}
 
 					return new GroupTrl(oParser.Schema, oParser.DatabaseObject, -1, null, conn);
@@ -648,14 +648,14 @@ namespace Quest.Toad.SAP.Trl
 				{
 					reservedWords = new List<string>();
 
-					foreach (string str in EditorLanguages.GetLexicalPatterns(conn, "ReservedWordToken"))
-						reservedWords.Add(str);
+					foreach (string pattern in EditorLanguages.GetLexicalPatterns(conn, "ReservedWordToken"))
+						reservedWords.Add(pattern);
 
-					foreach (string str in EditorLanguages.GetLexicalPatterns(conn, "OperatorToken"))
-						reservedWords.Add(str);
+					foreach (string pattern in EditorLanguages.GetLexicalPatterns(conn, "OperatorToken"))
+						reservedWords.Add(pattern);
 
-					foreach (string str in EditorLanguages.GetLexicalPatterns(conn, "FunctionToken"))
-						reservedWords.Add(str);
+					foreach (string pattern in EditorLanguages.GetLexicalPatterns(conn, "FunctionToken"))
+						reservedWords.Add(pattern);
 
 					reservedWords.Sort(StringComparer.InvariantCultureIgnoreCase); // to enable usage of BinarySearch, see below
 

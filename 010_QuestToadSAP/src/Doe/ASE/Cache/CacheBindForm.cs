@@ -76,17 +76,17 @@ namespace Quest.Toad.SAP.Doe.ASE.Cache
                     sql = string.Format(versionSql, databaseName, Trl.Name);
                 }
 
-                FastTable text = new FastTable();
-                Connection.Adapter(sql).Fill(text);
+                FastTable boundCaches = new FastTable();
+                Connection.Adapter(sql).Fill(boundCaches);
 
-                // table is always null here, so it becomes a copy of the schema of text, and the
+                // table is always null here, so it becomes a copy of the schema of boundCaches, and the
                 // rows are then added to it.
                 if (table == null)
                 {
-                    table = text.Clone();
+                    table = boundCaches.Clone();
                 }
 
-                foreach (FastRow row in text.Rows)
+                foreach (FastRow row in boundCaches.Rows)
                 {
                     table.AddRow(row.ItemArray);
                 }

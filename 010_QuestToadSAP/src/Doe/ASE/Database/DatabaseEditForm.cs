@@ -106,8 +106,8 @@ namespace Quest.Toad.SAP.Doe.ASE.Database
 		    // without regard to case.
 		    if (IsCreate)
 		    {
-			    DatabaseListTrl list = new DatabaseListTrl(Connection);
-			    foreach (ITrl trl in list.GetTrls())
+			    DatabaseListTrl databases = new DatabaseListTrl(Connection);
+			    foreach (ITrl trl in databases.GetTrls())
 			    {
 				    if (trl.Name.Equals("model", StringComparison.InvariantCultureIgnoreCase))
 				    {
@@ -333,39 +333,39 @@ namespace Quest.Toad.SAP.Doe.ASE.Database
 			
 			sql.AppendLine(encryptSql.ToString());
 
-			AseSqlBuilder sql2 = new AseSqlBuilder(Connection){Batch = true};
+			AseSqlBuilder optionsSql = new AseSqlBuilder(Connection){Batch = true};
 			// Each option follows the same rule: in alter mode it is scripted only when it differs
 			// from the snapshot taken at load, and in create modes only when it is true, since a
 			// new database starts with the option off.
 			if (!_dbOptions.AbortOnTransactionLogFull.Equals(_originalOptions.AbortOnTransactionLogFull) && IsAlter
 				|| (_dbOptions.AbortOnTransactionLogFull && (IsCreate || IsCreateLike)))
 			{
-				sql2.SetDbOption(databaseEdit.Text, "abort tran on log full", _dbOptions.AbortOnTransactionLogFull.ToString());
+				optionsSql.SetDbOption(databaseEdit.Text, "abort tran on log full", _dbOptions.AbortOnTransactionLogFull.ToString());
 			}
 			if (!_dbOptions.AllowNullsByDefault.Equals(_originalOptions.AllowNullsByDefault) && IsAlter
 				|| (_dbOptions.AllowNullsByDefault && (IsCreate || IsCreateLike)))
 			{
-				sql2.SetDbOption(databaseEdit.Text, "allow nulls by default", _dbOptions.AllowNullsByDefault.ToString());
+				optionsSql.SetDbOption(databaseEdit.Text, "allow nulls by default", _dbOptions.AllowNullsByDefault.ToString());
 			}
 			if (!_dbOptions.AsyncLogService.Equals(_originalOptions.AsyncLogService) && IsAlter
 				|| (_dbOptions.AsyncLogService && (IsCreate || IsCreateLike)))
 			{
-				sql2.SetDbOption(databaseEdit.Text, "async log service", _dbOptions.AsyncLogService.ToString());
+				optionsSql.SetDbOption(databaseEdit.Text, "async log service", _dbOptions.AsyncLogService.ToString());
 			}
 			if (!_dbOptions.AutoIdentity.Equals(_originalOptions.AutoIdentity) && IsAlter
 				|| (_dbOptions.AutoIdentity && (IsCreate || IsCreateLike)))
 			{
-				sql2.SetDbOption(databaseEdit.Text, "auto identity", _dbOptions.AutoIdentity.ToString());
+				optionsSql.SetDbOption(databaseEdit.Text, "auto identity", _dbOptions.AutoIdentity.ToString());
 			}
 			if (!_dbOptions.DBOUseOnly.Equals(_originalOptions.DBOUseOnly) && IsAlter
 				|| (_dbOptions.DBOUseOnly && (IsCreate || IsCreateLike)))
 			{
-				sql2.SetDbOption(databaseEdit.Text, "dbo use only", _dbOptions.DBOUseOnly.ToString());
+				optionsSql.SetDbOption(databaseEdit.Text, "dbo use only", _dbOptions.DBOUseOnly.ToString());
 			}
 			if (!_dbOptions.DDLInTransaction.Equals(_originalOptions.DDLInTransaction) && IsAlter
 				|| (_dbOptions.DDLInTransaction && (IsCreate || IsCreateLike)))
 			{
-				sql2.SetDbOption(databaseEdit.Text, "ddl in tran", _dbOptions.DDLInTransaction.ToString());
+				optionsSql.SetDbOption(databaseEdit.Text, "ddl in tran", _dbOptions.DDLInTransaction.ToString());
 			}
 			// Delayed commit is scripted only on servers from 15.0.0.
 			if ((!_dbOptions.DelayedCommit.Equals(_originalOptions.DelayedCommit)
@@ -374,27 +374,27 @@ namespace Quest.Toad.SAP.Doe.ASE.Database
 					&& (IsCreate || IsCreateLike)
 					&& Connection.Version >= new DatabaseVersion(15, 0, 0)))
 			{
-				sql2.SetDbOption(databaseEdit.Text, "delayed commit", _dbOptions.DelayedCommit.ToString());
+				optionsSql.SetDbOption(databaseEdit.Text, "delayed commit", _dbOptions.DelayedCommit.ToString());
 			}
 			if (!_dbOptions.IdentityInNonUniqueIndex.Equals(_originalOptions.IdentityInNonUniqueIndex) && IsAlter
 				|| (_dbOptions.IdentityInNonUniqueIndex && (IsCreate || IsCreateLike)))
 			{
-				sql2.SetDbOption(databaseEdit.Text, "identity in nonunique index", _dbOptions.IdentityInNonUniqueIndex.ToString());
+				optionsSql.SetDbOption(databaseEdit.Text, "identity in nonunique index", _dbOptions.IdentityInNonUniqueIndex.ToString());
 			}
 			if (!_dbOptions.NoCheckpointOnRecovery.Equals(_originalOptions.NoCheckpointOnRecovery) && IsAlter
 				|| (_dbOptions.NoCheckpointOnRecovery && (IsCreate || IsCreateLike)))
 			{
-				sql2.SetDbOption(databaseEdit.Text, "no chkpt on recovery", _dbOptions.NoCheckpointOnRecovery.ToString());
+				optionsSql.SetDbOption(databaseEdit.Text, "no chkpt on recovery", _dbOptions.NoCheckpointOnRecovery.ToString());
 			}
 			if (!_dbOptions.NoFreeSpaceAcctg.Equals(_originalOptions.NoFreeSpaceAcctg) && IsAlter
 				|| (_dbOptions.NoFreeSpaceAcctg && (IsCreate || IsCreateLike)))
 			{
-				sql2.SetDbOption(databaseEdit.Text, "no free space acctg", _dbOptions.NoFreeSpaceAcctg.ToString());
+				optionsSql.SetDbOption(databaseEdit.Text, "no free space acctg", _dbOptions.NoFreeSpaceAcctg.ToString());
 			}
 			if (!_dbOptions.ReadOnly.Equals(_originalOptions.ReadOnly) && IsAlter
 				|| (_dbOptions.ReadOnly && (IsCreate || IsCreateLike)))
 			{
-				sql2.SetDbOption(databaseEdit.Text, "read only", _dbOptions.ReadOnly.ToString());
+				optionsSql.SetDbOption(databaseEdit.Text, "read only", _dbOptions.ReadOnly.ToString());
 			}
 
 			// Scratch database is scripted only on servers from 12.5.4.
@@ -404,48 +404,48 @@ namespace Quest.Toad.SAP.Doe.ASE.Database
 					&& (IsCreate || IsCreateLike)
 					&& Connection.Version >= new DatabaseVersion(12, 5, 4)))
 			{
-				sql2.SetDbOption(databaseEdit.Text, "scratch database", _dbOptions.ScratchDatabase.ToString());
+				optionsSql.SetDbOption(databaseEdit.Text, "scratch database", _dbOptions.ScratchDatabase.ToString());
 			}
 
 			if (!_dbOptions.SelectIntoBulkCopy.Equals(_originalOptions.SelectIntoBulkCopy) && IsAlter
 				|| (_dbOptions.SelectIntoBulkCopy && (IsCreate || IsCreateLike)))
 			{
-				sql2.SetDbOption(databaseEdit.Text, "select into/bulkcopy/pllsort", _dbOptions.SelectIntoBulkCopy.ToString());
+				optionsSql.SetDbOption(databaseEdit.Text, "select into/bulkcopy/pllsort", _dbOptions.SelectIntoBulkCopy.ToString());
 			}
 			if (!_dbOptions.SingleUser.Equals(_originalOptions.SingleUser) && IsAlter
 				|| (_dbOptions.SingleUser && (IsCreate || IsCreateLike)))
 			{
-				sql2.SetDbOption(databaseEdit.Text, "single user", _dbOptions.SingleUser.ToString());
+				optionsSql.SetDbOption(databaseEdit.Text, "single user", _dbOptions.SingleUser.ToString());
 			}
 			if (!_dbOptions.TruncateLogOnCheckpoint.Equals(_originalOptions.TruncateLogOnCheckpoint) && IsAlter
 				|| (_dbOptions.TruncateLogOnCheckpoint && (IsCreate || IsCreateLike)))
 			{
-				sql2.SetDbOption(databaseEdit.Text, "trunc log on chkpt", _dbOptions.TruncateLogOnCheckpoint.ToString());
+				optionsSql.SetDbOption(databaseEdit.Text, "trunc log on chkpt", _dbOptions.TruncateLogOnCheckpoint.ToString());
 			}
 			if (!_dbOptions.UniqueAutoIdentityIndex.Equals(_originalOptions.UniqueAutoIdentityIndex) && IsAlter
 				|| (_dbOptions.UniqueAutoIdentityIndex && (IsCreate || IsCreateLike)))
 			{
-				sql2.SetDbOption(databaseEdit.Text, "unique auto_identity index", _dbOptions.UniqueAutoIdentityIndex.ToString());
+				optionsSql.SetDbOption(databaseEdit.Text, "unique auto_identity index", _dbOptions.UniqueAutoIdentityIndex.ToString());
 			}
 
 			// Option changes on servers before 15.0.0 get a trailing checkpoint: up to 12.5.0 a
 			// bare checkpoint, and from 12.5.0 up to 15.0.0 a checkpoint naming the database.
 			// 15.0.0 and later add none.
-			if (Connection.Version <= new DatabaseVersion(12, 5, 0) && !string.IsNullOrEmpty(sql2.ToString()))
+			if (Connection.Version <= new DatabaseVersion(12, 5, 0) && !string.IsNullOrEmpty(optionsSql.ToString()))
 			{
-				sql2.AppendLine(string.Format("checkpoint"))
+				optionsSql.AppendLine(string.Format("checkpoint"))
 					.AppendLine(Connection.BatchTerminator);
 			}
-			else if (Connection.Version < new DatabaseVersion(15, 0, 0) && !string.IsNullOrEmpty(sql2.ToString()))
+			else if (Connection.Version < new DatabaseVersion(15, 0, 0) && !string.IsNullOrEmpty(optionsSql.ToString()))
 			{
-				sql2.AppendLine(string.Format("checkpoint {0}", databaseEdit.Text))
+				optionsSql.AppendLine(string.Format("checkpoint {0}", databaseEdit.Text))
 					.AppendLine(Connection.BatchTerminator);
 			}
 
-			sql.AppendLine(sql2.ToString());
+			sql.AppendLine(optionsSql.ToString());
 			// In alter mode, no option changes, no added devices and no encryption statement mean
 			// nothing to run, so only a notice is shown in place of the script.
-			if (IsAlter && string.IsNullOrEmpty(sql2.ToString()) && _deviceConfigs.Count == 0 && encryptSql.Length <= 0)
+			if (IsAlter && string.IsNullOrEmpty(optionsSql.ToString()) && _deviceConfigs.Count == 0 && encryptSql.Length <= 0)
 			{
 				notificationInfo.Append(Global.GetString("-- No changes detected."));
 			}

@@ -69,12 +69,12 @@ namespace Quest.Toad.SAP.Doe.ASE.EncryptionKey
       CurrentUserTrl currentUser = new CurrentUserTrl(this.Trl.Parser.Schema, this.Connection);
       // Assumes the current-user query returns at least one row with a "username" column; an empty
       // result throws here.
-      string str = ((currentUser.Data as FastTable).Rows[0]["username"]).ToString();
+      string currentUserName = ((currentUser.Data as FastTable).Rows[0]["username"]).ToString();
       // Preselects the connected user as owner; if no list entry matches, the selection stays as
       // it was.
       for (int index = 0; index < this.cbOwner.Properties.Items.Count; ++index)
       {
-        if ((((DevExpress.XtraEditors.Controls.ImageComboBoxItem)this.cbOwner.Properties.Items[index]).Value as UserTrl).Name == str)
+        if ((((DevExpress.XtraEditors.Controls.ImageComboBoxItem)this.cbOwner.Properties.Items[index]).Value as UserTrl).Name == currentUserName)
         {
           this.cbOwner.SelectedIndex = index;
           break;
@@ -91,31 +91,31 @@ namespace Quest.Toad.SAP.Doe.ASE.EncryptionKey
 
     public override ScriptInfo GetScript()
     {
-      ScriptInfo script1 = new ScriptInfo();
-      this.CheckForErrors(script1);
+      ScriptInfo script = new ScriptInfo();
+      this.CheckForErrors(script);
       NotificationInfo notificationInfo = new NotificationInfo(ObjectActivity.Create, this.Trl);
       // Any validation error stops script generation; the notification carries only the error hint
       // lines and no SQL.
-      if (script1.Errors.Count > 0)
+      if (script.Errors.Count > 0)
       {
         notificationInfo.Append(Global.GetString("-- Errors encountered generating script"));
         notificationInfo.Append("\n");
         notificationInfo.Append(Global.GetString("-- Select items in the error list to the left"));
-        ((List<NotificationInfo>) script1.NotificationInfo).Add(notificationInfo);
-        return script1;
+        script.NotificationInfo.Add(notificationInfo);
+        return script;
       }
-      string str = this.tePassword.Text;
+      string enteredPassword = this.tePassword.Text;
       // A null password makes the builder use the system password rather than the text typed in
       // the field.
       if (this.ceSystemPassword.Checked)
-        str = (string) null;
+        enteredPassword = (string) null;
       AseSqlBuilder aseSqlBuilder = new AseSqlBuilder(this.Connection);
       aseSqlBuilder.Batch = true;
-      int num = this.ceDefault.Checked ? 1 : 0;
+      int asDefault = this.ceDefault.Checked ? 1 : 0;
       string name = this.teName.Text;
-      string text = this.cbOwner.Text;
+      string owner = this.cbOwner.Text;
       object editValue1 = this.rgKeyLength.EditValue;
-      string password = str;
+      string password = enteredPassword;
       object editValue2 = this.rgInitVector.EditValue;
       object editValue3 = this.rgPad.EditValue;
       // Radio group edit values are cast straight to string, so the item values set in the
@@ -123,10 +123,10 @@ namespace Quest.Toad.SAP.Doe.ASE.EncryptionKey
       string keyLength = (string) editValue1;
       string initVector = (string) editValue2;
       string pad = (string) editValue3;
-      aseSqlBuilder.Use(this.Trl.Parser.Schema).CreateEncryptionKey(num != 0, name, text, keyLength, password, initVector, pad);
+      aseSqlBuilder.Use(this.Trl.Parser.Schema).CreateEncryptionKey(asDefault != 0, name, owner, keyLength, password, initVector, pad);
       notificationInfo.Append(((object) aseSqlBuilder).ToString());
-      ((List<NotificationInfo>) script1.NotificationInfo).Add(notificationInfo);
-      return script1;
+      script.NotificationInfo.Add(notificationInfo);
+      return script;
     }
 
     /// <summary>

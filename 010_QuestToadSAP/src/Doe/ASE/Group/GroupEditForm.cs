@@ -52,8 +52,8 @@ namespace Quest.Toad.SAP.Doe.ASE.Group
 		{
 			if (string.IsNullOrEmpty(((Control)groupEdit).Text))
 			{
-				ScriptError value = new ScriptError(Global.GetString("Missing Group Name"), Global.GetString("You need to enter a group name"), doeGeneral, (Control)groupEdit, null);
-				script.Errors.Add(value);
+				ScriptError error = new ScriptError(Global.GetString("Missing Group Name"), Global.GetString("You need to enter a group name"), doeGeneral, (Control)groupEdit, null);
+				script.Errors.Add(error);
 			}
 		}
 
@@ -63,8 +63,8 @@ namespace Quest.Toad.SAP.Doe.ASE.Group
 			{
 				((Control)groupEdit).Text = Trl.Name;
 				((Control)groupEdit).Enabled = false;
-				FastTable fastTable = ((SybaseShowTrl)GroupMembersTab.CreateTrl((GroupTrl)(object)Trl, base.Connection)).FastTable;
-				foreach (FastRow row in fastTable.Rows)
+				FastTable members = ((SybaseShowTrl)GroupMembersTab.CreateTrl((GroupTrl)(object)Trl, base.Connection)).FastTable;
+				foreach (FastRow row in members.Rows)
 				{
 					_currentMembers.Add(((object)row[0]).ToString());
 				}
@@ -73,27 +73,27 @@ namespace Quest.Toad.SAP.Doe.ASE.Group
 			{
 				((Control)groupEdit).Enabled = true;
 			}
-			FastTable fastTable2 = new FastTable();
-			fastTable2.Columns.Add("", typeof(bool));
+			FastTable users = new FastTable();
+			users.Columns.Add("", typeof(bool));
 			// The checkbox column is added with an empty name and then renamed to "select".
-			fastTable2.Columns[0].ColumnName = "select";
-			fastTable2.Columns.Add("Name", typeof(string));
-			fastTable2.Columns.Add("Type", typeof(string));
+			users.Columns[0].ColumnName = "select";
+			users.Columns.Add("Name", typeof(string));
+			users.Columns.Add("Type", typeof(string));
 			UserListTrl userListTrl = new UserListTrl(Trl.Parser.Schema, Trl.Connection);
-			foreach (ITrl trls in userListTrl.GetTrls())
+			foreach (ITrl userTrl in userListTrl.GetTrls())
 			{
 				// Ticks are preset only when altering a group that already has members; otherwise
 				// every user starts unticked.
 				if (IsAlter && _currentMembers.Count > 0)
 				{
-					fastTable2.AddRowAccepted(_currentMembers.Contains(trls.Name), trls.Name, Global.GetString("User"));
+					users.AddRowAccepted(_currentMembers.Contains(userTrl.Name), userTrl.Name, Global.GetString("User"));
 				}
 				else
 				{
-					fastTable2.AddRowAccepted(false, trls.Name, Global.GetString("User"));
+					users.AddRowAccepted(false, userTrl.Name, Global.GetString("User"));
 				}
 			}
-			userGrid.DataSource = fastTable2;
+			userGrid.DataSource = users;
 			userGrid.GridView.BestFitColumns();
 			userGrid.Editable = true;
 		}
@@ -132,13 +132,13 @@ namespace Quest.Toad.SAP.Doe.ASE.Group
 			if (IsCreate)
 			{
 				aseSqlBuilder.CreateGroup(((Control)groupEdit).Text);
-				FastTable obj = (FastTable)userGrid.DataSource;
-				foreach (FastRow row in obj.Rows)
+				FastTable users = (FastTable)userGrid.DataSource;
+				foreach (FastRow row in users.Rows)
 				{
 					// The checkbox value is read through its string form; a value that fails to
 					// parse counts as unticked.
-					bool.TryParse(((object)row[0]).ToString(), out bool result);
-					if (result)
+					bool.TryParse(((object)row[0]).ToString(), out bool ticked);
+					if (ticked)
 					{
 						aseSqlBuilder.ChangeGroup(((Control)groupEdit).Text, ((object)row[1]).ToString());
 					}
@@ -146,36 +146,36 @@ namespace Quest.Toad.SAP.Doe.ASE.Group
 			}
 			else if (IsAlter)
 			{
-				FastTable fastTable = (FastTable)userGrid.DataSource;
+				FastTable users = (FastTable)userGrid.DataSource;
 				// Membership changes are built in a separate builder so an empty result can be
 				// detected before the USE statement is prepended.
-				AseSqlBuilder aseSqlBuilder2 = new AseSqlBuilder(Trl.Connection);
-				aseSqlBuilder2.Batch = true;
-				foreach (FastRow row2 in fastTable.Rows)
+				AseSqlBuilder membershipBuilder = new AseSqlBuilder(Trl.Connection);
+				membershipBuilder.Batch = true;
+				foreach (FastRow row in users.Rows)
 				{
-					bool.TryParse(((object)row2[0]).ToString(), out bool result2);
+					bool.TryParse(((object)row[0]).ToString(), out bool ticked);
 					// Only ticked users not already in the group are moved in, so an alter script
 					// holds just the differences from the loaded membership.
-					if (result2 && !_currentMembers.Contains(((object)row2[1]).ToString()))
+					if (ticked && !_currentMembers.Contains(((object)row[1]).ToString()))
 					{
-						aseSqlBuilder2.ChangeGroup(((Control)groupEdit).Text, ((object)row2[1]).ToString());
+						membershipBuilder.ChangeGroup(((Control)groupEdit).Text, ((object)row[1]).ToString());
 					}
-					if (!result2 && _currentMembers.Contains(((object)row2[1]).ToString()))
+					if (!ticked && _currentMembers.Contains(((object)row[1]).ToString()))
 					{
 						// A member unticked in the grid is moved back to the "public" group rather
 						// than dropped, since a user always belongs to some group.
-						aseSqlBuilder2.ChangeGroup("public", ((object)row2[1]).ToString());
+						membershipBuilder.ChangeGroup("public", ((object)row[1]).ToString());
 					}
 				}
 				// If no ticks changed, the script reports "No changes detected" instead of
 				// emitting a bare USE batch.
-				if (string.IsNullOrEmpty(aseSqlBuilder2.ToString()))
+				if (string.IsNullOrEmpty(membershipBuilder.ToString()))
 				{
 					notificationInfo.Append(Global.GetString("-- No changes detected"));
 					scriptInfo.NotificationInfo.Add(notificationInfo);
 					return scriptInfo;
 				}
-				aseSqlBuilder.Append(aseSqlBuilder2.ToString());
+				aseSqlBuilder.Append(membershipBuilder.ToString());
 			}
 			notificationInfo.Append(aseSqlBuilder.ToString());
 			scriptInfo.NotificationInfo.Add(notificationInfo);

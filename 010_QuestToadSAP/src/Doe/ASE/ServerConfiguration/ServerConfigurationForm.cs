@@ -71,10 +71,10 @@ namespace Quest.Toad.SAP.Doe.ASE.ServerConfiguration
 			_configuration.Columns.Add("Description");
 			foreach (ITrl trl in trls)
 			{
-				ServerConfigurationData obj = SybaseTrlParser.JSONDeSerializeObject<ServerConfigurationData>(trl.Parser.Extra[1]);
+				ServerConfigurationData setting = SybaseTrlParser.JSONDeSerializeObject<ServerConfigurationData>(trl.Parser.Extra[1]);
 				// Pending Value starts as null, so GetScript treats a row as changed only once the
 				// user types a value.
-				_configuration.Rows.Add(obj.Category, trl.Name, obj.Value, obj.MinValue, obj.MaxValue, null, obj.RestartRequired, obj.ReadOnly, obj.Message);
+				_configuration.Rows.Add(setting.Category, trl.Name, setting.Value, setting.MinValue, setting.MaxValue, null, setting.RestartRequired, setting.ReadOnly, setting.Message);
 				// Accepting after each add keeps the loaded rows unmodified, so only user edits
 				// count as changes.
 				_configuration.AcceptChanges();

@@ -124,8 +124,8 @@ namespace Quest.Toad.SAP.Doe.ASE.Table
             {
                 if (dataType == null)
                 {
-                    DataTypeListTrl list = (DataTypeListTrl)DataTypeList;
-                    dataType = list.GetTrls()[0];
+                    DataTypeListTrl dataTypes = (DataTypeListTrl)DataTypeList;
+                    dataType = dataTypes.GetTrls()[0];
                 }
                 return dataType;
             }
@@ -177,13 +177,13 @@ namespace Quest.Toad.SAP.Doe.ASE.Table
             {
                 if (encryptionDatbase == null && trl.Connection.Provider is SybaseProvider)
                 {
-                    DatabaseListTrl list = (DatabaseListTrl)DatabaseList;
-                    if (list.GetTrlCount() > 0)
+                    DatabaseListTrl databases = (DatabaseListTrl)DatabaseList;
+                    if (databases.GetTrlCount() > 0)
                     {
-                        encryptionDatbase = list.GetTrls().Find(db => db.Name == trl.Parser.Schema);
+                        encryptionDatbase = databases.GetTrls().Find(db => db.Name == trl.Parser.Schema);
                         if (encryptionDatbase == null)
                         {
-                            encryptionDatbase = list.GetTrls()[0];
+                            encryptionDatbase = databases.GetTrls()[0];
                         }
                     }
                 }
@@ -656,9 +656,9 @@ namespace Quest.Toad.SAP.Doe.ASE.Table
             {
                 return false;
             }
-            ITrl list = DatabaseList;
+            ITrl databases = DatabaseList;
 
-            foreach (ITrl db in list.GetTrls())
+            foreach (ITrl db in databases.GetTrls())
             {
                 try
                 {

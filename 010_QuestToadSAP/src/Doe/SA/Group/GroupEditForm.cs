@@ -73,12 +73,12 @@ namespace Quest.Toad.SAP.Doe.SA.Group
         scriptInfo.NotificationInfo.Add(notificationInfo);
         return scriptInfo;
       }
-      string text = this.teName.Text;
+      string groupName = this.teName.Text;
       SASqlBuilder sqlBuilder = new SASqlBuilder(this.Connection);
       sqlBuilder.Batch = true;
       // The name is used as typed, untrimmed; the password may be empty, and the checkbox controls
       // whether a password change is forced.
-      sqlBuilder.CreateSAGroup(text, this.tePassword.Text, this.ceChangePassword.Checked);
+      sqlBuilder.CreateSAGroup(groupName, this.tePassword.Text, this.ceChangePassword.Checked);
       notificationInfo.Append(sqlBuilder.ToString());
       scriptInfo.NotificationInfo.Add(notificationInfo);
       return scriptInfo;

@@ -131,14 +131,14 @@ namespace Quest.Toad.SAP.Doe.SA.Procedure
 				if (Trl is ITrlSource)
 				{
 					string source = ((ITrlSource) Trl).Source;
-					foreach (IParserChunk item in ((SybaseConnection) Trl.Connection).Parser.Chunks(source))
+					foreach (IParserChunk chunk in ((SybaseConnection) Trl.Connection).Parser.Chunks(source))
 					{
-						if (item.ChunkType != ChunkTypes.CreateProc)
+						if (chunk.ChunkType != ChunkTypes.CreateProc)
 						{
 							continue;
 						}
 						_isAlter = true;
-						System.Xml.XmlDocument xmlDocument = item.ParseInfo(ParseInfoFlag.DefParseInfo);
+						System.Xml.XmlDocument xmlDocument = chunk.ParseInfo(ParseInfoFlag.DefParseInfo);
 						// The lowercase comment and recompile fields keep the values as loaded,
 						// apart from the editable properties.
 						recompile = Recompile = (xmlDocument.GetElementsByTagName("RECOMPILE").Count > 0);
@@ -150,20 +150,20 @@ namespace Quest.Toad.SAP.Doe.SA.Procedure
 						{
 							comment = (ProcedureComments = string.Empty);
 						}
-						foreach (System.Xml.XmlNode elementsByTagName in xmlDocument.GetElementsByTagName("PARAM_SPEC"))
+						foreach (System.Xml.XmlNode paramSpec in xmlDocument.GetElementsByTagName("PARAM_SPEC"))
 						{
 							ProcedureParameterProperties parameterProperties = new ProcedureParameterProperties(Trl);
-							if (elementsByTagName.Attributes["in"] != null)
+							if (paramSpec.Attributes["in"] != null)
 							{
-								parameterProperties.IsInput = elementsByTagName.Attributes["in"].Value == "true";
+								parameterProperties.IsInput = paramSpec.Attributes["in"].Value == "true";
 							}
 							else
 							{
 								parameterProperties.IsInput = false;
 							}
-							if (elementsByTagName.Attributes["out"] != null)
+							if (paramSpec.Attributes["out"] != null)
 							{
-								parameterProperties.IsOutput = elementsByTagName.Attributes["out"].Value == "true";
+								parameterProperties.IsOutput = paramSpec.Attributes["out"].Value == "true";
 							}
 							else
 							{
@@ -171,8 +171,8 @@ namespace Quest.Toad.SAP.Doe.SA.Procedure
 							}
 							// A PARAM_SPEC without a QNAME child throws here; that exception is
 							// not caught inside this method.
-							parameterProperties.ParameterName = elementsByTagName["QNAME"].Attributes["value"].Value;
-							System.Xml.XmlNode typeNode = elementsByTagName["TYPE"];
+							parameterProperties.ParameterName = paramSpec["QNAME"].Attributes["value"].Value;
+							System.Xml.XmlNode typeNode = paramSpec["TYPE"];
 							// Type names may come back quoted, so both "name" and name match; with
 							// no match DataType stays null.
 							parameterProperties.DataType =  (from x in parameterProperties.DataTypeList.GetTrls()
@@ -190,25 +190,25 @@ namespace Quest.Toad.SAP.Doe.SA.Procedure
 							{
 								parameterProperties.Precision = ((typeNode["SIZE"] != null) ? Convert.ToInt32(typeNode["SIZE"].Attributes["value"].Value) : 0);
 							}
-							if (elementsByTagName.SelectSingleNode("DEFAULT/LITERAL") != null)
+							if (paramSpec.SelectSingleNode("DEFAULT/LITERAL") != null)
 							{
-								parameterProperties.DefaultValue = elementsByTagName.SelectSingleNode("DEFAULT/LITERAL").Attributes["value"].Value;
+								parameterProperties.DefaultValue = paramSpec.SelectSingleNode("DEFAULT/LITERAL").Attributes["value"].Value;
 							}
 							Parameters.Add(parameterProperties);
 						}
 						// -1 is the parse failure marker; it stays -1 when no AS, BEGIN or
 						// internal token is found, or when anything throws.
-						int num = -1;
+						int bodyOffset = -1;
 						try
 						{
-							foreach (System.Xml.XmlNode item2 in xmlDocument.SelectNodes("/PARSEINFO/CHUNK/CREATE/PROCEDURE_BODY/TOKEN"))
+							foreach (System.Xml.XmlNode token in xmlDocument.SelectNodes("/PARSEINFO/CHUNK/CREATE/PROCEDURE_BODY/TOKEN"))
 							{
-								if (item2.Attributes["value"] != null && item2.Attributes["value"].Value.ToUpper() == "AS")
+								if (token.Attributes["value"] != null && token.Attributes["value"].Value.ToUpper() == "AS")
 								{
-									int.TryParse(item2.Attributes["offset"].Value, out num);
+									int.TryParse(token.Attributes["offset"].Value, out bodyOffset);
 									// Offset plus 2 skips the AS keyword itself. Finding AS marks
 									// the body as Transact-SQL.
-									Body = source.Substring(Convert.ToInt32(num) + 2).Trim();
+									Body = source.Substring(Convert.ToInt32(bodyOffset) + 2).Trim();
 									OriginalDialect = (Dialect = DialectEnum.TSQL);
 									break;
 								}
@@ -217,13 +217,13 @@ namespace Quest.Toad.SAP.Doe.SA.Procedure
 							// translate makes the keyword match case-insensitive.
 							if (string.IsNullOrEmpty(Body) && xmlDocument.SelectSingleNode("/PARSEINFO/CHUNK/CREATE/PROCEDURE_BODY/BLOCK/TOKEN[translate(@value,'ABCDEFGHIJKLMNOPQRSTUVWXYZ','abcdefghijklmnopqrstuvwxyz')='begin']") != null)
 							{
-								int.TryParse(xmlDocument.SelectSingleNode("/PARSEINFO/CHUNK/CREATE/PROCEDURE_BODY/BLOCK/TOKEN[translate(@value,'ABCDEFGHIJKLMNOPQRSTUVWXYZ','abcdefghijklmnopqrstuvwxyz')='begin']").Attributes["offset"].Value, out num);
-								Body = source.Substring(Convert.ToInt32(num)).Trim();
+								int.TryParse(xmlDocument.SelectSingleNode("/PARSEINFO/CHUNK/CREATE/PROCEDURE_BODY/BLOCK/TOKEN[translate(@value,'ABCDEFGHIJKLMNOPQRSTUVWXYZ','abcdefghijklmnopqrstuvwxyz')='begin']").Attributes["offset"].Value, out bodyOffset);
+								Body = source.Substring(Convert.ToInt32(bodyOffset)).Trim();
 							}
 							else if (xmlDocument.SelectSingleNode("PARSEINFO/CHUNK/TOKEN[@value='internal']") != null)
 							{
-								int.TryParse(xmlDocument.SelectSingleNode("PARSEINFO/CHUNK/TOKEN[@value='internal']").Attributes["offset"].Value, out num);
-								Body = source.Substring(Convert.ToInt32(num)).Trim();
+								int.TryParse(xmlDocument.SelectSingleNode("PARSEINFO/CHUNK/TOKEN[@value='internal']").Attributes["offset"].Value, out bodyOffset);
+								Body = source.Substring(Convert.ToInt32(bodyOffset)).Trim();
 							}
 							// For Watcom SQL the outer begin/end pair is removed, so only the
 							// inner statements are edited.
@@ -242,11 +242,11 @@ namespace Quest.Toad.SAP.Doe.SA.Procedure
 						}
 						catch
 						{
-							num = -1;
+							bodyOffset = -1;
 						}
 						// On failure the whole source is kept under a warning line, so no text is
 						// lost.
-						if (num == -1)
+						if (bodyOffset == -1)
 						{
 							Body = "--- !!!THERE WAS A PROBLEM WITH PARSING BODY!!! \r\n" + source;
 						}

@@ -117,8 +117,8 @@ namespace Quest.Toad.SAP.Doe.SA.Table
                 // list becomes the type. This throws if the list is empty.
                 if (dataType != null) return dataType;
                 var trl = (DataTypeListTrl)DataTypeList;
-                var list = trl.GetTrls();
-                dataType = list[0];
+                var dataTypes = trl.GetTrls();
+                dataType = dataTypes[0];
                 return dataType;
             }
             set

@@ -56,8 +56,7 @@ namespace Quest.Toad.SAP.Trl.ASE.AbstractPlan
                 group = row[2].ToString();
             }
 
-            var trl = new AbstractPlanTrl(this._database, id, owner, group, null, this.Connection);
-            return trl;
+            return new AbstractPlanTrl(this._database, id, owner, group, null, this.Connection);
         }
 
         public static void Init()
@@ -140,12 +139,10 @@ namespace Quest.Toad.SAP.Trl.ASE.AbstractPlan
             get
             {
                 // Column "1" is the owner column, off by default.
-                var list = new System.Collections.Generic.List<TrlExtraColumn>
+                return new System.Collections.Generic.List<TrlExtraColumn>
                            {
                                new SimpleExtraColumn(Global.GetString("Owner"), "1", false)
                            };
-
-                return list;
             }
         }
 

@@ -57,7 +57,7 @@ namespace Quest.Toad.SAP.Trl.ASE.BindObject
         protected override ITrl CreateTrl(FastRow row)
         {
             string name = string.Empty;
-            string text = string.Empty;
+            string type = string.Empty;
             string scope = string.Empty;
             if(row["name"] != null)
             {
@@ -65,18 +65,17 @@ namespace Quest.Toad.SAP.Trl.ASE.BindObject
             }
             if(row["type"] != null)
             {
-                text = row["type"].ToString();
+                type = row["type"].ToString();
             }
             if(row["scope"] != null)
             {
                 scope = row["scope"].ToString();
             }
             BindObjectData bindObjectData = new BindObjectData();
-            bindObjectData.Type = text;
+            bindObjectData.Type = type;
             bindObjectData.Scope = scope;
             bindObjectData.ExecutionClassName = this._executionClassName;
-            BindObjectTrl bindObjectTrl = new BindObjectTrl(Connection, name, bindObjectData);
-            return bindObjectTrl;
+            return new BindObjectTrl(Connection, name, bindObjectData);
         }
         /// <summary>
         /// One union lists logins ('lg'), procedures ('pr') and client applications ('ap'). All are

@@ -236,7 +236,7 @@ namespace Quest.Toad.SAP.Trl.ASE.Function
           if (_returnDataType != null) return _returnDataType;
 
           DataTypeListTrl datatypeListTrl = new DataTypeListTrl(Parser.Schema, Connection, InitSql.ListDatatypes);
-          TrlCollection result = datatypeListTrl.GetTrls();
+          TrlCollection dataTypes = datatypeListTrl.GetTrls();
 
           string typeName = string.Empty;
           string scale = string.Empty;
@@ -269,7 +269,7 @@ namespace Quest.Toad.SAP.Trl.ASE.Function
 
           }
 
-          _returnDataType = (DataTypeTrl)result.Single(s => s.Name == typeName);
+          _returnDataType = (DataTypeTrl)dataTypes.Single(s => s.Name == typeName);
           int size = 0;
           int.TryParse(length, out size);
           // With no scale, size is a length, as in varchar(30); with a scale, size is the

@@ -168,7 +168,7 @@ namespace Quest.Toad.SAP.Trl.ASE.ServerConfiguration
             #endregion
 
             #region Initialize the resource object
-            ServerConfigurationData obj = new ServerConfigurationData
+            ServerConfigurationData configurationData = new ServerConfigurationData
 				{
 					
 					Category = _category,
@@ -187,9 +187,8 @@ namespace Quest.Toad.SAP.Trl.ASE.ServerConfiguration
 				};
 			#endregion
 			
-			// The name goes to the node separately; every other field travels inside obj.
-			ServerConfigurationTrl theTrl = new ServerConfigurationTrl( Connection, name, obj );
-            return theTrl;
+			// The name goes to the node separately; every other field travels inside configurationData.
+			return new ServerConfigurationTrl( Connection, name, configurationData );
 		}
 
 		public override string Description

@@ -351,8 +351,7 @@ namespace Quest.Toad.SAP.Trl.ASE.Table
                 arr.Add(tr);
             }
 
-            var toRet = (TrlRelation[])arr.ToArray(typeof(TrlRelation));
-            return toRet;
+            return (TrlRelation[])arr.ToArray(typeof(TrlRelation));
         }
 
         /// <summary>
@@ -391,8 +390,7 @@ namespace Quest.Toad.SAP.Trl.ASE.Table
                 arr.Add(tr);
             }
 
-            var toRet = (TrlRelation[])arr.ToArray(typeof(TrlRelation));
-            return toRet;
+            return (TrlRelation[])arr.ToArray(typeof(TrlRelation));
         }
 
         private static ArrayList ColumnRelations(TableTrl tableTrl, string columns)
@@ -746,9 +744,9 @@ namespace Quest.Toad.SAP.Trl.ASE.Table
                 return string.Empty;
             
             ITrl trl = PartitionInfoTab.CreateTablePartitionTrl(this, Connection);
-            FastTable fastTable = ((ShowTrl)trl).FastTable;
+            FastTable partitions = ((ShowTrl)trl).FastTable;
 
-            foreach (FastRow row in fastTable)
+            foreach (FastRow row in partitions)
             {
                 // Strips parentheses, quotes and the word VALUES from the stored condition so it
                 // can be split on commas and re-quoted by column type below; e.g. "VALUES <=
@@ -760,23 +758,23 @@ namespace Quest.Toad.SAP.Trl.ASE.Table
                 }
             }
 
-            FastTable table = fastTable;
+            FastTable table = partitions;
 
             string columnString = string.Empty;
 
-            var list = new List<FastRow>();
+            var keyRows = new List<FastRow>();
             ITrl trlPartitionKey = PartitionInfoTab.CreatePartitionKeyTrl(this, Connection);
             FastTable pKeyTable = ((ShowTrl)trlPartitionKey).FastTable;
             foreach (FastRow row in pKeyTable)
             {
-                list.Add(row);
+                keyRows.Add(row);
             }
 
-            string[] partitionKeys = new string[list.Count];
+            string[] partitionKeys = new string[keyRows.Count];
 
-            for (int i = 0; i < list.Count; i++)
+            for (int i = 0; i < keyRows.Count; i++)
             {
-                partitionKeys[i] = list[i]["column_name"].ToString();
+                partitionKeys[i] = keyRows[i]["column_name"].ToString();
             }
 
             if (partitionKeys != null && partitionKeys.Length != 0)
@@ -822,7 +820,7 @@ namespace Quest.Toad.SAP.Trl.ASE.Table
             }
             
             //Go through condition loop to build the row conditions for list and range
-            int i1 = 0;
+            int rowIndex = 0;
             int countRows = 0;
             foreach (FastRow row in table)
             {
@@ -890,7 +888,7 @@ namespace Quest.Toad.SAP.Trl.ASE.Table
 
                 // Partitions are separated by commas, and the last one closes the list opened by
                 // "partition by ...(".
-                if (i1 != table.Rows.Count - 1)
+                if (rowIndex != table.Rows.Count - 1)
                 {
                    partitionResult.AppendLine(",");
                 }
@@ -899,7 +897,7 @@ namespace Quest.Toad.SAP.Trl.ASE.Table
                     partitionResult.AppendLine(")");
                 }
 
-                i1++;
+                rowIndex++;
             }
 
             return partitionResult.ToString();

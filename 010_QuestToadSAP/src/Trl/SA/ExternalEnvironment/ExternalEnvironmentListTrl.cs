@@ -152,8 +152,7 @@ namespace Quest.Toad.SAP.Trl.SA.ExternalEnvironment
             get
             {
                 // No extra columns are offered.
-                var list = new List<TrlExtraColumn>();
-                return list;
+                return new List<TrlExtraColumn>();
             }
         }
     }

@@ -83,8 +83,7 @@ namespace Quest.Toad.SAP.Trl.SA.ExternalLogin
 
             // The user name becomes the node's name; server details travel as extra data, which
             // drop needs.
-            var trlExternalLogin = new ExternalLoginTrl(Connection, userName, extExternData);
-            return trlExternalLogin;
+            return new ExternalLoginTrl(Connection, userName, extExternData);
         }
 
         public static void Init()
@@ -95,13 +94,13 @@ namespace Quest.Toad.SAP.Trl.SA.ExternalLogin
             _externalLoginListTrl.Add(sql.ToString(), "IQ", "12.7.0");
             _externalLoginListTrl.Add(sql.ToString(), "SQLAnywhere", "9.0.0");
 
-            var sql1 = new StringBuilder();
+            var infoSql = new StringBuilder();
             // The info query matches the list query, filtered by user name and then server name in
             // that placeholder order.
-            sql1.Append("SELECT el.srvid,\r\n        ss.srvname,\r\n        ss.srvclass,\r\n        el.user_id,\r\n        su.user_name,\r\n        el.remote_login\r\n        FROM SYS.SYSEXTERNLOGIN el\r\n        JOIN SYS.SYSSERVER ss\r\n          ON ss.srvid = el.srvid\r\n        JOIN SYS.SYSUSER su\r\n          ON su.user_id = el.user_id\r\n        WHERE su.user_name = {{StringQuote(?)}} and ss.srvname = {{StringQuote(?)}}");
+            infoSql.Append("SELECT el.srvid,\r\n        ss.srvname,\r\n        ss.srvclass,\r\n        el.user_id,\r\n        su.user_name,\r\n        el.remote_login\r\n        FROM SYS.SYSEXTERNLOGIN el\r\n        JOIN SYS.SYSSERVER ss\r\n          ON ss.srvid = el.srvid\r\n        JOIN SYS.SYSUSER su\r\n          ON su.user_id = el.user_id\r\n        WHERE su.user_name = {{StringQuote(?)}} and ss.srvname = {{StringQuote(?)}}");
 
-            _externalLoginInfoTrl.Add(sql1.ToString(), "IQ", "12.7.0");
-            _externalLoginInfoTrl.Add(sql1.ToString(), "SQLAnywhere", "9.0.0");
+            _externalLoginInfoTrl.Add(infoSql.ToString(), "IQ", "12.7.0");
+            _externalLoginInfoTrl.Add(infoSql.ToString(), "SQLAnywhere", "9.0.0");
         }
 
         public bool InSchema
@@ -153,7 +152,7 @@ namespace Quest.Toad.SAP.Trl.SA.ExternalLogin
         {
             get
             {
-                var list = new List<TrlExtraColumn>
+                return new List<TrlExtraColumn>
                 {
                     new SimpleExtraColumn(Global.GetString("Server ID"), "0", false),
                     new SimpleExtraColumn(Global.GetString("Server Name"), "1", true),
@@ -161,7 +160,6 @@ namespace Quest.Toad.SAP.Trl.SA.ExternalLogin
                     new SimpleExtraColumn(Global.GetString("User ID"), "3", false),
                     new SimpleExtraColumn(Global.GetString("Remote Login"), "5", false),
                 };
-                return list;
             }
         }
 

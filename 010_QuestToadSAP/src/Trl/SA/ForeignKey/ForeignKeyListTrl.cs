@@ -63,8 +63,7 @@ namespace Quest.Toad.SAP.Trl.SA.ForeignKey
 
             // Row order is role, foreign creator, foreign table, and these are passed as key name,
             // table name and owner.
-            var trl = new ForeignKeyTrl(_database, role, primaryName, foreignName, null, Connection);
-            return trl;
+            return new ForeignKeyTrl(_database, role, primaryName, foreignName, null, Connection);
         }
 
         public static void Init()
@@ -146,11 +145,10 @@ namespace Quest.Toad.SAP.Trl.SA.ForeignKey
         {
             get
             {
-                var list = new List<TrlExtraColumn>
+                return new List<TrlExtraColumn>
                                {
                                    new SimpleExtraColumn(Global.GetString("Table"), "1", true)
                                };
-                return list;
             }
         }
     }

@@ -56,8 +56,7 @@ namespace Quest.Toad.SAP.Trl.SA.RemoteServer
 
         public override TrlCollection GetTrls()
         {
-            TrlCollection list = new TrlCollection();
-            return list;
+            return new TrlCollection();
         }
 
         /// <summary>

@@ -58,27 +58,27 @@ namespace Quest.Toad.SAP.Trl.SA.Tabs
 
             // The location path ends in "/FOREIGNKEYS" under the table, so this tab is keyed by
             // its owning object.
-            SybaseShowTrl list = new SybaseShowTrl(tableTrl.Location + "/FOREIGNKEYS", conn, CreateControl);
-            list.QueryDone += new EventHandler(trl_QueryDone);
-            list.Name = Global.GetString("Foreign Keys");
-            list.Sql = ForeignKeyListTrl.ListForeignKeys;
+            SybaseShowTrl showTrl = new SybaseShowTrl(tableTrl.Location + "/FOREIGNKEYS", conn, CreateControl);
+            showTrl.QueryDone += new EventHandler(trl_QueryDone);
+            showTrl.Name = Global.GetString("Foreign Keys");
+            showTrl.Sql = ForeignKeyListTrl.ListForeignKeys;
             // The order must match the query's parameters: table name first, then the first parser
             // extra.
-            list.Parameters = new Object[] { tableTrl.Name, tableTrl.Parser.Extra[0] };
-            return list;
+            showTrl.Parameters = new Object[] { tableTrl.Name, tableTrl.Parser.Extra[0] };
+            return showTrl;
 
         }
 
         public static ITrl CreateTrl(ForeignKeyTrl fkTrl, IConnection conn)
         {
 
-            SybaseShowTrl list = new SybaseShowTrl(fkTrl.Location + "/FOREIGNKEYS", conn, CreateControl);
-            list.QueryDone += new EventHandler(trl_QueryDone);
-            list.Name = Global.GetString("Foreign Keys");
-            list.Sql = ForeignKeyListTrl.ListForeignKey;
+            SybaseShowTrl showTrl = new SybaseShowTrl(fkTrl.Location + "/FOREIGNKEYS", conn, CreateControl);
+            showTrl.QueryDone += new EventHandler(trl_QueryDone);
+            showTrl.Name = Global.GetString("Foreign Keys");
+            showTrl.Sql = ForeignKeyListTrl.ListForeignKey;
             // This overload lists a single key, so only the key name is bound.
-            list.Parameters = new Object[] { fkTrl.Name };
-            return list;
+            showTrl.Parameters = new Object[] { fkTrl.Name };
+            return showTrl;
 
         }
         /// <summary>

@@ -40,14 +40,14 @@ namespace Quest.Toad.SAP.Trl.SA.Tabs
         public static ITrl CreateTrl(Function.FunctionTrl functionTrl, IConnection conn)
         {
 
-            SybaseShowTrl list = new SybaseShowTrl(functionTrl.Location + "/FUNCTIONINFO", conn, CreateControl);
-			list.QueryDone += new EventHandler(trl_QueryDone);
-			list.Name = Global.GetString("Properties");
-			list.Sql = InitSql.ProcedureInformationSql;
+            SybaseShowTrl showTrl = new SybaseShowTrl(functionTrl.Location + "/FUNCTIONINFO", conn, CreateControl);
+			showTrl.QueryDone += new EventHandler(trl_QueryDone);
+			showTrl.Name = Global.GetString("Properties");
+			showTrl.Sql = InitSql.ProcedureInformationSql;
 			// Only the name is bound, so functions with the same name under different owners are
 			// not told apart here.
-			list.Parameters = new object[] { functionTrl.Name };
-			return list;
+			showTrl.Parameters = new object[] { functionTrl.Name };
+			return showTrl;
 
 		}
 

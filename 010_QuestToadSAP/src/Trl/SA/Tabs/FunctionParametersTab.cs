@@ -32,14 +32,14 @@ namespace Quest.Toad.SAP.Trl.SA.Tabs
 
         public static ITrl CreateTrl(Function.FunctionTrl functionTrl, IConnection conn)
         {
-            SybaseShowTrl list = new SybaseShowTrl(functionTrl.Location + "/FUNCTIONPARAMETER", conn, CreateControl);
-            list.QueryDone +=new EventHandler(trl_QueryDone);
-            list.Name = Global.GetString("Function Parameters");
-            list.Sql = GlobalSql.SqlListFunctionParameters;
+            SybaseShowTrl showTrl = new SybaseShowTrl(functionTrl.Location + "/FUNCTIONPARAMETER", conn, CreateControl);
+            showTrl.QueryDone +=new EventHandler(trl_QueryDone);
+            showTrl.Name = Global.GetString("Function Parameters");
+            showTrl.Sql = GlobalSql.SqlListFunctionParameters;
             // The parameter order is the function name, then the first parser extra; it must
             // follow the SQL's placeholder order.
-            list.Parameters = new object[] { functionTrl.Name,functionTrl.Parser.Extra[0] };
-            return list;
+            showTrl.Parameters = new object[] { functionTrl.Name,functionTrl.Parser.Extra[0] };
+            return showTrl;
 
         }
 

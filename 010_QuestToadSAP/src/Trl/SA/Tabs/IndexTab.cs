@@ -29,14 +29,14 @@ namespace Quest.Toad.SAP.Trl.SA.Tabs
         public static ITrl CreateTrl(TableTrl tableTrl, IConnection conn)
         {
 
-            SybaseShowTrl list = new SybaseShowTrl(tableTrl.Location + "/INDEXES", conn, CreateControl);
-            list.QueryDone += new EventHandler(trl_QueryDone);
-            list.Name = Global.GetString("Indexes");
-            list.Sql = InitSql.ListIndexesForTableSA;
+            SybaseShowTrl showTrl = new SybaseShowTrl(tableTrl.Location + "/INDEXES", conn, CreateControl);
+            showTrl.QueryDone += new EventHandler(trl_QueryDone);
+            showTrl.Name = Global.GetString("Indexes");
+            showTrl.Sql = InitSql.ListIndexesForTableSA;
             // The table's Comment value is bound as the second parameter and must keep this
             // position for ListIndexesForTableSA.
-            list.Parameters = new Object[] { tableTrl.Name, tableTrl.Comment };
-            return list;
+            showTrl.Parameters = new Object[] { tableTrl.Name, tableTrl.Comment };
+            return showTrl;
 
         }
         static void trl_QueryDone(object sender, EventArgs e)

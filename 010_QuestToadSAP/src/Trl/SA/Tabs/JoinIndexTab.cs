@@ -19,13 +19,13 @@ namespace Quest.Toad.SAP.Trl.SA.Tabs
         public static ITrl CreateTrl(JoinIndexTrl pTrl, IConnection conn)
         {
 
-            SybaseShowTrl list = new SybaseShowTrl(pTrl.Location + "/JOININDEXINFO", conn, CreateControl);
-            list.QueryDone += new EventHandler(trl_QueryDone);
-            list.Name = Global.GetString("Join Index Information");
-            list.Sql = JoinIndexTrl.SqlIndexInfo;
+            SybaseShowTrl showTrl = new SybaseShowTrl(pTrl.Location + "/JOININDEXINFO", conn, CreateControl);
+            showTrl.QueryDone += new EventHandler(trl_QueryDone);
+            showTrl.Name = Global.GetString("Join Index Information");
+            showTrl.Sql = JoinIndexTrl.SqlIndexInfo;
             // Both tabs bind the name and then the owner from JoinIndexData, in that order.
-            list.Parameters = new Object[] { pTrl.Name, pTrl.JoinIndexData.Owner };
-            return list;
+            showTrl.Parameters = new Object[] { pTrl.Name, pTrl.JoinIndexData.Owner };
+            return showTrl;
 
         }
 
@@ -33,12 +33,12 @@ namespace Quest.Toad.SAP.Trl.SA.Tabs
         {
 
             // The columns tab uses a grid, not the property view, because it returns many rows.
-            SybaseShowTrl list = new SybaseShowTrl(pTrl.Location + "/JOININDEXCOLUMNS", conn, CreateBaseGridViewControl);
-            list.QueryDone += new EventHandler(trl_ColumnsQueryDone);
-            list.Name = Global.GetString("Columns");
-            list.Sql = JoinIndexTrl.SqlListJoinIndexColumns;
-            list.Parameters = new Object[] { pTrl.Name, pTrl.JoinIndexData.Owner };
-            return list;
+            SybaseShowTrl showTrl = new SybaseShowTrl(pTrl.Location + "/JOININDEXCOLUMNS", conn, CreateBaseGridViewControl);
+            showTrl.QueryDone += new EventHandler(trl_ColumnsQueryDone);
+            showTrl.Name = Global.GetString("Columns");
+            showTrl.Sql = JoinIndexTrl.SqlListJoinIndexColumns;
+            showTrl.Parameters = new Object[] { pTrl.Name, pTrl.JoinIndexData.Owner };
+            return showTrl;
 
         }
 

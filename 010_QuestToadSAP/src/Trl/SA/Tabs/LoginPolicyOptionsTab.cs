@@ -25,7 +25,7 @@ namespace Quest.Toad.SAP.Trl.SA.Tabs
             // assigned and no QueryDone captions apply.
             Control = (BaseGridViewControl)BaseGridViewControl.CheckControl(trl, oldControl, null);
 
-            FastTable fastTable = trl.FastTable;
+            FastTable policyOptions = trl.FastTable;
             FastTable RootOptions = new FastTable();
 
             // Root holds the full option list; other policies store only the options they set.
@@ -36,7 +36,7 @@ namespace Quest.Toad.SAP.Trl.SA.Tabs
             trl.Connection.Adapter(String.Format(@"SELECT o.login_option_name, o.login_option_value
                             FROM SYSLOGINPOLICYOPTION o , sysloginpolicy p  
                             WHERE o.login_policy_id = p.login_policy_id 
-                            and p.login_policy_name = '{0}'", Convert.ToString(((object[])trl.Parameters)[0]).Replace("'", "''"))).Fill(fastTable);
+                            and p.login_policy_name = '{0}'", Convert.ToString(((object[])trl.Parameters)[0]).Replace("'", "''"))).Fill(policyOptions);
 
             // Merging is skipped if the root query returned fewer than two columns; the grid then
             // shows whatever RootOptions holds.
@@ -53,7 +53,7 @@ namespace Quest.Toad.SAP.Trl.SA.Tabs
                         index = RootOptions.Rows.IndexOf(row);
                         continue;
                     }
-                    foreach (FastRow frow in fastTable)
+                    foreach (FastRow frow in policyOptions)
                     {
                         if (frow["login_option_name"].ToString() == row["login_option_name"].ToString())
                         {
@@ -81,11 +81,11 @@ namespace Quest.Toad.SAP.Trl.SA.Tabs
         public static ITrl CreateTrl(LoginPolicyTrl loginPolicyTrl, IConnection conn)
         {
 
-            SybaseShowTrl list = new SybaseShowTrl(loginPolicyTrl.Location + "/LoginPolicyOptions", conn, CreateControl);
-            list.Name = Global.GetString("Properties");
-            list.Sql = LoginPolicyListTrl.LoginPolicyInfo;
-            list.Parameters = new Object[] { loginPolicyTrl.Name };
-            return list;
+            SybaseShowTrl showTrl = new SybaseShowTrl(loginPolicyTrl.Location + "/LoginPolicyOptions", conn, CreateControl);
+            showTrl.Name = Global.GetString("Properties");
+            showTrl.Sql = LoginPolicyListTrl.LoginPolicyInfo;
+            showTrl.Parameters = new Object[] { loginPolicyTrl.Name };
+            return showTrl;
 
         }
     }

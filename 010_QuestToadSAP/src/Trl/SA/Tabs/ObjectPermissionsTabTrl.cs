@@ -27,15 +27,15 @@ namespace Quest.Toad.SAP.Trl.SA.Tabs
 
         public static ITrl CreateTrl(ITrl trl, IConnection conn)
         {
-            SybaseShowTrlNoCache list = new SybaseShowTrlNoCache(trl.Location + "/OBJECTPERMISSIONS", conn, CreateControl);
-            list.QueryDone += new EventHandler(trl_QueryDone);
-            list.Name = Global.GetString("Properties");
-            list.Sql = Quest.Toad.SAP.SQL.InitSql.ObjectPermissionsSql;
+            SybaseShowTrlNoCache showTrl = new SybaseShowTrlNoCache(trl.Location + "/OBJECTPERMISSIONS", conn, CreateControl);
+            showTrl.QueryDone += new EventHandler(trl_QueryDone);
+            showTrl.Name = Global.GetString("Properties");
+            showTrl.Sql = Quest.Toad.SAP.SQL.InitSql.ObjectPermissionsSql;
 
             // The bound parameters are the object name, then the first parser extra, which must
             // exist or the indexing throws.
-            list.Parameters = new Object[] { trl.Name, trl.Parser.Extra[0] };
-            return list;
+            showTrl.Parameters = new Object[] { trl.Name, trl.Parser.Extra[0] };
+            return showTrl;
 
         }
 

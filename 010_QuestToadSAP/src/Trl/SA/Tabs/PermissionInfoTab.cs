@@ -27,12 +27,12 @@ namespace Quest.Toad.SAP.Trl.SA.Tabs
 
         public static ITrl CreateTrl(ITrl objectTrl, IConnection conn)
         {
-            SybaseShowTrl list = new SybaseShowTrl(objectTrl.Location + "/PERMISSIONS", conn, CreateControl);
-            list.Name = Global.GetString("Permissions");
-            list.Sql = InitSql.PermissionInfoSql;
+            SybaseShowTrl showTrl = new SybaseShowTrl(objectTrl.Location + "/PERMISSIONS", conn, CreateControl);
+            showTrl.Name = Global.GetString("Permissions");
+            showTrl.Sql = InitSql.PermissionInfoSql;
             // Only the name is passed, so PermissionInfoSql cannot filter by owner.
-            list.Parameters = new Object[] { objectTrl.Name};
-            return list;
+            showTrl.Parameters = new Object[] { objectTrl.Name};
+            return showTrl;
 
         }
     }

@@ -67,8 +67,7 @@ namespace Quest.Toad.SAP.Trl.SA.TextIndex
             if (row["collation"] != null) collation = row["collation"].ToString();
 
             TextIndexData tid = new TextIndexData { TableName = tname, TableOwner = tableowner, Collation = collation };
-            TextIndexTrl mit = new TextIndexTrl(_database, iname, ownername, tname, tid, Connection);
-            return mit;
+            return new TextIndexTrl(_database, iname, ownername, tname, tid, Connection);
         }
 
         public static void Init()
@@ -190,7 +189,7 @@ namespace Quest.Toad.SAP.Trl.SA.TextIndex
         {
             get
             {
-                var list = new System.Collections.Generic.List<TrlExtraColumn>
+                return new System.Collections.Generic.List<TrlExtraColumn>
                                {
                                    new SimpleExtraColumn(Global.GetString("Table Name"), "1", true),
                                    new SimpleExtraColumn(Global.GetString("Owner"), "2", true),
@@ -199,8 +198,6 @@ namespace Quest.Toad.SAP.Trl.SA.TextIndex
                                    new SimpleExtraColumn(Global.GetString("Text Config Object"), "5", false),
                                    new SimpleExtraColumn(Global.GetString("Text Config Owner"), "6", false),
                                };
-
-                return list;
             }
         }
 
@@ -254,13 +251,13 @@ namespace Quest.Toad.SAP.Trl.SA.TextIndex
                                        "Retrieving detail information of index");
         public override TrlCollection GetTrls()
         {
-            var list = base.GetTrls();
+            var tabs = base.GetTrls();
             // Each item is inserted at position 0, so the final order is object search,
             // vocabulary, columns, then the base tabs.
-            list.Insert(0, TextIndexTab.CreateColumnTrl(this, Connection));
-            list.Insert(0, TextIndexTab.CreateVocabularyTrl(this, Connection));
-            list.Insert(0, TextIndexTab.CreateObjectSearchTrl(this, Connection));
-            return list;
+            tabs.Insert(0, TextIndexTab.CreateColumnTrl(this, Connection));
+            tabs.Insert(0, TextIndexTab.CreateVocabularyTrl(this, Connection));
+            tabs.Insert(0, TextIndexTab.CreateObjectSearchTrl(this, Connection));
+            return tabs;
         }
 
         public static void Init()
@@ -292,19 +289,19 @@ namespace Quest.Toad.SAP.Trl.SA.TextIndex
             SqlListTextIndexColumns.Add(sb.ToString(), "SQLAnywhere", "9.0.0");
 
 
-            var sb2 = new StringBuilder();
+            var vocabularySql = new StringBuilder();
             // Vocabulary is sorted by frequency from highest to lowest, then by term, for ties.
-            sb2.AppendLine("SELECT term, freq FROM dbo.sa_text_index_vocab( {{StringQuote(?)}}/*Name of TextIndex*/, {{StringQuote(?)}}/*Name of table*/, {{StringQuote(?)}}/*Owner of TextIndex*/ ) ORDER BY 2 DESC, 1 ASC;");
+            vocabularySql.AppendLine("SELECT term, freq FROM dbo.sa_text_index_vocab( {{StringQuote(?)}}/*Name of TextIndex*/, {{StringQuote(?)}}/*Name of table*/, {{StringQuote(?)}}/*Owner of TextIndex*/ ) ORDER BY 2 DESC, 1 ASC;");
 
-            SqlListTextIndexVocabulary.Add(sb2.ToString(), "IQ", "15.0.0");
-            SqlListTextIndexVocabulary.Add(sb2.ToString(), "SQLAnywhere", "9.0.0");
+            SqlListTextIndexVocabulary.Add(vocabularySql.ToString(), "IQ", "15.0.0");
+            SqlListTextIndexVocabulary.Add(vocabularySql.ToString(), "SQLAnywhere", "9.0.0");
 
-            var sb3 = new StringBuilder();
-            sb3.AppendLine("SELECT term, freq FROM dbo.sa_text_index_vocab_nchar( {{StringQuote(?)}}/*Name of TextIndex*/, {{StringQuote(?)}}/*Name of table*/, {{StringQuote(?)}}/*Owner of TextIndex*/ ) ORDER BY 2 DESC, 1 ASC;");
+            var vocabularyNcharSql = new StringBuilder();
+            vocabularyNcharSql.AppendLine("SELECT term, freq FROM dbo.sa_text_index_vocab_nchar( {{StringQuote(?)}}/*Name of TextIndex*/, {{StringQuote(?)}}/*Name of table*/, {{StringQuote(?)}}/*Owner of TextIndex*/ ) ORDER BY 2 DESC, 1 ASC;");
 
 
-            SqlListTextIndexVocabularyNchar.Add(sb3.ToString(), "IQ", "12.7.0");
-            SqlListTextIndexVocabularyNchar.Add(sb3.ToString(), "SQLAnywhere", "9.0.0");
+            SqlListTextIndexVocabularyNchar.Add(vocabularyNcharSql.ToString(), "IQ", "12.7.0");
+            SqlListTextIndexVocabularyNchar.Add(vocabularyNcharSql.ToString(), "SQLAnywhere", "9.0.0");
 
 
             sb = new StringBuilder();
@@ -399,9 +396,8 @@ namespace Quest.Toad.SAP.Trl.SA.TextIndex
             get
             {
                 // Built again on every access, so each call queries the dependencies afresh.
-                var tmp = new ObjectDependencyTrl(this, Connection, ObjDependency.TextIndex
+                return new ObjectDependencyTrl(this, Connection, ObjDependency.TextIndex
                                 , DependencyType.DependUses);
-                return tmp;
             }
         }
 
@@ -409,9 +405,8 @@ namespace Quest.Toad.SAP.Trl.SA.TextIndex
         {
             get
             {
-                var tmp = new ObjectDependencyTrl(this, Connection, ObjDependency.TextIndex
+                return new ObjectDependencyTrl(this, Connection, ObjDependency.TextIndex
                                 , DependencyType.DependUsedBy);
-                return tmp;
             }
         }
 

@@ -101,9 +101,8 @@ namespace Quest.Toad.SAP.Trl.SA.Trigger
                                    };
             // The owner passed here is the table creator's user name. It ends up in
             // Parser.Extra[0], which the drop, rename and source scripts read back.
-            TriggerTrl tmp = new TriggerTrl(Parser.Schema, triggerName, userName, tableName, data,
+            return new TriggerTrl(Parser.Schema, triggerName, userName, tableName, data,
                                                           Connection);
-            return tmp;
         }
         /// <summary>
         /// Registers the list SQL per server type and minimum version. The same text is reused with
@@ -210,11 +209,10 @@ namespace Quest.Toad.SAP.Trl.SA.Trigger
             get
             {
                 // A new list is built on every call, so callers may change it freely.
-                var list = new System.Collections.Generic.List<TrlExtraColumn>
+                return new System.Collections.Generic.List<TrlExtraColumn>
                                {
                                    new SimpleExtraColumn(Global.GetString("Table"), "5", true),
                                };
-                return list;
             }
         }
         #endregion
@@ -327,8 +325,7 @@ namespace Quest.Toad.SAP.Trl.SA.Trigger
         {
             // The new node gets null data; the properties are loaded again for it rather than
             // copied from this node.
-            var o = new TriggerTrl(Parser.Schema, newName, Parser.Extra[0], Parser.Extra[1], null, Connection);
-            return o;
+            return new TriggerTrl(Parser.Schema, newName, Parser.Extra[0], Parser.Extra[1], null, Connection);
         }
         #endregion
         /// <summary>

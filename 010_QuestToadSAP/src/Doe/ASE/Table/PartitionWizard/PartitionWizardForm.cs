@@ -368,9 +368,9 @@ namespace Quest.Toad.SAP.Doe.ASE.Table.PartitionWizard
             DevExpress.XtraEditors.ComboBoxEdit cmbedit = sender as DevExpress.XtraEditors.ComboBoxEdit;
             cmbedit.Properties.Items.Clear();
 
-            SegmentListTrl list = new SegmentListTrl(Trl.Parser.Schema, Trl.Connection);
+            SegmentListTrl segments = new SegmentListTrl(Trl.Parser.Schema, Trl.Connection);
 
-            FastTable listTb = (list as CachedTrl).Data as FastTable;
+            FastTable listTb = (segments as CachedTrl).Data as FastTable;
 
             foreach (FastRow row in listTb.Rows)
             {
@@ -541,30 +541,30 @@ namespace Quest.Toad.SAP.Doe.ASE.Table.PartitionWizard
             }
             else
             {
-                List<FastRow> list;
+                List<FastRow> selectedColumns;
                 if (SelectColumn != null)
                 {
-                    list = new List<FastRow>(SelectColumn);
+                    selectedColumns = new List<FastRow>(SelectColumn);
                 }
                 else
                 {
-                    list = new List<FastRow>();
+                    selectedColumns = new List<FastRow>();
                 }
 
                 if (cmbedit.Checked)
                 {
-                    list.Add(_selRow);
+                    selectedColumns.Add(_selRow);
                 }
                 else
                 {
                     // Removal matches by column name rather than by row reference.
-                    FastRow _row = list.Find((param) =>
+                    FastRow _row = selectedColumns.Find((param) =>
                     {
                         return param["Name"].ToString() == _selRow["Name"].ToString();
                     });
-                    list.Remove(_row);
+                    selectedColumns.Remove(_row);
                 }
-                SelectColumn = list.ToArray();
+                SelectColumn = selectedColumns.ToArray();
             }
 
             gridColumns.MainView.RefreshData();

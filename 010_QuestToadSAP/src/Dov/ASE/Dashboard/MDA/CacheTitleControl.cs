@@ -260,7 +260,7 @@ namespace Quest.Toad.SAP.Dov.ASE.Dashboard.MDA
 
             chartControl.Series.Clear();
 
-            ArrayList list = new ArrayList();
+            ArrayList records = new ArrayList();
             if ( _cacheType != CacheType.Object && _cacheType != CacheType.Procedure )
             {
                 for ( int i = 0; i < tb.Columns.Count; i ++ )
@@ -270,16 +270,16 @@ namespace Quest.Toad.SAP.Dov.ASE.Dashboard.MDA
                         case CacheType.Memory:
                             // Each cell must parse as an int; a null, empty or fractional value,
                             // or one beyond Int32 range, throws here.
-                            list.Add( new Record(tb.Columns[i].ColumnName, int.Parse(row[i].ToString()), 0));
+                            records.Add( new Record(tb.Columns[i].ColumnName, int.Parse(row[i].ToString()), 0));
                             break;
                         case CacheType.Module:
-                            list.Add( new Record(tb.Columns[i].ColumnName, int.Parse(row[i].ToString()), 0));
+                            records.Add( new Record(tb.Columns[i].ColumnName, int.Parse(row[i].ToString()), 0));
                             break;
                         case CacheType.Pool:
-                            list.Add( new Record(tb.Columns[i].ColumnName, int.Parse(row[i].ToString()), 0));
+                            records.Add( new Record(tb.Columns[i].ColumnName, int.Parse(row[i].ToString()), 0));
                             break;
                         case CacheType.Statement:
-                            list.Add( new Record(tb.Columns[i].ColumnName, int.Parse(row[i].ToString()), 0));
+                            records.Add( new Record(tb.Columns[i].ColumnName, int.Parse(row[i].ToString()), 0));
                             break;
                     }              
                 }
@@ -293,17 +293,17 @@ namespace Quest.Toad.SAP.Dov.ASE.Dashboard.MDA
                         case CacheType.Object:
                             // Empty CachedKB or TotalSizeKB becomes 0 rather than failing the
                             // parse.
-                            list.Add( new Record(tb.Rows[i]["ObjectName"].ToString(),string.IsNullOrEmpty(tb.Rows[i]["CachedKB"].ToString())? 0:int.Parse(tb.Rows[i]["CachedKB"].ToString()), 
+                            records.Add( new Record(tb.Rows[i]["ObjectName"].ToString(),string.IsNullOrEmpty(tb.Rows[i]["CachedKB"].ToString())? 0:int.Parse(tb.Rows[i]["CachedKB"].ToString()), 
                                              string.IsNullOrEmpty(tb.Rows[i]["TotalSizeKB"].ToString())? 0:int.Parse(tb.Rows[i]["TotalSizeKB"].ToString())));
                             break;
                         case CacheType.Procedure:
-                            list.Add( new Record(tb.Rows[i]["ObjectName"].ToString(), int.Parse(tb.Rows[i]["MemUsageKB"].ToString()), 0));
+                            records.Add( new Record(tb.Rows[i]["ObjectName"].ToString(), int.Parse(tb.Rows[i]["MemUsageKB"].ToString()), 0));
                             break;
                     }              
                 }                
             }
            
-            chartControl.DataSource = list;
+            chartControl.DataSource = records;
 
             chartControl.Series.Clear();
 

@@ -139,10 +139,10 @@ On O.id= L.ObjectID and O.type <> 'S'";
 
         private FastTable GetData(string sql)
         {
-            FastTable list = new FastTable();
-            this.Connection.Adapter(sql).Fill(list);
+            FastTable table = new FastTable();
+            this.Connection.Adapter(sql).Fill(table);
 
-            return list;
+            return table;
         }
 
         /// <summary>
@@ -158,22 +158,22 @@ On O.id= L.ObjectID and O.type <> 'S'";
             // Doubles single quotes so the name stays inside the quoted SQL literal; for example,
             // O'Brien becomes O''Brien.
             string dbLiteral = _db.Replace("'", "''");
-            FastTable list = new FastTable();
+            FastTable lockDetails = new FastTable();
             chartControl.Series.Clear();
 
             ArrayList _ar = new ArrayList();
             switch (_lockType)
             {
                 case LockType.NormalLock:
-                    list = GetData(sqlNormalLockDetail + string.Format(" where DBName = '{0}'", dbLiteral));
-                    gridControl.DataSource = list;
+                    lockDetails = GetData(sqlNormalLockDetail + string.Format(" where DBName = '{0}'", dbLiteral));
+                    gridControl.DataSource = lockDetails;
 
-                    for (int i = 0; i < list.Rows.Count; i++)
+                    for (int i = 0; i < lockDetails.Rows.Count; i++)
                     {
                         // An empty WaitTime counts as 0; any other value must parse as int, or
                         // int.Parse throws.
-                        _ar.Add(new Record(list.Rows[i]["name"].ToString(),
-                            string.IsNullOrEmpty(list.Rows[i]["WaitTime"].ToString()) ? 0 : int.Parse(list.Rows[i]["WaitTime"].ToString()), 0));
+                        _ar.Add(new Record(lockDetails.Rows[i]["name"].ToString(),
+                            string.IsNullOrEmpty(lockDetails.Rows[i]["WaitTime"].ToString()) ? 0 : int.Parse(lockDetails.Rows[i]["WaitTime"].ToString()), 0));
                         
                         // The series is rebuilt on each row, so the chart ends with one stacked
                         // bar series named after the database, bound to the Name and Size1 members
@@ -187,10 +187,10 @@ On O.id= L.ObjectID and O.type <> 'S'";
                     }
                     break;
                 case LockType.DeadLock:
-                    list = GetData(sqlDeadLockDetail + string.Format(" where ObjectDBID = '{0}'", dbLiteral));
+                    lockDetails = GetData(sqlDeadLockDetail + string.Format(" where ObjectDBID = '{0}'", dbLiteral));
                     break;
                 case LockType.TimeOutLock:
-                    list = GetData(sqlTimeOutLockDetail + string.Format(" where ObjectDBName = '{0}'", dbLiteral));
+                    lockDetails = GetData(sqlTimeOutLockDetail + string.Format(" where ObjectDBName = '{0}'", dbLiteral));
                     break;
                
             }

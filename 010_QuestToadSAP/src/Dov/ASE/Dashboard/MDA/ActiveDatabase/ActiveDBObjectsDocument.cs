@@ -77,7 +77,7 @@ namespace Quest.Toad.SAP.Dov.ASE.Dashboard.MDA.ActiveDatabase
             this.TileWidth = 500;
             this.TileHeight = 500;
 
-			var list = new List<BaseTileInfoControl>
+			var tiles = new List<BaseTileInfoControl>
 			{
 				OpenDBTileControl.CreateTileControl() as BaseTileInfoControl,
 				OpenObjectsTileControl.CreateTileControl() as BaseTileInfoControl
@@ -86,10 +86,10 @@ namespace Quest.Toad.SAP.Dov.ASE.Dashboard.MDA.ActiveDatabase
 			// Relies on Connection already being set when the tile list is built.
 			if (Connection.Version >= new DatabaseVersion(15, 0, 0))
 			{
-				list.Add(OpenPartitionsTileControl.CreateTileControl() as BaseTileInfoControl);
+				tiles.Add(OpenPartitionsTileControl.CreateTileControl() as BaseTileInfoControl);
 			}
 
-			return list;
+			return tiles;
         }
 
 
