@@ -625,8 +625,7 @@ namespace DorleRia.Schema.DB2.DBModel
         {
             // Trailing blanks are trimmed, so "SCH   " and "SCH" find the same schema.
             NodeId x = NodeId.Create(sName.TrimEnd(), SQLObject.Schema);
-            CNS2Schema schema = (CNS2Schema)ChildNodes[x];
-            return schema;
+            return (CNS2Schema)ChildNodes[x];
         }
 
         [Obsolete]
@@ -650,8 +649,7 @@ namespace DorleRia.Schema.DB2.DBModel
                 schema.RootManager = RootManager;
                 Schemas.Add(schema);
             }
-            CNS2Schema res = (CNS2Schema)Schemas[NodeId.Create(sName.TrimEnd(), SQLObject.Schema)];
-            return res;
+            return (CNS2Schema)Schemas[NodeId.Create(sName.TrimEnd(), SQLObject.Schema)];
         }
 
 
@@ -840,14 +838,14 @@ namespace DorleRia.Schema.DB2.DBModel
                 }
             }
             iNode.Parent = parent;
-            NodeCollection list = parent.CollectionPack[type];
+            NodeCollection typeCollection = parent.CollectionPack[type];
             // With bReplace, an existing entry with the same id is removed first, so Add acts as
             // an overwrite instead of a duplicate insert.
-            if (bReplace && list.ContainsKey(id))
+            if (bReplace && typeCollection.ContainsKey(id))
             {
-                list.Remove(id);
+                typeCollection.Remove(id);
             }
-            list.Add(iNode);
+            typeCollection.Add(iNode);
         }
 
         public bool Remove(ICNSNode node)
@@ -879,10 +877,10 @@ namespace DorleRia.Schema.DB2.DBModel
             // absent.
             if (computedParent != null && computedParent.CollectionPack.ContainsKey(type))
             {
-                NodeCollection list = computedParent.CollectionPack[type];
-                if (list.ContainsKey(nodeId))
+                NodeCollection typeCollection = computedParent.CollectionPack[type];
+                if (typeCollection.ContainsKey(nodeId))
                 {
-                    list.Remove(nodeId);
+                    typeCollection.Remove(nodeId);
                     return true;
                 }
             }
@@ -952,10 +950,10 @@ namespace DorleRia.Schema.DB2.DBModel
                 // A Database id resolves to this instance itself, not to a collection entry.
                 if (type == SQLObject.Database)
                     return this;
-                NodeCollection list = CollectionPack[type];
-                if (!list.ContainsKey(iId))
+                NodeCollection typeCollection = CollectionPack[type];
+                if (!typeCollection.ContainsKey(iId))
                     return null;
-                return list[iId];
+                return typeCollection[iId];
             }
             else
             {
@@ -972,10 +970,10 @@ namespace DorleRia.Schema.DB2.DBModel
                         return table.Versioning;
                     else return null;
                 }
-                NodeCollection list = parent.CollectionPack[type];
-                if (!list.ContainsKey(iId))
+                NodeCollection typeCollection = parent.CollectionPack[type];
+                if (!typeCollection.ContainsKey(iId))
                     return null;
-                return list[iId];
+                return typeCollection[iId];
             }
         }
 

@@ -21,10 +21,10 @@ namespace DorleRia.Schema.DB2.DBModel
         {
             var listResult = new HashSet<NodeId>();
             IDataReader dr = null;
-            var list = GetIDsListPreview().ToList();
+            var previewItems = GetIDsListPreview().ToList();
             // An item counts as picked when its structure or data is to be migrated; statistics
             // alone do not count here, although the BUFFERPOOL case does count them.
-            var previewFiltered = list.Where(mi => mi.MigrateStructure || mi.MigrateData || mi.MigrateStructure).ToList();
+            var previewFiltered = previewItems.Where(mi => mi.MigrateStructure || mi.MigrateData || mi.MigrateStructure).ToList();
 
             switch (indType)
             {

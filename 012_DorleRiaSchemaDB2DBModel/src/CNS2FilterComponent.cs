@@ -209,14 +209,14 @@ namespace DorleRia.Schema.DB2.DBModel
 		/// </summary>
 		public string[] GetDbsList()
 		{
-			IList<NodeId> list = m_iRootMngr.ServerFirst.Connection.GetListIDs(SQLObject.DBSET);
+			IList<NodeId> databaseIds = m_iRootMngr.ServerFirst.Connection.GetListIDs(SQLObject.DBSET);
 			SortedList oSL = new SortedList();
-			for (int i = 0; i < list.Count; i++)
+			for (int i = 0; i < databaseIds.Count; i++)
 			{
-				oSL.Add(list[i].Name, list[i].Name);
+				oSL.Add(databaseIds[i].Name, databaseIds[i].Name);
 			}
-			String[] tmp = new String[list.Count];
-			for (int i = 0; i < list.Count; i++)
+			String[] tmp = new String[databaseIds.Count];
+			for (int i = 0; i < databaseIds.Count; i++)
 			{
 				tmp[i] = oSL.GetByIndex(i) as String;
 			}
@@ -242,131 +242,131 @@ namespace DorleRia.Schema.DB2.DBModel
 		public string[] GetSQLObjectList()
 		{
 			DBInd dbInd = m_iRootMngr.DBType;
-			var list = new SortedList();
+			var objectTypeTexts = new SortedList();
 			// A platform other than UDB or ZOS leaves the list empty and yields an empty array.
 			switch (dbInd)
 			{
 				case DBInd.UDB:
-					list.Add(SQLObject.TABLE.ToString(),
+					objectTypeTexts.Add(SQLObject.TABLE.ToString(),
 						PLHelper.GetResString("SQLObject_" + SQLObject.TABLE.ToString()));
-					list.Add(SQLObject.VIEW.ToString(),
+					objectTypeTexts.Add(SQLObject.VIEW.ToString(),
 						PLHelper.GetResString("SQLObject_" + SQLObject.VIEW.ToString()));
-					list.Add(SQLObject.EVENTMONITOR.ToString(),
+					objectTypeTexts.Add(SQLObject.EVENTMONITOR.ToString(),
 						PLHelper.GetResString("SQLObject_" + SQLObject.EVENTMONITOR.ToString()));
-					list.Add(SQLObject.TRIGGER.ToString(),
+					objectTypeTexts.Add(SQLObject.TRIGGER.ToString(),
 						PLHelper.GetResString("SQLObject_" + SQLObject.TRIGGER.ToString()));
-					list.Add(SQLObject.SEQUENCE.ToString(),
+					objectTypeTexts.Add(SQLObject.SEQUENCE.ToString(),
 						PLHelper.GetResString("SQLObject_" + SQLObject.SEQUENCE.ToString()));
-					list.Add(SQLObject.ALIAS.ToString(),
+					objectTypeTexts.Add(SQLObject.ALIAS.ToString(),
 						PLHelper.GetResString("SQLObject_" + SQLObject.ALIAS.ToString()));
-					list.Add(SQLObject.INDEX.ToString(),
+					objectTypeTexts.Add(SQLObject.INDEX.ToString(),
 						PLHelper.GetResString("SQLObject_" + SQLObject.INDEX.ToString()));
-					list.Add(SQLObject.PACKAGE.ToString(),
+					objectTypeTexts.Add(SQLObject.PACKAGE.ToString(),
 						PLHelper.GetResString("SQLObject_" + SQLObject.PACKAGE.ToString()));
-					list.Add(SQLObject.PROCEDURE.ToString(),
+					objectTypeTexts.Add(SQLObject.PROCEDURE.ToString(),
 						PLHelper.GetResString("SQLObject_" + SQLObject.PROCEDURE.ToString()));
-					list.Add(SQLObject.USERTYPE.ToString(),
+					objectTypeTexts.Add(SQLObject.USERTYPE.ToString(),
 						PLHelper.GetResString("SQLObject_" + SQLObject.USERTYPE.ToString()));
-					list.Add(SQLObject.XSROBJECT.ToString(),
+					objectTypeTexts.Add(SQLObject.XSROBJECT.ToString(),
 						PLHelper.GetResString("SQLObject_" + SQLObject.XSROBJECT.ToString()));
-					list.Add(SQLObject.METHOD.ToString(),
+					objectTypeTexts.Add(SQLObject.METHOD.ToString(),
 						PLHelper.GetResString("SQLObject_" + SQLObject.METHOD.ToString()));
-					list.Add(SQLObject.FUNCTION.ToString(),
+					objectTypeTexts.Add(SQLObject.FUNCTION.ToString(),
 						PLHelper.GetResString("SQLObject_" + SQLObject.FUNCTION.ToString()));
-					list.Add(SQLObject.PARTITIONGROUP.ToString(),
+					objectTypeTexts.Add(SQLObject.PARTITIONGROUP.ToString(),
 						PLHelper.GetResString("SQLObject_" + SQLObject.PARTITIONGROUP.ToString()));
-					list.Add(SQLObject.TABLESPACE.ToString(),
+					objectTypeTexts.Add(SQLObject.TABLESPACE.ToString(),
 						PLHelper.GetResString("SQLObject_" + SQLObject.TABLESPACE.ToString()));
-					list.Add(SQLObject.BUFFERPOOL.ToString(),
+					objectTypeTexts.Add(SQLObject.BUFFERPOOL.ToString(),
 						PLHelper.GetResString("SQLObject_" + SQLObject.BUFFERPOOL.ToString()));
-					list.Add(SQLObject.WRAPPER.ToString(),
+					objectTypeTexts.Add(SQLObject.WRAPPER.ToString(),
 						PLHelper.GetResString("SQLObject_" + SQLObject.WRAPPER.ToString()));
-					list.Add(SQLObject.NICKNAME.ToString(),
+					objectTypeTexts.Add(SQLObject.NICKNAME.ToString(),
 						PLHelper.GetResString("SQLObject_" + SQLObject.NICKNAME.ToString()));
-					list.Add(SQLObject.SERVER.ToString(),
+					objectTypeTexts.Add(SQLObject.SERVER.ToString(),
 						PLHelper.GetResString("SQLObject_" + SQLObject.SERVER.ToString()));
-					list.Add(SQLObject.TYPEMAPPING.ToString(),
+					objectTypeTexts.Add(SQLObject.TYPEMAPPING.ToString(),
 						PLHelper.GetResString("SQLObject_" + SQLObject.TYPEMAPPING.ToString()));
-					list.Add(SQLObject.USERMAPPING.ToString(),
+					objectTypeTexts.Add(SQLObject.USERMAPPING.ToString(),
 						PLHelper.GetResString("SQLObject_" + SQLObject.USERMAPPING.ToString()));
-					list.Add(SQLObject.FUNCMAPPING.ToString(),
+					objectTypeTexts.Add(SQLObject.FUNCMAPPING.ToString(),
 						PLHelper.GetResString("SQLObject_" + SQLObject.FUNCMAPPING.ToString()));
 
 					// The null check on ServerFirst only guards this version test; the earlier
 					// reads of m_iRootMngr.DBType do not touch ServerFirst.
 					if (m_iRootMngr.ServerFirst != null && (CNSVersion)m_iRootMngr.ServerFirst.Connection.ServerVersion >= new CNSVersion(9))
 					{
-						list.Add(SQLObject.SECURITYPOLICY.ToString(),
+						objectTypeTexts.Add(SQLObject.SECURITYPOLICY.ToString(),
 							PLHelper.GetResString("SQLObject_" + SQLObject.SECURITYPOLICY.ToString()));
-						list.Add(SQLObject.SECURITYLABEL.ToString(),
+						objectTypeTexts.Add(SQLObject.SECURITYLABEL.ToString(),
 							PLHelper.GetResString("SQLObject_" + SQLObject.SECURITYLABEL.ToString()));
-						list.Add(SQLObject.SECURITYLABELCOMPONENT.ToString(),
+						objectTypeTexts.Add(SQLObject.SECURITYLABELCOMPONENT.ToString(),
 							PLHelper.GetResString("SQLObject_" + SQLObject.SECURITYLABELCOMPONENT.ToString()));
 					}
 					if (m_iRootMngr.ServerFirst != null && (CNSVersion)m_iRootMngr.ServerFirst.Connection.ServerVersion >= new CNSVersion(9, 5))
 					{
-						list.Add(SQLObject.WORKLOAD.ToString(),
+						objectTypeTexts.Add(SQLObject.WORKLOAD.ToString(),
 							PLHelper.GetResString("SQLObject_" + SQLObject.WORKLOAD.ToString()));
-						list.Add(SQLObject.ROLE.ToString(),
+						objectTypeTexts.Add(SQLObject.ROLE.ToString(),
 							PLHelper.GetResString("SQLObject_" + SQLObject.ROLE.ToString()));
-						list.Add(SQLObject.WORKCLASSSET.ToString(),
+						objectTypeTexts.Add(SQLObject.WORKCLASSSET.ToString(),
 							PLHelper.GetResString("SQLObject_" + SQLObject.WORKCLASSSET.ToString()));
-						list.Add(SQLObject.WORKACTIONSET.ToString(),
+						objectTypeTexts.Add(SQLObject.WORKACTIONSET.ToString(),
 							PLHelper.GetResString("SQLObject_" + SQLObject.WORKACTIONSET.ToString()));
-						list.Add(SQLObject.HISTOGRAMTEMPLATE.ToString(),
+						objectTypeTexts.Add(SQLObject.HISTOGRAMTEMPLATE.ToString(),
 							PLHelper.GetResString("SQLObject_" + SQLObject.HISTOGRAMTEMPLATE.ToString()));
-						list.Add(SQLObject.TRUSTEDCONTEXT.ToString(),
+						objectTypeTexts.Add(SQLObject.TRUSTEDCONTEXT.ToString(),
 							PLHelper.GetResString("SQLObject_" + SQLObject.TRUSTEDCONTEXT.ToString()));
-						list.Add(SQLObject.VARIABLE.ToString(),
+						objectTypeTexts.Add(SQLObject.VARIABLE.ToString(),
 							PLHelper.GetResString("SQLObject_" + SQLObject.VARIABLE.ToString()));
-						list.Add(SQLObject.MODULE.ToString(),
+						objectTypeTexts.Add(SQLObject.MODULE.ToString(),
 							PLHelper.GetResString("SQLObject_" + SQLObject.MODULE.ToString()));
-						list.Add(SQLObject.AUDITPOLICY.ToString(),
+						objectTypeTexts.Add(SQLObject.AUDITPOLICY.ToString(),
 							PLHelper.GetResString("SQLObject_" + SQLObject.AUDITPOLICY.ToString()));
-						list.Add(SQLObject.THRESHOLD.ToString(),
+						objectTypeTexts.Add(SQLObject.THRESHOLD.ToString(),
 							PLHelper.GetResString("SQLObject_" + SQLObject.THRESHOLD.ToString()));
-						list.Add(SQLObject.SERVICECLASS.ToString(),
+						objectTypeTexts.Add(SQLObject.SERVICECLASS.ToString(),
 							PLHelper.GetResString("SQLObject_" + SQLObject.SERVICECLASS.ToString()));
 					}
 					break;
 
 				case DBInd.ZOS:
-					list.Add(SQLObject.TABLE.ToString(),
+					objectTypeTexts.Add(SQLObject.TABLE.ToString(),
 						PLHelper.GetResString("SQLObject_" + SQLObject.TABLE.ToString()));
-					list.Add(SQLObject.VIEW.ToString(),
+					objectTypeTexts.Add(SQLObject.VIEW.ToString(),
 						PLHelper.GetResString("SQLObject_" + SQLObject.VIEW.ToString()));
-					list.Add(SQLObject.TRIGGER.ToString(),
+					objectTypeTexts.Add(SQLObject.TRIGGER.ToString(),
 						PLHelper.GetResString("SQLObject_" + SQLObject.TRIGGER.ToString()));
-					list.Add(SQLObject.SEQUENCE.ToString(),
+					objectTypeTexts.Add(SQLObject.SEQUENCE.ToString(),
 						PLHelper.GetResString("SQLObject_" + SQLObject.SEQUENCE.ToString()));
-					list.Add(SQLObject.ALIAS.ToString(),
+					objectTypeTexts.Add(SQLObject.ALIAS.ToString(),
 						PLHelper.GetResString("SQLObject_" + SQLObject.ALIAS.ToString()));
-					list.Add(SQLObject.INDEX.ToString(),
+					objectTypeTexts.Add(SQLObject.INDEX.ToString(),
 						PLHelper.GetResString("SQLObject_" + SQLObject.INDEX.ToString()));
-					list.Add(SQLObject.PACKAGE.ToString(),
+					objectTypeTexts.Add(SQLObject.PACKAGE.ToString(),
 						PLHelper.GetResString("SQLObject_" + SQLObject.PACKAGE.ToString()));
-					list.Add(SQLObject.USERTYPE.ToString(),
+					objectTypeTexts.Add(SQLObject.USERTYPE.ToString(),
 						PLHelper.GetResString("SQLObject_" + SQLObject.USERTYPE.ToString()));
-					list.Add(SQLObject.PROCEDURE.ToString(),
+					objectTypeTexts.Add(SQLObject.PROCEDURE.ToString(),
 						PLHelper.GetResString("SQLObject_" + SQLObject.PROCEDURE.ToString()));
-					list.Add(SQLObject.PLAN.ToString(),
+					objectTypeTexts.Add(SQLObject.PLAN.ToString(),
 						PLHelper.GetResString("SQLObject_" + SQLObject.PLAN.ToString()));
-					list.Add(SQLObject.TABLESPACE.ToString(),
+					objectTypeTexts.Add(SQLObject.TABLESPACE.ToString(),
 						PLHelper.GetResString("SQLObject_" + SQLObject.TABLESPACE.ToString()));
-					list.Add(SQLObject.SYNONYM.ToString(),
+					objectTypeTexts.Add(SQLObject.SYNONYM.ToString(),
 						PLHelper.GetResString("SQLObject_" + SQLObject.SYNONYM.ToString()));
-					list.Add(SQLObject.FUNCTION.ToString(),
+					objectTypeTexts.Add(SQLObject.FUNCTION.ToString(),
 						PLHelper.GetResString("SQLObject_" + SQLObject.FUNCTION.ToString()));
-					list.Add(SQLObject.AUXTABLE.ToString(),
+					objectTypeTexts.Add(SQLObject.AUXTABLE.ToString(),
 						PLHelper.GetResString("SQLObject_" + SQLObject.AUXTABLE.ToString()));
 					if (m_iRootMngr.ServerFirst != null && (CNSVersion)m_iRootMngr.ServerFirst.Connection.ServerVersion >= new CNSVersion(9))
 					{
-						list.Add(SQLObject.ROLE.ToString(),
+						objectTypeTexts.Add(SQLObject.ROLE.ToString(),
 							PLHelper.GetResString("SQLObject_" + SQLObject.ROLE.ToString()));
 					}
 					if (m_iRootMngr.ServerFirst != null && (CNSVersion)m_iRootMngr.ServerFirst.Connection.ServerVersion >= new CNSVersion(11))
 					{
-						list.Add(SQLObject.VARIABLE.ToString(),
+						objectTypeTexts.Add(SQLObject.VARIABLE.ToString(),
 							PLHelper.GetResString("SQLObject_" + SQLObject.VARIABLE.ToString()));
 					}
 
@@ -374,10 +374,10 @@ namespace DorleRia.Schema.DB2.DBModel
 			}
 			// Values come out in sorted key order, so the list is ordered by enum name, not by the
 			// localized text.
-			String[] tmp = new String[list.Count];
-			for (int i = 0; i <= list.Count - 1; i++)
+			String[] tmp = new String[objectTypeTexts.Count];
+			for (int i = 0; i <= objectTypeTexts.Count - 1; i++)
 			{
-				tmp[i] = (string)list.GetByIndex(i);
+				tmp[i] = (string)objectTypeTexts.GetByIndex(i);
 			}
 			return tmp;
 		}
@@ -386,13 +386,13 @@ namespace DorleRia.Schema.DB2.DBModel
 		/// Tablespaces with a parent are shown as "Parent.Name", e.g. a tablespace TS1 under
 		/// database DB1 gives "DB1.TS1"; everything else is the bare name.
 		/// </summary>
-		private static string[] GetNames(IList<NodeId> list)
+		private static string[] GetNames(IList<NodeId> nodeIds)
 		{
-			string[] names = new string[list.Count];
+			string[] names = new string[nodeIds.Count];
 			for (int i = 0; i < names.Length; i++)
 			{
-				names[i] = list[i].Type == SQLObject.TABLESPACE && list[i].Parent != null ?
-					list[i].Parent.Name + "." + list[i].Name : list[i].Name;		// Tablespace name should be "Dbname.Tbspname.
+				names[i] = nodeIds[i].Type == SQLObject.TABLESPACE && nodeIds[i].Parent != null ?
+					nodeIds[i].Parent.Name + "." + nodeIds[i].Name : nodeIds[i].Name;		// Tablespace name should be "Dbname.Tbspname.
 			}
 			return names;
 		}
@@ -471,12 +471,12 @@ namespace DorleRia.Schema.DB2.DBModel
 		public IList<NodeId> GetOnlyMappedObjects()
 		{
 			// Extended mode is passed so tablespaces pulled in by checked tables are mapped too.
-			IList<NodeId> list = GetCheckedIDsListSource(true);	//get checked object from Filter panel
-			if (list == null)
+			IList<NodeId> checkedSourceIds = GetCheckedIDsListSource(true);	//get checked object from Filter panel
+			if (checkedSourceIds == null)
 				return null;
 				
-			IList<NodeId> onlyMapped = new List<NodeId>(list.Count);	//prepare for the list of mapped objects
-			foreach (NodeId id in list)	//pass through the checked object
+			IList<NodeId> onlyMapped = new List<NodeId>(checkedSourceIds.Count);	//prepare for the list of mapped objects
+			foreach (NodeId id in checkedSourceIds)	//pass through the checked object
 			{
 				bool bAdd = false;	//init flag just for tablespace
 				if (id.Type == SQLObject.TABLESPACE)	//if this is tablespace then get database name!!!

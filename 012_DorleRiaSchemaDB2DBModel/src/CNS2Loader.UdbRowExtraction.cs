@@ -792,17 +792,17 @@ namespace DorleRia.Schema.DB2.DBModel
                 // Containers are handed out to partitions in ascending partition order. Example:
                 // counts {0:2, 1:1} send the next three containers to partitions 0, 0 and 1, and
                 // each partition is removed when its count reaches zero.
-                var list = _dictTablespacesContainersDbPartNum[node.Name];
+                var containerCountsByPartition = _dictTablespacesContainersDbPartNum[node.Name];
                 // Once every count is used up, further containers for that tablespace are silently
                 // dropped.
-                if (list.Count > 0)
+                if (containerCountsByPartition.Count > 0)
                 {
-                  var partNum = list.Keys[0];
+                  var partNum = containerCountsByPartition.Keys[0];
                   node.ContainerAdd(oParam, partNum);
-                  list[partNum] -= 1;
-                  if (list[partNum] == 0)
+                  containerCountsByPartition[partNum] -= 1;
+                  if (containerCountsByPartition[partNum] == 0)
                   {
-                    list.Remove(partNum);
+                    containerCountsByPartition.Remove(partNum);
                   }
                 }
               }

@@ -297,54 +297,54 @@ namespace DorleRia.Schema.DB2.DBModel
 	                    var dict = new Dictionary<SQLObject, Gen::IList<WhereClauseFormat>>();
 	                    // Nodes are grouped by type first so that no batch mixes types and each
 	                    // batch gives one clause for one type.
-	                    var dictionary = new Dictionary<SQLObject, Gen::List<NodeId>>(icollObjs.Count);
+	                    var nodesByType = new Dictionary<SQLObject, Gen::List<NodeId>>(icollObjs.Count);
 	                    foreach (var nodeId in icollObjs)
 	                    {
-	                        Gen::List<NodeId> list;
-	                        if(dictionary.ContainsKey(nodeId.Type))
+	                        Gen::List<NodeId> typeNodes;
+	                        if(nodesByType.ContainsKey(nodeId.Type))
 	                        {
-	                            list = dictionary[nodeId.Type];
+	                            typeNodes = nodesByType[nodeId.Type];
 	                        }
 	                        else
 	                        {
-	                            list = new List<NodeId>();
-	                            dictionary.Add(nodeId.Type, list);
+	                            typeNodes = new List<NodeId>();
+	                            nodesByType.Add(nodeId.Type, typeNodes);
 	                        }
-	                        list.Add(nodeId);
+	                        typeNodes.Add(nodeId);
 	                    }
 
 	                    var sublist = new List<NodeId>(nMaxNodesPerClause);
-	                    foreach (var list in dictionary.Values)
+	                    foreach (var typeNodes in nodesByType.Values)
 	                    {
 	                        // Each type list is drained from the end and flushed when the batch is
 	                        // full or the list runs out. For example, 650 tables with a limit of
 	                        // 300 give three clauses of 300, 300 and 50 nodes.
-	                        for (int i = list.Count - 1; i >= 0; i--)
+	                        for (int i = typeNodes.Count - 1; i >= 0; i--)
 	                        {
-	                            sublist.Add(list[i]);
-	                            list.RemoveAt(i);
+	                            sublist.Add(typeNodes[i]);
+	                            typeNodes.RemoveAt(i);
 	                            if (sublist.Count >= nMaxNodesPerClause || i == 0)
 	                            {
                                     var tmp = new WhereClauseGenerator(sublist).CreateWHEREClauses(bForReferencesQueries, indDB);
 	                                // The batch is cleared after use so the next type starts from
 	                                // empty; a part batch is never carried into another type.
 	                                sublist.Clear();
-	                                foreach (var keyValuePair in tmp)
+	                                foreach (var typeClauses in tmp)
 	                                {
 	                                    Gen::IList<WhereClauseFormat> inner;
 	                                    // Clauses from every batch are appended under the same
 	                                    // type key, so one type may end up with several clauses to
 	                                    // run in turn.
-	                                    if(dict.ContainsKey(keyValuePair.Key))
+	                                    if(dict.ContainsKey(typeClauses.Key))
 	                                    {
-	                                        inner = dict[keyValuePair.Key];
+	                                        inner = dict[typeClauses.Key];
 	                                    }
 	                                    else
 	                                    {
 	                                        inner = new List<WhereClauseFormat>();
-	                                        dict.Add(keyValuePair.Key, inner);
+	                                        dict.Add(typeClauses.Key, inner);
 	                                    }
-	                                    foreach (var whereClauseFormat in keyValuePair.Value)
+	                                    foreach (var whereClauseFormat in typeClauses.Value)
 	                                    {
 	                                        inner.Add(whereClauseFormat);
 	                                    }

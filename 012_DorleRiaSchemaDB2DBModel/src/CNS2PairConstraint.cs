@@ -511,8 +511,7 @@ namespace DorleRia.Schema.DB2.DBModel
 			// Recreation is chosen whenever RecreateNeedToAlter reports a structural difference.
 			// The in-place path is used only for the enforcement, trust, optimization and comment
 			// attributes.
-			bool bNeedToRecreate = RecreateNeedToAlter(iSB.Direction);
-			if (bNeedToRecreate)
+			if (RecreateNeedToAlter(iSB.Direction))
 				return base.ScriptAlter(iSB);
 			// The in-place alter always takes the LUW form, whatever the server type.
 			return ScriptAlter_UDB(iSB);
@@ -789,22 +788,21 @@ namespace DorleRia.Schema.DB2.DBModel
 		}
 		public override ICNSItemsList GetItems()
 		{
-			ICNSItemsList oICNSItemsList = base.GetItems();
-			return oICNSItemsList;
+			return base.GetItems();
 		}
 
 		public override SQLObject ItemType
 		{
 			get
 			{
-				SQLObject obj = base.ItemType;
+				SQLObject itemType = base.ItemType;
 				// When the base type is unspecified, it falls back to the first node's type, then
 				// the second's.
-				if (obj == SQLObject.Unspecified && NodeFirst != null)
-					obj = NodeFirst.ItemType;
-				if (obj == SQLObject.Unspecified && NodeSecond != null)
-					obj = NodeSecond.ItemType;
-				return obj;
+				if (itemType == SQLObject.Unspecified && NodeFirst != null)
+					itemType = NodeFirst.ItemType;
+				if (itemType == SQLObject.Unspecified && NodeSecond != null)
+					itemType = NodeSecond.ItemType;
+				return itemType;
 			}
 		}
 

@@ -188,14 +188,14 @@ namespace DorleRia.Schema.DB2.DBModel
 					return;
 				}
 				StringBuilder b = new StringBuilder();
-				int num = 0;
+				int listedCount = 0;
 				foreach (ICNSNode item in source.ReferencedBy)
 				{
 					b.Append(item.FullID);
 					b.Append(", ");
-					// Stops after 12 entries and ends the list with "..". num is tested before it
+					// Stops after 12 entries and ends the list with "..". listedCount is tested before it
 					// is incremented, so it reaches 11 before the test is true.
-					if (num++ > 10)
+					if (listedCount++ > 10)
 					{
 						CNSTextHelper.TrimEndCommas(b);
 						b.Append("..");

@@ -112,92 +112,92 @@ public class CNS2PairDatabase: CNS2TopPair<CNS2Database, CNSPair>, IPairContaine
 
     public override ICNSItemsList GetItems() 
     { 
-        ICNSItemsList list = base.GetItems();
+        ICNSItemsList items = base.GetItems();
         // In security modes only the object kinds that can carry privileges or security settings
         // are listed, with no version checks.
         if (this.RootManager.ManageMode == ManageModeInd.SecurityA || this.RootManager.ManageMode == ManageModeInd.SecurityU)
         {
-            list.Add(this.Tablespaces); 
-            list.Add(this.Schemas);
+            items.Add(this.Tablespaces); 
+            items.Add(this.Schemas);
             
             switch (PairServType) 
             { 
                 case PairServerTypeInd.BothZOS: 
-                    list.Add(this.DatabaseSets);
-                    list.Add(this.StorageGroups);
-                    list.Add(this.TrustedContexts);
-                    list.Add(this.Roles);
-                    list.Add(this.Packages);
-                    list.Add(this.Plans);
-                    list.Add(this.Collections);
+                    items.Add(this.DatabaseSets);
+                    items.Add(this.StorageGroups);
+                    items.Add(this.TrustedContexts);
+                    items.Add(this.Roles);
+                    items.Add(this.Packages);
+                    items.Add(this.Plans);
+                    items.Add(this.Collections);
                     break; 
 
                 case PairServerTypeInd.BothUDB:
-                    list.Add(this.DBPartitionGroups); 
-                    list.Add(this.Bufferpools); 
-                    list.Add(this.AuditPolicies); 
-                    list.Add(this.HistogramTemplates); 
-                    list.Add(this.Thresholds);
-                    list.Add(this.EventMonitors);
-                    list.Add(this.RemoteServers);
-                    list.Add(this.Roles);
-                    list.Add(this.SecurityLabelComponents);
-                    list.Add(this.SecurityLabels);
-                    list.Add(this.SecurityPolicies);
-                    list.Add(this.ServiceClasses);
-                    list.Add(this.TrustedContexts);
-                    list.Add(this.UserMappings);
-                    list.Add(this.WorkActionSets);
-                    list.Add(this.WorkClassSet);
-                    list.Add(this.WorkLoads);
-                    list.Add(this.Wrappers);
-                    list.Add(this.TypeMappings);
-                    list.Add(this.FunctionMappings);
+                    items.Add(this.DBPartitionGroups); 
+                    items.Add(this.Bufferpools); 
+                    items.Add(this.AuditPolicies); 
+                    items.Add(this.HistogramTemplates); 
+                    items.Add(this.Thresholds);
+                    items.Add(this.EventMonitors);
+                    items.Add(this.RemoteServers);
+                    items.Add(this.Roles);
+                    items.Add(this.SecurityLabelComponents);
+                    items.Add(this.SecurityLabels);
+                    items.Add(this.SecurityPolicies);
+                    items.Add(this.ServiceClasses);
+                    items.Add(this.TrustedContexts);
+                    items.Add(this.UserMappings);
+                    items.Add(this.WorkActionSets);
+                    items.Add(this.WorkClassSet);
+                    items.Add(this.WorkLoads);
+                    items.Add(this.Wrappers);
+                    items.Add(this.TypeMappings);
+                    items.Add(this.FunctionMappings);
                     break;
             }
-            return list;
+            return items;
         }
         switch (PairServType) 
         { 
             case PairServerTypeInd.BothZOS: 
-                list.Add(this.StorageGroups);
-                list.Add(this.Bufferpools);
-                list.Add(this.DatabaseSets);
-                list.Add(this.Schemas); 
-                list.Add(this.Users); 
-                list.Add(this.Plans); 
-                list.Add(this.Packages); 
-                list.Add(this.Collections);
+                items.Add(this.StorageGroups);
+                items.Add(this.Bufferpools);
+                items.Add(this.DatabaseSets);
+                items.Add(this.Schemas); 
+                items.Add(this.Users); 
+                items.Add(this.Plans); 
+                items.Add(this.Packages); 
+                items.Add(this.Collections);
 
                 // Roles and trusted contexts appear once either server is at major version 9 or
                 // later, so a version 8 server paired with a version 9 one still shows them.
                 if (!(NodeFirst.Connection.ServerVersion.Major >= 9 || NodeSecond.Connection.ServerVersion.Major >= 9))
                     break;
 
-                list.Add(this.Roles);
-                list.Add(this.TrustedContexts); 
+                items.Add(this.Roles);
+                items.Add(this.TrustedContexts); 
                 break; 
 
             case PairServerTypeInd.BothUDB:
-                list.Add(this.DBPartitionGroups); 
-                list.Add(this.Bufferpools); 
-                list.Add(this.Tablespaces); 
-                list.Add(this.Wrappers); 
-                list.Add(this.RemoteServers); 
-                list.Add(this.Schemas); 
-                list.Add(this.Users); 
-                list.Add(this.Groups); 
-                list.Add(this.UserMappings); 
-                list.Add(this.TypeMappings); 
-                list.Add(this.FunctionMappings); 
-                list.Add(this.EventMonitors);
+                items.Add(this.DBPartitionGroups); 
+                items.Add(this.Bufferpools); 
+                items.Add(this.Tablespaces); 
+                items.Add(this.Wrappers); 
+                items.Add(this.RemoteServers); 
+                items.Add(this.Schemas); 
+                items.Add(this.Users); 
+                items.Add(this.Groups); 
+                items.Add(this.UserMappings); 
+                items.Add(this.TypeMappings); 
+                items.Add(this.FunctionMappings); 
+                items.Add(this.EventMonitors);
 
                 if (!(NodeFirst.Connection.ServerVersion.Major >= 9 || NodeSecond.Connection.ServerVersion.Major >= 9))
                     break;
 
-                list.Add(this.SecurityLabels);
-                list.Add(this.SecurityLabelComponents);
-                list.Add(this.SecurityPolicies);
+                items.Add(this.SecurityLabels);
+                items.Add(this.SecurityLabelComponents);
+                items.Add(this.SecurityPolicies);
 
                 // Workload-management, audit and role kinds need 9.5 or later on at least one
                 // side. For example 9.1 against 9.5 shows them, but 9.1 against 9.1 does not.
@@ -205,22 +205,22 @@ public class CNS2PairDatabase: CNS2TopPair<CNS2Database, CNSPair>, IPairContaine
                       NodeSecond.Connection.ServerVersion.Major > 9 || NodeSecond.Connection.ServerVersion.Major == 9 && NodeSecond.Connection.ServerVersion.Minor >= 5))
                     break;
 
-                list.Add(this.Roles);
-                list.Add(this.TrustedContexts); 
-                list.Add(this.HistogramTemplates); 
-                list.Add(this.ServiceClasses); 
-                list.Add(this.Thresholds); 
-                list.Add(this.AuditPolicies); 
-                list.Add(this.WorkLoads); 
-                list.Add(this.WorkActionSets);
-                list.Add(this.WorkClassSet);
+                items.Add(this.Roles);
+                items.Add(this.TrustedContexts); 
+                items.Add(this.HistogramTemplates); 
+                items.Add(this.ServiceClasses); 
+                items.Add(this.Thresholds); 
+                items.Add(this.AuditPolicies); 
+                items.Add(this.WorkLoads); 
+                items.Add(this.WorkActionSets);
+                items.Add(this.WorkClassSet);
 
                 break; 
 
             default: 
                 throw new ApplicationException(PLHelper.GetResString("Exc__UncUnkServTypes")); 
         } 
-        return list; 
+        return items; 
     } 
 
     public override void OnCreated()
@@ -677,9 +677,9 @@ public class CNS2PairDatabase: CNS2TopPair<CNS2Database, CNSPair>, IPairContaine
         RootManager.PLLogger.LogInfo(Resources.Log__Asmb_Completed);
     }
 
-    private void FormatList(IEnumerable<ICNSNode> list)
+    private void FormatList(IEnumerable<ICNSNode> nodes)
     {
-        foreach (ICNSNode node in list)
+        foreach (ICNSNode node in nodes)
         {
             // Only these node kinds have bodies that get reformatted, so formatting differences do
             // not show up as changes.

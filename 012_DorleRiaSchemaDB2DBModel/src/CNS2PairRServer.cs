@@ -117,15 +117,15 @@ namespace DorleRia.Schema.DB2.DBModel
 
     public override ICNSItemsList GetItems()
     {
-      ICNSItemsList list = base.GetItems();
+      ICNSItemsList items = base.GetItems();
 
       if (!RootManager.PLSettings.GetBoolean(PlOptionIdx.HideObjectGrants))
-        list.Add(Permissions);
+        items.Add(Permissions);
 
-      list.Add(ReferencesTo);
-      list.Add(ReferencedBy);
+      items.Add(ReferencesTo);
+      items.Add(ReferencedBy);
 
-      return list;
+      return items;
     }
 
     public override SQLObject ItemType

@@ -1846,8 +1846,8 @@ namespace DorleRia.Schema.DB2.DBModel
             {
                 if (WillCreated)
                 {
-                    var obj = NodeFirst ?? NodeSecond;
-                    var zosobj = obj as CNS2Tablespace_ZOS;
+                    var tablespaceNode = NodeFirst ?? NodeSecond;
+                    var zosobj = tablespaceNode as CNS2Tablespace_ZOS;
                     if (zosobj == null || !zosobj.Implicit)
                         return true;
                 }

@@ -23,9 +23,9 @@ namespace DorleRia.Schema.DB2.DBModel
 
 		public override ICNSItemsList GetItems()
 		{
-			ICNSItemsList list = base.GetItems();
-			list.Add(Columns);
-			return list;
+			ICNSItemsList items = base.GetItems();
+			items.Add(Columns);
+			return items;
 		}
 
 		public override void Fill()

@@ -50,9 +50,9 @@ namespace DorleRia.Schema.DB2.DBModel
 
 		public override ICNSItemsList GetItems()
 		{
-			ICNSItemsList list = base.GetItems();
-			list.Add(Constraints);
-			return list;
+			ICNSItemsList items = base.GetItems();
+			items.Add(Constraints);
+			return items;
 		}
 
 		/// <summary>

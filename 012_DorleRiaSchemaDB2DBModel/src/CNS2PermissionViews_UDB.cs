@@ -249,20 +249,20 @@ namespace DorleRia.Schema.DB2.DBModel
 
     public override ICNSItemsList GetItems()
     {
-      ICNSItemsList list = base.GetItems();
-      list.Add(Fields);
+      ICNSItemsList items = base.GetItems();
+      items.Add(Fields);
 
       if (!RootManager.PLSettings.GetBoolean(PlOptionIdx.HideObjectGrants))
-        list.Add(Permissions);
+        items.Add(Permissions);
 
       // References are listed for every item type except index extension parameters.
       if (ItemType != SQLObject.IndexExtensionParameter)
       {
-        list.Add(ReferencesTo);
-        list.Add(ReferencedBy);
+        items.Add(ReferencesTo);
+        items.Add(ReferencedBy);
       }
 
-      return list;
+      return items;
 
     }
 

@@ -1730,15 +1730,15 @@ namespace DorleRia.Schema.DB2.DBModel
 
             if (pair is CNS2PairTable_UDB)
             {
-                CNS2Table t1 = (CNS2Table) pair.NodeFirst;
-                CNS2Table t2 = (CNS2Table) pair.NodeSecond;
+                CNS2Table firstTable = (CNS2Table) pair.NodeFirst;
+                CNS2Table secondTable = (CNS2Table) pair.NodeSecond;
 
-                if (t1 != null && t2 != null)
+                if (firstTable != null && secondTable != null)
                 {
-                    List<NodeId> diff = (from x in t2.Columns select x.FullID).Except(from x in t1.Columns select x.FullID).ToList();
+                    List<NodeId> diff = (from x in secondTable.Columns select x.FullID).Except(from x in firstTable.Columns select x.FullID).ToList();
                     if(diff != null && diff.Count > 0)
                     {
-                        foreach (ICNSNode child in t1.ReferencedBy)
+                        foreach (ICNSNode child in firstTable.ReferencedBy)
                         {
                             if (child is CNS2Trigger)
                             {
@@ -2530,15 +2530,15 @@ namespace DorleRia.Schema.DB2.DBModel
         /// Adds a titled block. The region header is included unless the remove-region-headers
         /// option is set.
         /// </summary>
-        internal void AddRegion(CNSScript tss, IList<IScriptAction> list, string sHeader)
+        internal void AddRegion(CNSScript tss, IList<IScriptAction> regionActions, string sHeader)
         {
-            if (tss != null && list != null && list.Count > 0)
+            if (tss != null && regionActions != null && regionActions.Count > 0)
             {
                 if (!this.m_iRootManager.PLSettings.GetBoolean(PlOptionIdx.OPT_REMOVEREGIONHDRS))
                 {
-                    list.Insert(0, new ScriptActionComment(CNSTextHelper.PrintRegionHeader(PLHelper.GetResString("Exec_Hdr_" + sHeader), 60)));
+                    regionActions.Insert(0, new ScriptActionComment(CNSTextHelper.PrintRegionHeader(PLHelper.GetResString("Exec_Hdr_" + sHeader), 60)));
                 }
-                tss.AddBlock(PLHelper.GetResString("Exec_" + sHeader), list);
+                tss.AddBlock(PLHelper.GetResString("Exec_" + sHeader), regionActions);
             }
         }
         /// <summary>

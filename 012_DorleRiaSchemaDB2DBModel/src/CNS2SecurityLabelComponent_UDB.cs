@@ -77,9 +77,9 @@ namespace DorleRia.Schema.DB2.DBModel
                     var parent = toAdd.SingleOrDefault(e => e.Item == item).Parent;
                     // Step list layout: the first entry is the parent of the collapsed item (null
                     // for a root), the rest are its direct children at the moment of collapse.
-                    var list = new List<string>() {parent}; 
-                    list.AddRange(toAdd.Where(i=>i.Parent == item).Select(i=>i.Item).ToList());
-                    result.Add(item, list);
+                    var collapseStep = new List<string>() {parent}; 
+                    collapseStep.AddRange(toAdd.Where(i=>i.Parent == item).Select(i=>i.Item).ToList());
+                    result.Add(item, collapseStep);
                     // Removing the item and then moving its children up to its parent keeps the
                     // working tree connected, so later collapses see the already adjusted parents.
                     toAdd.RemoveAll(e => e.Item == item); 
@@ -518,16 +518,16 @@ namespace DorleRia.Schema.DB2.DBModel
             // already visited.
             return GetOrderedElements(null, new List<string>());
         }
-        private IEnumerable<Element> GetOrderedElements(string parent, IList<string> list)
+        private IEnumerable<Element> GetOrderedElements(string parent, IList<string> visitedParents)
         {
             // Each parent is expanded at most once, which also stops endless recursion when parent
             // links form a cycle.
-            if (list.Contains(parent))
+            if (visitedParents.Contains(parent))
             {
                 yield break;
             }
 
-            list.Add(parent);
+            visitedParents.Add(parent);
 
             // Depth-first, in storage order: each element is followed straight away by its own
             // subtree, so every parent comes before its children.
@@ -538,7 +538,7 @@ namespace DorleRia.Schema.DB2.DBModel
                     continue;
                 }
                 yield return el;
-                foreach (var one in GetOrderedElements(el.Item, list))
+                foreach (var one in GetOrderedElements(el.Item, visitedParents))
                 {
                     yield return one;
                 }

@@ -82,9 +82,9 @@ namespace DorleRia.Schema.Common.Pl
         /// <summary>The options set, in index order (every option applies to each DBMS here).</summary>
         public SortedList<PlOptionIdx, object> GetOptionsIndexes(DBInd indDB)
         {
-            var list = new SortedList<PlOptionIdx, object>();
-            foreach (var kv in m_options) list[kv.Key] = kv.Value;
-            return list;
+            var indexedOptions = new SortedList<PlOptionIdx, object>();
+            foreach (var kv in m_options) indexedOptions[kv.Key] = kv.Value;
+            return indexedOptions;
         }
 
         /// <summary>The type of an option's value (object when it has none).</summary>

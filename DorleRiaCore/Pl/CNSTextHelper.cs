@@ -438,12 +438,12 @@ namespace DorleRia.Schema.Common.Pl
         /// <summary>Pads the shorter of two texts with empty lines so both have the same number of lines.</summary>
         public static void LevelBlocks(ref string sFirst, ref string sSecond)
         {
-            int n1 = sFirst == null ? 0 : sFirst.Split('\n').Length;
-            int n2 = sSecond == null ? 0 : sSecond.Split('\n').Length;
-            if (n1 < n2)
-                sFirst = (sFirst ?? string.Empty) + string.Concat(Enumerable.Repeat("\r\n", n2 - n1));
-            else if (n2 < n1)
-                sSecond = (sSecond ?? string.Empty) + string.Concat(Enumerable.Repeat("\r\n", n1 - n2));
+            int firstLineCount = sFirst == null ? 0 : sFirst.Split('\n').Length;
+            int secondLineCount = sSecond == null ? 0 : sSecond.Split('\n').Length;
+            if (firstLineCount < secondLineCount)
+                sFirst = (sFirst ?? string.Empty) + string.Concat(Enumerable.Repeat("\r\n", secondLineCount - firstLineCount));
+            else if (secondLineCount < firstLineCount)
+                sSecond = (sSecond ?? string.Empty) + string.Concat(Enumerable.Repeat("\r\n", firstLineCount - secondLineCount));
         }
 
         /// <summary>The text with regular-expression characters escaped.</summary>

@@ -71,9 +71,9 @@ namespace DorleRia.Schema.Common.PlInterfaces
 
         public IEnumerable<NodeId> Levels()
         {
-            var list = new List<NodeId>();
-            for (var id = this; id != null; id = id.m_parent) list.Insert(0, id);
-            return list;
+            var levels = new List<NodeId>();
+            for (var id = this; id != null; id = id.m_parent) levels.Insert(0, id);
+            return levels;
         }
 
         public static NodeId Create(string name, SQLObject type) { return new NodeId(null, name, type, null); }

@@ -67,11 +67,11 @@ namespace DorleRia.Schema.Common.Pl
         {
             get
             {
-                var list = new System.Collections.Generic.List<System.Reflection.Assembly>();
+                var assemblies = new System.Collections.Generic.List<System.Reflection.Assembly>();
                 foreach (var a in AppDomain.CurrentDomain.GetAssemblies())
                     if (a.GetName().Name.StartsWith("DorleRia", StringComparison.Ordinal))
-                        list.Add(a);
-                return list.ToArray();
+                        assemblies.Add(a);
+                return assemblies.ToArray();
             }
         }
     }

@@ -60,17 +60,17 @@ namespace DorleRia.Schema.DB2.DBModel.Base.UtilitiesActions
 
         public override string GenerateFinalScript()
         {
-            var list = TreeOfObjectsForUtilitie();
+            var objectsByTablespace = TreeOfObjectsForUtilitie();
             bool quoteName = (QuotingTypeInd)RootManager.PLSettings.GetOption(PlOptionIdx.QuoteName) == QuotingTypeInd.DoubleQuote;
             bool genIndexes = RootManager.PLSettings.GetBoolean(PlOptionIdx.AddRunstatsStatementForIndex);
             var sb = new StringBuilder();
 
-            var toRunstat = Pairs.Join(list, p => p.FullID, g => g.Key, (p, g) => (CNS2PairTablespace)p).Where(
+            var toRunstat = Pairs.Join(objectsByTablespace, p => p.FullID, g => g.Key, (p, g) => (CNS2PairTablespace)p).Where(
                     ts => ts.WillDropped && ts.WillCreated).ToList();
 
             // Implicit z/OS tablespaces are collected here so the per-tablespace loop below writes
             // a comment for them instead of a RUNSTATS statement.
-            var spaceToIgnore = Pairs.Join(list, p => p.FullID, g => g.Key, (p, g) => (CNS2PairTablespace)p)
+            var spaceToIgnore = Pairs.Join(objectsByTablespace, p => p.FullID, g => g.Key, (p, g) => (CNS2PairTablespace)p)
                 .Where(ts => (ts.NodeFirst ?? ts.NodeSecond) is CNS2Tablespace_ZOS && (ts.NodeFirst ?? ts.NodeSecond).Implicit).ToList();
 
             // Every statement ends with the user's parameter text followed by a blank line; if the
@@ -109,7 +109,7 @@ namespace DorleRia.Schema.DB2.DBModel.Base.UtilitiesActions
 
             // Tablespaces already covered by TABLE (ALL) are skipped, so no tablespace gets two
             // statements.
-            foreach (var handler in list.Where(h => h.Key != null))
+            foreach (var handler in objectsByTablespace.Where(h => h.Key != null))
             {
                 if (toRunstat.Exists(ts => ts.FullID.Equals(handler.Key)))
                     continue;
@@ -180,13 +180,13 @@ namespace DorleRia.Schema.DB2.DBModel.Base.UtilitiesActions
                 sb.Append(runstatsParamString);
             }
 
-            // An ILookup returns an empty sequence for a missing key, so list[null] is safe when
+            // An ILookup returns an empty sequence for a missing key, so objectsByTablespace[null] is safe when
             // every object has a tablespace.
-            if (genIndexes && list[null].Any(n => n.ItemType == SQLObject.DB2Index))
+            if (genIndexes && objectsByTablespace[null].Any(n => n.ItemType == SQLObject.DB2Index))
             {
                 // Every object under the null key is listed here, but in practice only indexes can
                 // have a null tablespace.
-                sb.Append("RUNSTATS INDEX (" + string.Join(", ", list[null].Select(n => CNSTextHelper.QuoteDouble(n.FullID)).ToArray()) + ")" + runstatsParamString);
+                sb.Append("RUNSTATS INDEX (" + string.Join(", ", objectsByTablespace[null].Select(n => CNSTextHelper.QuoteDouble(n.FullID)).ToArray()) + ")" + runstatsParamString);
             }
 
             // Only a single index pair, with index statistics turned off, falls back to the pair's

@@ -501,15 +501,15 @@ namespace DorleRia.General.UI
 		/// parents of all of them, so a list holding only depth-2 nodes finds the root on the third
 		/// call. Callers pass a non-empty list.
 		/// </summary>
-		private DifferenceTreeNode FindRootNode(List<DifferenceTreeNode> list)
+		private DifferenceTreeNode FindRootNode(List<DifferenceTreeNode> nodes)
 		{
 			DifferenceTreeNode node = null;
 
-			node = list.FirstOrDefault(node1 => node1.Parent == null);
+			node = nodes.FirstOrDefault(node1 => node1.Parent == null);
 
 			if (node == null)
 			{
-				List<DifferenceTreeNode> nodeParents = list.Where(n => n.Parent != null).Select(n => n.Parent).ToList();
+				List<DifferenceTreeNode> nodeParents = nodes.Where(n => n.Parent != null).Select(n => n.Parent).ToList();
 				node = FindRootNode(nodeParents);
 			}
 

@@ -224,12 +224,12 @@ namespace DorleRia.General.UI
             var imageList = ImageListsColl.GetImageList(DBTypeInd.DB2);
             // Keys are the CompareStatus names held in ReportItem.Result, so the combo box and the
             // filter buttons find their images by that text.
-            var dictionary = new Dictionary<string, int>();
-            dictionary.Add(ObjectEqual, 1);
-            dictionary.Add(ObjectSourceOnly, 2);
-            dictionary.Add(ObjectNonEqual, 3);
-            dictionary.Add(ObjectTargetOnly, 4);
-            foreach (var di in dictionary)
+            var statusIcons = new Dictionary<string, int>();
+            statusIcons.Add(ObjectEqual, 1);
+            statusIcons.Add(ObjectSourceOnly, 2);
+            statusIcons.Add(ObjectNonEqual, 3);
+            statusIcons.Add(ObjectTargetOnly, 4);
+            foreach (var di in statusIcons)
             {
                 m_imagelist.Images.Add(di.Key, imageList.Images[ImageListsColl.GetSCIconIndex(di.Value)]);
                 this.riicbCompareResult.Items.Add(new ImageComboBoxItem(di.Key, i++));

@@ -418,7 +418,7 @@ namespace DorleRia.General.UI
         /// </summary>
         private ArrayList BindList(IEnumerable<ICNSPair> oList, bool bDirect, ArrayList SomeResolve)
         {
-            ArrayList list = new ArrayList();
+            ArrayList conflictedItems = new ArrayList();
             // A null or empty SomeResolve adds no rows.
             if (SomeResolve != null && SomeResolve.Count > 0)
             {
@@ -445,7 +445,7 @@ namespace DorleRia.General.UI
                     }
                     item.ObjState = error.TextMessage;
                     item.MessTypeInd = 4;
-                    list.Add(item);
+                    conflictedItems.Add(item);
                 }
             }
             foreach (ICNSPair pair in oList)
@@ -477,7 +477,7 @@ namespace DorleRia.General.UI
                         }
                         item.ObjState = error.TextMessage;
                         item.MessTypeInd = 4;
-                        list.Add(item);
+                        conflictedItems.Add(item);
                     }
                 }
                 if (messages != null && messages.Count > 0)
@@ -519,11 +519,11 @@ namespace DorleRia.General.UI
                                 item.MessTypeInd = 4;
                                 break;
                         }
-                        list.Add(item);
+                        conflictedItems.Add(item);
                     }
                 }
             }
-            return list;
+            return conflictedItems;
         }
         private void AttachCommanderToEvents()
         {
@@ -554,10 +554,10 @@ namespace DorleRia.General.UI
                     ProgressCtrl.Abort += new EventHandlerAdv(this.OnCallback_Abort);
                     ProgressCtrl.AbortEnable = true;
 
-                    EventArgsAdv e2 = new EventArgsAdv(cmdProgress);
+                    EventArgsAdv progressArgs = new EventArgsAdv(cmdProgress);
                     // The progress Init is posted to this control's UI thread rather than run on
                     // the thread raising CmdStart.
-                    this.BeginInvoke(new EventHandlerAdv(CallbackShow), new object[] { this, e2 });
+                    this.BeginInvoke(new EventHandlerAdv(CallbackShow), new object[] { this, progressArgs });
                 }
             }
             else if (typeCmd == typeof(CNSCmdExecuteScript) || typeCmd.IsSubclassOf(typeof(CNSCmdExecuteScript)))

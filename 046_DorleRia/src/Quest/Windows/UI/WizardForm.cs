@@ -1038,20 +1038,20 @@ namespace Quest.Windows.UI
                         // This label sits inside the bordered panel shown for the current step. It
                         // is offset 10px right, matching the panel being placed 10px left of the
                         // plain link.
-                        System.Windows.Forms.Label text = new System.Windows.Forms.Label();
-                        text.Text = lnk.Control.Caption;
-                        text.TextAlign = System.Drawing.ContentAlignment.MiddleLeft;
-                        text.Font = m_selectedLinkFont;
-                        text.Location = new System.Drawing.Point(10, 2);
+                        System.Windows.Forms.Label captionLabel = new System.Windows.Forms.Label();
+                        captionLabel.Text = lnk.Control.Caption;
+                        captionLabel.TextAlign = System.Drawing.ContentAlignment.MiddleLeft;
+                        captionLabel.Font = m_selectedLinkFont;
+                        captionLabel.Location = new System.Drawing.Point(10, 2);
 
                         selectedLink = new System.Windows.Forms.Panel();
                         selectedLink.BorderStyle = System.Windows.Forms.BorderStyle.FixedSingle;
                         // 8 extra pixels so the highlight panel, placed 4px above the link, frames
                         // it by 4px top and bottom.
                         selectedLink.Height = link.Height + 8;
-                        selectedLink.Controls.Add(text);
-                        text.Width = selectedLink.Width;
-                        text.Anchor = (System.Windows.Forms.AnchorStyles
+                        selectedLink.Controls.Add(captionLabel);
+                        captionLabel.Width = selectedLink.Width;
+                        captionLabel.Anchor = (System.Windows.Forms.AnchorStyles
                             .Left |
                                        System.Windows.Forms.AnchorStyles
                                            .Right
@@ -1066,7 +1066,7 @@ namespace Quest.Windows.UI
                         selectedLink.Visible = false;
                         link.CreateControl();
                         selectedLink.CreateControl();
-                        text.CreateControl();
+                        captionLabel.CreateControl();
 
                         leftPanel.Controls.Add(link);
                         leftPanel.Controls.Add(selectedLink);

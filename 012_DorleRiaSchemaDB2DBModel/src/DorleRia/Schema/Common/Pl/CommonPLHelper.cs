@@ -52,22 +52,22 @@ namespace DorleRia.Schema.Common.Pl
 
         private static List<object> Values(System.Collections.IEnumerable items)
         {
-            var list = new List<object>();
+            var values = new List<object>();
             var dict = items as System.Collections.IDictionary;
             if (dict != null)
             {
-                foreach (var v in dict.Values) list.Add(v);
-                return list;
+                foreach (var v in dict.Values) values.Add(v);
+                return values;
             }
             foreach (var i in items)
             {
                 var t = i == null ? null : i.GetType();
                 if (t != null && t.IsGenericType && t.GetGenericTypeDefinition() == typeof(KeyValuePair<,>))
-                    list.Add(t.GetProperty("Value").GetValue(i, null));
+                    values.Add(t.GetProperty("Value").GetValue(i, null));
                 else
-                    list.Add(i);
+                    values.Add(i);
             }
-            return list;
+            return values;
         }
 
         private static readonly string s_tempDir = Path.Combine(Path.GetTempPath(), "DorleRia");

@@ -653,17 +653,17 @@ namespace DorleRia.General.UI.DB2ConnectDlg {
 				return;
 			bool bSource = (bool)oParams[0];
 			SQLObject kind = (SQLObject)oParams[1];
-			ArrayList list = e.ExecutionResult == LogicalCommandResult.Successful ? (oParams[2] as ArrayList ?? new ArrayList()) : new ArrayList();
+			ArrayList objectNames = e.ExecutionResult == LogicalCommandResult.Successful ? (oParams[2] as ArrayList ?? new ArrayList()) : new ArrayList();
 			MethodInvoker show = () => {
 				DB2GroupedSnapConnectDB dbcntrl = bSource ? this.m_DualConnect.ConnectDB1 : this.m_DualConnect.ConnectDB2;
 				dbcntrl.Refreshing = false;
 				if(kind == SQLObject.soDB2DatabaseAlias) {
-					StopGetAliasesList(dbcntrl.ConnectSnap.ConnectCatalog, list, cmArgs.CurrentItem);
+					StopGetAliasesList(dbcntrl.ConnectSnap.ConnectCatalog, objectNames, cmArgs.CurrentItem);
 					return;
 				}
-				string[] schemas = new string[list.Count];
-				for(int i = 0; i < list.Count; i++)
-					schemas[i] = Convert.ToString(list[i]);
+				string[] schemas = new string[objectNames.Count];
+				for(int i = 0; i < objectNames.Count; i++)
+					schemas[i] = Convert.ToString(objectNames[i]);
 				switch(cmArgs.SelectedConnect) {
 					case ConnectType.FullConnect:
 						StopGetSchemasList(dbcntrl.LinkConnectDB, schemas, cmArgs.CurrentItem);

@@ -40,12 +40,12 @@ namespace DorleRia.General.UI.SchemaCompareBase
 
         private void OnTimer(object state)
         {
-            object obj;
+            object delayedObject;
             lock (m_lock)
-                obj = m_delayedObject;
+                delayedObject = m_delayedObject;
             TimerEventHandler handler = SendObject;
             if (handler != null)
-                handler(this, new TimerEventArgs { DelayedObject = obj });
+                handler(this, new TimerEventArgs { DelayedObject = delayedObject });
         }
     }
 }

@@ -257,10 +257,10 @@ namespace DorleRia.General.UI.WizardPages
 
         private void RefreshProgress(object sender, EventArgsAdv e)
         {
-            object obj = e.Tag;
-            if (obj != null)
+            object tag = e.Tag;
+            if (tag != null)
             {
-                ICommandProgress cp = (ICommandProgress)obj;
+                ICommandProgress cp = (ICommandProgress)tag;
                 Interval ii = cp.GetIndexInterval();
                 // The maximum must be set before the current step, because the CurrentStep setter
                 // drops values above it. For example, with a maximum of 60, setting Current 90
@@ -350,8 +350,7 @@ namespace DorleRia.General.UI.WizardPages
         {
 	        // The page is valid only once progress equals the maximum. For example, 60 of 60 is
 	        // valid, while 59 of 60 is not.
-	        bool bResult = base.IsValid() && this.CurrentStep == this.StepCount;
-	        return bResult;
+	        return base.IsValid() && this.CurrentStep == this.StepCount;
         }
 
         public event EventHandler AutoForwardCompleted;

@@ -1923,9 +1923,9 @@ namespace DorleRia.Schema.General.UI
 			Point RetVal = new Point(0, 0);
 			CNSRootManager manager = (CNSRootManager)WizardArgs.Parameters.RootNode.RootManager;
 			List<ICNSPair> objects = new List<ICNSPair>(manager.IterateThroughCheckableObjects());
-			foreach (var obj in objects)
-				if (obj.ItemType != SQLObject.TABLESPACE)
-					switch (obj.GetCompareStatus())
+			foreach (var pair in objects)
+				if (pair.ItemType != SQLObject.TABLESPACE)
+					switch (pair.GetCompareStatus())
 					{
 						case CompareStatus.Unmatched:
 							// Unmatched objects count as migrated only when the
@@ -2640,11 +2640,11 @@ namespace DorleRia.Schema.General.UI
 			foreach (FieldInfo fi in fields)
 				if (typeof(WizardBaseSC).IsAssignableFrom(fi.FieldType))
 				{
-					WizardBaseSC obj = fi.GetValue(this) as WizardBaseSC;
-					if (obj != null)
+					WizardBaseSC page = fi.GetValue(this) as WizardBaseSC;
+					if (page != null)
 					{
-						if (!obj.IsDisposed)
-							obj.Dispose();
+						if (!page.IsDisposed)
+							page.Dispose();
 						if (!fi.IsInitOnly)
 							fi.SetValue(this, null);
 					}

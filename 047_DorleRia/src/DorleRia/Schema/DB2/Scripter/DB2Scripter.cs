@@ -386,8 +386,7 @@ namespace DorleRia.Schema.DB2.Scripter
                 m_db2Scripter.SyncIdList = arDB2Objs;
                 m_db2Scripter.LoadModel(null);
 
-                String sScript = m_db2Scripter.ScriptGenerate2(true).Text;
-                return sScript;
+                return m_db2Scripter.ScriptGenerate2(true).Text;
             }
 
             /// <summary>
