@@ -1162,11 +1162,11 @@ namespace Quest.Toad.Oracle
     /// </summary>
     private ICollection RemoveDuplicate(string[] aliases)
     {
-      List<string> list = new List<string>();
-      list.AddRange(aliases);
+      List<string> uniqueAliases = new List<string>();
+      uniqueAliases.AddRange(aliases);
       var exists = new HashSet<string>();
-      list.RemoveAll(     x => !exists.Add(x));
-      return list;
+      uniqueAliases.RemoveAll(     x => !exists.Add(x));
+      return uniqueAliases;
     }
 
     /// <summary>
@@ -1334,12 +1334,12 @@ namespace Quest.Toad.Oracle
     /// </summary>
     private static string[] ServerList(ToadOracleHome home)
     {
-      string[] list = null;
+      string[] serverNames = null;
       if(TnsNamesExists(home))
-        list = GetDatabases(home);
-      if(list == null)
-        list = new string[] { "" };
-      return list;
+        serverNames = GetDatabases(home);
+      if(serverNames == null)
+        serverNames = new string[] { "" };
+      return serverNames;
     }
 
     private static bool OraFileExists(ToadOracleHome oracleHome, string fileName)
@@ -1653,7 +1653,7 @@ namespace Quest.Toad.Oracle
     /// </summary>
     private static List<string> ParseTNSNames(string tnsFilePath)
     {
-      List<string> list = new List<string>(50);
+      List<string> tnsAliases = new List<string>(50);
 
       string content = File.ReadAllText(tnsFilePath);
 
@@ -1669,7 +1669,7 @@ namespace Quest.Toad.Oracle
           string ifileValue = match.Groups[1].Value.Trim();
           if(File.Exists(ifileValue) == true)
           {
-            list.AddRange(ParseTNSNames(ifileValue));
+            tnsAliases.AddRange(ParseTNSNames(ifileValue));
           }
         }
       }
@@ -1682,29 +1682,29 @@ namespace Quest.Toad.Oracle
       {
         if(match.Groups[1].Success)
         {
-          list.Add(match.Groups[1].Value);
+          tnsAliases.Add(match.Groups[1].Value);
         }
       }
-      return list;
+      return tnsAliases;
     }
 
     private static string[] GetDatabases(ToadOracleHome oracleHome)
     {
-      List<string> list = ParseTNSNames(TnsNamesFilePath(oracleHome));
-      if(list.Count == 0)
+      List<string> parsedAliases = ParseTNSNames(TnsNamesFilePath(oracleHome));
+      if(parsedAliases.Count == 0)
       {
         return null;
       }
 
       // Sorting first means the duplicates sit next to each other, so a single pass removes them.
       // For example, A, B, A, C becomes A, B, C. The comparison is ordinal and case-sensitive.
-      list.Sort();
+      parsedAliases.Sort();
       int i = 1;
-      while(i < list.Count)
+      while(i < parsedAliases.Count)
       {
-        if(list[i] == list[i - 1])
+        if(parsedAliases[i] == parsedAliases[i - 1])
         {
-          list.RemoveAt(i);
+          parsedAliases.RemoveAt(i);
         }
         else
         {
@@ -1712,8 +1712,8 @@ namespace Quest.Toad.Oracle
         }
       }
 
-      string[] aliases = new string[list.Count];
-      list.CopyTo(aliases);
+      string[] aliases = new string[parsedAliases.Count];
+      parsedAliases.CopyTo(aliases);
 
       return aliases;
     }

@@ -62,10 +62,10 @@ namespace Quest.Toad.SAPHana {
 			// A TABLE parameter-list include is expanded to also offer synonyms, because a synonym
 			// can stand where a table name is expected.
 			if (include.Type == IncludeTypeEnum.ParameterList && include.Name == "TABLE") {
-				var list = new List<IncludeInsight>();
-				list.Add(include);
-				list.Add(new IncludeInsight(include, "SYNONYM"));
-				return list;
+				var includes = new List<IncludeInsight>();
+				includes.Add(include);
+				includes.Add(new IncludeInsight(include, "SYNONYM"));
+				return includes;
 			} else {
 				return base.ProcessInclude(include);
 			}

@@ -21,26 +21,26 @@ namespace Quest.Toad.SAPHana {
 		}
 		
 		public override ArrayList AggregateFunctions(IConnection connection, bool stringFunctions) {
-			ArrayList list = new ArrayList();
+			ArrayList aggregateFunctions = new ArrayList();
 			// Text columns offer no Avg, Stdev or Sum, because those need numeric input.
 			if (stringFunctions) {
-				list.Add(Global.GetString("<none>"));
-				list.Add(Global.GetString("Count"));
-				list.Add(Global.GetString("Count(Distinct)"));
-				list.Add(Global.GetString("Max"));
-				list.Add(Global.GetString("Min"));
+				aggregateFunctions.Add(Global.GetString("<none>"));
+				aggregateFunctions.Add(Global.GetString("Count"));
+				aggregateFunctions.Add(Global.GetString("Count(Distinct)"));
+				aggregateFunctions.Add(Global.GetString("Max"));
+				aggregateFunctions.Add(Global.GetString("Min"));
 			} else {
-				list.Add(Global.GetString("<none>"));
-				list.Add(Global.GetString("Avg"));
-				list.Add(Global.GetString("Count"));
-				list.Add(Global.GetString("Count(Distinct)"));
-				list.Add(Global.GetString("Max"));
-				list.Add(Global.GetString("Min"));
-				list.Add(Global.GetString("Stdev"));
-				list.Add(Global.GetString("Sum"));
+				aggregateFunctions.Add(Global.GetString("<none>"));
+				aggregateFunctions.Add(Global.GetString("Avg"));
+				aggregateFunctions.Add(Global.GetString("Count"));
+				aggregateFunctions.Add(Global.GetString("Count(Distinct)"));
+				aggregateFunctions.Add(Global.GetString("Max"));
+				aggregateFunctions.Add(Global.GetString("Min"));
+				aggregateFunctions.Add(Global.GetString("Stdev"));
+				aggregateFunctions.Add(Global.GetString("Sum"));
 			}
 			
-			return list;
+			return aggregateFunctions;
 		}
 		
 		public override string AggregateFunctionDisplayToSql(IConnection connection, string function) {

@@ -95,8 +95,8 @@ namespace Quest.Toad.Oracle
                         Cache.LiveCache.InvalidateCache(trl);    // invalidate cache if the list should be refreshed
 
 
-                    ITrlList list = trl as ITrlList;
-                    if (list != null)
+                    ITrlList trlList = trl as ITrlList;
+                    if (trlList != null)
                     {
                         TrlCollection trls;
                         ITrlFilter filter = trl as ITrlFilter;
@@ -105,7 +105,7 @@ namespace Quest.Toad.Oracle
                         if (filter != null && filtering)
                             trls = filter.GetFilteredTrls(Global.Settings.FilterContext[trl]);
                         else
-                            trls = list.GetTrls();
+                            trls = trlList.GetTrls();
 
                         returnSet = ReadList(connection, trls, partialMatch, "PUBLIC", include, null, null);
                     }

@@ -130,23 +130,23 @@ namespace Quest.Toad.Teradata
 
 		public override ArrayList ScalarFunctions(IConnection connection)
 		{
-			ArrayList list = new ArrayList();
-			list.Add(Global.GetString("AVG($Fieldname$)"));
+			ArrayList scalarFunctions = new ArrayList();
+			scalarFunctions.Add(Global.GetString("AVG($Fieldname$)"));
 
-			list.Add(Global.GetString("BETWEEN $Const$ AND $Const$ "));
-			list.Add(Global.GetString("COUNT($Fieldname$)"));
-			list.Add(Global.GetString("COUNT(DISTINCT $Fieldname$)"));
-			list.Add(Global.GetString("LOWER($Fieldname$)"));
-			list.Add(Global.GetString("MAX($Fieldname$)"));
-			list.Add(Global.GetString("MIN($Fieldname$)"));
-			list.Add(Global.GetString("STDDEV_POP($Fieldname$)"));
-			list.Add(Global.GetString("STDDEV_SAMP($Fieldname$)"));
-			list.Add(Global.GetString("SUBSTRING($Fieldname$ FROM $StartPos$ FOR $Length$)"));
-			list.Add(Global.GetString("SUM($Fieldname$)"));
-			list.Add(Global.GetString("TRIM($Fieldname$)"));
-			list.Add(Global.GetString("UPPER($Fieldname$)"));
+			scalarFunctions.Add(Global.GetString("BETWEEN $Const$ AND $Const$ "));
+			scalarFunctions.Add(Global.GetString("COUNT($Fieldname$)"));
+			scalarFunctions.Add(Global.GetString("COUNT(DISTINCT $Fieldname$)"));
+			scalarFunctions.Add(Global.GetString("LOWER($Fieldname$)"));
+			scalarFunctions.Add(Global.GetString("MAX($Fieldname$)"));
+			scalarFunctions.Add(Global.GetString("MIN($Fieldname$)"));
+			scalarFunctions.Add(Global.GetString("STDDEV_POP($Fieldname$)"));
+			scalarFunctions.Add(Global.GetString("STDDEV_SAMP($Fieldname$)"));
+			scalarFunctions.Add(Global.GetString("SUBSTRING($Fieldname$ FROM $StartPos$ FOR $Length$)"));
+			scalarFunctions.Add(Global.GetString("SUM($Fieldname$)"));
+			scalarFunctions.Add(Global.GetString("TRIM($Fieldname$)"));
+			scalarFunctions.Add(Global.GetString("UPPER($Fieldname$)"));
 
-			return list;
+			return scalarFunctions;
 		}
 
 		public override string BuildTableName(TableObject table, Quest.Toad.Trl.ITrlScheme quotingScheme)

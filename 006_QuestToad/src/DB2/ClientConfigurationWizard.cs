@@ -324,8 +324,8 @@ namespace Quest.Toad.DB2
                     else
                         EnvVars.Add("DB2INSTANCE", instance);
 
-                    string path2 = Path.Combine(stringDB2PATH, "BIN");
-                    newProcess.StartInfo.WorkingDirectory = path2;
+                    string binDirectory = Path.Combine(stringDB2PATH, "BIN");
+                    newProcess.StartInfo.WorkingDirectory = binDirectory;
                 }
 
                 newProcess.Start();

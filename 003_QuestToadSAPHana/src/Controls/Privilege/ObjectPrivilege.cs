@@ -18,11 +18,11 @@ namespace Quest.Toad.SAPHana.Controls.Privilege
             grantableList = new Dictionary<string, bool[]>();
             var trl = new PrivilegeListTrl(connection, PrivilegeType.OBJECTPRIVILEGE);
             var nameList = GetCollection(objectType, trl.GetTrls());
-            bool flag = false;
+            bool grantable = false;
             foreach (var item in nameList)
             {
                 // Each entry holds two flags: index 0 is granted, index 1 is grantable.
-                grantableList.Add(item, new bool[] { false, flag });
+                grantableList.Add(item, new bool[] { false, grantable });
             }
             Properties = new ObjectPrivilegeProperties(this);
         }

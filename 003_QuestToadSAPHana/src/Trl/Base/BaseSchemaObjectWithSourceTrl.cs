@@ -14,12 +14,11 @@ namespace Quest.Toad.SAPHana.Trl.Base
 
         public override TrlCollection GetTrls()
         {
-            var list =
+            return
                 new TrlCollection
                 {
                     SourceTab.CreateTrl(this, Connection)
                 };
-            return list;
         }
 
         public string Source => GetTrlSource();

@@ -250,8 +250,7 @@ namespace Quest.Toad.Db.ConnectionProxy
             {
                 CommandImplementation command = this.GetCommand();
                 command.SetParameters(parameters);
-                int result = command.ExecuteNonQuery();
-                return result;
+                return command.ExecuteNonQuery();
             }
         }
 
@@ -606,7 +605,7 @@ namespace Quest.Toad.Db.ConnectionProxy
         /// </summary>
         public virtual FastColumn[] GetColumnDefinition(IDataReader reader, bool includeLobs)
         {
-            List<FastColumn> list = new List<FastColumn>();
+            List<FastColumn> columnDefinitions = new List<FastColumn>();
 
             System.Data.DataTable st = reader.GetSchemaTable();
 
@@ -668,27 +667,27 @@ namespace Quest.Toad.Db.ConnectionProxy
                     if (val != null && !(val is DBNull) && (bool)val)
                         desc.ExtendedProperties["IsAutoIncrement"] = true;
 
-                    list.Add(desc);
+                    columnDefinitions.Add(desc);
                 }
             }
 
             // No name columns
-            int num = 0;
-            foreach (FastColumn column in list)
+            int noNameNumber = 0;
+            foreach (FastColumn column in columnDefinitions)
             {
                 if (string.IsNullOrEmpty(column.ColumnName))
                 {
-                    num++;
-                    while (duplicates.Contains(string.Format("[No name {0}]", (num).ToString(CultureInfo.CurrentCulture))))
-                        num++;
+                    noNameNumber++;
+                    while (duplicates.Contains(string.Format("[No name {0}]", (noNameNumber).ToString(CultureInfo.CurrentCulture))))
+                        noNameNumber++;
 
 
                     column.ColumnName = string.Format("[No name {0}]", (
-                                                    num).ToString(CultureInfo.CurrentCulture));
+                                                    noNameNumber).ToString(CultureInfo.CurrentCulture));
                 }
             }
 
-            return list.ToArray();
+            return columnDefinitions.ToArray();
         }
 
         /// <summary>

@@ -49,9 +49,9 @@ namespace Quest.Toad.Oracle.Proxy
             // One empty-named column is added at the end to hold per-row error text; ReadRow
             // relies on it. For example, a 3-column query gives 4 definitions.
             FastColumn[] fastColumnArray = base.GetColumnDefinition(reader, includeLobs);
-            int num = fastColumnArray.Length;
-            Array.Resize(ref fastColumnArray, num + 1);
-            fastColumnArray[num] = new FastColumn("");
+            int errorColumnIndex = fastColumnArray.Length;
+            Array.Resize(ref fastColumnArray, errorColumnIndex + 1);
+            fastColumnArray[errorColumnIndex] = new FastColumn("");
             return fastColumnArray;
         }
 
@@ -121,11 +121,11 @@ namespace Quest.Toad.Oracle.Proxy
             // ProviderType is used.
             Type providerType = schemaRow.Table.Columns.Contains("ProviderSpecificDataType") ? schemaRow["ProviderSpecificDataType"] as Type : schemaRow["ProviderType"] as Type;
             FastColumn fastColumn = null;
-            string str = string.Empty;
-            string str2 = string.Empty;
+            string dataTypeName = string.Empty;
+            string schemaTypeName = string.Empty;
             if (schemaRow.Table.Columns.Contains("TypeName"))
             {
-                str2 = schemaRow["TypeName"].ToString();
+                schemaTypeName = schemaRow["TypeName"].ToString();
             }
             // Oracle number, timestamp and interval types keep their provider types so precision
             // survives. DATE becomes DateTime and sets the native name directly.
@@ -136,7 +136,7 @@ namespace Quest.Toad.Oracle.Proxy
             else if (providerType == typeof(OracleDate))
             {
                 fastColumn = new FastColumn((string)schemaRow["ColumnName"], typeof(DateTime));
-                str = "DATE";
+                dataTypeName = "DATE";
             }
             else if (providerType == typeof(OracleTimeStamp))
             {
@@ -166,13 +166,13 @@ namespace Quest.Toad.Oracle.Proxy
                 }
             }
 
-            if (string.IsNullOrEmpty(str))
-                str = actualReader.GetDataTypeName(i).ToUpper();
+            if (string.IsNullOrEmpty(dataTypeName))
+                dataTypeName = actualReader.GetDataTypeName(i).ToUpper();
 
             if (schemaRow.Table.Columns.Contains("ColumnSize"))
                 fastColumn.ExtendedProperties["ColumnSize"] = schemaRow["ColumnSize"];
 
-            if (str.Equals("NUMBER"))
+            if (dataTypeName.Equals("NUMBER"))
             {
                 if (schemaRow.Table.Columns.Contains("NumericPrecision"))
                     fastColumn.ExtendedProperties["NumericPrecision"] = schemaRow["NumericPrecision"];
@@ -180,14 +180,14 @@ namespace Quest.Toad.Oracle.Proxy
                     fastColumn.ExtendedProperties["NumericScale"] = schemaRow["NumericScale"];
             }
             // Add Native DataType to extended properties
-            fastColumn.ExtendedProperties["NativeDataType"] = str;
+            fastColumn.ExtendedProperties["NativeDataType"] = dataTypeName;
 
             // If an OracleObject, then it's really an SDO or something we can't handle...all other things must match too
             // treat as string, give exclude adapter which forces string
             if (fastColumn.DataType == typeof(OracleObject))
             {
                 // Could be SDO_GEOMETRY and in that case, we want to go through the payment of translating with Text
-                if (str == "MDSYS.SDO_GEOMETRY")
+                if (dataTypeName == "MDSYS.SDO_GEOMETRY")
                 {
                     // Spatial geometry is still read, as text built in ReadRow, so it stays
                     // unexcluded.
@@ -200,7 +200,7 @@ namespace Quest.Toad.Oracle.Proxy
                     fastColumn.ExcludeAdapter = ExcludeAdapterStates.NoAdapter;
                 }
             }
-            else if (str == "SYS.XMLTYPE")
+            else if (dataTypeName == "SYS.XMLTYPE")
             {
                 fastColumn.ExtendedProperties["BaseSchemaName"] = schemaRow["BaseSchemaName"];
                 fastColumn.ExtendedProperties["BaseTableName"] = schemaRow["BaseTableName"];
@@ -219,7 +219,7 @@ namespace Quest.Toad.Oracle.Proxy
             {
                 // When LOBs are not wanted, large types are marked AdapterOnly, and ReadRow then
                 // leaves them null.
-                if (str != null && (str == "BLOB" || str == "LONG" || str == "CLOB" || str == "NCLOB"))
+                if (dataTypeName != null && (dataTypeName == "BLOB" || dataTypeName == "LONG" || dataTypeName == "CLOB" || dataTypeName == "NCLOB"))
                 {
                     fastColumn.ExcludeAdapter = ExcludeAdapterStates.AdapterOnly;
                 }

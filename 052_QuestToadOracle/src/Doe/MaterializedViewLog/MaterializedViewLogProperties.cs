@@ -142,8 +142,7 @@ namespace Quest.Toad.Oracle.Doe.MaterializedViewLog
 				// A new table list is built from the current Schema on every read, so it always
 				// follows the latest schema choice without any caching.
 				TrlParser trlparser = new TrlParser(this.Schema);
-				TableListTrl table_list_trl = new TableListTrl(trlparser.Trl, this.connection); 
-				return table_list_trl;	
+				return new TableListTrl(trlparser.Trl, this.connection);
 			}
 		}
 		#region logging
@@ -541,17 +540,17 @@ namespace Quest.Toad.Oracle.Doe.MaterializedViewLog
 		{
 			get
 			{
-				ArrayList list = new ArrayList();
+				ArrayList columnNames = new ArrayList();
 
 				if (this.OnTable != null)
 				{
 					foreach (Quest.FastData.FastRow fastRow in new MaterializedViewLogTableColumnsTrl(this.OnTable.Location, this.connection).FastTable.Rows)
 					{
-						list.Add(fastRow[0].ToString());
+						columnNames.Add(fastRow[0].ToString());
 					}
 				}
 
-				return list;
+				return columnNames;
 			}
 		}
 
@@ -559,18 +558,18 @@ namespace Quest.Toad.Oracle.Doe.MaterializedViewLog
 		{
 			get
 			{
-				ColumnObjectCollection list = new ColumnObjectCollection();
+				ColumnObjectCollection columnObjects = new ColumnObjectCollection();
 
 				if (this.OnTable != null)
 				{
 					foreach (Quest.FastData.FastRow fastRow in new MaterializedViewLogTableColumnsTrl(this.OnTable.Location, this.connection).FastTable.Rows)
 					{
 						// Each column object holds the first two fields of a row, in that order.
-						list.Add(new ColumnObject(fastRow[0].ToString(), fastRow[1].ToString()));
+						columnObjects.Add(new ColumnObject(fastRow[0].ToString(), fastRow[1].ToString()));
 					}
 				}
 
-				return list;
+				return columnObjects;
 			}
 		}
 		public object Clone()

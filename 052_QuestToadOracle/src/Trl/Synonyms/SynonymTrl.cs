@@ -65,19 +65,19 @@ namespace Quest.Toad.Oracle.Trl.Synonyms
             {
                 TrlScheme scheme = (TrlScheme) connection.Scheme;
 
-                SynonymListTrl list = (SynonymListTrl) scheme.ImplementTrl("SYNONYM", p.Schema, "", "", "", connection);
+                SynonymListTrl synonymList = (SynonymListTrl) scheme.ImplementTrl("SYNONYM", p.Schema, "", "", "", connection);
                 int rowIndex = -1;
 
                 // An empty column set means the list query returned no shape, so Find would have
                 // no column to search.
-                if (list.FastTable.Columns.Count > 0)
+                if (synonymList.FastTable.Columns.Count > 0)
                 {
-                    rowIndex = list.FastTable.Find(list.FastTable.Columns[0], p.DatabaseObject);
+                    rowIndex = synonymList.FastTable.Find(synonymList.FastTable.Columns[0], p.DatabaseObject);
                 }
 
                 if (rowIndex >= 0)
                 {
-                    FastRow row = list.FastTable.Rows[rowIndex];
+                    FastRow row = synonymList.FastTable.Rows[rowIndex];
                     // Columns 1 and 2 follow SynonymListTrl's select order (table_owner,
                     // table_name). The empty third entry means no db link.
                     p.Extra = new string[] { (string)row[1], (string)row[2], "" };

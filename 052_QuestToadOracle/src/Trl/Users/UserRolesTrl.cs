@@ -191,12 +191,12 @@ namespace Quest.Toad.Oracle.Trl.Users
             }
             uc.Trl = this;
 
-            ContainerControl obj = uc;
+            ContainerControl container = uc;
             // Extensions are attached only when a new control was created, not when a previous one
             // is reused.
-            if ((uc != previous) && (obj != null) && (uc != null))
+            if ((uc != previous) && (container != null) && (uc != null))
             {
-                SimpleExtensible el = new SimpleExtensible(obj, this.Connection);
+                SimpleExtensible el = new SimpleExtensible(container, this.Connection);
             }
 
             return uc;

@@ -265,10 +265,10 @@ namespace Quest.Toad.Oracle.Trl.Users
             }
             uc.Trl = this;
 
-            ContainerControl obj = uc;
-            if ((uc != previous) && (obj != null) && (uc != null))
+            ContainerControl container = uc;
+            if ((uc != previous) && (container != null) && (uc != null))
             {
-                SimpleExtensible el = new SimpleExtensible(obj, this.Connection);
+                SimpleExtensible el = new SimpleExtensible(container, this.Connection);
             }
 
             return uc;

@@ -100,13 +100,13 @@ namespace Quest.Toad.SAPHana.Doe.SAPHana.Table
                 {
                     if (this.DataTypeList is DataTypeListTrl)
                     {
-                        DataTypeListTrl list = (DataTypeListTrl)this.DataTypeList;
-                        dataType = list.GetTrls()[0];
+                        DataTypeListTrl columnTypeList = (DataTypeListTrl)this.DataTypeList;
+                        dataType = columnTypeList.GetTrls()[0];
                     }
                     else
                     {
-                        RowDataTypeListTrl list = (RowDataTypeListTrl)this.DataTypeList;
-                        dataType = list.GetTrls()[0];
+                        RowDataTypeListTrl rowTypeList = (RowDataTypeListTrl)this.DataTypeList;
+                        dataType = rowTypeList.GetTrls()[0];
                     }
                 }
                 return dataType;

@@ -258,9 +258,9 @@ namespace Quest.Toad.SAPHana.Doe.SAPHana.Table {
 				// Extra[2] and the schema part to Extra[0]. If no match is found, base.Trl is left
 				// unchanged.
 				if (value is Quest.Toad.SAPHana.Trl.SAPHana.ForeignKey.ForeignKeyTrl) {
-					TableListTrl list = new TableListTrl(value.Parser.Schema, value.Connection);
+					TableListTrl schemaTables = new TableListTrl(value.Parser.Schema, value.Connection);
 
-					foreach (ITrl trl in list.GetTrls()) {
+					foreach (ITrl trl in schemaTables.GetTrls()) {
 						if (trl.Name.Equals(value.Parser.Extra[2]) && ((trl as TableTrl).Parser.Extra[0].Equals(value.Parser.Extra[0]))) {
 							base.Trl = trl;
 							_isForeignKey = true;

@@ -47,7 +47,7 @@ namespace Quest.Toad.SAPHana.Trl.SAPHana.RemoteSource
         /// </summary>
         public List<string> GetRemoteDatabases()
         {
-            List<string> list = new List<string>();
+            List<string> databaseNames = new List<string>();
             if (_remoteDatabases == null)
             {
                 _remoteDatabases = LoadRemoteDatebase();
@@ -55,15 +55,15 @@ namespace Quest.Toad.SAPHana.Trl.SAPHana.RemoteSource
 
             if (_remoteDatabases.Rows.Count == 0)
             {
-                return list;
+                return databaseNames;
             }
 
             if (this._remoteDatabases.Columns.Contains("REMOTE_DATABASE_NAME"))
             { 
-                list = this._remoteDatabases.Rows.Select(s => s["REMOTE_DATABASE_NAME"].ToString()).Distinct().ToList();
+                databaseNames = this._remoteDatabases.Rows.Select(s => s["REMOTE_DATABASE_NAME"].ToString()).Distinct().ToList();
             }
 
-            return list;
+            return databaseNames;
         }
 
         /// <summary>
@@ -72,7 +72,7 @@ namespace Quest.Toad.SAPHana.Trl.SAPHana.RemoteSource
         /// </summary>
         public List<string> GetRemoteSchemas(string databaseName)
         {
-            List<string> list = new List<string>();
+            List<string> schemaNames = new List<string>();
             if (_remoteDatabases == null)
             {
                 _remoteDatabases = LoadRemoteDatebase();
@@ -80,16 +80,16 @@ namespace Quest.Toad.SAPHana.Trl.SAPHana.RemoteSource
 
             if (_remoteDatabases.Rows.Count == 0)
             {
-                return list;
+                return schemaNames;
             }
 
             if (this._remoteDatabases.Columns.Contains("REMOTE_DATABASE_NAME") && this._remoteDatabases.Columns.Contains("REMOTE_OWNER_NAME"))
             {
-                 list = this._remoteDatabases.Rows.Where(w => w["REMOTE_DATABASE_NAME"] != null && w["REMOTE_DATABASE_NAME"].ToString() == databaseName ).Select(s => s["REMOTE_OWNER_NAME"].ToString()).Distinct().ToList(); 
-                 list.Sort();
+                 schemaNames = this._remoteDatabases.Rows.Where(w => w["REMOTE_DATABASE_NAME"] != null && w["REMOTE_DATABASE_NAME"].ToString() == databaseName ).Select(s => s["REMOTE_OWNER_NAME"].ToString()).Distinct().ToList(); 
+                 schemaNames.Sort();
             }
 
-            return list;
+            return schemaNames;
         }
 
         /// <summary>
@@ -98,7 +98,7 @@ namespace Quest.Toad.SAPHana.Trl.SAPHana.RemoteSource
         /// </summary>
         public List<string> GetRemoteTables(string databaseName, string schemaName)
         {
-            List<string> list = new List<string>();
+            List<string> tableNames = new List<string>();
             if (_remoteDatabases == null)
             {
                 _remoteDatabases = LoadRemoteDatebase();
@@ -106,24 +106,24 @@ namespace Quest.Toad.SAPHana.Trl.SAPHana.RemoteSource
 
             if (_remoteDatabases.Rows.Count == 0)
             {
-                return list;
+                return tableNames;
             }
 
             if (this._remoteDatabases.Columns.Contains("REMOTE_DATABASE_NAME") && this._remoteDatabases.Columns.Contains("REMOTE_OWNER_NAME") && this._remoteDatabases.Columns.Contains("REMOTE_OBJECT_NAME"))
             {
-                list = this._remoteDatabases.Rows.Where(w => w["REMOTE_DATABASE_NAME"] != null && w["REMOTE_OWNER_NAME"] != null && 
+                tableNames = this._remoteDatabases.Rows.Where(w => w["REMOTE_DATABASE_NAME"] != null && w["REMOTE_OWNER_NAME"] != null && 
                     w["REMOTE_DATABASE_NAME"].ToString() == databaseName && w["REMOTE_OWNER_NAME"].ToString() == schemaName).Select(s => s["REMOTE_OBJECT_NAME"].ToString()).Distinct().ToList();
-                list.Sort();
+                tableNames.Sort();
             }
 
-            return list;
+            return tableNames;
         }
 
         public override TrlCollection GetTrls()
         {
-            TrlCollection list = new TrlCollection();
-            list.Add(RemoteSourceInfoTab.CreateTrl(this, Connection));
-            return list;
+            TrlCollection tabs = new TrlCollection();
+            tabs.Add(RemoteSourceInfoTab.CreateTrl(this, Connection));
+            return tabs;
         }
 
         

@@ -45,10 +45,10 @@ namespace Quest.Toad.SAPHana.Trl.SAPHana.Role
 
         public override TrlCollection GetTrls()
         {
-            var list = base.GetTrls();
+            var tabs = base.GetTrls();
             // The role tab is inserted ahead of the inherited tabs, so it shows first.
-            list.Insert(0, RoleTab.CreateTrl(this));
-            return list;
+            tabs.Insert(0, RoleTab.CreateTrl(this));
+            return tabs;
         }
 
         public string GetDropSql(object options)

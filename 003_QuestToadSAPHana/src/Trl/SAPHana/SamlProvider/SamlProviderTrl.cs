@@ -39,8 +39,7 @@ namespace Quest.Toad.SAPHana.Trl.SAPHana.SamlProvider
         /// </summary>
         public override TrlCollection GetTrls()
         {
-            var list = new TrlCollection();
-            return list;
+            return new TrlCollection();
         }
 
         public override string Description

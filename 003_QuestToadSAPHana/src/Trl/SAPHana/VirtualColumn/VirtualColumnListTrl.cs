@@ -91,10 +91,8 @@ namespace Quest.Toad.SAPHana.Trl.SAPHana.VirtualColumn
 
             // Schema and table come from the parent's parser, not from the row, so the SCHEMA_NAME
             // and TABLE_NAME values read above are not passed on.
-            VirtualColumnTrl obj = new VirtualColumnTrl(parent.Parser.Schema, parent.Parser.DatabaseObject, columnName, columnData,
+            return new VirtualColumnTrl(parent.Parser.Schema, parent.Parser.DatabaseObject, columnName, columnData,
                 parent.Connection);
-
-            return obj;
         }
 
         private static Control CreateControl(ShowTrl trl, Control oldControl)

@@ -36,10 +36,10 @@ namespace Quest.Toad.Oracle.Doe.Partitions.Alter
 			setupGridStyle();
 
 			// Placeholder row shown until ActivateControl replaces the data source.
-			System.Collections.ArrayList list = new System.Collections.ArrayList();
+			System.Collections.ArrayList placeholderRows = new System.Collections.ArrayList();
 			AttrMergeSplitUBRecord tempRecord = new AttrMergeSplitUBRecord("column1", "varchar", "10", "20", "30");
-			list.Add(tempRecord);
-			this.gridUpperBound.DataSource = list;
+			placeholderRows.Add(tempRecord);
+			this.gridUpperBound.DataSource = placeholderRows;
 		}
         
 		/// <summary>
@@ -138,7 +138,7 @@ namespace Quest.Toad.Oracle.Doe.Partitions.Alter
 		private System.Collections.ArrayList generateUpperBoundDataSource(AttrPartitionRecord partitionRecord1, AttrPartitionRecord partitionRecord2, bool mergeIndicator)
 		{
 			//the default ub value to be returned in the grid
-			System.Collections.ArrayList list = new System.Collections.ArrayList();
+			System.Collections.ArrayList upperBoundRecords = new System.Collections.ArrayList();
 
 			try
 			{
@@ -296,7 +296,7 @@ namespace Quest.Toad.Oracle.Doe.Partitions.Alter
 
 					//finally add this upper bound record to the grid
 					AttrMergeSplitUBRecord ubRecord = new AttrMergeSplitUBRecord(columnName, dataType, valueOldUB1, valueOldUB2, valueNewUB);
-					list.Add(ubRecord);
+					upperBoundRecords.Add(ubRecord);
 				}
 			}
 			catch(Exception exc)
@@ -306,7 +306,7 @@ namespace Quest.Toad.Oracle.Doe.Partitions.Alter
 				Toad.Notification.NotificationManager.Exception(this, exc, false);
 			}
 		
-			return list;
+			return upperBoundRecords;
 		}
 
 		//get the split upper limit
@@ -317,10 +317,10 @@ namespace Quest.Toad.Oracle.Doe.Partitions.Alter
 				String upperBound = "";
 				try
 				{
-					System.Collections.ArrayList list = (System.Collections.ArrayList)this.gridUpperBound.DataSource;
-					if(list != null && list.Count>0)
+					System.Collections.ArrayList upperBoundRecords = (System.Collections.ArrayList)this.gridUpperBound.DataSource;
+					if(upperBoundRecords != null && upperBoundRecords.Count>0)
 					{
-						foreach(AttrMergeSplitUBRecord o in list)
+						foreach(AttrMergeSplitUBRecord o in upperBoundRecords)
 						{
 							// Builds "v1, v2, ..." in key-column order. With bounds 10 and 'A'
 							// this returns "10, 'A'". An empty grid returns "".

@@ -91,10 +91,10 @@ namespace Quest.Toad.Oracle.Doe.Partitions.Editors
       public override object EditValue( ITypeDescriptorContext context, IServiceProvider provider, object value )
       {
          object retVal = value;
-         string text = "";
+         string tableName = "";
          if ( retVal != null )
          {
-            text = retVal.ToString();
+            tableName = retVal.ToString();
          }
 
          if (ParentAttributes == null)
@@ -103,14 +103,14 @@ namespace Quest.Toad.Oracle.Doe.Partitions.Editors
          }
          try
          {
-            EditorData data = new EditorData(text);
-            data.ObjectValue = text;
+            EditorData data = new EditorData(tableName);
+            data.ObjectValue = tableName;
             data.ValuesList = ParentAttributes.ArrTablesList(ExceptionsIntoSchema);
             // Keeps a current name that is not in the schema's table list as a choice, so opening
             // the dropdown does not lose it. Blank or whitespace text is not added.
-            if (!data.ValuesList.Contains(text) && !string.IsNullOrEmpty(text.Trim()))
+            if (!data.ValuesList.Contains(tableName) && !string.IsNullOrEmpty(tableName.Trim()))
             {
-                data.ValuesList.Add(text);
+                data.ValuesList.Add(tableName);
             }
             DropDownEditor editor = new DropDownEditor();
             object tableNameValue = editor.EditValue( context, provider, data );

@@ -799,27 +799,27 @@ namespace Quest.Toad.Oracle.Doe.Table.Additional
         /// </summary>
         public AttrAdditional Copy()
         {
-            AttrAdditional obj = new AttrAdditional(_tableAttrs);
+            AttrAdditional copy = new AttrAdditional(_tableAttrs);
 
-            obj._parallel = _parallel;
-            obj._degree = _degree;
-            obj._logging = _logging;
-            obj._cache = _cache;
-            obj._monitoring = _monitoring;
-            obj._compress = _compress;
-            obj._rowDependencies = _rowDependencies;
-            obj._enableRowMovement = _enableRowMovement;
-            obj._onCommit = _onCommit;
-            obj._mappingTable = _mappingTable;
-            obj._thresholdPct = _thresholdPct;
-            obj._keyCompression = _keyCompression;
-            obj._columnsForKeyCompression = _columnsForKeyCompression;
-            obj._overflow = _overflow;
-            obj._includeColumn = _includeColumn;
-            obj._clusterName = _clusterName;
-            obj._clusterColumnsList = _clusterColumnsList;
+            copy._parallel = _parallel;
+            copy._degree = _degree;
+            copy._logging = _logging;
+            copy._cache = _cache;
+            copy._monitoring = _monitoring;
+            copy._compress = _compress;
+            copy._rowDependencies = _rowDependencies;
+            copy._enableRowMovement = _enableRowMovement;
+            copy._onCommit = _onCommit;
+            copy._mappingTable = _mappingTable;
+            copy._thresholdPct = _thresholdPct;
+            copy._keyCompression = _keyCompression;
+            copy._columnsForKeyCompression = _columnsForKeyCompression;
+            copy._overflow = _overflow;
+            copy._includeColumn = _includeColumn;
+            copy._clusterName = _clusterName;
+            copy._clusterColumnsList = _clusterColumnsList;
 
-            return obj;
+            return copy;
         }
 
         /// <summary>

@@ -214,18 +214,18 @@ namespace Quest.Toad.Oracle.Doe.Table.Columns
 				// intact. The elements themselves are the same ColumnDataType objects as in
 				// DataTypesObjectList, so setting DataTypeEnum on one of them also changes the
 				// cached list.
-				ArrayList list = new ArrayList();
+				ArrayList udtDataTypes = new ArrayList();
 				foreach (object o in DataTypesObjectList)
 				{
-					list.Add(o);
+					udtDataTypes.Add(o);
 				}
-                removeDataType(list, EnumBuiltInDatatype.ROWID);
-                removeDataType(list, EnumBuiltInDatatype.LONG__RAW);
-                removeDataType(list, EnumBuiltInDatatype.LONG);
+                removeDataType(udtDataTypes, EnumBuiltInDatatype.ROWID);
+                removeDataType(udtDataTypes, EnumBuiltInDatatype.LONG__RAW);
+                removeDataType(udtDataTypes, EnumBuiltInDatatype.LONG);
                 // None is removed along with ROWID, LONG__RAW and LONG, so the UDT list offers
                 // only concrete types that are not among those three.
-                removeDataType(list, EnumBuiltInDatatype.None);
-				return list;
+                removeDataType(udtDataTypes, EnumBuiltInDatatype.None);
+				return udtDataTypes;
 			}
 		}
 		/// <summary>

@@ -699,8 +699,7 @@ namespace Quest.Toad.Oracle.Doe.Table.Constraint
 		{
 			get
 			{
-				ExpandableForeignKeyOption obj = new ExpandableForeignKeyOption(this);
-				return obj;
+				return new ExpandableForeignKeyOption(this);
 			}
 		}
 
@@ -999,10 +998,10 @@ namespace Quest.Toad.Oracle.Doe.Table.Constraint
 
 		/// <summary>
 		/// Builds the name from the unquoted table name, an underscore and a type suffix, then
-		/// quotes it with SmartQuoteStr. For example, table EMP, a check constraint and num 3 give
-		/// EMP_C03 before quoting, and a foreign key with num 12 gives EMP_R12.
+		/// quotes it with SmartQuoteStr. For example, table EMP, a check constraint and sequenceNumber 3 give
+		/// EMP_C03 before quoting, and a foreign key with sequenceNumber 12 gives EMP_R12.
 		/// </summary>
-		private static string GenerateConstraintName(AttrConstraint curConstraintAttr, int num)
+		private static string GenerateConstraintName(AttrConstraint curConstraintAttr, int sequenceNumber)
 		{
 			string generatedName = DoeUtils.UnquoteSql(curConstraintAttr.CommonTableAttributes.TableName) + "_";
 
@@ -1011,19 +1010,19 @@ namespace Quest.Toad.Oracle.Doe.Table.Constraint
 			switch (curConstraintAttr.ConstraintTypeEnum)
 			{
 				case TableEnumConstraintType.Check:
-					currConstraintNumber = string.Format("C{0}", toString2digit(num));
+					currConstraintNumber = string.Format("C{0}", toString2digit(sequenceNumber));
 					break;
 				case TableEnumConstraintType.ForeignKey:
-					currConstraintNumber = string.Format("R{0}", toString2digit(num));
+					currConstraintNumber = string.Format("R{0}", toString2digit(sequenceNumber));
 					break;
 				case TableEnumConstraintType.PrimaryKey:
 					currConstraintNumber = "PK";
 					break;
 				case TableEnumConstraintType.Unique:
-					currConstraintNumber = string.Format("U{0}", toString2digit(num));
+					currConstraintNumber = string.Format("U{0}", toString2digit(sequenceNumber));
 					break;
 				default:
-					currConstraintNumber = string.Format("Constraint{0}", toString2digit(num));
+					currConstraintNumber = string.Format("Constraint{0}", toString2digit(sequenceNumber));
 					break;
 			}
 

@@ -47,7 +47,7 @@ namespace Quest.Toad.Oracle.Doe.UserDefinedTypes.Editors
 		{
 			get
 			{
-				ArrayList list = new ArrayList();
+				ArrayList typeNames = new ArrayList();
 				if (_itrl != null)
 				{
                     ObjectTypesTrl trl = new ObjectTypesTrl(Trl.Location + "/ObjectTypesTrl", Trl.Connection, Owner);
@@ -57,10 +57,10 @@ namespace Quest.Toad.Oracle.Doe.UserDefinedTypes.Editors
 					foreach (FastRow row in trl.FastTable.Rows)
 					{
 						// The first column of each row is taken as the type name.
-						list.Add(row[0].ToString());
+						typeNames.Add(row[0].ToString());
 					}
 				}
-				return list;
+				return typeNames;
 			}
 		}
 
@@ -167,7 +167,7 @@ namespace Quest.Toad.Oracle.Doe.UserDefinedTypes.Editors
 		{
 			get
 			{
-				ArrayList list = new ArrayList();
+				ArrayList schemaNames = new ArrayList();
 				if (_itrl != null)
 				{
 					// The schema list location is parsed from the connection's schema TRL and not
@@ -177,10 +177,10 @@ namespace Quest.Toad.Oracle.Doe.UserDefinedTypes.Editors
 					SchemaListTrl schemaTrl = new SchemaListTrl(_schTrl.Location, Trl.Connection);
 					foreach (FastRow row in schemaTrl.FastTable.Rows)
 					{
-						list.Add(row[0].ToString());
+						schemaNames.Add(row[0].ToString());
 					}
 				}
-				return list;
+				return schemaNames;
 			}
 		}
 

@@ -25,13 +25,13 @@ namespace Quest.Toad.SAPHana.Doe.Common.Editor.CollectionEditor
 
         public override object EditValue(ITypeDescriptorContext context, IServiceProvider provider, object value)
         {
-            IList list = value as IList;
-            if (list == null)
+            IList items = value as IList;
+            if (items == null)
                 return value;
 
             using (DoeCollectionEditorForm form = CreateForm(context))
             {
-                form.Collection = list;
+                form.Collection = items;
                 form.ShowDialog();
             }
             return value;

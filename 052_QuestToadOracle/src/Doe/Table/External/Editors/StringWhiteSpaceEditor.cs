@@ -12,15 +12,15 @@ namespace Quest.Toad.Oracle.Doe.Table.External.Editors {
 	public sealed class StringWhiteSpaceEditor : UITypeEditor {
 		public override object EditValue(ITypeDescriptorContext context, IServiceProvider provider, object value)
 		{
-			object item = value;
+			object originalValue = value;
 
 			try
 			{
-				ArrayList list = new ArrayList();
-				list.Add("WHITESPACE");
+				ArrayList choices = new ArrayList();
+				choices.Add("WHITESPACE");
 
 				EditorData editorData = new EditorData();
-				editorData.ValuesList = list;
+				editorData.ValuesList = choices;
 				editorData.ObjectValue = value;
 
 				DropDownEditor ddEditor = new DropDownEditor();
@@ -35,7 +35,7 @@ namespace Quest.Toad.Oracle.Doe.Table.External.Editors {
 				NotificationManager.Exception(this,x,true);
 			}
 
-			return item;
+			return originalValue;
 		}
 
 

@@ -21,18 +21,18 @@ namespace Quest.Toad.Oracle.Doe.Table.External.Editors {
 
 		public override object EditValue(ITypeDescriptorContext context, IServiceProvider provider, object value)
 		{
-			string item = "";
-			if (value != null) { item = value.ToString(); }
+			string currentValue = "";
+			if (value != null) { currentValue = value.ToString(); }
 
-			string newValue = item;
+			string newValue = currentValue;
 
 			try
 			{
 				EditorData editorData = new EditorData();
-				ArrayList list = new ArrayList();
+				ArrayList choices = new ArrayList();
 				// With the static left at its default, the list holds one empty string.
-				list.Add(_terminatedByStrings);
-				editorData.ValuesList = list;
+				choices.Add(_terminatedByStrings);
+				editorData.ValuesList = choices;
 
 				DropDownEditor ddEditor = new DropDownEditor();
 				EditorData retData = (EditorData) ddEditor.EditValue(context, provider, editorData);

@@ -65,7 +65,7 @@ namespace Quest.Toad.Oracle.Doe.Table.Queue.Editors
 
 			try 
 			{
-				ArrayList list = new ArrayList();
+				ArrayList payloadTypeNames = new ArrayList();
 				FastTable payloadTypeTable = null;
 
 				if (_schemaName != null && _schemaName != string.Empty)
@@ -85,12 +85,12 @@ namespace Quest.Toad.Oracle.Doe.Table.Queue.Editors
 				{
 					foreach (FastRow row in payloadTypeTable.Rows)
 					{
-						list.Add (row[0]);
+						payloadTypeNames.Add (row[0]);
 					}
 				}
 
 				EditorData eData  = new EditorData ();
-				eData.ValuesList = list;
+				eData.ValuesList = payloadTypeNames;
 				eData.ObjectValue = value;
 				DropDownEditor ddEditor = new DropDownEditor ();
 				ddEditor.EditValue (context, provider, eData);
