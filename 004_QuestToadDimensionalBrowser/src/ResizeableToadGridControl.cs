@@ -1132,9 +1132,9 @@ namespace Quest.Toad.DimensionalBrowser
 
             if (args.AdditionalObjectsToRemove != null && args.AdditionalObjectsToRemove.Count > 0)
             {
-                foreach (var obj in args.AdditionalObjectsToRemove)
+                foreach (var additionalObject in args.AdditionalObjectsToRemove)
                 {
-                    FactColumn additionalCol = obj as FactColumn;
+                    FactColumn additionalCol = additionalObject as FactColumn;
 
                     FactColumn removeCol = null;
 
@@ -2209,16 +2209,16 @@ namespace Quest.Toad.DimensionalBrowser
         /// </summary>
         private string GetNestedExpressionForGridColumn(FactColumn fc)
         {
-            DataSetFact list = new DataSetFact();
+            DataSetFact calculationFact = new DataSetFact();
             // The copies rename FriendlyName to DisplayName, so references use the names shown in
             // the grid.
             MirandaList<FactColumn> tmpcols = GetFactColumnsForCalculation();
             tmpcols.AddRange(DisplayColumns.FindAll(f => f.CalcType == CalculationTypes.Calculated));
-            list.FactColumnsConfigured = tmpcols;
+            calculationFact.FactColumnsConfigured = tmpcols;
 
             string nested = GlobalVariableEvaluator.SubstituteVariables(fc.Expression,Workbook.IMDDB);
             nested = Parser.SubtituteCalcualatedFields(nested,
-              list, CalculationTypes.Calculated);
+              calculationFact, CalculationTypes.Calculated);
             return nested;
         }
 

@@ -2863,15 +2863,15 @@ namespace Quest.Toad.CloudDB
                 return false;
 
             var otherVersion = tsConnection.IntelligenceCentralVersion;
-            int num = otherVersion.Major - major;
-            if (num == 0)
+            int difference = otherVersion.Major - major;
+            if (difference == 0)
             {
-                num = otherVersion.Minor - minor;
-                if (num == 0)
-                    num = otherVersion.Build - build;
+                difference = otherVersion.Minor - minor;
+                if (difference == 0)
+                    difference = otherVersion.Build - build;
             }
 
-            return num > 0;
+            return difference > 0;
         }
 
         /// <summary>

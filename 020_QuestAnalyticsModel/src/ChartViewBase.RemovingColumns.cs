@@ -197,7 +197,7 @@ namespace Quest.Analytics.Model
             Series.Marks.Color.Color = this.getNextAvailableColor(OnAxis, userColorPalette);
             Series.Marks.Color.ColorClassName = SelectedColorPalette;
             Series.Marks.Point.Color.Color = Series.Marks.Color.Color;
-            bool flag = false;
+            bool colorFound = false;
             // The loop keeps going after a match, so if a colour appears under more than one key,
             // the last key wins. If the colour is not in the palette, ColorID ends up null.
             foreach (var item in userColorPalette.PaletteColor)
@@ -205,10 +205,10 @@ namespace Quest.Analytics.Model
                 if (item.Value == Series.Marks.Color.Color)
                 {
                     Series.Marks.Color.ColorID = item.Key;
-                    flag = true;
+                    colorFound = true;
                 }
             }
-            if (!flag)
+            if (!colorFound)
             {
                 Series.Marks.Color.ColorID = null;
             }
@@ -362,18 +362,18 @@ namespace Quest.Analytics.Model
         {
             // bool.Parse accepts only "True" or "False", ignoring case, and throws on null or any
             // other text.
-            bool flag = bool.Parse(t);
+            bool marginsVisible = bool.Parse(t);
             // Pie and pivot charts toggle the page margins. All other charts toggle the chart
             // margins. Top and bottom margins are never changed here.
             if (Chart is PieChart || Chart is PivotChart)
             {
-                Containers["LeftPageMargin"].IsVisible = flag;
-                Containers["RightPageMargin"].IsVisible = flag;
+                Containers["LeftPageMargin"].IsVisible = marginsVisible;
+                Containers["RightPageMargin"].IsVisible = marginsVisible;
             }
             else
             {
-                Containers["LeftMargin"].IsVisible = flag;
-                Containers["RightMargin"].IsVisible = flag;
+                Containers["LeftMargin"].IsVisible = marginsVisible;
+                Containers["RightMargin"].IsVisible = marginsVisible;
             }
             return true;
         }

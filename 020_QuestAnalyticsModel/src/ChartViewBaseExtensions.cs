@@ -85,11 +85,11 @@ namespace Quest.Analytics.Model
             MirandaList<FactColumn> retcolumn = new MirandaList<FactColumn>();
             // DropArea None means all areas, and IgnoreDropArea None means nothing is excluded.
             // Unbound grid columns are never prepared.
-            foreach (DropColumn dc2 in ch.GetAllDropColumns().Where(f => (f.DropArea == DropArea || DropArea == ChartDropArea.None) && (f.DropArea != IgnoreDropArea || IgnoreDropArea == ChartDropArea.None)))
+            foreach (DropColumn dropColumn in ch.GetAllDropColumns().Where(f => (f.DropArea == DropArea || DropArea == ChartDropArea.None) && (f.DropArea != IgnoreDropArea || IgnoreDropArea == ChartDropArea.None)))
             {
-                if (dc2.Column.CalcType != CalculationTypes.UnboundGridColumn)
+                if (dropColumn.Column.CalcType != CalculationTypes.UnboundGridColumn)
                 {
-                    retcolumn.AddRange(ch.preparedFactColumn(dc2));
+                    retcolumn.AddRange(ch.preparedFactColumn(dropColumn));
                 }
 
             }
@@ -204,22 +204,22 @@ namespace Quest.Analytics.Model
         public static MirandaList<FactColumn> preparedFactColumnForSendTo(this ChartViewBase ch, ChartDropArea DropArea)
         {
             MirandaList<FactColumn> retcolumn = new MirandaList<FactColumn>();
-            foreach (DropColumn dc2 in ch.GetAllDropColumns().Where(f => (f.DropArea == DropArea || DropArea == ChartDropArea.None) && !f.Column.CalcType.Equals(CalculationTypes.UnboundGridColumn)))
+            foreach (DropColumn dropColumn in ch.GetAllDropColumns().Where(f => (f.DropArea == DropArea || DropArea == ChartDropArea.None) && !f.Column.CalcType.Equals(CalculationTypes.UnboundGridColumn)))
             {
-                if (dc2.Column.IsCustomHierarchyChildColumn())
+                if (dropColumn.Column.IsCustomHierarchyChildColumn())
                 {
-                    retcolumn.AddRange(dc2.GetCustomHierarchyComponent());
+                    retcolumn.AddRange(dropColumn.GetCustomHierarchyComponent());
                 }
-                else if (dc2.Column.DataType == DataType.Date || dc2.Column.DataType == DataType.Time)
+                else if (dropColumn.Column.DataType == DataType.Date || dropColumn.Column.DataType == DataType.Time)
                 {
-                    List<FactColumn> dateComponants = dc2.GetDateGroupColumns(true);
-                    if (dc2.DropArea == ChartDropArea.MarkColor)
+                    List<FactColumn> dateComponants = dropColumn.GetDateGroupColumns(true);
+                    if (dropColumn.DropArea == ChartDropArea.MarkColor)
                     {
-                        FactColumn NewColumn = (FactColumn)dc2.Column.Clone();
-                        NewColumn.FriendlyName = NewColumn.FriendlyName + "_" + dc2.GUID.ToString();
+                        FactColumn NewColumn = (FactColumn)dropColumn.Column.Clone();
+                        NewColumn.FriendlyName = NewColumn.FriendlyName + "_" + dropColumn.GUID.ToString();
                         // The mark-colour copy is skipped when a column with the same GUID and
                         // aggregation is already in the list.
-                        if (!retcolumn.Any(f => f.GUID == dc2.Column.GUID && f.Aggregate == dc2.ColumnAggregation))
+                        if (!retcolumn.Any(f => f.GUID == dropColumn.Column.GUID && f.Aggregate == dropColumn.ColumnAggregation))
                         {
                             retcolumn.Add(NewColumn);
                         }
@@ -230,39 +230,39 @@ namespace Quest.Analytics.Model
                         {
                             // With no date components, the plain column is sent instead, so
                             // dateComponants[0] below is never read from an empty list.
-                            dateComponants.Add((FactColumn)dc2.Column.Clone());
+                            dateComponants.Add((FactColumn)dropColumn.Column.Clone());
                         }
-                        if (dc2.Column.DateViewOption != DateOptionView.Date && dc2.Column.DateViewOption != DateOptionView.None)
+                        if (dropColumn.Column.DateViewOption != DateOptionView.Date && dropColumn.Column.DateViewOption != DateOptionView.None)
                         {
                             DateOptionView startingOption = DateOptionView.None;
                             DateOptionView endingOption = DateOptionView.None;
-                            var datecol = retcolumn.Where(f => f.GroupRootGuid == dc2.Column.GroupRootGuid);
+                            var datecol = retcolumn.Where(f => f.GroupRootGuid == dropColumn.Column.GroupRootGuid);
                             // When the same date group is already in the list at another level,
                             // the levels are widened into one range. For example, Month already
                             // present plus a new Year column gives Year..Month; adding Day after
                             // Year gives Year..Day.
-                            if (datecol.Count() > 0 && datecol.LastOrDefault().DateViewOption != dc2.Column.DateViewOption)
+                            if (datecol.Count() > 0 && datecol.LastOrDefault().DateViewOption != dropColumn.Column.DateViewOption)
                             {
                                 // Only counts as a narrower-to-wider extension when the new level
                                 // is below both the first and last existing levels. Otherwise
                                 // neither branch fires and the components are left unchanged.
-                                if (datecol.LastOrDefault().DateViewOption > dc2.Column.DateViewOption && datecol.FirstOrDefault().DateViewOption > dc2.Column.DateViewOption)
+                                if (datecol.LastOrDefault().DateViewOption > dropColumn.Column.DateViewOption && datecol.FirstOrDefault().DateViewOption > dropColumn.Column.DateViewOption)
                                 {
-                                    startingOption = dc2.Column.DateViewOption;
+                                    startingOption = dropColumn.Column.DateViewOption;
                                     endingOption = datecol.LastOrDefault().DateViewOption;
                                 }
-                                else if (datecol.LastOrDefault().DateViewOption < dc2.Column.DateViewOption)
+                                else if (datecol.LastOrDefault().DateViewOption < dropColumn.Column.DateViewOption)
                                 {
                                     startingOption = datecol.FirstOrDefault().DateViewOption;
-                                    endingOption = dc2.Column.DateViewOption;
+                                    endingOption = dropColumn.Column.DateViewOption;
                                 }
                                 if (startingOption != DateOptionView.None && endingOption != DateOptionView.None)
                                 {
-                                    FactColumn fc = ch.getFactColumnFromGuidAndParentName(dc2.Column.GroupRootGuid, dc2.Column.ParentFactName);
+                                    FactColumn fc = ch.getFactColumnFromGuidAndParentName(dropColumn.Column.GroupRootGuid, dropColumn.Column.ParentFactName);
                                     if (fc != null)
                                     {
                                         FactColumn newFactColumn = (FactColumn)fc.Clone();
-                                        DropColumn newDC = (DropColumn)dc2.Clone();
+                                        DropColumn newDC = (DropColumn)dropColumn.Clone();
                                         newDC.StartDateOptionView = startingOption;
                                         newDC.ExpandUpto = endingOption;
                                         newDC.SetExpandLevel();
@@ -290,28 +290,28 @@ namespace Quest.Analytics.Model
                 }
                 else
                 {
-                    FactColumn NewColumn = (FactColumn)dc2.Column.Clone();
-                    NewColumn.FriendlyName = NewColumn.FriendlyName + "_" + dc2.GUID.ToString();
+                    FactColumn NewColumn = (FactColumn)dropColumn.Column.Clone();
+                    NewColumn.FriendlyName = NewColumn.FriendlyName + "_" + dropColumn.GUID.ToString();
 
-                    if (dc2.TreatAsDim)
+                    if (dropColumn.TreatAsDim)
                     {
-                        NewColumn.DataType = dc2.FactColumnActualDataType;
-                        NewColumn.Aggregate = dc2.ColumnAggregation;
+                        NewColumn.DataType = dropColumn.FactColumnActualDataType;
+                        NewColumn.Aggregate = dropColumn.ColumnAggregation;
                     }
                     else
                     {
-                        NewColumn.Aggregate = dc2.ColumnAggregation;
+                        NewColumn.Aggregate = dropColumn.ColumnAggregation;
                     }
                     // Both branches apply the same duplicate check, so unbound-referenced and mark
                     // columns are de-duplicated exactly like all other columns.
-                    if (ch.UnboundColumnsNew.Any(ubc => ubc.DCGUID == dc2.GUID.ToString()) || dc2.DropArea == ChartDropArea.MarkColor || dc2.DropArea == ChartDropArea.MarkLabel || dc2.DropArea == ChartDropArea.MarkShape || dc2.DropArea == ChartDropArea.MarkSize || dc2.DropArea == ChartDropArea.MarkText)
+                    if (ch.UnboundColumnsNew.Any(ubc => ubc.DCGUID == dropColumn.GUID.ToString()) || dropColumn.DropArea == ChartDropArea.MarkColor || dropColumn.DropArea == ChartDropArea.MarkLabel || dropColumn.DropArea == ChartDropArea.MarkShape || dropColumn.DropArea == ChartDropArea.MarkSize || dropColumn.DropArea == ChartDropArea.MarkText)
                     {
-                        if (!retcolumn.Any(f => f.GUID == dc2.Column.GUID && f.Aggregate == dc2.ColumnAggregation))
+                        if (!retcolumn.Any(f => f.GUID == dropColumn.Column.GUID && f.Aggregate == dropColumn.ColumnAggregation))
                         {
                             retcolumn.Add(NewColumn);
                         }
                     }
-                    else if (!retcolumn.Any(f => f.GUID == dc2.Column.GUID && f.Aggregate == dc2.ColumnAggregation))
+                    else if (!retcolumn.Any(f => f.GUID == dropColumn.Column.GUID && f.Aggregate == dropColumn.ColumnAggregation))
                     {
                         retcolumn.Add(NewColumn);
                     }
@@ -466,19 +466,19 @@ namespace Quest.Analytics.Model
         //Update The List of Unbound columns 
         public static MirandaList<UnboundColumn> UpdateUnboundColumns(this ChartViewBase ch, ChartMarks marks = null)
         {
-            foreach (UnboundColumn obj in ch.UnboundColumnsNew)
+            foreach (UnboundColumn unboundColumn in ch.UnboundColumnsNew)
             {
                 // Pane and split lists are rebuilt from scratch on every call, so removed columns
                 // do not linger.
-                obj.PaneColumns.Clear();
-                obj.SplitColumns.Clear();
+                unboundColumn.PaneColumns.Clear();
+                unboundColumn.SplitColumns.Clear();
                 foreach (DropColumn vals in ch.GetDropZoneColumns(ch.DimColumnsDropZone))
                 {
                     if (vals.Column.DataType != DataType.Numeric || vals.TreatAsDim)
                     {
                         if (vals.Column.CalcType != CalculationTypes.UnboundGridColumn)
                         {
-                            obj.PaneColumns.AddRange(ch.preparedFactColumn(vals));
+                            unboundColumn.PaneColumns.AddRange(ch.preparedFactColumn(vals));
                         }
                     }
                 }
@@ -486,12 +486,12 @@ namespace Quest.Analytics.Model
                 {
                     if (dropCol.Column.DataType != DataType.Numeric || dropCol.TreatAsDim)
                     {
-                        obj.SplitColumns.AddRange(ch.preparedFactColumn(dropCol));
+                        unboundColumn.SplitColumns.AddRange(ch.preparedFactColumn(dropCol));
                     }
                 }
                 if (marks?.Color.DroppedColumn != null)
                 {
-                    obj.PaneColumns.AddRange(ch.preparedFactColumn(marks.Color.DroppedColumn));
+                    unboundColumn.PaneColumns.AddRange(ch.preparedFactColumn(marks.Color.DroppedColumn));
                 }
             }
             return ch.UnboundColumnsNew;
@@ -2249,8 +2249,8 @@ namespace Quest.Analytics.Model
 
                 if (fc != null && isValid)
                 {
-                    JArray array = (JArray)item.Value;
-                    foreach (JToken t in array)
+                    JArray valueTokens = (JArray)item.Value;
+                    foreach (JToken t in valueTokens)
                     {
                         // Each token is parsed again as JSON. A null value becomes an empty
                         // string, and duplicates are dropped.

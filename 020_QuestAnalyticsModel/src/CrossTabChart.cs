@@ -321,8 +321,8 @@ namespace Quest.Analytics.Model
             Dictionary<FactColumn, List<string>> _NodeFilter = new Dictionary<FactColumn, List<string>>();
             try
             {
-                JArray obj = (JArray)JsonConvert.DeserializeObject(FilterExpression);
-                foreach (var o in obj)
+                JArray filterEntries = (JArray)JsonConvert.DeserializeObject(FilterExpression);
+                foreach (var o in filterEntries)
                 {
                     JObject _obj = (JObject)o;
 

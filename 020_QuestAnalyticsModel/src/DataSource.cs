@@ -191,8 +191,7 @@ namespace Quest.Analytics.Model
                     // LastSnapshotTime is left unchanged.
                     DateTime _LastSnapshotTime = DateTime.MinValue;
                     //code added for backward compatibility
-                    bool flag = DateTime.TryParseExact(fileNode.getStringAttributeValue("LastSnapshotTime"), "dd/MM/yyyy HH:mm:ss", CultureInfo.InvariantCulture, DateTimeStyles.None, out _LastSnapshotTime);
-                    if (flag)
+                    if (DateTime.TryParseExact(fileNode.getStringAttributeValue("LastSnapshotTime"), "dd/MM/yyyy HH:mm:ss", CultureInfo.InvariantCulture, DateTimeStyles.None, out _LastSnapshotTime))
                     {
                         LastSnapshotTime = _LastSnapshotTime;
                     }
@@ -292,53 +291,53 @@ namespace Quest.Analytics.Model
         /// </summary>
         public virtual bool Compare(DataSource ds2)
         {
-            bool flag = true;
+            bool isEqual = true;
 
             if (Name != ds2.Name)
             {
-                flag = false;
+                isEqual = false;
             }
             if (Range != ds2.Range)
             {
-                flag = false;
+                isEqual = false;
             }
             if (StartRow != ds2.StartRow)
             {
-                flag = false;
+                isEqual = false;
             }
             if (IsContainsHeading != ds2.IsContainsHeading)
             {
-                flag = false;
+                isEqual = false;
             }
             if (AllRows != ds2.AllRows)
             {
-                flag = false;
+                isEqual = false;
             }
             if (QueryString != ds2.QueryString)
             {
-                flag = false;
+                isEqual = false;
             }
             if (ObjectName != ds2.ObjectName)
             {
-                flag = false;
+                isEqual = false;
             }
             if (RefreshMode != ds2.RefreshMode)
             {
-                flag = false;
+                isEqual = false;
             }
             if (RefreshFromSource != ds2.RefreshFromSource)
             {
-                flag = false;
+                isEqual = false;
             }
             if (LastSnapshotTime != ds2.LastSnapshotTime)
             {
-                flag = false;
+                isEqual = false;
             }
             if (ObjectSchemaName != ds2.ObjectSchemaName)
             {
-                flag = false;
+                isEqual = false;
             }
-            return flag;
+            return isEqual;
         }
 
         public virtual object Clone()

@@ -70,27 +70,27 @@ namespace Quest.Analytics.Model
 
         public override bool Compare(DataSource ds2)
         {
-            bool flag = base.Compare(ds2);
+            bool isEqual = base.Compare(ds2);
             // If ds2 is not a DelimitedFileDataSource this is null and throws when the base
             // comparison succeeds. StripQuotes is not compared.
             DelimitedFileDataSource dfds2 = ds2 as DelimitedFileDataSource;
-            if (flag)
+            if (isEqual)
             {
                 if (QuoteCharacter != dfds2.QuoteCharacter)
                 {
-                    flag = false;
+                    isEqual = false;
                 }
                 else if (Delimiter != dfds2.Delimiter)
                 {
-                    flag = false;
+                    isEqual = false;
                 }
                 else if (QueryString != dfds2.QueryString)
                 {
-                    flag = false;
+                    isEqual = false;
                 }
             }
 
-            return flag;
+            return isEqual;
         }
 
         override public object Clone()

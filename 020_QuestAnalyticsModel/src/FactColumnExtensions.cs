@@ -120,13 +120,13 @@ namespace Quest.Analytics.Model
 
             if (fc.DataType == DataType.Numeric)
             {
-                decimal num = new decimal();
+                decimal parsedNumber = new decimal();
                 foreach (string s in values)
                 {
                     // A "{null}" list item is skipped, and the comparison ignores case.
                     // NumberStyles.Number accepts thousands separators but not exponents, so "1e3"
                     // is rejected here.
-                    if (s.ToLower() != "{null}" && !decimal.TryParse(s, System.Globalization.NumberStyles.Number, System.Globalization.NumberFormatInfo.CurrentInfo, out num))
+                    if (s.ToLower() != "{null}" && !decimal.TryParse(s, System.Globalization.NumberStyles.Number, System.Globalization.NumberFormatInfo.CurrentInfo, out parsedNumber))
                     {
                         message = "Invalid number";
                     }
@@ -217,12 +217,12 @@ namespace Quest.Analytics.Model
             string[] values = trimmedValue.Replace("'", "").Trim().Split(new string[] { "," }, StringSplitOptions.RemoveEmptyEntries);
             if (fc.DataType == DataType.Numeric)
             {
-                decimal num = new decimal();
+                decimal parsedNumber = new decimal();
                 foreach (string s in values)
                 {
                     // NumberStyles.Float accepts exponents such as "1e3" but rejects thousands
                     // separators. Numeric parsing here differs from validateValue in this way.
-                    if (!decimal.TryParse(s, System.Globalization.NumberStyles.Float, System.Globalization.NumberFormatInfo.CurrentInfo, out num))
+                    if (!decimal.TryParse(s, System.Globalization.NumberStyles.Float, System.Globalization.NumberFormatInfo.CurrentInfo, out parsedNumber))
                         message = "Invalid number";
                 }
             }

@@ -246,18 +246,18 @@ namespace Quest.Analytics.Model
                     if ((DroppedColumn.RawFactColumn.DataType == DataType.Date && DroppedColumn.RawFactColumn.DateViewOption == DateOptionView.None)
                         || (DroppedColumn.RawFactColumn.DataType == DataType.Time && DroppedColumn.RawFactColumn.DateViewOption == DateOptionView.Time))
                     {
-                        FactColumn obj = null;
+                        FactColumn sourceColumn = null;
                         if (DroppedColumn.ExpandUpto == DateOptionView.None)
                         {
-                            obj = DroppedColumn.RawFactColumn;
+                            sourceColumn = DroppedColumn.RawFactColumn;
                         }
                         else
                         {
                             // Throws when DateComponents has no entry for ExpandUpto.
-                            obj = DroppedColumn.RawFactColumn.DateComponents[DroppedColumn.ExpandUpto];
+                            sourceColumn = DroppedColumn.RawFactColumn.DateComponents[DroppedColumn.ExpandUpto];
                         }
-                        DroppedColumn.Column = (FactColumn)obj.Clone();
-                        DroppedColumn.RawFactColumn = obj;
+                        DroppedColumn.Column = (FactColumn)sourceColumn.Clone();
+                        DroppedColumn.RawFactColumn = sourceColumn;
                     }
 
                 }

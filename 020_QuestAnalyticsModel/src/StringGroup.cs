@@ -78,8 +78,8 @@ namespace Quest.Analytics.Model
             {
                 vfc.IsPlacedOtherGroup = Convert.ToBoolean(objXmlEleGroup.Attributes["IsPlacedOtherGroup"].Value.Trim());
             }
-            var list = objXmlEleGroup.SelectNodes("./ColumnValues");
-            foreach (XmlNode set in list)
+            var valueNodes = objXmlEleGroup.SelectNodes("./ColumnValues");
+            foreach (XmlNode set in valueNodes)
             {
                 ColumnValues.Add(set.Attributes["Value"].Value.Trim());
             }

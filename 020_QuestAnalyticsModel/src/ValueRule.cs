@@ -216,23 +216,23 @@ namespace Quest.Analytics.Model
             string action,
             string logFile)
         {
-            ValueRule obj = new ValueRule();
-            obj.RuleString = "";
-            obj.Action = action;
-            obj.validateAction = obj.GetValidateAction(obj.Action);
-            obj.ActionDetails = "";
-            obj.Operator = Operator;
-            obj.SourceColumnExpression = sourcExp;
-            obj.SourceValue = valueExp;
-            obj.MinValue = minExp;
-            obj.MaxValue = maxExp;
-            obj.SourceExprType = sourceExpDataType;
-            obj.NewValueExprType = valueExpDataType;
+            ValueRule rule = new ValueRule();
+            rule.RuleString = "";
+            rule.Action = action;
+            rule.validateAction = rule.GetValidateAction(rule.Action);
+            rule.ActionDetails = "";
+            rule.Operator = Operator;
+            rule.SourceColumnExpression = sourcExp;
+            rule.SourceValue = valueExp;
+            rule.MinValue = minExp;
+            rule.MaxValue = maxExp;
+            rule.SourceExprType = sourceExpDataType;
+            rule.NewValueExprType = valueExpDataType;
 
-            obj.LogFilePath = logFile;
-            obj.ColumnToUpdate = columnToUpdate;
-            obj.NewValue = newValueexp;
-            return obj;
+            rule.LogFilePath = logFile;
+            rule.ColumnToUpdate = columnToUpdate;
+            rule.NewValue = newValueexp;
+            return rule;
         }
     }
 }

@@ -307,18 +307,18 @@ namespace Quest.Analytics.Model
         /// </summary>
         public static bool CheckCircularDependency(this Workbook CurrentWorkBook, MirandaList<FactColumn> factColumns, FactColumn fcWhoseExpressionisTobeReplaced, FactColumn fcToreplacewith)
         {
-            bool flag = false;
+            bool isCircular = false;
             // The owning dataset's own columns take priority over the list passed in, which is
             // used only when the parent dataset is not found.
             var ds = CurrentWorkBook.DataSheet.GetDataSetFactByName(fcWhoseExpressionisTobeReplaced.ParentFactName);
-            List<FactColumn> list = null;
+            List<FactColumn> dependents = null;
             if (ds != null)
             {
-                list = ds.FactColumns.GetFactColumnsWithExpressionsThatReferenceThisColumn(fcWhoseExpressionisTobeReplaced);
+                dependents = ds.FactColumns.GetFactColumnsWithExpressionsThatReferenceThisColumn(fcWhoseExpressionisTobeReplaced);
             }
             else
-                list = factColumns.GetFactColumnsWithExpressionsThatReferenceThisColumn(fcWhoseExpressionisTobeReplaced);
-            foreach (FactColumn mirandaAnalyticsFactColumn in list)
+                dependents = factColumns.GetFactColumnsWithExpressionsThatReferenceThisColumn(fcWhoseExpressionisTobeReplaced);
+            foreach (FactColumn mirandaAnalyticsFactColumn in dependents)
             {
                 if (fcToreplacewith.FriendlyName == mirandaAnalyticsFactColumn.FriendlyName)
                     return true;
@@ -326,12 +326,12 @@ namespace Quest.Analytics.Model
                 {
                     // This recursion keeps the original replacement column, so the whole
                     // transitive chain is compared against that one name.
-                    flag = CheckCircularDependency(CurrentWorkBook, factColumns, mirandaAnalyticsFactColumn, fcToreplacewith);
-                    if (flag)
-                        return flag;
+                    isCircular = CheckCircularDependency(CurrentWorkBook, factColumns, mirandaAnalyticsFactColumn, fcToreplacewith);
+                    if (isCircular)
+                        return isCircular;
                 }
             }
-            return flag;
+            return isCircular;
         }
 
         public static ViewDataBase AddDashboardView(this Workbook wb, DashboardProperties properties, string newViewName)
@@ -361,49 +361,49 @@ namespace Quest.Analytics.Model
         /// </summary>
         public static bool CheckCircularDependencyForUnboundColumns(this MirandaList<FactColumn> factColumns, FactColumn fcWhoseExpressionisTobeReplaced, FactColumn fcToreplacewith)
         {
-            bool flag = false;
-            List<FactColumn> list = factColumns.GetFactColumnsWithExpressionsThatReferenceThisColumn(fcWhoseExpressionisTobeReplaced);
-            foreach (FactColumn mirandaAnalyticsFactColumn in list)
+            bool isCircular = false;
+            List<FactColumn> dependents = factColumns.GetFactColumnsWithExpressionsThatReferenceThisColumn(fcWhoseExpressionisTobeReplaced);
+            foreach (FactColumn mirandaAnalyticsFactColumn in dependents)
             {
                 if (fcToreplacewith.FriendlyName == mirandaAnalyticsFactColumn.FriendlyName)
                     return true;
                 else
                 {
-                    flag = factColumns.CheckCircularDependencyForUnboundColumns(mirandaAnalyticsFactColumn, fcToreplacewith);
-                    if (flag)
-                        return flag;
+                    isCircular = factColumns.CheckCircularDependencyForUnboundColumns(mirandaAnalyticsFactColumn, fcToreplacewith);
+                    if (isCircular)
+                        return isCircular;
                 }
             }
-            return flag;
+            return isCircular;
 
         }
         public static bool IsGlobalVariableUsedInWorkBook(this Workbook wb, GlobalVariable gVar)
         {
-            bool flag = false;
+            bool isUsed = false;
             // The search stops at the first hit: dataset expressions first, then unbound columns
             // and references in non-dashboard views, then domain columns.
             foreach (var dataset in wb.DataSheet.DataSets.Keys)
             {
-                flag = dataset.ContainsGlobalVariableReference(gVar);
-                if (!flag)
+                isUsed = dataset.ContainsGlobalVariableReference(gVar);
+                if (!isUsed)
                 {
                     // Invalid-expression checks apply only to datasets that hold data, either
                     // freshly refreshed or stale.
                     if (dataset.RefreshStatus == RefreshStatus.RefreshedSuccessfully)
                     {
-                        flag = dataset.FactColumnsViewConfigured.FactColumnsWithInvalidExpressions(gVar).Count > 0;
+                        isUsed = dataset.FactColumnsViewConfigured.FactColumnsWithInvalidExpressions(gVar).Count > 0;
 
                     }
                     else if (dataset.RefreshStatus == RefreshStatus.StaleDataInIMDB)
                     {
-                        flag = dataset.FactColumnsViewConfigured.FactColumnsWithInvalidExpressions(gVar).Count > 0;
+                        isUsed = dataset.FactColumnsViewConfigured.FactColumnsWithInvalidExpressions(gVar).Count > 0;
                     }
                 }
-                if (flag)
+                if (isUsed)
                     break;
 
             }
-            if(!flag)
+            if(!isUsed)
             {
 
 
@@ -415,7 +415,7 @@ namespace Quest.Analytics.Model
 
                     if (columns.Count > 0 || view.ContainsGVRefrences(gVar))
                     {
-                        flag = true;
+                        isUsed = true;
                         break;
 
                     }
@@ -425,11 +425,11 @@ namespace Quest.Analytics.Model
 
                 }
             }
-            if (!flag)
+            if (!isUsed)
             {
-                flag = wb.DataSheet.DomainColumns.Any(dc => dc.ContainsGlobalVariableReference(gVar));
+                isUsed = wb.DataSheet.DomainColumns.Any(dc => dc.ContainsGlobalVariableReference(gVar));
             }
-            return flag;
+            return isUsed;
 
         }
         /// <summary>

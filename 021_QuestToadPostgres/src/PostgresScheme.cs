@@ -148,14 +148,14 @@ namespace Quest.Toad.Postgres {
             // the schema node is addressed by schema alone; without one the whole schema list is
             // returned.
             case "DATABASE": {
-                  ITrl list;
+                  ITrl schemaTrl;
                   if (!string.IsNullOrEmpty(parser.Schema)) {
                      parser.DatabaseObject = null;
-                     list = new Quest.Toad.Postgres.Trl.Schema.PgSchemaTrl(parser.ToString(), parser.DatabaseObject, conn);
+                     schemaTrl = new Quest.Toad.Postgres.Trl.Schema.PgSchemaTrl(parser.ToString(), parser.DatabaseObject, conn);
                   } else {
-                     list = new Quest.Toad.Postgres.Trl.Schema.PgSchemaListTrl(trl, conn);
+                     schemaTrl = new Quest.Toad.Postgres.Trl.Schema.PgSchemaListTrl(trl, conn);
                   }
-                  return list;
+                  return schemaTrl;
                }
 
             // For each object type an empty object name means the list node and a named object

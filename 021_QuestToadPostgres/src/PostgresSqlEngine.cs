@@ -9,33 +9,33 @@ namespace Quest.Toad.Postgres {
    [System.Serializable]
    public class PostgresSqlEngine : SqlEngineOdbc {
       public override ArrayList AggregateFunctions(IConnection connection, bool stringFunctions) {
-         ArrayList list = new ArrayList();
+         ArrayList functions = new ArrayList();
          if (stringFunctions) {
-            list.Add(Global.GetString("<none>"));
-            list.Add(Global.GetString("Count"));
-            list.Add(Global.GetString("Count(Distinct)"));
-            list.Add(Global.GetString("Max"));
-            list.Add(Global.GetString("Min"));
+            functions.Add(Global.GetString("<none>"));
+            functions.Add(Global.GetString("Count"));
+            functions.Add(Global.GetString("Count(Distinct)"));
+            functions.Add(Global.GetString("Max"));
+            functions.Add(Global.GetString("Min"));
          } else {
-            list.Add(Global.GetString("<none>"));
-            list.Add(Global.GetString("Avg"));
-            list.Add(Global.GetString("Count"));
-            list.Add(Global.GetString("Count(Distinct)"));
-            list.Add(Global.GetString("Max"));
-            list.Add(Global.GetString("Min"));
-            list.Add(Global.GetString("Stdev"));
-            list.Add(Global.GetString("Sum"));
+            functions.Add(Global.GetString("<none>"));
+            functions.Add(Global.GetString("Avg"));
+            functions.Add(Global.GetString("Count"));
+            functions.Add(Global.GetString("Count(Distinct)"));
+            functions.Add(Global.GetString("Max"));
+            functions.Add(Global.GetString("Min"));
+            functions.Add(Global.GetString("Stdev"));
+            functions.Add(Global.GetString("Sum"));
          }
-         return list;
+         return functions;
       }
 
       /// <summary>
       /// The fresh list is replaced at once, so the result is just the base list.
       /// </summary>
       public override ArrayList ScalarFunctions(IConnection connection) {
-         ArrayList list = new ArrayList();
-         list = base.ScalarFunctions(connection);
-         return list;
+         ArrayList functions = new ArrayList();
+         functions = base.ScalarFunctions(connection);
+         return functions;
       }
 
       public override string BuildTableName(TableObject tableObject, ITrlScheme quotingScheme) {

@@ -1480,7 +1480,7 @@ namespace Quest.Toad.Postgres
                     if (col.ExtendedProperties.ContainsKey("Exclude") || col.ExtendedProperties.ContainsKey("skip"))
                         continue;
 
-                    object obj = dr != null ? dr[i] : fr[i];
+                    object cellValue = dr != null ? dr[i] : fr[i];
                     ITrlDatatype columnTrl = trlColumns != null && i < trlColumns.Count ? trlColumns[i] as ITrlDatatype : null;
 
                     if (first)
@@ -1491,10 +1491,10 @@ namespace Quest.Toad.Postgres
                     string decimalNum;
                     // Numbers are written with en-US formatting, so the decimal point is always
                     // ".", for example 3.5 and not 3,5.
-                    if (TryDecimalNumber(obj, out decimalNum, new CultureInfo("en-US").NumberFormat))
+                    if (TryDecimalNumber(cellValue, out decimalNum, new CultureInfo("en-US").NumberFormat))
                         values.Append(decimalNum);
                     else
-                        GenerateColumnInsertValue(obj, values, columnTrl, singleQuotes, doubleThese);
+                        GenerateColumnInsertValue(cellValue, values, columnTrl, singleQuotes, doubleThese);
                 }
             }
             catch (Exception e)
@@ -1514,9 +1514,9 @@ namespace Quest.Toad.Postgres
         /// depends on the column type and OdbcDBType, strings are quoted with their quote
         /// characters doubled, and byte arrays are written as null.
         /// </summary>
-        private void GenerateColumnInsertValue(object obj, StringBuilder builder, ITrlDatatype columnTrl, string quotes, string doubleThese)
+        private void GenerateColumnInsertValue(object cellValue, StringBuilder builder, ITrlDatatype columnTrl, string quotes, string doubleThese)
         {
-            if (obj is DBNull || obj == null || (obj is INullable && ((INullable) obj).IsNull))
+            if (cellValue is DBNull || cellValue == null || (cellValue is INullable && ((INullable) cellValue).IsNull))
             {
                 builder.Append("null");
                 return;
@@ -1524,14 +1524,14 @@ namespace Quest.Toad.Postgres
 
             // A TIME column or TimeSpan value is written as a time of day. Values that are neither
             // TimeSpan nor DateTime become 00:00:00.
-            if (obj is TimeSpan || (columnTrl != null && columnTrl.Datatype.Equals("TIME", StringComparison.InvariantCultureIgnoreCase)))
+            if (cellValue is TimeSpan || (columnTrl != null && columnTrl.Datatype.Equals("TIME", StringComparison.InvariantCultureIgnoreCase)))
             {
                 string strTime = TimeSpan.Zero.ToString();
 
-                if (obj is TimeSpan)
-                    strTime = ((TimeSpan) obj).ToString();
-                else if (obj is DateTime)
-                    strTime = ((DateTime) obj).TimeOfDay.ToString();
+                if (cellValue is TimeSpan)
+                    strTime = ((TimeSpan) cellValue).ToString();
+                else if (cellValue is DateTime)
+                    strTime = ((DateTime) cellValue).TimeOfDay.ToString();
 
                 switch (OdbcDBType)
                 {
@@ -1543,13 +1543,13 @@ namespace Quest.Toad.Postgres
                         break;
                 }
             }
-            else if (obj is DateTime || (columnTrl != null && columnTrl.Datatype.Equals("DATE", StringComparison.InvariantCultureIgnoreCase)))
+            else if (cellValue is DateTime || (columnTrl != null && columnTrl.Datatype.Equals("DATE", StringComparison.InvariantCultureIgnoreCase)))
             {
                 DateTime date = DateTime.Now;
-                if (obj is DateTime)
-                    date = (DateTime) obj;
+                if (cellValue is DateTime)
+                    date = (DateTime) cellValue;
                 else
-                    DateTime.TryParse(obj.ToString(), out date);
+                    DateTime.TryParse(cellValue.ToString(), out date);
 
                 if (columnTrl != null)
                 {
@@ -1571,24 +1571,24 @@ namespace Quest.Toad.Postgres
                             if (OdbcDBType.IndexOf("Teradata", StringComparison.InvariantCultureIgnoreCase) >= 0)
                                 builder.AppendFormat("CAST('{0}' as TIMESTAMP(0))", date.ToString("u").TrimEnd('z', 'Z'));
                             else
-                                builder.AppendFormat(quotes, ((DateTime) obj).ToString("u").TrimEnd('z', 'Z'));
+                                builder.AppendFormat(quotes, ((DateTime) cellValue).ToString("u").TrimEnd('z', 'Z'));
                             break;
                         case "DATETIME HOUR TO SECOND":
-                            builder.AppendFormat(quotes, ((DateTime) obj).TimeOfDay.ToString());
+                            builder.AppendFormat(quotes, ((DateTime) cellValue).TimeOfDay.ToString());
                             break;
                         default:
-                            builder.AppendFormat(quotes, ((DateTime) obj).ToString("u").TrimEnd('z', 'Z'));
+                            builder.AppendFormat(quotes, ((DateTime) cellValue).ToString("u").TrimEnd('z', 'Z'));
                             break;
                     }
                 }
                 else
                 {
-                    builder.AppendFormat(quotes, ((DateTime) obj).ToString("u").TrimEnd('z', 'Z'));
+                    builder.AppendFormat(quotes, ((DateTime) cellValue).ToString("u").TrimEnd('z', 'Z'));
                 }
             }
-            else if (obj is string)
+            else if (cellValue is string)
             {
-                string val = obj.ToString();
+                string val = cellValue.ToString();
                 if (doubleThese != null && val.IndexOfAny(doubleThese.ToCharArray()) != -1)
                 {
                     foreach (var c in doubleThese)
@@ -1601,7 +1601,7 @@ namespace Quest.Toad.Postgres
                 }
                 builder.AppendFormat(quotes, val);
             }
-            else if (obj is byte[])
+            else if (cellValue is byte[])
             {
                 builder.Append("null");
             }
@@ -1609,7 +1609,7 @@ namespace Quest.Toad.Postgres
             {
                 bool isStr;
                 string strValue;
-                if (ValueToSQLLiteral(obj, out isStr, out strValue, false))
+                if (ValueToSQLLiteral(cellValue, out isStr, out strValue, false))
                 {
                     if (isStr)
                         builder.AppendFormat("'{0}'", strValue);
@@ -1617,7 +1617,7 @@ namespace Quest.Toad.Postgres
                         builder.Append(strValue);
                 }
                 else
-                    builder.Append(obj.ToString());
+                    builder.Append(cellValue.ToString());
             }
         }
 

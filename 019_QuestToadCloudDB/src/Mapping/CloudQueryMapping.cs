@@ -63,7 +63,7 @@ namespace Quest.Toad.CloudDB.Mapping
                 staticTrlParser.DatabaseObject = TrlScheme.ObjectNameUnquoted(trl);
             }
             var remoteObjects = CloudUtils.IsItMongo(remoteConnection) ? new MongoTableTrl(staticTrlParser.Trl, remoteConnection) : new AuxTableTrl(staticTrlParser.Trl, remoteConnection);
-            var list = AuxTableListData.GetData(trl);
+            var tableListData = AuxTableListData.GetData(trl);
             var data = AuxTableData.GetData(trl, trl.Name, false);
             if (((CloudDBConnection)remoteObjects.Connection).SupportParameters && data.MissingParameters)
             {
@@ -72,11 +72,11 @@ namespace Quest.Toad.CloudDB.Mapping
             string name;
             if (CloudUtils.IsItHIVE2(remoteConnection))
             {
-                name = list.GetExternalName(trl.Connection, trl.Parser.Schema + "." + trl.Parser.DatabaseObject);
+                name = tableListData.GetExternalName(trl.Connection, trl.Parser.Schema + "." + trl.Parser.DatabaseObject);
             }
             else
             {
-                name = list.GetExternalName(trl.Connection, trl.Name);
+                name = tableListData.GetExternalName(trl.Connection, trl.Name);
             }
             TrlCollection remoteColumnTrls = remoteObjects.GetColumnTrls();
 
@@ -134,7 +134,7 @@ namespace Quest.Toad.CloudDB.Mapping
 
             TrlCollection columnTrls = reference.GetColumnTrls(this, context);
             int colIndex = 0;
-            string subTableName1;
+            string mappedTableName;
             if (data.SubTable != null)
             {
                 if (tableName.Length > 62)
@@ -144,7 +144,7 @@ namespace Quest.Toad.CloudDB.Mapping
                 // The sub-table's base name is capped at 62 characters before "_s" is appended, so
                 // the final name is at most 64 characters; a 70-character name becomes its first
                 // 62 characters plus "_s".
-                subTableName1 = tableName;
+                mappedTableName = tableName;
                 tableName += "_s";
                 string subTableName = trl.Location + "/COLUMNS";
                 foreach (var column in data.Fields)
@@ -166,9 +166,9 @@ namespace Quest.Toad.CloudDB.Mapping
             }
             else
             {
-                subTableName1 = tableName;
+                mappedTableName = tableName;
             }
-            tableMapping.TableName = subTableName1;
+            tableMapping.TableName = mappedTableName;
 
             bool decimalAllowed = true;
             // Only a TeamServer target is asked about decimal support; every other target keeps
@@ -180,7 +180,7 @@ namespace Quest.Toad.CloudDB.Mapping
             for (int i = 0; i < columnTrls.Count; i++)
             {
                 var fieldTrl = columnTrls[i];
-                var name1 = fieldTrl.Name;
+                var fieldName = fieldTrl.Name;
                 var auxColumnTrl = fieldTrl as AuxColumnTrl;
                 if (auxColumnTrl != null)
                 {
@@ -301,10 +301,10 @@ namespace Quest.Toad.CloudDB.Mapping
                 }
                 // A column that was left unmapped is an error only if the statement names it
                 // explicitly. Columns that came only from a wildcard are dropped without an error.
-                if (reference.SpecifiedColumn(name1, this))
+                if (reference.SpecifiedColumn(fieldName, this))
                 {
                     throw new DatabaseException(Global.GetString("The column {0} in {1} is not available",
-                        name1, remoteConnection.Scheme.GetObjectName(trl, remoteConnection.Scheme)), TargetConnection);
+                        fieldName, remoteConnection.Scheme.GetObjectName(trl, remoteConnection.Scheme)), TargetConnection);
                 }
             }
             // Date bounds are added as two varchar pseudo-columns whose default filters carry the
@@ -441,29 +441,29 @@ namespace Quest.Toad.CloudDB.Mapping
             // fetched at most once.
             if (remoteConnection.OdbcAccurateColumnInformation())
             {
-                foreach (CloudObjectFieldTrl fieldTrl2 in remoteTrlCols)
+                foreach (CloudObjectFieldTrl remoteFieldTrl in remoteTrlCols)
                 {
                     // Keys are unquoted names compared without regard to case, and only the first
                     // column with a given name is kept.
-                    if (!supportedColumnNames.ContainsKey(remoteConnection.Scheme.Unquote(remoteConnection, fieldTrl2.Name, true)))
+                    if (!supportedColumnNames.ContainsKey(remoteConnection.Scheme.Unquote(remoteConnection, remoteFieldTrl.Name, true)))
                     {
-                        if (fieldTrl2.RemoteDataType == "identifier")
+                        if (remoteFieldTrl.RemoteDataType == "identifier")
                         {
                             if (data == null)
                             {
                                 data = DataTabShowTrl.FetchObjectdata(trl, 0, null, false);
                             }
-                            var emptyTrl = EstimateDatatype(trl.Connection, fieldTrl, fieldTrl2.Name, data);
+                            var emptyTrl = EstimateDatatype(trl.Connection, fieldTrl, remoteFieldTrl.Name, data);
                             if (emptyTrl != null)
                             {
                                 // Columns whose type cannot be estimated, such as byte data or
                                 // names absent from the sample, are left out of the supported set.
-                                supportedColumnNames.Add(remoteConnection.Scheme.Unquote(remoteConnection, fieldTrl2.Name, true), emptyTrl);
+                                supportedColumnNames.Add(remoteConnection.Scheme.Unquote(remoteConnection, remoteFieldTrl.Name, true), emptyTrl);
                             }
                         }
                         else
                         {
-                            supportedColumnNames.Add(remoteConnection.Scheme.Unquote(remoteConnection, fieldTrl2.Name, true), fieldTrl2);
+                            supportedColumnNames.Add(remoteConnection.Scheme.Unquote(remoteConnection, remoteFieldTrl.Name, true), remoteFieldTrl);
                         }
                     }
                 }

@@ -262,10 +262,10 @@ namespace Quest.Toad.CloudDB.Publishing
         /// <summary>The snapshots published from the data source (by their source data source name).</summary>
         public List<string> SnapshotList(string datasourceName)
         {
-            var list = new List<string>();
+            var snapshotNames = new List<string>();
             using (IDataReader reader = connection.Query("SELECT object_name FROM hub_information_schema.hub_objects WHERE object_type = 'SNAPSHOT' ORDER BY object_name"))
-                while (reader.Read()) list.Add(reader.GetString(0));
-            return list;
+                while (reader.Read()) snapshotNames.Add(reader.GetString(0));
+            return snapshotNames;
         }
 
         /// <summary>Whether the action's data preparation can run as SQL on the hub (steps given on a connection).</summary>

@@ -22,7 +22,7 @@ namespace Quest.Talsaro.IMDDB.OperationManager
         {
 
             HashSet<uint> res_intersect = new HashSet<uint>();
-            bool flag = true;
+            bool isFirstAndGroup = true;
 
             HashSet<uint> res_union = new HashSet<uint>();
             if (expressionValues.Count == 1)
@@ -238,10 +238,10 @@ namespace Quest.Talsaro.IMDDB.OperationManager
                         {
                             // The first closed group seeds res_intersect; intersecting into the
                             // still-empty set would always leave it empty.
-                            if (flag)
+                            if (isFirstAndGroup)
                             {
                                 res_intersect.UnionWith(res_union);
-                                flag = false;
+                                isFirstAndGroup = false;
                             }
                             else
                             {
@@ -263,7 +263,7 @@ namespace Quest.Talsaro.IMDDB.OperationManager
                 }
                 // The last open group is only intersected when at least one "and" occurred;
                 // otherwise res_union already holds the whole "or" result.
-                if (!flag)
+                if (!isFirstAndGroup)
                 {
                     res_union.IntersectWith(res_intersect);
                 }
@@ -475,10 +475,10 @@ namespace Quest.Talsaro.IMDDB.OperationManager
                         {
 
 
-                            if (flag)
+                            if (isFirstAndGroup)
                             {
                                 res_intersect.UnionWith(res_union);
-                                flag = false;
+                                isFirstAndGroup = false;
                             }
                             else
                             {
@@ -500,7 +500,7 @@ namespace Quest.Talsaro.IMDDB.OperationManager
                     }
 
                 }
-                if (!flag)
+                if (!isFirstAndGroup)
                 {
                     res_union.IntersectWith(res_intersect);
                 }

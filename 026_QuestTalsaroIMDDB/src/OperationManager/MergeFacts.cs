@@ -202,25 +202,25 @@ namespace Quest.Talsaro.IMDDB.OperationManager
                         // Join map row numbers are 1-based, so 1 is subtracted for the zero-based
                         // buffer.
                         var intIndex = Convert.ToInt32(index) - 1;
-                        var obj = originalCol.t_keys_buffer[intIndex];
+                        var storedKey = originalCol.t_keys_buffer[intIndex];
                         object d = null;
                         switch (originalCol.DataType)
                         {
                             case DataType.String:
-                                var k = Convert.ToInt64(obj);
+                                var k = Convert.ToInt64(storedKey);
                                 d = ((STSDBStringColumn)originalCol).t_dimbykey_buffer[k];
                                 break;
                             case DataType.Numeric:
-                                d = obj;
+                                d = storedKey;
                                 break;
                             case DataType.Date:
-                                var l = Convert.ToInt64(obj);
+                                var l = Convert.ToInt64(storedKey);
                                 // Dates are stored as digit keys; left padding to 14 digits
                                 // restores leading zeros lost in the integer form before parsing.
                                 d = l.ToString().PadLeft(14, '0').DisplayDateToDateTime();
                                 break;
                             case DataType.Time:
-                                var m = Convert.ToInt64(obj);
+                                var m = Convert.ToInt64(storedKey);
                                 d = m.ToString().PadLeft(6, '0').DisplayTimeToDateTime();
                                 break;
                         }

@@ -104,11 +104,11 @@ namespace Quest.Toad.Access
 		protected override void InitFromXmlDocument(XmlDocument doc)
 		{
 			base.InitFromXmlDocument(doc);
-			string text = string.Empty;
+			string mdwFileName = string.Empty;
 			// Documents without the element keep the current workgroup file.
-			if (XmlUtil.TryGetElement(doc, "//MDWFileName", ref text))
+			if (XmlUtil.TryGetElement(doc, "//MDWFileName", ref mdwFileName))
 			{
-				mdwFile = text;
+				mdwFile = mdwFileName;
 			}
 		}
 	}

@@ -90,9 +90,9 @@ namespace Quest.Toad.Odbc.Scheme
 				p.InnerText = parameter;
 				element.AppendChild(p);
 			}
-			XmlElement text = parent.OwnerDocument.CreateElement("Text");
-			text.InnerText = SqlOrSchema ?? string.Empty;
-			element.AppendChild(text);
+			XmlElement textElement = parent.OwnerDocument.CreateElement("Text");
+			textElement.InnerText = SqlOrSchema ?? string.Empty;
+			element.AppendChild(textElement);
 			parent.AppendChild(element);
 		}
 

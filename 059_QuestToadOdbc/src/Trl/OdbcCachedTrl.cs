@@ -56,17 +56,17 @@ namespace Quest.Toad.Odbc.Trl
 			if (assignable != null)
 			{
 				string extraColumnInfoName = ((OdbcToadConnection)this.Connection).ExtraColumnInfoName;
-				List<TrlExtraColumnValue> list = new List<TrlExtraColumnValue>();
+				List<TrlExtraColumnValue> extraColumnValues = new List<TrlExtraColumnValue>();
 				ITrlExtraColumnsAvailable iTrlExtraColumnsAvailable = this as ITrlExtraColumnsAvailable;
 				if (iTrlExtraColumnsAvailable != null)
 				{
 					string name = OdbcUtil.ToDisplayName(extraColumnInfoName);
 					if (BrowserSettings.Instance.ExtraColumnsVisibilityCheck(iTrlExtraColumnsAvailable, name))
 					{
-						list.Add(new TrlExtraColumnValue(new SimpleExtraColumn(name, "", true), extraColumnValue));
+						extraColumnValues.Add(new TrlExtraColumnValue(new SimpleExtraColumn(name, "", true), extraColumnValue));
 					}
 				}
-				assignable.SetExtraColumns(list);
+				assignable.SetExtraColumns(extraColumnValues);
 			}
 		}
 
@@ -74,16 +74,16 @@ namespace Quest.Toad.Odbc.Trl
 		{
 			get
 			{
-				List<TrlExtraColumn> list = new List<TrlExtraColumn>();
+				List<TrlExtraColumn> availableColumns = new List<TrlExtraColumn>();
 				// Offers the one extra column only when the connection names it. The name is shown
 				// in display form, e.g. "OWNER" becomes "Owner".
 				string extraColumnInfoName = ((OdbcToadConnection)this.Connection).ExtraColumnInfoName;
 				if (!string.IsNullOrEmpty(extraColumnInfoName))
 				{
 					string name = OdbcUtil.ToDisplayName(extraColumnInfoName);
-					list.Add(new SimpleExtraColumn(name, "1", true));
+					availableColumns.Add(new SimpleExtraColumn(name, "1", true));
 				}
-				return list;
+				return availableColumns;
 			}
 		}
 
@@ -94,10 +94,10 @@ namespace Quest.Toad.Odbc.Trl
 		public virtual TrlCollection GetTrls(int offset, int maxCount)
 		{
 			TrlCollection countrl = new TrlCollection();
-			TrlCollection list = GetTrls();
-			for (int i = offset; i < (offset + maxCount) && i < list.Count; i++)
+			TrlCollection trls = GetTrls();
+			for (int i = offset; i < (offset + maxCount) && i < trls.Count; i++)
 			{
-				countrl.Add(list[i]);
+				countrl.Add(trls[i]);
 			}
 			return countrl;
 		}
@@ -134,18 +134,18 @@ namespace Quest.Toad.Odbc.Trl
 
 		public virtual TrlCollection GetFilteredTrls(FilterInfo info)
 		{
-			TrlCollection list = GetTrls();
+			TrlCollection trls = GetTrls();
 
 			if(info != null &&  !info.Unfiltered)
 			{
 				// The list is iterated through an isolating copy so items can be removed from it
 				// during the loop.
-				foreach(ITrl trl in new IterIsolate(list))
+				foreach(ITrl trl in new IterIsolate(trls))
 					if(!info.IncludeTrl(trl))
-						list.Remove(trl);
+						trls.Remove(trl);
 			}
 
-			return list;
+			return trls;
 		}
 
 		/// <summary>
@@ -154,14 +154,14 @@ namespace Quest.Toad.Odbc.Trl
 		/// </summary>
 		public virtual TrlCollection GetFilteredTrls(FilterInfo info, int offset, int maxCount)
 		{
-			TrlCollection list = GetTrls();
+			TrlCollection trls = GetTrls();
 			TrlCollection ret = new TrlCollection();
 			bool isFiltered = (info != null) && !info.Unfiltered;
 			int folderIndex = 0;
 
-			for (int i=0; ret.Count<maxCount && i<list.Count; i++) 
+			for (int i=0; ret.Count<maxCount && i<trls.Count; i++) 
 			{
-				ITrl trl = list[i];
+				ITrl trl = trls[i];
 				if (trl!=null)
 				{
 					if (isFiltered && !info.IncludeTrl(trl))

@@ -102,13 +102,13 @@ namespace Quest.Analytics.Utils.Web
         [PermissionSet(SecurityAction.LinkDemand, Name = "FullTrust")]
         public string GetTextFile(string filePath)
         {
-            StringBuilder text = new StringBuilder();
+            StringBuilder content = new StringBuilder();
             if (File.Exists(filePath))
             {
-                text.Append(File.ReadAllText(filePath));
+                content.Append(File.ReadAllText(filePath));
             }
-            ExecuteAndUpdateContent(text);
-            return text.ToString();
+            ExecuteAndUpdateContent(content);
+            return content.ToString();
         }
         [PermissionSet(SecurityAction.LinkDemand, Name = "FullTrust")]
         public MemoryStream GetBinaryFile(string filePath)
@@ -199,13 +199,13 @@ namespace Quest.Analytics.Utils.Web
 
                     if (compile.Errors.HasErrors)
                     {
-                        String text = "Compile error: ";
+                        String errorMessage = "Compile error: ";
                         foreach (CompilerError ce in compile.Errors)
                         {
-                            text += ce.ErrorText;
+                            errorMessage += ce.ErrorText;
                         }
 
-                        throw new Exception(text);
+                        throw new Exception(errorMessage);
                     }
 
                     object t = compile.CompiledAssembly.CreateInstance(ClassName);

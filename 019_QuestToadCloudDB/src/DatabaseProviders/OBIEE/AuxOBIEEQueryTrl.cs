@@ -15,8 +15,8 @@ namespace Quest.Toad.CloudDB.DatabaseProviders.OBIEE
         {
             get
             {
-                object text = ((Connection)Connection).QueryScalar("SELECT query_text FROM hub_information_schema.hub_views WHERE database_name = ? AND view_name = ?", Parser.Schema, Parser.DatabaseObject);
-                return text == null || text == System.DBNull.Value ? null : text.ToString();
+                object queryText = ((Connection)Connection).QueryScalar("SELECT query_text FROM hub_information_schema.hub_views WHERE database_name = ? AND view_name = ?", Parser.Schema, Parser.DatabaseObject);
+                return queryText == null || queryText == System.DBNull.Value ? null : queryText.ToString();
             }
         }
 

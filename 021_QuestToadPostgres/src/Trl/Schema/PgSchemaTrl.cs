@@ -48,24 +48,24 @@ namespace Quest.Toad.Postgres.Trl.Schema
 
         public override TrlCollection GetTrls()
         {
-            TrlCollection list = base.GetTrls();
+            TrlCollection childTrls = base.GetTrls();
 
             // One parser is reused. Only Type changes between lists, so each location differs only
             // by object type.
             TrlParser tp = new TrlParser(Location);
             tp.Type = "INDEX";
             IndexListTrl t = new IndexListTrl(tp.ToString(), Connection);
-            list.Add(t);
+            childTrls.Add(t);
 
             tp.Type = "MATERIALIZEDVIEW";
             MaterializedViewListTrl mvl = new MaterializedViewListTrl(tp.ToString(), Connection);
-            list.Add(mvl);
+            childTrls.Add(mvl);
             
             tp.Type = "SEQUENCE";
             SequenceListTrl s = new SequenceListTrl(tp.ToString(), Connection);
-            list.Add(s);
+            childTrls.Add(s);
 
-            return list;
+            return childTrls;
         }
 
         /// <summary>

@@ -61,33 +61,33 @@ namespace Quest.Toad.Postgres.Trl.Tables
         /// </summary>
         public override TrlCollection GetTrls()
         {
-            TrlCollection list = new TrlCollection();
+            TrlCollection childTrls = new TrlCollection();
 
             // create info class for us.
             var info = new TableInfoTrl(Location + "/INFO", Connection);
-            list.Add(info);
+            childTrls.Add(info);
 
             // The base tabs are appended after INFO at index 0. The fixed indices used below count
             // from that position.
-            list.AddRange(BaseGetTrls());
+            childTrls.AddRange(BaseGetTrls());
 
             // These positions depend on the order of the definition's tab list. If tabs are added
             // to or removed from the scheme definition, the wrong tabs get replaced.
-            list.RemoveAt(3);
-            list.Insert(3, new TableIndexesListTrl(Location + "/INDEXES", Connection));
+            childTrls.RemoveAt(3);
+            childTrls.Insert(3, new TableIndexesListTrl(Location + "/INDEXES", Connection));
             // Each Insert shifts later items right, so indices 5, 6 and 8 are positions after the
             // earlier inserts. Reordering these calls changes where each tab lands.
-            list.Insert(5, UniqueConstraintsListTrl.GetTableUniqueConstraints(this));
-            list.Insert(6, CheckConstraintsListTrl.GetTableCheckConstraints(this));
+            childTrls.Insert(5, UniqueConstraintsListTrl.GetTableUniqueConstraints(this));
+            childTrls.Insert(6, CheckConstraintsListTrl.GetTableCheckConstraints(this));
 
-            list.Insert(8, new TableReferencesTrl(Location + "/REFERENTIAL", Connection));
+            childTrls.Insert(8, new TableReferencesTrl(Location + "/REFERENTIAL", Connection));
 
-            return list;
+            return childTrls;
         }
 
         private TrlCollection BaseGetTrls()
         {
-            TrlCollection list = new TrlCollection();
+            TrlCollection childTrls = new TrlCollection();
             // This stays null when no COLUMNS tab is produced. The DDL script tab then gets no
             // column data.
             PgColumnTabBackgroundData cols = null;
@@ -108,7 +108,7 @@ namespace Quest.Toad.Postgres.Trl.Tables
                         cols = new PgColumnTabBackgroundData(bt, Location, Connection, CreateChildTrl);
                         trl = cols;
                     }
-                    list.Add(trl);
+                    childTrls.Add(trl);
                 }
             }
 
@@ -123,15 +123,15 @@ namespace Quest.Toad.Postgres.Trl.Tables
                     if (td.InSchema)
                     {
                         tp.Type = td.Id;
-                        list.Add(td.BaseTrlImplementation.CreateTrl(Connection, tp.Trl, td));
+                        childTrls.Add(td.BaseTrlImplementation.CreateTrl(Connection, tp.Trl, td));
                     }
                 }
             }
 
             var sqlTrl = new PgDDLScriptTrl(Location + "/SCRIPT", Connection);
             sqlTrl.Columns = cols;
-            list.Add(sqlTrl);
-            return list;
+            childTrls.Add(sqlTrl);
+            return childTrls;
         }
 
         private ITrl CreateChildTrl(ITrl parent, FastRow row)

@@ -242,19 +242,19 @@ namespace Quest.Analytics.DataStore
 
             foreach (KeyValuePair<KeyNullableDouble, object> kv in t_numeric_fmrbykey_buffer)
             {
-                Stream str = kv.Value as Stream;
-                if (str != null)
+                Stream rowStream = kv.Value as Stream;
+                if (rowStream != null)
                 {
                     if ((kv.Value is FileStream))
                     {
-                        str.Flush();
+                        rowStream.Flush();
                     }
                     else if ((kv.Value is MemoryStream))
                     {
                         // A MemoryStream holds 4 bytes per row id, so Length / 4 is its row count;
                         // at BUFFER_ROW_LIMIT rows or more it is moved to a temp file to cap
                         // memory use.
-                        if ((str.Length / 4) >= BUFFER_ROW_LIMIT)
+                        if ((rowStream.Length / 4) >= BUFFER_ROW_LIMIT)
                         {
                             itemsToRemove.AddLast(kv.Key.Value);
                         }
@@ -429,17 +429,17 @@ namespace Quest.Analytics.DataStore
             //work on records by DimKeys
             KeyNullableDouble nkey = new KeyNullableDouble(dimKey);
 
-            object obj;
+            object storedEntry;
             bool keyExists;
 
-            keyExists = t_numeric_fmrbykey_buffer.TryGetValue(nkey, out obj);
+            keyExists = t_numeric_fmrbykey_buffer.TryGetValue(nkey, out storedEntry);
 
 
             if (keyExists)
             {
                 byte[] values = BitConverter.GetBytes(rowValue);
-                object value = obj;
-                Stream stream = obj as Stream;
+                object value = storedEntry;
+                Stream stream = storedEntry as Stream;
                 if (stream != null)
                     stream.Write(values, 0, values.Length);
                 else
@@ -618,9 +618,9 @@ namespace Quest.Analytics.DataStore
                     return;
 
                 HashSet<double?> inUseDimKeys = new HashSet<double?>();
-                foreach (IMDBObject obj in referencedColumns)
+                foreach (IMDBObject referencedColumn in referencedColumns)
                 {
-                    inUseDimKeys.UnionWith(obj.GetDimKeysInFmrTable());
+                    inUseDimKeys.UnionWith(referencedColumn.GetDimKeysInFmrTable());
                 }
 
                 // The keys are collected into a list first, so the table is not changed while it
@@ -653,10 +653,10 @@ namespace Quest.Analytics.DataStore
             cleanRows.Clear();
 
             Dictionary<double?, MemoryStream> dic = new Dictionary<double?, MemoryStream>();
-            foreach (var obj in this.t_existing_fmrbyrow_buffer)
+            foreach (var rowEntry in this.t_existing_fmrbyrow_buffer)
             {
-                double? key = obj.Value;
-                byte[] values = BitConverter.GetBytes(obj.Key);
+                double? key = rowEntry.Value;
+                byte[] values = BitConverter.GetBytes(rowEntry.Key);
                 if (!dic.ContainsKey(key))
                 {
                     MemoryStream mem = new MemoryStream();

@@ -271,9 +271,9 @@ namespace Quest.Toad.Odbc.Doe.Table {
          // load defaults
          repositoryComboBoxColumnDataType.Items.Clear();
          TrlParser parser = new TrlParser(trl.Connection.SchemaTrl);
-         ITrlList list = (ITrlList)trl.Connection.Scheme.ImplementTrl(parser.BaseTrl + "/DATATYPES", trl.Connection);
+         ITrlList dataTypeListTrl = (ITrlList)trl.Connection.Scheme.ImplementTrl(parser.BaseTrl + "/DATATYPES", trl.Connection);
 
-         TrlCollection dataTypes = list.GetTrls();
+         TrlCollection dataTypes = dataTypeListTrl.GetTrls();
          // The combo lists types alphabetically by name. The same order decides which entry
          // FindDataType picks first on a prefix match.
          dataTypes.Sort(delegate(ITrl item1, ITrl item2) {

@@ -172,7 +172,7 @@ namespace Quest.Toad.Odbc.Scheme.BasicTab
 
 		public TrlCollection GetTrls()
 		{
-			TrlCollection list = new TrlCollection();
+			TrlCollection childTrls = new TrlCollection();
 			// With no callback, or when Data is not a FastTable, this returns an empty list.
 			if (_createTrlCallback != null)
 			{
@@ -185,12 +185,12 @@ namespace Quest.Toad.Odbc.Scheme.BasicTab
 						ITrl trl = _createTrlCallback(this, row);
 						if (trl != null)
 						{
-							list.Add(trl);
+							childTrls.Add(trl);
 						}
 					}
 				}
 			}
-			return list;
+			return childTrls;
 		}
 
 		#endregion

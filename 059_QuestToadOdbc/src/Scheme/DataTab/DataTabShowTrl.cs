@@ -217,7 +217,7 @@ namespace Quest.Toad.Odbc.Scheme.DataTab
             }
             if (actionValues != null && actionValues.Length > 0)
             {
-                System.Configuration.CommaDelimitedStringCollection list = new System.Configuration.CommaDelimitedStringCollection();
+                System.Configuration.CommaDelimitedStringCollection parameterValues = new System.Configuration.CommaDelimitedStringCollection();
                 foreach (System.Data.Common.DbParameter parameter in actionValues)
                 {
                     if (Global.IsDbTypeStringType(parameter.DbType))
@@ -225,16 +225,16 @@ namespace Quest.Toad.Odbc.Scheme.DataTab
                         // Unquoting before quoting means a value typed with quotes ends up quoted
                         // once, not twice.
                         string noFmtParam = trlScheme.Unquote(Connection, parameter.Value.ToString(), false);
-                        list.Add(trlScheme.Quote(Connection, noFmtParam, false));
+                        parameterValues.Add(trlScheme.Quote(Connection, noFmtParam, false));
                     }
                     else
                     {
-                        list.Add((string)parameter.Value);
+                        parameterValues.Add((string)parameter.Value);
                     }
                 }
                 outSql.Append(" ");
                 // Values are joined with commas, so two values give "execute <name> v1,v2".
-                outSql.Append(list.ToString());
+                outSql.Append(parameterValues.ToString());
             }
             return outSql.ToString();
         }

@@ -415,11 +415,11 @@ namespace Quest.Toad.Odbc.Scheme.Editor
     /// </summary>
     private DatabaseVersion ReadVersion(TextEdit edit)
     {
-      string text = edit.Text;
-      if (text != null)
-        text = text.Trim();
-      if (!String.IsNullOrEmpty(text))
-        return new DatabaseVersion(text);
+      string versionText = edit.Text;
+      if (versionText != null)
+        versionText = versionText.Trim();
+      if (!String.IsNullOrEmpty(versionText))
+        return new DatabaseVersion(versionText);
       return null;
     }
 

@@ -353,7 +353,7 @@ namespace Quest.Toad.Odbc.Scheme.ViewList
         /// <returns></returns>
         public override TrlCollection GetTrls()
         {
-            TrlCollection list = new TrlCollection();
+            TrlCollection childTrls = new TrlCollection();
 
             // This cast throws InvalidCastException unless the connection is an
             // OdbcToadConnection.
@@ -364,7 +364,7 @@ namespace Quest.Toad.Odbc.Scheme.ViewList
                 // Tab definitions the connection cannot handle are left out of the child list.
                 if (trlDefintion.CanHandle(Connection))
                 {
-                    list.Add(trlDefintion.BaseTrlImplementation.CreateTrl(Connection, Location, trlDefintion));
+                    childTrls.Add(trlDefintion.BaseTrlImplementation.CreateTrl(Connection, Location, trlDefintion));
                 }
             }
 
@@ -379,15 +379,15 @@ namespace Quest.Toad.Odbc.Scheme.ViewList
                     if (schemaObjectType.InSchema)
                     {
                         parser.Type = schemaObjectType.Id;
-                        list.Add(schemaObjectType.BaseTrlImplementation.CreateTrl(Connection, parser.Trl, schemaObjectType));
+                        childTrls.Add(schemaObjectType.BaseTrlImplementation.CreateTrl(Connection, parser.Trl, schemaObjectType));
                     }
                 }
             }
             // The script tab is always appended last, and it carries the materialized flag so its
             // DDL can tell the two kinds of view apart.
-            list.Add(new DDLScriptTrl(Location + "/SCRIPT", Connection) { IsMaterializedView = IsMaterializedView });
+            childTrls.Add(new DDLScriptTrl(Location + "/SCRIPT", Connection) { IsMaterializedView = IsMaterializedView });
 
-            return list;
+            return childTrls;
         }
 
         /// <summary>

@@ -57,18 +57,18 @@ namespace Quest.Toad.Odbc.Trl.DataTypes
 		{	
 			FastTable ft = Data;
 	
-			TrlCollection list = new TrlCollection();
+			TrlCollection dataTypeTrls = new TrlCollection();
 			
 			foreach (FastRow row in ft.Rows)
 			{
 				ITrl t = CreateTrl(row);
 				if (t != null) 
 				{
-					list.Add(t);	
+					dataTypeTrls.Add(t);	
 				}
 			}	
 					
-			return list;
+			return dataTypeTrls;
 		}
 		
 		/// <summary>

@@ -38,20 +38,20 @@ namespace Quest.Toad.LocalDB.Trl
         {
             TrlParser trlParser = new TrlParser(this);
             string rows = null;
-            bool flag = false;
+            bool hasComment = false;
             rows = MySQLConnection.DecodeRaw(Connection, row, 1);
             // Only a non-empty comment uses the overload that carries it. Null and "" both take
             // the plain one.
-            flag = !string.IsNullOrEmpty(rows);
+            hasComment = !string.IsNullOrEmpty(rows);
             // The child location is this node's location plus "/" plus the view name.
-            string str = trlParser.Trl + "/" + MySQLConnection.DecodeRaw(Connection, row, 0);
-            if (flag)
+            string childLocation = trlParser.Trl + "/" + MySQLConnection.DecodeRaw(Connection, row, 0);
+            if (hasComment)
             {
                 // 812 matches ImageIndex, so view children share this folder's icon.
-                return new TableTrl(812, str, rows, Connection);
+                return new TableTrl(812, childLocation, rows, Connection);
             }
 
-            return new TableTrl(812, str, Connection);
+            return new TableTrl(812, childLocation, Connection);
         }
 
         internal static Sql listLSViewsSql;
