@@ -41,9 +41,9 @@ namespace Quest.WorkflowEngine
         {
             if (obj is WorkflowNotification)
             {
-                var obj2 = obj as WorkflowNotification;
+                var other = obj as WorkflowNotification;
 
-                return this.Type == obj2.Type && this.Severity == obj2.Severity && this.Message == obj2.Message;
+                return this.Type == other.Type && this.Severity == other.Severity && this.Message == other.Message;
             }
 
             return false;

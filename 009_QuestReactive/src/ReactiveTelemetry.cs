@@ -142,8 +142,8 @@ namespace Quest.Reactive
 			{
 				if (File.Exists(PathUtils.GetConfigurationFullPath()))
 				{
-					string text = System.IO.File.ReadAllText(PathUtils.GetConfigurationFullPath());
-					configuration = Newtonsoft.Json.JsonConvert.DeserializeObject<Configuration>(text);
+					string configJson = System.IO.File.ReadAllText(PathUtils.GetConfigurationFullPath());
+					configuration = Newtonsoft.Json.JsonConvert.DeserializeObject<Configuration>(configJson);
 				}
 			}
 			catch (Exception e)
@@ -199,21 +199,21 @@ namespace Quest.Reactive
 		private string GetTestUserId()
 		{
 			string filePath = PathUtils.GetTestUserIdFileFullPath();
-			string text = null;
+			string testUserId = null;
  
 			if (File.Exists(filePath))
 			{
 				try
 				{
-					text = File.ReadAllText(filePath).Trim();
+					testUserId = File.ReadAllText(filePath).Trim();
 				}
 				catch(Exception e)
 				{
 					log.Error($"{GetType().FullName}.GetTestUserId(...) Get test user id from {filePath} failed.", e);
-					text = null;
+					testUserId = null;
 				}
 			}
-			return text;
+			return testUserId;
 		}
 
 		/// <summary>

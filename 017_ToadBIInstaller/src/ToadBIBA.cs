@@ -443,15 +443,15 @@ namespace ToadBIInstaller
                 }
 
             }
-            catch (Exception ex1)
+            catch (Exception ex)
             {
-                StackTrace st = new StackTrace(ex1, true);
+                StackTrace st = new StackTrace(ex, true);
                 for (int i = 0; i < st.FrameCount; i++)
                 {
                     StackFrame sf = st.GetFrame(i);
                     Log.WriteLog("RemoveOldVersionWebServer() catch exception: " + ((null == sf) ? "null" : sf.ToString()));
                 }
-                Log.WriteLog("RemoveOldVersionWebServer() catch exception:\r\n{0}", ex1.ToString());
+                Log.WriteLog("RemoveOldVersionWebServer() catch exception:\r\n{0}", ex.ToString());
             }
         }
 
@@ -566,8 +566,8 @@ namespace ToadBIInstaller
                             {
                                 m_is_need_show_tdp_install_fail_window = false;
                                 Log.WriteLog("InstallToadForOracle(), set m_is_need_show_tdp_install_fail_window = false");
-                                string text = "Fatal error during installation.";
-                                BootstrapperDispatcher.Invoke(DispatcherPriority.Normal, new Action<string>(m_main_window.ShowErrorMessage), text);
+                                string errorMessage = "Fatal error during installation.";
+                                BootstrapperDispatcher.Invoke(DispatcherPriority.Normal, new Action<string>(m_main_window.ShowErrorMessage), errorMessage);
                             }
                         }
                         Log.WriteLog("InstallToadForOracle invoke toadfororacle_option_click");

@@ -119,10 +119,10 @@ namespace Quest.Toad.SqlServer
                 TotalSubtreeCost = Number(relOp, "EstimatedTotalSubtreeCost")
             };
             step.EstimatedCost = Number(relOp, "EstimateCPU") + Number(relOp, "EstimateIO");
-            XElement obj = relOp.Elements().SelectMany(e => e.Elements(ns + "Object")).FirstOrDefault();
-            if (obj != null)
+            XElement objectElement = relOp.Elements().SelectMany(e => e.Elements(ns + "Object")).FirstOrDefault();
+            if (objectElement != null)
             {
-                string[] parts = new[] { Text(obj, "Database"), Text(obj, "Schema"), Text(obj, "Table"), Text(obj, "Index") }
+                string[] parts = new[] { Text(objectElement, "Database"), Text(objectElement, "Schema"), Text(objectElement, "Table"), Text(objectElement, "Index") }
                     .Where(p => !string.IsNullOrEmpty(p)).ToArray();
                 step.ObjectName = string.Join(".", parts);
             }

@@ -23,15 +23,15 @@ namespace RALLEREXService.MySQLDAL
             if(parameters == null || _list == null || _list.ValueList.Count < 1)
                 return string.Empty;
 
-            int num = _list.ValueList.Count;
-            num = (_list.MaxRows.HasValue)
-                ? (_list.MaxRows.Value < num) ? _list.MaxRows.Value : num
-                : num;
-            if (num == 0)
+            int rowCount = _list.ValueList.Count;
+            rowCount = (_list.MaxRows.HasValue)
+                ? (_list.MaxRows.Value < rowCount) ? _list.MaxRows.Value : rowCount
+                : rowCount;
+            if (rowCount == 0)
                 return string.Empty;
             
             StringBuilder strBdr = new StringBuilder("insert into hub_dropdown_list_value (parent_id, value) values ");
-            for (int index = 0; index < num; index++)
+            for (int index = 0; index < rowCount; index++)
                 strBdr.AppendFormat(CultureInfo.CurrentCulture, "('{0}', '{1}'),", MySqlHelper.EscapeString(guid ?? string.Empty), MySqlHelper.EscapeString(_list.ValueList[index]));
 
             var result = strBdr.ToString();

@@ -104,9 +104,9 @@ namespace RALLEREXService.MySQLDAL
                             
                             // A NULL module column counts as a Pre27 license and gets that default
                             // flag set.
-                            int flag = (dataReader.IsDBNull(1)) ? LicenseConstants.Pre27ModulesFlag : dataReader.GetInt32(1);
+                            int modulesFlag = (dataReader.IsDBNull(1)) ? LicenseConstants.Pre27ModulesFlag : dataReader.GetInt32(1);
 
-                            enabledModulesFlag |= flag;
+                            enabledModulesFlag |= modulesFlag;
                         }
                     }
                 }

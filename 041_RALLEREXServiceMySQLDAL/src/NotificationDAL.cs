@@ -27,8 +27,7 @@ namespace RALLEREXService.MySQLDAL
             var dict = new Dictionary<string, object>();
             dict.Add("@id", ID);
             dict.Add("@userName", userName);
-            var returnResult = DBHelper.ExecuteScalar<bool>(sql, dict);
-            return returnResult;
+            return DBHelper.ExecuteScalar<bool>(sql, dict);
         }
 
         /// <summary>
@@ -109,8 +108,8 @@ namespace RALLEREXService.MySQLDAL
                                 notification_data as data,
                                 notification_acknowledged as Acknowledged,
                                 notification_recipient as Recipient FROM hub_get_notifications o {where.ToString()} order by notification_time desc";
-            var list = DBHelper.Query<NotificationEntity>(sql, dict);
-            foreach (var item in list)
+            var notifications = DBHelper.Query<NotificationEntity>(sql, dict);
+            foreach (var item in notifications)
             {
                 // DateTime.Parse reads the stored time as local server time, and ToUniversalTime
                 // shifts it, e.g. 10:00 on a UTC+2 server becomes "...T08:00:00Z". A timestamp
@@ -119,7 +118,7 @@ namespace RALLEREXService.MySQLDAL
                 // An unacknowledged row keeps a null Acknowledged rather than an empty string.
                 item.Acknowledged = string.IsNullOrEmpty(item.Acknowledged) ? null : DateTime.Parse(item.Acknowledged).ToUniversalTime().ToString("yyyy'-'MM'-'dd'T'HH':'mm':'ss'Z'");
             }
-            return list;
+            return notifications;
         }
 
         /// <summary>
@@ -140,15 +139,15 @@ namespace RALLEREXService.MySQLDAL
                                 notification_acknowledged as Acknowledged,
                                 notification_recipient as Recipient FROM hub_get_notifications  WHERE notification_time > DATE_SUB(NOW(), INTERVAL {hourToDays} HOUR)  and recipient_type='ROLE' ORDER BY notification_recipient, notification_time desc";
 
-            var list = DBHelper.Query<NotificationEntity>(sql);
-            foreach (var item in list)
+            var notifications = DBHelper.Query<NotificationEntity>(sql);
+            foreach (var item in notifications)
             {
                 // This method uses the ToDate/ToUTCString extensions, while the other methods in
                 // this class parse and format inline.
                 item.Timestamp = item.Timestamp.ToDate(true).ToUTCString();
                 item.Acknowledged = string.IsNullOrEmpty(item.Acknowledged) ? null : DateTime.Parse(item.Acknowledged).ToUniversalTime().ToString("yyyy'-'MM'-'dd'T'HH':'mm':'ss'Z'");
             }
-            return list;
+            return notifications;
         }
 
         /// <summary>
@@ -159,13 +158,13 @@ namespace RALLEREXService.MySQLDAL
         {
             string sql = @"SELECT notification_recipient as Recipient, notification_time as Timestamp, notification_event as EventType, notification_sender as Sender, notification_data as Data  FROM hub_get_notifications  WHERE notification_time > DATE_SUB(NOW(), INTERVAL 24 HOUR)  and recipient_type='USER' ORDER BY notification_recipient, notification_time desc";
 
-            var list = DBHelper.Query<NotificationEntity>(sql);
-            foreach (var item in list)
+            var notifications = DBHelper.Query<NotificationEntity>(sql);
+            foreach (var item in notifications)
             {
                 item.Timestamp = DateTime.Parse(item.Timestamp).ToUniversalTime().ToString("yyyy'-'MM'-'dd'T'HH':'mm':'ss'Z'");
                 item.Acknowledged = string.IsNullOrEmpty(item.Acknowledged) ? null : DateTime.Parse(item.Acknowledged).ToUniversalTime().ToString("yyyy'-'MM'-'dd'T'HH':'mm':'ss'Z'");
             }
-            return list;
+            return notifications;
         }
     }
 }

@@ -61,18 +61,18 @@ namespace RALLEREXService.MySQLDAL
                 param = new { property_name = propertyName };
             }
             var properties = DBHelper.Query<PropertyEntity>(sql, param);
-            PropertyList list = new PropertyList();
+            PropertyList propertyList = new PropertyList();
             // Properties starts as an empty list so that Count is 0 on no rows, not an exception.
-            list.Properties = new List<PropertyEntity>();
+            propertyList.Properties = new List<PropertyEntity>();
             if (properties != null)
             {
-                list.Properties = properties;
+                propertyList.Properties = properties;
             }
             // Count mirrors the list size, so it is only right while Properties is not replaced
             // afterwards.
-            list.Count = list.Properties.Count;
+            propertyList.Count = propertyList.Properties.Count;
 
-            return list;
+            return propertyList;
         }
 
         public List<DBDriverEntity> GetOdbc64Drivers()

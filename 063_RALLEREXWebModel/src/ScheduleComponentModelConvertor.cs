@@ -134,8 +134,8 @@ namespace RALLEREX.Web.Model
             detail.monthly.selected = new List<ArtifactScheduleMonthlySelected>();
             detail.other = new ArtifactScheduleOther();
 
-            var intValue1 = 1;
-            var intValue2 = 1;
+            var defaultQuantity = 1;
+            var defaultDay = 1;
 
             // The format keeps the local offset, so later parsing keeps the same local time.
             var currentDateTimeString = DateTime.Now.Date.ToString("yyyy-MM-ddTHH:mm:sszzz");
@@ -151,10 +151,10 @@ namespace RALLEREX.Web.Model
             detail.once.start_at = currentDateTimeString;
             detail.once.time = currentDateTimeString;
 
-            detail.dayly.quantity = intValue1;
+            detail.dayly.quantity = defaultQuantity;
             detail.dayly.time = DateTime.Today.Date.ToString("yyyy-MM-ddTHH:mm:sszzz");
 
-            detail.weekly.quantity = intValue1;
+            detail.weekly.quantity = defaultQuantity;
             detail.weekly.time = currentDateTimeString;
             // One checkbox per weekday and one per month, each in enum order.
             var arraySchduleDay = (DayOfWeek[])Enum.GetValues(typeof(DayOfWeek));
@@ -163,17 +163,17 @@ namespace RALLEREX.Web.Model
                 detail.weekly.selected.Add(new ArtifactScheduleWeekSelected() { name = day.ToString(), sel = false, value = day });
             }
 
-            detail.monthly.quantity = intValue1;
+            detail.monthly.quantity = defaultQuantity;
             detail.monthly.time = currentDateTimeString;
             detail.monthly.repeat = "false";
-            detail.monthly.day = intValue2;
+            detail.monthly.day = defaultDay;
             var arrayMonth = (MonthsOfYear[])Enum.GetValues(typeof(MonthsOfYear));
             foreach (var day in arrayMonth)
             {
                 detail.monthly.selected.Add(new ArtifactScheduleMonthlySelected() { name = day.ToString(), sel = false, value = day });
             }
 
-            detail.other.quantity = intValue1;
+            detail.other.quantity = defaultQuantity;
             detail.other.time = currentDateTimeString;
             detail.other.frequency = ScheduleType.HOUR.ToString();
 
@@ -283,7 +283,7 @@ namespace RALLEREX.Web.Model
             startDate = GetStartTime(startDate, startTime);
             var endString = GetEndTimeString(detail, startTime);
 
-            var list = new List<string>();
+            var startStrings = new List<string>();
             foreach (var item in detail.weekly.selected)
             {
                 if (item.sel)
@@ -291,15 +291,15 @@ namespace RALLEREX.Web.Model
                     var weekDay = SetWeeklySelectedDay(startDate, item.value);
                     var startString = GetStartTimeString(weekDay, startTime);
 
-                    list.Add(startString);
+                    startStrings.Add(startString);
                 }
             }
 
             // The strings are sorted as ISO text, which puts them in date order when they all
             // share one offset.
-            list.Sort();
+            startStrings.Sort();
             int index = _defaultStartSequence;
-            foreach (var item in list)
+            foreach (var item in startStrings)
             {
                 var scheduleItem = SetSchedule(index++, detail.weekly.quantity, detail.frequency, item, endString);
                 scheduleInfo.schedules.Add(scheduleItem);

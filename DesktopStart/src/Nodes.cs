@@ -8,8 +8,8 @@ namespace DesktopStart
     {
         public static IEnumerable<ITrl> Children(ITrl trl)
         {
-            var list = trl as ITrlList;
-            TrlCollection children = list != null ? list.GetTrls() : trl.GetTrls();
+            var trlList = trl as ITrlList;
+            TrlCollection children = trlList != null ? trlList.GetTrls() : trl.GetTrls();
             return children ?? new TrlCollection();
         }
     }

@@ -288,8 +288,8 @@ namespace Quest.WorkflowEngine.Reports
                     // first row.
                     foreach (var row in _engine.OuterExportedList)
                     {
-                        var obj = row as ExportObjectData; 
-                        if (obj == null || obj.Table == null)
+                        var exportData = row as ExportObjectData; 
+                        if (exportData == null || exportData.Table == null)
                         {
                             throw new BaseException("Unexpected export results.");
                         }

@@ -430,25 +430,25 @@ namespace Quest.WorkflowEngine.Reports
                     break;
                 }
 
-                var array = new System.Collections.ArrayList();
+                var rowValues = new System.Collections.ArrayList();
 
                 foreach (var column in destinationTable.Columns)
                 {
                     if (row.IsNull(column.ColumnName))
                     {
-                        array.Add(null);
+                        rowValues.Add(null);
                     }
                     else
                     {
                         // Source columns are looked up by name, so destination columns may be
                         // reordered or a subset of the source columns.
-                        var val = GetVal(column, ((object[])row.ItemArray)[table.Columns.IndexOf(column.ColumnName)]);
+                        var val = GetVal(column, row.ItemArray[table.Columns.IndexOf(column.ColumnName)]);
 
-                        array.Add(val);
+                        rowValues.Add(val);
                     }
                 }
 
-                destinationTable.AddRow(array.ToArray());
+                destinationTable.AddRow(rowValues.ToArray());
             }
 
             return destinationTable;

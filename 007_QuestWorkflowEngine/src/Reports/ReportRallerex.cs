@@ -332,8 +332,7 @@ namespace Quest.WorkflowEngine.Reports
                 return null;
             }
 
-            var list = tr.GetColumnTrls().Select(c => c.Name).ToList();
-            return list;
+            return tr.GetColumnTrls().Select(c => c.Name).ToList();
         }
 
         /// <summary>

@@ -362,7 +362,7 @@ namespace RALLEREX.Web.Controllers
             int total;
             // The repository is called with empty paging and search arguments so the export covers
             // the whole current window. Filtering then happens in memory.
-            var list = repository.GetObjectsUsedDetails(middle, string.Empty, string.Empty, string.Empty, string.Empty, string.Empty, string.Empty, timeZone, deleted, out total, Credential);
+            var objectsUsed = repository.GetObjectsUsedDetails(middle, string.Empty, string.Empty, string.Empty, string.Empty, string.Empty, string.Empty, timeZone, deleted, out total, Credential);
 
             string key = string.Empty, value = string.Empty,
                  dbKey = string.Empty, dbValue = string.Empty;
@@ -401,21 +401,21 @@ namespace RALLEREX.Web.Controllers
                 // condition always holds.
                 if (filterBy.StartsWithComparison("objectName"))
                 {
-                    List<object> result = list.Where(item =>
+                    List<object> result = objectsUsed.Where(item =>
                                       getFieldValue(item, key) != null && getFieldValue(item, key).ToString() == value
                                       && getFieldValue(item, dbKey) != null && getFieldValue(item, dbKey).ToString() == dbValue
                                       ).ToList<object>();
-                    list = result;
+                    objectsUsed = result;
                 }
                 else if (filterBy.StartsWithComparison("accessTime") && !string.IsNullOrEmpty(value) && value.Split('/').Length == 3)
                 {
-                    List<object> result = list.Where(item => getFieldValue(item, key) != null && getFieldValue(item, key).ToString().ToDateTime().ToStringWithProvider("MM/dd/yyyy") == value).ToList<object>();
-                    list = result;
+                    List<object> result = objectsUsed.Where(item => getFieldValue(item, key) != null && getFieldValue(item, key).ToString().ToDateTime().ToStringWithProvider("MM/dd/yyyy") == value).ToList<object>();
+                    objectsUsed = result;
                 }
                 else if (filterBy.StartsWithComparison("accessTime") && !string.IsNullOrEmpty(value) && value.Split('/').Length == 2)
                 {
-                    List<object> result = list.Where(item => getFieldValue(item, key) != null && getFieldValue(item, key).ToString().ToDateTime().ToStringWithProvider("MM/yyyy") == value).ToList<object>();
-                    list = result;
+                    List<object> result = objectsUsed.Where(item => getFieldValue(item, key) != null && getFieldValue(item, key).ToString().ToDateTime().ToStringWithProvider("MM/yyyy") == value).ToList<object>();
+                    objectsUsed = result;
                 }
             }
 
@@ -434,7 +434,7 @@ namespace RALLEREX.Web.Controllers
 
                 Dictionary<string, ArtifactInfoDetail> listArtifacts = new Dictionary<string, ArtifactInfoDetail>();
 
-                foreach (var item in list)
+                foreach (var item in objectsUsed)
                 {
                     writeObjectsUsedDataRow(fs, JObject.FromObject(item), users, groups, listArtifacts);
                 }
@@ -694,11 +694,11 @@ namespace RALLEREX.Web.Controllers
         /// through getUserNameForDownload and groups by their display name. With no such share the
         /// cell falls back to the owner alone.
         /// </summary>
-        private static string getManagers(List<SharingDetail> list, Dictionary<string, string> users, Dictionary<string, string> groups, ArtifactInfoDetail a)
+        private static string getManagers(List<SharingDetail> sharedWith, Dictionary<string, string> users, Dictionary<string, string> groups, ArtifactInfoDetail a)
         {
             string strManager = string.Empty;
             int managerCount = 0;
-            foreach (SharingDetail sharing in list)
+            foreach (SharingDetail sharing in sharedWith)
             {
                 if (sharing.can_manage.Value && !string.IsNullOrEmpty(sharing.user_name))
                 {

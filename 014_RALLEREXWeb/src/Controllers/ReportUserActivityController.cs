@@ -125,11 +125,11 @@ namespace RALLEREX.Web.Controllers
                 parameters.Add("order_by=" + contentType);
             }
 
-            object list = reportUserActivityRepository.GetMostActiveUsersByTime(Credential, parameters);
+            object mostActiveUsers = reportUserActivityRepository.GetMostActiveUsersByTime(Credential, parameters);
 
             return Json(new
             {
-                list = list
+                list = mostActiveUsers
             });
         }
 
@@ -171,14 +171,14 @@ namespace RALLEREX.Web.Controllers
                 parameters.Add("pagesize=" + pageSize);
             }
 
-            object list = reportUserActivityRepository.GetRallerexActiveUsersByTime(out total, Credential, parameters);
+            object activeUsers = reportUserActivityRepository.GetRallerexActiveUsersByTime(out total, Credential, parameters);
 
             // int.Parse throws when pageNum is missing or non-numeric, even though the parameter
             // list above treats pageNum as optional.
             return Json(new
             {
                 success = true,
-                list = list,
+                list = activeUsers,
                 total = total,
                 pageNum = int.Parse(pageNum)
             });
@@ -212,7 +212,7 @@ namespace RALLEREX.Web.Controllers
                 parameters.Add("order_by=" + contentType);
             }
 
-            var list = reportUserActivityRepository.DownloadRallerexActiveUsersReport(Credential, parameters);
+            var activeUsers = reportUserActivityRepository.DownloadRallerexActiveUsersReport(Credential, parameters);
 
             string fileName = "RALLEREXActiveUsers_" + DateTime.Now.ToString("yyyyMMddHHmmss") + ".csv";
             // A random name in the temp directory keeps concurrent downloads from colliding. The
@@ -228,7 +228,7 @@ namespace RALLEREX.Web.Controllers
                 string[] titles = { "Name", "User Group", "Published", "Consumed", "Last Action" };
                 writeTitleRow(fs, titles);
 
-                foreach (var item in list)
+                foreach (var item in activeUsers)
                 {
                     writeRallerexActiveUsersDataRow(fs, item);
                 }
@@ -382,14 +382,14 @@ namespace RALLEREX.Web.Controllers
                 parameters.Add("pagesize=" + pageSize);
             }
 
-            object list = reportUserActivityRepository.GetActiveUserArtifacts(out total, Credential, parameters);
+            object activeUserArtifacts = reportUserActivityRepository.GetActiveUserArtifacts(out total, Credential, parameters);
 
             // As above, a missing pageNum passes the filter but makes int.Parse throw while the
             // response is built.
             return Json(new
             {
                 success = true,
-                list = list,
+                list = activeUserArtifacts,
                 total = total,
                 pageNum = int.Parse(pageNum)
             });
@@ -410,7 +410,7 @@ namespace RALLEREX.Web.Controllers
                 parameters.Add("timezone=" + timeZone);
             }
 
-            var list = reportUserActivityRepository.DownloadActiveUserArtifactsReport(Credential, parameters);
+            var activeUserArtifacts = reportUserActivityRepository.DownloadActiveUserArtifactsReport(Credential, parameters);
 
             string fileName = "ActiveUserArtifacts_" + DateTime.Now.ToString("yyyyMMddHHmmss") + ".csv";
             string tempFile = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
@@ -422,7 +422,7 @@ namespace RALLEREX.Web.Controllers
                 string[] titles = { "Artifact Name", "Object Type", "Database", "Folder", "Action", "Action Time" };
                 writeTitleRow(fs, titles);
 
-                foreach (var item in list)
+                foreach (var item in activeUserArtifacts)
                 {
                     writeActiveUserArtifactsDataRow(fs, item);
                 }

@@ -30,15 +30,15 @@ namespace RALLEREX.Web.Filter {
 
     public static class RoleManager {
         public static bool isAdminRole(string role) {
-            bool flag = false;
+            bool isAdmin = false;
             // Null or empty roles are never treated as admin.
             if (!string.IsNullOrEmpty(role)) {
                 if (role.Equals(UserRole.ADMIN.ToString(), StringComparison.OrdinalIgnoreCase)) {
-                    flag = true;
+                    isAdmin = true;
                 }
             }
 
-            return flag;
+            return isAdmin;
         }
     }
 }

@@ -49,15 +49,15 @@ EXEC sp_executesql @sql, N'@Name sysname, @Owner sysname', @Name, @Owner";
         /// <summary>The definition text (a comment when the server keeps none, e.g. an encrypted module).</summary>
         protected override ScriptClass GetScriptFromDoeObject(ScriptOptions scriptOptions)
         {
-            object text = ((Connection)Connection).QueryScalar(DefinitionQuery,
+            object definition = ((Connection)Connection).QueryScalar(DefinitionQuery,
                 new SqlParameter("@DatabaseName", Parser.Schema),
                 new SqlParameter("@Name", Parser.DatabaseObject),
                 new SqlParameter("@Owner", Owner));
             StringBuilder sb = new StringBuilder();
-            if (text == null || text == System.DBNull.Value)
+            if (definition == null || definition == System.DBNull.Value)
                 sb.AppendFormat("-- The definition of [{0}].[{1}] is not available (encrypted or not a module).", Owner, Parser.DatabaseObject);
             else
-                sb.Append(text.ToString().Trim()).AppendLine().Append(SqlServerSettings.Instance.BatchSeparator);
+                sb.Append(definition.ToString().Trim()).AppendLine().Append(SqlServerSettings.Instance.BatchSeparator);
             return new ScriptClass(sb);
         }
     }

@@ -45,10 +45,10 @@ namespace Quest.Toad.SqlServer.Trl
         {
             get
             {
-                string text = base.SqlText;
-                if (text == null)
+                string baseSql = base.SqlText;
+                if (baseSql == null)
                     return null;
-                return text.Replace("{{SysFilter}}", string.IsNullOrEmpty(_fixedCondition) ? string.Empty : " AND " + _fixedCondition);
+                return baseSql.Replace("{{SysFilter}}", string.IsNullOrEmpty(_fixedCondition) ? string.Empty : " AND " + _fixedCondition);
             }
         }
 

@@ -208,9 +208,9 @@ namespace Quest.WorkflowUI.Controls
 		{
 			try
 			{
-				int num;
+				int number;
 				
-				if(!int.TryParse(text, out num))
+				if(!int.TryParse(text, out number))
 					return false;
 				
 				// Positions assume an "HH:mm:ss" layout, where 2 and 5 are separators. Position 1
@@ -218,17 +218,17 @@ namespace Quest.WorkflowUI.Controls
 				switch (position)
 				{
 					case 0:
-						return num <= 2;
+						return number <= 2;
 					case 1:
-						return GetNumberFromPosition(0) < 2 || num <= 4;
+						return GetNumberFromPosition(0) < 2 || number <= 4;
 					case 3:
-						return num <= 5;
+						return number <= 5;
 					case 4:
-						return num <= 9;
+						return number <= 9;
 					case 6:
-						return num <= 5;
+						return number <= 5;
 					case 7:
-						return num <= 9;
+						return number <= 9;
 					default:
 						return false;
 				}

@@ -894,10 +894,10 @@ namespace Quest.WorkflowUI.ViewModels
         {
             bool first = (MainStep == null);
 
-            ObservableCollection<StepDialogItemViewModel> list = new ObservableCollection<StepDialogItemViewModel>();
+            ObservableCollection<StepDialogItemViewModel> dialogItems = new ObservableCollection<StepDialogItemViewModel>();
             foreach (WorkflowInterface.ProjectTypeEnum stepItem in workflow.GetAvailableModules(stepBefore?.StepItem))
             {
-                list.Add(GetStepItemFromType(stepItem));
+                dialogItems.Add(GetStepItemFromType(stepItem));
             }
 
             QueryStepsDialog queryStepDialog = null;
@@ -905,7 +905,7 @@ namespace Quest.WorkflowUI.ViewModels
 
             if (first)
             {
-                queryStepDialog = new QueryStepsDialog(list, stepBefore == null);
+                queryStepDialog = new QueryStepsDialog(dialogItems, stepBefore == null);
                 queryStepDialog.ShowDialog();
 
                 dlg = queryStepDialog.ViewModel.SelectedDialogItem;
@@ -1166,9 +1166,9 @@ namespace Quest.WorkflowUI.ViewModels
         private void RemoveWorkflow()
         {
             string header = "Remove workflow";
-            string text = "Are you sure you want to remove this workflow with all steps?";
+            string message = "Are you sure you want to remove this workflow with all steps?";
 
-            var note = CreateNotification(this, new WorkflowNotification(text, header, null, NotificationSeverityEnum.Warning, NotificationTypeEnum.DeleteNode));
+            var note = CreateNotification(this, new WorkflowNotification(message, header, null, NotificationSeverityEnum.Warning, NotificationTypeEnum.DeleteNode));
             if (note != null)
                 note.NotificationAccpeted += DeleteStep_NotificationAccpeted;
         }

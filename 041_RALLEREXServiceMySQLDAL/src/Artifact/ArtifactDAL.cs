@@ -241,26 +241,26 @@ COMMIT;";
                 return sql;
             }
 
-            int num;
+            int pageNumber;
             int size;
-            if (!int.TryParse(pageNum, out num) || !int.TryParse(pageSize, out size))
+            if (!int.TryParse(pageNum, out pageNumber) || !int.TryParse(pageSize, out size))
             {
                 return sql;
             }
 
-            num = num < 0 ? 0 : num;
+            pageNumber = pageNumber < 0 ? 0 : pageNumber;
             size = size < 1 ? 1 : size;
 
-            if (num > 0)
+            if (pageNumber > 0)
             {
-                if (num == 1)
+                if (pageNumber == 1)
                 {
                     string totalCountSql = "select count(*) from (" + sql + ") as re";
                     int totalCount = DBHelper.ExecuteScalar<int>(totalCountSql, null, MetaDataDatabaseName);
                     totalPages = (int)Math.Ceiling((double)totalCount / (double)size);
                 }
 
-                return string.Format("select * from ({0}) as re limit {1},{2}", sql, (num - 1) * size, size);
+                return string.Format("select * from ({0}) as re limit {1},{2}", sql, (pageNumber - 1) * size, size);
             }
 
             return sql;
@@ -1003,9 +1003,9 @@ COMMIT;";
             }
             sql.Append(")");
 
-            string sql2 = sql.ToString();
+            string sqlText = sql.ToString();
 
-            List<ArtifactDatabaseProvidersEntity> providers = DBHelper.Query<ArtifactDatabaseProvidersEntity>(sql2, sql_params);
+            List<ArtifactDatabaseProvidersEntity> providers = DBHelper.Query<ArtifactDatabaseProvidersEntity>(sqlText, sql_params);
             foreach (ArtifactDatabaseProvidersEntity provider in providers)
             {
                 provider.ProviderName = Utils.GetStringValue(provider.ProviderName);
@@ -2406,9 +2406,9 @@ COMMIT;";
         {
             List<Column> viewColumnsList = new List<Column> { };
 
-            string sqlCmd1 = "/*XQUERY_COLUMN_LIST*/ select * from " + Utils.SanitizeStringForQuery(databaseName) + "." + Utils.SanitizeStringForQuery(tableName);
+            string columnListSql = "/*XQUERY_COLUMN_LIST*/ select * from " + Utils.SanitizeStringForQuery(databaseName) + "." + Utils.SanitizeStringForQuery(tableName);
 
-            List<ColumnXqueryColumnList> columElement = DBHelper.Query<ColumnXqueryColumnList>(sqlCmd1, null, databaseName);
+            List<ColumnXqueryColumnList> columElement = DBHelper.Query<ColumnXqueryColumnList>(columnListSql, null, databaseName);
 
             foreach (ColumnXqueryColumnList element in columElement)
             {
@@ -2523,8 +2523,8 @@ COMMIT;";
 
             ArtifactLogDetails queryResult = new ArtifactLogDetails();
             queryResult.ExecutionLog = string.Empty;
-            List<ArtifactLogDetails> list = DBHelper.QueryAutomation<ArtifactLogDetails>(sql, sqlParamters);
-            foreach (ArtifactLogDetails logResult in list)
+            List<ArtifactLogDetails> logResults = DBHelper.QueryAutomation<ArtifactLogDetails>(sql, sqlParamters);
+            foreach (ArtifactLogDetails logResult in logResults)
             {
                 queryResult.ExecutionLog = Utils.GetStringValue(logResult.ExecutionLog);
             }

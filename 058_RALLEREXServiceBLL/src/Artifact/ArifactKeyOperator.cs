@@ -33,8 +33,7 @@ namespace RALLEREXService.BLL.Artifact
                 artifactDal.GetArtifactXQueryObjectList(xQueryText, null);
             foreach (XQueryObjectListEntity entity in entities)
             {
-                bool flag = CheckValuesForXQueryObjectList(entity);
-                if (!flag)
+                if (!CheckValuesForXQueryObjectList(entity))
                 {
                     // A row whose database, object and type are all "Unknown" ends the scan at
                     // once, so later rows are dropped and only the keys gathered so far are

@@ -58,9 +58,9 @@ namespace RALLEREXService.BLL.Artifact
 
         private void DealWithSnapshot(ArtifactSchedule artifactSchedule)
         {
-            var list = ArtifactDal.GetSnapshotScheduleInfos(databaseName, objectName);
+            var scheduleInfos = ArtifactDal.GetSnapshotScheduleInfos(databaseName, objectName);
             var eventList = new List<ArtifactsScheduleEvent>();
-            foreach (var info in list)
+            foreach (var info in scheduleInfos)
             {
                 AddScheduleInfo(artifactSchedule, info);
                 eventList.Add(new ArtifactsScheduleEvent(info));
@@ -73,9 +73,9 @@ namespace RALLEREXService.BLL.Artifact
         private void DealWithScript(ArtifactSchedule artifactSchedule)
         {
             artifactSchedule.Disable = !ArtifactDal.IsScriptEnabled(owner, objectName);
-            var list = ArtifactDal.GetScriptScheduleInfos(owner, objectName);
+            var scheduleInfos = ArtifactDal.GetScriptScheduleInfos(owner, objectName);
             var eventList = new List<ArtifactsScheduleEvent>();
-            foreach (var info in list)
+            foreach (var info in scheduleInfos)
             {
                 AddScheduleInfo(artifactSchedule, info);
                 eventList.Add(new ArtifactsScheduleEvent(info));

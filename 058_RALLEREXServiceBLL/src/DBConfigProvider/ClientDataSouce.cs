@@ -233,12 +233,12 @@ namespace RALLEREXService.BLL.DBConfigProvider
                                 // assigned, so the loop runs until PATH is used up.
                                 while (path != "" && first.Key == null)
                                 {
-                                    int num = path.IndexOf(";");
+                                    int separatorIndex = path.IndexOf(";");
                                     string tempPath;
-                                    if (num > 0)
+                                    if (separatorIndex > 0)
                                     {
-                                        tempPath = path.Substring(0, num).Trim();
-                                        path = path.Substring(num + 1, path.Length - num - 1);
+                                        tempPath = path.Substring(0, separatorIndex).Trim();
+                                        path = path.Substring(separatorIndex + 1, path.Length - separatorIndex - 1);
                                     }
                                     else
                                     {
@@ -277,26 +277,26 @@ namespace RALLEREXService.BLL.DBConfigProvider
             }
 
             //2.Matching to what system path we want.
-            string path2 = System.Environment.GetEnvironmentVariable("PATH");
+            string remainingPath = System.Environment.GetEnvironmentVariable("PATH");
             KeyValuePair<string, string> result = new KeyValuePair<string, string>();
             try
             {
                 // Takes the earliest PATH entry that holds oci.dll for any candidate home,
                 // mirroring which client the process would load. Among homes matching the same
                 // entry, the dictionary's enumeration order decides.
-                while (path2 != "" && result.Key == null)
+                while (remainingPath != "" && result.Key == null)
                 {
-                    int num = path2.IndexOf(";");
+                    int separatorIndex = remainingPath.IndexOf(";");
                     string tempPath;
-                    if (num > 0)
+                    if (separatorIndex > 0)
                     {
-                        tempPath = path2.Substring(0, num).Trim();
-                        path2 = path2.Substring(num + 1, path2.Length - num - 1);
+                        tempPath = remainingPath.Substring(0, separatorIndex).Trim();
+                        remainingPath = remainingPath.Substring(separatorIndex + 1, remainingPath.Length - separatorIndex - 1);
                     }
                     else
                     {
-                        tempPath = path2.Trim();
-                        path2 = "";
+                        tempPath = remainingPath.Trim();
+                        remainingPath = "";
                     }
                     if (tempPath != "")
                     {

@@ -34,22 +34,22 @@ namespace RALLEREXService.BLL.Email
 
         protected override void DoProcess()
         {
-            EmailUnsubscriberList list;
+            EmailUnsubscriberList unsubscribers;
 
             if (string.IsNullOrWhiteSpace(userName))
             {
-                list = EmailDal.GetEmailUnsubscriberList();
+                unsubscribers = EmailDal.GetEmailUnsubscriberList();
             }
             else
             {
                 var entity = EmailDal.GetEmailUnsubscriber(userName);
-                list = new EmailUnsubscriberList();
+                unsubscribers = new EmailUnsubscriberList();
                 var entities = new System.Collections.Generic.List<EmailUnsubscriberEntity>();
                 entities.Add(entity);
-                list.Users = entities;
+                unsubscribers.Users = entities;
             }
 
-            this.Result = list;
+            this.Result = unsubscribers;
         }
 
         protected override bool Validate()

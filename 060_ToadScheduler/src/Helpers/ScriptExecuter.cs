@@ -704,7 +704,7 @@ namespace Toad.Scheduler.Helpers
                 foreach (XmlNode node in resultsList)
                 {
                     string connectionId = null;
-                    XmlNode text = null;
+                    XmlNode textNode = null;
                     string msg = null;
                     bool testResult = false;
 
@@ -722,8 +722,8 @@ namespace Toad.Scheduler.Helpers
 
                     if (!testResult)
                     {
-                        text = node.SelectSingleNode("text");
-                        msg = text != null ? text.InnerText : String.Empty;
+                        textNode = node.SelectSingleNode("text");
+                        msg = textNode != null ? textNode.InnerText : String.Empty;
                         testMessage.AppendLine(String.Format("Connection {0} caused error:", connectionId));
                         testMessage.AppendLine(msg);
                         result = false;

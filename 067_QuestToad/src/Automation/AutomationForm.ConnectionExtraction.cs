@@ -76,8 +76,8 @@ namespace Quest.Toad.Automation
             {
                 if (activity is FtpActivity)
                 {
-                    var activity1 = (FtpActivity)activity;
-                    var ftpMediator = activity1.GetConnection(out var notFound);
+                    var ftpScriptActivity = (FtpActivity)activity;
+                    var ftpMediator = ftpScriptActivity.GetConnection(out var notFound);
 
                     // A connection that cannot be resolved is still reported by name. The mediator
                     // returned with it is handled like any other.
@@ -99,7 +99,7 @@ namespace Quest.Toad.Automation
                     if (!found)
                     {
                         ftpMediators.Add(ftpMediator);
-                        ftpActivities.Add(activity1);
+                        ftpActivities.Add(ftpScriptActivity);
                     }
                 }
             }
@@ -200,7 +200,7 @@ namespace Quest.Toad.Automation
 
                 var containsNoCnns = false;
                 var sql = string.Empty;
-                string sql1 = null;
+                string rawSql = null;
                 if (MapValidation.IsAnalystsApp())
                 {
                     sql = string.Empty;
@@ -211,7 +211,7 @@ namespace Quest.Toad.Automation
                         var dcActivity = ((DataCleansingActivity)activity);
                         if (dcActivity.LegacyEngine(""))
                         {
-                            sql = sql1 = dcActivity.RestoreCleansingEngine().SQL;
+                            sql = rawSql = dcActivity.RestoreCleansingEngine().SQL;
                         }
                         else
                         {
@@ -221,22 +221,22 @@ namespace Quest.Toad.Automation
                     }
                     else if (activity is ExecuteToEditorActivity)
                     {
-                        sql1 = ((ExecuteToEditorActivity)activity).SqlScript;
+                        rawSql = ((ExecuteToEditorActivity)activity).SqlScript;
                         sql = ((ExecuteToEditorActivity)activity).SqlScriptEmbed;
                     }
                     else if (activity is SelectDataActivity)
                     {
-                        sql1 = ((SelectDataActivity)activity).SqlScript;
+                        rawSql = ((SelectDataActivity)activity).SqlScript;
                         sql = ((SelectDataActivity)activity).SqlScriptEmbed;
                     }
                     else if (activity is SelectToExcelActivity)
                     {
-                        sql1 = ((SelectToExcelActivity)activity).SqlScript;
+                        rawSql = ((SelectToExcelActivity)activity).SqlScript;
                         sql = ((SelectToExcelActivity)activity).SqlScriptEmbed;
                     }
                     else if (activity is DimViewActivity)
                     {
-                        sql = sql1 = ((DimViewActivity)activity).SqlQuery;
+                        sql = rawSql = ((DimViewActivity)activity).SqlQuery;
                     }
                     else if (activity is RunAutomationScriptActivity)
                     {
@@ -286,10 +286,10 @@ namespace Quest.Toad.Automation
                         // Extraction recurses into the child script with the same project-file
                         // preference. The child's mediators are appended without removing
                         // duplicates.
-                        var list = ExtractConnections(toadAutomationScriptInternal, useProjectFiles, out notFoundConnections);
-                        if (list != null)
+                        var childMediators = ExtractConnections(toadAutomationScriptInternal, useProjectFiles, out notFoundConnections);
+                        if (childMediators != null)
                         {
-                            connectMediators.AddRange(list);
+                            connectMediators.AddRange(childMediators);
                         }
                     }
                     else if (activity is ExportWizardActivity)
@@ -307,7 +307,7 @@ namespace Quest.Toad.Automation
                         }
 
                         sql = string.Empty;
-                        sql1 = string.Empty;
+                        rawSql = string.Empty;
                     }
                     else if (activity is ImportWizardActivity)
                     {
@@ -324,7 +324,7 @@ namespace Quest.Toad.Automation
                         }
 
                         sql = string.Empty;
-                        sql1 = string.Empty;
+                        rawSql = string.Empty;
                     }
                     else if (activity is RefreshPivotReportActivity)
                     {
@@ -339,11 +339,11 @@ namespace Quest.Toad.Automation
                         // property. The embedded data set is expected to contain at least one
                         // table.
                         var dtMetadata = ds.Tables[0];
-                        sql = sql1 = (string)dtMetadata.ExtendedProperties["SQL"];
+                        sql = rawSql = (string)dtMetadata.ExtendedProperties["SQL"];
                     }
                     else if (activity is ToadReportActivity)
                     {
-                        sql = sql1 = string.Empty;
+                        sql = rawSql = string.Empty;
                         var reportActivivty = ((ToadReportActivity)activity);
                         // Each report file is checked. When there are several, the SQL of the last
                         // one that carries a query is the one examined below.
@@ -360,7 +360,7 @@ namespace Quest.Toad.Automation
                             {
                                 if (ds.Tables[0].ExtendedProperties.Contains("SQL"))
                                 {
-                                    sql = sql1 = ds.Tables[0].ExtendedProperties["SQL"].ToString();
+                                    sql = rawSql = ds.Tables[0].ExtendedProperties["SQL"].ToString();
                                 }
                                 else
                                 {
@@ -369,7 +369,7 @@ namespace Quest.Toad.Automation
                                     // place.
                                     if (ds.Tables[0].ExtendedProperties.Contains("AdapterSQL"))
                                     {
-                                        sql = sql1 = ds.Tables[0].ExtendedProperties["AdapterSQL"].ToString();
+                                        sql = rawSql = ds.Tables[0].ExtendedProperties["AdapterSQL"].ToString();
                                     }
                                 }
                             }
@@ -384,18 +384,18 @@ namespace Quest.Toad.Automation
                         }
 
                         var vd = DataVisualizationActivity.ReadVisualizationDocument(datavisualActivity.VisualizationDocument, datavisualActivity.VisualizationDocumentXml);
-                        sql = sql1 = vd.StarSchema.Query;
+                        sql = rawSql = vd.StarSchema.Query;
                     }
                     else if (activity is DataProfilingActivity)
                     {
                         var dpActivity = ((DataProfilingActivity)activity);
-                        sql = sql1 = ((ToadProfileSource)dpActivity.ProfilingOptions.SourceInformation).Sql;
+                        sql = rawSql = ((ToadProfileSource)dpActivity.ProfilingOptions.SourceInformation).Sql;
                     }
                     var tviews = new ArrayList();
                     // The raw script is checked when it is set, and the embedded text is checked
                     // otherwise. A script that references a view stops the whole extraction with a
                     // message listing each view on its own line.
-                    if (SqlCheck.ContainsToadView(string.IsNullOrEmpty(sql1) ? sql : sql1, ref tviews))
+                    if (SqlCheck.ContainsToadView(string.IsNullOrEmpty(rawSql) ? sql : rawSql, ref tviews))
                     {
                         throw new InformationException(
                                                     Global.GetString(
@@ -408,9 +408,9 @@ namespace Quest.Toad.Automation
                     // A single SQL pair replaces the collected list, and the engine SQL list is
                     // used only when both strings are empty. Wizard activities clear both strings,
                     // so their entries gathered above are kept.
-                    if (!string.IsNullOrEmpty(sql1) || !string.IsNullOrEmpty(sql))
+                    if (!string.IsNullOrEmpty(rawSql) || !string.IsNullOrEmpty(sql))
                     {
-                        cnnsContainedInSql = SqlCheck.CheckforXQueryAndExtractConnections(sql1, sql);
+                        cnnsContainedInSql = SqlCheck.CheckforXQueryAndExtractConnections(rawSql, sql);
                     }
                     else if (sqlList.Count > 0)
                     {

@@ -24,19 +24,19 @@ namespace Quest.Toad.SqlServer.Common.SchemaModel
             foreach (ITrl trl in trls)
             {
                 ITrlSource source = trl as ITrlSource;
-                string text = null;
+                string script = null;
                 if (source != null)
                 {
                     try
                     {
-                        text = source.Source;
+                        script = source.Source;
                     }
                     catch (System.Exception)
                     {
-                        text = null;
+                        script = null;
                     }
                 }
-                scripts[trl] = text;
+                scripts[trl] = script;
             }
             return scripts;
         }

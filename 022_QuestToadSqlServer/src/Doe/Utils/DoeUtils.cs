@@ -43,10 +43,10 @@ namespace Quest.Toad.SqlServer.Doe.Utils
                 return ((SqlBoolean)value).Value;
             if (value is bool)
                 return (bool)value;
-            string text = value.ToString().Trim();
-            if (text == "1" || string.Equals(text, "Y", StringComparison.OrdinalIgnoreCase) || string.Equals(text, bool.TrueString, StringComparison.OrdinalIgnoreCase))
+            string trimmed = value.ToString().Trim();
+            if (trimmed == "1" || string.Equals(trimmed, "Y", StringComparison.OrdinalIgnoreCase) || string.Equals(trimmed, bool.TrueString, StringComparison.OrdinalIgnoreCase))
                 return true;
-            if (text == "0" || string.Equals(text, "N", StringComparison.OrdinalIgnoreCase) || string.Equals(text, bool.FalseString, StringComparison.OrdinalIgnoreCase))
+            if (trimmed == "0" || string.Equals(trimmed, "N", StringComparison.OrdinalIgnoreCase) || string.Equals(trimmed, bool.FalseString, StringComparison.OrdinalIgnoreCase))
                 return false;
             return Convert.ToBoolean(value, CultureInfo.InvariantCulture);
         }
@@ -280,15 +280,15 @@ namespace Quest.Toad.SqlServer.Doe.Utils
         {
             if (value == null)
                 return null;
-            string text = value.Trim();
-            if (text.Length == 0)
+            string trimmed = value.Trim();
+            if (trimmed.Length == 0)
                 return "''";
-            if (string.Equals(text, "NULL", StringComparison.OrdinalIgnoreCase) || string.Equals(text, "DEFAULT", StringComparison.OrdinalIgnoreCase))
-                return text.ToUpperInvariant();
-            if (text.StartsWith("'") || text.StartsWith("N'") || text.EndsWith(")"))
-                return text;
+            if (string.Equals(trimmed, "NULL", StringComparison.OrdinalIgnoreCase) || string.Equals(trimmed, "DEFAULT", StringComparison.OrdinalIgnoreCase))
+                return trimmed.ToUpperInvariant();
+            if (trimmed.StartsWith("'") || trimmed.StartsWith("N'") || trimmed.EndsWith(")"))
+                return trimmed;
             decimal number;
-            if (decimal.TryParse(text, NumberStyles.Float, CultureInfo.InvariantCulture, out number))
+            if (decimal.TryParse(trimmed, NumberStyles.Float, CultureInfo.InvariantCulture, out number))
             {
                 switch (dataType)
                 {
@@ -301,7 +301,7 @@ namespace Quest.Toad.SqlServer.Doe.Utils
                     case EnumDataTypeStandard.sysname_:
                         break;
                     default:
-                        return text;
+                        return trimmed;
                 }
             }
             bool unicode = dataType == EnumDataTypeStandard.nchar_ || dataType == EnumDataTypeStandard.nvarchar_ ||

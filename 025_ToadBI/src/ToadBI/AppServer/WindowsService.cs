@@ -180,13 +180,13 @@ namespace ToadBI.AppServer
         {
             try
             {
-                int num = 0;
+                int attempts = 0;
                 // Waits up to about 61 minutes, polling once per minute, before giving up
                 // silently. Giving up skips all later startup work.
-                while (!this.IsHubStartedUp(num))
+                while (!this.IsHubStartedUp(attempts))
                 {
                     Thread.Sleep(TimeSpan.FromMinutes(1.0));
-                    if (num++ > 60)
+                    if (attempts++ > 60)
                     {
                         return;
                     }

@@ -509,12 +509,12 @@ namespace Quest.Toad.Workflow.Activities
 				var targets = new List<AutomationTargetInfo>();
 				// A null or non-list result is treated as no targets, which Execute reports as an
 				// error.
-				var list = getTargets.Invoke(null, new object[] { path }) as IList;
-				if (list == null)
+				var rawTargets = getTargets.Invoke(null, new object[] { path }) as IList;
+				if (rawTargets == null)
 				{
 					return targets;
 				}
-				foreach (var target in list)
+				foreach (var target in rawTargets)
 				{
 					AutomationTargetInfo info = new AutomationTargetInfo();
 					string server = string.Empty;

@@ -11,14 +11,14 @@ namespace Quest.Toad.SqlServer.Doe.Common.Converters
 			IEnumerable items = value as IEnumerable;
 			if (destinationType == typeof(string) && items != null && !(value is string))
 			{
-				var text = new System.Text.StringBuilder();
+				var builder = new System.Text.StringBuilder();
 				foreach (object item in items)
 				{
-					if (text.Length > 0)
-						text.Append(", ");
-					text.Append(item);
+					if (builder.Length > 0)
+						builder.Append(", ");
+					builder.Append(item);
 				}
-				return text.ToString();
+				return builder.ToString();
 			}
 			return base.ConvertTo(context, culture, value, destinationType);
 		}

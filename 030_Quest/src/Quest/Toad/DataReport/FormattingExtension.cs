@@ -25,11 +25,11 @@ namespace Quest.Toad.DataReport
 
         public ImageCollection GetImageList()
         {
-            ImageCollection list = new ImageCollection();
+            ImageCollection images = new ImageCollection();
 
-            list = ReportImages.GetImages();
+            images = ReportImages.GetImages();
 
-            return list;
+            return images;
         }
 
         /// <summary>

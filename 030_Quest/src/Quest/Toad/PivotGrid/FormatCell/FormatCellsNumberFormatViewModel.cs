@@ -712,8 +712,7 @@ namespace Quest.Toad.PivotGrid.FormatCell {
 			return CalculateFormatStringWithDecimalPlaces(baseFormatString, '0', true);
 		}
 		string CalculateFormatStringWithDecimalPlaces(string baseFormatString, char symbol, bool addSeparator) {
-			var result= CalculateFormat(this._numberCategoryId, baseFormatString, decimalPlaces, symbol, addSeparator, this.UseThousandSeparator, SelectedNegativFormat,GetCurrencySymbol(this.Currency));
-			return result;
+			return CalculateFormat(this._numberCategoryId, baseFormatString, decimalPlaces, symbol, addSeparator, this.UseThousandSeparator, SelectedNegativFormat,GetCurrencySymbol(this.Currency));
 		}
 		/// <summary>
 		/// Builds the code by appending to the base. For Number with 2 decimals and the "-{0}"
