@@ -74,9 +74,13 @@ namespace DorleRia.Schema.DB2.Migration.Wrapper.Tests
                 var connect = Find<ConnectToDBPage>(host.Document);
                 connect.DualConnect.SourceConnOpts = DdlSide(Path.Combine(dir, "src.sql"), "CREATE TABLE APP.T1 (ID INTEGER NOT NULL);");
                 connect.DualConnect.TargetConnOpts = DdlSide(Path.Combine(dir, "tgt.sql"), "CREATE TABLE APP.T1 (ID INTEGER);");
-                // The sides' servers are made by the wizard's commands, which report back on the window's thread.
-                for (int i = 0; i < 200 && !connect.LinkParameters.Connected; i++) { Application.DoEvents(); System.Threading.Thread.Sleep(50); }
-                Find<WizardControl>(host.Document).GoToNextStep();
+                // The sides' servers are made by the wizard's commands, which report back on the window's thread; the
+                // wizard enables Next again once its filter is set up, and only then is it pressed, as a user would.
+                var wizard = Find<WizardControl>(host.Document);
+                Control next = wizard.Controls.Find("btnNext", true).Single();
+                for (int i = 0; i < 400 && !(connect.LinkParameters.Connected && next.Enabled); i++) { Application.DoEvents(); System.Threading.Thread.Sleep(50); }
+                Assert.True(next.Enabled);
+                wizard.GoToNextStep();
 
                 Assert.Equal("src_tgt.db2mprj", Path.GetFileName(connect.LinkParameters.ProjectFileName));
             }
