@@ -16,19 +16,15 @@ namespace DorleRia.Schema.DB2.Migration.Wrapper.Tests
             return path;
         }
 
-        /// <summary>
-        /// The wrapper's project job: a compare of two DDL scripts saved as a project runs headless
-        /// (load project, load models, fill, script) and gives the sync script.
-        /// </summary>
-        [Fact]
-        public void SavedDdlProject_RunsAndGivesSyncScript()
+        /// <summary>A compare of two DDL scripts (every source object selected) saved as a project.</summary>
+        private static string SaveDdlProject(string sourceDdl, string targetDdl)
         {
             var rm = new CNS2RootManager();
             rm.ManageMode = ManageModeInd.ManageModeSync;
             rm.SetServerFirst(new ConnectionOptions { ConnectionType = ConnectionTypeInd.DDLFile, IsFake = true, DbType = "DB2/LINUXX8664",
-                Path = Temp(".sql", "CREATE TABLE APP.ITEMS (ID INTEGER NOT NULL, LABEL VARCHAR(40));\nCREATE TABLE APP.STOCK (ITEM_ID INTEGER NOT NULL);") });
+                Path = Temp(".sql", sourceDdl) });
             rm.SetServerSecond(new ConnectionOptions { ConnectionType = ConnectionTypeInd.DDLFile, IsFake = true, DbType = "DB2/LINUXX8664",
-                Path = Temp(".sql", "CREATE TABLE APP.ITEMS (ID INTEGER NOT NULL, LABEL VARCHAR(40));") });
+                Path = Temp(".sql", targetDdl) });
             var filter = (CNS2DDLFilterComponent)rm.FilterComponent;
             filter.Init();
             filter.GetRoutinesOnSource(null);
@@ -36,6 +32,18 @@ namespace DorleRia.Schema.DB2.Migration.Wrapper.Tests
             rm.SyncIdList = filter.GetCheckedIDsListSource(false);
             string project = Temp(".prj", null);
             rm.SaveProject(project, new CNSProjectOptions { NoSnapshots = true, IncludeFilter = true, IncludeMapping = true, IncludePLSettings = true });
+            return project;
+        }
+
+        /// <summary>
+        /// The wrapper's project job: a compare of two DDL scripts saved as a project runs headless
+        /// (load project, load models, fill, script) and gives the sync script.
+        /// </summary>
+        [Fact]
+        public void SavedDdlProject_RunsAndGivesSyncScript()
+        {
+            string project = SaveDdlProject("CREATE TABLE APP.ITEMS (ID INTEGER NOT NULL, LABEL VARCHAR(40));\nCREATE TABLE APP.STOCK (ITEM_ID INTEGER NOT NULL);",
+                "CREATE TABLE APP.ITEMS (ID INTEGER NOT NULL, LABEL VARCHAR(40));");
 
             using (var activity = new CompareActivityInterface(project))
             {
@@ -44,6 +52,27 @@ namespace DorleRia.Schema.DB2.Migration.Wrapper.Tests
 
                 Assert.Contains("CREATE TABLE APP.STOCK", script);
                 Assert.DoesNotContain("APP.ITEMS", script);
+            }
+        }
+
+        /// <summary>
+        /// The wrapper's report job: the report of a DDL compare holds, per object, its compare
+        /// details (type, name and both sides' scripts).
+        /// </summary>
+        [Fact]
+        public void DdlCompare_ReportShowsCompareDetails()
+        {
+            string project = SaveDdlProject("CREATE TABLE APP.ORDERS (ID INTEGER NOT NULL, NOTE VARCHAR(80));", "CREATE TABLE APP.ORDERS (ID INTEGER NOT NULL, NOTE VARCHAR(20));");
+
+            using (var activity = new CompareActivityInterface(project))
+            {
+                activity.LoadProjectAndExecute();
+                string report = Temp(".html", null);
+                activity.GenerateReport(report);
+                string html = File.ReadAllText(report);
+
+                // The object's header row (type, name), then the source's and the target's script.
+                Assert.Matches("<td>APP\\.ORDERS</td></tr><tr><td>CREATE TABLE APP\\.ORDERS[^<]*NOTE\\s+VARCHAR\\(80\\)[^<]*</td></tr><tr><td>CREATE TABLE APP\\.ORDERS[^<]*NOTE\\s+VARCHAR\\(20\\)", html);
             }
         }
     }

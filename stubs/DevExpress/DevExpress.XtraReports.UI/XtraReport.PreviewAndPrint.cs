@@ -66,9 +66,18 @@ namespace DevExpress.XtraReports.UI
                 foreach (XRTableRow row in table.Rows)
                 {
                     List<string> cells = new List<string>();
+                    List<XRControl> held = new List<XRControl>();
                     foreach (XRTableCell cell in row.Cells)
+                    {
                         cells.Add(cell.Text);
-                    yield return cells.ToArray();
+                        held.AddRange(cell.Controls);
+                    }
+                    // A row whose blank cells only hold other controls gives just the rows of those.
+                    if (held.Count == 0 || cells.Exists(text => !string.IsNullOrEmpty(text)))
+                        yield return cells.ToArray();
+                    foreach (XRControl child in held)
+                        foreach (string[] childRow in ControlRows(child))
+                            yield return childRow;
                 }
                 yield break;
             }
