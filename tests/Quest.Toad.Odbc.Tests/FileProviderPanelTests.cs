@@ -1,5 +1,8 @@
 using System;
 using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using DevExpress.XtraEditors;
 using Quest.FastData;
 using Quest.Toad.ConnectionManager;
 using Quest.Toad.Db;
@@ -51,6 +54,38 @@ namespace Quest.Toad.Odbc.Tests
             }
             Assert.Equal("/data/csv/people.csv", saved.DataSourceName);
             Assert.Equal("/data/csv", saved.Database);
+        }
+
+        [Fact]
+        public void TextCsvPanelFilledInTheWindowConnectsAndListsTheFile()
+        {
+            Assert.True(OdbcDriverManager.GetDriverList().Contains("Microsoft Text Driver (*.txt; *.csv)"),
+                "register the text driver: bash stubs/TextOdbcDriver/build-text-driver.sh <dir>");
+            string dir = Path.Combine(Path.GetTempPath(), "csvpanel-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(dir);
+            File.WriteAllText(Path.Combine(dir, "stock.csv"), "sku;qty\nA1;5\nB2;7\n");
+            try
+            {
+                using (var main = new DesktopStart.MainWindow(OdbcJobsTests.Loader()))
+                {
+                    main.Show();
+                    var providers = (ComboBox)main.Controls.Find("providerBox", true).Single();
+                    providers.SelectedIndex = providers.Items.Cast<object>().Select(p => p.ToString()).ToList().IndexOf("CSV file");
+                    main.Controls.Find("cmbDataSources", true).Single().Text = Path.Combine(dir, "stock.csv");
+                    ((CheckEdit)main.Controls.Find("ceColNameHeader", true).Single()).Checked = true;
+                    main.Controls.Find("rgDelimiter", true).Single().Controls.OfType<RadioButton>().Single(r => r.Text == "Other:").Checked = true;
+                    Control delimiter = main.Controls.Find("teCustomDelimiter", true).Single();
+                    while (!delimiter.Enabled) Application.DoEvents();
+                    delimiter.Text = ";";
+
+                    ((Button)main.Controls.Find("connectButton", true).Single()).PerformClick();
+
+                    TreeNode tables = ((TreeView)main.Controls.Find("tree", true).Single()).Nodes[0].Nodes.Cast<TreeNode>().Single(n => n.Text == "Tables");
+                    tables.Expand();
+                    Assert.Contains(tables.Nodes.Cast<TreeNode>(), n => n.Text == "stock#csv");
+                }
+            }
+            finally { Directory.Delete(dir, true); }
         }
 
         [Theory]

@@ -189,6 +189,28 @@ namespace Quest.Toad.Odbc.Tests
             }
         }
 
+        /// <summary>Waits, as a user would, until the button is enabled, then presses it.</summary>
+        internal static void Press(Control button)
+        {
+            for (int i = 0; i < 200 && !button.Enabled; i++) { Application.DoEvents(); System.Threading.Thread.Sleep(50); }
+            ((Button)button).PerformClick();
+        }
+
+        [Fact]
+        public void CancelClosesTheTableEditor()
+        {
+            using (var main = new DesktopStart.MainWindow(Loader()))
+            {
+                main.Show();
+                main.ConnectFromArguments(new[] { "-provider", "PostgreSQL", "-set", "DataSourceName=" + Env("TOAD_PG_DSN"), "-set", "UsesDataSourceName=true",
+                    "-set", "UserName=" + Env("TOAD_PG_USER"), "-password", Env("TOAD_PG_PASSWORD"), "-open", "Tables/orders", "-editor" });
+                var window = main.OwnedForms.OfType<Quest.Toad.Gui.MdiDocumentForm>().Single(f => f.DocumentForm is Quest.Toad.Odbc.Doe.Table.TableEditForm);
+                Press((Button)((Form)window.DocumentForm).CancelButton);
+                for (int i = 0; i < 100 && !window.IsDisposed; i++) { Application.DoEvents(); System.Threading.Thread.Sleep(50); }
+                Assert.True(window.IsDisposed);
+            }
+        }
+
         [Fact]
         public void PostgresPluginListsSchemaObjectsAndTableScript()
         {

@@ -46,6 +46,7 @@ namespace Quest.Toad.Doe
             var ok = new Button { Text = "OK", Width = 80, Top = 6, Left = 8, Name = "buttonOK" };
             var cancel = new Button { Text = "Cancel", Width = 80, Top = 6, Left = 96, DialogResult = DialogResult.Cancel };
             ok.Click += (s, e) => { if (Execute()) { DialogResult = DialogResult.OK; Close(); } };
+            cancel.Click += buttonPanelControl_CancelButtonClick;   // a modeless editor closes too
             _buttons.Controls.Add(ok);
             _buttons.Controls.Add(cancel);
             _errors.SelectedIndexChanged += (s, e) => { var err = _errors.SelectedItem as ScriptError; if (err != null) OnSelectErrorContext(err); };
