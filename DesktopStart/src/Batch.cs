@@ -155,11 +155,12 @@ namespace DesktopStart
                 }
         }
 
-        /// <summary>Opens the node's editors (alter, or create-like: a new object like this one, made on the server) and prints their scripts.</summary>
+        /// <summary>Opens the node's editor (alter, or create-like: a new object like this one, made on the server) and prints its script.</summary>
         private void Edit(ITrl trl, bool createLike, string newName = null)
         {
             trl = PluginLoader.EditTarget(trl);
-            foreach (var form in loader.EditorsFor(trl))
+            // the first editor that handles the node, as the window's Edit opens (PostgreSQL's index editor also takes tables)
+            foreach (var form in loader.EditorsFor(trl).Take(1))
             {
                 form.Connection = (Connection)trl.Connection;
                 form.IsCreateLike = createLike;

@@ -56,7 +56,7 @@ namespace DesktopStart
             foreach (Provider p in Provider.Providers) providerBox.Items.Add(new ProviderItem(p));
             providerBox.SelectedIndexChanged += (s, e) => ShowPanel();
             connectButton.Click += (s, e) => Run(ConnectNow);
-            editButton.Click += (s, e) => Run(EditSelected);
+            editButton.Click += (s, e) => Run(() => EditSelected());
             sqlButton.Click += (s, e) => Run(() => { var ed = new Quest.Toad.Editor.EditorForm { Connection = connection }; AddDocument(ed); });
             // The host's "send to Dimensional Viewer" action (004 has no start step of its own): loads the selected object.
             Quest.Toad.ActionManagement.ActionManager.Register(new Quest.Toad.ActionManagement.ActionEntry("ToadDimensional.ToadDimensionalSendObject",
@@ -75,8 +75,8 @@ namespace DesktopStart
             // The host's module toolbars (plugins.txt "toolbar" lines) on the main window's bar manager.
             HostToolbars.Attach(this, loader.Toolbars, m => Run(() => InvokeCommand(m)));
             tree.BeforeExpand += (s, e) => Run(() => Expand(e.Node));
-            // the object menu of a node (drop, rename, lock): the node is listed again after it
-            NodeMenu.Attach(tree, Run, n => { if (n == null || !(n.Tag is ITrl)) return; Quest.Toad.Cache.LiveCache.InvalidateCache(((ITrl)n.Tag).Location, true); (n.Tag as BaseTrl)?.Refresh(); n.Collapse(); n.Nodes.Clear(); AddChildren(n, (ITrl)n.Tag); n.Expand(); ShowNode(tree.SelectedNode == null ? null : tree.SelectedNode.Tag as ITrl); });
+            // the object menu of a node (drop, through its plug-in's drop dialog where it has one; rename, lock): the node is listed again after it
+            NodeMenu.Attach(tree, Run, n => { if (n == null || !(n.Tag is ITrl)) return; Quest.Toad.Cache.LiveCache.InvalidateCache(((ITrl)n.Tag).Location, true); (n.Tag as BaseTrl)?.Refresh(); n.Collapse(); n.Nodes.Clear(); AddChildren(n, (ITrl)n.Tag); n.Expand(); ShowNode(tree.SelectedNode == null ? null : tree.SelectedNode.Tag as ITrl); }, loader.DropDialogFor, () => editButton.Enabled, () => EditSelected(true));
             tree.AfterSelect += (s, e) => Run(() => ShowNode(e.Node.Tag as ITrl));
             if (providerBox.Items.Count > 0) providerBox.SelectedIndex = 0;
         }
@@ -335,7 +335,8 @@ namespace DesktopStart
             Quest.Toad.ActionManagement.ActionManager.GetActionByName("ToadDimensional.ToadDimensionalSendObject").Invoker.Invoke(this, new[] { trl });
         }
 
-        private void EditSelected()
+        /// <summary>Opens the selected node's editor: on the object, or (create-like) on a new object like it, named in the editor.</summary>
+        private void EditSelected(bool createLike = false)
         {
             var trl = tree.SelectedNode == null ? null : tree.SelectedNode.Tag as ITrl;
             if (trl == null) return;
@@ -343,7 +344,8 @@ namespace DesktopStart
             var form = loader.EditorsFor(trl).FirstOrDefault();
             if (form == null) return;
             form.Connection = connection;
-            form.Open(trl, true);
+            form.IsCreateLike = createLike;
+            form.Open(trl, !createLike);
             AddDocument(form);
         }
     }

@@ -7,17 +7,32 @@ using Quest.Toad.Trl;
 namespace DesktopStart
 {
     /// <summary>
-    /// The host browser's object menu on a node (right click): Drop (the node's drop script), Rename (its rename
-    /// script for the name typed), Lock and Unlock (hub objects, through the hub client's lock helper).
+    /// The host browser's object menu on a node (right click): Drop (the drop dialog of the node's plug-in, else the
+    /// node's drop script), Rename (its rename script for the name typed), Create like (the node's editor on a new object
+    /// like it), Lock and Unlock (hub objects, through the hub client's lock helper).
     /// </summary>
     public static class NodeMenu
     {
-        public static void Attach(TreeView tree, Action<Action> run, Action<TreeNode> refresh)
+        public static void Attach(TreeView tree, Action<Action> run, Action<TreeNode> refresh, Func<ITrl, Quest.Toad.Doe.DropEditForm> dropDialog, Func<bool> editable, Action createLike)
         {
             var menu = new ContextMenuStrip { Name = "nodeMenu" };
             ITrl trl = null;
             TreeNode node = null;
-            var drop = menu.Items.Add("Drop", null, (s, e) => run(() => { if (Ask("Drop " + trl.Name + "?")) { Execute(trl, ((ITrlDrop)trl).GetDropSql(null)); refresh(node.Parent); } }));
+            var drop = menu.Items.Add("Drop", null, (s, e) => run(() =>
+            {
+                var dialog = dropDialog(trl);
+                if (dialog != null)
+                {
+                    // the plug-in's drop dialog: the node, its drop options and script; its OK drops it
+                    using (dialog)
+                    {
+                        dialog.Open(trl, true);
+                        if (dialog.ShowDialog(tree.FindForm()) == DialogResult.OK) refresh(node.Parent);
+                    }
+                    return;
+                }
+                if (Ask("Drop " + trl.Name + "?")) { Execute(trl, ((ITrlDrop)trl).GetDropSql(null)); refresh(node.Parent); }
+            }));
             var rename = menu.Items.Add("Rename...", null, (s, e) => run(() =>
             {
                 string name = Prompt("Rename " + trl.Name, trl.Name);
@@ -27,6 +42,7 @@ namespace DesktopStart
                 if (post != null && post.GetPostRenameSQL(name) != null) Execute(trl, post.GetPostRenameSQL(name));
                 refresh(node.Parent);
             }));
+            var createLikeItem = menu.Items.Add("Create like...", null, (s, e) => run(createLike));
             var lockItem = menu.Items.Add("Lock", null, (s, e) => run(() => { Quest.Toad.CloudDB.Trl.LockUnlock.LockObject(trl, new[] { trl }, false); refresh(node); }));
             var unlockItem = menu.Items.Add("Unlock", null, (s, e) => run(() => { Quest.Toad.CloudDB.Trl.LockUnlock.UnlockObject(trl, new[] { trl }, false); refresh(node); }));
             tree.NodeMouseClick += (s, e) =>
@@ -39,6 +55,7 @@ namespace DesktopStart
                 bool hubObject = trl is ITrlLockable || trl is Quest.Toad.CloudDB.Trl.CloudDatabaseTrl && !string.IsNullOrEmpty(new TrlParser(trl).DatabaseObject);
                 drop.Enabled = trl is ITrlDrop;
                 rename.Enabled = trl is ITrlRename;
+                createLikeItem.Enabled = editable();
                 lockItem.Enabled = unlockItem.Enabled = hubObject;
                 menu.Show(tree, e.Location);
             };

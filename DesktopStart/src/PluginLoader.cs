@@ -175,13 +175,12 @@ namespace DesktopStart
 
         /// <summary>
         /// The editors that can open the node: those of the plug-in of the node's connection (or of the nearest base
-        /// connection type's plug-in that has editors), as the host offers a connection's editors.
+        /// connection type's plug-in that has editors), as the host offers a connection's editors; its drop dialog aside.
         /// </summary>
         public IEnumerable<BaseDoeForm> EditorsFor(Quest.Toad.Trl.ITrl trl)
         {
-            Type owner = trl.Connection == null ? null : trl.Connection.GetType();
-            while (owner != null && !EditorTypes.Any(x => x.Assembly == owner.Assembly)) owner = owner.BaseType;
-            foreach (Type t in EditorTypes.Where(x => owner != null && x.Assembly == owner.Assembly))
+            Type owner = EditorOwner(trl);
+            foreach (Type t in EditorTypes.Where(x => owner != null && x.Assembly == owner.Assembly && !typeof(DropEditForm).IsAssignableFrom(x)))
             {
                 BaseDoeForm form = null;
                 try { form = (BaseDoeForm)Activator.CreateInstance(t); }
@@ -190,6 +189,28 @@ namespace DesktopStart
                 form.Connection = trl.Connection as Connection;
                 if (form.CanHandle(trl)) yield return form; else form.Dispose();
             }
+        }
+
+        /// <summary>The connection type whose plug-in's editors a node is offered (EditorsFor), null when none has editors.</summary>
+        private Type EditorOwner(Quest.Toad.Trl.ITrl trl)
+        {
+            Type owner = trl.Connection == null ? null : trl.Connection.GetType();
+            while (owner != null && !EditorTypes.Any(x => x.Assembly == owner.Assembly)) owner = owner.BaseType;
+            return owner;
+        }
+
+        /// <summary>
+        /// The drop dialog of that plug-in (its "editor" line naming a DropEditForm), for the node's Drop, as the host drops
+        /// through the connection's own drop dialog; null when the plug-in has none.
+        /// </summary>
+        public DropEditForm DropDialogFor(Quest.Toad.Trl.ITrl trl)
+        {
+            Type owner = EditorOwner(trl);
+            Type t = EditorTypes.FirstOrDefault(x => owner != null && x.Assembly == owner.Assembly && typeof(DropEditForm).IsAssignableFrom(x));
+            if (t == null) return null;
+            var form = (DropEditForm)Activator.CreateInstance(t);
+            form.Connection = trl.Connection as Connection;
+            return form;
         }
     }
 }

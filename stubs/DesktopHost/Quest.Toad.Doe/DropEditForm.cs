@@ -43,7 +43,7 @@ namespace Quest.Toad.Doe
         {
             if (Trl != null && !Objects.Contains(Trl)) Objects.Add(Trl);
             imageListBoxControl.Items.Clear();
-            foreach (var t in Objects) imageListBoxControl.Items.Add(t.Name);
+            foreach (var t in Objects) imageListBoxControl.Items.Add(new DropListItem(t)); // the entries the dialogs read back (shown by name)
             var opt = Trl as ITrlDropOption;
             propertyGrid.SelectedObject = opt == null ? null : opt.DropOptions;
         }

@@ -48,9 +48,15 @@ namespace DevExpress.XtraGrid.Views.Grid
 
         public int FocusedRowHandle
         {
-            get { return Grid == null || Grid.CurrentRow == null ? InvalidRowHandle : HandleOfGridRow(Grid.CurrentRow.Index); }
+            get
+            {
+                if (GridControl != null && GridControl.Updating && GridControl.PendingFocus.HasValue) return GridControl.PendingFocus.Value;
+                return Grid == null || Grid.CurrentRow == null ? InvalidRowHandle : HandleOfGridRow(Grid.CurrentRow.Index);
+            }
             set
             {
+                // during an update the rows may not be the data source's yet: focused at its end
+                if (GridControl != null && GridControl.Updating) { GridControl.PendingFocus = value; return; }
                 int row = GridRowOfHandle(value);
                 if (Grid == null || row < 0) return;
                 int col = Grid.CurrentCell == null ? FirstVisibleColumn() : Grid.CurrentCell.ColumnIndex;

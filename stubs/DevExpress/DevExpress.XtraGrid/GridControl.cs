@@ -51,6 +51,20 @@ namespace DevExpress.XtraGrid
 
         internal DataGridView InnerGrid { get { return _grid; } }
 
+        private bool _selecting;
+
+        /// <summary>
+        /// Focuses the grid. Mono raises the enclosing control's Enter again while that Enter is running, so a Select of the grid
+        /// from it (the grid focused on entry) would select it for ever; the nested call is left out.
+        /// </summary>
+        protected override void Select(bool directed, bool forward)
+        {
+            if (_selecting) return;
+            _selecting = true;
+            try { base.Select(directed, forward); }
+            finally { _selecting = false; }
+        }
+
         public BaseView MainView
         {
             get { return _mainView; }

@@ -7,9 +7,11 @@ using System.Windows.Forms;
 namespace DevExpress.XtraVerticalGrid
 {
     /// <summary>A property grid (the WinForms one).</summary>
-    public partial class PropertyGridControl : PropertyGrid
+    public partial class PropertyGridControl : PropertyGrid, System.ComponentModel.ISupportInitialize
     {
         public string HelpFile { get; set; }
         public string HelpTopic { get; set; }
+        public void BeginInit() { }
+        public void EndInit() { }
     }
 }

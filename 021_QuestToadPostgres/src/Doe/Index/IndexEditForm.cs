@@ -110,12 +110,24 @@ namespace Quest.Toad.Postgres.Doe.Index
 
         protected override void Initialize()
         {
-            // Initialize treats Trl as a table. A non-table Trl leaves trl null, and the next line
-            // then throws.
-            TableTrl trl = Trl as TableTrl;
+            // The editor creates indexes and alters none: an index opens it on the index's table.
+            TableTrl trl = Trl as TableTrl ?? TableOf((IndexTrl)Trl);
 
             _txtTable.Text = trl.Name;
             _ctrlIndexColumns.Table = trl;
+        }
+
+        /// <summary>
+        /// The table the index is on, in the index's own schema (where PostgreSQL keeps an index).
+        /// </summary>
+        private TableTrl TableOf(IndexTrl index)
+        {
+            TrlParser tp = new TrlParser(index);
+            tp.DatabaseObject = Convert.ToString(Connection.QueryScalar("SELECT t.relname FROM pg_index x JOIN pg_class i ON i.oid = x.indexrelid JOIN pg_namespace n ON n.oid = i.relnamespace JOIN pg_class t ON t.oid = x.indrelid WHERE n.nspname = ? AND i.relname = ?",
+                index.Parser.Schema, index.Parser.DatabaseObject));
+            tp.Type = "TABLE";
+            tp.Extra = null;
+            return new TableTrl(tp.Trl, Connection);
         }
 
         #endregion
@@ -138,9 +150,8 @@ namespace Quest.Toad.Postgres.Doe.Index
             NotificationInfo notification =
                 new NotificationInfo(ObjectActivity.Created, Trl);
 
-            // This assumes the editor was opened on a table. An IndexTrl context also passes
-            // HandleType but would fail this cast.
-            TableTrl table = (TableTrl)this.Trl;
+            // The table the columns were listed from (the editor's table, or its index's).
+            TableTrl table = _ctrlIndexColumns.Table;
             ITrlScheme trlScheme = this.Trl.Connection.Scheme;
 
             // The keywords go in a fixed order: UNIQUE, then CONCURRENTLY, then IF NOT EXISTS,

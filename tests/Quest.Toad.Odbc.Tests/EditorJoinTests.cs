@@ -1,0 +1,73 @@
+using System;
+using System.Linq;
+using System.Windows.Forms;
+using Quest.Toad.Db;
+using Quest.Toad.Trl;
+using Xunit;
+
+namespace Quest.Toad.Odbc.Tests
+{
+    /// <summary>
+    /// Editors the desktop start offers from plugins.txt: 021's index editor on a PostgreSQL index (Edit object) and
+    /// 059's drop dialog on an ODBC table (the node menu's Drop). Needs TOAD_PG_*, TOAD_MARIA_* and DISPLAY as OdbcJobsTests.
+    /// </summary>
+    public sealed class EditorJoinTests
+    {
+        private static Connection Connect(string provider, string prefix)
+        {
+            OdbcJobsTests.Loader();
+            return DesktopStart.Batch.Connect(provider, null, new[]
+            {
+                "DataSourceName=" + Environment.GetEnvironmentVariable(prefix + "_DSN"), "UsesDataSourceName=true",
+                "UserName=" + Environment.GetEnvironmentVariable(prefix + "_USER"),
+                "Password=" + Quest.Toad.Util.Encryption.Encrypt(Environment.GetEnvironmentVariable(prefix + "_PASSWORD"))
+            });
+        }
+
+        [Fact]
+        public void IndexEditorOpensOnAnIndexAndCreatesAnIndexOnItsTable()
+        {
+            using (Connection conn = Connect("PostgreSQL", "TOAD_PG"))
+            {
+                conn.ExecuteWithoutTransaction(ConnectionType.Execute, "drop table if exists sales.t46_indexed");
+                conn.ExecuteWithoutTransaction(ConnectionType.Execute, "create table sales.t46_indexed(id int, city text)");
+                conn.ExecuteWithoutTransaction(ConnectionType.Execute, "create index t46_by_id on sales.t46_indexed(id)");
+                ITrl index = DesktopStart.PluginLoader.EditTarget(DesktopStart.Batch.Find(conn, "Schemas/sales/Indexes/t46_by_id"));
+                using (var form = OdbcJobsTests.Loader().EditorsFor(index).First())
+                {
+                    Assert.IsType<Quest.Toad.Postgres.Doe.Index.IndexEditForm>(form);
+                    form.Open(index, true);
+                    form.Show();
+                    Assert.Equal("t46_indexed", form.Controls.Find("_txtTable", true).Single().Text);
+                    form.Controls.Find("_txtName", true).Single().Text = "t46_by_all";
+                    form.PageIndex = 1; // its Columns page
+                    OdbcJobsTests.Press(form.Controls.Find("simpleButtonAddAll", true).Single());
+                    OdbcJobsTests.Press(form.Controls.Find("buttonOK", true).Single());
+                }
+                Assert.Equal("CREATE INDEX t46_by_all ON sales.t46_indexed USING btree (id, city)",
+                    Convert.ToString(conn.QueryScalar("select indexdef from pg_indexes where schemaname = 'sales' and indexname = 't46_by_all'")));
+                conn.ExecuteWithoutTransaction(ConnectionType.Execute, "drop table sales.t46_indexed");
+            }
+        }
+
+        [Fact]
+        public void DropOnAnOdbcTableGoesThroughTheDropDialog()
+        {
+            using (Connection conn = Connect("Odbc", "TOAD_MARIA"))
+            {
+                conn.ExecuteWithoutTransaction(ConnectionType.Execute, "drop table if exists t46_dropped");
+                conn.ExecuteWithoutTransaction(ConnectionType.Execute, "create table t46_dropped(id int)");
+                ITrl table = DesktopStart.Batch.Find(conn, "Tables/t46_dropped");
+                using (var dialog = OdbcJobsTests.Loader().DropDialogFor(table))
+                {
+                    Assert.IsType<Quest.Toad.Odbc.Doe.OdbcDropEditForm>(dialog);
+                    dialog.Open(table, true);
+                    dialog.Show();
+                    OdbcJobsTests.Press(dialog.Controls.Find("buttonOK", true).Single());
+                    Assert.Equal(DialogResult.OK, dialog.DialogResult);
+                }
+                Assert.Equal("0", Convert.ToString(conn.QueryScalar("select count(*) from information_schema.tables where table_schema = database() and table_name = 't46_dropped'")));
+            }
+        }
+    }
+}
