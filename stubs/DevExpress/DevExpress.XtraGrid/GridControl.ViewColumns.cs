@@ -50,6 +50,8 @@ namespace DevExpress.XtraGrid
         {
             if (e.ColumnIndex < 0 || e.Value == null || e.Value is System.DBNull || e.DesiredType != typeof(string)) return;
             var col = _grid.Columns[e.ColumnIndex].Tag as GridColumn;
+            // an object of the row (a data type, say) shows its own text, which Mono's formatting leaves blank
+            if (!(e.Value is System.IConvertible || e.Value is System.IFormattable || e.Value is System.Array)) { e.Value = e.Value.ToString(); e.FormattingApplied = true; return; }
             if (col == null || col.DisplayFormat.FormatType == DevExpress.Utils.FormatType.None) return;
             e.Value = col.DisplayFormat.GetDisplayText(e.Value);
             e.FormattingApplied = true;
