@@ -12,7 +12,7 @@ namespace Quest.Toad.Controls
         public Slider(Control owner, Control content)
         {
             Dock = DockStyle.Right;
-            Width = 260;
+            Width = 400;
             Visible = false;
             BorderStyle = BorderStyle.FixedSingle;
             content.Dock = DockStyle.Fill;

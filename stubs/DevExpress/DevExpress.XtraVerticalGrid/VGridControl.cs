@@ -21,6 +21,9 @@ namespace DevExpress.XtraVerticalGrid
             view.Columns.Add("Caption", "Property");
             view.Columns.Add("Value", "Value");
             view.Columns[0].ReadOnly = true;
+            // the captions are read whole (the column as wide as the longest), the values take the rest
+            view.Columns[0].AutoSizeMode = DataGridViewAutoSizeColumnMode.AllCells;
+            view.Columns[1].MinimumWidth = 80;
             view.CellValueChanged += (s, e) =>
             {
                 if (e.RowIndex >= 0 && e.RowIndex < shown.Count && e.ColumnIndex == 1)
