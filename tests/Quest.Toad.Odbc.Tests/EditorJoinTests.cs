@@ -13,21 +13,10 @@ namespace Quest.Toad.Odbc.Tests
     /// </summary>
     public sealed class EditorJoinTests
     {
-        private static Connection Connect(string provider, string prefix)
-        {
-            OdbcJobsTests.Loader();
-            return DesktopStart.Batch.Connect(provider, null, new[]
-            {
-                "DataSourceName=" + Environment.GetEnvironmentVariable(prefix + "_DSN"), "UsesDataSourceName=true",
-                "UserName=" + Environment.GetEnvironmentVariable(prefix + "_USER"),
-                "Password=" + Quest.Toad.Util.Encryption.Encrypt(Environment.GetEnvironmentVariable(prefix + "_PASSWORD"))
-            });
-        }
-
         [Fact]
         public void IndexEditorOpensOnAnIndexAndCreatesAnIndexOnItsTable()
         {
-            using (Connection conn = Connect("PostgreSQL", "TOAD_PG"))
+            using (Connection conn = OdbcJobsTests.Connect("PostgreSQL", "TOAD_PG"))
             {
                 conn.ExecuteWithoutTransaction(ConnectionType.Execute, "drop table if exists sales.t46_indexed");
                 conn.ExecuteWithoutTransaction(ConnectionType.Execute, "create table sales.t46_indexed(id int, city text)");
@@ -53,7 +42,7 @@ namespace Quest.Toad.Odbc.Tests
         [Fact]
         public void DropOnAnOdbcTableGoesThroughTheDropDialog()
         {
-            using (Connection conn = Connect("Odbc", "TOAD_MARIA"))
+            using (Connection conn = OdbcJobsTests.Connect("Odbc", "TOAD_MARIA"))
             {
                 conn.ExecuteWithoutTransaction(ConnectionType.Execute, "drop table if exists t46_dropped");
                 conn.ExecuteWithoutTransaction(ConnectionType.Execute, "create table t46_dropped(id int)");

@@ -48,7 +48,7 @@ namespace Quest.Toad.Odbc.Tests
             return v;
         }
 
-        private static Connection Connect(string provider, string prefix, bool keep = false)
+        internal static Connection Connect(string provider, string prefix, bool keep = false)
         {
             Loader();
             return DesktopStart.Batch.Connect(provider, null, new[]
