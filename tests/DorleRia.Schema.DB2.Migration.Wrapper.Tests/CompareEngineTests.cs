@@ -75,5 +75,27 @@ namespace DorleRia.Schema.DB2.Migration.Wrapper.Tests
                 Assert.Matches("<td>APP\\.ORDERS</td></tr><tr><td>CREATE TABLE APP\\.ORDERS[^<]*NOTE\\s+VARCHAR\\(80\\)[^<]*</td></tr><tr><td>CREATE TABLE APP\\.ORDERS[^<]*NOTE\\s+VARCHAR\\(20\\)", html);
             }
         }
+
+        /// <summary>
+        /// The PDF export prints what the preview shows: an object only in the source comes under its own
+        /// heading (not the heading before it), and its compare details give its script.
+        /// </summary>
+        [Fact]
+        public void DdlCompare_PdfReportListsAnObjectUnderItsStatus()
+        {
+            string project = SaveDdlProject("CREATE TABLE APP.ORDERS (ID INTEGER NOT NULL);\nCREATE TABLE APP.ITEMS (ID INTEGER NOT NULL);", "CREATE TABLE APP.ORDERS (ID INTEGER NOT NULL);");
+
+            using (var activity = new CompareActivityInterface(project))
+            {
+                activity.LoadProjectAndExecute();
+                string report = Temp(".pdf", null);
+                activity.GenerateReport(report);
+                string pdf = File.ReadAllText(report);
+
+                int heading = pdf.IndexOf("(Objects only in the source)", StringComparison.Ordinal);
+                Assert.InRange(heading, 0, pdf.IndexOf("(APP.ITEMS)", StringComparison.Ordinal));
+                Assert.Contains("(CREATE TABLE APP.ITEMS \\(", pdf);
+            }
+        }
     }
 }

@@ -32,6 +32,8 @@ namespace Quest.Toad.Gui
             document.FormClosed += (s, e) => host.BeginInvoke((MethodInvoker)(() => { if (!host.IsDisposed) host.Close(); }));
             document.Show();
             host.Show(this);
+            // Centred on a smaller main window, a wide document would start past the screen's left or top edge.
+            host.Location = new System.Drawing.Point(Math.Max(0, host.Left), Math.Max(0, host.Top));
         }
     }
 }

@@ -44,7 +44,29 @@ namespace DevExpress.XtraReports.UI
             List<float[]> widths = new List<float[]>();
             Band detail = report.Bands[BandKind.Detail];
             DataView data = Data(report.DataSource);
-            if (detail != null)
+            if (detail != null && data == null)
+            {
+                // A report without data prints what its preview shows: every band's rows, panels and
+                // cell-held controls included, a cell's lines one under the other, its cells sharing the width.
+                header.Clear();
+                float usable = pageWidth - left - report.Margins.Right * 0.72f;
+                foreach (string[] row in report.ReportRows())
+                {
+                    string[][] cellLines = Array.ConvertAll(row, text => (text ?? string.Empty).Replace("\r", string.Empty).Split('\n'));
+                    float[] rowWidths = new float[row.Length];
+                    for (int i = 0; i < rowWidths.Length; i++)
+                        rowWidths[i] = usable / row.Length;
+                    int count = 0;
+                    foreach (string[] cell in cellLines)
+                        count = Math.Max(count, cell.Length);
+                    for (int l = 0; l < count; l++)
+                    {
+                        lines.Add(Array.ConvertAll(cellLines, cell => l < cell.Length ? cell[l] : string.Empty));
+                        widths.Add(rowWidths);
+                    }
+                }
+            }
+            else if (detail != null)
             {
                 IEnumerable rows = data != null ? (IEnumerable)data : new object[] { null };
                 foreach (object record in rows)
@@ -153,6 +175,8 @@ namespace DevExpress.XtraReports.UI
             {
                 if (c == '(' || c == ')' || c == '\\')
                     sb.Append('\\').Append(c);
+                else if (c == '\t')
+                    sb.Append("    ");
                 else if (c < 32 || c > 126)
                     sb.Append('?');
                 else

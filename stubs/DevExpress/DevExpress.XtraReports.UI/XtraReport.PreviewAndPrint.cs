@@ -1,5 +1,6 @@
 // Stand-in for DevExpress XtraReports (not served): a report's printing system, preview and print.
 using System.Collections.Generic;
+using System.Linq;
 using DevExpress.XtraPrinting;
 
 namespace DevExpress.XtraReports.UI
@@ -50,10 +51,10 @@ namespace DevExpress.XtraReports.UI
             PrintingSystem.PrintDlg();
         }
 
-        private IEnumerable<string[]> ReportRows()
+        internal IEnumerable<string[]> ReportRows()
         {
             foreach (Band band in Bands)
-                foreach (XRControl control in band.Controls)
+                foreach (XRControl control in TopDown(band.Controls))
                     foreach (string[] row in ControlRows(control))
                         yield return row;
         }
@@ -83,9 +84,15 @@ namespace DevExpress.XtraReports.UI
             }
             if (!string.IsNullOrEmpty(control.Text))
                 yield return new[] { control.Text };
-            foreach (XRControl child in control.Controls)
+            foreach (XRControl child in TopDown(control.Controls))
                 foreach (string[] row in ControlRows(child))
                     yield return row;
+        }
+
+        // A band or panel prints its controls from top to bottom; controls at the same top keep their order.
+        private static IEnumerable<XRControl> TopDown(XRControlCollection controls)
+        {
+            return controls.OrderBy(control => control.Top);
         }
             public string Version { get; set; }
     }
