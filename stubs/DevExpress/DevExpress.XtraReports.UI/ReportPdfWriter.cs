@@ -1,6 +1,5 @@
 // Stand-in for DevExpress XtraReports (not served): lays the report's tables out as text lines on Letter pages and writes them as a PDF (Helvetica, no embedded fonts).
 using System;
-using System.Collections;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Data;
@@ -29,10 +28,15 @@ namespace DevExpress.XtraReports.UI
             float top = pageHeight - report.Margins.Top * 0.72f;
             float bottom = report.Margins.Bottom * 0.72f;
 
+            Band detail = report.Bands[BandKind.Detail];
+            DataView data = Data(report.DataSource);
+            // A report without data prints what its preview shows, its page header among its other rows, once.
+            bool asPreview = detail != null && data == null;
+
             List<string[]> header = new List<string[]>();
             List<float[]> headerWidths = new List<float[]>();
             Band pageHeader = report.Bands[BandKind.PageHeader];
-            if (pageHeader != null)
+            if (pageHeader != null && !asPreview)
                 foreach (XRControl c in pageHeader.Controls)
                     foreach (XRTableRow row in Rows(c))
                     {
@@ -42,13 +46,10 @@ namespace DevExpress.XtraReports.UI
 
             List<string[]> lines = new List<string[]>();
             List<float[]> widths = new List<float[]>();
-            Band detail = report.Bands[BandKind.Detail];
-            DataView data = Data(report.DataSource);
-            if (detail != null && data == null)
+            if (asPreview)
             {
-                // A report without data prints what its preview shows: every band's rows, panels and
-                // cell-held controls included, a cell's lines one under the other, its cells sharing the width.
-                header.Clear();
+                // Every band's rows, panels and cell-held controls included, a cell's lines one under the other,
+                // its cells sharing the width.
                 float usable = pageWidth - left - report.Margins.Right * 0.72f;
                 foreach (string[] row in report.ReportRows())
                 {
@@ -68,12 +69,11 @@ namespace DevExpress.XtraReports.UI
             }
             else if (detail != null)
             {
-                IEnumerable rows = data != null ? (IEnumerable)data : new object[] { null };
-                foreach (object record in rows)
+                foreach (DataRowView record in data)
                     foreach (XRControl c in detail.Controls)
                         foreach (XRTableRow row in Rows(c))
                         {
-                            lines.Add(CellTexts(row, record as DataRowView));
+                            lines.Add(CellTexts(row, record));
                             widths.Add(CellWidths(row));
                         }
             }
