@@ -76,7 +76,14 @@ namespace DesktopStart
             HostToolbars.Attach(this, loader.Toolbars, m => Run(() => InvokeCommand(m)));
             tree.BeforeExpand += (s, e) => Run(() => Expand(e.Node));
             // the object menu of a node (drop, through its plug-in's drop dialog where it has one; rename, lock): the node is listed again after it
-            NodeMenu.Attach(tree, Run, n => { if (n == null || !(n.Tag is ITrl)) return; Quest.Toad.Cache.LiveCache.InvalidateCache(((ITrl)n.Tag).Location, true); (n.Tag as BaseTrl)?.Refresh(); n.Collapse(); n.Nodes.Clear(); AddChildren(n, (ITrl)n.Tag); n.Expand(); ShowNode(tree.SelectedNode == null ? null : tree.SelectedNode.Tag as ITrl); }, loader.DropDialogFor, () => editButton.Enabled, () => EditSelected(true));
+            NodeMenu.Attach(tree, Run, RefreshNode, loader.DropDialogFor, () => editButton.Enabled, () => EditSelected(true));
+            // An editor's or a plug-in's alert on an object it made, changed or dropped: the nodes that list it are listed again.
+            EventHandler<Quest.Toad.Notification.DBObjectEventArgs> objectChanged = (s, e) =>
+            {
+                if (IsHandleCreated && e.Trl != null) BeginInvoke((Action)(() => Run(() => HoldersOf(e.Trl.Location).ForEach(RefreshNode))));
+            };
+            Quest.Toad.Notification.NotificationManager.ObjectChanged += objectChanged;
+            FormClosed += (s, e) => Quest.Toad.Notification.NotificationManager.ObjectChanged -= objectChanged;
             tree.AfterSelect += (s, e) => Run(() => ShowNode(e.Node.Tag as ITrl));
             if (providerBox.Items.Count > 0) providerBox.SelectedIndex = 0;
         }
@@ -211,6 +218,44 @@ namespace DesktopStart
             sqlButton.Enabled = true;
             dimButton.Enabled = true;
             publishButton.Enabled = true;
+        }
+
+        /// <summary>Lists a node's children again, from the database (the object menu's refresh).</summary>
+        private void RefreshNode(TreeNode n)
+        {
+            if (n == null || !(n.Tag is ITrl)) return;
+            Quest.Toad.Cache.LiveCache.InvalidateCache(((ITrl)n.Tag).Location, true);
+            (n.Tag as BaseTrl)?.Refresh();
+            n.Collapse(); n.Nodes.Clear(); AddChildren(n, (ITrl)n.Tag); n.Expand();
+            ShowNode(tree.SelectedNode == null ? null : tree.SelectedNode.Tag as ITrl);
+        }
+
+        /// <summary>
+        /// The listed nodes that hold an object: those that list an object beside it (at the same parent location, in every
+        /// folder that lists it), else the deepest node above it.
+        /// </summary>
+        private System.Collections.Generic.List<TreeNode> HoldersOf(string location)
+        {
+            var holders = new System.Collections.Generic.List<TreeNode>();
+            TreeNode above = null;
+            var nodes = new System.Collections.Generic.Stack<TreeNode>(tree.Nodes.Cast<TreeNode>());
+            while (nodes.Count > 0)
+            {
+                TreeNode n = nodes.Pop();
+                string at = (n.Tag as ITrl)?.Location;
+                if (at == null) continue;
+                if (n.Nodes.Cast<TreeNode>().Any(c => c.Tag is ITrl && ParentOf(((ITrl)c.Tag).Location) == ParentOf(location))) holders.Add(n);
+                if (location.StartsWith(at.TrimEnd('/') + "/", StringComparison.Ordinal) && (above == null || at.Length > ((ITrl)above.Tag).Location.Length)) above = n;
+                foreach (TreeNode child in n.Nodes) nodes.Push(child);
+            }
+            if (holders.Count == 0 && above != null) holders.Add(above);
+            return holders;
+        }
+
+        private static string ParentOf(string location)
+        {
+            string path = (location ?? string.Empty).TrimEnd('/');
+            return path.Substring(0, Math.Max(path.LastIndexOf('/'), 0));
         }
 
         private static void AddChildren(TreeNode node, ITrl trl)

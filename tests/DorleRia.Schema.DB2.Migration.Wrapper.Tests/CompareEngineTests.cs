@@ -97,5 +97,33 @@ namespace DorleRia.Schema.DB2.Migration.Wrapper.Tests
                 Assert.Contains("(CREATE TABLE APP.ITEMS \\(", pdf);
             }
         }
+
+        /// <summary>
+        /// The report names its sections, labels each connection value and heads its lists' columns, in every export;
+        /// the PDF carries a long cell text on to further lines instead of cutting it at the cell's edge.
+        /// </summary>
+        [Fact]
+        public void DdlCompare_ReportHasHeadingsLabelsAndWholeCellTexts()
+        {
+            string project = SaveDdlProject("CREATE TABLE APP.ORDERS (ID INTEGER, AMOUNT INTEGER);\nCREATE VIEW APP.BIG AS SELECT ID, AMOUNT FROM APP.ORDERS WHERE AMOUNT > 1000;",
+                "CREATE TABLE APP.ORDERS (ID INTEGER, AMOUNT INTEGER);\nCREATE VIEW APP.BIG AS SELECT ID, AMOUNT FROM APP.ORDERS WHERE AMOUNT > 500;");
+
+            using (var activity = new CompareActivityInterface(project))
+            {
+                activity.LoadProjectAndExecute();
+                string html = Temp(".html", null), pdf = Temp(".pdf", null);
+                activity.GenerateReport(html);
+                activity.GenerateReport(pdf);
+                string htmlText = File.ReadAllText(html), pdfText = File.ReadAllText(pdf);
+
+                Assert.Matches("<tr><td>1. Connect Information</td></tr><tr><td></td><td>Source</td><td>Target</td></tr>", htmlText);
+                Assert.Matches("<tr><td>Database</td><td>[^<]+</td><td>[^<]+</td></tr>", htmlText);
+                Assert.Contains("<tr><td>2. Transformation Rules</td></tr><tr><td></td><td>Object type</td><td>Owner</td>", htmlText);
+                Assert.Contains("<tr><td>5. Object details</td></tr><tr><td>Different objects</td></tr><tr><td></td><td></td><td>Object / property</td><td>Source</td>", htmlText);
+                Assert.Contains("(6. Compare details)", pdfText);
+                Assert.Contains("(AMOUNT > 1000)", pdfText);
+                Assert.Contains("(AMOUNT > 500)", pdfText);
+            }
+        }
     }
 }

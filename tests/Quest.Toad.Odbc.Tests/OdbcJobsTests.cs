@@ -211,6 +211,31 @@ namespace Quest.Toad.Odbc.Tests
             }
         }
 
+        /// <summary>A new index made in its editor (OK) is listed in the window's tree, in the schema's folder of indexes.</summary>
+        [Fact]
+        public void AnEditorsNewIndexIsListedInTheTree()
+        {
+            using (Connection conn = Connect("PostgreSQL", "TOAD_PG"))
+            using (var main = new DesktopStart.MainWindow(Loader()))
+            {
+                conn.ExecuteWithoutTransaction(ConnectionType.Execute, "drop index if exists sales.ix_orders_listed");
+                main.Show();
+                main.ConnectFromArguments(new[] { "-provider", "PostgreSQL", "-set", "DataSourceName=" + Env("TOAD_PG_DSN"), "-set", "UsesDataSourceName=true",
+                    "-set", "UserName=" + Env("TOAD_PG_USER"), "-password", Env("TOAD_PG_PASSWORD"), "-open", "Schemas/sales/Indexes/ix_orders_cust", "-editor" });
+                TreeNode indexes = ((TreeView)main.Controls.Find("tree", true).Single()).SelectedNode.Parent;
+                var editor = (Form)main.OwnedForms.OfType<Quest.Toad.Gui.MdiDocumentForm>().Single().DocumentForm;
+                ((Control)editor.GetType().GetField("_txtName", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(editor)).Text = "ix_orders_listed";
+                Control addAll = editor.Controls.Find("simpleButtonAddAll", true).Single();
+                for (Control c = addAll; c != null; c = c.Parent) if (c is TabPage) ((TabControl)c.Parent).SelectedTab = (TabPage)c; // the Columns tab
+                Press(addAll);
+                Press(editor.Controls.Find("buttonOK", true).Single());
+                for (int i = 0; i < 100 && !indexes.Nodes.Cast<TreeNode>().Any(n => n.Text == "ix_orders_listed"); i++) { Application.DoEvents(); System.Threading.Thread.Sleep(50); }
+
+                Assert.Contains(indexes.Nodes.Cast<TreeNode>(), n => n.Text == "ix_orders_listed");
+                conn.ExecuteWithoutTransaction(ConnectionType.Execute, "drop index sales.ix_orders_listed");
+            }
+        }
+
         [Fact]
         public void PostgresPluginListsSchemaObjectsAndTableScript()
         {

@@ -201,6 +201,31 @@ namespace ToadLocalDB.Tests
             }
         }
 
+        /// <summary>The summary's SQL link opens the query's page with Back, and Back returns to the summary page.</summary>
+        [Fact]
+        public void TheSqlPageGoesBackToTheSummary()
+        {
+            Quest.Toad.Util.Global.BatchMode = true;
+            using (var connection = hub.Connect())
+            using (var wizard = new PublishingWizardAero())
+            {
+                wizard.publishingAction = new PublishingAction(Destination.RALLEREXServer) { ObjectType = ObjectType.Dataset, ObjectName = "towns", DerivedSql = "SELECT 1" };
+                Assert.True(wizard.InitializeAllControls());
+                var flags = System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance;
+                typeof(PublishingWizardAero).GetField("publishingConnection", flags).SetValue(wizard, connection);
+                var pages = (DevExpress.XtraWizard.WizardControl)typeof(PublishingWizardAero).GetField("wizardControlPublish", flags).GetValue(wizard);
+                wizard.Show();
+                System.Windows.Forms.Application.DoEvents();
+                object summary = pages.SelectedPage;
+                typeof(PublishingWizardAero).GetMethod("linkLabelSQL_LinkClicked", flags).Invoke(wizard, new object[] { null, null });
+                var back = System.Linq.Enumerable.Single(System.Linq.Enumerable.OfType<DevExpress.XtraWizard.WizardButton>(pages.Controls), b => b.Visible);
+                for (int i = 0; i < 100 && !back.Enabled; i++) { System.Windows.Forms.Application.DoEvents(); System.Threading.Thread.Sleep(50); }
+                back.PerformClick();
+
+                Assert.Same(summary, pages.SelectedPage);
+            }
+        }
+
         /// <summary>The wizard's automation schedule page as the user fills it: its date box shows the date, its fields lie apart, a typed repeat count counts.</summary>
         [Fact]
         public void TheSchedulePageShowsItsDateKeepsItsFieldsApartAndTakesATypedRepeatCount()

@@ -48,21 +48,29 @@ namespace DevExpress.XtraReports.UI
             List<float[]> widths = new List<float[]>();
             if (asPreview)
             {
-                // Every band's rows, panels and cell-held controls included, a cell's lines one under the other,
-                // its cells sharing the width.
+                // Every band's rows, panels and cell-held controls included: a cell as wide as it is set, the cells
+                // without a width sharing the rest, and a cell's text carried on to further lines, as a growing cell does.
                 float usable = pageWidth - left - report.Margins.Right * 0.72f;
-                foreach (string[] row in report.ReportRows())
+                foreach (XRControl[] row in report.ReportCells())
                 {
-                    string[][] cellLines = Array.ConvertAll(row, text => (text ?? string.Empty).Replace("\r", string.Empty).Split('\n'));
-                    float[] rowWidths = new float[row.Length];
+                    float[] rowWidths = Array.ConvertAll(row, cell => cell.Width * 0.72f);
+                    float set = 0;
+                    int unset = 0;
+                    foreach (float w in rowWidths)
+                        if (w > 0) set += w; else unset++;
                     for (int i = 0; i < rowWidths.Length; i++)
-                        rowWidths[i] = usable / row.Length;
+                        if (rowWidths[i] <= 0)
+                            rowWidths[i] = Math.Max(usable - set, 0) / unset;
+                    List<string>[] cellLines = new List<string>[row.Length];
                     int count = 0;
-                    foreach (string[] cell in cellLines)
-                        count = Math.Max(count, cell.Length);
+                    for (int i = 0; i < row.Length; i++)
+                    {
+                        cellLines[i] = Wrap(row[i].Text, rowWidths[i] - 4);
+                        count = Math.Max(count, cellLines[i].Count);
+                    }
                     for (int l = 0; l < count; l++)
                     {
-                        lines.Add(Array.ConvertAll(cellLines, cell => l < cell.Length ? cell[l] : string.Empty));
+                        lines.Add(Array.ConvertAll(cellLines, cell => l < cell.Count ? cell[l] : string.Empty));
                         widths.Add(rowWidths);
                     }
                 }
@@ -164,8 +172,48 @@ namespace DevExpress.XtraReports.UI
 
         private static string Fit(string text, float width)
         {
-            int max = Math.Max(1, (int)(width / (FontSize * 0.5f)));
-            return text.Length <= max ? text : text.Substring(0, max);
+            text = text.Replace("\t", "    ");
+            int length = 0;
+            for (float used = 0; length < text.Length && (used += CharWidth(text[length])) <= width; )
+                length++;
+            return text.Substring(0, Math.Max(length, Math.Min(1, text.Length)));
+        }
+
+        /// <summary>A cell's text as the lines it takes at the width: its own lines, each broken after the last word that fits.</summary>
+        private static List<string> Wrap(string text, float width)
+        {
+            List<string> lines = new List<string>();
+            foreach (string paragraph in (text ?? string.Empty).Replace("\r", string.Empty).Replace("\t", "    ").Split('\n'))
+            {
+                string rest = paragraph;
+                do
+                {
+                    string line = Fit(rest, width);
+                    int space = line.Length < rest.Length ? line.LastIndexOf(' ') : -1;
+                    if (space > 0)
+                        line = line.Substring(0, space + 1);
+                    lines.Add(line.TrimEnd());
+                    rest = rest.Substring(line.Length);
+                }
+                while (rest.Length > 0);
+            }
+            return lines;
+        }
+
+        // Helvetica's advance widths (thousandths of the font size) of the characters from the space to the tilde.
+        private static readonly short[] HelveticaWidths =
+        {
+            278, 278, 355, 556, 556, 889, 667, 191, 333, 333, 389, 584, 278, 333, 278, 278,
+            556, 556, 556, 556, 556, 556, 556, 556, 556, 556, 278, 278, 584, 584, 584, 556,
+            1015, 667, 667, 722, 722, 667, 611, 778, 722, 278, 500, 667, 556, 833, 722, 778,
+            667, 778, 722, 667, 611, 722, 667, 944, 667, 667, 611, 278, 278, 278, 469, 556,
+            333, 556, 556, 500, 556, 556, 278, 556, 556, 222, 222, 500, 222, 833, 556, 556,
+            556, 556, 333, 500, 278, 556, 500, 722, 500, 500, 500, 334, 260, 334, 584
+        };
+
+        private static float CharWidth(char c)
+        {
+            return (c >= 32 && c <= 126 ? HelveticaWidths[c - 32] : 556) * FontSize / 1000f;
         }
 
         private static string Escape(string text)

@@ -1,4 +1,5 @@
 // Stand-in for DevExpress XtraReports (not served): a report's printing system, preview and print.
+using System;
 using System.Collections.Generic;
 using System.Linq;
 using DevExpress.XtraPrinting;
@@ -53,46 +54,78 @@ namespace DevExpress.XtraReports.UI
 
         internal IEnumerable<string[]> ReportRows()
         {
-            foreach (Band band in Bands)
-                foreach (XRControl control in TopDown(band.Controls))
-                    foreach (string[] row in ControlRows(control))
-                        yield return row;
+            return ReportCells().Select(row => Array.ConvertAll(row, control => control.Text));
         }
 
-        private static IEnumerable<string[]> ControlRows(XRControl control)
+        /// <summary>The report's rows as the controls that print them (a table row's cells, or one control).</summary>
+        internal IEnumerable<XRControl[]> ReportCells()
+        {
+            foreach (Band band in Bands)
+                foreach (XRControl[] row in ContainerRows(band.Controls))
+                    yield return row;
+        }
+
+        private static IEnumerable<XRControl[]> ControlRows(XRControl control)
         {
             XRTable table = control as XRTable;
             if (table != null)
             {
                 foreach (XRTableRow row in table.Rows)
                 {
-                    List<string> cells = new List<string>();
+                    List<XRControl> cells = new List<XRControl>();
                     List<XRControl> held = new List<XRControl>();
                     foreach (XRTableCell cell in row.Cells)
                     {
-                        cells.Add(cell.Text);
+                        cells.Add(cell);
                         held.AddRange(cell.Controls);
                     }
                     // A row whose blank cells only hold other controls gives just the rows of those.
-                    if (held.Count == 0 || cells.Exists(text => !string.IsNullOrEmpty(text)))
+                    if (held.Count == 0 || cells.Exists(cell => !string.IsNullOrEmpty(cell.Text)))
                         yield return cells.ToArray();
                     foreach (XRControl child in held)
-                        foreach (string[] childRow in ControlRows(child))
+                        foreach (XRControl[] childRow in ControlRows(child))
                             yield return childRow;
                 }
                 yield break;
             }
             if (!string.IsNullOrEmpty(control.Text))
-                yield return new[] { control.Text };
-            foreach (XRControl child in TopDown(control.Controls))
-                foreach (string[] row in ControlRows(child))
-                    yield return row;
+                yield return new[] { control };
+            foreach (XRControl[] row in ContainerRows(control.Controls))
+                yield return row;
         }
 
-        // A band or panel prints its controls from top to bottom; controls at the same top keep their order.
-        private static IEnumerable<XRControl> TopDown(XRControlCollection controls)
+        // A band or panel prints its controls from top to bottom, left to right; controls at the same place keep their order, and plain
+        // controls placed side by side (at the same top, each further right) print as the cells of one row.
+        private static IEnumerable<XRControl[]> ContainerRows(XRControlCollection controls)
         {
-            return controls.OrderBy(control => control.Top);
+            List<XRControl> line = new List<XRControl>();
+            foreach (XRControl control in controls.OrderBy(control => control.Top).ThenBy(control => control.Left))
+            {
+                XRControl last = line.Count > 0 ? line[line.Count - 1] : null;
+                if (last != null && IsPlain(last) && IsPlain(control) && control.Top == last.Top && control.Left > last.Left)
+                {
+                    line.Add(control);
+                    continue;
+                }
+                foreach (XRControl[] row in LineRows(line))
+                    yield return row;
+                line.Clear();
+                line.Add(control);
+            }
+            foreach (XRControl[] row in LineRows(line))
+                yield return row;
+        }
+
+        private static IEnumerable<XRControl[]> LineRows(List<XRControl> line)
+        {
+            if (line.Count > 1 && line.Exists(control => !string.IsNullOrEmpty(control.Text)))
+                return new[] { line.ToArray() };
+            return line.Count == 1 ? ControlRows(line[0]) : Enumerable.Empty<XRControl[]>();
+        }
+
+        private static bool IsPlain(XRControl control)
+        {
+            return !(control is XRTable) && control.Controls.Count == 0;
         }
             public string Version { get; set; }
     }

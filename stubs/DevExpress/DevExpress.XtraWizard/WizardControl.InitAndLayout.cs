@@ -17,7 +17,8 @@ namespace DevExpress.XtraWizard
         {
             base.OnLayout(levent);
             int x = 8;
-            foreach (var b in new[] { btnBack, btnNext, btnFinish, btnCancel }) { b.SetBounds(x, Height - 32, 80, 24); x += 88; }
+            foreach (var b in new[] { btnPrev, btnNext, btnFinish, btnCancel }) { b.SetBounds(x, Height - 32, 80, 24); x += 88; }
+            btnBack.SetBounds(8, Height - 32, 80, 24);
         }
     }
 }
