@@ -237,6 +237,7 @@ namespace DesktopStart
         private System.Collections.Generic.List<TreeNode> HoldersOf(string location)
         {
             var holders = new System.Collections.Generic.List<TreeNode>();
+            string parent = ParentOf(location);
             TreeNode above = null;
             var nodes = new System.Collections.Generic.Stack<TreeNode>(tree.Nodes.Cast<TreeNode>());
             while (nodes.Count > 0)
@@ -244,7 +245,7 @@ namespace DesktopStart
                 TreeNode n = nodes.Pop();
                 string at = (n.Tag as ITrl)?.Location;
                 if (at == null) continue;
-                if (n.Nodes.Cast<TreeNode>().Any(c => c.Tag is ITrl && ParentOf(((ITrl)c.Tag).Location) == ParentOf(location))) holders.Add(n);
+                if (n.Nodes.Cast<TreeNode>().Any(c => c.Tag is ITrl && ParentOf(((ITrl)c.Tag).Location) == parent)) holders.Add(n);
                 if (location.StartsWith(at.TrimEnd('/') + "/", StringComparison.Ordinal) && (above == null || at.Length > ((ITrl)above.Tag).Location.Length)) above = n;
                 foreach (TreeNode child in n.Nodes) nodes.Push(child);
             }

@@ -223,8 +223,6 @@ namespace DevExpress.XtraReports.UI
             {
                 if (c == '(' || c == ')' || c == '\\')
                     sb.Append('\\').Append(c);
-                else if (c == '\t')
-                    sb.Append("    ");
                 else if (c < 32 || c > 126)
                     sb.Append('?');
                 else
