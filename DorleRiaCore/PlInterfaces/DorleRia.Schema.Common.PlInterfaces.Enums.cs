@@ -1349,7 +1349,6 @@ namespace DorleRia.Schema.Common.PlInterfaces
         szOnlySecond,
         WillAltered,
         WillDropped,
-        SOURCE,
         Extra,
         Unmatched,
         ModelChange,
@@ -1363,7 +1362,9 @@ namespace DorleRia.Schema.Common.PlInterfaces
         Ok = OK,
         EQUAL = Equal,
         DIFFERENT = Different,
-        TARGET = Target,
+        // The migration report's names: source-only and target-only.
+        SOURCE = SourceOnly,
+        TARGET = TargetOnly,
     }
 
     public enum DataTypeInd

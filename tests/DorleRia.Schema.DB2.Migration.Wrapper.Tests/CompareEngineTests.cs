@@ -125,5 +125,31 @@ namespace DorleRia.Schema.DB2.Migration.Wrapper.Tests
                 Assert.Contains("(AMOUNT > 500)", pdfText);
             }
         }
+
+        /// <summary>
+        /// The migration report (made in the migration wizard's mode) names its sections, labels each connection value and
+        /// heads its lists' columns, in HTML and PDF.
+        /// </summary>
+        [Fact]
+        public void DdlMigration_ReportHasHeadingsLabelsAndColumnHeaders()
+        {
+            var engine = new ObjectCompareEngine.Engine(SaveDdlProject("CREATE TABLE APP.ORDERS (ID INTEGER, AMOUNT INTEGER); CREATE TABLE APP.ITEMS (ID INTEGER);",
+                "CREATE TABLE APP.ORDERS (ID INTEGER, AMOUNT DECIMAL(9,2));"));
+            engine.Run();
+            var report = new DorleRia.General.UI.Report(engine.RootManager) { ManageMode = ManageModeInd.Migration };
+            string html = Temp(".html", null), pdf = Temp(".pdf", null);
+            report.SaveReport(html);
+            report.SaveReport(pdf);
+            string htmlText = File.ReadAllText(html), pdfText = File.ReadAllText(pdf);
+
+            Assert.Matches("<tr><td>1. Connect Information</td></tr><tr><td></td><td>Source</td><td>Target</td></tr>", htmlText);
+            Assert.Matches("<tr><td>Database</td><td>[^<]+</td><td>[^<]+</td></tr>", htmlText);
+            Assert.Contains("<tr><td>2. Transformation Rules</td></tr><tr><td></td><td>Object type</td><td>Owner</td>", htmlText);
+            Assert.Matches("<tr><td>Different objects</td></tr><tr><td></td><td>Object type</td><td>Object name</td></tr><tr><td></td><td>[^<]+</td><td>APP\\.ORDERS</td></tr>", htmlText);
+            Assert.Matches("<tr><td>Objects only in the source</td></tr><tr><td></td><td>Object type</td><td>Object name</td></tr><tr><td></td><td>[^<]+</td><td>APP\\.ITEMS</td></tr>", htmlText);
+            Assert.Contains("(3. Object details)", pdfText);
+            Assert.Contains("(Host)", pdfText);
+            Assert.Contains("(Target name)", pdfText);
+        }
     }
 }
