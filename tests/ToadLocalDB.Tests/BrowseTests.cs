@@ -17,28 +17,11 @@ namespace ToadLocalDB.Tests
 
         public BrowseTests(HubFixture hub) { this.hub = hub; }
 
-        /// <summary>A hub server connection, as the desktop's connect opens it.</summary>
-        private Connection ConnectHubServer()
-        {
-            FacilityFactory.Register("Database:Cloud Database/Connection:Cloud Database", typeof(CloudDBConnection));
-            Global.BatchMode = true;
-            if (Global.MainForm == null) Global.MainForm = new Quest.Toad.Gui.ToadMainForm();
-            var provider = new TeamServerProvider();
-            TrlScheme.RegisterSchemeHandler(provider.Scheme, new CloudDBScheme());
-            var mediator = (TeamServerConnectMediator)provider.CreateMediator();
-            mediator.Provider = provider;
-            mediator.Host = "127.0.0.1";
-            mediator.Port = hub.Port;
-            mediator.UserName = "hubadmin";
-            mediator.Password = Encryption.Encrypt("hubadmin");
-            return (Connection)ConnectionFacade.GetConnection(mediator, false);
-        }
-
         [Fact]
         public void APublishedDataSetIsListedUnderItsDatabaseAndItsInformationTabShowsItsLock()
         {
             hub.RootSql("CREATE DATABASE IF NOT EXISTS data_hubadmin; CREATE TABLE IF NOT EXISTS data_hubadmin.towns (id INT)");
-            var connection = ConnectHubServer();
+            var connection = hub.ConnectHubServer();
             connection.Execute("CALL hub_information_schema.hub_register_object(?, ?, ?, ?)", "data_hubadmin", "towns", "DATASET", "the towns");
 
             var root = connection.TypeTrl;
@@ -57,7 +40,7 @@ namespace ToadLocalDB.Tests
         [Fact]
         public void AnAutomationScriptIsListedUnderItsDatabaseAndDroppedFromItsNode()
         {
-            var connection = ConnectHubServer();
+            var connection = hub.ConnectHubServer();
             string file = System.IO.Path.GetTempFileName();
             var action = new Quest.Toad.Publishing.PublishingAction { ObjectType = Quest.Toad.Publishing.ObjectType.File, FileType = "SCRIPT", FileLocation = file, ObjectName = "weekly", FileOwner = "hubadmin" };
             new Quest.Toad.CloudDB.Publishing.PublishingEngine(new System.Collections.Generic.List<Quest.Toad.Publishing.PublishingAction> { action }, null, string.Empty, connection).Start(false);
@@ -75,7 +58,7 @@ namespace ToadLocalDB.Tests
         [Fact]
         public void ANotificationAboutAnObjectIsListedWithItsObject()
         {
-            var connection = ConnectHubServer();
+            var connection = hub.ConnectHubServer();
             connection.Execute("CALL hub_information_schema.hub_notification_create(NULL, 'OBJECT_SHARED', ?, 'hubadmin', 'someone')",
                 "{\"database_name\":\"data_hubadmin\",\"object_name\":\"report\",\"object_type\":\"SCRIPT\",\"display_name\":\"Nightly report\"}");
 
@@ -92,7 +75,7 @@ namespace ToadLocalDB.Tests
         public void APublishedDataSetIsAMappableDataObjectWithItsFields()
         {
             hub.RootSql("CREATE DATABASE IF NOT EXISTS data_hubadmin; CREATE TABLE IF NOT EXISTS data_hubadmin.rivers (id INT, name VARCHAR(40))");
-            var connection = ConnectHubServer();
+            var connection = hub.ConnectHubServer();
             connection.Execute("CALL hub_information_schema.hub_register_object(?, ?, ?, ?)", "data_hubadmin", "rivers", "DATASET", "");
 
             // the location the cross-connection mapping looks a data object up under
@@ -111,7 +94,7 @@ namespace ToadLocalDB.Tests
         [Fact]
         public void APublishedDataSetIsReadByItsPublisherAndDroppedFromItsNode()
         {
-            using (var connection = ConnectHubServer())
+            using (var connection = hub.ConnectHubServer())
             {
                 var table = new FastTable();
                 table.Columns.Add("n", typeof(int));
@@ -132,7 +115,7 @@ namespace ToadLocalDB.Tests
         [Fact]
         public void APublishedConnectionIsDroppedFromItsNodeWithItsConnection()
         {
-            using (var connection = ConnectHubServer())
+            using (var connection = hub.ConnectHubServer())
             {
                 var source = new Quest.Toad.MySQL.MySqlConnectMediator { Host = "127.0.0.1", Port = 3306, UserName = "sales" };
                 // as the wizard fills it for "Hub: Publish connection"

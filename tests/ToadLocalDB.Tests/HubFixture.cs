@@ -3,7 +3,13 @@ using System.Diagnostics;
 using System.IO;
 using System.Net;
 using System.Net.Sockets;
+using Quest.Toad.CloudDB;
+using Quest.Toad.CloudDB.TeamServer;
+using Quest.Toad.CloudDB.Trl;
+using Quest.Toad.ConnectionManager;
+using Quest.Toad.Db;
 using Quest.Toad.MySQL;
+using Quest.Toad.Trl;
 using Quest.Toad.Util;
 
 namespace ToadLocalDB.Tests
@@ -32,6 +38,23 @@ namespace ToadLocalDB.Tests
             var connection = new MySQLConnection(new MySQLProvider(), mediator);
             connection.Connect();
             return connection;
+        }
+
+        /// <summary>A hub server connection, as the desktop's connect opens it.</summary>
+        public Connection ConnectHubServer()
+        {
+            FacilityFactory.Register("Database:Cloud Database/Connection:Cloud Database", typeof(CloudDBConnection));
+            Global.BatchMode = true;
+            if (Global.MainForm == null) Global.MainForm = new Quest.Toad.Gui.ToadMainForm();
+            var provider = new TeamServerProvider();
+            TrlScheme.RegisterSchemeHandler(provider.Scheme, new CloudDBScheme());
+            var mediator = (TeamServerConnectMediator)provider.CreateMediator();
+            mediator.Provider = provider;
+            mediator.Host = "127.0.0.1";
+            mediator.Port = Port;
+            mediator.UserName = "hubadmin";
+            mediator.Password = Encryption.Encrypt("hubadmin");
+            return (Connection)ConnectionFacade.GetConnection(mediator, false);
         }
 
         /// <summary>Runs SQL as the database's root (over its socket) and returns what it prints.</summary>

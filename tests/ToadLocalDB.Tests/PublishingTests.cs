@@ -120,26 +120,166 @@ namespace ToadLocalDB.Tests
             }
         }
 
+        /// <summary>A snapshot's creation and refresh schedule as the wizard's refresh page sets them: stored, due at the next
+        /// refresh and shown again by the page (LoadSnapshotIntervals) when the wizard reopens the snapshot.</summary>
         [Fact]
-        public void ASnapshotPublishedWithARefreshScheduleShowsItsNextRefresh()
+        public void ASnapshotsRefreshScheduleIsStoredAndShownAgainByTheRefreshPage()
         {
             using (var connection = hub.Connect())
             {
                 var table = new FastTable();
                 table.Columns.Add("n", typeof(int));
                 table.Rows.Add(new object[] { 1 });
-                var start = System.DateTime.Now.Date.AddDays(1).AddHours(6);
-                // as the wizard fills it for its Snapshot type and refresh page: every 2 hours from tomorrow 6:00
-                var action = new PublishingAction { ObjectType = ObjectType.SNAPSHOT, ObjectName = "hourly", TableToUse = table, DerivedSql = "SELECT 1 AS n", FileOwner = "hubadmin", OverwriteObject = true,
-                    SchedulingType = SchedulingType.Advanced, SchedulingTimeStart = start, RepetitionValue = 2, RepetitionTimeUnit = RepetitionTimeUnit.Hours };
-                var engine = new PublishingEngine(new List<PublishingAction> { action }, null, string.Empty, connection);
+                var eight = System.DateTime.Now.Date.AddDays(1).AddHours(8);
+                var monday = eight.AddDays(((int)System.DayOfWeek.Monday - (int)eight.DayOfWeek + 7) % 7);
+                // created now, refreshed daily at 8:00
+                var daily = new PublishingAction { ObjectType = ObjectType.SNAPSHOT, ObjectName = "daily", TableToUse = table, DerivedSql = "SELECT 1 AS n", FileOwner = "hubadmin", OverwriteObject = true,
+                    SchedulingType = SchedulingType.DoNow, DoRefresh = true, SchedulingTimeRefresh = new List<System.DateTime> { eight }, RepetitionValue = 1, RepetitionTimeUnit = RepetitionTimeUnit.Days };
+                // created later, refreshed every Monday and Wednesday at 8:00
+                var weekly = new PublishingAction { ObjectType = ObjectType.SNAPSHOT, ObjectName = "weekly", TableToUse = table, DerivedSql = "SELECT 1 AS n", FileOwner = "hubadmin", OverwriteObject = true,
+                    SchedulingType = SchedulingType.Advanced, SchedulingTimeStart = eight.AddHours(-1), DoRefresh = true, SchedulingTimeRefresh = new List<System.DateTime> { monday, monday.AddDays(2) }, RepetitionValue = 1, RepetitionTimeUnit = RepetitionTimeUnit.Weeks };
+                var engine = new PublishingEngine(new List<PublishingAction> { daily, weekly }, null, string.Empty, connection);
                 engine.Start(false);
 
-                Assert.True(engine.FinishedSteps == 1, engine.PublishingResults);
-                Assert.Equal("SNAPSHOT", hub.RootSql("SELECT object_type FROM hub_information_schema.hub_objects WHERE database_name = 'data_hubadmin' AND object_name = 'hourly'").Trim());
+                Assert.True(engine.FinishedSteps == 2, engine.PublishingResults);
                 var status = new Quest.Toad.CloudDB.Trl.SnapshotStatusUtils.ArtifactStatus();
-                new Quest.Toad.CloudDB.Trl.SnapshotStatusUtils.SnapshotStatusHelper("data_hubadmin", "hourly").DealWithSnapshot(connection, status);
-                Assert.Equal(Quest.Toad.CloudDB.Trl.SnapshotStatusUtils.ArtifactsScheduleEvent.FormatFullString(start), status.NextRefresh);
+                new Quest.Toad.CloudDB.Trl.SnapshotStatusUtils.SnapshotStatusHelper("data_hubadmin", "daily").DealWithSnapshot(connection, status);
+                Assert.Equal(Quest.Toad.CloudDB.Trl.SnapshotStatusUtils.ArtifactsScheduleEvent.FormatFullString(eight), status.NextRefresh);
+
+                var page = new PublishingSnapshotSchedueler();
+                page.LoadSnapshotIntervals(Quest.Toad.Trl.TrlScheme.CreateTrl("SNAPSHOT", "data_hubadmin", "daily", hub.ConnectHubServer()));
+                Assert.Equal(SchedulingType.DoNow, page.SchedulingType);
+                Assert.Equal(RepetitionTimeUnit.Days, page.RepetitionTimeUnit);
+                Assert.Equal(eight, page.SchedulingTimeRefresh[0]);
+                page.LoadSnapshotIntervals(Quest.Toad.Trl.TrlScheme.CreateTrl("SNAPSHOT", "data_hubadmin", "weekly", hub.ConnectHubServer()));
+                Assert.Equal(SchedulingType.Advanced, page.SchedulingType);
+                Assert.Equal(eight.AddHours(-1), page.SchedulingTimeStart);
+                Assert.Equal(weekly.SchedulingTimeRefresh, page.SchedulingTimeRefresh);
+            }
+        }
+
+        /// <summary>The wizard's Sharing, folder and Indexing choices, as its Finish hands them on: Public (public can manage),
+        /// shared with a user, listed in a hub folder, a ticked column indexed; Private when none is chosen.</summary>
+        [Fact]
+        public void TheWizardsSharingFolderAndIndexingChoicesReachTheHub()
+        {
+            using (var connection = hub.Connect())
+            {
+                var table = new FastTable();
+                table.Columns.Add("id", typeof(int));
+                table.Columns.Add("city", typeof(string));
+                table.Rows.Add(new object[] { 1, "Oslo" });
+                var index = new FastTable();
+                index.Columns.Add("ColumnName", typeof(string));
+                index.Columns.Add("Indexed", typeof(bool));
+                index.Rows.Add(new object[] { "city", true });
+                connection.Execute("CALL hub_information_schema.ui_folder_create(?, ?)", "Sales", 0);
+                int folder = int.Parse(hub.RootSql("SELECT folder_id FROM hub_information_schema.ui_folders WHERE folder_name = 'Sales'").Trim());
+                var open = new PublishingAction { ObjectName = "open", TableToUse = table, FileOwner = "hubadmin", ObjectVisibility = Visibility.Public, PublicCanManage = true, FolderIdentifier = folder, IndexingTable = index };
+                var shared = new PublishingAction { ObjectName = "shared", TableToUse = table, FileOwner = "hubadmin", ObjectVisibility = Visibility.Shared,
+                    UsersCanManage = new List<VisibilityObject> { new VisibilityObject("sales", "Sales", null, true, "User", false) } };
+                var closed = new PublishingAction { ObjectName = "closed", TableToUse = table, FileOwner = "hubadmin" };
+                var engine = new PublishingEngine(new List<PublishingAction> { open, shared, closed }, null, string.Empty, connection);
+                engine.Start(false);
+
+                Assert.True(engine.FinishedSteps == 3, engine.PublishingResults);
+                Assert.Equal("open PUBLIC 1\nshared SHARED 0\nclosed PRIVATE 0", hub.RootSql("SELECT CONCAT(object_name, ' ', visibility, ' ', public_can_manage) FROM hub_information_schema.hub_objects WHERE object_name IN ('open', 'shared', 'closed') ORDER BY object_name = 'closed', object_name").Trim());
+                Assert.Equal("sales 1", hub.RootSql("SELECT CONCAT(shared_with, ' ', can_manage) FROM hub_information_schema.hub_object_shares WHERE object_name = 'shared'").Trim());
+                Assert.Equal("open", hub.RootSql("SELECT object_name FROM hub_information_schema.ui_folder_object WHERE folder_id = " + folder).Trim());
+                Assert.Equal("city", hub.RootSql("SELECT column_name FROM information_schema.statistics WHERE table_schema = 'data_hubadmin' AND table_name = 'open'").Trim());
+            }
+        }
+
+        /// <summary>The Indexing page offers the columns a data set's SELECT * stands for, read from its connection.</summary>
+        [Fact]
+        public void TheIndexingPageOffersTheColumnsOfASelectStar()
+        {
+            Quest.Toad.Util.Global.BatchMode = true;
+            using (var local = hub.Connect())
+            using (var wizard = new PublishingWizardAero())
+            {
+                local.Execute("CREATE TABLE IF NOT EXISTS test.ports (id INT, name VARCHAR(40), country VARCHAR(40))");
+                wizard.publishingAction = new PublishingAction(Destination.RALLEREXServer) { ObjectType = ObjectType.Dataset, ObjectName = "ports", OriginalConnection = local, DerivedSql = "SELECT * FROM test.ports" };
+                var flags = System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance;
+                var columns = (List<string>)typeof(PublishingWizardAero).GetMethod("LoadSchema", flags).Invoke(wizard, null);
+
+                Assert.Equal(new[] { "id", "name", "country" }, columns);
+            }
+        }
+
+        /// <summary>A data set published again: with Append its rows are added to the existing ones; with Overwrite only the
+        /// tags left in the wizard's tag box stay.</summary>
+        [Fact]
+        public void AppendAddsTheRowsAndOverwriteKeepsOnlyThePassedTags()
+        {
+            using (var connection = hub.Connect())
+            {
+                var table = new FastTable();
+                table.Columns.Add("n", typeof(int));
+                table.Rows.Add(new object[] { 1 });
+                table.Rows.Add(new object[] { 2 });
+                System.Func<PublishingAction, string> publish = action =>
+                {
+                    var engine = new PublishingEngine(new List<PublishingAction> { action }, null, string.Empty, connection);
+                    engine.Start(false);
+                    return engine.PublishingResults;
+                };
+                publish(new PublishingAction { ObjectName = "counts", TableToUse = table, FileOwner = "hubadmin", OverwriteObject = true, Tags = new[] { "kept", "removed" } });
+                // the object list the wizard loads an existing object's tags from (into its tag box)
+                var objects = (FastTable)Quest.Toad.CloudDB.Trl.Publishing.RALLEREXAllObjectInfoTrl.CreateAllobjectInfoTrl(connection).Data;
+                Assert.Equal("kept,removed", System.Linq.Enumerable.Single(System.Linq.Enumerable.Cast<FastRow>(objects.Rows), r => r["object_name"].ToString() == "counts")["tag"]);
+                // the existing object, not overwritten: the wizard's Append
+                Assert.Contains("published", publish(new PublishingAction { ObjectName = "counts", TableToUse = table, FileOwner = "hubadmin", Tags = new[] { "kept", "removed" } }));
+                Assert.Equal("4", hub.RootSql("SELECT COUNT(*) FROM data_hubadmin.counts").Trim());
+
+                publish(new PublishingAction { ObjectName = "counts", TableToUse = table, FileOwner = "hubadmin", OverwriteObject = true, Tags = new[] { "kept" } });
+                Assert.Equal("2", hub.RootSql("SELECT COUNT(*) FROM data_hubadmin.counts").Trim());
+                Assert.Equal("kept", hub.RootSql("SELECT GROUP_CONCAT(tag) FROM hub_information_schema.ui_tags WHERE object_name = 'counts'").Trim());
+            }
+        }
+
+        /// <summary>A script published again: with Disable it is disabled; with its schedule, the wizard's automation page
+        /// shows that schedule when it reopens the script; with "Test run" it is due now, for the scheduler to run once.</summary>
+        [Fact]
+        public void AScriptsDisableScheduleAndTestRunReachTheHub()
+        {
+            using (var connection = hub.Connect())
+            {
+                string script = System.IO.Path.GetTempFileName();
+                System.IO.File.WriteAllText(script, "<ScriptDocument />");
+                var start = System.DateTime.Now.Date.AddDays(1).AddHours(9);
+                System.Func<PublishingAction, string> publish = action =>
+                {
+                    var engine = new PublishingEngine(new List<PublishingAction> { action }, null, string.Empty, connection);
+                    engine.Start(false);
+                    return engine.PublishingResults;
+                };
+                System.Func<PublishingAction> scriptAction = () => new PublishingAction { ObjectType = ObjectType.File, FileType = "SCRIPT", FileLocation = script, OriginalFileName = "weekly", ObjectName = "weekly", FileOwner = "hubadmin" };
+                PublishingAction scheduled = scriptAction();
+                scheduled.EnableScheduling = true;
+                scheduled.SchedulingType = SchedulingType.Advanced;
+                scheduled.DoRefresh = true;
+                scheduled.SchedulingTimeRefresh = new List<System.DateTime> { start };
+                scheduled.RepetitionValue = 2;
+                scheduled.RepetitionTimeUnit = RepetitionTimeUnit.Days;
+                publish(scheduled);
+
+                var page = new PublishingSnapshotSchedueler();
+                page.SetAutomationCaption();
+                page.LoadAutomationIntervals(Quest.Toad.Trl.TrlScheme.CreateTrl("AUTOSCRIPT", "data_hubadmin", "weekly", hub.ConnectHubServer()));
+                Assert.Equal(RepetitionTimeUnit.Days, page.RepetitionTimeUnit);
+                Assert.Equal(2, page.RepetitionValue);
+                Assert.Equal(start, page.SchedulingTimeRefresh[0]);
+
+                Assert.Contains("published", publish(scriptAction()));
+                Assert.Equal("0", hub.RootSql("SELECT enabled FROM _toad_automation.toad_auto_scripts WHERE owner = 'hubadmin' AND script_id = 'weekly'").Trim());
+
+                PublishingAction testRun = scriptAction();
+                testRun.EnableScheduling = true;
+                testRun.TestRun = true;
+                publish(testRun);
+                Assert.Equal("1 SCHEDULED 1", hub.RootSql("SELECT CONCAT(enabled, ' ', status, ' ', next_execution <= NOW()) FROM _toad_automation.toad_auto_scripts WHERE owner = 'hubadmin' AND script_id = 'weekly'").Trim());
+                System.IO.File.Delete(script);
             }
         }
 

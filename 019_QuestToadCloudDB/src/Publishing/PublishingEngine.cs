@@ -7,6 +7,7 @@ using System.Text;
 using Quest.FastData;
 using Quest.Toad.Db;
 using Quest.Toad.Publishing;
+using Quest.Toad.Trl;
 
 namespace Quest.Toad.CloudDB.Publishing
 {
@@ -129,7 +130,7 @@ namespace Quest.Toad.CloudDB.Publishing
                 PublishFile(action, database, name);
                 return;
             }
-            if (action.OverwriteObject || !string.IsNullOrEmpty(action.ExistsObjectName))
+            if (action.OverwriteObject)
                 RemovePreviousObject(action, false);
 
             string type;
@@ -139,8 +140,14 @@ namespace Quest.Toad.CloudDB.Publishing
                 table = source.QueryTable(action.DerivedSql);
             if (table != null)
             {
-                HubExec("CREATE TABLE " + target + " (" +
-                    string.Join(", ", table.Columns.Select(c => Quote(c.ColumnName) + " " + SqlType(c.DataType))) + ")");
+                // a table of the name that is not overwritten: the wizard's name check let it through for Append
+                bool append = !action.OverwriteObject && Convert.ToInt32(((Connection)connection).QueryScalar("SELECT COUNT(*) FROM information_schema.tables WHERE table_schema = ? AND table_name = ?", database, name)) > 0;
+                if (!append)
+                {
+                    HubExec("CREATE TABLE " + target + " (" +
+                        string.Join(", ", table.Columns.Select(c => Quote(c.ColumnName) + " " + SqlType(c.DataType))) + ")");
+                    CreateIndexes(action, table, target);
+                }
                 int n = table.Columns.Count;
                 string set = "SET " + string.Join(", ", Enumerable.Range(0, n).Select(i => "@hub_publish_" + i + " = @hub_value_" + i));
                 string insert = "INSERT INTO " + target + " VALUES (" + string.Join(", ", Enumerable.Range(0, n).Select(i => "@hub_publish_" + i)) + ")";
@@ -166,23 +173,58 @@ namespace Quest.Toad.CloudDB.Publishing
             connection.Execute("CALL hub_information_schema.hub_register_object(?, ?, ?, ?)", database, name, type, action.Description ?? string.Empty);
             if (type == "SNAPSHOT")
                 ScheduleSnapshot(action, database, name);
-            if (action.Tags != null)
-                foreach (string tag in action.Tags)
-                    connection.Execute("CALL hub_information_schema.ui_tag_add(?, ?, ?)", database, name, tag);
+            Share(action, database, name);
+        }
+
+        /// <summary>The indexes the wizard's Indexing page asks for (IndexingTable: ColumnName, Indexed), one a column; a text column by its first 255 characters.</summary>
+        private void CreateIndexes(PublishingAction action, FastTable table, string target)
+        {
+            if (action.IndexingTable == null) return;
+            foreach (FastRow row in action.IndexingTable.Rows)
+            {
+                string column = row["ColumnName"].ToString();
+                if (!Convert.ToBoolean(row["Indexed"]) || !table.Columns.Contains(column)) continue;
+                string prefix = SqlType(table.Columns[column].DataType) == "TEXT" ? "(255)" : string.Empty;
+                HubExec("CREATE INDEX " + Quote("ix_" + column) + " ON " + target + " (" + Quote(column) + prefix + ")");
+            }
         }
 
         /// <summary>
-        /// A snapshot keeps the statement it is refreshed with and, when the wizard's refresh page asks for it
-        /// (Advanced), its refresh schedule: start, end, and every RepetitionValue units (none: once).
+        /// The wizard's Sharing, folder and tag choices for the published object: its visibility (Private unless chosen) and
+        /// whether the public can manage it, the users and groups it is shared with, the hub folder that lists it, and the
+        /// tags passed (those removed in the tag box go).
+        /// </summary>
+        private void Share(PublishingAction action, string database, string name)
+        {
+            connection.Execute("CALL hub_information_schema.hub_share_object(?, ?, ?, ?, ?)", database, name, action.Description ?? string.Empty, action.ObjectVisibility.ToString(), action.PublicCanManage);
+            if (action.ObjectVisibility == Visibility.Shared && action.UsersCanManage != null)
+                foreach (VisibilityObject user in action.UsersCanManage)
+                    connection.Execute("CALL hub_information_schema." + (user.IsGroup ? "hub_share_add_group" : "hub_share_add_user") + "(?, ?, ?, ?)", database, name, user.Name, user.CanManage);
+            if (action.FolderIdentifier != null)
+                connection.Execute("CALL hub_information_schema.ui_folder_add_object(?, ?, ?)", action.FolderIdentifier, database, name);
+            if (action.Tags == null) return;
+            connection.Execute("CALL hub_information_schema.ui_tag_clear(?, ?)", database, name);
+            foreach (string tag in action.Tags)
+                connection.Execute("CALL hub_information_schema.ui_tag_add(?, ?, ?)", database, name, tag);
+        }
+
+        /// <summary>
+        /// A snapshot keeps the statement it is refreshed with and its schedule, in the rows the wizard's refresh page
+        /// reads back (LoadSnapshotIntervals): a creation at a later time (Advanced) as row 0, without a repeat, then
+        /// each refresh time (one a weekday or month picked) repeated every RepetitionValue units until the end.
         /// </summary>
         private void ScheduleSnapshot(PublishingAction action, string database, string name)
         {
             connection.Execute("REPLACE INTO hub_information_schema.hub_snapshots (database_name, snapshot_name, query_text, status, last_executed) VALUES (?, ?, ?, 'done', NOW(6))", database, name, action.DerivedSql);
             connection.Execute("CALL hub_information_schema.hub_snapshot_schedule_clear(?, ?)", database, name);
-            if (action.SchedulingType != SchedulingType.Advanced) return;
+            const string insert = "INSERT INTO hub_information_schema.hub_snapshot_schedule (database_name, snapshot_name, sequence, start_at, end_at, repeat_quantity, repeat_time_unit) VALUES (?, ?, ?, ?, ?, ?, ?)";
+            if (action.SchedulingType == SchedulingType.Advanced && action.SchedulingTimeStart != DateTime.MaxValue)
+                connection.Execute(insert, database, name, 0, action.SchedulingTimeStart, DBNull.Value, DBNull.Value, DBNull.Value);
+            if (!action.DoRefresh || action.SchedulingTimeRefresh == null) return;
             string unit = RepeatUnit(action.RepetitionTimeUnit);
-            connection.Execute("INSERT INTO hub_information_schema.hub_snapshot_schedule (database_name, snapshot_name, sequence, start_at, end_at, repeat_quantity, repeat_time_unit) VALUES (?, ?, 0, ?, ?, ?, ?)",
-                database, name, action.SchedulingTimeStart, (object)action.SchedulingTimeEnd ?? DBNull.Value, unit == null ? (object)DBNull.Value : action.RepetitionValue, (object)unit ?? DBNull.Value);
+            for (int i = 0; i < action.SchedulingTimeRefresh.Count; i++)
+                connection.Execute(insert, database, name, i + 1, action.SchedulingTimeRefresh[i], (object)action.SchedulingTimeEnd ?? DBNull.Value,
+                    unit == null ? (object)DBNull.Value : action.RepetitionValue, (object)unit ?? DBNull.Value);
         }
 
         /// <summary>The hub's name of a repetition unit (none: a single run).</summary>
@@ -217,7 +259,7 @@ namespace Quest.Toad.CloudDB.Publishing
                 connection.Execute("INSERT INTO _toad_automation.toad_auto_script_schedule (owner, script_id, sequence, start_at, end_at, repeat_quantity, repeat_time_unit) VALUES (?, ?, ?, ?, ?, ?, ?)",
                     owner, name, i, starts[i], (object)action.SchedulingTimeEnd ?? DBNull.Value, repeats ? (object)action.RepetitionValue : DBNull.Value, repeats ? (object)unit : DBNull.Value);
             }
-            connection.Execute("CALL _toad_automation.toad_auto_set_script_schedule(?, ?)", owner, name);
+            connection.Execute("CALL _toad_automation.toad_auto_enable_script(?, ?)", owner, name);
         }
 
         /// <summary>
@@ -243,9 +285,29 @@ namespace Quest.Toad.CloudDB.Publishing
                 }
             if (type == "SCRIPT" && action.EnableScheduling)
                 ScheduleScript(action, owner, name);
-            if (action.Tags != null)
-                foreach (string tag in action.Tags)
-                    connection.Execute("CALL hub_information_schema.ui_tag_add(?, ?, ?)", database, name, tag);
+            else if (type == "SCRIPT")
+                connection.Execute("CALL _toad_automation.toad_auto_disable_script(?, ?)", owner, name);
+            Share(action, database, name);
+            if (type == "SCRIPT" && action.TestRun)
+                TestRun(action, owner, database, name);
+        }
+
+        /// <summary>
+        /// The wizard's "Test run the script after publishing": the script is due now, the hub's scheduler runs it once,
+        /// and TestRunMonitor polls the run and shows its result.
+        /// </summary>
+        private void TestRun(PublishingAction action, string owner, string database, string name)
+        {
+            DateTime lastExecution = Convert.ToDateTime(((Connection)connection).QueryScalar("SELECT NOW()"));
+            connection.Execute("CALL _toad_automation.toad_auto_set_script_schedule_initial(?, ?, NULL, 1)", owner, name);
+            if (connection is CloudDBConnection hub)
+            {
+                // the monitor looks the run up by the script's owner and hub name
+                PublishingAction run = action.Clone();
+                run.FileOwner = owner;
+                run.ObjectName = name;
+                new TestRunMonitor(run, hub, TrlScheme.CreateTrl("AUTOSCRIPT", database, name, hub)).Start(lastExecution);
+            }
         }
 
         /// <summary>Drops the object of the action's name (and its hub registration) before it is published again.</summary>

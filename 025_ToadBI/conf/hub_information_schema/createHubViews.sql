@@ -79,7 +79,7 @@ CREATE OR REPLACE VIEW hub_information_schema.hub_get_snapshots AS
 
 CREATE OR REPLACE VIEW hub_information_schema.hub_get_snapshot_schedule AS
   SELECT database_name, snapshot_name, sequence, start_at, end_at, repeat_quantity, repeat_time_unit,
-         IF(repeat_quantity IS NULL, 'DYNAMIC_LATER', 'STATIC_LATER') AS refresh_type
+         IF(repeat_quantity IS NULL, 'STATIC_LATER', 'DYNAMIC_LATER') AS refresh_type
   FROM hub_information_schema.hub_snapshot_schedule;
 
 CREATE OR REPLACE VIEW hub_information_schema.hub_get_snapshot_schedule_alter_ddl AS

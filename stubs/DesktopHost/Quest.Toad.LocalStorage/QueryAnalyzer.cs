@@ -40,6 +40,11 @@ namespace Quest.Toad.LocalStorage
                         string item = text.Substring(start, i - start).Trim();
                         start = i + 1;
                         if (item.Length == 0) continue;
+                        if (item == "*" || item.EndsWith(".*"))
+                        {
+                            AddTableColumns(result, sql, item, includeDuplicates);
+                            continue;
+                        }
                         Match c = column.Match(item);
                         string expression = c.Groups[1].Value.Trim();
                         string alias = c.Groups[2].Success && expression.Length > 0 ? c.Groups[2].Value.Trim('`', '"') : null;
@@ -51,6 +56,20 @@ namespace Quest.Toad.LocalStorage
                 }
             }
             return result;
+        }
+
+        /// <summary>The columns a star stands for (all, or "t.*" those of the table named or aliased t), read from the connection.</summary>
+        private void AddTableColumns(TablesAndColumns result, string sql, string star, bool includeDuplicates)
+        {
+            string prefix = star.Length > 1 ? star.Substring(0, star.Length - 2).Trim('`', '"') : null;
+            foreach (Match m in tables.Matches(sql))
+            {
+                string table = m.Groups[1].Value;
+                if (prefix != null && prefix != m.Groups[2].Value && prefix != table.Substring(table.LastIndexOf('.') + 1).Trim('`', '"')) continue;
+                foreach (Quest.FastData.FastColumn c in Connection.QueryTable("SELECT * FROM " + table + " WHERE 1 = 0").Columns)
+                    if (includeDuplicates || !result.Columns.Exists(x => x.Name == c.ColumnName))
+                        result.Columns.Add(new ColumnName { Name = c.ColumnName });
+            }
         }
     }
 }

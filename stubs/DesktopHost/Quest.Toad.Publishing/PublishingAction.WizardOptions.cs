@@ -10,7 +10,9 @@ namespace Quest.Toad.Publishing
     {
         /// <summary>The kind of file published as an artifact (e.g. "WORKBOOK").</summary>
         public string FileType { get; set; }
-        public string ObjectDisplayName { get; set; }
+        private string objectDisplayName;
+        /// <summary>The name the user sees (with the hub's unique ids the object name is an id); the object name when none is set.</summary>
+        public string ObjectDisplayName { get { return string.IsNullOrEmpty(objectDisplayName) ? ObjectName : objectDisplayName; } set { objectDisplayName = value; } }
         public string OriginalFileName { get; set; }
         public string FileLocation { get; set; }
         public string[] FileCollection { get; set; }

@@ -41,13 +41,15 @@ namespace DevExpress.XtraEditors
             dropDown.Show(this, 0, Height);
         }
 
-        /// <summary>Closes the drop-down and takes the value the QueryResultValue handlers give as the text.</summary>
+        /// <summary>Closes the drop-down and takes the value the QueryResultValue and CloseUp handlers give as the text.</summary>
         public void ClosePopup()
         {
             QueryResultValueEventArgs e = new QueryResultValueEventArgs(Text);
             if (QueryResultValue != null)
                 QueryResultValue(this, e);
-            Text = e.Value == null ? string.Empty : e.Value.ToString();
+            CloseUpEventArgs closeUp = new CloseUpEventArgs(e.Value) { CloseMode = PopupCloseMode.Normal };
+            OnCloseUp(closeUp);
+            Text = closeUp.Value == null ? string.Empty : closeUp.Value.ToString();
             if (dropDown != null)
             {
                 dropDown.Close();

@@ -11,7 +11,8 @@ namespace Quest.Toad.CloudDB.Trl.Publishing
             "COALESCE(NULLIF(o.display_name, ''), o.object_name) AS FinalName, " +
             "(SELECT MIN(f.folder_id) FROM hub_information_schema.ui_get_folder_objects f WHERE f.database_name = o.database_name AND f.object_name = o.object_name) AS folder_id, " +
             "(SELECT GROUP_CONCAT(s.shared_with SEPARATOR ', ') FROM hub_information_schema.hub_get_object_shares s WHERE s.database_name = o.database_name AND s.object_name = o.object_name) AS shared_with, " +
-            "(SELECT GROUP_CONCAT(g.shared_with SEPARATOR ', ') FROM hub_information_schema.hub_get_object_groups g WHERE g.database_name = o.database_name AND g.object_name = o.object_name) AS groupname " +
+            "(SELECT GROUP_CONCAT(g.shared_with SEPARATOR ', ') FROM hub_information_schema.hub_get_object_groups g WHERE g.database_name = o.database_name AND g.object_name = o.object_name) AS groupname, " +
+            "(SELECT GROUP_CONCAT(t.tag) FROM hub_information_schema.ui_tags t WHERE t.database_name = o.database_name AND t.object_name = o.object_name) AS tag " +
             "FROM hub_information_schema.hub_objects o";
 
         public RALLEREXAllObjectInfoTrl(string location, IConnection conn) : base(location, conn)

@@ -18,7 +18,7 @@ namespace Quest.Toad.CloudDB.Trl.Publishing
         {
             TrlParser parser = new TrlParser(objectTrl);
             var trl = new RALLEREXAutoScriptRefreshInfoTrl(objectTrl.Location + "/AUTOSCRIPTREFRESHINFO", objectTrl.Connection);
-            trl.Parameters = new object[] { parser.Schema, parser.DatabaseObject };
+            trl.Parameters = new object[] { parser.Schema.StartsWith("data_") ? parser.Schema.Substring(5) : parser.Schema, parser.DatabaseObject }; // the store keeps the user, the node the database
             return trl;
         }
     }

@@ -7,7 +7,7 @@ namespace Quest.Toad.CloudDB.Trl.Publishing
     /// <summary>The refresh schedule of a snapshot (read from the hub; kept until InvalidateAndRefetch).</summary>
     public class RALLEREXSnapshotRefreshInfoTrl : SqlTrl
     {
-        public const string Query = "SELECT * FROM hub_information_schema.hub_snapshot_schedule WHERE database_name = ? AND snapshot_name = ?";
+        public const string Query = "SELECT * FROM hub_information_schema.hub_get_snapshot_schedule WHERE database_name = ? AND snapshot_name = ? ORDER BY sequence";
 
         public RALLEREXSnapshotRefreshInfoTrl(string location, IConnection conn) : base(location, conn)
         {
