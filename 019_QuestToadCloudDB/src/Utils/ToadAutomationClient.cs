@@ -13,7 +13,7 @@ namespace Quest.Toad.CloudDB
         public static bool IsScriptRunning(ITrl scriptTrl)
         {
             var parser = new TrlParser(scriptTrl);
-            object status = ((Connection)scriptTrl.Connection).QueryScalar("SELECT status FROM _toad_automation.toad_auto_scripts WHERE owner = ? AND script_id = ?", Owner(parser), parser.DatabaseObject);
+            object status = ((Connection)scriptTrl.Connection).QueryScalar("SELECT status FROM _toad_automation.toad_auto_scripts WHERE owner = ? AND script_id = ?", ((ITrlOwner)scriptTrl).Owner, parser.DatabaseObject);
             return status != null && status != DBNull.Value && string.Equals(status.ToString(), "RUNNING", StringComparison.OrdinalIgnoreCase);
         }
 
@@ -21,13 +21,7 @@ namespace Quest.Toad.CloudDB
         public static void KillRunningScript(ITrl scriptTrl)
         {
             var parser = new TrlParser(scriptTrl);
-            scriptTrl.Connection.Execute("CALL _toad_automation.toad_auto_set_script_status_interrupted(?, ?)", Owner(parser), parser.DatabaseObject);
-        }
-
-        /// <summary>The script's owner in the automation store: the user of the node's data_ database.</summary>
-        private static string Owner(TrlParser parser)
-        {
-            return parser.Schema.StartsWith("data_") ? parser.Schema.Substring(5) : parser.Schema;
+            scriptTrl.Connection.Execute("CALL _toad_automation.toad_auto_set_script_status_interrupted(?, ?)", ((ITrlOwner)scriptTrl).Owner, parser.DatabaseObject);
         }
 
         /// <summary>Whether the hub's scheduler runs (message says why not).</summary>
