@@ -190,6 +190,62 @@ namespace ToadLocalDB.Tests
             }
         }
 
+        /// <summary>An object published Shared again: the Sharing page ticks the users and groups it is shared with; a share
+        /// left unticked, and all of them once the object is Private, are taken back.</summary>
+        [Fact]
+        public void AnObjectsSharesAreTickedAgainAndAnUntickedShareIsTakenBack()
+        {
+            using (var connection = hub.Connect())
+            {
+                hub.RootSql("CALL hub_information_schema.hub_create_user('deckhand', 'Deck Hand', 'deck@example.org', 'deck1pw'); CALL hub_information_schema.hub_create_group('crew', 'Crew', 'crew@example.org', '', '', '')");
+                var table = new FastTable();
+                table.Columns.Add("n", typeof(int));
+                table.Rows.Add(new object[] { 1 });
+                var deckhand = new VisibilityObject("deckhand", null, null, false, "User", false);
+                var crew = new VisibilityObject("crew", null, null, false, "Intelligence Central Group", false);
+                System.Action<Visibility, VisibilityObject[]> publish = (visibility, shares) => new PublishingEngine(new List<PublishingAction> { new PublishingAction {
+                    ObjectName = "crewlist", TableToUse = table, FileOwner = "hubadmin", OverwriteObject = true, ObjectVisibility = visibility, UsersCanManage = new List<VisibilityObject>(shares) } }, null, string.Empty, connection).Start(false);
+                System.Func<string> shared = () => hub.RootSql("SELECT shared_with FROM hub_information_schema.hub_object_shares WHERE object_name = 'crewlist' UNION ALL SELECT shared_with FROM hub_information_schema.hub_object_groups WHERE object_name = 'crewlist'").Trim();
+                publish(Visibility.Shared, new[] { deckhand, crew });
+
+                var page = new Quest.Toad.CloudDB.DOE.ObjectVisibilityControl();
+                page.Initialize(connection, Quest.Toad.Trl.TrlScheme.CreateTrl("DATASET", "data_hubadmin", "crewlist", hub.ConnectHubServer()), null);
+                Assert.Equal("Shared with deckhand, crew", page.GetSummary());
+
+                publish(Visibility.Shared, new[] { deckhand });
+                Assert.Equal("deckhand", shared());
+                publish(Visibility.Private, new VisibilityObject[0]);
+                Assert.Equal(string.Empty, shared());
+            }
+        }
+
+        /// <summary>A name the wizard fills in for an existing object is checked as a typed one: "Object already exists".</summary>
+        [Fact]
+        public void ANameTheWizardFillsInForAnExistingObjectIsChecked()
+        {
+            Quest.Toad.Util.Global.BatchMode = true;
+            using (var connection = hub.Connect())
+            using (var wizard = new PublishingWizardAero())
+            {
+                var table = new FastTable();
+                table.Columns.Add("n", typeof(int));
+                new PublishingEngine(new List<PublishingAction> { new PublishingAction { ObjectName = "moorings", TableToUse = table, FileOwner = "hubadmin", OverwriteObject = true } }, null, string.Empty, connection).Start(false);
+                wizard.publishingAction = new PublishingAction(Destination.RALLEREXServer) { ObjectType = ObjectType.Dataset };
+                Assert.True(wizard.InitializeAllControls());
+                var flags = System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance;
+                typeof(PublishingWizardAero).GetField("publishingConnection", flags).SetValue(wizard, connection);
+                var warning = (System.Windows.Forms.Control)typeof(PublishingWizardAero).GetField("lblObjectWarning", flags).GetValue(wizard);
+                wizard.Show();
+                System.Windows.Forms.Application.DoEvents();
+
+                // what picking the hub connection runs once the objects are listed
+                wizard.publishingAction.ObjectName = "moorings";
+                typeof(PublishingWizardAero).GetMethod("SetObjectName", flags).Invoke(wizard, null);
+
+                Assert.Equal("Object already exists", warning.Text);
+            }
+        }
+
         /// <summary>The Indexing page offers the columns a data set's SELECT * stands for, read from its connection.</summary>
         [Fact]
         public void TheIndexingPageOffersTheColumnsOfASelectStar()
@@ -273,6 +329,8 @@ namespace ToadLocalDB.Tests
 
                 Assert.Contains("published", publish(scriptAction()));
                 Assert.Equal("0", hub.RootSql("SELECT enabled FROM _toad_automation.toad_auto_scripts WHERE owner = 'hubadmin' AND script_id = 'weekly'").Trim());
+                page.LoadAutomationIntervals(Quest.Toad.Trl.TrlScheme.CreateTrl("AUTOSCRIPT", "data_hubadmin", "weekly", hub.ConnectHubServer()));
+                Assert.True(page.DisableAutoScript);
 
                 PublishingAction testRun = scriptAction();
                 testRun.EnableScheduling = true;

@@ -7,6 +7,7 @@ using System.Windows.Forms;
 using Quest.Toad.Db;
 using Quest.Toad.Publishing;
 using Quest.Toad.Trl;
+using Quest.Toad.CloudDB.Trl.Publishing;
 
 namespace Quest.Toad.CloudDB.DOE
 {
@@ -92,7 +93,12 @@ namespace Quest.Toad.CloudDB.DOE
                     PublicCanManageChecked = !reader.IsDBNull(1) && Convert.ToInt32(reader.GetValue(1)) != 0;
                     Description = reader.IsDBNull(2) ? null : reader.GetString(2);
                 }
+                else return Description;
             }
+            // An existing object's own shares are ticked, users and groups.
+            ResetSelection();
+            CheckShared(connection, RALLEREXObjectSharedWithUserTrl.Query, false, parser);
+            CheckShared(connection, RALLEREXObjectSharedWithGroupTrl.Query, true, parser);
             return Description;
         }
 
@@ -111,7 +117,32 @@ namespace Quest.Toad.CloudDB.DOE
                 {
                     string name = reader.GetString(0);
                     var user = new VisibilityObject { Name = name };
-                    users.Items.Add(user, alreadyShared != null && alreadyShared.Any(u => u.Name == name));
+                    users.Items.Add(user, alreadyShared != null && alreadyShared.Any(u => u.Name == name && !u.IsGroup));
+                }
+            }
+            using (IDataReader reader = connection.Query("SELECT groupname FROM hub_information_schema.hub_get_groups"))
+            {
+                while (reader.Read())
+                {
+                    string name = reader.GetString(0);
+                    var group = new VisibilityObject { Name = name, IsGroup = true, Kind = "Intelligence Central Group" };
+                    users.Items.Add(group, alreadyShared != null && alreadyShared.Any(u => u.Name == name && u.IsGroup));
+                }
+            }
+        }
+
+        private void CheckShared(IConnection connection, string query, bool groups, TrlParser parser)
+        {
+            using (IDataReader reader = connection.Query(query, parser.Schema, parser.DatabaseObject))
+            {
+                while (reader.Read())
+                {
+                    string name = reader.GetString(0);
+                    for (int i = 0; i < users.Items.Count; i++)
+                    {
+                        var item = (VisibilityObject)users.Items[i];
+                        if (item.Name == name && item.IsGroup == groups) users.SetItemChecked(i, true);
+                    }
                 }
             }
         }

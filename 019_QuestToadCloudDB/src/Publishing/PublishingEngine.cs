@@ -8,6 +8,7 @@ using Quest.FastData;
 using Quest.Toad.Db;
 using Quest.Toad.Publishing;
 using Quest.Toad.Trl;
+using Quest.Toad.CloudDB.Trl.Publishing;
 
 namespace Quest.Toad.CloudDB.Publishing
 {
@@ -197,6 +198,12 @@ namespace Quest.Toad.CloudDB.Publishing
         private void Share(PublishingAction action, string database, string name)
         {
             connection.Execute("CALL hub_information_schema.hub_share_object(?, ?, ?, ?, ?)", database, name, action.Description ?? string.Empty, action.ObjectVisibility.ToString(), action.PublicCanManage);
+            // An earlier share that is no longer chosen (or no longer Shared) is taken back, as the hub's own update does.
+            var kept = action.ObjectVisibility == Visibility.Shared && action.UsersCanManage != null ? action.UsersCanManage : new List<VisibilityObject>();
+            foreach (bool groups in new[] { false, true })
+                foreach (string earlier in Names(groups ? RALLEREXObjectSharedWithGroupTrl.Query : RALLEREXObjectSharedWithUserTrl.Query, database, name))
+                    if (!kept.Any(u => u.IsGroup == groups && u.Name == earlier))
+                        connection.Execute("CALL hub_information_schema." + (groups ? "hub_share_remove_group" : "hub_share_remove_user") + "(?, ?, ?)", database, name, earlier);
             if (action.ObjectVisibility == Visibility.Shared && action.UsersCanManage != null)
                 foreach (VisibilityObject user in action.UsersCanManage)
                     connection.Execute("CALL hub_information_schema." + (user.IsGroup ? "hub_share_add_group" : "hub_share_add_user") + "(?, ?, ?, ?)", database, name, user.Name, user.CanManage);
@@ -334,6 +341,14 @@ namespace Quest.Toad.CloudDB.Publishing
         public static bool ETLSqlAvailable(PublishingAction action, IConnection connection, bool checkSteps)
         {
             return connection != null && (!checkSteps || action.ETLSteps == null || action.ETLSteps.Length == 0);
+        }
+
+        private List<string> Names(string query, params object[] values)
+        {
+            var names = new List<string>();
+            using (IDataReader reader = connection.Query(query, values))
+                while (reader.Read()) names.Add(reader.GetString(0));
+            return names;
         }
 
         private static string Quote(string name) { return "`" + (name ?? string.Empty).Replace("`", "``") + "`"; }

@@ -26,6 +26,19 @@ namespace Quest.Toad.MySQL
             return new MySqlConnection(((MySQLProvider)base.Provider).ConnectString(ConnectOptions));
         }
 
+        /// <summary>
+        /// Runs a query on the shared session, which holds one open reader: the session's lock is held until the reader is
+        /// closed, so another thread's query waits for it instead of being refused.
+        /// </summary>
+        public override ProxyDataReader Query(string sql, params object[] parameters)
+        {
+            IDbConnection db = Db(ConnectionType.Trl);
+            object sync = SyncObject(db);
+            System.Threading.Monitor.Enter(sync);
+            try { return new ProxyDataReader(Query(db, sql, parameters).DataReader, () => System.Threading.Monitor.Exit(sync)); }
+            catch { System.Threading.Monitor.Exit(sync); throw; }
+        }
+
         /// <summary>A session opened only to test the settings (closed by the caller).</summary>
         protected virtual IDbConnection OpenInitialTestConnection()
         {

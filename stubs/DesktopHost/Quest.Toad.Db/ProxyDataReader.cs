@@ -9,6 +9,11 @@ namespace Quest.Toad.Db
     {
         public ProxyDataReader(IDataReader dataReader) { DataReader = dataReader; }
 
+        /// <summary>A reader that calls closed once when it is closed (its session's lock handed back).</summary>
+        public ProxyDataReader(IDataReader dataReader, Action closed) { DataReader = dataReader; this.closed = closed; }
+
+        private Action closed;
+
         /// <summary>The provider's own reader.</summary>
         public IDataReader DataReader { get; private set; }
 
@@ -18,8 +23,10 @@ namespace Quest.Toad.Db
         public bool IsClosed { get { return DataReader.IsClosed; } }
         public int RecordsAffected { get { return DataReader.RecordsAffected; } }
         public int FieldCount { get { return DataReader.FieldCount; } }
-        public void Close() { DataReader.Close(); }
-        public void Dispose() { DataReader.Dispose(); }
+        public void Close() { DataReader.Close(); Closed(); }
+        public void Dispose() { DataReader.Dispose(); Closed(); }
+
+        private void Closed() { Action action = closed; closed = null; action?.Invoke(); }
         public DataTable GetSchemaTable() { return DataReader.GetSchemaTable(); }
         public bool NextResult() { return DataReader.NextResult(); }
         public bool Read() { return DataReader.Read(); }

@@ -45,10 +45,18 @@ namespace DevExpress.XtraEditors
         }
 
         // Writing back the text it holds leaves the caret alone; a changed text keeps the caret where it was while typing.
+        // A text set by code is a new edit value too (raised here unless the selection change raised it).
         public override string Text
         {
             get { return base.Text; }
-            set { if (value == base.Text) return; int caret = SelectionStart; base.Text = value; if (Focused && DropDownStyle != ComboBoxStyle.DropDownList) SelectionStart = Math.Min(caret, Text.Length); }
+            set
+            {
+                if (value == base.Text) return;
+                int caret = SelectionStart, index = SelectedIndex;
+                base.Text = value;
+                if (Focused && DropDownStyle != ComboBoxStyle.DropDownList) SelectionStart = Math.Min(caret, Text.Length);
+                if (SelectedIndex == index) EditValueChanged?.Invoke(this, EventArgs.Empty);
+            }
         }
 
         protected override void OnSelectedIndexChanged(EventArgs e) { base.OnSelectedIndexChanged(e); EditValueChanged?.Invoke(this, EventArgs.Empty); }

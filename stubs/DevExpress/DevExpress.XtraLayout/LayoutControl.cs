@@ -174,6 +174,7 @@ namespace DevExpress.XtraLayout
                 Controls.Add(ci.Control);
             ci.Control.Visible = true;
             ci.Control.SetBounds(x, top, System.Math.Max(40, width), height);
+            ci.Control.BringToFront(); // above the group boxes, also when its group is shown again
             y = System.Math.Max(y, top + height + 4);
         }
 

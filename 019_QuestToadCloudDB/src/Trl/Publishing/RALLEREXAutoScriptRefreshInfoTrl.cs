@@ -7,7 +7,7 @@ namespace Quest.Toad.CloudDB.Trl.Publishing
     /// <summary>The run schedule of an automation script (read from the hub; kept until InvalidateAndRefetch).</summary>
     public class RALLEREXAutoScriptRefreshInfoTrl : SqlTrl
     {
-        public const string Query = "SELECT s.enabled, sc.start_at, sc.end_at, sc.repeat_quantity, sc.repeat_time_unit FROM _toad_automation.toad_auto_scripts s JOIN _toad_automation.toad_auto_script_schedule sc ON sc.owner = s.owner AND sc.script_id = s.script_id WHERE s.owner = ? AND s.script_id = ? ORDER BY sc.sequence";
+        public const string Query = "SELECT s.enabled + 0 AS enabled, sc.start_at, sc.end_at, sc.repeat_quantity, sc.repeat_time_unit FROM _toad_automation.toad_auto_scripts s JOIN _toad_automation.toad_auto_script_schedule sc ON sc.owner = s.owner AND sc.script_id = s.script_id WHERE s.owner = ? AND s.script_id = ? ORDER BY sc.sequence";
 
         public RALLEREXAutoScriptRefreshInfoTrl(string location, IConnection conn) : base(location, conn)
         {
