@@ -9,7 +9,8 @@ namespace DesktopStart
     /// <summary>
     /// The host browser's object menu on a node (right click): Drop (the drop dialog of the node's plug-in, else the
     /// node's drop script), Rename (its rename script for the name typed), Create like (the node's editor on a new object
-    /// like it), Lock and Unlock (hub objects, through the hub client's lock helper).
+    /// like it), Lock and Unlock (hub objects, through the hub client's lock helper), Open (a published automation script, in
+    /// the automation designer as opened from the hub).
     /// </summary>
     public static class NodeMenu
     {
@@ -45,6 +46,8 @@ namespace DesktopStart
             var createLikeItem = menu.Items.Add("Create like...", null, (s, e) => run(createLike));
             var lockItem = menu.Items.Add("Lock", null, (s, e) => run(() => { Quest.Toad.CloudDB.Trl.LockUnlock.LockObject(trl, new[] { trl }, false); refresh(node); }));
             var unlockItem = menu.Items.Add("Unlock", null, (s, e) => run(() => { Quest.Toad.CloudDB.Trl.LockUnlock.UnlockObject(trl, new[] { trl }, false); refresh(node); }));
+            // the script as the hub keeps its file, in a new automation window opened from the hub (its Publish republishes it)
+            var open = menu.Items.Add("Open", null, (s, e) => run(() => Quest.Toad.Automation.AutomationForm.DoOpenFromServer(HubFile(trl), trl, new System.Collections.Generic.List<Quest.Toad.ConnectionManager.ConnectMediator>())));
             tree.NodeMouseClick += (s, e) =>
             {
                 if (e.Button != MouseButtons.Right) return;
@@ -57,6 +60,7 @@ namespace DesktopStart
                 rename.Enabled = trl is ITrlRename;
                 createLikeItem.Enabled = editable();
                 lockItem.Enabled = unlockItem.Enabled = hubObject;
+                open.Visible = trl is Quest.Toad.CloudDB.Trl.CloudAutomationScriptTrl;
                 menu.Show(tree, e.Location);
             };
         }
@@ -65,6 +69,15 @@ namespace DesktopStart
         {
             ((Connection)trl.Connection).Execute(sql);
             LiveCache.InvalidateCache(trl.Location, true);
+        }
+
+        /// <summary>A hub object's file: its blob's chunks in order.</summary>
+        private static System.IO.MemoryStream HubFile(ITrl trl)
+        {
+            var file = new System.IO.MemoryStream();
+            using (System.Data.IDataReader reader = ((Connection)trl.Connection).Query("SELECT data FROM hub_information_schema.hub_get_blob_data WHERE database_name = ? AND blob_name = ? ORDER BY chunk", trl.Parser.Schema, trl.Parser.DatabaseObject))
+                while (reader.Read()) { var chunk = (byte[])reader[0]; file.Write(chunk, 0, chunk.Length); }
+            return file;
         }
 
         private static bool Ask(string question)

@@ -1,6 +1,10 @@
 using System.Collections.Generic;
+using System.IO;
+using System.Net;
 using Quest.FastData;
+using Quest.Toad.CloudDB;
 using Quest.Toad.CloudDB.Publishing;
+using Quest.Toad.CloudDB.TeamServer;
 using Quest.Toad.CloudDB.Trl;
 using Quest.Toad.Publishing;
 using Xunit;
@@ -32,6 +36,42 @@ namespace ToadLocalDB.Tests
                 LockUnlock.UnlockObject(trl, new[] { (Quest.Toad.Trl.ITrl)trl }, false);
                 Assert.Equal("NULL", hub.RootSql("SELECT IFNULL(locked_by, 'NULL') FROM hub_information_schema.hub_objects WHERE object_name = 'tagged'").Trim());
             }
+        }
+
+        /// <summary>Cancelling the test run of a script while it runs asks the app server's automation service, at the app
+        /// server port the hub connection knows, to stop that script.</summary>
+        [Fact]
+        public void CancellingARunningTestRunAsksTheAppServerToStopTheScript()
+        {
+            using (var connection = hub.Connect())
+            {
+                string script = Path.GetTempFileName();
+                File.WriteAllText(script, "<ScriptDocument />");
+                new PublishingEngine(new List<PublishingAction> { new PublishingAction { ObjectType = ObjectType.File, FileType = "SCRIPT", FileLocation = script, OriginalFileName = "longrun", ObjectName = "longrun", FileOwner = "hubadmin" } }, null, string.Empty, connection).Start(false);
+                File.Delete(script);
+            }
+            hub.RootSql("CALL _toad_automation.toad_auto_update_script_status('hubadmin', 'longrun', 'RUNNING')");
+            var hubServer = (CloudDBConnection)hub.ConnectHubServer();
+            var free = new System.Net.Sockets.TcpListener(IPAddress.Loopback, 0);
+            free.Start();
+            int port = ((IPEndPoint)free.LocalEndpoint).Port;
+            free.Stop();
+            ((TeamServerConnectMediator)hubServer.ConnectOptions).AppServerPort = port;
+            var appServer = new HttpListener();
+            appServer.Prefixes.Add($"http://127.0.0.1:{port}/rallerex-automation/v1/");
+            appServer.Start();
+            string asked = null;
+            System.Threading.Tasks.Task.Run(() => { HttpListenerContext call = appServer.GetContext(); asked = call.Request.Headers["SOAPAction"] + new StreamReader(call.Request.InputStream).ReadToEnd(); call.Response.Close(); });
+            try
+            {
+                new TestRunMonitor(new PublishingAction { FileOwner = "hubadmin", ObjectName = "longrun" }, hubServer, Quest.Toad.Trl.TrlScheme.CreateTrl("AUTOSCRIPT", "data_hubadmin", "longrun", hubServer)).Cancel();
+            }
+            finally
+            {
+                appServer.Stop();
+            }
+            Assert.Contains("IToadAutomationService/KillRunningScript", asked);
+            Assert.Contains("<a:Owner>hubadmin</a:Owner><a:ScriptId>longrun</a:ScriptId><a:UserName>hubadmin</a:UserName>", asked);
         }
     }
 }

@@ -10,7 +10,7 @@ namespace Quest.Toad.Automation
 	/// The root of an automation script: its activities run one after another.
 	/// </summary>
 	[Designer(typeof(ToadAutomationScriptDesigner), typeof(IRootDesigner))]
-	public class ToadAutomationScript : SequentialWorkflowActivity
+	public class ToadAutomationScript : SequentialWorkflowActivity, Quest.Toad.Workflow.Activities.IEmbedProjectFile
 	{
 		public ToadAutomationScript()
 		{
@@ -43,6 +43,18 @@ namespace Quest.Toad.Automation
 		public void RemoveActivity(Activity activity)
 		{
 			Activities.Remove(activity);
+		}
+
+		/// <summary>Embeds the project file of each of its activities that keeps one (the script's save with "Embed files").</summary>
+		public void EmbedProjectFile(bool embedSql)
+		{
+			foreach (Activity activity in Quest.Toad.Workflow.UI.ToadFile.AllActivities(this))
+			{
+				if (activity != this && activity is Quest.Toad.Workflow.Activities.IEmbedProjectFile)
+				{
+					((Quest.Toad.Workflow.Activities.IEmbedProjectFile)activity).EmbedProjectFile(embedSql);
+				}
+			}
 		}
 	}
 }
