@@ -583,6 +583,9 @@ namespace DorleRia.Schema.DB2.DBModel
 		static CNS2FilterComponent()
 		{
 			FilterNodeInfo.GetResString = PLHelper.GetResString;
+			// The lists name a node's type through the shared switcher, set up as the script machine sets it up.
+			if (!CNSSwitcher.Instance.Initialized)
+				CNSSwitcher.Instance.Init(DBInd.DB2, PLHelper.ResHelper);
 		}
 
 	}

@@ -40,7 +40,7 @@ namespace DorleRia.General.UI.Tests
                 while (control.GetField("_columnMenu", BindingFlags.Instance | BindingFlags.NonPublic) == null) control = control.BaseType;
                 var menu = (ContextMenuStrip)control.GetField("_columnMenu", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(grid.Parent);
                 ToolStripItem selectAll = menu.Items.Cast<ToolStripItem>().First();
-                Assert.Equal("sSelectAll", selectAll.Text);
+                Assert.Equal("Select All", selectAll.Text);
                 selectAll.PerformClick();
                 menu.Close();
                 Assert.NotEmpty(items);

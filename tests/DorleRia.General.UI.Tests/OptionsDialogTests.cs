@@ -1,7 +1,10 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
+using DevExpress.XtraVerticalGrid;
+using DevExpress.XtraVerticalGrid.Rows;
 using DorleRia.General.UI.MigrationWizard.Controls;
 using DorleRia.Schema.Common.Pl;
 using DorleRia.Schema.Common.PlInterfaces;
@@ -60,6 +63,37 @@ namespace DorleRia.General.UI.Tests
 
                 Assert.Equal(DialogResult.OK, panel.DialogResult);
                 Assert.True(panel.OptionsControl.Settings.CommonPL.UseDataPreservation);
+            }
+        }
+
+        /// <summary>
+        /// The advanced-options panel reads as words: its rows' captions (from the resources and from the panel's
+        /// designer resources) and a choice row's value are texts, not resource names.
+        /// </summary>
+        [Fact]
+        public void AdvancedOptionsRows_ReadAsWords()
+        {
+            var rm = new CNS2RootManager();
+            rm.SetServerFirst(CompareCommanderTests.Ddl("CREATE TABLE APP.T1 (ID INTEGER NOT NULL);"));
+            using (var form = new Form())
+            {
+                var panel = new AdvanceOptions { Dock = DockStyle.Fill };
+                form.Controls.Add(panel);
+                form.Show();
+                panel.LinkParametres = new CNSParameters { SourceServer = rm.ServerFirst, Options = new CNS2OptionsMigration { UserFolder = Path.Combine(Path.GetTempPath(), "opts-" + Guid.NewGuid().ToString("N")) } };
+                panel.OptionsControl.Settings.Load(new CNSPLSettings());
+                panel.OptionsControl.LoadUISettings();
+
+                Func<Control, IEnumerable<Control>> all = null;
+                all = c => new[] { c }.Concat(c.Controls.Cast<Control>().SelectMany(all));
+                Func<BaseRow, IEnumerable<BaseRow>> rows = null;
+                rows = r => new[] { r }.Concat(r.ChildRows.SelectMany(rows));
+                var shown = all(panel).OfType<VGridControl>().Single().Rows.SelectMany(rows).ToList();
+
+                Assert.Contains(shown, r => r.Properties.Caption == "Statement delimiter");
+                Assert.Contains(shown, r => r.Properties.Caption == "Ignore lock size");
+                Assert.DoesNotContain(shown, r => r.Properties.Caption.StartsWith("er") || r.Properties.Caption.StartsWith("Schema_UI_"));
+                Assert.Equal("Do not compare or script", shown.Single(r => r.Name == "erIgnoreRoutineExternalName").Properties.Value);
             }
         }
     }

@@ -57,7 +57,7 @@ namespace DorleRia.General.UI.Tests
                 button.PerformClick();
             }
 
-            Assert.Contains(",SQLObject_DB2Table,1,0,1,0,2", File.ReadAllText(file));
+            Assert.Contains(",Table,1,0,1,0,2", File.ReadAllText(file));
         }
     }
 }

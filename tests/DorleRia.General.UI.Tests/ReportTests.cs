@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using DorleRia.Schema.Common.PlInterfaces;
 using DorleRia.Schema.DB2.DBModel;
 using DorleRia.Schema.DB2.DBModel.Tests;
@@ -27,8 +28,57 @@ namespace DorleRia.General.UI.Tests
             report.PrintingSystem.ExportToCsv(file);
 
             string text = File.ReadAllText(file);
-            Assert.Contains(",SQLObject_DB2Table,1,0,1,0,2", text);
-            Assert.Contains(",SQLObject_DB2_PRIMARY_KEY,0,1,0,0,1", text);
+            Assert.Contains(",Table,1,0,1,0,2", text);
+            Assert.Contains(",Primary Key,0,1,0,0,1", text);
+        }
+
+        /// <summary>
+        /// The compare report names the object types of its summary, its lists and its rules list in words (Table, View,
+        /// Schema), whichever of a type's names the runtime gives it.
+        /// </summary>
+        [Fact]
+        public void SavedReport_TypesReadAsWords()
+        {
+            var rm = DdlCompareTests.Load("CREATE TABLE APP.CUSTOMER (ID INTEGER NOT NULL);\nCREATE VIEW APP.V_CUSTOMER AS SELECT ID FROM APP.CUSTOMER;\nCREATE TABLE APP.ORDERS (ORDER_ID INTEGER NOT NULL);",
+                "CREATE TABLE APP.CUSTOMER (ID INTEGER NOT NULL);\nCREATE VIEW APP.V_CUSTOMER AS SELECT ID FROM APP.CUSTOMER;");
+            NodeId schema = rm.SyncIdList.Cast<NodeId>().First().Parent;
+            rm.Mapper.Add(schema, schema);
+            string file = Path.Combine(Path.GetTempPath(), "report-" + Guid.NewGuid().ToString("N") + ".html");
+
+            var report = new CNSPrintReportSM();
+            report.FillReport(new CNSPrintEventArgs { RootManager = rm, Version = "1.0", ReportItems = Report.PrepareReportItems(rm) });
+            report.CreateDocument();
+            report.PrintingSystem.ExportToHtml(file);
+
+            string html = File.ReadAllText(file);
+            Assert.Contains("<tr><td></td><td>Schema</td><td>Any of</td><td>APP</td>", html);
+            Assert.Contains("<tr><td></td><td>Table</td><td>0</td><td>1</td><td>1</td><td>0</td><td>2</td></tr>", html);
+            Assert.Contains("<tr><td></td><td>View</td><td>0</td><td>1</td><td>0</td><td>0</td><td>1</td></tr>", html);
+            Assert.Contains("<tr><td></td><td>Table</td><td>APP.ORDERS</td></tr>", html);
+        }
+
+        /// <summary>
+        /// The compare report without compare details prints neither that section nor a list without objects (here the
+        /// target-only one), and no blank rows (under the summary's header, after the equal objects).
+        /// </summary>
+        [Fact]
+        public void SavedReport_UntickedAndEmptySectionsDoNotPrint()
+        {
+            var rm = DdlCompareTests.Load("CREATE TABLE APP.CUSTOMER (ID INTEGER NOT NULL, NAME VARCHAR(40) NOT NULL);\nCREATE TABLE APP.ITEM (ID INTEGER NOT NULL);\nCREATE TABLE APP.ORDERS (ORDER_ID INTEGER NOT NULL);",
+                "CREATE TABLE APP.CUSTOMER (ID INTEGER NOT NULL, NAME VARCHAR(20) NOT NULL);\nCREATE TABLE APP.ITEM (ID INTEGER NOT NULL);");
+            string file = Path.Combine(Path.GetTempPath(), "report-" + Guid.NewGuid().ToString("N") + ".html");
+
+            // As Report.SaveReport fills and exports it (that takes its version from the entry program).
+            var report = new CNSPrintReportSM();
+            report.FillReport(new CNSPrintEventArgs { RootManager = rm, AddCompareDetails = false, IgnoreEqualObjects = true, Version = "1.0", ReportItems = Report.PrepareReportItems(rm) });
+            report.CreateDocument();
+            report.PrintingSystem.ExportToHtml(file);
+
+            string html = File.ReadAllText(file);
+            Assert.Contains("<tr><td>Objects only in the source</td></tr>", html);
+            Assert.DoesNotContain("6. Compare details", html);
+            Assert.DoesNotContain("Objects only in the target", html);
+            Assert.DoesNotMatch("<tr>(<td></td>)+</tr>", html);
         }
     }
 }

@@ -10,7 +10,10 @@ namespace DorleRia.General.UI.Tests
 {
     public class ReviewColumnsTests
     {
-        /// <summary>The review grid's Type column shows each script object's kind, named as the type lists name it.</summary>
+        /// <summary>
+        /// The review grid's Type column shows each script object's kind in words (Table, View, Schema), whichever of the
+        /// kind's names the runtime gives it.
+        /// </summary>
         [Fact]
         public void ReviewGrid_TypeColumn_ShowsTheObjectKinds()
         {
@@ -23,8 +26,9 @@ namespace DorleRia.General.UI.Tests
                 DataGridViewColumn type = grid.Columns.Cast<DataGridViewColumn>().Single(c => c.DataPropertyName == "DisplayType" && c.Visible);
                 var kinds = grid.Rows.Cast<DataGridViewRow>().Where(r => r.Visible)
                     .ToDictionary(r => Convert.ToString(r.Cells[name.Index].Value), r => Convert.ToString(r.Cells[type.Index].Value));
-                Assert.Equal(CNSSwitcher.Instance.GetTypeName(SQLObject.Table), kinds["CUSTOMER"]);
-                Assert.Equal(CNSSwitcher.Instance.GetTypeName(SQLObject.View), kinds["V_CUSTOMER"]);
+                Assert.Equal("Table", kinds["CUSTOMER"]);
+                Assert.Equal("View", kinds["V_CUSTOMER"]);
+                Assert.Equal("Schema", kinds["APP"]);
             }
         }
     }

@@ -128,7 +128,7 @@ namespace DorleRia.Schema.DB2.Migration.Wrapper.Tests
 
         /// <summary>
         /// The migration report (made in the migration wizard's mode) names its sections, labels each connection value and
-        /// heads its lists' columns, in HTML and PDF.
+        /// heads its lists' columns, in HTML and PDF; a list without objects (here the target-only one) does not print.
         /// </summary>
         [Fact]
         public void DdlMigration_ReportHasHeadingsLabelsAndColumnHeaders()
@@ -144,9 +144,11 @@ namespace DorleRia.Schema.DB2.Migration.Wrapper.Tests
 
             Assert.Matches("<tr><td>1. Connect Information</td></tr><tr><td></td><td>Source</td><td>Target</td></tr>", htmlText);
             Assert.Matches("<tr><td>Database</td><td>[^<]+</td><td>[^<]+</td></tr>", htmlText);
-            Assert.Contains("<tr><td>2. Transformation Rules</td></tr><tr><td></td><td>Object type</td><td>Owner</td>", htmlText);
+            Assert.Contains("<tr><td>Host</td><td>Host Local</td><td>Host Local</td></tr>", htmlText);
+            Assert.Contains("<tr><td>2. Transformation Rules</td></tr><tr><td></td><td>Object type</td><td>Owner</td><td>Source name</td><td>Rule</td><td>Target name</td></tr>", htmlText);
             Assert.Matches("<tr><td>Different objects</td></tr><tr><td></td><td>Object type</td><td>Object name</td></tr><tr><td></td><td>[^<]+</td><td>APP\\.ORDERS</td></tr>", htmlText);
             Assert.Matches("<tr><td>Objects only in the source</td></tr><tr><td></td><td>Object type</td><td>Object name</td></tr><tr><td></td><td>[^<]+</td><td>APP\\.ITEMS</td></tr>", htmlText);
+            Assert.DoesNotContain("Objects only in the target", htmlText);
             Assert.Contains("(3. Object details)", pdfText);
             Assert.Contains("(Host)", pdfText);
             Assert.Contains("(Target name)", pdfText);

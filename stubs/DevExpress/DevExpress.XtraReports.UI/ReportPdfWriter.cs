@@ -114,7 +114,7 @@ namespace DevExpress.XtraReports.UI
         private static IEnumerable<XRTableRow> Rows(XRControl control)
         {
             XRTable table = control as XRTable;
-            if (table != null)
+            if (table != null && table.Visible)
                 foreach (XRTableRow row in table.Rows)
                     yield return row;
         }

@@ -79,8 +79,8 @@ namespace DevExpress.XtraReports.UI
                         cells.Add(cell);
                         held.AddRange(cell.Controls);
                     }
-                    // A row whose blank cells only hold other controls gives just the rows of those.
-                    if (held.Count == 0 || cells.Exists(cell => !string.IsNullOrEmpty(cell.Text)))
+                    // A row whose blank cells only hold other controls gives just the rows of those; a blank row prints nothing.
+                    if (cells.Exists(cell => !string.IsNullOrEmpty(cell.Text)))
                         yield return cells.ToArray();
                     foreach (XRControl child in held)
                         foreach (XRControl[] childRow in ControlRows(child))
@@ -94,12 +94,12 @@ namespace DevExpress.XtraReports.UI
                 yield return row;
         }
 
-        // A band or panel prints its controls from top to bottom, left to right; controls at the same place keep their order, and plain
-        // controls placed side by side (at the same top, each further right) print as the cells of one row.
+        // A band or panel prints its shown controls from top to bottom, left to right; controls at the same place keep their order, and
+        // plain controls placed side by side (at the same top, each further right) print as the cells of one row.
         private static IEnumerable<XRControl[]> ContainerRows(XRControlCollection controls)
         {
             List<XRControl> line = new List<XRControl>();
-            foreach (XRControl control in controls.OrderBy(control => control.Top).ThenBy(control => control.Left))
+            foreach (XRControl control in controls.Where(control => control.Visible).OrderBy(control => control.Top).ThenBy(control => control.Left))
             {
                 XRControl last = line.Count > 0 ? line[line.Count - 1] : null;
                 if (last != null && IsPlain(last) && IsPlain(control) && control.Top == last.Top && control.Left > last.Left)

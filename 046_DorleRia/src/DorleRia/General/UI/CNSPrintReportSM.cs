@@ -243,7 +243,7 @@ namespace DorleRia.General.UI
 						xrTable2.Rows.Add(row);
 
 						XRTableCell cell = row.Cells[1];
-                        cell.Text = item.SourceID.Type == SQLObject.Privilege ? SQLObject.Grant.ToString() : item.SourceID.Type.ToString();
+                        cell.Text = GetString(item.SourceID.Type == SQLObject.Privilege ? SQLObject.Grant : item.SourceID.Type);
 
                         cell = row.Cells[2];
                         cell.Text = item.OwnerId == null ? "Any of" : item.OwnerId.ToString();

@@ -154,7 +154,7 @@ namespace DorleRia.General.UI
 
 					XRTableCell newCell = newRow.Cells[1];
 					//Object
-					newCell.Text = item.SourceID.Type == SQLObject.DBC_USER ? SQLObject.SCHEMA.ToString() : item.SourceID.Type.ToString();
+					newCell.Text = GetString(item.SourceID.Type == SQLObject.DBC_USER ? SQLObject.SCHEMA : item.SourceID.Type);
 
 					newCell = newRow.Cells[2];
 					//Owner
@@ -1148,6 +1148,7 @@ namespace DorleRia.General.UI
 			// xrTableCell2
 			// 
 			this.xrTableCell2.Name = "xrTableCell2";
+			resources.ApplyResources(this.xrTableCell2, "xrTableCell2");
 			this.xrTableCell2.Weight = 0.13629602378247452D;
 			// 
 			// xrTableCell11

@@ -229,10 +229,12 @@ namespace DorleRia.General.UI
             statusIcons.Add(ObjectSourceOnly, 2);
             statusIcons.Add(ObjectNonEqual, 3);
             statusIcons.Add(ObjectTargetOnly, 4);
+            // Each status reads as its filter button names it.
+            var statusTexts = new Dictionary<string, string> { { ObjectEqual, btnEqual.Text }, { ObjectSourceOnly, btnSourceOnly.Text }, { ObjectNonEqual, btnUnequal.Text }, { ObjectTargetOnly, btnTargetOnly.Text } };
             foreach (var di in statusIcons)
             {
                 m_imagelist.Images.Add(di.Key, imageList.Images[ImageListsColl.GetSCIconIndex(di.Value)]);
-                this.riicbCompareResult.Items.Add(new ImageComboBoxItem(di.Key, i++));
+                this.riicbCompareResult.Items.Add(new ImageComboBoxItem(statusTexts[di.Key], di.Key, i++));
             }
             this.btnEqual.Image = m_imagelist.Images[ObjectEqual];
             this.btnTargetOnly.Image = m_imagelist.Images[ObjectTargetOnly];

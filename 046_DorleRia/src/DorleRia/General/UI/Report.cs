@@ -186,7 +186,7 @@ namespace DorleRia.General.UI
         var reportitem = new ReportItem
         {
           Type = pair.ItemType.ToString(),
-          Result = isMigrateMode ? "SourceOnly" : pair.GetCompareStatus().ToString(),
+          Result = isMigrateMode ? CompareStatus.SourceOnly.ToString() : pair.GetCompareStatus().ToString(),
           PairObject = pair,
           ScriptFirst = scriptFirst,
           ScriptFirstwithoutMapping = scriptFirstWithoutMapping,
