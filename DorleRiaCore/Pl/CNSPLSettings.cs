@@ -79,11 +79,14 @@ namespace DorleRia.Schema.Common.Pl
             return m_options.Keys.ToList();
         }
 
-        /// <summary>The options set, in index order (every option applies to each DBMS here).</summary>
+        /// <summary>
+        /// The options set, in index order (every option applies to each DBMS here); a list kept in the settings (the objects
+        /// the wizard migrates, for its project file) is no option of a DBMS.
+        /// </summary>
         public SortedList<PlOptionIdx, object> GetOptionsIndexes(DBInd indDB)
         {
             var indexedOptions = new SortedList<PlOptionIdx, object>();
-            foreach (var kv in m_options) indexedOptions[kv.Key] = kv.Value;
+            foreach (var kv in m_options) if (!(kv.Value is System.Collections.IList)) indexedOptions[kv.Key] = kv.Value;
             return indexedOptions;
         }
 

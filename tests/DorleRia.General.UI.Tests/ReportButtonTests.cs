@@ -59,5 +59,21 @@ namespace DorleRia.General.UI.Tests
 
             Assert.Contains(",Table,1,0,1,0,2", File.ReadAllText(file));
         }
+
+        /// <summary>
+        /// The wizard's toolbar buttons are icons whose hints say what they do: a button reads its hint, not the name
+        /// its designer gives it.
+        /// </summary>
+        [Fact]
+        public void ReportButton_ReadsItsHint()
+        {
+            using (var document = new WizardDocumentForm())
+            {
+                document.ViewReportVisible = true;
+                document.Show();
+
+                Assert.Equal("Generate report", FindEntry(document, "bbiGenerateReport").Text);
+            }
+        }
     }
 }

@@ -80,5 +80,32 @@ namespace DorleRia.General.UI.Tests
             Assert.DoesNotContain("Objects only in the target", html);
             Assert.DoesNotMatch("<tr>(<td></td>)+</tr>", html);
         }
+
+        /// <summary>
+        /// The compare report lists the wizard's options in words (its defaults and what its entry sets, such as quoting),
+        /// and not the objects the wizard keeps in its settings for its project.
+        /// </summary>
+        [Fact]
+        public void SavedReport_OptionsReadAsWords()
+        {
+            var rm = DdlCompareTests.Load("CREATE TABLE APP.CUSTOMER (ID INTEGER NOT NULL);", "CREATE TABLE APP.CUSTOMER (ID INTEGER);");
+            new CNS2OptionsMigration().LoadDefaults(rm.PLSettings);
+            // As the compare entry and the wizard's project defaults set them.
+            rm.PLSettings.SetOption(PlOptionIdx.QuoteIdentifier, QuotingTypeInd.Never);
+            rm.PLSettings.SetOption(PlOptionIdx.Migration_MigratedIDCollection, rm.SyncIdList.Cast<NodeId>().ToList());
+            string file = Path.Combine(Path.GetTempPath(), "report-" + Guid.NewGuid().ToString("N") + ".html");
+
+            var report = new CNSPrintReportSM();
+            report.FillReport(new CNSPrintEventArgs { RootManager = rm, Version = "1.0", ReportItems = Report.PrepareReportItems(rm) });
+            report.CreateDocument();
+            report.PrintingSystem.ExportToHtml(file);
+
+            string html = File.ReadAllText(file);
+            Assert.Contains("<td>Ignore table OBID</td>", html);
+            Assert.Contains("<td>Ignore ROW MOVEMENT</td>", html);
+            Assert.Contains("<td>Include tablespaces missing in the target</td>", html);
+            Assert.Contains("<td>Quote identifiers - Never</td>", html);
+            Assert.DoesNotContain("Migration_MigratedIDCollection", html);
+        }
     }
 }

@@ -26,5 +26,7 @@ namespace Quest.Toad.Gui
         public virtual void DoFileOpen(string file) { }
         public virtual void DoFileSave(string file) { }
         public virtual void DoFileSaveAs(string file) { }
+        /// <summary>Activates the document: shown inside its host window, it raises Activated as the host's active MDI child does.</summary>
+        public new void Activate() { base.Activate(); if (!TopLevel) OnActivated(EventArgs.Empty); }
     }
 }

@@ -253,6 +253,15 @@ namespace DevExpress.XtraBars
             return item.Name ?? string.Empty;
         }
 
+        /// <summary>
+        /// Whether a bar shows the item as its icon alone (an item with an image, in the default paint style, its hint the
+        /// icon's tooltip): the icons are not here, so its entry reads the hint.
+        /// </summary>
+        private static bool IconOnly(BarItem item)
+        {
+            return (item.ImageIndex >= 0 || item.Glyph != null) && item.PaintStyle == BarItemPaintStyle.Standard && !string.IsNullOrEmpty(item.Hint);
+        }
+
         private static bool CheckedOf(BarItem item)
         {
             var check = item as BarCheckItem;
@@ -278,7 +287,7 @@ namespace DevExpress.XtraBars
                 entry.Enabled = item.Enabled;
             }
             var edit = item as BarEditItem;
-            string text = edit != null ? Convert.ToString(edit.EditValue) : entry is ToolStripLabel ? item.Caption ?? string.Empty : TextOf(item);
+            string text = edit != null ? Convert.ToString(edit.EditValue) : entry is ToolStripLabel ? item.Caption ?? string.Empty : IconOnly(item) ? item.Hint : TextOf(item);
             if (state.Text != text && !(edit != null && entry is ToolStripControlHost && ((ToolStripControlHost)entry).Focused))
             {
                 state.Text = text;

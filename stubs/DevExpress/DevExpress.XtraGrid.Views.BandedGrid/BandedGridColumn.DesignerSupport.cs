@@ -6,24 +6,22 @@ namespace DevExpress.XtraGrid.Views.BandedGrid
     public partial class BandedGridColumn
     {
         /// <summary>A column made in a designer, before it is added to a view.</summary>
-        public BandedGridColumn() { }
-        public string Caption { get; set; }
-        public string Name { get; set; }
-        public bool Visible { get; set; } = true;
-        public int Width { get; set; }
-        public OptionsColumn OptionsColumn { get; } = new OptionsColumn();
+        public BandedGridColumn() { Visible = true; }
     }
 
     public partial class BandedGridColumnCollection
     {
         private readonly System.Collections.Generic.List<BandedGridColumn> added = new System.Collections.Generic.List<BandedGridColumn>();
-        /// <summary>Adds designer-made columns to the view (as plain columns of its grid).</summary>
+        /// <summary>
+        /// Adds designer-made columns to the view (as plain columns of its grid): the columns themselves, so the field names,
+        /// captions and editors the designer sets after this are the ones the grid shows.
+        /// </summary>
         public void AddRange(BandedGridColumn[] columns)
         {
             foreach (var c in columns)
             {
                 added.Add(c);
-                view.BaseColumns.Add(new GridColumn { FieldName = c.Name, Caption = c.Caption, Visible = c.Visible });
+                view.BaseColumns.Add(c);
             }
         }
     }

@@ -5,7 +5,6 @@ namespace DevExpress.XtraGrid.Views.BandedGrid
 {
     public partial class BandedGridColumn
     {
-        public RepositoryItem ColumnEdit { get; set; }
         public DevExpress.Data.ColumnSortOrder SortOrder { get; set; }
         public DevExpress.XtraGrid.ColumnSortMode SortMode { get; set; }
         public int RowCount { get; set; } = 1;
