@@ -111,24 +111,16 @@ namespace Quest.Toad.CloudDB.DOE
         {
             users.Items.Clear();
             if (connection == null) return;
-            using (IDataReader reader = connection.Query("SELECT username FROM hub_information_schema.hub_get_all_users"))
-            {
-                while (reader.Read())
+            foreach (bool groups in new[] { false, true })
+                using (IDataReader reader = connection.Query(groups ? "SELECT groupname FROM hub_information_schema.hub_get_groups" : "SELECT username FROM hub_information_schema.hub_get_all_users"))
                 {
-                    string name = reader.GetString(0);
-                    var user = new VisibilityObject { Name = name };
-                    users.Items.Add(user, alreadyShared != null && alreadyShared.Any(u => u.Name == name && !u.IsGroup));
+                    while (reader.Read())
+                    {
+                        string name = reader.GetString(0);
+                        var entry = new VisibilityObject { Name = name, IsGroup = groups, Kind = groups ? "Intelligence Central Group" : null };
+                        users.Items.Add(entry, alreadyShared != null && alreadyShared.Any(u => u.Name == name && u.IsGroup == groups));
+                    }
                 }
-            }
-            using (IDataReader reader = connection.Query("SELECT groupname FROM hub_information_schema.hub_get_groups"))
-            {
-                while (reader.Read())
-                {
-                    string name = reader.GetString(0);
-                    var group = new VisibilityObject { Name = name, IsGroup = true, Kind = "Intelligence Central Group" };
-                    users.Items.Add(group, alreadyShared != null && alreadyShared.Any(u => u.Name == name && u.IsGroup));
-                }
-            }
         }
 
         private void CheckShared(IConnection connection, string query, bool groups, TrlParser parser)

@@ -198,15 +198,14 @@ namespace Quest.Toad.CloudDB.Publishing
         private void Share(PublishingAction action, string database, string name)
         {
             connection.Execute("CALL hub_information_schema.hub_share_object(?, ?, ?, ?, ?)", database, name, action.Description ?? string.Empty, action.ObjectVisibility.ToString(), action.PublicCanManage);
-            // An earlier share that is no longer chosen (or no longer Shared) is taken back, as the hub's own update does.
-            var kept = action.ObjectVisibility == Visibility.Shared && action.UsersCanManage != null ? action.UsersCanManage : new List<VisibilityObject>();
+            // The users and groups chosen (none unless Shared); an earlier share not among them is taken back, as the hub's own update does.
+            var chosen = action.ObjectVisibility == Visibility.Shared && action.UsersCanManage != null ? action.UsersCanManage : new List<VisibilityObject>();
             foreach (bool groups in new[] { false, true })
                 foreach (string earlier in Names(groups ? RALLEREXObjectSharedWithGroupTrl.Query : RALLEREXObjectSharedWithUserTrl.Query, database, name))
-                    if (!kept.Any(u => u.IsGroup == groups && u.Name == earlier))
+                    if (!chosen.Any(u => u.IsGroup == groups && u.Name == earlier))
                         connection.Execute("CALL hub_information_schema." + (groups ? "hub_share_remove_group" : "hub_share_remove_user") + "(?, ?, ?)", database, name, earlier);
-            if (action.ObjectVisibility == Visibility.Shared && action.UsersCanManage != null)
-                foreach (VisibilityObject user in action.UsersCanManage)
-                    connection.Execute("CALL hub_information_schema." + (user.IsGroup ? "hub_share_add_group" : "hub_share_add_user") + "(?, ?, ?, ?)", database, name, user.Name, user.CanManage);
+            foreach (VisibilityObject user in chosen)
+                connection.Execute("CALL hub_information_schema." + (user.IsGroup ? "hub_share_add_group" : "hub_share_add_user") + "(?, ?, ?, ?)", database, name, user.Name, user.CanManage);
             if (action.FolderIdentifier != null)
                 connection.Execute("CALL hub_information_schema.ui_folder_add_object(?, ?, ?)", action.FolderIdentifier, database, name);
             if (action.Tags == null) return;
