@@ -1198,7 +1198,6 @@ namespace DorleRia.Schema.Common.PlInterfaces
         Sync,
         Update,
         MigratingFull,
-        ManageModeSync,
         Copy,
         CheckVerifyAfterCopy,
         MigrateUDB2zOS,
@@ -1281,6 +1280,8 @@ namespace DorleRia.Schema.Common.PlInterfaces
         // The report's names for the compare and the migration wizard's modes (the wizard hands its mode to the report).
         mmDiff = Comparison,
         mmMigrate = Migration,
+        // The engine's (012) name for the migration wizard's mode: its selection and name-mapping gates.
+        ManageModeSync = Migration,
         // The desktop entries' names (053) for the compare and the migration wizard's modes.
         Compare = Comparison,
         Full = Migration,

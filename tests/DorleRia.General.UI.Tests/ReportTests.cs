@@ -107,5 +107,30 @@ namespace DorleRia.General.UI.Tests
             Assert.Contains("<td>Quote identifiers - Never</td>", html);
             Assert.DoesNotContain("Migration_MigratedIDCollection", html);
         }
+
+        /// <summary>
+        /// The migration report, made in the migration wizard's mode (as the wizard gives it to the engine and the report),
+        /// lists the objects selected for migration under their headings in "3. Object details"; one left out stays out.
+        /// </summary>
+        [Fact]
+        public void MigrationReport_ListsTheSelectedObjectsUnderTheirHeadings()
+        {
+            var rm = DdlCompareTests.Load("CREATE TABLE APP.CUSTOMER (ID INTEGER NOT NULL, NAME VARCHAR(40));\nCREATE TABLE APP.ORDERS (ORDER_ID INTEGER NOT NULL);\nCREATE TABLE APP.ITEM (ID INTEGER NOT NULL);",
+                "CREATE TABLE APP.CUSTOMER (ID INTEGER NOT NULL, NAME VARCHAR(20));", r => r.ManageMode = ManageModeInd.Full);
+            // As the review page's Migrate box unticked.
+            rm.FilterComponent.GetIDsListPreview().Single(i => i.Name == "ITEM").MigrateStructure = false;
+            string file = Path.Combine(Path.GetTempPath(), "report-" + Guid.NewGuid().ToString("N") + ".html");
+
+            // As Report.SaveReport fills and exports it in the wizard's mode (that takes its version from the entry program).
+            var report = new CNSPrintReportSM2();
+            report.FillReport(new CNSPrintEventArgs { RootManager = rm, Version = "1.0", ReportItems = Report.PrepareReportItems(rm, true) });
+            report.CreateDocument();
+            report.PrintingSystem.ExportToHtml(file);
+
+            string html = File.ReadAllText(file);
+            Assert.Contains("<tr><td>Different objects</td></tr><tr><td></td><td>Object type</td><td>Object name</td></tr><tr><td></td><td>Table</td><td>APP.CUSTOMER</td></tr>", html);
+            Assert.Contains("<tr><td>Objects only in the source</td></tr><tr><td></td><td>Object type</td><td>Object name</td></tr><tr><td></td><td>Table</td><td>APP.ORDERS</td></tr>", html);
+            Assert.DoesNotContain("APP.ITEM", html);
+        }
     }
 }

@@ -15,6 +15,8 @@ namespace DevExpress.XtraEditors.Repository
         public object Tag { get; set; }
         public bool ReadOnly { get; set; }
         public event EventHandler EditValueChanged;
+        /// <summary>Tells the handlers that the editor (the sender) holds a new value.</summary>
+        internal void RaiseEditValueChanged(object editor) { EditValueChanged?.Invoke(editor, EventArgs.Empty); }
         public event DevExpress.XtraEditors.Controls.ConvertEditValueEventHandler ParseEditValue;
         public event DevExpress.XtraEditors.Controls.ConvertEditValueEventHandler FormatEditValue;
         public virtual string EditorTypeName { get { return GetType().Name.Replace("RepositoryItem", ""); } }

@@ -98,6 +98,7 @@ namespace DevExpress.XtraGrid
 
         public void RefreshDataSource()
         {
+            if (ParsingComboCell) { if (IsHandleCreated) BeginInvoke((Action)RefreshDataSource); return; }
             var bs = _grid.DataSource as BindingSource;
             if (bs != null) bs.ResetBindings(false);
             else { object v = _grid.DataSource; _grid.DataSource = null; _grid.DataSource = v; ApplyColumns(); }
@@ -115,6 +116,7 @@ namespace DevExpress.XtraGrid
                 DataGridViewColumn dc = c.ColumnEdit is DevExpress.XtraEditors.Repository.RepositoryItemCheckEdit
                     ? (DataGridViewColumn)new DataGridViewCheckBoxColumn()
                     : new DataGridViewTextBoxColumn();
+                if (c.ColumnEdit is DevExpress.XtraEditors.Repository.RepositoryItemComboBox) dc.CellTemplate = new ComboTextCell();
                 dc.DataPropertyName = c.FieldName;
                 dc.HeaderText = c.GetTextCaption();
                 dc.Name = string.IsNullOrEmpty(c.Name) ? c.FieldName : c.Name;
