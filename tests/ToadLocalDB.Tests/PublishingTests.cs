@@ -448,5 +448,30 @@ namespace ToadLocalDB.Tests
                 Assert.Equal(3, page.RepetitionValue);
             }
         }
+
+        /// <summary>A refresh time typed in one go into the schedule page's time box, as the user types it after entering the box.</summary>
+        [Fact]
+        public void ATimeTypedIntoTheRefreshTimeBoxIsTheRefreshTime()
+        {
+            using (var form = new System.Windows.Forms.Form { Width = 700, Height = 800 })
+            {
+                var page = new PublishingSnapshotSchedueler { Dock = System.Windows.Forms.DockStyle.Fill };
+                form.Controls.Add(page);
+                form.Show();
+                var flags = System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance;
+                System.Func<string, System.Windows.Forms.Control> field = n => (System.Windows.Forms.Control)typeof(PublishingSnapshotSchedueler).GetField(n, flags).GetValue(page);
+                ((System.Windows.Forms.ComboBox)field("scheduleTypeEdit")).SelectedItem = "Daily";
+                var time = field("dailyTimeEdit");
+                for (int i = 0; i < 100 && !(time.Visible && time.Enabled); i++) { System.Windows.Forms.Application.DoEvents(); System.Threading.Thread.Sleep(50); }
+                time.Focus();
+                // the keystrokes as the box's window receives them (WM_CHAR)
+                var wndProc = typeof(System.Windows.Forms.Control).GetMethod("WndProc", flags);
+                foreach (char c in "08:45")
+                    wndProc.Invoke(time, new object[] { System.Windows.Forms.Message.Create(time.Handle, 0x0102, (System.IntPtr)c, System.IntPtr.Zero) });
+
+                Assert.Equal(new System.TimeSpan(8, 45, 0), page.SchedulingTimeRefresh[0].TimeOfDay);
+                Assert.Contains(" 08:45,", field("startDateLabel").Text);
+            }
+        }
     }
 }
