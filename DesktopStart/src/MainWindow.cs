@@ -27,6 +27,7 @@ namespace DesktopStart
         private readonly Button publishButton = new Button { Text = "Publish to hub...", Name = "publishButton", AutoSize = true, Enabled = false };
         private readonly Button cmdButton = new Button { Text = "Commands", Name = "cmdButton", AutoSize = true };
         private readonly Button automationButton = new Button { Text = "Automation", Name = "automationButton", AutoSize = true };
+        private readonly Button optionsButton = new Button { Text = "Options", Name = "optionsButton", AutoSize = true };
         private readonly Button importButton = new Button { Text = "Import connections", Name = "importButton", AutoSize = true, Visible = false };
         private readonly Label status = new Label { AutoSize = true, Name = "status", Padding = new Padding(6, 6, 0, 0) };
         private readonly Panel connectPanel = new Panel { Dock = DockStyle.Top, Height = 300, Name = "connectPanel", AutoScroll = true };
@@ -42,7 +43,7 @@ namespace DesktopStart
             Text = "Toad desktop (start)";
             Width = 1100; Height = 760;
             var bar = new FlowLayoutPanel { Dock = DockStyle.Top, Height = 34, Name = "bar" };
-            bar.Controls.AddRange(new Control[] { new Label { Text = "Provider:", AutoSize = true, Padding = new Padding(0, 6, 0, 0) }, providerBox, connectButton, editButton, sqlButton, dimButton, publishButton, cmdButton, automationButton, status });
+            bar.Controls.AddRange(new Control[] { new Label { Text = "Provider:", AutoSize = true, Padding = new Padding(0, 6, 0, 0) }, providerBox, connectButton, editButton, sqlButton, dimButton, publishButton, cmdButton, automationButton, optionsButton, status });
             Controls.Add(tabs);
             Controls.Add(new Splitter { Dock = DockStyle.Left });
             Controls.Add(tree);
@@ -72,6 +73,9 @@ namespace DesktopStart
             cmdButton.Visible = cmdMenu.Items.Count > 0;
             // The host's "new automation script" document: 067's designer (toolbox, design surface, properties).
             automationButton.Click += (s, e) => Run(() => AddDocument(new Quest.Toad.Automation.AutomationForm()));
+            // The host's Options window: the plug-ins' option pages (plugins.txt "options" lines).
+            optionsButton.Click += (s, e) => Run(() => OptionsWindow.ShowOptions(this, loader.OptionPages));
+            optionsButton.Visible = loader.OptionPages.Count > 0;
             // The host's module toolbars (plugins.txt "toolbar" lines) on the main window's bar manager.
             HostToolbars.Attach(this, loader.Toolbars, m => Run(() => InvokeCommand(m)));
             tree.BeforeExpand += (s, e) => Run(() => Expand(e.Node));

@@ -23,6 +23,8 @@ namespace DesktopStart
         public List<KeyValuePair<string, MethodInfo>> Commands { get; } = new List<KeyValuePair<string, MethodInfo>>();
         /// <summary>The host's toolbar entries ("toolbar" lines): bar name / caption, and the handler its button runs.</summary>
         public List<KeyValuePair<string, MethodInfo>> Toolbars { get; } = new List<KeyValuePair<string, MethodInfo>>();
+        /// <summary>The plug-ins' pages of the host's Options window ("options" lines): caption, and the page's type (a ConfigControl).</summary>
+        public List<KeyValuePair<string, Type>> OptionPages { get; } = new List<KeyValuePair<string, Type>>();
 
         private void Note(string text) { Log.Add(text); }
 
@@ -57,6 +59,10 @@ namespace DesktopStart
                     case "toolbar":
                         int teq = rest.IndexOf('=');
                         toolbars.Add(new KeyValuePair<string, string>(rest.Substring(0, teq).Trim(), rest.Substring(teq + 1).Trim()));
+                        break;
+                    case "options":
+                        int oeq = rest.IndexOf('=');
+                        OptionPages.Add(new KeyValuePair<string, Type>(rest.Substring(0, oeq).Trim(), ResolveType(rest.Substring(oeq + 1).Trim())));
                         break;
                     case "command":
                         int ceq = rest.IndexOf('=');
