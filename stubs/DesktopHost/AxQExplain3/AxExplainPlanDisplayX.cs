@@ -1,4 +1,5 @@
 // Stand-in for the desktop application host framework (not in the repository): only the members the plug-ins call.
+using System.ComponentModel;
 using System.Windows.Forms;
 
 namespace AxQExplain3
@@ -6,7 +7,7 @@ namespace AxQExplain3
     /// <summary>
     /// The explain plan display (an ActiveX control in the host): shows the plan XML it is given as text.
     /// </summary>
-    public partial class AxExplainPlanDisplayX : TextBox
+    public partial class AxExplainPlanDisplayX : TextBox, ISupportInitialize
     {
         private string xml;
 
@@ -34,5 +35,9 @@ namespace AxQExplain3
         public bool MSGraphic { get; set; }
         public bool Graphic { get; set; }
         public bool PlainLanguage { get; set; }
+
+        /// <summary>Designer code brackets the control's set-up with BeginInit/EndInit; nothing is deferred here.</summary>
+        public void BeginInit() { }
+        public void EndInit() { }
     }
 }

@@ -14,5 +14,16 @@ namespace Quest.Toad.Controls
         protected Quest.Toad.Gui.HelpTopicProvider helpTopicProvider = new Quest.Toad.Gui.HelpTopicProvider();
         protected DevExpress.Utils.ToolTipController toolTip = new DevExpress.Utils.ToolTipController();
         protected Quest.Toad.Controls.GlobalImageListManager globalImageListManager = new Quest.Toad.Controls.GlobalImageListManager();
+
+        private bool entering;
+
+        /// <summary>Raises Enter once: Mono raises it again when an Enter handler moves the focus to a child (Select).</summary>
+        protected override void OnEnter(EventArgs e)
+        {
+            if (entering) return;
+            entering = true;
+            try { base.OnEnter(e); }
+            finally { entering = false; }
+        }
     }
 }

@@ -40,7 +40,8 @@ namespace Quest.Toad.Doe
             Pages.PageAdded += p => { var tp = new TabPage(string.IsNullOrEmpty(p.Text) ? p.Name : p.Text) { Tag = p }; _tabs.TabPages.Insert(Math.Max(0, _tabs.TabPages.Count - (ShowSqlPage ? 1 : 0)), tp); };
             Pages.PageRemoved += p => { foreach (TabPage tp in _tabs.TabPages) if (tp.Tag == p) { _tabs.TabPages.Remove(tp); break; } };
             TopPanel = new Panel { Dock = DockStyle.Top, Height = 64 };
-            _sqlPage.Controls.Add(_sqlText);
+            SqlPageControl.Controls.Add(_sqlText);
+            _sqlPage.Tag = SqlPageControl;
             _tabs.TabPages.Add(_sqlPage);
             _tabs.SelectedIndexChanged += (s, e) => { if (_tabs.SelectedTab == _sqlPage) RefreshSql(); };
             var ok = new Button { Text = "OK", Width = 80, Top = 6, Left = 8, Name = "buttonOK" };
@@ -122,7 +123,8 @@ namespace Quest.Toad.Doe
         protected override void OnLoad(EventArgs e) { MovePagesToTabs(); base.OnLoad(e); }
 
         protected virtual void Initialize() { }
-        protected virtual bool HandleType(ITrl trl) { return false; }
+        /// <summary>Whether the editor opens the node: by default a node of the type it creates and alters (TrlType).</summary>
+        protected virtual bool HandleType(ITrl trl) { return TrlType != null && TrlType.IsInstanceOfType(trl); }
         public bool CanHandle(ITrl trl) { return HandleType(trl); }
         public virtual ScriptInfo GetScript() { return new ScriptInfo(); }
 

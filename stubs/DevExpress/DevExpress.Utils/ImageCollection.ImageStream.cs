@@ -3,7 +3,13 @@ namespace DevExpress.Utils
 {
     public partial class ImageCollection
     {
-        /// <summary>Images loaded from a form's resources (kept as given).</summary>
-        public ImageCollectionStreamer ImageStream { get; set; }
+        private ImageCollectionStreamer imageStream;
+
+        /// <summary>Images loaded from a form's resources: the collection takes the images they hold.</summary>
+        public ImageCollectionStreamer ImageStream
+        {
+            get { return imageStream; }
+            set { imageStream = value; if (value != null) Images.AddRange(value.Images); }
+        }
     }
 }

@@ -5,7 +5,7 @@ using System.Drawing;
 
 namespace DevExpress.Utils
 {
-    public partial class ImageCollection : Component
+    public partial class ImageCollection : Component, ISupportInitialize
     {
         private readonly List<Image> images = new List<Image>();
 
@@ -18,5 +18,8 @@ namespace DevExpress.Utils
         public Size ImageSize { get; set; }
 
         public void AddImage(Image image) { images.Add(image); }
+
+        public void BeginInit() { }
+        public void EndInit() { }
     }
 }

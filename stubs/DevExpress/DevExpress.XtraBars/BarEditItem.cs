@@ -15,6 +15,7 @@ namespace DevExpress.XtraBars
         public bool AutoFillWidth { get; set; }
         public event EventHandler EditValueChanged;
         public event ItemCancelEventHandler ShowingEditor;
-        public object EditValue { get { return _value; } set { _value = value; EditValueChanged?.Invoke(this, EventArgs.Empty); } }
+        /// <summary>The editor's value; EditValueChanged is raised when it changes.</summary>
+        public object EditValue { get { return _value; } set { if (Equals(_value, value)) return; _value = value; EditValueChanged?.Invoke(this, EventArgs.Empty); } }
     }
 }

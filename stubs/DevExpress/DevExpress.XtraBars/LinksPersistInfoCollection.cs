@@ -9,6 +9,6 @@ namespace DevExpress.XtraBars
     {
         private readonly Bar _bar;
         public LinksPersistInfoCollection(Bar bar) { _bar = bar; }
-        public void AddRange(LinkPersistInfo[] links) { _bar.LinksPersistInfo_AddRange(links); }
+        public void AddRange(LinkPersistInfo[] links) { if (_bar != null) _bar.LinksPersistInfo_AddRange(links); else foreach (var l in links) _links.Add(l.Item); }
     }
 }

@@ -7,7 +7,7 @@ namespace DevExpress.XtraCharts
     public class ChartTitle : Title
     {
         public ChartTitleDockStyle Dock { get; set; }
-        public Font Font { get; set; }
+        public Font Font { get; set; } = new Font("Tahoma", 18f); // a chart title's default font
         public Color TextColor { get; set; }
         public bool Visible { get; set; } = true;
     }

@@ -7,6 +7,7 @@ namespace DevExpress.XtraEditors
     {
         protected override void OnSelectedValueChanged(EventArgs e)
         {
+            if (textOnlyValue) return;
             base.OnSelectedValueChanged(e);
             Properties.RaiseSelectedValueChanged(this, e);
             Properties.RaiseSelectedIndexChanged(this, e);

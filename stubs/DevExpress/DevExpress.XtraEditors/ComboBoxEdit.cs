@@ -29,17 +29,24 @@ namespace DevExpress.XtraEditors
 
         public object EditValue
         {
-            get { return SelectedItem ?? (string.IsNullOrEmpty(Text) ? null : Text); }
+            get { return base.SelectedItem ?? (string.IsNullOrEmpty(Text) ? null : Text); }
             set
             {
+                unlistedValue = null;
                 if (value == null || value == DBNull.Value) { SelectedIndex = -1; Text = string.Empty; return; }
                 int i = Items.IndexOf(value);
-                if (i < 0) i = FindStringExact(Convert.ToString(value));
-                if (i >= 0) SelectedIndex = i;
+                // A value that only reads as an item's text shows that item, but selects none (no selection events), as DevExpress's.
+                if (i < 0 && (i = FindStringExact(Convert.ToString(value))) >= 0)
+                {
+                    textOnlyValue = true;
+                    try { SelectedIndex = i; } finally { textOnlyValue = false; }
+                }
+                else if (i >= 0) SelectedIndex = i;
                 else
                 {
                     if (DropDownStyle == ComboBoxStyle.DropDownList) DropDownStyle = ComboBoxStyle.DropDown;
                     Text = Convert.ToString(value);
+                    unlistedValue = value;
                 }
             }
         }
@@ -52,6 +59,7 @@ namespace DevExpress.XtraEditors
             set
             {
                 if (value == base.Text) return;
+                unlistedValue = null;
                 int caret = SelectionStart, index = SelectedIndex;
                 base.Text = value;
                 if (Focused && DropDownStyle != ComboBoxStyle.DropDownList) SelectionStart = Math.Min(caret, Text.Length);
@@ -59,10 +67,16 @@ namespace DevExpress.XtraEditors
             }
         }
 
-        protected override void OnSelectedIndexChanged(EventArgs e) { base.OnSelectedIndexChanged(e); EditValueChanged?.Invoke(this, EventArgs.Empty); }
+        // As DevExpress's, the selected item is the edit value: the picked item, or a value set by code that no item matches.
+        private object unlistedValue;
+        public new object SelectedItem { get { return base.SelectedItem ?? unlistedValue; } set { base.SelectedItem = value; } }
+
+        private bool textOnlyValue;
+        protected override void OnSelectedIndexChanged(EventArgs e) { if (SelectedIndex >= 0) unlistedValue = null; if (!textOnlyValue) base.OnSelectedIndexChanged(e); EditValueChanged?.Invoke(this, EventArgs.Empty); }
         protected override void OnTextUpdate(EventArgs e)
         {
             base.OnTextUpdate(e);
+            unlistedValue = null;
             if (Properties.EditValueChangedFiringMode != EditValueChangedFiringMode.Buffered) { EditValueChanged?.Invoke(this, EventArgs.Empty); return; }
             // Buffered: raised once typing has paused for EditValueChangedDelay milliseconds
             if (bufferTimer == null) { bufferTimer = new Timer(); bufferTimer.Tick += (s, a) => { bufferTimer.Stop(); EditValueChanged?.Invoke(this, EventArgs.Empty); }; }

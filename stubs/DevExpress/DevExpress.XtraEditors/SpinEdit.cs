@@ -22,6 +22,10 @@ namespace DevExpress.XtraEditors
 
         [DesignerSerializationVisibility(DesignerSerializationVisibility.Content)]
         public RepositoryItemSpinEdit Properties { get; private set; }
+
+        // An editor, not a container (as DevExpress's): it binds through its parent's binding context, so a binding added
+        // while the form's data set is still being initialised waits until the editor is on the form.
+        public override BindingContext BindingContext { get { return Parent == null ? null : Parent.BindingContext; } set { base.BindingContext = value; } }
         public event EventHandler EditValueChanged;
         public ToolTipController ToolTipController { get; set; }
         public string ToolTip { get; set; }
@@ -44,9 +48,12 @@ namespace DevExpress.XtraEditors
                 decimal d = value == null || value == DBNull.Value ? 0 : Convert.ToDecimal(value);
                 if (d < Minimum) Minimum = d;
                 if (d > Maximum) Maximum = d;
-                Value = d;
+                base.Value = d;
             }
         }
+
+        // A value set by code is taken as the edit value (DevExpress's does not refuse one outside the range).
+        public new decimal Value { get { return base.Value; } set { EditValue = value; } }
 
         protected override void OnValueChanged(EventArgs e) { base.OnValueChanged(e); EditValueChanged?.Invoke(this, EventArgs.Empty); }
     }

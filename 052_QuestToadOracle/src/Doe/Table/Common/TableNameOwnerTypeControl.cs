@@ -121,8 +121,9 @@ namespace Quest.Toad.Oracle.Doe.Table.Common
             comboBoxSchema.SelectedItem = TableAttributes.SmartQuoteStr(_tableAttrs.SchemaName);
             
             Enabled = true;
-            // Plain Create locks all three fields, while CreateLike leaves them editable.
-            if (_tableAttrs.CreateAction == EnumActionType.Create)
+            // Alter locks all three fields (an existing table keeps its name, schema and type); create
+            // and create-like leave them editable.
+            if (_tableAttrs.CreateAction == EnumActionType.Alter)
                 textBoxTableName.Enabled = comboBoxTableType.Enabled = comboBoxSchema.Enabled = false;
         }
 

@@ -119,7 +119,7 @@ namespace Quest.Toad.Oracle.Doe.Common.Attributes.Physical
 			// stored original value
 			if (_actionType == EnumActionType.Create)
 			{
-				_origPhysAttributes = new AttrPhysical(this._physicalAttributeType, trl, parentObjectType, EnumActionType.Create);
+				_origPhysAttributes = new AttrPhysical(this._physicalAttributeType, trl, parentObjectType, EnumActionType.Alter);
 			}
 		}
 		#endregion constructors

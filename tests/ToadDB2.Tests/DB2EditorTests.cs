@@ -1,0 +1,37 @@
+using System.ComponentModel;
+using System.Reflection;
+using System.Windows.Forms;
+using Quest.Toad.Db;
+using Quest.Toad.DB2;
+using Quest.Toad.DB2.Common;
+using Quest.Toad.DB2.Doe.EventMonitor;
+using Quest.Toad.Trl;
+using Xunit;
+
+namespace ToadDB2.Tests
+{
+    public class DB2EditorTests
+    {
+        [Fact]
+        public void EventMonitorFlush_OpenedOnItsNode_ScriptsTheBufferFlushSetInItsGrid()
+        {
+            TrlScheme.RegisterSchemeHandler("db2", new DB2Scheme());
+            var conn = new DB2ToadConnection(new DB2Provider(), new DB2ConnectMediator { Database = "SAMPLE", UserName = "db2inst1" });
+            typeof(Connection).GetField("_version", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(conn, new DatabaseVersion("11.5.0"));
+            ITrl node = TrlScheme.CreateTrl(conn.TypeTrlPath + "EVENTMONITOR/QUEST_SCHEMA_PLACE_HOLDER/ORDERS_MON", conn);
+
+            // The editor as the host opens one on a node (its designer resources lay out its page and grid).
+            using (var form = new EventMonitorFlushForm { Connection = conn })
+            {
+                Assert.True(form.CanHandle(node));
+                form.Open(node, true);
+                var grid = (PropertyGrid)typeof(EventMonitorFlushForm).GetField("propertyGrid", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(form);
+                TypeDescriptor.GetProperties(grid.SelectedObject)["Buffer"].SetValue(grid.SelectedObject, YesNoEnum.Yes);
+
+                var script = form.GetScript();
+                Assert.Empty(script.Errors);
+                Assert.Equal("FLUSH EVENT MONITOR \"ORDERS_MON\" BUFFER;\n\nCOMMIT;", script.NotificationInfo[0].Sql.Replace("\r\n", "\n"));
+            }
+        }
+    }
+}
