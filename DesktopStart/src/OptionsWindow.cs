@@ -19,7 +19,7 @@ namespace DesktopStart
         {
             Text = "Options";
             Name = "optionsWindow";
-            Width = 900; Height = 560;
+            Width = 900; Height = 760;
             StartPosition = FormStartPosition.CenterParent;
             var list = new ListBox { Dock = DockStyle.Left, Width = 240, Name = "pageList", IntegralHeight = false };
             var page = new Panel { Dock = DockStyle.Fill, Name = "page", AutoScroll = true };
