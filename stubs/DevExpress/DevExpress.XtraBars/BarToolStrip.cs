@@ -182,6 +182,10 @@ namespace DevExpress.XtraBars
             {
                 host = new ToolStripTextBox();
             }
+            // The strip disposes its items; Mono's finalizer would dispose an undisposed one's box through the strip's layout
+            // after the fonts are gone, at the program's exit, and end it with a crash.
+            GC.SuppressFinalize(host);
+            GC.SuppressFinalize(host.Control);
             if (edit.Width > 0)
                 host.Width = edit.Width;
             host.Click += (s, e) => RunItem(edit);
