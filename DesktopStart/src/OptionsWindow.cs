@@ -40,7 +40,7 @@ namespace DesktopStart
                 if (!shown.ContainsKey(name))
                 {
                     Control made;
-                    try { made = (Control)Activator.CreateInstance(pages.First(p => p.Key == name).Value, true); }
+                    try { made = (Control)Activator.CreateInstance(pages[list.SelectedIndex].Value, true); }
                     catch (Exception ex) { made = new TextBox { Multiline = true, ReadOnly = true, Text = (ex.InnerException ?? ex).ToString(), ScrollBars = ScrollBars.Both }; }
                     made.Dock = DockStyle.Fill;
                     page.Controls.Add(made);

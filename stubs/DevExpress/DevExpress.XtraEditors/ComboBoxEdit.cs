@@ -36,12 +36,13 @@ namespace DevExpress.XtraEditors
                 if (value == null || value == DBNull.Value) { SelectedIndex = -1; Text = string.Empty; return; }
                 int i = Items.IndexOf(value);
                 // A value that only reads as an item's text shows that item, but selects none (no selection events), as DevExpress's.
-                if (i < 0 && (i = FindStringExact(Convert.ToString(value))) >= 0)
+                bool textOnly = i < 0;
+                if (textOnly) i = FindStringExact(Convert.ToString(value));
+                if (i >= 0)
                 {
-                    textOnlyValue = true;
+                    textOnlyValue = textOnly;
                     try { SelectedIndex = i; } finally { textOnlyValue = false; }
                 }
-                else if (i >= 0) SelectedIndex = i;
                 else
                 {
                     if (DropDownStyle == ComboBoxStyle.DropDownList) DropDownStyle = ComboBoxStyle.DropDown;
