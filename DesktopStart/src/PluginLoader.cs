@@ -13,7 +13,7 @@ namespace DesktopStart
     /// <summary>
     /// Reads plugins.txt: loads the plug-in assemblies, runs their start steps (IAssemblyInit steps and
     /// [InitStep] methods of all assemblies together, by InitPriority, list order within a priority),
-    /// and registers the facilities, providers and editors named there.
+    /// and registers the facilities, TRL schemes, providers and editors named there.
     /// </summary>
     public sealed class PluginLoader
     {
@@ -25,6 +25,9 @@ namespace DesktopStart
         public List<KeyValuePair<string, MethodInfo>> Toolbars { get; } = new List<KeyValuePair<string, MethodInfo>>();
         /// <summary>The plug-ins' pages of the host's Options window ("options" lines): caption, and the page's type (a ConfigControl).</summary>
         public List<KeyValuePair<string, Type>> OptionPages { get; } = new List<KeyValuePair<string, Type>>();
+
+        /// <summary>The conditions of "editor ... when Path=Value ..." lines, by editor type.</summary>
+        private readonly Dictionary<Type, string[]> editorConditions = new Dictionary<Type, string[]>();
 
         private void Note(string text) { Log.Add(text); }
 
@@ -51,6 +54,10 @@ namespace DesktopStart
                         break;
                     case "provider": providers.Add(rest); break;
                     case "editor": editors.Add(rest); break;
+                    case "scheme":
+                        int seq = rest.IndexOf('=');
+                        Quest.Toad.Trl.TrlScheme.RegisterSchemeHandler(rest.Substring(0, seq).Trim(), (Quest.Toad.Trl.TrlScheme)Activator.CreateInstance(ResolveType(rest.Substring(seq + 1).Trim())));
+                        break;
                     case "action":
                         int ae = rest.IndexOf('=');
                         Quest.Toad.ActionManagement.ActionManager.Register(new Quest.Toad.ActionManagement.ActionEntry(rest.Substring(0, ae).Trim(),
@@ -84,7 +91,12 @@ namespace DesktopStart
                 Provider.Register(provider);
                 Note("provider: " + provider.Type + " (" + provider.GetType().FullName + ")");
             }
-            foreach (string e in editors) EditorTypes.Add(ResolveType(e));
+            foreach (string e in editors)
+            {
+                int when = e.IndexOf(" when ");
+                EditorTypes.Add(ResolveType(when < 0 ? e : e.Substring(0, when)));
+                if (when >= 0) editorConditions[EditorTypes.Last()] = e.Substring(when + 6).Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
+            }
             foreach (var c in commands)
             {
                 int comma = c.Value.IndexOf(','), dot = c.Value.LastIndexOf('.', comma);
@@ -193,8 +205,19 @@ namespace DesktopStart
                 catch (Exception ex) { Note("editor " + t.FullName + " failed: " + ex.GetBaseException()); }
                 if (form == null) continue;
                 form.Connection = trl.Connection as Connection;
-                if (form.CanHandle(trl)) yield return form; else form.Dispose();
+                if (form.CanHandle(trl) && Meets(trl, t)) yield return form; else form.Dispose();
             }
+        }
+
+        /// <summary>
+        /// Whether the node reads as its editor line's "when" conditions say: each Path=Value a property path from the node
+        /// (SubroutineType=Function, Connection.Type=DB2ZOS), its value as text; true for a line without conditions.
+        /// </summary>
+        private bool Meets(Quest.Toad.Trl.ITrl trl, Type editor)
+        {
+            string[] conditions;
+            return !editorConditions.TryGetValue(editor, out conditions) || conditions.All(c => c.Substring(c.IndexOf('=') + 1) ==
+                Convert.ToString(c.Substring(0, c.IndexOf('=')).Split('.').Aggregate((object)trl, (v, p) => v.GetType().GetProperty(p).GetValue(v, null))));
         }
 
         /// <summary>The connection type whose plug-in's editors a node is offered (EditorsFor), null when none has editors.</summary>

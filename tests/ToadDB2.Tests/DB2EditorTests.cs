@@ -1,4 +1,7 @@
+using System;
 using System.ComponentModel;
+using System.IO;
+using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
 using Quest.Toad.Db;
@@ -12,10 +15,38 @@ namespace ToadDB2.Tests
 {
     public class DB2EditorTests
     {
+        private static DesktopStart.PluginLoader loader;
+
+        /// <summary>The program's start (its loader on plugins.txt), once: the plug-ins' schemes and editors.</summary>
+        private static DesktopStart.PluginLoader Start()
+        {
+            if (loader == null)
+            {
+                loader = new DesktopStart.PluginLoader();
+                loader.Load(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "plugins.txt"));
+            }
+            return loader;
+        }
+
+        [Fact]
+        public void Start_RegistersTheOracleAndDB2Schemes_AndOffersADB2FunctionTheFunctionEditor()
+        {
+            Start();
+            var oracle = new Quest.Toad.Oracle.OracleToadConnection(new Quest.Toad.Oracle.OracleProvider(), new Quest.Toad.Oracle.OracleConnectMediator { UserName = "SCOTT" });
+            ITrl synonym = TrlScheme.CreateTrl(oracle.TypeTrlPath + "SYNONYM/SCOTT/EMP_SYN/SCOTT/EMP/", oracle);
+            Assert.IsType<Quest.Toad.Oracle.Trl.Synonyms.SynonymTrl>(synonym);
+            Assert.Equal("SCOTT.EMP_SYN", TrlScheme.ObjectName(synonym));
+
+            var db2 = new DB2ToadConnection(new DB2Provider(), new DB2ConnectMediator { Database = "SAMPLE", UserName = "db2inst1" });
+            ITrl function = TrlScheme.CreateTrl(db2.TypeTrlPath + "FUNCTION/DB2INST1/TOTAL_SALES", db2);
+            using (var form = Start().EditorsFor(function).First())
+                Assert.IsType<Quest.Toad.DB2.Doe.Function.FunctionForm>(form);
+        }
+
         [Fact]
         public void EventMonitorFlush_OpenedOnItsNode_ScriptsTheBufferFlushSetInItsGrid()
         {
-            TrlScheme.RegisterSchemeHandler("db2", new DB2Scheme());
+            Start();
             var conn = new DB2ToadConnection(new DB2Provider(), new DB2ConnectMediator { Database = "SAMPLE", UserName = "db2inst1" });
             typeof(Connection).GetField("_version", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(conn, new DatabaseVersion("11.5.0"));
             ITrl node = TrlScheme.CreateTrl(conn.TypeTrlPath + "EVENTMONITOR/QUEST_SCHEMA_PLACE_HOLDER/ORDERS_MON", conn);
