@@ -124,7 +124,8 @@ namespace DorleRia.Schema.Common.Pl
         private readonly Dictionary<NodeId, CNSMapItem> m_map = new Dictionary<NodeId, CNSMapItem>();
         public void Add(NodeId first, NodeId second, bool byUser) { Add(first, second, byUser, MappingItemTypeInd.Regular); }
         public void Add(NodeId first, NodeId second, bool byUser, MappingItemTypeInd type) { m_map[first] = new CNSMapItem(second, byUser, type); }
-        public IEnumerable<KeyValuePair<NodeId, CNSMapItem>> MapList() { return m_map; }
+        /// <summary>The mappings; a schema's is listed once more in the form a name's owner prefix in a text is looked up in (a table id of the schema's name, without parent).</summary>
+        public IEnumerable<KeyValuePair<NodeId, CNSMapItem>> MapList() { return m_map.Concat(m_map.Where(m => m.Key.Type == SQLObject.Schema && m.Value.Item != null).Select(m => new KeyValuePair<NodeId, CNSMapItem>(NodeId.Create(m.Key.Name, SQLObject.Table), new CNSMapItem(NodeId.Create(m.Value.Item.Name, SQLObject.Table), m.Value.ByUser, m.Value.MappingItemType)))); }
         public CNSMapItem Get(NodeId id) { CNSMapItem m; return id != null && m_map.TryGetValue(id, out m) ? m : null; }
     }
 
@@ -233,7 +234,7 @@ namespace DorleRia.Schema.Common.Pl
         {
             var result = new List<ICNSMapperItem>();
             foreach (var kv in m_dictMappngsByTypeDistinct)
-                foreach (var map in kv.Value.MapList())
+                foreach (var map in kv.Value.MapList().Where(m => m.Key.Type == kv.Key))
                     result.Add(new CNSMapperItem { SourceID = map.Key, TargetID = map.Value.Item, MappingItemType = map.Value.MappingItemType, ObjType = kv.Key, Source = map.Key.Name, Target = map.Value.Item == null ? null : map.Value.Item.Name, Owner = map.Key.Parent });
             result.AddRange(m_regular);
             return result;

@@ -19,5 +19,23 @@ namespace DorleRia.Schema.DB2.DBModel.Tests
             Assert.Contains("DROP VIEW APP.NAMES", script);
             Assert.Contains("SELECT ID, NAME FROM APP.CUSTOMER", script);
         }
+
+        /// <summary>
+        /// The migration wizard with a target typed for the source schema: a migrated view selects from the mapped schema's
+        /// table; a schema that is not mapped stays as written.
+        /// </summary>
+        [Fact]
+        public void MigrationScript_ViewSelectsFromTheMappedSchema()
+        {
+            var rm = DdlCompareTests.Load("CREATE TABLE T211.ACCOUNTS (ID INTEGER NOT NULL, BALANCE DECIMAL(12, 2));\n" +
+                "CREATE VIEW T211.RICH_ACCOUNTS AS SELECT A.ID FROM T211.ACCOUNTS A, OTHER.CODES C WHERE A.BALANCE > 1000;",
+                "CREATE TABLE T211.SAME_CODES (CODE INTEGER);");
+            // As the mapping page hands the schema's row to the engine (ApplyMapping).
+            rm.Mapper.Add(NodeId.Create("T211", SQLObject.Schema), NodeId.Create("T211M", SQLObject.Schema), null, MappingItemTypeInd.Rule);
+            rm.LoadModel(null, true);
+            rm.GetRootPair().Fill();
+
+            Assert.Contains("CREATE VIEW T211M.RICH_ACCOUNTS\nAS\nSELECT A.ID FROM T211M.ACCOUNTS A, OTHER.CODES C", rm.ScriptGenerate2(true).Text.Replace("\r\n", "\n"));
+        }
     }
 }
