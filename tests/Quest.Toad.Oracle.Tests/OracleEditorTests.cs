@@ -1,6 +1,8 @@
+using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
 using Quest.Toad.Db;
+using Quest.Toad.Grid;
 using Quest.Toad.Oracle.Doe.Table;
 using Quest.Toad.Oracle.Trl.Tables;
 using Xunit;
@@ -14,8 +16,8 @@ namespace Quest.Toad.Oracle.Tests
             return (T)owner.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).GetValue(owner);
         }
 
-        [Fact]
-        public void TableEditor_ScriptsCreateTableFromItsFields()
+        /// <summary>The editor as the browser opens it on a table node (its designer resources lay out its pages), for a new table.</summary>
+        private static TableEditForm OpenNewTable()
         {
             var conn = new OracleToadConnection(new OracleProvider(), new OracleConnectMediator { UserName = "SCOTT" });
             // No server here: the session is the client's connection object, never opened (the editor's lists of
@@ -24,13 +26,18 @@ namespace Quest.Toad.Oracle.Tests
             typeof(Connection).GetField("_version", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(conn, new DatabaseVersion("19.0.0"));
             var node = new TableTrl(conn.TypeTrlPath + "TABLE/SCOTT/EMP", conn, string.Empty);
 
-            // The editor as the browser opens it on a table node (its designer resources lay out its pages), for a new table.
-            using (var form = new TableEditForm { Connection = conn })
-            {
-                Assert.True(form.CanHandle(node));
-                form.Open(node, false);
-                form.Show();
+            var form = new TableEditForm { Connection = conn };
+            Assert.True(form.CanHandle(node));
+            form.Open(node, false);
+            form.Show();
+            return form;
+        }
 
+        [Fact]
+        public void TableEditor_ScriptsCreateTableFromItsFields()
+        {
+            using (var form = OpenNewTable())
+            {
                 var name = Field<Control>(Field<object>(form, "tableNameOwnerType"), "textBoxTableName");
                 var columns = Field<object>(form, "tableColumnsControl");
                 var add = Field<Button>(columns, "buttonAddColumn");
@@ -45,6 +52,63 @@ namespace Quest.Toad.Oracle.Tests
                 Assert.Equal("CREATE TABLE SCOTT.ORDERS\n(\nCOLUMN_1 VARCHAR2(30),\nCOLUMN_2 VARCHAR2(30))\n\nNOLOGGING\nNOCACHE;\nCOMMENT ON TABLE SCOTT.ORDERS IS 'Orders of the day';\n",
                     script.ToString().Replace("\r\n", "\n"));
             }
+        }
+
+        /// <summary>
+        /// Names and types typed into the columns grid as a user does (a cell's editor, committed by a click in the next cell or
+        /// by a key), in two rows, and a table comment: the grid shows each column's type, and the script has what was typed.
+        /// </summary>
+        [Fact]
+        public void TableEditor_ScriptsColumnsTypedInItsGrid()
+        {
+            using (var form = OpenNewTable())
+            {
+                var columns = Field<Control>(form, "tableColumnsControl");
+                var grid = Field<ToadGridControl>(columns, "gridColumns").GridControl.Controls.OfType<DataGridView>().Single();
+                Application.DoEvents();
+                Assert.True(grid.Enabled);
+                Field<Control>(Field<object>(form, "tableNameOwnerType"), "textBoxTableName").Text = "ORDERS";
+                Field<Button>(columns, "buttonAddColumn").PerformClick();
+                Assert.Equal("VARCHAR2(30)", grid.Rows[0].Cells[2].FormattedValue);
+
+                Click(grid, 0, 1);
+                Type(grid, "ORDER_ID");
+                Click(grid, 0, 2);
+                Type(grid, "NUMBER(12)");
+                Press(grid.EditingControl, Keys.Tab);
+                Click(grid, 1, 1);
+                Type(grid, "CUSTOMER_ID");
+                Click(grid, 1, 2);
+                Type(grid, "DATE");
+                Press(grid.EditingControl, Keys.Enter);
+                Field<Control>(columns, "textBoxTableComment").Text = "Orders of the day";
+
+                Assert.Equal("NUMBER(12)", grid.Rows[0].Cells[2].FormattedValue);
+                Assert.Equal("CREATE TABLE SCOTT.ORDERS\n(\nORDER_ID NUMBER(12),\nCUSTOMER_ID DATE)\n\nNOLOGGING\nNOCACHE;\nCOMMENT ON TABLE SCOTT.ORDERS IS 'Orders of the day';\n",
+                    form.GetScript().ToString().Replace("\r\n", "\n"));
+            }
+        }
+
+        /// <summary>A left click in a cell of the grid (button pressed and released there).</summary>
+        private static void Click(DataGridView grid, int row, int column)
+        {
+            var cell = grid.GetCellDisplayRectangle(column, row, false);
+            var e = new MouseEventArgs(MouseButtons.Left, 1, cell.X + cell.Width / 2, cell.Y + cell.Height / 2, 0);
+            foreach (string raise in new[] { "OnMouseDown", "OnMouseUp" })
+                typeof(DataGridView).GetMethod(raise, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(grid, new object[] { e });
+        }
+
+        /// <summary>Text typed into the focused cell: its editor opens and holds the text.</summary>
+        private static void Type(DataGridView grid, string text)
+        {
+            grid.BeginEdit(true);
+            grid.EditingControl.Text = text;
+        }
+
+        /// <summary>A key pressed in a control, as its window hands it on (Tab, Enter).</summary>
+        private static void Press(Control control, Keys key)
+        {
+            typeof(Control).GetMethod("ProcessDialogKey", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(control, new object[] { key });
         }
     }
 }

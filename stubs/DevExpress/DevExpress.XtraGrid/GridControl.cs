@@ -89,18 +89,42 @@ namespace DevExpress.XtraGrid
             }
         }
 
-        private static object ToBindable(object value)
+        private object ToBindable(object value)
         {
             var list = value as System.Collections.IList;
-            if (list != null && !(value is System.ComponentModel.IBindingList)) return new BindingSource { DataSource = value };
+            if (list != null && !(value is System.ComponentModel.IBindingList)) return new FieldsBindingSource(this) { DataSource = value };
             return value;
+        }
+
+        /// <summary>
+        /// A plain list bound to the grid: a view's column shows its row's field by FieldName even where the field is hidden
+        /// from data binding ([Browsable(false)]), as the grid's columns do; columns made from the list show the browsable fields.
+        /// </summary>
+        private sealed class FieldsBindingSource : BindingSource
+        {
+            private readonly GridControl _owner;
+            public FieldsBindingSource(GridControl owner) { _owner = owner; }
+
+            public override PropertyDescriptorCollection GetItemProperties(PropertyDescriptor[] listAccessors)
+            {
+                var shown = base.GetItemProperties(listAccessors);
+                var view = _owner.MainView as GridView;
+                if (view == null || listAccessors != null && listAccessors.Length > 0) return shown;
+                var all = TypeDescriptor.GetProperties(ListBindingHelper.GetListItemType(List));
+                var fields = new PropertyDescriptorCollection(shown.Cast<PropertyDescriptor>().ToArray());
+                foreach (var c in view.Columns)
+                    if (fields.Find(c.FieldName, false) == null && all.Find(c.FieldName, false) != null) fields.Add(all.Find(c.FieldName, false));
+                return fields;
+            }
         }
 
         public void RefreshDataSource()
         {
             if (ParsingComboCell) { if (IsHandleCreated) BeginInvoke((Action)RefreshDataSource); return; }
             var bs = _grid.DataSource as BindingSource;
-            if (bs != null) bs.ResetBindings(false);
+            // rows that still show the list's items are only drawn again: the focused cell and an open editor stay
+            if (bs != null && bs.Count == _grid.Rows.Count && Enumerable.Range(0, bs.Count).All(i => ReferenceEquals(_grid.Rows[i].DataBoundItem, bs[i]))) _grid.Invalidate();
+            else if (bs != null) bs.ResetBindings(false);
             else { object v = _grid.DataSource; _grid.DataSource = null; _grid.DataSource = v; ApplyColumns(); }
         }
 
@@ -110,8 +134,11 @@ namespace DevExpress.XtraGrid
             var view = MainView as GridView;
             if (view == null || view.Columns.Count == 0) return;
             _grid.AutoGenerateColumns = false;
+            var shown = view.Columns.Where(c => c.Visible).OrderBy(c => c.VisibleIndex).ToList();
+            // the same columns stay (with the focused cell and its editor), as the grid keeps them when a view takes them over again
+            if (shown.SequenceEqual(_grid.Columns.Cast<DataGridViewColumn>().Select(dc => dc.Tag))) return;
             _grid.Columns.Clear();
-            foreach (var c in view.Columns.Where(c => c.Visible).OrderBy(c => c.VisibleIndex))
+            foreach (var c in shown)
             {
                 DataGridViewColumn dc = c.ColumnEdit is DevExpress.XtraEditors.Repository.RepositoryItemCheckEdit
                     ? (DataGridViewColumn)new DataGridViewCheckBoxColumn()
