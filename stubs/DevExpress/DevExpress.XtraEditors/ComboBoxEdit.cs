@@ -72,8 +72,8 @@ namespace DevExpress.XtraEditors
         private object unlistedValue;
         public new object SelectedItem { get { return base.SelectedItem ?? unlistedValue; } set { base.SelectedItem = value; } }
 
-        private bool textOnlyValue;
-        protected override void OnSelectedIndexChanged(EventArgs e) { if (SelectedIndex >= 0) unlistedValue = null; if (!textOnlyValue) base.OnSelectedIndexChanged(e); EditValueChanged?.Invoke(this, EventArgs.Empty); }
+        private bool textOnlyValue, sorting;
+        protected override void OnSelectedIndexChanged(EventArgs e) { if (sorting) return; if (SelectedIndex >= 0) unlistedValue = null; if (!textOnlyValue) base.OnSelectedIndexChanged(e); EditValueChanged?.Invoke(this, EventArgs.Empty); }
         protected override void OnTextUpdate(EventArgs e)
         {
             base.OnTextUpdate(e);
@@ -101,7 +101,11 @@ namespace DevExpress.XtraEditors
             base.OnHandleCreated(e);
             if (Properties.TextEditStyle == TextEditStyles.DisableTextEditor && DropDownStyle != ComboBoxStyle.DropDownList && string.IsNullOrEmpty(Text))
                 DropDownStyle = ComboBoxStyle.DropDownList;
-            if (Properties.Sorted) Sorted = true;
+            // DevExpress's sorts its list keeping the edit value, raising nothing; Mono's sort clears the selection (raising a change): it is put back quietly.
+            if (!Properties.Sorted || Sorted) return;
+            object item = base.SelectedItem;
+            sorting = true;
+            try { Sorted = true; if (item != null) base.SelectedItem = item; } finally { sorting = false; }
         }
 
         public void ShowPopup() { DroppedDown = true; }
