@@ -125,7 +125,13 @@ namespace DorleRia.Schema.Common.Pl
         public void Add(NodeId first, NodeId second, bool byUser) { Add(first, second, byUser, MappingItemTypeInd.Regular); }
         public void Add(NodeId first, NodeId second, bool byUser, MappingItemTypeInd type) { m_map[first] = new CNSMapItem(second, byUser, type); }
         /// <summary>The mappings; a schema's is listed once more in the form a name's owner prefix in a text is looked up in (a table id of the schema's name, without parent).</summary>
-        public IEnumerable<KeyValuePair<NodeId, CNSMapItem>> MapList() { return m_map.Concat(m_map.Where(m => m.Key.Type == SQLObject.Schema && m.Value.Item != null).Select(m => new KeyValuePair<NodeId, CNSMapItem>(NodeId.Create(m.Key.Name, SQLObject.Table), new CNSMapItem(NodeId.Create(m.Value.Item.Name, SQLObject.Table), m.Value.ByUser, m.Value.MappingItemType)))); }
+        public IEnumerable<KeyValuePair<NodeId, CNSMapItem>> MapList()
+        {
+            var schemasAsOwners = m_map.Where(m => m.Key.Type == SQLObject.Schema && m.Value.Item != null)
+                .Select(m => new KeyValuePair<NodeId, CNSMapItem>(NodeId.Create(m.Key.Name, SQLObject.Table),
+                    new CNSMapItem(NodeId.Create(m.Value.Item.Name, SQLObject.Table), m.Value.ByUser, m.Value.MappingItemType)));
+            return m_map.Concat(schemasAsOwners);
+        }
         public CNSMapItem Get(NodeId id) { CNSMapItem m; return id != null && m_map.TryGetValue(id, out m) ? m : null; }
     }
 

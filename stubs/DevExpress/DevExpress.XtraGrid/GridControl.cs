@@ -113,7 +113,10 @@ namespace DevExpress.XtraGrid
                 var all = TypeDescriptor.GetProperties(ListBindingHelper.GetListItemType(List));
                 var fields = new PropertyDescriptorCollection(shown.Cast<PropertyDescriptor>().ToArray());
                 foreach (var c in view.Columns)
-                    if (fields.Find(c.FieldName, false) == null && all.Find(c.FieldName, false) != null) fields.Add(all.Find(c.FieldName, false));
+                {
+                    var hidden = fields.Find(c.FieldName, false) == null ? all.Find(c.FieldName, false) : null;
+                    if (hidden != null) fields.Add(hidden);
+                }
                 return fields;
             }
         }
