@@ -44,6 +44,17 @@ namespace ToadDB2.Tests
         }
 
         [Fact]
+        public void Start_OffersAnOracleIndexTheIndexEditor()
+        {
+            Start();
+            var oracle = new Quest.Toad.Oracle.OracleToadConnection(new Quest.Toad.Oracle.OracleProvider(), new Quest.Toad.Oracle.OracleConnectMediator { UserName = "SCOTT" });
+            ITrl index = TrlScheme.CreateTrl(oracle.TypeTrlPath + "INDEX/SCOTT/PK_EMP", oracle);
+            var forms = Start().EditorsFor(index).ToList();
+            Assert.Contains(forms, f => f is Quest.Toad.Oracle.Doe.Index.IndexEditForm);
+            forms.ForEach(f => f.Dispose());
+        }
+
+        [Fact]
         public void EventMonitorFlush_OpenedOnItsNode_ScriptsTheBufferFlushSetInItsGrid()
         {
             Start();

@@ -112,7 +112,7 @@ namespace DevExpress.XtraGrid
                 if (view == null || listAccessors != null && listAccessors.Length > 0) return shown;
                 var all = TypeDescriptor.GetProperties(ListBindingHelper.GetListItemType(List));
                 var fields = new PropertyDescriptorCollection(shown.Cast<PropertyDescriptor>().ToArray());
-                foreach (var c in view.Columns)
+                foreach (var c in view.Columns.Where(c => !string.IsNullOrEmpty(c.FieldName)))
                 {
                     var hidden = fields.Find(c.FieldName, false) == null ? all.Find(c.FieldName, false) : null;
                     if (hidden != null) fields.Add(hidden);
