@@ -475,7 +475,7 @@ namespace DorleRia.Schema.Common.Pl
             if (first == null && second == null) return PlInterfaces.CompareStatus.Identical;
             if (first == null) return PlInterfaces.CompareStatus.New;
             if (second == null) return PlInterfaces.CompareStatus.Deleted;
-            return first.NeedAlterTo(second) || first.NeedRecreateTo(second) ? PlInterfaces.CompareStatus.Different : PlInterfaces.CompareStatus.Identical;
+            return second.NeedAlterTo(first) || second.NeedRecreateTo(first) ? PlInterfaces.CompareStatus.Different : PlInterfaces.CompareStatus.Identical;
         }
     }
 

@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using DorleRia.Schema.Common.PlInterfaces;
 using DorleRia.Schema.DB2.DBModel;
 using Xunit;
@@ -36,6 +37,23 @@ namespace DorleRia.Schema.DB2.DBModel.Tests
             rm.GetRootPair().Fill();
 
             Assert.Contains("CREATE VIEW T211M.RICH_ACCOUNTS\nAS\nSELECT A.ID FROM T211M.ACCOUNTS A, OTHER.CODES C", rm.ScriptGenerate2(true).Text.Replace("\r\n", "\n"));
+        }
+
+        /// <summary>With the source's schema mapped to the target's, a view and a trigger equal after the mapping compare equal.</summary>
+        [Fact]
+        public void Compare_MappedSchema_EqualViewAndTriggerAreIdentical()
+        {
+            const string ddl = "CREATE TABLE T221.ACCOUNTS (ID INTEGER NOT NULL, OWNER_NAME VARCHAR(40), CODE CHAR(4), BALANCE INTEGER);\n" +
+                "CREATE TABLE T221.SAME_CODES (CODE CHAR(4) NOT NULL, LABEL VARCHAR(30));\n" +
+                "CREATE VIEW T221.RICH_ACCOUNTS AS SELECT A.ID, A.OWNER_NAME, C.LABEL FROM T221.ACCOUNTS A, OTHER.CODES C WHERE A.CODE = C.CODE AND A.BALANCE > 1000;\n" +
+                "CREATE TRIGGER T221.ACC_AUDIT AFTER INSERT ON T221.ACCOUNTS REFERENCING NEW AS N FOR EACH ROW INSERT INTO T221.SAME_CODES (CODE, LABEL) VALUES (N.CODE, 'added');";
+            var rm = DdlCompareTests.Load(ddl, ddl.Replace("T221.", "T221M."));
+            rm.Mapper.Add(NodeId.Create("T221", SQLObject.Schema), NodeId.Create("T221M", SQLObject.Schema), null, MappingItemTypeInd.Rule);
+            rm.LoadModel(null, true);
+            rm.GetRootPair().Fill();
+
+            var pairs = rm.GetFullPairList().Where(p => p.ItemType == SQLObject.View || p.ItemType == SQLObject.Trigger);
+            Assert.Equal(new[] { CompareStatus.Identical, CompareStatus.Identical }, pairs.Select(p => p.GetCompareStatus()).ToArray());
         }
     }
 }
