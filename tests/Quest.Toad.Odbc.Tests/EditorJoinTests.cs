@@ -1,5 +1,6 @@
 using System;
 using System.Linq;
+using System.Reflection;
 using System.Windows.Forms;
 using Quest.Toad.Db;
 using Quest.Toad.Trl;
@@ -9,7 +10,8 @@ namespace Quest.Toad.Odbc.Tests
 {
     /// <summary>
     /// Editors the desktop start offers from plugins.txt: 021's index editor on a PostgreSQL index (Edit object) and
-    /// 059's drop dialog on an ODBC table (the node menu's Drop). Needs TOAD_PG_*, TOAD_MARIA_* and DISPLAY as OdbcJobsTests.
+    /// 059's drop dialog on an ODBC table (the node menu's Drop); 021's table editor (059's) on a PostgreSQL table (Edit object).
+    /// Needs TOAD_PG_*, TOAD_MARIA_* and DISPLAY as OdbcJobsTests.
     /// </summary>
     public sealed class EditorJoinTests
     {
@@ -56,6 +58,36 @@ namespace Quest.Toad.Odbc.Tests
                     Assert.Equal(DialogResult.OK, dialog.DialogResult);
                 }
                 Assert.Equal("0", Convert.ToString(conn.QueryScalar("select count(*) from information_schema.tables where table_schema = database() and table_name = 't46_dropped'")));
+            }
+        }
+
+        /// <summary>A type typed in the Type cell of a column added in the table editor is the type picked: it reaches the script.</summary>
+        [Fact]
+        public void ATypeChosenInTheTableEditorsTypeCellReachesTheScript()
+        {
+            using (Connection conn = OdbcJobsTests.Connect("PostgreSQL", "TOAD_PG"))
+            {
+                conn.ExecuteWithoutTransaction(ConnectionType.Execute, "drop table if exists sales.t80_items");
+                conn.ExecuteWithoutTransaction(ConnectionType.Execute, "create table sales.t80_items(id int, name varchar(40))");
+                ITrl table = DesktopStart.PluginLoader.EditTarget(DesktopStart.Batch.Find(conn, "Schemas/sales/Tables/t80_items"));
+                using (var form = OdbcJobsTests.Loader().EditorsFor(table).First())
+                {
+                    form.Open(table, true);
+                    form.Show();
+                    Control columns = form.Controls.Find("tableColumnsControl", true).Single();
+                    var grid = ((Quest.Toad.Grid.ToadGridControl)typeof(Quest.Toad.Odbc.Doe.Table.TableColumnsControl).GetField("toadGridControlTableColumns",
+                        BindingFlags.NonPublic | BindingFlags.Instance).GetValue(columns)).GridControl.Controls.OfType<DataGridView>().Single();
+                    OdbcJobsTests.Press(columns.Controls.Find("buttonAddColumn", true).Single());
+                    grid.CurrentCell = grid.Rows[2].Cells[1];
+                    grid.BeginEdit(true);
+                    grid.EditingControl.Text = "qty";
+                    grid.CurrentCell = grid.Rows[2].Cells[2];
+                    grid.BeginEdit(true);
+                    grid.EditingControl.Text = "int4";
+                    grid.EndEdit();
+                    Assert.Equal("ALTER TABLE sales.t80_items\nADD COLUMN qty int4;", form.GetScriptText().Replace("\r\n", "\n").Trim());
+                }
+                conn.ExecuteWithoutTransaction(ConnectionType.Execute, "drop table sales.t80_items");
             }
         }
     }

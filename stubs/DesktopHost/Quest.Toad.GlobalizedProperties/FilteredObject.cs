@@ -15,6 +15,7 @@ namespace Quest.Toad.GlobalizedProperties
         public virtual void Dispose() { PropertiesUpdated = null; }
 
         protected virtual bool PropertyFilter(PropertyDescriptor property) { return true; }
+        internal bool Shows(PropertyDescriptor property) { return PropertyFilter(property); }
         protected virtual bool ForceReadOnly(PropertyDescriptor property) { return false; }
     }
 }

@@ -15,6 +15,7 @@ namespace DevExpress.XtraEditors.Repository
         public int DropDownRows { get; set; }
         public event System.ComponentModel.CancelEventHandler QueryPopUp;
         public event ClosedEventHandler Closed;
+        internal void RaiseClosed(object editor) { Closed?.Invoke(editor, new ClosedEventArgs(DevExpress.XtraEditors.PopupCloseMode.Normal)); }
         internal void RaiseQueryPopUp(System.ComponentModel.CancelEventArgs e) { QueryPopUp?.Invoke(this, e); }
     }
 }

@@ -1,5 +1,7 @@
 // Stand-in for DevExpress (not served): only the members the parts call, over the WinForms control that does the job.
+using System;
 using System.ComponentModel;
+using System.Linq;
 using System.Windows.Forms;
 using DevExpress.XtraEditors;
 using DevExpress.XtraEditors.Repository;
@@ -15,8 +17,10 @@ namespace DevExpress.XtraGrid
 
         /// <summary>
         /// A cell of a column that edits in a combo box. A text typed in it that the row's field can't hold as it is (an
-        /// object the owner makes from the text) is the combo editor's new value: its EditValueChanging (which may refuse it)
-        /// and EditValueChanged are raised with an editor holding the text, and the cell takes what their handlers put in the field.
+        /// object the owner makes from the text) and that reads as one of the combo's items is that item picked: the combo's
+        /// Closed is raised, as when its list closes on a pick, and the field gets the item. Another such text is the combo
+        /// editor's new value: its EditValueChanging (which may refuse it) and EditValueChanged are raised with an editor
+        /// holding the text, and the cell takes what their handlers put in the field.
         /// </summary>
         private sealed class ComboTextCell : DataGridViewTextBoxCell
         {
@@ -32,14 +36,18 @@ namespace DevExpress.XtraGrid
                     return base.ParseFormattedValue(formattedValue, cellStyle, formattedValueTypeConverter, valueTypeConverter);
                 var editor = new BaseEdit { EditValue = formattedValue };
                 var owner = (GridControl)DataGridView.Parent;
+                object item = combo.Items.Cast<object>().FirstOrDefault(i => field.PropertyType.IsInstanceOfType(i)
+                    && string.Equals(i.ToString(), (string)formattedValue, StringComparison.OrdinalIgnoreCase));
+                if (item != null && owner.ParsingComboCell) return item; // posted by a Closed handler (PostEditor)
                 owner.ParsingComboCell = true;
                 try
                 {
-                    if (combo.RaiseComboEditValueChanging(editor, field.GetValue(row), formattedValue))
+                    if (item != null) combo.RaiseClosed(editor);
+                    else if (combo.RaiseComboEditValueChanging(editor, field.GetValue(row), formattedValue))
                         combo.RaiseEditValueChanged(editor);
                 }
                 finally { owner.ParsingComboCell = false; }
-                return field.GetValue(row);
+                return item ?? field.GetValue(row);
             }
         }
     }
