@@ -90,5 +90,35 @@ namespace Quest.Toad.Odbc.Tests
                 conn.ExecuteWithoutTransaction(ConnectionType.Execute, "drop table sales.t80_items");
             }
         }
+
+        /// <summary>Create like, a database typed into the Schema box (no item of it), OK: the table is made in that database.</summary>
+        [Fact]
+        public void CreateLikeIntoATypedSchemaMakesTheTableThere()
+        {
+            using (Connection conn = OdbcJobsTests.Connect("Odbc", "TOAD_MARIA"))
+            {
+                conn.ExecuteWithoutTransaction(ConnectionType.Execute, "drop database if exists t85_made");
+                conn.ExecuteWithoutTransaction(ConnectionType.Execute, "create database t85_made");
+                conn.ExecuteWithoutTransaction(ConnectionType.Execute, "drop table if exists t85_source");
+                conn.ExecuteWithoutTransaction(ConnectionType.Execute, "create table t85_source(id int primary key, qty int)");
+                string home = Convert.ToString(conn.QueryScalar("select database()"));
+                ITrl table = DesktopStart.PluginLoader.EditTarget(DesktopStart.Batch.Find(conn, "Tables/t85_source"));
+                using (var form = OdbcJobsTests.Loader().EditorsFor(table).First())
+                {
+                    form.Connection = conn;
+                    form.IsCreateLike = true;
+                    form.Open(table, false);
+                    form.Show();
+                    DesktopStart.Batch.SetNewName(form, "made4");
+                    var names = (Quest.Toad.Doe.Components.NameSchemaControl)typeof(Quest.Toad.Odbc.Doe.Table.TableEditForm).GetField("nameSchemaControl", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form);
+                    names.SchemaControl.SelectedIndex = -1; // typed over: no item is picked
+                    names.SchemaControl.Text = "t85_made";
+                    OdbcJobsTests.Press(form.Controls.Find("buttonOK", true).Single());
+                }
+                Assert.Equal("id,qty", Convert.ToString(conn.QueryScalar("select group_concat(column_name order by ordinal_position) from information_schema.columns where table_schema = 't85_made' and table_name = 'made4'")));
+                conn.ExecuteWithoutTransaction(ConnectionType.Execute, "drop database t85_made");
+                conn.ExecuteWithoutTransaction(ConnectionType.Execute, "drop table " + home + ".t85_source");
+            }
+        }
     }
 }

@@ -68,9 +68,9 @@ namespace DevExpress.XtraEditors
             }
         }
 
-        // As DevExpress's, the selected item is the edit value: the picked item, or a value set by code that no item matches.
+        // As DevExpress's, the selected item is the edit value: the picked item, a value set by code that no item matches, or the typed text.
         private object unlistedValue;
-        public new object SelectedItem { get { return base.SelectedItem ?? unlistedValue; } set { base.SelectedItem = value; } }
+        public new object SelectedItem { get { return base.SelectedItem ?? unlistedValue ?? EditValue; } set { base.SelectedItem = value; } }
 
         private bool textOnlyValue, sorting;
         protected override void OnSelectedIndexChanged(EventArgs e) { if (sorting) return; if (SelectedIndex >= 0) unlistedValue = null; if (!textOnlyValue) base.OnSelectedIndexChanged(e); EditValueChanged?.Invoke(this, EventArgs.Empty); }
