@@ -1,5 +1,6 @@
 using System;
 using System.ComponentModel;
+using System.Data;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -54,6 +55,102 @@ namespace ToadDB2.Tests
             forms.ForEach(f => f.Dispose());
         }
 
+        private static T Field<T>(object owner, string name)
+        {
+            return (T)owner.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(owner);
+        }
+
+        /// <summary>
+        /// An Oracle connection with no server: its session answers each query with the rows the test gives for it (none for
+        /// the others), and the version is given.
+        /// </summary>
+        private static Quest.Toad.Oracle.OracleToadConnection OracleAnswering(Func<string, DataTable> answer)
+        {
+            var oracle = new Quest.Toad.Oracle.OracleToadConnection(new Quest.Toad.Oracle.OracleProvider(), new Quest.Toad.Oracle.OracleConnectMediator { UserName = "SCOTT" });
+            typeof(Connection).GetField("_db", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(oracle, new AnsweringSession(answer));
+            typeof(Connection).GetField("_version", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(oracle, new DatabaseVersion("19.0.0"));
+            return oracle;
+        }
+
+        private static DataTable Rows(string[] columns, params object[][] rows)
+        {
+            var table = new DataTable();
+            foreach (string c in columns) table.Columns.Add(c);
+            foreach (object[] r in rows) table.Rows.Add(r);
+            return table;
+        }
+
+        [Fact]
+        public void OracleIndexEditor_OpenedOnATable_ShowsItsColumnsAndScriptsAPickedColumnAndAFunction()
+        {
+            Start();
+            var oracle = OracleAnswering(sql => !sql.Contains("_tab_columns") ? new DataTable() : Rows(
+                new[] { "ID", "Name", "Datatype", "Primary Key", "Nullable", "Data Default", "Comments", "Analyzed" },
+                new object[] { 1, "ORDER_ID", "NUMBER(10)", 1, "N", null, null, null },
+                new object[] { 2, "CUSTOMER_NAME", "VARCHAR2(40)", null, "Y", null, null, null }));
+            ITrl index = TrlScheme.CreateTrl(oracle.TypeTrlPath + "INDEX/SCOTT/ORD_IX", oracle);
+            ITrl table = TrlScheme.CreateTrl(oracle.TypeTrlPath + "TABLE/SCOTT/ORDERS", oracle);
+            var forms = Start().EditorsFor(index).ToList();
+            var form = forms.OfType<Quest.Toad.Oracle.Doe.Index.IndexEditForm>().First();
+            try
+            {
+                // A new index on the table, as the table's node opens the editor.
+                form.Open(table, false);
+                form.Show();
+                Application.DoEvents();
+                var columns = Field<UserControl>(form, "indexColumnEnrolmentControl");
+                var tableColumns = Field<Control>(columns, "gridControlUnselectedColumns").Controls.OfType<DataGridView>().Single();
+                Assert.Equal(columns.Width / 2, Field<Control>(columns, "panelControlLeft").Width);
+                Assert.Equal(new[] { "ORDER_ID NUMBER(10)", "CUSTOMER_NAME VARCHAR2(40)" },
+                    tableColumns.Rows.Cast<DataGridViewRow>().Select(r => r.Cells[0].FormattedValue + " " + r.Cells[1].FormattedValue));
+
+                // A double-click on the first table column (its second click asks the focused cell for its editor) picks it; the
+                // column left keeps its name. "Add function" adds the expression typed in its prompt.
+                tableColumns.CurrentCell = tableColumns.Rows[0].Cells[0];
+                tableColumns.BeginEdit(true);
+                typeof(Control).GetMethod("OnDoubleClick", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(tableColumns, new object[] { EventArgs.Empty });
+                tableColumns.EndEdit();
+                Assert.Equal(new[] { "CUSTOMER_NAME VARCHAR2(40)" },
+                    tableColumns.Rows.Cast<DataGridViewRow>().Select(r => r.Cells[0].FormattedValue + " " + r.Cells[1].FormattedValue));
+                var addFunction = Field<Control>(columns, "simpleButtonAddFunction");
+                Assert.True(addFunction.Enabled);
+                using (var prompt = new Timer { Interval = 100 })
+                {
+                    prompt.Tick += (s, e) =>
+                    {
+                        foreach (Form f in Application.OpenForms.Cast<Form>().Where(f => f.Modal && f.Visible).ToList())
+                        {
+                            f.Controls.OfType<TextBox>().Single().Text = "UPPER(CUSTOMER_NAME)";
+                            f.AcceptButton.PerformClick();
+                        }
+                    };
+                    prompt.Start();
+                    ((IButtonControl)addFunction).PerformClick();
+                }
+                ((Quest.Toad.Doe.Components.NameSchemaControl)Field<Control>(form, "nameSchemaControl")).ObjectName = "ORD_IX";
+
+                var script = form.GetScript();
+                Assert.Empty(script.Errors);
+                Assert.Contains("CREATE INDEX SCOTT.ORD_IX ON SCOTT.ORDERS\n(ORDER_ID, UPPER(CUSTOMER_NAME))\n", script.ToString().Replace("\r\n", "\n"));
+            }
+            finally { forms.ForEach(f => f.Dispose()); }
+        }
+
+        [Fact]
+        public void OracleProcedureArguments_ReadFromTheDictionary_KeepTheirNamesAndTypes()
+        {
+            Start();
+            var oracle = OracleAnswering(sql => !sql.Contains("all_arguments") ? new DataTable() : Rows(
+                new[] { "Parameter", "Type", "In/Out", "Size" },
+                new object[] { "P_ORDER_ID", "NUMBER", "IN", " " },
+                new object[] { "P_STATUS", "VARCHAR2", "OUT", "40" }));
+            ITrl procedure = TrlScheme.CreateTrl(oracle.TypeTrlPath + "PROCEDURE/SCOTT/SET_STATUS", oracle);
+
+            // The procedure's arguments, as the browser lists its PARAMS node.
+            var arguments = DesktopStart.Nodes.Children(DesktopStart.Nodes.Children(procedure).Single(t => t.Location.EndsWith("/PARAMS"))).Cast<Quest.Toad.Oracle.Trl.ColumnTrl>();
+            Assert.Equal(new[] { "P_ORDER_ID NUMBER Input", "P_STATUS VARCHAR2 Output" }, arguments.Select(a => a.Name + " " + a.Datatype + " " + a.Direction));
+        }
+
         [Fact]
         public void EventMonitorFlush_OpenedOnItsNode_ScriptsTheBufferFlushSetInItsGrid()
         {
@@ -74,6 +171,57 @@ namespace ToadDB2.Tests
                 Assert.Empty(script.Errors);
                 Assert.Equal("FLUSH EVENT MONITOR \"ORDERS_MON\" BUFFER;\n\nCOMMIT;", script.NotificationInfo[0].Sql.Replace("\r\n", "\n"));
             }
+        }
+    }
+
+    /// <summary>
+    /// A database session with no server: each query is answered with the rows given for its text; its parameters are
+    /// the Oracle client's, as the Oracle connection's own session makes them.
+    /// </summary>
+    internal sealed class AnsweringSession : IDbConnection
+    {
+        private readonly Func<string, DataTable> answer;
+        public AnsweringSession(Func<string, DataTable> answer) { this.answer = answer; }
+        public string ConnectionString { get; set; }
+        public int ConnectionTimeout { get { return 0; } }
+        public string Database { get { return string.Empty; } }
+        public ConnectionState State { get { return ConnectionState.Open; } }
+        public IDbTransaction BeginTransaction() { throw new NotSupportedException(); }
+        public IDbTransaction BeginTransaction(IsolationLevel il) { throw new NotSupportedException(); }
+        public void ChangeDatabase(string databaseName) { }
+        public void Close() { }
+        public void Open() { }
+        public void Dispose() { }
+        public IDbCommand CreateCommand() { return new Command(this); }
+
+        private sealed class Command : IDbCommand
+        {
+            private readonly AnsweringSession session;
+            public Command(AnsweringSession session) { this.session = session; }
+            public string CommandText { get; set; }
+            public int CommandTimeout { get; set; }
+            public CommandType CommandType { get; set; }
+            public IDbConnection Connection { get { return session; } set { } }
+            public IDataParameterCollection Parameters { get; } = new ParameterList();
+            public IDbTransaction Transaction { get; set; }
+            public UpdateRowSource UpdatedRowSource { get; set; }
+            public void Cancel() { }
+            public IDbDataParameter CreateParameter() { return Quest.Toad.Oracle.Proxy.OraFactory.CreateParameter(false); }
+            public int ExecuteNonQuery() { return 0; }
+            public IDataReader ExecuteReader() { return ExecuteReader(CommandBehavior.Default); }
+            public IDataReader ExecuteReader(CommandBehavior behavior) { return session.answer(CommandText).CreateDataReader(); }
+            public object ExecuteScalar() { return null; }
+            public void Prepare() { }
+            public void Dispose() { }
+        }
+
+        private sealed class ParameterList : System.Collections.ArrayList, IDataParameterCollection
+        {
+            public object this[string parameterName] { get { return this[IndexOf(parameterName)]; } set { this[IndexOf(parameterName)] = value; } }
+            public bool Contains(string parameterName) { return IndexOf(parameterName) >= 0; }
+            public int IndexOf(string parameterName) { return FindIndex(p => ((IDataParameter)p).ParameterName == parameterName); }
+            public void RemoveAt(string parameterName) { RemoveAt(IndexOf(parameterName)); }
+            private int FindIndex(Func<object, bool> match) { for (int i = 0; i < Count; i++) if (match(this[i])) return i; return -1; }
         }
     }
 }

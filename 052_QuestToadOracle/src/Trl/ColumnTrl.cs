@@ -4,7 +4,7 @@ using Quest.Toad.Trl;
 namespace Quest.Toad.Oracle.Trl
 {
     /// <summary>
-    /// A column of an Oracle table, view or index, with its data type and comment. The type argument
+    /// A column of an Oracle table, view or index, with its data type and comment. The comment
     /// marks entries that are not table columns (an index function expression).
     /// </summary>
     public partial class ColumnTrl : BaseTrl, ITrlColumn
@@ -15,6 +15,10 @@ namespace Quest.Toad.Oracle.Trl
         public ColumnTrl(string location, string comment, string datatype, bool nullable, IConnection conn, string description, object defaultValue)
             : base(location, conn)
         {
+            // The name is the part the location adds below the object: after the list's kind (COLUMNS/name,
+            // PARAMS/name, with an optional type after it), or alone.
+            if (Parser.Extra != null)
+                Name = Parser.Extra[Parser.Extra.Length > 1 ? 1 : 0];
             unfixedName = Name;
             this.comment = comment;
             Datatype = datatype;
@@ -30,32 +34,15 @@ namespace Quest.Toad.Oracle.Trl
         /// <summary>The column's default value, if any.</summary>
         public object DefaultValue { get; set; }
 
-        public ColumnTrl(string location, string type, string name, bool readOnly, IConnection conn)
-            : this(location, type, name, readOnly, conn, null, null)
+        public ColumnTrl(string location, string comment, string datatype, bool nullable, IConnection conn)
+            : this(location, comment, datatype, nullable, conn, null, null)
         {
         }
 
-        public ColumnTrl(string location, string type, string name, bool readOnly, IConnection conn, string description)
-            : this(location, type, name, readOnly, conn, null, description)
+        public ColumnTrl(string location, string comment, string datatype, bool nullable, IConnection conn, string description)
+            : this(location, comment, datatype, nullable, conn, description, null)
         {
         }
-
-        public ColumnTrl(string location, string type, string name, bool readOnly, IConnection conn, string datatype, string description)
-            : base(location, conn)
-        {
-            Type = type;
-            if (!string.IsNullOrEmpty(name))
-                Name = name;
-            ReadOnly = readOnly;
-            Datatype = datatype;
-            if (description != null)
-                Description = description;
-        }
-
-        /// <summary>The kind of column (a marker a dialog may set for entries that are not table columns).</summary>
-        public string Type { get; }
-
-        public bool ReadOnly { get; }
 
         public string Datatype { get; set; }
 

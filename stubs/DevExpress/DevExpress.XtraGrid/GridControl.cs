@@ -45,6 +45,8 @@ namespace DevExpress.XtraGrid
             };
             _grid.MouseDown += (s, e) => { var v = MainView as GridView; if (v != null) v.RaiseMouseDown(e); };
             _grid.MouseUp += (s, e) => RaiseGridMouseUp(e);
+            _grid.DoubleClick += (s, e) => OnDoubleClick(e);
+            _grid.CellBeginEdit += (s, e) => { var v = MainView as GridView; if (v != null && !v.OptionsBehavior.Editable) e.Cancel = true; };
             _grid.CellFormatting += (s, e) => FormatCell(e);
             _grid.DataError += (s, e) => { e.ThrowException = false; };
         }
