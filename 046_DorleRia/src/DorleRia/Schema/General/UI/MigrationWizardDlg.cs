@@ -2453,6 +2453,10 @@ namespace DorleRia.Schema.General.UI
 					if (PageFilter.FilterComponent.Filter != null)
 					{
 						PageFilter.FilterComponent.Filter.FilterComponentPL.Init();
+						// A source set again (the connect page sets both sides at each pick) comes with a filter of
+						// its own, which is set up as on the first pass.
+						if (PageFilter.FilterComponent.Filter.FilterComponentPL != WizardArgs.Parameters.SourceServer.RootManager.FilterComponent)
+							m_NeedLoadFilter = true;
 					}
 					// New projects, or a forced default, build the filter from the source server
 					// and the selected mode. A loaded project reuses its saved filter only on the
