@@ -230,7 +230,7 @@ namespace DesktopStart
             if (n == null || !(n.Tag is ITrl)) return;
             Quest.Toad.Cache.LiveCache.InvalidateCache(((ITrl)n.Tag).Location, true);
             (n.Tag as BaseTrl)?.Refresh();
-            n.Collapse(); n.Nodes.Clear(); AddChildren(n, (ITrl)n.Tag); n.Expand();
+            n.Collapse(); n.Nodes.Clear(); AddChildren(n, (ITrl)n.Tag); Expand(n); n.Expand(); // listed here: an open node left without children raises no BeforeExpand
             ShowNode(tree.SelectedNode == null ? null : tree.SelectedNode.Tag as ITrl);
         }
 

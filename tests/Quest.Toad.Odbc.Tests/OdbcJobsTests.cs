@@ -236,6 +236,34 @@ namespace Quest.Toad.Odbc.Tests
             }
         }
 
+        /// <summary>A table made in a schema whose folder of tables is open and empty is listed in it when the window refreshes it.</summary>
+        [Fact]
+        public void ATableMadeInAnOpenEmptyFolderIsListedInIt()
+        {
+            using (Connection conn = Connect("PostgreSQL", "TOAD_PG"))
+            using (var main = new DesktopStart.MainWindow(Loader()))
+            {
+                conn.ExecuteWithoutTransaction(ConnectionType.Execute, "drop schema if exists t89e cascade");
+                conn.ExecuteWithoutTransaction(ConnectionType.Execute, "create schema t89e");
+                main.Show();
+                main.ConnectFromArguments(new[] { "-provider", "PostgreSQL", "-set", "DataSourceName=" + Env("TOAD_PG_DSN"), "-set", "UsesDataSourceName=true",
+                    "-set", "UserName=" + Env("TOAD_PG_USER"), "-password", Env("TOAD_PG_PASSWORD") });
+                TreeNode tables = ((TreeView)main.Controls.Find("tree", true).Single()).Nodes[0];
+                foreach (string name in new[] { "Schemas", "t89e", "Tables" })
+                {
+                    tables = tables.Nodes.Cast<TreeNode>().Single(n => n.Text == name);
+                    tables.Expand();
+                }
+                Assert.Empty(tables.Nodes);
+                conn.ExecuteWithoutTransaction(ConnectionType.Execute, "create table t89e.made5(id int)");
+                Quest.Toad.Notification.NotificationManager.DBObjectAlert(this, DesktopStart.Batch.Find(main.Connection, "Schemas/t89e/Tables/made5"), Quest.Toad.Notification.ObjectActivity.Created);
+                for (int i = 0; i < 100 && tables.Nodes.Count == 0; i++) { Application.DoEvents(); System.Threading.Thread.Sleep(50); }
+
+                Assert.Equal(new[] { "made5" }, tables.Nodes.Cast<TreeNode>().Select(n => n.Text));
+                conn.ExecuteWithoutTransaction(ConnectionType.Execute, "drop schema t89e cascade");
+            }
+        }
+
         [Fact]
         public void PostgresPluginListsSchemaObjectsAndTableScript()
         {
