@@ -66,6 +66,12 @@ namespace ToadDB2.Tests
         /// </summary>
         private static Quest.Toad.Oracle.OracleToadConnection OracleAnswering(Func<string, DataTable> answer)
         {
+            return OracleAnswering((IDbCommand query) => answer(query.CommandText));
+        }
+
+        /// <summary>The same, the answer reading the query's parameters too (the object the dictionary is asked about).</summary>
+        private static Quest.Toad.Oracle.OracleToadConnection OracleAnswering(Func<IDbCommand, DataTable> answer)
+        {
             var oracle = new Quest.Toad.Oracle.OracleToadConnection(new Quest.Toad.Oracle.OracleProvider(), new Quest.Toad.Oracle.OracleConnectMediator { UserName = "SCOTT" });
             typeof(Connection).GetField("_db", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(oracle, new AnsweringSession(answer));
             typeof(Connection).GetField("_version", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(oracle, new DatabaseVersion("19.0.0"));
@@ -136,6 +142,84 @@ namespace ToadDB2.Tests
             finally { forms.ForEach(f => f.Dispose()); }
         }
 
+        /// <summary>
+        /// The Oracle table editor on SCOTT.T242_ORDERS as the program's loader offers it for the table's node, on a session
+        /// whose dictionary queries about that table answer its columns; IsCreateLike as the window's "Create like..." sets it,
+        /// opened on the table as the window's Edit object (alter) or its create-like (not).
+        /// </summary>
+        private static Quest.Toad.Oracle.Doe.Table.TableEditForm OpenOracleTable(bool createLike)
+        {
+            Start();
+            var oracle = OracleAnswering((IDbCommand query) =>
+            {
+                if (!query.Parameters.Cast<IDataParameter>().Any(p => "T242_ORDERS".Equals(p.Value))) return new DataTable();
+                if (query.CommandText.Contains("_tab_columns")) return Rows(
+                    new[] { "ID", "Name", "Datatype", "Primary Key", "Nullable", "Data Default", "Comments", "Analyzed" },
+                    new object[] { 1, "ORDER_ID", "NUMBER(10)", null, "N", null, null, null },
+                    new object[] { 2, "CUSTOMER_NAME", "VARCHAR2(40)", null, "Y", null, null, null },
+                    new object[] { 3, "ORDERED_AT", "DATE", null, "Y", null, null, null });
+                if (query.CommandText.Contains("NCHAR_LENGTH")) return Rows(
+                    new[] { "COLUMN_ID", "COLUMN_NAME", "NULLABLE", "DATA_TYPE", "NCHAR_LENGTH", "LENGTH", "DATA_LENGTH", "DATA_PRECISION", "DATA_SCALE", "DATA_DEFAULT", "DATA_TYPE_MOD", "CHAR_USED" },
+                    new object[] { 1, "ORDER_ID", "N", "NUMBER", null, 10, 22, 10, 0, null, null, null },
+                    new object[] { 2, "CUSTOMER_NAME", "Y", "VARCHAR2", 40, 40, 40, null, null, null, null, "B" },
+                    new object[] { 3, "ORDERED_AT", "Y", "DATE", null, 7, 7, null, null, null, null, null });
+                return new DataTable();
+            });
+            ITrl table = TrlScheme.CreateTrl(oracle.TypeTrlPath + "TABLE/SCOTT/T242_ORDERS", oracle);
+            var form = Start().EditorsFor(table).OfType<Quest.Toad.Oracle.Doe.Table.TableEditForm>().First();
+            form.Connection = oracle;
+            form.IsCreateLike = createLike;
+            form.Open(table, !createLike);
+            form.Show();
+            Application.DoEvents();
+            return form;
+        }
+
+        private static DataGridView OracleColumnsGrid(Form form)
+        {
+            return Field<Quest.Toad.Grid.ToadGridControl>(Field<Control>(form, "tableColumnsControl"), "gridColumns").GridControl.Controls.OfType<DataGridView>().Single();
+        }
+
+        private static string[] NameTypeNotNull(DataGridView grid)
+        {
+            return grid.Rows.Cast<DataGridViewRow>().Select(r => r.Cells[1].FormattedValue + " " + r.Cells[2].FormattedValue + " " + r.Cells[3].FormattedValue).ToArray();
+        }
+
+        [Fact]
+        public void OracleTableEditor_EditOnATable_ListsItsColumnsAndScriptsAColumnAdded()
+        {
+            using (var form = OpenOracleTable(false))
+            {
+                var grid = OracleColumnsGrid(form);
+                Assert.Equal(new[] { "ORDER_ID NUMBER(10, 0) True", "CUSTOMER_NAME VARCHAR2(40 BYTE) False", "ORDERED_AT DATE False" }, NameTypeNotNull(grid));
+                Assert.Equal(string.Empty, form.GetScriptText());
+
+                Field<Button>(Field<Control>(form, "tableColumnsControl"), "buttonAddColumn").PerformClick();
+                grid.CurrentCell = grid.Rows[3].Cells[1];
+                grid.BeginEdit(true);
+                grid.EditingControl.Text = "QTY";
+                grid.CurrentCell = grid.Rows[3].Cells[2];
+                grid.BeginEdit(true);
+                grid.EditingControl.Text = "NUMBER(5)";
+                grid.EndEdit();
+                Assert.Equal("ALTER TABLE SCOTT.T242_ORDERS ADD (QTY NUMBER(5));", form.GetScriptText().Replace("\r\n", "\n").Trim());
+            }
+        }
+
+        [Fact]
+        public void OracleTableEditor_CreateLikeOfATable_ScriptsANewTableWithItsColumns()
+        {
+            using (var form = OpenOracleTable(true))
+            {
+                Assert.Equal(new[] { "ORDER_ID NUMBER(10, 0) True", "CUSTOMER_NAME VARCHAR2(40 BYTE) False", "ORDERED_AT DATE False" }, NameTypeNotNull(OracleColumnsGrid(form)));
+                var name = Field<Quest.Toad.Oracle.Doe.Table.Common.TableNameOwnerTypeControl>(form, "tableNameOwnerType").NameControl;
+                Assert.Equal(string.Empty, name.Text);
+                name.Text = "T242_ORDERS_COPY";
+                Assert.Equal("CREATE TABLE SCOTT.T242_ORDERS_COPY\n(\nORDER_ID NUMBER(10, 0) NOT NULL,\nCUSTOMER_NAME VARCHAR2(40 BYTE),\nORDERED_AT DATE)\n\nNOLOGGING\nNOCACHE;\n",
+                    form.GetScriptText().Replace("\r\n", "\n"));
+            }
+        }
+
         [Fact]
         public void OracleProcedureArguments_ReadFromTheDictionary_KeepTheirNamesAndTypes()
         {
@@ -175,13 +259,13 @@ namespace ToadDB2.Tests
     }
 
     /// <summary>
-    /// A database session with no server: each query is answered with the rows given for its text; its parameters are
-    /// the Oracle client's, as the Oracle connection's own session makes them.
+    /// A database session with no server: each query is answered with the rows given for its text and parameters; its
+    /// parameters are the Oracle client's, as the Oracle connection's own session makes them.
     /// </summary>
     internal sealed class AnsweringSession : IDbConnection
     {
-        private readonly Func<string, DataTable> answer;
-        public AnsweringSession(Func<string, DataTable> answer) { this.answer = answer; }
+        private readonly Func<IDbCommand, DataTable> answer;
+        public AnsweringSession(Func<IDbCommand, DataTable> answer) { this.answer = answer; }
         public string ConnectionString { get; set; }
         public int ConnectionTimeout { get { return 0; } }
         public string Database { get { return string.Empty; } }
@@ -209,7 +293,7 @@ namespace ToadDB2.Tests
             public IDbDataParameter CreateParameter() { return Quest.Toad.Oracle.Proxy.OraFactory.CreateParameter(false); }
             public int ExecuteNonQuery() { return 0; }
             public IDataReader ExecuteReader() { return ExecuteReader(CommandBehavior.Default); }
-            public IDataReader ExecuteReader(CommandBehavior behavior) { return session.answer(CommandText).CreateDataReader(); }
+            public IDataReader ExecuteReader(CommandBehavior behavior) { return session.answer(this).CreateDataReader(); }
             public object ExecuteScalar() { return null; }
             public void Prepare() { }
             public void Dispose() { }

@@ -96,7 +96,8 @@ namespace Quest.Toad.Doe
         public string DatabaseObject { get; set; }
         public bool IsAlter { get; set; }
         public bool IsCreateLike { get; set; }
-        public bool IsCreate { get { return !IsAlter; } set { IsAlter = !value; } }
+        /// <summary>A new object, not one like an existing one (IsCreateLike) nor the object altered (IsAlter).</summary>
+        public bool IsCreate { get { return !IsAlter && !IsCreateLike; } set { IsAlter = !value; } }
 
         /// <summary>Opens the editor on a TRL: IsAlter when the TRL names an existing object this editor handles.</summary>
         public void Open(ITrl trl, bool alter)

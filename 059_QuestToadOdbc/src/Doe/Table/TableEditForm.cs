@@ -134,7 +134,7 @@ namespace Quest.Toad.Odbc.Doe.Table
                 si.NotificationInfo.Add(ni);
                 return si;
             }
-            if (IsCreate)
+            if (IsCreate || IsCreateLike)
             {
                 ITrlScheme sch = Connection.Scheme;
                 TrlParser parser = new TrlParser(Connection.TypeTrl);
@@ -471,7 +471,7 @@ namespace Quest.Toad.Odbc.Doe.Table
         {
             // In create mode the cursor starts in the name box, since a name is the one required
             // entry.
-            if (IsCreate)
+            if (IsCreate || IsCreateLike)
             {
                 Focus();
                 nameSchemaControl.Focus();

@@ -21,6 +21,12 @@ namespace Quest.Toad.Oracle.Doe.Common.Enums
 
         [GlobalizedName("Copy Table")]
         CopyTable,
-        None
+        None,
+
+        /// <summary>
+        /// Alter by another name: the table attributes read it where they load the existing table's columns, comment
+        /// and physical attributes and mark its constraints as not newly added.
+        /// </summary>
+        Copy = Alter
     }
 }

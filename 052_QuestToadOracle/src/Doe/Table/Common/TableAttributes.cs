@@ -638,7 +638,7 @@ namespace Quest.Toad.Oracle.Doe.Table.Common
 
                 object objRes;
                 /*************************************Columns**********************************/
-                if (this.CreateAction == EnumActionType.CopyTable || this.CreateAction == EnumActionType.CreateLike)
+                if (this.CreateAction == EnumActionType.Copy || this.CreateAction == EnumActionType.CreateLike)
                 {
 
                     TableCommentTrl tc = new TableCommentTrl(this.ITrl.Location + "/TableCommentTrl", this.ITrl.Connection);
@@ -780,7 +780,7 @@ namespace Quest.Toad.Oracle.Doe.Table.Common
                 this.TableAttrAdditional.ClusterName = clusterName;
                 this.TableAttrPhysical.TableType = this.TableType;
                 this.TableAttrPhysicalOverflow.TableType = this.TableType;
-                if (this.CreateAction == EnumActionType.CopyTable || this.CreateAction == EnumActionType.CreateLike)
+                if (this.CreateAction == EnumActionType.Copy || this.CreateAction == EnumActionType.CreateLike)
                 {
                     TablePhysicalInfoTrl prTrl = null;
                     prTrl = new TablePhysicalInfoTrl(this.ITrl.Location + "/TablePhysicalInfoTrl", this.ITrl.Connection);
@@ -1046,7 +1046,7 @@ namespace Quest.Toad.Oracle.Doe.Table.Common
                                         // suggested for the copy instead of reusing the source's.
                                         attr.ConstraintName = "";
                                     }
-                                    if (this.CreateAction == EnumActionType.CopyTable)
+                                    if (this.CreateAction == EnumActionType.Copy)
                                     {
                                         attr.NewAdded = false;
                                     }
