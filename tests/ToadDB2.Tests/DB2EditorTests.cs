@@ -194,7 +194,9 @@ namespace ToadDB2.Tests
                 Assert.Equal(new[] { "ORDER_ID NUMBER(10, 0) True", "CUSTOMER_NAME VARCHAR2(40 BYTE) False", "ORDERED_AT DATE False" }, NameTypeNotNull(grid));
                 Assert.Equal(string.Empty, form.GetScriptText());
 
-                Field<Button>(Field<Control>(form, "tableColumnsControl"), "buttonAddColumn").PerformClick();
+                var addColumn = Field<Button>(Field<Control>(form, "tableColumnsControl"), "buttonAddColumn");
+                Assert.True(addColumn.Enabled);
+                addColumn.PerformClick();
                 grid.CurrentCell = grid.Rows[3].Cells[1];
                 grid.BeginEdit(true);
                 grid.EditingControl.Text = "QTY";
