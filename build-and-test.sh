@@ -27,11 +27,12 @@ for proj in $(dotnet sln All.sln list | grep -E '^tests[/\\]' | tr '\\' '/'); do
   dir=$(dirname "$proj"); name=$(basename "$proj" .csproj)
   if grep -q '<TargetFramework>net48<' "$proj"; then
     # (the output goes through a file: a program a test started and left running can't hold it open)
-    run() { f="$PWD/$dir/test.out"; (cd "$dir/bin/Debug/net48" && timeout 600 mono "$runner" "$name.dll" -noshadow -parallel none > "$f" 2>&1); rc=$?; out=$(cat "$f"); rm -f "$f"; }
+    run() { f="$PWD/$dir/test.out"; (cd "$dir/bin/Debug/net48" && timeout -k 30 600 mono "$runner" "$name.dll" -noshadow -parallel none > "$f" 2>&1); rc=$?; out=$(cat "$f"); rm -f "$f"; }
     run
     # Mono 6.8 at times aborts ("Native Crash Reporting") or hangs while unloading the test domain when WCF's
-    # net.pipe listener thread is still there: such a run is made once more.
-    if [ $rc -eq 124 ] || echo "$out" | grep -q 'Native Crash Reporting'; then run; fi
+    # net.pipe listener thread is still there: such a run is made once more. A run that ignores the TERM at its
+    # limit (a crash report in progress) is killed 30 s later, and `timeout` then ends with 137 instead of 124.
+    if [ $rc -eq 124 ] || [ $rc -eq 137 ] || echo "$out" | grep -q 'Native Crash Reporting'; then run; fi
     echo "$out"
     line=$(echo "$out" | grep -oE 'Total: [0-9]+, Errors: [0-9]+, Failed: [0-9]+, Skipped: [0-9]+' | tail -1)
     total=$(echo "$line" | sed -E 's/Total: ([0-9]+).*/\1/'); err=$(echo "$line" | sed -E 's/.*Errors: ([0-9]+).*/\1/')
