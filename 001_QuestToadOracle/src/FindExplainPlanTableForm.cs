@@ -216,13 +216,14 @@ namespace Quest.Toad.Oracle
                 {
                     // Skips the UI update when the search was aborted or the user closed the form.
                     // The check runs under the lock that the cancel and closing handlers also
-                    // take, so Invoke is not called after either handler has set its state.
+                    // take, so BeginInvoke is not called after either handler has set its state.
                     if (!(result == ThreadResult.Abort || formClosed))
                     {
-                        // Invoke marshals the update to the UI thread, since list controls must
-                        // not be touched from the worker thread.
-                        Invoke(new Del(addTableToList), new object[] { bcExplainTableList, list });
-                        Invoke(new EnableButtons(enabledButtons), new object[] { buttons, true });
+                        // BeginInvoke posts the update to the UI thread, since list controls must
+                        // not be touched from the worker thread. It does not wait, as the UI
+                        // thread may be waiting for this lock.
+                        BeginInvoke(new Del(addTableToList), new object[] { bcExplainTableList, list });
+                        BeginInvoke(new EnableButtons(enabledButtons), new object[] { buttons, true });
                     }
                 }
             }
@@ -294,13 +295,16 @@ namespace Quest.Toad.Oracle
 
         private void buttonPanelControl1_CancelButtonClick(object sender, System.EventArgs e)
         {
-            // Holding the lock means the abort cannot land while the worker's finally block is
-            // posting its results to the UI.
+            // The thread is checked under the lock, but aborted outside it, since Abort waits for
+            // the worker's finally block, which itself takes the lock.
+            Thread target = null;
             lock (locker)
             {
                 if (thread != null && thread.IsAlive)
-                {   thread.Abort(); }
+                {   target = thread; }
             }
+            if (target != null)
+            {   target.Abort(); }
         }
 
         private void FindExplainPlanTableForm_FormClosing(object sender, FormClosingEventArgs e)
