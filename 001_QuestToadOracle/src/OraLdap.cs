@@ -209,7 +209,7 @@ namespace Quest.Toad.Oracle
       private Dictionary<string, string> ParseOraConfig(string configPath)
       {
          DebugLogging.Debug(MODULE_NAME, "Parsing file: {0}", configPath);
-         Dictionary<string, string> dict = new Dictionary<string, string>();
+         Dictionary<string, string> dict = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase);
 
          try
          {
