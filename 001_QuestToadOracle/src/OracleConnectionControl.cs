@@ -1522,7 +1522,7 @@ namespace Quest.Toad.Oracle
         // The password is copied only when the user typed it, or when SetCredentials flagged a
         // hidden stored one. An untouched empty box never clears an existing password.
         if(passwordModified)
-          connectMediator.Password = editCtrlPassword.Text;
+          connectMediator.Password = editCtrlPassword.Text.Length > 0 ? editCtrlPassword.Text : this.connectMediator.Password;
       }
       AssignSchema(connectMediator);
 
