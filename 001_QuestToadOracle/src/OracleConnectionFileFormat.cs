@@ -197,7 +197,7 @@ namespace Quest.Toad.Oracle
               return toadDirectory;
             string userFilesPath = System.IO.Path.Combine(clientPath, "User Files");
             // The assignment is intended. It records whether User Files exists, and
-            // LookupOracleHomeName relies on that flag. Only this branch sets it.
+            // LookupOracleHomeName relies on that flag. The other branches set it too.
             if (userFilesDirExists = Directory.Exists(userFilesPath))
               toadDirectory = userFilesPath;
             else if (Directory.Exists(clientPath))
@@ -205,10 +205,16 @@ namespace Quest.Toad.Oracle
           }
         }
         else
+        {
           toadDirectory = userFilesDirectory;
+          userFilesDirExists = Directory.Exists(userFilesDirectory);
+        }
       }
       else
+      {
         toadDirectory = appDataFilesDirectory;
+        userFilesDirExists = true;
+      }
       return toadDirectory;
     }
     private string GetToadAppDataDirectory()
@@ -223,7 +229,7 @@ namespace Quest.Toad.Oracle
       System.IO.FileInfo fi = new System.IO.FileInfo(string.Format(@"{0}\SettingsLocations.ini", settingsLoc));
       if (!fi.Exists)
       {
-        settingsLoc = System.IO.Path.Combine(settingsLoc, @"LorleFen\Toad for Oracle");
+        settingsLoc = System.IO.Path.Combine(System.Environment.GetFolderPath(System.Environment.SpecialFolder.ApplicationData), @"LorleFen\Toad for Oracle");
         fi = new System.IO.FileInfo(string.Format(@"{0}\SettingsLocations.ini", settingsLoc));
       }
       if (fi.Exists)
@@ -767,9 +773,9 @@ namespace Quest.Toad.Oracle
       string aliasedServer = string.Empty;
       foreach (string aServer in servers)
       {
-        // The test depends only on alias and serverName, not on aServer. So the count equals
-        // either zero or the number of servers, and the first server is the one taken.
-        if (alias.StartsWith(serverName, StringComparison.OrdinalIgnoreCase))
+        // Counts the servers whose name starts with serverName, and the first match is the one
+        // taken.
+        if (aServer.StartsWith(serverName, StringComparison.OrdinalIgnoreCase))
         {
           serverCount++;
           if (serverCount == 1)//only assign the first we find - we do not want to pass trough every row
