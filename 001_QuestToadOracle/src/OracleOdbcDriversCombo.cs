@@ -128,7 +128,7 @@ namespace Quest.Toad.Oracle
 
             // The return type depends on the mode: plain names when 64-bit drivers are not
             // allowed, DriverEntry objects otherwise.
-            return !this.Allow64BitODBC ? drivers32.ToArray() : drivers.ToArray();
+            return !this.Allow64BitODBC ? (object[])drivers32.ToArray() : (object[])drivers.ToArray();
         }
     }
 }
