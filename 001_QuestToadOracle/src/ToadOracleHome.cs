@@ -111,9 +111,20 @@ namespace Quest.Toad.Oracle
       /// </summary>
       public override string ToString()
       {
-         // Through Is64Bit, this can throw ArgumentException when oci.dll is missing, and it
-         // throws when home is null.
-         if (Is64Bit)
+         // Without a home or a resolvable oci.dll, the plain name is shown.
+         bool show64 = false;
+         if (home != null)
+         {
+            try
+            {
+               show64 = Is64Bit;
+            }
+            catch (ArgumentException)
+            {
+            }
+         }
+
+         if (show64)
          {
             return Global.GetString("{0} (64 bit)", name);
          }
