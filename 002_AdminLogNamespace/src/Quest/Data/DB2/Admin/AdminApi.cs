@@ -1112,23 +1112,33 @@ namespace Quest.Data.DB2.Admin
         private int nodeDirCurrentEntry = 0;
 
         /// <summary>
-        /// Only suppresses finalization. The native block held in db2DataSource is not touched
-        /// here.
+        /// Releases the native block held in db2DataSource and suppresses finalization.
         /// </summary>
-        private void DisposeResources()
+        private unsafe void DisposeResources()
         {
+            if (db2DataSource != null)
+            {
+                Module1.delete((void*)db2DataSource, 416ul);
+                db2DataSource = null;
+            }
             GC.SuppressFinalize(this);
         }
 
         /// <summary>
-        /// When called with disposing false, this does nothing.
+        /// The native block is released on the first call, whether or not disposing is true.
         /// </summary>
         protected virtual void Dispose(Boolean disposing)
         {
-            if (disposing)
+            if (!disposed)
             {
                 DisposeResources();
+                disposed = true;
             }
+        }
+
+        ~AdminApi()
+        {
+            Dispose(false);
         }
         /// <summary>
         /// Reads exactly size bytes from a fixed-width native buffer, then strips NUL padding and
