@@ -85,9 +85,9 @@ namespace Quest.Toad.SAPHana.Actions {
                 ITrl[] trls = actionEntry.UIInvocationPoint.GetDataTrls();
                 ColumnTrl columnTrl;
                 TableTrl parentTrl;
-                // trls is not null-checked here, unlike the other delegates. Only the first
+                // trls is null-checked here, like the other delegates. Only the first
                 // selected item is inspected, and its parent must be a COLUMN table.
-                if (trls.Length > 0 && ((columnTrl = trls[0] as ColumnTrl) != null) && ((parentTrl = columnTrl.ParentObject as TableTrl) != null) && parentTrl.TableType == Table_Type.COLUMN) {
+                if (trls != null && trls.Length > 0 && ((columnTrl = trls[0] as ColumnTrl) != null) && ((parentTrl = columnTrl.ParentObject as TableTrl) != null) && parentTrl.TableType == Table_Type.COLUMN) {
                     item.Enabled = true;
                     return;
                 }
