@@ -167,14 +167,14 @@ namespace Quest.Toad.SAPHana.Controls
 
         /// <summary>
         /// Looks only in the current ObjectTrlCollection, so set the schema and the type first.
-        /// Reading it before any refresh has run throws, because the collection is still null.
+        /// Setting it before any refresh has run only stores the name, because the collection is still null.
         /// </summary>
         public string SelectedObjectName {
             get { return selectedObjectName; }
             set {
                 selectedObjectName = value;
                 OnPropertyChanged("SelectedObjectName");
-                if (!string.IsNullOrEmpty(value)) {
+                if (!string.IsNullOrEmpty(value) && ObjectTrlCollection != null) {
                     foreach (var trl in ObjectTrlCollection) {
                         if (trl.Name == value)
                             SelectedObjectTrl = trl;
