@@ -51,8 +51,11 @@ namespace Quest.Toad.SAPHana.Controls.Privilege
                     // the three fields separately, not the joined key.
                     var item = this.FirstOrDefault(p => p.GrantedPrivilege.ObjectType == trl.PrivilegeData.ObjectType && p.GrantedPrivilege.Schema == trl.PrivilegeData.Schema && p.GrantedPrivilege.ObjectName == trl.PrivilegeData.ObjectName) as ObjectPrivilege;
                     // Add data
-                    item.GrantableList[trl.PrivilegeData.Privilege][0] = trl.PrivilegeData.IsValid;
-                    item.GrantableList[trl.PrivilegeData.Privilege][1] = trl.PrivilegeData.IsGrantable;
+                    if (item.GrantableList.ContainsKey(trl.PrivilegeData.Privilege))
+                    {
+                        item.GrantableList[trl.PrivilegeData.Privilege][0] = trl.PrivilegeData.IsValid;
+                        item.GrantableList[trl.PrivilegeData.Privilege][1] = trl.PrivilegeData.IsGrantable;
+                    }
                 }
                 else
                 {
@@ -89,7 +92,7 @@ namespace Quest.Toad.SAPHana.Controls.Privilege
                         objectUrl = privilege.GrantedPrivilege.ObjectName;
                         // An object with no name is taken to be the schema itself, so the target
                         // is just the schema. Otherwise it is schema.object, with the object
-                        // quoted when needed. The schema is never quoted here.
+                        // quoted when needed. The schema comes already quoted from the granted data.
                         if (string.IsNullOrEmpty(objectUrl))
                         {
                             objectUrl = schema;
