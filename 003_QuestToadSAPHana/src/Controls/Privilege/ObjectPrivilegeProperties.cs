@@ -42,11 +42,10 @@ namespace Quest.Toad.SAPHana.Controls.Privilege
 			}
 			set
 			{
-				// Unlike the single-right setters, this indexes the "ALL PRIVILEGES" entry without
-				// checking for it first. The list must contain that key before this property is
-				// assigned, or the Dictionary indexer throws KeyNotFoundException. The getter
-				// above checks the key and returns false instead.
-				if (m_privilege.GrantableList["ALL PRIVILEGES"][0] != value) 
+				// Like the single-right setters, this checks for the "ALL PRIVILEGES" entry first.
+				// A missing key turns the write into a no-op and raises no event, matching the
+				// getter above, which returns false in that case.
+				if (m_privilege.GrantableList.ContainsKey("ALL PRIVILEGES") && m_privilege.GrantableList["ALL PRIVILEGES"][0] != value) 
 				{
 					// The ALL PRIVILEGES flag itself is stored before the cascade, so it holds the
 					// new value even when none of the individual rights exist for this object.
@@ -82,8 +81,8 @@ namespace Quest.Toad.SAPHana.Controls.Privilege
 			{
 				// The grantable slot is compared and written separately from slot 0, so
 				// ALL_PRIVILEGES and ALL_PRIVILEGES_GRANTABLE can be toggled independently. As
-				// with ALL_PRIVILEGES, the "ALL PRIVILEGES" key must already exist.
-				if (m_privilege.GrantableList["ALL PRIVILEGES"][1] != value)
+				// with ALL_PRIVILEGES, a missing "ALL PRIVILEGES" key makes the write a no-op.
+				if (m_privilege.GrantableList.ContainsKey("ALL PRIVILEGES") && m_privilege.GrantableList["ALL PRIVILEGES"][1] != value)
 				{
 					m_privilege.GrantableList["ALL PRIVILEGES"][1] = value;
 					// Sets slot 1 for the same thirteen rights that ALL_PRIVILEGES cascades to.
