@@ -36,8 +36,11 @@ namespace Quest.Toad.SAPHana.Controls.Privilege
                         item.PrivilegeData.ObjectType + "_" + item.PrivilegeData.ObjectName) as ObjectPrivilege;
                     // Index 0 marks the privilege as held and index 1 as grantable; GetSql reads
                     // the same pair.
-                    privi.GrantableList[item.PrivilegeData.Privilege][0] = item.PrivilegeData.IsValid;
-                    privi.GrantableList[item.PrivilegeData.Privilege][1] = item.PrivilegeData.IsGrantable;
+                    if (privi.GrantableList.ContainsKey(item.PrivilegeData.Privilege))
+                    {
+                        privi.GrantableList[item.PrivilegeData.Privilege][0] = item.PrivilegeData.IsValid;
+                        privi.GrantableList[item.PrivilegeData.Privilege][1] = item.PrivilegeData.IsGrantable;
+                    }
                 }
                 else
                 {
@@ -120,9 +123,9 @@ namespace Quest.Toad.SAPHana.Controls.Privilege
             {
                 foreach (BasePrivilege privilegeRemove in RemoveList)
                 {
-                    // The cast assumes removed entries are PackagePrivilege; any other type gives
+                    // The cast assumes removed entries are ObjectPrivilege; any other type gives
                     // null here and fails on GrantableList.
-                    foreach (KeyValuePair<string, bool[]> grant in ((privilegeRemove as PackagePrivilege)).GrantableList)
+                    foreach (KeyValuePair<string, bool[]> grant in ((privilegeRemove as ObjectPrivilege)).GrantableList)
                     {
                         var gp = (GrantedPrivilegeTrl) granteds.FirstOrDefault(f =>
                             ((GrantedPrivilegeTrl) f).PrivilegeData.Grantee ==
