@@ -293,16 +293,12 @@ namespace Quest.Toad.SAPHana.Controls.Privilege
                     // parts and "Abc_Def_Grantable" gives three.
                     var privilegeParts = oProp.DisplayName.Split(new char[] {'_'});
                     // Two parts means a single-word name, so its key is just the first part
-                    // upper-cased, e.g. "ABC".
-                    if (privilegeParts.Length == 2)
-                    {
-                        // The read-only result is the granted flag in slot 0, not the grantable
-                        // flag.
-                        return m_privilege.GrantableList[privilegeParts[0].ToUpper()][0];
-                    }
-                    // Only the first two parts form the key, joined by a space:
-                    // "Abc_Def_Ghi_Grantable" looks up "ABC DEF".
-                    return m_privilege.GrantableList[(privilegeParts[0] + " " + privilegeParts[1]).ToUpper()][0];
+                    // upper-cased, e.g. "ABC". Otherwise only the first two parts form the key,
+                    // joined by a space: "Abc_Def_Ghi_Grantable" looks up "ABC DEF".
+                    var key = (privilegeParts.Length == 2 ? privilegeParts[0] : privilegeParts[0] + " " + privilegeParts[1]).ToUpper();
+                    // The read-only result is the granted flag in slot 0, not the grantable
+                    // flag. A key missing from the list leaves the row editable.
+                    return m_privilege.GrantableList.ContainsKey(key) && m_privilege.GrantableList[key][0];
                 }
                 return false;
             }
