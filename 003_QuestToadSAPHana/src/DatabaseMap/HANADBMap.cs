@@ -17,7 +17,7 @@ namespace Quest.Toad.SAPHana.DatabaseMap
         /// <summary>
         /// data holds two entries per object in order: what it uses, then what uses it. At least
         /// two entries are needed, otherwise nothing is built. The pairs are matched by position to
-        /// the reloaded list, which drops objects that no longer exist.
+        /// the input list; objects that no longer exist are skipped.
         /// </summary>
         protected override bool BuildVisualGraph(TrlCollection trls, bool replace, object[] data)
         {
@@ -35,9 +35,17 @@ namespace Quest.Toad.SAPHana.DatabaseMap
             }
 
             int i = 0;
+            var cache = new Dictionary<string, TrlCollection>();
 
-            foreach (ITrl trl in ReloadTrls(trls))
+            foreach (ITrl sourceTrl in trls)
             {
+                ITrl trl = ReloadTrl(sourceTrl, cache);
+                if (trl == null)
+                {
+                    i += 2;
+                    continue;
+                }
+
                 // Keeps the object the user dragged up to date when it is reloaded with a
                 // different Location.
                 int idx = draggedTrls.FindIndex(x => CompareTrls(x, trl) && x.Location != trl.Location);
@@ -109,14 +117,14 @@ namespace Quest.Toad.SAPHana.DatabaseMap
         
         /// <summary>
         /// Loads the current object list for the type and finds the matching object; null means it
-        /// no longer exists. The cache, keyed by type, makes a full reload faster, but it ignores
-        /// schema, so objects of one type in different schemas share the first list loaded.
+        /// no longer exists. The cache, keyed by type and schema, makes a full reload faster.
         /// </summary>
         private ITrl ReloadTrl(ITrl trl, Dictionary<string, TrlCollection> cache = null)
         {
             TrlCollection results;
+            string cacheKey = trl.Parser.Type + "\0" + trl.Parser.Schema;
 
-            if (cache == null || !cache.TryGetValue(trl.Parser.Type, out results))
+            if (cache == null || !cache.TryGetValue(cacheKey, out results))
             {
                 ITrlList trlList = TrlScheme.CreateTrl(trl.Parser.Type, trl.Parser.Schema, null, null,
                     trl.Parser.Extra != null ? trl.Parser.Extra[0] : null, trl.Connection) as ITrlList;
@@ -124,7 +132,7 @@ namespace Quest.Toad.SAPHana.DatabaseMap
             
                 if (cache != null)
                 {
-                    cache[trl.Parser.Type] = results;
+                    cache[cacheKey] = results;
                 }
             }
             
@@ -141,7 +149,7 @@ namespace Quest.Toad.SAPHana.DatabaseMap
             var cache = new Dictionary<string, TrlCollection>();
 
             // The buffer is sized for every input, so dropped objects leave null slots at the end
-            // that are passed on to the new collection.
+            // that are left out of the new collection.
             ITrl[] buffer = new ITrl[trls.Count];
             int tempCount = 0;
 
@@ -155,7 +163,7 @@ namespace Quest.Toad.SAPHana.DatabaseMap
                 }
             }
 
-            return new TrlCollection(buffer);
+            return new TrlCollection(buffer.Take(tempCount).ToArray());
         }
     }
 }
