@@ -85,9 +85,9 @@ namespace Quest.Toad.SAPHana.Doe.SAPHana.DataType
          repositoryComboBoxColumnDataType = new RepositoryItemComboBox { Name = "repositoryComboBoxColumnDataType" };
 
          gridView = (GridView)toadGridControlTableColumns.GridControl.MainView;
+         baseView = new GridView();
          gridView.SynchronizeData(baseView);
 
-         baseView = new GridView();
          baseView.Columns.AddRange(new GridColumn[] {
 												 new GridColumn(),
 												 new GridColumn(),
@@ -497,13 +497,12 @@ namespace Quest.Toad.SAPHana.Doe.SAPHana.DataType
 
 		public void RemoveColumn(string columnName)
 		{
-         // Selects every row so that GetSelectedRows returns every row handle. Each row is then
-         // checked against the name.
-         CurrentGridView.SelectAll();
-			int[] rows = CurrentGridView.GetSelectedRows();
+         // A copy of the column list is taken, and each column in it is checked against the
+         // name.
+			ColumnProperties[] rows = columnList.ToArray();
 			for (int i = 0; i < rows.Length; i++)
 			{
-				ColumnProperties columnProperties = CurrentGridView.GetRow(rows[i]) as ColumnProperties;
+				ColumnProperties columnProperties = rows[i];
 				if (columnProperties != null)
 				{
 					if (columnProperties.ColumnName.Equals(columnName))
