@@ -354,9 +354,10 @@ namespace Quest.Toad.SAPHana.Doe.SAPHana.FTIndex
                 {
                     // The row is read before SelectIndexColumn moves it. The refresh comes after
                     // the loop, so the handles in rows still point to the rows the user picked.
-                    IndexColumnProperties indexColumnProperties = (IndexColumnProperties)gridView.GetRow(row);
-
-                    _indexProperties.IndexColumns.SelectIndexColumn(indexColumnProperties.ColumnName);
+                    if (row > -1 && gridView.GetRow(row) is IndexColumnProperties indexColumnProperties)
+                    {
+                        _indexProperties.IndexColumns.SelectIndexColumn(indexColumnProperties.ColumnName);
+                    }
                 }
                 RefreshAllGrids();
                 // Refocus near the last row taken, so repeated clicks keep moving down the list.
