@@ -98,13 +98,14 @@ namespace Quest.Toad.SAPHana.Doe.SAPHana.FTIndex
         }
 
         /// <summary>
-        /// This overload keeps the default action type Create; enumActionType is not stored. Names
+        /// This overload stores the given action type. Names
         /// and version numbers stay unset.
         /// </summary>
         public IndexProperties(ITrl trl, EnumActionType enumActionType, TableProperties.EnumInitialOptions enumInitialOptions) 	
             : this()
 		{
             _initialOptions = enumInitialOptions;
+            _actionType = enumActionType;
             
 			_trl=trl;
         }
