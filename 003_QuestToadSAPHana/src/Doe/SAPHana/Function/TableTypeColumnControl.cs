@@ -19,7 +19,7 @@ namespace Quest.Toad.SAPHana.Doe.SAPHana.Function {
         private DataTypeTrl defaultDataTypeTrl;
         private List<TableTypeColumnProperties> columns = new List<TableTypeColumnProperties>();
         /// <summary>
-        /// The list last passed to the Columns setter. UndoChanges swaps it back in as the working
+        /// The list last passed to the Columns setter. UndoChanges copies it back in as the working
         /// list.
         /// </summary>
         private List<TableTypeColumnProperties> originColumns = new List<TableTypeColumnProperties>();
@@ -165,11 +165,13 @@ namespace Quest.Toad.SAPHana.Doe.SAPHana.Function {
                         var column = new TableTypeColumnProperties(this.trl);
                         column.ParameterName = row["PARAMETER_NAME"].ToString();
                         string dataType = row["DATA_TYPE_NAME"].ToString();
-                        // int.Parse throws FormatException on empty or non-numeric text, which
-                        // stops loading at that row.
-                        int length = int.Parse(row["LENGTH"].ToString());
-                        int scale = int.Parse(row["SCALE"].ToString());
-                        int precision = int.Parse(row["LENGTH"].ToString());
+                        // Empty or non-numeric text is read as 0.
+                        int length;
+                        int.TryParse(row["LENGTH"].ToString(), out length);
+                        int scale;
+                        int.TryParse(row["SCALE"].ToString(), out scale);
+                        int precision;
+                        int.TryParse(row["LENGTH"].ToString(), out precision);
 
                         var x = column.DataTypeList.GetTrls();
                         // Type names are matched ignoring case. With no match the column keeps its
@@ -233,11 +235,13 @@ namespace Quest.Toad.SAPHana.Doe.SAPHana.Function {
         }
 
         /// <summary>
-        /// Replaces the working list with the one last given to the Columns setter, or an empty
-        /// list if it was never set.
+        /// Replaces the working list with a copy of the one last given to the Columns setter, or an
+        /// empty list if it was never set.
         /// </summary>
         public void UndoChanges() {
-            this.columns = originColumns;
+            this.columns = new List<TableTypeColumnProperties>(originColumns);
+            gridControl.DataSource = columns;
+            RefreshGrid();
         }
     }
 }
