@@ -94,12 +94,12 @@ namespace Quest.Toad.SAPHana.Doe.SAPHana.Procedure
         }
 
         /// <summary>
-        /// Returns a new OptionProperties built from the same trl, not a copy of this object's
+        /// Returns a new OptionViewProperties built from the same trl, not a copy of this object's
         /// current values.
         /// </summary>
         public object Clone()
         {
-            return new OptionProperties(this.trl);
+            return new OptionViewProperties(this.trl);
         }
 
         internal ViewData getViewData()
