@@ -123,7 +123,8 @@ namespace Quest.Toad.SAPHana.Doe.SAPHana.Procedure
         }
 
         /// <summary>
-        /// Adds an error to the script for an empty name or an empty body. It changes nothing else.
+        /// Adds an error to the script for an empty name, an empty body or a missing default schema.
+        /// It changes nothing else.
         /// </summary>
         private void CheckForErrors(ScriptInfo script)
         {
@@ -142,6 +143,14 @@ namespace Quest.Toad.SAPHana.Doe.SAPHana.Procedure
 
                 script.Errors.Add(_error);
             }
+
+            if (!optionProperties.UseDefaultSchema && optionProperties.DefaultSchema == null)
+            {
+                ScriptError _error = new ScriptError(Global.GetString("Missing default schema"),
+                    Global.GetString("You need to select a default schema"), pageOptions, propertyOptions, null);
+
+                script.Errors.Add(_error);
+            }
         }
 
         public override ScriptInfo GetScript()
@@ -153,7 +162,7 @@ namespace Quest.Toad.SAPHana.Doe.SAPHana.Procedure
             NotificationInfo notification = new NotificationInfo(ObjectActivity.Create, Trl);
 
             // Once a check fails, the script holds only the error notes, so no SQL is produced
-            // while the name or body is empty.
+            // while the name, body or needed default schema is missing.
             if (info.Errors.Count > 0)
             {
                 notification.Append(Global.GetString("-- Errors encountered generating script"));
@@ -164,8 +173,8 @@ namespace Quest.Toad.SAPHana.Doe.SAPHana.Procedure
                 return info;
             }
 
-            // DefaultSchema is read only when UseDefaultSchema is false, and it must then be set:
-            // the lookup in Initialize returns null when no schema matches the stored name.
+            // DefaultSchema is read only when UseDefaultSchema is false; CheckForErrors has made
+            // sure it is set then.
             string _schema = !optionProperties.UseDefaultSchema ? optionProperties.DefaultSchema.Name : string.Empty;
             string _table = optionProperties.UseResultView ? optionProperties.ResultView : string.Empty;
 
@@ -231,8 +240,8 @@ namespace Quest.Toad.SAPHana.Doe.SAPHana.Procedure
         private void propertyOptions_PropertyValueChanged(object s, PropertyValueChangedEventArgs e)
         {
             // optionProperties is null until Initialize runs, so this guards grid changes fired
-            // before that. DefaultSchema may still be null.
-            if (optionProperties != null)
+            // before that. Changes made while no default schema is selected leave the database as is.
+            if (optionProperties != null && optionProperties.DefaultSchema != null)
             {
                 procedureEditControl.SelectedDatabase = optionProperties.DefaultSchema.Name;
             }
