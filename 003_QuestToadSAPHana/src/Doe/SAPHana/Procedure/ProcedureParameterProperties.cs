@@ -465,11 +465,12 @@ namespace Quest.Toad.SAPHana.Doe.SAPHana.Procedure
                         // Length takes priority over precision and scale. A type needs both
                         // precision and scale visible to get "(p,s)". A type with precision alone
                         // gets no suffix.
-                        if (item.LengthVisible)
+                        bool isTableType = item.ParameterDataType == ParameterDataType.TABLE_TYPE && item.ParameterInOut != ParameterInOut.INOUT;
+                        if (item.LengthVisible && !isTableType)
                         {
                             schemaSql = schemaSql + parameterName + " " + dataType + "(" + item.Length + ")";
                         }
-                        else if (item.PrecisionVisible && item.ScaleVisible)
+                        else if (item.PrecisionVisible && item.ScaleVisible && !isTableType)
                         {
                             schemaSql = schemaSql + parameterName + " " + dataType + "(" + item.Precision + "," + item.Scale + ")";
                         }
