@@ -116,6 +116,8 @@ namespace Quest.Toad.SAPHana.Doe.SAPHana.RemoteSource
 				foreach (XmlNode conPropPEntry in conPropCategoryNode.ChildNodes)
 				{
 					RequiredEditrRow conPropPENode = ParsePropertyEntry(conPropPEntry);
+					if (conPropPENode == null)
+						continue;
 					_conPropCategoryRow.ChildRows.Add(conPropPENode);
 					SetCellDefaultValue(conPropPEntry, conPropPENode);
 				}
@@ -180,7 +182,7 @@ namespace Quest.Toad.SAPHana.Doe.SAPHana.RemoteSource
 
 		/// <summary>
 		/// Returns null for entries without a "type" attribute or with a type other than ENUM,
-		/// NUMERIC or STRING; callers add the null to ChildRows anyway.
+		/// NUMERIC or STRING; some callers add the null to ChildRows anyway.
 		/// </summary>
 		private RequiredEditrRow ParsePropertyEntry(XmlNode propertyEntry)
 		{
@@ -227,6 +229,8 @@ namespace Quest.Toad.SAPHana.Doe.SAPHana.RemoteSource
 			foreach (XmlNode propertyEntry in credentialEntryNode.ChildNodes)
 			{
 				RequiredEditrRow entry = ParsePropertyEntry(propertyEntry);
+				if (entry == null)
+					continue;
 				// Overrides the "name" attribute with the element name, so GetRowByName and the
 				// password check match on the tag, not on the attribute.
 				entry.Name = propertyEntry.Name; //we use the node name to identify the entry rows
@@ -481,15 +485,14 @@ namespace Quest.Toad.SAPHana.Doe.SAPHana.RemoteSource
 			object newValue = editor.SelectedItem;
 			_gridControl.SetCellValue(currentRow, 0, newValue);
 
-			// A null selection would throw on the cast to EnumValue.
-			FireActivators(currentRow, ((EnumValue)newValue).Name);
+			// A null selection counts as an empty value.
+			FireActivators(currentRow, newValue == null ? "" : ((EnumValue)newValue).Name);
 		}
 
 		public Dictionary<string, string> GetConnectionProperties(bool allRows = false)
 		{
 			Dictionary<string, string> result = new Dictionary<string, string>();
-			// The foreach cast throws InvalidCastException if any child is not a RequiredEditrRow;
-			// a null child from ParsePropertyEntry throws on the first property access.
+			// The foreach cast throws InvalidCastException if any child is not a RequiredEditrRow.
 			foreach (RequiredEditrRow row in _conPropCategoryRow.ChildRows)
 			{
 				//skip unlicensed drivers - they make no sense in the database
