@@ -50,8 +50,8 @@ namespace Quest.Toad.SAPHana.Doe.SAPHana.Table
         }
         /// <summary>
         /// Emits one ALTER TABLE ... ADD statement per column in the grid, each as its own
-        /// ninfo.Append call. From the second column on, the chunk is prefixed with ",\n", so two
-        /// columns give "\tALTER...;" then ",\n\tALTER...;".
+        /// ninfo.Append call. From the second column on, the chunk is prefixed with "\n", so two
+        /// columns give "\tALTER...;" then "\n\tALTER...;".
         /// </summary>
         public void CreateColumns(NotificationInfo ninfo)
         {
@@ -62,7 +62,7 @@ namespace Quest.Toad.SAPHana.Doe.SAPHana.Table
                 StringBuilder output = new StringBuilder();
 
                 if (firstPass == false)
-                    output.Append(",\n");
+                    output.Append("\n");
                 firstPass = false;
                 output.Append("\t");
                 NewColumn(output, columnProperties);
