@@ -443,8 +443,8 @@ namespace Quest.Toad.SAPHana.Doe.SAPHana.Table
                 this.defaultValue = this.defaultValue.Trim();
             if (oProp.defaultValue != null)
                 oProp.defaultValue = oProp.defaultValue.Trim();
-            if (name.Equals(oProp.name) && 
-				dataType.Equals(oProp.dataType) &&
+            if (string.Equals(name, oProp.name) && 
+				object.Equals(dataType, oProp.dataType) &&
                 notNull.Equals(oProp.notNull) && 
 				unique.Equals(oProp.unique) && 
 				length.Equals(oProp.length) && 
