@@ -196,8 +196,9 @@ namespace Quest.Toad.SAPHana.Doe.SAPHana.Table {
                 referenceSchema = value;
                 // A table picked under the old schema is not valid under the new one. Clearing it
                 // also hides the foreign key column and action fields in PropertyFilter until a
-                // table is chosen again.
+                // table is chosen again. Reference columns picked under the old table are cleared too.
                 ReferenceTable = null;
+                referenceColumns = null;
             }
         }
 
@@ -412,7 +413,13 @@ namespace Quest.Toad.SAPHana.Doe.SAPHana.Table {
         public object Clone() {
             // The collections and column list are passed by reference, so the copy and this
             // instance share them. Changing the contents of one shows up in the other.
-            return new ConstraintProperties(connection, trl, referenceSchema, referenceTable, constraintName, unique, primaryKey, foreignKeyColumns, referenceColumns, columns);
+            var copy = new ConstraintProperties(connection, trl, referenceSchema, referenceTable, constraintName, unique, primaryKey, foreignKeyColumns, referenceColumns, columns);
+            copy.constraintType = constraintType;
+            copy.updateAction = updateAction;
+            copy.deleteAction = deleteAction;
+            copy._isCreate = _isCreate;
+            copy.readOnly = readOnly;
+            return copy;
         }
 
         /// <summary>
