@@ -174,7 +174,7 @@ namespace Quest.Toad.SAPHana.Doe.SAPHana.Table
 				}
 
 				// Foreign keys do not pass through CreateConstraintPrefix, so they are emitted
-				// even with an empty or default name.
+				// even with an empty or default name, then without a constraint name.
 				if( constraintProperties.ConstraintType == ConstraintTypeEnum.FOREIGNKEY
 					&& constraintProperties.ReferenceSchema != null
 					&& constraintProperties.ReferenceTable != null )
@@ -188,7 +188,8 @@ namespace Quest.Toad.SAPHana.Doe.SAPHana.Table
 							constraintName = this.conn.Scheme.Quote( conn, constraintName );
 						}
 						
-						sql.Append( string.Format( "ALTER TABLE {0} add constraint {1} ", TrlScheme.ObjectName( table ), constraintName ) );
+						var namedConstraint = !string.IsNullOrEmpty( constraintProperties.ConstraintName ) && constraintProperties.ConstraintName != Global.GetString( "DefaultName" );
+						sql.Append( namedConstraint ? string.Format( "ALTER TABLE {0} add constraint {1} ", TrlScheme.ObjectName( table ), constraintName ) : string.Format( "ALTER TABLE {0} add ", TrlScheme.ObjectName( table ) ) );
 						foreach( var tcol in constraintProperties.ForeignKeyColumns )
 						{
 							var columnName = tcol.Name;
@@ -395,12 +396,12 @@ namespace Quest.Toad.SAPHana.Doe.SAPHana.Table
 		}
 
 		/// <summary>
-		/// Unlike the primary key list, duplicates are not removed here, and all qualifying unique
-		/// constraints merge into one UNIQUE clause.
+		/// Unlike the primary key list, duplicates are not removed here; each qualifying unique
+		/// constraint gets its own UNIQUE clause, joined so the caller's wrapper encloses them all.
 		/// </summary>
 		private string GetUniqueColumnList()
 		{
-			var sbColumns = new CommaDelimitedStringCollection();
+			var uniqueClauses = new System.Collections.Generic.List<string>();
 			var scheme = this.conn.Scheme;
 
 			foreach( var constraintProperties in this.tableConstraints.Where( x => x.Unique != null && x.Unique.Count > 0 ) )
@@ -409,6 +410,7 @@ namespace Quest.Toad.SAPHana.Doe.SAPHana.Table
 					|| constraintProperties.ConstraintName == Global.GetString( "DefaultName" )
 					|| constraintProperties.ConstraintName.StartsWith( "_SYS_TREE_RS_" ) )
 				{
+					var sbColumns = new CommaDelimitedStringCollection();
 					foreach( var tcol in constraintProperties.Unique )
 					{
 						var columnName = tcol.Name;
@@ -418,10 +420,11 @@ namespace Quest.Toad.SAPHana.Doe.SAPHana.Table
 						}
 						sbColumns.Add( columnName );
 					}
+					uniqueClauses.Add( sbColumns.ToString() );
 				}
 			}
 
-			return sbColumns.ToString();
+			return string.Join( "),\n\tUNIQUE (", uniqueClauses );
 		}
 
 		/// <summary>
