@@ -373,7 +373,7 @@ namespace Quest.Toad.SAPHana.Doe.SAPHana.Table {
 				if ((trl.Parser.Type == "TABLE") && (!String.IsNullOrEmpty(trl.Parser.DatabaseObject))) {
 					return true;
 				}
-				if (trl.Parser.Type == "FOREIGNKEY" && trl.Parser.Extra.Length >= 2) {
+				if (trl.Parser.Type == "FOREIGNKEY" && trl.Parser.Extra != null && trl.Parser.Extra.Length >= 2) {
 					return true;
 				}
 			}
@@ -402,9 +402,9 @@ namespace Quest.Toad.SAPHana.Doe.SAPHana.Table {
 				return si;
 			}
 
-			// Create-like takes the alter branch here, even though Initialize builds only the
-			// create generator for it.
-			if (IsCreate) {
+			// Create-like takes the create branch here, matching the create generator that
+			// Initialize builds for it.
+			if (IsCreate || IsCreateLike) {
 				GetCreateScript(si);
 			}
 			else {
@@ -661,7 +661,8 @@ namespace Quest.Toad.SAPHana.Doe.SAPHana.Table {
 							modifyDefaultValue.AppendLine(string.Format("ALTER ({0} {1} DEFAULT {2});", tc.NeedsQuoteInSql(Connection, cp.ColumnName) ? tc.Quote(Connection, cp.ColumnName, true) : cp.ColumnName, datatype, dataTypeDefaultValue));
 						}
 					}
-					else {
+					else if (!cp.DataType.Name.Equals(oldColumn.DataType.Name) || cp.Precision != oldColumn.Precision ||
+								cp.Scale != oldColumn.Scale || cp.Length != oldColumn.Length || !cp.NotNull.Equals(oldColumn.NotNull)) {
 						modify.AppendLine(String.Format("ALTER TABLE {0} ALTER(", TrlScheme.ObjectName(((TableTrl)Trl))));
 
 						if (tc.NeedsQuoteInSql(Connection, cp.ColumnName)) {
@@ -675,8 +676,9 @@ namespace Quest.Toad.SAPHana.Doe.SAPHana.Table {
 						DataTypeTrl newType = (DataTypeTrl)cp.DataType;
 						DataTypeTrl oldType = (DataTypeTrl)oldColumn.DataType;
 
-						if (!(newType.Name.Equals(oldType.Name)) || cp.Precision != oldColumn.Precision ||
-									cp.Scale != oldColumn.Scale || cp.Length != oldColumn.Length) {
+						bool typeChanged = !(newType.Name.Equals(oldType.Name)) || cp.Precision != oldColumn.Precision ||
+									cp.Scale != oldColumn.Scale || cp.Length != oldColumn.Length;
+						if (typeChanged) {
 							// The length, precision and scale edited on the column are copied onto
 							// its DataTypeTrl so the emitted type text reflects the edit.
 							if (newType.VariableLength) {
@@ -724,13 +726,13 @@ namespace Quest.Toad.SAPHana.Doe.SAPHana.Table {
 						}
 
 						// A nullability change repeats the datatype before NULL or NOT NULL inside
-						// the ALTER( ... ) clause.
+						// the ALTER( ... ) clause, unless the datatype was already written above.
 						if (!cp.NotNull.Equals(oldColumn.NotNull)) {
 							if (cp.NotNull) {
-								modify.Append(string.Format(" {0} not null", datatype));
+								modify.Append(typeChanged ? " not null" : string.Format(" {0} not null", datatype));
 							}
 							else {
-								modify.Append(string.Format(" {0} null", datatype));
+								modify.Append(typeChanged ? " null" : string.Format(" {0} null", datatype));
 							}
 						}
 						modify.AppendLine(" );");
