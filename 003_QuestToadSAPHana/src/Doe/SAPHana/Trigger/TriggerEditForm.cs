@@ -79,7 +79,8 @@ namespace Quest.Toad.SAPHana.Doe.SAPHana.Trigger
 					// A copy starts with an empty name so it cannot reuse the source trigger's
 					// name.
 					this.teName.Text = IsCreateLike ? string.Empty : trigger.Name;
-					this.cbeTables.EditValue = new TableListTrl(this.listSchema.SelectedItem.ToString(), Trl.Connection).GetTrls().Where(x => x.Name == trigger.TriggerData.TableName).FirstOrDefault();
+					this.cbeTables.EditValue = (object)new TableListTrl(this.listSchema.SelectedItem.ToString(), Trl.Connection).GetTrls().Where(x => x.Name == trigger.TriggerData.TableName).FirstOrDefault()
+						?? new ViewListTrl(this.listSchema.SelectedItem.ToString(), Trl.Connection).GetTrls().Where(x => x.Name == trigger.TriggerData.TableName).FirstOrDefault();
 					this.cbAction.SelectedItem = trigger.TriggerActionTime.ToString().Replace("_", " ");
 					this.cbForEach.SelectedItem = trigger.TriggerLevelCalling;
 					this.ceDelete.Checked = trigger.TriggerEvents.Contains(TriggerEvent.DELETE);
