@@ -224,7 +224,7 @@ namespace Quest.Toad.SAPHana.Doe.SAPHana.User
                 string sam = string.Empty;
                 string externalid = string.Empty;
                 // Only the first selected SAML row goes into CREATE USER. GetSamlProviderScript
-                // skips row index 0 when creating.
+                // skips the first selected row when creating.
                 if (this.samlProvideControl.EableSamlProvider && this.samlProvideControl.SamlDataSource.Rows.Count > 0)
                 {
 
@@ -240,8 +240,8 @@ namespace Quest.Toad.SAPHana.Doe.SAPHana.User
                     }
                 }
                 object[] objItems = null;
-                // Only the first X509 row goes into CREATE USER. GetX509Script skips index 0 when
-                // creating.
+                // Only the first X509 row goes into CREATE USER. The rows after it are added with
+                // ADD IDENTITY once the user exists.
                 if (this.samlProvideControl.IssuerDataSource.Rows.Count > 0)
                 {
                     objItems = (object[])this.samlProvideControl.IssuerDataSource.Rows[0].ItemArray;
@@ -249,6 +249,17 @@ namespace Quest.Toad.SAPHana.Doe.SAPHana.User
 
                 sqlBuilder.CreateUser(this.loginEdit.Text, password, sam, externalid, externalId, objItems, this.ceRestricted.Checked);
                 ninfo.Append(sqlBuilder.ToString());
+                var issuerScript = new System.Text.StringBuilder();
+                var issuerIndex = 0;
+                foreach (Quest.FastData.FastRow item in this.samlProvideControl.IssuerDataSource)
+                {
+                    if (issuerIndex > 0)
+                    {
+                        issuerScript.AppendLine(string.Format("ALTER USER {0} ADD IDENTITY {1} ISSUER {2} FOR X509 ;", this.loginEdit.Text, item["Issued_To"].ToString(), item["Issued_By"].ToString()));
+                    }
+                    issuerIndex++;
+                }
+                ninfo.Append(issuerScript.ToString());
             }
             else
             {                
@@ -337,7 +348,7 @@ namespace Quest.Toad.SAPHana.Doe.SAPHana.User
                         bool.TryParse(item["Any"].ToString(), out any);
                         // When creating, the row at index 0 adds no statement here, because
                         // CreateUser already received the first selected provider. Index counts
-                        // every row, selected or not.
+                        // selected rows only.
                         if (this.IsAlter == false && index == 0)
                         {
                             index = 0;
@@ -357,8 +368,8 @@ namespace Quest.Toad.SAPHana.Doe.SAPHana.User
                             }
                             provider.Remove(item["Identity_Privoder"].ToString());
                         }
+                        index++;
                     }
-                    index++;
                 }
                 foreach (var key in provider)
                 {
@@ -450,7 +461,7 @@ namespace Quest.Toad.SAPHana.Doe.SAPHana.User
                 // field leaves the password as it is.
                 if (string.IsNullOrEmpty(this.samlProvideControl.ConfirmPassword) == false && string.IsNullOrEmpty(this.samlProvideControl.Password) == false)
                 {
-                    logoffScript.AppendLine(startScript + string.Format("PASSWORD \"{0}\";", this.samlProvideControl.Password));
+                    logoffScript.AppendLine(startScript + string.Format("PASSWORD \"{0}\";", this.samlProvideControl.Password.Replace("\"", "\"\"")));
                 }
                 if (this.InitEablePassword == false)
                 {
@@ -473,6 +484,13 @@ namespace Quest.Toad.SAPHana.Doe.SAPHana.User
             if (this.samlProvideControl.EableIssuer)
             {
                 System.Collections.Generic.Dictionary<string, string> provider = new System.Collections.Generic.Dictionary<string, string>();
+                if (this.IsAlter)
+                {
+                    foreach (var item in this.samlProvideControl.InitSelectIssuer)
+                    {
+                        provider.Add(item.Key, item.Value);
+                    }
+                }
 
                 var external_id = string.Empty;
                 var index = 0;
