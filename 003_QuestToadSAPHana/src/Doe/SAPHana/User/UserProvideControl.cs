@@ -437,7 +437,7 @@ namespace Quest.Toad.SAPHana.Doe.SAPHana.User
             if (this.CurrentIssueGridView.FocusedRowHandle >= 0)
             {
                 var data = gridIssue.DataSource as FastTable;
-                data.Rows.RemoveAt(CurrentIssueGridView.FocusedRowHandle);
+                data.Rows.RemoveAt(CurrentIssueGridView.GetDataSourceRowIndex(CurrentIssueGridView.FocusedRowHandle));
                 gridIssue.RefreshDataSource();
             }
         }
