@@ -137,8 +137,8 @@ namespace Quest.Toad.SAPHana.Doe.SAPHana.VirtualTable
 			// CREATE VIRTUAL TABLE statement.
 			if (SelectedRemouteSourceTrl != null && SelectedRemoteDB != null && SelectedRemoteSchema != null && SelectedRemoteTable != null)
 			{
-				// The local schema comes from schemaComboBox, which CheckForErrors does not check;
-				// a null SelectedTrl here would throw.
+				// The local schema comes from schemaComboBox, which CheckForErrors also checks, so
+				// SelectedTrl is set here.
 				builder.CreateVirtualTable(schemaComboBox.SelectedTrl.Name, nameTextEdit.Text, SelectedRemouteSourceTrl.Name, SelectedRemoteDB, SelectedRemoteSchema, SelectedRemoteTable);
 			}
 
@@ -159,6 +159,12 @@ namespace Quest.Toad.SAPHana.Doe.SAPHana.VirtualTable
 				ScriptError error = new ScriptError(Global.GetString("Missing Virtual Table Name"), Global.GetString("You need to enter a Virtual Table name"), generalPageControl, nameTextEdit);
 				script.Errors.Add(error);
 			}
+
+            if (schemaComboBox.SelectedTrl == null)
+            {
+                ScriptError error = new ScriptError(Global.GetString("Missing Schema"), Global.GetString("You need to select a Schema"), generalPageControl, schemaComboBox);
+                script.Errors.Add(error);
+            }
 
             if (SelectedRemouteSourceTrl == null)
             {
@@ -197,10 +203,11 @@ namespace Quest.Toad.SAPHana.Doe.SAPHana.VirtualTable
                 remoteDBComboBox.Properties.Items.AddRange(SelectedRemouteSourceTrl.GetRemoteDatabases());
                 if (remoteDBComboBox.Properties.Items.Count > 0)
                 {
-                    // Selecting the first item raises remoteDBComboBox_SelectedValueChanged, which
-                    // already fills the schema and table combos; the blocks below then add the
-                    // same lists a second time unless that handler returned early.
+                    // The handler is detached while selecting the first item so only the blocks
+                    // below fill the schema and table combos.
+                    remoteDBComboBox.SelectedValueChanged -= remoteDBComboBox_SelectedValueChanged;
                     remoteDBComboBox.SelectedIndex = 0;
+                    remoteDBComboBox.SelectedValueChanged += remoteDBComboBox_SelectedValueChanged;
                 }
             }
 
@@ -211,7 +218,9 @@ namespace Quest.Toad.SAPHana.Doe.SAPHana.VirtualTable
                 remoteSchemaComboBox.Properties.Items.AddRange(SelectedRemouteSourceTrl.GetRemoteSchemas(SelectedRemoteDB));
                 if (remoteSchemaComboBox.Properties.Items.Count > 0)
                 {
+                    remoteSchemaComboBox.SelectedValueChanged -= remoteSchemaComboBox_SelectedValueChanged;
                     remoteSchemaComboBox.SelectedIndex = 0;
+                    remoteSchemaComboBox.SelectedValueChanged += remoteSchemaComboBox_SelectedValueChanged;
                 }
             }
             if (!string.IsNullOrEmpty(SelectedRemoteSchema))
@@ -258,9 +267,11 @@ namespace Quest.Toad.SAPHana.Doe.SAPHana.VirtualTable
                 remoteSchemaComboBox.Properties.Items.AddRange(SelectedRemouteSourceTrl.GetRemoteSchemas(SelectedRemoteDB));
                 if (remoteSchemaComboBox.Properties.Items.Count > 0)
                 {
-                    // Setting the index raises remoteSchemaComboBox_SelectedValueChanged, which
-                    // fills the table combo before the block below runs.
+                    // The schema handler is detached while setting the index so only the block
+                    // below fills the table combo.
+                    remoteSchemaComboBox.SelectedValueChanged -= remoteSchemaComboBox_SelectedValueChanged;
                     remoteSchemaComboBox.SelectedIndex = 0;
+                    remoteSchemaComboBox.SelectedValueChanged += remoteSchemaComboBox_SelectedValueChanged;
                 }
             }
             if (!string.IsNullOrEmpty(SelectedRemoteSchema))
