@@ -87,6 +87,8 @@ namespace Quest.Toad.SAPHana {
 			const string Comma = ",";
 			ProcCallParsingSteps parsingProgress = ProcCallParsingSteps.Begin;
 			List<IDataParameter> parameters = new List<IDataParameter>();
+			int nestingDepth = 0;
+			bool argumentStarted = false;
 
 			foreach (XmlNode token in parsedTokens.SelectNodes("/PARSEINFO/PIECE/TOKEN"))
 			{
@@ -157,12 +159,29 @@ namespace Quest.Toad.SAPHana {
 						break;
 
 					case ProcCallParsingSteps.LeftBracket:
-						if (value == RightBracket)
+						if (value == RightBracket && nestingDepth == 0)
 						{
 							return parameters;
 						}
-						else if(value != Comma)
+						else if (value == Comma && nestingDepth == 0)
 						{
+							argumentStarted = false;
+						}
+						else
+						{
+							if (value == LeftBracket)
+							{
+								nestingDepth++;
+							}
+							else if (value == RightBracket)
+							{
+								nestingDepth--;
+							}
+							if (argumentStarted)
+							{
+								break;
+							}
+							argumentStarted = true;
 							XmlAttribute offsetAttribute = token.Attributes["offset"];
 							int IntOffset;
 							if ((offsetAttribute != null) && int.TryParse(offsetAttribute.Value, out IntOffset) &&
