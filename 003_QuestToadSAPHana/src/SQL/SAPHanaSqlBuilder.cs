@@ -419,7 +419,7 @@ namespace Quest.Toad.SAPHana.SQL
 
             const string sqlComment = "COMMENT ON COLUMN {0}.{1}.{2} is '{3}'";
 
-            _sb.AppendLine(String.Format(sqlComment, schema, table, name, columnTrl.Comment));
+            _sb.AppendLine(String.Format(sqlComment, schema, table, name, (columnTrl.Comment ?? string.Empty).Replace("'", "''")));
 
             if (Batch)
                 _sb.Append(";");
@@ -445,7 +445,7 @@ namespace Quest.Toad.SAPHana.SQL
 
             const string sqlComment = "COMMENT ON COLUMN {0}.{1}.{2} is '{3}'";
 
-            _sb.AppendLine(String.Format(sqlComment, schema, table, column, comment));
+            _sb.AppendLine(String.Format(sqlComment, schema, table, column, (comment ?? string.Empty).Replace("'", "''")));
 
             if (Batch)
                 _sb.Append(";");
@@ -466,7 +466,7 @@ namespace Quest.Toad.SAPHana.SQL
 
             const string sqlComment = "COMMENT ON TABLE {0}.{1} is '{2}'";
 
-            _sb.AppendLine(String.Format(sqlComment, schema, table, comment));
+            _sb.AppendLine(String.Format(sqlComment, schema, table, (comment ?? string.Empty).Replace("'", "''")));
 
             if (Batch)
                 _sb.Append(";");
@@ -586,13 +586,13 @@ namespace Quest.Toad.SAPHana.SQL
         public SAPHanaSqlBuilder CreateUser(string name, string password, string samlProvider,
             string samlExternalIdentity, string externalIdentity, object[] issue, bool isRestricted = false)
         {
-            // User names, passwords and identity values are inserted without quoting or escaping;
-            // a password containing a double quote ends the literal early.
+            // User names and identity values are inserted without quoting or escaping; double
+            // quotes in a password are doubled inside its quoted form.
             string doRestrict = isRestricted ? " RESTRICTED" : string.Empty;
             _sb.AppendFormat(" CREATE{0} USER {1}", doRestrict, name);
 
             if (!string.IsNullOrEmpty(password))
-                _sb.AppendFormat(" PASSWORD \"{0}\"", password);
+                _sb.AppendFormat(" PASSWORD \"{0}\"", password.Replace("\"", "\"\""));
 
             if (!string.IsNullOrEmpty(samlProvider))
                 _sb.AppendFormat(" WITH IDENTITY {1} FOR SAML PROVIDER {0}", samlProvider, string.IsNullOrEmpty(samlExternalIdentity) ? "ANY" : "'" + samlExternalIdentity + "'");
@@ -635,7 +635,7 @@ namespace Quest.Toad.SAPHana.SQL
 
         public SAPHanaSqlBuilder ChangeUserPassword(string userName, string password)
         {
-            _sb.AppendFormat("ALTER USER {0} PASSWORD \"{1}\"", userName, password);
+            _sb.AppendFormat("ALTER USER {0} PASSWORD \"{1}\"", userName, password.Replace("\"", "\"\""));
 
             if (Batch)
                 _sb.AppendLine(";");
@@ -1226,10 +1226,10 @@ namespace Quest.Toad.SAPHana.SQL
             }
 
             // A null new configuration means "leave unchanged" and emits nothing; a non-null value
-            // is compared against the old one, which must then be non-null for the Equals call.
+            // is compared against the old one, which may be null.
             if (newTextMiningConfig != null)
             {
-                if (!oldTextMiningConfig.Equals(newTextMiningConfig))
+                if (!string.Equals(oldTextMiningConfig, newTextMiningConfig))
                 {
                     if (!string.IsNullOrEmpty(_sb.ToString()))
                         _sb.AppendLine();
@@ -1241,7 +1241,7 @@ namespace Quest.Toad.SAPHana.SQL
 
             if (newTextMiningConfigOverlay != null)
             {
-                if (!oldTextMiningConfigOverlay.Equals(newTextMiningConfigOverlay))
+                if (!string.Equals(oldTextMiningConfigOverlay, newTextMiningConfigOverlay))
                 {
                     if (!string.IsNullOrEmpty(_sb.ToString()))
                         _sb.AppendLine();
@@ -1365,7 +1365,7 @@ namespace Quest.Toad.SAPHana.SQL
             }
 
             string isPub = isPublic ? "PUBLIC " : string.Empty;
-            return string.Format("DROP {0}SYNONYM {1}.{2}", isPub, schema, name);
+            return isPublic ? string.Format("DROP {0}SYNONYM {1}", isPub, name) : string.Format("DROP {0}SYNONYM {1}.{2}", isPub, schema, name);
         }
 
         public string CreateRole(string roleName, RoleGranteeCollection grantees)
@@ -1525,7 +1525,7 @@ namespace Quest.Toad.SAPHana.SQL
                 _sb.Append("WITH CREDENTIAL TYPE 'PASSWORD' USING '");
 
                 foreach( var credProperty in credentialProperties)
-                    _sb.AppendFormat("{0}={1};", credProperty.Key, credProperty.Value);
+                    _sb.AppendFormat("{0}={1};", credProperty.Key, (credProperty.Value ?? string.Empty).Replace("'", "''"));
 
                 _sb.Append("'");
             }
