@@ -68,10 +68,15 @@ namespace Quest.Toad.SAPHana.Trl.SAPHana.ForeignKey
             {
                 owner = row["SCHEMA_OWNER"].ToString();
             }
+            var schemaName = _schema;
+            if (row["SCHEMA_NAME"] != null)
+            {
+                schemaName = row["SCHEMA_NAME"].ToString();
+            }
 
             // The owner is passed before the table name. ForeignKeyTrl later reads them back as
             // Extra[0] and Extra[1] in that order.
-            var trl = new ForeignKeyTrl(_schema, constraintName,owner,tableName,null,Connection);
+            var trl = new ForeignKeyTrl(schemaName, constraintName,owner,tableName,null,Connection);
 
             return trl;
         }
