@@ -286,20 +286,21 @@ namespace Quest.Toad.SAPHana.Trl.SAPHana.Function
         public ColumnCollection GetReturnTableColumns()
         {
             // Each match is one column definition. Group 2 is the name (quoted or bare), group 4
-            // is the type word, and group 6 holds "n" or "n,m" with one or two digits each. For
+            // is the type word, and group 6 holds "n" or "n,m" with one or more digits each. For
             // example, "PRICE DECIMAL(10,2)" gives name PRICE, type DECIMAL, precision 10 and
             // scale 2.
-            string patternColumn = @"(\s*(\"".*\""|\w*)(\s+)(\w+)){1,}(\(((\d{1,2})|(\d{1,2},\d{1,2}))\)){0,1}";
+            string patternColumn = @"(\s*(\""[^\""]*\""|\w*)(\s+)(\w+)){1,}(\(((\d+)|(\d+,\d+))\)){0,1}";
             // Only the header before "AS ... BEGIN" is searched, so columns declared in the body
             // are not picked up. If there is no match, Index is 0 and Remove(0) leaves an empty
             // header.
             var functionHeader = Regex.Match(this.Source, @"AS\W+BEGIN", RegexOptions.IgnoreCase);
             int pos = functionHeader.Index;
             string sourceCode = this.Source.Remove(pos);
-            // The search is case-sensitive and expects "TABLE(" with no space. The slice runs from
-            // just past "TABLE(" (6 characters) to the last closing parenthesis in the header.
-            int startIndex = sourceCode.IndexOf("TABLE(");
-            startIndex += 6;
+            // The search ignores case and allows spaces between TABLE and "(". The slice runs from
+            // just past that opening parenthesis to the last closing parenthesis in the header.
+            Match tableStart = Regex.Match(sourceCode, @"\bTABLE\s*\(", RegexOptions.IgnoreCase);
+            int startIndex = tableStart.Index;
+            startIndex += tableStart.Length;
             int endIndex = sourceCode.LastIndexOf(')');
             string tableColumns = sourceCode.Substring(startIndex, (endIndex - startIndex));
             MatchCollection matches = Regex.Matches(tableColumns, patternColumn);
