@@ -65,7 +65,7 @@ namespace Quest.Toad.SAPHana.Trl.SAPHana.Privilege
 			GrantedObjectPrivilegeListSql.Add(sqlBuilder2.ToString(), "SAP Hana", "1.0.0");
 		}
 
-		public TrlCollection GetTrls()
+		public override TrlCollection GetTrls()
 		{
 			// Cache is dropped first so grants made since the last read are shown.
 			Quest.Toad.Cache.LiveCache.InvalidateCache(this);			
