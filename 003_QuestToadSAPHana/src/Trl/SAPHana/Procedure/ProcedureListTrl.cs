@@ -269,7 +269,7 @@ namespace Quest.Toad.SAPHana.Trl.SAPHana.Procedure
 				if (resultView == null)
 				{
 					string sql = InitSql.ProcedureResultView.String(Connection, false);
-					using (IDataReader reader = Connection.Query(sql, new object[] { ProcedureData.SchemaName, ProcedureData.ProcedureName }))
+					using (IDataReader reader = Connection.Query(sql, new object[] { ProcedureData != null ? ProcedureData.SchemaName : Parser.Schema, ProcedureData != null ? ProcedureData.ProcedureName : Name }))
 					{
 						// Set before reading so a query with no rows still caches the empty
 						// result.
