@@ -33,6 +33,7 @@ namespace Quest.Toad.SAPHana.Trl.SAPHana.SamlProvider
         {
             Sql = sql;
             this.p = p;
+            Parameters = p;
         }
 
         public override string Description
