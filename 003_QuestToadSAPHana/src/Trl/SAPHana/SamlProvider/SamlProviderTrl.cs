@@ -54,9 +54,7 @@ namespace Quest.Toad.SAPHana.Trl.SAPHana.SamlProvider
 
         public string GetDropSql(object options)
         {
-            var sb = new SAPHanaSqlBuilder(Connection) { Batch = false };
-            sb.DropUser(Name, false);
-            return sb.ToString();
+            return "DROP SAML PROVIDER \"" + Name.Replace("\"", "\"\"") + "\"";
         }
 
         public ITrl[] GetDropExtraTrls(object options)
