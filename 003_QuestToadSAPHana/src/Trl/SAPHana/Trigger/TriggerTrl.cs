@@ -102,7 +102,10 @@ namespace Quest.Toad.SAPHana.Trl.SAPHana.Trigger
         {
             string sqlString = string.Empty;
             // Both searches ignore case, so "begin" in the definition matches BodyStart.
-            int start = Definition.IndexOf(startCode, System.StringComparison.CurrentCultureIgnoreCase) + startCode.Length;
+            int start = Definition.IndexOf(startCode, System.StringComparison.CurrentCultureIgnoreCase);
+            if (start < 0)
+                return sqlString;
+            start += startCode.Length;
             int end = Definition.LastIndexOf(endCode, System.StringComparison.CurrentCultureIgnoreCase);
             int length = end - start;
             // A negative or zero length, as when the end marker comes before the start marker,
@@ -337,6 +340,8 @@ namespace Quest.Toad.SAPHana.Trl.SAPHana.Trigger
         {
             // Passing the stored row rebuilds the same state. A node built without a row clones
             // without state.
+            if (triggerData == null)
+                return new TriggerTrl(Parser.Schema, Name, Owner, null, Connection);
             return new TriggerTrl(
                 Parser.Schema,
                 triggerData,
