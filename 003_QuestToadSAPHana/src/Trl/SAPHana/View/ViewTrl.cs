@@ -173,6 +173,9 @@ namespace Quest.Toad.SAPHana.Trl.SAPHana.View
         /// </summary>
         private string GetRegularViewSource()
         {
+            if (ViewData == null)
+                return GetColumViewSource();
+
             string columnList = string.Empty;
             TrlCollection columns = GetColumnTrls();
 
@@ -187,7 +190,7 @@ namespace Quest.Toad.SAPHana.Trl.SAPHana.View
             
             SAPHanaSqlBuilder _builder = new SAPHanaSqlBuilder(Connection);
             _builder.Batch = false;
-            // Needs ViewData, so this fails for a ViewTrl built with null data.
+            // Needs ViewData; a ViewTrl built with null data takes its source from the server above.
             _builder.CreateView(ViewData.SchemaName, ViewData.ViewName, ViewData.ViewBody, columnList, ViewData, false,
                                     this.Connection.Version);
 
