@@ -138,9 +138,9 @@ namespace Quest.Toad.SAPHana.Trl
             {
                 if (parser.DatabaseObject != null)
                 {
-                    // Extra is indexed here without a null check, so an index reference with an
-                    // object name must carry extra data or this line throws.
-                    if (parser.Extra.Length >= 2)
+                    // Extra is indexed here only when it is present, so an index reference with an
+                    // object name may omit extra data.
+                    if (parser.Extra != null && parser.Extra.Length >= 2)
                     {
                         bool columns = parser.Extra[1].Equals("COLUMNS");
                     }
@@ -156,10 +156,10 @@ namespace Quest.Toad.SAPHana.Trl
 
             if (parser.Type.Equals("FOREIGNKEY"))
             {
-                // Extra[2] is read without a length check, so a foreign key reference with an
-                // object name needs at least three extra entries.
+                // Extra[2] is passed when a foreign key reference with an object name has at
+                // least three extra entries; otherwise null is passed in its place.
                 if (parser.DatabaseObject != null)
-                    return new ForeignKeyTrl(parser.Schema, parser.DatabaseObject, parser.Owner, parser.Extra[2], null, conn);
+                    return new ForeignKeyTrl(parser.Schema, parser.DatabaseObject, parser.Owner, parser.Extra != null && parser.Extra.Length >= 3 ? parser.Extra[2] : null, null, conn);
 
                 if (string.IsNullOrEmpty(parser.Schema))
                     return new ForeignKeyListTrl(conn.DefaultSchema, conn);
@@ -304,8 +304,8 @@ namespace Quest.Toad.SAPHana.Trl
             if (parser.Type.Equals("COLUMN"))
             {
                 // A column reference with four or more extra entries carries its column name at
-                // Extra[2] and its data type at Extra[3]; Extra is assumed non-null here.
-                if (parser.Extra.Length >= 4)
+                // Extra[2] and its data type at Extra[3]; a missing Extra uses the plain handler.
+                if (parser.Extra != null && parser.Extra.Length >= 4)
                     return new ColumnTrl(parser.Schema, parser.DatabaseObject, parser.Owner, parser.Extra[2], (object)new ColumnData { Datatype = parser.Extra[3] }, conn);
 
                 return new ColumnTrl(parser.Schema, parser.DatabaseObject, parser.Owner, null, null, conn);
