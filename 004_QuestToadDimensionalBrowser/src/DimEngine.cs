@@ -155,9 +155,9 @@ namespace Quest.Toad.DimensionalBrowser {
     /// Runs on the calling thread, with no background-process indicator, unlike the other Start
     /// methods.
     /// </summary>
-    public void StartTableLoad(FastData.FastTable table)
+    public void StartTableLoad(FastData.FastTable table, bool openDimBrowser = false)
     {
-    DoTableLoad(table);
+    DoTableLoad(table, openDimBrowser);
     }
     
     public void DoPartialLoad(object param) {
@@ -176,7 +176,7 @@ namespace Quest.Toad.DimensionalBrowser {
       }
     }
 
-    public void DoTableLoad(object param) {
+    public void DoTableLoad(object param, bool openDimBrowser = false) {
       try {
         {
 
@@ -184,7 +184,7 @@ namespace Quest.Toad.DimensionalBrowser {
           var handler=new ToadSTSdbDataHandler();
           var dsf=handler.GetFullyLoadedDatasetFact(_imdb, Name, table, out var availableCols);
           AvailableCols= availableCols;
-          PrepareData(dsf, false);
+          PrepareData(dsf, openDimBrowser);
         }
       } catch(Exception ex) {
         LogException(ex.Message, ex);
@@ -323,6 +323,7 @@ namespace Quest.Toad.DimensionalBrowser {
         LogException(ex.Message,
           new InformationException(MessageBoxIcon.Error,
             "Error when refreshing. Underlying sql may be invalid", ex));
+        return false;
       }
       return true;
     }
@@ -371,6 +372,7 @@ namespace Quest.Toad.DimensionalBrowser {
       catch (Exception ex)
       {
         LogException(ex.Message, new InformationException(MessageBoxIcon.Error,"Error when refreshing. Underlying sql may be invalid", ex));
+        return false;
       }
       return true;
     }
@@ -419,7 +421,7 @@ namespace Quest.Toad.DimensionalBrowser {
       // No SQL, name or connection are given, so this engine can only load the table;
       // DoRefreshLoad on it is refused.
       DimEngine engine = new DimEngine(null, null, null);
-      engine.StartTableLoad(table);
+      engine.StartTableLoad(table, true);
     }
 
     public static void StartLoad(string sql, string name, Connection conn) {
