@@ -243,6 +243,7 @@ namespace Quest.Toad.DimensionalBrowser
             // With the combo hidden, none of the checks below run.
             if (!comboBoxEditValue.Visible)
             {
+                DialogResult = DialogResult.OK;
                 return;
             }
 
@@ -447,7 +448,7 @@ namespace Quest.Toad.DimensionalBrowser
             // btnOK
             // 
             this.btnOK.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Right)));
-            this.btnOK.DialogResult = System.Windows.Forms.DialogResult.OK;
+            this.btnOK.DialogResult = System.Windows.Forms.DialogResult.None;
             this.btnOK.Location = new System.Drawing.Point(137, 58);
             this.btnOK.Name = "btnOK";
             this.btnOK.Size = new System.Drawing.Size(75, 23);
