@@ -251,6 +251,7 @@ namespace Quest.Toad.DimensionalBrowser
                                         // circular-dependency checks below can put it back when
                                         // they reject the new one.
                                         var oldValidExpression = CalculatedColumn.Expression;
+                                        var oldNestedExpression = CalculatedColumn.NestedCalculationExpression;
 
                                         CalculatedColumn.Expression = expression;
                                        
@@ -273,6 +274,7 @@ namespace Quest.Toad.DimensionalBrowser
                                                     {
                                                         MessageBox.Show(Res.ExpressionEditor_circulardependency_error, Res.AppName, MessageBoxButtons.OK, MessageBoxIcon.Error);
                                                         CalculatedColumn.Expression = oldValidExpression;
+                                                        CalculatedColumn.NestedCalculationExpression = oldNestedExpression;
                                                         CalculatedColumn.Properties.SourceExpression = oldValidExpression;
                                                         return;
                                                     }
@@ -292,6 +294,7 @@ namespace Quest.Toad.DimensionalBrowser
                                                     {
                                                         MessageBox.Show(Res.ExpressionEditor_circulardependency_error, Res.AppName, MessageBoxButtons.OK, MessageBoxIcon.Error);
                                                         CalculatedColumn.Expression = oldValidExpression;
+                                                        CalculatedColumn.NestedCalculationExpression = oldNestedExpression;
                                                         CalculatedColumn.Properties.SourceExpression = oldValidExpression;
                                                         return;
                                                     }
@@ -692,7 +695,7 @@ namespace Quest.Toad.DimensionalBrowser
         private string GetCalcValue(string exp)
         {
             // The array is sized to the hidden preview grid's row count. With zero rows,
-            // ResultSet[0] at the end would be out of range.
+            // the preview text is empty.
             object[] ResultSet = new object[grdvwData.RowCount];
          
             if (exp == null)
@@ -859,7 +862,7 @@ namespace Quest.Toad.DimensionalBrowser
                     }
                 }
             }
-            return ResultSet[0] == null ? "" : ResultSet[0].ToString();
+            return ResultSet.Length == 0 || ResultSet[0] == null ? "" : ResultSet[0].ToString();
         }
 
         public void EnableNameTextBox()
