@@ -128,6 +128,7 @@ namespace Quest.Toad.DimensionalBrowser
             }
             else if (e.Button.Tag.ToString() == "D")
             {
+                this.dtEdit.Visible = true;
                 this.dtEdit.ShowPopup();
                 if (this.OnDateButtonClicked != null)
                 {
