@@ -329,8 +329,8 @@ namespace Quest.Toad.DimensionalBrowser
 
         /// <summary>
         /// Lists are filled lazily on the category list's Paint according to _flag. Branches that
-        /// reset _flag to None run once per selection; the Functions and Datasets branches run
-        /// again on every repaint.
+        /// reset _flag to None run once per selection; the Functions branch runs again on every
+        /// repaint.
         /// </summary>
         public void lsOption_Paint(object sender, System.EventArgs e)
         {
@@ -454,6 +454,7 @@ namespace Quest.Toad.DimensionalBrowser
                 {
                     lsFields.Items.Add($"[{nm}]");
                 }
+                _flag = Options.None;
             }
 
             NewPaint();
@@ -477,8 +478,8 @@ namespace Quest.Toad.DimensionalBrowser
             Controls[5].Visible = false;
             Controls[27].Visible = false;
 
-            // Indices 4, 5 and 6 match the three entries appended in the constructor, in order:
-            // saved expressions, aggregates, datasets.
+            // Index 4 is saved expressions, appended first in the constructor; aggregates and
+            // datasets are matched by their text because HideOptions may remove either.
             if (lsSelect.SelectedIndex == 4) // will choose which list to populate
             {
                 _flag = Options.SavedExpressions;
@@ -492,12 +493,12 @@ namespace Quest.Toad.DimensionalBrowser
                 _fieldflag = 1; // used for fields list
                 _flag = Options.Fields;
             }
-            if (lsSelect.SelectedIndex == 5)
+            if (Equals(lsSelect.SelectedItem, "Aggregate functions"))
             {
                 _fieldflag = 3;
                 _flag = Options.AggregateFunctions;
             }
-            if (lsSelect.SelectedIndex == 6)
+            if (Equals(lsSelect.SelectedItem, "Datasets"))
             {
                 _fieldflag = 4;
                 _flag = Options.Datasets;
