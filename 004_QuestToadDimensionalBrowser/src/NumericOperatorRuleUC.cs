@@ -52,6 +52,8 @@ namespace Quest.Toad.DimensionalBrowser
                         _factColumn = value;
                         InitOperatorList();
                     }
+                    else
+                        _factColumn = value;
                 }
                 else
                 {
@@ -240,7 +242,10 @@ namespace Quest.Toad.DimensionalBrowser
                         }
                         var DataType = Analytics.Model.ValueType.ValueTypeInfo(date[i]);
                         if (DataType != _factColumn.DataType && date[i]!= "{null}")
+                        {
+                            isValid = true;
                             break;
+                        }
                         else
                             isValid = false;
 
