@@ -75,6 +75,7 @@ namespace Quest.Toad.DimensionalBrowser
             multiBtnFirstValue.Size = new System.Drawing.Size(153, 25);
             multiBtnFirstValue.TabIndex = 40;
             multiBtnFirstValue.OnValueListButtonClicked += multiBtnFirstValue_OnValueListButtonClicked;
+            multiBtnFirstValue.OnEditValueChanged += multiBtnFirstValue_OnEditValueChanged;
             // 
             // multiBtnSecondValue
             // 
