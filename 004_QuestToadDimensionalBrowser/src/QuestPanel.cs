@@ -294,7 +294,7 @@ namespace Quest.Toad.DimensionalBrowser
 
                 Rectangle r1 = new Rectangle(0, 0, this.Width - sOffset - 1, this.Height - sOffset - 1);
                 // r2 and r3 are the body and shadow outlines widened by one pixel. Their
-                // intersection becomes the control Region.
+                // union becomes the control Region.
                 Rectangle r2 = new Rectangle(-1, -1, this.Width - sOffset + 1, this.Height - sOffset + 1);
                 Rectangle r3 = new Rectangle(sOffset - 1, sOffset - 1, this.Width - sOffset - 1, this.Height - sOffset - 1);
                 Rectangle r4 = new Rectangle(sOffset, sOffset, this.Width - sOffset - 1, this.Height - sOffset - 1);
@@ -331,7 +331,7 @@ namespace Quest.Toad.DimensionalBrowser
                 // stays.
                 if (sOffset > 0)
                 {
-                    newRegion.Intersect(new Region(gPath2));
+                    newRegion.Union(new Region(gPath2));
                     this.Region = newRegion;
                 }
 
