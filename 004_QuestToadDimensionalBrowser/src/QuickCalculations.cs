@@ -372,8 +372,8 @@ namespace Quest.Toad.DimensionalBrowser
 
 		private void cmbTargetColumn_SelectedIndexChanged(object sender, EventArgs e)
 		{
-			// Assumes the combo items are in the same order as targetColumns.
-			var selFv = targetColumns[cmbTargetColumn.SelectedIndex];
+			// Looks up the target by the selected friendly name, since the combo holds each name once.
+			var selFv = targetColumns.Find(f => f.FriendlyName == (string)cmbTargetColumn.SelectedItem);
 			QuikCalcData.TargetColumnName = selFv.FriendlyName;
 			UpdateFields();
 		}
@@ -495,6 +495,7 @@ namespace Quest.Toad.DimensionalBrowser
 				//check if it is cleaned, if not return that, else send xpeditor.calcaulted column
 				if (CustomCol == null)
 					CustomCol = expEditor.CalculatedColumn;
+				DialogResult = DialogResult.OK;
 			}
 		}
 
@@ -675,7 +676,7 @@ namespace Quest.Toad.DimensionalBrowser
 			// 
 			// btnCustom
 			// 
-			this.btnCustom.DialogResult = DialogResult.OK;
+			this.btnCustom.DialogResult = DialogResult.None;
 			this.btnCustom.Location = new System.Drawing.Point(205, 172);
 			this.btnCustom.Margin = new Padding(3, 4, 3, 4);
 			this.btnCustom.Name = "btnCustom";
