@@ -773,19 +773,23 @@ namespace Quest.Toad.DimensionalBrowser
                         }
                         else if (dt == DragType.SW)
                         {
+                            int oldWidth = this.Width;
                             this.Size = new Size(this.Width - xD, this.Height + yD);
-                            this.Left += xD;
+                            this.Left += oldWidth - this.Width;
                         }
                         else if (dt == DragType.NE)
                         {
+                            int oldHeight = this.Height;
                             this.Size = new Size(this.Width + xD, this.Height - yD);
-                            this.Top += yD;
+                            this.Top += oldHeight - this.Height;
                         }
                         else if (dt == DragType.NW)
                         {
+                            int oldWidth = this.Width;
+                            int oldHeight = this.Height;
                             this.Size = new Size(this.Width - xD, this.Height - yD);
-                            this.Left += xD;
-                            this.Top += yD;
+                            this.Left += oldWidth - this.Width;
+                            this.Top += oldHeight - this.Height;
                         }
                     }
                 }
