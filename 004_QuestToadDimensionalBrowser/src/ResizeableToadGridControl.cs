@@ -500,7 +500,7 @@ namespace Quest.Toad.DimensionalBrowser
             GridColumn col = toadGridControl1.GridView.FocusedColumn;
             int[] selectedRows = toadGridControl1.GridView.GetSelectedRows();
             List<string> rowStr = (from row in selectedRows
-                                   select toadGridControl1.GridView.GetRowCellValue(row, col).ToString()).ToList();
+                                   select Convert.ToString(toadGridControl1.GridView.GetRowCellValue(row, col))).ToList();
             iArgs.Values = rowStr;
             iArgs.Column = GetColumn(toadGridControl1.GridView.FocusedColumn);
             OnIncludeExclude(iArgs);
@@ -783,6 +783,7 @@ namespace Quest.Toad.DimensionalBrowser
 
             GridHitInfo h = (GridHitInfo)toadGridControl1.GridView.CalcHitInfo(toadGridControl1.PointToClient(Control.MousePosition));
             _gridBucket = h.Column;
+            ColumnAlias.Visibility = GetColumn(_gridBucket) != null ? BarItemVisibility.Always : BarItemVisibility.Never;
 
             if (_gridBucket != null)
             {
@@ -851,8 +852,12 @@ namespace Quest.Toad.DimensionalBrowser
                 = _aggregateMenu.Visibility
                 = PCTOfTotal.Visibility = PCTOfTotalGraph.Visibility = BarItemVisibility.Never;
                 // With no column under the mouse, rollup entries follow the first display column;
-                // an empty list throws here.
-                RefreshRollupMenuItemsVisibility(DisplayColumns[0]);
+                // with no columns they are hidden.
+                if (DisplayColumns.Count == 0)
+                {
+                    editRollup.Visibility = createRollup.Visibility = BarItemVisibility.Never;
+                }
+                RefreshRollupMenuItemsVisibility(DisplayColumns.FirstOrDefault());
             }
         }
 
@@ -2283,7 +2288,11 @@ namespace Quest.Toad.DimensionalBrowser
         private void EditColumnName_Click(object sender, EventArgs e)
         {
             GridColumn col = _gridBucket;
-            FactColumn fc = col.Tag as FactColumn;
+            FactColumn fc = col?.Tag as FactColumn;
+            if (fc == null)
+            {
+                return;
+            }
 
             using (SimpleInputBox ip = new SimpleInputBox())
             {
