@@ -137,9 +137,8 @@ namespace Quest.Toad.DimensionalBrowser
             XmlElement bindvar = doc.CreateElement("BindVariable");
             bindvar.SetAttribute("name", p.SourceColumn);
             bindvar.SetAttribute("dbType", ((int)p.DbType).ToString());
-            // Value.ToString() is called unguarded, so a parameter whose Value is null stops the
-            // save here.
-            bindvar.SetAttribute("defaultValue", p.Value.ToString());
+            // A parameter whose Value is null is saved with an empty default value.
+            bindvar.SetAttribute("defaultValue", Convert.ToString(p.Value));
             bindvars.AppendChild(bindvar);
           }
         }
