@@ -309,7 +309,7 @@ namespace Quest.Toad.DimensionalBrowser
                             // held by the tree node. The aggregate and the user-edited name are
                             // carried over explicitly; a calculated column (a quick calculation,
                             // Count of rows) is computed again over the reloaded rows.
-                            var newCol = (FactColumn)col.Clone();
+                            var newCol = (FactColumn)tlNode.GetFactColumn().Clone();
                             newCol.Aggregate = col.Aggregate;
                             newCol.VisibleIndex = (short)++counter;
                             newCol.EditableName = col.EditableName;
@@ -443,6 +443,7 @@ namespace Quest.Toad.DimensionalBrowser
                                    while (!synchronizer)
                                    {
                                        synchronizer = tasks.All(r => r.IsCompleted);
+                                       Application.DoEvents();
                                        System.Threading.Thread.Sleep(100);
                                    }
 
@@ -553,8 +554,8 @@ namespace Quest.Toad.DimensionalBrowser
                 FactColumn aggCol = (FactColumn)col.Clone();
                 string caption = aggType == AggregateType.None ? Global.GetString("Value") : aggType.ResolveCaption();
                 var iconIndex = aggType == AggregateType.None ? col.DataType.ResolveIconIndex() : aggType.ResolveIconIndex();
-                AppendNode(caption, parent, aggCol, aggCol, previousColumns, iconIndex);
                 aggCol.Aggregate = aggType;
+                AppendNode(caption, parent, aggCol, aggCol, previousColumns, iconIndex);
             }
         }
 
