@@ -287,7 +287,8 @@ namespace Quest.Toad.DimensionalBrowser
             {
                 gridView1.Columns[0].Visible = false;
                 gridView1.Columns[0].OptionsColumn.ShowInCustomizationForm = false;
-                gridView1.Columns[1].OptionsColumn.AllowEdit = false;
+                if (gridView1.Columns.Count > 1)
+                    gridView1.Columns[1].OptionsColumn.AllowEdit = false;
             }
             // Clears cell and node selection, because the rebound grid may no longer hold the rows
             // that were selected.
@@ -727,6 +728,7 @@ namespace Quest.Toad.DimensionalBrowser
 
             if (chkShowOnlyUnGrouped.Checked)
             {
+                UpdateGroupNamesForColumnValuesInGrid();
                 ShowOnlyUnGroupedValues();
             }
 
@@ -1159,6 +1161,7 @@ namespace Quest.Toad.DimensionalBrowser
                             if (findgroup != null)
                             {
                                 AddToSameGroup(newGroupName, selectedGroup);
+                                UpdateGroupNamesForColumnValuesInGrid();
                                 newGroupName = string.Empty;
                                 break;
                             }
@@ -1593,11 +1596,11 @@ namespace Quest.Toad.DimensionalBrowser
                     // dictionary yet.
                     List<string> ColumnValuesList = new List<string>();
 
-                    if (node.Tag != null && IsValidContion(tvGroupFields.SelectedNode))
+                    if (node.Tag != null && (IsValidContion(node) || IsValidContion(node.Parent)))
                     {
-                        // A group node is told apart from a value node by whether its text is a
+                        // A group node is told apart from a value node by whether its name is a
                         // group name in the working list.
-                        StringGroup checkcolgroup = finalGroupList.Find(searchgroup => searchgroup.GroupName.Equals(node.Text));
+                        StringGroup checkcolgroup = finalGroupList.Find(searchgroup => searchgroup.GroupName.Equals(node.Name));
 
                         //If group is selected, we must remove the entire group
                         if (checkcolgroup != null)
