@@ -82,7 +82,7 @@ namespace Quest.Toad.DB2Wrapper
         public Util()
         {
             // The API handle is static, so constructing any Util replaces the handle used by every
-            // static call. GetDatabaseCodeset fails if called before any Util was constructed
+            // static call. GetDatabaseCodeset constructs a Util first if no handle exists yet
             // while the DLL is usable.
             if (Util.CanUseAdminDll)
             {
@@ -103,6 +103,7 @@ namespace Quest.Toad.DB2Wrapper
         {
             if (CanUseAdminDll)
             {
+                if (s_api == null) new Util();
                 return s_api.GetDatabaseCodeset(databaseName);
             }
             // Returns an empty string rather than null when the admin DLL is unavailable.
