@@ -767,7 +767,7 @@ namespace Quest.Toad.DB2Wrapper
       int int_sqlcode = 0;
       Process process = GetDB2Process();
 
-      return ExecReset(process, out strResult, out strError, out int_sqlcode);
+      return !ExecReset(process, out strResult, out strError, out int_sqlcode);
     }
 
 
@@ -877,7 +877,14 @@ namespace Quest.Toad.DB2Wrapper
       }
 
       // Taken before DETACH reruns the process, which would replace the exit code.
-      exitCode = process.ExitCode;
+      try
+      {
+        exitCode = process.ExitCode;
+      }
+      catch (InvalidOperationException)
+      {
+        // No process was run for this call; the exit code stays 0.
+      }
 
       // Attachments never last past one command; the detach is always done here.
       if (m_bAttached)
@@ -1032,7 +1039,7 @@ namespace Quest.Toad.DB2Wrapper
         strResult = StdOut;
       }
 
-      if ((db2CLP.ExitCode < 0) || (int_sqlcode < 0))   // Command finished with an error code or an negative sqlcode
+      if ((db2CLP.ExitCode < 0) || (db2CLP.ExitCode >= 4) || (int_sqlcode < 0))   // Command finished with an error code or an negative sqlcode
         return false;
 
       if (string.IsNullOrEmpty(strResult))
