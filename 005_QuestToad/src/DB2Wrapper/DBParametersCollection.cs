@@ -25,6 +25,10 @@ namespace Quest.Toad.DB2Wrapper
         string m_userName;
         string m_password;
         Array m_version;
+        bool m_isDBM;
+        int m_node = -1;
+        int m_catalogNode = -1;
+        string[] m_parameters;
         
         /// <summary>
         /// A name already present is skipped, so the first entry read for a name wins and later
@@ -61,8 +65,8 @@ namespace Quest.Toad.DB2Wrapper
         }
 
         /// <summary>
-        /// When the admin DLL is unavailable, snapShotXML stays empty and LoadXml in
-        /// addParametersToCollection throws on it.
+        /// When the admin DLL is unavailable, snapShotXML stays empty and nothing is added
+        /// to the collection.
         /// </summary>
         private void getDBParameters(string databaseAlias, string userName, string password, bool isDBM, int node, int catalogNode,
             Array version)
@@ -134,7 +138,10 @@ namespace Quest.Toad.DB2Wrapper
                     }
                 }
             }
-            addParametersToCollection(snapShotXML, isDBM);
+            if (!string.IsNullOrEmpty(snapShotXML))
+            {
+                addParametersToCollection(snapShotXML, isDBM);
+            }
         }
 
         /// <summary>
@@ -325,6 +332,9 @@ namespace Quest.Toad.DB2Wrapper
             m_password = password;
             // The version is cloned so later changes to the caller's array do not affect Refresh.
             m_version = (Array)version.Clone();
+            m_isDBM = isDBM;
+            m_node = node;
+            m_catalogNode = catalogNode;
 
             getDBParameters(databaseName, userName, password, isDBM, node, catalogNode, version);
         }
@@ -338,6 +348,8 @@ namespace Quest.Toad.DB2Wrapper
             m_userName = userName;
             m_password = password;
             m_version = (Array)version.Clone();
+
+            m_isDBM = isDBM;
 
             getDBParameters(databaseName, userName, password, isDBM, version);
         }
@@ -356,8 +368,7 @@ namespace Quest.Toad.DB2Wrapper
         }
 
         /// <summary>
-        /// This constructor does not store m_version, so Refresh on an instance built here passes
-        /// null to the read.
+        /// This constructor stores the named parameters so Refresh reads the same subset again.
         /// </summary>
         public DBParametersCollection(string databaseName, string userName, string password,
             Array version, string[] parameters, bool isDBM, int node, int catalogNode)
@@ -367,6 +378,11 @@ namespace Quest.Toad.DB2Wrapper
             m_databaseName = databaseName;
             m_userName = userName;
             m_password = password;
+            m_version = version != null ? (Array)version.Clone() : null;
+            m_isDBM = isDBM;
+            m_node = node;
+            m_catalogNode = catalogNode;
+            m_parameters = parameters;
 
             if (isDBM)
             {
@@ -442,7 +458,21 @@ namespace Quest.Toad.DB2Wrapper
         {
             m_DBParametersList.Clear();
 
-            getDBParameters(m_databaseName, m_userName, m_password, m_version);
+            if (m_parameters != null)
+            {
+                if (m_isDBM)
+                {
+                    getDBMParameters(m_databaseName, m_userName, m_password, m_version, m_parameters);
+                }
+                else
+                {
+                    getDBParameters(m_databaseName, m_userName, m_password, m_version, m_parameters, m_node, m_catalogNode);
+                }
+            }
+            else
+            {
+                getDBParameters(m_databaseName, m_userName, m_password, m_isDBM, m_node, m_catalogNode, m_version);
+            }
         }
 
         #region ICollection Members
