@@ -243,6 +243,11 @@ namespace Quest.Toad.DB2 {
                                 }
                             }
                         }
+                        // Local entries with no matching node are kept with an empty host, as in
+                        // the combo box.
+                        if (!databaseHostDictionary.ContainsKey(database) && database.EntryType == 52 && Environment.GetEnvironmentVariable("DISALLOW_LDAP_ORPHANS") != "YES") {
+                            databaseHostDictionary.Add(database, "");
+                        }
                     }
 
                     // Compares the saved alias and host against the catalog and shows an error
@@ -1970,7 +1975,7 @@ namespace Quest.Toad.DB2 {
                             DB2Node node = entryNode.Value as DB2Node;
                             if (node.NodeName.Trim() == hostname) {
                                 if ((node.CatalogNodeType == 36 && database.EntryType == 52) || (node.CatalogNodeType != 36 && database.EntryType != 52)) {
-                                    host = node.SystemName.Trim();
+                                    host = node.SystemName == null ? string.Empty : node.SystemName.Trim();
                                     if (!String.IsNullOrEmpty(host))
                                         break;
                                     host = node.TCPIPHostName.Trim();
