@@ -27,6 +27,7 @@ namespace Quest.Toad.DB2
     {
         private bool readOnly = false;
         private ConnectionFormStyle displayStyle;
+        private DB2ConnectMediator panelMediator = null;
         /// <summary>
         /// Sample shown when the panel loads or Restore Default is clicked; each key sits on its
         /// own line so the editor shows one setting per line.
@@ -77,6 +78,7 @@ namespace Quest.Toad.DB2
             // A mediator that is not a DB2ConnectMediator makes this null and the next lines
             // throw.
             connectMediator = connectOptions as DB2ConnectMediator;
+            panelMediator = connectMediator;
             RefreshUI(connectMediator);
             // With the Data Server Driver Package the database name is cleared and the connection
             // type forced after RefreshUI has run, so these values win over whatever RefreshUI
@@ -101,6 +103,7 @@ namespace Quest.Toad.DB2
                 return;
 
             connectMediator = connectOptions as DB2ConnectMediator;
+            panelMediator = connectMediator;
 
             if ((DB2Utils.ActiveDB2Interface != null) && (DB2Utils.ActiveDB2Interface.InstallationType == DB2InstallationType.DataServerDriverPackage))
                 connectMediator.DB2ConnectionType = DB2InstallationType.DataServerDriverPackage;
@@ -215,12 +218,12 @@ namespace Quest.Toad.DB2
         private void editorConnectionString_EditValueChanged(object sender, EventArgs e)
         {
             // Any edit switches the connection to the custom-string method.
-            connectMediator.DB2ConnectionMethod = DB2ConnectionMethod.CustomDefinedConnString;
+            panelMediator.DB2ConnectionMethod = DB2ConnectionMethod.CustomDefinedConnString;
             //strip tabs/newlines/carriage returns that copy/pasted connection strings may contain
-            connectMediator.CustomConnectionString = System.Text.RegularExpressions.Regex.Replace(editorConnectionString.Text, @"\t|\n|\r", "").Trim();
+            panelMediator.CustomConnectionString = System.Text.RegularExpressions.Regex.Replace(editorConnectionString.Text, @"\t|\n|\r", "").Trim();
             // The warning label is shown while the mediator reports an invalid configuration.
-            lblValidate.Visible = connectMediator.InvalidConfiguration;
-            OnChange(new ConnectionPanelEventArgs(connectMediator));
+            lblValidate.Visible = panelMediator.InvalidConfiguration;
+            OnChange(new ConnectionPanelEventArgs(panelMediator));
         }
 
         private void btnRestoreDefault_Click(object sender, EventArgs e)
@@ -361,6 +364,9 @@ namespace Quest.Toad.DB2
                             uniqueHostname.Add(hostname);
                             luwInstances.Add(hostname, new List<string>());
                         }
+                        //(2) make a list of unique instances per host
+                        if (!String.IsNullOrEmpty(mediator.LUWInstance) && !luwInstances[hostname].Contains(mediator.LUWInstance.ToUpperInvariant()))
+                            luwInstances[hostname].Add(mediator.LUWInstance.ToUpperInvariant());
                     }
                 }
             }
