@@ -1022,6 +1022,11 @@ namespace Quest.Toad.DB2
                 hostNameList.Add(hostName);
                 dbNamesPerHost.Add(hostName, new List<string>());
             }
+
+            if (!string.IsNullOrEmpty(connOpts.LUWInstance) && !dbNamesPerHost[hostName].Contains(connOpts.LUWInstance.ToUpperInvariant()))
+            {
+                dbNamesPerHost[hostName].Add(connOpts.LUWInstance.ToUpperInvariant());
+            }
         }
 
         // add the hosts alphabetically, then the instances
