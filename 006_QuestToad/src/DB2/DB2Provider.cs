@@ -217,11 +217,8 @@ namespace Quest.Toad.DB2
                         if (!MapValidation.IsAnalystsApp())
                         {
                             if (DB2Utils.ShowAllClients())
-                                Global.BeginInvoke(delegate
-                                {
-                                    fail = PromptForUsableClient(ref defaultDb2Client,
-                                        "Toad did not find a supported default DB2 client, and no DB2 client has been selected in Toad. Select a DB2 client and restart:");
-                                });
+                                fail = PromptOnUiThread(ref defaultDb2Client,
+                                    "Toad did not find a supported default DB2 client, and no DB2 client has been selected in Toad. Select a DB2 client and restart:");
                             else
                                 Global.BeginInvoke(delegate
                                 {
@@ -274,13 +271,10 @@ namespace Quest.Toad.DB2
                             {
                                 if (!Global.UnitTesting)
                                 {
-                                    Global.BeginInvoke(delegate
-                                    {
-                                        // This refs the DSC variable although the DSD branch is
-                                        // the one being handled.
-                                        fail = PromptForUsableClient(ref userSelectedDscClient,
-                                            "The user selected client version does not match the default DB2 client version. Toad can work with any of these listed clients:");
-                                    });
+                                    // This refs the DSC variable although the DSD branch is
+                                    // the one being handled.
+                                    fail = PromptOnUiThread(ref userSelectedDscClient,
+                                        "The user selected client version does not match the default DB2 client version. Toad can work with any of these listed clients:");
                                 }
                                 else
                                 {
@@ -296,11 +290,8 @@ namespace Quest.Toad.DB2
                         {
                             if (!Global.UnitTesting)
                             {
-                                Global.BeginInvoke(delegate
-                                {
-                                    fail = PromptForUsableClient(ref userSelectedDsdClient,
-                                        "Toad did not find your selected DB2 client.  Toad can work with any of these listed clients:");
-                                });
+                                fail = PromptOnUiThread(ref userSelectedDsdClient,
+                                    "Toad did not find your selected DB2 client.  Toad can work with any of these listed clients:");
                             }
                             else
                             {
@@ -341,11 +332,8 @@ namespace Quest.Toad.DB2
                             {
                                 if (!Global.UnitTesting)
                                 {
-                                    Global.BeginInvoke(delegate
-                                    {
-                                        fail = PromptForUsableClient(ref userSelectedDscClient,
-                                            "The user selected client version does not match the default DB2 client version. Toad can work with any of these listed clients:");
-                                    });
+                                    fail = PromptOnUiThread(ref userSelectedDscClient,
+                                        "The user selected client version does not match the default DB2 client version. Toad can work with any of these listed clients:");
                                 }
                                 else
                                 {
@@ -361,11 +349,8 @@ namespace Quest.Toad.DB2
                         {
                             if (!Global.UnitTesting)
                             {
-                                Global.BeginInvoke(delegate
-                                {
-                                    fail = PromptForUsableClient(ref userSelectedDscClient,
-                                        "Toad did not find your selected DB2 client.  Toad can work with any of these listed clients:");
-                                });
+                                fail = PromptOnUiThread(ref userSelectedDscClient,
+                                    "Toad did not find your selected DB2 client.  Toad can work with any of these listed clients:");
                             }
                             else
                             {
@@ -419,6 +404,20 @@ namespace Quest.Toad.DB2
                     }
                 }
             }
+        }
+
+        /// <summary>
+        /// Runs PromptForUsableClient on the UI thread and waits for its result.
+        /// </summary>
+        private static bool PromptOnUiThread(ref ClientInfo client, string message)
+        {
+            var form = Global.MainForm;
+            if (form == null || !form.InvokeRequired)
+                return PromptForUsableClient(ref client, message);
+            var chosen = client;
+            var result = (bool)form.Invoke(new Func<bool>(() => PromptForUsableClient(ref chosen, message)));
+            client = chosen;
+            return result;
         }
 
         #region PromptForUsableClient
