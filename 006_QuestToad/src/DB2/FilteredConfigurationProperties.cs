@@ -198,7 +198,6 @@ namespace Quest.Toad.DB2 {
                 if(oProp.Name == "InstanceName" ||
                     oProp.Name == "InstanceComment" ||
                     oProp.Name == "DatabaseName" ||
-                    oProp.Name == "DatabaseAuthentication" ||
                     oProp.Name == "OsType" ||
                     oProp.Name == "AuthenticationType" ||
                     oProp.Name == "SubsystemDatabaseAlias" ||
