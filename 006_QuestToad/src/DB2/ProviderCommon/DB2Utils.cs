@@ -922,8 +922,11 @@ namespace Quest.Toad.DB2.ProviderCommon
 										CloseRegKey(profilesKey);
 									}
 
-									retVal = new ClientInfo("Default", installPath, installedVersion, String.Empty, dsdName, DB2InstallationType.DataServerDriverPackage);
-									retVal.CommonDataPath = dataPath;
+									if (installedVersion != null)
+									{
+										retVal = new ClientInfo("Default", installPath, installedVersion, String.Empty, dsdName, DB2InstallationType.DataServerDriverPackage);
+										retVal.CommonDataPath = dataPath;
+									}
 									CloseRegKey(interfaceKey);
 								}
 							}
@@ -1353,7 +1356,7 @@ namespace Quest.Toad.DB2.ProviderCommon
 							{
 								// Breaks only the node loop; later databases with the same alias
 								// can overwrite the result.
-								if (string.IsNullOrEmpty(dbNode.SystemName.Trim()))
+								if (string.IsNullOrWhiteSpace(dbNode.SystemName))
 								{
 									result = dbNode.TCPIPHostName;
 									break;
