@@ -118,7 +118,13 @@ namespace Quest.Toad {
 
         private void btnRemove_Click(object sender, EventArgs e) {
             if (lbDDLFiles.SelectedItem != null){
-                lbDDLFiles.Items.Remove(lbDDLFiles.SelectedItem);
+                List<object> selected = new List<object>();
+                foreach (object item in lbDDLFiles.SelectedItems) {
+                    selected.Add(item);
+                }
+                foreach (object item in selected) {
+                    lbDDLFiles.Items.Remove(item);
+                }
                 ValidateDDLFilesLisbox();
                 InvokeConnectionChanged();
             }
