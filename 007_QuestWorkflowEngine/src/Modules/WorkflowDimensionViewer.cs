@@ -111,7 +111,7 @@ namespace Quest.WorkflowEngine.Modules
 				{
 					// Keeps the selected output when it is still among the containers; otherwise
 					// the first container becomes the selected output.
-					if (_outputs.Count == 0 || ! outputList.Any(t => t.TableIndex == this.Output_id))
+					if (! outputList.Any(t => t.TableIndex == this.Output_id))
 						this.Output_id = outputList[0].TableIndex;
 				}
 					
