@@ -108,14 +108,22 @@ namespace Quest.WorkflowEngine.Modules
 						hidePreviewOnRun = true;
 						IsRunning = true;
 						// The first update leaves preview mode in the background; IsRunning stays
-						// true until completion unless the update returns false.
+						// true until completion unless the update returns false or throws.
 						Task.Run(() =>
 						{
-							if (!_pivotForm.UpdatePivotTable(Source))
+							try
 							{
-								// Without this reset a failed update would leave the step marked
-								// as running.
-								IsRunning = false; //IMPORTANT
+								if (!_pivotForm.UpdatePivotTable(Source))
+								{
+									// Without this reset a failed update would leave the step marked
+									// as running.
+									IsRunning = false; //IMPORTANT
+								}
+							}
+							catch (Exception ex)
+							{
+								Error = new WorkflowException("An error occurred in Pivot Grid", "Pivot Grid error", ex);
+								IsRunning = false;
 							}
 						});
 					}
