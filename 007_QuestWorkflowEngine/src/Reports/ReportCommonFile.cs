@@ -331,7 +331,7 @@ namespace Quest.WorkflowEngine.Reports
                 var newfile = Path.GetDirectoryName(ReportPath) + "\\" + newName + Path.GetExtension(ReportPath);
                 try
                 {
-                    if (File.Exists(newfile))
+                    if (File.Exists(newfile) && !string.Equals(Path.GetFullPath(newfile), Path.GetFullPath(ReportPath), StringComparison.OrdinalIgnoreCase))
                     {
                         File.Delete(newfile);
                     }
@@ -342,7 +342,8 @@ namespace Quest.WorkflowEngine.Reports
                     throw new BaseException("Unable to rename report", ex);
                 }
 
-                File.Move(ReportPath, newfile);
+                if (!string.Equals(newfile, ReportPath, StringComparison.Ordinal))
+                    File.Move(ReportPath, newfile);
                 ReportPath = newfile;
                 ReportName = newName;
                 UpdateExportOptions();
