@@ -635,7 +635,7 @@ namespace Quest.WorkflowEngine.Reports
         {
             // A new ToadRallerexWrapper is created instead of sharing this report's wrapper.
             IReport report = new ReportRallerex(_bgProcessFactory, step, (ReportType), Guid.NewGuid(), new ToadRallerexWrapper());
-            report.CloneSettings(this, IncludedOutputsCount);
+            report.CloneSettings(this);
             return report;
         }
 
