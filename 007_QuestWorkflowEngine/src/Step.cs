@@ -599,7 +599,7 @@ namespace Quest.WorkflowEngine
 
 		private void SendErrorNotification(Exception ex)
 		{
-			if (ModuleWorkflow == null)
+			if (ModuleWorkflow == null || ModuleWorkflow.Error == null)
 			{
 				SendNotification(new WorkflowException(ex.Message, "Step error", ex), this);
 			}
@@ -711,7 +711,7 @@ namespace Quest.WorkflowEngine
 		public string CloneModule(IWorkflow w)
 		{
 			// Clones only when the module has a file on disk; otherwise null is returned.
-			if (ModuleDocument.FileName != null && File.Exists(ModuleDocument.FileName))
+			if (ModuleDocument != null && ModuleDocument.FileName != null && File.Exists(ModuleDocument.FileName))
 			{
 				var filePath = Path.Combine(w.WorkflowPath, ModuleWorkflow.GetNewNameForProject());
 				ModuleWorkflow.Clone(filePath);
