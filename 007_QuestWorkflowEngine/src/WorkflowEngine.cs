@@ -460,6 +460,7 @@ namespace Quest.WorkflowEngine {
 
         private void DoFileOpen(string file) {
             WorkflowLogging.LogInfo($"Opening file {file}.");
+            closing = false;
             // Drops the current workflows and top-level temp files first so the new archive
             // unpacks into an empty state.
             ClearTempFolder();
@@ -583,6 +584,7 @@ namespace Quest.WorkflowEngine {
         private void CleanUp() {
             try {
                 CloseInternal();
+                Directory.CreateDirectory(_workflowPath);
                 // CloseInternal keeps workflows when a project path is set, so they are removed
                 // explicitly here.
                 for(int i = Workflows.Count - 1; i >= 0; i--) {
