@@ -43,7 +43,7 @@ namespace Quest.WorkflowEngine
 
             // A missing or unparsable Version attribute falls back to the current serializer
             // version, so the file is read as the newest format.
-            if (Version.TryParse(_xmlDoc.SelectSingleNode("WorkflowEngine").Attributes["Version"].InnerText, out var version))
+            if (Version.TryParse(_xmlDoc.SelectSingleNode("WorkflowEngine").Attributes["Version"]?.InnerText, out var version))
             {
                 engineVersion = version;
             }
@@ -461,9 +461,12 @@ namespace Quest.WorkflowEngine
             // at this point because the Count == 0 case returns earlier.
             WorkflowException workflowError = connections.Count > 1 ? new WorkflowException($"This workflow uses some objects that are not available in one of your connections {string.Join("; ", connections.Select(c => c.Value.Name).ToList())}.", "Failed to change connections", ex) :
                 new WorkflowException($"This workflow uses some objects that are not available in your connection {connections.FirstOrDefault().Value.Name}.", "Failed to change connection", ex);
-            // Dictionary.Add throws if the same workflow already has an error, for example when
-            // two Source steps in one workflow both fail to rewrite.
-            Errors.Add(workflow, workflowError);
+            // Only the first error is kept when the same workflow fails more than once, for
+            // example when two Source steps in one workflow both fail to rewrite.
+            if (!Errors.ContainsKey(workflow))
+            {
+                Errors.Add(workflow, workflowError);
+            }
         }
 
         private void SetConnectionToQueryEditor(IModuleWithConnection moduleConnection, Dictionary<IConnectMediator, IConnection> connections)
@@ -743,7 +746,11 @@ namespace Quest.WorkflowEngine
             if (moduleWithConnection != null)
             {
                 moduleWorkflowXmlNode.AppendChild(SerializeInt(moduleWithConnection.ExplicitlySetFetchRows, "RowsToFetch"));
-                moduleWorkflowXmlNode.AppendChild(SerializeConnection(moduleWithConnection));
+                var connectionNode = SerializeConnection(moduleWithConnection);
+                if (connectionNode != null)
+                {
+                    moduleWorkflowXmlNode.AppendChild(connectionNode);
+                }
                 if (moduleWithConnection.ConnectionList != null)
                 {
                     moduleWorkflowXmlNode.AppendChild(SerializeSubConnections(moduleWithConnection.ConnectionList));
@@ -775,7 +782,7 @@ namespace Quest.WorkflowEngine
             }
 
             // With no open connection, the first missing connection is saved instead, so the file
-            // keeps the reference. If there is none, null is returned and AppendChild will throw.
+            // keeps the reference. If there is none, null is returned and no Connection is written.
             return SerializeConnection(moduleWithConnection.MissingConnections.FirstOrDefault() as ConnectMediator);
         }
 
