@@ -105,8 +105,9 @@ namespace Quest.Toad.Db.ConnectionProxy
             {
                 try
                 {
-                    // TransactionImplementation.Dispose only removes the registry entry; errors
-                    // are swallowed so that Dispose never throws to the caller.
+                    // TransactionImplementation.Dispose removes the registry entry and disposes
+                    // the provider transaction; errors are swallowed so that Dispose never throws
+                    // to the caller.
                     GetTransaction().Dispose();
                 }
                 catch

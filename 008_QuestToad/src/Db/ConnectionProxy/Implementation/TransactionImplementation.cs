@@ -27,10 +27,10 @@ namespace Quest.Toad.Db.ConnectionProxy.Implementation
             {
                 if (disposing)
                 {
-                    // Dispose only unregisters; the provider transaction itself is never disposed
-                    // here, so it stays open until committed, rolled back or closed with its
-                    // connection.
+                    // Dispose unregisters and disposes the provider transaction, which ends it
+                    // if it was neither committed nor rolled back.
                     ConnectionImplementation.UnregisterObject(this);
+                    actualTransaction?.Dispose();
                 }
                 disposed = true;
             }
