@@ -391,7 +391,7 @@ namespace Quest.Toad.Db.ConnectionProxy
             lock (this.LockObject)
             {
                 CommandImplementation command = this.GetCommand();
-                command.Transaction = ((ProxyConnectionTransaction)parameters[0]).GetTransaction();
+                command.Transaction = parameters[0] == null ? null : ((ProxyConnectionTransaction)parameters[0]).GetTransaction();
             }
             return null;
         }
