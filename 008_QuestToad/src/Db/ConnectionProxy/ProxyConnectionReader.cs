@@ -82,6 +82,8 @@ namespace Quest.Toad.Db.ConnectionProxy
             {
                 if (disposing)
                 {
+                    // Closing first also ends a background thread waiting on a prefetched batch.
+                    Close();
                     Toad64Client.Instance.Invoke(new System.Threading.ThreadStart(ActualDispose), null);
                 }
 
@@ -199,6 +201,10 @@ namespace Quest.Toad.Db.ConnectionProxy
         public long GetBytes(int i, long fieldOffset, byte[] buffer, int bufferoffset, int length)
         {
             byte[] bytes = (byte[]) _currentRow[i];
+            if (buffer == null)
+            {
+                return bytes.Length;
+            }
             // Copies at most what remains of the field, the requested length, and the space left
             // in the buffer. For example, 10 bytes at offset 4 into a 100-byte buffer with length
             // 50 copies 6 bytes.
@@ -215,6 +221,10 @@ namespace Quest.Toad.Db.ConnectionProxy
         public long GetChars(int i, long fieldoffset, char[] buffer, int bufferoffset, int length)
         {
             string str = Convert.ToString(_currentRow[i]);
+            if (buffer == null)
+            {
+                return str.Length;
+            }
             long actual = Math.Min(Math.Min(str.Length - fieldoffset, length), buffer.Length - bufferoffset);
             for (int j = 0; j < actual; j++)
             {
@@ -330,6 +340,11 @@ namespace Quest.Toad.Db.ConnectionProxy
                 _closed = true;
                 Toad64Client.Instance.Invoke(new ThreadStart(ActualClose), null);
             }
+
+            lock (_readSync)
+            {
+                Monitor.PulseAll(_readSync);
+            }
         }
 
         private void ActualClose()
@@ -411,6 +426,7 @@ namespace Quest.Toad.Db.ConnectionProxy
             
             lock (_readSync)
             {
+                Monitor.Pulse(_readSync);
                 if (_backgroundReader == null && nextResult)
                 {
                     _backgroundReader = new Thread(BackgroundReader);
@@ -440,7 +456,7 @@ namespace Quest.Toad.Db.ConnectionProxy
                     {
                         // The thread waits while a prefetched batch has not yet been taken by
                         // Read, so only one batch is ever held ahead.
-                        if (_nextCachedValues != null)
+                        if (_nextCachedValues != null && !_closed)
                         {
                             Monitor.Wait(_readSync);
                         }
@@ -453,8 +469,7 @@ namespace Quest.Toad.Db.ConnectionProxy
                     lock (_readLock)
                     {
                         byte[] value = (byte[])Toad64Client.Instance.Invoke(new ProxyConnection.EmptyCallHandler(ActualFetchCachedValues), null);
-                        // A null batch means the data is exhausted, or that
-                        // ActualFetchCachedValues swallowed an error. The thread then ends and
+                        // A null batch means the data is exhausted. The thread then ends and
                         // Read returns false.
                         if (value != null)
                         {
@@ -554,8 +569,7 @@ namespace Quest.Toad.Db.ConnectionProxy
         }
 
         /// <summary>
-        /// Errors are swallowed and reported as null, so a failed fetch looks to Read like the end
-        /// of the data.
+        /// Errors are passed on to the background thread, which hands them to Read to rethrow.
         /// </summary>
         private object ActualFetchCachedValues()
         {
@@ -569,7 +583,7 @@ namespace Quest.Toad.Db.ConnectionProxy
             }
             catch
             {
-                return null;
+                throw;
             }
         }
 
