@@ -335,10 +335,14 @@ namespace Quest.Toad.SAP.Actions
                     item.Enabled = true;
                 else
                 {
-                    // A table without partitions, or a context object that is not a table, leaves
-                    // Enabled unchanged.
                     item.Enabled = false;
                 }
+            }
+            // A table without partitions disables the item; a context object that is not a
+            // table leaves Enabled unchanged.
+            else if (trl is TableTrl)
+            {
+                item.Enabled = false;
             }
         }
         public static void ChangeDeviceParameterSettingsIdleDelegate(BarItem item)
@@ -503,9 +507,11 @@ namespace Quest.Toad.SAP.Actions
                     {
                         var trl = tableDataView.GetTrl;
                         // In a data view, the item is hidden for objects whose parser type is not
-                        // TABLE, such as views. Visibility is never reset here.
+                        // TABLE, such as views, and shown again for tables.
                         if(!trl.Parser.Type.Equals("TABLE", StringComparison.InvariantCultureIgnoreCase))
                             item.Visibility = BarItemVisibility.Never;
+                        else
+                            item.Visibility = BarItemVisibility.Always;
                     }
                 }
             }
