@@ -48,8 +48,11 @@ namespace Quest.Toad.SAP.Actions
                     }
                 }
                 // editor remains null when the instance is neither form type or the active
-                // document is not an editor. The idle handler below only checks this for MainForm
-                // instances.
+                // document is not an editor; the action then does nothing.
+                if (editor == null || editor.Connection == null)
+                {
+                    return;
+                }
                 if (editor.Connection.Provider is SybaseProvider)
                 {
                     using (var wiz = new ScheduleJobWizard())
