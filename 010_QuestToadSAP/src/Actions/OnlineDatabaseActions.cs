@@ -92,8 +92,11 @@ namespace Quest.Toad.SAP.Actions
         {
             foreach (Sybase.Data.AseClient.AseError dbError in aseInfoMessageEventArgs.Errors)
             {
-                // Each error in the event is recorded. Messages are not filtered by severity.
-                _errors.Add(dbError.Message);
+                // Only messages flagged as errors are recorded; informational notices are skipped.
+                if (dbError.IsError)
+                {
+                    _errors.Add(dbError.Message);
+                }
             }
         }
         #endregion
