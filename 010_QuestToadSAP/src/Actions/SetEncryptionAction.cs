@@ -84,10 +84,10 @@ order by so.name asc";
                         foreach (FastRow row in tbl.Rows)
                         {
                             // Only encrypted columns enter the dictionary. A column name returned
-                            // twice would make Add throw.
+                            // twice is kept once.
                             if (bool.Parse(row["encrypted"].ToString()))
                             {
-                                labelPasswordValue.Add(row["columnname"].ToString(), string.Empty);
+                                labelPasswordValue[row["columnname"].ToString()] = string.Empty;
                             }
                         }
 
@@ -129,11 +129,12 @@ order by so.name asc";
                                     else if (tab.Parser.Type.Equals("VIEW"))
                                     {
                                         // For a view, the password is set once for each
-                                        // dependent-table row in the query result, not only for
-                                        // the row that has this column.
+                                        // dependent-table row in the query result that has
+                                        // this column.
                                         foreach (FastRow row in tbl.Rows)
                                         {
-                                            builder.SetColumnEncryptionPassword(pair.Value, row["tableName"].ToString(), row["tableOwner"].ToString(), pair.Key.Trim(':'));
+                                            if (row["columnname"].ToString().Equals(pair.Key.Trim(':')))
+                                                builder.SetColumnEncryptionPassword(pair.Value, row["tableName"].ToString(), row["tableOwner"].ToString(), pair.Key.Trim(':'));
                                         }
                                     }
                                     IDbCommand command = ((Quest.Toad.Db.Connection)tab.Connection).CreateCommand(connection, builder.ToString(), null);
