@@ -310,15 +310,16 @@ namespace Quest.Toad.SAP.Controls
 
         protected FastTable ExecuteQueryOnConnection(Sql sql, object[] pms, string database)
         {
-            // The database switch is made on _connection, but the query is run through
-            // this.Connection's adapter.
+            // The database switch is made on _connection, so the query is then run on _connection
+            // too; without a database it is run through this.Connection's adapter.
             if (!string.IsNullOrEmpty(database))
             {
                 _connection.ChangeDatabase(database);
             }
             FastTable result = new FastTable();
             // The SQL text is chosen for the current connection's server version before it is run.
-            this.Connection.Adapter(sql.Version(this.Connection, false).Sql.ToString(), pms).Fill(result);
+            string text = sql.Version(this.Connection, false).Sql.ToString();
+            (string.IsNullOrEmpty(database) ? this.Connection.Adapter(text, pms) : this.Connection.Adapter(_connection, text, pms)).Fill(result);
             return result;
         }
 
@@ -329,14 +330,7 @@ namespace Quest.Toad.SAP.Controls
 
         protected FastTable ExecuteQueryOnConnection(Sql sql, string database)
         {
-            if (!string.IsNullOrEmpty(database))
-            {
-                _connection.ChangeDatabase(database);
-            }
-            FastTable result = new FastTable();
-            object[] noParameters = null;
-            this.Connection.Adapter(sql.Version(this.Connection, false).Sql.ToString(), noParameters).Fill(result);
-            return result;
+            return ExecuteQueryOnConnection(sql, null, database);
         }
 
         public virtual void ClearData()
