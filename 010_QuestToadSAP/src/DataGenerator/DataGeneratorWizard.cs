@@ -462,7 +462,7 @@ namespace Quest.Toad.SAP.DataGenerator
                         }
                         sa.Add(CheckDecimalColumnValue(itrl.Name,
                                                    RandomGenerate.GenerateDecimal(precision, scale, columnOpt.MinValue.ToString(), columnOpt.MaxValue.ToString()),
-                                                   datatype, columnOpt.MinValue, columnOpt.MaxValue));
+                                                   datatype, precision, scale, columnOpt.MinValue, columnOpt.MaxValue));
                     }
                     else if (datatype.Equals("date")) // date
                     {
@@ -582,7 +582,7 @@ namespace Quest.Toad.SAP.DataGenerator
                     {
                         // The two-character operators are listed first, so "<=" and ">=" match as
                         // a whole instead of as "<" or ">".
-                        Regex r = new Regex(@"(<=)|(>=)|[=<>]", RegexOptions.IgnoreCase);
+                        Regex r = new Regex(@"(<=)|(>=)|(<>)|[=<>]", RegexOptions.IgnoreCase);
                         Match mRegEx = r.Match(cond);
 
                         if (mRegEx.Success)
@@ -615,7 +615,7 @@ namespace Quest.Toad.SAP.DataGenerator
                     {
                         SA.Table.TableListTrl listTrl = new SA.Table.TableListTrl(tableTrl.Parser.Schema, tableTrl.Connection);
                         SATableTrl referenceTrl = listTrl.GetTrls().Find(table => table.Parser.Extra[0] == row["primary_creator"].ToString() &&
-                                                table.Parser.Schema == row["primary_tname"].ToString()) as SATableTrl;
+                                                table.Name == row["primary_tname"].ToString()) as SATableTrl;
                         if (referenceTrl != null)
                         {
                             DataTabShowTrl tableDataShowTrl = SATabs.TableDataTab.CreateTrl(referenceTrl, referenceTrl.Connection) as DataTabShowTrl;
@@ -625,7 +625,7 @@ namespace Quest.Toad.SAP.DataGenerator
                                 List<object> values = new List<object>();
                                 foreach (FastRow frow in tableDataShowTrl.FastTable)
                                 {
-                                    values.Add(frow["primary_column"]);
+                                    values.Add(frow[row["primary_column"].ToString()]);
                                 }
 
                                 // add to collection
@@ -648,7 +648,7 @@ namespace Quest.Toad.SAP.DataGenerator
                     string[] mConditions = sqlCheck.ToLower().Split(new string[] { "and" }, StringSplitOptions.None);
                     foreach (string cond in mConditions)
                     {
-                        Regex r = new Regex(@"(<=)|(>=)|[=<>]", RegexOptions.IgnoreCase);
+                        Regex r = new Regex(@"(<=)|(>=)|(<>)|[=<>]", RegexOptions.IgnoreCase);
                         Match mRegEx = r.Match(cond);
 
                         if (mRegEx.Success)
@@ -683,11 +683,11 @@ namespace Quest.Toad.SAP.DataGenerator
             return String.Empty;
         }
 
-        private string CheckDecimalColumnValue(string column, object value, string type, int min, int max)
+        private string CheckDecimalColumnValue(string column, object value, string type, int precision, int scale, int min, int max)
         {
             object result = null;
 
-            result = CheckGenerateColumnValue(column, value, type, 0, 0, min, max);
+            result = CheckGenerateColumnValue(column, value, type, precision, scale, min, max);
 
             if (result != null)
                 return result.ToString();
@@ -793,9 +793,9 @@ namespace Quest.Toad.SAP.DataGenerator
                         if (Convert.ToInt32(cond[1]) >= Convert.ToInt32(value))
                         {
                             if(cond[0].ToString() == ">")
-                                return RandomGenerate.GenerateInt(Convert.ToInt32(cond[1]), Convert.ToInt32(max));
-                            else
                                 return RandomGenerate.GenerateInt(Convert.ToInt32(cond[1])+1, Convert.ToInt32(max));
+                            else
+                                return RandomGenerate.GenerateInt(Convert.ToInt32(cond[1]), Convert.ToInt32(max));
                         }
                     }
                     else if (type.In(new string[] { "numeric", "decimal", "float", "money", "smallmoney", "real" },
