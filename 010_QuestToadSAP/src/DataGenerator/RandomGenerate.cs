@@ -87,14 +87,15 @@ namespace Quest.Toad.SAP.DataGenerator
                     // Integer digit count runs from 1 to precision - scale inclusive; with
                     // precision 5 and scale 2 that is 1..3 digits.
                     int len = Rand.Next(1, precision - scale + 1);
-                    // The first digit is 1..9, so TrimStart normally strips nothing; it stays as a
-                    // guard.
-                    var sb = new StringBuilder(Rand.Next(1, 10).ToString());
+                    // The first digit is 0..9; TrimStart drops leading zeros and an empty result
+                    // becomes 0.
+                    var sb = new StringBuilder(Rand.Next(10).ToString());
                     for (int j = 1; j < len; j++)
                     {
                         sb.Append(Rand.Next(10));
                     }
-                    resInt = GetSign(min, max) + sb.ToString(0, len).TrimStart('0');
+                    var digits = sb.ToString(0, len).TrimStart('0');
+                    resInt = GetSign(min, max) + (digits.Length == 0 ? "0" : digits);
                 }
             }
             while (resInt.LessThan(min, true) || resInt.GreaterThan(max, true));
@@ -328,9 +329,9 @@ namespace Quest.Toad.SAP.DataGenerator
             long timeDiff = (max - min).Ticks;
             long count = timeDiff / max32;
             long l = timeDiff % max32;
-            count = Rand.Next((int)count);
-            l = Rand.Next((int)l);
-            return new DateTime(max32 * count + l + min.Ticks);
+            long c = Rand.Next((int)count + 1);
+            l = c == count ? Rand.Next((int)l + 1) : Rand.Next((int)max32);
+            return new DateTime(max32 * c + l + min.Ticks);
         }
         private static bool GenerateBool(int falseFactor, int trueFactor)
         {
@@ -363,9 +364,9 @@ namespace Quest.Toad.SAP.DataGenerator
             { throw new ArgumentException("count is overbig", "count"); }
 
             // Prefix length is the number of base-32 digits needed for count, e.g. 1000 gives 2,
-            // capped at lenMin.
+            // capped at lenMax.
             var incrLenght = (int)(Math.Log10(count) / Math.Log10(32)) + 1;
-            incrLenght = lenMin < incrLenght ? lenMin : incrLenght;
+            incrLenght = lenMax < incrLenght ? lenMax : incrLenght;
 
             if (Math.Pow(32, lenMax) < count)
             { throw new ArithmeticException(string.Format("Imposible to create {0} unique strings from {1} chars", count, lenMax)); }
@@ -390,7 +391,7 @@ namespace Quest.Toad.SAP.DataGenerator
                 {
                     // A random tail follows the unique prefix; uniqueness comes from the prefix
                     // alone.
-                    res[s] += GenerateString(lenMin - incrLenght, lenMax - incrLenght);
+                    res[s] += GenerateString(Math.Max(0, lenMin - incrLenght), lenMax - incrLenght);
                 }
             }
             return res;
