@@ -12,8 +12,8 @@ namespace Quest.Toad.SAP.DatabaseMap
 
         /// <summary>
         /// data holds pairs per source object: data[2k] lists children and data[2k+1] lists parents
-        /// of the k-th object. Any object that fails to reload is skipped, which shifts later
-        /// objects onto the wrong pair.
+        /// of the k-th object. Any object that fails to reload is skipped along with its pair, so
+        /// later objects keep their own pairs.
         /// </summary>
         protected override bool BuildVisualGraph(TrlCollection trls, bool replace, object[] data)
         {
@@ -31,6 +31,11 @@ namespace Quest.Toad.SAP.DatabaseMap
             int j = 0;
             foreach (var trl in ReloadTrls(trls))
             {
+                if (trl == null)
+                {
+                    j += 2;
+                    continue;
+                }
                 // A dragged entry that matches by identity but sits at an old location is swapped
                 // for the reloaded object, so it tracks the current one.
                 int ind = this.draggedTrls.FindIndex(x => CompareTrls(x, trl) && x.Location != trl.Location);
@@ -101,13 +106,14 @@ namespace Quest.Toad.SAP.DatabaseMap
         /// <summary>
         /// Re-fetches objects of the same type and schema and returns the one matching by
         /// CompareTrls, or null. Pass a cache to share one fetch per type across a batch; the cache
-        /// key is the type only.
+        /// key is the type, schema and object name.
         /// </summary>
         private ITrl ReloadTrl(ITrl trl, Dictionary<string, TrlCollection> cache = null)
         {
             TrlCollection typedTrls;
+            string key = trl.Parser.Type + "\n" + trl.Parser.Schema + "\n" + (trl.Parser.Extra != null ? trl.Parser.Extra[0] : null);
 
-            if (cache == null || !cache.TryGetValue(trl.Parser.Type, out typedTrls))
+            if (cache == null || !cache.TryGetValue(key, out typedTrls))
             {
                 var trlList = TrlScheme.CreateTrl(trl.Parser.Type,
                     trl.Parser.Schema, //trlSchema
@@ -120,7 +126,7 @@ namespace Quest.Toad.SAP.DatabaseMap
 
                 if (cache != null)
                 {
-                    cache[trl.Parser.Type] = typedTrls;
+                    cache[key] = typedTrls;
                 }
             }
 
@@ -130,15 +136,14 @@ namespace Quest.Toad.SAP.DatabaseMap
         private TrlCollection ReloadTrls(TrlCollection trls)
         {
             var cache = new Dictionary<string, TrlCollection>();
-            // Unfound objects leave trailing null slots, since the array is sized to the input
-            // count.
+            // Unfound objects leave a null slot at their own position, so positions match the
+            // input.
             ITrl[] arr = new ITrl[trls.Count];
             int j = 0;
             foreach (var trl in trls)
             {
                 var res = ReloadTrl(trl, cache);
-                if (res != null)
-                    arr[j++] = res;
+                arr[j++] = res;
             }
 
             return new TrlCollection(arr);
