@@ -501,9 +501,9 @@ namespace Quest.Toad.SAP.Debugger
                             }
                             else
                             {
-                                // Unlike the procedure branch, a null non-string value throws
-                                // here.
-                                pList.Add(dr.Value.ToString());
+                                // Arguments are positional, so a null non-string value is passed
+                                // as null.
+                                pList.Add(dr.Value == null ? "null" : dr.Value.ToString());
                             }
                         }
                     }
@@ -524,9 +524,39 @@ namespace Quest.Toad.SAP.Debugger
 
         private string ConvertDataType(DbType dataType, int length, int scale, int precision)
         {
-            if (dataType == DbType.Int32 || dataType == DbType.Int16 || dataType == DbType.Int64)
+            if (dataType == DbType.Int32 || dataType == DbType.Int16)
             {
                 return "int";
+            }
+
+            if (dataType == DbType.Int64)
+            {
+                return "bigint";
+            }
+
+            if (dataType == DbType.Byte)
+            {
+                return "tinyint";
+            }
+
+            if (dataType == DbType.Currency)
+            {
+                return "money";
+            }
+
+            if (dataType == DbType.Binary)
+            {
+                return string.Format("varbinary({0})", length);
+            }
+
+            if (dataType == DbType.StringFixedLength)
+            {
+                return string.Format("char({0})", length);
+            }
+
+            if (dataType == DbType.DateTime2)
+            {
+                return "datetime";
             }
 
             if (dataType == DbType.String || dataType == DbType.AnsiString)
