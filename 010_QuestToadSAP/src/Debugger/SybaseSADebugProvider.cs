@@ -53,7 +53,10 @@ namespace Quest.Toad.SAP.Debugger
             {
                 while (_debuggerAttached && inspectingConnection.State.Equals(ConnectionState.Open))
                 {
-                    SearchConnections();
+                    lock (_rpcLock)
+                    {
+                        SearchConnections();
+                    }
                     // sleep a second in between polls - no need to be closer
                     Thread.Sleep(1000);
                 }
@@ -87,6 +90,7 @@ namespace Quest.Toad.SAP.Debugger
                 _localWatches.Clear();
                 CallStack cs = GetCurrentCallStack();
                 int stackTraceCount = cs.GetLocations().Count();
+                lock (_rpcLock)
                 if (stackTraceCount > 0)
                 {
                     int variablecount = CallVariableCount(stackTraceCount);
@@ -111,6 +115,7 @@ namespace Quest.Toad.SAP.Debugger
 
         protected override void ContinueExecuteImplementation(ExecutionState state)
         {
+            lock (_rpcLock)
             if (inspectingConnection != null)
             {
                 if (state.Equals(ExecutionState.Running) || state.Equals(ExecutionState.BreakpointDetected))
@@ -147,7 +152,10 @@ namespace Quest.Toad.SAP.Debugger
 
             if (existingWatch == null)
             {
-                return CallEvaluate(watch.Name);
+                lock (_rpcLock)
+                {
+                    return CallEvaluate(watch.Name);
+                }
             }
             else
             {
@@ -182,6 +190,7 @@ namespace Quest.Toad.SAP.Debugger
             CodeLocation[] loc = cs.GetLocations();
             if (loc == null || loc.Length == 0)
             {
+                lock (_rpcLock)
                 if (_debuggerAttached && inspectingConnection != null)
                 {
                     ReleaseConnection(_targetDeubuggerConnectionID);
@@ -214,6 +223,7 @@ namespace Quest.Toad.SAP.Debugger
 
             // Walks frames from the first until the server returns 0. Each frame costs several
             // round trips.
+            lock (_rpcLock)
             for (int frame = FirstCallFrame(); frame != 0; frame = FirstCallFrameNext(frame))
             {
                 int line = CallFrameLine(frame);
@@ -254,11 +264,15 @@ namespace Quest.Toad.SAP.Debugger
 
         protected override int[] BreakableLinesImplementation(ITrl trl)
         {
-            return GetProcedureLines();
+            lock (_rpcLock)
+            {
+                return GetProcedureLines();
+            }
         }
 
         protected override bool CancelImplementation()
         {
+            lock (_rpcLock)
             if (inspectingConnection != null)
             {
                 ReleaseConnection(_targetDeubuggerConnectionID);
@@ -275,6 +289,7 @@ namespace Quest.Toad.SAP.Debugger
         /// </summary>
         protected override bool ApplyBreakpointImplementation(CodeLocation breakpoint)
         {
+            lock (_rpcLock)
             if (inspectingConnection != null)
             {
                 int[] breakableLines = GetProcedureLines();
@@ -292,6 +307,7 @@ namespace Quest.Toad.SAP.Debugger
 
         protected override bool ClearBreakpointImplementation(CodeLocation breakpoint)
         {
+            lock (_rpcLock)
             if (inspectingConnection != null)
             {
                 RemoveBreakpoint(breakpoint.Line);
@@ -1562,12 +1578,15 @@ namespace Quest.Toad.SAP.Debugger
             }
 
             // determine first line of procedure and start at that line
-            int[] lineNumbers = GetProcedureLines();
-            // Min throws when GetProcedureLines returns no lines, for example when _procedureID
-            // has not been resolved.
-            int firstLine = lineNumbers.Min();
-            start.Line = firstLine;
-            ApplyBreakpoint(start.Line);
+            lock (_rpcLock)
+            {
+                int[] lineNumbers = GetProcedureLines();
+                // Min throws when GetProcedureLines returns no lines, for example when _procedureID
+                // has not been resolved.
+                int firstLine = lineNumbers.Min();
+                start.Line = firstLine;
+                ApplyBreakpoint(start.Line);
+            }
             DebugClient.AddBreakpoint(new Breakpoint(start));
         }
 
