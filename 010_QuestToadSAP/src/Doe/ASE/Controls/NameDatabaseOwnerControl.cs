@@ -137,8 +137,10 @@ namespace Quest.Toad.SAP.Doe.ASE.Controls {
 					else
 					{
 						CurrentUserTrl userTrl = new CurrentUserTrl(value.Parser.Schema, value.Connection);
-						string currentUserName = userTrl.GetTrls()[0].Name;
-						cbOwner.SelectItemByName(currentUserName);
+						if (userTrl.GetTrlCount() > 0) {
+							string currentUserName = userTrl.GetTrls()[0].Name;
+							cbOwner.SelectItemByName(currentUserName);
+						}
 					}
 					
 
