@@ -243,7 +243,7 @@ namespace Quest.Toad.SAP.Doe.ASE.Database
 				// found here is used for the setuser step that comes before setting the master
 				// password.
 				EncryptionKeyTrl masterKey = (EncryptionKeyTrl) new EncryptionKeyListTrl("master", Connection).GetTrls().SingleOrDefault(s => ((EncryptionKeyTrl) s).EncryptionKeyData.IsMasterKey);
-				masterKeyOwner = masterKey.EncryptionKeyData.Owner;
+				masterKeyOwner = masterKey != null ? masterKey.EncryptionKeyData.Owner : string.Empty;
 			}
 			AseSqlBuilder sql = new AseSqlBuilder(Connection){ Batch = true};
 			StringBuilder encryptSql = new StringBuilder();
