@@ -275,12 +275,13 @@ namespace Quest.Toad.SAP.Doe.ASE.EncryptionKey
 
                 // Any setuser emitted above leaves the session impersonating a key owner;
                 // switching back to the current login before the CREATE or ALTER makes that
-                // statement run as the user who opened the editor. This dereferences _currentUser,
-                // which is null when no user in master has a login name matching the connection's
-                // user name.
+                // statement run as the user who opened the editor. When no user in master has a
+                // login name matching the connection's user name, a bare setuser restores the
+                // original identity.
                 if (script.Length > 0)
                 {
-                    script.AppendFormat("setuser \"{0}\"\n{1}\n", _currentUser.Name, Connection.BatchTerminator);
+                    string setUser = _currentUser != null ? string.Format("setuser \"{0}\"", _currentUser.Name) : "setuser";
+                    script.AppendFormat("{0}\n{1}\n", setUser, Connection.BatchTerminator);
                 }
 
                 if (IsCreate)
