@@ -121,11 +121,13 @@ namespace Quest.Toad.SAP.Doe.ASE.EncryptionKey
 		public string DualMasterPassword { get { return _dualMasterPassword; } set { _dualMasterPassword = value; } }
 
 		/// <summary>
-		/// DualMasterPassword is not passed on, so a clone always starts with it unset.
+		/// DualMasterPassword is copied onto the clone after construction.
 		/// </summary>
 		public object Clone()
 		{
-			return new DatabaseKeyProperties(_trl, _useMasterKey, _keyLength, _initVector, _dualControl, _masterPassword, _isAlter, _owner);
+			var clone = new DatabaseKeyProperties(_trl, _useMasterKey, _keyLength, _initVector, _dualControl, _masterPassword, _isAlter, _owner);
+			clone._dualMasterPassword = _dualMasterPassword;
+			return clone;
 		}
 
 		/// <summary>
