@@ -196,9 +196,9 @@ namespace Quest.Toad.SAP.Doe.ASE.ExecutionClass {
             if (Global.InDesignMode)
                 return;
 
-            // Uses the selected text, which must match one of the BINDINGOBJECTTYPE constants to
+            // Uses the combo's text, which must match one of the BINDINGOBJECTTYPE constants to
             // pick a query set.
-            string bindObjectType = comboBoxEdit_bindingObjectType.SelectedText;
+            string bindObjectType = comboBoxEdit_bindingObjectType.Text;
 
             // Without a Trl nothing is switched, so the picker keeps the query set in
             // Control_Load.
@@ -266,7 +266,7 @@ namespace Quest.Toad.SAP.Doe.ASE.ExecutionClass {
         /// chosen, and the database parameters must follow the current scope text.
         /// </summary>
         private void popupGridPickerControl_Enter(object sender, EventArgs e) {
-            string bindObjectType = comboBoxEdit_bindingObjectType.SelectedText;
+            string bindObjectType = comboBoxEdit_bindingObjectType.Text;
             if (bindObjectType == ExecutionClassBindObjectControl.BINDINGOBJECTTYPE_STOREDPROCEDURE) {
                 string db = this.comboBoxEdit_scope.Text.Trim() == string.Empty ? "master" : this.comboBoxEdit_scope.Text;
                 popupGridPickerControl.Parameters = new object[] { db, db };
