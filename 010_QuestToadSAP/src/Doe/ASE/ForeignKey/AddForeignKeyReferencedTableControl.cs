@@ -99,8 +99,8 @@ namespace Quest.Toad.SAP.Doe.ASE.ForeignKey
 
                 DatabaseListTrl databaseTrl = new DatabaseListTrl(pConn);
                 UserListTrl userTrl = new UserListTrl(base.Trl.Parser.Schema, pConn);
-                // The first table list is for owner "dbo" in the connection's schema. Later owner
-                // changes rebuild it.
+                // The first table list is for owner "dbo" in the connection's schema, or for the
+                // current user when one is found. Later owner changes rebuild it.
                 TableListTrl tableTrl = new TableListTrl(base.Trl.Parser.Schema, TableListTrl.SqlListWithoutPK, new object[] { "dbo" }, pConn);
 
                 comboReferencedDatabase.Trl = databaseTrl;
@@ -145,6 +145,7 @@ namespace Quest.Toad.SAP.Doe.ASE.ForeignKey
                 {
                     var user = (UserTrl)users.GetTrls()[0];
                     comboReferencedTableOwner.SelectItemByName(user.Name);
+                    tableTrl = new TableListTrl(base.Trl.Parser.Schema, TableListTrl.SqlListWithoutPK, new object[] { user.Name }, pConn);
                 }                
                 comboReferencedTable.TrlWithOwner = tableTrl;
                 tableColumnTreeListPickerControl.TableTrl = (TableTrl)comboReferencedTable.EditValue;
