@@ -197,6 +197,10 @@ namespace Quest.Toad.SAP.Doe.ASE.Function
 			if (!(trl is FunctionTrl))
 				return;
 
+			foreach (FunctionParameterProperties oldParameter in parameterList)
+				oldParameter.Dispose();
+			parameterList.Clear();
+
 			List<FunctionParameter> parameters = ((FunctionTrl)trl).GetParameters();
 			var dataTypeTrls = new DataTypeListTrl(trl.Parser.Schema, trl.Connection);
 
@@ -215,6 +219,7 @@ namespace Quest.Toad.SAP.Doe.ASE.Function
 				Parameters.Add(functionparameter);
 
 			}
+			RefreshGrid();
 		}
 
 	
