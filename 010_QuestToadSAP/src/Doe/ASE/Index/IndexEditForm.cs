@@ -152,14 +152,14 @@ namespace Quest.Toad.SAP.Doe.ASE.Index
                 var userName = string.Empty;
                 var userList = new UserListTrl(this.Trl.Parser.Schema, this.Trl.Connection);
                 var aliasList = new AliasListTrl(this.Trl.Parser.Schema, this.Trl.Connection);
-                // indexOwner comes from Find and is dereferenced below without a null test, so an
-                // owner missing from the user list throws there.
+                // indexOwner comes from Find and is null when the owner is missing from the user
+                // list; no owner login can then be matched below.
                 var indexOwner = userList.GetTrls().Find(x => x.Name == this.Trl.Parser.Extra[0]) as UserTrl;
                 var aliasIndex = aliasList.GetTrls().Cast<AliasTrl>().FirstOrDefault(x => x.AliasData.AliasUser == this.Trl.Parser.Extra[0]);
 
                 // SET USER is requested only when the connected user is neither the index owner,
                 // nor the login mapped to that owner, nor the name of an alias for that owner.
-                if (!this.Trl.Parser.Extra[0].Equals(this.Trl.Connection.ConnectOptions.UserName) && !indexOwner.LoginName.Equals(this.Trl.Connection.ConnectOptions.UserName))
+                if (!this.Trl.Parser.Extra[0].Equals(this.Trl.Connection.ConnectOptions.UserName) && (indexOwner == null || !indexOwner.LoginName.Equals(this.Trl.Connection.ConnectOptions.UserName)))
                 {
                     if (aliasIndex == null || !this.Trl.Connection.ConnectOptions.UserName.Equals(aliasIndex.Name ?? string.Empty))
                     {
@@ -178,7 +178,7 @@ namespace Quest.Toad.SAP.Doe.ASE.Index
         private bool IsIndexChanged()
         {
             IndexTrl trl = this.Trl as IndexTrl;
-            if (trl != null)
+            if (trl != null && comboCompression.SelectedItem != null)
             {              
                 // Only compression is compared, since every other control is disabled in alter
                 // mode; any other edit cannot reach the script.
