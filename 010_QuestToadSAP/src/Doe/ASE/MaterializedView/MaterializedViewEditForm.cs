@@ -70,7 +70,12 @@ namespace Quest.Toad.SAP.Doe.ASE.MaterializedView
             sql.Batch = true;
             // A separate editor document opens per selected object that has source. Objects
             // without source are skipped silently.
-            sql.Use(trl.Parser.Schema).DropView(trl).AppendLine(trlSource.Source.Trim()).AppendLine(trl.Connection.BatchTerminator);
+            sql.Use(trl.Parser.Schema);
+            if (trl is MaterializedViewTrl)
+              sql.DropMaterializedView(trl);
+            else
+              sql.DropView(trl);
+            sql.AppendLine(trlSource.Source.Trim()).AppendLine(trl.Connection.BatchTerminator);
             EditorForm editorForm = new EditorForm();
             editorForm.ReceiveSql(sql.ToString());
             IConnection connection = ActionsRenderer.ResolveConnection(e);
