@@ -128,7 +128,7 @@ namespace Quest.Toad.SAP.Doe.ASE.Permissions
 				bool emptyGrid = false;
 				foreach (object[] value in grid.Value.Rows.Cast<FastRow>().Select(row => (object[])row.ItemArray))
 				{
-					if (!string.IsNullOrEmpty(value[1].ToString()))
+					if (string.IsNullOrEmpty(value[1].ToString()))
 					{
 						if (bool.Parse(value[2].ToString()) || bool.Parse(value[3].ToString()))
 						{
