@@ -55,7 +55,7 @@ namespace Quest.Toad.SAP.Doe.ASE.Rule
         private void CheckForErrors(ScriptInfo script)
         {
             // Unbinding needs no rule name, because the rule panel is hidden in that mode.
-            if (String.IsNullOrEmpty(cbRule.Text) && !_unbind)
+            if ((String.IsNullOrEmpty(cbRule.Text) || cbRule.SelectedTrl == null) && !_unbind)
             {
                 ScriptError error = new ScriptError(Global.GetString("Missing rule name"), Global.GetString("You need to enter a rule name"), doeGeneral, cbRule, null);
                 script.Errors.Add(error);
@@ -149,13 +149,13 @@ namespace Quest.Toad.SAP.Doe.ASE.Rule
             // Index 0 is read unguarded, so the current-user list is assumed to always return at
             // least one row.
             var userName = currentUserTrl.GetTrls()[0].Name;
+            // Prefers the owner of the table picked in the combo, because the user may have
+            // switched to a table with a different owner. It falls back to the owner of the
+            // object being edited.
+            var user = cbTable.SelectedTrl != null ? cbTable.SelectedTrl.Parser.Extra[0] : Trl.Parser.Extra[0];
             // if we changed table owner an setuser is needed
-            if (!userName.Equals(Trl.Parser.Extra[0]))
+            if (!userName.Equals(user))
             {
-                // Prefers the owner of the table picked in the combo, because the user may have
-                // switched to a table with a different owner. It falls back to the owner of the
-                // object being edited.
-                var user = cbTable.SelectedTrl != null ? cbTable.SelectedTrl.Parser.Extra[0] : Trl.Parser.Extra[0];
                 sqlBuilder.AppendLine($"setuser '{Quote(user)}'").AppendLine(Connection.BatchTerminator);
             }
 
