@@ -54,6 +54,12 @@ namespace Quest.Toad.SAP.Doe.ASE.ScheduleJob
         bool m_change;
 
         /// <summary>
+        /// Set once a header field was seen to differ from m_template before m_template was
+        /// refreshed from the controls
+        /// </summary>
+        bool m_headerChange;
+
+        /// <summary>
         /// view holding the parameter column definitions
         /// </summary>
         GridView baseView;
@@ -218,6 +224,7 @@ namespace Quest.Toad.SAP.Doe.ASE.ScheduleJob
         {
             if(init)
             {
+                m_headerChange = m_headerChange || HasChange();
                 InitTemplate();
             }
             XmlDocument doc = new XmlDocument();
@@ -610,7 +617,7 @@ namespace Quest.Toad.SAP.Doe.ASE.ScheduleJob
                 // HasChange compares against m_template before InitXmlDocument overwrites it from
                 // the controls inside GetAlterScript; with the calls the other way round it would
                 // always see no change.
-                bool changeFlage = HasChange();
+                bool changeFlage = HasChange() || m_headerChange;
                 GetAlterScript(script, changeFlage);
             }
             else
@@ -756,6 +763,7 @@ namespace Quest.Toad.SAP.Doe.ASE.ScheduleJob
 
         private void gridView_CellValueChanged(object sender, CellValueChangedEventArgs e)
         {
+            m_change = true;
             livePropertyGridParameterProperties.Refresh();
         }
 
