@@ -477,6 +477,12 @@ namespace Quest.Toad.SAP.Doe.ASE.ScheduleJob
 				{
 					// For an existing schedule, @schedid comes from the grid row that was focused
 					// when the script was built.
+					if (string.IsNullOrEmpty(schedID))
+					{
+						script.Errors.Add(new ScriptError(Global.GetString("Missing Schedule Name"),
+							Global.GetString("You need to select a schedule name"), pageSelectSchedule, pageSelectSchedule, null));
+						return script;
+					}
 					max = Convert.ToInt32(schedID);
 				}
 				else
@@ -498,7 +504,7 @@ namespace Quest.Toad.SAP.Doe.ASE.ScheduleJob
 
 				sqlBuilder.Append("EXEC sybmgmtdb..sp_createscheduledjob @jname = '" +
 					EscapeSql(jobCreateStep11.JobName) + "',");
-				sqlBuilder.Append(" @sname = '" + EscapeSql(scheduleCreateStep11.ScheduleName) + "',");
+				sqlBuilder.Append(" @sname = '" + EscapeSql(chkUseSched.Checked ? schedName : scheduleCreateStep11.ScheduleName) + "',");
 				sqlBuilder.Append(" @schedid = " + max.ToString() + ",");
 				sqlBuilder.Append(" @server = '" + EscapeSql(cbNetworkName.Text) + "',");
 				sqlBuilder.Append(" @timeout = " + txtTimeout.Text + ",");
@@ -509,7 +515,7 @@ namespace Quest.Toad.SAP.Doe.ASE.ScheduleJob
 				sqlBuilder.Append(" @sjproperties = '" + notlogOut + "," + allowSameJob + "," + disableTask + "," + deleteTask + "'");
 				sqlBuilder.AppendLine("");
 
-				sqlBuilder.AppendLine("IF @@error <>1\r\nbegin\r\n  ROLLBACK TRAN Q1\r\nend else\r\nbegin\r\n  COMMIT TRAN Q1\r\nend");
+				sqlBuilder.AppendLine("IF @@error <>0\r\nbegin\r\n  ROLLBACK TRAN Q1\r\nend else\r\nbegin\r\n  COMMIT TRAN Q1\r\nend");
 
 				ni.Append(sqlBuilder.ToString());
 				script.NotificationInfo.Add(ni);
@@ -718,7 +724,7 @@ namespace Quest.Toad.SAP.Doe.ASE.ScheduleJob
 
 				sqlBuilder.AppendLine("");
 
-				sqlBuilder.AppendLine("IF @@error <>1\r\nbegin\r\n  ROLLBACK TRAN Q1\r\nend else\r\nbegin\r\n  COMMIT TRAN Q1\r\nend");
+				sqlBuilder.AppendLine("IF @@error <>0\r\nbegin\r\n  ROLLBACK TRAN Q1\r\nend else\r\nbegin\r\n  COMMIT TRAN Q1\r\nend");
 
 				ni.Append(sqlBuilder.ToString());
 				script.NotificationInfo.Add(ni);
@@ -933,12 +939,12 @@ namespace Quest.Toad.SAP.Doe.ASE.ScheduleJob
 
 		#region public static method.
 		/// <summary>
-		/// Sends one run_now statement per SchedJobsTrl. Other items are skipped. The statements
-		/// are appended with no separator between them.
+		/// Sends one run_now statement per SchedJobsTrl. Other items are skipped. Each statement
+		/// is an EXEC on its own line.
 		/// </summary>
 		public static void RunNow(ITrl[] trls)
 		{
-			string sql = "sybmgmtdb..sp_controljob @sjname_id = '{0}', @option = 'run_now'";
+			string sql = "EXEC sybmgmtdb..sp_controljob @sjname_id = '{0}', @option = 'run_now'\r\n";
 			StringBuilder sqlBuilder = new StringBuilder();
 			foreach (ITrl trl in trls)
 			{
@@ -969,7 +975,7 @@ namespace Quest.Toad.SAP.Doe.ASE.ScheduleJob
 		/// </summary>
 		public static void Terminate(ITrl[] trls)
 		{
-			string sql = "sybmgmtdb..sp_controljob @sjname_id = '{0}', @option = 'terminate'";
+			string sql = "EXEC sybmgmtdb..sp_controljob @sjname_id = '{0}', @option = 'terminate'\r\n";
 			StringBuilder sqlBuilder = new StringBuilder();
 			foreach (ITrl trl in trls)
 			{
@@ -998,7 +1004,7 @@ namespace Quest.Toad.SAP.Doe.ASE.ScheduleJob
 		/// </summary>
 		public static void Enable(ITrl[] trls)
 		{
-			string sql = "sybmgmtdb..sp_controljob @sjname_id = '{0}', @option = 'enable'";
+			string sql = "EXEC sybmgmtdb..sp_controljob @sjname_id = '{0}', @option = 'enable'\r\n";
 			StringBuilder sqlBuilder = new StringBuilder();
 			foreach (ITrl trl in trls)
 			{
@@ -1027,7 +1033,7 @@ namespace Quest.Toad.SAP.Doe.ASE.ScheduleJob
 		/// </summary>
 		public static void Disable(ITrl[] trls)
 		{
-			string sql = "sybmgmtdb..sp_controljob @sjname_id = '{0}', @option = 'disable'";
+			string sql = "EXEC sybmgmtdb..sp_controljob @sjname_id = '{0}', @option = 'disable'\r\n";
 			StringBuilder sqlBuilder = new StringBuilder();
 			foreach (ITrl trl in trls)
 			{
