@@ -101,7 +101,7 @@ namespace Quest.Toad.SAP.Doe.ASE.ScheduleJob.Wizard
                 string sql = "select getdate()";
                 FastTable table = new FastTable();
                 this.m_trl.Connection.Adapter(sql).Fill(table);
-                string v = table.Rows[0].ToString();
+                string v = table.Rows[0][0].ToString();
                 this.scheduleCreatStep2.ServerTime = v;
                 DateTime time = DateTime.Parse(v);
                 // Begin and end start equal, at the server's current hour and minute. For example,
