@@ -191,7 +191,7 @@ namespace Quest.Toad.SAP.Doe.ASE.ServerRole
             sqlBuilder.Use("master");
             if (IsCreate)
             {
-                sqlBuilder.CreateRole(roleEdit.Text, passwordEdit.Text);
+                sqlBuilder.CreateRole(roleEdit.Text, cePassword.Checked ? passwordEdit.Text : string.Empty);
                 var rows = (Quest.FastData.FastTable)loginGrid.DataSource;
                 foreach (Quest.FastData.FastRow row in rows.Rows)
                 {
