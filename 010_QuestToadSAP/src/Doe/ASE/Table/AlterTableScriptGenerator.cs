@@ -39,7 +39,7 @@ namespace Quest.Toad.SAP.Doe.ASE.Table
 
         /// <summary>
         /// Each column becomes its own alter table statement. Every one after the first is preceded
-        /// by ",\n", so the text passed to ninfo is the statements joined by that separator.
+        /// by "\n", so the text passed to ninfo is the statements joined by that separator.
         /// </summary>
         public void CreateColumns(NotificationInfo ninfo)
         {
@@ -49,7 +49,7 @@ namespace Quest.Toad.SAP.Doe.ASE.Table
                 System.Text.StringBuilder sb = new StringBuilder();
                 if (!first)
                 {
-                    sb.Append(",\n");
+                    sb.Append("\n");
                 }
                 first = false;
                 sb.Append("\t");
@@ -237,17 +237,17 @@ namespace Quest.Toad.SAP.Doe.ASE.Table
                     isUdt = (properties.UserDefindedDatatype.Equals("varchar", StringComparison.InvariantCultureIgnoreCase) || properties.UserDefindedDatatype.Equals("char", StringComparison.InvariantCultureIgnoreCase) ||
                              properties.UserDefindedDatatype.Equals("unichar", StringComparison.InvariantCultureIgnoreCase) || properties.UserDefindedDatatype.Equals("nchar", StringComparison.InvariantCultureIgnoreCase) ||
                              properties.UserDefindedDatatype.Equals("univarchar", StringComparison.InvariantCultureIgnoreCase) || properties.UserDefindedDatatype.Equals("nvarchar", StringComparison.InvariantCultureIgnoreCase)||
-                             properties.UserDefindedDatatype.Equals("date", StringComparison.InvariantCultureIgnoreCase)||
+                             ((properties.UserDefindedDatatype.Equals("date", StringComparison.InvariantCultureIgnoreCase)||
                              properties.UserDefindedDatatype.Equals("datetime", StringComparison.InvariantCultureIgnoreCase)||
                              properties.UserDefindedDatatype.Equals("bigdatetime", StringComparison.InvariantCultureIgnoreCase)||
-                             properties.UserDefindedDatatype.Equals("bigtime", StringComparison.InvariantCultureIgnoreCase)||
+                             properties.UserDefindedDatatype.Equals("bigtime", StringComparison.InvariantCultureIgnoreCase)) && !properties.DefaultValue.Contains("(") && !properties.DefaultValue.Contains(")"))||
                              properties.UserDefindedDatatype.Equals("smalldatetime", StringComparison.InvariantCultureIgnoreCase)||
                              properties.UserDefindedDatatype.Equals("time", StringComparison.InvariantCultureIgnoreCase));
 
                 // Character types, smalldatetime and time have their default quoted unless it is
                 // the keyword user or null. The date types date, datetime, bigdatetime and bigtime
-                // are quoted only when the value holds no parentheses, so that a function call
-                // such as getdate() stays unquoted.
+                // are quoted only when the value holds no parentheses and is not the keyword null,
+                // so that a function call such as getdate() stays unquoted.
                 if (((properties.DataType.Name.Equals("varchar",StringComparison.InvariantCultureIgnoreCase) ||
                       properties.DataType.Name.Equals("char",StringComparison.InvariantCultureIgnoreCase) ||
                       properties.DataType.Name.Equals("unichar",StringComparison.InvariantCultureIgnoreCase) || properties.DataType.Name.Equals("nchar",StringComparison.InvariantCultureIgnoreCase) ||
@@ -258,7 +258,7 @@ namespace Quest.Toad.SAP.Doe.ASE.Table
                       ||((properties.DataType.Name.Equals("date", StringComparison.InvariantCultureIgnoreCase)||
                       properties.DataType.Name.Equals("datetime", StringComparison.InvariantCultureIgnoreCase)||
                       properties.DataType.Name.Equals("bigdatetime", StringComparison.InvariantCultureIgnoreCase)||
-                      properties.DataType.Name.Equals("bigtime", StringComparison.InvariantCultureIgnoreCase)) && (!properties.DefaultValue.Contains("(") && !properties.DefaultValue.Contains(")"))))
+                      properties.DataType.Name.Equals("bigtime", StringComparison.InvariantCultureIgnoreCase)) && (!properties.DefaultValue.Contains("(") && !properties.DefaultValue.Contains(")") && !properties.DefaultValue.Equals("null", StringComparison.InvariantCultureIgnoreCase))))
                 {
                     // Any existing quoting, of both kinds, is removed first, so a value typed with
                     // or without quotes ends up quoted exactly once.
@@ -357,12 +357,11 @@ namespace Quest.Toad.SAP.Doe.ASE.Table
         }
 
         /// <summary>
-        /// The "alter table" text is appended before the constraint name is known. If no primary
-        /// key name is found, the method returns and leaves that partial statement in sb.
+        /// The "alter table" text is appended only after the constraint name is known. If no primary
+        /// key name is found, the method returns and adds nothing to sb.
         /// </summary>
         public void DropPK(StringBuilder sb)
         {
-            sb.Append(String.Format("alter table {0} ", TrlScheme.ObjectName(tableTrl)));
             //Find primary key constraint name
             Quest.Toad.SAP.Trl.SybaseShowTrl trl = (Quest.Toad.SAP.Trl.SybaseShowTrl)Quest.Toad.SAP.Trl.ASE.Tabs.PrimaryKeysTab.CreateTrl(tableTrl, tableTrl.Connection);
             string primaryKeyConstraintName = string.Empty;
@@ -377,6 +376,7 @@ namespace Quest.Toad.SAP.Doe.ASE.Table
             {
                 primaryKeyConstraintName = conn.Scheme.Quote(conn, primaryKeyConstraintName, true);
             }
+            sb.Append(String.Format("alter table {0} ", TrlScheme.ObjectName(tableTrl)));
             sb.Append("drop constraint ");
             sb.AppendLine(primaryKeyConstraintName);
             sb.AppendLine(conn.BatchTerminator);
