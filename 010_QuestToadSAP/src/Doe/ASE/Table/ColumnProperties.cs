@@ -797,7 +797,7 @@ namespace Quest.Toad.SAP.Doe.ASE.Table
         /// <summary>
         /// The string covers name, type, nullability, identity, uniqueness, primary key, size
         /// fields, the default when one is set, and the compression settings on servers from
-        /// 15.7.0. It leaves out encryption, and GetHashCode is built from it.
+        /// 15.7.0. It leaves out encryption.
         /// </summary>
         public override string ToString()
         {
@@ -834,12 +834,19 @@ namespace Quest.Toad.SAP.Doe.ASE.Table
         }
 
         /// <summary>
-        /// The hash comes from the ToString text, so it changes whenever any field in that text
-        /// changes.
+        /// The hash is built from fields that Equals compares exactly, so equal columns share a
+        /// hash.
         /// </summary>
         public override int GetHashCode()
         {
-            return this.ToString().GetHashCode();
+            unchecked
+            {
+                int hash = name != null ? name.GetHashCode() : 0;
+                hash = hash * 31 + length;
+                hash = hash * 31 + precision;
+                hash = hash * 31 + scale;
+                return hash;
+            }
         }
     }
 }
