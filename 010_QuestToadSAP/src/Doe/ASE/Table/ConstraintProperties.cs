@@ -378,7 +378,7 @@ namespace Quest.Toad.SAP.Doe.ASE.Table {
 
         /// <summary>
         /// Used only by Clone; it takes every field except match, constraintType and readOnly,
-        /// which therefore start at their defaults in a copy.
+        /// which Clone sets on the copy afterwards.
         /// </summary>
         private ConstraintProperties(IConnection connection, ITrl trl, ITrl referenceSchema, ITrl referenceTable, string checkExpression, string constraintName, TrlCollection unique, TrlCollection primaryKey, TrlCollection foreignKeyColumns, TrlCollection referenceColumns, List<ColumnProperties> columns) {
             this.connection = connection;
@@ -399,7 +399,11 @@ namespace Quest.Toad.SAP.Doe.ASE.Table {
         /// collection in place changes both objects.
         /// </summary>
         public object Clone() {
-            return new ConstraintProperties(connection, trl, referenceSchema, referenceTable, checkExpression, constraintName, unique, primaryKey, foreignKeyColumns, referenceColumns, columns);
+            ConstraintProperties copy = new ConstraintProperties(connection, trl, referenceSchema, referenceTable, checkExpression, constraintName, unique, primaryKey, foreignKeyColumns, referenceColumns, columns);
+            copy.match = match;
+            copy.constraintType = constraintType;
+            copy.readOnly = readOnly;
+            return copy;
         }
 
         public bool Equals(ConstraintProperties obj) {
