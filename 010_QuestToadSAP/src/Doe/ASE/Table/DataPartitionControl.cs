@@ -1134,6 +1134,7 @@ namespace Quest.Toad.SAP.Doe.ASE.Table
                 _r["Select"] = false;
             }
             SelectColumn = null;
+            m_partitionKeys = null;
             gridColumns.MainView.RefreshData();
             gridColumns.Refresh();
         }
