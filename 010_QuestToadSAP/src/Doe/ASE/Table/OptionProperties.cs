@@ -124,7 +124,11 @@ namespace Quest.Toad.SAP.Doe.ASE.Table
 		/// </summary>
 		public object Clone()
 		{
-			return new OptionProperties(trl, indexCompression, eraseResidualData, _compression);
+			return new OptionProperties(trl, indexCompression, eraseResidualData, _compression)
+			{
+				LOBCompressionLevel = LOBCompressionLevel,
+				IsAlter = IsAlter
+			};
 		}
 	}
 }
