@@ -72,7 +72,10 @@ namespace Quest.Toad.SAP.Doe.ASE.Table.PartitionWizard
 
             cbPartitions.Properties.Items.EndUpdate();
 
+            FastTable loadedPartitions = grid.DataSource as FastTable;
             cbPartitions.SelectedIndex = 0;
+            cbPartitions.SelectItemByName(Enum.GetName(typeof(PartitionType), OldType));
+            grid.DataSource = loadedPartitions;
         }
 
         public PartitionWizardForm(ITrl trl)
@@ -104,7 +107,10 @@ namespace Quest.Toad.SAP.Doe.ASE.Table.PartitionWizard
 
             cbPartitions.Properties.Items.EndUpdate();
 
+            FastTable loadedPartitions = grid.DataSource as FastTable;
             cbPartitions.SelectedIndex = 0;
+            cbPartitions.SelectItemByName(Enum.GetName(typeof(PartitionType), OldType));
+            grid.DataSource = loadedPartitions;
         }
 
         public Toad.Db.IConnection Connection
@@ -623,9 +629,8 @@ namespace Quest.Toad.SAP.Doe.ASE.Table.PartitionWizard
 
         /// <summary>
         /// Adds a row for RoundRobin and Hash, which need no condition dialog. The name is the
-        /// table name plus one more than the last character of the last row's name. For example,
-        /// "orders3" gives "orders4". That last character must be a single digit for
-        /// Convert.ToInt32 to succeed.
+        /// table name plus one more than the number at the end of the last row's name. For example,
+        /// "orders3" gives "orders4". A name with no trailing number counts as 0.
         /// </summary>
         private void AddColumn()
         {
@@ -636,7 +641,8 @@ namespace Quest.Toad.SAP.Doe.ASE.Table.PartitionWizard
             if (table.Rows.Count > 0)
             {
                 string partition_name = table.Rows[table.Rows.Count - 1][0].ToString();
-                index_last_numb = Convert.ToInt32(partition_name.Substring(partition_name.Length - 1, 1));
+                string trailing_digits = new string(partition_name.Reverse().TakeWhile(c => c >= '0' && c <= '9').Reverse().ToArray());
+                index_last_numb = trailing_digits.Length > 0 ? Convert.ToInt32(trailing_digits) : 0;
             }
 
             string Partition_Name = TableName + (index_last_numb + 1).ToString();
@@ -741,12 +747,13 @@ namespace Quest.Toad.SAP.Doe.ASE.Table.PartitionWizard
             FastTable table = grid.DataSource as FastTable;
             if (type == PartitionType.RoundRobin || table.Rows.Count > 0)
             {
+                sql = GetAlterSql(type);
                 IndexListTrl indexTrl = new IndexListTrl(tableTrl.Parser.Schema, tableTrl.Connection, InitSql.ListIndexesForTable, tableTrl.Name, tableTrl.Parser.Extra[0]);
                 // Invalidating the cache makes the index list reflect the table now, not an
                 // earlier load.
                 indexTrl.InvalidateCache();
 
-                if (indexTrl.GetTrlCount() > 0)
+                if (!string.IsNullOrEmpty(sql) && indexTrl.GetTrlCount() > 0)
                 {
                     TrlCollection indexNames = new TrlCollection();
                     // An index name seen more than once is dropped only once, so the script never
@@ -776,15 +783,13 @@ namespace Quest.Toad.SAP.Doe.ASE.Table.PartitionWizard
                         sb.AppendLine(Connection.BatchTerminator);
                     }
                 }
-
-                sql = GetAlterSql(type);
             }
             return sb.ToString() + sql;
         }
 
         /// <summary>
         /// Returns an empty string when the grid has no changes and the type equals OldType. In
-        /// that case the script holds only the index drops, or nothing at all.
+        /// that case the script holds nothing at all.
         /// </summary>
         private string GetAlterSql(PartitionType type)
         {
@@ -1016,6 +1021,7 @@ namespace Quest.Toad.SAP.Doe.ASE.Table.PartitionWizard
                 _row["Select"] = false;
             }
             SelectColumn = null;
+            m_partitionKeys = null;
 
             gridColumns.MainView.RefreshData();
             gridColumns.Refresh();
