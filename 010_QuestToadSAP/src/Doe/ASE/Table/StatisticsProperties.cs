@@ -84,6 +84,8 @@ namespace Quest.Toad.SAP.Doe.ASE.Table
 			get { return _indexTrl; }
 			set
 			{
+				if (_indexTrl != value)
+					Partition = null;
 				_indexTrl = value;
 				if (_indexTrl != null)
 				{
