@@ -1050,7 +1050,7 @@ namespace Quest.Toad.SAP.Doe.ASE.Table
 			{
 				// An edit made in the property grid has the same effect as the grid: identity is
 				// cleared when the type cannot hold it, and identity forces not null.
-				if (!((DataTypeTrl)columnProperties.DataType).CanSetIdentity)
+				if (columnProperties.DataType != null && !((DataTypeTrl)columnProperties.DataType).CanSetIdentity)
 				{
 					columnProperties.Identity = false;
 				}
