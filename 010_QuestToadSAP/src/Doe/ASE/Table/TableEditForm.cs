@@ -260,7 +260,7 @@ namespace Quest.Toad.SAP.Doe.ASE.Table
             }
             else
             {
-                if (this.IsCreate)
+                if (this.IsCreate || this.IsCreateLike)
                 {
                     this.GetCreateScript(si);
                 }
