@@ -90,7 +90,7 @@ namespace Quest.Toad.SAP.Doe.ASE.Table
             ? null
             : TrlScheme.ListColumns(referenceTable);
 
-        [TrlCollectionEditor(true, "ForeignKeyColumnList", TrlDisplayType.Full)]
+        [TrlCollectionEditor(true, "ColumnList", TrlDisplayType.Full)]
         [Editor(typeof(TrlCollectionEditor), typeof(System.Drawing.Design.UITypeEditor))]
         [GlobalizedName("Columns"), GlobalizedCategory("Foreign Key"), PropertyChange(true),
          PropertyOrder(2), GlobalizedDescription("Columns referenced to the foreign key table.")]
@@ -112,7 +112,16 @@ namespace Quest.Toad.SAP.Doe.ASE.Table
 
         public object Clone()
         {
-            return new TableProperties(trl);
+            return new TableProperties(trl)
+            {
+                referenceTable = referenceTable,
+                constraintName = constraintName,
+                checkExpression = checkExpression,
+                unique = unique,
+                primaryKey = primaryKey,
+                foreignKeyColumns = foreignKeyColumns,
+                referencesColumns = referencesColumns
+            };
         }
     }
 }
