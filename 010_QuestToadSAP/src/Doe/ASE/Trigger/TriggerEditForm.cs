@@ -116,6 +116,13 @@ namespace Quest.Toad.SAP.Doe.ASE.Trigger
         script.Errors.Add(se);
       }
 
+      // Check to see if a table or view has been selected.
+      if (tableCombo.SelectedItem == null)
+      {
+        ScriptError se = new ScriptError(Global.GetString("Missing trigger table"), Global.GetString("You need to select a table or view"), doeGeneral, tableCombo, null);
+        script.Errors.Add(se);
+      }
+
       // Check to see if the trigger update, insert or delete has been checked.
       if (!ceInsert.Checked && !ceUpdate.Checked && !ceDelete.Checked)
       {
