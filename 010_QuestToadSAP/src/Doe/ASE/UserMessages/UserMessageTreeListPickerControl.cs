@@ -167,6 +167,7 @@ namespace Quest.Toad.SAP.Doe.ASE.UserMessages
       // SetListValus tolerates a null m_selected, and the list is loaded again explicitly below.
       cbConstainType.SelectedIndex = 0;
       m_selected = new Dictionary<string, string>();
+      treeListControl_right.Nodes.Clear();
       if (this.Trl != null)
       {
         m_OldSelected = new Dictionary<string, string>();
