@@ -250,11 +250,11 @@ namespace Quest.Toad.SAP.Doe.ASE.UserMessages
             string bind = "EXEC sp_bindmsg '{0}',{1}";
             string unbind = "EXEC sp_unbindmsg '{0}',{1}";
             Dictionary<string, string> selected = userMessageTreeListPickerControl1.Selected;
-            Dictionary<string, string> oldSelected = userMessageTreeListPickerControl1.OldSelected;
+            Dictionary<string, string> oldSelected = new Dictionary<string, string>(userMessageTreeListPickerControl1.OldSelected);
 
 
-            // Keys found in both dictionaries are removed from the picker's OldSelected in place.
-            // After this loop, OldSelected holds only the objects that were deselected, and those
+            // Keys found in both dictionaries are removed from a local copy of the picker's OldSelected.
+            // After this loop, the copy holds only the objects that were deselected, and those
             // are unbound below.
             foreach (var pair in selected)
             {
@@ -305,7 +305,7 @@ namespace Quest.Toad.SAP.Doe.ASE.UserMessages
             {
                 // Convert.ToInt32 throws when the text is not numeric or does not fit in an int.
                 int v = Convert.ToInt32(txtName.Text);
-                if (v < 2000)
+                if (v < 20000)
                 {
                     MessageBox.Show("The message number for a user-defined message must be 20000 or greater.");
                     txtName.Text = String.Empty;
