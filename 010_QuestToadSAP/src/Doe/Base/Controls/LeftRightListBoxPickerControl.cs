@@ -33,7 +33,10 @@ namespace Quest.Toad.SAP.Doe.Base.Controls
         if (Toad.Util.Global.InDesignMode == true)
           return;
         if (sqlFetchListBoxControl_right != null)
+        {
           this.sqlFetchListBoxControl_right.ListBoxControl.Items.Clear();
+          this.UpdateButtonStatus();
+        }
         if (value == null)
           return;
 
@@ -146,13 +149,15 @@ namespace Quest.Toad.SAP.Doe.Base.Controls
       int i = 0;
       foreach (object o in selected_items)
       {
+        if (this.RightLimitNum != -1 && this.SqlFetchListBoxControl_Right.ListBoxControl.Items.Count >= this.RightLimitNum)
+          break;
         this.SqlFetchListBoxControl_Right.ListBoxControl.Items.Add(o);
         selItems[i] = o;
         i++;
       }
 
-      foreach (object o in selItems)
-        this.sqlFetchListBoxControl_left.ListBoxControl.Items.Remove(o);
+      for (int j = 0; j < i; j++)
+        this.sqlFetchListBoxControl_left.ListBoxControl.Items.Remove(selItems[j]);
 
       this.UpdateButtonStatus();
     }
