@@ -75,7 +75,7 @@ namespace Quest.Toad.SAP.Doe.Base.Controls
                 if (this.Trl == null)
                     currentConnection = Global.CurrentConnection;
                 else
-                    currentConnection = this.Trl.Connection;
+                    currentConnection = this.Trl.Connection ?? this.Connection;
                 if (currentConnection == null)
                     return;
                 this.Connection = currentConnection;
