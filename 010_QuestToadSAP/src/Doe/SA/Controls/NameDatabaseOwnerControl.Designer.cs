@@ -18,7 +18,7 @@ namespace Quest.Toad.SAP.Doe.SA.Controls
         private void InitializeComponent()
         {
             this.components = new System.ComponentModel.Container();
-            System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(Quest.Toad.SAP.Doe.ASE.Controls.NameDatabaseOwnerControl));
+            System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(Quest.Toad.SAP.Doe.SA.Controls.NameDatabaseOwnerControl));
             this.panelSchemaName = new System.Windows.Forms.Panel();
             this.cbDatabase = new Quest.Toad.SAP.Doe.Base.Controls.TrlListComboBox();
             this.labelDatabase = new Quest.Toad.Controls.ToadLabel();
