@@ -173,6 +173,15 @@ namespace Quest.Toad.SAP.Doe.SA.DBSpace
                     {
                         rgMode.Enabled = rgStatus.Enabled = rgStorageType.Enabled = false;
                         rgStriping.Enabled = true;
+
+                        // Only striping can change here, so only its baseline is loaded.
+                        var sysShowRow = ((this.Trl as DBSpaceTrl).GetTrls()[0] as ShowTrl).FastTable.Rows.Count > 0 ? ((this.Trl as DBSpaceTrl).GetTrls()[0] as ShowTrl).FastTable.Rows[0] : null;
+                        if (sysShowRow != null)
+                        {
+                            rgStriping.EditValue = orgStriping = sysShowRow[4].ToString().Equals("T", StringComparison.InvariantCultureIgnoreCase) || sysShowRow[4].ToString().Equals("On", StringComparison.InvariantCultureIgnoreCase) ? "ON" : "OFF";
+                            var sysStripingSize = sysShowRow["StripingSize"].ToString();
+                            orgStripingSize = seStripingSize.Value = Convert.ToDecimal(sysStripingSize.Substring(0, sysStripingSize.IndexOf("KB")));
+                        }
                     }
                     else
                     {
