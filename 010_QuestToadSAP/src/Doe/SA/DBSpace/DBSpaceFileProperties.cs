@@ -286,8 +286,8 @@ namespace Quest.Toad.SAP.Doe.SA.DBSpace
       // Single quotes in the path are doubled so the path stays one SQL string literal.
       string escapedPath = FilePath == null ? null : FilePath.Replace("'", "''");
       // Example: name f1, path C:\a.iq, 8 MB and 3 MB reserve give "f1 'C:\a.iq' SIZE 8 MB RESERVE
-      // 3 MB". Numbers are formatted with the current culture.
-      return string.Format("{0} '{1}' SIZE {2} {3} RESERVE {4} {5}", FileName, escapedPath, FileSize, FileUnit, ReserveSize, ReserveUnit
+      // 3 MB". Numbers are formatted with the invariant culture.
+      return string.Format(CultureInfo.InvariantCulture, "{0} '{1}' SIZE {2} {3} RESERVE {4} {5}", FileName, escapedPath, FileSize, FileUnit, ReserveSize, ReserveUnit
         );
     }
 
