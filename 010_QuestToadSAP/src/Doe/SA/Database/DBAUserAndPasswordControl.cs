@@ -68,6 +68,7 @@ namespace Quest.Toad.SAP.Doe.SA.Database
             this.helpTopicProvider.SetHelpTopic(this.textEdit_confirmPassword, "");
             this.textEdit_confirmPassword.Location = new System.Drawing.Point(99, 62);
             this.textEdit_confirmPassword.Name = "textEdit_confirmPassword";
+            this.textEdit_confirmPassword.Properties.UseSystemPasswordChar = true;
             this.textEdit_confirmPassword.Size = new System.Drawing.Size(335, 20);
             this.textEdit_confirmPassword.TabIndex = 11;
             // 
@@ -79,6 +80,7 @@ namespace Quest.Toad.SAP.Doe.SA.Database
             this.helpTopicProvider.SetHelpTopic(this.textEdit_password, "");
             this.textEdit_password.Location = new System.Drawing.Point(99, 37);
             this.textEdit_password.Name = "textEdit_password";
+            this.textEdit_password.Properties.UseSystemPasswordChar = true;
             this.textEdit_password.Size = new System.Drawing.Size(335, 20);
             this.textEdit_password.TabIndex = 10;
             // 
