@@ -137,7 +137,7 @@ namespace Quest.Toad.SAP.Doe.SA.Database
             this.radioGroup_accentHandledByCollationType.Properties.Items.AddRange(new DevExpress.XtraEditors.Controls.RadioGroupItem[] {
             new DevExpress.XtraEditors.Controls.RadioGroupItem("IGNORE", "Ignore Accents"),
             new DevExpress.XtraEditors.Controls.RadioGroupItem("RESPECT", "Respect Accents"),
-            new DevExpress.XtraEditors.Controls.RadioGroupItem("RESPECT", "Respect Accents using French rules")});
+            new DevExpress.XtraEditors.Controls.RadioGroupItem("FRENCH", "Respect Accents using French rules")});
             this.radioGroup_accentHandledByCollationType.Size = new System.Drawing.Size(597, 67);
             this.radioGroup_accentHandledByCollationType.TabIndex = 4;
             // 
