@@ -199,8 +199,8 @@ public class EventEditForm : SybaseBaseDoeForm
             // already enabled event gets no keyword. An unchecked box always emits "disable".
             sqlBuilder.AppendLine(ceEnabled.Checked ? strEnabled == "N" ? "enable" : "" : "disable");
 
-            // The handler body is only written on alter when the editor text was modified.
-            if (IsAlter && eventEditControl.IsModified || IsCreate || IsCreateLike)
+            // The handler body is always written on alter, since the event is recreated.
+            if (IsAlter || IsCreate || IsCreateLike)
             {
                 sqlBuilder.AppendLine("Handler");
                 sqlBuilder.AppendLine(eventEditControl.SendSql());
@@ -209,10 +209,10 @@ public class EventEditForm : SybaseBaseDoeForm
 
             sqlBuilder.AppendLine(";");
 
-            // On alter the comment is only rewritten when it differs from the value loaded in
-            // Initialize; single quotes are doubled so the text stays inside the literal.
+            // On alter the event is recreated, so any non-empty comment is written again;
+            // single quotes are doubled so the text stays inside the literal.
             if (IsCreate && !string.IsNullOrEmpty(mComments.Text) ||
-                IsAlter && !_originalComments.Equals(mComments.Text))
+                IsAlter && !string.IsNullOrEmpty(mComments.Text))
                 sqlBuilder.AppendLine(string.Format("Comment on Event \"{0}\" is '{1}';", teEventName.Text,
                     (mComments.Text ?? string.Empty).Replace("'", "''")));
 
