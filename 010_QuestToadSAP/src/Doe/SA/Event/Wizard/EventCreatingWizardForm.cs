@@ -167,8 +167,8 @@ namespace Quest.Toad.SAP.Doe.SA.Event.Wizard
         }
         /// <summary>
         /// Builds the full CREATE EVENT statement from the page controls, then the handler body,
-        /// then an optional COMMENT ON EVENT statement. {0} in script is filled with the event name
-        /// only at the end.
+        /// then an optional COMMENT ON EVENT statement. The event name is put into script before
+        /// any other clause is added.
         /// </summary>
         public StringBuilder GetScript()
         {
@@ -188,7 +188,7 @@ END ]*/
             // becomes "my""ev". A null name is formatted as an empty string.
             var quotedEventName = eventName == null ? null : eventName.Replace("\"", "\"\"");
             builder.AppendLine("/*** Automatically generating script for creating event ***/");
-            var script = "create event \"{0}\" ";
+            var script = String.Format("create event \"{0}\" ", quotedEventName);
             // Stays true only if no clause has already ended the header with a newline. In that
             // case AppendLine adds the line break so "handler" starts on its own line. For
             // example, with no trigger and the event enabled, the header is create event "x"
@@ -278,10 +278,10 @@ END ]*/
             //script handler
             
             if (appendScheduleNameOnlyOnce) {
-                builder.AppendLine(String.Format(script, quotedEventName));
+                builder.AppendLine(script);
             
             }else{
-                builder.Append(String.Format(script, quotedEventName));
+                builder.Append(script);
             }
             builder.AppendLine("handler");
 
