@@ -165,6 +165,11 @@ namespace Quest.Toad.SAP.Doe.SA.Group {
         public StringBuilder GetAuthoritiesScript()
         {
             StringBuilder sbAuthorities = new StringBuilder();
+            // Without a loaded state there is nothing to compare against, so no statement is produced.
+            if (tableAuthorities == null)
+            {
+                return sbAuthorities;
+            }
             DataTable currentAuth = (DataTable)gridAuthorities.DataSource;
             // Double quotes are doubled because the name is emitted as a quoted identifier,
             // whereas the load query quotes it as a string literal with single quotes.
