@@ -114,7 +114,6 @@ namespace Quest.Toad.SAP.Doe.SA.LoginPolicy
 			resources.ApplyResources(this.livePropertyGridLoginPolicyOptions, "livePropertyGridLoginPolicyOptions");
 			this.livePropertyGridLoginPolicyOptions.Name = "livePropertyGridLoginPolicyOptions";
 			this.livePropertyGridLoginPolicyOptions.PropertySort = System.Windows.Forms.PropertySort.Categorized;
-			this.livePropertyGridLoginPolicyOptions.Click += new System.EventHandler(this.btnReset_Click);
 			// 
 			// teComments
 			// 
