@@ -43,7 +43,7 @@ namespace Quest.Toad.SAP.Doe.SA.Table
         /// <param name="ninfo">To notification handler.</param>
         public void CreateColumns(NotificationInfo ninfo)
         {
-            // Every column after the first is preceded by ",\n"; each column still gets its own
+            // Every column after the first is preceded by "\n"; each column still gets its own
             // complete alter statement.
             bool first = true;            
 
@@ -53,7 +53,7 @@ namespace Quest.Toad.SAP.Doe.SA.Table
 
                 if (!first)
                 {
-                    sb.Append(",\n");
+                    sb.Append("\n");
                 }
                 first = false;
 
@@ -194,10 +194,10 @@ namespace Quest.Toad.SAP.Doe.SA.Table
                     string refCols = string.Empty;
 
                     if (colList.Count > 0)
-                        refCols = string.Format("(\"{0}\")", colList);
+                        refCols = string.Format("({0})", colList);
 
 
-                    sqlForeignKey.Append($"foreign key (\"{fkCols}\") references {scheme.GetObjectName(c.ReferenceTable, scheme)} {refCols}");
+                    sqlForeignKey.Append($"foreign key ({fkCols}) references {scheme.GetObjectName(c.ReferenceTable, scheme)} {refCols}");
 
                     // MatchEnum.None adds no match clause. Any other value is written as its
                     // uppercased enum name.
