@@ -536,10 +536,10 @@ namespace Quest.Toad.SAP.Doe.SA.Table
         {
             var c = obj as ColumnProperties;
             if (c == null) return false;
-            // Throws when this column has no name or data type yet, because name and dataType are
-            // dereferenced directly.
-            if (!name.Equals(c.name)) return false;
-            if (!dataType.Equals(c.dataType)) return false;
+            // A column with no name or data type yet matches only another column that also has
+            // none.
+            if (!String.Equals(name, c.name)) return false;
+            if (!Equals(dataType, c.dataType)) return false;
             if (!notNull.Equals(c.notNull)) return false;
             if (!identity.Equals(c.identity)) return false;
             if (!unique.Equals(c.unique)) return false;
@@ -547,7 +547,7 @@ namespace Quest.Toad.SAP.Doe.SA.Table
             if (!precision.Equals(c.precision)) return false;
             // Null and empty defaults count as equal. PrimaryKey, the encryption settings and the
             // check expression are not compared.
-            return scale.Equals(c.scale) && (String.IsNullOrEmpty(defaultValue) == String.IsNullOrEmpty(c.defaultValue) || defaultValue == c.defaultValue);
+            return scale.Equals(c.scale) && ((String.IsNullOrEmpty(defaultValue) && String.IsNullOrEmpty(c.defaultValue)) || defaultValue == c.defaultValue);
         }
 
         public override string ToString()
