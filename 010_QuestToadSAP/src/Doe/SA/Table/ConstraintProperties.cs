@@ -382,15 +382,21 @@ namespace Quest.Toad.SAP.Doe.SA.Table
             this.primaryKey = primaryKey;
             this.foreignKeyColumns = foreignKeyColumns;
             this.referenceColumns = referenceColumns;
-            // match, constraintType, readOnly and the delete and update actions are not passed, so
-            // a clone gets default values for these.
+            // match, constraintType, readOnly and the delete and update actions are not passed;
+            // Clone copies these after construction.
             this.columns = columns;
         }
 
         public object Clone()
         {
             // Shallow copy: editing a collection on the clone also changes the original.
-            return new ConstraintProperties(connection, trl, referenceSchema, referenceTable, checkExpression, constraintName, unique, primaryKey, foreignKeyColumns, referenceColumns, columns);
+            ConstraintProperties clone = new ConstraintProperties(connection, trl, referenceSchema, referenceTable, checkExpression, constraintName, unique, primaryKey, foreignKeyColumns, referenceColumns, columns);
+            clone.match = match;
+            clone.constraintType = constraintType;
+            clone.readOnly = readOnly;
+            clone._onDeleteAction = _onDeleteAction;
+            clone._onUpdateAction = _onUpdateAction;
+            return clone;
         }
 
         /// <summary>
@@ -420,7 +426,10 @@ namespace Quest.Toad.SAP.Doe.SA.Table
                 && (object.Equals(obj.foreignKeyColumns, foreignKeyColumns))
                 && (object.Equals(obj.referenceColumns, referenceColumns))
                 && (object.Equals(obj.columns, columns))
-                && (object.Equals(obj.match, match)));
+                && (object.Equals(obj.match, match))
+                && (object.Equals(obj.constraintType, constraintType))
+                && (object.Equals(obj._onDeleteAction, _onDeleteAction))
+                && (object.Equals(obj._onUpdateAction, _onUpdateAction)));
         }
 
         /// <summary>
