@@ -482,13 +482,12 @@ namespace Quest.Toad.SAPHana.Doe.SAPHana.DataType
             if (other.defaultValue != null)
                 other.defaultValue = other.defaultValue.Trim();
 
-            // A null name or data type on this instance throws here. The comparison covers name,
-            // type, unique, length, precision, scale, encryption and default value, but leaves out
-            // primary key, identity and existing.
-            if (!name.Equals(other.name))
+            // The comparison covers name, type, unique, length, precision, scale, encryption and
+            // default value, but leaves out primary key, identity and existing.
+            if (!string.Equals(name, other.name))
                 return (false);
 
-            if (!dataType.Equals((ITrl)other.dataType))
+            if (!object.Equals(dataType, other.dataType))
                 return (false);
 
             if (!unique.Equals(other.unique))
