@@ -60,7 +60,7 @@ namespace Quest.Toad.SAPHana.Trl.SAPHana.RemoteSource
 
             if (this._remoteDatabases.Columns.Contains("REMOTE_DATABASE_NAME"))
             { 
-                databaseNames = this._remoteDatabases.Rows.Select(s => s["REMOTE_DATABASE_NAME"].ToString()).Distinct().ToList();
+                databaseNames = this._remoteDatabases.Rows.Where(w => w["REMOTE_DATABASE_NAME"] != null).Select(s => s["REMOTE_DATABASE_NAME"].ToString()).Distinct().ToList();
             }
 
             return databaseNames;
@@ -85,7 +85,7 @@ namespace Quest.Toad.SAPHana.Trl.SAPHana.RemoteSource
 
             if (this._remoteDatabases.Columns.Contains("REMOTE_DATABASE_NAME") && this._remoteDatabases.Columns.Contains("REMOTE_OWNER_NAME"))
             {
-                 schemaNames = this._remoteDatabases.Rows.Where(w => w["REMOTE_DATABASE_NAME"] != null && w["REMOTE_DATABASE_NAME"].ToString() == databaseName ).Select(s => s["REMOTE_OWNER_NAME"].ToString()).Distinct().ToList(); 
+                 schemaNames = this._remoteDatabases.Rows.Where(w => w["REMOTE_DATABASE_NAME"] != null && w["REMOTE_OWNER_NAME"] != null && w["REMOTE_DATABASE_NAME"].ToString() == databaseName ).Select(s => s["REMOTE_OWNER_NAME"].ToString()).Distinct().ToList(); 
                  schemaNames.Sort();
             }
 
