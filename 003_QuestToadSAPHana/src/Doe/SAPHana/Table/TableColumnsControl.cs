@@ -515,12 +515,11 @@ namespace Quest.Toad.SAPHana.Doe.SAPHana.Table {
         /// </summary>
         /// <param name="columnName">Name of the column</param>
         public void RemoveColumn(string columnName) {
-            // SelectAll is needed so that GetSelectedRows returns every row. Every row whose name
-            // matches is removed, and the selection is left set.
-            CurrentGridView.SelectAll();
-            int[] selections = CurrentGridView.GetSelectedRows();
-            for (int i = 0; i < selections.Length; i++) {
-                ColumnProperties p = CurrentGridView.GetRow(selections[i]) as ColumnProperties;
+            // A copy of the column list is walked, so every column whose name matches is
+            // removed.
+            ColumnProperties[] columns = columnList.ToArray();
+            for (int i = 0; i < columns.Length; i++) {
+                ColumnProperties p = columns[i];
 
                 if(p != null && p.ColumnName.Equals(columnName)) {
                     RemoveColumn(p);
