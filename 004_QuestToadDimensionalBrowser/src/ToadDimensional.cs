@@ -159,7 +159,7 @@ namespace Quest.Toad.DimensionalBrowser
           connectionElement.SetAttribute("value", Provider.ConnectionTrl(connectMediator));
           var conn = connectMediator.Clone();
           conn.ConvertPassword(null, null);
-          connectionMediatorElement.SetAttribute("value", connectMediator.Xml);
+          connectionMediatorElement.SetAttribute("value", conn.Xml);
         }
         else
         {

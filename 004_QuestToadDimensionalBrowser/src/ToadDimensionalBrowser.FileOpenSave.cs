@@ -62,8 +62,8 @@ namespace Quest.Toad.DimensionalBrowser
                         // The DbType is stored as its integer value, so renumbering that enum
                         // would change meaning of saved files.
                         bindVariable.SetAttribute("dbType", ((int)param.DbType).ToString());
-                        // A null parameter value throws here and aborts the save.
-                        bindVariable.SetAttribute("defaultValue", param.Value.ToString());
+                        // A null parameter value is saved as an empty default value.
+                        bindVariable.SetAttribute("defaultValue", Convert.ToString(param.Value));
 
                         bindVariables.AppendChild(bindVariable);
                     }
@@ -81,7 +81,7 @@ namespace Quest.Toad.DimensionalBrowser
                         var m = mediator.Clone();
                         m.ConvertPassword(null, null);
 
-                        connMediator.SetAttribute("value", mediator.Xml);
+                        connMediator.SetAttribute("value", m.Xml);
                     }
                     else
                     {
@@ -472,13 +472,17 @@ namespace Quest.Toad.DimensionalBrowser
                 }
 
                 // Save always writes a CountColumn element but leaves it empty when there is no
-                // count column; reading its first child then yields null and the cast load fails.
+                // count column; reading its first child then yields null and no count column is loaded.
                 var countColNodes = doc.SelectSingleNode("//Workspace/CountColumn").ChildNodes[0];
-                var countCol = new FactColumn();
-                countCol.Load((XmlElement)countColNodes);
-                // The count column is forced to a Count aggregate whatever aggregate the file
-                // stored.
-                countCol.Aggregate = AggregateType.Count;
+                FactColumn countCol = null;
+                if (countColNodes is XmlElement)
+                {
+                    countCol = new FactColumn();
+                    countCol.Load((XmlElement)countColNodes);
+                    // The count column is forced to a Count aggregate whatever aggregate the file
+                    // stored.
+                    countCol.Aggregate = AggregateType.Count;
+                }
 
                 this._currentDataForLoad = new CurrentDataForLoad(file, null, availCols, countCol, doc, baseCols,
                     connectionFailed);

@@ -49,7 +49,7 @@ namespace Quest.Toad.DimensionalBrowser
 
             // The count column keeps its CountRows aggregate even when the file's column list
             // would give it another one.
-            if (availableDictionary.TryGetValue(countCol.Name, out var countFileCol))
+            if (countCol != null && availableDictionary.TryGetValue(countCol.Name, out var countFileCol))
             {
                 countFileCol.Aggregate = AggregateType.CountRows;
             }

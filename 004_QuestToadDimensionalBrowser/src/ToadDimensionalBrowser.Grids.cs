@@ -510,7 +510,7 @@ namespace Quest.Toad.DimensionalBrowser
          //iterate all last cols to get all objects to remove list
          List<object> removeObjects = new List<object>();
          // Every column after the removed one in the linked chain is also reported for removal.
-         colRemote = colRemote.NextNode.Tag as LinkedNode; //skip removed item in the list
+         colRemote = colRemote.NextNode?.Tag as LinkedNode; //skip removed item in the list
          while (colRemote != null)
          {
             removeObjects.Add(colRemote.CurrentColumn);
