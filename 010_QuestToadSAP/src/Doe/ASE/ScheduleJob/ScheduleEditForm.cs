@@ -141,7 +141,7 @@ namespace Quest.Toad.SAP.Doe.ASE.ScheduleJob
 				// Reads the server clock, so creating a schedule needs a live connection. Row 0
 				// must exist.
 				this.Trl.Connection.Adapter(sql).Fill(ft);
-				string time = ft.Rows[0].ToString();
+				string time = ft.Rows[0][0].ToString();
 				this.scheduleCreateStep21.ServerTime = time;
 				this.scheduleCreateStep21.LocalTime = System.DateTime.Now.ToString();
 

@@ -114,10 +114,10 @@ namespace Quest.Toad.SAP.Doe.SA.DBSpace
             var dt = new FastTable();
 
             // The server version text decides whether the browse buttons are shown. "Windows" must
-            // appear after the first character of the first row, so a value starting with it
+            // appear after the first character of the version text, so a value starting with it
             // counts as not Windows.
             Trl.Connection.Adapter("select @@version", null).Fill(dt);
-            string version = dt.Rows[0].ToString();
+            string version = dt.Rows[0][0].ToString();
             IsWindowOs = version.IndexOf("Windows") > 0;
 
             base.Initialize();
