@@ -52,8 +52,9 @@ namespace Quest.Toad.SAP.Doe.SA.Table {
       ///<summary>Column list from trl.</summary>
       [Browsable( false )]
       public TrlCollection ColumnList {
-         // This property is hidden from the grid, but the editor attributes of Unique and
-         // PrimaryKey bind to it by the string "ColumnList", so renaming it breaks those editors.
+         // This property is hidden from the grid, but the editor attributes of Unique, PrimaryKey
+         // and ForeignKeyColumns bind to it by the string "ColumnList", so renaming it breaks
+         // those editors.
          get {
             // Each get queries the columns again. Nothing is cached.
             return TrlScheme.ListColumns( trl );
@@ -144,7 +145,7 @@ namespace Quest.Toad.SAP.Doe.SA.Table {
 
       /// <summary>Columns</summary>
       [
-      TrlCollectionEditor( true, "ForeignKeyColumnList", TrlDisplayType.ColumnName ),
+      TrlCollectionEditor( true, "ColumnList", TrlDisplayType.ColumnName ),
       Editor( typeof( TrlCollectionEditor ), typeof( UITypeEditor ) ),
       GlobalizedName( "Columns" ),
       GlobalizedCategory( "Foreign Key" ),
@@ -177,9 +178,16 @@ namespace Quest.Toad.SAP.Doe.SA.Table {
       /// <summary>Clone a property object.</summary>
       /// <returns>A copy of the property object.</returns>
       public object Clone() {
-         // The copy shares trl and its connection, but every constraint and foreign key value
-         // starts unset.
-         return new TableProperties( trl );
+         // The copy shares trl, its connection and the collections.
+         TableProperties copy = new TableProperties( trl );
+         copy.referenceTable = referenceTable;
+         copy.checkExpression = checkExpression;
+         copy.unique = unique;
+         copy.primaryKey = primaryKey;
+         copy.foreignKeyColumns = foreignKeyColumns;
+         copy.referencesColumns = referencesColumns;
+         copy.constraintName = constraintName;
+         return copy;
       }
 
       #endregion
