@@ -78,6 +78,21 @@ namespace Quest.Toad.OracleProvider.Tests
         }
 
         [DisplayFact]
+        public void UnsavedPasswordHiddenOnTheFormIsKeptWhenTheUserSavesWithoutRetypingIt()
+        {
+            var m = new OracleConnectMediator { ConnectionType = OracleConnectionType.Direct, HostName = "dbhost", Sid = "orcl", Port = 1521, UserName = "HR", Password = "secret", SavePassword = false };
+            using (var panel = (OracleConnectionControl)new Quest.Toad.Oracle.OracleProvider().CreateConnectionPanel(null))
+            {
+                panel.InitUI(m, ConnectionFormStyle.Normal);
+                Assert.Equal("", Find<TextEdit>(panel, "editCtrlPassword").Text);
+
+                panel.SaveChanges(m);
+            }
+
+            Assert.Equal("secret", m.Password);
+        }
+
+        [DisplayFact]
         public void ImportedDirectConnectionLoadedOnTheTnsTabAfterServiceNameKeepsItsHostAndPort()
         {
             var imported = new OracleConnectMediator { ConnectionType = OracleConnectionType.Direct, HostName = "dbhost", Sid = "orcl", Port = 1522, UserName = "HR" };

@@ -45,12 +45,13 @@ namespace Quest.Toad.OracleProvider.Tests
         {
             string home = Path.Combine(dir, "home");
             Directory.CreateDirectory(Path.Combine(home, "network", "admin"));
-            File.WriteAllText(Path.Combine(home, "network", "admin", "tnsnames.ora"), "ORCL = (DESCRIPTION = (ADDRESS = (HOST = db1)(PORT = 1521)))\n");
+            File.WriteAllText(Path.Combine(home, "network", "admin", "tnsnames.ora"), "ORCL = (DESCRIPTION = (ADDRESS = (HOST = db1)(PORT = 1521)))\nSALES.WORLD = (DESCRIPTION = (ADDRESS = (HOST = db3)(PORT = 1521)))\n");
             string appData = Path.Combine(dir, "appdata");
             Directory.CreateDirectory(Path.Combine(appData, "User Files"));
             File.WriteAllText(Path.Combine(appData, "User Files", "CONNECTIONS.INI"),
                 "[LOGIN1]\r\nSERVER=orcl\r\nUSER=SCOTT\r\nCONNECTAS=SYSDBA\r\nMETHOD=0\r\nLASTCONNECT=20240102030405\r\n" +
                 "[LOGIN2]\r\nUSER=HR\r\nMETHOD=1\r\nHOST=dbhost\r\nPORT=1522\r\nSERVICENAME=pdb1\r\n" +
+                "[LOGIN3]\r\nSERVER=sales\r\nUSER=OE\r\nMETHOD=0\r\n" +
                 "[SETTINGS]\r\nX=1\r\n");
 
             string oldHome = Environment.GetEnvironmentVariable("ORACLE_HOME");
@@ -67,7 +68,7 @@ namespace Quest.Toad.OracleProvider.Tests
                 var importer = new OracleConnectionImporter(new OracleConnectMediator());
                 importer.Read();
 
-                Assert.Equal(2, importer.FoundMediators.Count);
+                Assert.Equal(3, importer.FoundMediators.Count);
                 var tns = (OracleConnectMediator)importer.FoundMediators[0];
                 Assert.Equal("SCOTT", tns.UserName);
                 Assert.Equal("ORCL", tns.HostName);
@@ -79,6 +80,8 @@ namespace Quest.Toad.OracleProvider.Tests
                 Assert.Equal("dbhost", direct.HostName);
                 Assert.Equal(1522, direct.Port);
                 Assert.Equal("pdb1", direct.Sid);
+                // A server that is not itself an alias is matched to the alias that starts with it.
+                Assert.Equal("SALES.WORLD", ((OracleConnectMediator)importer.FoundMediators[2]).HostName);
             }
             finally
             {
@@ -100,6 +103,11 @@ namespace Quest.Toad.OracleProvider.Tests
             File.WriteAllText(sqlnet, "NAMES.DIRECTORY_PATH = (LDAP, TNSNAMES)\n");
             // The directory server named in ldap.ora is asked; none answers here, so no alias comes back.
             Assert.Empty(OraLdap.Instance.GetLDAPAliasList(dir + "/b", sqlnet, ldap));
+
+            // Parameter names are read without regard to case.
+            File.WriteAllText(sqlnet, "names.directory_path = (ldap, tnsnames)\n");
+            File.WriteAllText(ldap, "Directory_Servers = (127.0.0.1:1:2)\n");
+            Assert.Empty(OraLdap.Instance.GetLDAPAliasList(dir + "/c", sqlnet, ldap));
         }
 
         [Fact]
