@@ -24,7 +24,8 @@ namespace Quest.Toad.DB2Wrapper.Tests
                 "echo \"ARGS:$*\"\n" +
                 // The helper names its command file with Windows separators; under MONO_IOMAP the file
                 // itself is written with '/', so the stand-in reads it either way.
-                "for a in \"$@\"; do case \"$a\" in -f*) f=\"${a#-f}\"; [ -f \"$f\" ] || f=$(printf '%s' \"$f\" | tr '\\\\' /); cat \"$f\"; echo; echo \"$SQLCODE_OUT\";; esac; done\n");
+                "for a in \"$@\"; do case \"$a\" in -f*) f=\"${a#-f}\"; [ -f \"$f\" ] || f=$(printf '%s' \"$f\" | tr '\\\\' /); cat \"$f\"; echo; echo \"$SQLCODE_OUT\";; esac; done\n" +
+                "exit ${EXIT_OUT:-0}\n");
             System.Diagnostics.Process.Start("chmod", "+x \"" + script + "\"").WaitForExit();
             oldPath = Environment.GetEnvironmentVariable("PATH");
             Environment.SetEnvironmentVariable("PATH", dir + Path.PathSeparator + oldPath);
@@ -37,6 +38,7 @@ namespace Quest.Toad.DB2Wrapper.Tests
         {
             Environment.SetEnvironmentVariable("PATH", oldPath);
             Environment.SetEnvironmentVariable("SQLCODE_OUT", null);
+            Environment.SetEnvironmentVariable("EXIT_OUT", null);
             try { Directory.Delete(dir, true); } catch { }
         }
 
@@ -66,6 +68,32 @@ namespace Quest.Toad.DB2Wrapper.Tests
             Assert.True(result.Error);
             Assert.Equal(-204, result.SQLCode);
             Assert.DoesNotContain("-204", result.Result);
+        }
+
+        [Fact]
+        public void ExecCmd_ConnectEndingWithAnErrorExitCodeIsAnError()
+        {
+            Environment.SetEnvironmentVariable("EXIT_OUT", "4");
+            var server = new DB2CLPServer();
+
+            DB2CLPResult result = server.ExecCmd("LIST TABLESPACES", DB2CLPServer.Required.Connection, ";", "NOSUCHDB", "", "u", "p", "");
+
+            Assert.True(result.Error);
+            Assert.Equal(4, result.ExitCode);
+            Assert.Equal("", server.Database);
+        }
+
+        [Fact]
+        public void ExecCmd_ReusedConnectionWithNothingToRun_ThenResetSucceeds()
+        {
+            var server = new DB2CLPServer();
+
+            Assert.False(server.ExecCmd("", DB2CLPServer.Required.Connection, ";", "SAMPLE", "", "u", "p", "").Error);
+            // Same database and user again: nothing is run.
+            Assert.False(server.ExecCmd("", DB2CLPServer.Required.Connection, ";", "SAMPLE", "", "u", "p", "").Error);
+
+            Assert.True(server.ResetConnection());
+            Assert.Equal("", server.Database);
         }
     }
 }
