@@ -201,6 +201,22 @@ public class ViewerWindowTests : IDisposable
     }
 
     [Fact]
+    public void TableSentToTheViewerOpensItWithItsColumns()
+    {
+        _main = new DesktopStart.MainWindow(loader);
+        Quest.Toad.Util.Global.MainForm = _main;
+        _main.Show();
+        Pump(300);
+        var dt = new System.Data.DataTable("sent");
+        dt.Columns.Add("region", typeof(string));
+        dt.Rows.Add("East");
+        DimEngine.StartLoad(new FastTable(dt));
+        var viewer = Wait(() => Application.OpenForms.OfType<ToadDimensionalBrowser>().LastOrDefault());
+        Wait(() => Node(viewer, "Columns").Nodes.Count > 0 ? viewer : null);
+        Assert.Equal("region", Convert.ToString(Node(viewer, "Columns").Nodes[0].GetValue(0)), true);
+    }
+
+    [Fact]
     public void DateColumnLoadsAsADate()
     {
         Execute("drop table if exists public.dim_dates", "create table public.dim_dates(id int primary key, sold date)",
@@ -339,6 +355,38 @@ public class ViewerWindowTests : IDisposable
         string file = Path.Combine(_dir, "view.tdm");
         viewer.DoFileSaveAs(file);
         Assert.Equal(new[] { "East | 45", "North | 7.5" }, Rows(OpenView(file)).OrderBy(r => r));
+    }
+
+    [Fact]
+    public void SavedViewWithABindVariableWithoutValueOpens()
+    {
+        var viewer = OpenViewer();
+        Drop(viewer, "Columns/region");
+        Drop(viewer, "Columns/amount/Sum");
+        ((DimEngine)Field(viewer, "_engine")).Parameters = new System.Data.IDataParameter[] { new System.Data.Odbc.OdbcParameter { SourceColumn = "p" } };
+        string file = Path.Combine(_dir, "bind.tdm");
+        viewer.DoFileSaveAs(file);
+        Assert.Equal(new[] { "East | 45", "North | 7.5", "West | 32.5" }, Rows(OpenView(file)).OrderBy(r => r));
+    }
+
+    [Fact]
+    public void SavedViewWithAnEmptyCountColumnOpens()
+    {
+        var viewer = OpenViewer();
+        Drop(viewer, "Columns/region");
+        Drop(viewer, "Columns/amount/Sum");
+        string file = Path.Combine(_dir, "nocount.tdm");
+        viewer.DoFileSaveAs(file);
+        // The CountColumn element as the viewer saves it when it has no count column: empty.
+        using (ZipArchive zip = ZipFile.Open(file, ZipArchiveMode.Update))
+        {
+            var entry = zip.Entries.Single(e => e.Name == "workspace.xml");
+            var doc = new System.Xml.XmlDocument();
+            using (var s = entry.Open()) doc.Load(s);
+            doc.SelectSingleNode("//Workspace/CountColumn").RemoveAll();
+            using (var s = entry.Open()) { s.SetLength(0); doc.Save(s); }
+        }
+        Assert.Equal(new[] { "East | 45", "North | 7.5", "West | 32.5" }, Rows(OpenView(file)).OrderBy(r => r));
     }
 
     /// <summary>
