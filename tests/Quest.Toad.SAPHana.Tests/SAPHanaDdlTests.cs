@@ -1,7 +1,9 @@
 using System.Collections.Generic;
 using Quest.Toad.SAPHana;
+using Quest.Toad.SAPHana.Doe.SAPHana.Table;
 using Quest.Toad.SAPHana.Doe.SAPHana.Trigger;
 using Quest.Toad.SAPHana.SQL;
+using Quest.Toad.SAPHana.Trl.SAPHana.Table;
 using Quest.Toad.SAPHana.Trl.SAPHana.Trigger;
 using Xunit;
 
@@ -50,6 +52,18 @@ namespace Quest.Toad.SAPHana.Tests
         }
 
         [Fact]
+        public void Trigger_WithoutReferencingClauseHasEmptyReferencingAndClones()
+        {
+            var trigger = new TriggerTrl("S", "T1", "O", null, NewConnection())
+            {
+                Definition = "CREATE TRIGGER S.T1 AFTER INSERT ON S.T FOR EACH ROW BEGIN SELECT 1 FROM DUMMY; END"
+            };
+            Assert.Equal(string.Empty, trigger.ReferencingSql);
+            Assert.Equal("SELECT 1 FROM DUMMY;", trigger.TriggerBody);
+            Assert.Equal("T1", ((TriggerTrl)trigger.Clone()).Name);
+        }
+
+        [Fact]
         public void VirtualTableEditor_ScriptsCreateVirtualTableAtRemoteObject()
         {
             var builder = new SAPHanaSqlBuilder(NewConnection());
@@ -72,6 +86,59 @@ namespace Quest.Toad.SAPHana.Tests
             Assert.Contains("CREATE REMOTE SOURCE", sql);
             Assert.Contains("ServerNode=db1:30015;", sql);
             Assert.Contains("CREDENTIAL", sql);
+
+            builder = new SAPHanaSqlBuilder(NewConnection());
+            builder.CreateRemoteSource("SRC1", "hanaodbc", new Dictionary<string, string>(), new Dictionary<string, string> { { "password", "P'1" } }, false, false);
+            Assert.Contains("USING 'password=P''1;'", builder.ToString());
+        }
+
+        [Fact]
+        public void VirtualTableEditor_RemoteObjectsWithoutDatabaseOrOwnerAreLeftOut()
+        {
+            var source = new Quest.Toad.SAPHana.Trl.SAPHana.RemoteSource.RemoteSourceTrl("SRC1", null, NewConnection());
+            var objects = new Quest.FastData.FastTable();
+            objects.Columns.Add("REMOTE_DATABASE_NAME");
+            objects.Columns.Add("REMOTE_OWNER_NAME");
+            objects.Columns.Add("REMOTE_OBJECT_NAME");
+            objects.AddRowAccepted(null, "DBO", "T1");
+            objects.AddRowAccepted("DB1", null, "T2");
+            objects.AddRowAccepted("DB1", "DBO", "ORDERS");
+            typeof(Quest.Toad.SAPHana.Trl.SAPHana.RemoteSource.RemoteSourceTrl).GetField("_remoteDatabases", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic)
+                .SetValue(source, objects);
+            Assert.Equal(new[] { "DB1" }, source.GetRemoteDatabases());
+            Assert.Equal(new[] { "DBO" }, source.GetRemoteSchemas("DB1"));
+        }
+
+        [Fact]
+        public void SqlBuilder_QuotesCommentsAndPasswordsAndDropsPublicSynonym()
+        {
+            var builder = new SAPHanaSqlBuilder(NewConnection());
+            Assert.Contains("is 'it''s'", builder.CommentTable("S", "T", "it's").ToString());
+            builder = new SAPHanaSqlBuilder(NewConnection());
+            Assert.Contains("PASSWORD \"pa\"\"ss\"", builder.CreateUser("U1", "pa\"ss", null, null, null, null).ToString());
+            Assert.Equal("DROP PUBLIC SYNONYM SYN1", new SAPHanaSqlBuilder(NewConnection()).DropSynonym("S", "SYN1", true));
+        }
+
+        [Fact]
+        public void TableEditor_ScriptsUnnamedUniqueAndForeignKeyConstraints()
+        {
+            var conn = NewConnection();
+            var table = new TableTrl("S", "T", "O", null, conn);
+            var constraints = new List<ConstraintProperties>();
+            foreach (var column in new[] { "A", "B" })
+            {
+                var cp = new ConstraintProperties(table, true) { ConstraintType = ConstraintTypeEnum.UNIQUE };
+                cp.Unique = new Quest.Toad.Trl.TrlCollection { new Quest.Toad.Trl.BaseSqlTrl(conn.TypeTrl.Location + "TEMP/" + column) };
+                constraints.Add(cp);
+            }
+            var sql = new CreateTableScriptGenerator(conn, new List<ColumnProperties>(), constraints).CreateConstraintColumns();
+            Assert.Equal(",\n\tUNIQUE (A),\n\tUNIQUE (B)", sql);
+
+            var fk = new ConstraintProperties(table, true) { ConstraintType = ConstraintTypeEnum.FOREIGNKEY, ReferenceTable = new TableTrl("S", "P", "O", null, conn) };
+            fk.ForeignKeyColumns = new Quest.Toad.Trl.TrlCollection { new Quest.Toad.Trl.BaseSqlTrl(conn.TypeTrl.Location + "TEMP/A") };
+            fk.ReferenceColumns = new Quest.Toad.Trl.TrlCollection { new Quest.Toad.Trl.BaseSqlTrl(conn.TypeTrl.Location + "TEMP/ID") };
+            sql = new CreateTableScriptGenerator(conn, new List<ColumnProperties>(), new List<ConstraintProperties> { fk }).CreateTableConstraints(table);
+            Assert.StartsWith("ALTER TABLE S.T add FOREIGN KEY (A) REFERENCES S.P (ID)", sql);
         }
     }
 }
