@@ -573,17 +573,10 @@ namespace Quest.Toad.Db.ConnectionProxy
         /// </summary>
         private object ActualFetchCachedValues()
         {
-            try
+            ReaderImplementation i = GetReader();
+            lock (i.LockObject)
             {
-                ReaderImplementation i = GetReader();
-                lock (i.LockObject)
-                {
-                    return i.FetchCachedValues();
-                }
-            }
-            catch
-            {
-                throw;
+                return i.FetchCachedValues();
             }
         }
 
