@@ -35,11 +35,9 @@ namespace Quest.Toad.SAPHana.DatabaseMap
             }
 
             int i = 0;
-            var cache = new Dictionary<string, TrlCollection>();
 
-            foreach (ITrl sourceTrl in trls)
+            foreach (ITrl trl in ReloadTrls(trls))
             {
-                ITrl trl = ReloadTrl(sourceTrl, cache);
                 if (trl == null)
                 {
                     i += 2;
@@ -148,22 +146,17 @@ namespace Quest.Toad.SAPHana.DatabaseMap
         {
             var cache = new Dictionary<string, TrlCollection>();
 
-            // The buffer is sized for every input, so dropped objects leave null slots at the end
-            // that are left out of the new collection.
+            // Objects that no longer exist leave a null slot at their own position, so positions
+            // match the input.
             ITrl[] buffer = new ITrl[trls.Count];
             int tempCount = 0;
 
             foreach (ITrl trl in trls)
             {
-                ITrl newTrl = ReloadTrl(trl, cache);
-
-                if (newTrl != null)
-                {
-                    buffer[tempCount++] = newTrl;
-                }
+                buffer[tempCount++] = ReloadTrl(trl, cache);
             }
 
-            return new TrlCollection(buffer.Take(tempCount).ToArray());
+            return new TrlCollection(buffer);
         }
     }
 }
