@@ -375,7 +375,7 @@ namespace Quest.Toad.SAP.Doe.SA.Table
                if (originalColumn == null && modifiedColumn.Existing)
                {
                   // This flag holds for the current column only and is reset by the next matched
-                  // column. While it is set, the generic modify branch is skipped.
+                  // column. While it is set, the modify branch runs only when a scripted setting changed.
                   primaryKeyModified = true;
                   columnRenameBuilder.AppendLine(
                      String.Format(
@@ -387,10 +387,18 @@ namespace Quest.Toad.SAP.Doe.SA.Table
                      )
                   );
                   columnRenameBuilder.AppendLine(Connection.BatchTerminator);
-                  // The clone copies the new settings, so after a rename only a default-value
-                  // difference can still send this column down the modify or default branches.
+                  // The clone is replaced by the original column of the old name when one is found,
+                  // so the comparisons below see the settings as they were before the edit.
                   originalColumn = modifiedColumn.Clone() as ColumnProperties;
                   originalColumn.ColumnName = modifiedColumn.OriginalColumnName;
+                  foreach (ColumnProperties oc in tableColumnsControl.OriginalColumns)
+                  {
+                     if (oc.ColumnName.Equals(modifiedColumn.OriginalColumnName))
+                     {
+                        originalColumn = oc;
+                        break;
+                     }
+                  }
                }
                else
                {
@@ -403,10 +411,12 @@ namespace Quest.Toad.SAP.Doe.SA.Table
             if (originalColumn == null && !modifiedColumn.Existing)
             {
                alterTableScriptGenerator.NewColumn(columnAddBuilder, modifiedColumn);
+               continue;
             }
-            else if (modifiedColumn.DefaultValue == null ^ originalColumn.DefaultValue == null ||
+            var defaultChanged = modifiedColumn.DefaultValue == null ^ originalColumn.DefaultValue == null ||
                modifiedColumn.DefaultValue != null && originalColumn.DefaultValue != null &&
-               !modifiedColumn.DefaultValue.Equals(originalColumn.DefaultValue))
+               !modifiedColumn.DefaultValue.Equals(originalColumn.DefaultValue);
+            if (defaultChanged)
             {
                if (!string.IsNullOrEmpty(modifiedColumn.DefaultValue))
                {
@@ -426,12 +436,20 @@ namespace Quest.Toad.SAP.Doe.SA.Table
                   }
                   columnDefaultBuilder.AppendLine(Connection.BatchTerminator);
                }
-
-               // Removing a column from this list marks it as kept. Whatever remains after the
-               // loop is scripted as a DROP.
-               originalColumnsMinusNewColumns.Remove(originalColumn);
+               else if (!string.IsNullOrEmpty(originalColumn.DefaultValue))
+               {
+                  var column = trlScheme.NeedsQuoteInSql(Connection, modifiedColumn.ColumnName)
+                     ? trlScheme.Quote(Connection, modifiedColumn.ColumnName, true)
+                     : modifiedColumn.ColumnName;
+                  columnDefaultBuilder.AppendLine(string.Format("alter table {0} alter {1} drop default", TrlScheme.ObjectName(Trl), column));
+                  columnDefaultBuilder.AppendLine(Connection.BatchTerminator);
+               }
             }
-            else if (!modifiedColumn.Equals(originalColumn) && !primaryKeyModified)
+
+            // Removing a column from this list marks it as kept. Whatever remains after the
+            // loop is scripted as a DROP.
+            if (!modifiedColumn.Equals(originalColumn) &&
+               (!primaryKeyModified && !defaultChanged || ScriptedSettingsDiffer(modifiedColumn, originalColumn)))
             {
                columnModifyBuilder.AppendLine(string.Format("alter table {0} modify", TrlScheme.ObjectName(Trl)));
                if (trlScheme.NeedsQuoteInSql(Connection, modifiedColumn.ColumnName))
@@ -517,9 +535,9 @@ namespace Quest.Toad.SAP.Doe.SA.Table
          }
          var columnPKModifyBuilder = new StringBuilder();
          var columnPKAddBuilder = new StringBuilder();
-         // The primary key is classified only by member counts. No key before and some key now
+         // The primary key is classified by member counts and names. No key before and some key now
          // means an add. Some key before and none now means a drop. Both present with a different
-         // count means drop then re-add. Equal counts emit nothing.
+         // count or different members means drop then re-add. Otherwise nothing is emitted.
          if (originalColumnsMinusNewColumnsPK.Count > 0 && pkNew.Count == 0)
          {//dropped
           //drop primary key
@@ -531,7 +549,7 @@ namespace Quest.Toad.SAP.Doe.SA.Table
             alterTableScriptGenerator.AddPK(columnPKAddBuilder, pkNew);
          }
          else if (originalColumnsMinusNewColumnsPK.Count > 0 && pkNew.Count > 0
-            && originalColumnsMinusNewColumnsPK.Count != pkNew.Count)
+            && (originalColumnsMinusNewColumnsPK.Count != pkNew.Count || !SamePrimaryKeyColumns(originalColumnsMinusNewColumnsPK, pkNew)))
          {//modified
           //need to drop existing pk and recreate
             alterTableScriptGenerator.DropPK(columnPKModifyBuilder);
@@ -678,6 +696,36 @@ namespace Quest.Toad.SAP.Doe.SA.Table
             }
          }
          return modified;
+      }
+
+      private static bool ScriptedSettingsDiffer(ColumnProperties modifiedColumn, ColumnProperties originalColumn)
+      {
+         return !modifiedColumn.NotNull.Equals(originalColumn.NotNull) ||
+            !modifiedColumn.EncryptColumn.Equals(originalColumn.EncryptColumn) ||
+            !modifiedColumn.DataType.Equals(originalColumn.DataType) ||
+            modifiedColumn.Length != originalColumn.Length ||
+            !modifiedColumn.Identity.Equals(originalColumn.Identity);
+      }
+
+      private static bool SamePrimaryKeyColumns(List<ColumnProperties> originalPK, List<ColumnProperties> newPK)
+      {
+         foreach (ColumnProperties p in newPK)
+         {
+            var found = false;
+            foreach (ColumnProperties o in originalPK)
+            {
+               if (o.ColumnName.Equals(p.ColumnName) || p.Existing && o.ColumnName.Equals(p.OriginalColumnName))
+               {
+                  found = true;
+                  break;
+               }
+            }
+            if (!found)
+            {
+               return false;
+            }
+         }
+         return true;
       }
 
       /// <summary>
