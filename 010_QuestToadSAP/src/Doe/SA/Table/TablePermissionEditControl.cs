@@ -81,8 +81,8 @@ namespace Quest.Toad.SAP.Doe.SA.Table {
             SqlListUsers.Add(sb.ToString(), "SQLAnywhere", "9.0.0");
 
             // These strings double as column names in the table's user-permission data
-            // (FindPermission indexes rows by them) and as the keyword in GRANT/REVOKE, so the
-            // spelling must match both.
+            // (FindPermission indexes rows by them) and as the keyword in GRANT/REVOKE;
+            // GetScript writes "Reference" as REFERENCES.
             TablePermissionNames.Add("Select");
             TablePermissionNames.Add("Insert");
             TablePermissionNames.Add("Delete");
@@ -208,6 +208,7 @@ namespace Quest.Toad.SAP.Doe.SA.Table {
                             bool.TryParse(row["With Grant"].ToString(), out withGrant);
                             // Revoke
                             bool.TryParse(row["Revoke"].ToString(), out revoke);
+                            string keyword = permissionName.Equals("Reference") ? "References" : permissionName;
 
                             // Checks go in order Grant, With Grant, Revoke; if several boxes are
                             // ticked, only the first that differs from the old state produces a
@@ -215,16 +216,16 @@ namespace Quest.Toad.SAP.Doe.SA.Table {
                             if( grant && !oldValue.Equals("1")) {
                                 // Each statement is followed by the connection's batch terminator
                                 // on its own line.
-                                builder.AppendLine(string.Format("GRANT {0} ON \"{1}\".\"{2}\" TO \"{3}\";\n{4} ", permissionName, tableOwner, tableName, userName, tableTrl.Connection.BatchTerminator));
+                                builder.AppendLine(string.Format("GRANT {0} ON \"{1}\".\"{2}\" TO \"{3}\";\n{4} ", keyword, tableOwner, tableName, userName, tableTrl.Connection.BatchTerminator));
                             }
                             else if( withGrant && !oldValue.Equals("2")) {
-                                builder.AppendLine(string.Format("GRANT {0} ON \"{1}\".\"{2}\" TO \"{3}\" with grant option;\n{4} ", permissionName, tableOwner, tableName, userName, tableTrl.Connection.BatchTerminator));
+                                builder.AppendLine(string.Format("GRANT {0} ON \"{1}\".\"{2}\" TO \"{3}\" with grant option;\n{4} ", keyword, tableOwner, tableName, userName, tableTrl.Connection.BatchTerminator));
                             }
                             else if (revoke && !oldValue.Equals("0") ) {
-                                builder.AppendLine(string.Format("REVOKE {0} ON \"{1}\".\"{2}\" FROM \"{3}\";\n{4} ", permissionName, tableOwner, tableName, userName, tableTrl.Connection.BatchTerminator));
+                                builder.AppendLine(string.Format("REVOKE {0} ON \"{1}\".\"{2}\" FROM \"{3}\";\n{4} ", keyword, tableOwner, tableName, userName, tableTrl.Connection.BatchTerminator));
                             }
                             else if( !grant && !withGrant && !revoke && !oldValue.Equals("0")) {
-                                builder.AppendLine(string.Format("REVOKE {0} ON \"{1}\".\"{2}\" FROM \"{3}\";\n{4} ", permissionName, tableOwner, tableName, userName, tableTrl.Connection.BatchTerminator));
+                                builder.AppendLine(string.Format("REVOKE {0} ON \"{1}\".\"{2}\" FROM \"{3}\";\n{4} ", keyword, tableOwner, tableName, userName, tableTrl.Connection.BatchTerminator));
                             }
                         }
                     }
