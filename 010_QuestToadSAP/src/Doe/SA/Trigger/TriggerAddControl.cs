@@ -366,6 +366,10 @@ namespace Quest.Toad.SAP.Doe.SA.Trigger
 
         private void GridView_FocusedRowChanged(object sender, FocusedRowChangedEventArgs e)
         {
+            // The When choices follow the focused row, so a table never keeps a view-only timing.
+            if (e.FocusedRowHandle >= 0)
+                xtraTabControl1_SelectedPageChanged(this, new TabPageChangedEventArgs(null, this.xtraTabPage_when));
+
             // While the column filter is on, the list follows the focused row so it always shows
             // the selected table's columns.
             if (this.checkEdit_updateOfColumns.Checked)
