@@ -178,8 +178,8 @@ namespace Quest.Toad.SAP.Doe
 
 			if (tagArgs != null && tagArgs.TrlToRefresh != null)
 			{
-				// The refresh target is announced as dropped, whatever object the tag named.
-				Notification.NotificationManager.DBObjectAlert(this, tagArgs.TrlToRefresh, Notification.ObjectActivity.Drop);
+				// The refresh target is announced as altered, so listeners refresh it.
+				Notification.NotificationManager.DBObjectAlert(this, tagArgs.TrlToRefresh, Notification.ObjectActivity.Alter);
 			}
 		}
 
