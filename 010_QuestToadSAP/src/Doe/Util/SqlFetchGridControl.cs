@@ -361,7 +361,7 @@ namespace Quest.Toad.SAP.Doe.Base.Controls
             {
                 column.VisibleIndex = nVisibleIndex;
             }
-            column.Tag = column;
+            column.Tag = columnInfo;
             this.GridView.Columns.Add(column);
         }
 
@@ -421,6 +421,7 @@ namespace Quest.Toad.SAP.Doe.Base.Controls
                 if (columnInfoBind == columnInfo)
                 {
                     columns.Remove(column);
+                    break;
                 }
             }
         }
