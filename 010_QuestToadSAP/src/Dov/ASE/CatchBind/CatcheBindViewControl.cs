@@ -70,9 +70,9 @@ namespace Quest.Toad.SAP.Dov.ASE.CatchBind
                             }
                         }
                         // loadDbCount is raised on every loop pass, so this block runs for each
-                        // database. Each database's query is executed on its own, merged into dt,
+                        // database that produced a query. Each database's query is executed on its own, merged into dt,
                         // and the builder is reset before the next one.
-                        if (loadDbCount >= 1)
+                        if (loadDbCount >= 1 && _sqlScriptBuilder.Length > 0)
                         {
                             DataTable resultDataTableTemp = FillData(showTrl, _sqlScriptBuilder.ToString());
                             if (resultDataTableTemp.Rows.Count > 0)
@@ -327,7 +327,7 @@ namespace Quest.Toad.SAP.Dov.ASE.CatchBind
             }
             // check to unbind
             DataTable dataSourceCB = mainGrid.DataSource as DataTable;
-            // The selected row handles are used directly as row positions in the bound DataTable.
+            // The selected row handles are resolved to their data rows through the grid view.
             int[] rows = mainGrid.GridView.GetSelectedRows();
             if (rows.Length > 0)
             {
@@ -336,7 +336,7 @@ namespace Quest.Toad.SAP.Dov.ASE.CatchBind
                 {
                     foreach (int rowHandle in rows)
                     {
-                        DataRow row = dataSourceCB.Rows[rowHandle];
+                        DataRow row = mainGrid.GridView.GetDataRow(rowHandle);
                         // Database bindings are removed from master, so each statement switches
                         // there first. The batch terminator separates the use from the EXEC.
                         sqlBuilder.AppendLine(string.Format("use master "));
@@ -350,7 +350,7 @@ namespace Quest.Toad.SAP.Dov.ASE.CatchBind
                 {
                     foreach (int rowHandle in rows)
                     {
-                        DataRow row = dataSourceCB.Rows[rowHandle];
+                        DataRow row = mainGrid.GridView.GetDataRow(rowHandle);
                         // Table and index unbinding runs inside the owning database. The database
                         // name is quoted as an identifier for use and as a literal for
                         // sp_unbindcache.
@@ -365,7 +365,7 @@ namespace Quest.Toad.SAP.Dov.ASE.CatchBind
                 {
                     foreach (int rowHandle in rows)
                     {
-                        DataRow row = dataSourceCB.Rows[rowHandle];
+                        DataRow row = mainGrid.GridView.GetDataRow(rowHandle);
                         sqlBuilder.AppendLine(string.Format("use {0}", Quest.Toad.SAP.Util.QuotedUtil.Quote(FormConnection, row["Database"].ToString(), true)));
                         sqlBuilder.AppendLine(FormConnection.BatchTerminator).AppendLine();
                         // Index unbinding also passes the index name as a fourth argument after
