@@ -65,6 +65,7 @@ namespace Quest.Toad.SAP.Dov.ASE.User
 			BaseTrl trl = new BaseTrl(path + name + "/" + value, userTrl.Connection);
 			// "All Objects" is always item 0. The SelectedIndex = 0 assignment below then shows
 			// the unfiltered list, and the handler treats type CBOPTIONALL as no filter.
+			cbObjectType.Properties.Items.Clear();
 			cbObjectType.Properties.Items.Add(new DevExpress.XtraEditors.Controls.ImageComboBoxItem(trl.Name, trl, 610));
 
 			// Adds one item per object type that occurs in the rows, skipping types already
