@@ -45,7 +45,7 @@ namespace Quest.Toad.SAP.Dov
                 chartDbInDivece.SuspendLayout();
                 chartDatabase.SuspendLayout();
                 this._deviceTrl = value;
-                IConnection conn = this.Connection != null ? Quest.Toad.Util.Global.CurrentConnection : Trl.Connection;
+                IConnection conn = this.Connection != null ? this.Connection : Trl.Connection;
 
                 if (conn == null)
                 {
@@ -133,6 +133,8 @@ namespace Quest.Toad.SAP.Dov
                     var diagram3 = (XYDiagram)this.chartDatabase.Diagram;
 
                 }
+                chartDevice.Series["Allocated"].Points.Clear();
+                chartDevice.Series["UnAllocated"].Points.Clear();
                 // This runs even when the device query returned no rows, in which case no points
                 // are added.
                 BindDataForChart(deviceSpaceEntityList);
@@ -155,6 +157,14 @@ namespace Quest.Toad.SAP.Dov
                         }
                         this.chartDevice.CrosshairEnabled = DevExpress.Utils.DefaultBoolean.Default;
                         this.chartDevice.ToolTipEnabled = DevExpress.Utils.DefaultBoolean.Default;
+                        chartDevice.ResumeLayout(true);
+                        chartAllocated.ResumeLayout(true);
+                        chartDbInDivece.ResumeLayout(true);
+                        chartDatabase.ResumeLayout(true);
+                        chartDevice.EndInit();
+                        chartAllocated.EndInit();
+                        chartDbInDivece.EndInit();
+                        chartDatabase.EndInit();
                         return;
 
 
@@ -266,12 +276,16 @@ namespace Quest.Toad.SAP.Dov
                     });
                 }
                 SetChartDbInDevieceDataSource(ListDatabasesInDevice, DevicesList);
+                string currentDb = null;
 
                 // Any failure while gathering or binding per-database space hides this chart
                 // rather than failing the whole panel.
                 try
                 {
                     FastTable templist4 = new FastTable();
+                    FastTable ftCurrentDb = new FastTable();
+                    _deviceTrl.Connection.Adapter("select db_name() as dbname", new object[] { }).Fill(ftCurrentDb);
+                    currentDb = ftCurrentDb.Rows[0]["dbname"].ToString().Trim();
                     List<FastTable> lists = new List<FastTable>();
                     List<entity> entityList = new List<entity>();
 
@@ -306,6 +320,16 @@ namespace Quest.Toad.SAP.Dov
                 catch
                 {
                     chartDatabase.Hide();
+                }
+                finally
+                {
+                    if (currentDb != null)
+                    {
+                        if (_deviceTrl.Connection.Scheme.NeedsQuoteInSql(_deviceTrl.Connection, currentDb))
+                            _deviceTrl.Connection.Execute("Use " + _deviceTrl.Connection.Scheme.Quote(_deviceTrl.Connection, currentDb, true));
+                        else
+                            _deviceTrl.Connection.Execute("Use " + currentDb);
+                    }
                 }
 
                 // Labels are turned off on every series of all four charts, and values appear
