@@ -32,7 +32,7 @@ namespace Quest.Toad.SAP.Dov {
                 _dbSpaceTrl = value;
                 IConnection conn;
                 if (Connection != null) { 
-                    conn = Quest.Toad.Util.Global.CurrentConnection; 
+                    conn = Connection; 
                 }else {
                     conn = Trl.Connection;
                 }
