@@ -182,12 +182,15 @@ namespace Quest.Toad.SAP.Dov
 
                 // Loading happens under the same lock as saving, so a save cannot run in the
                 // middle of a load. DataUpdated then saves the freshly loaded options at once.
-                lock (_optionsLock)
+                if (null != _trl)
                 {
-                    InitScriptSettings();
-                    LoadOptions();
+                    lock (_optionsLock)
+                    {
+                        InitScriptSettings();
+                        LoadOptions();
+                    }
+                    DataUpdated(null, null);
                 }
-                DataUpdated(null, null);
 
                 // Subscribes only after the initial save, so that save runs once from here.
                 if (_trl is ITrlUpdate) ((ITrlUpdate)_trl).Updated += DataUpdated;
