@@ -142,13 +142,13 @@ namespace Quest.Toad.SAP.Dov
 
                 if (oldTrl == null && newTrl == null)
                 {
-                    if (result.Trl != null && trl.GetType() == result.Trl.GetType() && result.CreateTrlCallback != createTrlCallback)
+                    if (result.Trl != null && trl.GetType() == result.Trl.GetType() && result.CreateTrlCallback == createTrlCallback)
                     {
                         result.DisplayTriggerScript(0);
                         return result;
                     }
                 }
-                else if (oldTrl != null && oldTrl.GetType() == newTrl.GetType() && oldTrl.Statement == newTrl.Statement && result.CreateTrlCallback == createTrlCallback)
+                else if (oldTrl != null && newTrl != null && oldTrl.GetType() == newTrl.GetType() && oldTrl.Statement == newTrl.Statement && result.CreateTrlCallback == createTrlCallback)
                 {
                     result.DisplayTriggerScript(0);
                     return result;
