@@ -434,7 +434,7 @@ namespace Quest.Toad.SAP.Dov
                         IndexTrl = sybaseShowTrl.InternalTrl as IQStoreIndexTrl;
                     }
                     script.AppendFormat("if not exists (select * from sys.sysidx si left join sys.systab st on si.table_id = st.table_id where index_name = '{0}'" +
-                                        " and index_category = 4 and st.table_name='{1}' and user_name(st.creator)='{2}')\nbegin\n", 
+                                        " and index_category = 3 and st.table_name='{1}' and user_name(st.creator)='{2}')\nbegin\n", 
                                         Trl.Parser.DatabaseObject, IndexTrl.IndexData.TableName, IndexTrl.IndexData.Owner);
                 }
                 else if (Trl.Parser.Type.Equals("CATALOGSTOREINDEX"))
@@ -446,7 +446,7 @@ namespace Quest.Toad.SAP.Dov
                         IndexTrl = sybaseShowTrl.InternalTrl as CatalogStoreIndexTrl;
                     }
                     script.AppendFormat("if not exists (select * from sys.sysidx si left join sys.systab st on si.table_id = st.table_id where index_name = '{0}'" +
-                                        " and index_category = 4 and st.table_name='{1}' and user_name(st.creator)='{2}')\nbegin\n",
+                                        " and index_category = 3 and st.table_name='{1}' and user_name(st.creator)='{2}')\nbegin\n",
                                         Trl.Parser.DatabaseObject, IndexTrl.IndexData.TableName, IndexTrl.IndexData.Owner);                                        
                 }
                 else if (Trl.Parser.Type.Equals("USER") && Trl.Connection.Provider is SybaseProvider)
@@ -463,7 +463,7 @@ namespace Quest.Toad.SAP.Dov
                 }
                 else if (Trl.Parser.Type.Equals("SAINDEX"))
                 {
-                    script.AppendFormat("if exists (select * from SYSIDX where table_id = (select table_id from systable where table_name='{0}') and index_name='{1}')\nbegin\n"
+                    script.AppendFormat("if not exists (select * from SYSIDX where table_id = (select table_id from systable where table_name='{0}') and index_name='{1}')\nbegin\n"
                         , Trl.Parser.Extra[2], Trl.Parser.DatabaseObject);
                 }
                 else if (Trl.Parser.Type.Equals("GROUP") && ((Trl.Connection.Provider is SQLAnywhereProvider) ||(Trl.Connection.Provider is IQProvider)))
@@ -488,25 +488,25 @@ namespace Quest.Toad.SAP.Dov
                     var rLim = internalTrl.InternalTrl as Trl.ASE.ResourceLimit.ResourceLimitTrl;
                     if (!string.IsNullOrEmpty(rLim.ResourceLimitData.UserName) && !string.IsNullOrEmpty(rLim.ResourceLimitData.AppName))
                     {
-                        script.AppendFormat("if exists (select * from  sysresourcelimits where name = '{0}' and appname = '{1}' and rangeid={2} and limitid={3})\nbegin\n",
+                        script.AppendFormat("if not exists (select * from  sysresourcelimits where name = '{0}' and appname = '{1}' and rangeid={2} and limitid={3})\nbegin\n",
                                             rLim.ResourceLimitData.UserName, rLim.ResourceLimitData.AppName,
                                             rLim.ResourceLimitData.RangeID, rLim.ResourceLimitData.LimitID);
                     }
                     else if (string.IsNullOrEmpty(rLim.ResourceLimitData.UserName))
                     {
-                        script.AppendFormat("if exists (select * from  sysresourcelimits where name = {0} and appname = '{1}' and rangeid={2} and limitid={3})\nbegin\n",
+                        script.AppendFormat("if not exists (select * from  sysresourcelimits where name = {0} and appname = '{1}' and rangeid={2} and limitid={3})\nbegin\n",
                                             "null", rLim.ResourceLimitData.AppName,
                                             rLim.ResourceLimitData.RangeID, rLim.ResourceLimitData.LimitID);
                     }
                     else if (string.IsNullOrEmpty(rLim.ResourceLimitData.AppName))
                     {
-                        script.AppendFormat("if exists (select * from  sysresourcelimits where name = '{0}' and appname = {1} and rangeid={2} and limitid={3})\nbegin\n",
+                        script.AppendFormat("if not exists (select * from  sysresourcelimits where name = '{0}' and appname = {1} and rangeid={2} and limitid={3})\nbegin\n",
                                             rLim.ResourceLimitData.UserName, "null",
                                             rLim.ResourceLimitData.RangeID, rLim.ResourceLimitData.LimitID);
                     }
                     else
                     {
-                        script.AppendFormat("if exists (select * from  sysresourcelimits where name = {0} and appname = {1} and rangeid={2} and limitid={3})\nbegin\n",
+                        script.AppendFormat("if not exists (select * from  sysresourcelimits where name = {0} and appname = {1} and rangeid={2} and limitid={3})\nbegin\n",
                                             "null", "null",
                                             rLim.ResourceLimitData.RangeID, rLim.ResourceLimitData.LimitID);
                     }
@@ -1221,9 +1221,10 @@ namespace Quest.Toad.SAP.Dov
         private string GetGrantScriptForSA(List<string> tablePermissionNames, Quest.FastData.FastRow row, bool hasOwner)
         {
             StringBuilder strBuilder = new StringBuilder();
-            foreach (var item in tablePermissionNames)
+            foreach (var column in tablePermissionNames)
             {
-                if (row[item].ToString().Equals("1") || row[item].ToString().Equals("y", StringComparison.InvariantCultureIgnoreCase))
+                var item = column == "reference" ? "references" : column;
+                if (row[column].ToString().Equals("1") || row[column].ToString().Equals("y", StringComparison.InvariantCultureIgnoreCase))
                 {
                     if (Trl.Parser.Type.Equals("USER") || Trl.Parser.Type.Equals("GROUP"))
                     {
@@ -1262,7 +1263,7 @@ namespace Quest.Toad.SAP.Dov
                         }
                     }
                 }
-                else if (row[item].ToString().Equals("2") || row[item].ToString().Equals("g", StringComparison.InvariantCultureIgnoreCase))
+                else if (row[column].ToString().Equals("2") || row[column].ToString().Equals("g", StringComparison.InvariantCultureIgnoreCase))
                 {
                     if (Trl.Parser.Type.Equals("USER") || Trl.Parser.Type.Equals("GROUP"))
                     {
@@ -1302,9 +1303,10 @@ namespace Quest.Toad.SAP.Dov
         private string GetTableUserGrantScriptForSA(List<string> tablePermissionNames, Quest.FastData.FastRow row, bool hasOwner)
         {
             StringBuilder strBuilder = new StringBuilder();
-            foreach (var item in tablePermissionNames)
+            foreach (var column in tablePermissionNames)
             {
-                if (row[item].ToString().Equals("1") || row[item].ToString().Equals("y", StringComparison.InvariantCultureIgnoreCase))
+                var item = column == "reference" ? "references" : column;
+                if (row[column].ToString().Equals("1") || row[column].ToString().Equals("y", StringComparison.InvariantCultureIgnoreCase))
                 {
                     if (hasOwner)
                     {
@@ -1320,7 +1322,7 @@ namespace Quest.Toad.SAP.Dov
                         }
                     }
                 }
-                else if (row[item].ToString().Equals("2") || row[item].ToString().Equals("g", StringComparison.InvariantCultureIgnoreCase))
+                else if (row[column].ToString().Equals("2") || row[column].ToString().Equals("g", StringComparison.InvariantCultureIgnoreCase))
                 {
                     if (hasOwner)
                     {
@@ -1347,9 +1349,10 @@ namespace Quest.Toad.SAP.Dov
         private string GetTableGrantScriptForSA(List<string> tablePermissionNames, Quest.FastData.FastRow row, bool hasOwner)
         {
             StringBuilder strBuilder = new StringBuilder();
-            foreach (var item in tablePermissionNames)
+            foreach (var column in tablePermissionNames)
             {
-                if (row[item].ToString().Equals("1"))
+                var item = column == "reference" ? "references" : column;
+                if (row[column].ToString().Equals("1"))
                 {
                     if (hasOwner)
                     {
@@ -1365,7 +1368,7 @@ namespace Quest.Toad.SAP.Dov
                         }
                     }
                 }
-                else if (row[item].ToString().Equals("2"))
+                else if (row[column].ToString().Equals("2"))
                 {
                     if (hasOwner)
                     {
