@@ -131,9 +131,9 @@ namespace Quest.Toad.SAP.Dov.SA.Table
                 {
                     SybaseShowTrl target = null;
                     target = ((TableTrl) ((SybaseShowTrl) this.Trl).InternalTrl).TableUserPermissions;
-                    // Each name is used both as the column to read in the permissions row and as
-                    // the privilege keyword written into the grant. Both lists must use identical
-                    // spelling.
+                    // Each name is the column to read in the permissions row and also the
+                    // privilege keyword written into the grant, except "reference", which is
+                    // written as "references".
                     List<String> permissions = new List<string> { "select", "insert", "delete", "update", "alter", "reference" };
                     FastTable fastTable = target.FastTable;
                     // Each row yields one grant per set permission, so a grantee with several
@@ -196,6 +196,7 @@ namespace Quest.Toad.SAP.Dov.SA.Table
 
             foreach (String tablePermissionName in tablePermissionNames)
             {
+                string privilegeKeyword = tablePermissionName == "reference" ? "references" : tablePermissionName;
                 // Permission value "1" gives a plain grant and "2" a grant with grant option. Any
                 // other value, including empty or "0", emits nothing for that permission.
                 if (row[tablePermissionName].ToString().Equals("1"))
@@ -206,7 +207,7 @@ namespace Quest.Toad.SAP.Dov.SA.Table
                         if (row["column_name"].ToString().Equals("all", StringComparison.InvariantCultureIgnoreCase))
                         {
                             script.AppendFormat("grant {0} on \"{1}\".\"{2}\" to \"{3}\" \n{4}\n"
-                                , tablePermissionName
+                                , privilegeKeyword
                                 , this.Trl.Parser.Extra[0]
                                 , this.Trl.Parser.DatabaseObject
                                 , row["grantee"].ToString(), this.Trl.Connection.BatchTerminator);
@@ -214,7 +215,7 @@ namespace Quest.Toad.SAP.Dov.SA.Table
                         else
                         {
                             script.AppendFormat("grant {0}({4}) on \"{1}\".\"{2}\" to \"{3}\" \n{5}\n"
-                                , tablePermissionName
+                                , privilegeKeyword
                                 , this.Trl.Parser.Extra[0]
                                 , this.Trl.Parser.DatabaseObject
                                 , row["grantee"].ToString()
@@ -230,7 +231,7 @@ namespace Quest.Toad.SAP.Dov.SA.Table
                         if (row["column_name"].ToString().Equals("all", StringComparison.InvariantCultureIgnoreCase))
                         {
                             script.AppendFormat("grant {0} on \"{1}\".\"{2}\" to \"{3}\" with grant option\n{4}\n"
-                                , tablePermissionName
+                                , privilegeKeyword
                                 , this.Trl.Parser.Extra[0]
                                 , this.Trl.Parser.DatabaseObject
                                 , row["grantee"].ToString(), this.Trl.Connection.BatchTerminator);
@@ -238,7 +239,7 @@ namespace Quest.Toad.SAP.Dov.SA.Table
                         else
                         {
                             script.AppendFormat("grant {0}({4}) on \"{1}\".\"{2}\" to \"{3}\" with grant option\n{5}\n"
-                                , tablePermissionName
+                                , privilegeKeyword
                                 , this.Trl.Parser.Extra[0]
                                 , this.Trl.Parser.DatabaseObject
                                 , row["grantee"].ToString()
