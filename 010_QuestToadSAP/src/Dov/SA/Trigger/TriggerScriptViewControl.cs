@@ -72,13 +72,13 @@ namespace Quest.Toad.SAP.Dov.SA.Trigger {
             sb.AppendLine();
 
             if (ceComments.Checked) {
-                // Remarks are placed between quotes as they are, with no escaping.
+                // Remarks are placed between quotes, with single quotes doubled.
                 SybaseTrlParser parser = new SybaseTrlParser(_trl);
                 TriggerData objTrg = parser.ExtraData<TriggerData>();
 
                 sb.AppendLine(string.Format("\nCOMMENT ON TRIGGER \"{0}\".\"{1}\".\"{2}\" IS '{3}';",
                     objTrg.Creator, objTrg.TableName,
-                    this._trl.Parser.DatabaseObject, objTrg.Remarks));
+                    this._trl.Parser.DatabaseObject, (objTrg.Remarks ?? string.Empty).Replace("'", "''")));
             }
             _editorControl.LoadString(sb.ToString());
 
