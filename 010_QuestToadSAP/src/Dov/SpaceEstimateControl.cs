@@ -101,9 +101,9 @@ namespace Quest.Toad.SAP.Dov {
                         } else {
                             cmd.CommandText = string.Format("sp_estspace '{0}', {1},@textbin_len={2}", this._trl.Parser.DatabaseObject, "1", textbin_len);
                         }
-                        // With no row count the reader is neither read nor closed, so nothing is
+                        // With no row count the reader is closed unread, so nothing is
                         // shown.
-                        cmd.ExecuteReader();                        
+                        cmd.ExecuteReader().Close();
                     } else {
                         long rowCount;
                         // Text that is not a whole number in invariant form, such as "1,000",
@@ -116,7 +116,7 @@ namespace Quest.Toad.SAP.Dov {
                         } else {
                             cmd.CommandText = string.Format("sp_estspace '{0}', {1},@textbin_len={2}", this._trl.Parser.DatabaseObject, rowCount, textbin_len);
                         }
-                        IDataReader reader = cmd.ExecuteReader();
+                        using (IDataReader reader = cmd.ExecuteReader()) {
                           // Load reads the first result set, with one row per table or index; the
                           // loop below then reads what follows it.
                           data.Clear();                        
@@ -131,6 +131,7 @@ namespace Quest.Toad.SAP.Dov {
                         while (reader.Read()) {                            
                             string col0 = reader.GetString(0);
                             sizeLabel.Text = string.Format("{0} MB", col0);
+                        }
                         }
                         }
                 } finally {
