@@ -19,6 +19,7 @@ namespace Quest.Toad.SAP.ErrorLog
         public ErrorLogControl()
         {
             InitializeComponent();
+            errorGrid.GridView.PopupMenuShowing += errorView_PopupMenuShowing;
         }
 
         public BaseGridControl MainGrid
