@@ -79,7 +79,8 @@ namespace Quest.Toad.SAP.ErrorLog
                         IDataReader dataReader = dataCommand.ExecuteReader ();
 
                         // Load merges into the existing table on every monitoring pass instead of
-                        // starting from an empty one.
+                        // starting from an empty one; monErrorLog returns only the rows this
+                        // connection has not read yet, so the grid keeps the earlier ones.
                         _errorLogTable.Load ( dataReader );
                     }
                 }
@@ -120,6 +121,7 @@ namespace Quest.Toad.SAP.ErrorLog
         public override void ClearData()
         {
             _errorGrid.DataSource = null;
+            _errorLogTable.Clear ();
             _errorView.RefreshData();
         }
 
