@@ -283,7 +283,11 @@ namespace Quest.Toad.SAP.ExplainPlan
                             //To avoid chunk part issue, such as "in :inparam", has to bring back the original SQL below
                             string strSimpleSQL = SqlBuilder.EvaluateSql(conn, text.Trim());
 
+                            adp.DbDataAdapter.SelectCommand.CommandText = "set noexec on";
+                            adp.DbDataAdapter.SelectCommand.ExecuteNonQuery();
+
                             adp.DbDataAdapter.SelectCommand.CommandText = strSimpleSQL;
+                            _plan = null;
                             
                             if (parameters != null)
                             {
@@ -309,6 +313,8 @@ namespace Quest.Toad.SAP.ExplainPlan
                             }
     
                             adp.DbDataAdapter.SelectCommand.Parameters.Clear();
+                            adp.DbDataAdapter.SelectCommand.CommandText = "set noexec off";
+                            adp.DbDataAdapter.SelectCommand.ExecuteNonQuery();
                             ((SybaseConnection)conn).SAPTotalCost = cost;
     
                             // showplan_in_xml(-1) reads the XML plans produced by the statements
@@ -507,6 +513,9 @@ namespace Quest.Toad.SAP.ExplainPlan
             //To avoid chunk part issue, such as "in :inparam", has to bring back the original SQL below
             string strSimpleSQL = SqlBuilder.EvaluateSql(conn, text.Trim());
 
+            adp.DbDataAdapter.SelectCommand.CommandText = "set noexec on";
+            adp.DbDataAdapter.SelectCommand.ExecuteNonQuery();
+
             adp.DbDataAdapter.SelectCommand.CommandText = strSimpleSQL;
 
             if (parameters != null)
@@ -530,6 +539,8 @@ namespace Quest.Toad.SAP.ExplainPlan
             adp.DbDataAdapter.SelectCommand.Parameters.Clear();
             ((AseConnection)adp.DbDataAdapter.SelectCommand.Connection).InfoMessage -=
                 SybaseExplain_InfoMessage;
+            adp.DbDataAdapter.SelectCommand.CommandText = "set noexec off";
+            adp.DbDataAdapter.SelectCommand.ExecuteNonQuery();
             adp.DbDataAdapter.SelectCommand.CommandText = "set showplan off";
             adp.DbDataAdapter.SelectCommand.ExecuteNonQuery();
         }
