@@ -48,9 +48,9 @@ namespace Quest.Toad.SAP.ExplainPlan
                     break;
                 }
 
-                // The extra +1 takes one character past "</query>". LoadXml accepts it when that
+                // The extra +1 takes one character past "</query>", when there is one. LoadXml accepts it when that
                 // character is a line break or whitespace.
-                pConnectInfoXML = retValue.Substring(xmlIndex, (xmlIndexEnd - xmlIndex + C_XML_END.Length + 1));
+                pConnectInfoXML = retValue.Substring(xmlIndex, Math.Min(xmlIndexEnd - xmlIndex + C_XML_END.Length + 1, retValue.Length - xmlIndex));
 
                 XmlDocument doc = new XmlDocument();
                 // Malformed XML throws here. The exception reaches the catch in
