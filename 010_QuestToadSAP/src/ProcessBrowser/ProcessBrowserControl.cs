@@ -396,9 +396,9 @@ namespace Quest.Toad.SAP.ProcessBrowser
                 {
                     SybaseConnection sybaseConnection = (SybaseConnection)checkedListBoxItem.Value;
                     IDbConnection dbConnection = sybaseConnection.CreateMonitorConnection();
-                    dbConnection.Open();
                     try
                     {
+                        dbConnection.Open();
                         try
                         {
                             using (IDbCommand dbCommand = dbConnection.CreateCommand())
@@ -498,7 +498,7 @@ namespace Quest.Toad.SAP.ProcessBrowser
                 {
                     Plugin.Plugin.Exception(this, t);
                     // dbConnection is null here if CreateMonitorConnection itself threw.
-                    if (dbConnection.State.Equals(ConnectionState.Open))
+                    if (dbConnection != null && dbConnection.State.Equals(ConnectionState.Open))
                     {
                         dbConnection.Close();
                     }
