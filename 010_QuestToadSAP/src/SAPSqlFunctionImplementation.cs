@@ -547,17 +547,18 @@ namespace Quest.Toad.SAP
                     if (oledbPart != null)
                     {
                         // The argument text of a braced escape is scanned on its own by recursion.
-                        // Only names not already seen are kept, so a repeated name keeps its first
-                        // position.
+                        // Every '?' is kept, and only named parameters not already seen are kept,
+                        // so a repeated name keeps its first position.
                         foreach (var pair in EvaluateParameters(connection, oledbPart))
                         {
-                            if (!addedParams.Contains(pair.Value.ParameterName))
+                            if (pair.Value.ParameterName == "?" || !addedParams.Contains(pair.Value.ParameterName))
                             {
                                 // Offsets from the recursive call are relative to the argument
                                 // text, so the argument's start index is added to put them back in
                                 // the coordinates of the whole statement.
                                 parametersByOffset[pair.Key + m.Groups[2].Index] = pair.Value;
-                                addedParams.Add(pair.Value.ParameterName);
+                                if (pair.Value.ParameterName != "?")
+                                    addedParams.Add(pair.Value.ParameterName);
                             }
                         }
                     }
