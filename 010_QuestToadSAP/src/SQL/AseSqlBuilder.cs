@@ -223,7 +223,7 @@ namespace Quest.Toad.SAP.SQL {
 		public AseSqlBuilder RenameJobNameObject(string id, string newName)
 		{
 			if (_scheme.NeedsQuoteInSql(_connection, newName))
-				newName = _scheme.Quote(_connection, newName, true);
+				newName = newName.Replace("'", "''");
 
 			_sb.AppendFormat("EXEC sybmgmtdb..sp_modifyscheduledjob @jname_id = '{0}',@jname = '{1}'", id, newName).AppendLine();
 			if (Batch)
@@ -235,7 +235,7 @@ namespace Quest.Toad.SAP.SQL {
 		public AseSqlBuilder RenameScheduleNameObject(string id, string newName)
 		{
 			if (_scheme.NeedsQuoteInSql(_connection, newName))
-				newName = _scheme.Quote(_connection, newName, true);
+				newName = newName.Replace("'", "''");
 
 			_sb.AppendFormat("EXEC sybmgmtdb..sp_modifyschedule @sname_id = '{0}',@sname = '{1}'", id, newName).AppendLine();
 			if (Batch)
@@ -247,7 +247,7 @@ namespace Quest.Toad.SAP.SQL {
 		public AseSqlBuilder RenameJobTemplateNameObject(int id, string oldName, string newName)
 		{
 			if (_scheme.NeedsQuoteInSql(_connection, newName))
-				newName = _scheme.Quote(_connection, newName, true);
+				newName = newName.Replace("'", "''");
 
 			_sb.AppendFormat("EXEC sybmgmtdb..sp_modifyjobtemplate @jtid = {0}, @jtname = '{1}' ,@jtnewname ='{2}'", id, oldName, newName).AppendLine();
 			if (Batch)
@@ -1117,6 +1117,7 @@ namespace Quest.Toad.SAP.SQL {
 			// Surrounding square brackets are stripped because the name is passed inside string
 			// quotes.
 			defaultdb = Quest.Toad.SAP.Util.StringHelper.IgnoreStartWithAndEndWithString( "[", "]", defaultdb );
+			int start = _sb.Length;
 			_sb.AppendFormat( "exec sp_addlogin '{0}', '{1}', @defdb='{2}', @deflanguage='us_english', @auth_mech='ANY' ", name, password, defaultdb );
 
 			if( !string.IsNullOrEmpty( fullName ) )
@@ -1127,10 +1128,9 @@ namespace Quest.Toad.SAP.SQL {
 			// with its @fullname option.
 			if ( profile != null && profile != string.Empty && profile != "default" )
 			{
-				// This empties the whole buffer, not only the sp_addlogin text built just above,
-				// so everything appended earlier on this builder is lost whenever a non-default
-				// profile is given; use a fresh builder or call this first.
-				_sb.Clear();
+				// This removes only the sp_addlogin text built just above; text appended earlier
+				// on this builder is kept.
+				_sb.Length = start;
 				_sb.AppendFormat("create login '{0}' with password '{1}' login profile {2} ", name, password, profile);
 			}
 			
@@ -2073,9 +2073,9 @@ namespace Quest.Toad.SAP.SQL {
 
             string objects = EnableSetUser ? $"{name}" : $"{owner}.{name}";
 
-			// or replace is added only when the version equals 16.0 exactly; any other version
-			// creates without it.
-			string alter = replace && _dbVersion == new DatabaseVersion( "16.0" ) ? " or replace" : string.Empty;
+			// or replace is added only for version 16 and later; older versions create without
+			// it.
+			string alter = replace && _dbVersion.Major >= 16 ? " or replace" : string.Empty;
 
 			_sb.AppendFormat( "create{0} default {1}\nas\n{2}\n", alter, objects, expression );
 
