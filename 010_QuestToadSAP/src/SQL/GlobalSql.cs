@@ -559,7 +559,7 @@ from
 (SELECT ColP.table_id,ColP.grantee,ColP.grantor,ColP.column_id,
 if (select isnull(is_grantable,'N') from SYS.SYSCOLPERM where table_id=ColP.table_id and grantee=ColP.grantee and grantor=ColP.grantor and column_id=ColP.column_id and privilege_type=1)='Y' then 'G' else (if min(privilege_type)=1 then 'Y' else 'N' endif) endif as S,
 if (select isnull(is_grantable,'N') from SYS.SYSCOLPERM where table_id=ColP.table_id and grantee=ColP.grantee and grantor=ColP.grantor and column_id=ColP.column_id and privilege_type=16)='Y' then 'G' else (if Max(ColP.privilege_type)=16 then 'Y' else 'N' endif) endif as R,
-if (select isnull(is_grantable,'N') from SYS.SYSCOLPERM where table_id=ColP.table_id and grantee=ColP.grantee and grantor=ColP.grantor and column_id=ColP.column_id and privilege_type=16)='Y' then 'G' else (if (count(ColP.privilege_type)=3 
+if (select isnull(is_grantable,'N') from SYS.SYSCOLPERM where table_id=ColP.table_id and grantee=ColP.grantee and grantor=ColP.grantor and column_id=ColP.column_id and privilege_type=8)='Y' then 'G' else (if (count(ColP.privilege_type)=3 
   or (count(ColP.privilege_type)=1 and min(ColP.privilege_type)=8)
   or (count(ColP.privilege_type)=2 and (min(ColP.privilege_type)=8 or max(ColP.privilege_type)=8))) then 'Y' else 'N' endif) endif as U,
 null as I,
