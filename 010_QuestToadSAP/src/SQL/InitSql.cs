@@ -1942,9 +1942,9 @@ AND U.[user_name]={{StringQuote(?)}}");
             sbForeignKeyInfo.AppendLine("where ");
             sbForeignKeyInfo.AppendLine("sc.constrid = sr.constrid and ");
             sbForeignKeyInfo.AppendLine("sr.tableid = so.id and ");
-            // so and so2 both join on sr.tableid, so referenced_owner is the owner of the
-            // referencing table.
-            sbForeignKeyInfo.AppendLine("sr.tableid = so2.id and ");
+            // so joins on sr.tableid and so2 on sr.reftabid, so referenced_owner is the owner of
+            // the referenced table.
+            sbForeignKeyInfo.AppendLine("sr.reftabid *= so2.id and ");
             sbForeignKeyInfo.AppendLine("object_name(sr.reftabid, sr.pmrydbid) = {{StringQuote(?)}}");
 
             ListForeignKeysReverse.Add(
