@@ -169,12 +169,13 @@ namespace Quest.Toad.SAP.SQL
                 int count = 0;
                 foreach (string joinIndexColumn in joinIndexColumns)
                 {
-                    // Conditions after the first are prefixed with AND on its own line, so three
-                    // columns give "c1AND\nc2AND\nc3" joined by line breaks. The caller supplies
+                    // Conditions after the first are prefixed with AND on a new line, so three
+                    // columns give "c1\nAND c2\nAND c3". The caller supplies
                     // each condition whole.
                     if (count != 0)
                     {
-                        _sb.AppendLine("AND ");
+                        _sb.AppendLine();
+                        _sb.Append("AND ");
                     }
                     _sb.Append(joinIndexColumn);
                     count++;
@@ -352,9 +353,8 @@ namespace Quest.Toad.SAP.SQL
             // issues COMMENT ON INDEX.
             if (!(comment == null))
             {
-                // The comment is placed inside single quotes as given, with no doubling of
-                // embedded quotes.
-                _sb.AppendLine(String.Format("COMMENT ON INDEX \"{0}\".\"{1}\".\"{2}\" IS '{3}'", tableOwner, tableName, originalIndexName, comment));
+                // The comment is placed inside single quotes, with embedded quotes doubled.
+                _sb.AppendLine(String.Format("COMMENT ON INDEX \"{0}\".\"{1}\".\"{2}\" IS '{3}'", tableOwner, tableName, originalIndexName, comment.Replace("'", "''")));
                 _sb.AppendLine(_connection.BatchTerminator);
             }
 
@@ -449,7 +449,7 @@ namespace Quest.Toad.SAP.SQL
                 dbSpace = _scheme.Quote(_connection, dbSpace, true);
             }
 
-            if (_scheme.NeedsQuoteInSql(_connection, name))
+            if (_scheme.NeedsQuoteInSql(_connection, table))
             {
                 table = _scheme.Quote(_connection, table, true);
             }
@@ -461,7 +461,7 @@ namespace Quest.Toad.SAP.SQL
                 _sb.Append("create ");
                 if (unique) _sb.Append("unique ");
                 _sb.Append(clustered ? "clustered " : "nonclustered ");
-                _sb.AppendFormat("index \"{0}\" on \"{1}\".\"{2}\" (", name, owner, table);
+                _sb.AppendFormat("index {0} on {1}.{2} (", name, owner, table);
 
                 int count = 0;
                 foreach (string column in columns)
@@ -484,15 +484,15 @@ namespace Quest.Toad.SAP.SQL
                 // text.
                 if (isPrimaryKey)
                 {
-                    // The joined key list is placed inside a single pair of quotes, so ["a","b"]
-                    // gives primary key("a,b").
+                    // Each key column is placed inside its own pair of quotes, so ["a","b"]
+                    // gives primary key("a","b").
                     StringBuilder key = new StringBuilder();
                     int count = 0;
                     foreach (string s in columns)
                     {
                         key.Append(s);
                         count++;
-                        if (count < columns.Length) key.Append(",");
+                        if (count < columns.Length) key.Append("\",\"");
                     }
 
                     _sb.AppendLine(string.Format("alter table {0}.{1} add constraint \"{2}\" primary key(\"{3}\")",
@@ -533,7 +533,7 @@ namespace Quest.Toad.SAP.SQL
                     {
                         u.Append(s);
                         count++;
-                        if (count < columns.Length) u.Append(",");
+                        if (count < columns.Length) u.Append("\",\"");
                     }
 
                     _sb.AppendLine(string.Format("alter table {0}.{1} add constraint \"{2}\" unique(\"{3}\")",
@@ -773,7 +773,7 @@ namespace Quest.Toad.SAP.SQL
             string fullName = string.Format("{0}.{1}",
                 owner, name);
 
-            _sb.AppendFormat("drop func {0}\n",
+            _sb.AppendFormat("drop function {0}\n",
                             fullName
                         );
 
@@ -1090,13 +1090,13 @@ namespace Quest.Toad.SAP.SQL
         }
 
         /// <summary>
-        /// The comment is placed inside single quotes as given, and the statement is closed with a
-        /// semicolon and the batch terminator.
+        /// The comment is placed inside single quotes with embedded quotes doubled, and the
+        /// statement is closed with a semicolon and the batch terminator.
         /// </summary>
         public SASqlBuilder CommentIQOrSATrigger(string triggerName, string tableName, string tableOwner, string comment)
         {
             _sb.AppendLine(String.Format("COMMENT ON TRIGGER \"{0}\".\"{1}\".\"{2}\" IS '{3}';\n{4}",
-                            tableOwner, tableName, triggerName, comment, _connection.BatchTerminator));
+                            tableOwner, tableName, triggerName, comment?.Replace("'", "''"), _connection.BatchTerminator));
 
             return this;
         }
@@ -1274,11 +1274,11 @@ namespace Quest.Toad.SAP.SQL
 
         /// <summary>
         /// The object type and name are inserted verbatim, and the comment is placed inside single
-        /// quotes.
+        /// quotes with embedded quotes doubled.
         /// </summary>
         public SASqlBuilder CreateComment(string dbType, string name, string commment)
         {
-            _sb.AppendFormat("COMMENT ON {0} {1} IS '{2}'\n", dbType, name, commment);
+            _sb.AppendFormat("COMMENT ON {0} {1} IS '{2}'\n", dbType, name, commment?.Replace("'", "''"));
 
             if (Batch)
                 _sb.AppendLine(_connection.BatchTerminator);
