@@ -148,6 +148,7 @@ namespace Quest.Toad.SAP.SQLMonitor
             }
 
 
+            DBConnection.ChangeDatabase("master");
             using (var cmd = DBConnection.CreateCommand())
             {
                 cmd.CommandText = @"select top 1 * from monSysSQLText";
@@ -194,7 +195,8 @@ namespace Quest.Toad.SAP.SQLMonitor
                                 var reader = cmd.ExecuteReader();
                                 // Load merges into the existing table rather than replacing it, so
                                 // rows from earlier polls remain unless they match on a primary
-                                // key.
+                                // key; monSysSQLText returns only rows this connection has not
+                                // read yet.
                                 _sqlTable.Load(reader);
                                 _sqlTable.AcceptChanges(); 
                             }
