@@ -216,8 +216,10 @@ namespace Quest.Toad.SAP.SQLOptimizer
 																				typeof(LTGetCurrentStatus));
 
 								int retCode = ltgcs(_HLTWakeup);
-								while (retCode != 4)
+								var statusWatch = Stopwatch.StartNew();
+								while (retCode != 4 && statusWatch.ElapsedMilliseconds < timeout)
 								{
+									Thread.Sleep(100);
 									retCode = ltgcs(_HLTWakeup);
 								}
 
@@ -293,8 +295,10 @@ namespace Quest.Toad.SAP.SQLOptimizer
 																						typeof(LTGetCurrentStatus));
 
 										retCode = ltgcs(_HLTWakeup);
-										while (retCode != 4)
+										var statusWatch = Stopwatch.StartNew();
+										while (retCode != 4 && statusWatch.ElapsedMilliseconds < timeout)
 										{
+											Thread.Sleep(100);
 											retCode = ltgcs(_HLTWakeup);
 										}
 
