@@ -249,7 +249,8 @@ namespace Quest.Toad.SAP.SessionBrowser
                 {
                     ConfirmationForm.Show(this, ConfirmationButtons.OK, "Exceed limitation", "Sorry,can't select nodes more than 15.");
                     e.Node.Checked = false;
-                    ((IStatisticDataCalculator)e.Node.Tag).Visible = false;
+                    SetCheckedChildNodes(e.Node, CheckState.Unchecked);
+                    SetCheckedParentNodes(e.Node, CheckState.Unchecked);
                 }
             }
         }
