@@ -33,7 +33,7 @@ namespace Quest.Toad.SAP.SessionBrowser
         {
             var item = (ChartData)metricCombo.SelectedItem;
             // Entries with empty ChartXml leave the current layout in place.
-            if (!string.IsNullOrEmpty(item.ChartXml))
+            if (item != null && !string.IsNullOrEmpty(item.ChartXml))
             {
                 byte[] bytes = System.Text.Encoding.UTF8.GetBytes(item.ChartXml);
                 System.IO.MemoryStream xmlStream = new System.IO.MemoryStream(bytes) { Position = 0 };
