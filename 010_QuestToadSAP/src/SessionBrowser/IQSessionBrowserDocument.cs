@@ -73,9 +73,10 @@ namespace Quest.Toad.SAP.SessionBrowser
 				if (connectedUserErrorOccur) { return; }
 				if (Global.InDesignMode) { return; }
 
-				// The query takes Connection.LastSchema as its only parameter; this call runs
-				// before any null check on Connection, so a missing connection throws here, and
-				// that exception is not an SAException.
+				if (this.Connection == null) return;
+
+				// The query takes Connection.LastSchema as its only parameter; the check above
+				// skips this tab while no connection is assigned.
 				FastTable connectedUsers = this.ExecuteQueryOnConnection(GlobalSql.SqlListConnectedUsers, new object[] { Connection.LastSchema }, null);
 				RenameConnectedUsersColumn(connectedUsers);
 				this.sqlFetchGridControl_connectedUsers.DataSource = connectedUsers;
