@@ -74,6 +74,8 @@ namespace Quest.Toad.SAP.SessionBrowser
             // and it is restored to its earlier value afterwards whatever the answer is.
             bool currentMonitoringEnabled = this.MonitoringEnabled;
             this.MonitoringEnabled = false;
+            try
+            {
             var selectedRowHandles = this.sessionBrowserControl1.MainSessionView.GetSelectedRows();
             string[] spids = new string[this.sessionBrowserControl1.MainSessionView.SelectedRowsCount];
             for (int i = 0; i < this.sessionBrowserControl1.MainSessionView.SelectedRowsCount; i++)
@@ -98,7 +100,11 @@ namespace Quest.Toad.SAP.SessionBrowser
                     ExecuteNonQueryOnConnection(string.Format("kill {0}", int.Parse(spid)), "master");
                 }
             }
-            this.MonitoringEnabled = currentMonitoringEnabled;
+            }
+            finally
+            {
+                this.MonitoringEnabled = currentMonitoringEnabled;
+            }
         }
         public override void PerformChecks()
         {
@@ -296,7 +302,7 @@ namespace Quest.Toad.SAP.SessionBrowser
             // The handler is detached while the grid is reloaded and the old selection is
             // reapplied, so reselecting rows does not rerun every detail query once per row; the
             // finally block always reattaches it.
-            this.sessionBrowserControl1.MainSessionView.SelectionChanged -= new DevExpress.Data.SelectionChangedEventHandler(sessionBrowserControl1_MainSessionViewSelectionChanged);
+            this.sessionBrowserControl1.MainSessionViewSelectionChanged -= sessionBrowserControl1_MainSessionViewSelectionChanged;
             int[] selectedRows = view.GetSelectedRows();
             try
             {
@@ -337,7 +343,7 @@ namespace Quest.Toad.SAP.SessionBrowser
                         view.SelectRow(selectedRow);
                     }
                 }
-                this.sessionBrowserControl1.MainSessionView.SelectionChanged += new DevExpress.Data.SelectionChangedEventHandler(sessionBrowserControl1_MainSessionViewSelectionChanged);
+                this.sessionBrowserControl1.MainSessionViewSelectionChanged += sessionBrowserControl1_MainSessionViewSelectionChanged;
             }
             if (_firstRun)
             {
