@@ -200,10 +200,12 @@ namespace Quest.Toad.SAP.SessionBrowser
                 string[] spids = new string[view.SelectedRowsCount];
                 for (int i = 0; i < view.SelectedRowsCount; i++)
                 {
-                    // GetDataRow returns null for a group row handle, so any selected group row
-                    // fails here.
-                    spids[i] = view.GetDataRow(rows[i])["SPID"].ToString();
+                    // GetDataRow returns null for a group row handle, so selected group rows
+                    // are left out.
+                    DataRow dataRow = view.GetDataRow(rows[i]);
+                    spids[i] = dataRow != null ? dataRow["SPID"].ToString() : null;
                 }
+                spids = Array.FindAll(spids, s => s != null);
 
                 if (ConfirmationForm.Show(Quest.Toad.Gui.Confirmations.Confirmations.ReallyKillSession, ConfirmationButtons.YesNo, Global.ApplicationTitle, Global.GetString("Are you sure you would like to kill process ({0})?", string.Join(",", spids)), Global.GetString("Don't show dialog in future")).Equals(DialogResult.Yes))
                 {                    
@@ -285,10 +287,12 @@ namespace Quest.Toad.SAP.SessionBrowser
         {
             IDbCommand command = DBConnection.CreateCommand();
             command.CommandText = "select @@spid";
-            IDataReader reader = command.ExecuteReader();
-            while (reader.Read())
+            using (IDataReader reader = command.ExecuteReader())
             {
-                _spid = reader.GetInt32(0);
+                while (reader.Read())
+                {
+                    _spid = reader.GetInt32(0);
+                }
             }
         }
 
