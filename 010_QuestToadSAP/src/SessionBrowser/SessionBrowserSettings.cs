@@ -227,7 +227,7 @@ namespace Quest.Toad.SAP.SessionBrowser
 
                 // A rename that differs only in letter case is ignored, so it is never passed to
                 // storage.
-                if (!oldName.Equals(newName, System.StringComparison.InvariantCultureIgnoreCase))
+                if (!string.IsNullOrEmpty(newName) && !oldName.Equals(newName, System.StringComparison.InvariantCultureIgnoreCase))
                 {
                     // The chart is looked up by its section and its old name, so that pair must
                     // identify one chart.
