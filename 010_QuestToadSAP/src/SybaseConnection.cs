@@ -133,10 +133,10 @@ namespace Quest.Toad.SAP
                 // so that repeated prints all appear.
                 if (error.MessageNumber != 0)
                 {
-                    // _errorList is static and shared by all connections. It is cleared when a
-                    // smaller error batch arrives, so a shorter batch starts a fresh duplicate
-                    // history instead of growing the list without limit.
-                    if (e.Errors.Count < _errorList.Count)
+                    // _errorList is static and shared by all connections. It is cleared when an
+                    // error batch no larger than the list arrives, so such a batch starts a fresh
+                    // duplicate history instead of growing the list without limit.
+                    if (e.Errors.Count <= _errorList.Count)
                     {
                         _errorList.Clear();
                     }
@@ -1706,7 +1706,7 @@ namespace Quest.Toad.SAP
                 else
                 {
                     // Add a new select to existing batch
-                    insertStatement.Append("union ");
+                    insertStatement.Append("union all ");
                 }
 
                 insertStatement.Append("select ");
@@ -2513,8 +2513,8 @@ namespace Quest.Toad.SAP
             }
             SybaseConnectMediator connInf = (SybaseConnectMediator)ConnectOptions;
 
-            // No ';' is appended after the SIMPLE encryption keyword, so the next key follows it
-            // directly.
+            // A ';' is appended after the SIMPLE encryption keyword, so the next key stays
+            // separate.
             odbcString.Append(string.Format("LINKS=TCPIP(HOST={0};PORT={1};DOBROADCAST={2});", connInf.Server, connInf.Port, connInf.BroadcastOption.ToString()));
 
             switch (connInf.ConnectionEncryption)
@@ -2524,7 +2524,7 @@ namespace Quest.Toad.SAP
                     break;
                 case SybaseConnectMediator.ConnectionEncryptionOptions.Simple:
 
-                    odbcString.Append(("ENCRYPTION=SIMPLE"));
+                    odbcString.Append(("ENCRYPTION=SIMPLE;"));
 
                     break;
                 case SybaseConnectMediator.ConnectionEncryptionOptions.TLS:
@@ -2592,7 +2592,7 @@ namespace Quest.Toad.SAP
                     break;
                 case SybaseConnectMediator.ConnectionEncryptionOptions.Simple:
 
-                    odbcString.Append("ENCRYPTION=SIMPLE");
+                    odbcString.Append("ENCRYPTION=SIMPLE;");
 
                     break;
                 case SybaseConnectMediator.ConnectionEncryptionOptions.TLS:
