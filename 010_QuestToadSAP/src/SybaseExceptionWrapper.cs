@@ -35,16 +35,17 @@ namespace Quest.Toad.SAP
         /// <param name="args"></param>
         public void HandleException(object sender, ExceptionEventArgs args)
 		{
-            // The loop only walks a local variable down the TargetInvocationException chain; the
-            // checks below still test args.Exception itself, so a driver error wrapped in a
-            // TargetInvocationException is not converted.
-            for (Exception ex = args.Exception; ex is TargetInvocationException && ex.InnerException != null; ex = ex.InnerException)
+            // The loop walks a local variable down the TargetInvocationException chain, so a
+            // driver error wrapped in a TargetInvocationException is converted as well.
+            Exception ex = args.Exception;
+            for (; ex is TargetInvocationException && ex.InnerException != null; ex = ex.InnerException)
                 ;
 
             // Driver errors become DatabaseException with the driver exception kept as the inner
             // exception; error and line numbers stay 0 when the driver reports no error entries.
-            if (args.Exception is AseException || args.Exception is SAException)
+            if (ex is AseException || ex is SAException)
 			{
+				args.Exception = ex;
 				int errorNumber = 0;
                 int lineNumber = 0;
                 if (args.Exception is AseException)
