@@ -77,10 +77,7 @@ namespace Quest.Toad.SAP
                 }
             }));
 
-            if (ret.Count > 0)
-            {
-                return ret;
-            }
+            if (ret.Count == 0)
 
             // The connection is queried before the null check further down, so a null connection
             // already fails on this call.
