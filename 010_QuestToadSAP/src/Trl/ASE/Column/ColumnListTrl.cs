@@ -2,6 +2,7 @@ using System;
 using System.Data;
 using System.Linq;
 using System.Text;
+using System.Text.RegularExpressions;
 using System.Windows.Forms;
 
 using Quest.Toad;
@@ -84,10 +85,13 @@ namespace Quest.Toad.SAP.Trl.ASE.Column
 
           if (defVal.StartsWith("create", StringComparison.InvariantCultureIgnoreCase))
           {
-            // For "create default d1 as 0", tableNameIndex is 14 and asIndex is the first "as" at
-            // 18. The value becomes "0" and BindValueName becomes "d1".
-            int tableNameIndex = defVal.IndexOf("create default", StringComparison.InvariantCultureIgnoreCase) + "create default".Length;
-            int asIndex = defVal.IndexOf("as", StringComparison.InvariantCultureIgnoreCase);
+            // For "create default d1 as 0" (or "create or replace default d1 as 0"), tableNameIndex
+            // ends the header and asIndex is the first whole-word "as" after it. The value becomes
+            // "0" and BindValueName becomes "d1".
+            Match headerMatch = new Regex(@"create\s+(or\s+replace\s+)?default", RegexOptions.IgnoreCase).Match(defVal);
+            int tableNameIndex = headerMatch.Index + headerMatch.Length;
+            Match asMatch = new Regex(@"\sas\b", RegexOptions.IgnoreCase).Match(defVal, tableNameIndex);
+            int asIndex = asMatch.Success ? asMatch.Index + 1 : -1;
             row[12] = defVal.Substring(asIndex + 2, defVal.Length - asIndex - 2).Trim();
             if(row.Table.Columns.Contains("BindValueName"))
             {
@@ -220,8 +224,8 @@ namespace Quest.Toad.SAP.Trl.ASE.Column
                       @"select obj.name as kname,u.name as uname 
                 from {0}.dbo.sysobjects obj,{0}.dbo.sysusers u 
                 where u.uid=obj.uid and obj.id={1}", encrDb, keyId);
-          // The lookup runs on Global.CurrentConnection, not on parent.Connection.
-          IConnection conn = Global.CurrentConnection;
+          // The lookup runs on parent.Connection.
+          IConnection conn = parent.Connection;
 
           FastTable ft = new FastTable();
           conn.Adapter(sql).Fill(ft);
