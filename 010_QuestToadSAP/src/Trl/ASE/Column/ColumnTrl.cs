@@ -296,8 +296,7 @@ namespace Quest.Toad.SAP.Trl.ASE.Column
           {
             string bakup = this._columnData.DefaultValue.ToString();
             // Keeps the first quoted run of digits, ':', '/', '-' and spaces. "'2020-01-31
-            // 13:45:00'" becomes "01/31/2020 01:45:00", since hh is a 12-hour clock with no AM/PM
-            // marker.
+            // 13:45:00'" becomes "01/31/2020 13:45:00", on a 24-hour clock.
             System.Text.RegularExpressions.Regex chk_ = new System.Text.RegularExpressions.Regex("'((\\d|:|/|-| )+)'");
             System.Text.RegularExpressions.MatchCollection matches_ = chk_.Matches(bakup);
             if (matches_.Count >= 1)
@@ -308,7 +307,7 @@ namespace Quest.Toad.SAP.Trl.ASE.Column
             try
             {
               dt = Convert.ToDateTime(bakup.Replace("'", ""));
-              return dt.ToString("MM/dd/yyyy hh:mm:ss");
+              return dt.ToString("MM/dd/yyyy HH:mm:ss");
             }
             catch
             {
