@@ -54,7 +54,7 @@ namespace Quest.Toad.SAP.Trl.ASE.Database
         public static Sql SQLDatabaseUsage = new Sql(typeof(DatabaseTrl), "SQLDatabaseUsage", "Pull database usage info");
         public static Sql SQLDatabaseLogSpaceUsage = new Sql(typeof(DatabaseTrl), "SQLDatabaseLogSpaceUsage", "Pull database log space usage info");
         /// <summary>
-        /// Can be null, as GetRenamedTrl passes null; IsEncrypted and GetTrls check for that, but
+        /// Can be null if a caller passes null; IsEncrypted and GetTrls check for that, but
         /// the other status properties read it directly.
         /// </summary>
         private DatabaseData _databaseData;//database metadata information
@@ -646,10 +646,9 @@ namespace Quest.Toad.SAP.Trl.ASE.Database
         }
         public ITrl GetRenamedTrl(string newName)
         {
-            // Metadata is null on the new object, so its status properties will throw until it is
-            // reloaded. The owner comes from Parser.Extra[0] when it is there, or is empty
-            // otherwise.
-            return new DatabaseTrl(Connection, newName, null, Parser != null && Parser.Extra != null && Parser.Extra.Length >= 1 ? Parser.Extra[0] : string.Empty);
+            // The new object keeps this object's metadata. The owner comes from Parser.Extra[0]
+            // when it is there, or is empty otherwise.
+            return new DatabaseTrl(Connection, newName, _databaseData, Parser != null && Parser.Extra != null && Parser.Extra.Length >= 1 ? Parser.Extra[0] : string.Empty);
         }
         public string GetDropSql(object options)
         {
@@ -696,7 +695,7 @@ namespace Quest.Toad.SAP.Trl.ASE.Database
                         new Device
                         {
                             DeviceType = r.GetInt32(0),
-                            DeviceName = $"[{r.GetString(3)}] = '{$"{size}"}{"M"}'",
+                            DeviceName = $"[{r.GetString(3)}] = '{size.ToString(CultureInfo.InvariantCulture)}{"M"}'",
                             Name = r.GetString(3),
                             PhysName = r.GetString(4),
                             Cntrltype = r.GetInt32(5),
