@@ -69,13 +69,13 @@ namespace Quest.Toad.SAP.Trl.ASE.Datatype
             sb.AppendLine("and systypes.usertype not in(select sts.usertype ");
             sb.AppendLine("from systypes sts ");
             sb.AppendLine("inner join sysusertype sut on sts.usertype = sut.type_id ");
-            sb.AppendLine("inner join sysdomain sd on sut.domain_id = sd.domain_id) ");
+            sb.AppendLine("inner join sysdomain sd on sut.domain_id = sd.domain_id ");
 
-            sb.AppendLine("where sts.name not in('text_locator', 'unitext_locator' ,'image_locator')");
+            sb.AppendLine("where sts.name not in('text_locator', 'unitext_locator' ,'image_locator'))");
             // date and time are appended by hand with fixed zero or null values, so they are
             // always listed.
-            sb.AppendLine("union select 'date', convert(bit, 0), null, null, 0, 0  ");
-            sb.AppendLine("union select 'time', convert(bit, 0), null, null, 0, 0  ");
+            sb.AppendLine("union select 'date', convert(bit, 0), null, null, 0, 0, null  ");
+            sb.AppendLine("union select 'time', convert(bit, 0), null, null, 0, 0, null  ");
             sb.AppendLine("order by name ");
             
             ListBaseDataTypes.Add(sb.ToString(), "SQLAnywhere", "9.0.0");
@@ -95,8 +95,8 @@ namespace Quest.Toad.SAP.Trl.ASE.Datatype
                           "      and systypes.usertype not in(select sts.usertype \r\n" +
                           "      from systypes sts \r\n" +
                           "      inner join sysusertype sut on sts.usertype = sut.type_id \r\n" +
-                          "      inner join sysdomain sd on sut.domain_id = sd.domain_id) \r\n" +
-                          "      where sts.name not in('text_locator', 'unitext_locator' ,'image_locator')\r\n" +
+                          "      inner join sysdomain sd on sut.domain_id = sd.domain_id \r\n" +
+                          "      where sts.name not in('text_locator', 'unitext_locator' ,'image_locator'))\r\n" +
                           "      union select 'date', convert(bit, 0), null, null, 0, 0  \r\n" +
                           "      union select 'time', convert(bit, 0), null, null, 0, 0  \r\n" +
                           "      order by name ");
