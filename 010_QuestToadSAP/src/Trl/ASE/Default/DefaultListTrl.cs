@@ -74,16 +74,18 @@ namespace Quest.Toad.SAP.Trl.ASE.Default
             if (row["tableOwner"] != null) tableOwner = row["tableOwner"].ToString();
             if (row["column"] != null) columnName = row["column"].ToString();
 
-            // Text without "create default" is a declaration such as "default 0". Everything after
-            // the first "default" becomes the value, so "  DEFAULT  getdate() " yields
-            // "getdate()".
-            if (row["text"] != null && row["text"].ToString().IndexOf("create default", StringComparison.InvariantCultureIgnoreCase) == -1)
+            // Text without "create default" or "create or replace default" is a declaration such
+            // as "default 0". Everything after the first "default" becomes the value, so
+            // "  DEFAULT  getdate() " yields "getdate()".
+            if (row["text"] != null && row["text"].ToString().IndexOf("create default", StringComparison.InvariantCultureIgnoreCase) == -1
+                && row["text"].ToString().IndexOf("create or replace default", StringComparison.InvariantCultureIgnoreCase) == -1)
             {
                 string theRestOfDefaultValue = row["text"].ToString();
                 theRestOfDefaultValue = theRestOfDefaultValue.Substring(theRestOfDefaultValue.IndexOf("default", StringComparison.InvariantCultureIgnoreCase) + "default".Length);
                 defaultValue = theRestOfDefaultValue.Trim();
             }
-            else if (row["text"] != null && row["text"].ToString().IndexOf("create default", StringComparison.InvariantCultureIgnoreCase) == 0 && tableConstraintDefault)
+            else if (row["text"] != null && (row["text"].ToString().IndexOf("create default", StringComparison.InvariantCultureIgnoreCase) == 0
+                || row["text"].ToString().IndexOf("create or replace default", StringComparison.InvariantCultureIgnoreCase) == 0) && tableConstraintDefault)
             {
                 string src = row["text"].ToString();
                 // The object name is escaped so that regex characters in it match literally. An
