@@ -26,7 +26,8 @@ namespace Quest.Toad.SAP.Trl.ASE.Default
         #region Constructors
         /// <summary>
         /// Only a DefaultData argument is kept. Any other object, and null as passed by
-        /// GetObjectTrl, leaves DefaultData null. GetDropSql and GetTrlSource dereference it.
+        /// GetObjectTrl, leaves DefaultData null. GetDropSql and GetTrlSource then treat it as a
+        /// standalone default.
         /// </summary>
         public DefaultTrl(string database, string columnDefault, string owner, object defaultData, IConnection conn) : 
 					base(TrlStrings.CreateNewStringTrl(typeof(DefaultTrl), database, columnDefault, owner,defaultData,  conn), conn)
@@ -124,7 +125,7 @@ namespace Quest.Toad.SAP.Trl.ASE.Default
         {
             AseSqlBuilder builder = new AseSqlBuilder(Connection);
             builder.Batch = false;
-            if (!DefaultData.TableConstraint)
+            if (DefaultData == null || !DefaultData.TableConstraint)
             {
                 var sybTrl = (SybaseShowTrl)DefaultBindingsTab.CreateTrl(this, Connection);
                 foreach (FastRow row in sybTrl.FastTable.Rows)
@@ -204,7 +205,7 @@ namespace Quest.Toad.SAP.Trl.ASE.Default
         {
             ITrlScheme scheme = Connection.Scheme;
             var sb = new StringBuilder();
-            if (DefaultData.TableConstraint)
+            if (DefaultData != null && DefaultData.TableConstraint)
             {
                 string schema = scheme.NeedsQuoteInSql(Connection, Parser.Schema)
                                     ? scheme.Quote(Connection, Parser.Schema, true)
