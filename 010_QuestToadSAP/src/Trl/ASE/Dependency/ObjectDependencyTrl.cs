@@ -116,9 +116,8 @@ namespace Quest.Toad.SAP.Trl.ASE.Dependency
 					}
 					else
 					{
-						// Extra[1] is read after checking only that the length is greater than 0,
-						// so a one-item Extra throws IndexOutOfRangeException.
-						if (ObjectTrl.Parser.Extra != null && ObjectTrl.Parser.Extra.Length > 0 && ObjectTrl.Parser.Extra[1] != string.Empty)
+						// Extra[1] is read only when Extra holds at least two items.
+						if (ObjectTrl.Parser.Extra != null && ObjectTrl.Parser.Extra.Length > 1 && ObjectTrl.Parser.Extra[1] != string.Empty)
 						{
 							// Gives "owner.name", for example "dbo.orders". Without an owner, only
 							// the bare name is passed.
