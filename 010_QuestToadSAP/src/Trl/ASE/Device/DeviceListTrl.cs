@@ -244,7 +244,7 @@ order by name asc");
                       convert(bit, isnull(status, 0) & 1024) as masterdeviceismirrored, 
                       convert(bit, isnull(status, 0) & 16384) as unixdsync, 
                       case d.cntrltype when 0 then convert(decimal, (d.high - d.low + 1) * 2) else d.high/32*1024 end as totalsize, 
-                      convert(decimal,case d.cntrltype when 0 then isnull((select((d.high - d.low + 1) * 2) - ((sum (u.size) * (@@maxpagesize/1024)))
+                      convert(decimal,case d.cntrltype when 0 then isnull((select((d.high - d.low + 1) * 2) - ((sum (u.size) * ((select low from master..spt_values where number = 1 and type = 'E') / 1024)))
                       from master..sysusages u 
                       where u.vstart between d.low and d.high), convert (decimal, (d.high - d.low + 1) * 2)) else 0 end) as freespace, case when cntrltype = 2 and high = 0 THEN 'Disk' when cntrltype > 2 or cntrltype = 2 and high != 0 then 'Tape' end as dumptype from master..sysdevices d 
                       where d.name = {{StringQuote(?)}} 
