@@ -202,14 +202,14 @@ namespace Quest.Toad.SAP.Trl.ASE.Device
                     // Only disk dump devices get a unit letter; tape dump and in-memory devices
                     // get the bare number.
                     if (dumpType.Equals("Disk", StringComparison.InvariantCultureIgnoreCase))
-                    sqlBuilder.CreateDumpDevice(Name, PhysicalDeviceName, totalSize + totalSizeChar, dumpType);
+                    sqlBuilder.CreateDumpDevice(Name, PhysicalDeviceName, totalSize.ToString(CultureInfo.InvariantCulture) + totalSizeChar, dumpType);
                     else
-                        sqlBuilder.CreateDumpDevice(Name, PhysicalDeviceName, totalSize.ToString(), dumpType);
+                        sqlBuilder.CreateDumpDevice(Name, PhysicalDeviceName, totalSize.ToString(CultureInfo.InvariantCulture), dumpType);
                 }
                 else if (IsInMemory)
-                    sqlBuilder.CreateInMemoryDevice(Name, PhysicalDeviceName, totalSize.ToString());
+                    sqlBuilder.CreateInMemoryDevice(Name, PhysicalDeviceName, totalSize.ToString(CultureInfo.InvariantCulture));
                 else
-                    sqlBuilder.CreateDevice(Name, PhysicalDeviceName, totalSize + totalSizeChar, null, true, ControlType, DeviceID);
+                    sqlBuilder.CreateDevice(Name, PhysicalDeviceName, totalSize.ToString(CultureInfo.InvariantCulture) + totalSizeChar, null, true, ControlType, DeviceID);
 
                 return sqlBuilder.ToString();
             }
