@@ -121,10 +121,10 @@ namespace Quest.Toad.SAP.Trl.ASE.Function
             // Only the first case-insensitive match of "create function Name" is rewritten to
             // carry the owner, so the script recreates the function under its owner.
             string functionsql = "create function " + Name;
-            // Parser.Extra[0] is read here without the length check made above, so a missing owner
-            // throws.
-            string replacesql = string.Format("create function {0}.{1}", Parser.Extra[0], Name);
-            if (sb.ToString().IndexOf(functionsql, StringComparison.CurrentCultureIgnoreCase) >= 0) {
+            // Parser.Extra[0] is read here only when an owner is present, as checked above; with no
+            // owner the text is left as it is.
+            string replacesql = (Parser.Extra != null && Parser.Extra.Length > 0) ? string.Format("create function {0}.{1}", Parser.Extra[0], Name) : null;
+            if (replacesql != null && sb.ToString().IndexOf(functionsql, StringComparison.CurrentCultureIgnoreCase) >= 0) {
               int startindex = sb.ToString().IndexOf(functionsql, StringComparison.CurrentCultureIgnoreCase);
               int endingIndex = startindex + functionsql.Length;
 
@@ -315,7 +315,7 @@ namespace Quest.Toad.SAP.Trl.ASE.Function
 
           // When no block offsets are found, start becomes 5 and end stays 0, so the range is not
           // a valid body.
-          if (start != end) {
+          if (end > start) {
             _functionBody = ClearSource.Substring(start, (end - start)).Trim();
           }
 
