@@ -213,22 +213,21 @@ namespace Quest.Toad.SAP.Trl.ASE.Index
                 string li = string.Empty;
 
                 // Lists each partition and its segment, skipping rows whose local_index already
-                // names this index. The comma test compares against the total row count, so a
-                // skipped last row can leave a trailing comma.
+                // names this index. A comma is placed before every listed partition but the first.
                 foreach (FastRow frow in parft.Rows)
                 {
-                    no++;
                     // A status value that is not numeric throws, and nothing else in the loop
                     // reads status.
                     status = int.Parse(frow["status"].ToString());
                     li = frow["local_index"].ToString();
                     if (li.IndexOf(Name) < 0)
                     {
-                        pbuilder.Append(frow["partition_name"].ToString() + " on '" + frow["segment"].ToString() + "'");
-                        if (no < parft.Rows.Count)
+                        if (no > 0)
                         {
                             pbuilder.Append(",");
                         }
+                        no++;
+                        pbuilder.Append(frow["partition_name"].ToString() + " on '" + frow["segment"].ToString() + "'");
                     }
                 }
 
