@@ -65,7 +65,7 @@ namespace Quest.Toad.SAP.Trl.ASE.Login
                         // A value that does not parse leaves rtn at 0, which counts as not holding
                         // the role.
                         int.TryParse(procJsRoleTable.Rows[0][0].ToString(), out rtn);
-                        isLoginJsRole = rtn == 1;
+                        isLoginJsRole = rtn != 0;
                     }
 
                     // check whether Sybmgmtlogin
