@@ -168,8 +168,22 @@ namespace Quest.Toad.SAP.Trl.ASE.MaterializedView
                 builder.AppendLine(string.Format("setuser '{0}'", EscapeLiteral(Parser.Extra[0]))).AppendLine(Connection.BatchTerminator);
             }
 
-            builder.DropView(m_owner, this.Name);
+            builder.DropMaterializedView(this);
             string source = ((ITrlSource)this).Source;
+            // The materialized view is recreated from its own CREATE statement with the old name
+            // replaced by the new one, so its materialization options are kept.
+            int createIndex = source.IndexOf("create materialized view", StringComparison.InvariantCultureIgnoreCase);
+            if (createIndex >= 0)
+            {
+                string rest = source.Substring(createIndex + "create materialized view".Length).TrimStart();
+                int nameEnd = rest.IndexOfAny(new char[] { ' ', '\t', '\r', '\n', '(' });
+                rest = nameEnd >= 0 ? rest.Substring(nameEnd) : string.Empty;
+                ITrlScheme scheme = Connection.Scheme;
+                string quotedName = scheme.NeedsQuoteInSql(Connection, newName) ? scheme.Quote(Connection, newName, true) : newName;
+                string qualifiedName = string.IsNullOrEmpty(m_owner) ? quotedName : (scheme.NeedsQuoteInSql(Connection, m_owner) ? scheme.Quote(Connection, m_owner, true) : m_owner) + "." + quotedName;
+                builder.AppendLine("create materialized view " + qualifiedName + rest).AppendLine(Connection.BatchTerminator);
+                return builder.ToString();
+            }
             // Everything before the first "select" (the set options and the CREATE header) is
             // removed so only the query body is passed to CreateView; if "select" is absent the
             // whole source is used.
