@@ -92,10 +92,10 @@ namespace Quest.Toad.SAP.Trl.ASE.Procedure
         /// </summary>
         public static void Init()
         {
-            // The CASE tests sysstat2 bits in order and the first match wins; "& 0" is always 0,
-            // so a row falls to chained, anymode, dynamic, or else anymode.
+            // The CASE tests sysstat2 bits in order and the first match wins; a row with none of
+            // the bits 16, 32 and 256 is unchained, otherwise chained, anymode or dynamic.
             CommonSql.ListESPs.Add("SELECT sp.id,so.name,user_name(so.uid) AS owner,max(so.crdate) as createdate,max(C.text) as dll_name,\r\n" +
-"(case when convert(bit, so.sysstat2 & 0) = 1 then 'unchained'\r\n" +
+"(case when convert(bit, so.sysstat2 & (16 | 32 | 256)) = 0 then 'unchained'\r\n" +
 "  when convert(bit, so.sysstat2 & 16) = 1 then 'chained'\r\n" +
 "  when convert(bit, so.sysstat2 & 32) = 1 then 'anymode'\r\n" +
 "  when convert(bit, so.sysstat2 & 256) = 1 then 'dynamic'\r\n" +
