@@ -121,8 +121,8 @@ namespace Quest.Toad.SAP.Trl.ASE.Procedure
         #region ITrlCode Members
 
         /// <summary>
-        /// Rebuilds the creation statement from the stored DLL name; it throws if m_ProcedureData
-        /// is null, as after GetObjectTrl.
+        /// Rebuilds the creation statement from the stored DLL name; the name is left empty if
+        /// m_ProcedureData is null, as after GetObjectTrl.
         /// </summary>
         protected override string GetTrlSource()
         {
@@ -134,7 +134,7 @@ namespace Quest.Toad.SAP.Trl.ASE.Procedure
             string.Format("CREATE PROCEDURE {0}.{1} AS EXTERNAL NAME '{2}'\n{3}\n"
                 , Parser.Extra[0]
                 , procedure
-                , m_ProcedureData.DllName
+                , m_ProcedureData != null ? m_ProcedureData.DllName : string.Empty
                 , Connection.BatchTerminator);
         }
 
