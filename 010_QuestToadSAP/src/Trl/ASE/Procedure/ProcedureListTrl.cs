@@ -87,7 +87,7 @@ namespace Quest.Toad.SAP.Trl.ASE.Procedure
                "       max (so.crdate) AS crdate,\r\n" +
                "       sp.id,\r\n" +
                "       (case\r\n" +
-               "         when convert(bit, so.sysstat2 & 0) = 1 then 'unchained'\r\n" +
+               "         when so.sysstat2 & (16 | 32 | 256) = 0 then 'unchained'\r\n" +
                "         when convert(bit, so.sysstat2 & 16) = 1 then 'chained'\r\n" +
                "         when convert(bit, so.sysstat2 & 32) = 1 then 'anymode'\r\n" +
                "         when convert(bit, so.sysstat2 & 256) = 1 then 'dynamic'\r\n" +
