@@ -469,8 +469,9 @@ namespace Quest.Toad.SAP.Trl.ASE.ScheduledJobs
 		}
 		public object Clone()
 		{
-			// The clone shares the same JsTemplateGuiDataType and Choices array as this parameter.
-			return new JsTemplateparameter(Name,Order,Label,Required,GuiDataType,tdsDataType,defaultValue,Documentation);
+			// The clone gets its own copy of the JsTemplateGuiDataType and Choices array.
+			JsTemplateGuiDataType guiType = m_guiDataType == null ? null : new JsTemplateGuiDataType { Gtype = m_guiDataType.Gtype, Choices = m_guiDataType.Choices == null ? null : (string[])m_guiDataType.Choices.Clone() };
+			return new JsTemplateparameter(Name,Order,Label,Required,guiType,tdsDataType,defaultValue,Documentation);
 		}
 
 
