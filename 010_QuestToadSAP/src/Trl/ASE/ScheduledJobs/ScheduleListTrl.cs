@@ -97,15 +97,15 @@ namespace Quest.Toad.SAP.Trl.ASE.ScheduledJobs
             if(d != null && !String.IsNullOrEmpty(d.ToString()))
             {
                 DateTime tempDate = Convert.ToDateTime(d);
-                // The "hh" pattern gives a 12-hour clock with no AM/PM marker. For example,
-                // 14:30:00 shows as 02:30:00.
-                begintime = tempDate.ToString("hh:mm:ss");
+                // The "HH" pattern gives a 24-hour clock. For example,
+                // 14:30:00 shows as 14:30:00.
+                begintime = tempDate.ToString("HH:mm:ss");
             }
             d = row["sched_endtime"];
             if (d != null && !String.IsNullOrEmpty(d.ToString()))
             {
                 DateTime tempDate = Convert.ToDateTime(d);
-                endtime = tempDate.ToString("hh:mm:ss");
+                endtime = tempDate.ToString("HH:mm:ss");
             }
 
             d = row["sched_startdate"];
