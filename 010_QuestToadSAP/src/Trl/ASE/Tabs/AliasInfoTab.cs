@@ -26,8 +26,8 @@ namespace Quest.Toad.SAP.Trl.ASE.Tabs
             control.DefaultCategory = categoryGeneral;
             // The field keys must match the captions set in trl_QueryDone once the query finishes.
             control.Fields.Add("Login", categoryGeneral, new string[0]);
-            control.Fields.Add("Database User", categoryGeneral, new string[0]);
-            control.Fields.Add("Objects Owned", categoryGeneral, new string[0]);
+            control.Fields.Add("Database user", categoryGeneral, new string[0]);
+            control.Fields.Add("Objects owned", categoryGeneral, new string[0]);
 
             control.Trl = trl;
 
