@@ -621,13 +621,12 @@ namespace Quest.Toad.SAP.Trl.ASE.Tabs
 				return sb.ToString();
 			}
 			
-			// The same padding trick as in DayToUDay is used, but through Double, because a
-			// 32-digit string is too long for Int32 or Int64. The format pads to 32 places, so
+			// The base-2 digit string is left-padded with zeros to 32 places, so
 			// index 0 is bit 31, written "31", and index 31 is bit 0, written "0". For example, 7
 			// gives "...111", which yields "2:1:0".
 			Int64 nd = Convert.ToInt64(date);
 			string binString = Convert.ToString(nd, 2);
-			binString = Convert.ToDouble(binString).ToString("00000000000000000000000000000000");
+			binString = binString.PadLeft(32, '0');
 			for (  int i = 0; i < binString.Length; i ++)
 			{
 				if (i == 0 && binString[i] == '1')
