@@ -88,9 +88,9 @@ namespace Quest.Toad.SAP.Trl.ASE.Trigger
                                 so.crdate AS 'create_date', 
                                 so2.name AS 'table_name', 
                                 USER_NAME (so2.uid) as 'table_owner', 
-                                convert (bit, so2.deltrig) AS 'delete_trigger', 
-                                convert (bit, so2.instrig) AS 'insert_trigger', 
-                                convert (bit, so2.updtrig) AS 'update_trigger', 
+                                convert (bit, case when so2.deltrig = so.id then 1 else 0 end) AS 'delete_trigger', 
+                                convert (bit, case when so2.instrig = so.id then 1 else 0 end) AS 'insert_trigger', 
+                                convert (bit, case when so2.updtrig = so.id then 1 else 0 end) AS 'update_trigger', 
                                 case when st.id is null then 1 else 0 end trig_status,
                                 (select colid from sysconstraints sc where so.id = sc.constrid) as 'order'
                                 FROM sysobjects so, sysobjects so2,sysobjects st/*for retrieving trigger's status enable or disable*/
@@ -119,9 +119,9 @@ namespace Quest.Toad.SAP.Trl.ASE.Trigger
                                 so.crdate AS 'create_date', 
                                 so2.name AS 'table_name', 
                                 USER_NAME (so2.uid) as 'table_owner', 
-                                convert (bit, so2.deltrig) AS 'delete_trigger', 
-                                convert (bit, so2.instrig) AS 'insert_trigger', 
-                                convert (bit, so2.updtrig) AS 'update_trigger', 
+                                convert (bit, case when so2.deltrig = so.id then 1 else 0 end) AS 'delete_trigger', 
+                                convert (bit, case when so2.instrig = so.id then 1 else 0 end) AS 'insert_trigger', 
+                                convert (bit, case when so2.updtrig = so.id then 1 else 0 end) AS 'update_trigger', 
                                 case WHEN exists (select 1 from sysobjects trig, sysobjects tab
         		                        where trig.id = so.id
         		                        and   trig.deltrig = tab.id
