@@ -170,9 +170,9 @@ namespace Quest.Toad.SAP.Trl.ASE.Trigger
             }
             // No impersonation is needed when the connected user is the owner or maps to the
             // owner's login. Otherwise the rename runs under setuser as the owner and is reset
-            // after. usertrl is null when no user matches Extra[0], and then this comparison
-            // throws.
-            if (this.Parser.Extra[0].Equals(this.Connection.ConnectOptions.UserName) || usertrl.LoginName.Equals(this.Connection.ConnectOptions.UserName))
+            // after. usertrl is null when no user matches Extra[0], and then only the owner name
+            // is compared.
+            if (this.Parser.Extra[0].Equals(this.Connection.ConnectOptions.UserName) || (usertrl != null && usertrl.LoginName != null && usertrl.LoginName.Equals(this.Connection.ConnectOptions.UserName)))
             {
                 
             }
@@ -183,7 +183,7 @@ namespace Quest.Toad.SAP.Trl.ASE.Trigger
                 sqlBuild.AppendLine(this.Connection.BatchTerminator);
             }
             sqlBuild.RenameObject(this.Name, newName);
-            if (this.Parser.Extra[0].Equals(this.Connection.ConnectOptions.UserName) || usertrl.LoginName.Equals(this.Connection.ConnectOptions.UserName))
+            if (this.Parser.Extra[0].Equals(this.Connection.ConnectOptions.UserName) || (usertrl != null && usertrl.LoginName != null && usertrl.LoginName.Equals(this.Connection.ConnectOptions.UserName)))
             {
             }
             else
@@ -233,9 +233,9 @@ namespace Quest.Toad.SAP.Trl.ASE.Trigger
 
         public object Clone()
         {
-            // m_TriggerData must be loaded already, since it is read directly and not through the
-            // lazy property.
-            return new TriggerTrl(this.Parser.Schema, this.Name, this.Owner, m_TriggerData.TableName, m_TriggerData, this.Order, this.Connection, this.row);
+            // Trigger data is read through the lazy property; TableName is used when none is found.
+            TriggerData td = this.TriggerData;
+            return new TriggerTrl(this.Parser.Schema, this.Name, this.Owner, td != null ? td.TableName : this.TableName, td, this.Order, this.Connection, this.row);
         }
     }
 }
