@@ -159,8 +159,8 @@ namespace Quest.Toad.SAP.Trl.ASE.User
 			get {
 				StringBuilder code = new StringBuilder();
 				// Values are placed between single quotes without escaping, so a name containing a
-				// quote breaks the script. This line throws if UserData is null.
-				code .AppendLine(string.Format("exec sp_adduser '{0}', '{1}', '{2}'",this.LoginName,this.Name,this.UserData.UserGroup));
+				// quote breaks the script. The group is left out when UserData is null.
+				code .AppendLine(this.UserData == null ? string.Format("exec sp_adduser '{0}', '{1}'",this.LoginName,this.Name) : string.Format("exec sp_adduser '{0}', '{1}', '{2}'",this.LoginName,this.Name,this.UserData.UserGroup));
 				return code.ToString() ;
 			}
 		}
