@@ -8,6 +8,7 @@ using Quest.Toad.Trl;
 using Quest.Toad.Util;
 using System.Data;
 using System.Text;
+using System.Text.RegularExpressions;
 using Quest.Toad.SAP.Trl.ASE.Dependency;
 
 namespace Quest.Toad.SAP.Trl.ASE.View
@@ -195,9 +196,10 @@ namespace Quest.Toad.SAP.Trl.ASE.View
             // new name.
             builder.DropView(m_owner, Name);
             string indent = ((ITrlSource)this).Source;
-            // Keeps only the text from the first "select", dropping the old "create view" header.
+            // Keeps only the text from the first whole-word "select", dropping the old "create view" header.
             // If no select is found, the whole source is used.
-            int indx = indent.IndexOf("select", System.StringComparison.InvariantCultureIgnoreCase);
+            Match selectMatch = Regex.Match(indent, @"\bselect\b", RegexOptions.IgnoreCase | RegexOptions.CultureInvariant);
+            int indx = selectMatch.Success ? selectMatch.Index : -1;
             if (indx >= 0)
             {
                 indent = indent.Substring(indx, indent.Length - indx);
