@@ -104,8 +104,12 @@ namespace Quest.Toad.SAP.Trl.Base
         {
             get
             {
-                // This assumes Extra holds an owner; an empty Extra throws here.
-                return Parser.Extra[0] + "." + Name;
+                // When Extra holds an owner, the description is qualified as owner.name.
+                if (Parser.Extra != null && Parser.Extra.Length > 0)
+                {
+                    return Parser.Extra[0] + "." + Name;
+                }
+                return Name;
             }
         }
     }
