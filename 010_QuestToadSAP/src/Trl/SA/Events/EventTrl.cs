@@ -182,8 +182,8 @@ namespace Quest.Toad.SAP.Trl.SA.Events
                     if (!string.IsNullOrEmpty(ExtraData.Comment))
                     {
                         builder.AppendLine();
-                        // The comment text is inserted without escaping quotes.
-                        builder.Append(string.Format("Comment on Event \"{0}\" is '{1}';", Name, ExtraData.Comment));
+                        // Single quotes in the comment text are doubled so it stays one literal.
+                        builder.Append(string.Format("Comment on Event \"{0}\" is '{1}';", Name, ExtraData.Comment.Replace("'", "''")));
                     }
 
                     //schedule
