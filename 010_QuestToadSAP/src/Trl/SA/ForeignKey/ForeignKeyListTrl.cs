@@ -88,11 +88,15 @@ namespace Quest.Toad.SAP.Trl.SA.ForeignKey
                            "                    from sys.sysforeignkeys where foreign_tname = {{StringQuote(?)}} and foreign_creator = {{StringQuote(?)}}");
 
 
-            // Only the per-table query is registered here, with the same text for IQ and SQL
-            // Anywhere.
+            // The per-table and database-wide queries are registered here, with the same text for IQ
+            // and SQL Anywhere.
             ListForeignKeys.Add(sql.ToString(), "IQ", "12.7.0");
 
             ListForeignKeys.Add(sql.ToString(), "SQLAnywhere", "9.0.0");
+
+            var databaseSql = sql.ToString().Substring(0, sql.ToString().IndexOf(" where foreign_tname"));
+            ListForeignKeysForDatabase.Add(databaseSql, "IQ", "12.7.0");
+            ListForeignKeysForDatabase.Add(databaseSql, "SQLAnywhere", "9.0.0");
         }
 
         public int ImageIndex
