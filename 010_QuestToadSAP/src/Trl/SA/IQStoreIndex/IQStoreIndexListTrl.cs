@@ -48,10 +48,12 @@ namespace Quest.Toad.SAP.Trl.SA.IQStoreIndex {
       if (row["user_name"] != null)   
         owner = row["user_name"].ToString();
 
-      // The query returns text such as "unique index" rather than "true" or "false", so this parse
-      // fails and unique stays false for those rows.
-      if (row["unique"] != null)
-        bool.TryParse(row["unique"].ToString(), out unique);
+      // The query returns text such as "unique index" rather than "true" or "false", so the text is
+      // matched against the labels of the unique kinds.
+      if (row["unique"] != null) {
+        string uniqueText = row["unique"].ToString();
+        unique = uniqueText == "unique index" || uniqueText == "unique constraint" || uniqueText == "WITH NULLS NOT DISTINCT";
+      }
 
       if (row["dbspace_name"] != null) {
         dbspace = row["dbspace_name"].ToString();
