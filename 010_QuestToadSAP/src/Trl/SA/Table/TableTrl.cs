@@ -166,7 +166,7 @@ from
 (SELECT ColP.table_id,ColP.grantee,ColP.grantor,ColP.column_id,
 if (select isnull(is_grantable,'N') from SYS.SYSCOLPERM where table_id=ColP.table_id and grantee=ColP.grantee and grantor=ColP.grantor and column_id=ColP.column_id and privilege_type=1)='Y' then '2' else (if min(privilege_type)=1 then '1' else '0' endif) endif as S,
 if (select isnull(is_grantable,'N') from SYS.SYSCOLPERM where table_id=ColP.table_id and grantee=ColP.grantee and grantor=ColP.grantor and column_id=ColP.column_id and privilege_type=16)='Y' then '2' else (if Max(ColP.privilege_type)=16 then '1' else '0' endif) endif as R,
-if (select isnull(is_grantable,'N') from SYS.SYSCOLPERM where table_id=ColP.table_id and grantee=ColP.grantee and grantor=ColP.grantor and column_id=ColP.column_id and privilege_type=16)='Y' then '2' else (if (count(ColP.privilege_type)=3 
+if (select isnull(is_grantable,'N') from SYS.SYSCOLPERM where table_id=ColP.table_id and grantee=ColP.grantee and grantor=ColP.grantor and column_id=ColP.column_id and privilege_type=8)='Y' then '2' else (if (count(ColP.privilege_type)=3 
   or (count(ColP.privilege_type)=1 and min(ColP.privilege_type)=8)
   or (count(ColP.privilege_type)=2 and (min(ColP.privilege_type)=8 or max(ColP.privilege_type)=8))) then '1' else '0' endif) endif as U,
 null as I,
@@ -482,12 +482,13 @@ where tbl.table_name = {{StringQuote(?)}} and tbl.creator = user_id({{StringQuot
                 var roleName = QuotedUtil.Quote(Connection, foreignKey.FastTable.Rows[i]["role"].ToString(), true);// relationship_name
                 
                 const string IsString = " IS ";
-                // The columns field is split on " IS ": part 0 is read as the local columns and
-                // part 1 as the referenced ones. A value without " IS " throws at index 1. Each
-                // part is quoted as one name.
-                var refColumns = QuotedUtil.Quote(Connection,foreignKey.FastTable.Rows[i]["columns"].ToString().Split(new string[] { IsString }, StringSplitOptions.RemoveEmptyEntries)[0].ToString(), true);
+                // The columns field holds comma-separated pairs, each split on " IS ": part 0 is
+                // read as the local column and part 1 as the referenced one. A pair without " IS "
+                // throws at index 1. Each name is quoted on its own.
+                var columnPairs = foreignKey.FastTable.Rows[i]["columns"].ToString().Split(',').Select(p => p.Split(new string[] { IsString }, StringSplitOptions.RemoveEmptyEntries)).ToArray();
+                var refColumns = string.Join(",", columnPairs.Select(p => QuotedUtil.Quote(Connection, p[0].Trim(), true)));
                 var primaryTableName = QuotedUtil.Quote(Connection, foreignKey.FastTable.Rows[i]["primary_tname"].ToString(), true); // remote_table_name
-                var primaryColumn = QuotedUtil.Quote(Connection,foreignKey.FastTable.Rows[i]["columns"].ToString().Split(new string[] {IsString}, StringSplitOptions.RemoveEmptyEntries)[1].ToString(), true);
+                var primaryColumn = string.Join(",", columnPairs.Select(p => QuotedUtil.Quote(Connection, p[1].Trim(), true)));
                 var primaryTableOwner = QuotedUtil.Quote(Connection, foreignKey.FastTable.Rows[i]["primary_creator"].ToString(), true); // remote_table_owner
 
                 var dropForeignKeyScript = $"constraint {roleName} foreign key ({refColumns}) references {primaryTableOwner}.{primaryTableName}({primaryColumn}) ";
@@ -571,31 +572,31 @@ where tbl.table_name = {{StringQuote(?)}} and tbl.creator = user_id({{StringQuot
             var builder = new StringBuilder();
             var uniqueConstraint = (SybaseShowTrl)UniqueConstraintsTab.CreateTrl(this, Connection);
 
-            // All rows are joined into a single unique constraint named from the first row. Tables
-            // with several unique constraints would merge their columns into one.
-            if (uniqueConstraint.FastTable.Rows.Count > 0)
+            // Rows are grouped by constraint name in order of first appearance, and each unique
+            // constraint gets its own alter statement.
+            var constraintNames = new List<string>();
+            var constraintColumns = new Dictionary<string, string>();
+            for (int i = 0; i < uniqueConstraint.FastTable.Rows.Count; i++)
+            {
+                var constraintName = uniqueConstraint.FastTable.Rows[i]["constraint_name"].ToString();
+                var columnName = uniqueConstraint.FastTable.Rows[i]["column_name"].ToString();
+                var quotedColumn = QuotedUtil.Quote(Connection, columnName, true);
+                if (!constraintColumns.ContainsKey(constraintName))
+                {
+                    constraintNames.Add(constraintName);
+                    constraintColumns[constraintName] = quotedColumn;
+                }
+                else
+                {
+                    constraintColumns[constraintName] += "," + quotedColumn;
+                }
+            }
+
+            foreach (var constraintName in constraintNames)
             {
                 builder.AppendLine(Connection.BatchTerminator);
                 builder.AppendLine(string.Format("alter table {0}", TrlScheme.ObjectName(this)));
-            }
-
-            string columns = string.Empty;
-            int nn = 0;
-            for (int i = 0; i < uniqueConstraint.FastTable.Rows.Count; i++)
-            {
-                var columnName = uniqueConstraint.FastTable.Rows[i]["column_name"].ToString();
-                columns += QuotedUtil.Quote(Connection, columnName, true);
-                if (nn < uniqueConstraint.FastTable.Rows.Count - 1)
-                {
-                    columns += ",";
-                }
-                ++nn;
-            }
-
-            if (uniqueConstraint.FastTable.Rows.Count > 0)
-            {
-                var constraintName = uniqueConstraint.FastTable.Rows[0]["constraint_name"].ToString();
-                var constraint = $"constraint {QuotedUtil.Quote(Connection, constraintName, true)} unique({columns})";
+                var constraint = $"constraint {QuotedUtil.Quote(Connection, constraintName, true)} unique({constraintColumns[constraintName]})";
                 builder.AppendLine($"add {constraint}");
             }
             return builder.ToString();
