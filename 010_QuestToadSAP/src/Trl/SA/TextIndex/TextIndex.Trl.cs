@@ -306,12 +306,12 @@ namespace Quest.Toad.SAP.Trl.SA.TextIndex
 
             sb = new StringBuilder();
             sb.AppendLine("SELECT  ");
-            sb.AppendLine("SELECT I.index_id,I.index_name,T.table_name,U.user_name,case I.[unique]  when 4 then 'No' when 2 then 'Yes' end as [unique] ");
-            sb.AppendLine("FROM SYS.SYSIDX I ON I.table_id = X.table_id AND I.index_id = X.index_id AND I.index_category = 4  ");
-            sb.AppendLine("JOIN SYS.SYSTAB T ON T.table_id = I.table_id  ");
+            sb.AppendLine("I.index_id,I.index_name,T.table_name,U.user_name,case I.[unique]  when 4 then 'No' when 2 then 'Yes' end as [unique] ");
+            sb.AppendLine("FROM SYS.SYSIDX I  ");
+            sb.AppendLine("JOIN SYS.SYSTAB T ON T.table_id = I.table_id AND I.index_category = 4  ");
             sb.AppendLine("JOIN SYS.SYSUSER U ON U.user_id = T.creator  ");
             sb.AppendLine("WHERE I.index_name = {{StringQuote(?)}}/*Name of TextIndex*/ AND T.table_name = {{StringQuote(?)}}/*Name of table*/  AND U.user_name = {{StringQuote(?)}}/*Owner of TextIndex*/ ");
-            sb.AppendLine("ORDER BY X.sequence; ");
+            sb.AppendLine("ORDER BY I.index_id; ");
             SqlIndexInfo.Add(sb.ToString(), "IQ", "15.0.0");
         }
 
