@@ -162,9 +162,9 @@ namespace Quest.Toad.SAP.Trl.SA.View {
                 }
             }
 
-            // ViewData must be set here. The constructor leaves it null when it is given something
-            // other than a ViewData.
-            if (ViewData.IsMaterializedView) {
+            // ViewData may be null here. The constructor leaves it null when it is given something
+            // other than a ViewData, and such a view is treated as not materialized.
+            if (ViewData != null && ViewData.IsMaterializedView) {
                 string text = sb.ToString();
                 var selectStart = -1;
                 var columnStart = -1;
@@ -227,6 +227,8 @@ namespace Quest.Toad.SAP.Trl.SA.View {
                 if (!string.IsNullOrEmpty(comment)) {
                     sb.AppendLine($"COMMENT ON MATERIALIZED VIEW \"{viewOwner}\".\"{Name}\" IS '{EscapeLiteral(comment)}'");
                 }
+            } else {
+                _viewBody = sb.ToString().Trim();
             }
 
             // Trim removes the line break added after the last statement.
