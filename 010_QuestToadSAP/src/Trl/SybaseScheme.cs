@@ -84,7 +84,7 @@ namespace Quest.Toad.SAP.Trl
 				//	fix for GFS-11697 - objOwner may be null when running toad from main menu
 				if (conn.Provider is SybaseProvider && string.IsNullOrEmpty(objOwner))
 					objOwner = "dbo";
-				parser.Extra = new string[] { Unquote(conn, objOwner, true) };
+				parser.Extra = new string[] { objOwner == null ? null : Unquote(conn, objOwner, true) };
 			}
 
 			return ImplementTrl(parser.ToString(), conn);
@@ -304,7 +304,7 @@ namespace Quest.Toad.SAP.Trl
 					// This expects the table name in the third Extra segment. In the COLUMNS form
 					// it is taken from the IndexData payload instead.
 					if (oParser.Extra.Length < 2 || !oParser.Extra[1].Equals("COLUMNS"))
-						return new IndexTrl(oParser.Schema, oParser.DatabaseObject, oParser.Owner, oParser.Extra[2], oParser.ExtraData<IndexData>(), conn);
+						return new IndexTrl(oParser.Schema, oParser.DatabaseObject, oParser.Owner, oParser.Extra.Length > 2 ? oParser.Extra[2] : null, oParser.ExtraData<IndexData>(), conn);
 					else
 						return new IndexTrl(oParser.Schema, oParser.DatabaseObject, oParser.Owner, oParser.ExtraData<IndexData>().TableName, oParser.ExtraData<IndexData>(), conn);
 				}
@@ -319,7 +319,7 @@ namespace Quest.Toad.SAP.Trl
 			if (oParser.Type.Equals("FOREIGNKEY"))
 			{
 				if (oParser.DatabaseObject != null)
-					return new ForeignKeyTrl(oParser.Schema, oParser.DatabaseObject, oParser.Owner, oParser.Extra[2], null, conn);
+					return new ForeignKeyTrl(oParser.Schema, oParser.DatabaseObject, oParser.Owner, oParser.Extra.Length > 2 ? oParser.Extra[2] : null, null, conn);
 				else
 				{
 					if (string.IsNullOrEmpty(oParser.Schema))
