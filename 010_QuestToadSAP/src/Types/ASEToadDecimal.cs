@@ -129,11 +129,11 @@ namespace Quest.Toad.SAP.Types
 						return 1;
 				}
 				// Compares the first ten characters as one number and, on a tie, the rest as
-				// another. Strings of ten characters or fewer count as "0" here. Because the split
+				// another. Strings of ten characters or fewer are compared whole here. Because the split
 				// is by character position, different lengths or a decimal point inside the prefix
 				// can affect the result.
-				String tempValue = tValue1.Length > 10 ? tValue1.Substring(0, 10) : "0";
-				String tempCompareTo = tValue2.Length > 10 ? tValue2.Substring(0, 10) : "0";
+				String tempValue = tValue1.Length > 10 ? tValue1.Substring(0, 10) : tValue1;
+				String tempCompareTo = tValue2.Length > 10 ? tValue2.Substring(0, 10) : tValue2;
 				Decimal intValue = decimal.Parse(tempValue);
 				Decimal intCompareToValue = decimal.Parse(tempCompareTo);
 				Int32 rc = intValue.CompareTo(intCompareToValue);
