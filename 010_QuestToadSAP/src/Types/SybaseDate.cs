@@ -187,9 +187,9 @@ namespace Quest.Toad.SAP.Types
 		public static explicit operator DateTime(SybaseDate obj)
 		{
 
-			// Keeps only the time of day to the millisecond on date 0001-01-01. The date part and
-			// any sub-millisecond ticks are dropped.
-			return new DateTime(1, 1, 1, obj.date.Value.Hour, obj.date.Value.Minute,
+			// Keeps the date and the time of day to the millisecond. Any sub-millisecond ticks are
+			// dropped.
+			return new DateTime(obj.date.Value.Year, obj.date.Value.Month, obj.date.Value.Day, obj.date.Value.Hour, obj.date.Value.Minute,
 				obj.date.Value.Second, obj.date.Value.Millisecond);
 		}
 		public static explicit operator SybaseDate(string str)
