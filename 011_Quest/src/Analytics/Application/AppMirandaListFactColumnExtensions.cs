@@ -218,10 +218,9 @@ namespace Quest.Analytics.Application
                     fcNew.FriendlyName = lstcolFriendlyWords.getNextUniqueName(fcNew.FriendlyName, fcNew.FriendlyName);
                     fcNew.Name = fcNew.FriendlyName;
                     fcNew.Properties.ColumnName = fcNew.FriendlyName;
-                    // A DataType cannot be both Date and UTCTime, so this condition is always
-                    // true. Every copy gets a plain "[Name]" expression, which also replaces the
-                    // TruncateDate expression set above.
-                    if(!(fcNew.DataType == DataType.Date && fcNew.DataType == DataType.UTCTime && useTruncateExpreToDate))
+                    // Every copy gets a plain "[Name]" expression, except one that was given a
+                    // TruncateDate expression above.
+                    if(!((fc.DataType == DataType.Date || fc.DataType == DataType.UTCTime) && useTruncateExpreToDate && fc.Aggregate == AggregateType.None && fc.DateViewOption != DateOptionView.None && fc.DateViewOption != DateOptionView.UTCTime))
                     {
                         fcNew.Properties.SourceExpression = "[" + fcNew.Name + "]";
                         fcNew.Expression = "[" + fcNew.Name + "]";
@@ -310,9 +309,8 @@ namespace Quest.Analytics.Application
             System.Data.DataTable dtable = dsf.GetDataTable();
             Quest.Talsaro.IMDDB.Expressions.ExpressionEvaluator verifyCalculation = new Quest.Talsaro.IMDDB.Expressions.ExpressionEvaluator(Model.Enums.ExpressionContext.DomainColumn);
             object[] data = verifyCalculation.GetCalculatedData(dsf, expression, dtable, dsf.ParentDataSheet.ParentWorkBook.IMDDB);
-            // This indexes data[0] before the Count check, so an empty result throws here rather
-            // than returning Unknown.
-            var datacol = Convert.ToString(data[0]);
+            // An empty result leaves the type as Unknown.
+            var datacol = data.Count() > 0 ? Convert.ToString(data[0]) : null;
             if (data.Count() > 0)
                 exprResDT = Model.ValueType.ValueTypeInfo(Convert.ToString(data[0]));
             return exprResDT;
