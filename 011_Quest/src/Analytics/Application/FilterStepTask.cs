@@ -119,11 +119,10 @@ namespace Quest.Analytics.Application
                                     bool isAggMismatch = false;
                                     if (oldFactColumn.DataType == DataType.Timestamp || oldFactColumn.DataType == DataType.Timestamp)
                                     {
-                                        // Joined with ||, this condition is true for every
-                                        // DateViewOption, so the else branch below is never
-                                        // reached.
-                                        if (oldFactColumn.DateViewOption != DateOptionView.Default ||
-                                           oldFactColumn.DateViewOption != DateOptionView.DateToMDY ||
+                                        // Default and plain date view options take the else
+                                        // branch below and are marked for removal.
+                                        if (oldFactColumn.DateViewOption != DateOptionView.Default &&
+                                           oldFactColumn.DateViewOption != DateOptionView.DateToMDY &&
                                            oldFactColumn.DateViewOption != DateOptionView.DateTimeToMDY)
                                         {
                                             FactColumn refActCol = DatasetFact.FactColumns.findColumnByGuid(oldFactColumn.GroupRootGuid);
@@ -193,9 +192,8 @@ namespace Quest.Analytics.Application
                 foreach (var fc in removeList)
                 {
                     Step.obj_FilterClass.UpdateColumSelectionFiltersOnFactColumnRemove(fc);
-                    // Dictionary indexer: throws KeyNotFoundException if the key is absent, which
-                    // lands in the catch below.
-                    var aggFc = Step.obj_FilterClass.ReferrencedAggregationFactColumns[fc.FilterKeyName()];
+                    // An absent key yields null, so no referenced aggregation is removed.
+                    var aggFc = Step.obj_FilterClass.ReferrencedAggregationFactColumns.ContainsKey(fc.FilterKeyName()) ? Step.obj_FilterClass.ReferrencedAggregationFactColumns[fc.FilterKeyName()] : null;
                     if (aggFc != null)
                     {
                         Step.obj_FilterClass.UpdateColumSelectionFiltersOnReferrencedAggregatedFCDelete(Step.obj_FilterClass, aggFc);
