@@ -161,9 +161,10 @@ namespace Quest.Analytics.Application
                 {
                     while (_tasks.Count > 0 && !(nextTask is DataSourceTask))
                     {
-                        // Dequeuing also removes the DataSourceTask it finds, yet that task is
-                        // still run below without staying at the head.
-                        nextTask = _tasks.Dequeue();
+                        // The skipped step is removed; the DataSourceTask it finds stays at the
+                        // head so it is dequeued only after it has run.
+                        _tasks.Dequeue();
+                        nextTask = _tasks.Count > 0 ? _tasks.Peek() : null;
                         if (nextTask is DataSourceTask)
                         {
                             bFind = true;
