@@ -128,6 +128,10 @@ namespace Quest.Analytics.Application.Tasks
 
             // Data whose length in the first column to read is over 1,000,000 goes through the
             // large-data read path.
+            if (colsToRead.Count == 0)
+            {
+                yield break;
+            }
             long totalDataLength = imdb.GetMaxDataLength(colsToRead[0]);
             var dataRows = totalDataLength > 1000000 ? imdb.GetDataRowsForLargeData(colsToRead, resType, string.Empty) : imdb.GetDataRows(colsToRead, resType, string.Empty);
             StringBuilder stb = new StringBuilder();
@@ -354,7 +358,7 @@ namespace Quest.Analytics.Application.Tasks
                 CreateViewCalculatedColumn(col, true);
                 // Rewrites references in the other added columns' expressions to point at this
                 // column's temporary name, so later added columns calculate from it.
-                addedColList.ForEach(f => f.Expression = f.Expression.Replace(col.FriendlyName.Replace(tempColSuffix, ""), col.FriendlyName));
+                addedColList.ForEach(f => f.Expression = f.Expression.Replace("[" + col.FriendlyName.Replace(tempColSuffix, "") + "]", "[" + col.FriendlyName + "]"));
                 //Add created Column to List
                 resColList.Add(col);
                 var factConfigColumns = ActiveDataSet.FactColumnsConfigured;
