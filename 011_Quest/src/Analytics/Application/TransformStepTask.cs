@@ -220,7 +220,7 @@ namespace Quest.Analytics.Application
         public DataTable GetGroupedData(DataTable Table)
         {
             var rows = new EnumerableDataRowList<DataRow>(Table.Rows);
-            var groupedRows = rows.GroupBy(GroupData);
+            var groupedRows = rows.GroupBy(GroupData).Select(g => g.First().ItemArray).ToList();
             Table.Rows.Clear();
             foreach (var row in groupedRows)
             {
