@@ -122,9 +122,9 @@ FOR READ ONLY WITH UR";
          if (row["BASENAME"] != DBNull.Value)
          {
             checkDatatype.BaseObject = NodeId.Create(((String)row["BASENAME"]), SQLObject.Reference);
-            // The query never selects BASEMODULE, so any change to this lookup has to keep the row
-            // layout in step with the SELECT list.
-            if (row["BASEMODULE"] != DBNull.Value)
+            // The query never selects BASEMODULE, so this lookup runs only when the row carries
+            // that column.
+            if (HasColumn(row, "BASEMODULE") && row["BASEMODULE"] != DBNull.Value)
             {
                checkDatatype.BaseObject = NodeId.Create((string)row["BASEMODULE"], SQLObject.Schema) + checkDatatype.BaseObject;
             }
@@ -145,6 +145,16 @@ FOR READ ONLY WITH UR";
             checkDatatype.GlobalVarType = (string)row["GLOBAL_VAR_TYPE"];
          }
          checkDatatype.Comments = NotDBNullAndEmptyString(row["REMARKS"]);
+      }
+
+      private static bool HasColumn(System.Data.IDataRecord row, string name)
+      {
+         for (int i = 0; i < row.FieldCount; i++)
+         {
+            if (string.Equals(row.GetName(i), name, StringComparison.OrdinalIgnoreCase))
+               return true;
+         }
+         return false;
       }
       #endregion Extractors
    }
