@@ -418,7 +418,7 @@ from syscat.datatypes where typeid = @BaseTypeId";
             case DataTypeInd.CNSReference:
                if (row["TARGET_TYPENAME"] != DBNull.Value)
                   column.Datatype.SetCustom(
-                     (row["TARGET_TYPESCHEMA"] as string) ?? columnId.Parent.Name,
+                     (row["TARGET_TYPESCHEMA"] as string) ?? columnId.GetParent(SQLObject.Schema).Name,
                      (string)row["TARGET_TYPENAME"]);
                break;
          }
