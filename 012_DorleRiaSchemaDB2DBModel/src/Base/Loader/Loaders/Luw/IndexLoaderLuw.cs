@@ -74,7 +74,7 @@ SELECT
   t.tbspace,
   ts.tbspace as IXSPACE,
   i.compression, i.COLLECTSTATISTCS,
-  i.remarks, ci.CountIndex, ip.CountParts 
+  i.remarks, ci.CountIndex, ip.CountParts " + ( version.CompareTo( "10.5" ) >= 0 ? ", i.nullkeys" : "" ) + @"
 --#>v10part
   , I.PERIODPOLICY
 --#<v10part
@@ -106,7 +106,7 @@ SELECT
 					// columns in key order.
 					return new QueryParms( key,
 												@"
-SELECT SYSIBM.RTRIM(i.indschema) as indschema, i.indname, icu.colname, icu.colseq, icu.colorder
+SELECT SYSIBM.RTRIM(i.indschema) as indschema, i.indname, icu.colname, icu.colseq, icu.colorder" + ( version.CompareTo( "10.5" ) >= 0 ? ", icu.virtual, icu.text" : "" ) + @"
   FROM syscat.indexcoluse icu
   INNER JOIN syscat.indexes i ON i.indschema = icu.indschema AND i.indname = icu.indname
   INNER JOIN syscat.tables ts ON  ts.tabschema = i.tabschema AND ts.tabname = i.tabname
