@@ -365,7 +365,8 @@ SELECT SYSIBM.RTRIM(r.routineschema) AS routineschema, r.routinename, r.routinet
 --#<v97part
   r.remarks
 --#>v10part
-  r.secure
+  , r.secure
+--#<v10part
 
 FROM syscat.routines r
 --#>v97part
