@@ -82,7 +82,8 @@ SELECT SYSIBM.RTRIM(r.routineschema) AS routineschema, r.routinename, r.routinet
 --#<v97part
   r.remarks
 --#>v10part
-  r.secure
+  , r.secure
+--#<v10part
 
 FROM syscat.routines r
 --#>v97part
@@ -530,9 +531,9 @@ FOR READ ONLY WITH UR", SchemaName);
                         if (routine.RootManager.PLSettings.GetBoolean(PlOptionIdx.ProcessOriginalText))
                         {
                             // Concatenating HEADER and BODY is only meaningful in the BODY case.
-                            // When only TEXT is set, both are null and the cast yields an empty
-                            // string.
-                            routine.OriginalText = (string)row["HEADER"] + (string)row["BODY"];
+                            // When only TEXT is set, both are null and the concatenation yields an
+                            // empty string.
+                            routine.OriginalText = (row["HEADER"] as string) + (row["BODY"] as string);
                         }
 
                         // Non-PL/SQL procedures: ParseRoutineParams may set Body from the parse
@@ -692,9 +693,15 @@ FOR READ ONLY WITH UR", SchemaName);
                     routine.ScratchpadLength = Convert.ToInt32(row["SCRATCHPAD_LENGTH"]);
                     if(routine.FunctionType == CNS2Routine.FunctionTypeInd.UserDefinedAggregateInterface)
                     {
-                        // Neither routine query selects a SCRATCHPAD column, so this read depends
-                        // on the record supplying one for aggregate-interface functions.
-                        routine.Scratchpad = ((string)row["SCRATCHPAD"])[0] == 'Y' ? true : false;
+                        // Neither routine query selects a SCRATCHPAD column, so it is read only
+                        // when the record supplies one for aggregate-interface functions.
+                        object scratchpad;
+                        CNS2Loader.TryGetRowValue(row, "SCRATCHPAD", out scratchpad);
+                        string scratchpadText = scratchpad as string;
+                        if (!string.IsNullOrEmpty(scratchpadText))
+                        {
+                            routine.Scratchpad = scratchpadText[0] == 'Y';
+                        }
                     }
                     routine.FinalCalls = AbstractLoader.Int16ToBool(row["FINALCALL"]);
                     routine.AllowParallel = AbstractLoader.Int16ToBool(row["PARALLEL"]);
