@@ -249,8 +249,8 @@ FOR READ ONLY WITH UR"
             {
                 fld.Datatype.TypeInd = PlInterfaces.DataTypeInd.DistinctType;
                 // Throws KeyNotFoundException if SOURCETYPEID is missing from the type map; a NULL
-                // source id makes Convert return 0.
-                fld.Datatype.BaseTypeInd = CNS2Loader.s_dictTypesUDB[Convert.ToInt32(row["SOURCETYPEID"])];
+                // source id gives UnknownType.
+                fld.Datatype.BaseTypeInd = row["SOURCETYPEID"] == DBNull.Value ? PlInterfaces.DataTypeInd.UnknownType : CNS2Loader.s_dictTypesUDB[Convert.ToInt32(row["SOURCETYPEID"])];
                 fld.Datatype.SetCustom((string)row["FIELDTYPESCHEMA"], (string)row["FIELDTYPENAME"]);
             }
         }
