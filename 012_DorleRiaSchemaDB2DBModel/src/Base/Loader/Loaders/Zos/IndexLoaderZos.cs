@@ -48,8 +48,8 @@ namespace DorleRia.Schema.DB2.DBModel.Base.Loader.Loaders.Zos {
 		            SchemaName);
 		    }
 		    // This query selects COMPRESS and IX_EXTENSION_TYPE, which IndexesExtractor reads on
-		    // version 9 and later. It never selects SPARSE, although the extractor reads that
-		    // column on version 11 and later.
+		    // version 9 and later. It selects SPARSE only on version 11 and later, where the
+		    // extractor reads that column.
 		    if (IsBetween(version, Version9, null)) {
 		        return new CNS2Loader.QueryParms(CNS2Loader.QueryInd.Indexes,
 		            @"SELECT i.name, SYSIBM.RTRIM(i.creator) AS creator, SYSIBM.RTRIM(i.tbname) as tbname, sysibm.nullif(SYSIBM.RTRIM(i.tbcreator),SYSIBM.RTRIM(i.creator)) AS tbcreator,
@@ -57,7 +57,7 @@ namespace DorleRia.Schema.DB2.DBModel.Base.Loader.Loaders.Zos {
   SYSIBM.RTRIM(i.dbname) as dbname, SYSIBM.RTRIM(i.indexspace) as indexspace, i.bpool, i.pgsize, sysibm.smallint(CASE WHEN i.eraserule = 'Y' THEN 1 ELSE 0 END) AS eraserule,
   sysibm.smallint(CASE WHEN i.closerule = 'Y' THEN 1 ELSE 0 END) AS closerule, sysibm.nullif(SYSIBM.RTRIM(i.createdby),SYSIBM.RTRIM(i.creator)) AS createdby,
   sysibm.rtrim(i.indextype) as INDEXTYPE, i.piecesize, sysibm.smallint(CASE WHEN i.copy = 'Y' THEN 1 ELSE 0 END) AS copy, i.remarks, i.padded, i.relcreated, i.compress,
-  t.type AS tbtype, t.PARTKEYCOLNUM, i.IX_EXTENSION_TYPE
+  t.type AS tbtype, t.PARTKEYCOLNUM, i.IX_EXTENSION_TYPE" + (version.Major >= 11 ? ", i.SPARSE" : "") + @"
 --#>v10part
   , i.hash
 --#<v10part
@@ -345,8 +345,8 @@ SELECT i.name AS ixname, SYSIBM.RTRIM(i.creator) as ixcreator,
             }
             if (DB.Connection.ServerVersion.Major >= 11)
             {
-                // The Indexes query shown never selects SPARSE, so this read relies on the column
-                // being present in the row on version 11 and later.
+                // The Indexes query selects SPARSE on version 11 and later, under the same
+                // version check as this read.
                 index.NullKeys = !"X".Equals(row["SPARSE"]); //[L0538-65566]
             }
         }
