@@ -1308,9 +1308,9 @@ namespace DorleRia.Schema.DB2.DBModel.Base
                         else
                             querystring = "select count(*) from sysibm.systables where dbname = '" + CNSTextHelper.UnQuoteDouble((iTS.Old.Database ?? iTS.New.Database).Replace("'", "''"), false) + "' and tsname = '";
 
-                        if (__pair.RootManager.ManageMode == ManageModeInd.Mixed ||
+                        if ((__pair.RootManager.ManageMode == ManageModeInd.Mixed ||
                             __pair.RootManager.ManageMode == ManageModeInd.Both ||
-                            __pair.RootManager.ManageMode == ManageModeInd.Update)
+                            __pair.RootManager.ManageMode == ManageModeInd.Update) && UtilMode == UtilityInd.Reorg)
                         {
                             // Inside the mode group above, only Reorg appends a tablespace name.
                             // The name is the new one for Backup and the old one otherwise.
@@ -1765,11 +1765,10 @@ namespace DorleRia.Schema.DB2.DBModel.Base
 
                             CNS2Index oIndex = (CNS2Index)oObj.GetTarget(bDirection);
 
-                            // An index without a target node ends the whole constructor here, and
-                            // ObjectsSort is then not run.
+                            // An index without a target node is skipped.
                             if (null == oIndex)
                             {
-                                return;
+                                break;
                             }
 
                             ICNSPair oTablePair = ((CNSPair)oObj).FindPair(oIndex.GetTableId());
@@ -1793,11 +1792,10 @@ namespace DorleRia.Schema.DB2.DBModel.Base
                                     {
                                         if (_t.New.Name == tTable.New.Name)
                                         {
-                                            // The index is attached to the first table of the
-                                            // matching tablespace, not necessarily to the table
-                                            // whose name matched. It is added once for every table
-                                            // with that name.
-                                            m_ilistTablespaceStates[position_.X].Tables[0].Indexes.Add(new IndexState(oObj, tTable, bDirection, true, indMode));
+                                            // The index is attached to the first table whose name
+                                            // matched.
+                                            _t.Indexes.Add(new IndexState(oObj, tTable, bDirection, true, indMode));
+                                            break;
                                         }
                                     }
                                 }
@@ -3072,13 +3070,13 @@ namespace DorleRia.Schema.DB2.DBModel.Base
                 }
 
                 // && binds tighter than ||, so each side reads (both null) || names equal.
-                bool first_part = ((Old == null) && (SourceTableName == null) || (Old.Name == SourceTableName)) &&
-                        ((New == null) && (TargetTableName == null) || (New.Name == TargetTableName));
+                bool first_part = ((Old == null) && (SourceTableName == null) || ((Old != null) && (Old.Name == SourceTableName))) &&
+                        ((New == null) && (TargetTableName == null) || ((New != null) && (New.Name == TargetTableName)));
 
                 if (first_part)
                 {
-                    if (((Old == null) && (SourceSchMii == null) || (Old.Schema == SourceSchMii)) &&
-                            ((New == null) && (TargetSchMii == null) || (New.Schema == TargetSchMii)))
+                    if (((Old == null) && (SourceSchMii == null) || ((Old != null) && (Old.Schema == SourceSchMii))) &&
+                            ((New == null) && (TargetSchMii == null) || ((New != null) && (New.Schema == TargetSchMii))))
                         return true;
                 }
                 return false;
@@ -3495,7 +3493,7 @@ namespace DorleRia.Schema.DB2.DBModel.Base
                 var oTargetTablespaceNode = iPairTable.GetTarget(bDirection);
                 if (iPairTable.RootManager.DBType == DBType.Z)
                 {
-                    if (iPairTable is CNS2Table_ZOS)
+                    if (iPairTable is CNS2PairTable_ZOS && oTargetTablespaceNode != null)
                     {
                         ret1 = ((CNS2PairTable_ZOS)iPairTable).GetDatabaseIDTrue(
                                                 (CNS2Table_ZOS)oTargetTablespaceNode,
