@@ -120,6 +120,10 @@ namespace DorleRia.Schema.DB2.DBModel.Base.UtilitiesActions
             StringBuilder result = new StringBuilder(String.Empty);
             foreach (ICNSNode node in tables)
             {
+                if (node != null && node.ItemType == SQLObject.Index)
+                {
+                    continue;
+                }
                 result.Append(ProcessLuwDataExport(node));
             }
             return result;
