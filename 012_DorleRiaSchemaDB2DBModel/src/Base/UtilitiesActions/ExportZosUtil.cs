@@ -104,8 +104,8 @@ namespace DorleRia.Schema.DB2.DBModel.Base.UtilitiesActions
 						}
 						else
 						{
-							// Every column that is not long or row id is followed by a comma,
-							// because the long or row-id columns still follow it.
+							// Every column that is not long or row id is followed by a comma; the
+							// last comma is removed when no long or row-id column follows it.
 							sb.Append($"{ColumnListEntry(column)},\r\n\t");
 						}
 					}
@@ -115,6 +115,11 @@ namespace DorleRia.Schema.DB2.DBModel.Base.UtilitiesActions
 						// Columns are compared by quoted name to find the last one, so that no
 						// trailing comma is written after it.
 						sb.Append($"{ColumnListEntry(column)}{(column.NameQuoted != rowidList.Last().NameQuoted ? ",\r\n\t" : "")}");
+					}
+
+					if (rowidList.Count == 0 && sb.ToString().EndsWith(",\r\n\t"))
+					{
+						sb.Length -= 4;
 					}
 
 					sb.Append("\r\n\t)");
