@@ -72,7 +72,7 @@ namespace DorleRia.Schema.DB2.DBModel.Base.UtilitiesActions
         private StringBuilder ProcessImportDataExport(IEnumerable<ICNSNode> tables)
         {
             var stms = new StringBuilder();
-            foreach (var node in tables)
+            foreach (var node in tables.Where(n => n.ItemType != SQLObject.INDEX))
             {
                 stms.Append(ProcessImportDataExport(node));
             }
@@ -135,9 +135,9 @@ namespace DorleRia.Schema.DB2.DBModel.Base.UtilitiesActions
                 stm.Append(string.Format("\r\n\tXML FROM '{0}'", DataDirectory.Replace(TemplateSettings.ExportDataDirectory, "%DATA_PATH%")));
 
             // MODIFIED BY is only written when at least one modifier follows: COMPOUND is skipped
-            // for tables with identity, XML, hidden or generated columns, so with identity columns
-            // and no length-check option the clause has nothing after it.
-            if (TemplateSettings.ImportIgnoreColLengthChecking || ExportOptions.IsIdentityColumn)
+            // for tables with identity, XML, hidden or generated columns, so the clause is written
+            // only when the length-check option is set.
+            if (TemplateSettings.ImportIgnoreColLengthChecking)
             {
                 stm.Append("\r\n\tMODIFIED BY ");
                 if (!ExportOptions.IsIdentityColumn && !ExportOptions.IsXmlColumn && !ExportOptions.IsHiddenColumn && !ExportOptions.IsGeneratedColumn)
