@@ -112,7 +112,7 @@ namespace DorleRia.Schema.DB2.DBModel.Base.UtilitiesActions {
         /// <summary>
         /// counter is shared across calls by the caller; this call takes the current value for its
         /// DD names and leaves the next one in it. With counter 3, DdName is TOAD3, LimitDdName is
-        /// TPAD3 when limits are off, and counter becomes 4.
+        /// TPAD3 when limits are on, and counter becomes 4.
         /// </summary>
         public string ProcessTemplate(CNS2RootManager rm, NodeId tablespace, string template, Db2ZosTemplateInfo info, ref int counter) {
             if (_manager == null) {
@@ -120,9 +120,9 @@ namespace DorleRia.Schema.DB2.DBModel.Base.UtilitiesActions {
             }
             var sb = new StringBuilder();
             DdName = string.Format("TOAD{0}", counter);
-            // The TPAD name is only produced when SupportLimit is false, yet FormatLimit only uses
-            // it when SupportLimit is true.
-            LimitDdName = SupportLimit ? string.Empty : string.Format("TPAD{0}", counter);
+            // The TPAD name is only produced when SupportLimit is true, which is when FormatLimit
+            // uses it.
+            LimitDdName = SupportLimit ? string.Format("TPAD{0}", counter) : string.Empty;
             counter++;
             // SYSUT1 is a fixed work-file name, so it skips all option lookups and gets no DISP,
             // SPACE or delimiter.
@@ -317,12 +317,13 @@ namespace DorleRia.Schema.DB2.DBModel.Base.UtilitiesActions {
             dsnMaskFull = dsnMaskFull.Replace("toad*.", "");
             DSN = dsnMaskFull.Replace("..", ".");
             // Any remaining variables get a trailing dot so the qualifier after them stays
-            // separate; e.g. "A.&PART.B" becomes "A.&PART..B". Each piece after '&' must contain a
-            // '.', or Substring throws.
+            // separate; e.g. "A.&PART.B" becomes "A.&PART..B". A piece after '&' with no '.' is
+            // taken whole.
             if (dsnMaskFull.Contains("&")) {
                 string[] strs = DSN.Split('&');
                 for (int i = 1; i <= strs.GetUpperBound(0); i++) {
-                    string line = strs[i].Substring(0, strs[i].IndexOf('.'));
+                    var dot = strs[i].IndexOf('.');
+                    string line = dot < 0 ? strs[i] : strs[i].Substring(0, dot);
                     strs[i] = strs[i].Replace(line, "&" + line + ".");
                 }
                 DSN = null;
