@@ -62,6 +62,7 @@ namespace DorleRia.Schema.DB2.DBModel.Base.UtilitiesActions
 			StringBuilder sb = new StringBuilder();
 			foreach (ICNSNode node in tables)
 			{
+				if (node is CNS2Index) continue;
 				sb.Append(ProcessLoadDataExport(node));
 			}
 			return sb;
