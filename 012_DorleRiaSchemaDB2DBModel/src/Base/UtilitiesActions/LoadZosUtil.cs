@@ -22,7 +22,7 @@ namespace DorleRia.Schema.DB2.DBModel.Base.UtilitiesActions
         private string ProcessZosDataLoad(IGrouping<NodeId, ICNSNode> group)
         {
             // A null return adds nothing when GenerateFinalScript appends it.
-            if (!group.Any())
+            if (!group.OfType<CNS2Table_ZOS>().Any())
                 return null;
 
             var sb = new StringBuilder();
@@ -34,7 +34,7 @@ namespace DorleRia.Schema.DB2.DBModel.Base.UtilitiesActions
                 return sb.ToString();
             }
             bool hasPart = false;
-            var firstTable = (CNS2Table_ZOS)group.First();
+            var firstTable = group.OfType<CNS2Table_ZOS>().First();
             var changeFlag = ActionType == ScriptActionType.SchemaFull;
             // A full schema script takes the tablespace from the first table's RealTablespace
             // rather than from the group key.
@@ -48,7 +48,7 @@ namespace DorleRia.Schema.DB2.DBModel.Base.UtilitiesActions
             // "&PA".
             doParallelIn = (!inTemplate.NeedSeqLoad && inddnstr.Contains("&PA"));
             int templCount = inTemplate.Counter;
-            foreach (var table in group.Cast<CNS2Table_ZOS>().Select(table => new { table, part = table.Partitioning.Partitions.Count > 0 }).Where(a => a.part).Select(a => a.table))
+            foreach (var table in group.OfType<CNS2Table_ZOS>().Select(table => new { table, part = table.Partitioning.Partitions.Count > 0 }).Where(a => a.part).Select(a => a.table))
             {
                 hasPart = true;
                 if (doParallelIn)
@@ -111,7 +111,7 @@ namespace DorleRia.Schema.DB2.DBModel.Base.UtilitiesActions
                 // since PART clauses exist only in that mode.
                 doParallelDisc = discountstr.Contains("&PA") && doParallelIn;
                 bool hasDisc = false;
-                foreach (var table in group.Cast<CNS2Table_ZOS>().Select(table => new { table, part = table.Partitioning.Partitions.Count > 0 }).Where(a => a.part).Select(a => a.table))
+                foreach (var table in group.OfType<CNS2Table_ZOS>().Select(table => new { table, part = table.Partitioning.Partitions.Count > 0 }).Where(a => a.part).Select(a => a.table))
                 {
                     if (doParallelDisc)
                     {
@@ -180,7 +180,7 @@ namespace DorleRia.Schema.DB2.DBModel.Base.UtilitiesActions
             }
             // The encoding of the first table is applied to the whole LOAD statement. A value of 0
             // means no encoding keyword is written.
-            var tbl2007 = group.FirstOrDefault() as CNS2Table_ZOS;
+            var tbl2007 = group.OfType<CNS2Table_ZOS>().FirstOrDefault();
             if (tbl2007 != null)
             {
                 if ((int)tbl2007.Encoding != 0)
@@ -193,7 +193,7 @@ namespace DorleRia.Schema.DB2.DBModel.Base.UtilitiesActions
             // an identity column is being created, the flag is set without writing the keyword,
             // and that suppresses the keyword for the remaining tables.
             bool hasIdentityColumn = false;
-            foreach (var node in group)
+            foreach (var node in group.OfType<CNS2Table_ZOS>())
             {
                 var str = String.Empty;
                 var table = (CNS2Table_ZOS)node;
