@@ -171,10 +171,10 @@ namespace DorleRia.Schema.DB2.DBModel.Base.UtilitiesActions
                         else
                         {
                             // If none of the matched indexes belong to this table, the list is
-                            // empty and the clause ends after "INDEXES".
+                            // empty and the clause reads "INDEXES ALL".
                             var indList = IndexWithTables.Where(index => tableDb.FullID.Equals(index.Table)).Aggregate(string.Empty, (current, index) => string.IsNullOrEmpty(current) ? string.Format("\r\n\t{0}.{1}", index.ParentSchema.NameQuoted, index.NameQuoted) : string.Format("{0},\r\n\t{1}.{2}", current, index.ParentSchema.NameQuoted, index.NameQuoted));
                             
-                            sb.Append(indList);
+                            sb.Append(string.IsNullOrEmpty(indList) ? "ALL" : indList);
                         }
                     }
 
