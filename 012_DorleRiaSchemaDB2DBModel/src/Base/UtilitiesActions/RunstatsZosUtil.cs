@@ -120,8 +120,8 @@ namespace DorleRia.Schema.DB2.DBModel.Base.UtilitiesActions
                                                 && ((CNS2Table_ZOS)(u.NodeFirst ?? u.NodeSecond)).TablespaceId.Equals(handler.Key)).FirstOrDefault();
                     if (node != null)
                     {
-                        sb.Append(string.Format(Environment.NewLine + "-- RUNSTATS for table {0}.{1} stored in an implicit tablespace can not be generated"
-                            , FormatNameSchemaForRunstat(true, node.FullID.Owner), FormatNameSchemaForRunstat(true, node.FullID.Name)));
+                        sb.Append(string.Format(Environment.NewLine + "-- RUNSTATS for table {0}.{1} stored in an implicit tablespace can not be generated{2}{2}"
+                            , FormatNameSchemaForRunstat(true, node.FullID.Owner), FormatNameSchemaForRunstat(true, node.FullID.Name), Environment.NewLine));
                     }
                     continue;
                 }
