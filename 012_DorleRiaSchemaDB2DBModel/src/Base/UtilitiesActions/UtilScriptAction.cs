@@ -172,8 +172,8 @@ namespace DorleRia.Schema.DB2.DBModel.Base.UtilitiesActions
         }
 
         /// <summary>
-        /// Returns the script lines; on failure the partial text is dropped and, only when Pair is
-        /// set, the error and each inner exception are written as comment lines.
+        /// Returns the script lines; on failure the partial text is dropped and the error and each
+        /// inner exception are written as comment lines, naming the object when Pair is set.
         /// </summary>
         public virtual IList<string> GetScript()
         {
@@ -199,10 +199,13 @@ namespace DorleRia.Schema.DB2.DBModel.Base.UtilitiesActions
                     // script is returned.
                     currentScriptBuilder.ClearText();
 
+                    string msg = "Error was raised during " + this.ActionType;
                     if (Pair != null)
                     {
                         NodeId nid = (Pair.NodeFirst ?? Pair.NodeSecond).FullID;
-                        string msg = "Error was raised during " + this.ActionType + " of " + nid.Type + " " + nid;
+                        msg += " of " + nid.Type + " " + nid;
+                    }
+                    {
                         // The pattern prefixes every non-empty line with "--", turning message and
                         // stack trace into script comments; "." does not match line breaks, so
                         // each line is prefixed separately.
