@@ -36,8 +36,8 @@ namespace DorleRia.Schema.DB2.DBModel
 
         private bool NeedAlterTo(CNS2AuditPolicy_UDB oNodeTarget)
         {
-            // ErrorTypeIsAudit is checked here but not in CompareProperties, so only this check
-            // reacts to a change in it.
+            // ErrorTypeIsAudit is checked here as well as in CompareProperties, so both checks
+            // react to a change in it.
             if (this.ErrorTypeIsAudit != oNodeTarget.ErrorTypeIsAudit)
             {
                 return true;
@@ -184,6 +184,10 @@ namespace DorleRia.Schema.DB2.DBModel
                 }
             }
             if (this.m_bExecuteWithData != oNodeTarget.m_bExecuteWithData)
+            {
+                indCompareResult |= CNSNode.InnerCompareStatusInd.NonEqual_AlterNeeds;
+            }
+            if (this.m_bErrorTypeIsAudit != oNodeTarget.m_bErrorTypeIsAudit)
             {
                 indCompareResult |= CNSNode.InnerCompareStatusInd.NonEqual_AlterNeeds;
             }
