@@ -348,10 +348,10 @@ namespace DorleRia.Schema.DB2.DBModel
 					}
 					else
 					{// if target object has all current object PartitionGroups
-						// This flag is set whenever this side has at least one group and all of
-						// them exist in the source, even if the two lists are equal. Example:
-						// equal lists of two names still give NonEqual_AlterNeeds.
-						indCompareResult |= InnerCompareStatusInd.NonEqual_AlterNeeds;
+						// This flag is set only when the source also has a group that this side
+						// lacks.
+						if (source.m_lPartitionGroups.Except(m_lPartitionGroups).Any())
+							indCompareResult |= InnerCompareStatusInd.NonEqual_AlterNeeds;
 					}
 				}
 			}
