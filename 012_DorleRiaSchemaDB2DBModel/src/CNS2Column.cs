@@ -496,8 +496,8 @@ namespace DorleRia.Schema.DB2.DBModel
          if (m_Datatype != null)
          {
             column.m_Datatype = m_Datatype.Clone();
-            // The cloned datatype's Parent is set to this source column, not to the target.
-            column.m_Datatype.Parent = this;
+            // The cloned datatype's Parent is set to the target column.
+            column.m_Datatype.Parent = column;
          }
          column.m_sDataDefault = m_sDataDefault;
          column._generateType = _generateType;
