@@ -71,7 +71,7 @@ namespace DorleRia.Schema.DB2.DBModel
             // smaller one is a recreate.
             if (Options.Count != oTarget.Options.Count
                 || Options.Keys.Intersect((oTarget.Options.Keys)).Count() != Options.Count
-                || Options.Values.Intersect((oTarget.Options.Values)).Count() != Options.Count
+                || Options.Keys.Any(k => !Equals(Options[k], oTarget.Options[k]))
                 || SecLabel != oTarget.SecLabel
                 || ((Hidden != oTarget.Hidden && Connection.ServerVersion.Major >= 10 &&
                      oTarget.Connection.ServerVersion.Major >= 10)
@@ -429,7 +429,7 @@ namespace DorleRia.Schema.DB2.DBModel
             if (target == null)
                 return;
             if (m_TargetSourceType != null)
-                target.m_TargetSourceType = m_TargetSourceType.Clone();
+                target.m_TargetSourceType = m_TargetSourceType.Clone(target);
             else
                 target.m_TargetSourceType = null;
             if (m_ScopeTable != null)
