@@ -435,7 +435,7 @@ namespace DorleRia.Schema.DB2.DBModel
         }
 
         /// <summary>
-        /// Only these ZOS fields are copied. GenExpression and m_bits are not copied here.
+        /// Only these ZOS fields are copied. m_bits is not copied here.
         /// </summary>
         public override void CopyTo(ICNSNode iNodeTarget)
         {
@@ -448,6 +448,7 @@ namespace DorleRia.Schema.DB2.DBModel
             target.m_sLabel = m_sLabel;
             target.CreatedTS = m_createdts;
             target.HashKeyColSeq = HashKeyColSeq;
+            target.m_genExpression = m_genExpression;
         }
     }
 }
