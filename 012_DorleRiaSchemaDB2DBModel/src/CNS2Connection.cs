@@ -997,7 +997,7 @@ namespace DorleRia.Schema.DB2.DBModel
                                         db.Alias,
                                         String.Concat(DorleRia.Schema.DB2.DBModel.Properties.Resources.AliasDescr_DBName, db.Name),
                                         String.Concat(DorleRia.Schema.DB2.DBModel.Properties.Resources.AliasDescr_Instance, !String.IsNullOrEmpty(node.Instance) ? node.Instance : node.RemoteInstance),
-                                        String.Concat(DorleRia.Schema.DB2.DBModel.Properties.Resources.AliasDescr_System, !String.IsNullOrEmpty(db.Node) ? "LOCAL" : db.Authentication),
+                                        String.Concat(DorleRia.Schema.DB2.DBModel.Properties.Resources.AliasDescr_System, (String.IsNullOrEmpty(db.Node) || db.Node == "Local") ? "LOCAL" : db.Authentication),
                                         String.Concat(DorleRia.Schema.DB2.DBModel.Properties.Resources.AliasDescr_Comment, db.Comment)
                                     });
                             }
@@ -1885,6 +1885,7 @@ WHERE (
                             using (IDataReader reader = ExecuteReader(ref cmd))
                             {
                                 bool process = true;
+                                int resultSetsLeft = (i % 100) + 2;
                                 do
                                 {
                                     try
@@ -1907,7 +1908,7 @@ WHERE (
                                         process = reader.NextResult();
                                     }
                                     catch { process = true; }
-                                } while (process);
+                                } while (process && --resultSetsLeft > 0);
                             }
                             cmdRes = new StringBuilder();
                         }
