@@ -929,11 +929,10 @@ namespace DorleRia.Schema.DB2.DBModel
 				foreach (string colNameIter in colnames)
 				{
 					bool colExistsBeforeRename = false;
-					// This inner loop tests whether any of the constraint's columns exists on the
-					// parent, not only the current one.
+					// This inner loop tests whether the current column exists on the parent.
 					foreach (string colName in colnames)
 					{
-						if (parent.Columns.FirstOrDefault(col => ((INamedObject)col).Name == colName) != null)
+						if (parent.Columns.FirstOrDefault(col => ((INamedObject)col).Name == colNameIter) != null)
 						{
 							colExistsBeforeRename = true;
 							break;
