@@ -689,11 +689,11 @@ namespace DorleRia.Schema.DB2.DBModel
             // Each tablespace definition is copied only when the source has one. The copy writes
             // into the target's existing definition.
             if (CatalogTS != null)
-                CatalogTS.CopyTo(d.CatalogTS);
+                CatalogTS.CopyTo(d.CatalogTS ?? (d.CatalogTS = new CNS2TSDefinition()));
             if (UserTS != null)
-                UserTS.CopyTo(d.UserTS);
+                UserTS.CopyTo(d.UserTS ?? (d.UserTS = new CNS2TSDefinition()));
             if (TempTS != null)
-                TempTS.CopyTo(d.TempTS);
+                TempTS.CopyTo(d.TempTS ?? (d.TempTS = new CNS2TSDefinition()));
             // The target gets its own dictionary, so later edits to either database's AutoUsings
             // do not affect the other.
             d.m_AutoUsings = new Dictionary<string,string>(AutoUsings);
@@ -788,7 +788,7 @@ namespace DorleRia.Schema.DB2.DBModel
                 // A collection created this way is a phantom until a real definition replaces it.
                 collection.Phantom = true;
                 collection.RootManager = RootManager;
-                Add(collection);
+                Add(collection, true);
             }
             collection = (CNS2Collection_ZOS)Collections[sName];
             return collection;
