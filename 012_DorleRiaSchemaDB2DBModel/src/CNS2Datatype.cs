@@ -64,7 +64,7 @@ namespace DorleRia.Schema.DB2.DBModel
 
             for (int i = 0; i < oNodeTarget.m_lPartitions.Count; i++)
             {
-                if (!object.ReferenceEquals(oNodeTarget.m_lPartitions[i], m_lPartitions[i]))
+                if (!object.Equals(oNodeTarget.m_lPartitions[i], m_lPartitions[i]))
                     return true;
             }
             return false;
@@ -282,7 +282,7 @@ namespace DorleRia.Schema.DB2.DBModel
             {
                 for (int i = 0; i < oNodeTarget.m_lPartitions.Count; i++)
                 {
-                    if (!object.ReferenceEquals(oNodeTarget.m_lPartitions[i], m_lPartitions[i]))
+                    if (!object.Equals(oNodeTarget.m_lPartitions[i], m_lPartitions[i]))
                         eResult |= CNSNode.InnerCompareStatusInd.NonEqual_AlterNeeds;
                 }
             }
@@ -385,7 +385,7 @@ namespace DorleRia.Schema.DB2.DBModel
             // Reads the field rather than the property so that copying does not create the CHAR
             // default; a source with no base type leaves the target's base type as it was.
             if (this.m_BaseType != null)
-                oNodeTarget.m_BaseType = this.m_BaseType.Clone();
+                oNodeTarget.m_BaseType = this.m_BaseType.Clone(oNodeTarget);
         }
 
         #endregion Override
@@ -474,9 +474,11 @@ namespace DorleRia.Schema.DB2.DBModel
                 throw new System.ArgumentException("Wrong type.", "iNodeTarget");
             }
 
-            // Only Published is copied here; TypeRules, Nulls and ConstrainText are left as they
-            // are on the target.
+            // Published, TypeRules, Nulls and ConstrainText are all copied here.
             oNodeTarget.Published = this.Published;
+            oNodeTarget.TypeRules = this.TypeRules;
+            oNodeTarget.Nulls = this.Nulls;
+            oNodeTarget.ConstrainText = this.ConstrainText;
         }
 
         public override bool NeedRecreateTo(ICNSNode newState)
@@ -493,8 +495,8 @@ namespace DorleRia.Schema.DB2.DBModel
         bool NeedRecreateTo(CNS2DistinctType_UDB newState)
         {
             // Nulls, the constraint text and the type rules are only weighed when the server
-            // version string sorts at or after "10.5"; otherwise only Published is compared.
-            if (this.RootManager.ServerForExecute.Connection.ServerVersion.CompareTo("10.5") >= 0)
+            // version is 10.5 or later; otherwise only Published is compared.
+            if (this.RootManager.ServerForExecute.Connection.ServerVersion.CompareTo(CNSVersion.V10_5) >= 0)
             {
                 var stringsCompare = false;
                 // The constraint texts are compared only when both sides have one, so an empty or
