@@ -561,10 +561,10 @@ namespace DorleRia.Schema.DB2.DBModel
 				oNodeTarget._events = null;
 			}
 
-			// Each cloned table is added to the target's existing list. Unlike _events, this list
-			// is not replaced first.
+			// As with _events, a fresh list receives each cloned table.
 			if (_tables != null)
 			{
+				oNodeTarget._tables = new List<EventTable>();
 				foreach (var e in _tables)
 				{
 					// The clone's parent is the target node, not this one. Table and Tablespace
@@ -595,8 +595,16 @@ namespace DorleRia.Schema.DB2.DBModel
 			/// </summary>
 			private static readonly Dictionary<string, ChangeHistoryEventInd> DictChangeHistoryEventInd =
 				((IEnumerable<ChangeHistoryEventInd>) Enum.GetValues(typeof (ChangeHistoryEventInd)))
-					.ToDictionary(e => e.ToString().ToUpperInvariant(),
+					.ToDictionary(e => Keyword(e),
 					              e => e);
+
+			/// <summary>
+			/// The SQL keyword written for a change-history event value.
+			/// </summary>
+			private static string Keyword(ChangeHistoryEventInd e)
+			{
+				return e == ChangeHistoryEventInd.UtillAll ? "UTILALL" : e.ToString().ToUpperInvariant();
+			}
 
 			[DataMember] private readonly EventMonitorTypeInd _type;
 
@@ -651,7 +659,7 @@ namespace DorleRia.Schema.DB2.DBModel
 					var str = ChangeHistoryValues == null
 						          ? null
 						          : string.Join(", ",
-						                        ChangeHistoryValues.Select(e => e.ToString().ToUpperInvariant()).ToArray());
+						                        ChangeHistoryValues.Select(e => Keyword(e)).ToArray());
 					return "EVENT IN (" + str + ")";
 				}
 				// Throws NullReferenceException for a non-ChangeHistory event whose _filter is
