@@ -78,7 +78,7 @@ namespace DorleRia.Schema.DB2.DBModel
 			// The datatype is cloned so the source and target do not share one mutable datatype.
 			// If it was never created, the target keeps its own.
 			if (m_Datatype != null)
-				oTarget.m_Datatype = m_Datatype.Clone();
+				oTarget.m_Datatype = m_Datatype.Clone(oTarget);
 		}
 		#endregion
 
@@ -88,9 +88,9 @@ namespace DorleRia.Schema.DB2.DBModel
 			base.CheckProperties(lMessages);
 			var cfg = AssertConfig.SwitchOn;
 
-			// Uses the backing field directly, so this throws if Datatype was never accessed or
+			// Uses the Datatype property, so a datatype is created if none was accessed or
 			// assigned.
-			m_Datatype.CheckProperties(this);
+			Datatype.CheckProperties(this);
 		}
 		#endregion
 
