@@ -142,13 +142,13 @@ namespace DorleRia.Schema.DB2.DBModel
                 // cached items.
                 if (AssembleIDs() || m_ilistIDsFullPreview == null)
                 {
-                    var result = new List<INodeMigrationInfo>(m_ilistIDsFull.Count);
+                    var result = new List<INodeMigrationInfo>(m_ilistIDsFull == null ? 0 : m_ilistIDsFull.Count);
                     DBInd dbType = DBInd.Default;
                     if(m_filterComponent != null)
                     {
                        dbType = m_filterComponent.m_iRootMngr.DBType;
                     }
-                    foreach (INodeMigrationInfo pair in m_ilistIDsFull.Values)
+                    foreach (INodeMigrationInfo pair in (m_ilistIDsFull ?? new Dictionary<NodeId, INodeMigrationInfo>()).Values)
                     {
                         // Items of type Source are left out of the preview.
                         var itemOption = pair.Type != SQLObject.Source ? pair : null;
@@ -199,8 +199,7 @@ namespace DorleRia.Schema.DB2.DBModel
                 }
                 else
                 {
-                    // Only one option is pushed per call. If statistics and data both changed, the
-                    // data change is applied on the next call.
+                    // Each changed option is pushed to the cached items.
                     if (IncludeStatisticsOptionChanged())
                     {
                         foreach (INodeMigrationInfo processedItem in m_ilistIDsFullPreview)
@@ -215,7 +214,7 @@ namespace DorleRia.Schema.DB2.DBModel
                             m_bIncludeStatistic = m_filterComponent.IncludeStatistic;
                         }
                     }
-                    else if (MigrateDataOptionChanged())
+                    if (MigrateDataOptionChanged())
                     {
                         foreach (INodeMigrationInfo processedItem in m_ilistIDsFullPreview)
                         {
@@ -283,12 +282,13 @@ namespace DorleRia.Schema.DB2.DBModel
                     temp1.ToString();
                     if (m_filterComponent.DependenciesKind != ReferencesKindInd.None)
                     {
+                        m_oRefsTable = null;
                         refs = GetRefsTab(m_filterComponent.m_iRootMngr.ServerFirst.Connection,
                                  m_ilistIDsSelected.Keys, dependent, referenced, bFirstLevelOnly, m_filterComponent.GetAbortLoad);
 
                     }
-                    // With DependenciesKind None, or no graph, m_ilistIDsFull keeps its earlier
-                    // value, which may still be null.
+                    // With DependenciesKind None, or no graph, m_ilistIDsFull holds only the
+                    // selection.
                     if (m_filterComponent.DependenciesKind != ReferencesKindInd.None && refs != null)
                     {
                         m_ilistIDsFull = refs.GetDetailedLinkedObjectList(
@@ -318,6 +318,10 @@ namespace DorleRia.Schema.DB2.DBModel
                         // queries run only on the final set.
                         RefineObjectsSubtypes(m_ilistIDsFull);
                     }
+                    else
+                    {
+                        m_ilistIDsFull = new Dictionary<NodeId, INodeMigrationInfo>(m_ilistIDsSelected);
+                    }
                     m_indDependenciesKind = m_filterComponent.DependenciesKind;
                     return true;
                 }
@@ -325,8 +329,8 @@ namespace DorleRia.Schema.DB2.DBModel
             }
            
             /// <summary>
-            /// The graph is built once and then cached, so later calls with other objects or flags
-            /// get the first graph back.
+            /// The graph is built once and then cached until AssembleIDs clears it before a
+            /// rebuild.
             /// </summary>
             private CNS2Loader.ReferenceGraph GetRefsTab(ICNSConnection iConnection, IEnumerable<NodeId> arObjs, bool bDependent, bool bReferenced, bool bFirstLevelOnly, CNS2Loader.AbortLoad abortLoad)
             {
@@ -339,7 +343,7 @@ namespace DorleRia.Schema.DB2.DBModel
                     catch (Exception ex)
                     {
                         // If building fails, an empty graph is cached and the exception is
-                        // reported. Later calls then get the empty graph without trying again.
+                        // reported. Later calls until the next rebuild get the empty graph.
                         m_oRefsTable = new CNS2Loader.ReferenceGraph();
                         Quest.Toad.Notification.NotificationManager.Exception(this, ex.GetBaseException());
                     }
