@@ -197,7 +197,7 @@ namespace DorleRia.Schema.DB2.DBModel
 
         /// <summary>
         /// Indexed columns are cloned one by one, but the included column list is copied shallowly,
-        /// so both indexes share those column objects. Compress is not copied.
+        /// so both indexes share those column objects.
         /// </summary>
         public override void CopyTo(ICNSNode iNodeTarget)
         {
@@ -208,6 +208,7 @@ namespace DorleRia.Schema.DB2.DBModel
             oNodeTarget.m_IndType = m_IndType;
             oNodeTarget.m_Table = m_Table;
             oNodeTarget.m_bClustering = m_bClustering;
+            oNodeTarget.m_bCompress = m_bCompress;
             oNodeTarget.m_ReferenceType = m_ReferenceType;
             oNodeTarget.m_lIndexedColumns = new List<IndexedColumn>();
             foreach (IndexedColumn col in m_lIndexedColumns)
@@ -713,7 +714,7 @@ namespace DorleRia.Schema.DB2.DBModel
                         retVal.Add(new Columnpairs(null, oldList[i]));
                     }
                 }
-                else
+                if (i < newList.Count && !oldList.Exists(o => o.Name == newList[i].Name))
                 {
                     retVal.Add(new Columnpairs(newList[i], null));
                 }
