@@ -548,6 +548,7 @@ namespace DorleRia.Schema.DB2.DBModel
             oTarget.RealIndexType = RealIndexType;
             oTarget.XmlTableIndex = XmlTableIndex;
             oTarget.IsImplicitHashIndex = IsImplicitHashIndex;
+            oTarget.NullKeys = NullKeys;
         }
 
         public override void CheckProperties(List<string> lMessages)
