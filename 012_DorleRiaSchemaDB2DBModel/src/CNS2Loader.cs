@@ -303,9 +303,9 @@ namespace DorleRia.Schema.DB2.DBModel
                         // the edges from level 0 are collected.
                         if (!pIsForDrop)
                         {
-                            // firstLevelOnly still processes levels 0 and 1, so direct neighbours
-                            // and the neighbours found from them are both included.
-                            if (firstLevelOnly && level1 >= 2)
+                            // firstLevelOnly queues nothing for expansion, so only direct
+                            // neighbours are included.
+                            if (firstLevelOnly)
                                 continue;
                             if (overLimitHit)
                                 continue;
@@ -562,8 +562,8 @@ namespace DorleRia.Schema.DB2.DBModel
             }
 
             // Data flags and identity start values exist only in snapshots. When loading from a
-            // file with no snapshot, the method stops here.
-            if (RootManager.Snapshot == null) return;
+            // file with no snapshot open for reading, the method stops here.
+            if (RootManager.Snapshot == null || !RootManager.Snapshot.ForRead) return;
 
             var parts = (List<NodeId>)BinaryReaderExt.Read(
                 new BinaryReader(RootManager.Snapshot["/Data" + goal + plProgress.CallbackFlag], Encoding.UTF8),
