@@ -43,9 +43,9 @@ namespace DorleRia.Schema.DB2.DBModel
 
 			if (!check && CNSTextHelper.AreTexstsEquals(sTextSource, sTextTarget, bIgnoreTexstsCASE, bIgnoreWhiteSpaces, indDB))
 				return true;
-			// Source gets mapped schema names while target is only re-quoted (null mode), so
+			// Source gets mapped schema names and both sides are re-quoted (null mode), so
 			// mapped source text can match target text.
-			return CNSTextHelper.AreTexstsEquals(MaskSchemas(sTextSource, false), MaskSchemas(sTextTarget, null), bIgnoreTexstsCASE, bIgnoreWhiteSpaces, indDB);
+			return CNSTextHelper.AreTexstsEquals(MaskSchemas(MaskSchemas(sTextSource, false), null), MaskSchemas(sTextTarget, null), bIgnoreTexstsCASE, bIgnoreWhiteSpaces, indDB);
 		}
 
 		public override string MapSchemasInText(string sText)
