@@ -27,30 +27,33 @@ namespace DorleRia.Schema.DB2.DBModel
         {
             var started = System.DateTime.Now;
             // Reuses the first connection marked Open, otherwise creates one. m_Connections is
-            // read and written here outside the lock.
+            // read and written here under its own lock.
             ThreadStart ts = () =>
             {
                 DB2Connection activeConnection = null;
                 try
                 {
-                    // This counter is what OK reads, so it is raised before any work and lowered
-                    // in finally.
-                    lock (this)
-                        m_CountOfExecutable++;
-
-                    foreach (var pair in m_Connections)
-                        if (pair.Value == ConnectionState.Open)
-                        {
-                            activeConnection = pair.Key;
-                            break;
-                        }
+                    // This counter is what OK reads, so it is raised before the thread starts and
+                    // lowered in finally.
+                    lock (m_Connections)
+                    {
+                        foreach (var pair in m_Connections)
+                            if (pair.Value == ConnectionState.Open)
+                            {
+                                activeConnection = pair.Key;
+                                break;
+                            }
+                        if (activeConnection != null)
+                            m_Connections[activeConnection] = ConnectionState.Executing;
+                    }
 
                     if (activeConnection == null)
                     {
                         activeConnection = new DB2Connection(m_sConnectionString);
                         // The new connection is registered as Executing before Open so other
                         // batches do not pick it up.
-                        m_Connections.Add(activeConnection, ConnectionState.Executing);
+                        lock (m_Connections)
+                            m_Connections.Add(activeConnection, ConnectionState.Executing);
                         activeConnection.Open();
                     }
 
@@ -65,23 +68,44 @@ namespace DorleRia.Schema.DB2.DBModel
                         }
                     }
                 }
+                catch (Exception ex)
+                {
+                    System.Diagnostics.Trace.WriteLine(ex);
+                }
                 finally
                 {
-                    // If creating the connection failed, activeConnection is still null and this
-                    // indexer throws.
-                    m_Connections[activeConnection] = ConnectionState.Open;
+                    // If creating the connection failed, activeConnection is still null; a
+                    // connection that is not open is dropped instead of being offered for reuse.
+                    if (activeConnection != null)
+                        lock (m_Connections)
+                        {
+                            if (activeConnection.State == ConnectionState.Open)
+                                m_Connections[activeConnection] = ConnectionState.Open;
+                            else
+                            {
+                                m_Connections.Remove(activeConnection);
+                                activeConnection.Dispose();
+                            }
+                        }
                     lock (this)
                         m_CountOfExecutable--;
                 }
             };
             var thread = new Thread(ts);
+            lock (this)
+                m_CountOfExecutable++;
             thread.Start();
         }
 
         public bool OK { get { return m_CountOfExecutable == 0; } }
         public void Dispose()
         {
-
+            lock (m_Connections)
+            {
+                foreach (var connection in m_Connections.Keys)
+                    connection.Dispose();
+                m_Connections.Clear();
+            }
         }
     }
 
