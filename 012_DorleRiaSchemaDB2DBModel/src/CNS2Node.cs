@@ -408,9 +408,15 @@ namespace DorleRia.Schema.DB2.DBModel
 			if(Name == sNewName) return;
 
 			Name = sNewName;
-			// Unlike CheckProperties, groups are not excluded here, so their permission targets
-			// are renamed as well.
-			if(ItemType != SQLObject.Package &&
+			// Groups are grantees of their permission packs, so the grantee takes the new name.
+			if(ItemType == SQLObject.Group_LUW)
+			{
+				foreach(CNS2PermissionPack pack in Permissions)
+				{
+					pack.Grantee = sNewName;
+				}
+			}
+			else if(ItemType != SQLObject.Package &&
 				ItemType != SQLObject.User)
 			{
 				foreach(CNS2PermissionPack pack in Permissions)
