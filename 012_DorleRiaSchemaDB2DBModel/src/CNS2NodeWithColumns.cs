@@ -540,15 +540,16 @@ namespace DorleRia.Schema.DB2.DBModel
 			{
 				m_dictRenamedColumns = new Dictionary<string, string>();
 			}
-			// Renaming the same old name again replaces its target, so the table keeps one entry
-			// per old name.
-			if (m_dictRenamedColumns.ContainsKey(sOldName))
+			// A column renamed again keeps one entry keyed by its original name, and renaming it
+			// back to that name removes the entry.
+			string sOrigName = m_dictRenamedColumns.FirstOrDefault(p => p.Value == sOldName).Key ?? sOldName;
+			if (sOrigName == sNewName)
 			{
-				m_dictRenamedColumns[sOldName] = sNewName;
+				m_dictRenamedColumns.Remove(sOrigName);
 			}
 			else
 			{
-				m_dictRenamedColumns.Add(sOldName, sNewName);
+				m_dictRenamedColumns[sOrigName] = sNewName;
 			}
 		}
 
