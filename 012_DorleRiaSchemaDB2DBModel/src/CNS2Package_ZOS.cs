@@ -261,8 +261,8 @@ public class CNS2Package_ZOS : CNS2Package
             m_sLocation = null;
     }
     /// <summary>
-    /// Copies every bind field, including ActionType, ApplicationCompatibility, BusTimeSensitive,
-    /// DescStat and the other fields not listed here keep their values on the target.
+    /// Copies every bind field, including ActionType, ApplicationCompatibility, BusTimeSensitive
+    /// and DescStat.
     /// </summary>
     public override void CopyTo(ICNSNode iNodeTarget)
     {
@@ -303,6 +303,12 @@ public class CNS2Package_ZOS : CNS2Package
         oTo.m_aPRetainDup = m_aPRetainDup;
         oTo.m_aPReuse = m_aPReuse;
         oTo.m_extendedIndicator = m_extendedIndicator;
+        oTo.m_ApplicationCompatibility = m_ApplicationCompatibility;
+        oTo.m_bBusTimeSensitive = m_bBusTimeSensitive;
+        oTo.m_bArchTimeSensitive = m_bArchTimeSensitive;
+        oTo.m_bSysTimeSensitive = m_bSysTimeSensitive;
+        oTo.m_bDescStat = m_bDescStat;
+        oTo.m_bConcStmt = m_bConcStmt;
         // Environments are cloned one by one, so later edits to the target's environments do not
         // reach the source.
         if (m_slEnvironmentList != null)
