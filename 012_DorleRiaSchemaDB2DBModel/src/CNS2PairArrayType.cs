@@ -162,7 +162,7 @@ namespace DorleRia.Schema.DB2.DBModel
         public override string ScriptDrop(IScriptBuilder iSB)
         {
             // A type inside a module is dropped through ALTER MODULE; the type name is written
-            // without quoting.
+            // quoted, as in the create script.
             if (Parent.ItemType == SQLObject.Module)
             {
                 CNS2Node nsType = GetSource(iSB.Direction);
@@ -172,7 +172,7 @@ namespace DorleRia.Schema.DB2.DBModel
                 }
 
                 iSB.AppendFormat(null,
-                                 "ALTER MODULE {0}\r\n  DROP TYPE {1}{2}", ((CNS2Node)nsType.Parent).ScriptFullName(), nsType.Name, StatementDelimiter);
+                                 "ALTER MODULE {0}\r\n  DROP TYPE {1}{2}", ((CNS2Node)nsType.Parent).ScriptFullName(), nsType.NameQuoted, StatementDelimiter);
                 return iSB.BuiltScript;
             }
             return base.ScriptDrop(iSB);
