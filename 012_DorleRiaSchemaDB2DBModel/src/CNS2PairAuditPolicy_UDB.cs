@@ -51,8 +51,13 @@ namespace DorleRia.Schema.DB2.DBModel
                             : "");
                 }
             }
+            // With no category written, every category has status None, so ALL STATUS NONE is used.
+            if (categoriesClause.Length == 0)
+            {
+                categoriesClause = string.Format("," + Environment.NewLine + "  ALL STATUS {0}", CNS2AuditPolicy_UDB.Statuses.None);
+            }
             // Substring(5) removes the leading comma, the newline and two spaces, assuming NewLine
-            // is two characters; an empty clause makes Substring throw.
+            // is two characters.
             iSB.AppendFormat("CATEGORIES", Environment.NewLine + "CATEGORIES {0}", categoriesClause.Substring(5).ToUpper());
 
             iSB.AppendFormat("ERROR TYPE", Environment.NewLine + "ERROR TYPE {0}", authorization.ErrorTypeIsAudit ? "AUDIT" : "NORMAL");
