@@ -513,7 +513,9 @@ namespace DorleRia.Schema.DB2.DBModel
 			// attributes.
 			if (RecreateNeedToAlter(iSB.Direction))
 				return base.ScriptAlter(iSB);
-			// The in-place alter always takes the LUW form, whatever the server type.
+			// The in-place alter exists only in the LUW form; other server types script nothing here.
+			if (RootManager.DBType != DBInd.UDB)
+				return string.Empty;
 			return ScriptAlter_UDB(iSB);
 		}
 
