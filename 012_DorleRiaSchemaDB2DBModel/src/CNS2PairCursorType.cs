@@ -121,7 +121,7 @@ namespace DorleRia.Schema.DB2.DBModel
 			{
 				return string.Empty;
 			}
-			iSB.AppendFormat(null, "ALTER MODULE {0}\r\n  DROP TYPE {1}{2}", ((CNS2Node)source.Parent).ScriptFullName(), source.Name, StatementDelimiter);
+			iSB.AppendFormat(null, "ALTER MODULE {0}\r\n  DROP TYPE {1}{2}", ((CNS2Node)source.Parent).ScriptFullName(), ((CNS2CursorType)source).NameQuoted, StatementDelimiter);
 			return iSB.BuiltScript;
 		}
 
