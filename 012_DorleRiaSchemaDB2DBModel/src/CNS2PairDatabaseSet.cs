@@ -179,19 +179,19 @@ namespace DorleRia.Schema.DB2.DBModel
             iSB.Append(String.Format("ALTER DATABASE {0}", nFirst.NameQuoted));
             // The values are compared as plain strings, so a difference in case alone still counts
             // as a change.
-            if (nFirst.Bufferpool != nSecond.Bufferpool)
+            if (nFirst.Bufferpool != nSecond.Bufferpool && nSecond.Bufferpool != null)
             {
                 iSB.Append(String.Format("\r\n  BUFFERPOOL {0}", nSecond.Bufferpool));
                 changed = true;
             }
-            if (nFirst.IndexBufferpool != nSecond.IndexBufferpool)
+            if (nFirst.IndexBufferpool != nSecond.IndexBufferpool && nSecond.IndexBufferpool != null)
             {
                 iSB.Append(String.Format("\r\n  INDEXBP {0}", nSecond.IndexBufferpool));
                 changed = true;
             }
-            if (nFirst.StorageGroup != nSecond.StorageGroup)
+            if (nFirst.StorageGroup != nSecond.StorageGroup && !String.IsNullOrEmpty(nSecond.StorageGroup))
             {
-                iSB.Append(String.Format("\r\n  STOGROUP {0}", nSecond.StorageGroup));
+                iSB.Append(String.Format("\r\n  STOGROUP {0}", Quote(nSecond.StorageGroup)));
                 changed = true;
             }
             // If the target CCSID is 000, it means UNICODE database, alter this doesn't make sense
