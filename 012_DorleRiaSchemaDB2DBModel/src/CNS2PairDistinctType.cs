@@ -43,7 +43,7 @@ namespace DorleRia.Schema.DB2.DBModel
                 case DataTypeInd.DATALINK:
                 case DataTypeInd.DBCLOB:
                 case DataTypeInd.LONGVARGRAPHIC:
-                case DataTypeInd.CHARACTER:
+                case DataTypeInd.LONG_VARCHAR:
                     addComparisons = false;
                     break;
             }
@@ -165,7 +165,7 @@ namespace DorleRia.Schema.DB2.DBModel
                 }
                 // Dropping a type that belongs to a module goes through ALTER MODULE DROP; when
                 // the source or its schema is missing, nothing is written.
-                iSB.AppendFormat(null, "ALTER MODULE {0}\r\n  DROP DISTINCT TYPE {1}{2}", tN.Parent.ScriptFullName(), tN.Name, StatementDelimiter);
+                iSB.AppendFormat(null, "ALTER MODULE {0}\r\n  DROP DISTINCT TYPE {1}{2}", tN.Parent.ScriptFullName(), tN.NameQuoted, StatementDelimiter);
                 return iSB.BuiltScript;
             }
             else return base.ScriptDrop(iSB);
