@@ -611,7 +611,7 @@ namespace DorleRia.Schema.DB2.DBModel
 									// are. Numeric items stay bare and everything else is
 									// single-quoted. For example, "10, ABC, 'X,Y'" becomes "10,
 									// 'ABC', 'X,Y'".
-									string vals = string.Join(", ", Regex.Matches(part.LimitKey, @"'(''|[^'])*'|[^',]+", RegexOptions.Singleline).Cast<Match>().Select(m =>
+									string vals = string.Join(", ", Regex.Matches(part.LimitKey, @"\s*'(''|[^'])*'|[^',]+", RegexOptions.Singleline).Cast<Match>().Select(m =>
 									{
 										string text = m.Value.Trim();
 										if (text.Length == 0 || text[0] == '\'' || text == "MAXVALUE" || text == "MINVALUE")
@@ -899,7 +899,7 @@ namespace DorleRia.Schema.DB2.DBModel
 						{
 							if (GetSourceServerVersion(scriptBuilder.SchemaDirection).Major < 9 && tgtPartition.LimitKey == "MINVALUE")
 								throw new ApplicationException("Logical error: cannot be MINVALUE in index partition at zOS near 9 ver");
-							scriptBuilder.Append(String.Format(" ENDING AT ({0})", tgtPartition.LimitKey ?? "MAXVALUE"));
+							scriptBuilder.Append(String.Format(" ENDING AT ({0})", FormatLimitKey(tgtPartition.LimitKey ?? "MAXVALUE")));
 						}
 						if (!String.IsNullOrEmpty(partitionAttributes))
 						{
@@ -933,8 +933,6 @@ namespace DorleRia.Schema.DB2.DBModel
 			{
 				foreach (var indexedColumn in target.IncludedColumns)
 				{
-					if (any)
-						scriptBuilder.AppendFormat(CNS2PairIndex.BlockInd.DefinitionColsInclude.ToString(), "ALTER INDEX {0}", source.ScriptFullName());
 					var lUsed3 = false;
 					foreach (var indexedColumn2 in source.IncludedColumns)
 					{
@@ -943,6 +941,8 @@ namespace DorleRia.Schema.DB2.DBModel
 					}
 					if (!lUsed3)
 					{
+						if (any)
+							scriptBuilder.AppendFormat(CNS2PairIndex.BlockInd.DefinitionColsInclude.ToString(), "{0}ALTER INDEX {1}", lUsed2 ? string.Empty : StatementDelimiter, source.ScriptFullName());
 						scriptBuilder.AppendFormat(
 							 CNS2PairIndex.BlockInd.DefinitionColsInclude.ToString(), "\n  ADD INCLUDE COLUMN ({0}){1}", indexedColumn.Name, StatementDelimiter);
 						lUsed2 = true;
@@ -981,6 +981,23 @@ namespace DorleRia.Schema.DB2.DBModel
 				iSB.Append(this.PrintComment(iSB));
 			this.ScriptPermissions(iSB, true, true);
 			return iSB.BuiltScript;
+		}
+
+		/// <summary>
+		/// Formats a partition limit key the same way as the mainframe create path.
+		/// </summary>
+		private static string FormatLimitKey(string limitKey)
+		{
+			return string.Join(", ", Regex.Matches(limitKey, @"\s*'(''|[^'])*'|[^',]+", RegexOptions.Singleline).Cast<Match>().Select(m =>
+			{
+				string text = m.Value.Trim();
+				if (text.Length == 0 || text[0] == '\'' || text == "MAXVALUE" || text == "MINVALUE")
+					return text;
+				double dummy;
+				if (!double.TryParse(text, out dummy))
+					return "'" + text + "'";
+				return text;
+			}).ToArray());
 		}
 
 		/// <summary>
