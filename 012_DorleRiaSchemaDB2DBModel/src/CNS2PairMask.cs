@@ -13,10 +13,11 @@ namespace DorleRia.Schema.DB2.DBModel
         {
             if (NodeFirst.Enable != NodeSecond.Enable)
             {
-                iSB.Append("ALTER MASK " + Quote(NodeFirst.FullID) + "\r\n  ");
-                // The state of the first node is scripted, so the generated ALTER moves the other
-                // side to match it.
-                iSB.Append(NodeFirst.Enable ? "ENABLE" : "DISABLE");
+                var targetMask = GetTarget(iSB.Direction);
+                iSB.Append("ALTER MASK " + Quote(targetMask.FullID) + "\r\n  ");
+                // The state of the target node for the direction is scripted, so the generated ALTER
+                // moves the other side to match it.
+                iSB.Append(targetMask.Enable ? "ENABLE" : "DISABLE");
                 iSB.Append(StatementDelimiter);
             }
 
