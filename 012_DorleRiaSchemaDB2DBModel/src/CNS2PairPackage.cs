@@ -216,8 +216,7 @@ namespace DorleRia.Schema.DB2.DBModel
 
         /// <summary>
         /// Writes an ENABLE or DISABLE list of the environment ids whose Enabled flag matches
-        /// bEnabled. It then writes each environment's connection names, for every environment that
-        /// has any, whatever its flag.
+        /// bEnabled. It then writes the connection names of those environments only.
         /// </summary>
         public void ScriptConnections(System.Text.StringBuilder conection, CNS2Package_ZOS oPackageTarget, bool bEnabled)
         {
@@ -235,7 +234,7 @@ namespace DorleRia.Schema.DB2.DBModel
                         conection.Append(", ");
                     conection.Append(env.Id.ToString());
                 }
-                if (env.Connections.Count > 0)
+                if (env.Enabled == bEnabled && env.Connections.Count > 0)
                 {
                     environments.Append("\r\n  " + env.Id.ToString() + " (");
                     for (int posConn = 0; posConn < env.Connections.Count; posConn++)
@@ -680,7 +679,8 @@ namespace DorleRia.Schema.DB2.DBModel
                         ScriptCreateAlterUDB(iSB, IsBindRequired());
                     break;
                 case DBInd.ZOS:
-                    ScriptCreateAlterZOS(iSB, false);
+                    if (GetSource(iSB.Direction) != null)
+                        ScriptCreateAlterZOS(iSB, false);
                     break;
             }
             // With one side missing, the alter script built above is thrown away and an empty
