@@ -489,7 +489,7 @@ namespace DorleRia.Schema.DB2.DBModel
                     // is followed by a fresh plain grant.
                     addPermission = orgHasPermission != hasPermission || orgHasGrantOption != hasGrantOption;
                     bGrant = hasPermission;
-                    if (orgHasGrantOption && !hasGrantOption)
+                    if (hasPermission && orgHasGrantOption && !hasGrantOption)
                         lPerms.Add(((DB2PermissionType)((byte)i)).ToString());
 
                 }
