@@ -19,8 +19,7 @@ namespace DorleRia.Schema.DB2.DBModel
         /// <summary>
         /// Appends "ENABLE (a, b)" or "DISABLE (...)" listing environments whose Enabled flag
         /// matches bEnabled, then the per-environment connection lists. Those connection lists are
-        /// built for every environment, whatever its Enabled state, so both the ENABLE and DISABLE
-        /// output carry the same trailing list.
+        /// built only for environments whose Enabled flag matches bEnabled.
         /// </summary>
         public void ScriptConnections(StringBuilder conection, CNS2Plan_ZOS oPlanTarget, bool bEnabled)
         {
@@ -40,7 +39,7 @@ namespace DorleRia.Schema.DB2.DBModel
                 }
                 // A single connection stays on the environment's line, e.g. "CICS (C1)"; two or
                 // more each go on their own indented line.
-                if (oConn.Connections.Count > 0)
+                if (oConn.Enabled == bEnabled && oConn.Connections.Count > 0)
                 {
                     sDisConn.Append("\r\n  " + oConn.Id.ToString() + " (");
                     for (Int32 jj = 0; jj < oConn.Connections.Count; jj++)
@@ -396,14 +395,13 @@ namespace DorleRia.Schema.DB2.DBModel
             if (null == GetTarget(iSB.Direction))
                 return String.Empty;
 
+            // If either side is missing, no REBIND text is built and an empty string is returned.
+            if (NodeFirst == null || NodeSecond == null)
+                return string.Empty;
+
             // The call's return value is ignored because it writes into the same iSB, whose
             // content is read below.
             ScriptCreateAlterZOS(iSB, false);
-
-            // If either side is missing, the REBIND text already in the builder is discarded and
-            // an empty string is returned.
-            if (NodeFirst == null || NodeSecond == null)
-                return string.Empty;
 
             if (NodeFirst.Comments != NodeSecond.Comments )
                 iSB.Append(PrintComment(iSB));
