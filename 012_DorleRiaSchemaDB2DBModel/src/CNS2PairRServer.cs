@@ -94,11 +94,10 @@ namespace DorleRia.Schema.DB2.DBModel
       if (NonEqualRemarks())
         iSB.Append(PrintComment(iSB));
 
-      // The loop bound comes from the number of remarks but the names come from Options by
-      // position, so this relies on both collections sharing the same key order.
-      for (int ind = 0; ind < targetNode.OptionsRemarks.Count; ind++)
+      // The option names are taken from the remarks themselves, so only options that carry a
+      // remark are visited.
+      foreach (string optName in targetNode.OptionsRemarks.Keys)
       {
-        string optName = targetNode.Options.Keys[ind];
         string optRemark = targetNode.OptionsRemarks[optName];
         // A remark is scripted when it is new on the target or when its text differs from the
         // source; remarks that exist only on the source are left untouched.
