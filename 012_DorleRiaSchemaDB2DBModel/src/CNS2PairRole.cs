@@ -23,12 +23,12 @@ namespace DorleRia.Schema.DB2.DBModel
 
             if (iSB.GenerationMode != ScriptGenerationMode.Extension)
             {
-                // With this setting on, the grant script comes from NodeFirst, which is cast to
-                // CNS2GrantHolder whatever the sync direction is. Otherwise the usual create-only
+                // With this setting on, the grant script comes from the target role for the current
+                // sync direction, cast to CNS2GrantHolder. Otherwise the usual create-only
                 // permissions are used.
                 if (RootManager.PLSettings.GetBoolean(PlOptionIdx.SyncScriptGrantOnRole))
                 {
-                    string script = ((CNS2GrantHolder)NodeFirst).Script(true);
+                    string script = ((CNS2GrantHolder)GetTarget(iSB.Direction)).Script(true);
                     iSB.Append(script);
                 }
                 else
