@@ -511,7 +511,7 @@ namespace DorleRia.Schema.DB2.DBModel
       // This field is read by ScriptSpecification_ZOS. When set, that method appends to the
       // builder instead of reinitialising it, so the ALTER ... ALL VERSIONS written here is kept
       // in front.
-      autonomousChange = !(oRoutineSource.Autonomous == oRoutineTarget.Autonomous);
+      autonomousChange = !(oRoutineSource.Autonomous == oRoutineTarget.Autonomous) && bSetNativeActionSecured;
 
       if (autonomousChange && bSetNativeActionSecured)
       {
@@ -1202,6 +1202,7 @@ namespace DorleRia.Schema.DB2.DBModel
         iSB.InitBuilder();
       else
         iSB.Append(";" + Environment.NewLine);
+      autonomousChange = false;
 
       CNS2Routine_ZOS oRoutineSource = (CNS2Routine_ZOS)GetSource(iSB.Direction);
       if (bNativeAlter && oRoutineSource == null)
@@ -2011,7 +2012,7 @@ namespace DorleRia.Schema.DB2.DBModel
                   iSB.AppendFormat(BlockInd.ReoptsProp.ToString(), "{0}{1}REOPT ALWAYS", Environment.NewLine, sTab);
                   break;
                 case ReoptVarInd.NONE:
-                  iSB.AppendFormat(BlockInd.ReoptsProp.ToString(), "{0}{1}REOPT ONCE", Environment.NewLine, sTab);
+                  iSB.AppendFormat(BlockInd.ReoptsProp.ToString(), "{0}{1}REOPT NONE", Environment.NewLine, sTab);
                   break;
                 case ReoptVarInd.ONCE:
                   iSB.AppendFormat(BlockInd.ReoptsProp.ToString(), "{0}{1}REOPT ONCE", Environment.NewLine, sTab);
@@ -2122,7 +2123,7 @@ namespace DorleRia.Schema.DB2.DBModel
               switch (oRoutineTarget.ConcurrentAccessResolution)
               {
                 case ConcurrentAccessResolutionInd.USE_CURRENTLY_COMMITED:
-                  iSB.AppendFormat(BlockInd.ConcurrentAccessResProp.ToString(), "{0}{1}{2} USE CURRENTLY COMMITED", Environment.NewLine, sTab, carName);
+                  iSB.AppendFormat(BlockInd.ConcurrentAccessResProp.ToString(), "{0}{1}{2} USE CURRENTLY COMMITTED", Environment.NewLine, sTab, carName);
                   break;
                 case ConcurrentAccessResolutionInd.WAIT_FOR_OUTCOME:
                   iSB.AppendFormat(BlockInd.ConcurrentAccessResProp.ToString(), "{0}{1}{2} WAIT FOR OUTCOME", Environment.NewLine, sTab, carName);
@@ -2253,8 +2254,8 @@ namespace DorleRia.Schema.DB2.DBModel
     }
 
     /// <summary>
-    /// Set by ScriptAlter_ZOS before it calls ScriptSpecification_ZOS. It is never reset in this
-    /// class, so it stays set for later calls on this pair.
+    /// Set by ScriptAlter_ZOS before it calls ScriptSpecification_ZOS. ScriptSpecification_ZOS
+    /// clears it once read, so it does not carry over to later calls on this pair.
     /// </summary>
     private bool autonomousChange = false;
 
