@@ -426,17 +426,17 @@ namespace DorleRia.Schema.DB2.DBModel
 
         public CNS2PairRoutine FindFunctionPair(NodeId functionID)
         {
+            // An exact key match is preferred over the prefix match below.
+            if (Functions.ContainsKey(functionID))
+                return (CNS2PairRoutine)Functions[functionID];
             // for DB2 LUW - we have to ignore the datatype list
             foreach (CNS2PairRoutine function in Functions)
             {
                 // The routine is matched by name prefix only, so the first function whose full
-                // name starts with the requested name wins, whatever its parameter list. This can
-                // match a different overload, or a longer name that shares the prefix, before the
-                // exact lookup below is tried.
+                // name starts with the requested name wins, whatever its parameter list.
                 if (function.FullID.Name.StartsWith(functionID.Name))
                     return function;
             }
-            // This exact-key lookup runs only when no prefix match was found in the loop above.
             return (CNS2PairRoutine)Functions[functionID];
         }
 
@@ -502,9 +502,8 @@ namespace DorleRia.Schema.DB2.DBModel
 
             foreach (var sqlObject in aSQLObject)
             {
-                // Any failure while assembling one object type is swallowed, so the loop moves on
-                // to the next type. A failing type leaves its collection partly filled or empty
-                // and reports nothing.
+                // Any failure while assembling one object type is logged, and the loop moves on
+                // to the next type. A failing type leaves its collection partly filled or empty.
                 try
                 {
                     var info = CNS2ObjType.Type(RootManager.DBType, sqlObject);
@@ -563,8 +562,13 @@ namespace DorleRia.Schema.DB2.DBModel
                         }
                     }
                 }
-                catch (Exception)
+                catch (Exception ex)
                 {
+                    Trace.TraceError(ex.ToString());
+                    if (!bNoCallback)
+                    {
+                        RootManager.PLLogger.LogInfo(ex.Message);
+                    }
                 }
             }
             if (!bNoCallback)
