@@ -23,7 +23,7 @@ namespace Quest.Toad.SAP.Dov.ASE.Dashboard.MDA
     {
         LockType _lockType;
 
-        private const string sqlNormalLockList = "SELECT distinct DBName=object_name(DBID) FROM master.dbo.monLocks";
+        private const string sqlNormalLockList = "SELECT distinct DBName=db_name(DBID) FROM master.dbo.monLocks";
         private const string sqlDeadLockList = "SELECT distinct ObjectDBID FROM master.dbo.monDeadLock";
         private const string sqlDeadLockDetail = "SELECT * FROM master.dbo.monDeadLock";
         private const string sqlTimeOutLockList = "SELECT distinct ObjectDBName FROM master.dbo.monLockTimeout";
@@ -43,10 +43,10 @@ On O.id= L.ObjectID and O.type <> 'S'";
 
             // Must run before SetData and RefreshData use sqlNormalLockDetail, since the version
             // decides which column list is queried. This older form computes DBName with
-            // object_name(DBID).
+            // db_name(DBID).
             if (this.Connection.Version <= new Toad.Db.DatabaseVersion(15, 0, 3))
             {
-                sqlNormalLockDetail = @" SELECT O.name,SPID,  KPID, DBID, ParentSPID, LockID, Context, DBName = object_name(DBID), ObjectID,LockState,
+                sqlNormalLockDetail = @" SELECT O.name,SPID,  KPID, DBID, ParentSPID, LockID, Context, DBName = db_name(DBID), ObjectID,LockState,
               LockType, LockLevel, WaitTime, PageNumber, RowNumber 
               FROM master.dbo.monLocks L inner join sysobjects O
               On O.id= L.ObjectID and O.type <> 'S'";
@@ -187,7 +187,7 @@ On O.id= L.ObjectID and O.type <> 'S'";
                     }
                     break;
                 case LockType.DeadLock:
-                    lockDetails = GetData(sqlDeadLockDetail + string.Format(" where ObjectDBID = '{0}'", dbLiteral));
+                    lockDetails = GetData(sqlDeadLockDetail + string.Format(" where convert(varchar, ObjectDBID) = '{0}'", dbLiteral));
                     break;
                 case LockType.TimeOutLock:
                     lockDetails = GetData(sqlTimeOutLockDetail + string.Format(" where ObjectDBName = '{0}'", dbLiteral));
