@@ -430,7 +430,7 @@ namespace DorleRia.Schema.DB2.DBModel
                                 // list is put in brackets so that it does not bind with the type
                                 // test.
                                 string sbTable = m_iRootMngr.ServerFirst.DBType == DBInd.DB2LUW ? string.Format("SELECT SYSIBM.RTRIM(GRANTEE) AS GRANTEE FROM SYSCAT.TABAUTH WHERE GRANTEETYPE = '{0}' AND ({1}) FOR READ ONLY WITH UR", indType == SQLObject.USER ? 'U' : 'G', whc.Substring(4)) :
-                                    string.Format("SELECT SYSIBM.RTRIM(GRANTEE) AS GRANTEE FROM SYSIBM.SYSTABAUTH WHERE GRANTEETYPE <> 'P' AND {0} FOR READ ONLY WITH UR", whc.Substring(4));
+                                    string.Format("SELECT SYSIBM.RTRIM(GRANTEE) AS GRANTEE FROM SYSIBM.SYSTABAUTH WHERE GRANTEETYPE <> 'P' AND ({0}) FOR READ ONLY WITH UR", whc.Substring(4));
                                 dr = RootManager.ServerFirst.Connection.ExecuteReader(ref sbTable);
                                 while (dr.Read())
                                 {
@@ -446,7 +446,7 @@ namespace DorleRia.Schema.DB2.DBModel
                             {
                                 // Grants on z/OS routines are kept unless EXECUTEAUTH is 'G'.
                                 string sb = m_iRootMngr.ServerFirst.DBType == DBInd.DB2LUW ? string.Format("SELECT SYSIBM.RTRIM(GRANTEE) AS GRANTEE FROM SYSCAT.ROUTINEAUTH WHERE GRANTEETYPE = '{0}' AND ({1})", indType == SQLObject.USER ? 'U' : 'G', wfc.Substring(4)) :
-                                    string.Format("SELECT SYSIBM.RTRIM(GRANTEE) AS GRANTEE FROM SYSIBM.SYSROUTINEAUTH WHERE EXECUTEAUTH<>'G' AND {0}", wfc.Substring(4));
+                                    string.Format("SELECT SYSIBM.RTRIM(GRANTEE) AS GRANTEE FROM SYSIBM.SYSROUTINEAUTH WHERE EXECUTEAUTH<>'G' AND ({0})", wfc.Substring(4));
                                 dr = RootManager.ServerFirst.Connection.ExecuteReader(ref sb);
                                 while (dr.Read())
                                 {
@@ -462,7 +462,7 @@ namespace DorleRia.Schema.DB2.DBModel
                             {
                                 // An empty statement on LUW means the batch is skipped.
                                 string sb = m_iRootMngr.ServerFirst.DBType == DBInd.DB2LUW ? "" :
-                                    string.Format("SELECT SYSIBM.RTRIM(GRANTEE) AS GRANTEE FROM SYSIBM.SYSSEQUENCEAUTH WHERE GRANTOR<>GRANTEE AND GRANTEETYPE = '{0}' AND {1}", indType == SQLObject.USER ? 'U' : 'G', wsc.Substring(4));
+                                    string.Format("SELECT SYSIBM.RTRIM(GRANTEE) AS GRANTEE FROM SYSIBM.SYSSEQUENCEAUTH WHERE GRANTOR<>GRANTEE AND GRANTEETYPE = '{0}' AND ({1})", indType == SQLObject.USER ? 'U' : 'G', wsc.Substring(4));
                                 if (!string.IsNullOrEmpty(sb))
                                 {
                                     dr = RootManager.ServerFirst.Connection.ExecuteReader(ref sb);
@@ -480,9 +480,9 @@ namespace DorleRia.Schema.DB2.DBModel
                             foreach (var wtspc in tspsesWhereColl)
                             {
                                 // Self grants, where grantor equals grantee, are left out. The OR
-                                // list here has no brackets, so AND binds only to the first term.
+                                // list here is put in brackets, so AND binds to every term.
                                 string sb = m_iRootMngr.ServerFirst.DBType == DBInd.DB2 ? "" :
-                                    string.Format("SELECT SYSIBM.RTRIM(GRANTEE) AS GRANTEE FROM syscat.TBSpaceAuth WHERE GRANTOR<>GRANTEE  AND GRANTEETYPE = '{0}' AND {1} FOR READ ONLY WITH UR", indType == SQLObject.USER ? 'U' : 'G', wtspc.Substring(4));
+                                    string.Format("SELECT SYSIBM.RTRIM(GRANTEE) AS GRANTEE FROM syscat.TBSpaceAuth WHERE GRANTOR<>GRANTEE  AND GRANTEETYPE = '{0}' AND ({1}) FOR READ ONLY WITH UR", indType == SQLObject.USER ? 'U' : 'G', wtspc.Substring(4));
                                 if (!string.IsNullOrEmpty(sb))
                                 {
                                     dr = RootManager.ServerFirst.Connection.ExecuteReader(ref sb);
@@ -500,7 +500,7 @@ namespace DorleRia.Schema.DB2.DBModel
                             foreach (var wrc in whereResColl)
                             {
                                 string sb = m_iRootMngr.ServerFirst.DBType == DBInd.DB2LUW ? "" :
-                                    string.Format("SELECT SYSIBM.RTRIM(GRANTEE) AS GRANTEE FROM SYSIBM.SYSRESAUTH WHERE AUTHHOWGOT <> 'S' AND GRANTEETYPE = '{0}' AND {1}", indType == SQLObject.USER ? 'U' : 'G', wrc.Substring(4));
+                                    string.Format("SELECT SYSIBM.RTRIM(GRANTEE) AS GRANTEE FROM SYSIBM.SYSRESAUTH WHERE AUTHHOWGOT <> 'S' AND GRANTEETYPE = '{0}' AND ({1})", indType == SQLObject.USER ? 'U' : 'G', wrc.Substring(4));
                                 if (!string.IsNullOrEmpty(sb))
                                 {
                                     dr = RootManager.ServerFirst.Connection.ExecuteReader(ref sb);
@@ -682,10 +682,10 @@ namespace DorleRia.Schema.DB2.DBModel
                         }
                     }
                     sql = "";
-                    if (string.Concat(whereRows, whereIndexes, whereSimpleTableSpaces).Length > 0)
+                    if ((RootManager.DBType == DBInd.DB2LUW ? whereSimpleTableSpaces : string.Concat(whereRows, whereIndexes, whereSimpleTableSpaces)).Length > 0)
                     {
                         // On LUW only tablespace terms are used. If only database or index items
-                        // were picked, whereSimpleTableSpaces is empty and Substring(4) throws.
+                        // were picked, whereSimpleTableSpaces is empty and the query is skipped.
                         if (RootManager.DBType == DBInd.DB2LUW)
                             sql += string.Format("SELECT DISTINCT BP.BPNAME AS BPOOL\r\n" +
                                 "FROM SYSCAT.TABLESPACES T\r\n" +
