@@ -248,7 +248,8 @@ FROM (
 SELECT 
 '' as schema,
 SYSIBM.RTRIM(sg.sgname) as name,
-'StorageGroup' AS type
+'StorageGroup' AS type,
+sg.create_time
 
 FROM syscat.stogroups sg
 
@@ -720,9 +721,10 @@ FOR READ ONLY WITH UR";
 					{
 						return
 @"
-SELECT * FROM
+SELECT SCHEMA, NAME, TYPE FROM
    (SELECT SYSIBM.RTRIM(SCHEMA) AS SCHEMA, SYSIBM.RTRIM(NAME) AS NAME,
-    CASE CONTROL_TYPE WHEN 'R' THEN 'RowPermission' ELSE 'Mask' END AS TYPE
+    CASE CONTROL_TYPE WHEN 'R' THEN 'RowPermission' ELSE 'Mask' END AS TYPE,
+    CREATEDTS
     FROM SYSIBM.SYSCONTROLS) t
 WHERE 
   {0}
@@ -897,7 +899,8 @@ FROM (
 SELECT 
 '' as schema,
 SYSIBM.RTRIM(sd.name) as name,
-'DatabaseSet' AS type
+'DatabaseSet' AS type,
+sd.createdts
 
 FROM sysibm.sysdatabase sd
 
