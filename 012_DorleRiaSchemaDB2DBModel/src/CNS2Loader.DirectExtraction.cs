@@ -207,14 +207,14 @@ namespace DorleRia.Schema.DB2.DBModel
                             RootManager.InsertError(ManageModeInd.MigrationDB, ex.Message);
                             continue;
                         }
+                        else if (!polyQuery.Name.IsAuth())
+                        {
+                            throw;
+                        }
                         else if (!warningIssued)
                         {
                             RootManager.InsertError(ManageModeInd.MigrationDB, "Permissions are absent in the script due to errors.\r\nSee exception log for details.");
                             warningIssued = true;
-                        }
-                        else if (!polyQuery.Name.IsAuth())
-                        {
-                            throw;
                         }
                     }
                 }
@@ -301,7 +301,7 @@ namespace DorleRia.Schema.DB2.DBModel
                         oCommand1.ExecuteNonQuery();
                     }
                 }
-                if (RootManager.Snapshot != null && !RootManager.Snapshot.ForRead)
+                if (RootManager.Snapshot == null || !RootManager.Snapshot.ForRead)
                 {
                     if (bwToFile != null)
                     {
