@@ -92,9 +92,9 @@ namespace DorleRia.Schema.DB2.DBModel
 							NodeCollection apCollectionsViews = null;
 							oSchema.CollectionPack.TryGetValue(SQLObject.View, out apCollectionsViews);
 
-							// This leaves the whole schema loop, so schemas after the first one
-							// without a view collection are not examined either.
-							if (apCollectionsViews == null) break;
+							// A schema without a view collection is skipped and the next
+							// schema is examined.
+							if (apCollectionsViews == null) continue;
 
 							foreach (CNS2View_UDB vCurrent in apCollectionsViews)
 							{
@@ -115,9 +115,8 @@ namespace DorleRia.Schema.DB2.DBModel
 									int nStartIndx = sTemp.IndexOf('(') + 1;
 									int nEndIndx = sTemp.LastIndexOf(')') - nStartIndx;
 
-									// A length that is not greater than the start index ends the
-									// whole schema's view loop, not only this view.
-									if (nEndIndx <= nStartIndx) break;
+									// A length that is not positive skips this view only.
+									if (nEndIndx <= 0) continue;
 
 									sTemp = sTemp.Substring(nStartIndx, nEndIndx);
 									//remove spaces:
@@ -313,6 +312,7 @@ namespace DorleRia.Schema.DB2.DBModel
 									textSourceBuilder = new StringBuilder(c_nStringBuilderStartingSize);
 									tableCurrentNodeParent = null;
 								}
+								textSourceBuilder.Length = 0;
 								textSourceBuilder.Append(body);
 
 								NodeId idNodeParent = NodeId.Create(((string)iCnsReader["CREATOR"]).TrimEndDB2Name(), SQLObject.Schema,
@@ -431,6 +431,7 @@ namespace DorleRia.Schema.DB2.DBModel
 									textSourceBuilder = new StringBuilder(c_nStringBuilderStartingSize);
 									routineCurrentNodeParent = null;
 								}
+								textSourceBuilder.Length = 0;
 								textSourceBuilder.Append(body);
 
 								NodeId idNodeParent;
