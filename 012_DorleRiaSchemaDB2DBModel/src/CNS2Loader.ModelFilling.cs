@@ -400,6 +400,7 @@ namespace DorleRia.Schema.DB2.DBModel
 			dtRslt.Columns.Add("CONTAINER_NAME", typeof(string));
 			dtRslt.Columns.Add("CONTAINER_TYPE", typeof(int));
 			dtRslt.Columns.Add("TOTAL_PAGES", typeof(long));
+			dtRslt.Columns.Add("USABLE_PAGES", typeof(long));
 			dtRslt.Columns.Add("ACCESSIBLE", typeof(int));
 			dtRslt.Columns.Add("STRIPE_SET", typeof(long));
 
