@@ -2823,7 +2823,7 @@ namespace DorleRia.Schema.DB2.DBModel
             var id = NodeId.Create(((String)row["ROLENAME"]).TrimEndDB2Name(), SQLObject.Role, null);
             var grant = grantHolder.AddGrant(((String)row["GRANTOR"]).TrimEndDB2Name(), id);
             // ADMIN 'Y' is recorded as "G", and anything else as "Y". The execute flag below
-            // follows the same mapping.
+            // keeps its catalog value.
             string sAdmin = ((String)row["ADMIN"]) == "Y" ? "G" : "Y";
             grant.AddPermission(DB2PermissionType.ADMIN, sAdmin);
           }
@@ -2833,7 +2833,7 @@ namespace DorleRia.Schema.DB2.DBModel
             var grantHolder = GetOrCreatePermission(oDBParent, ((String)row["GRANTEE"]).TrimEndDB2Name(), ((String)row["GRANTEETYPE"]).TrimEndDB2Name());
             var id = NodeId.Create(((String)row["MODULESCHEMA"]).TrimEndDB2Name(), SQLObject.Schema, ((String)row["MODULENAME"]).TrimEndDB2Name(), SQLObject.Module, null);
             var grant = grantHolder.AddGrant(((String)row["GRANTOR"]).TrimEndDB2Name(), id);
-            string sExecute = ((String)row["EXECUTEAUTH"]) == "Y" ? "G" : "Y";
+            string sExecute = (String)row["EXECUTEAUTH"];
             grant.AddPermission(DB2PermissionType.EXECUTEAUTH, sExecute);
           }
           break;
