@@ -2050,7 +2050,7 @@ SELECT case when dt.metatype = 'C' then '>' when dt.metatype = 'F' then '<' else
 							@"
 select * from
       (select varschema dschema, VARMODULENAME dver, VARNAME dname, 'v' dtype,
-      BSCHEMA, BMODULENAME bver, BNAME, case when BTYPE = 'R' THEN '&lt;' ELSE BTYPE end BTYPE from syscat.variabledep)s
+      BSCHEMA, BMODULENAME bver, BNAME, case when BTYPE = 'R' THEN '<' ELSE BTYPE end BTYPE from syscat.variabledep)s
       where dschema NOT LIKE 'SYS%' AND BSCHEMA NOT LIKE 'SYS%'
 --#>ClauseExtension
 --#<ClauseExtension
