@@ -333,7 +333,7 @@ namespace DorleRia.Schema.DB2.DBModel {
 "  INNER JOIN sysibm.systablespace ts ON ts.name = t.tsname AND ts.dbname = t.dbname\r\n" +
 "  INNER JOIN sysibm.sysdatabase db ON db.name = t.dbname\r\n" +
 "  LEFT OUTER JOIN sysibm.sysauxrels x ON  t.type = 'X' AND x.auxtbowner = t.creator AND x.auxtbname = t.name\r\n" +
-"  LEFT OUTER JOIN sysibm.sysviews v ON t.name = v.name  AND t.creator = v.creator AND v.seqno = 0\r\n" +
+"  LEFT OUTER JOIN sysibm.sysviews v ON t.name = v.name  AND t.creator = v.creator AND v.seqno = 1\r\n" +
 "  LEFT OUTER JOIN SYSIBM.SYSTABLEPART TP ON T.PARTKEYCOLNUM = 0 AND T.TSNAME = TP.TSNAME AND T.DBNAME = TP.DBNAME\r\n" +
 "  WHERE t.type IN ('T','M','X','G','H')\r\n" +
 "--#>ClauseExtension\r\n" +
@@ -650,8 +650,8 @@ namespace DorleRia.Schema.DB2.DBModel {
 "  FROM SYSIBM.SYSRELS rl\r\n" +
 "  JOIN SYSIBM.SYSINDEXES I ON I.UNIQUERULE = 'P' AND rl.REFTBNAME = I.TBNAME AND rl.REFTBCREATOR = I.TBCREATOR AND rl.IXOWNER = '' AND rl.IXNAME = ''\r\n" +
 "  OR rl.IXOWNER = I.CREATOR AND rl.IXNAME = I.NAME\r\n" +
-"  JOIN SYSIBM.SYSKEYS K ON K.IXNAME = I.NAME AND K.IXCREATOR = I.CREATOR AND K.COLSEQ = F.COLSEQ + 0\r\n" +
 "  JOIN SYSIBM.SYSFOREIGNKEYS F ON F.CREATOR = rl.CREATOR AND F.TBNAME = rl.TBNAME AND F.RELNAME = rl.RELNAME\r\n" +
+"  JOIN SYSIBM.SYSKEYS K ON K.IXNAME = I.NAME AND K.IXCREATOR = I.CREATOR AND K.COLSEQ = F.COLSEQ + 0\r\n" +
 "  WHERE 1=1 \r\n" +
 "--#>ClauseExtension\r\n" +
 "  AND {0} IN (rl.creator, rl.reftbcreator)\r\n" +
@@ -942,7 +942,7 @@ namespace DorleRia.Schema.DB2.DBModel {
 "  ELSE SYSIBM.RTRIM(vd.bschema) END AS bschema, vd.bname, vd.btype, smallint(0) AS mutual, '' AS dver, '' AS bver,  \r\n" +
 "  0 AS dparcount, r.parm_count AS bparcount, '' AS droutinename, r.name AS broutinename\r\n" +
 "  FROM sysibm.sysviewdep vd\r\n" +
-"  LEFT OUTER JOIN sysibm.sysroutines r ON  r.schema = vd.bschema AND r.specificname = vd.bname AND r.routinetype = vd.dtype\r\n" +
+"  LEFT OUTER JOIN sysibm.sysroutines r ON  r.schema = vd.bschema AND r.specificname = vd.bname AND r.routinetype = vd.btype\r\n" +
 "  WHERE 1=1 \r\n" +
 "--#>ClauseExtension\r\n" +
 "  AND {0} in ( vd.DCREATOR, vd.bschema, vd.bcreator)\r\n" +
@@ -1297,7 +1297,7 @@ namespace DorleRia.Schema.DB2.DBModel {
 "  FROM SYSIBM.SYSDEPENDENCIES\r\n" +
 "  WHERE 1=1\r\n" +
 "--#>ClauseExtension\r\n" +
-"  AND {0} IN ( BSCHEMA, BNAME )\r\n" +
+"  AND {0} IN ( BSCHEMA, DSCHEMA )\r\n" +
 "--#<ClauseExtension\r\n" +
 "  FOR READ ONLY WITH UR", new[] { "{0}" }, CNSVersion.V9_0, null,		
 							new[] { "DSCHEMA", "", "DNAME", "DTYPE"}, new[] { "BSCHEMA", "", "BNAME", "BTYPE" }, 
