@@ -64,6 +64,7 @@ namespace DorleRia.Schema.DB2.DBModel
 	            const string c_sRightFlag = "right}";
 	            static readonly Regex s_regexReplace = new Regex("{left(\\d{1,2})right}");
 	            static string[] m_arFormat;
+	            static readonly object s_lockFormat = new object();
 	            public WhereClauseGenerator(ICollection<NodeId> arObjs)
 	            {
 	                var aro = new List<NodeId>(arObjs);
@@ -153,6 +154,8 @@ namespace DorleRia.Schema.DB2.DBModel
                             HybridDictionary hhdSchema = (HybridDictionary) hhdOwner[strOwner];
                             var sbSchemaObjects = new StringBuilder();
                             bool bIsFirstVersion = true;
+                            var sbNoMiddleObjects = new StringBuilder();
+                            bool bAllNames = false;
                             foreach (string strSchema in hhdSchema.Keys)
                             {
                                 // A version condition is written only for a non-empty version, or
@@ -225,8 +228,11 @@ namespace DorleRia.Schema.DB2.DBModel
 
                                 sbSchema.Append(sbSchemaObjects);
 
-                                sbWhereClauseNoMiddle.Append(sbSchemaObjects);
+                                if (sbSchemaObjects.Length == 0) bAllNames = true;
+                                else sbNoMiddleObjects.Append(sbNoMiddleObjects.Length == 0 ? " AND (" : " OR ").Append(sbSchemaObjects.ToString(5, sbSchemaObjects.Length - 5));
                             }
+
+                            if (!bAllNames && sbNoMiddleObjects.Length > 0) sbWhereClauseNoMiddle.Append(sbNoMiddleObjects).Append(" )");
 
                             if (!bIsFirstVersion)
                             {
@@ -262,10 +268,10 @@ namespace DorleRia.Schema.DB2.DBModel
 	                    return sClauseFormat;
 
 	                // The format array is held in a static field so the match evaluator can reach
-	                // it, and the lock is taken on that array.
-	                m_arFormat = arFormat;
-	                lock (m_arFormat)
+	                // it, and one shared lock guards that field.
+	                lock (s_lockFormat)
 	                {
+	                    m_arFormat = arFormat;
 	                    return s_regexReplace.Replace(sClauseFormat, FormatClause);
 	                }
 	            }
@@ -471,8 +477,8 @@ namespace DorleRia.Schema.DB2.DBModel
                                 };
 
                             if (needIdxTrig && objDenier.ContainsKey(indType) &&
-                                parms.PossibleRefTypes.Contains(indType) &&
-                                parms.PossibleDepTypes.Intersect(objDenier[indType]).Any())
+                                (parms.PossibleRefTypes == null || parms.PossibleRefTypes.Contains(indType)) &&
+                                (parms.PossibleDepTypes == null || parms.PossibleDepTypes.Intersect(objDenier[indType]).Any()))
                             {
                                 al.Add(item);
                             }
