@@ -225,7 +225,7 @@ public sealed partial class CNS2Loader : CNSLoader
                 .+?((SPECIFIC\s+METHOD\s+{0})|(METHOD\s.+?\sFOR\s+{1}))
                 (
                 (
-                EXTERNAL(\s+NAME)?\s+(('.+')|(\w+))|
+                EXTERNAL(\s+NAME)?\s+(('.+?')|(\w+))|
                 (TRANSFORM\s+GROUP\s+\w+)|
                 (INHERIT\s+ISOLATION\s+LEVEL\s+WITH(OUT)?\s+LOCK\s+REQUEST)
                 )\s+
@@ -561,10 +561,10 @@ public sealed partial class CNS2Loader : CNSLoader
 
 					if (alist.Count > 0) {
 						for (int i = 0; i < alist.Count; i++) {
-							// Placeholders are numbered by the order of matching blocks within
-							// this one call, so each call fills <0>, <1>, ... afresh. The first
-							// matching block goes into <0>.
-							InsertTableVariable(ref QueryNull, "<" + i.ToString() + ">", (string)alist[i]);
+							// Each matching block goes into the first numbered placeholder
+							// still left in the text, so later calls continue where earlier
+							// ones stopped.
+							InsertTableVariable(ref QueryNull, @"<\d+>", (string)alist[i]);
 						}
 					}
 				}
@@ -598,15 +598,15 @@ public sealed partial class CNS2Loader : CNSLoader
 			/// <summary>
 			/// Fills the three column slots with the Column blocks of steps One, Two and Three in
 			/// that order, then the table name. The template holds one &lt;0&gt;, &lt;1&gt;,
-			/// &lt;2&gt; each, so a step with more than one matching block throws on the next
+			/// &lt;2&gt; each, so more matching blocks than slots throw on the next
 			/// replacement.
 			/// </summary>
 			public string GetSelectScriptTable(string TableName)
 			{
 				string TempScript = t_Offical;
 
-				// Each step's blocks start again at <0>. With one Column block per step, step One
-				// fills <0> and steps Two and Three find no <0> left and throw.
+				// Each step's blocks fill the next numbered placeholders left. With one Column
+				// block per step, step One fills <0>, step Two <1> and step Three <2>.
 				CompileQuery(ref TempScript, ActionType.Column, StepsToGenerate.One);
 				CompileQuery(ref TempScript, ActionType.Column, StepsToGenerate.Two);
 				CompileQuery(ref TempScript, ActionType.Column, StepsToGenerate.Three);
