@@ -40,8 +40,8 @@ namespace Quest.Toad.SAP.Doe.SA.Group {
 
 		/// <summary>
 		/// Each entry is used both as the "Permission Name" cell text and as the privilege keyword
-		/// inside GRANT/REVOKE. Renaming an entry changes the generated SQL and breaks matching
-		/// against the stored permission columns.
+		/// inside GRANT/REVOKE ("Reference" is written as REFERENCES). Renaming an entry changes
+		/// the generated SQL and breaks matching against the stored permission columns.
 		/// </summary>
 		private static readonly List<string> TablePermissionNames = new List<string>();
 		private static readonly List<string> ViewPermissionNames = new List<string>();
@@ -422,11 +422,12 @@ namespace Quest.Toad.SAP.Doe.SA.Group {
 					currentOwner = EscapeIdentifier(fastRow[objectFieldOwner].ToString());
 				}
 				FastTable fastTablePermission = scriptTablePermissionDic[fastRow];
-				foreach (string permissionName in permissionNames) {
+				foreach (string permissionColumn in permissionNames) {
 					//B40466: Script results include an error: missing close parenthesis
 					foreach (FastRow fr in fastTablePermission.Rows) {
 						string temp = fr["Permission Name"].ToString();
-						if (permissionName.Equals(temp)) {
+						if (permissionColumn.Equals(temp)) {
+							string permissionName = permissionColumn.Equals("Reference") ? "References" : permissionColumn;
 							bool isGrant = false;
 							bool isWithGrant = false;
 							bool isRevoke = false;

@@ -589,11 +589,12 @@ namespace Quest.Toad.SAP.Doe.SA.User {
 
 				FastTable tmpFt = tmpMap[tmpRow];
 				//遍历一个用户选中的ft,权限集：Insert,delete......
-				foreach(string permissionName in permissionNames) {
+				foreach(string permissionColumn in permissionNames) {
 					foreach(FastRow tmpFr in tmpFt.Rows) {
 						//1,权限名称
 						string permissionName2 = tmpFr["Permission Name"].ToString();
-						if(permissionName.Equals(permissionName2)) {
+						if(permissionColumn.Equals(permissionName2)) {
+							string permissionName = permissionColumn.Equals("Reference") ? "References" : permissionColumn;
 							//2,Grant
 							bool row2Grant = false;
 							//3,Grant option
