@@ -26,8 +26,8 @@ namespace Quest.Toad.SAP.Trl.SA.CatalogStoreIndex
 		}
 
 		/// <summary>
-		/// Null cells leave the matching field empty, and an unparseable unique value leaves it
-		/// false.
+		/// Null cells leave the matching field empty. The unique column holds the catalog code;
+		/// 1, 2 and 5 are the unique kinds, any other value leaves it false.
 		/// </summary>
 		protected override ITrl CreateTrl(FastRow row)
 		{
@@ -53,7 +53,8 @@ namespace Quest.Toad.SAP.Trl.SA.CatalogStoreIndex
 			}
 			if (row["unique"] != null)
 			{
-				bool.TryParse(row["unique"].ToString(), out unique);
+				string uniqueText = row["unique"].ToString();
+				unique = uniqueText == "1" || uniqueText == "2" || uniqueText == "5";
 			}
 			if (row["dbspace_name"] != null)
 			{
