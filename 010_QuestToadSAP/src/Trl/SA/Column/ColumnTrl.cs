@@ -220,8 +220,8 @@ namespace Quest.Toad.SAP.Trl.SA.Column
 						{
 							return _columnData.DefaultValue;
 						}
-					// Uses the 12-hour "hh" pattern without an AM/PM marker.
-					return dateval.ToString("MM/dd/yyyy hh:mm:ss");
+					// Uses the 24-hour "HH" pattern.
+					return dateval.ToString("MM/dd/yyyy HH:mm:ss");
 				}
 
 				return string.Empty;
