@@ -41,8 +41,8 @@ namespace DorleRia.Schema.DB2.DBModel
       // scripted by this method.
       if (NodeFirst.Enable != NodeSecond.Enable)
       {
-        iSB.Append("ALTER PERMISSION " + CNSTextHelper.QuoteDouble(NodeFirst.FullID) + "\r\n  ");
-        iSB.Append(NodeFirst.Enable ? "ENABLE" : "DISABLE");
+        iSB.Append("ALTER PERMISSION " + CNSTextHelper.QuoteDouble(GetTarget(iSB.Direction).FullID) + "\r\n  ");
+        iSB.Append(GetTarget(iSB.Direction).Enable ? "ENABLE" : "DISABLE");
         iSB.Append(StatementDelimiter);
       }
       if (NodeFirst.Comments != NodeSecond.Comments)
@@ -230,9 +230,9 @@ namespace DorleRia.Schema.DB2.DBModel
 
         
 
-        // A type inside a module is dropped through its parent module, using its name exactly as
-        // stored and without quoting.
-        iSB.AppendFormat(null, "ALTER MODULE {0}\r\n  DROP TYPE {1}{2}", ((CNS2Node)sourceNode.Parent).ScriptFullName(), sourceNode.Name, StatementDelimiter);
+        // A type inside a module is dropped through its parent module, its name quoted as in the
+        // create script.
+        iSB.AppendFormat(null, "ALTER MODULE {0}\r\n  DROP TYPE {1}{2}", ((CNS2Node)sourceNode.Parent).ScriptFullName(), sourceNode.NameQuoted, StatementDelimiter);
 
         return iSB.BuiltScript;
       }
