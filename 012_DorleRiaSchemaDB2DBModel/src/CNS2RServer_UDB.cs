@@ -22,8 +22,7 @@ namespace DorleRia.Schema.DB2.DBModel
         [DataMember]
         private string m_sPassword = string.Empty;
         /// <summary>
-        /// Options remarks are keyed by option name; the compare code looks up remarks with keys
-        /// taken from Options, so both are expected to hold the same keys.
+        /// Options remarks are keyed by option name; only options that carry a remark have an entry.
         /// </summary>
         [DataMember]
         private Dictionary<string, string> m_dictOptionsRemarks = new Dictionary<string, string>();
@@ -54,11 +53,10 @@ namespace DorleRia.Schema.DB2.DBModel
             {
                 return true;
             }
-            // The remarks loop is bounded by the remarks count but reads keys from Options, whose
-            // count was checked equal just above.
-            for (int nI = 0; nI < oNodeTarget.OptionsRemarks.Count; nI++)
+            // The remark names are taken from the remarks themselves, whose count was checked
+            // equal just above.
+            foreach (string sKey in oNodeTarget.OptionsRemarks.Keys)
             {
-                string sKey = oNodeTarget.Options.Keys[nI];
                 if (!OptionsRemarks.ContainsKey(sKey)
                     || OptionsRemarks[sKey] != oNodeTarget.OptionsRemarks[sKey])
                 {
@@ -249,9 +247,8 @@ namespace DorleRia.Schema.DB2.DBModel
             }
             else
             {
-                for (int nI = 0; nI < oNodeTarget.OptionsRemarks.Count; nI++)
+                foreach (string sKey in oNodeTarget.OptionsRemarks.Keys)
                 {
-                    string sKey = oNodeTarget.Options.Keys[nI];
                     if (!OptionsRemarks.ContainsKey(sKey)
                         || OptionsRemarks[sKey] != oNodeTarget.OptionsRemarks[sKey])
                     {
