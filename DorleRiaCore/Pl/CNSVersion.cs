@@ -40,7 +40,7 @@ namespace DorleRia.Schema.Common.Pl
             return o == null ? 0 : Build.CompareTo(o.Build);
         }
 
-        public int CompareTo(object obj) { return CompareTo(obj as ICNSVersion); }
+        public int CompareTo(object obj) { return obj is string ? CompareTo(Parse((string)obj)) : CompareTo(obj as ICNSVersion); }
         public override bool Equals(object obj) { var v = obj as ICNSVersion; return v != null && CompareTo(v) == 0; }
         public override int GetHashCode() { return Major * 10000 + Minor * 100 + Build; }
         public override string ToString() { return Major + "." + Minor + "." + Build; }
