@@ -83,6 +83,53 @@ namespace Quest.Toad.SAP.Tests
             Assert.False(unnamed.Equals(original));
         }
 
+        /// <summary>The alter script the table editor builds when its columns went from original to edited.</summary>
+        private static string AlterColumns(TableTrl table, ColumnProperties original, ColumnProperties edited)
+        {
+            using (var form = new TableEditForm { IsAlter = true, Trl = table })
+            {
+                var flags = BindingFlags.Instance | BindingFlags.NonPublic;
+                var columns = (TableColumnsControl)typeof(TableEditForm).GetField("tableColumnsControl", flags).GetValue(form);
+                var constraints = (TableConstraintsControl)typeof(TableEditForm).GetField("tableConstraintsControl", flags).GetValue(form);
+                // As the editor loads them: the originals are clones of the columns shown.
+                columns.OriginalColumns.Add((ColumnProperties)original.Clone());
+                columns.Columns.Add(edited);
+                typeof(TableEditForm).GetField("alterTableScriptGenerator", flags).SetValue(form,
+                    new AlterTableScriptGenerator(table.Connection, columns, form.Pages, constraints, table));
+                var sql = new StringBuilder();
+                typeof(TableEditForm).GetMethod("TableAltered", flags).Invoke(form, new object[] { sql, table, new ScriptInfo() });
+                return sql.ToString().Replace("\r\n", "\n");
+            }
+        }
+
+        [Fact]
+        public void SATableAlter_RenamedColumnKeepsItsDataAndScriptsTheNotNullChange()
+        {
+            var conn = NewConnection();
+            var orders = new TableTrl("db1", "orders", "DBA", null, conn);
+            var varchar = new DataTypeTrl("db1", "varchar", conn, true, null, null, false, 1, 0);
+            var loaded = new ColumnProperties(orders) { ColumnName = "city", OriginalColumnName = "city", DataType = varchar, Length = 30, Existing = true };
+            var edited = new ColumnProperties(orders) { ColumnName = "town", OriginalColumnName = "city", DataType = varchar, Length = 30, Existing = true, NotNull = true };
+
+            var sql = AlterColumns(orders, loaded, edited);
+
+            Assert.Contains("RENAME \"city\" TO \"town\"", sql);
+            Assert.Contains("alter table DBA.orders modify\ntown  not null\ngo\n", sql);
+            Assert.DoesNotContain("drop", sql);
+        }
+
+        [Fact]
+        public void SATableAlter_ClearedDefaultIsDropped()
+        {
+            var conn = NewConnection();
+            var orders = new TableTrl("db1", "orders", "DBA", null, conn);
+            var varchar = new DataTypeTrl("db1", "varchar", conn, true, null, null, false, 1, 0);
+            var loaded = new ColumnProperties(orders) { ColumnName = "status", OriginalColumnName = "status", DataType = varchar, Length = 10, DefaultValue = "new", Existing = true };
+            var edited = new ColumnProperties(orders) { ColumnName = "status", OriginalColumnName = "status", DataType = varchar, Length = 10, Existing = true };
+
+            Assert.Equal("--Modify Default Value\nalter table DBA.orders alter status drop default\ngo\n\n", AlterColumns(orders, loaded, edited));
+        }
+
         [Fact]
         public void SADBSpaceFile_WritesSizesWithDecimalPointInAnyCulture()
         {

@@ -1,10 +1,14 @@
 using System.Collections.Generic;
 using Quest.Toad.ConnectionManager;
+using Quest.FastData;
 using Quest.Toad.Db;
 using Quest.Toad.SAP.Doe.ASE.Database;
 using Quest.Toad.SAP.Doe.ASE.Index;
 using Quest.Toad.SAP.Doe.SA.Procedure;
+using Quest.Toad.SAP.Trl.ASE.Column;
 using Quest.Toad.SAP.Trl.ASE.Datatype;
+using Quest.Toad.SAP.Trl.ASE.Tabs;
+using Quest.Toad.SAP.Trl.ASE.User;
 using Quest.Toad.SAP.Loading;
 using Quest.Toad.SAP.SQL;
 using Xunit;
@@ -91,6 +95,63 @@ namespace Quest.Toad.SAP.Tests
 
             Assert.Equal("create procedure \n/*totals by city*/\nDBA.[city totals] (\nin city varchar (30) DEFAULT 'Berlin',\nout total numeric (10, 2))\nbegin\nselect 1;\nend;\n",
                 sql.ToString().Replace("\r\n", "\n"));
+        }
+
+        [Fact]
+        public void AseColumnList_SplitsBoundDefaultWhoseNameContainsAs()
+        {
+            var conn = NewConnection(new SybaseProvider(), new SybaseConnectMediator(), "15.7.0");
+            var list = new ColumnListTrl("db1", "orders", "dbo", "TABLE", conn);
+            var table = new FastTable();
+            for (int i = 0; i < 15; i++)
+            {
+                table.Columns.Add("c" + i);
+            }
+            table.Columns.Add("BindValueName");
+            var values = new object[16];
+            values[12] = "create default dflt_last as getdate()";
+            FastRow row = table.Rows.Add(values);
+            list.CacheData(table);
+
+            // What the list does with the column rows once its query is done.
+            typeof(ColumnListTrl).GetMethod("ColumnListTrl_QueryDone", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic)
+                .Invoke(list, new object[] { list, System.EventArgs.Empty });
+
+            Assert.Equal("getdate()", row[12]);
+            Assert.Equal("dflt_last", row["BindValueName"]);
+        }
+
+        [Fact]
+        public void AseColumn_DatetimeDefaultKeepsAfternoonTime()
+        {
+            var culture = System.Threading.Thread.CurrentThread.CurrentCulture;
+            System.Threading.Thread.CurrentThread.CurrentCulture = System.Globalization.CultureInfo.InvariantCulture;
+            try
+            {
+                var conn = NewConnection(new SybaseProvider(), new SybaseConnectMediator(), "15.7.0");
+                var column = new ColumnTrl("db1", "orders", "dbo", "shipped",
+                    new ColumnData { Datatype = "datetime", DefaultValue = "'2020-01-31 13:45:00'" }, conn);
+                Assert.Equal("01/31/2020 13:45:00", column.DefaultValue);
+            }
+            finally
+            {
+                System.Threading.Thread.CurrentThread.CurrentCulture = culture;
+            }
+        }
+
+        [Fact]
+        public void AseScheduleTab_ListsEveryDayOfMonthInMask()
+        {
+            // Bits 20 and 0 set.
+            Assert.Equal("20:0", ScheduleJobTab.DateToUDate("1048577"));
+        }
+
+        [Fact]
+        public void AseUser_ScriptsUserWithoutGroupData()
+        {
+            var conn = NewConnection(new SybaseProvider(), new SybaseConnectMediator(), "15.7.0");
+            var user = new UserTrl("db1", "bob", null, conn);
+            Assert.Equal("exec sp_adduser 'bob', 'bob'", user.Source.Trim());
         }
 }
 }

@@ -105,5 +105,35 @@ namespace Quest.Toad.SAP.Tests
             generator.NewColumn(sql, stamp);
             Assert.Contains("stamp d_stamp default getdate() null", sql.ToString());
         }
+
+        [Fact]
+        public void AseScheme_OpensIndexAndForeignKeyNamedWithoutTheirTable()
+        {
+            var conn = NewConnection();
+            var scheme = new Quest.Toad.SAP.Trl.SybaseScheme();
+            Assert.IsType<Quest.Toad.SAP.Trl.ASE.Index.IndexTrl>(scheme.ImplementTrl("INDEX", "sales", "ix_orders", null, "dbo", conn));
+            Assert.IsType<Quest.Toad.SAP.Trl.ASE.ForeignKey.ForeignKeyTrl>(scheme.ImplementTrl("FOREIGNKEY", "sales", "fk_orders", null, "dbo", conn));
+        }
+
+        [Fact]
+        public void SAForeignKeys_DatabaseListHasAQueryOverAllTables()
+        {
+            SybaseSchemeRegistration.Register();
+            var conn = new SybaseConnection(new SQLAnywhereProvider(), new SQLAnywhereConnectMediator { HostName = "sa1", UserName = "DBA" });
+            typeof(Connection).GetField("_version", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(conn, new DatabaseVersion("17.0.0"));
+            Quest.Toad.SAP.Trl.SA.ForeignKey.ForeignKeyListTrl.Init();
+            string sql = Quest.Toad.SAP.Trl.SA.ForeignKey.ForeignKeyListTrl.ListForeignKeysForDatabase.Version(conn, true).ToString();
+            Assert.EndsWith("from sys.sysforeignkeys", sql.TrimEnd());
+        }
+
+        [Fact]
+        public void AseDecimal_WidePrecisionValuesOfFewDigitsSortByValue()
+        {
+            // numeric(38,0) values are ordered from their text.
+            Func<decimal, IComparable> wide = d => new Quest.Toad.SAP.Types.ASEToadDecimal(
+                new AseDecimal(38, 0, decimal.GetBits(d).SelectMany(BitConverter.GetBytes).ToArray()));
+            Assert.True(wide(5m).CompareTo(wide(7m)) < 0);
+            Assert.True(wide(70m).CompareTo(wide(7m)) > 0);
+        }
     }
 }
