@@ -162,6 +162,55 @@ CREATE INDEX APP.IX_ORDERS_CUST ON APP.ORDERS (CUSTOMER_ID DESC) INCLUDE (AMOUNT
             Assert.DoesNotContain("APP.CUSTOMER", script);
         }
 
+        /// <summary>A view whose source text quotes its schema name where the target's does not compares identical.</summary>
+        [Fact]
+        public void Compare_ViewDifferingOnlyInSchemaQuotesIsIdentical()
+        {
+            const string table = "CREATE TABLE APP.CUSTOMER (ID INTEGER NOT NULL, NAME VARCHAR(50));\n";
+            var rm = Load(table + "CREATE VIEW APP.NAMES AS SELECT ID, NAME FROM \"APP\".CUSTOMER;",
+                          table + "CREATE VIEW APP.NAMES AS SELECT ID, NAME FROM APP.CUSTOMER;");
+
+            var view = rm.GetFullPairList().Single(p => p.ItemType == SQLObject.View);
+            Assert.Equal(CompareStatus.Identical, view.GetCompareStatus());
+        }
+
+        /// <summary>
+        /// A reference graph replayed from a snapshot for direct neighbours only: a view that uses a
+        /// second view, which uses a table, gives the first view and the view it uses, not the table.
+        /// </summary>
+        [Fact]
+        public void ReferenceGraph_FirstLevelOnlyKeepsDirectNeighbours()
+        {
+            var rm = Load("CREATE TABLE APP.T1 (ID INTEGER);", "CREATE TABLE APP.T1 (ID INTEGER);");
+            string path = Path.Combine(Path.GetTempPath(), "rg-" + Guid.NewGuid().ToString("N") + ".snap");
+            using (var write = new SnapshotPackage(path, false))
+            {
+                // One recorded level per part: V1 uses V2, then V2 uses T1.
+                WriteReferenceLevel(write, "/RgFirst(0)", "V1", "V", "V2", "V");
+                WriteReferenceLevel(write, "/RgFirst(1)", "V2", "V", "T1", "T");
+            }
+            using (var read = new SnapshotPackage(path, true))
+            {
+                var graph = CNS2Loader.CreateGraph(rm.ServerFirst.Connection,
+                    new[] { NodeId.Create("APP", SQLObject.Schema, "V1", SQLObject.View) },
+                    false, true, true, rm.DBType, null, read, true, false, false, rm);
+
+                Assert.Equal(new[] { "V1", "V2" }, graph.Nodes.Keys.Select(id => id.Name).OrderBy(n => n).ToArray());
+            }
+        }
+
+        private static void WriteReferenceLevel(SnapshotPackage snapshot, string part, string dName, string dType, string bName, string bType)
+        {
+            var table = new System.Data.DataTable();
+            foreach (var column in new[] { "DSCHEMA", "DNAME", "DTYPE", "DVER", "BSCHEMA", "BNAME", "BTYPE", "BVER" })
+                table.Columns.Add(column, typeof(string));
+            table.Rows.Add("APP", dName, dType, "", "APP", bName, bType, "");
+            var writer = new BinaryWriter(snapshot[part], System.Text.Encoding.UTF8);
+            using (var reader = new CNS2DataReader("References", table.CreateDataReader(), writer))
+                while (reader.Read()) { }
+            writer.Flush();
+        }
+
         /// <summary>
         /// ScriptShrinker: a schema setting is written once, just before the statements that follow it;
         /// setting the same schema again adds nothing.
