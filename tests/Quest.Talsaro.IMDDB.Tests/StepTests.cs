@@ -97,3 +97,49 @@ public class ValidateStepTests
         Assert.Equal(new[] { "East" }, SalesStore.Rows(result).Select(r => (string)r[0]).Distinct());
     }
 }
+
+public class TaskRunEngineTests
+{
+    private class TestStep : Quest.Analytics.Application.DataStepTask
+    {
+        public bool Fail;
+        public bool Ran;
+        public override void runTask()
+        {
+            Ran = true;
+            if (Fail)
+                logIt(DataStepLogType.Error, "TST", "step failed");
+        }
+    }
+
+    private class TestSource : Quest.Analytics.Application.DataSourceTask
+    {
+        public bool Ran;
+        public override void runTask() { Ran = true; }
+    }
+
+    [Fact]
+    public void TaskRunEngine_AfterAFailedStepRunsTheNextDataSourceAndTheStepsAfterIt()
+    {
+        var s = new SalesStore();
+        var engine = new Quest.Analytics.Application.TaskRunEngine { CurrentWorkbook = s.Workbook };
+        var failing = new TestStep { Fail = true };
+        var skipped = new TestStep();
+        var source = new TestSource();
+        var after = new TestStep();
+        var queue = (Queue<Quest.Analytics.Application.DataStepTask>)typeof(Quest.Analytics.Application.TaskRunEngine)
+            .GetField("_tasks", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(engine);
+        foreach (var task in new Quest.Analytics.Application.DataStepTask[] { failing, skipped, source, after })
+        {
+            task.DatasetFact = s.Dataset;
+            queue.Enqueue(task);
+        }
+
+        engine.RunAll();
+        for (int i = 0; i < 100 && !engine.allTaskDone; i++) System.Threading.Thread.Sleep(100);
+
+        Assert.False(skipped.Ran);
+        Assert.True(source.Ran);
+        Assert.True(after.Ran);
+    }
+}
