@@ -157,14 +157,7 @@ namespace Quest.Toad.SAP.Dov
                         }
                         this.chartDevice.CrosshairEnabled = DevExpress.Utils.DefaultBoolean.Default;
                         this.chartDevice.ToolTipEnabled = DevExpress.Utils.DefaultBoolean.Default;
-                        chartDevice.ResumeLayout(true);
-                        chartAllocated.ResumeLayout(true);
-                        chartDbInDivece.ResumeLayout(true);
-                        chartDatabase.ResumeLayout(true);
-                        chartDevice.EndInit();
-                        chartAllocated.EndInit();
-                        chartDbInDivece.EndInit();
-                        chartDatabase.EndInit();
+                        ResumeCharts();
                         return;
 
 
@@ -366,15 +359,21 @@ namespace Quest.Toad.SAP.Dov
                 }
                 this.chartDatabase.CrosshairEnabled = DevExpress.Utils.DefaultBoolean.Default;
                 this.chartDatabase.ToolTipEnabled = DevExpress.Utils.DefaultBoolean.Default;
-                chartDevice.ResumeLayout(true);
-                chartAllocated.ResumeLayout(true);
-                chartDbInDivece.ResumeLayout(true);
-                chartDatabase.ResumeLayout(true);
-                chartDevice.EndInit();
-                chartAllocated.EndInit();
-                chartDbInDivece.EndInit();
-                chartDatabase.EndInit();
+                ResumeCharts();
             }
+        }
+
+        // Ends the layout suspension and initialisation begun on the four charts when the trl is set.
+        private void ResumeCharts()
+        {
+            chartDevice.ResumeLayout(true);
+            chartAllocated.ResumeLayout(true);
+            chartDbInDivece.ResumeLayout(true);
+            chartDatabase.ResumeLayout(true);
+            chartDevice.EndInit();
+            chartAllocated.EndInit();
+            chartDbInDivece.EndInit();
+            chartDatabase.EndInit();
         }
 
         private static string EscapeSqlLiteral(string value)
