@@ -611,16 +611,7 @@ namespace DorleRia.Schema.DB2.DBModel
 									// are. Numeric items stay bare and everything else is
 									// single-quoted. For example, "10, ABC, 'X,Y'" becomes "10,
 									// 'ABC', 'X,Y'".
-									string vals = string.Join(", ", Regex.Matches(part.LimitKey, @"\s*'(''|[^'])*'|[^',]+", RegexOptions.Singleline).Cast<Match>().Select(m =>
-									{
-										string text = m.Value.Trim();
-										if (text.Length == 0 || text[0] == '\'' || text == "MAXVALUE" || text == "MINVALUE")
-											return text;
-										double dummy;
-										if (!double.TryParse(text, out dummy))
-											return "'" + text + "'";
-										return text;
-									}).ToArray());
+									string vals = FormatLimitKey(part.LimitKey);
 									iSB.AppendFormat(number, @" ENDING AT ({0})", vals);
 								}
 							}
@@ -984,7 +975,7 @@ namespace DorleRia.Schema.DB2.DBModel
 		}
 
 		/// <summary>
-		/// Formats a partition limit key the same way as the mainframe create path.
+		/// Formats a partition limit key for ENDING AT, on the mainframe create and alter paths.
 		/// </summary>
 		private static string FormatLimitKey(string limitKey)
 		{
