@@ -124,9 +124,10 @@ FOR READ ONLY WITH UR";
             checkDatatype.BaseObject = NodeId.Create(((String)row["BASENAME"]), SQLObject.Reference);
             // The query never selects BASEMODULE, so this lookup runs only when the row carries
             // that column.
-            if (HasColumn(row, "BASEMODULE") && row["BASEMODULE"] != DBNull.Value)
+            object baseModule;
+            if (CNS2Loader.TryGetRowValue(row, "BASEMODULE", out baseModule) && baseModule != DBNull.Value)
             {
-               checkDatatype.BaseObject = NodeId.Create((string)row["BASEMODULE"], SQLObject.Schema) + checkDatatype.BaseObject;
+               checkDatatype.BaseObject = NodeId.Create((string)baseModule, SQLObject.Schema) + checkDatatype.BaseObject;
             }
             if (row["BASESCHEMA"] != DBNull.Value)
             {
@@ -147,15 +148,6 @@ FOR READ ONLY WITH UR";
          checkDatatype.Comments = NotDBNullAndEmptyString(row["REMARKS"]);
       }
 
-      private static bool HasColumn(System.Data.IDataRecord row, string name)
-      {
-         for (int i = 0; i < row.FieldCount; i++)
-         {
-            if (string.Equals(row.GetName(i), name, StringComparison.OrdinalIgnoreCase))
-               return true;
-         }
-         return false;
-      }
       #endregion Extractors
    }
 }
