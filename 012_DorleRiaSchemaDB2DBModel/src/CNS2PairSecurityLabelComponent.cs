@@ -49,10 +49,10 @@ namespace DorleRia.Schema.DB2.DBModel
 						}
 						else
 						{
-							stmt += $"UNDER {item.Value[0]}";
+							stmt += $"UNDER {item.Value[0].QuoteSingle()}";
 							if (item.Value.Count > 1)
 							{
-								stmt += $" OVER {string.Join(", ", item.Value.Where((s, i) => i > 0).ToArray())}";
+								stmt += $" OVER {string.Join(", ", item.Value.Where((s, i) => i > 0).Select(s => s.QuoteSingle()).ToArray())}";
 							}
 						}
 						altStmtList.Add(stmt + this.StatementDelimiter);
@@ -76,9 +76,9 @@ namespace DorleRia.Schema.DB2.DBModel
 						// Position is given by the preceding element when known, otherwise by the
 						// following one.
 						if (oAsSource.Altering[item][0] != null)
-							iSB.AppendFormat(null, "\r\n  AFTER {0}", oAsSource.Altering[item][0]);
+							iSB.AppendFormat(null, "\r\n  AFTER {0}", oAsSource.Altering[item][0].QuoteSingle());
 						else
-							iSB.AppendFormat(null, "\r\n  BEFORE {0}", oAsSource.Altering[item][1]);
+							iSB.AppendFormat(null, "\r\n  BEFORE {0}", oAsSource.Altering[item][1].QuoteSingle());
 						iSB.AppendFormat(null, this.StatementDelimiter);
 					}
 					break;
