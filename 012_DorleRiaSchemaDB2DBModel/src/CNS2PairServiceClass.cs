@@ -199,10 +199,10 @@ namespace DorleRia.Schema.DB2.DBModel
             if (!string.IsNullOrEmpty(iTarget.ParentServiceClassName))
             {
                 // Only templates found on both sides are compared, and a template whose name was
-                // cleared is written quoted rather than as SYSDEFAULTHISTOGRAM.
+                // cleared falls back to SYSDEFAULTHISTOGRAM.
                 foreach (CNS2ServiceClass.HistTemplInd ind in iSource.HistTemlates.Keys)
                     if (iTarget.HistTemlates.ContainsKey(ind) && iSource.HistTemlates[ind] != iTarget.HistTemlates[ind])
-                        iSB.AppendFormat(ind.ToString(), "\r\n  {0} HISTOGRAM TEMPLATE {1}", ind.ToString().Replace('_', ' '), Quote(iTarget.HistTemlates[ind]));
+                        iSB.AppendFormat(ind.ToString(), "\r\n  {0} HISTOGRAM TEMPLATE {1}", ind.ToString().Replace('_', ' '), !String.IsNullOrEmpty(iTarget.HistTemlates[ind]) ? Quote(iTarget.HistTemlates[ind]) : "SYSDEFAULTHISTOGRAM");
             }
 
             if (iSource.Enable != iTarget.Enable)
