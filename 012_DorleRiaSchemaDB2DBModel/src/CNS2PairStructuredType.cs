@@ -439,6 +439,8 @@ namespace DorleRia.Schema.DB2.DBModel
 
             // if both UDTs have only one column with same SeqNo, but different names
             if (onodeSource.Columns.Count == 1 &&
+                    onodeTarget.Columns[NodeId.Create(onodeSource.RealFullID, onodeSource.Columns.First().Name,
+                                                      SQLObject.Column)] != null &&
                     ((CNS2Column)onodeTarget.Columns[NodeId.Create(onodeSource.RealFullID, onodeSource.Columns.First().Name,
                                                                    SQLObject.Column)]).SeqNo ==
                     ((CNS2Column)onodeSource.Columns[0]).SeqNo &&
