@@ -44,6 +44,13 @@ namespace DorleRia.Schema.DB2.DBModel
             szSchemaNameQ = onodeTarget.TargetTable.SchemaName;
             szSchemaNameQ = onodeTarget.TargetTable.Parent.Name;
 
+            string owner = onodeTarget.FullID.Owner;
+            if (CNSScript.CurrentSchema != owner)
+            {
+                ScriptRegisters(iSB, owner);
+                CNSScript.CurrentSchema = owner;
+            }
+
             // ScriptCreateOrReplace SET Synonym
             iSB.Append(BlockInd.Synonym.ToString(),
                         string.Format("CREATE SYNONYM {0}\r\n  FOR {1}.{2}", onodeTarget.NameQuoted, Quote(szSchemaNameQ), Quote(onodeTarget.TargetTable.Name))
