@@ -880,9 +880,14 @@ namespace DorleRia.Schema.DB2.DBModel
 							if (!bNeedWLDL)
 							{
 								// Identity columns in this path drop and recreate the table
-								// directly before the metadata copy.
+								// directly. Data backup is requested instead of the metadata copy.
 								if (oTableTarget.Columns.Cast<CNS2Column_UDB>().Any((CNS2Column_UDB c) => c.IsIdentity))
 								{
+									if (oTableTarget.ShouldGenerateDml)
+									{
+										NeedsDataBackUp = true;
+									}
+									bUseMetaCopy = false;
 									ScriptDrop(iSB);
 									ScriptCreateTable(iSB);
 								}
