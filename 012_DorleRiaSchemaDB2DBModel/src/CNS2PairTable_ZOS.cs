@@ -941,8 +941,11 @@ namespace DorleRia.Schema.DB2.DBModel
 							}
 							iSB.Checkpoint();
 
-							// As written, the old table is never dropped before this rename, so
-							// the rename relies on whatever else removes the original name.
+							ScriptDropTable(iSB, oTableTarget.NameQuoted, false);
+							iSB.Checkpoint();
+
+							// The old table is dropped above, so the temporary table can take
+							// over the original name.
 							iSB.Append(string.Format("RENAME TABLE {0} TO {1}", Quote(SourceSchemaName) + "." + sQuaotedTableName, oTableTarget.NameQuoted));
 							iSB.Append(StatementDelimiter);
 							iSB.Checkpoint();
@@ -1510,7 +1513,7 @@ namespace DorleRia.Schema.DB2.DBModel
 
 				if (RootManager.ServerForExecute.Connection.ServerVersion.Major > 11 && oTableTarget.PageNum != 0 && oTableTarget.PageNum != oTableSource.PageNum)
 				{
-					iSB.Append("\r\n  PAGENUM " + oTableTarget.PageNum.ToString());
+					sbAlter.Append(prefix + "  PAGENUM " + oTableTarget.PageNum.ToString() + suffix);
 				}
 				if (sbAlter.Length > 0)
 				{
@@ -1558,14 +1561,14 @@ namespace DorleRia.Schema.DB2.DBModel
 				//ZOS Partitions
 				if (!oTableSource.Partitioning.IsEquals(oTableTarget.Partitioning, null))
 				{
-					// Both tables take their partition column types from oTableTarget.Columns. If
-					// a source partition column does not exist in the target, the cast
-					// dereferences null.
+					// Both tables take their partition column types from oTableTarget.Columns. A
+					// partition column that does not exist in the target, such as a renamed one,
+					// takes its type from its own table.
 					Action<CNS2Table_ZOS> prepareTableForPartitionProcessing = t =>
 					{
 						t.Partitioning.PartColumnsDataTypes = t.Partitioning.Columns
 							.Values.Cast<CNS2Table_ZOS.TabPartitioning.TabPartColumn>()
-							.Select(column => ((CNS2Column)oTableTarget.Columns[column.Name]).Datatype.BaseTypeInd)
+							.Select(column => ((CNS2Column)oTableTarget.Columns[column.Name] ?? (CNS2Column)t.Columns[column.Name]).Datatype.BaseTypeInd)
 						.ToList();
 					};
 					prepareTableForPartitionProcessing(oTableSource);
