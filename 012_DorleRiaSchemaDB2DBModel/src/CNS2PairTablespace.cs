@@ -1088,23 +1088,23 @@ namespace DorleRia.Schema.DB2.DBModel
                                 {
                                     bool containerIsNew = false;
                                     CNS2Tablespace_UDB.TSContainer targetContainer = contList[resizeIndexes[idx]];
-                                    // The loop index idx walks resizeIndexes, yet the source
-                                    // container is read at position idx in the partition rather
-                                    // than at resizeIndexes[idx], so the pairing relies on both
-                                    // lists lining up by position.
-                                    if (nsSource.Containers[partNum][idx] != null)
+                                    // The source container is the one ContainersDiff paired with
+                                    // the target container, found by the target's mapped name.
+                                    string sourceName = nsTarget.GetMapped(targetContainer.Name, Common.PlInterfaces.SQLObject.E_ANY);
+                                    CNS2Tablespace_UDB.TSContainer sourceContainer = nsSource.Containers[partNum].Find(c => c.Name == sourceName);
+                                    if (sourceContainer != null)
                                     {
-                                        if (targetContainer.TotalSize.SizeMarker != nsSource.Containers[partNum][idx].TotalSize.SizeMarker)
+                                        if (targetContainer.TotalSize.SizeMarker != sourceContainer.TotalSize.SizeMarker)
                                         {
                                             // The two sizes carry different unit markers, so both
                                             // are converted to pages before comparing. Only a
                                             // strictly larger target counts as growth here.
-                                            if (LogicCalculateTSContainerSize(iSB.Direction, targetContainer, nsSource.Containers[partNum][idx]) == true)
+                                            if (LogicCalculateTSContainerSize(iSB.Direction, targetContainer, sourceContainer) == true)
                                             {
                                                 isResizing = containerIsNew = true;
                                             }
                                         }
-                                        else if (targetContainer.TotalSize.Value > nsSource.Containers[partNum][idx].TotalSize.Value)
+                                        else if (targetContainer.TotalSize.Value > sourceContainer.TotalSize.Value)
                                         {
                                             isResizing = containerIsNew = true;
                                         }
@@ -1383,22 +1383,23 @@ namespace DorleRia.Schema.DB2.DBModel
                                 {
                                     bool newResizedCont = false;
                                     CNS2Tablespace_UDB.TSContainer targetContainer = contList[resizeIndexes[idx]];
-                                    // This is the same positional pairing as in the grow pass, and
-                                    // it is repeated here because this pass handles the shrink
-                                    // direction of the same CannotChange containers.
-                                    if (nsSource.Containers[partNum][idx] != null)
+                                    // This is the same pairing by name as in the grow pass, for
+                                    // the shrink direction of the same CannotChange containers.
+                                    string sourceName = nsTarget.GetMapped(targetContainer.Name, Common.PlInterfaces.SQLObject.E_ANY);
+                                    CNS2Tablespace_UDB.TSContainer sourceContainer = nsSource.Containers[partNum].Find(c => c.Name == sourceName);
+                                    if (sourceContainer != null)
                                     {
-                                        if (targetContainer.TotalSize.SizeMarker != nsSource.Containers[partNum][idx].TotalSize.SizeMarker)
+                                        if (targetContainer.TotalSize.SizeMarker != sourceContainer.TotalSize.SizeMarker)
                                         {
                                             // A false result covers both a smaller target and an
                                             // equal one, so when the markers differ, an equal size
                                             // is also scripted as a resize in this shrink pass.
-                                            if (LogicCalculateTSContainerSize(iSB.Direction, targetContainer, nsSource.Containers[partNum][idx]) == false)
+                                            if (LogicCalculateTSContainerSize(iSB.Direction, targetContainer, sourceContainer) == false)
                                             {
                                                 newResizedCont = true;
                                             }
                                         }
-                                        else if (targetContainer.TotalSize.Value < nsSource.Containers[partNum][idx].TotalSize.Value)
+                                        else if (targetContainer.TotalSize.Value < sourceContainer.TotalSize.Value)
                                         {
                                             newResizedCont = true;
                                         }
