@@ -386,7 +386,8 @@ namespace DorleRia.Schema.DB2.DBModel
 
                 // The predicate clause and the action are rewritten together whenever any of their
                 // inputs differ, since they form one clause group.
-                if (targetTh.Predicate != sourceTh.Predicate || targetTh.MaxValue != sourceTh.MaxValue || targetTh.Queuesize != sourceTh.Queuesize || sourceTh.Execution != targetTh.Execution || sourceTh.Interval != targetTh.Interval)
+                if (targetTh.Predicate != sourceTh.Predicate || targetTh.MaxValue != sourceTh.MaxValue || targetTh.Queuesize != sourceTh.Queuesize || sourceTh.Execution != targetTh.Execution || sourceTh.Interval != targetTh.Interval
+                    || sourceTh.RemapSCName != targetTh.RemapSCName || sourceTh.ViolationRecordLogged != targetTh.ViolationRecordLogged)
                 {
                     iSB.AppendFormat("PREDICATE", string.Format("\r\n  {0}", FullPredicateClause(targetTh)));
                     iSB.Append(string.Format("\r\n{0}", GetExecution(targetTh)));
