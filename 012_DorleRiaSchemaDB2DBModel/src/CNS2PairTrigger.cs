@@ -67,8 +67,8 @@ namespace DorleRia.Schema.DB2.DBModel
             // ALTER TRIGGER only toggles SECURED; every other change goes through recreation.
             if (NodeFirst.Secured != NodeSecond.Secured)
             {
-                iSB.Append(String.Format("ALTER TRIGGER {0}\r\n", Quote(NodeFirst.FullID)));
-                iSB.Append(NodeFirst.Secured ? "  SECURED" : "  NOT SECURED");
+                iSB.Append(String.Format("ALTER TRIGGER {0}\r\n", Quote(GetTarget(iSB.Direction).FullID)));
+                iSB.Append(GetTarget(iSB.Direction).Secured ? "  SECURED" : "  NOT SECURED");
                 iSB.Append(StatementDelimiter);
             }
             if (NonEqualRemarks())
