@@ -73,14 +73,14 @@ namespace DorleRia.Schema.DB2.DBModel
             {
                 if (attr.Name == "ENCRYPTION" || tcSource.Attributes.Contains(attr))
                     continue;
-                sDropThenAddClause += $"{Environment.NewLine}  {attr.Name} '{attr.Value}'";
+                sDropThenAddClause += $"{Environment.NewLine}  {attr.Name} '{attr.Value}',";
             }
 
             if (!string.IsNullOrEmpty(sDropThenAddClause))
             {
-                // Attribute entries here have no separating commas; only the first newline and
-                // indent are removed.
-                sDropThenAddClause = $"{Environment.NewLine}ADD ATTRIBUTES ({sDropThenAddClause.Substring(4)})";
+                // Attribute entries are comma separated; the first newline and indent and the
+                // trailing comma are removed.
+                sDropThenAddClause = $"{Environment.NewLine}ADD ATTRIBUTES ({sDropThenAddClause.Substring(4, sDropThenAddClause.Length - 5)})";
                 iSB.Append(sDropThenAddClause);
             }
 
@@ -90,12 +90,12 @@ namespace DorleRia.Schema.DB2.DBModel
             {
                 if (attr.Name == "ENCRYPTION" || tcTarget.Attributes.Contains(attr))
                     continue;
-                sDropThenAddClause += $"{Environment.NewLine}  {attr.Name} '{attr.Value}'";
+                sDropThenAddClause += $"{Environment.NewLine}  {attr.Name} '{attr.Value}',";
             }
 
             if (!string.IsNullOrEmpty(sDropThenAddClause))
             {
-                sDropThenAddClause = $"{Environment.NewLine}DROP ATTRIBUTES ({sDropThenAddClause.Substring(4)})";
+                sDropThenAddClause = $"{Environment.NewLine}DROP ATTRIBUTES ({sDropThenAddClause.Substring(4, sDropThenAddClause.Length - 5)})";
                 iSB.Append(sDropThenAddClause);
             }
 
