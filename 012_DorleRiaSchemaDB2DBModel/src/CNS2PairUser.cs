@@ -21,7 +21,7 @@ namespace DorleRia.Schema.DB2.DBModel
         {
             // The user's own node produces its create statement; the text is both appended to the
             // builder and returned to the caller.
-            var script = NodeFirst.Script(true);
+            var script = GetTarget(iSB.Direction).Script(true);
             iSB.Append(script);
             return script;
         }
@@ -234,7 +234,7 @@ namespace DorleRia.Schema.DB2.DBModel
             CNS2User userS = NodeSecond;
 
             // Either user may be absent, in which case a null collection is passed for that side.
-            FillPairColl(typeof(CNS2PairSecurityLabelAccess),
+            FillPairColl(typeof(CNS2PairPermission),
                 CollectionPack[SQLObject.PERMISSION],
                 (userF == null ? null : userF.CollectionPack[SQLObject.PERMISSION]),
                 (userS == null ? null : userS.CollectionPack[SQLObject.PERMISSION]), null);
