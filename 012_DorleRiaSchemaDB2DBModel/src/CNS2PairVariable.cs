@@ -63,14 +63,14 @@ namespace DorleRia.Schema.DB2.DBModel
             if (!varT.SourceDataType.IsEquals(varS.SourceDataType, RootManager.Mapper, iSB.Direction) ||
                 varT.Default != varS.Default)
             {
-                iSB.Append(ScriptDrop(iSB));
+                ScriptDrop(iSB);
                 if (varT.DBType == DBInd.UDB)
                 {
-                    iSB.Append(ScriptCreate_UDB(iSB));
+                    ScriptCreate_UDB(iSB);
                 }
                 else
                 {
-                    iSB.Append(ScriptCreate_ZOS(iSB));
+                    ScriptCreate_ZOS(iSB);
                 }
                 return iSB.BuiltScript;
             }
