@@ -82,7 +82,7 @@ namespace DorleRia.Schema.DB2.DBModel
                 // names converted for the direction.
                 if (varT.Text != null)
                 {
-                    iSB.AppendFormat(BlockInd.Header.ToString(), ConvertNamesInText(CNSTextHelper.TrimBlanks(varT.Text), iSB.Direction));
+                    iSB.Append(BlockInd.Header.ToString(), ConvertNamesInText(CNSTextHelper.TrimBlanks(varT.Text), iSB.Direction));
                 }
                 else if (varT.Body != null)
                 {
@@ -144,11 +144,10 @@ namespace DorleRia.Schema.DB2.DBModel
                             {
                                 iSB.Append(BlockInd.ColOptionsBegin.ToString(), " (\r\n");
                                 iSB.AppendFormat(BlockInd.ColOptions.ToString(), "{0}{1}", "    ", colsOpt);
+                                // The closing parenthesis is written only with column options, so
+                                // the ColOptionsEnd and ColOptionsBegin blocks fit together.
+                                iSB.Append(BlockInd.ColOptionsEnd.ToString()," )");
                             }
-                            // The closing parenthesis is written even without column options, so
-                            // the ColOptionsEnd and ColOptionsBegin blocks are assumed to fit
-                            // together.
-                            iSB.Append(BlockInd.ColOptionsEnd.ToString()," )");
                         }
                     }
                     else
