@@ -117,7 +117,7 @@ namespace DorleRia.Schema.DB2.DBModel
 			// with no commented columns the method returns null.
 			CNSTextHelper.TrimEndCommas(sb);
 			if (sb.Length > 0)
-				return string.Format("COMMENT ON {0}.{1} ( {2} ){3}", Quote(node2.FullID.SchemaName), node2.NameQuoted, sb, StatementDelimiter);
+				return string.Format("COMMENT ON {0}.{1} ( {2} ){3}", Quote((node2 ?? node).FullID.SchemaName), (node2 ?? node).NameQuoted, sb, StatementDelimiter);
 			return null;
 		}
 
