@@ -641,7 +641,8 @@ namespace DorleRia.Schema.DB2.DBModel
 				oWorkLoadTarget.CollectMetrics != oWorkLoadSource.CollectMetrics ||
 				oWorkLoadTarget.LockWaitUnitOfTime != oWorkLoadSource.LockWaitUnitOfTime)
 			{
-				if (oWorkLoadTarget.CollectData != oWorkLoadSource.CollectData)
+				if (oWorkLoadTarget.CollectData != oWorkLoadSource.CollectData ||
+					oWorkLoadTarget.CollectForAllPartitions != oWorkLoadSource.CollectForAllPartitions)
 				{
 					var sCollectDetails = string.Empty;
 					switch (oWorkLoadTarget.CollectData)
