@@ -94,9 +94,9 @@ namespace DorleRia.Schema.DB2.DBModel
             Datatype.TypeInd == DataTypeInd.ROW;
         public ICNSNode GetUDT()
         {
-            if (!HasUDT)
+            if (!HasUDT || Datatype.Custom == null)
                 return null;
-            // A type with no owner information is looked up in the parameter's own schema;
+            // A type with no custom type information cannot be resolved;
             // otherwise the owner schema comes from CreateSchema on the parent database.
             CNS2Schema oOwnerSchema = Datatype.Custom == null ? ParentSchema : ((CNS2Database)ParentSchema.Parent).CreateSchema(Datatype.Custom.Owner);
             switch (Datatype.TypeInd)
