@@ -64,8 +64,7 @@ namespace DorleRia.Schema.DB2.DBModel
                 return true;
 
 
-            // Only the count of the member list is compared, so two lists of equal length with
-            // different members count as equal here.
+            // The member list is compared by count and then entry by entry, like the packages.
             if (oNodeTarget.m_lPackageList.Count != m_lPackageList.Count ||
                 oNodeTarget.m_lDBRMList.Count != m_lDBRMList.Count ||
                 oNodeTarget.m_slEnvironmentList.Count != m_slEnvironmentList.Count)
@@ -74,14 +73,16 @@ namespace DorleRia.Schema.DB2.DBModel
             for (int i = 0; i < m_lPackageList.Count; i++)
                 if (!oNodeTarget.m_lPackageList[i].IsEquals(m_lPackageList[i]))
                     return true;
-            // A missing or differing environment returns false at once, so the bind message flag
-            // check below is skipped in that case.
+            for (int i = 0; i < m_lDBRMList.Count; i++)
+                if (!oNodeTarget.m_lDBRMList[i].IsEquals(m_lDBRMList[i]))
+                    return true;
+            // A missing or differing environment returns true at once, since an alter is needed.
             foreach (DB2ZOSEnvironment.EnvironmentInd k in m_slEnvironmentList.Keys)
             {
                 if (!oNodeTarget.m_slEnvironmentList.ContainsKey(k) ||
                     !oNodeTarget.m_slEnvironmentList[k].IsEquals(m_slEnvironmentList[k]))
                 {
-                    return false;
+                    return true;
                 }
             }
 
@@ -635,6 +636,7 @@ namespace DorleRia.Schema.DB2.DBModel
             oTarget.m_indDisconnect = m_indDisconnect;
             oTarget.m_bDynamicRulesOnBind = m_bDynamicRulesOnBind;
             oTarget.m_nCCSID = m_nCCSID;
+            oTarget.m_indEncoding = m_indEncoding;
             oTarget.m_bExplained = m_bExplained;
             oTarget.m_indImmediateWrite = m_indImmediateWrite;
             oTarget.m_indIsolation = m_indIsolation;
@@ -709,6 +711,9 @@ namespace DorleRia.Schema.DB2.DBModel
                 return iResult | InnerCompareStatusInd.NonEqual_RecreationNeeds;
             for (int i = 0; i < m_lPackageList.Count; i++)
                 if (!oNode.m_lPackageList[i].IsEquals(m_lPackageList[i]))
+                    return iResult | InnerCompareStatusInd.NonEqual_RecreationNeeds;
+            for (int i = 0; i < m_lDBRMList.Count; i++)
+                if (!oNode.m_lDBRMList[i].IsEquals(m_lDBRMList[i]))
                     return iResult | InnerCompareStatusInd.NonEqual_RecreationNeeds;
             foreach (DB2ZOSEnvironment.EnvironmentInd k in m_slEnvironmentList.Keys)
             {
