@@ -149,14 +149,14 @@ namespace DorleRia.Schema.DB2.DBModel
         /// </summary>
         public override SQLObject ItemType
         {
-            // The reported item type is Alias and the database type is ZOS, even though the class
-            // name ends in UDB.
-            get { return SQLObject.Alias; }
+            // The reported item type is Server and the database type is LUW, matching the UDB
+            // class name.
+            get { return SQLObject.Server; }
         }
 
         public override DBInd DBType
         {
-            get { return DBInd.ZOS; }
+            get { return DBInd.LUW; }
         }
         #endregion
 
