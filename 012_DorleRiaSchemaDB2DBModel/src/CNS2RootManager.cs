@@ -473,7 +473,7 @@ namespace DorleRia.Schema.DB2.DBModel
       // With schema references included, whole target schemas are loaded in a separate, non-strict
       // pass, and their members are taken out of the normal target list so they are not loaded
       // twice.
-      if (PLSettings.GetBoolean(PlOptionIdx.Flt_IncloudeSchemasRef))
+      if (PLSettings.GetBoolean(PlOptionIdx.Flt_IncloudeSchemasRef) && secondList != null)
       {
         schemas = secondList.Where(n => n.Type == SQLObject.Schema).ToList();
         secondList = secondList.Where(n => !schemas.Contains(n.GetParent(SQLObject.Schema)));
@@ -1076,7 +1076,7 @@ namespace DorleRia.Schema.DB2.DBModel
             nodetId = Mapper.GetMappedOrEqual(nodetId, null); // May be the FILTER rules were applied to an object are not synced
           
           var pair = (CNS2PairTable)rootPair.FindPair(nodetId);
-          var node = pair.GetTarget(direction);
+          var node = pair == null ? null : pair.GetTarget(direction);
 
           if (node == null || node.ShouldGenerateDml == false)
             continue;
@@ -1158,7 +1158,7 @@ namespace DorleRia.Schema.DB2.DBModel
           var nodetId = NodeId.Create(nodeInfo.Schema, SQLObject.Schema, nodeInfo.Name, SQLObject.Table, null);
           nodetId = Mapper.GetMappedOrEqual(nodetId, null);
           var clpair = (CNSPair)rootPair.FindPair(nodetId);
-          var node = (CNS2Table)clpair.NodeFirst;
+          var node = clpair == null ? null : (CNS2Table)clpair.NodeFirst;
 
           if (node == null || node.ShouldGenerateDml == false)
             continue;
