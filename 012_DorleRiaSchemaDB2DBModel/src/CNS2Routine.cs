@@ -205,8 +205,8 @@ namespace DorleRia.Schema.DB2.DBModel
             }
 
             // Here the external name forces an alter only while the CheckExternalName option is
-            // off; with it on, a differing external name is not treated as an alter by this check.
-            if (ExternalName != oSecond.ExternalName && !RootManager.PLSettings.GetBoolean(PlOptionIdx.CheckExternalName))
+            // on; with it off, a differing external name is not treated as an alter by this check.
+            if (ExternalName != oSecond.ExternalName && RootManager.PLSettings.GetBoolean(PlOptionIdx.CheckExternalName))
             {
                 return true;
             }
