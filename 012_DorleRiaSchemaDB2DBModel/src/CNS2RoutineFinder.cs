@@ -93,7 +93,7 @@ namespace DorleRia.Schema.DB2.DBModel
 		{
 			_rootManager = new CNS2RootManager();
 			_rootManager.SetServerFirst(connectionOptions);
-			_isConnected = true;
+			_isConnected = false;
 		}
 
 		void Connect()
