@@ -160,8 +160,7 @@ namespace DorleRia.Schema.DB2.DBModel
            (PLSQL != oSecond.PLSQL) ||
            (Template != oSecond.Template) ||
            ((NewSavePoint != oSecond.NewSavePoint) &&
-             (NewSavePoint.HasValue && NewSavePoint.Value) &&
-             (oSecond.NewSavePoint.HasValue && oSecond.NewSavePoint.Value)) ||
+             (NewSavePoint.HasValue && NewSavePoint.Value)) ||
            (InheritLockRequest != oSecond.InheritLockRequest) ||
            (TransformGroup != oSecond.TransformGroup) ||
            (ProgramType != oSecond.ProgramType) ||
