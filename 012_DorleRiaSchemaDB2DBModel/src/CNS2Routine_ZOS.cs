@@ -889,6 +889,9 @@ namespace DorleRia.Schema.DB2.DBModel
 			target.SystemTimeSensitive = SystemTimeSensitive;
 			target.ArchiveSensitive = ArchiveSensitive;
 			target.ApplCompat = ApplCompat;
+			target.m_bAutonomous = m_bAutonomous;
+			target.m_concurrentAccessRes = m_concurrentAccessRes;
+			target.m_concentrateStatements = m_concentrateStatements;
 		}
 
 	/// <summary>
