@@ -553,7 +553,7 @@ namespace DorleRia.Schema.DB2.DBModel
                                         {
                                             pw.RecreateNeedToAlterReferences = true;
                                             pw.Processed = false;
-                                            ok = true;
+                                            ok = false;
                                         }
                                     }
                                 }
@@ -1109,7 +1109,7 @@ namespace DorleRia.Schema.DB2.DBModel
                                         // The USING @ variant passes '@' as the statement
                                         // terminator; the plain form uses ';'.
                                         addQuotes = lExecComDescr[i] == "EXEC FROM FILE USING @" ? '@' : ';';
-                                        if (string.IsNullOrEmpty(extensions[lExecComDescr[i]]))
+                                        if (!extensions.ContainsKey(lExecComDescr[i]) || string.IsNullOrEmpty(extensions[lExecComDescr[i]]))
                                         {
                                             continue;
                                         }
@@ -1484,10 +1484,22 @@ namespace DorleRia.Schema.DB2.DBModel
                         }
                 }
 
-                // An empty transform group is passed when none is given.
+                // An empty string is passed for each string option that is not given.
                 if (BNDParms.TransformGroup == null)
                 {
                     BNDParms.TransformGroup = string.Empty;
+                }
+                if (BNDParms.FuncPath == null)
+                {
+                    BNDParms.FuncPath = string.Empty;
+                }
+                if (BNDParms.Owner == null)
+                {
+                    BNDParms.Owner = string.Empty;
+                }
+                if (BNDParms.Qualifier == null)
+                {
+                    BNDParms.Qualifier = string.Empty;
                 }
 
                 // The native call takes each string together with its length. The collection id is
@@ -1792,7 +1804,7 @@ namespace DorleRia.Schema.DB2.DBModel
 
                 Func<ICNSPair, bool> isSelected =
                     p => (allowDropTargetObjects || primaryIdList.Contains((p.NodeFirst ?? p.NodeSecond).RealFullID) 
-                      || _recoveryGenerating && primaryIdList.Contains(p.NodeSecond.RealFullID))
+                      || _recoveryGenerating && p.NodeSecond != null && primaryIdList.Contains(p.NodeSecond.RealFullID))
                       && (rm.IgnoreList == null || !rm.IgnoreList.Contains(p.FullID));
 
                 selectedPairs = PairList.Where(isSelected).ToList();
