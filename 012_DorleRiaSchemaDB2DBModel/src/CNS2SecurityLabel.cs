@@ -97,6 +97,11 @@ namespace DorleRia.Schema.DB2.DBModel
         // fails here.
         return FullID.Parent.Name;
       }
+      private set
+      {
+        // The policy always follows the parent ID, so a value read back from serialized data is not
+        // kept.
+      }
     }
 
     /// <summary>
