@@ -30,7 +30,7 @@ namespace DorleRia.Schema.DB2.DBModel
         private readonly List<Element> m_idictElements = new List<Element>();
 
         [System.NonSerialized]
-        private readonly Dictionary<string, List<string>> m_Altering = new Dictionary<string, List<string>>();
+        private Dictionary<string, List<string>> m_Altering = new Dictionary<string, List<string>>();
         #endregion
 
         /// <summary>
@@ -294,8 +294,13 @@ namespace DorleRia.Schema.DB2.DBModel
                                         // next item, marking that it goes before that item; for
                                         // example target A,B with source B gives A -> [null, B].
                                         Altering[tempList[n]].Add(null);
-                                        // With n == 0 this reads index 1, which throws if the
-                                        // target array holds only one element.
+                                        // With no next item left (an empty source array) the
+                                        // new element has nothing to go before, and no alter
+                                        // can add it.
+                                        if (n + 1 >= tempList.Count)
+                                        {
+                                            return true;
+                                        }
                                         Altering[tempList[n]].Add(tempList[n + 1]);
                                     }
                                     else
@@ -373,6 +378,17 @@ namespace DorleRia.Schema.DB2.DBModel
                         }
                         break;
                     }
+                    case CNS2SecurityLabelComponent_UDB.TypeInd.SET :
+                    {
+                        foreach (var item in m_ilistElements)
+                        {
+                            if (!oNodeTarget.m_ilistElements.Contains(item))
+                            {
+                                return true;
+                            }
+                        }
+                        break;
+                    }
                     case CNS2SecurityLabelComponent_UDB.TypeInd.TREE :
                     {
                         foreach (var oElement in m_idictElements)
@@ -423,18 +439,23 @@ namespace DorleRia.Schema.DB2.DBModel
                                     if (n == 0)
                                     {
                                         Altering[tempList[n]].Add(null);
-                                        Altering[tempList[n]].Add(tempList[n + 1]);
+                                        if (n + 1 < tempList.Count)
+                                        {
+                                            Altering[tempList[n]].Add(tempList[n + 1]);
+                                        }
                                     }
                                     else
                                     {
                                         Altering[tempList[n]].Add(tempList[n - 1]);
                                     }
                                     tempList.RemoveAt(n);
-                                    // Returns on the first new item found, so Altering then holds
-                                    // only the last target item that is new, not the whole set of
-                                    // additions.
-                                    return true;
+                                    // Keeps going past the first new item, so Altering ends up
+                                    // with the whole set of additions.
                                 }
+                            }
+                            if (Altering.Count > 0)
+                            {
+                                return true;
                             }
                             break;
                         }
@@ -576,7 +597,7 @@ namespace DorleRia.Schema.DB2.DBModel
         #endregion //Elements
 
         #region Altering
-        internal Dictionary<string, List<string>> Altering { get { return m_Altering; } }
+        internal Dictionary<string, List<string>> Altering { get { return m_Altering ?? (m_Altering = new Dictionary<string, List<string>>()); } }
         #endregion //Altering
         #endregion //Properties
         #region ICNSNode methods
@@ -686,6 +707,12 @@ namespace DorleRia.Schema.DB2.DBModel
                                     if (n == 0)
                                     {
                                         Altering[tempList[n]].Add(null);
+                                        // As in NeedRecreateTo, a new first element with no next
+                                        // item cannot be added by an alter.
+                                        if (n + 1 >= tempList.Count)
+                                        {
+                                            return CNSNode.InnerCompareStatusInd.NonEqual_RecreationNeeds;
+                                        }
                                         Altering[tempList[n]].Add(tempList[n + 1]);
                                     }
                                     else
@@ -693,7 +720,7 @@ namespace DorleRia.Schema.DB2.DBModel
                                         Altering[tempList[n]].Add(tempList[n - 1]);
                                     }
                                     tempList.RemoveAt(n);
-                                    // Keeps going past the first addition, unlike NeedAlterTo, so
+                                    // Keeps going past the first addition, as NeedAlterTo does, so
                                     // Altering ends up with every new item.
                                     indStatus |= CNSNode.InnerCompareStatusInd.NonEqual_AlterNeeds;
                                 }
@@ -758,6 +785,18 @@ namespace DorleRia.Schema.DB2.DBModel
                             for (int nI = 0; nI < m_ilistElements.Count; nI++)
                             {
                                 if (iNode.m_ilistElements[nI] != m_ilistElements[nI])
+                                {
+                                    return indStatus | CNSNode.InnerCompareStatusInd.NonEqual_RecreationNeeds;
+                                }
+                            }
+
+                            break;
+                        }
+                    case CNS2SecurityLabelComponent_UDB.TypeInd.SET:
+                        {
+                            foreach (var item in m_ilistElements)
+                            {
+                                if (!iNode.m_ilistElements.Contains(item))
                                 {
                                     return indStatus | CNSNode.InnerCompareStatusInd.NonEqual_RecreationNeeds;
                                 }
