@@ -146,6 +146,8 @@ namespace DorleRia.Schema.DB2.DBModel
         /// </summary>
         public void FixPossibleIssues()
         {
+            if( m_RootManager == null )
+                return;
             foreach( KeyValuePair<NodeId, List<Stats>> kvp in m_dictStatistics )
             {
                 if( kvp.Key.Type == SQLObject.Index )
@@ -372,9 +374,9 @@ namespace DorleRia.Schema.DB2.DBModel
                         {
                             sTemp = new RoutineStats_UDB();
                         }
-                        else if( stats is ColumnStats_UDB )
+                        else if( stats is ColumnStats_ZOS )
                         {
-                            sTemp = new ColumnStats_UDB();
+                            sTemp = new ColumnStats_ZOS();
                         }
                         else if( stats is ColumnStatsEx_ZOS )
                         {
@@ -405,11 +407,9 @@ namespace DorleRia.Schema.DB2.DBModel
                             sTemp = stats;
                         }
                         sTemp.ServerVersion = iConnection.ServerVersion;
-                        // The row is written into the fresh instance and also into the template.
-                        // For the partition-keyed types the template therefore keeps a running set
-                        // of all partitions read by this query.
+                        // The row is written into the fresh instance only, so each object keeps
+                        // just the partitions of its own rows.
                         sTemp.SetStats( iID, iReader );
-                        stats.SetStats( iID, iReader );
 
                         // A non-null parent id marks a child row, such as a column or a LOB. It is
                         // attached to the parent table's stats instead of becoming a top-level
@@ -754,7 +754,7 @@ namespace DorleRia.Schema.DB2.DBModel
                     ssb.AppendFormat( null, "INSERT INTO sysibm.sysindexstats (owner,name,partition,\r\n" +
                         "  firstkeycard,fullkeycard,nleaf,nlevels,iofactor,prefetchfactor,clusterratio,statstime,\r\n" +
                         "  ibmreqd,keycount,firstkeycardf,fullkeycardf,keycountf,clusterratiof,fullkeycarddata)\r\n" +
-                        "SELECT {0},{1},{2},{3},{4},{5},{6},{7},{8},{9},'{10}','{11}',{12},{13},{14},{15},{16},{17} FROM sysibm.sysdummy1",
+                        "SELECT {0},{1},{2},{3},{4},{5},{6},{7},{8},{9},{10},'{11}',{12},{13},{14},{15},{16},{17} FROM sysibm.sysdummy1",
                                    CNSTextHelper.QuoteSingle( dictMappedIndex.Parent.Name ),
                                    CNSTextHelper.QuoteSingle( dictMappedIndex.Name ),
                                    kvp.Key,
@@ -838,6 +838,7 @@ namespace DorleRia.Schema.DB2.DBModel
             }
         }
 
+        [Serializable]
         class IndexStatsEx_ZOS : Stats_ZOS
         {
             int m_nNLeaf;
@@ -1206,13 +1207,13 @@ IndCard
                 NodeId dictMappedIndex = ssb.GetMappedOrEqual( m_iId );
                 ssb.AppendFormat( null,
                     "INSERT INTO sysibm.syslobstats (dbname,name,statstime, avgsize, freespace, orgratio, ibmreqd)\r\n" +
-                    "SELECT {0},{1},'{2}',{3},{4},{5},'{6}' FROM sysibm.sysdummy1",
+                    "SELECT {0},{1},{2},{3},{4},{5},'{6}' FROM sysibm.sysdummy1",
 CNSTextHelper.QuoteSingle( dictMappedIndex.Parent.Name ),
 CNSTextHelper.QuoteSingle( dictMappedIndex.Name ),
 CNSTextHelper.QuoteSingle( StatsTime.ToString( "yyyy-MM-dd HH:mm:ss.ffffff" ) ),
 AvgSize,
 FreeSpace,
-OrgRatio,
+OrgRatio.ToString( System.Globalization.CultureInfo.InvariantCulture ),
 IBMReqd
  );
                 ssb.AddTerminator();
@@ -1386,8 +1387,10 @@ IBMReqd
             }
         }
 
+        [Serializable]
         class TableStatsEx_ZOS : Stats_ZOS
         {
+            [Serializable]
             internal struct TableZosStats
             {
                 double m_nSPACEF;
@@ -1435,9 +1438,9 @@ IBMReqd
                     "  WHERE CREATOR = {0} AND NAME = {1}",
 CNSTextHelper.QuoteSingle( dictMappedTable.Owner ),
 CNSTextHelper.QuoteSingle( dictMappedTable.Name ),
-m_TableStats.SPACEF,
-m_TableStats.NPAGESF,
-m_TableStats.CARDF,
+Num2Str( m_TableStats.SPACEF ),
+Num2Str( m_TableStats.NPAGESF ),
+Num2Str( m_TableStats.CARDF ),
 CNSTextHelper.QuoteSingle( m_TableStats.STATSTIME.ToString( "yyyy-MM-dd HH:mm:ss.ffffff" ) ),
 m_TableStats.PCTROWCOMP,
 m_TableStats.NPAGES,
@@ -1745,8 +1748,8 @@ values.IBMReqd );
                         "WHERE EXISTS ( SELECT 1 FROM sysibm.systables t\r\n" +
                         "  WHERE t.dbname = l.dbname AND t.tsname = l.name\r\n" +
                         "  AND t.creator = {0} AND t.name = {1})",
-                        CNSTextHelper.QuoteSingle( m_iId.Owner ),
-                        CNSTextHelper.QuoteSingle( m_iId.Name ) );
+                        CNSTextHelper.QuoteSingle( dictMappedTable.Owner ),
+                        CNSTextHelper.QuoteSingle( dictMappedTable.Name ) );
                     ssb.AddTerminator();
                 }
 
@@ -1974,6 +1977,7 @@ values.IBMReqd );
         [Serializable]
         class ColumnStats_ZOS : Stats_ZOS
         {
+            [Serializable]
             struct PerPartition
             {
                 byte[] m_arHighKey;
@@ -2010,7 +2014,7 @@ values.IBMReqd );
                     ssb.AppendFormat( null,
                         "INSERT INTO sysibm.syscolstats (tbowner,tbname,name,partition,highkey,high2key,lowkey,low2key,\r\n" +
                         "  colcard,statstime,colcarddata,stats_format,ibmreqd)\r\n" +
-                        "SELECT {0},{1},{2},{3},{4},{5},{6},{7},{8},'{9}',{10},'{11}','{12}' FROM sysibm.sysdummy1",
+                        "SELECT {0},{1},{2},{3},{4},{5},{6},{7},{8},{9},{10},'{11}','{12}' FROM sysibm.sysdummy1",
 CNSTextHelper.QuoteSingle( dictMappedColumn.Parent.Owner ),
 CNSTextHelper.QuoteSingle( dictMappedColumn.Parent.Name ),
 CNSTextHelper.QuoteSingle( dictMappedColumn.Name ),
@@ -2053,9 +2057,7 @@ values.IBMReqd );
             internal override void SetStats( NodeId iID, IDataRecord iRecord )
             {
                 m_iId = iID;
-                // Each row adds one partition. This type is not in the factory chain, so
-                // ExtractListOfType fills the shared template, and every partition of the query
-                // lands in one dictionary keyed by PARTITION.
+                // Each row adds one partition of this column, keyed by PARTITION.
                 PerPartition values = new PerPartition();
                 values.HighKey = (byte[])iRecord["HIGHKEY"];
                 values.High2Key = (byte[])iRecord["HIGH2KEY"];
@@ -2093,8 +2095,10 @@ values.IBMReqd );
             }
         }
 
+        [Serializable]
         class ColumnStatsEx_ZOS : Stats_ZOS
         {
+            [Serializable]
             struct ColumnPar
             {
                 byte[] m_nHigh2Key;
@@ -2124,7 +2128,7 @@ CNSTextHelper.QuoteSingle( dictMappedColumn.Parent.Owner ),
 CNSTextHelper.QuoteSingle( dictMappedColumn.Parent.Name ),
 CNSTextHelper.QuoteSingle( dictMappedColumn.Name ),
 CNSTextHelper.QuoteSingle( m_ColParams.StatsFormat.ToString() ),
-m_ColParams.ColCardF,
+Num2Str( m_ColParams.ColCardF ),
 CNSTextHelper.QuoteSingle( m_ColParams.StatsTime.ToString( "yyyy-MM-dd HH:mm:ss.ffffff" ) ),
 Key2String( m_ColParams.High2Key ),
 Key2String( m_ColParams.Low2Key ) );
