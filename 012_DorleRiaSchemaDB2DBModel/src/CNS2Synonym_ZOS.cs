@@ -32,8 +32,8 @@ namespace DorleRia.Schema.DB2.DBModel
 
         private bool NeedRecreateTo(CNS2Synonym_ZOS oTarget)
         {
-            // Compares by reference, on the mapped values, so two equal but separate NodeId
-            // instances still count as different.
+            // NodeId's != compares by value, on the mapped values, so two equal but separate
+            // NodeId instances count as the same.
             if (TargetTable != oTarget.TargetTable)
                 return true;
 
