@@ -1651,11 +1651,11 @@ namespace DorleRia.Schema.DB2.DBModel
         private string GetDimensionDesc(CNS2Table_UDB tableUDB, int dimNumber)
         {
             string result = string.Empty;
-            // The lookup is by key, with keys 1 to N, while AddDimension makes keys 0, -1, -2 and
-            // so on. A dimension whose key is not in that range shows as an empty string here.
-            if (tableUDB.Dimensions.ContainsKey(dimNumber))
+            // The lookup is by position, with numbers 1 to N in the same reversed order as
+            // ChangeDimension. A number beyond the table's count shows as an empty string here.
+            if (dimNumber >= 1 && dimNumber <= tableUDB.Dimensions.Count)
             {
-                foreach (string s in tableUDB.Dimensions[dimNumber])
+                foreach (string s in tableUDB.Dimensions.Values[tableUDB.Dimensions.Count - dimNumber])
                 {
                     result += s + ",";
                 }
@@ -2047,8 +2047,8 @@ namespace DorleRia.Schema.DB2.DBModel
                 public bool EveryClauseIsUsedInPartitioning
                 {
                     // A partition created through the short AddPartition overload has string.Empty
-                    // here. Any other value, including null, is treated as an EVERY clause.
-                    get { return m_sEveryConstantValue != string.Empty; }
+                    // here. Any other value, except null, is treated as an EVERY clause.
+                    get { return !string.IsNullOrEmpty(m_sEveryConstantValue); }
                 }
 
                 object ICloneable.Clone()
