@@ -102,7 +102,7 @@ namespace DorleRia.Schema.DB2.DBModel
 					return true;
 			}
           
-			// Columns are paired by name. Only columns present on both sides (c2 non-null) are
+			// Columns are paired by name. Only columns present on both sides (c1 and c2 non-null) are
 			// checked for a changed hash key position, so added or dropped columns are ignored
 			// here.
 			if (PairCollector.CollectPairs(
@@ -110,7 +110,7 @@ namespace DorleRia.Schema.DB2.DBModel
 				oTarget.Columns.Cast<CNS2Column_ZOS>(), 
 				c => c.Name,
 				(c1, c2) => new { c1, c2 }).Any(
-				c => (c.c2 != null && (c.c1.HashKeyColSeq != c.c2.HashKeyColSeq))))
+				c => (c.c1 != null && c.c2 != null && (c.c1.HashKeyColSeq != c.c2.HashKeyColSeq))))
 				return true;
 
 			return false;
@@ -436,6 +436,7 @@ namespace DorleRia.Schema.DB2.DBModel
 			oTarget.m_sEditProc = m_sEditProc;
 			oTarget.m_sValidProc = m_sValidProc;
 			oTarget.m_indAuditing = m_indAuditing;
+			oTarget.m_indPageNum = m_indPageNum;
 			oTarget.m_nObjId = m_nObjId;
 			oTarget.m_TableStatus = m_TableStatus;
 			oTarget.m_indTablespaceType = m_indTablespaceType;
