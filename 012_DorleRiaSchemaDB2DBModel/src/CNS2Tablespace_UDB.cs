@@ -186,7 +186,7 @@ namespace DorleRia.Schema.DB2.DBModel
 
             if (oTrg.ManagedBy != ManagedBy)
             {
-                if (oTrg.ManagedBy != StorageManagementInd.SYSTEM || ManagedBy != StorageManagementInd.DATABASE)
+                if (oTrg.ManagedBy != StorageManagementInd.AUTOMATIC_STORAGE || ManagedBy != StorageManagementInd.DATABASE)
                 {
                     return true;
                 }
@@ -794,7 +794,7 @@ namespace DorleRia.Schema.DB2.DBModel
             // ContainersDiff returns an entry for each partition number.
             bool bContainersDiff = this.ContainersDiff(
                 udbTarget.Containers,
-                udbTarget.ManagedBy == StorageManagementInd.SYSTEM,
+                ManagedBy == StorageManagementInd.DATABASE && udbTarget.ManagedBy == StorageManagementInd.DATABASE,
                 udbTarget.PageSize,
                 out slThisOnlyContainers,
                 out slTargetOnlyContainers,
