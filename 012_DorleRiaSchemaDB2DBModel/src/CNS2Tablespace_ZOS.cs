@@ -409,6 +409,8 @@ namespace DorleRia.Schema.DB2.DBModel
 			oTarget.UserDefinedTablePartitioning = UserDefinedTablePartitioning == null ? null : UserDefinedTablePartitioning.Clone();
 			oTarget.TablesCount = TablesCount;
 			oTarget.NumParts = this.NumParts;
+			oTarget.m_indPageNum = m_indPageNum;
+			oTarget.InsertAlgorithm = InsertAlgorithm;
 		}
 
 		#region Comparison
