@@ -510,9 +510,8 @@ namespace DorleRia.Schema.DB2.DBModel
             oCNS2ViewTarget.m_bOidUnchecked = m_bOidUnchecked;
             oCNS2ViewTarget.m_RowType = m_RowType.Clone();
             oCNS2ViewTarget.m_Super = m_Super.Clone();
-            // The list is new but its option objects are shared with the source; they are not
-            // cloned.
-            oCNS2ViewTarget.m_lColumnOptions = new List<TypedViewColumnOptions>(m_lColumnOptions);
+            // The list is new and each option object is cloned from the source.
+            oCNS2ViewTarget.m_lColumnOptions = new List<TypedViewColumnOptions>(m_lColumnOptions.Select(o => (TypedViewColumnOptions)o.Clone()));
         }
 
         public override void CheckProperties(List<string> lMessages)
