@@ -311,7 +311,7 @@ namespace DorleRia.Schema.DB2.DBModel
         #region Compare
 
         /// <summary>
-        /// ActionName and CollectAllPartitions are not compared; the set matches actions by name
+        /// ActionName is not compared; the set matches actions by name
         /// before calling this.
         /// </summary>
         public override bool Equals(object obj)
@@ -319,6 +319,7 @@ namespace DorleRia.Schema.DB2.DBModel
             CNS2WorkAction targetAct = (CNS2WorkAction)obj;
 
             if ((m_ActionType != targetAct.m_ActionType) ||
+                (this.CollectAllPartitions != targetAct.CollectAllPartitions) ||
                 (m_bEnable != targetAct.m_bEnable) ||
                 (m_sRefObject != targetAct.m_sRefObject) ||
                 (m_sWorkClassName != targetAct.m_sWorkClassName))
