@@ -1507,7 +1507,7 @@ namespace DorleRia.Schema.DB2.DBModel
             System.Text.StringBuilder sbResult = new System.Text.StringBuilder();
 
             string strSetOption = "SET ";
-            for (int i = 0; i < oNodeTarget.Options.Count; i++)
+            for (int i = 0; oNodeTarget.Options != null && i < oNodeTarget.Options.Count; i++)
             {
                 string strOption = oNodeTarget.Options.Keys[i];
                 if (String.IsNullOrEmpty(strOption) 
@@ -1576,10 +1576,8 @@ namespace DorleRia.Schema.DB2.DBModel
                 for (int i = 0; i < oNodeSource.Options.Count; i++)
                 {
                     string strOption = oNodeSource.Options.Keys[i];
-                    // A target without options would throw here because of the null Options.
-                    // Reaching this point with bAlter requires an options collection on the
-                    // target.
-                    if (!oNodeTarget.Options.ContainsKey(strOption))
+                    // A target without an options collection drops every source option.
+                    if (oNodeTarget.Options == null || !oNodeTarget.Options.ContainsKey(strOption))
                     {
                         if (sbResult.Length > 0)
                             sbResult.Append(",\r\n  ");
@@ -2027,7 +2025,7 @@ namespace DorleRia.Schema.DB2.DBModel
             // children contains list of leafs that are grantors which are grantees for someone else
             foreach (int rootKey in children.Keys)
             {
-                if (!rootGrantors.ContainsKey(rootKey))
+                if (!rootGrantors.ContainsKey(rootKey) && !allGrantees.ContainsKey(rootKey))
                     rootGrantors.Add(rootKey, children[rootKey]);
             }
 
@@ -2230,9 +2228,9 @@ namespace DorleRia.Schema.DB2.DBModel
                 {
                     item = lPermissions[i];
 
-                    // used is OR-ed across iterations, so bits found for earlier members carry
-                    // over to later ones before the mask below is applied.
-                    used |= dictPermissions2Alter.GetPermissions(item.GrantorId, item.GranteeId);
+                    // used holds only the bits found for this member before the mask below is
+                    // applied.
+                    used = dictPermissions2Alter.GetPermissions(item.GrantorId, item.GranteeId);
 
                     if (dictPermissionsWasRevoked != null)
                         wasrevoked = dictPermissionsWasRevoked.GetPermissions(item.GrantorId, item.GranteeId);
@@ -2383,7 +2381,7 @@ namespace DorleRia.Schema.DB2.DBModel
                                 // ... or add more "WITH GRANT OPTION"
                                 missing |= oPack.PermissionsInd
                                            & oPack2.PermissionsInd
-                                           & oPack2.PermissionsGrantOptionInd
+                                           & oPack.PermissionsGrantOptionInd
                                            & (oPack2.PermissionsGrantOptionInd ^ oPack.PermissionsGrantOptionInd);
                                 
                                 if(missing > 0)
