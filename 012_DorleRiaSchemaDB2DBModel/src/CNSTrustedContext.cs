@@ -598,7 +598,14 @@ namespace DorleRia.Schema.DB2.DBModel
             trCont.WithRoleAsObjectOwner = this.WithRoleAsObjectOwner;
             trCont.DefaultSecurityLabel = this.DefaultSecurityLabel;
             trCont.Users = new List<CNS2TrustedContectUser>();
-            trCont.Users.AddRange(this.Users);
+            trCont.Users.AddRange(this.Users.Select(u => u == null ? null : new CNS2TrustedContectUser
+            {
+                AuthId = u.AuthId,
+                Authenticate = u.Authenticate,
+                Role = u.Role,
+                SecurityLabel = u.SecurityLabel,
+                UseProfile = u.UseProfile
+            }));
             trCont.Attributes = new List<CNS2TrustedContextAttribute>();
             trCont.Attributes.AddRange(this.m_Attributes);
         }
