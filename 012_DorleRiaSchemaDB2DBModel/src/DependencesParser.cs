@@ -147,7 +147,9 @@ namespace DorleRia.Schema.DB2.DBModel
 				case '-':
 					return '-';
 				case '+':
-					return '=';
+					return '+';
+				case '*':
+					return '*';
 				case '.':
 					return '.';
 				case ')':
@@ -159,11 +161,11 @@ namespace DorleRia.Schema.DB2.DBModel
 				case '"':
 					return '"';
 				case '\\':
-					return '"';
+					return '\\';
 				case '/':
-					return '"';
+					return '/';
 				case '|':
-					return '"';
+					return '|';
 			}
 			return 'n';
 		}
@@ -495,8 +497,6 @@ namespace DorleRia.Schema.DB2.DBModel
 													if (rd.NodeType == XmlNodeType.Element && string.Compare(rd.Name, "ALIAS") == 0)
 													{
 														oldColumn AliasName = this.tag_Qname(rd, string.Empty, CheckingValue.DoNotCompare);
-														data = Normalise(data, t_i, b);
-														t_i += this.ReplaceIt(data, NewColumn, out this.b);
 														if (!string.IsNullOrEmpty(AliasName.OldName))
 														{
 															data.TableRefs = AliasName.OldName;
@@ -645,8 +645,8 @@ namespace DorleRia.Schema.DB2.DBModel
 														CallBackData.Add(IBData);
 														FoundThis = true;
 														IBData = this.Normalise(IBData, this.t_i, this.b);
-														IBData.IsAlreadyModiFied = true;
 														this.t_i += this.ReplaceIt(IBData, NewColumn, out this.b);
+														IBData.IsAlreadyModiFied = true;
 													}
 												}
 											}
@@ -658,18 +658,18 @@ namespace DorleRia.Schema.DB2.DBModel
 												{
 													FoundThis = true;
 													CallBackData.Add(IBData);
-													IBData.IsAlreadyModiFied = true;
 													IBData = this.Normalise(IBData, this.t_i, this.b);
 													this.t_i += this.ReplaceIt(IBData, NewColumn, out this.b);
+													IBData.IsAlreadyModiFied = true;
 												}
 											}
 											if (!FoundThis && string.Compare(OldColumn.ToLower().Trim('"').Trim(' '),
 												IBData.OldName.ToLower().Trim('"').Trim(' ')) == 0)
 											{
 												CallBackData.Add(IBData); ;
-												IBData.IsAlreadyModiFied = true;
 												IBData = this.Normalise(IBData, this.t_i, this.b);
 												this.t_i += this.ReplaceIt(IBData, NewColumn, out this.b);
+												IBData.IsAlreadyModiFied = true;
 											}
 
 										}
@@ -698,7 +698,7 @@ namespace DorleRia.Schema.DB2.DBModel
 			string regex_string = string.Format(ConstainsCheck_regex, OldColumn);
 			Regex ex_reg = new Regex(regex_string, RegexOptions.Multiline | RegexOptions.ExplicitCapture);
 			var matches = ex_reg.Matches(text_in);
-			foreach (Match match in matches)
+			foreach (Match match in matches.Cast<Match>().Reverse())
 			{
 				bool FirstMod = false;
 				var ReturnedValues = NormaliseBracket(NewColumn, LogicString(match.Value, out FirstMod));
@@ -863,7 +863,7 @@ namespace DorleRia.Schema.DB2.DBModel
 					if (subtree.NodeType == XmlNodeType.Element && subtree.Name == "QNAME")
 					{
 						subtree.MoveToAttribute("value");
-						if (string.Compare(subtree.Value.ToUpper(), AliasHash + OldColumnName.ToUpper()) == 0
+						if (string.Compare(subtree.Value.ToUpper(), AliasHash.ToUpper() + OldColumnName.ToUpper()) == 0
 							|| string.Compare(subtree.Value.ToUpper(), TableName.ToUpper() + "." + OldColumnName.ToUpper()) == 0
 							|| string.Compare(subtree.Value.ToUpper(), GeneratedTable.ToUpper() + "." + TableName.ToUpper()
 							+ "." + OldColumnName.ToUpper()) == 0)
