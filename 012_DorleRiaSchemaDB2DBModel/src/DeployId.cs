@@ -37,7 +37,7 @@ namespace DorleRia.Schema.DB2.DBModel
             DeployId oSecond = oTarget as DeployId;
             if (oSecond == null)
                 throw new System.ArgumentException("Wrong type.", "oTarget");
-            if (base.IsEquals(oTarget) &&
+            if (base.IsEquals(oTarget, plSettings) &&
                 oSecond.m_sCOPYVER == m_sCOPYVER)
                 return true;
             return false;
