@@ -273,9 +273,9 @@ namespace DorleRia.Schema.Common.Pl
             // GrantsOn under the Grant key.
             if ( ItemType != SQLObject.Grant )
             {
-                // Dictionary.Add throws if the collection pack already holds a Grant key, for
+                // The GrantsOn list replaces any Grant key the collection pack already holds, for
                 // example after Permissions has been read.
-                ret.Add( SQLObject.Grant, GrantsOn.Cast<ICNSNode>().ToList() );
+                ret[SQLObject.Grant] = GrantsOn.Cast<ICNSNode>().ToList();
             }
             return ret;
         }
