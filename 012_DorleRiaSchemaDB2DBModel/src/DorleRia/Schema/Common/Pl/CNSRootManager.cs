@@ -521,10 +521,39 @@ namespace DorleRia.Schema.Common.Pl
         public static ConnectionOptions Prj_LoadConnection(BinaryReader br, SerializationBinder oBinder)
         {
             var bfSerializer = new BinaryFormatter();
-            bfSerializer.Binder = oBinder;
+            bfSerializer.Binder = new ConnectionOptionsBinder(oBinder);
             ConnectionOptions co = (ConnectionOptions)bfSerializer.Deserialize(br.BaseStream);
             co.Password = Prj_LoadStr(br);
             return co;
+        }
+
+        private sealed class ConnectionOptionsBinder : SerializationBinder
+        {
+            private readonly SerializationBinder m_Inner;
+
+            public ConnectionOptionsBinder(SerializationBinder inner)
+            {
+                m_Inner = inner;
+            }
+
+            public override Type BindToType(string assemblyName, string typeName)
+            {
+                Type t = (m_Inner != null ? m_Inner.BindToType(assemblyName, typeName) : null)
+                    ?? Type.GetType(typeName + ", " + assemblyName);
+                if (t == null || !IsAllowed(t))
+                    throw new SerializationException("Unexpected type in project file: " + typeName);
+                return t;
+            }
+
+            private static bool IsAllowed(Type t)
+            {
+                if (t.IsArray) return IsAllowed(t.GetElementType());
+                if (t.IsGenericType)
+                    return t.Namespace == "System.Collections.Generic" && t.GetGenericArguments().All(IsAllowed);
+                return t.IsPrimitive || t.IsEnum || t == typeof(string) || t == typeof(decimal) ||
+                       t == typeof(DateTime) || t == typeof(TimeSpan) || t == typeof(Guid) || t == typeof(Version) ||
+                       (t.Namespace != null && t.Namespace.StartsWith("DorleRia.", StringComparison.Ordinal));
+            }
         }
 
         private static readonly string m_Key = "SYSTEM32";
