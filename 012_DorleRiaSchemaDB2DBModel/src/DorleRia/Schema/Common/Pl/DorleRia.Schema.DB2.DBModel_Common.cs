@@ -139,6 +139,15 @@ namespace DorleRia.Schema.Common.Pl {
 					bw.Write(PROJECT_VERSION);
 					// Serialize and write project options
 					bf.Serialize(fs, ManageMode);
+					// Options must describe only the sections actually written below
+					if (Filter == null)
+						ProjectOptions.IncludeFilter = false;
+					if (MigrationNodesList == null)
+						ProjectOptions.IncludeNodesList = false;
+					if (Mapper == null)
+						ProjectOptions.IncludeMapping = false;
+					if (PLSettings == null)
+						ProjectOptions.IncludePLSettings = false;
 					bf.Serialize(fs, ProjectOptions);
 					CNSRootManager.Prj_SaveConnection(bw, Connection1, ProjectOptions.NoConnections);
 					CNSRootManager.Prj_SaveConnection(bw, Connection2, ProjectOptions.NoConnections);
