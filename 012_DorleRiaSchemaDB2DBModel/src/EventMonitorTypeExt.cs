@@ -292,6 +292,7 @@ namespace DorleRia.Schema.DB2.DBModel
 				case "DLOCKWHIST":
 					return EventMonitorTypeInd.DeadlocksWithDetailsHistory;
 				case "DLOCKWHISTAVAL":
+				case "DLOCKWHISTVAL":
 					return EventMonitorTypeInd.DeadlocksWithDetailsHistoryValues;
 				case "PKGCACHEBASE":
 					return EventMonitorTypeInd.PackageCache;
