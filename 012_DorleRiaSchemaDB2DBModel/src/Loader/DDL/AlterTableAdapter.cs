@@ -43,8 +43,9 @@ namespace DorleRia.Schema.DB2.DBModel.Loader.DDL {
 
             foreach (var modifyColumnSpecPi in ParseInfo.SelectItems("//ALTER_TABLE/MODIFY_COLUMN")) {
                 var column = ModifyColumn(modifyColumnSpecPi.SelectSingleItem("COLUMN_SPEC"));
-                // ModifyColumn returns null when COLUMN_SPEC is absent, and the member accesses
-                // below would then throw.
+                // ModifyColumn returns null when COLUMN_SPEC is absent, and such clauses are
+                // skipped.
+                if (column == null) { continue; }
                 if (modifyColumnSpecPi.SelectSingleItem("DROP_COLUMN_SECURITY").ElementExists()) {
                     column.SecLabel = null;
                 }
