@@ -108,7 +108,7 @@ namespace DorleRia.Schema.DB2.DBModel.Loader.DDL
 
         /// <summary>
         /// Returns the size with its K, M or G unit applied, e.g. 2 K gives 2048; any other unit
-        /// throws. The product is int math, so large sizes with G can overflow.
+        /// throws. Products above the int range are capped at int.MaxValue.
         /// </summary>
         internal int ReadSize(PiItem sizePi, int defaultValue = 0)
         {
@@ -142,7 +142,7 @@ namespace DorleRia.Schema.DB2.DBModel.Loader.DDL
                 }
             }
 
-            return result * prefixMultiplier;
+            return (int)System.Math.Min((long)result * prefixMultiplier, int.MaxValue);
         }
     }
 }
