@@ -130,8 +130,8 @@ namespace DorleRia.Schema.DB2.DBModel.Loader.DDL
                         // a size of 2 with prefix K becomes 2048, and 1 with M becomes 1048576.
                         // With no recognised prefix the multiplier stays 1. A missing number reads
                         // as 0.
-                        prmDatatype.Precision = mult *
-                                                p.SelectSingleItem("TYPE/SIZE/@value").Value.ToInt(0);
+                        prmDatatype.Precision = (int)Math.Min((long)mult *
+                                                p.SelectSingleItem("TYPE/SIZE/@value").Value.ToInt(0), int.MaxValue);
                     }
 
                     if (p.SelectSingleItem("TYPE/SCALE").ElementExists())
@@ -347,9 +347,9 @@ namespace DorleRia.Schema.DB2.DBModel.Loader.DDL
 
                             // This uses the same unit scaling as the parameter sizes. For example,
                             // 3 with G gives 3 times 1073741824, and that product is computed in
-                            // int arithmetic.
+                            // long arithmetic and capped at the largest int value.
                             node.ReturnType.Datatype.Precision =
-                                mult * ParseInfo.SelectSingleItem("//FUNCTION_BODY/RETURNS/TYPE/SIZE/@value").Value.ToInt(0);
+                                (int)Math.Min((long)mult * ParseInfo.SelectSingleItem("//FUNCTION_BODY/RETURNS/TYPE/SIZE/@value").Value.ToInt(0), int.MaxValue);
                         }
                         if (ParseInfo.SelectSingleItem("//FUNCTION_BODY/RETURNS/TYPE/SCALE").ElementExists())
                         {
@@ -648,8 +648,8 @@ namespace DorleRia.Schema.DB2.DBModel.Loader.DDL
 
                             // This uses the same unit scaling as the parameter size. For example,
                             // 4 with K gives 4096.
-                            prmDatatype.Precision = mult *
-                                                    p.SelectSingleItem("TYPE/SIZE/@value").Value.ToInt(0);
+                            prmDatatype.Precision = (int)Math.Min((long)mult *
+                                                    p.SelectSingleItem("TYPE/SIZE/@value").Value.ToInt(0), int.MaxValue);
                         }
 
                         if (p.SelectSingleItem("TYPE/SCALE").ElementExists())
