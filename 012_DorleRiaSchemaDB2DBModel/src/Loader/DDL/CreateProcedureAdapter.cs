@@ -192,7 +192,8 @@ namespace DorleRia.Schema.DB2.DBModel.Loader.DDL {
 						if (prefixValue.ToUpper() == "G") {
 							factor *= 1073741824;
 						}
-						paramDatatype.Precision = factor * parameter.SelectSingleItem("TYPE/SIZE/@value").Value.ToInt();
+						long precision = (long)factor * parameter.SelectSingleItem("TYPE/SIZE/@value").Value.ToInt();
+						paramDatatype.Precision = (int)Math.Min(precision, int.MaxValue);
 					}
 
 					if (parameter.SelectSingleItem("TYPE/SCALE").ElementExists()) {
