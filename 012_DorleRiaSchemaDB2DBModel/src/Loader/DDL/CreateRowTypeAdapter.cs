@@ -115,8 +115,8 @@ using DorleRia.General.SysInterfaces;
                         if (createdField == null)
                         {
                             // A UDT column is resolved as a distinct type, then an array type,
-                            // then a row type. The field is named after the resolved type object,
-                            // not after the column name in the statement.
+                            // then a row type. The field is named after the column name in the
+                            // statement.
                             if (datatype.TypeInd == DataTypeInd.UDT)
                             {
 
@@ -137,14 +137,15 @@ using DorleRia.General.SysInterfaces;
                                 // the size, scale and bit handling for every UDT column.
                                 if (typeObject != null)
                                 {
-                                    createdField = node.Fields.SingleOrDefault(f => f.Name == typeObject.Name) as CNS2Field;
+                                    createdField = node.Fields.SingleOrDefault(f => f.Name == fieldName) as CNS2Field;
                                     if (createdField == null)
                                     {
-                                        createdField = node.CreateField(typeObject.Name) as CNS2Field;
+                                        createdField = node.CreateField(fieldName) as CNS2Field;
                                         createdField.CopyTo(typeObject);
                                         createdField.SeqNo = p;
                                         p++;
                                         createdField.Datatype.TypeInd = DataTypeInd.UDT;
+                                        createdField.Datatype.Custom = typeIDObject;
                                     }
                                 }
                                 continue;
@@ -165,8 +166,8 @@ using DorleRia.General.SysInterfaces;
                         {
                             
                             // koof scales the size by its K, M or G suffix. For example, 2M gives
-                            // 2 * 1048576 = 2097152. The product is an int, so sizes from 2G
-                            // upward overflow.
+                            // 2 * 1048576 = 2097152. Products above the int range, such as 2G,
+                            // are capped at the largest int value.
                             var koof = 1;
                             var t = field.SelectSingleItem("TYPE/SIZE/PREFIX/TOKEN/@value").Value.ToString();
                             if (t.ToUpper()=="M")
@@ -181,7 +182,7 @@ using DorleRia.General.SysInterfaces;
                             {
                                 koof *= 1073741824;
                             }
-                            datatype.Precision = koof * field.SelectSingleItem("TYPE/SIZE/@value").Value.ToInt(0);
+                            datatype.Precision = (int)Math.Min((long)koof * field.SelectSingleItem("TYPE/SIZE/@value").Value.ToInt(0), int.MaxValue);
                         }
                         if (field.SelectSingleItem("TYPE/SCALE").ElementExists())
                         {
