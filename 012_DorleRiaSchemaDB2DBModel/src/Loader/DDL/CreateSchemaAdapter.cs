@@ -32,9 +32,8 @@ namespace DorleRia.Schema.DB2.DBModel.Loader.DDL
         /// <param name="nodeId">The node identifier.</param>
         protected override bool Skip(NodeId nodeId)
         {
-            // A CREATE SCHEMA statement with no AUTHORIZATION clause is skipped, so only schemas
-            // with an owner are loaded.
-            return (ParseInfo.SelectSingleItem("//TOKEN[@value='AUTHORIZATION']").ElementExists() == false);
+            // A CREATE SCHEMA statement is loaded whether or not it has an AUTHORIZATION clause.
+            return base.Skip(nodeId);
         }
 
 
