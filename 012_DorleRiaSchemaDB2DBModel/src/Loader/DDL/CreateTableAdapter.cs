@@ -161,7 +161,7 @@ namespace DorleRia.Schema.DB2.DBModel.Loader.DDL
             // is explicitly false.
             node.NotLoggedInitially = !ParseInfo.SelectSingleItem(".//TABLE/LOGGED_INITIALLY/@value").Value.ToBool(true);
             node.Encoding = (ParseInfo.SelectSingleItem(".//TABLE/CCSID/UNICODE").ElementExists() ? DB2EncodingInd.Unicode :
-                (ParseInfo.SelectSingleItem(".//TABLE/CCSID/ACII").ElementExists() ? DB2EncodingInd.Ascii :
+                (ParseInfo.SelectSingleItem(".//TABLE/CCSID/ASCII").ElementExists() ? DB2EncodingInd.Ascii :
                 (ParseInfo.SelectSingleItem(".//TABLE/CCSID/EBCDIC").ElementExists() ? DB2EncodingInd.Ebcdic : DB2EncodingInd.Unknown)));
             // SECURITY POLICY is matched by token sequence; the previous policy is kept when it is
             // not present.
