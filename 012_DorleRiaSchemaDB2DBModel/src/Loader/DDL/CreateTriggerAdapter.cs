@@ -200,7 +200,7 @@ namespace DorleRia.Schema.DB2.DBModel.Loader.DDL
             //      TOKEN SECURED
 
             // If this element exists then the condition is FALSE
-            node.Secured = (ParseInfo.SelectSingleItem("//TRIGGER_BODY/TOKEN[@value='NOT']").ElementExists() ? 0 : 1) != 0;
+            node.Secured = node.Secured && !ParseInfo.SelectSingleItem("//TRIGGER_BODY/TOKEN[@value='NOT']").ElementExists();
 
             //SearchCondition
             //  TRIGGER_BODY
