@@ -101,10 +101,9 @@ namespace DorleRia.Schema.DB2.DBModel.Loader.DDL
             {
                 // The culture is fixed on the current thread, and it is not restored afterwards.
                 Thread.CurrentThread.CurrentCulture = new CultureInfo("en-US");
-                if (ScriptFilePath != null)
+                if (!string.IsNullOrEmpty(ScriptFilePath) && string.IsNullOrEmpty(_script))
                 {
-                    // When a path is set, the file is reread on every Fill and replaces any Script
-                    // assigned earlier.
+                    // When a path is set and no Script has been assigned, the file is read.
                     LoadScript(ScriptFilePath);
                 }
 
