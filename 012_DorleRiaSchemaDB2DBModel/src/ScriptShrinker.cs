@@ -88,9 +88,9 @@ namespace DorleRia.Schema.DB2.DBModel
                                 sResult.AppendLine(schemaSet + terminator + Environment.NewLine);
                                 schemaSetPrevious = schemaSet;
                             }
-                            if (language == Language.UDB && !string.IsNullOrEmpty(sqlIdSet) && sqlIdSet != sqlIdSetPrevious)
+                            if (language != Language.UDB && !string.IsNullOrEmpty(sqlIdSet) && sqlIdSet != sqlIdSetPrevious)
                             {
-                                //set Current SQLID is valid only for DB2 on LUW
+                                //set Current SQLID is not valid for DB2 on LUW
                                 sResult.AppendLine(sqlIdSet + terminator + Environment.NewLine);
                                 sqlIdSetPrevious = sqlIdSet;
                             }
@@ -125,8 +125,8 @@ namespace DorleRia.Schema.DB2.DBModel
                 {
                     sResult.AppendLine(schemaSet + terminator + Environment.NewLine);
                 }
-                if (language == Language.UDB && !string.IsNullOrEmpty(sqlIdSet) && sqlIdSet != sqlIdSetPrevious)
-                //set Current SQLID is valid only for DB2 on LUW
+                if (language != Language.UDB && !string.IsNullOrEmpty(sqlIdSet) && sqlIdSet != sqlIdSetPrevious)
+                //set Current SQLID is not valid for DB2 on LUW
                 {
                     sResult.AppendLine(sqlIdSet + terminator + Environment.NewLine);
                 }
