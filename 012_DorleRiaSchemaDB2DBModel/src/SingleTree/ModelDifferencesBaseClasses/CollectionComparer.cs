@@ -160,15 +160,15 @@ namespace DorleRia.Schema.DB2.DBModel.SingleTree.ModelDifferencesBaseClasses
 				{
 					if (s == t)
 					{
-						// SortedList.Add throws on a duplicate key, so a string repeated in the
-						// source list, or matched twice in the target, raises an exception.
-						stringPairs.Add(s, t);
+						// The indexer replaces an existing key, so a string repeated in the
+						// source list, or matched twice in the target, keeps a single pair.
+						stringPairs[s] = t;
 						found = true;
 					}
 				}
 				if (!found)
 				{
-					stringPairs.Add(s, string.Empty);
+					stringPairs[s] = string.Empty;
 				}
 			}
 
