@@ -91,8 +91,8 @@ namespace DorleRia.Schema.DB2.DBModel
 
 		public long GetInBytes(int nPageSize)
 		{
-			// if there is no size marker and the value is positive, treat the value as pages
-			if (m_nValue > 0 && m_nSizeMarker == SizeMarkerInd.Default)
+			// if there is no size marker or a pages marker and the value is positive, treat the value as pages
+			if (m_nValue > 0 && (m_nSizeMarker == SizeMarkerInd.Default || m_nSizeMarker == SizeMarkerInd.Pages))
 			{
 				return m_nValue * nPageSize;
 			}
