@@ -21,6 +21,7 @@ namespace DorleRia.Schema.DB2.DBModel
         string _tempDb;
 
         readonly IDictionary<NodeId, ICNSPair> _dictTypes = new Dictionary<NodeId, ICNSPair>();
+        readonly ISet<NodeId> _lobInTableDb = new HashSet<NodeId>();
         #endregion
         #region Init
         public static TempData Instance { get { return _instance; } }
@@ -160,6 +161,7 @@ namespace DorleRia.Schema.DB2.DBModel
                     // table's own database.
                     if (TempTS == null)
                     {
+                        _lobInTableDb.Add(table.FullID);
                         iSB.Append(" IN " + Q(table.TablespaceId.Parent));
                     }
 
@@ -234,7 +236,7 @@ namespace DorleRia.Schema.DB2.DBModel
                             var newType = type.Clone();
                             newType.TypeInd = newType.BaseTypeInd;
 
-                            return Enumerable.Repeat(new KeyValuePair<string, CNS2Datatype>(Q(prefix + column.Name), newType), 1);
+                            return Enumerable.Repeat(new KeyValuePair<string, CNS2Datatype>(prefix + column.Name, newType), 1);
                         }
                     }
                     break;
@@ -326,7 +328,7 @@ namespace DorleRia.Schema.DB2.DBModel
                 {
                     var lobTableSpace = Q(strTemp.Substring(strTemp.Length - 5) + lobColumn.SeqNo.ToString("000"));
                     iSB.Append("DROP TABLESPACE ");
-                    if (TempTS == null)
+                    if (_lobInTableDb.Contains(from.FullID))
                     {
                         iSB.Append(Q(from.TablespaceId.Parent) + ".");
                     }
