@@ -78,12 +78,18 @@ namespace DorleRia.Schema.DB2.DBModel
 				}
 			}
 			// Fields left after the id runs out: only the type code and version can still be
-			// given; other fields get null.
+			// given; other fields get null. A field excluded for this id type gets no value, but
+			// keeps its place with null when a later field follows, so values stay in field order.
+			var skipped = 0;
 			while (fieldEn.MoveNext())
 			{
 				if (
 					fieldEn.Current.ExcludeObject != id2.Type)
 				{
+					for (; skipped > 0; skipped--)
+					{
+						yield return null;
+					}
 					if (fieldEn.Current.SqlObject == SQLObject.TableTypeCode && qp[id2.Type] != null)
 					{
 						yield return qp[id2.Type];
@@ -96,6 +102,10 @@ namespace DorleRia.Schema.DB2.DBModel
 					{
 						yield return null;
 					}
+				}
+				else
+				{
+					skipped++;
 				}
 			}
 
