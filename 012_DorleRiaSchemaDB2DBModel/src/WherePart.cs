@@ -84,8 +84,8 @@ namespace DorleRia.Schema.DB2.DBModel
         internal string Field => _field;
 
         /// <summary>
-        /// Equality uses only the field, while the hash also uses WhereType, so two equal parts
-        /// with different types may hash differently.
+        /// Equality and the hash both use only the field, so two equal parts
+        /// with different types hash alike.
         /// </summary>
         public override bool Equals(object obj)
         {
@@ -95,7 +95,7 @@ namespace DorleRia.Schema.DB2.DBModel
 
         public override int GetHashCode()
         {
-            return ((WhereType != null ? WhereType.GetHashCode() : 0) * 397) ^ (_field != null ? _field.GetHashCode() : 0);
+            return _field != null ? _field.GetHashCode() : 0;
         }
 
         public override string ToString()
