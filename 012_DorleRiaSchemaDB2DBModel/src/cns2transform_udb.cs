@@ -39,8 +39,8 @@ namespace DorleRia.Schema.DB2.DBModel
             public string GroupName { get; set; }
 
             /// <summary>
-            /// The clone gets the already mapped routine and has no Transform set. CopyTo leaves it
-            /// that way, so reading Routine on a copied item throws until its owner is assigned.
+            /// The clone gets the already mapped routine and has no Transform set. CopyTo assigns
+            /// the target transform as its owner.
             /// </summary>
             public TransformItem Clone()
             {
@@ -115,7 +115,9 @@ namespace DorleRia.Schema.DB2.DBModel
 
             foreach (var item in Groups)
             {
-                newItem.Groups.Add(item.Clone());
+                var clone = item.Clone();
+                clone.Transform = newItem;
+                newItem.Groups.Add(clone);
             }
         }
     }
