@@ -252,6 +252,19 @@ namespace ToadBIIdentityService
 		/// <returns></returns>
 		public static string DecryptAutomationPassword()
 		{
+			/* Prevent unauthorized callers */
+			Type caller = new StackFrame(1).GetMethod().DeclaringType;
+			if (caller.FullName != "DataHubUtilities.DataHubConnectionManager"
+				&& caller.FullName != "ToadBIIdentityService.HubCredentialsValidator"
+				&& caller.FullName != "DataHubUtilities.DataHubConnectorFactory"
+				&& caller.FullName != "ToadBIIdentityService.Utils"
+				&& caller.FullName != "RALLEREXService.BLL.Script.MonitorScriptJob")
+			{
+				string error = "DecryptAutomationPassword() cannot be called from untrusted sources. Source = " + caller.FullName;
+				log.Error(error);
+				throw new ApplicationException(error);
+			}
+
 			// If the setting is absent, folder is null and the path becomes just the file name.
 			string folder = ConfigurationManager.AppSettings["AppServer_Data_Folder"];
 
