@@ -122,6 +122,9 @@ namespace RALLEREX.Web.Common
                         }
                     }
                 }           
+            } catch (Exception e) when (e is InvalidOperationException || e is PlatformNotSupportedException) {
+                // A service that is not installed, or a host without Windows services, leaves the
+                // generic unavailable message.
             } finally {
                 if (serviceController != null) {
                     serviceController.Close();
