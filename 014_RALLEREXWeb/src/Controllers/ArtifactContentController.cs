@@ -27,7 +27,8 @@ namespace RALLEREX.Web.Controllers
 		public static string RawDataPath { get { return Path.Combine(ApplicationDataPath, "ArtifactContent", "RawData"); } }
 
 		private ArtifactRepository _artifactRepository = new ArtifactRepository();
-		private readonly object thisLock = new object();
+		private static readonly object thisLock = new object();
+		private static readonly object preparingLock = new object();
 
 		private System.Threading.Timer threadTimer;
 
@@ -42,9 +43,12 @@ namespace RALLEREX.Web.Controllers
 		{
 			get
 			{
-				if (artifactDic_Preparing == null)
-					artifactDic_Preparing = new Dictionary<string, string>();
-				return artifactDic_Preparing;
+				lock (preparingLock)
+				{
+					if (artifactDic_Preparing == null)
+						artifactDic_Preparing = new Dictionary<string, string>();
+					return artifactDic_Preparing;
+				}
 			}
 		}
 		string downloadPreparingKey = string.Empty;
@@ -277,19 +281,28 @@ namespace RALLEREX.Web.Controllers
 
 		private bool IsExistsDicPreparing(string preparingKey)
 		{
-			return ArtifactDic_Preparing.ContainsKey(preparingKey);
+			lock (preparingLock)
+			{
+				return ArtifactDic_Preparing.ContainsKey(preparingKey);
+			}
 		}
 		private void RemoveDicPreparing(string preparingKey)
 		{
-			if (IsExistsDicPreparing(preparingKey))
+			lock (preparingLock)
 			{
-				ArtifactDic_Preparing.Remove(preparingKey);
+				if (IsExistsDicPreparing(preparingKey))
+				{
+					ArtifactDic_Preparing.Remove(preparingKey);
+				}
 			}
 		}
 		private void AddDicPreparing(string preparingKey, string preparingValue)
 		{
-			RemoveDicPreparing(preparingKey);
-			ArtifactDic_Preparing.Add(preparingKey, preparingValue);
+			lock (preparingLock)
+			{
+				RemoveDicPreparing(preparingKey);
+				ArtifactDic_Preparing.Add(preparingKey, preparingValue);
+			}
 			downloadPreparingKey = preparingKey;
 		}
 		private void PrepareData(string artifactName, string artifactType, string artifactKey, string filter, string viewParams)
@@ -307,7 +320,12 @@ namespace RALLEREX.Web.Controllers
 			else
 				bgTaskName = "Download data for " + artifactType + " " + artifactName_;
 
-			AddDicPreparing(preparingKey, key);
+			lock (preparingLock)
+			{
+				if (IsExistsDicPreparing(preparingKey))
+					return;
+				AddDicPreparing(preparingKey, key);
+			}
 
 			bgTask = NotificationHub.CreateCancelableBackgroundTask(bgTaskName,
 							Credential,
@@ -364,7 +382,7 @@ namespace RALLEREX.Web.Controllers
 						Data = new { filedn = filter + "|=|" + key, msg = " Filtered data for " + artifactType + " " + artifactName_ + " is ready. " },
 						Has = true
 					});
-					NotificationHub.ArtifactDic_CanDownload.Add(filter + "|=|" + key, artifactKey + "+" + DateTime.UtcNow.ToString("yyyy'-'MM'-'dd'T'HH':'mm':'ss'Z'"));
+					NotificationHub.ArtifactDic_CanDownload.TryAdd(filter + "|=|" + key, artifactKey + "+" + DateTime.UtcNow.ToString("yyyy'-'MM'-'dd'T'HH':'mm':'ss'Z'"));
 				}
 				else
 				{
@@ -375,7 +393,7 @@ namespace RALLEREX.Web.Controllers
 						Data = new { filedn = key, msg = " Data for " + artifactType + " " + artifactName_ + " is ready. " },
 						Has = true
 					});
-					NotificationHub.ArtifactDic_CanDownload.Add(key, artifactKey + "+" + DateTime.UtcNow.ToString("yyyy'-'MM'-'dd'T'HH':'mm':'ss'Z'"));
+					NotificationHub.ArtifactDic_CanDownload.TryAdd(key, artifactKey + "+" + DateTime.UtcNow.ToString("yyyy'-'MM'-'dd'T'HH':'mm':'ss'Z'"));
 				}
 			}
 
@@ -527,7 +545,10 @@ namespace RALLEREX.Web.Controllers
 
 									if (Regex.IsMatch(safePath, Utils.PathValidRegex))
 									{
-										file.ExtractToFile(Path.Combine(localPath, safePath), true);
+										string targetPath = Path.Combine(localPath, safePath);
+										Directory.CreateDirectory(Path.GetDirectoryName(targetPath));
+										if (!string.IsNullOrEmpty(file.Name))
+											file.ExtractToFile(targetPath, true);
 									}
 								}
 								catch (Exception ex)
