@@ -21,10 +21,9 @@ namespace RALLEREX.Web.Controllers {
 	    private Timer threadTimerNotify;
         private BackgroundTask scriptExecutionTask;
         /// <summary>
-        /// This field is static, so it is shared by every instance and holds the task name of
-        /// whichever execution started last.
+        /// This field holds the task name of the execution started by this instance.
         /// </summary>
-        private static string executionTaskName = string.Empty;
+        private string executionTaskName = string.Empty;
         private CancellationTokenSource cancelExecutionToken;
         private int runSecondsTime;
         private NetworkCredential Credential;
@@ -253,7 +252,7 @@ namespace RALLEREX.Web.Controllers {
             {
                 runSecondsTime = -1;
                 HadShowedErrorNotification = false;
-                // The name is written in the shared static field, the same as script executions.
+                // The name is written in this instance's field, the same as script executions.
                 executionTaskName = $"Refresh snapshot {this.ArtifactKey}";
                 this.cancelExecutionToken = new CancellationTokenSource();
                 this.scriptExecutionTask = NotificationHub.CreateCancelableBackgroundTask(executionTaskName, Credential, this.cancelExecutionToken, this.CancelRefreshTaskCallBack);
@@ -369,7 +368,7 @@ namespace RALLEREX.Web.Controllers {
             // executionStatus.Message alone, which can itself be null.
             if (string.IsNullOrEmpty(msg))
             {
-                msg = GetErrorMessage(msg);
+                msg = GetErrorMessage(msg) ?? string.Empty;
             }
 
             // A failed login to the data source is replaced by one fixed message for the user.
@@ -406,7 +405,7 @@ namespace RALLEREX.Web.Controllers {
         {
             // The given message is added to the status message only when both are non-empty;
             // otherwise the status message is returned unchanged.
-            var message = executionStatus.Message;
+            var message = executionStatus?.Message;
             if (!string.IsNullOrEmpty(message) && !string.IsNullOrEmpty(msg))
             {
                 message += msg;
