@@ -273,8 +273,9 @@ namespace RALLEREX.Web.Controllers
             var files = artifactRepository.ListByParameters(out total, Credential, filter);
 
             // Each download goes to a fresh random file in the temp directory. FileShare.Delete
-            // lets the file be deleted while it is still open. PhysicalFile streams the file once
-            // the stream is disposed at the end of the using block.
+            // lets the file be deleted while it is still open. The file is streamed back once the
+            // writer is disposed at the end of the using block, and is removed when the response
+            // closes it.
             var tempFile = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
 
             using (FileStream fs = new FileStream(tempFile, FileMode.Create, FileAccess.Write, FileShare.Delete))
@@ -292,7 +293,7 @@ namespace RALLEREX.Web.Controllers
                     writeDataRow(fs, item, users, groups);
                 }
             }
-            return PhysicalFile(tempFile, "text/csv", strFileName);
+            return File(new FileStream(tempFile, FileMode.Open, FileAccess.Read, FileShare.Delete, 4096, FileOptions.DeleteOnClose), "text/csv", strFileName);
         }
 
         [HttpGet]
@@ -440,7 +441,7 @@ namespace RALLEREX.Web.Controllers
                 }
             }
 
-            return PhysicalFile(tempFile, "text/csv", strFileName);
+            return File(new FileStream(tempFile, FileMode.Open, FileAccess.Read, FileShare.Delete, 4096, FileOptions.DeleteOnClose), "text/csv", strFileName);
         }
 
         [HttpGet]
@@ -479,7 +480,7 @@ namespace RALLEREX.Web.Controllers
                 }
             }
 
-            return PhysicalFile(tempFile, "text/csv", strFileName);
+            return File(new FileStream(tempFile, FileMode.Open, FileAccess.Read, FileShare.Delete, 4096, FileOptions.DeleteOnClose), "text/csv", strFileName);
         }
 
         [HttpPost]
@@ -703,7 +704,7 @@ namespace RALLEREX.Web.Controllers
                 if (sharing.can_manage.Value && !string.IsNullOrEmpty(sharing.user_name))
                 {
 
-                    strManager += getUserNameForDownload(sharing.user_name, users[sharing.user_name]) + ", ";
+                    strManager += getUserNameForDownload(sharing.user_name, users.ContainsKey(sharing.user_name) ? users[sharing.user_name] : null) + ", ";
                     managerCount++;
                 }
                 else if (sharing.can_manage.Value && !string.IsNullOrEmpty(sharing.group_name))
@@ -718,7 +719,7 @@ namespace RALLEREX.Web.Controllers
                 // manage.
                 if (!object.Equals(a.owner, null) )
                 {
-                    strManager = getUserNameForDownload(a.owner, users[a.owner]);
+                    strManager = getUserNameForDownload(a.owner, users.ContainsKey(a.owner) ? users[a.owner] : null);
                 }
             }
             else
@@ -746,8 +747,9 @@ namespace RALLEREX.Web.Controllers
         private static void getLastTwoPeriodAccessTime(out string start, out string middle, out string end, out string unit, string key, string timeZone)
         {
             // The offset is added to the UTC clock, so every boundary below is wall-clock time in
-            // the caller's zone. A format TimeSpan.Parse rejects, or a null timeZone, throws here.
-            TimeSpan offset = TimeSpan.Parse(timeZone);
+            // the caller's zone; a null or empty zone means UTC. A format TimeSpan.Parse rejects
+            // throws here.
+            TimeSpan offset = string.IsNullOrEmpty(timeZone) ? TimeSpan.Zero : TimeSpan.Parse(timeZone);
             DateTime due = DateTime.UtcNow.Add(offset);
 
             double startDiff = 0, endDiff = 0;
