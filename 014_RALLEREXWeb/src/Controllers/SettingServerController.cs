@@ -36,13 +36,14 @@ namespace RALLEREX.Web.Controllers
         private CancellationTokenSource cancelToken;
 
         private static readonly string MODULE_NAME = "AUDIT_LOG";
-        private static string bgTaskName = string.Empty;
+        private string bgTaskName = string.Empty;
 
         private static Dictionary<string, string> auditDic_Preparing = new Dictionary<string, string>();
         protected static Dictionary<string, string> AuditDic_Preparing { get { return auditDic_Preparing; } }
-        private static string preparingRemoveKey = string.Empty;
+        private static readonly object preparingLock = new object();
+        private string preparingRemoveKey = string.Empty;
 
-        private static string auditPartPromptMsg = string.Empty;
+        private string auditPartPromptMsg = string.Empty;
 
         private readonly IConfiguration _config;
         private readonly IWebHostEnvironment _environment;
@@ -177,7 +178,12 @@ namespace RALLEREX.Web.Controllers
             ReactiveWrapper.Instance.SendFeatureClickEvent("ServerPage.Logging.DownloadAuditLog", UserName);
 
             string auditKey = key;           
-            if (AuditDic_Preparing != null && AuditDic_Preparing.ContainsKey(auditKey))
+            bool isPreparing;
+            lock (preparingLock)
+            {
+                isPreparing = AuditDic_Preparing != null && AuditDic_Preparing.ContainsKey(auditKey);
+            }
+            if (isPreparing)
             {
                 return Json(new { Success = true, Msg = "Data being prepared" });
             }
@@ -218,7 +224,12 @@ namespace RALLEREX.Web.Controllers
         [HttpGet]
         public JsonResult DownloadStatus(string auditKey)
         {
-            if (AuditDic_Preparing == null || !AuditDic_Preparing.ContainsKey(auditKey))
+            bool isPreparing;
+            lock (preparingLock)
+            {
+                isPreparing = AuditDic_Preparing != null && AuditDic_Preparing.ContainsKey(auditKey);
+            }
+            if (!isPreparing)
             {
                 return Json(new { Success = true, Status = "CANCEL" });
             }
@@ -409,7 +420,7 @@ namespace RALLEREX.Web.Controllers
 
         private void CancelTaskCallBack(CancelableBackgroundTask task)
         {
-            AuditDic_Preparing.Remove(preparingRemoveKey);
+            lock (preparingLock) { AuditDic_Preparing.Remove(preparingRemoveKey); }
             bgTask.NotifyWarning(bgTaskName);
         }
 
@@ -458,7 +469,7 @@ namespace RALLEREX.Web.Controllers
 
             try
             {                
-                AuditDic_Preparing.Add(auditKey, curAuditKey);
+                lock (preparingLock) { AuditDic_Preparing[auditKey] = curAuditKey; }
 
                 if (cancelToken.Token.IsCancellationRequested)
                 {
@@ -491,7 +502,7 @@ namespace RALLEREX.Web.Controllers
 
                 threadTimer.Change(-1, -1);
                 bgTask.NotifyProgress(100, string.Empty);
-                AuditDic_Preparing.Remove(auditKey);
+                lock (preparingLock) { AuditDic_Preparing.Remove(auditKey); }
 
                 NotificationHub.Notify(Credential, new HyperlinkNotification()
                 {
@@ -509,7 +520,7 @@ namespace RALLEREX.Web.Controllers
                 });
 
                 string tempKey = auditKey + "+" + dataFileName + "+" + mimeType + "+" + tempPath;
-                NotificationHub.AuditDic_CanDownload.Add(curAuditKey, tempKey);
+                NotificationHub.AuditDic_CanDownload.TryAdd(curAuditKey, tempKey);
             }
             catch (Exception ex)
             {
@@ -519,7 +530,7 @@ namespace RALLEREX.Web.Controllers
                     exMsg = exMsg + ".";
                 }
 
-                AuditDic_Preparing.Remove(auditKey);
+                lock (preparingLock) { AuditDic_Preparing.Remove(auditKey); }
                 bgTask.HideMsg = true;
                 NotificationHub.CancelBackgroundTask(bgTask.ID);
                 NotificationHub.Notify(Credential, new Notification.Notification()
