@@ -28,19 +28,19 @@ namespace RALLEREX.Web.Notification {
         // <task id, cancelable background task>
         private static readonly ConcurrentDictionary<string, CancelableBackgroundTask> CancelableTasks = new ConcurrentDictionary<string, CancelableBackgroundTask>();
         //保存可以直接下载的对象字典
-        private static Dictionary<string, string> artifactDic_CanDownload = new Dictionary<string, string>();
+        private static ConcurrentDictionary<string, string> artifactDic_CanDownload = new ConcurrentDictionary<string, string>();
         //保存可以直接下载的审计字典
-        private static Dictionary<string, string> auditDic_CanDownload = new Dictionary<string, string>();
+        private static ConcurrentDictionary<string, string> auditDic_CanDownload = new ConcurrentDictionary<string, string>();
 
         /// <summary>
-        /// Exposes the mutable dictionary itself, not a copy; it is a plain Dictionary, so
-        /// concurrent writers need their own locking.
+        /// Exposes the mutable dictionary itself, not a copy; it is a concurrent dictionary, as
+        /// request threads read it while background preparations add to it.
         /// </summary>
-        public static Dictionary<string, string> ArtifactDic_CanDownload {
+        public static ConcurrentDictionary<string, string> ArtifactDic_CanDownload {
             get { return artifactDic_CanDownload; }
         }
 
-        public static Dictionary<string, string> AuditDic_CanDownload {
+        public static ConcurrentDictionary<string, string> AuditDic_CanDownload {
             get { return auditDic_CanDownload; }
         }
 
@@ -193,7 +193,12 @@ namespace RALLEREX.Web.Notification {
             if (username == AllUsers) {
                 // Broadcast is waited on synchronously; per-user sends below are fire-and-forget,
                 // so their send failures are not caught here.
-                hubContext.Clients.All.SendAsync("notify", notification).Wait();
+                if (string.IsNullOrEmpty(connectionId)) {
+                    hubContext.Clients.All.SendAsync("notify", notification).Wait();
+                }
+                else {
+                    hubContext.Clients.Client(connectionId).SendAsync("notify", notification).Wait();
+                }
             }
             else {
                 // Lower-casing matches the key form used in OnConnectedAsync; a mixed-case user
@@ -272,8 +277,8 @@ namespace RALLEREX.Web.Notification {
             if(!PersistentNotifications.IsEmpty) {
                 foreach(var item in PersistentNotifications) {
                     // Replays every stored notification to one connection, but DoNotify only
-                    // delivers it if that connection belongs to the stored user, or to everyone
-                    // for AllUsers.
+                    // delivers it if that connection belongs to the stored user, or to that
+                    // connection alone for AllUsers.
                     DoNotify(item.Value.Username, item.Value.Notification, connectionId);
                 }
             }
@@ -340,13 +345,13 @@ namespace RALLEREX.Web.Notification {
                         ArtifactContentController.DeleteCacheFile(keyfp);
                     }
                 }
-                ArtifactDic_CanDownload.Remove(keyfp);//从字典中清除  支持直接下载的对象
+                ArtifactDic_CanDownload.TryRemove(keyfp, out _);//从字典中清除  支持直接下载的对象
                 // For a key like "a.b", the audit dictionary is keyed by the second segment "b";
                 // keys without a dot skip this step.
                 var arrkey = keyfp.Split('.');
                 if (arrkey.Length > 1) {
                     var key = keyfp.Split('.')[1];
-                    AuditDic_CanDownload.Remove(key);//从字典中清除 支持直接下载的Audit
+                    AuditDic_CanDownload.TryRemove(key, out _);//从字典中清除 支持直接下载的Audit
                 }
             }
         }
