@@ -124,7 +124,7 @@ namespace RALLEREX.Web.Util
         }
 
         /// <summary>
-        /// Runs on the caller's thread, unlike the click and during events. The session keys are
+        /// Runs on the caller's thread, unlike the click event. The session keys are
         /// cleared even when no page was being tracked.
         /// </summary>
         public void SendFeatureExitEvent(String userId, ISession session)
@@ -136,9 +136,9 @@ namespace RALLEREX.Web.Util
             }
 
             // Clean up
-            session.SetString(KEY_CURRENT_ACCESSING_PAGE, null);
-            session.SetString(KEY_CURRENT_FEATURE_TOKEN, null);
-            session.SetString(KEY_CURRENT_FEATURE_ENTER_TIME, null);
+            session.Remove(KEY_CURRENT_ACCESSING_PAGE);
+            session.Remove(KEY_CURRENT_FEATURE_TOKEN);
+            session.Remove(KEY_CURRENT_FEATURE_ENTER_TIME);
         }
 
         public void SendFeatureExitEvent(String featureId, String userId, Guid token)
@@ -151,13 +151,13 @@ namespace RALLEREX.Web.Util
         }
 
         /// <summary>
-        /// The session is used later on another thread, after the request that owns it may have
-        /// finished.
+        /// The session is used on the caller's thread, while the request that owns it is still
+        /// running.
         /// </summary>
         public void SendDuringEvent(String featureId, String userId, ISession session)
         {
             Object[] parameters = { featureId, userId, session };
-            new Thread(_SendDuringEvent).Start(parameters);
+            _SendDuringEvent(parameters);
         }
 
         private void _SendFeatureClickEvent(Object obj)
