@@ -65,7 +65,7 @@ namespace RALLEREXActiveDirectoryService
         {
             try
             {
-                return ADServerV2BLL.GetDomainDetails(domainName);
+                return ADServerV2BLL.GetDomainDetails(GetStoredDomainName(domainName));
             }
             catch (RALLEREXException ex)
             {
