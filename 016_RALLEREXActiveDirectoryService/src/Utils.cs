@@ -40,13 +40,13 @@ namespace RALLEREXActiveDirectoryService
         }
 
         /// <summary>
-        /// Any non-RALLEREX exception is reported as 500 using its message as given.
+        /// Any non-RALLEREX exception is reported as 500 using its message, with line breaks treated as above.
         /// </summary>
         public static void HandleException(Exception e)
         {
             OutgoingWebResponseContext context = WebOperationContext.Current.OutgoingResponse;
             context.StatusCode = HttpStatusCode.InternalServerError;
-            context.StatusDescription = e.Message;
+            context.StatusDescription = e.Message.TrimEnd(new char[] { '\r', '\n' }).Replace("\n", "\\n").Replace("\r", "\\r");
             log.Error(e.Message, e);
         }
 
