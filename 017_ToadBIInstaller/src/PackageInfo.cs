@@ -186,10 +186,15 @@ namespace ToadBIInstaller
 
         /// <summary>
         /// Runs whenever InstalledVersion is assigned, even to null, and sets OptionText from State
-        /// in the same way as the installed branch of set_state.
+        /// in the same way as set_state.
         /// </summary>
         private void set_installed_version()
         {
+            if (this.InstalledVersion == null)
+            {
+                set_state();
+                return;
+            }
             if (this.State == PackageState.Absent || this.State == PackageState.Present)
             {
                 this.OptionText = OptionTextType.Upgrade;
