@@ -17,6 +17,8 @@ namespace ToadBIInstaller
 
         public const int AW_BLEND = 0x00080000;
 
+        private static Mutex instanceMutex;
+
         /// <summary>
         /// Only the first copy goes on; any later copy brings the running window to the front and
         /// quits the Burn engine with exit code 0.
@@ -27,6 +29,7 @@ namespace ToadBIInstaller
             // The mutex is named after the process name, so any process with the same executable
             // name counts as the other copy, whatever its path.
             Mutex mutex = new Mutex(true, Process.GetCurrentProcess().ProcessName, out isFirstInstance);
+            instanceMutex = mutex;
 
             if (isFirstInstance)
             {
