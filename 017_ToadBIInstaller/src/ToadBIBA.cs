@@ -24,6 +24,8 @@ namespace ToadBIInstaller
 	public partial class ToadBIBA : BootstrapperApplication
 	{
         #region local handlers
+        private readonly Dictionary<string, RelatedOperation> m_related_bundle_operations = new Dictionary<string, RelatedOperation>(StringComparer.OrdinalIgnoreCase);
+
         private void OnPlanRelatedBundle(object sender, PlanRelatedBundleEventArgs e)
         {
             try
@@ -33,7 +35,9 @@ namespace ToadBIInstaller
 
                 // When the related bundle is a major upgrade or minor update, it is planned for
                 // removal.
-                if (m_related_bundle_operation == RelatedOperation.MajorUpgrade || m_related_bundle_operation == RelatedOperation.MinorUpdate)
+                RelatedOperation related_operation;
+                if (m_related_bundle_operations.TryGetValue(e.BundleId, out related_operation) &&
+                    (related_operation == RelatedOperation.MajorUpgrade || related_operation == RelatedOperation.MinorUpdate))
                 {
                     e.State = RequestState.Absent;
                 }
@@ -61,9 +65,10 @@ namespace ToadBIInstaller
                 WriteParameterToLogfile("OnDetectRelatedBundle");
                 Log.WriteLog("OnDetectRelatedBundle {0}", ListObjectProperties(e));
 
-                // This is remembered for OnPlanRelatedBundle, which runs after detection. Only the
-                // last related bundle reported is kept.
+                // This is remembered for OnPlanRelatedBundle, which runs after detection. The
+                // operation is kept per related bundle; the single field holds the last one reported.
                 m_related_bundle_operation = e.Operation;
+                m_related_bundle_operations[e.ProductCode] = e.Operation;
             }
             catch (Exception ex)
             {
