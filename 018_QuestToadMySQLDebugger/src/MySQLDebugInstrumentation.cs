@@ -78,7 +78,7 @@ namespace Quest.Toad.MySQL.Debugger
 							// Procedures are expected to yield a null return type here, which
 							// later selects the procedure form (no RETURNS clause, CALL instead of
 							// SET).
-							returntype = reader.GetString(1);
+							returntype = reader.IsDBNull(1) ? null : reader.GetString(1);
 						}
 					}
 					finally
@@ -801,7 +801,7 @@ BEGIN
 		public static ITrl InstrumentedTrl(ITrl trl)
 		{
 			TrlParser parser = new TrlParser(trl);
-			parser.Schema = "questsoftware";
+			parser.Schema = "questdebug";
             parser.DatabaseObject = InstrumentedName(trl);
 			return new CodeTrl(parser.Trl, null, trl.Connection);
 		}
