@@ -1248,6 +1248,9 @@ namespace Quest.Toad.CloudDB
                 // CanCreateSecuredFolder stays at its previous value when the query returns no
                 // row.
                 SupportSecuredFolder = true;
+                connection = Db();
+                try
+                {
                 using (IDbCommand cmd = connection.CreateCommand())
                 {
                     cmd.CommandText = "select hub_information_schema.ui_can_create_secured_folder()";
@@ -1272,6 +1275,11 @@ namespace Quest.Toad.CloudDB
                             CanCreateNonSecuredFolder = reader.GetBoolean(0);
                         }
                     }
+                }
+                }
+                finally
+                {
+                    Release(connection);
                 }
             }
             else
@@ -2901,10 +2909,10 @@ namespace Quest.Toad.CloudDB
             if (String.IsNullOrEmpty(_versionString))
                 _versionString = CloudDBConnection.GetTeamServerVersion(this);
 
-            double vSeq;
+            double vSeq = 0;
             // The first three characters are read as a number, so "4.3.1" gives 4.3. This uses the
             // current culture, unlike IsCurrentTeamServer.
-            bool parsed = Double.TryParse(_versionString.Substring(0, 3), out vSeq);
+            bool parsed = _versionString.Length >= 3 && Double.TryParse(_versionString.Substring(0, 3), out vSeq);
 
             return (parsed && vSeq > Double.Parse(RALLEREX_CURRENT_VERSION));
         }
@@ -2913,10 +2921,10 @@ namespace Quest.Toad.CloudDB
         {
             if (!(connection is CloudDBConnection)) return false;
             var tsVersion = CloudDBConnection.GetTeamServerVersion(connection);
-            double vSeq;
+            double vSeq = 0;
             // This is an invariant-culture parse of the first three characters. When that fails, a
             // plain prefix match against the current version decides.
-            bool parsed = Double.TryParse(tsVersion.Substring(0, 3), NumberStyles.AllowDecimalPoint, NumberFormatInfo.InvariantInfo, out vSeq);
+            bool parsed = tsVersion.Length >= 3 && Double.TryParse(tsVersion.Substring(0, 3), NumberStyles.AllowDecimalPoint, NumberFormatInfo.InvariantInfo, out vSeq);
 
             if (parsed)
                 return vSeq >= Double.Parse(RALLEREX_CURRENT_VERSION, NumberStyles.AllowDecimalPoint, NumberFormatInfo.InvariantInfo);
