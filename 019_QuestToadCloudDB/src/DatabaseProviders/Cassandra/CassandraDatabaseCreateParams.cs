@@ -63,8 +63,8 @@ namespace Quest.Toad.CloudDB.DatabaseProviders.Cassandra
                 foreach (var item in doc.Root.Descendants())
                 {
                     // Descendants is walked in document order, so a later UseLegacyAPI element can
-                    // still override the default branch. Toggling that checkbox can reset the port
-                    // afterwards if the Port element came first.
+                    // still override the default branch. Toggling that checkbox resets the port, so
+                    // the saved port is applied again after the loop.
                     switch (item.Name.LocalName)
                     {
                         case "Host":
@@ -101,6 +101,10 @@ namespace Quest.Toad.CloudDB.DatabaseProviders.Cassandra
                             break;
                     }
                 }
+
+                var portElement = doc.Root.Descendants("Port").LastOrDefault();
+                if (portElement != null)
+                    spnPort.Value = int.Parse(portElement.Value);
             }
         }
 
