@@ -92,6 +92,14 @@ namespace Quest.Toad.CloudDB
                     Process HubManager = Process.Start(hubManager);
                     // Closing stdin tells the guardian that no input will come.
                     HubManager.StandardInput.Close();
+                    HubManager.ErrorDataReceived += (sender, e) =>
+                    {
+                        if (e.Data != null)
+                        {
+                            DebugLogging.Debug(LOGMODULE, "{0}: {1}", HubManager.Id, e.Data);
+                        }
+                    };
+                    HubManager.BeginErrorReadLine();
 
                     // The flag is cleared as soon as the guardian starts, before the ports are
                     // read, so migration is requested only once even if startup later fails.
@@ -107,6 +115,15 @@ namespace Quest.Toad.CloudDB
                     }
                     if (s.StartsWith("proxy="))
                     {
+                        new Thread(() =>
+                        {
+                            string line;
+                            while ((line = HubManager.StandardOutput.ReadLine()) != null)
+                            {
+                                DebugLogging.Debug(LOGMODULE, "{0}: {1}", HubManager.Id, line);
+                            }
+                        }) { IsBackground = true }.Start();
+
                         // The line is expected as "proxy=P;X=M". For "proxy=3307;mysqld=3308" the
                         // proxy port is 3307 and the server port is 3308. A malformed line throws
                         // and ends up in the catch below.
