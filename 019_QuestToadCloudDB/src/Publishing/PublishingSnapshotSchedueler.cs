@@ -260,6 +260,7 @@ namespace Quest.Toad.CloudDB.Publishing
 				switch ((string)scheduleTypeEdit.EditValue)
 				{
                     case "No Schedule":
+                    case "Once":
                         return new List<DateTime>() { DateTime.Now };
 
                     case "Daily":
@@ -344,7 +345,7 @@ namespace Quest.Toad.CloudDB.Publishing
 						}
 				}
 				
-				// Reached for any schedule type without a case here, including "Once".
+				// Reached for any schedule type without a case here.
 				throw new Exception("Could not detect refresh type");
 			}
 			set
@@ -357,6 +358,7 @@ namespace Quest.Toad.CloudDB.Publishing
 					switch ((string)scheduleTypeEdit.EditValue)
 					{
 						case "No Schedule":
+						case "Once":
 							break;
 
 						case "Daily":
