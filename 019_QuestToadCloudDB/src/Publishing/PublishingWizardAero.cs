@@ -511,10 +511,20 @@ namespace Quest.Toad.CloudDB.Publishing
                         ValidateFinishButton(true);
                     }
                 }
-                catch
+                catch (Exception ex)
                 {
                     PublishingConnection = null;
-                    Logger.DebugEnd("ConnectionChanged", "Exception");
+                    connectionWarning = string.Empty;
+                    Global.Invoke(new Action(() =>
+                    {
+                        this.cbeConnection.Text = string.Empty;
+                        ConfirmationForm.Show(SystemIcons.Error, ex.Message);
+                    }));
+                    if (!loading)
+                    {
+                        ValidateFinishButton(true);
+                    }
+                    Logger.DebugEnd("ConnectionChanged", "Exception: " + ex.Message);
                 }
             }
         }
