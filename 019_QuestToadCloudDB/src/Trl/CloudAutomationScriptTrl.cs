@@ -86,7 +86,7 @@ namespace Quest.Toad.CloudDB.Trl
 
         public override string Description
         {
-            get { return DisplayName ?? Description; }
+            get { return DisplayName ?? base.Description; }
         }
         public override int ImageIndex
         {
@@ -298,10 +298,6 @@ namespace Quest.Toad.CloudDB.Trl
             {
                 if (CachedObject.LockedBy == null)
                 {
-                    // The empty string marks the object as unlocked and stops a repeat query on
-                    // later reads, because only null triggers the lookup.
-                    CachedObject.LockedBy = string.Empty;
-
                     using (IDataReader reader = (Connection as Connection).Query(ConnectionType.System, "select locked_by, locked_at from hub_information_schema.hub_get_objects " +
                         " WHERE database_name = ? AND object_name = ?", new object[] { Parser.Schema, Parser.DatabaseObject }))
                     {
@@ -316,6 +312,10 @@ namespace Quest.Toad.CloudDB.Trl
                             }
                         }
                     }
+
+                    // The empty string marks the object as unlocked and stops a repeat query on
+                    // later reads, because only null triggers the lookup.
+                    CachedObject.LockedBy = string.Empty;
                 }
 
                 return CachedObject.LockedBy;
