@@ -64,15 +64,15 @@ namespace Quest.Toad.CloudDB.Trl
       tbl.Columns.Add("can_manage");
       tbl.Columns.Add("can_publish");
 
-      // Any query or read failure, including a NULL column hitting GetString, empties the table
-      // and logs the message. Callers then see no groups instead of an exception.
+      // Any query or read failure empties the table and logs the message. Callers then see no
+      // groups instead of an exception.
       try
       {
         using (IDataReader reader = ((Connection)conn).Query(ConnectionType.Default, visibleGroupsSql, new object[] { folderId }))
         {
           while (reader.Read())
           {
-            tbl.AddRowAccepted(new object[] { reader.GetString(0), reader.GetString(1), reader.GetString(2), reader.GetString(3), reader.GetString(4), reader.GetString(5), reader.GetString(6) });
+            tbl.AddRowAccepted(new object[] { reader.GetString(0), reader.IsDBNull(1) ? String.Empty : reader.GetString(1), reader.IsDBNull(2) ? String.Empty : reader.GetString(2), reader.IsDBNull(3) ? String.Empty : reader.GetString(3), reader.GetString(4), reader.GetString(5), reader.GetString(6) });
           }
         }
       }
@@ -192,7 +192,7 @@ namespace Quest.Toad.CloudDB.Trl
         {
           while (reader.Read())
           {
-            tbl.AddRowAccepted(new object[] { reader.GetString(0), reader.GetString(1), reader.GetString(2), reader.GetString(3), reader.GetString(4), reader.GetString(5) });
+            tbl.AddRowAccepted(new object[] { reader.GetString(0), reader.IsDBNull(1) ? String.Empty : reader.GetString(1), reader.IsDBNull(2) ? String.Empty : reader.GetString(2), reader.GetString(3), reader.GetString(4), reader.GetString(5) });
           }
         }
       }
