@@ -241,7 +241,7 @@ namespace Quest.Toad.CloudDB.Trl
                 }
 
 
-                if (trlobjkey2.SharedOLAKeysToUpdate.Keys.Count > 0)
+                else if (trlobjkey2.SharedOLAKeysToUpdate.Keys.Count > 0)
                 {
                     olaText = Global.GetString("Shared");
                 }
