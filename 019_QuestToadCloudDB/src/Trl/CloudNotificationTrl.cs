@@ -100,7 +100,7 @@ namespace Quest.Toad.CloudDB.Trl
       /// </summary>
       public ITrl GetLinkObjectTrl()
       {
-         switch (ObjectType) {
+         switch (Parser.Extra != null ? ObjectType : null) {
             case "SNAPSHOT":
                return TrlScheme.CreateTrl("SNAPSHOT", Parser.Schema, Parser.DatabaseObject, Connection);
             case "TABLE":
@@ -132,7 +132,7 @@ namespace Quest.Toad.CloudDB.Trl
          {
             // Shared-object events get their own icon, and every other event type gets the default
             // one.
-            switch(EventType)
+            switch(Parser.Extra != null ? EventType : null)
             {
                case "OBJECT_SHARED":
                   return 1002;
