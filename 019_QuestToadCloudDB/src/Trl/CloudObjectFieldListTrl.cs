@@ -56,10 +56,11 @@ namespace Quest.Toad.CloudDB.Trl
          object objScale = GetFieldValue(row, "scale");
          CloudObjectFieldTrl newObjectFieldTrl;
                   
-         // Across all objects, field names can repeat, so the size is added to the path to keep
+         // Across all objects, field names can repeat, so the owning object is added to the path to keep
          // the child locations apart.
          if (allSql == Sql) {
-            newObjectFieldTrl  = new CloudObjectFieldTrl(Location + "/" + TrlParser.Encode(objSize) + "/" + TrlParser.Encode(objRemoteFieldName), Connection);
+            object objRemoteObject = GetFieldValue(row, "remote_data_object");
+            newObjectFieldTrl  = new CloudObjectFieldTrl(Location + "/" + TrlParser.Encode(objRemoteObject) + "/" + TrlParser.Encode(objRemoteFieldName), Connection);
          }
          else {
             newObjectFieldTrl = new CloudObjectFieldTrl(Location + "/" + TrlParser.Encode(objRemoteFieldName), Connection);
