@@ -154,10 +154,15 @@ namespace Quest.Toad.CloudDB.Trl.SSAS.Queries {
         protected virtual TrlCollection GetTrls (FastTable table) {
             TrlCollection resultTrls = new TrlCollection();
 
+            if (table.Rows.Count == 0)
+            {
+                return resultTrls;
+            }
+
             TrlParser cubeParser = new TrlParser(this);
             cubeParser.Type = "VIEW";
             // The cube name is read from the first row only, so all rows must share one cube, and
-            // an empty table would fail here.
+            // an empty table yields an empty list.
             cubeParser.DatabaseObject = table.Rows[0]["Cube_Name"].ToString();
 
             SSASCubeColumnsTrl cubeColumnsTrl = 
