@@ -150,10 +150,10 @@ namespace Quest.Toad.CloudDB.Trl.SnapshotStatusUtils
               break;
 
             case Frequency.Weekly:
-              // Weekly steps one week at a time and ignores the repeat count.
+              // Weekly steps by the repeat count in weeks, or one week when the count is below one.
               while (nextRefresh < now)
                 nextRefresh =
-                  nextRefresh.AddDays(7);
+                  nextRefresh.AddDays(7 * Math.Max(repeatQuantity, 1));
               break;
 
             case Frequency.Monthly:
