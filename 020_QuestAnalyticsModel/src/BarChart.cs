@@ -96,6 +96,7 @@ namespace Quest.Analytics.Model
                 xeleSource.SetAttribute("DataSetGUID", item.GUID.ToString());
                 xeleDataset.AppendChild(xeleSource);
             }
+            self.AppendChild(xeleDataset);
 
             // The element names "MeasureCoumns" and "DimCoumns" must match what Load reads, so a
             // spelling change breaks files already saved.
@@ -136,7 +137,7 @@ namespace Quest.Analytics.Model
             if (objXmlEleComponent.Attributes["DataSetGUID"] != null)
             {
                 // A dataset from the default session takes precedence over the saved GUID. If the
-                // lookup finds nothing, DataSetFact.Name throws.
+                // lookup finds nothing, DataSetFact stays null and its name is not read.
                 if (this.DefaultDBSession.Datasets.Count == 0)
                 {
                     this.DataSetFact = this.CurrentWorkbook.DataSheet.DataSets.Keys.FirstOrDefault(f => f.GUID.ToString() == objXmlEleComponent.Attributes["DataSetGUID"].Value);
@@ -145,7 +146,10 @@ namespace Quest.Analytics.Model
                 {
                     m_DataSetFact = this.DefaultDBSession.Datasets[0];
                 }
-                DataSetFactName = this.DataSetFact.Name;
+                if (this.DataSetFact != null)
+                {
+                    DataSetFactName = this.DataSetFact.Name;
+                }
             }
             if (objXmlEleComponent["Datasets"] != null)
             {
