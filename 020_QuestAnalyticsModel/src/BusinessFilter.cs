@@ -336,8 +336,8 @@ namespace Quest.Analytics.Model
         }
 
         /// <summary>
-        /// This works like getLastNQuarterCondition but gives quarter numbers. Unlike that method,
-        /// it never moves the starting year back when the last quarter is 4.
+        /// This works like getLastNQuarterCondition but gives quarter numbers. Like that method,
+        /// it moves the starting year back when the last quarter is 4.
         /// </summary>
         public Dictionary<int, List<int>> getLastNQuarterConditionInt(int lastN, int startOfYear)
         {
@@ -349,6 +349,10 @@ namespace Quest.Analytics.Model
             int lastQuarterNum = DateTimeExtensions.GetLastQuarterInNum(DateTime.Now, startOfYear);
             int lastQuarter = lastQuarterNum;
             int yearIteratorFor1Q = year;
+            if (lastQuarterNum == 4)
+            {
+                yearIteratorFor1Q -= 1;
+            }
             bool setdicQ = false;
             for (int i = 1; i <= lastN; i++)
             {
