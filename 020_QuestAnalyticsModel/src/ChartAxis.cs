@@ -750,13 +750,14 @@ namespace Quest.Analytics.Model
             }
             // This loops over the attribute's child nodes, which is its text, so AxisDisplayArea
             // is set only when the attribute exists and has a value.
+            if (objXmlEleComponent.Attributes["AxisDisplayArea"] != null)
             foreach (XmlNode attribute in objXmlEleComponent.Attributes["AxisDisplayArea"])
             {
                 AxisDisplayArea = (ChartDropArea)Enum.Parse(typeof(ChartDropArea), objXmlEleComponent.Attributes["AxisDisplayArea"].Value);
             }
             // Only a non-dual axis reads its first child as a dual axis, which keeps the nesting
-            // to one level. Any other first child on a non-dual axis is loaded as an axis anyway.
-            if (objXmlEleComponent.ChildNodes.Count != 0 && !m_IsDualAxis)
+            // to one level. A first child that is not a ChartAxis element is not read as a dual.
+            if (objXmlEleComponent.ChildNodes.Count != 0 && objXmlEleComponent.ChildNodes[0].Name == "ChartAxis" && !m_IsDualAxis)
             {
                 ChartAxis dualAxis = new ChartAxis();
                 dualAxis.Load((XmlElement)objXmlEleComponent.ChildNodes[0]);
