@@ -559,7 +559,7 @@ namespace Quest.Analytics.Model
                         objTrendLine.SourceColumn = groupedByboundColumns.ElementAt(0).Key.Column;
                         objTrendLine.SourceColumnGuid = sourColGuid;
                     }
-                    else if (objDropColumn.Column.CalcType == CalculationTypes.UnboundGridColumn)
+                    else if (objDropColumn != null && objDropColumn.Column.CalcType == CalculationTypes.UnboundGridColumn)
                     {
                         objTrendLine.SourceColumn = objDropColumn.Column;
                     }
