@@ -93,7 +93,7 @@ namespace Quest.Analytics.Model
             SortColumn objSortColumnTemp;
             if (objDropColumnSorting.Column.DataType == DataType.Date || objDropColumnSorting.Column.DataType == DataType.Time)
             {
-                objSortColumnTemp = this.m_SortedColumns.SingleOrDefault(f => f.Column.InternalName == objDropColumnSorting.Column.InternalName);
+                objSortColumnTemp = this.m_SortedColumns.FirstOrDefault(f => f.Column.InternalName == objDropColumnSorting.Column.InternalName);
                 this.m_SortedColumns.Remove(objSortColumnTemp);
                 this.m_SortedColumns.Insert(0, objSortColumnTemp);
                 return;
