@@ -423,7 +423,7 @@ namespace Quest.Analytics.Model
             DBSession session = ch.getDefaultDBSession();
             DBQuery q = session.NewQuery();
             q.SelectedColumns = Columns;
-            q.FilterValues = ch.FilterValues;
+            q.FilterValues = ch.FilterValues != null ? new Dictionary<FactColumn, FilterParameters>(ch.FilterValues) : null;
             if (q.FilterValues == null)
             {
                 q.FilterValues = new Dictionary<FactColumn, FilterParameters>();
@@ -795,7 +795,7 @@ namespace Quest.Analytics.Model
             if (dc.Column.IsTreatAsDim)
             {
                 dc.Column.Aggregate = AggregateType.None;
-                dc.FactColumnActualDataType = dc.Column.DataType;
+                dc.FactColumnActualDataType = fc.DataType;
                 dc.Column.DataType = DataType.String;
             }
             // Keeps the untouched source column so the drop column can be reset later.
