@@ -54,11 +54,13 @@ namespace Quest.Analytics.Model
                     string tempcoloritem = classmatchupi.Groups[0].Value;
                     var temparray = tempcoloritem.Split(new char[] { '{' });
                     var temparray1 = temparray[0].Split(new char[] { '_' });
+                    if (temparray1.Length < 2)
+                        continue;
                     Match match = rgx2.Match(temparray[1]);
                     string loopcolor = match.Groups[1].Value;
                     // Takes the first '#' and the six characters after it, so each rule needs a
-                    // six-digit hex colour. A rule without '#' throws here, outside the try block.
-                    string loopcolorhex = temparray[1].Substring(temparray[1].IndexOf('#'), 7);
+                    // six-digit hex colour. A rule without '#' gets no hex value and falls back to gray.
+                    string loopcolorhex = temparray[1].IndexOf('#') >= 0 ? temparray[1].Substring(temparray[1].IndexOf('#'), 7) : null;
                     var tempactual = loopcolor.Split(new char[] { ',' });
                     string cname = temparray1[0].TrimStart(new char[] { '.' });
                     // Rules that share a prefix add their colours to the same palette.
@@ -79,7 +81,7 @@ namespace Quest.Analytics.Model
                     // the whole parse.
                     try
                     {
-                        loopcolor1 = ColorTranslator.FromHtml(loopcolorhex);
+                        loopcolor1 = loopcolorhex == null ? Color.Gray : ColorTranslator.FromHtml(loopcolorhex);
                         MatchCollection stopmatches = loopgrdstops.Matches(temparray[1]);
                         int tempoffset = 0;
                         foreach (Match stopinnermatchupi in stopmatches)
@@ -91,7 +93,7 @@ namespace Quest.Analytics.Model
                             tempgradient.GradientStops.Add(new GradientStop
                             {
                                 stopcolorhex = innerloopcolorhex,
-                                offset = (1 / stopmatches.Count * tempoffset).ToString()
+                                offset = (1.0 / stopmatches.Count * tempoffset).ToString(System.Globalization.CultureInfo.InvariantCulture)
                             });
 
                         }
@@ -132,7 +134,7 @@ namespace Quest.Analytics.Model
         static Dictionary<string, ColorPalettes> PaletteList = new Dictionary<string, ColorPalettes>();
         /// <summary>
         /// The stylesheet is parsed again only when the path differs from the cached one. Unknown
-        /// palette names fall back to "General", so that key must be in PaletteList.
+        /// palette names fall back to "General", or to the first palette when it is not in PaletteList.
         /// </summary>
         public static ColorPalettes GetColorPalette(String PaletteName, String filepath)
         {
@@ -144,8 +146,10 @@ namespace Quest.Analytics.Model
              
             if (PaletteList.ContainsKey(PaletteName))
                 return PaletteList[PaletteName];
-            else
+            else if (PaletteList.ContainsKey("General"))
                 return PaletteList["General"];
+            else
+                return PaletteList.Values.FirstOrDefault() ?? m_p;
         }
 
         public static Dictionary<string, ColorPalettes> GetAllColorPalette(String filepath)
