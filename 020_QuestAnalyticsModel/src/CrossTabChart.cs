@@ -187,7 +187,7 @@ namespace Quest.Analytics.Model
             {
                 // With no session datasets loaded, the dataset is matched by GUID in the workbook;
                 // otherwise the first session dataset is used and the saved GUID is ignored. If
-                // the lookup finds nothing, the following Name access throws.
+                // the lookup finds nothing, DataSetFact stays null and its name is not read.
                 if (this.DefaultDBSession.Datasets.Count == 0)
                 {
                    this.DataSetFact = this.CurrentWorkbook.DataSheet.DataSets.Keys.FirstOrDefault(f => f.GUID.ToString() == objXmlEleComponent.Attributes["DataSetGUID"].Value);
@@ -196,7 +196,10 @@ namespace Quest.Analytics.Model
                 {
                     this.m_DataSetFact = this.DefaultDBSession.Datasets[0];
                 }
-                DataSetFactName = this.DataSetFact.Name;
+                if (this.DataSetFact != null)
+                {
+                    DataSetFactName = this.DataSetFact.Name;
+                }
             }
 
             if (objXmlEleComponent["Datasets"] != null)
@@ -443,7 +446,7 @@ namespace Quest.Analytics.Model
         /// <summary>
         /// The constructed instance exists only to unregister the URL its constructor mapped; it is
         /// then replaced by a shallow copy that shares MappedUrl and collections with this view,
-        /// apart from Marks and filters.
+        /// apart from Marks, the Totals list and filters.
         /// </summary>
         public override ViewDataBase CopyClone(Guid newGuid)
         {
@@ -452,6 +455,7 @@ namespace Quest.Analytics.Model
             V = (CrossTabChart)this.MemberwiseClone();
             V.ViewGuid = newGuid;
             V.Marks = (CrossTabMarks)this.Marks.Clone();
+            V.Totals = new List<ChartTotal>(this.Totals);
             CopyCloneBase(V);
 
             foreach (var filter in this.objFilterClass)
