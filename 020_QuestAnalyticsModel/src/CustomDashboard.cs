@@ -72,15 +72,14 @@ namespace Quest.Analytics.Model
             CustomDashboard v = new CustomDashboard();
             v.CurrentWorkbook = this.CurrentWorkbook;
             // Cloning with the same GUID keeps the URL key; otherwise the key is built from the
-            // workbook's view count. The mapping added here uses this view's key and GUID, not the
-            // clone's.
+            // workbook's view count. The mapping added here uses the clone's key and GUID.
             if (ViewGuid == newGuid)
                 v.MappedUrl = this.MappedUrl;
             else
                 v.MappedUrl = "Dashboard" + this.CurrentWorkbook.Views.Count;
 
             v.ViewGuid = newGuid;
-            Quest.Analytics.Utils.UrlMapping.AddMapping(this.MappedUrl, "dashboardcontainer.html?basehtml=dashboard.xhtml&dashboardid=" + ViewGuid.ToString());
+            Quest.Analytics.Utils.UrlMapping.AddMapping(v.MappedUrl, "dashboardcontainer.html?basehtml=dashboard.xhtml&dashboardid=" + v.ViewGuid.ToString());
             v.Properties = (DashboardProperties)this.Properties.Clone();
             foreach (var vc in ViewContainers)
             {
