@@ -469,10 +469,9 @@ namespace Quest.Analytics.Model
                             newGlbObj.FCGuid = gl.FCGuid;
                             newGlbObj.StyleName = gl.StyleName;
                             newGlbObj.LegendType = gl.LegendType;
-                            // Legends keep their GUID and SharedDBSessionGuid, so cloned legends
-                            // can still hold the source session's ID rather than the new one.
+                            // Legends keep their GUID and are tied to the new session's ID.
                             newGlbObj.GlobalLegendGuid = gl.GlobalLegendGuid;
-                            newGlbObj.SharedDBSessionGuid = gl.SharedDBSessionGuid;
+                            newGlbObj.SharedDBSessionGuid = newSession.SessionId;
                             newGlbObj.SeriesName = gl.SeriesName;
                             newGlbObj.SeriesGuid = gl.SeriesGuid;
                             newGlbObj.ParentDashboard = newDashboard;
@@ -989,10 +988,11 @@ namespace Quest.Analytics.Model
                                 if (containerGuids.Count > 0)
                                 {
                                     sdbs.Containers.AddRange(containerGuids);
-                                    // Only the first joining chart is pointed at the shared
-                                    // DBSession here; the others only have their GUIDs added to
-                                    // the Containers list.
-                                    matchingViews[0].AttachedView.ActiveDBSession = GetDBSession(sdbs.SessionId);
+                                    // Every joining chart is pointed at the shared DBSession.
+                                    foreach (var matchingView in matchingViews)
+                                    {
+                                        matchingView.AttachedView.ActiveDBSession = GetDBSession(sdbs.SessionId);
+                                    }
                                 }
                             }
                         }
@@ -1168,9 +1168,9 @@ namespace Quest.Analytics.Model
                         }
 
                         viewContainer.AttachedView.ActiveDBSession = null;
-                        if (viewContainer.AttachedView.DBSessions.Count > 1 && container.AttachedView != null)
+                        if (viewContainer.AttachedView.DBSessions.Count > 1)
                         {
-                            viewContainer.AttachedView.DBSessions.Remove(container.AttachedView.DBSessions[1]);
+                            viewContainer.AttachedView.DBSessions.Remove(viewContainer.AttachedView.DBSessions[1]);
                         }
                     }
                     // This line is outside the null check above it, so a remaining container with
@@ -1596,10 +1596,8 @@ namespace Quest.Analytics.Model
 
                 this.GlobalLegendList.AddRange(sharedDBSession.GlobalLegendList);
 
-                // This check runs inside the session loop against the running total. If the first
-                // sessions yield no legends, every legend container is emptied even when a later
-                // session would still produce some.
-                if (this.GlobalLegendList.Count == 0)
+                // This check runs on the last session pass, against the total of all sessions.
+                if (sharedDBSessionGuid == sseesionIds[sseesionIds.Count - 1] && this.GlobalLegendList.Count == 0)
                 {
                     var legendConainers = ViewContainers.Keys.Where(k => k.ContentViewType == ContainerContentType.Legend).ToList();
                     foreach (var container in legendConainers)
