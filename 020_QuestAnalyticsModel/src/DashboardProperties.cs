@@ -305,7 +305,7 @@ namespace Quest.Analytics.Model
                     Body.Load(eltBodyNode);
                     // Body size is worked out again from page size, header and footer, so the
                     // saved body size is overridden. Footer is still the old object at this point,
-                    // not the one loaded below.
+                    // so the body is worked out again once the footer is loaded below.
                     CalculateDashboardBody();
                 }
                 catch
@@ -324,6 +324,7 @@ namespace Quest.Analytics.Model
                     Footer = new DashboardFooter();
                     IsFooterVisible = true;
                 }
+                CalculateDashboardBody();
                 // The colour and font attributes are optional. A bad FontSize stops the attributes
                 // after it from being read, but does not fail the load.
                 try
