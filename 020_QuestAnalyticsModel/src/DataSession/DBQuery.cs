@@ -172,10 +172,13 @@ namespace Quest.Analytics.Model.DataSession
             {
                 // Vertical direction swaps the pane and split column lists, dropping grid-only
                 // columns from the new panes.
+                List<FactColumn> origPane = null, origSplit = null;
                 if (col.CalcDirection == UnboundCalculationDirection.Vertical)
                 {
                     List<FactColumn>fcCols = new List<FactColumn>();
                     fcCols.AddRange(col.PaneColumns);
+                    origPane = new List<FactColumn>(fcCols);
+                    origSplit = new List<FactColumn>(col.SplitColumns);
                     col.PaneColumns.Clear();
                     col.PaneColumns.AddRange(col.SplitColumns.Where(f => f.CalcType != CalculationTypes.UnboundGridColumn));
                     col.SplitColumns.Clear();
@@ -212,7 +215,7 @@ namespace Quest.Analytics.Model.DataSession
                         SortColumn sort = null;
                         { 
                             // When several sorts cover a column, the last one found wins.
-                            foreach (SortColumn srt in SortColumns)
+                            foreach (SortColumn srt in SortColumns ?? new List<SortColumn>())
                             {
                                 int count = srt.FCColumns.Count(f => f["GUID"] == fcCol.GUID.ToString());
                                 if (count != 0)
@@ -237,6 +240,13 @@ namespace Quest.Analytics.Model.DataSession
                     col.SelectedColumns = SelectedColumns;
                 }
                 ft = imdb.AddColumn(col, ft, View);
+                if (origPane != null)
+                {
+                    col.PaneColumns.Clear();
+                    col.PaneColumns.AddRange(origPane);
+                    col.SplitColumns.Clear();
+                    col.SplitColumns.AddRange(origSplit);
+                }
             }
             return ft;
         }
