@@ -440,7 +440,7 @@ namespace Quest.Analytics.Model.DataSession
                                 double.TryParse(val, out dblValue);
                                 // Unparsable numbers become 0. The "r" round-trip format keeps
                                 // full double precision in the expression text.
-                                selectionList.Add(dblValue.ToString("r"));
+                                selectionList.Add(dblValue.ToString("r", System.Globalization.CultureInfo.InvariantCulture));
                             }
                         }
                         else
@@ -516,7 +516,11 @@ namespace Quest.Analytics.Model.DataSession
             // new expression; it is Value when none existed.
             if (objClassFilter.ExpressionValue.ContainsKey(columnFilterKey))
             {
-                expType = objClassFilter.ExpressionValue[columnFilterKey].ExpressionList[objClassFilter.ExpressionValue[columnFilterKey].GetExpressionList()[0]];
+                if (objClassFilter.ExpressionValue[columnFilterKey].GetExpressionList().Count > 0)
+                {
+                    expType = objClassFilter.ExpressionValue[columnFilterKey].ExpressionList[objClassFilter.ExpressionValue[columnFilterKey].GetExpressionList()[0]];
+                }
+
                 objClassFilter.ExpressionValue.Remove(columnFilterKey);
             }
 
@@ -699,8 +703,8 @@ namespace Quest.Analytics.Model.DataSession
                 objClassFilter.ExpressionValue.Remove(FilterKey);
                 objClassFilter.AggregationValue.Remove(FilterKey);
                 objClassFilter.IncludeExclude.Remove(FilterKey);
-                // Business filters are cleared for every column of this dataset, not only FC.
-                objClassFilter.BizFilter.Clear();
+                // Only FC's business filter is cleared; other columns of this dataset keep theirs.
+                objClassFilter.BizFilter.Remove(FilterKey);
                 objClassFilter.FilterValue.Add(FilterKey, selectedFilterValues.ToArray());
                 Dictionary<string, ExpressionType> expTypes = new Dictionary<string, ExpressionType>();
 
@@ -1270,7 +1274,7 @@ namespace Quest.Analytics.Model.DataSession
                             if (ds.Name != removedDatasetName)
                             {
                                 Filter dsFilter = this.GetFilterInstance(ds.Name, false);
-                                if (dsFilter.SharedFilterFacts.ContainsKey(sharedFilterFactTable))
+                                if (dsFilter != null && dsFilter.SharedFilterFacts.ContainsKey(sharedFilterFactTable))
                                 {
                                     cffToBeDropped.Add(dsFilter.SharedFilterFacts[sharedFilterFactTable]);
                                     dsFilter.SharedFilterFacts.Remove(sharedFilterFactTable);
