@@ -294,9 +294,8 @@ namespace Quest.Analytics.Model
         {
             get
             {
-                // The returned list is disposed on leaving the using block before the caller
-                // receives it.
-                using (MirandaList<FactColumn> allFactColumns = new MirandaList<FactColumn>())
+                // A new list is built on every call and handed to the caller.
+                MirandaList<FactColumn> allFactColumns = new MirandaList<FactColumn>();
                 {
                     allFactColumns.AddRange(FactColumnsConfigured.GetFactColumnsIncludingDateComponents());
                     allFactColumns.AddRange(FactColumnsViewConfigured.GetFactColumnsIncludingDateComponents());
@@ -621,6 +620,9 @@ namespace Quest.Analytics.Model
             this.StepList.PositionAutoIncrement = true;
 
             this.OriginalFactColumns = new MirandaList<FactColumn>();
+            // The handler is created before FactColumnsConfigured is assigned, so the setter
+            // subscribes a real delegate.
+            OnFCListChangedHandler = new MirandaListEvents(ColumnListChangeHandler);
             this.FactColumnsConfigured = new MirandaList<FactColumn>();
             this.FactColumnsViewConfigured = new MirandaList<FactColumn>();
             this.LastRefreshedFactColumns = new MirandaList<FactColumn>();
@@ -665,10 +667,6 @@ namespace Quest.Analytics.Model
             StepList.ItemAdded += StepList_ItemAdded;
             StepList.ItemRemoved += StepList_ItemRemoved;
             StepList.ItemSelectedChanged += StepList_ItemSelectedChanged;
-
-            // This handler is created after FactColumnsConfigured was assigned above, so the
-            // subscription made in that setter used a null delegate.
-            OnFCListChangedHandler = new MirandaListEvents(ColumnListChangeHandler);
 
             MirandaLogger.LogDebug("DataSetFact.DataSetFact() [end]");
         }
@@ -916,6 +914,8 @@ namespace Quest.Analytics.Model
                 ICloneable objClone = (ICloneable)SamplingTask;
                 newDSF.SamplingTask = (SamplingTask == null) ? null : (SampleStep)objClone.Clone();
 
+                newDSF.m_FactColumnsConfigured = null;
+                newDSF.OnFCListChangedHandler = new MirandaListEvents(newDSF.ColumnListChangeHandler);
                 newDSF.FactColumnsConfigured = new MirandaList<FactColumn>();
                 foreach (FactColumn fc in this.FactColumnsConfigured)
                 {
@@ -1232,8 +1232,8 @@ namespace Quest.Analytics.Model
         {
             // The column set comes from the final step only and is cloned, so callers can change
             // it freely. An unconfigured final step gives an empty list, and any exception,
-            // including one from an empty step list, falls back to the live FactColumns list,
-            // which is not cloned.
+            // including one from an empty step list, falls back to a clone of the FactColumns
+            // list.
             try
             {
                 MirandaList<FactColumn> lstFCsConfComplete = new MirandaList<FactColumn>();
@@ -1353,7 +1353,7 @@ namespace Quest.Analytics.Model
             }
             catch
             {
-                return FactColumns;
+                return FactColumns.CloneCopy();
             }
         }
 
@@ -2021,7 +2021,8 @@ namespace Quest.Analytics.Model
 
                             group.NotInValuesList = new List<string>();
 
-                            XmlNodeList notInValueNodes = objXmlEleDataSet.SelectNodes("./NumericDateGroups/Group/NotInValuesList");
+                            XmlNodeList notInValueNodes = objXmlEleDataSet.SelectNodes
+                                    ("./NumericDateGroups/Group[@GroupGuid='" + group.GroupGuid.ToString() + "']/NotInValuesList");
 
                             foreach (XmlNode notInValueNode in notInValueNodes)
                             {
@@ -2461,7 +2462,7 @@ namespace Quest.Analytics.Model
 
         /// <summary>
         /// Event objects are either the step itself or a key/value pair read by reflection. In a
-        /// pair the step is taken from Value, and a Value that is not a step gives null.
+        /// pair the step is taken from Key, and a Key that is not a step gives null.
         /// </summary>
         private DataStep GetDataStepFromEventObject(object e)
         {
@@ -2470,7 +2471,7 @@ namespace Quest.Analytics.Model
 
             Type t = e.GetType();
             object key = t.GetProperty("Key").GetValue(e, null);
-            return t.GetProperty("Value").GetValue(e, null) as DataStep;
+            return key as DataStep;
         }
     }
 }
