@@ -247,9 +247,9 @@ namespace Quest.Analytics.Model
         /// <returns>true / false</returns>
         public static bool AtleastOneConfiguredDatasetIsPresent(this DataSheet dsheet)
         {
-            // Any dataset whose status is not NotAllValid counts, including ones with no steps
-            // configured.
-            return dsheet.DataSets.Keys.Where(x => x.ConfiguredStatus != ConfiguredStatus.NotAllValid).Count() >= 1;
+            // Any dataset whose status is neither NotAllValid nor NoStepsConfigured counts.
+            return dsheet.DataSets.Keys.Where(x => x.ConfiguredStatus != ConfiguredStatus.NotAllValid
+                                                && x.ConfiguredStatus != ConfiguredStatus.NoStepsConfigured).Count() >= 1;
         }
 
 
