@@ -55,9 +55,14 @@ namespace Quest.Analytics.Model
         public override void Copy(DataStep sourceDS, bool OnlyDataAttributes)
         {
             base.Copy(sourceDS, OnlyDataAttributes);
-            // Assigns the same list instance, so after Copy both steps share and mutate one column
+            // Rebuilds the list with cloned columns, so after Copy each step has its own column
             // list.
-            this.FactColumnsSourceConfigured = ((DataSourceStep)sourceDS).FactColumnsSourceConfigured;
+            MirandaList<FactColumn> sourceColumns = ((DataSourceStep)sourceDS).FactColumnsSourceConfigured;
+            this.FactColumnsSourceConfigured = new MirandaList<FactColumn>();
+            foreach (FactColumn column in sourceColumns)
+            {
+                this.FactColumnsSourceConfigured.Add((FactColumn)column.Clone());
+            }
         }
 
         public override void Load(XmlElement xmlEleDataSource)
