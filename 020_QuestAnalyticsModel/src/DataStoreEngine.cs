@@ -35,6 +35,8 @@ namespace Quest.Analytics.Model
         /// </summary>
         protected ConcurrentDictionary<IMDBObject, int> mCachedDBObjects;
 
+        private readonly object mCacheCountLock = new object();
+
         public List<IMDBObject> mRegisteredDBObjects;
 
         public abstract IEnumerable<string> DatabaseFiles { get; }
@@ -153,28 +155,34 @@ namespace Quest.Analytics.Model
         {
             if (o == null)
                 return;
-            // The contains-then-increment pair is not atomic, so concurrent callers on the same
-            // column can lose a count.
-            if (mCachedDBObjects.ContainsKey(o))
+            // The contains-then-increment pair runs under a lock, so concurrent callers on the
+            // same column keep every count.
+            lock (mCacheCountLock)
             {
-                mCachedDBObjects[o]++;
-            }
-            else
-            {
-                mCachedDBObjects[o] = 1;
+                if (mCachedDBObjects.ContainsKey(o))
+                {
+                    mCachedDBObjects[o]++;
+                }
+                else
+                {
+                    mCachedDBObjects[o] = 1;
+                }
             }
         }
 
         public virtual void ColumnCacheRemoveColumn(IMDBObject o)
         {
-            if (!mCachedDBObjects.ContainsKey(o))
-                return;
-            mCachedDBObjects[o]--;
-            // At zero the column's cached data is dropped before the entry is removed.
-            if (mCachedDBObjects[o] <= 0)
+            lock (mCacheCountLock)
             {
-                o.ClearCache();
-                mCachedDBObjects.TryRemove(o, out int val);
+                if (!mCachedDBObjects.ContainsKey(o))
+                    return;
+                mCachedDBObjects[o]--;
+                // At zero the column's cached data is dropped before the entry is removed.
+                if (mCachedDBObjects[o] <= 0)
+                {
+                    o.ClearCache();
+                    mCachedDBObjects.TryRemove(o, out int val);
+                }
             }
         }
         public virtual void ColumnCacheRemoveColumn(IMDBObject o, bool forceCacheClear)
