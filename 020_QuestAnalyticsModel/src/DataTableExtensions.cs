@@ -19,9 +19,13 @@ namespace Quest.Analytics.Model
             int i = 0;
             foreach (DataColumn dc in dt.Columns)
             {
-               // Partial match, checked both case-sensitive and case-insensitive. No break, so the
-               // last matching column wins. With "Id", columns "Id" and "OrderId" give the index
-               // of "OrderId".
+               // An exact match returns its index at once. Otherwise partial match, checked both
+               // case-sensitive and case-insensitive. No break, so the last partially matching
+               // column wins.
+               if (dc.ColumnName == ColumnName)
+               {
+                    return i;
+               }
                if (dc.ColumnName.IndexOf(ColumnName) != -1 || dc.ColumnName.ToLower().IndexOf(ColumnName.ToLower()) != -1)
                {
                     colIndex = i;
