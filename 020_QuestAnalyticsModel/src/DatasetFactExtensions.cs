@@ -722,10 +722,14 @@ namespace Quest.Analytics.Model
                     if (step is TransformStep)
                     {
                         TransformStep trfstp = step as TransformStep;
-                        fc = trfstp.AddedCols.Find(f => f.MappedDomainColumn != null && f.MappedDomainColumn.GUID == e.DomainColumn.GUID); //added  transformed cols
-                        if (fc == null)
+                        FactColumn stepFc = trfstp.AddedCols.Find(f => f.MappedDomainColumn != null && f.MappedDomainColumn.GUID == e.DomainColumn.GUID); //added  transformed cols
+                        if (stepFc == null)
                         {
-                            fc = trfstp.Transformedcols.Find(f => f.MappedDomainColumn != null && f.MappedDomainColumn.GUID == e.DomainColumn.GUID);  // transformedcols
+                            stepFc = trfstp.Transformedcols.Find(f => f.MappedDomainColumn != null && f.MappedDomainColumn.GUID == e.DomainColumn.GUID);  // transformedcols
+                        }
+                        if (stepFc != null)
+                        {
+                            fc = stepFc;
                         }
                     }
                 }
