@@ -15,6 +15,7 @@ namespace Quest.Analytics.Model
         List<string> sequenceOfDatasets { get; set; }
         List<string> SetOfIndependantDatasets { get; set; }
         List<DataSetFact> TempDatasetFactList { get; set; }
+        HashSet<string> VisitedDatasets { get; set; }
         /// <summary>
         /// Work is done on cloned dependency lists, so removing edges during the sort never alters
         /// AllDataSets. Datasets caught in a dependency cycle never reach zero dependencies and are
@@ -28,6 +29,7 @@ namespace Quest.Analytics.Model
             sequenceOfDatasets = new List<string>();
             SetOfIndependantDatasets = new List<string>();
             TempDatasetFactList = new List<DataSetFact>();
+            VisitedDatasets = new HashSet<string>();
             List<DataSetFact> SequenceForRefresh = new List<DataSetFact>();
             // Fills each dataset's ReqDataSetFacts with its dependencies that exist in
             // AllDataSets, skipping names that are already present.
@@ -98,11 +100,11 @@ namespace Quest.Analytics.Model
             DataSetFact currentdf = AllDataSets.SingleOrDefault(v => v.Name == dsfName);
             if (currentdf != null)
             {
-                if (RefreshingDatasets.Contains(currentdf.Name))
+                if (RefreshingDatasets.Contains(currentdf.Name) || VisitedDatasets.Contains(currentdf.Name))
                 {
                     foreach (string dependantdataset in currentdf.DependsOnDataSets)
                     {
-                        if (!RefreshingDatasets.Contains(dependantdataset) && AllDataSets.Any(v => v.Name == dependantdataset))
+                        if (!RefreshingDatasets.Contains(dependantdataset) && !VisitedDatasets.Contains(dependantdataset) && AllDataSets.Any(v => v.Name == dependantdataset))
                         {
                             if (AllDataSets.SingleOrDefault(v => v.Name == dependantdataset).RefreshStatus != RefreshStatus.RefreshedSuccessfully)
                             {
@@ -112,6 +114,7 @@ namespace Quest.Analytics.Model
                             {
                                 RefreshingDatasets.Add(dependantdataset);
                             }
+                            VisitedDatasets.Add(dependantdataset);
                             GetdependentDatasets(dependantdataset, ref RefreshingDatasets, automaticRefresh);
                         }
                     }
