@@ -105,6 +105,10 @@ namespace Quest.Analytics.Model
             // The find filter of the table is kept when the analysis sheet is copied.
             newDimViewData.GridFindFilter = GridFindFilter;
             newDimViewData.ZIndex = ZIndex;
+            newDimViewData.DimensionTableHeaderText = DimensionTableHeaderText;
+            newDimViewData.ShowSearchBox = ShowSearchBox;
+            newDimViewData.ShowSubFooter = ShowSubFooter;
+            newDimViewData.IsFullExpand = IsFullExpand;
             // Rewinds first because CopyTo reads from the current position; without it a stream
             // left at its end after writing would copy nothing. The source stream is left at its
             // end afterwards.
@@ -365,8 +369,7 @@ namespace Quest.Analytics.Model
                 }
                 FactColumn oldColumn = null;
                 // First looks for the saved column in its own dataset by internal name. A
-                // non-shared dataset name that FindByName does not find makes the lookup on ds
-                // throw.
+                // non-shared dataset name that FindByName does not find leaves oldColumn null.
                 if (parentDataset.Equals(DataSetFact.Name))
                 {
                     oldColumn = DataSetFact.FactColumns.findColumnByName(xNode.Attributes["InternalName"].Value);
@@ -374,7 +377,8 @@ namespace Quest.Analytics.Model
                 else if (parentDataset != "Shared")
                 {
                     DataSetFact ds = DataSets.FindByName(parentDataset);
-                    oldColumn = ds.FactColumns.findColumnByName(xNode.Attributes["InternalName"].Value);
+                    if (ds != null)
+                        oldColumn = ds.FactColumns.findColumnByName(xNode.Attributes["InternalName"].Value);
                 }
 
                 // The "Count of rows" column is taken from the dataset it belongs to.
