@@ -209,13 +209,13 @@ namespace Quest.Analytics.Model
         {
             if (dc != null)
             {
-                // Replace swaps every occurrence of the old name, including occurrences inside
-                // longer names or text.
-                dc.Properties.SourceExpression = dc.Properties.SourceExpression.Replace(oldVar.m_varName, newVar.m_varName);
+                // Only the bracketed reference "[name]" is swapped, so a name inside a longer
+                // name or other text is kept.
+                dc.Properties.SourceExpression = dc.Properties.SourceExpression.Replace(oldVar.m_varNameInExpression, newVar.m_varNameInExpression);
                 if (dc.RuleBase != null)
                 {
                     // The rule base's own expression is rewritten before each rule is updated.
-                    dc.RuleBase.SourceExpresssion = dc.RuleBase.SourceExpresssion.Replace(oldVar.m_varName, newVar.m_varName);
+                    dc.RuleBase.SourceExpresssion = dc.RuleBase.SourceExpresssion.Replace(oldVar.m_varNameInExpression, newVar.m_varNameInExpression);
                     foreach (ValueRule rule in dc.RuleBase.Rules)
                     {
                         rule.UpdateRuleForGlobleVariable(oldVar, newVar);
@@ -225,7 +225,7 @@ namespace Quest.Analytics.Model
                 {
                     // The lookup table expression is rewritten in the same way, and is skipped
                     // when there is no lookup table.
-                    dc.LoopupTable.SourceExpresssion = dc.LoopupTable.SourceExpresssion.Replace(oldVar.m_varName, newVar.m_varName);
+                    dc.LoopupTable.SourceExpresssion = dc.LoopupTable.SourceExpresssion.Replace(oldVar.m_varNameInExpression, newVar.m_varNameInExpression);
                 }
             }
         }
