@@ -884,9 +884,9 @@ namespace Quest.Analytics.Model
                     ExpandUpto = DateOptionView.Year;
                     break;
                 case DateOptionView.Quarter:
-                    // Quarter goes back to Month rather than Year, and Year and Date stay where
+                    // Quarter goes back to Year, and Year and Date stay where
                     // they are, so this is not the exact reverse of GetNextExpandUpto.
-                    ExpandUpto = DateOptionView.Month;
+                    ExpandUpto = DateOptionView.Year;
                     break;
                 case DateOptionView.Month:
                     ExpandUpto = DateOptionView.Quarter;
@@ -1367,11 +1367,11 @@ namespace Quest.Analytics.Model
                     else
                     {
                         DataSetFact temp = Chart.DefaultDBSession.Datasets.SingleOrDefault(d => d.Name == DropFactColumnDataSet);
-                        fc = temp.FactColumns.SingleOrDefault(f => f.GUID.ToString() == DropFactColumnGUID);
+                        fc = temp?.FactColumns.SingleOrDefault(f => f.GUID.ToString() == DropFactColumnGUID);
                     }
                     //to check if the columnname is redefined as count of rows,for backward comaptibility,we are redefining the aggregate as count, 
                     //the loaded dropcolumn is a clone form the factcolumns are defined in ngx,could hamper further loads with emaphsis on the same chart viz MD web export use-cases
-                    if (ColumnName.ToUpper() == "Count of rows".ToUpper())
+                    if (fc != null && ColumnName.ToUpper() == "Count of rows".ToUpper())
                     {
                         // The fact column is cloned before its name and aggregate are overwritten
                         // so the dataset's own column is not changed.
