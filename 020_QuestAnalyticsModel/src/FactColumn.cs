@@ -806,7 +806,7 @@ namespace Quest.Analytics.Model
                         break;
                     case FactColumnProperties.Expression:
                         foreach (FactColumn dtFactCol in DateComponents)
-                            dtFactCol.MappedDomainColumn = MappedDomainColumn;
+                            dtFactCol.Expression = Expression;
                         break;
                     case FactColumnProperties.Name:
                         // A sub-column's Name is built from this column's FriendlyName, not its
@@ -1120,11 +1120,13 @@ namespace Quest.Analytics.Model
 
         public virtual object Clone()
         {
-            // MemberwiseClone copies every field, including the event delegates. Handlers on this
-            // column, among them the Update wiring from SubcribeAllEvents that targets this
-            // instance, stay attached to the clone until ClearAllEvents or SubcribeAllEvents is
-            // called on it.
+            // MemberwiseClone copies every field, including the event delegates. The clone's
+            // change events and cached event args are then reset, and its Update wiring from
+            // SubcribeAllEvents is attached to the clone itself.
             FactColumn clone = (FactColumn)MemberwiseClone();
+            clone._factColumnEventArgs = null;
+            clone.ClearAllEvents();
+            clone.SubcribeAllEvents();
             // Properties gets its own copy, so editing the clone's column properties leaves this
             // column's unchanged.
             clone._properties = (DomainColumnProperties)_properties.Clone();
