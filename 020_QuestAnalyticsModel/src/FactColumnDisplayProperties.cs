@@ -51,6 +51,8 @@ namespace Quest.Analytics.Model
 			xmlEleComponent.SetAttribute("FormatString", this.FormatString);
 			xmlEleComponent.SetAttribute("Precision", this.Precision.ToString());
 			xmlEleComponent.SetAttribute("UseCommaSeparator", this.UseCommaSeparator.ToString());
+			if (!string.IsNullOrEmpty(this.DecimalCharacter))
+				xmlEleComponent.SetAttribute("DecimalCharacter", this.DecimalCharacter);
 			xmlEleComponent.SetAttribute("ApplyFormatting", this.ApplyFormatting.ToString());
 			xmlEleComponent.SetAttribute("UseAbbreviate", this.UseAbbreviate.ToString());
 			xmlEleComponent.SetAttribute("CurrencyPrefix", this.CurrencyPrefix);
@@ -80,6 +82,11 @@ namespace Quest.Analytics.Model
 				if (objXmlEleComponent.Attributes["UseCommaSeparator"] != null)
 				{
 					this.UseCommaSeparator = bool.Parse(objXmlEleComponent.Attributes["UseCommaSeparator"].Value);
+				}
+
+				if (objXmlEleComponent.Attributes["DecimalCharacter"] != null)
+				{
+					this.DecimalCharacter = objXmlEleComponent.Attributes["DecimalCharacter"].Value;
 				}
 
 				if (objXmlEleComponent.Attributes["ApplyFormatting"] != null)
