@@ -642,8 +642,8 @@ namespace Quest.Analytics.Model
 
         /// <summary>
         /// The match ignores case. A column in the named dataset matches a bare "[name]" or
-        /// "[dataset].[name]". A column elsewhere matches only the qualified form. In that branch
-        /// Expression is not null-checked.
+        /// "[dataset].[name]". A column elsewhere matches only the qualified form. In both branches
+        /// a null Expression gives no calculation reference.
         /// </summary>
         public static bool HasExpressionReferences(this FactColumn c, string _friendlyName, string datasetName)
         {
@@ -659,7 +659,7 @@ namespace Quest.Analytics.Model
             }
             else
             {
-                bool hasCalculationRef = (c.Expression.ToUpper().Contains(fqFname));
+                bool hasCalculationRef = (c.Expression != null && c.Expression.ToUpper().Contains(fqFname));
                 bool hasExpressionRef = (c.Properties.SourceExpression.ToUpper().Contains(fqFname));
                 return (hasCalculationRef || hasExpressionRef);
             }
@@ -895,7 +895,7 @@ namespace Quest.Analytics.Model
         public static IEnumerable<FactColumn> GetAllHierarchyNodeToRemove(this FactColumn c)
         {
             //if has children goto the end of the parent chain(no parent)
-            if (c.HasHierarchyChieldren || c.NextHierarchyColumn != null)
+            if (c.NextHierarchyColumn != null)
             {
                 foreach (FactColumn child in c.NextHierarchyColumn.GetAllHierarchyNodeToRemove())
                 {
