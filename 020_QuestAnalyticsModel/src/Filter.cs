@@ -49,7 +49,7 @@ namespace Quest.Analytics.Model
         [JsonIgnore, XmlIgnore]
         public Dictionary<String, String> SharedFilterFacts = new Dictionary<String, String>();
         [JsonIgnore, XmlIgnore]
-        public Guid SessionID { get { return Guid.Parse(m_ViewGuid); } }
+        public Guid SessionID { get { return Guid.Parse(m_ViewGuid.Replace("_", "-")); } }
         [JsonIgnore, XmlIgnore]
         public Dictionary<String, FactColumn> ReferrencedAggregationFactColumns = new Dictionary<string, FactColumn>();
         [JsonIgnore, XmlIgnore]
@@ -1119,6 +1119,11 @@ namespace Quest.Analytics.Model
                     IncludeExclude.Add(NewFCFilterKey, IncludeExclude[OldFCFilterKey]);
                     IncludeExclude.Remove(OldFCFilterKey);
                 }
+                if (FilterValueSelectionType.ContainsKey(OldFCFilterKey))
+                {
+                    FilterValueSelectionType.Add(NewFCFilterKey, FilterValueSelectionType[OldFCFilterKey]);
+                    FilterValueSelectionType.Remove(OldFCFilterKey);
+                }
                 if (FilteringFactColumns.SingleOrDefault(f => f.GUID == OldFC.GUID) != null)
                 {
                     FilteringFactColumns.Remove(FilteringFactColumns.SingleOrDefault(f => f.GUID == OldFC.GUID));
@@ -1309,6 +1314,7 @@ namespace Quest.Analytics.Model
                     }
                     // The entry is dropped even when the clause did not name the deleted metric.
                     filterclass.ReferrencedAggregationFactColumns.Remove(strKey);
+                    i--;
                 }
             }
         }
@@ -1416,7 +1422,7 @@ namespace Quest.Analytics.Model
                 var result1 = vl.Value.GetExpressionList();
                 // ToList makes a snapshot, so removing from ExpressionList below does not change
                 // the sequence being enumerated.
-                result1 = result1.Where(val => val.Contains(Name)).ToList();
+                result1 = result1.Where(val => vl.Value.ExpressionList[val] != ExpressionType.Value && val.Contains(Name)).ToList();
 
                 foreach (string strVal in result1)
                 {
@@ -1485,8 +1491,8 @@ namespace Quest.Analytics.Model
             ExpressionValue.Remove(FilterKey);
             AggregationValue.Remove(FilterKey);
             IncludeExclude.Remove(FilterKey);
-            // All business filters are cleared for every column, not only for FilterKey.
-            BizFilter.Clear();
+            // Business filters are cleared only for FilterKey.
+            BizFilter.Remove(FilterKey);
             FilterValue.Add(FilterKey, arrVal.ToArray());
             Dictionary<string, ExpressionType> exValue = new Dictionary<string, ExpressionType>();
 
