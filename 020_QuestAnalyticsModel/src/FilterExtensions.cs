@@ -248,7 +248,7 @@ namespace Quest.Analytics.Model
                                             // [DIAMOND] External data with a space in the virtual column name produce errors in the Explain
                                             // as a result of the quotes we need to anchor the exp with the first column name and append the length check
                                             // so we don't end up with parmeter in quotes, rather than COL1 IS NULL OR length(COL1)=0
-                                            Exp = ColumnName + " " + columnExpression + " OR " + ZeroLengthFormatForSQL(ColumnName, sqlSyntax, false);
+                                            Exp = IsNot ? ColumnName + " IS NOT NULL AND " + ZeroLengthFormatForSQL(ColumnName, sqlSyntax, true) : ColumnName + " " + columnExpression + " OR " + ZeroLengthFormatForSQL(ColumnName, sqlSyntax, false);
                                         }
                                         break;
                                     case "IS NOT NULL":
@@ -256,11 +256,11 @@ namespace Quest.Analytics.Model
                                             // [DIAMOND] External data with a space in the virtual column name produce errors in the Explain
                                             // as a result of the quotes we need to anchor the exp with the first column name and append the length check
                                             // so we don't end up with parmeter in quotes, rather than COL1 IS NOT NULL AND length(COL1)!=0
-                                            Exp = ColumnName + " " + columnExpression + " AND " + ZeroLengthFormatForSQL(ColumnName, sqlSyntax, true);
+                                            Exp = IsNot ? ColumnName + " IS NULL OR " + ZeroLengthFormatForSQL(ColumnName, sqlSyntax, false) : ColumnName + " " + columnExpression + " AND " + ZeroLengthFormatForSQL(ColumnName, sqlSyntax, true);
                                         }
                                         break;
                                     case "IN":
-                                        Exp = ColumnName + " IN(";
+                                        Exp = ColumnName + (IsNot ? " NOT IN(" : " IN(");
                                         // Quotes are stripped from the comma-separated value and
                                         // each item is re-quoted. Empty items are skipped. For
                                         // example, "'a', ,'b'" becomes IN('a',' ','b') only if the
@@ -278,7 +278,7 @@ namespace Quest.Analytics.Model
                                         Exp = Exp + ")";
                                         break;
                                     case "NOT IN":
-                                        Exp = ColumnName + " NOT IN(";
+                                        Exp = ColumnName + (IsNot ? " IN(" : " NOT IN(");
                                         String[] splitqueryNotIn = value.Replace("'", "").Split(',');
                                         foreach (String query1 in splitqueryNotIn)
                                         {
@@ -319,12 +319,13 @@ namespace Quest.Analytics.Model
                             {
                                 ExpPrev = ExpPrev + " " + expOperator + " " + Exp;
                             }
-                            else if (expOperator == "and")
+                            else
                             {
-                                // An AND closes the current OR group in parentheses, moves it into
-                                // query, and starts a new group with this term.
+                                // An AND, or a line with no connector, closes the current OR group
+                                // in parentheses, moves it into query, and starts a new group with
+                                // this term.
                                 ExpPrev = ExpPrev.EnclosingParenthesis();
-                                query = query + ExpPrev + " " + expOperator + " ";
+                                query = query + ExpPrev + " and ";
                                 ExpPrev = string.Empty;
                                 // 23092014: Fixed multifilter issue in explanation
                                 ExpPrev = Exp;
@@ -669,10 +670,10 @@ namespace Quest.Analytics.Model
                 }
                 else if (value_tokens.Length == 3) // handling date with multiple values
                 {
-                    // BETWEEN bounds go through the literal path, not the date path. Numbers stay
-                    // bare and other values are quoted as strings.
+                    // BETWEEN bounds are converted by type. Dates get the dialect's conversion
+                    // function, numbers stay bare and other values are quoted as strings.
                     if (operator_token.ToUpper().Contains("BETWEEN"))
-                        value = prepareValueLiteralForSQL(value_tokens[1], dbSQLSyntax) + " and " + prepareValueLiteralForSQL(value_tokens[2], dbSQLSyntax);
+                        value = prepareValueForSQL(value_tokens[1], dt, dbSQLSyntax, DStype) + " and " + prepareValueForSQL(value_tokens[2], dt, dbSQLSyntax, DStype);
                     else if (operator_token.ToUpper().Contains("IN"))
                     {
                         string value_tokens_of_date = string.Empty;
