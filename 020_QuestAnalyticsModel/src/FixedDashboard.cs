@@ -158,6 +158,8 @@ namespace Quest.Analytics.Model
 
                     IsValidPageSizeChange = true;
                     IsPageSizeChangeAllowed = true;
+                    if (cont == null)
+                        return true;
                     bool retVal = updateChildren(cont, perW, perH);
                     if (!IsValidPageSizeChange)
                     {
