@@ -157,7 +157,7 @@ namespace Quest.Analytics.Model
                     Name        = "PhoneticValueGroup",
                     Description = @"PhoneticValueGroup(String) 
                                                       Returns a value that can be used to group items that have matching sound code. The value the Min of the set.",
-                    ArgCount = 2,
+                    ArgCount = 1,
                     Group    = "Sound-Match",
                     EvalType = EvaluationType.OnAllData
                 }
