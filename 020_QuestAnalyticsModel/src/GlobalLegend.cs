@@ -94,9 +94,9 @@ namespace Quest.Analytics.Model
                 if (ParentDashboard != null)
                 {
                     // FirstOrDefault on the dictionary gives a default pair when nothing matches,
-                    // so .Key is null and this line throws. A view that is not a ChartViewBase
+                    // so .Key is null and null is returned. A view that is not a ChartViewBase
                     // makes the cast fail.
-                    return ((ChartViewBase)this.ParentDashboard.ViewContainers.Where(c => c.Key.AttachedViewGuid == ViewsGuid).FirstOrDefault().Key.AttachedView).Legend;
+                    return ((ChartViewBase)this.ParentDashboard.ViewContainers.Where(c => c.Key.AttachedViewGuid == ViewsGuid).FirstOrDefault().Key?.AttachedView)?.Legend;
                 }
 
                 return null;
