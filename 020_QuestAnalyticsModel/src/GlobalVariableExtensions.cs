@@ -108,6 +108,12 @@ namespace Quest.Analytics.Model
         /// </summary>
         public static bool IsExpressionContainsCircularDependacies(this GlobalVariable gVar, Workbook CurrentWorkBook, string globalVariableName, out string dependantGVar)
         {
+            return IsExpressionContainsCircularDependacies(gVar, CurrentWorkBook, globalVariableName, out dependantGVar, new HashSet<GlobalVariable>());
+        }
+
+        private static bool IsExpressionContainsCircularDependacies(GlobalVariable gVar, Workbook CurrentWorkBook, string globalVariableName, out string dependantGVar, HashSet<GlobalVariable> visited)
+        {
+            visited.Add(gVar);
             bool containsCircularDependency = false;
             // The capturing group keeps the bracketed tokens in the Split result, e.g. "1+[A]*2"
             // gives "1+", "[A]", "*2".
@@ -131,10 +137,10 @@ namespace Quest.Analytics.Model
                             GVNameWithDependency = gv.m_varName + "->" + GVNameWithDependency;
                             break;
                         }
-                        else
+                        else if (visited.Add(gv))
                         {
                             // Check nested global variables
-                            if (IsExpressionContainsCircularDependacies(gv, CurrentWorkBook, globalVariableName, out dependantGVar))
+                            if (IsExpressionContainsCircularDependacies(gv, CurrentWorkBook, globalVariableName, out dependantGVar, visited))
                             {
                                 containsCircularDependency = true;
                                 GVNameWithDependency = gv.m_varName + "->" + dependantGVar;
