@@ -23,7 +23,7 @@ namespace Quest.Analytics.Model
             HierarchyParent = null;
             HierarchyParentName = string.Empty;
             HasHierarchyChieldren = true;
-            ColumnType = ColumnType.Undefined;
+            ColumnType = Enums.ColumnType.Calculated;
             IsGroupMember = true;
         }
 
@@ -194,9 +194,16 @@ namespace Quest.Analytics.Model
                     if (i == 0)
                     {
 
-                        FactColumn sourceFc = hierarchyFactColumn.GroupedColumnList.FindByGUID(sourceFactColumn.GUID);
-
-                        hierarchyFactColumn.GroupedColumnList.Remove(sourceFc);
+                        FactColumn sourceFc;
+                        if (sourceFactColumn.IsGroupMember)
+                        {
+                            sourceFc = hierarchyFactColumn.GroupedColumnList.FindByGUID(sourceFactColumn.GUID);
+                            hierarchyFactColumn.GroupedColumnList.Remove(sourceFc);
+                        }
+                        else
+                        {
+                            sourceFc = currentdataset.FactColumns.FindByDisplayNameORFriendlyName(sourceFactColumn.DisplayName, sourceFactColumn.FriendlyName);
+                        }
                         hierarchyFactColumn.GroupedColumnList.Insert(0,sourceFc);
 
                         break;
