@@ -434,9 +434,12 @@ namespace Quest.Analytics.Model
         {
             MergeStep clone = new MergeStep();
             // MemberwiseClone copies every field, including those of DataStep. The clone's list
-            // properties refer to the same list objects as this step until the calls below act on
-            // them.
+            // properties refer to the same list objects as this step until they are replaced with
+            // new lists below.
             clone = (MergeStep)MemberwiseClone();
+            clone.MergeColumnList = new List<KeyValuePair<FactColumn, FactColumn>>();
+            clone.JoinKeyColumnList = new List<KeyValuePair<FactColumn, FactColumn>>();
+            clone.GlobalVarColumnList = new List<KeyValuePair<GlobalVariable, FactColumn>>();
            
             clone.MergeColumnList.CloneMergeFactColumnsList(MergeColumnList);
             clone.JoinKeyColumnList.CloneMergeFactColumnsList(JoinKeyColumnList);
