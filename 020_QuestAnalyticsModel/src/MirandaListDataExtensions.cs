@@ -588,8 +588,8 @@ namespace Quest.Analytics.Model
                         if (useSampleValue)
                         {
                             // DataColumn converts the string default to the column type, so "100"
-                            // becomes the double 100 and the date text below becomes a DateTime
-                            // parsed with the current culture.
+                            // becomes the double 100; the date default below is a DateTime
+                            // parsed with the invariant culture.
                             dc.DefaultValue = "100";
                         }
                         break;
@@ -615,10 +615,9 @@ namespace Quest.Analytics.Model
                                     dc = new DataColumn(fieldName, System.Type.GetType("System.DateTime"));
                                     if (useSampleValue)
                                     {
-                                        // This text is read in the current culture when it is set;
-                                        // where that culture cannot parse it, setting the default
-                                        // throws.
-                                        dc.DefaultValue = "11/11/2011 12:00:00 PM";
+                                        // This text is read in the invariant culture, so the
+                                        // default is the same whatever the user's culture is.
+                                        dc.DefaultValue = DateTime.Parse("11/11/2011 12:00:00 PM", CultureInfo.InvariantCulture);
                                     }
                                 }
 
