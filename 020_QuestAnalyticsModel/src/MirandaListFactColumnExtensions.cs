@@ -24,9 +24,9 @@ namespace Quest.Analytics.Model
                 string previousFormula = string.IsNullOrEmpty(fc.Properties.SourceExpression) ? fc.Expression : fc.Properties.SourceExpression;
                 if (!string.IsNullOrEmpty(previousFormula) && previousFormula.Contains("[" + oldref + "]"))
                 {
-                    // Replace changes every occurrence of the plain oldref text. The result is
+                    // Replace changes every occurrence of the bracketed oldref reference. The result is
                     // written to both the source expression and Expression, so the two stay equal.
-                    fc.Properties.SourceExpression = fc.Expression = previousFormula.Replace(oldref, newref);
+                    fc.Properties.SourceExpression = fc.Expression = previousFormula.Replace("[" + oldref + "]", "[" + newref + "]");
                 }
             }
         }
@@ -1426,9 +1426,9 @@ namespace Quest.Analytics.Model
             {
                 if (newGV != null && oldGV.DataType == newGV.DataType)
                 {
-                    // Replace swaps every occurrence of the old variable name in the text, not
-                    // only whole-token matches.
-                    fc.Properties.SourceExpression = fc.Properties.SourceExpression.Replace(oldGV.m_varName, newGV.m_varName);
+                    // Only the bracketed reference "[name]" is swapped, so a name inside a longer
+                    // name or other text is kept.
+                    fc.Properties.SourceExpression = fc.Properties.SourceExpression.Replace(oldGV.m_varNameInExpression, newGV.m_varNameInExpression);
                     fc.Expression = fc.Properties.SourceExpression;
                     if (fc.RuleBase != null)
                     {
@@ -1440,7 +1440,7 @@ namespace Quest.Analytics.Model
 
                     if (fc.LookupTable != null)
                     {
-                        fc.LookupTable.SourceExpresssion = fc.LookupTable.SourceExpresssion.Replace(oldGV.m_varName, newGV.m_varName);
+                        fc.LookupTable.SourceExpresssion = fc.LookupTable.SourceExpresssion.Replace(oldGV.m_varNameInExpression, newGV.m_varNameInExpression);
                     }
 
                     DomainColumn mappedDC = fc.MappedDomainColumn;
@@ -1722,7 +1722,7 @@ namespace Quest.Analytics.Model
 
         public static void CloneMergeFactColumnsList(this List<KeyValuePair<FactColumn, FactColumn>> mergeColumnList, List<KeyValuePair<FactColumn, FactColumn>> newMergeColumnList)
         {
-            mergeColumnList = new List<KeyValuePair<FactColumn, FactColumn>>();
+            mergeColumnList.Clear();
 
             foreach (KeyValuePair<FactColumn, FactColumn> item in newMergeColumnList)
             {
@@ -1735,7 +1735,7 @@ namespace Quest.Analytics.Model
 
         public static void CloneMergeGlobalVarFCList(this List<KeyValuePair<GlobalVariable, FactColumn>> mergeColumnList, List<KeyValuePair<GlobalVariable, FactColumn>> newMergeColumnList)
         {
-            mergeColumnList = new List<KeyValuePair<GlobalVariable, FactColumn>>();
+            mergeColumnList.Clear();
 
             foreach (KeyValuePair<GlobalVariable, FactColumn> item in newMergeColumnList)
             {
