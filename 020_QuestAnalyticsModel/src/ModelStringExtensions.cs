@@ -47,12 +47,11 @@ namespace Quest.Analytics.Model
                     if (DateTime.TryParse(value, ci, DateTimeStyles.None, out returnDateValue))
                         return DateTime.Parse(value, ci, DateTimeStyles.None);
 
-                    // Once a format has been cached, it is the only exact format tried, and a
-                    // value that does not fit it throws instead of trying the list or the OLE
-                    // number path.
+                    // Once a format has been cached, it is the first exact format tried, and a
+                    // value that does not fit it goes on to the list and the OLE number path.
                     if (
-                           !string.IsNullOrWhiteSpace(_lastUseFormat))
-                        return DateTime.ParseExact(value, _lastUseFormat, _lastCultureInfo, DateTimeStyles.AllowWhiteSpaces);
+                           !string.IsNullOrWhiteSpace(_lastUseFormat) && DateTime.TryParseExact(value, _lastUseFormat, _lastCultureInfo, DateTimeStyles.AllowWhiteSpaces, out returnDateValue))
+                        return returnDateValue;
 
                     foreach (string format in dateFormats)
                     {
@@ -195,10 +194,11 @@ namespace Quest.Analytics.Model
             QuickFilterCurrentView retValue = QuickFilterCurrentView.NOTSPECIFIED;
             if ((exp != "") && (exp != "All"))
             {
-                // The operator is taken as the second token, so a one-token expression would throw
-                // here.
-                string[] tokens = exp.expressionTokens();
-                if (tokens.Length != 0)
+                // The operator is taken as the second token, so a one-token expression is not
+                // specified. expressionTokens always returns four slots and throws on a single
+                // token, so the words are counted before it is called.
+                string[] tokens = exp.Trim().Split(new char[] { ' ' }, StringSplitOptions.RemoveEmptyEntries).Length > 1 ? exp.expressionTokens() : new string[0];
+                if (tokens.Length > 1)
                 {
                     string oParam = tokens[1].ToUpper();
                     if (oParam == "<=")
