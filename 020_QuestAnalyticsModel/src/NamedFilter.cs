@@ -119,8 +119,7 @@ namespace Quest.Analytics.Model
 
         /// <summary>
         /// Each NamedFilter child overwrites FilterName and FilterClass. The inner queries select
-        /// from the parent element, though, so with two NamedFilter children every column would be
-        /// added twice, and Dictionary.Add throws on a duplicate name.
+        /// from that child, so each child's columns are read only for that child.
         /// </summary>
         public void Load(XmlElement objXmlEleNamedFilter)
         {
@@ -131,7 +130,7 @@ namespace Quest.Analytics.Model
                 this.FilterClass = new Filter();
 
                 //Filter Value
-                XmlNodeList objXmlLstColNameFilterValue = objXmlEleNamedFilter.SelectNodes("./NamedFilter/Filter/FilterValues/ColumnName");
+                XmlNodeList objXmlLstColNameFilterValue = objXmlNodeNamedFilter.SelectNodes("./Filter/FilterValues/ColumnName");
                 foreach (XmlNode objXmlNodeColNameFilterValue in objXmlLstColNameFilterValue)
                 {
                     XmlNodeList objXmlNodeLstValue = objXmlNodeColNameFilterValue.SelectNodes("./Value");
@@ -156,7 +155,7 @@ namespace Quest.Analytics.Model
                 }
 
                 //Expression Value
-                var objXmlLstColNameExpressionValue = objXmlEleNamedFilter.SelectNodes("./NamedFilter/Filter/ExpressionFilterValues/ColumnName");
+                var objXmlLstColNameExpressionValue = objXmlNodeNamedFilter.SelectNodes("./Filter/ExpressionFilterValues/ColumnName");
                 // Expression values and types are read into local lists here, but nothing is
                 // stored on FilterClass. The query also looks for "ValueType" elements, while
                 // GetXml writes "valueType", and XML names are case-sensitive.
@@ -186,7 +185,7 @@ namespace Quest.Analytics.Model
                 }
 
                 //// AggregationValue
-                XmlNodeList objXmlLstColNameAggregationValue = objXmlEleNamedFilter.SelectNodes("./NamedFilter/Filter/AggregationFilterValues/ColumnName");
+                XmlNodeList objXmlLstColNameAggregationValue = objXmlNodeNamedFilter.SelectNodes("./Filter/AggregationFilterValues/ColumnName");
                 foreach (XmlNode objXmlNodeColNameAggregationValue in objXmlLstColNameAggregationValue)
                 {
                     XmlNodeList objXmlNodeLstValue = objXmlNodeColNameAggregationValue.SelectNodes("./Value");
@@ -205,7 +204,7 @@ namespace Quest.Analytics.Model
                 }
 
                 //// Obsolete
-                XmlNodeList objXmlSavedFilters = objXmlEleNamedFilter.SelectNodes("./NamedFilter/Filter/SavedFilterFact");
+                XmlNodeList objXmlSavedFilters = objXmlNodeNamedFilter.SelectNodes("./Filter/SavedFilterFact");
                 // Values in this section are parsed as integers and then discarded. A non-numeric
                 // Value still throws FormatException from Convert.ToInt32.
                 foreach (XmlNode objlist in objXmlSavedFilters)
@@ -222,7 +221,7 @@ namespace Quest.Analytics.Model
                 }
 
                 // Include and Exclude value 
-                XmlNodeList objXmleIncludeORExcludeList = objXmlEleNamedFilter.SelectNodes("./NamedFilter/Filter/IncludeORExclude/ColumnName");
+                XmlNodeList objXmleIncludeORExcludeList = objXmlNodeNamedFilter.SelectNodes("./Filter/IncludeORExclude/ColumnName");
                 foreach (XmlNode objXmlNodeColNameAggregationValue in objXmleIncludeORExcludeList)
                 {
                     XmlNodeList objXmlNodeLstValue = objXmlNodeColNameAggregationValue.SelectNodes("./Value");
@@ -239,7 +238,7 @@ namespace Quest.Analytics.Model
                         this.FilterClass.IncludeExclude.Add(objXmlNodeColNameAggregationValue.Attributes["Name"].Value, lstStr);
                     }
                 }
-                XmlNodeList objXmlLstGuids = objXmlEleNamedFilter.SelectNodes("./NamedFilter/GuidValues");
+                XmlNodeList objXmlLstGuids = objXmlNodeNamedFilter.SelectNodes("./GuidValues");
                 foreach (XmlNode objXmlNodeGuid in objXmlLstGuids)
                 {
                     // A GuidValues element with no GuidValue attribute throws
