@@ -245,7 +245,8 @@ namespace Quest.Analytics.Model
         {
             // For dates the display value is converted to its key number for the expression.
             // "{null}" is passed through unchanged so the expression can test for an empty value.
-            if (GroupFactColumn.DataType == DataType.Date && MinValueCondition != "{null}")
+            // For In and NotIn, MinValueCondition already holds the key numbers of the list.
+            if (GroupFactColumn.DataType == DataType.Date && MinValueCondition != "{null}" && this.RuleType != RuleTypes.In && this.RuleType != RuleTypes.NotIn)
                 return MinValue.DisplayDateToSmartDateTimeKeyNumer().ToString();
             else
                 return MinValueCondition;
@@ -347,10 +348,10 @@ namespace Quest.Analytics.Model
             }
             else
             {
-                // An empty or "{null}" minimum becomes null. The maximum does not check for
-                // "{null}", so DateTime.Parse would throw on it.
+                // An empty or "{null}" minimum becomes null. The maximum is treated the same
+                // way.
                 DateTime? minValueCondition = (!String.IsNullOrEmpty(MinValueCondition) && MinValueCondition != "{null}") ? (DateTime?)Convert.ToDateTime(MinValueCondition) : null;
-                DateTime? maxValueCondition = !String.IsNullOrEmpty(MaxValueCondition) ? (DateTime?)DateTime.Parse(MaxValueCondition) : null;
+                DateTime? maxValueCondition = (!String.IsNullOrEmpty(MaxValueCondition) && MaxValueCondition != "{null}") ? (DateTime?)DateTime.Parse(MaxValueCondition) : null;
 
                 if (this.RuleType == RuleTypes.Range)
                 {
