@@ -221,6 +221,7 @@ namespace Quest.Analytics.Model
                 DatasetEl.SetAttribute("DataSetGUID", ds.GUID.ToString());
                 Datasets.AppendChild(DatasetEl);
             }
+            objXmlEleComponent.AppendChild(Datasets);
 
             XmlElement MeasureCoumns = xDoc.CreateElement("MeasureCoumns");
             foreach (var col in this.MeasureColumns)
@@ -285,7 +286,10 @@ namespace Quest.Analytics.Model
                 {
                     m_DataSetFact = DefaultDBSession.Datasets[0];
                 }
-                DataSetFactName = DataSetFact.Name;
+                if (DataSetFact != null)
+                {
+                    DataSetFactName = DataSetFact.Name;
+                }
             }
 
             // Load Datasets
@@ -576,6 +580,8 @@ namespace Quest.Analytics.Model
                 MeasureColumns.Remove(Dc);
                 this.RemoveSortInfo(Dc);
                 UpdatePieMeasureColumnGUID(Guid.Empty);
+                this.updateSchemaState();
+                this.CurrentWorkbook.IsModified = true;
                 return true;
             }
             else if (DimColumns.ContainsKey(Dc))
@@ -596,6 +602,8 @@ namespace Quest.Analytics.Model
                 {
                     BuildMeasureLegend();
                 }
+                this.updateSchemaState();
+                this.CurrentWorkbook.IsModified = true;
                 return true;
             }
 
