@@ -361,8 +361,8 @@ namespace Quest.Analytics.Model
             if (objXmlEleComponent.Attributes["DataSetGUID"] != null)
             {
                 // When the default session already has datasets, the first of them wins and the
-                // saved GUID is ignored. In both branches DataSetFact must be non-null by the next
-                // line or reading Name throws.
+                // saved GUID is ignored. A saved GUID that matches no dataset leaves DataSetFact
+                // null, and the name is then not read.
                 if (DefaultDBSession.Datasets.Count == 0)
                 {
                     //With Multidataset implementation
@@ -372,7 +372,10 @@ namespace Quest.Analytics.Model
                 {
                     m_DataSetFact = DefaultDBSession.Datasets[0];
                 }
-                DataSetFactName = DataSetFact.Name;
+                if (DataSetFact != null)
+                {
+                    DataSetFactName = DataSetFact.Name;
+                }
             }
 
 
@@ -471,10 +474,17 @@ namespace Quest.Analytics.Model
             UrlMapping.RemoveMappedUrl(newPivot.MappedUrl);
 
             // MemberwiseClone is shallow: State, the column collections and objFilterClass still
-            // point at this view's objects here, which is why the filters are copied one by one
-            // into the clone afterwards.
+            // point at this view's objects here, which is why the state and the filters are
+            // copied into the clone afterwards.
             newPivot = (PivotChart)MemberwiseClone();
             newPivot.ViewGuid = newGuid;
+
+            XmlDocument stateDoc = new XmlDocument();
+            XmlElement stateParent = stateDoc.CreateElement("Pivot");
+            stateDoc.AppendChild(stateParent);
+            stateParent.AppendChild(State.GetXml(stateDoc));
+            newPivot.State = new PivotState();
+            newPivot.State.Load(stateParent);
 
             CopyCloneBase(newPivot);
             foreach (var item in objFilterClass)
