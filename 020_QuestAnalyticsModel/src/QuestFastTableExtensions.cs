@@ -76,7 +76,7 @@ namespace Quest.Analytics.Model
                 int currentMatchCount = 0;
                 foreach (var opColumnFilter in filterValues)
                 {
-                    if (opColumnFilter.Value.Contains(((object)factRow[opColumnFilter.Key]).ToString()))
+                    if (opColumnFilter.Value.Contains(Convert.ToString((object)factRow[opColumnFilter.Key])))
                         currentMatchCount++;
                 }
                 if (currentMatchCount == filterValues.Count)
