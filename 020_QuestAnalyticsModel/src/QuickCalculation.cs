@@ -137,12 +137,14 @@ namespace Quest.Analytics.Model
 
        
         /// <summary>
-        /// Shallow copy: the clone shares the target and shared column lists, so changing one list
-        /// changes both.
+        /// Shallow copy except for the target column list, which is copied; the clone shares the
+        /// shared column list, so changing that list changes both.
         /// </summary>
         public object Clone()
         {
-            return MemberwiseClone();
+            QuickCalculation clone = (QuickCalculation)MemberwiseClone();
+            clone._targetColumns = _targetColumns == null ? null : new List<string>(_targetColumns);
+            return clone;
         }
 
         /// <summary>
