@@ -80,8 +80,8 @@ namespace Quest.Analytics.Model
 
         public double REFLINEVALUE { get; set; }
         /// <summary>
-        /// Only REFLINETYPE, the string, is copied, so RefLineType, the enum, can differ from it
-        /// afterwards. Scope, GUID and SPLIT_SERIES_NO are not copied.
+        /// RefLineType is copied, which also sets REFLINETYPE, the string. Scope, GUID and
+        /// SPLIT_SERIES_NO are not copied.
         /// </summary>
         public void UpdateRefLineValue(ReferenceLineBase refLine)
         {
@@ -94,7 +94,7 @@ namespace Quest.Analytics.Model
             this.LABELTEXT = refLine.LABELTEXT;
             this.LABELVALUE = refLine.LABELVALUE;
             this.LineColor = refLine.LineColor;
-            this.REFLINETYPE = refLine.REFLINETYPE;
+            this.RefLineType = refLine.RefLineType;
             this.ConstValue = refLine.ConstValue;
             this.SummaryValue = refLine.SummaryValue;
         }
