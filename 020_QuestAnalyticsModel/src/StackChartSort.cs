@@ -83,10 +83,9 @@ namespace Quest.Analytics.Model
 
         public object Clone()
         {
-            // Shallow copy: the clone shares the same CustomValues list, so changes through either
-            // one show in both.
+            // Shallow copy, except that the clone gets its own copy of the CustomValues list.
             StackChartSort sc = (StackChartSort)this.MemberwiseClone();
-          
+            sc.CustomValues = CustomValues == null ? null : new List<string>(CustomValues);
             return sc;
         }
     }
