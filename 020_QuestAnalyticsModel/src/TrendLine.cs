@@ -344,6 +344,8 @@ namespace Quest.Analytics.Model
                     var tlnew = new TrendLine(chart.Series.Find(s => s.TrendLines.Find(t => t.GUID == tl.BaseTLGUID) != null).DropColumn);
                     tlnew.CALCFOR = tl.CALCFOR;
                     tlnew.Option = tl.Option;
+                    tlnew.Degree = tl.Degree;
+                    tlnew.Window = tl.Window;
                     chart.Series.Find(s => s.TrendLines.Find(t => t.GUID == tl.BaseTLGUID) != null).TrendLines.Add(tlnew);
                     tlnew.LineColor = chart.Series.Find(s => s.TrendLines.Find(t => t.GUID == tl.BaseTLGUID) != null).NextTrendLineColor;
                     // Points this split line at the new base line. The unbound column registered
