@@ -159,7 +159,7 @@ namespace Quest.Analytics.Model
                     else
                     {
                         // This flag may be overwritten below by the explicit IsPlacedOtherGroup
-                        // element, or reset to false when that element is missing.
+                        // element, and is kept when that element is missing.
                         this.IsPlacedOtherGroup = true;
                     }
                 }
@@ -180,9 +180,9 @@ namespace Quest.Analytics.Model
             }
 
             XmlNode isPlacedOtherGoupVariable = objXmlEleColumn.SelectSingleNode("./IsPlacedOtherGroup");
-            // A missing element means false. This assignment always runs, so the value set from an
-            // "Other" node above never survives on its own.
-            this.IsPlacedOtherGroup = isPlacedOtherGoupVariable != null ? Convert.ToBoolean(isPlacedOtherGoupVariable.Attributes?["value"].Value) : false;
+            // A missing element keeps the current value, so the value set from an "Other" node
+            // above survives on its own.
+            this.IsPlacedOtherGroup = isPlacedOtherGoupVariable != null ? Convert.ToBoolean(isPlacedOtherGoupVariable.Attributes?["value"].Value) : this.IsPlacedOtherGroup;
             #endregion
         }
         #endregion
