@@ -560,10 +560,9 @@ namespace Quest.Analytics.Model
                 var secondContainer = new ViewContainer();
                 secondContainer.ContainerGuid = Guid.NewGuid();
                 secondContainer.Width = wid - half_wid;
-                // The second box's Left is set from the halved width alone, not from this.Left.
-                // With Width 400 and Left 100, wid is 396, half_wid is 198 and Left becomes 198,
-                // not an offset from 100.
-                secondContainer.Left = wid - half_wid;
+                // The second box's Left is offset from this.Left by the halved width.
+                // With Width 400 and Left 100, wid is 396, half_wid is 198 and Left becomes 298.
+                secondContainer.Left = this.Left + wid - half_wid;
                 secondContainer.ParentContainerGuid = this.ContainerGuid.ToString();
                 secondContainer.Height = this.Height;
                 secondContainer.splitLocation = SplitLocation.Right.ToString();
