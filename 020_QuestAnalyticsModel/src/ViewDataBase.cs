@@ -706,11 +706,10 @@ namespace Quest.Analytics.Model
                                     if (path.Count == 0)
                                         return false;
 
-                                    // Only the hops between path[0] and path[Count-2] are checked.
-                                    // Each hop resets the flag, so it is the last checked hop that
-                                    // decides the result. A path of length 2 checks no hop, and
-                                    // the flag stays false.
-                                    for (int i = 1; i < path.Count - 1; i++)
+                                    // Every hop along the path, including the final one, is
+                                    // checked, and each hop must pass on its own. A path of
+                                    // length 1 checks no hop, and the flag stays false.
+                                    for (int i = 1; i < path.Count; i++)
                                     {
                                         requiredColumnExists = false;
                                         DatasetJoinPair multiLevelJoinpair = _viewJoinColl.GetJoinPairByDatasets(path[i - 1], path[i]);
@@ -726,6 +725,10 @@ namespace Quest.Analytics.Model
                                             // restated tables still match.
                                             if (viewFactColumns.Find(c => c.InternalName == fcj.InternalName && c.Aggregate == AggregateType.None) != null) // Comparison of Only internal name so that joincolumn on tables with restated names ie (name_1, name_2) etc are detected 
                                                 requiredColumnExists = true;
+                                        }
+                                        if (!requiredColumnExists)
+                                        {
+                                            return false;
                                         }
                                     }
                                     if (!requiredColumnExists)
