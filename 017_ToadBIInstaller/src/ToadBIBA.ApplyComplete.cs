@@ -315,12 +315,12 @@ namespace ToadBIInstaller
                         controller.ServiceName = services[i];
                         Log.WriteLog("ReStartService()-1 The Services {0} status is {1}.", services[i].ToString(), controller.Status.ToString());
                         // StopPending counts as stopped, so the service is started after the
-                        // pending stop. WaitForStatus has no timeout here, so a service that never
-                        // reaches Running blocks this thread.
+                        // pending stop. The wait ends once the service leaves StartPending, so a
+                        // service that fails and returns to Stopped does not block this thread.
                         if (controller.Status == ServiceControllerStatus.Stopped || controller.Status == ServiceControllerStatus.StopPending)
                         {
                             controller.Start();
-                            controller.WaitForStatus(ServiceControllerStatus.Running);
+                            WaitWhileStartPending(controller);
                             Log.WriteLog("ReStartService()-1 The Services {0} status update  to {1}.", services[i].ToString(), controller.Status.ToString());
                         }
                     }
@@ -378,7 +378,7 @@ namespace ToadBIInstaller
                         if (controller.Status == ServiceControllerStatus.Stopped || controller.Status == ServiceControllerStatus.StopPending)
                         {
                             controller.Start();
-                            controller.WaitForStatus(ServiceControllerStatus.Running);
+                            WaitWhileStartPending(controller);
                             Log.WriteLog("ReStartService()-3 The Services {0} status update  to {1}.", controller.ServiceName, controller.Status.ToString());
                         }
                     }
@@ -405,6 +405,16 @@ namespace ToadBIInstaller
                     Log.WriteLog("ReStartService() catch exception: " + (sf == null ? "null" : sf.ToString()));
                 }
                 Log.WriteLog("ReStartService() catch exception:\r\n{0}", ex.ToString());
+            }
+        }
+
+        private static void WaitWhileStartPending(ServiceController controller)
+        {
+            controller.Refresh();
+            while (controller.Status == ServiceControllerStatus.StartPending)
+            {
+                System.Threading.Thread.Sleep(250);
+                controller.Refresh();
             }
         }
 
