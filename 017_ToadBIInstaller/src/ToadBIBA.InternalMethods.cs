@@ -29,6 +29,8 @@ using System.ServiceProcess;
     /// </summary>
     public partial class ToadBIBA : BootstrapperApplication
     {
+        private bool m_uninstall_failed = false;
+
         #region Internal Methods
 
         /// <summary>
@@ -263,6 +265,7 @@ using System.ServiceProcess;
         {
             try 
             {
+                m_uninstall_failed = false;
                 Log.WriteLog("UninstallInstalledMsiPackage {0}", ListObjectProperties(package_info));
 
                 // The check compares with String.Empty, so a null product code passes it and
@@ -292,10 +295,18 @@ using System.ServiceProcess;
                 // Blocks the calling thread until msiexec exits. If Process.Start returns null,
                 // for example because an existing process was reused, the call throws and the
                 // outer catch handles it.
-                Process.Start(info).WaitForExit();
+                Process process = Process.Start(info);
+                process.WaitForExit();
+                Log.WriteLog("UninstallInstalledMsiPackage exitCode={0}", process.ExitCode);
+                // 3010 and 1641 mean success with a restart required or started.
+                if (process.ExitCode != 0 && process.ExitCode != 3010 && process.ExitCode != 1641)
+                {
+                    throw new Win32Exception(process.ExitCode);
+                }
             }
             catch (Exception ex)
             {
+                m_uninstall_failed = true;
                 StackTrace ste = new StackTrace(ex, true);
                 for (int i = 0; i < ste.FrameCount; i++)
                 {
@@ -342,8 +353,12 @@ using System.ServiceProcess;
                     }
 
                     // UninstallInstalledMsiPackage catches its own exceptions. The handler below
-                    // therefore runs only when the code before this call throws.
+                    // runs when the code before this call throws or the uninstall reports failure.
                     UninstallInstalledMsiPackage(package_info);
+                    if (m_uninstall_failed)
+                    {
+                        throw new InvalidOperationException("Uninstall of the installed package did not complete.");
+                    }
                 }
                 catch (Exception ex)
                 {
