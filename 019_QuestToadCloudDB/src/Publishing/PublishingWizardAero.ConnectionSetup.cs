@@ -484,12 +484,18 @@ namespace Quest.Toad.CloudDB.Publishing
                     try
                     {
                         // Object info for the chosen server is prefetched on a separate thread, so
-                        // the wizard does not wait for it. Only a failure to start the thread is
-                        // swallowed here. Exceptions inside PrefetchAllObjectInfo are not caught
-                        // by this try block.
+                        // the wizard does not wait for it. A failure to start the thread is
+                        // swallowed here. Exceptions inside PrefetchAllObjectInfo are caught and
+                        // ignored on that thread.
                         var cacheTask = new System.Threading.Thread(() =>
                         {
-                            PrefetchAllObjectInfo(connectionToUse);
+                            try
+                            {
+                                PrefetchAllObjectInfo(connectionToUse);
+                            }
+                            catch (Exception)
+                            {
+                            }
                         });
                         cacheTask.Start();
                     }
