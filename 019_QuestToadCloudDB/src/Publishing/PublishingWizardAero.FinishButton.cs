@@ -554,6 +554,7 @@ namespace Quest.Toad.CloudDB.Publishing
         if (!AbletoPublishToSelectedFolder())
         {
           ConfirmationForm.Show(SystemIcons.Error, Global.GetString("You do not have publish rights to publish to this Secured Folder."));
+          e.Cancel = true;
           return;
         }
 
