@@ -490,7 +490,7 @@ namespace Quest.Toad.CloudDB.Publishing
                 {
                     lock (bgwLock)
                     {
-                        bgwCount = 1;
+                        bgwCount = 0;
                     }
                     LoadIndexingAsyn();
                 }
