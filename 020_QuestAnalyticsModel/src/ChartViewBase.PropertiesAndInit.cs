@@ -552,9 +552,9 @@ namespace Quest.Analytics.Model
         public override MirandaList<Model.FactColumn> GetSelectedFactColumns()
         {
 
-            // Disposes resultColumls when the using block ends, before the caller gets it back.
-            // Callers receive a list that has already been disposed.
-            using (var resultColumls = new MirandaList<Model.FactColumn>())
+            // Builds a new list that is returned to the caller undisposed.
+            // Callers own the returned list.
+            var resultColumls = new MirandaList<Model.FactColumn>();
             {
                 resultColumls.AddRange(GetAllDropColumns().Select(f => f.Column).ToList());
                 return resultColumls;
