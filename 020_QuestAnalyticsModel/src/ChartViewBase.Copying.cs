@@ -398,18 +398,18 @@ namespace Quest.Analytics.Model
 
             // Calculated columns are rebuilt against the new drop columns through objDCMapper.
             // Expressions match by fact column GUID, and other types match by drop column GUID.
-            // SingleOrDefault throws if two mapped keys match, for example when several entries
-            // share the same fact column.
+            // The first match is used when several mapped keys match, for example when several
+            // entries share the same fact column.
             foreach (UnboundColumn ubc in this.UnboundColumnsNew)
             {
                 DropColumn newDCol = null;
                 if (ubc.CalcType == UnboundCalculationType.Expression)
                 {
-                    newDCol = objDCMapper.SingleOrDefault(dc => dc.Key.Column.GUID.ToString() == ubc.FCGUID).Value;
+                    newDCol = objDCMapper.FirstOrDefault(dc => dc.Key.Column.GUID.ToString() == ubc.FCGUID).Value;
                 }
                 else
                 {
-                    newDCol = objDCMapper.SingleOrDefault(dc => dc.Key.GUID.ToString() == ubc.DCGUID).Value;
+                    newDCol = objDCMapper.FirstOrDefault(dc => dc.Key.GUID.ToString() == ubc.DCGUID).Value;
                 }
 
                 if (newDCol != null)
