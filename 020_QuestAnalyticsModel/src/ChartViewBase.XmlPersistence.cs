@@ -120,6 +120,7 @@ namespace Quest.Analytics.Model
 
             xmlEleGlobalUI.SetAttribute("DefaultMarkSize", DefaultMarkSize.ToString());
             xmlEleGlobalUI.SetAttribute("DefaultShowLabel", DefaultShowLabel.ToString());
+            xmlEleGlobalUI.SetAttribute("DefaultIsSolidColor", DefaultIsSolidColor.ToString());
             xmlEleGlobalUI.SetAttribute("DefaultShowAxisLine", DefaultShowAxisLine.ToString());
             xmlEleGlobalUI.SetAttribute("DefaultAxisLineStyle", DefaultAxisLineStyle);
             xmlEleGlobalUI.SetAttribute("isTabNameChanged", isTabNameChanged.ToString());
