@@ -24,6 +24,11 @@ namespace Quest.Analytics.Model
             {
                 objFilter = GetFilterInstance(FilterColumn, true);
             }
+            else
+            {
+                // View details builds on a copy, so the view's own filter is left unchanged.
+                objFilter = (Filter)GetFilterInstance(FilterColumn, true).Clone();
+            }
             List<string> includeExclude = new List<string>();
             // The first flag is "True" for "!=" (exclude the selected values) and "False" for any
             // other operator (include them). The quick filter view below reads this same flag.
