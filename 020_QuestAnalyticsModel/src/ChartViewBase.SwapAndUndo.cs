@@ -60,7 +60,7 @@ namespace Quest.Analytics.Model
 
                 // An axis with no series on it, or on its dual axis, is queued for removal. The
                 // last axis is never queued, so a chart always keeps at least one.
-                if (this.Series.Where(f => (f.OnAxis == ax) || (f.OnAxis == ax.DUAL_AXIS)).Count() == 0 && this.Axis.Count > 1)
+                if (this.Series.Where(f => (f.OnAxis == ax) || (f.OnAxis == ax.DUAL_AXIS)).Count() == 0 && this.Axis.Count - lst.Count > 1)
                 {
                     lst.Add(ax);
                 }
@@ -393,6 +393,8 @@ namespace Quest.Analytics.Model
                 if (!dcSource.Column.IsCustomHierarchyChildColumn())
                 {
                     var sortSource = SortColumns.Find(s => s.GUID == dcSource.GUID);
+                    if (sortSource == null)
+                        return true;
                     SortColumns.Remove(sortSource);
 
                     if (currentpos == 0)
@@ -416,6 +418,7 @@ namespace Quest.Analytics.Model
                         movedSortColumns.Add(SortColumns.Find(s => s.GUID == fc.GUID));
                         SortColumns.Remove(SortColumns.Find(s => s.GUID == fc.GUID));
                     }
+                    movedSortColumns.RemoveAll(s => s == null);
 
                     if (currentpos == 0)
                     {
