@@ -37,6 +37,7 @@ namespace DorleRia.Schema.DB2.DBModel
     #region overwrite pair methods
     public override string ScriptAlter(IScriptBuilder iSB)
     {
+      iSB.InitBuilder();
       // Only the enabled state and the comment are altered in place; any other difference is not
       // scripted by this method.
       if (NodeFirst.Enable != NodeSecond.Enable)
@@ -49,7 +50,7 @@ namespace DorleRia.Schema.DB2.DBModel
       {
         iSB.Append(PrintComment(iSB));
       }
-      return iSB.ToString();
+      return iSB.BuiltScript;
     }
 
     public override string ScriptCreate(IScriptBuilder iSB)
