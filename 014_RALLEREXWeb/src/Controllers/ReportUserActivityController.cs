@@ -173,14 +173,13 @@ namespace RALLEREX.Web.Controllers
 
             object activeUsers = reportUserActivityRepository.GetRallerexActiveUsersByTime(out total, Credential, parameters);
 
-            // int.Parse throws when pageNum is missing or non-numeric, even though the parameter
-            // list above treats pageNum as optional.
+            // A missing pageNum is returned as null; int.Parse still throws when it is non-numeric.
             return Json(new
             {
                 success = true,
                 list = activeUsers,
                 total = total,
-                pageNum = int.Parse(pageNum)
+                pageNum = string.IsNullOrEmpty(pageNum) ? (int?)null : int.Parse(pageNum)
             });
         }
 
@@ -220,7 +219,7 @@ namespace RALLEREX.Web.Controllers
             string tempFile = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
 
             // FileShare.Delete lets the file be removed while the stream is still open. The stream
-            // is disposed before PhysicalFile serves the path, so all rows are flushed first.
+            // is disposed before the file is served, so all rows are flushed first.
             using (FileStream fs = new FileStream(tempFile, FileMode.Create, FileAccess.Write, FileShare.Delete))
             {
                 // add UTF-8 mark to csv file
@@ -234,8 +233,8 @@ namespace RALLEREX.Web.Controllers
                 }
             }
 
-            // The temp file is only streamed back and is not deleted here.
-            return PhysicalFile(tempFile, "text/csv", fileName);
+            // The temp file is streamed back and removed when the response closes it.
+            return File(new FileStream(tempFile, FileMode.Open, FileAccess.Read, FileShare.Delete, 4096, FileOptions.DeleteOnClose), "text/csv", fileName);
         }
 
         /// <summary>
@@ -273,10 +272,9 @@ namespace RALLEREX.Web.Controllers
         /// </summary>
         private void getLastTwoPeriodAccessTime(out string start, out string middle, out string end, out string unit, string key, string timeZone)
         {
-            // TimeSpan.Parse throws on a null, empty or malformed zone, such as "+08:00" with a
-            // leading plus. Callers only add the zone parameter when it is non-empty, but this
-            // line still requires one.
-            TimeSpan zone = TimeSpan.Parse(timeZone);
+            // A null or empty zone means UTC. TimeSpan.Parse throws on a malformed zone, such as
+            // "+08:00" with a leading plus.
+            TimeSpan zone = string.IsNullOrEmpty(timeZone) ? TimeSpan.Zero : TimeSpan.Parse(timeZone);
             DateTime now;
             double dayFroms = 0, dayTos = 0;
 
@@ -384,14 +382,13 @@ namespace RALLEREX.Web.Controllers
 
             object activeUserArtifacts = reportUserActivityRepository.GetActiveUserArtifacts(out total, Credential, parameters);
 
-            // As above, a missing pageNum passes the filter but makes int.Parse throw while the
-            // response is built.
+            // As above, a missing pageNum is returned as null in the response.
             return Json(new
             {
                 success = true,
                 list = activeUserArtifacts,
                 total = total,
-                pageNum = int.Parse(pageNum)
+                pageNum = string.IsNullOrEmpty(pageNum) ? (int?)null : int.Parse(pageNum)
             });
         }
 
@@ -428,7 +425,7 @@ namespace RALLEREX.Web.Controllers
                 }
             }
 
-            return PhysicalFile(tempFile, "text/csv", fileName);
+            return File(new FileStream(tempFile, FileMode.Open, FileAccess.Read, FileShare.Delete, 4096, FileOptions.DeleteOnClose), "text/csv", fileName);
         }
 
         /// <summary>
