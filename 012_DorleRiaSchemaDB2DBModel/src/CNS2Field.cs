@@ -44,11 +44,11 @@ namespace DorleRia.Schema.DB2.DBModel
 		}
 		public ICNSNode GetUDT()
 		{
-			if (HasUDT)
+			if (HasUDT && Datatype.Custom != null)
 			{
 				CNS2Schema udtholder;
-				// With no Custom owner the user-defined type is looked up in this field's own
-				// schema. Otherwise the owner's schema is created or obtained from the database.
+				// A type with no custom type information cannot be resolved. Otherwise the
+				// owner's schema is created or obtained from the database.
 				if (Datatype.Custom == null)
 					udtholder = ParentSchema;
 				else
