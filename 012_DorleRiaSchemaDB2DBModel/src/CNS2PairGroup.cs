@@ -10,12 +10,12 @@ namespace DorleRia.Schema.DB2.DBModel
     public class CNS2PairGroup : CNS2TopPair<CNS2Group_UDB, CNS2PairDatabase>
     {
         /// <summary>
-        /// Creation scripts the first node unconditionally and returns its text directly instead of
-        /// the builder result.
+        /// Creation scripts the target node of the builder's direction and returns its text directly
+        /// instead of the builder result.
         /// </summary>
         public override string ScriptCreate(IScriptBuilder iSB)
         {
-            string sRet = NodeFirst.Script(true);
+            string sRet = GetTarget(iSB.Direction).Script(true);
             iSB.Append(sRet);
             return sRet;
         }
