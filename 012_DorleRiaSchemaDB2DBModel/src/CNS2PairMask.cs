@@ -11,6 +11,7 @@ namespace DorleRia.Schema.DB2.DBModel
         /// </summary>
         public override string ScriptAlter(IScriptBuilder iSB)
         {
+            iSB.InitBuilder();
             if (NodeFirst.Enable != NodeSecond.Enable)
             {
                 var targetMask = GetTarget(iSB.Direction);
@@ -27,9 +28,7 @@ namespace DorleRia.Schema.DB2.DBModel
                 iSB.Append(PrintComment(iSB));
             }
 
-            // Returns the builder's ToString rather than BuiltScript, and the builder is not reset
-            // here.
-            return iSB.ToString();
+            return iSB.BuiltScript;
         }
 
         public override string ScriptCreate(IScriptBuilder iSB)
