@@ -31,12 +31,12 @@ namespace DorleRia.Schema.DB2.DBModel.Loader.DDL
                 {
                     // The size prefix scales the length, e.g. 2 with prefix K gives a precision of
                     // 2048 and 1 with G gives 1073741824.
-                    int mul = 1;
+                    long mul = 1;
                     string p = ParseInfo.SelectSingleItem("//TYPE_SPEC/TYPE/TYPE/SIZE/PREFIX/TOKEN/@value").Value.ToString();
                     if (p.ToUpper() == "M") { mul *= 1048576;/*1024*1024*/ }
                     if (p.ToUpper() == "K") { mul *= 1024; }
                     if (p.ToUpper() == "G") { mul *= 1073741824;/*1024*1024*1024*/ }
-                    node.BaseType.Precision = mul * ParseInfo.SelectSingleItem("//TYPE_SPEC/TYPE/TYPE/SIZE/@value").Value.ToInt();
+                    node.BaseType.Precision = (int)Math.Min(int.MaxValue, mul * ParseInfo.SelectSingleItem("//TYPE_SPEC/TYPE/TYPE/SIZE/@value").Value.ToInt());
                 }
 
                 if (ParseInfo.SelectSingleItem("//TYPE_SPEC/TYPE/TYPE/SCALE").ElementExists())
