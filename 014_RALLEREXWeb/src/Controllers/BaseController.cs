@@ -150,6 +150,10 @@ namespace RALLEREX.Web.Controllers
                         return returnMessage = "Check to make sure the Toad Database Services are running.";
                     }
                 }
+                catch (Exception e) when (e is InvalidOperationException || e is PlatformNotSupportedException)
+                {
+                    // A service that is not installed, or a host without Windows services, leaves the message as it is.
+                }
                 finally
                 {
                     if (scToadOptimServer != null)

@@ -109,6 +109,10 @@ namespace RALLEREX.Web.PluginApplication
                         }
                     }
                 }
+                catch (Exception e) when (e is InvalidOperationException || e is PlatformNotSupportedException)
+                {
+                    // A service that is not installed, or a host without Windows services, leaves the message as it is.
+                }
                 finally
                 {
                     // Each controller is disposed only if it was created, since the checks stop at
