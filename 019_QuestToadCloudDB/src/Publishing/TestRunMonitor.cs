@@ -95,7 +95,14 @@ namespace Quest.Toad.CloudDB.Publishing
                 return;
             }
             Thread.Sleep(35 * 1000);
-            ToadAutomationClient.KillRunningScript(automTrl);
+            try
+            {
+                ToadAutomationClient.KillRunningScript(automTrl);
+            }
+            catch (Exception ex)
+            {
+                DebugLogging.Debug("TestRunMonitor", ex.Message);
+            }
         }
 
         public string Description
