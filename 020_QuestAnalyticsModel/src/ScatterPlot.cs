@@ -675,6 +675,7 @@ namespace Quest.Analytics.Model
                 xDataSet.SetAttribute("DataSetGUID", ds.GUID.ToString());
                 xDataSets.AppendChild(xDataSet);
             }
+            xScatterPlot.AppendChild(xDataSets);
 
             //Add Column Node
 
@@ -706,8 +707,6 @@ namespace Quest.Analytics.Model
                 xTrendLines.AppendChild(trendLine.GetXml(xDoc));
             xScatterPlot.AppendChild(xTrendLines);
 
-            // Datasets is created and filled above but is never appended to the output. Load still
-            // reads a "Datasets" child when one is present.
             if (this.DataSetFact != null)
                 xScatterPlot.SetAttribute("DataSetGUID", this.DataSetFact.GUID.ToString());
 
@@ -752,13 +751,13 @@ namespace Quest.Analytics.Model
             if(objXmlEleComponent.Attributes["DataSetGUID"] != null)
             {
                 // A dataset in the default session takes priority over the saved GUID. If the
-                // saved GUID matches no dataset, DataSetFact is null and the Name read below
-                // throws.
+                // saved GUID matches no dataset, DataSetFact is null and the name is not read.
                 if (DefaultDBSession.Datasets.Count == 0)
                     this.DataSetFact = CurrentWorkbook.DataSheet.DataSets.Keys.FirstOrDefault(f => f.GUID.ToString() == objXmlEleComponent.Attributes["DataSetGUID"].Value);
                 else
                     m_DataSetFact = DefaultDBSession.Datasets[0];
-                this.DataSetFactName = DataSetFact.Name;
+                if (DataSetFact != null)
+                    this.DataSetFactName = DataSetFact.Name;
             }
 
             // This requires a ChartBase child. The saved sessions replace the current ones only
