@@ -191,6 +191,7 @@ namespace Quest.Talsaro.IMDDB
         public bool ValidateNumericDateGroupRules(FactColumn selectedCol, List<NumericDateGroup> groups)
         {
             bool valueCheckStatus = true;
+            bool wasCached = _imdbConnector.GetCachedColumn(selectedCol) != null;
             STSDBColumn stsdbcol = _imdbConnector.GetOrAddCachedColumn(selectedCol) as STSDBColumn;
             stsdbcol.Cache(ColumnCacheMode.Dim);
             switch (selectedCol.DataType)
@@ -272,12 +273,14 @@ namespace Quest.Talsaro.IMDDB
                     break;
                    
             }
-            ColumnCacheRemoveColumn(selectedCol);
+            if (!wasCached)
+                ColumnCacheRemoveColumn(selectedCol);
             return valueCheckStatus;
         }
 
         public void CreateGroupFactColumn(ValueGroupFactColumn groupFactColumn, FactColumn sourceFactColumn)
         {
+            bool wasCached = _imdbConnector.GetCachedColumn(sourceFactColumn) != null;
             try
             {
                 var col = GetRegisteredDBColumn(groupFactColumn);
@@ -551,7 +554,8 @@ namespace Quest.Talsaro.IMDDB
             }
             finally
             {
-                ColumnCacheRemoveColumn(sourceFactColumn);
+                if (!wasCached)
+                    ColumnCacheRemoveColumn(sourceFactColumn);
             }
         }
 
