@@ -99,6 +99,30 @@ CREATE INDEX APP.IX_ORDERS_CUST ON APP.ORDERS (CUSTOMER_ID DESC) INCLUDE (AMOUNT
             Assert.Contains("CREATE TABLE APP.ORDERS", expected);
         }
 
+        /// <summary>A project saved with the nodes-list option but no nodes list loads again.</summary>
+        [Fact]
+        public void SavedProject_WithNodesListOptionReloads()
+        {
+            var rm = Load(Source, Target);
+            string project = Path.Combine(Path.GetTempPath(), "cmp-" + Guid.NewGuid().ToString("N") + ".prj");
+            rm.SaveProject(project, new CNSProjectOptions { NoSnapshots = true, IncludeFilter = true, IncludeNodesList = true, IncludeMapping = true, IncludePLSettings = true });
+
+            var loaded = new CNS2RootManager();
+            loaded.LoadProject(project, null);
+
+            Assert.NotNull(loaded.FilterComponent);
+        }
+
+        /// <summary>A LOB column of the largest size, 2 G, keeps that length in the script.</summary>
+        [Fact]
+        public void SyncScript_TwoGigabyteLobKeepsItsLength()
+        {
+            var rm = Load("CREATE TABLE APP.T1 (ID INTEGER NOT NULL, DOC BLOB(2 G));", "CREATE TABLE APP.T2 (ID INTEGER);");
+            string script = rm.ScriptGenerate(true, null).Text;
+
+            Assert.Contains("DOC\tBLOB(2147483647)", script);
+        }
+
         [Fact]
         public void SyncScript_WidensColumnInPlace()
         {
@@ -222,6 +246,16 @@ CREATE INDEX APP.IX_ORDERS_CUST ON APP.ORDERS (CUSTOMER_ID DESC) INCLUDE (AMOUNT
             string[] lines = script.Split(new[] { '\r', '\n' }, StringSplitOptions.RemoveEmptyEntries);
 
             Assert.Equal(new[] { "SET SCHEMA APP;", "CREATE TABLE T1 (ID INTEGER);", "CREATE TABLE T2 (ID INTEGER);", "SET SCHEMA SALES;", "CREATE TABLE T3 (ID INTEGER);" }, lines);
+        }
+
+        /// <summary>ScriptShrinker keeps the SET CURRENT SQLID of a z/OS script before the statement that needs it.</summary>
+        [Fact]
+        public void ScriptShrinker_KeepsSqlIdOnZos()
+        {
+            string script = ScriptShrinker.PatchScript("SET CURRENT SQLID = 'APP';\nCREATE TABLE T1 (ID INTEGER);", Quest.QP5.Language.DB2ZOS, ";");
+            string[] lines = script.Split(new[] { '\r', '\n' }, StringSplitOptions.RemoveEmptyEntries);
+
+            Assert.Equal(new[] { "SET CURRENT SQLID = 'APP';", "CREATE TABLE T1 (ID INTEGER);" }, lines);
         }
     }
 }

@@ -49,6 +49,24 @@ namespace DorleRia.Schema.DB2.DBModel.Tests
         }
 
         /// <summary>
+        /// Tables given one dimension each in the table editor (AddDimension) show that dimension's column on each side
+        /// of their differences.
+        /// </summary>
+        [Fact]
+        public void DimensionDifferences_ShowTheColumnsOfEachSide()
+        {
+            var rm = DdlCompareTests.Load("CREATE TABLE APP.T1 (A INTEGER, B INTEGER);", "CREATE TABLE APP.T1 (A INTEGER, B INTEGER);");
+            var source = ((CNS2Database)rm.ServerFirst).GetNodesFullList().OfType<CNS2Table_UDB>().Single();
+            var target = ((CNS2Database)rm.ServerSecond).GetNodesFullList().OfType<CNS2Table_UDB>().Single();
+            source.AddDimension(new[] { "A" });
+            target.AddDimension(new[] { "B" });
+
+            var dimension = source.GetDifferences((ICNSNode)target).DifferenceTreeList.Single(n => n.DisplayText == "Dimension 1");
+            Assert.Equal("A", dimension.Value1);
+            Assert.Equal("B", dimension.Value2);
+        }
+
+        /// <summary>
         /// A change-history event monitor filter naming UTILALL (the keyword the catalog holds) is read and written
         /// back as UTILALL.
         /// </summary>

@@ -21,5 +21,17 @@ namespace DorleRia.Schema.DB2.DBModel.Tests
             Assert.Contains("INSERT INTO APP.AUDIT VALUES (N.ID + 1)", script);
             Assert.DoesNotContain("INSERT OR INSERT", script);
         }
+
+        /// <summary>A trigger written without a SECURED clause is created not secured.</summary>
+        [Fact]
+        public void SyncScript_TriggerWithoutSecuredClauseIsNotSecured()
+        {
+            const string tables = "CREATE TABLE APP.CUSTOMER (ID INTEGER NOT NULL, NAME VARCHAR(50));\nCREATE TABLE APP.AUDIT (ID INTEGER);\n";
+            var rm = DdlCompareTests.Load(tables + "CREATE TRIGGER APP.CUST_INS AFTER INSERT ON APP.CUSTOMER REFERENCING NEW AS N FOR EACH ROW INSERT INTO APP.AUDIT VALUES (N.ID);", tables);
+            string script = rm.ScriptGenerate(true, null).Text;
+
+            Assert.Contains("CREATE TRIGGER APP.CUST_INS", script);
+            Assert.DoesNotContain("SECURED", script);
+        }
     }
 }

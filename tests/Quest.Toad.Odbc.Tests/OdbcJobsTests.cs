@@ -406,6 +406,20 @@ namespace Quest.Toad.Odbc.Tests
         }
 
         [Fact]
+        public void MySqlDebuggerInstrumentedReferenceCallsTheWrapper()
+        {
+            InDebuggerDatabase((conn, instrument) =>
+            {
+                conn.Execute("create procedure dbgtest.twice(in v int, out r int)\nset r = v * 2");
+                ITrl twice = DesktopStart.Batch.Find(conn, "dbgtest/twice");
+                instrument(twice);
+                var wrapper = new TrlParser(MySQLDebugInstrumentation.InstrumentedTrl(twice));
+                conn.Execute("call " + wrapper.Schema + "." + wrapper.DatabaseObject + "(4, @r)");
+                Assert.Equal(8L, Convert.ToInt64(conn.QueryScalar("select @r")));
+            });
+        }
+
+        [Fact]
         public void MySqlDebuggerInstrumentsACursorLoopWithItsHandlers()
         {
             InDebuggerDatabase((conn, instrument) =>

@@ -165,6 +165,56 @@ namespace RALLEREX.Web.Tests
             Assert.Equal("2.4.0.0", dashboard.GetRALLEREXVersion(dashboard.RallerexServiceURI + "version", cred));
         }
 
+        // log in while the hub database is down: the server's 500 is shown as the unavailable message
+        [Fact]
+        public void DatabaseDownAtLogInGivesTheUnavailableMessage()
+        {
+            new Thread(() =>
+            {
+                HttpListenerContext context = listener.GetContext();
+                context.Response.StatusCode = 500;
+                context.Response.StatusDescription = "Unable to connect to any of the specified MySQL hosts.";
+                context.Response.Close();
+            }) { IsBackground = true }.Start();
+            var result = new LoginResultModel();
+
+            var error = Assert.Throws<RALLEREX.Web.CustomExceptions.CustomException>(() => new UserRepository().GetUserDetails(cred));
+            RALLEREX.Web.Common.ExceptionHandler.HandleWebException(result, error, string.Empty);
+
+            Assert.Equal(RALLEREX.Web.Resources.Resources.ToadUnavailable, result.ErrorMessage);
+        }
+
+        // user activity report: the active users are listed when no time zone or page is given
+        [Fact]
+        public void ActiveUsersAreListedWithoutTimeZoneOrPage()
+        {
+            string json = "{\"totalpagenum\":1,\"users\":[{\"username\":\"bob\",\"published\":2,\"consumed\":3,\"last_login\":\"2024-01-01\",\"groups\":\"sales\"}]}";
+            new Thread(() =>
+            {
+                try
+                {
+                    HttpListenerContext context = listener.GetContext();
+                    lastRequest = context.Request;
+                    byte[] bytes = Encoding.UTF8.GetBytes(json);
+                    context.Response.ContentType = "application/json; charset=utf-8";
+                    context.Response.OutputStream.Write(bytes, 0, bytes.Length);
+                    context.Response.Close();
+                }
+                catch (HttpListenerException)
+                {
+                    // the listener is closed when the action fails before it asks the server
+                }
+            }) { IsBackground = true }.Start();
+            var controller = new RALLEREX.Web.Controllers.ReportUserActivityController { Credential = cred };
+
+            var result = (Microsoft.AspNetCore.Mvc.JsonResult)controller.GetRallerexActiveUsersByTime("ALL", null, null, "30D", null);
+
+            var body = Newtonsoft.Json.Linq.JObject.FromObject(result.Value);
+            Assert.Equal(1, (int)body["total"]);
+            Assert.Equal("bob", (string)body["list"][0]["username"]);
+            Assert.DoesNotContain("timezone", lastRequest.Url.Query);
+        }
+
         public void Dispose()
         {
             listener.Close();

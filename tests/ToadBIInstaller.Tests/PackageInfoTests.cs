@@ -49,6 +49,15 @@ public class PackageInfoTests
     }
 
     [Fact]
+    public void Absent_package_without_installed_version_is_offered_for_install()
+    {
+        PackageInfo info = new PackageInfo();
+        info.State = PackageState.Absent;
+        info.InstalledVersion = null;
+        Assert.Equal(OptionTextType.Install, info.OptionText);
+    }
+
+    [Fact]
     public void Superseded_package_with_installed_version_offers_nothing()
     {
         PackageInfo info = new PackageInfo();

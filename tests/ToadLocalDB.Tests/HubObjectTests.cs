@@ -38,6 +38,23 @@ namespace ToadLocalDB.Tests
             }
         }
 
+        /// <summary>A script another user has locked stays locked on every read, so locking it is refused.</summary>
+        [Fact]
+        public void AScriptLockedByAnotherUserStaysLockedOnTheSecondRead()
+        {
+            var hubServer = hub.ConnectHubServer();
+            string script = Path.GetTempFileName();
+            File.WriteAllText(script, "<ScriptDocument />");
+            new PublishingEngine(new List<PublishingAction> { new PublishingAction { ObjectType = ObjectType.File, FileType = "SCRIPT", FileLocation = script, OriginalFileName = "lockedscript", ObjectName = "lockedscript", FileOwner = "hubadmin" } }, null, string.Empty, hubServer).Start(false);
+            File.Delete(script);
+            hub.RootSql("UPDATE hub_information_schema.hub_objects SET locked_by = 'alice', locked_at = NOW() WHERE object_name = 'lockedscript'");
+
+            var trl = (CloudAutomationScriptTrl)Quest.Toad.Trl.TrlScheme.CreateTrl("AUTOSCRIPT", "data_hubadmin", "lockedscript", hubServer);
+            Assert.StartsWith("alice at ", trl.LockedBy);
+            Assert.StartsWith("alice at ", trl.LockedBy);
+            Assert.Throws<Quest.Toad.Exceptions.InformationException>(() => trl.LockObject());
+        }
+
         /// <summary>Cancelling the test run of a script while it runs asks the app server's automation service, at the app
         /// server port the hub connection knows, to stop that script.</summary>
         [Fact]

@@ -158,6 +158,29 @@ namespace ToadLocalDB.Tests
             }
         }
 
+        /// <summary>A snapshot refreshed every two weeks from a start in the past is next due at the start plus a whole number
+        /// of two-week steps.</summary>
+        [Fact]
+        public void ASnapshotRefreshedEveryTwoWeeksIsNextDueTwoWeeksAfterItsLastStep()
+        {
+            using (var connection = hub.Connect())
+            {
+                var table = new FastTable();
+                table.Columns.Add("n", typeof(int));
+                table.Rows.Add(new object[] { 1 });
+                var start = System.DateTime.Now.Date.AddDays(-20).AddHours(8);
+                var fortnightly = new PublishingAction { ObjectType = ObjectType.SNAPSHOT, ObjectName = "fortnightly", TableToUse = table, DerivedSql = "SELECT 1 AS n", FileOwner = "hubadmin", OverwriteObject = true,
+                    SchedulingType = SchedulingType.DoNow, DoRefresh = true, SchedulingTimeRefresh = new List<System.DateTime> { start }, RepetitionValue = 2, RepetitionTimeUnit = RepetitionTimeUnit.Weeks };
+                var engine = new PublishingEngine(new List<PublishingAction> { fortnightly }, null, string.Empty, connection);
+                engine.Start(false);
+
+                Assert.True(engine.FinishedSteps == 1, engine.PublishingResults);
+                var status = new Quest.Toad.CloudDB.Trl.SnapshotStatusUtils.ArtifactStatus();
+                new Quest.Toad.CloudDB.Trl.SnapshotStatusUtils.SnapshotStatusHelper("data_hubadmin", "fortnightly").DealWithSnapshot(connection, status);
+                Assert.Equal(Quest.Toad.CloudDB.Trl.SnapshotStatusUtils.ArtifactsScheduleEvent.FormatFullString(start.AddDays(28)), status.NextRefresh);
+            }
+        }
+
         /// <summary>The wizard's Sharing, folder and Indexing choices, as its Finish hands them on: Public (public can manage),
         /// shared with a user, listed in a hub folder, a ticked column indexed; Private when none is chosen.</summary>
         [Fact]
