@@ -117,7 +117,7 @@ CREATE INDEX APP.IX_ORDERS_CUST ON APP.ORDERS (CUSTOMER_ID DESC) INCLUDE (AMOUNT
         [Fact]
         public void SyncScript_TwoGigabyteLobKeepsItsLength()
         {
-            var rm = Load("CREATE TABLE APP.T1 (ID INTEGER NOT NULL, DOC BLOB(2 G));", "CREATE TABLE APP.T2 (ID INTEGER);");
+            var rm = Load("CREATE TABLE APP.T1 (ID INTEGER NOT NULL, DOC BLOB(2G));", "CREATE TABLE APP.T2 (ID INTEGER);");
             string script = rm.ScriptGenerate(true, null).Text;
 
             Assert.Contains("DOC\tBLOB(2147483647)", script);

@@ -245,9 +245,18 @@ namespace Quest.QP5
                 Expect("(");
                 int sizeFrom = _p;
                 var sizeToken = _t[_p++];
-                var size = new XElement("SIZE", new XAttribute("value", sizeToken.Text));
-                if (AtName && (At("K") || At("M") || At("G")))
-                    size.Add(new XElement("PREFIX", new XAttribute("value", _t[_p++].Upper)));
+                string sizeText = sizeToken.Text, sizePrefix = null;
+                // A size written with its prefix, as in BLOB(2G), lexes as one number token.
+                if (sizeToken.Kind == TokenKind.Number && sizeText.Length > 1 && "KMG".IndexOf(char.ToUpperInvariant(sizeText[sizeText.Length - 1])) >= 0)
+                {
+                    sizePrefix = sizeText.Substring(sizeText.Length - 1).ToUpperInvariant();
+                    sizeText = sizeText.Substring(0, sizeText.Length - 1);
+                }
+                var size = new XElement("SIZE", new XAttribute("value", sizeText));
+                if (sizePrefix == null && AtName && (At("K") || At("M") || At("G")))
+                    sizePrefix = _t[_p++].Upper;
+                if (sizePrefix != null)
+                    size.Add(new XElement("PREFIX", new XAttribute("value", sizePrefix)));
                 if (At("OCTETS") || At("CODEUNITS16") || At("CODEUNITS32"))
                     size.Add(new XElement("UNITS", new XAttribute("value", _t[_p++].Upper)));
                 size.SetAttributeValue("_s", StartOf(sizeFrom));
