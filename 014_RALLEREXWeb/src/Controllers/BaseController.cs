@@ -124,6 +124,14 @@ namespace RALLEREX.Web.Controllers
             return file;
         }
         
+        /// <summary>
+        /// Serves a temp file as CSV; the file is removed when the response closes it.
+        /// </summary>
+        protected FileResult TempCsvFile(string tempFile, string fileName)
+        {
+            return File(new FileStream(tempFile, FileMode.Open, FileAccess.Read, FileShare.Delete, 4096, FileOptions.DeleteOnClose), "text/csv", fileName);
+        }
+
         protected virtual string GetMoreAccurateErrorMessage(string message)
         {
             string returnMessage = message;

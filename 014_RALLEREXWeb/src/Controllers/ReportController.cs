@@ -293,7 +293,7 @@ namespace RALLEREX.Web.Controllers
                     writeDataRow(fs, item, users, groups);
                 }
             }
-            return File(new FileStream(tempFile, FileMode.Open, FileAccess.Read, FileShare.Delete, 4096, FileOptions.DeleteOnClose), "text/csv", strFileName);
+            return TempCsvFile(tempFile, strFileName);
         }
 
         [HttpGet]
@@ -441,7 +441,7 @@ namespace RALLEREX.Web.Controllers
                 }
             }
 
-            return File(new FileStream(tempFile, FileMode.Open, FileAccess.Read, FileShare.Delete, 4096, FileOptions.DeleteOnClose), "text/csv", strFileName);
+            return TempCsvFile(tempFile, strFileName);
         }
 
         [HttpGet]
@@ -480,7 +480,7 @@ namespace RALLEREX.Web.Controllers
                 }
             }
 
-            return File(new FileStream(tempFile, FileMode.Open, FileAccess.Read, FileShare.Delete, 4096, FileOptions.DeleteOnClose), "text/csv", strFileName);
+            return TempCsvFile(tempFile, strFileName);
         }
 
         [HttpPost]

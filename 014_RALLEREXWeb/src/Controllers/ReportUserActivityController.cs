@@ -234,7 +234,7 @@ namespace RALLEREX.Web.Controllers
             }
 
             // The temp file is streamed back and removed when the response closes it.
-            return File(new FileStream(tempFile, FileMode.Open, FileAccess.Read, FileShare.Delete, 4096, FileOptions.DeleteOnClose), "text/csv", fileName);
+            return TempCsvFile(tempFile, fileName);
         }
 
         /// <summary>
@@ -425,7 +425,7 @@ namespace RALLEREX.Web.Controllers
                 }
             }
 
-            return File(new FileStream(tempFile, FileMode.Open, FileAccess.Read, FileShare.Delete, 4096, FileOptions.DeleteOnClose), "text/csv", fileName);
+            return TempCsvFile(tempFile, fileName);
         }
 
         /// <summary>
