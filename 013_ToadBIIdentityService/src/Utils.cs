@@ -13,6 +13,7 @@ using System.IdentityModel;
 using System.Text;
 using System.Security.Cryptography;
 using System.Diagnostics;
+using System.Runtime.CompilerServices;
 using RALLEREXService.Entity.User;
 
 namespace ToadBIIdentityService
@@ -253,17 +254,7 @@ namespace ToadBIIdentityService
 		public static string DecryptAutomationPassword()
 		{
 			/* Prevent unauthorized callers */
-			Type caller = new StackFrame(1).GetMethod().DeclaringType;
-			if (caller.FullName != "DataHubUtilities.DataHubConnectionManager"
-				&& caller.FullName != "ToadBIIdentityService.HubCredentialsValidator"
-				&& caller.FullName != "DataHubUtilities.DataHubConnectorFactory"
-				&& caller.FullName != "ToadBIIdentityService.Utils"
-				&& caller.FullName != "RALLEREXService.BLL.Script.MonitorScriptJob")
-			{
-				string error = "DecryptAutomationPassword() cannot be called from untrusted sources. Source = " + caller.FullName;
-				log.Error(error);
-				throw new ApplicationException(error);
-			}
+			CheckTrustedCaller("DecryptAutomationPassword");
 
 			// If the setting is absent, folder is null and the path becomes just the file name.
 			string folder = ConfigurationManager.AppSettings["AppServer_Data_Folder"];
@@ -286,6 +277,27 @@ namespace ToadBIIdentityService
 		}
 
 		/// <summary>
+		/// Checks the caller of the method that calls this one: only its declaring type is checked,
+		/// and it must match one of these five full names exactly. Any other caller is logged and
+		/// gets an ApplicationException before the key is loaded.
+		/// </summary>
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		private static void CheckTrustedCaller(string method)
+		{
+			Type type = new StackFrame(2).GetMethod().DeclaringType;
+			if (type.FullName != "DataHubUtilities.DataHubConnectionManager"
+				&& type.FullName != "ToadBIIdentityService.HubCredentialsValidator"
+				&& type.FullName != "DataHubUtilities.DataHubConnectorFactory"
+				&& type.FullName != "ToadBIIdentityService.Utils"
+				&& type.FullName != "RALLEREXService.BLL.Script.MonitorScriptJob")
+			{
+				string error = method + "() cannot be called from untrusted sources. Source = " + type.FullName;
+				log.Error(error);
+				throw new ApplicationException(error);
+			}
+		}
+
+		/// <summary>
 		/// This is the only place where the password is decoded.
 		/// Protects against calling this method from untrusted callers.
 		/// </summary>
@@ -294,20 +306,7 @@ namespace ToadBIIdentityService
 		public static string Decrypt(byte[] encryptedData)
 		{
 			/* Prevent unauthorized callers */
-			Type type = new StackFrame(1).GetMethod().DeclaringType;
-			// Only the direct caller's declaring type is checked, and it must match one of these
-			// five full names exactly. Any other caller is logged and gets an ApplicationException
-			// before the key is loaded.
-			if (type.FullName != "DataHubUtilities.DataHubConnectionManager"
-				&& type.FullName != "ToadBIIdentityService.HubCredentialsValidator"
-				&& type.FullName != "DataHubUtilities.DataHubConnectorFactory"
-				&& type.FullName != "ToadBIIdentityService.Utils"
-				&& type.FullName != "RALLEREXService.BLL.Script.MonitorScriptJob")
-			{
-				string error = "Decrypt() cannot be called from untrusted sources. Source = " + type.FullName;
-				log.Error(error);
-				throw new ApplicationException(error);
-			}
+			CheckTrustedCaller("Decrypt");
 
 			using (var RSA = new RSACryptoServiceProvider(2048))
 			{
