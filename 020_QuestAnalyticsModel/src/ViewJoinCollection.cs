@@ -123,11 +123,17 @@ namespace Quest.Analytics.Model
                 viewJoinPair.JoinType = ViewDatasetJoinType.Fixed;
             }
 
-            // Shared columns are appended even to a cloned pair, so columns it already had can
-            // appear twice.
+            // Shared columns are appended only when the pair does not already hold a column of
+            // the same name.
             List<FactColumn> sharedCols = ds1.ParentDataSheet.GetSharedColumns(ds1.Name, ds2.Name);
 
-            viewJoinPair.JoinColumns.AddRange(sharedCols);
+            foreach (FactColumn fc in sharedCols)
+            {
+                if (this.FindColumnByName(viewJoinPair.JoinColumns, fc) == null)
+                {
+                    viewJoinPair.JoinColumns.Add(fc);
+                }
+            }
             return viewJoinPair;
         }
 
@@ -170,8 +176,8 @@ namespace Quest.Analytics.Model
         }
 
         /// <summary>
-        /// Depth-first walk over the stack. Each call either pops a dead end or pushes unvisited
-        /// neighbours; recursion depth grows with the number of steps, not with the number of data
+        /// Depth-first walk over the stack. Each call either pops a dead end or pushes one unvisited
+        /// neighbour; recursion depth grows with the number of steps, not with the number of data
         /// sets.
         /// </summary>
         private void FindPathRecursively()
@@ -187,10 +193,9 @@ namespace Quest.Analytics.Model
                 }
                 else
                 {
-                    // All unvisited neighbours are pushed at once, so only the last one pushed is
-                    // explored next. The earlier ones stay below it on the stack and can end up in
-                    // the returned path.
-                    foreach (var itm in relatedDatasetsNotProcessed)
+                    // Only the first unvisited neighbour is pushed and explored next; the others
+                    // are found again once it has been fully explored.
+                    var itm = relatedDatasetsNotProcessed[0];
                     {
                         if (!this.processedSet.Contains(itm.Name))
                         {
