@@ -1021,7 +1021,7 @@ namespace Quest.Analytics.Model
             {
                 // Save, SaveWorkbookXml and WriteAutoRecoveryInfo all lock on this instance, so a
                 // manual save and the recovery writer do not interleave their writes to
-                // workbook.xml. The interval autosave zips outside this lock.
+                // workbook.xml. The interval autosave zips under this lock as well.
                 lock (this)
                 {
                     // The lock streams on the workbook file and the temp workbook.xml are closed
@@ -1376,34 +1376,46 @@ namespace Quest.Analytics.Model
                     return;
                 }
                 autoSaveInProgress = true;
-                // Writes workbook.xml and the database into the temp folder first, so the copied
-                // folder holds the current state.
-                WriteAutoRecoveryInfo("save");
-
-
-                // The read lock on the workbook file has to be dropped before the zip is written
-                // over that file, and it is taken again afterwards.
-                ReleaseWorkBookFile();
-                // A workbook that has never been saved has no FilePath to zip into, so only the
-                // recovery data is written for it.
-                if (!IsNewWorkBook)
+                lock (this)
                 {
-                    if (AutoSaveInterval != 0)
+                    var tmpFolderPath = TempFolder + "_autosave";
+                    try
                     {
-                        // The flag is cleared before the copy and zip run, so edits made while the
-                        // zip is being written mark the workbook modified again for the next
-                        // interval.
-                        IsModified = false;                        
-                        // Save in a new folder called Temp_autosave and then zip to the wb file - To fix WSS-15033
-                        var tmpFolderPath = TempFolder + "_autosave";
-                        WindowsUserDataEnvironment.CopyDirectory(TempFolder, tmpFolderPath);
-                        ZipAndSaveWorkbook(tmpFolderPath);
-                        Directory.Delete(tmpFolderPath, true);
-                    }
+                        // Writes workbook.xml and the database into the temp folder first, so the copied
+                        // folder holds the current state.
+                        WriteAutoRecoveryInfo("save");
 
+
+                        // The read lock on the workbook file has to be dropped before the zip is written
+                        // over that file, and it is taken again afterwards.
+                        ReleaseWorkBookFile();
+                        // A workbook that has never been saved has no FilePath to zip into, so only the
+                        // recovery data is written for it.
+                        if (!IsNewWorkBook)
+                        {
+                            if (AutoSaveInterval != 0)
+                            {
+                                // The flag is cleared before the copy and zip run, so edits made while the
+                                // zip is being written mark the workbook modified again for the next
+                                // interval.
+                                IsModified = false;                        
+                                // Save in a new folder called Temp_autosave and then zip to the wb file - To fix WSS-15033
+                                WindowsUserDataEnvironment.CopyDirectory(TempFolder, tmpFolderPath);
+                                ZipAndSaveWorkbook(tmpFolderPath);
+                                Directory.Delete(tmpFolderPath, true);
+                            }
+
+                        }
+                    }
+                    finally
+                    {
+                        autoSaveInProgress = false;
+                        ReleaseWorkBookFile();
+                        LockWorkBookFile();
+                        if (Directory.Exists(tmpFolderPath))
+                            Directory.Delete(tmpFolderPath, true);
+                    }
                 }
-                LockWorkBookFile();
-                autoSaveInProgress = false;
             }
             catch (Exception ex)
             {
