@@ -65,6 +65,7 @@ namespace Quest.Toad.Postgres.Doe.Index
 
         TrlCollection newCollection = value;
 
+        _sourceColumns.AddRange(_selectedColumns);
         _selectedColumns.Clear();
         foreach (ColumnTrl destColumn in newCollection)
         {
