@@ -530,6 +530,9 @@ namespace Quest.Toad.Postgres.Doe.Table
                 }
             }
 
+            // Dropping a key column drops the whole key, so the remaining key columns must be re-added.
+            pkFieldsChanged |= deletedColumns.Any(col => col.PrimaryKeyAvailable && col.PrimaryKey == 1);
+
             //Constraints
             List<ConstraintProperties> addedConstraints = new List<ConstraintProperties>();
             List<ConstraintProperties> changedConstraints = new List<ConstraintProperties>();            
