@@ -330,11 +330,13 @@ namespace Quest.Toad.Postgres
                 catch (Exception e)
                 {
                     // Retries once, only when the exception is recognised as a lost connection
-                    // that was restarted. Any other exception is swallowed without switching.
+                    // that was restarted. Any other exception is rethrown.
                     if (CheckRestartConnectionException(false, e, conn))
                     {
                         nativeConn.ChangeDatabase(database);
                     }
+                    else
+                        throw;
                 }
             }
             finally
@@ -432,7 +434,7 @@ namespace Quest.Toad.Postgres
 
         /// <summary>
         /// Commits only when the connection is not in autocommit and a real IDbTransaction exists.
-        /// Driver or state errors during commit are logged, not rethrown.
+        /// Driver or state errors during commit are logged and rethrown.
         /// </summary>
         protected override void CommitTransaction(IDbConnection connection, object transaction, bool explicitOrigin)
         {
@@ -444,10 +446,12 @@ namespace Quest.Toad.Postgres
             catch (InvalidOperationException e)
             {
                 Debug.WriteLine("Commit Transaction failed or not supported - " + e.Message);
+                throw;
             }
             catch (NativeOdbcException e)
             {
                 Debug.WriteLine("Commit Transaction failed or not supported - " + e.Message);
+                throw;
             }
         }
 
