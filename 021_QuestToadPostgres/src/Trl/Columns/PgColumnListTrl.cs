@@ -37,7 +37,7 @@ namespace Quest.Toad.Postgres.Trl.Columns {
             TrlCollection baseList = base.GetTrls();
             Dictionary<string, string> seqs = serialColumnList.GetSequences();
             var updatedList = new Dictionary<int, ColumnTrl>();
-            if( seqs.Count > 0 ) {
+            if( seqs != null && seqs.Count > 0 ) {
                 for( int i = 0; i < baseList.Count; i++ )
                 {
                     ITrl trl = baseList[i];
@@ -118,7 +118,7 @@ namespace Quest.Toad.Postgres.Trl.Columns {
                 {
                     Dictionary<string, string> colComments = GetColumnComments();
                     var seqs = serialColumnList.GetSequences();
-                    if (seqs.Count > 0)
+                    if (seqs != null && seqs.Count > 0)
                     {
                         // The loop stops once every sequence-owning column has been retyped.
                         int count = 0;
