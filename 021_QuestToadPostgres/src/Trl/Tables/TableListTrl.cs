@@ -68,9 +68,11 @@ namespace Quest.Toad.Postgres.Trl.Tables
 
             TableTrl trl = new TableTrl(Location, name, schemaName, this.Connection);
 
-            // The unboxing cast expects GenerateData to have filled NumberOfRows with a long for
+            // The row count is only assigned when GenerateData filled NumberOfRows with a long for
             // this row.
-            AssignNumberOfRow(trl, (long)dataRow["NumberOfRows"]);
+            object numberOfRowsValue = dataRow["NumberOfRows"];
+            if (numberOfRowsValue is long)
+                AssignNumberOfRow(trl, (long)numberOfRowsValue);
 
             return trl;
         }
