@@ -422,8 +422,7 @@ namespace Quest.Toad.SqlServer.Doe.Common.Parameters
                     }
 
                     // Only stored procedures and scalar functions set the info object. For any
-                    // other type it stays null on the first parameter, or keeps the previous
-                    // parameter's value.
+                    // other type it stays null and the parameter is skipped.
                     if (toadObjectType == ToadObjectType.StoredProcedure)
                     {
                         extendedPropsObjectInfo = ExtendedPropsObjectInfo.GetProcedureParameterInfo(
@@ -437,6 +436,11 @@ namespace Quest.Toad.SqlServer.Doe.Common.Parameters
                             iconnection,
                             sDatabaseName, sOwnerName, sName,
                             DoeUtils.ConvertToParameterNameString(vParameterModified.Name));
+                    }
+
+                    if (extendedPropsObjectInfo == null)
+                    {
+                        continue;
                     }
 
                     extendedPropsObjectInfo.ScriptOptions = scriptOptions;
