@@ -204,9 +204,8 @@ namespace Quest.Toad.SqlServer.Doe.CopyMoveDBWizard.Objects
                 // ComputerName is read here and possibly again below. Each read is a separate
                 // round trip, and a failed one yields an empty string.
                 string result = ServerName.Replace("(local)", ComputerName);
-                // Substring(0, 2) requires ServerName to have at least two characters after the
-                // replace.
-                if (result.Substring(0, 2) == ".\\")
+                // Only a name that begins with ".\" gets the machine name in place of the dot.
+                if (result.StartsWith(".\\"))
                 {
                     result = ComputerName + result.Substring(1);
                 }
@@ -729,6 +728,7 @@ namespace Quest.Toad.SqlServer.Doe.CopyMoveDBWizard.Objects
             {
                 connectionClose();
             }
+            testJob.Name = String.Format(ext, suffix);
 
             return ServerAddJob(testJob);
         }
@@ -1208,7 +1208,10 @@ namespace Quest.Toad.SqlServer.Doe.CopyMoveDBWizard.Objects
             try
             {
                 object obj = new object();
-                StartJob(job);
+                if (!StartJob(job))
+                {
+                    return false;
+                }
                 // The first wait gives the agent time to pick up the job before its status is
                 // polled.
                 Thread.Sleep(1000);
@@ -1217,9 +1220,14 @@ namespace Quest.Toad.SqlServer.Doe.CopyMoveDBWizard.Objects
                 // that never reaches that status keeps the wizard waiting.
                 while (next)
                 {
-                    if (GetCurrentRunStatusJob(job) == 4)
+                    int runStatus = GetCurrentRunStatusJob(job);
+                    if (runStatus == 4)
                     {
                         next = false;
+                    }
+                    else if (runStatus == int.MinValue)
+                    {
+                        return false;
                     }
                     else
                     {
@@ -1547,7 +1555,7 @@ namespace Quest.Toad.SqlServer.Doe.CopyMoveDBWizard.Objects
             {
                 // The name sits inside brackets, so "]" is doubled there. Doubling "'" is not
                 // needed in this context and changes names that contain quotes.
-                script.AppendFormat(@"	CREATE LOGIN [{0}] WITH" + Environment.NewLine, login.Name.Replace("'", "''").Replace("]", "]]"));
+                script.AppendFormat(@"	CREATE LOGIN [{0}] WITH" + Environment.NewLine, login.Name.Replace("]", "]]"));
                 script.AppendFormat(@"		PASSWORD = N'{0}'," + Environment.NewLine,
                     ToStringHelper.GetRandomString(20));
                 script.AppendFormat(@"		CHECK_POLICY = ON," + Environment.NewLine);
@@ -1557,12 +1565,12 @@ namespace Quest.Toad.SqlServer.Doe.CopyMoveDBWizard.Objects
             else
             {
                 script.AppendFormat(@"	CREATE LOGIN [{0}] FROM WINDOWS" + Environment.NewLine,
-                    login.Name.Replace("'", "''").Replace("]", "]]"));
+                    login.Name.Replace("]", "]]"));
             }
             script.AppendFormat(@"	IF @@ERROR != 0" + Environment.NewLine,
                 login.Name.Replace("'", "''"));
             script.AppendFormat(@"		ALTER LOGIN [{0}] DISABLE" + Environment.NewLine,
-                login.Name.Replace("'", "''").Replace("]", "]]"));
+                login.Name.Replace("]", "]]"));
             script.AppendFormat(@"END" + Environment.NewLine);      
             script.AppendFormat(SqlServerSettings.Instance.BatchSeparator + Environment.NewLine);
         }
