@@ -294,6 +294,12 @@ namespace Quest.Toad.SqlServer.Doe.DBMail
 
         public static bool Compare(DBMailData dbMailData1, DBMailData dbMailData2)
         {
+            // A null argument equals only another null.
+            if (ReferenceEquals(dbMailData1, null) || ReferenceEquals(dbMailData2, null))
+            {
+                return ReferenceEquals(dbMailData1, dbMailData2);
+            }
+
             // Scalar properties are compared first, skipping every name marked CompareIgnore. The
             // ignored tables and dictionaries are then compared one by one below, and the first
             // difference returns false.
@@ -357,7 +363,7 @@ namespace Quest.Toad.SqlServer.Doe.DBMail
             DBMailData dbMailDataTarget = odbMailData as DBMailData;
 
             // A null argument or an object of another type gives false without running Compare.
-            bCompareResult = dbMailDataTarget != null;
+            bCompareResult = !ReferenceEquals(dbMailDataTarget, null);
             if (bCompareResult)
             {
                 bCompareResult = this.Equals(dbMailDataTarget);
