@@ -56,9 +56,12 @@ namespace Quest.Toad.SqlServer.Doe.Job
 					frmJobCreate.SetJobDescription(jobDescription);
 					// The whole step script becomes the single step of the new job.
 					frmJobCreate.AddStep(stepData.ToString());
-					// Called before the script is produced so that the generated script drops any
-					// job of the same name first.
-					frmJobCreate.ForceDrop();
+					// When reCreate is set, called before the script is produced so that the
+					// generated script drops any job of the same name first.
+					if (reCreate)
+					{
+						frmJobCreate.ForceDrop();
+					}
 					if (deleteJobOnSuccess)
 					{
 						frmJobCreate.SetDropJobOnSuccess();
