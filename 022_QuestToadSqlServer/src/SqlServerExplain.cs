@@ -264,7 +264,7 @@ namespace Quest.Toad.SqlServer
                     // second, so each declare sits above its set, and later parameters end up
                     // above earlier ones. For @a Int with value 5 the script starts "declare @a
                     // Int\nset @a = 5\n".
-                    StringBuilder parmString = new StringBuilder(sqlText);
+                    StringBuilder parmString = new StringBuilder(tempSql);
 
                     foreach (SqlParameter parameter in parameters)
                     {
@@ -390,6 +390,10 @@ namespace Quest.Toad.SqlServer
 
 
             string sQExplainXml = "";
+            if (dataset == null && _planAsXmlError != null)
+            {
+                return _planAsXmlError;
+            }
             if (dataset != null)
             {
                 try
@@ -452,6 +456,7 @@ namespace Quest.Toad.SqlServer
                 catch (SqlServerExplainException e)
                 {
                     _planAsXmlError = FormatError(e.Message);
+                    sQExplainXml = _planAsXmlError;
                 }
             }
             return sQExplainXml;
