@@ -184,6 +184,7 @@ FROM
 (
 {0}
 ) t
+WHERE 1 = 1
 ", sql);
 
             // Optimization of results if we start query from database, schema or object level.
@@ -199,7 +200,7 @@ FROM
                         break;
                     case "SCHEMA":
                         // As user_name is not supported as a parameter, we go to scheme_id first.
-                        comm.CommandText += "\r\n    AND t.schema_id = schema_id(?)";
+                        comm.CommandText += "\r\n    AND t.schema_name = schema_name(schema_id(?))";
                         comm.Parameters.Add(scopeTrl.Name);
                         break;
                 }
