@@ -69,7 +69,13 @@ namespace Quest.Toad.SqlServer.Trl
                 return col;
             }
 
-            return GetTrls();
+            TrlCollection allCol = GetTrls();
+            TrlCollection page = new TrlCollection();
+            for (int i = offset; i < maxCount + offset && i < allCol.Count; i++)
+            {
+                page.Add(allCol[i]);
+            }
+            return page;
         }
 
         public int GetFilteredTrlCount(Quest.Toad.Filter.FilterInfo info)
