@@ -148,7 +148,7 @@ namespace Quest.Toad.SqlServer.Trl
                     CreateTrlSource(Guid.NewGuid());
 
                 ITrlSourceAsynchronous trlSource = ObjectScriptTrls.GetLastSource();
-                return trlSource.Source;
+                return trlSource == null ? null : trlSource.Source;
             }
         }
 
@@ -164,7 +164,7 @@ namespace Quest.Toad.SqlServer.Trl
                     CreateTrlSource(Guid.NewGuid());
 
                 ITrlSourceAsynchronous trlSource = ObjectScriptTrls.GetLastSource();
-                return trlSource.RecreateSource;
+                return trlSource == null ? null : trlSource.RecreateSource;
             }
         }
 
