@@ -265,13 +265,17 @@ namespace Quest.WorkflowImplementation
         {
             if (enableWFMode)
             {
-                this.originalSessionName = Global.Settings.CurrentSession.Name;
+                if (this.originalSessionName == null)
+                {
+                    this.originalSessionName = Global.Settings.CurrentSession.Name;
+                }
                 ConfigurationWizard.SetDesktop("Workflow");
                 Global.SuspendLayout(Global.MainForm);
             }
             else
             {
                 ConfigurationWizard.SetDesktop(this.originalSessionName);
+                this.originalSessionName = null;
             }
 
             Global.MainForm.BarManager.BeginUpdate();
@@ -281,7 +285,10 @@ namespace Quest.WorkflowImplementation
                 {
                     if (bar != Global.MainForm.StatusBar && bar != Global.MainForm.MenuBar)
                     {
-                        originalVisibility[bar] = bar.Visible;
+                        if (!originalVisibility.ContainsKey(bar))
+                        {
+                            originalVisibility[bar] = bar.Visible;
+                        }
                         bar.Visible = false;
                     }
                 }
