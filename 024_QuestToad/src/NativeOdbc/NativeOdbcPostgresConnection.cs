@@ -8,15 +8,18 @@ namespace Quest.Toad.NativeOdbc {
   /// </summary>
   public class NativeOdbcPostgresConnection : NativeOdbcConnection {
 
+    private readonly bool _returnExtraResultSetInfo;
+
     public NativeOdbcPostgresConnection(string connectionString, bool returnExtraResultSetInfo,bool isMultithreadingEnabled) : base(connectionString, returnExtraResultSetInfo,isMultithreadingEnabled) {      
+      _returnExtraResultSetInfo = returnExtraResultSetInfo;
     }
 
     /// <summary>
-    /// The clone is a plain NativeOdbcConnection, so it has no type corrections and always returns
-    /// extra result set info.
+    /// The clone is a NativeOdbcPostgresConnection with the same type corrections and the same
+    /// extra result set info setting.
     /// </summary>
     public override object Clone() {
-      return new NativeOdbcConnection(connectionString, true, _isMultithreadingEnabled);
+      return new NativeOdbcPostgresConnection(connectionString, _returnExtraResultSetInfo, _isMultithreadingEnabled);
     }
 
     /// <summary>
