@@ -73,8 +73,9 @@ namespace Quest.Toad.Postgres {
         ParseConnectionString();
       }
 
+      var keepAliveIdle = connectMediator.KeepAliveIdle;
       ceEnableKeepAlive.Checked = connectMediator.IsEnabledKeepAlive;
-      seKeepAliveIdle.Value = connectMediator.KeepAliveIdle;
+      seKeepAliveIdle.Value = keepAliveIdle;
       seKeepAliveIdle.Enabled = ceEnableKeepAlive.Checked;
     }
 
