@@ -135,6 +135,7 @@ namespace ToadBI.AppServer
                 using (IDataReader r = cmd.ExecuteReader())
                 {
                     List<string> rows = new List<string>();
+                    Exception failure = null;
                     while (r.Read())
                     {
                         string audit_event = r.GetString(0);
@@ -188,9 +189,9 @@ namespace ToadBI.AppServer
                         catch (Exception e)
                         {
                             log.Error("Error while sending audit event '" + audit_id + "' to Reactive", e);
-                            // One failing row ends the whole pass, so none of the rows collected
-                            // so far are marked sent.
-                            throw;
+                            // A failing row is skipped and stays unsent; the other rows are still
+                            // marked sent, and the pass then ends with an error.
+                            failure = e;
                         }
                     }
                     r.Close();
@@ -203,6 +204,10 @@ namespace ToadBI.AppServer
                             updateCommand.Parameters.AddWithValue("id", row);
                             updateCommand.ExecuteNonQuery();                            
                         }
+                    }
+                    if (failure != null)
+                    {
+                        throw new InvalidOperationException("One or more hub audit log entries could not be sent to Reactive", failure);
                     }
                 }
             }
