@@ -142,11 +142,10 @@ namespace ToadBI.AppServer
                 winformPumpThread.Start();
 
                 this.loadedPlugins = (List<IAppServerPlugin>)ConfigurationManager.GetSection("plugins");
-                if (this.loadedPlugins == null || this.loadedPlugins.Count == 0)
+                if (this.loadedPlugins == null)
                 {
-                    // With no plugins configured, this returns before the background tasks, meta
-                    // refresh and script monitor are started.
-                    return;
+                    // A missing plugins section is treated as an empty plugin list.
+                    this.loadedPlugins = new List<IAppServerPlugin>();
                 }
 
                 foreach (IAppServerPlugin item in this.loadedPlugins)
