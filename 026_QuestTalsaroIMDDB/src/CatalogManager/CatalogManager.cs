@@ -301,9 +301,9 @@ namespace Quest.Talsaro.IMDDB.CatalogManager
         /// <returns>IMD BObject</returns>
         public IMDBObject GetIMDBObjectByInternalName(string IMDBColumnName)
         {
-            // Throws once a column is registered in more than one dataset, because Load creates
-            // one object per shared dataset with the same name.
-            return _datastore.mRegisteredDBObjects.SingleOrDefault(v => v.IMDBColumnName == IMDBColumnName);
+            // A column registered in more than one dataset has several objects, because Load creates
+            // one object per shared dataset with the same name; the first is returned.
+            return _datastore.mRegisteredDBObjects.FirstOrDefault(v => v.IMDBColumnName == IMDBColumnName);
         }
         #endregion Methods
     }
