@@ -401,9 +401,9 @@ namespace Quest.Talsaro.IMDDB.Expressions
                         // months 1 to 3 give 1, and 4 to 6 give 4.
                         var realmonth = (((((aprevmonth - 1) / 3) * 3) + 1));
                         realmonth = DateTimeExtensions.GetRealMonth(realmonth, CatalogManager.CatalogManager.START_OF_YEAR);
-                        // The year is taken from the fiscal-year start, not from the quarter's
-                        // start month.
-                        var year2 = dtVal.Month - (CatalogManager.CatalogManager.START_OF_YEAR - 1) > 0 ? dtVal.Year : dtVal.Year - 1;
+                        // The year is taken from the quarter's start month; a start month later
+                        // than the date's month lies in the previous calendar year.
+                        var year2 = realmonth > dtVal.Month ? dtVal.Year - 1 : dtVal.Year;
                         dtVal1 = new DateTime(year2, realmonth, 1, 0, 0, 0);
                         break;
                     case "month":
@@ -495,7 +495,7 @@ namespace Quest.Talsaro.IMDDB.Expressions
             if (DateTime.TryParse(value, out dtVal))
             {
                 try {
-                    value = dtVal.ToString(dateformat);
+                    value = dtVal.ToString(dateformat, CultureInfo.InvariantCulture);
                 }
                 catch
                 {
