@@ -63,7 +63,7 @@ namespace Quest.Talsaro.IMDDB.Expressions
                     // Join columns are looked up on the primary dataset and must also exist in the
                     // other dataset and not be Exclusive.
                     var j1 = this._primaryDS.FactColumns.Where(v => v.FriendlyName == jc[i]).First();
-                    if (ds.GetConfiguredFactColumnsPriorRefresh().SingleOrDefault<FactColumn>(f => f.FriendlyName == j1.FriendlyName) == null ||
+                    if ((ds != null && ds.GetConfiguredFactColumnsPriorRefresh().SingleOrDefault<FactColumn>(f => f.FriendlyName == j1.FriendlyName) == null) ||
                         j1.ColumnType == Quest.Analytics.Model.Enums.ColumnType.Exclusive)
                     {
                         throw new Exception("Only shared columns can be used in CountExist/Exist function.");
