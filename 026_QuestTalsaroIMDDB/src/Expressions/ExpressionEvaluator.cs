@@ -146,6 +146,7 @@ namespace Quest.Talsaro.IMDDB.Expressions
                     // constant expression still evaluates once. This changes the caller's dt.
                     dt.Columns.Add("row");
                     dt.Rows.Add(dt.NewRow());
+                    results = new object[dt.Rows.Count];
                 }
                 d.FactColumnsConfigured = factlist;
                 _dataSetFact = d;
@@ -341,10 +342,10 @@ namespace Quest.Talsaro.IMDDB.Expressions
                     //Dup:By(grp) <= Sum(x, grp)
                     if(func.function != "By") //eg Sum() //
                     {
-                        // Assumes the call right after an aggregate is its By. If a non-By
-                        // function is the last call in funcs, this index goes past the end of the
-                        // list and throws.
-                        ExpressionPart byFunc = funcs[funcs.IndexOf(func) + 1];
+                        // Assumes the call right after an aggregate is its By. When no call
+                        // follows, an empty part stands in, so no By is matched.
+                        int nextIndex = funcs.IndexOf(func) + 1;
+                        ExpressionPart byFunc = nextIndex < funcs.Count ? funcs[nextIndex] : new ExpressionPart();
                         if(func.function.IsAggregateFunction() && byFunc.function == "By")
                         {
                             string subexp1 = func.subexpression.Replace("].[", ".");
@@ -436,10 +437,11 @@ namespace Quest.Talsaro.IMDDB.Expressions
                             object[] aggArgs = func.subexpression.Split(',');
                             Accumulator ac = context.GetAggregateFunction(func.function, allDataSets).Evaluate(aggArgs);
                             context.functionGenerator.aggValues.Add(ac.guid.ToString(), ac);
-                            // Replaces every occurrence of the function name, not only this call.
-                            // This includes other calls to the same aggregate and any column text
-                            // that contains that name.
-                            parsedExpression.Replace(func.function, ac.guid.ToString());
+                            // Replaces this call, written with or without the dotted form of
+                            // cross-dataset references.
+                            parsedExpression.Replace(" (", "(");
+                            parsedExpression.Replace(func.function + "(" + func.subexpression + ")", ac.guid + "(" + func.subexpression + ")");
+                            parsedExpression.Replace(func.function + "(" + func.subexpression.Replace("].[", ".") + ")", ac.guid + "(" + func.subexpression.Replace("].[", ".") + ")");
                             parsedExpression.Replace(" (", "(");
                         }
                         else
@@ -470,6 +472,7 @@ namespace Quest.Talsaro.IMDDB.Expressions
                         // The argument list is kept after the guid, so the later parse still sees
                         // a call of the form guid(args).
                         parsedExpression.Replace(func1.function + "(" + func1.subexpression + ")", accum.guid.ToString()+"(" + func1.subexpression + ")");
+                        parsedExpression.Replace(func1.function + "(" + func1.subexpression.Replace("].[", ".") + ")", accum.guid.ToString() + "(" + func1.subexpression.Replace("].[", ".") + ")");
                         parsedExpression.Replace(" (", "(");
                     }
                     else
@@ -493,10 +496,10 @@ namespace Quest.Talsaro.IMDDB.Expressions
         private string ParseJoin(string expression, IEnumerable<DataSetFact> allDataSets)
         {
 
-            // Matches each [A].[B] pair non-greedily, for example "[Sales].[Amount]" gives dataset
+            // Matches each [A].[B] pair of bracket-free names, for example "[Sales].[Amount]" gives dataset
             // "Sales" and column "Amount". Matching any pair switches ExpMode to Different, so
             // SetExpression later adds these columns to the data.
-            Regex regex = new Regex(@"(\[.*?\]\.\[.*?\])");
+            Regex regex = new Regex(@"(\[[^\[\]]*\]\.\[[^\[\]]*\])");
             MatchCollection matches = regex.Matches(expression);
 
             if (matches.Count != 0)
