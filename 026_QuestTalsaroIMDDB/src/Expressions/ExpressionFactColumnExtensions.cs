@@ -138,9 +138,9 @@ namespace Quest.Talsaro.IMDDB.Expressions
         {
             if (fc.Expression != null)
             {
-                // Greedy match from the first "Round(" to the last ")", e.g. "Round([Price],2)"
+                // Match from the first "Round(" to its balancing ")", e.g. "Round([Price],2)"
                 // captures "[Price],2" and yields 2.
-                string patternRound = "Round" + Regex.Escape("(") + "(.*)" + Regex.Escape(")") + ".*?";
+                string patternRound = "Round" + Regex.Escape("(") + "((?:[^()]|(?<o>\\()|(?<-o>\\)))*(?(o)(?!)))" + Regex.Escape(")") + ".*?";
 
                 Match matchRound = Regex.Match(fc.Expression, patternRound);
                 if (matchRound.Success)
