@@ -533,9 +533,13 @@ namespace Quest.Talsaro.IMDDB.Expressions
 
     public class Join : Function
     {
+        /// <summary>
+        /// The first argument is the value; the others name the join columns and are not part of
+        /// it.
+        /// </summary>
         public override object Evaluate(params string[] args)
         {
-            return AnalyticalFunctions.Initcap(args[0].ToString());
+            return args[0];
         }
     }
 
