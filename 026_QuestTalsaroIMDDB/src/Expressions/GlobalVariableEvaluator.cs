@@ -35,7 +35,12 @@ namespace Quest.Talsaro.IMDDB.Expressions
                         Regex regex = new Regex("['%_]*" + @"\[" + x.m_varName + @"\]" + "[%_']*");
                         foreach (Match m in regex.Matches(sEval))
                         {                           
-                            string sReplace = m.Groups[0].Value.Replace(x.m_varNameInExpression, EvaluatedValueForSQLInjection(x, imdbInstance)).Replace("'","");
+                            string sValue = EvaluatedValueForSQLInjection(x, imdbInstance);
+                            if (sValue.Length >= 2 && sValue.StartsWith("'") && sValue.EndsWith("'"))
+                            {
+                                sValue = sValue.Substring(1, sValue.Length - 2);
+                            }
+                            string sReplace = m.Groups[0].Value.Replace("'", "").Replace(x.m_varNameInExpression, sValue);
                             sEval = sEval.Replace(m.Groups[0].Value, "'" + sReplace + "'");
                         }
                     }
