@@ -373,8 +373,8 @@ namespace Quest.Talsaro.IMDDB.Expressions
 
                         List<string> colsNew = new List<string>();
                         // If the Join call has more than two comma-separated arguments, cols stays
-                        // null and this loop throws.
-                        foreach (var cNameWithBraces in cols)
+                        // null, no column is kept and the column is flagged as invalid below.
+                        foreach (var cNameWithBraces in cols ?? new string[0])
                         {
                             var cName = cNameWithBraces.CustomTrimBothEnds('[', ']');
                             // A name that is already shared is kept as it is. Otherwise, the
@@ -404,11 +404,11 @@ namespace Quest.Talsaro.IMDDB.Expressions
                         if (colsNew.Count != 0)
                         {
 
-                            // The rebuilt clause puts the columns first and the dataset second.
-                            // This is the reverse of the order in which args were read.
+                            // The rebuilt clause puts the dataset first and the columns second.
+                            // This is the same order in which args were read.
                             var second = string.Join(";", colsNew.ToArray());
                             if (args.Length == 2)
-                                second = second + ',' + args[0];
+                                second = args[0] + ',' + second;
 
                             // The replacement is applied to the whitespace-free text. The saved
                             // expression therefore loses all its spaces, including any outside the
@@ -542,7 +542,7 @@ namespace Quest.Talsaro.IMDDB.Expressions
                             {
                                 return false;
                             }
-                            else if (sourceFactColumn != null && sourceFactColumn.ParentFactName != null && dsName != CurrentWorkBook.DataSheet.getDatasetFriendlyNameByName(sourceFactColumn.ParentFactName))
+                            if (sourceFactColumn != null && sourceFactColumn.ParentFactName != null && dsName != CurrentWorkBook.DataSheet.getDatasetFriendlyNameByName(sourceFactColumn.ParentFactName))
                             {
                                 return false;
                             }
@@ -704,8 +704,8 @@ namespace Quest.Talsaro.IMDDB.Expressions
             newExpression = Regex.Replace(Regex.Replace(newExpression, "StripRNumeric" + Regex.Escape("("), "StripRNumeric(", RegexOptions.IgnoreCase), "StripLNumeric" + Regex.Escape("("), "StripLNumeric(", RegexOptions.IgnoreCase);
             newExpression = Regex.Replace(Regex.Replace(newExpression, "StripRAlpha" + Regex.Escape("("), "StripRAlpha(", RegexOptions.IgnoreCase), " StripLAlpha" + Regex.Escape("("), "StripLAlpha(", RegexOptions.IgnoreCase);
             newExpression = Regex.Replace(Regex.Replace(newExpression, "StrToDate" + Regex.Escape("("), "StrToDate(", RegexOptions.IgnoreCase), "ChiSqr" + Regex.Escape("("), "ChiSqr(", RegexOptions.IgnoreCase);
-            newExpression = Regex.Replace(Regex.Replace(newExpression, "Round", "Round", RegexOptions.IgnoreCase), "Initcap" + Regex.Escape("("), "Initcap(", RegexOptions.IgnoreCase);
-            newExpression = Regex.Replace(Regex.Replace(newExpression, "TruncateDate", "TruncateDate", RegexOptions.IgnoreCase), "Substring" + Regex.Escape("("), "Substring(", RegexOptions.IgnoreCase);
+            newExpression = Regex.Replace(Regex.Replace(newExpression, "Round" + Regex.Escape("("), "Round(", RegexOptions.IgnoreCase), "Initcap" + Regex.Escape("("), "Initcap(", RegexOptions.IgnoreCase);
+            newExpression = Regex.Replace(Regex.Replace(newExpression, "TruncateDate" + Regex.Escape("("), "TruncateDate(", RegexOptions.IgnoreCase), "Substring" + Regex.Escape("("), "Substring(", RegexOptions.IgnoreCase);
             newExpression = Regex.Replace(newExpression, "ToStr" + Regex.Escape("("), "ToStr(", RegexOptions.IgnoreCase);
             newExpression = Regex.Replace(newExpression, "Values" + Regex.Escape("("), "Values(", RegexOptions.IgnoreCase);
             newExpression = Regex.Replace(newExpression, "Max" + Regex.Escape("("), "Max(", RegexOptions.IgnoreCase);
@@ -742,11 +742,10 @@ namespace Quest.Talsaro.IMDDB.Expressions
             var patternValues = "Values" + Regex.Escape("(") + "(.*)" + Regex.Escape(")") + ".*?";
             var patternPad = "PadLeft" + Regex.Escape("(") + "(.*)" + Regex.Escape(")") + ".*?|PadRight" + Regex.Escape("(") + "(.*)" + Regex.Escape(")") + ".*?";
 
-            // Alternation binds loosely here. Only "^Median(" carries the "(.*)\)" tail, so for
-            // Sum(, Count( and the rest the match is just the prefix. The equality test below
-            // therefore never holds for those names.
-            var patternForNumberDataType = "^Sum" + Regex.Escape("(") + "|^Count" + Regex.Escape("(") + "|^Avg" + Regex.Escape("(") + "|^CountDistinct" + Regex.Escape("(") + "|^Mean" + Regex.Escape("(") + "|^Standard Deviation" + Regex.Escape("(") +"|^Median" + Regex.Escape("(") + "(.*)" + Regex.Escape(")") + ".*?";
-            var patternForValueDataType = "^Min" + Regex.Escape("(") + "|^Max" + Regex.Escape("(") + "(.*)" + Regex.Escape(")") + ".*?";
+            // The alternatives are grouped, so every name carries the "(.*)\)" tail and the
+            // equality test below can hold for each of them.
+            var patternForNumberDataType = "^(?:Sum" + Regex.Escape("(") + "|Count" + Regex.Escape("(") + "|Avg" + Regex.Escape("(") + "|CountDistinct" + Regex.Escape("(") + "|Mean" + Regex.Escape("(") + "|Standard Deviation" + Regex.Escape("(") +"|Median" + Regex.Escape("(") + ")(.*)" + Regex.Escape(")") + ".*?";
+            var patternForValueDataType = "^(?:Min" + Regex.Escape("(") + "|Max" + Regex.Escape("(") + ")(.*)" + Regex.Escape(")") + ".*?";
 
             var matchNumberDataType = Regex.Match(expression, patternForNumberDataType, RegexOptions.IgnoreCase);
             var matchForBy = Regex.Match(expression, by, RegexOptions.IgnoreCase);
