@@ -29,11 +29,11 @@ namespace Quest.Talsaro.IMDDB.Expressions
             IEnumerable<object> DataSourceColumnValues = null;
             if (useFastTable)
             {
-                DataSourceColumnValues = FastTable.GetRowsAsEnumerable().Select(s => (object)s[sourceCol]);
+                DataSourceColumnValues = FastTable.GetRowsAsEnumerable().Where(s => !s.IsNull(sourceCol)).Select(s => (object)s[sourceCol]);
             }
             else
             {
-                DataSourceColumnValues = AllData.AsEnumerable().Select(s => s[sourceCol]);
+                DataSourceColumnValues = AllData.AsEnumerable().Where(s => !s.IsNull(sourceCol)).Select(s => s[sourceCol]);
             }
             foreach (string val in DataSourceColumnValues)
             {
