@@ -27,10 +27,14 @@ namespace Quest.Talsaro.IMDDB.Expressions
             {
                 DataSourceColumnValues = AllData.AsEnumerable().Select(s => s[sourceCol]);
             }
-            // The foreach casts each value to string, so the column must hold strings; a DBNull or
-            // non-string cell throws here.
-            foreach (string val in DataSourceColumnValues)
+            // Only string values are grouped; a DBNull or non-string cell is skipped.
+            foreach (object cell in DataSourceColumnValues)
             {
+                string val = cell as string;
+                if (val == null)
+                {
+                    continue;
+                }
                 string soundex = AnalyticalFunctions.Soundex(val);
                 if (accumlator.valueDict.ContainsKey(soundex))
                 {
