@@ -238,12 +238,13 @@ namespace Quest.Talsaro.IMDDB
                             }
                             else
                             {                                
-                                previousGroupsDateValues.IntersectWith(g.DateGroupConditionResult(stsdbDateColumn.t_dimbykey_buffer));
-                                if (previousGroupsDateValues.Count > 0)
+                                var currentDateValues = g.DateGroupConditionResult(stsdbDateColumn.t_dimbykey_buffer);
+                                if (previousGroupsDateValues.Overlaps(currentDateValues))
                                 {
                                     valueCheckStatus = false;
                                     break;
                                 }
+                                previousGroupsDateValues.UnionWith(currentDateValues);
                             }
                         }
                     }
@@ -261,12 +262,13 @@ namespace Quest.Talsaro.IMDDB
                             }
                             else
                             {
-                                previousGroupsTimeValues.IntersectWith(g.DateGroupConditionResult(stsdbTimeColumn.t_dimbykey_buffer));
-                                if (previousGroupsTimeValues.Count > 0)
+                                var currentTimeValues = g.DateGroupConditionResult(stsdbTimeColumn.t_dimbykey_buffer);
+                                if (previousGroupsTimeValues.Overlaps(currentTimeValues))
                                 {
                                     valueCheckStatus = false;
                                     break;
                                 }
+                                previousGroupsTimeValues.UnionWith(currentTimeValues);
                             }
                         }
                     }
@@ -1358,6 +1360,7 @@ namespace Quest.Talsaro.IMDDB
         public HashSet<uint> FetchFilterFact(MirandaList<FactColumn> factColumns, Filter FilterClass)
         {
             HashSet<uint> secondPassFilterFact = new HashSet<uint>();
+            bool isFilterFactSeeded = false;
             
             for (int i = 0; i < FilterClass.FilterValue.Count; i++)
             {
@@ -1376,8 +1379,11 @@ namespace Quest.Talsaro.IMDDB
                     }
 
                     var filteredFact = _filterManager.FetchFilterFact(factColumn, stringOperator, FilterColValue.Value.ToList(), GetEvaluatedExp(FilterClass,factColumn), FilterClass.AggregationValue[FilterColValue.Key],valueType);
-                    if (i==0)
+                    if (!isFilterFactSeeded)
+                    {
                         secondPassFilterFact.UnionWith(filteredFact);  
+                        isFilterFactSeeded = true;
+                    }
                     else
                         secondPassFilterFact.IntersectWith(filteredFact);
                 }
@@ -2048,8 +2054,11 @@ namespace Quest.Talsaro.IMDDB
                                 if (dsfs.getDatasetNameByFriendlyName(tokens_ds) != fc.ParentFactName)
                                 {
                                     dsname = tokens_ds;
-                                    dslst.Add(tokens_ds);
-                                    secFactColDict.Add(tokens_ds, new MirandaList<FactColumn>());
+                                    if (!secFactColDict.ContainsKey(tokens_ds))
+                                    {
+                                        dslst.Add(tokens_ds);
+                                        secFactColDict.Add(tokens_ds, new MirandaList<FactColumn>());
+                                    }
                                     var fact2 = (from f in dsfs.getDatasetByFriendlyName(tokens_ds).FactColumns where f.FriendlyName == tokens_col select f).SingleOrDefault();
 
                                     if (fact2 != null && secFactColDict[tokens_ds].findColumnByName(fact2.InternalName) == null)
@@ -2058,7 +2067,7 @@ namespace Quest.Talsaro.IMDDB
                                     }
                                     if (tokens_col == "Count of rows" && secFactColDict[tokens_ds].findColumnByName(_catalogManager.GetValidName("Count of rows")) == null)
                                     {
-                                        secFactColDict[tokens_ds].Add(dsf.CountOfRows);
+                                        secFactColDict[tokens_ds].Add(dsfs.getDatasetByFriendlyName(tokens_ds).CountOfRows);
                                     }
                                 }
                                 else
