@@ -145,15 +145,17 @@ namespace Quest.Talsaro.IMDDB.LoadManager
             aQrtLst = bizF.QuarterNList;
             int i = 0;
             // Each key is a fiscal year. The row's quarter must appear in that year's list and the
-            // row's fiscal year must equal the key. The result therefore depends on the last key
-            // visited: a mismatch on the final key returns false, and a match on it returns true.
+            // row's fiscal year must equal the key. A match on any key returns true.
             foreach (int k in aQrtLst.Keys)
             {
-                if (!aQrtLst[k].Contains(Convert.ToString(DateTimeExtensions.GetQuarter(dataVal, startOfYear))) || k != DateTimeExtensions.GetYear(dataVal.Year, dataVal.Month, startOfYear))
-                    passFilter = false;
+                if (aQrtLst[k].Contains(Convert.ToString(DateTimeExtensions.GetQuarter(dataVal, startOfYear))) && k == DateTimeExtensions.GetYear(dataVal.Year, dataVal.Month, startOfYear))
+                {
+                    passFilter = true;
+                    break;
+                }
+                passFilter = false;
                 i = i + 1;
-                // The check on the last key repeats the test above so that a match there can reset
-                // passFilter to true after an earlier key failed.
+                // On the last key no key has matched, so the row fails.
                 if (i == aQrtLst.Keys.Count && !passFilter)
                 {
                     if (!aQrtLst[k].Contains(Convert.ToString(DateTimeExtensions.GetQuarter(dataVal, startOfYear))) || k != DateTimeExtensions.GetYear(dataVal.Year, dataVal.Month, startOfYear))
@@ -497,8 +499,8 @@ namespace Quest.Talsaro.IMDDB.LoadManager
         #region DataTable Previews
         /// <summary>
         /// Loads a DataTable into a fresh fact with a full refresh, keeping the previous step's
-        /// columns as the last refreshed ones. Because refreshStatus is not set here, FinalizeLoad
-        /// follows whatever status the previous load left.
+        /// columns as the last refreshed ones. The status is set to Success before FinalizeLoad
+        /// so that the table loaded here is committed.
         /// </summary>
         public bool CreateFactTable(DataSetFact factTable, DataTable data, MirandaList<FactColumn> previousStepfactColumns)
         {
@@ -520,6 +522,7 @@ namespace Quest.Talsaro.IMDDB.LoadManager
 
                 CreateFactTableByDataTable(factTable, data);
 
+                this.refreshStatus = RefreshStatus.Success;
                 retStatus = FinalizeLoad(factTable);
             }
             catch
