@@ -530,13 +530,14 @@ namespace Quest.Talsaro.IMDDB.OperationManager
             {
                 var compKey = new List<object>();
                 var hashKey = GetSharedKeyandFillValues(compKey, referenceCols, row, inputCols, globalVariablesList);
-                // Duplicates within the first pass are skipped regardless of union type.
-                if (joinMap.Contains(hashKey))
+                // Duplicates within the first pass are skipped unless concatenating without
+                // duplicate elimination.
+                if (joinMap.Contains(hashKey) && unionType != UnionType.ConcatenateWithoutDuplicateElimination)
                     continue;
                 joinMap.Add(hashKey);
-                // Only deduplicated concatenation writes first-pass rows here; the other types
+                // Only the concatenation types write first-pass rows here; the other types
                 // decide in the second pass whether a row is written.
-                if (unionType != UnionType.ConcatenateWithDuplicateElimination)
+                if (unionType != UnionType.ConcatenateWithDuplicateElimination && unionType != UnionType.ConcatenateWithoutDuplicateElimination)
                 {
                     continue;
                 }
@@ -589,9 +590,9 @@ namespace Quest.Talsaro.IMDDB.OperationManager
                 var compKey = new List<object>();
                 var hashKey = GetSharedKeyandFillValues(compKey, t1Cols, row, inputCols, globalVariablesList);
                 // A row new to the set is written for both concatenation types and for
-                // ReplaceFirstColumn; ConcatenateWithoutDuplicateElimination therefore writes only
-                // second-pass rows that were not seen in the first pass.
-                if (!joinMap.Contains(hashKey))
+                // ReplaceFirstColumn; ConcatenateWithoutDuplicateElimination writes every
+                // second-pass row.
+                if (!joinMap.Contains(hashKey) || unionType == UnionType.ConcatenateWithoutDuplicateElimination)
                 {
                     switch (unionType)
                     {
