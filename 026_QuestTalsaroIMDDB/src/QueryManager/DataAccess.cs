@@ -537,7 +537,7 @@ namespace Quest.Talsaro.IMDDB.QueryManager
                                     // Only a later part raises the stored upper bound. This way
                                     // one source column is expanded once, up to the deepest part
                                     // requested.
-                                    if (((int)fc.DateViewOption + 1) > colProps[1])
+                                    if (((int)fc.DateViewOption - 1) > colProps[1])
                                         DateCalcs[DateCalcColumns.IndexOf(anchorCol)][1] = (int)fc.DateViewOption - 1;
                                 }
 
@@ -644,11 +644,6 @@ namespace Quest.Talsaro.IMDDB.QueryManager
                     {
                         if (joinType == JoinType.LeftOuterJoin && outerDataset != rDS)
                             continue;
-
-                        // In an inner join, a row first created by a non-driver dataset counts as
-                        // shared right away.
-                        if (joinType == JoinType.InnerJoin && outerDataset != rDS)
-                            finalRow.IsShared = true;
 
                         resultDict.Add(item.Key, mergedTable.Count);
                         // The template is copied so each new group owns its own values. finalRow
