@@ -177,6 +177,7 @@ namespace Quest.Talsaro.IMDDB.QueryManager
 
                 SharedRow shRow = new SharedRow(_dimCount, _measCount);
                 sharedRowList.Add(shRow);
+                shRow.used = processedDatasets.Count - 1;
 
                 shRow.AddKey(visibleIndices, legs);
                 if (_currentDs != _driverDataset && _joinType == JoinType.Outer)
