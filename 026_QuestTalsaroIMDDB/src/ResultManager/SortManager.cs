@@ -222,8 +222,8 @@ namespace Quest.Talsaro.IMDDB.ResultManager
                                                 // appended after the listed ones, and an empty
                                                 // string is appended too, so UpdateTempTable finds a
                                                 // place for every row and drops none.
-                                                if (!CustomSortedArray.Contains(c1.ToString()))
-                                                    CustomSortedArray.Add(c1.ToString());
+                                                if (!CustomSortedArray.Contains(Convert.ToString(c1)))
+                                                    CustomSortedArray.Add(Convert.ToString(c1));
                                             }
                                             if (CustomSortedArray.IndexOf("") == -1)
                                                 CustomSortedArray.Add("");
@@ -249,8 +249,8 @@ namespace Quest.Talsaro.IMDDB.ResultManager
                                             CustomSortedArray.AddRange(sorted.CustomSortingValue);
                                             foreach (object c1 in dtcolumn)
                                             {
-                                                if (!CustomSortedArray.Contains(c1.ToString()))
-                                                    CustomSortedArray.Add(c1.ToString());
+                                                if (!CustomSortedArray.Contains(Convert.ToString(c1)))
+                                                    CustomSortedArray.Add(Convert.ToString(c1));
                                             }
                                             if (CustomSortedArray.IndexOf("") == -1)
                                                 CustomSortedArray.Add("");
@@ -345,8 +345,8 @@ namespace Quest.Talsaro.IMDDB.ResultManager
                                                     CustomSortedArray.AddRange(DateSortcolumn.CustomSortingValue);
                                                     foreach (object c1 in dtcolumnpre)
                                                     {
-                                                        if (!CustomSortedArray.Contains(c1.ToString()))
-                                                            CustomSortedArray.Add(c1.ToString());
+                                                        if (!CustomSortedArray.Contains(Convert.ToString(c1)))
+                                                            CustomSortedArray.Add(Convert.ToString(c1));
                                                     }
                                                     if (CustomSortedArray.IndexOf("") == -1)
                                                         CustomSortedArray.Add("");
@@ -372,8 +372,8 @@ namespace Quest.Talsaro.IMDDB.ResultManager
                                                     CustomSortedArray.AddRange(DateSortcolumn.CustomSortingValue);
                                                     foreach (object c1 in dtcolumn)
                                                     {
-                                                        if (!CustomSortedArray.Contains(c1.ToString()))
-                                                            CustomSortedArray.Add(c1.ToString());
+                                                        if (!CustomSortedArray.Contains(Convert.ToString(c1)))
+                                                            CustomSortedArray.Add(Convert.ToString(c1));
                                                     }
                                                     if (CustomSortedArray.IndexOf("") == -1)
                                                         CustomSortedArray.Add("");
@@ -392,7 +392,7 @@ namespace Quest.Talsaro.IMDDB.ResultManager
                                             // The range covers every column before this date part,
                                             // counting the sort entry's position plus the part's
                                             // position within its date columns.
-                                            for (int sc = 0; sc < (SortedColumns.IndexOf(sorted) + sorted.GetDateSortingColumns().IndexOf(DateSortcolumn)); sc++)
+                                            for (int sc = 0; sc < (SortedColumns.IndexOf(sorted) + sorted.GetDateSortingColumns().IndexOf(DateSortcolumn)) && sc < SortedColumns.Count; sc++)
                                             {
                                                 FactColumn dimCol = DimColumn.Find(d => d.FriendlyName == dt.Columns[sc].ColumnName);
                                                 if (dimCol != null)
@@ -494,7 +494,7 @@ namespace Quest.Talsaro.IMDDB.ResultManager
                             // appear, group the whole table.
                             if (SortCol == 0)
                             {
-                                IEnumerable<string> distinctList = dt.AsEnumerable().Select(c => c[strColumn].ToString()).Distinct();
+                                IEnumerable<string> distinctList = dt.AsEnumerable().Select(c => Convert.ToString(c[strColumn])).Distinct();
 
                                 UpdateTempTable(tempTable, dt.AsEnumerable(), distinctList.ToList(), colindex);
                                 dt = tempTable;
@@ -510,7 +510,7 @@ namespace Quest.Talsaro.IMDDB.ResultManager
                                 foreach (var drow in distinctList)
                                 {
                                     var rows = dt.AsEnumerable().Where(f => Containsstr(f, cols, drow));
-                                    UpdateTempTable(tempTable, rows, rows.Select(c => c[colindex].ToString()).ToList(), colindex);
+                                    UpdateTempTable(tempTable, rows, rows.Select(c => Convert.ToString(c[colindex])).ToList(), colindex);
                                 }
                                 dt = (tempTable);
                             }
