@@ -28,7 +28,14 @@ namespace Quest.Talsaro.IMDDB.ResultManager
 
         public override int GetHashCode()
         {
-            return base.GetHashCode();
+            unchecked
+            {
+                int hash = 17;
+                hash = hash * 31 + (Dim == null ? 0 : Dim.GetHashCode());
+                hash = hash * 31 + (Split == null ? 0 : Split.GetHashCode());
+                hash = hash * 31 + (Value == 0 ? 0 : Value.GetHashCode());
+                return hash;
+            }
         }
     }
 }
