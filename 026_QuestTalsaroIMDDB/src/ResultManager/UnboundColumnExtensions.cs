@@ -362,7 +362,6 @@ namespace Quest.Talsaro.IMDDB.ResultManager
                             continue;
                         }
 
-                        colInd++;
                         continue;
                     }             
                 }
@@ -418,7 +417,7 @@ namespace Quest.Talsaro.IMDDB.ResultManager
             int newColindex = ft.GetDataTableColumnIndex(trendInfo.GUID.ToString());
             int Xcolindex = ft.GetDataTableColumnIndex(trendInfo.XcolumnGuid.ToString());
 
-            if (sourceIndex == -1)
+            if (sourceIndex == -1 || Xcolindex == -1)
             {
                 return ft;
             }
@@ -1159,8 +1158,8 @@ namespace Quest.Talsaro.IMDDB.ResultManager
                                 else
                                 {
                                     // When no row sits at sequence number count, count is moved
-                                    // forward to the next one present. The do-while does not end
-                                    // if no later key exists.
+                                    // forward to the next one present. The do-while stops at the
+                                    // last sequence number, and a value with no later key is skipped.
                                     if (ordereddict.ContainsKey(count))
                                     {
                                         yVlues[ordereddict[count]] = val;
@@ -1171,8 +1170,11 @@ namespace Quest.Talsaro.IMDDB.ResultManager
                                         {
                                             count++;
                                         }
-                                        while (!ordereddict.ContainsKey(count));
-                                        yVlues[ordereddict[count]] = val;
+                                        while (!ordereddict.ContainsKey(count) && count < currentSeqNo);
+                                        if (ordereddict.ContainsKey(count))
+                                        {
+                                            yVlues[ordereddict[count]] = val;
+                                        }
                                     }
                                 }
 
@@ -1202,8 +1204,11 @@ namespace Quest.Talsaro.IMDDB.ResultManager
                                         {
                                             count++;
                                         }
-                                        while (!ordereddict.ContainsKey(count));
-                                        currentPaneRows[i][newColindex] = yVlues[ordereddict[count]].ToString();
+                                        while (!ordereddict.ContainsKey(count) && count < currentSeqNo);
+                                        if (ordereddict.ContainsKey(count))
+                                        {
+                                            currentPaneRows[i][newColindex] = yVlues[ordereddict[count]].ToString();
+                                        }
                                     }
                                 }
 
@@ -1319,7 +1324,7 @@ namespace Quest.Talsaro.IMDDB.ResultManager
                             try
                             {
                                 repeatCount = 0;
-                                FastRow newRow = new FastRow(ft, new object[ubCol.SelectedColumns.Count]);
+                                FastRow newRow = new FastRow(ft, new object[ft.Columns.Count]);
                                 dimCols.ForEachWithIndex((f, index) => newRow[f.DisplayName] = item.Key.Split(separator)[index]);
                                 additionColumns.ForEachWithIndex((f, index) => newRow[f.DisplayName] = previousRoot[index]);
                                 newRow[ubCol.Column.DisplayName] = 0;
@@ -1420,7 +1425,7 @@ namespace Quest.Talsaro.IMDDB.ResultManager
 
                 dimCols.ForEach(f => colVal.Append(row[f.DisplayName]));
                 KeyValuePair<string, double> rowValue = default(KeyValuePair<string, double>);
-                rowValue = new KeyValuePair<string, double>(colVal.ToString(), double.Parse(row[ubCol.Column.DisplayName].ToString()));
+                rowValue = new KeyValuePair<string, double>(colVal.ToString(), row[ubCol.Column.DisplayName] is DBNull ? 0 : double.Parse(row[ubCol.Column.DisplayName].ToString()));
                 if (!rowIndex.ContainsKey(rowCount))
                 {
                     rowIndex.Add(rowCount, new List<KeyValuePair<string, double>>());
@@ -1567,7 +1572,8 @@ namespace Quest.Talsaro.IMDDB.ResultManager
             }
             catch (Exception ex)
             {
-                Console.WriteLine(ex.Data);
+                MirandaLogger.LogError("UnboundColumnExtensions_DifferenceFromAcrossPane()", ex);
+                throw;
             }
 
             return ft_new;
@@ -1972,7 +1978,7 @@ namespace Quest.Talsaro.IMDDB.ResultManager
                 // column change. This assumes rows of a group are next to each other.
                 if (col.CalcScope != UnboundCalculationAcrossScope.None)
                 {
-                    if (col.CalcScope == UnboundCalculationAcrossScope.ResetWithSubDimensions)
+                    if (col.CalcScope == UnboundCalculationAcrossScope.ResetWithSubDimensions && DimColumns.Count > 0)
                     {
                         // ResetWithSubDimensions makes the last pane column the mark, so totals
                         // restart at each change of the outer dimensions. This setting stays on
