@@ -761,7 +761,7 @@ namespace Quest.Analytics.DataStore
             t_keys_buffer = new double?[lastrow];
 
             // Rows differ from the highest number, so gaps exist; they are marked with MaxValue
-            // and removed afterwards.
+            // and set to null afterwards.
             if (firstRow != lastrow)
             {
                 for (int i = 0; i < lastrow; i++)
@@ -783,12 +783,14 @@ namespace Quest.Analytics.DataStore
 
             if (firstRow != lastrow)
             {
-                List<double?> cleanKeyBuffer = new List<double?>(t_keys_buffer);
-                // Removing gaps shifts later entries, so positions no longer equal row numbers
-                // minus one; a real key of MaxValue would also be removed.
-                cleanKeyBuffer.RemoveAll(rc => rc == double.MaxValue);
-
-                t_keys_buffer = cleanKeyBuffer.ToArray();
+                // Gaps are set to null in place, so positions still equal row numbers minus one.
+                for (int i = 0; i < lastrow; i++)
+                {
+                    if (t_keys_buffer[i] == double.MaxValue)
+                    {
+                        t_keys_buffer[i] = null;
+                    }
+                }
             }
         }
 
