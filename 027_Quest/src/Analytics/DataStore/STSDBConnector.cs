@@ -78,6 +78,9 @@ namespace Quest.Analytics.DataStore
         /// </summary>
         public override void OpenDatabase(string dbFilesDir)
         {
+            if (dbFactStoreEngine != null) { dbFactStoreEngine.Dispose(); dbFactStoreEngine = null; }
+            if (dbDimStoreEngine != null) { dbDimStoreEngine.Dispose(); dbDimStoreEngine = null; }
+            if (dbViewStoreEngine != null) { dbViewStoreEngine.Dispose(); dbViewStoreEngine = null; }
             ClearDatabaseFiles();
 
             if (System.IO.File.Exists(string.Format("{0}\\{1}", dbFilesDir, DBFactFile)))
@@ -364,9 +367,9 @@ namespace Quest.Analytics.DataStore
             bool found = false;
 
             HashSet<uint> allRowIDs = new HashSet<uint>();
-            // Same as the string and date check, except that this fmr table has double keys to
+            // Same as the string and date check, except that this fmr table has nullable double keys to
             // match numeric columns.
-            var fmrTable = dbFactStoreEngine.OpenXTable<double, byte[]>(InitDBColumn(fc).fmrTableName);
+            var fmrTable = dbFactStoreEngine.OpenXTable<double?, byte[]>(InitDBColumn(fc).fmrTableName);
             if (fmrTable != null)
             {
                 // Construct the total rowids set
