@@ -109,12 +109,13 @@ namespace Quest.Analytics.DataStore
                 if (commitBuffers)
                 {
                     var fmrtable = FmrStorageEngine.OpenXTable<DateTime?, byte[]>(fmrTableName);
+                    SortedDictionary<KeyNullableDateTime, object> orderfmrbykey_buffer = null;
                     try
                     {
                         // The loop works on a copy ordered by the default key order, while the
                         // live buffer is emptied. This order can differ from the order given by
                         // KeyNullableDateTimeComparer when the buffer was loaded.
-                        SortedDictionary<KeyNullableDateTime, object> orderfmrbykey_buffer = new SortedDictionary<KeyNullableDateTime, object>(t_Datetime_fmrbykey_buffer);
+                        orderfmrbykey_buffer = new SortedDictionary<KeyNullableDateTime, object>(t_Datetime_fmrbykey_buffer);
                         t_Datetime_fmrbykey_buffer.Clear();
 
                         foreach (var record in orderfmrbykey_buffer)
@@ -163,9 +164,13 @@ namespace Quest.Analytics.DataStore
                     }
                     catch (Exception ex)
                     {
-                        // Any failure during commit is swallowed, so rows that were not yet
-                        // written are lost from the cleared buffer without being reported.
+                        // Any failure during commit releases the buffered streams and is
+                        // passed on to the caller.
                         string excep = ex.ToString();
+                        if (orderfmrbykey_buffer != null)
+                            foreach (var record in orderfmrbykey_buffer)
+                                (record.Value as Stream)?.Dispose();
+                        throw;
                     }
                 }
                 else
@@ -334,6 +339,7 @@ namespace Quest.Analytics.DataStore
                 t_dimbykey_buffer = new List<DateTime?>(DICTIONARY_BUFFER_INITIAL_CAPACITY);
                 t_Datetime_fmrbykey_buffer = new SortedDictionary<KeyNullableDateTime, object>();
                 LoadKeyBuffer();
+                NextDimKey = 0;
             }
         }
 
@@ -503,7 +509,7 @@ namespace Quest.Analytics.DataStore
         public override void AddNewDimValue(object value, IEnumerable<uint> rows)
         {
             if (t_Datetime_fmrbykey_buffer == null)
-                base.Open(OpenMode.Write);
+                Open(OpenMode.Write);
 
             AddDimValue(value, rows);
         }
@@ -531,9 +537,10 @@ namespace Quest.Analytics.DataStore
             {
                 stsCol.CacheFmrByRowBuffer();
 
-                // The copy continues the source's row numbering. Max throws if the source row
-                // buffer is empty.
-                LastFmrRowKey = stsCol.t_existing_fmrbyrow_buffer.Max(kv => kv.Key);
+                // The copy continues the source's row numbering; an empty source keeps the
+                // current value.
+                if (stsCol.t_existing_fmrbyrow_buffer.Any())
+                    LastFmrRowKey = stsCol.t_existing_fmrbyrow_buffer.Max(kv => kv.Key);
                 this.Register();
                 this.Open(OpenMode.Write);
                 try
@@ -541,9 +548,9 @@ namespace Quest.Analytics.DataStore
                     this.StartTransaction();
                     foreach (var value in stsCol.t_existing_fmrbyrow_buffer)
                     {
-                        // Each old numeric value is turned back into a date and reloaded, so the
-                        // rows get new consecutive numbers and are not copied under their old ids.
-                        LoadValue(stsCol.GetDateTimeFromDimValue(value.Value));
+                        // Each old numeric value is turned back into a date and stored under
+                        // the row's old id.
+                        AddDimValue(stsCol.GetDateTimeFromDimValue(value.Value), new uint[] { value.Key });
                     }
                     this.CommitTransaction();
                     this.Close(true);
