@@ -80,6 +80,10 @@ namespace Quest.Analytics.DataStore
             // against all columns.
             DBColumn firstDBCol = cols.ElementAt(0);
             IMDBObject firstRowColumn = DBSourceColumns.FirstOrDefault(d => d.IMDBColumnName == firstDBCol.IMDBColumnName);
+            if (firstRowColumn == null)
+            {
+                return false;
+            }
 
             // This lookup excludes aggregated calculated columns only in the loops, not here.
             IEnumerable<uint> matchingRowIDs = GetAllMatchingRowIDsByDimValue(firstRowColumn, dbRow.data[firstDBCol.IMDBColumnName]);
