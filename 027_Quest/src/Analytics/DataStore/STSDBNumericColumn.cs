@@ -50,7 +50,7 @@ namespace Quest.Analytics.DataStore
             // keys.
             if (t_dimbykey_buffer != null)
             {
-                List<double?> _data = new List<double?>(this.t_dimbykey_buffer);
+                List<double?> _data = new List<double?>(this.t_dimbykey_buffer.Except(this.GetDimData().Select(d => d.Value)));
                 _data.Sort();
                 this.t_dimbykey_buffer.Clear();
                 this.t_dimbykey_buffer = null;
@@ -154,6 +154,7 @@ namespace Quest.Analytics.DataStore
                     }
                     catch (Exception)
                     {
+                        throw;
                     }
                 }
                 else
@@ -364,7 +365,7 @@ namespace Quest.Analytics.DataStore
         public override void AddNewDimValue(object value, IEnumerable<uint> rows)
         {
             if (this.t_numeric_fmrbykey_buffer == null)
-                base.Open(OpenMode.Append);
+                this.Open(OpenMode.Append);
             this.AddDimValue(value, rows);
         }
 
@@ -390,16 +391,16 @@ namespace Quest.Analytics.DataStore
             {
                     //slow migration way
                     column.CacheFmrByRowBuffer();
-                    // Max throws on an empty row buffer, so the slow path needs the source column
-                    // to have at least one row.
-                    this.LastFmrRowKey = column.t_existing_fmrbyrow_buffer.Max(kv => kv.Key);
+                    // An empty source row buffer keeps the current last row key.
+                    if (column.t_existing_fmrbyrow_buffer.Any())
+                        this.LastFmrRowKey = column.t_existing_fmrbyrow_buffer.Max(kv => kv.Key);
                     this.Register();
                     this.Open(OpenMode.Append);
                     try
                     {
                         this.StartTransaction();
                         foreach (KeyValuePair<uint, double?> kv in column.t_existing_fmrbyrow_buffer)
-                            this.LoadValue(kv.Value);
+                            this.AddDimValue(kv.Value, new uint[] { kv.Key });
                         this.CommitTransaction();
                         this.Close(true);
                     }
@@ -571,20 +572,11 @@ namespace Quest.Analytics.DataStore
             if (this.t_keys_buffer != null)
                 this.t_keys_buffer = null;
 
-            int factRowCount = this.GetFMRRowCount();
             uint lastRowCount = this.GetLastFMRRowValue();
 
             // The array is sized by the highest row id, with row n stored at index n-1, e.g. rows
-            // 1, 2 and 4 need an array of length 4.
+            // 1, 2 and 4 need an array of length 4; the hole at index 2 stays null.
             this.t_keys_buffer = new double?[lastRowCount];
-
-
-            if (factRowCount != lastRowCount)
-            {
-                //fact contains holes in data so need to account for holes when loading rows to key buffer
-                for (int d = 0; d < lastRowCount; d++)
-                    this.t_keys_buffer[d] = double.MaxValue;
-            }
 
             foreach (var data in this.GetFmrData())
             {
@@ -593,15 +585,6 @@ namespace Quest.Analytics.DataStore
                     int rownum = Convert.ToInt32(row);
                     this.t_keys_buffer[rownum - 1] = data.Key;
                 }
-            }
-
-            if (factRowCount != lastRowCount)
-            {
-                //remove all holes rows
-                var l = new List<double?>(this.t_keys_buffer);
-                // Any row whose real value is double.MaxValue is removed along with the holes.
-                l.RemoveAll(rc => rc == double.MaxValue);
-                this.t_keys_buffer = l.ToArray();
             }
         }
 
@@ -727,11 +710,10 @@ namespace Quest.Analytics.DataStore
 
             var allrowids = new HashSet<uint>();
             long nextkey = -1;
-            // The new value is written under dimension key 0 only when it equals -1; no other new
-            // value is added to the dimension table here.
-            if (nsnewvalue == -1)
+            // A new value not yet in the dimension table is added under the next free key.
+            if (!this.GetDimData().Any(d => d.Value == nsnewvalue))
             {
-                nextkey = nextkey + 1;
+                nextkey = this.GetDimData().Select(d => d.Key).DefaultIfEmpty(-1).Max() + 1;
                 dimtable[nextkey] = nsnewvalue;
 
             }
@@ -797,14 +779,13 @@ namespace Quest.Analytics.DataStore
 
             dimvalue = null;
 
-            if (matchKey > -1)
+            if (matchKey.HasValue)
             {
                 ITable<long, double?> dimtable = DimStorageEngine.OpenXTable<long, double?>(this.dimTableName);
                 if (dimtable != null)
                 {
-                    // The value found in the row table is compared with dimension keys, so a row
-                    // only gets a result when its value equals an existing key number.
-                    KeyValuePair<long, double?> iEntry = dimtable.AsEnumerable().SingleOrDefault(rec => rec.Key == matchKey);
+                    // The value found in the row table is looked up among the dimension values.
+                    KeyValuePair<long, double?> iEntry = dimtable.AsEnumerable().FirstOrDefault(rec => rec.Value == matchKey);
                     dimvalue = iEntry.Value;
                 }
             }
