@@ -181,7 +181,7 @@ namespace Quest.Analytics.DataStore
             // keeps the comparer chosen in Open.
             if (t_dimbyvalue_buffer == null)
             {
-                t_dimbyvalue_buffer = new Dictionary<string, long>();
+                t_dimbyvalue_buffer = EnableCaseSensitivity ? new Dictionary<string, long>() : new Dictionary<string, long>(StringComparer.OrdinalIgnoreCase);
             }
             else
             {
@@ -274,6 +274,7 @@ namespace Quest.Analytics.DataStore
             // The buffers are reloaded from the store first, so a new value gets a key that does
             // not collide with stored keys.
             LoadKeyBuffer();
+            if (t_dim_append_buffer == null) t_dim_append_buffer = new Dictionary<long, bool>();
 
             AddDimValue(value, rows);
         }
@@ -304,7 +305,8 @@ namespace Quest.Analytics.DataStore
                 c.LoadKeyBuffer();
                 c.CacheFmrByRowBuffer();
                 // Row numbering for the copy continues from the highest row key of the source.
-                LastFmrRowKey = c.t_existing_fmrbyrow_buffer.Max(kv=>kv.Key);
+                if (c.t_existing_fmrbyrow_buffer.Any())
+                    LastFmrRowKey = c.t_existing_fmrbyrow_buffer.Max(kv=>kv.Key);
 
                 Register();
                 Open(OpenMode.ForWrite);
@@ -314,10 +316,11 @@ namespace Quest.Analytics.DataStore
 
                     StartTransaction();
 
-                    // The source row value is read as a dim key and looked up in this column's
-                    // buffer, which Open filled from the dim table.
+                    // The source row value is read as a dim key and looked up in the source
+                    // column's buffer, which LoadKeyBuffer filled from its dim table; each row
+                    // keeps its old id.
                     foreach (var rowkeyval in c.t_existing_fmrbyrow_buffer)
-                        LoadValue(t_dimbykey_buffer[(long)rowkeyval.Key]);
+                        AddDimValue(c.t_dimbykey_buffer[(long)rowkeyval.Value], new uint[] { rowkeyval.Key });
 
                     CommitTransaction();
 
