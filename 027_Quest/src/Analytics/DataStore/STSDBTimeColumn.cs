@@ -81,7 +81,11 @@ namespace Quest.Analytics.DataStore
 				{
 					// The buffer is copied and dropped before inserting, so the field is already
 					// null if InsertDimData throws on cancellation.
-					List<Nullable<DateTime> > tmp = new List<Nullable<DateTime>>(t_dimbykey_buffer);
+					List<KeyValuePair<long, Nullable<DateTime>>> stored = GetDimData().ToList();
+					if (stored.Count > 0 && NextDimKey <= stored.Max(kv => kv.Key))
+						NextDimKey = stored.Max(kv => kv.Key) + 1;
+					HashSet<Nullable<DateTime>> storedValues = new HashSet<Nullable<DateTime>>(stored.Select(kv => kv.Value));
+					List<Nullable<DateTime> > tmp = t_dimbykey_buffer.Where(v => !storedValues.Contains(v)).ToList();
 					t_dimbykey_buffer.Clear();
 					this.t_dimbykey_buffer = null;
 
@@ -175,6 +179,7 @@ namespace Quest.Analytics.DataStore
 								}
 
 							}
+							throw;
 
 						}
 					}
@@ -476,7 +481,7 @@ namespace Quest.Analytics.DataStore
 			public override void AddNewDimValue(object value, IEnumerable<UInt32> rows)
 			{
 				if (t_Datetime_fmrbykey_buffer == null)
-					base.Open(OpenMode.ReadWrite);
+					this.Open(OpenMode.Write);
 
 				AddDimValue(value, rows);
 			}
@@ -504,9 +509,9 @@ namespace Quest.Analytics.DataStore
 				if (relatedObjects.Count() > 0)
 				{
 					tmpcol.CacheFmrByRowBuffer();
-					// Max throws on an empty row buffer, so copying with related objects needs at
-					// least one row in the source.
-					this.LastFmrRowKey = tmpcol.t_existing_fmrbyrow_buffer.Max(kv => kv.Key);
+					// An empty source row buffer keeps the current last row key.
+					if (tmpcol.t_existing_fmrbyrow_buffer.Any())
+						this.LastFmrRowKey = tmpcol.t_existing_fmrbyrow_buffer.Max(kv => kv.Key);
 
 					Register();
 					this.Open(OpenMode.Write);
@@ -518,8 +523,8 @@ namespace Quest.Analytics.DataStore
 						foreach (KeyValuePair<UInt32, Nullable<double>> kvpt in tmpcol.t_existing_fmrbyrow_buffer)
 						{
 							// Stored numbers are turned back into times and reloaded in dictionary
-							// order; rows get new running keys, not their old ids.
-							this.LoadValue(this.GetDateTimeFromDimValue(kvpt.Value));
+							// order; each row keeps its old id.
+							this.AddDimValue(this.GetDateTimeFromDimValue(kvpt.Value), new UInt32[] { kvpt.Key });
 						}
 
 						this.CommitTransaction();
