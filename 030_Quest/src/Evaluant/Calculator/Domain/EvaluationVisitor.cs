@@ -147,20 +147,21 @@ namespace Evaluant.Calculator.Domain
           // The right operand is converted to the left operand's type, so the left side decides
           // how the two compare. 10 > "9" converts "9" to 9 and is true. "10" > 9 converts 9 to
           // "9" and compares text, where "10" sorts before "9". A right value that cannot convert,
-          // such as "abc" against a number, throws.
-          result = Comparer.Default.Compare(left, Convert.ChangeType(right, left.GetType())) == 0;
+          // such as "abc" against a number, throws. A null left is compared unconverted and sorts
+          // below any value.
+          result = Comparer.Default.Compare(left, left == null ? right : Convert.ChangeType(right, left.GetType())) == 0;
           break;
         case BinaryExpressionType.Greater:
-          result = Comparer.Default.Compare(left, Convert.ChangeType(right, left.GetType())) > 0;
+          result = Comparer.Default.Compare(left, left == null ? right : Convert.ChangeType(right, left.GetType())) > 0;
           break;
         case BinaryExpressionType.GreaterOrEqual:
-          result = Comparer.Default.Compare(left, Convert.ChangeType(right, left.GetType())) >= 0;
+          result = Comparer.Default.Compare(left, left == null ? right : Convert.ChangeType(right, left.GetType())) >= 0;
           break;
         case BinaryExpressionType.Lesser:
-          result = Comparer.Default.Compare(left, Convert.ChangeType(right, left.GetType())) < 0;
+          result = Comparer.Default.Compare(left, left == null ? right : Convert.ChangeType(right, left.GetType())) < 0;
           break;
         case BinaryExpressionType.LesserOrEqual:
-          result = Comparer.Default.Compare(left, Convert.ChangeType(right, left.GetType())) <= 0;
+          result = Comparer.Default.Compare(left, left == null ? right : Convert.ChangeType(right, left.GetType())) <= 0;
           break;
         case BinaryExpressionType.Minus:
           result = Convert.ToDecimal(left, decimalAsNFormat) - Convert.ToDecimal(right, decimalAsNFormat);
@@ -177,7 +178,7 @@ namespace Evaluant.Calculator.Domain
           }
           break;
         case BinaryExpressionType.NotEqual:
-          result = Comparer.Default.Compare(left, Convert.ChangeType(right, left.GetType())) != 0;
+          result = Comparer.Default.Compare(left, left == null ? right : Convert.ChangeType(right, left.GetType())) != 0;
           break;
         case BinaryExpressionType.Plus:
           result = Convert.ToDecimal(left, decimalAsNFormat) + Convert.ToDecimal(right, decimalAsNFormat);
@@ -868,11 +869,11 @@ namespace Evaluant.Calculator.Domain
           strArg = Convert.ToString(Evaluate(function.Expressions[0]), decimalAsNFormat);
           if (string.IsNullOrEmpty(strArg) || (StringComparer.Ordinal.Compare(strArg, "NaN") == 0))
           {
-            result = function.Expressions[1];
+            result = Evaluate(function.Expressions[1]);
           }
           else
           {
-            result = function.Expressions[0];
+            result = Evaluate(function.Expressions[0]);
           }
           break;
         case "Power":
@@ -3565,6 +3566,7 @@ namespace Evaluant.Calculator.Domain
               var foundPos = strArg.IndexOf(searchChar, startPos);
               for (var i = occurance - 1; i > 0; i--)
               {
+                if (foundPos < 0) break;
                 startPos = foundPos + searchChar.Length;
                 foundPos = strArg.IndexOf(searchChar, startPos);
 
@@ -3763,7 +3765,7 @@ namespace Evaluant.Calculator.Domain
             }
             else if (start == 0)
             {
-              start = 1;
+              start = 0;
             }
             else if (start < 0)
             {
@@ -3911,7 +3913,7 @@ namespace Evaluant.Calculator.Domain
             try
             {
               // A first argument that is the text NaN gives null. A value that does not convert to
-              // a number lands in the catch below and also gives null.
+              // a number lands in the catch below and is then tried as a date.
               var isNumber=double.TryParse(Convert.ToString(Evaluate(function.Expressions[0]), decimalAsNFormat),out decimalArg);
               if (isNumber&&Double.IsNaN(decimalArg))
               {
@@ -3943,7 +3945,7 @@ namespace Evaluant.Calculator.Domain
             catch
             {
               result = null;
-              bIsGood = true;
+              bIsGood = false;
             }
             #endregion
 
@@ -4076,7 +4078,9 @@ namespace Evaluant.Calculator.Domain
         {
           Expression expression =(Expression)parameters[parameter.Name];
           expression.Parameters=parameters;
+          expression.EvaluateFunction -=this.EvaluateFunction;
           expression.EvaluateFunction +=this.EvaluateFunction;
+          expression.EvaluateParameter -=this.EvaluateParameter;
           expression.EvaluateParameter +=this.EvaluateParameter;
           result=((Expression)parameters[parameter.Name]).Evaluate();
         }
