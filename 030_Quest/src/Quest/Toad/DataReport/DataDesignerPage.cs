@@ -90,9 +90,9 @@ namespace Quest.Toad.DataReport
         }
 
         /// <summary>
-        /// Yes applies the edits through Execute. No clears the modified flag but keeps the text.
-        /// Cancel is offered only when cancel is true and throws IgnoredException to abort the
-        /// caller.
+        /// Yes applies the edits; if applying fails and cancel is true, IgnoredException aborts the
+        /// caller so the edits stay. No clears the modified flag but keeps the text. Cancel is
+        /// offered only when cancel is true and throws IgnoredException to abort the caller.
         /// </summary>
         public void CheckApply(bool cancel)
         {
@@ -102,7 +102,16 @@ namespace Quest.Toad.DataReport
                     Global.ApplicationTitle, Global.GetString("You have changes in your SQL that have not been applied. Would you like to apply them now and update the data?")))
                 {
                     case DialogResult.Yes:
-                        Execute();
+                        try
+                        {
+                            sqlControl.Execute();
+                            UpdateData();
+                        }
+                        catch (InformationException)
+                        {
+                            if (cancel)
+                                throw new IgnoredException();
+                        }
                         break;
                     case DialogResult.No:
                         sqlControl.EditorControl.IsModified = false;
