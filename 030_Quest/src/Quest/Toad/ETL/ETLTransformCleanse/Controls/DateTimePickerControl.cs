@@ -141,9 +141,12 @@ namespace Quest.Toad.ETL.ETLTransformCleanse.Controls
         {
             string dateConstant;
 
-            // The switch compares the raw English labels. The list shows Global.GetString of these
-            // labels, so a selection that is translated differently falls to the default and
-            // becomes the Today key.
+            // A translated label is first turned back into its English label by its position in
+            // GetDateTimeRange, so the switch can compare the raw English labels.
+            string[] englishLabels = { "Today", "Yesterday", "Current week", "Last week", "Last 7 days", "Last 15 days",
+                "Last 30 days", "Current month", "Last month", "Current quarter", "Last quarter", "Current year", "Last year" };
+            int labelIndex = Array.IndexOf(GetDateTimeRange(), selectedDateConstant);
+            if (labelIndex >= 0) selectedDateConstant = englishLabels[labelIndex];
             switch (selectedDateConstant)
             {
                 case "Today":
@@ -307,7 +310,7 @@ namespace Quest.Toad.ETL.ETLTransformCleanse.Controls
         {
             return ContainsAny(standardRange, "Today","Yesterday", "Current week", "Last week",
                 "Last 7 days","Last 15 days","Last 30 days","Current month","Last month",
-                "Current quarter","Last quarter","Current year","Last year");
+                "Current quarter","Last quarter","Current year","Last year") || ContainsAny(standardRange, GetDateTimeRange());
         }
 
         /// <summary>
