@@ -263,7 +263,7 @@ namespace Quest.Toad.PivotGrid.FormatCell {
 			set {
 				if (_formatCaptions == value) return;
 				_formatCaptions = value;
-				OnPropertyChanged("FormatCaption");
+				OnPropertyChanged("FormatCaptions");
 			}
 		}
 		public object SelectedFormatCaptionIndex {
@@ -490,7 +490,6 @@ namespace Quest.Toad.PivotGrid.FormatCell {
 			else {
 				if (number == XtraSpreadsheetStringId.FormatCellsFormCategoryAccounting)
 					number = XtraSpreadsheetStringId.FormatCellsFormCategoryCustom;
-				number = XtraSpreadsheetStringId.FormatCellsFormCategoryCustom;
 			}
 			return XtraSpreadsheetLocalizer.GetString(number);
 		}
