@@ -108,9 +108,9 @@ namespace Quest.WorkflowUI.Controls
                 try
                 {
                     // Needs _maxChars of at least 10; SizeChanged can set it below that, and a
-                    // narrow control would then make Substring throw. The finally still appends
-                    // the "*" before the exception leaves the getter.
-                    if (!string.IsNullOrWhiteSpace(HeaderName) && HeaderName.Length > _maxChars)
+                    // narrow control then shows the full name. The finally appends
+                    // the "*".
+                    if (!string.IsNullOrWhiteSpace(HeaderName) && _maxChars >= 10 && HeaderName.Length > _maxChars)
                         result = HeaderName.Substring(0, _maxChars - 10) + "..." + HeaderName.Substring(HeaderName.Length - 5, 5);
                 }
                 finally
