@@ -150,8 +150,12 @@ namespace Quest.WorkflowUI.Controls
 			}
 		    else if(notification.Severity == NotificationSeverityEnum.Infomation)
 		    {
-				((YesNoLabelsButtons)ButtonArea).ShowCancelButton = false;
-				((YesNoLabelsButtons)ButtonArea).ShowAcceptButton = false;
+				YesNoLabelsButtons labelButtons = ContentButtonArena.Content as YesNoLabelsButtons;
+				if(labelButtons != null)
+				{
+					labelButtons.ShowCancelButton = false;
+					labelButtons.ShowAcceptButton = false;
+				}
 				ShowCloseButton = true;
 		        BackgroundColor = new BrushConverter().ConvertFrom("#ffccf7ff") as SolidColorBrush;				
 			}
