@@ -75,15 +75,21 @@ namespace Quest.WorkflowUI.Dialogs
                 valid = false;
             }
 
-            // Daily and weekly results do not change the valid flag, so those groups show errors
-            // but never block saving.
+            // Daily and weekly results change the valid flag, so errors in those groups block
+            // saving.
             if (ViewModel.Frequency == Frequency.Daily)
             {
-                ValidationHelper.ValidateAll(grDaily);
+                if (!ValidationHelper.ValidateAll(grDaily))
+                {
+                    valid = false;
+                }
             }
             else if (ViewModel.Frequency == Frequency.Weekly)
             {
-                ValidationHelper.ValidateAll(grWeekly);
+                if (!ValidationHelper.ValidateAll(grWeekly))
+                {
+                    valid = false;
+                }
             }
             else if (ViewModel.Frequency == Frequency.Monthly)
             {
