@@ -53,8 +53,7 @@ namespace Quest.WorkflowUI.View
         }
 
         /// <summary>
-        /// The sampling radio handler calls this with null sender and args, so a null e makes it
-        /// return early and do nothing.
+        /// A null e makes it return early and do nothing.
         /// </summary>
         private void txFetchRows_TextChanged(object sender, TextChangedEventArgs e)
         {
@@ -102,7 +101,8 @@ namespace Quest.WorkflowUI.View
                 }
                 else
                 {
-                    txFetchRows_TextChanged(null, null);
+                    if (int.TryParse(txFetchRows.Text, out var val))
+                        MainViewModel.NumberFetchRowsAll = val;
                 }
             }
 
