@@ -205,7 +205,7 @@ namespace Quest.WorkflowUI.ViewModels
                 {
                     dropCommand = new VMCommand(p =>
                     {
-                        if (MouseDragHelper.DraggedObjectData is StepItemViewModel)
+                        if (MouseDragHelper.DraggedObjectData is StepItemViewModel && IsDraggedObjectSibling)
                         {
                             MoveAt(MouseDragHelper.DraggedObjectData as StepItemViewModel);
                         }
