@@ -983,48 +983,58 @@ namespace Quest.WorkflowUI.ViewModels
 
         /// <summary>
         /// This runs on a thread-pool thread and polls every 500 ms while _checkStatus is true.
-        /// Property change notifications are therefore raised from that thread.
+        /// Each check is posted to the UI thread, where the property change notifications are raised.
         /// </summary>
         private void CheckAllStatuses()
         {
-            try
+            while (_checkStatus)
             {
-                while (_checkStatus)
+                try
                 {
-                    foreach (WorkflowViewModel workflow in workflowList)
+                    Plugin.BeginInvoke(new Action(() =>
                     {
-                        workflow.CheckWorkflowStatuses();
-                    }
+                        if (!_checkStatus)
+                        {
+                            return;
+                        }
+                        try
+                        {
+                            foreach (WorkflowViewModel workflow in workflowList)
+                            {
+                                workflow.CheckWorkflowStatuses();
+                            }
 
-                    ShareViewModel.CheckShareStatuses();
-                    VariablesViewModel.CheckShareStatuses();
+                            ShareViewModel.CheckShareStatuses();
+                            VariablesViewModel.CheckShareStatuses();
 
-                    NotifyPropertyChanged("IsRunning");
-                    NotifyPropertyChanged("IsCanceling");
-                    NotifyPropertyChanged("MainSamplingText");
-                    NotifyPropertyChanged("CollapseButtonText");
-                    NotifyPropertyChanged("ProgressIndeterminate");
-                    NotifyPropertyChanged("ProgressBackground");
-                    NotifyPropertyChanged("ProgressText");
-                    NotifyPropertyChanged("ProjectName");
-                    NotifyPropertyChanged("ProjectNameExtension");
-                    NotifyPropertyChanged("CanOpenLog");
-                    // This assignment runs every tick, and each run also pushes the state to the
-                    // main form and to every workflow. A value set elsewhere lasts at most about
-                    // half a second while the checker runs.
-                    EnableControls = (!this.workflowEngine.IsRunning && !this.workflowEngine.IsFileLoading && !this.workflowEngine.IsFileSaving);
-                    System.Threading.Thread.Sleep(500);
+                            NotifyPropertyChanged("IsRunning");
+                            NotifyPropertyChanged("IsCanceling");
+                            NotifyPropertyChanged("MainSamplingText");
+                            NotifyPropertyChanged("CollapseButtonText");
+                            NotifyPropertyChanged("ProgressIndeterminate");
+                            NotifyPropertyChanged("ProgressBackground");
+                            NotifyPropertyChanged("ProgressText");
+                            NotifyPropertyChanged("ProjectName");
+                            NotifyPropertyChanged("ProjectNameExtension");
+                            NotifyPropertyChanged("CanOpenLog");
+                            // This assignment runs every tick, and each run also pushes the state to the
+                            // main form and to every workflow. A value set elsewhere lasts at most about
+                            // half a second while the checker runs.
+                            EnableControls = (!this.workflowEngine.IsRunning && !this.workflowEngine.IsFileLoading && !this.workflowEngine.IsFileSaving);
+                        }
+                        catch (Exception ex)
+                        {
+                            WorkflowLogging.LogError(ex);
+                        }
+                    }));
                 }
-            }
-            catch (Exception e)
-            {
-                WorkflowLogging.LogError(e);
-                // After an error is logged, the loop restarts by calling itself, but only while
-                // the checker has not been stopped.
-                if (_checkStatus)
+                catch (Exception e)
                 {
-                    CheckAllStatuses();
+                    // After an error is logged, the loop carries on with the next tick while
+                    // the checker has not been stopped.
+                    WorkflowLogging.LogError(e);
                 }
+                System.Threading.Thread.Sleep(500);
             }
         }
 
@@ -1431,6 +1441,7 @@ namespace Quest.WorkflowUI.ViewModels
             (sender as NotificationControl).NotificationAccpeted -= OpenWorkbook_NotificationAccpeted;
             if (e.Result == NotificationResult.OK)
             {
+                fileToOpen = null;
                 SaveWorkflowProject(ContinueAfterSaveFlag.OpenFromFile);
             }
             else
@@ -1651,7 +1662,16 @@ namespace Quest.WorkflowUI.ViewModels
                     {
                         if (_continueAfterSaveFlag == ContinueAfterSaveFlag.OpenFromFile)
                         {
-                            OpenWorkflow();
+                            if (!string.IsNullOrEmpty(fileToOpen))
+                            {
+                                string file = fileToOpen;
+                                fileToOpen = null;
+                                DoFileOpen(file);
+                            }
+                            else
+                            {
+                                OpenWorkflow();
+                            }
                         }
                         else if (_continueAfterSaveFlag == ContinueAfterSaveFlag.CreateNewWorkbook)
                         {
