@@ -973,13 +973,17 @@ namespace Quest.WorkflowUI.ViewModels
 
 
         /// <summary>
-        /// The sampling count is reset to the workbook-wide value after the step exists, because
-        /// NumberFetchRows writes into the new step's module.
+        /// The sampling count is reset to the workbook-wide value after the step exists, and is
+        /// written into the new step's module.
         /// </summary>
         internal void AddStep(IStepWorkflow moduleStep, StepItemViewModel stepBefore, string displayName)
         {
             StepItemViewModel step = AddStepToList(moduleStep, stepBefore);
-            NumberFetchRows = WorkbookMainModel.NumberFetchRowsAll;
+            IModuleWithConnection module_with_connection = GetModuleWithConnection(step);
+            if (module_with_connection != null)
+                module_with_connection.ExplicitlySetFetchRows = WorkbookMainModel.NumberFetchRowsAll;
+            NotifyPropertyChanged("NumberFetchRows");
+            NotifyPropertyChanged("SamplingText");
 
             step.Name = displayName;
             step.IsSelected = true;
