@@ -86,7 +86,6 @@ namespace Quest.Toad.Oracle.Proxy
 				// connection.
 				_oraConnection = (OraConnection<TConn>)value;
 				((IDbCommand)Command).Connection = _oraConnection?.Conn;
-				Command.Connection = value;
 			}
 		}
 
