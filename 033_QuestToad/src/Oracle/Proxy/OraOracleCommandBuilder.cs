@@ -46,27 +46,27 @@ namespace Quest.Toad.Oracle.Proxy
 
 		public IOraDbCommand GetInsertCommand()
 		{
-			// The new command takes its connection from the adapter's matching command, and gets
-			// no connection if that command is not set.
-			return new OraOracleCommand((OraConnection<OracleConnection>)_adapter.InsertCommand?.Connection, 
+			// The new command takes its connection from the adapter's matching command, or from
+			// the adapter's select command if that command is not set.
+			return new OraOracleCommand((OraConnection<OracleConnection>)(_adapter.InsertCommand?.Connection ?? _adapter.SelectCommand?.Connection), 
 				_builder.GetInsertCommand());
 		}
 
 		public IOraDbCommand GetInsertCommand(string[] fields, bool useColumnsForParameterNames)
 		{
-			return new OraOracleCommand((OraConnection<OracleConnection>)_adapter.InsertCommand?.Connection, 
+			return new OraOracleCommand((OraConnection<OracleConnection>)(_adapter.InsertCommand?.Connection ?? _adapter.SelectCommand?.Connection), 
 				_builder.GetInsertCommand(fields, useColumnsForParameterNames));
 		}
 
 		public IOraDbCommand GetUpdateCommand()
 		{
-			return new OraOracleCommand((OraConnection<OracleConnection>)_adapter.UpdateCommand?.Connection, 
+			return new OraOracleCommand((OraConnection<OracleConnection>)(_adapter.UpdateCommand?.Connection ?? _adapter.SelectCommand?.Connection), 
 				_builder.GetUpdateCommand());
 		}
 
 		public IOraDbCommand GetDeleteCommand()
 		{
-			return new OraOracleCommand((OraConnection<OracleConnection>)_adapter.DeleteCommand?.Connection, 
+			return new OraOracleCommand((OraConnection<OracleConnection>)(_adapter.DeleteCommand?.Connection ?? _adapter.SelectCommand?.Connection), 
 				_builder.GetDeleteCommand());
 		}
 	}
