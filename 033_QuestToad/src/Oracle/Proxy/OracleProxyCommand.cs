@@ -91,8 +91,8 @@ namespace Quest.Toad.Oracle.Proxy
                             // Only the first row of the union is used.
                             if (xmlReader.Read())
                             {
-                                var XMLSchema = xmlReader.GetString(0);
-                                var XMLStorage = xmlReader.GetString(1);
+                                var XMLSchema = xmlReader.IsDBNull(0) ? null : xmlReader.GetString(0);
+                                var XMLStorage = xmlReader.IsDBNull(1) ? null : xmlReader.GetString(1);
                                 if (!string.IsNullOrEmpty(XMLSchema))
                                 {
                                     column.ExtendedProperties["XMLSchema"] = XMLSchema;
