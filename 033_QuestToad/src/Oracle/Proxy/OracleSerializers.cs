@@ -294,8 +294,8 @@ namespace Quest.Toad.Oracle.Proxy
 	#region OracleIntervalDSSerialize
 
 	/// <summary>
-	/// Days are written as an Int32 and the time parts as single bytes, so each time part must fit
-	/// in 0 to 255.
+	/// Days are written as an Int32 and the time parts as single signed bytes, so each time part
+	/// must fit in -128 to 127.
 	/// </summary>
 	[Serializable]
 	internal sealed class OracleIntervalDSSerialize : FastSerialize
@@ -321,9 +321,9 @@ namespace Quest.Toad.Oracle.Proxy
 				default:
 					{
 						var Days = inStream.ReadInt32();
-						var Hours = (int)inStream.ReadByte();
-						var Minutes = (int)inStream.ReadByte();
-						var Seconds = (int)inStream.ReadByte();
+						var Hours = (int)inStream.ReadSByte();
+						var Minutes = (int)inStream.ReadSByte();
+						var Seconds = (int)inStream.ReadSByte();
 						var Nanoseconds = inStream.ReadInt32();
 
 						return new OracleIntervalDS(Days, Hours, Minutes, Seconds, Nanoseconds);
@@ -352,9 +352,9 @@ namespace Quest.Toad.Oracle.Proxy
 				{
 					outStream.Write((byte)3);
 					outStream.Write( d.Days );
-					outStream.Write((byte)d.Hours);
-					outStream.Write((byte)d.Minutes);
-					outStream.Write( (byte) d.Seconds );
+					outStream.Write((sbyte)d.Hours);
+					outStream.Write((sbyte)d.Minutes);
+					outStream.Write( (sbyte) d.Seconds );
 					outStream.Write(d.Nanoseconds);
 				}
 			}
