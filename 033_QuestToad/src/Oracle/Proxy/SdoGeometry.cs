@@ -6,7 +6,7 @@ namespace Quest.Toad.Oracle.Proxy
 {
 	/// <summary>
 	/// Object model for a geometry read from SDO_GEOMETRY; a default instance has empty arrays and
-	/// Point3D.Empty.
+	/// a copy of Point3D.Empty.
 	/// </summary>
 	public class SdoGeometry
 	{
@@ -24,7 +24,7 @@ namespace Quest.Toad.Oracle.Proxy
 			sdoSrid = 0;
 			sdoElemInfo = emptyDecimalArray;
 			sdoOrdinate = emptyDecimalArray;
-			sdoPoint = Point3D.Empty;
+			sdoPoint = new Point3D(Point3D.Empty.X, Point3D.Empty.Y, Point3D.Empty.Z);
 		}
 
 		/// <summary>
