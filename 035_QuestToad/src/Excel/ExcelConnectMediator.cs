@@ -160,9 +160,9 @@ namespace Quest.Toad.Excel
             ImportMode = mediator.ImportMode;
             AutoCreateRanges = mediator.AutoCreateRanges;
             IncludeSystemTables = mediator.IncludeSystemTables;
-            // The list reference is shared, not copied, so later changes to either mediator's
-            // hidden ranges show in both.
-            HiddenRanges = mediator.HiddenRanges;
+            // The list is copied, not shared, so later changes to either mediator's
+            // hidden ranges do not show in the other.
+            HiddenRanges = new List<string>(mediator.HiddenRanges);
             ReadOnly = mediator.ReadOnly;
         }
     }
