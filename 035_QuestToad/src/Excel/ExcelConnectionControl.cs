@@ -209,6 +209,7 @@ namespace Quest.Toad.Excel
                     excelexe.WaitForExit();
                     // The forced reload picks up names that were added or removed while the file
                     // was open for editing.
+                    _connectMediator.Database = OdbcConnectionControl.MediatorDatabase(dataSourceName);
                     RefreshRanges(_connectMediator,true);
                 }
             }
