@@ -61,6 +61,16 @@ namespace Quest.Toad.NativeOdbc
             this.parser = new ConnectionStringParser(connectionString);
             this.connectionString = connectionString;
             this.state = ConnectionState.Closed;
+            CreateHandle();
+            this._returnExtraResultSetInfo = returnExtraResultSetInfo;
+            this._isMultithreadingEnabled = isMultithreadingEnabled;
+        }
+
+        /// <summary>
+        /// Creates the connection handle and the info objects that read from it.
+        /// </summary>
+        private void CreateHandle()
+        {
             this.connectionHandle = OdbcDriverManager.CreateConnectionHandle();
             this.driverInfo = new OdbcDriverInformation(connectionHandle);
             this.dbmsInfo = new OdbcDBMSInformation(connectionHandle);
@@ -68,8 +78,6 @@ namespace Quest.Toad.NativeOdbc
             this.supportedSQLInfo = new OdbcSupportedSQLInformation(connectionHandle);
             this.sqlLimitsInfo = new OdbcSQLLimitsInformation(connectionHandle);
             this.scalarFunctionInfo = new OdbcScalarFunctionInformation(connectionHandle);
-            this._returnExtraResultSetInfo = returnExtraResultSetInfo;
-            this._isMultithreadingEnabled = isMultithreadingEnabled;
         }
 
         public event ConnectionLostHandler ConnectionLost;
@@ -2008,10 +2016,10 @@ namespace Quest.Toad.NativeOdbc
 
             Debug.WriteLine("Connecting...");
             // A handle closed by Close is replaced, so Open can follow Close. The info objects
-            // built in the constructor keep the first handle.
+            // are rebuilt on the new handle.
             if (connectionHandle.IsClosed || connectionHandle.IsInvalid)
             {
-                connectionHandle = OdbcDriverManager.CreateConnectionHandle();
+                CreateHandle();
             }
             // No prompt is allowed. Any failure leaves the state Closed rather than throwing.
             if (OdbcDriverManager.PerformConnectionWithCompletionMode(connectionHandle, System.IntPtr.Zero, connectionString, OdbcAPI.DRIVER_COMPLETION_MODES.SQL_DRIVER_NOPROMPT))
