@@ -27,25 +27,25 @@ namespace Quest.Toad.NativeOdbc
 		public OdbcCommand SelectCommand
 		{
 			get { return _selectCommand; }
-			set { _selectCommand = value; }
+			set { _selectCommand = value; ((IDbDataAdapter)this).SelectCommand = value; }
 		}
 
 		public OdbcCommand UpdateCommand
 		{
 			get { return _updateCommand; }
-			set { _updateCommand = value; }
+			set { _updateCommand = value; ((IDbDataAdapter)this).UpdateCommand = value; }
 		}
 
 		public OdbcCommand DeleteCommand
 		{
 			get { return _deleteCommand; }
-			set { _deleteCommand = value; }
+			set { _deleteCommand = value; ((IDbDataAdapter)this).DeleteCommand = value; }
 		}
 
 		public OdbcCommand InsertCommand
 		{
 			get { return _insertCommand; }
-			set { _insertCommand = value; }
+			set { _insertCommand = value; ((IDbDataAdapter)this).InsertCommand = value; }
 		}
 		#endregion properties
 
