@@ -42,9 +42,9 @@ namespace Quest.Toad.NativeOdbc
             _columnData = columnData;
             _returnExtraResultSetInfo = returnExtraResultSetInfo;
             _rowSize = rowSize;
-            // The driver writes the fetched-row count here as a 16-bit value, so two bytes of
-            // unmanaged memory are enough; Free releases it.
-            _rowSizeBuffer = Marshal.AllocCoTaskMem(2); //allow the buffer to be a short
+            // The driver writes the fetched-row count here as a pointer-sized value, so the
+            // buffer is IntPtr.Size bytes; Free releases it.
+            _rowSizeBuffer = Marshal.AllocCoTaskMem(IntPtr.Size); //room for the driver's pointer-sized count
         }
 
         public override void Close()
@@ -168,7 +168,7 @@ namespace Quest.Toad.NativeOdbc
             {
                 if (_statementHandle.IsClosed != true) return FetchRows();
 
-                Free();
+                Close();
                 return false;
             }
         }
@@ -239,16 +239,14 @@ namespace Quest.Toad.NativeOdbc
         }
 
         /// <summary>
-        /// Reads the 16-bit row count that the driver wrote in the last fetch.
+        /// Reads the pointer-sized row count that the driver wrote in the last fetch; it never
+        /// exceeds the 16-bit block size.
         /// </summary>
         private ushort RowsFetched
         {
             get
             {
-                // ReSharper disable once RedundantArrayCreationExpression
-                var buffer = new byte[2];
-                Marshal.Copy(_rowSizeBuffer, buffer, 0, 2);
-                return buffer.Length > 0 ? BitConverter.ToUInt16(buffer, 0) : (ushort)0;
+                return (ushort)Marshal.ReadIntPtr(_rowSizeBuffer).ToInt64();
             }
         }
 
