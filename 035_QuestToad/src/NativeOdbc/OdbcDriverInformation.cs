@@ -467,12 +467,12 @@ namespace Quest.Toad.NativeOdbc
 				{
 					if (parameterArrayRowCount == null)
 					{
-						// A 16-bit read fills a ushort? field, and the enum is cast through UInt16
+						// A 32-bit read fills a uint? field, and the enum is cast through UInt32
 						// to match.
-						parameterArrayRowCount = OdbcDriverManager.GetUInt16Data(_connectionHandle, OdbcAPI.GETINFOFLAGS.SQL_PARAM_ARRAY_ROW_COUNTS);
+						parameterArrayRowCount = OdbcDriverManager.GetUInt32Data(_connectionHandle, OdbcAPI.GETINFOFLAGS.SQL_PARAM_ARRAY_ROW_COUNTS);
 					}
 
-					return (OdbcAPI.PARAM_ARRAY_ROW_COUNTS)(UInt16)parameterArrayRowCount;
+					return (OdbcAPI.PARAM_ARRAY_ROW_COUNTS)(UInt32)parameterArrayRowCount;
 				}
 			}
 		}
@@ -720,7 +720,7 @@ namespace Quest.Toad.NativeOdbc
 		private ushort? maxDriverConnections;
 		private uint? interfaceConformance;
 		private string odbcVersion;
-		private ushort? parameterArrayRowCount;
+		private uint? parameterArrayRowCount;
 		private uint? parameterArraySelect;
 		private string rowUpdates;
 		private string searchPatternEscape;
