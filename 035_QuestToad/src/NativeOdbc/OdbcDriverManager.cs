@@ -231,7 +231,7 @@ namespace Quest.Toad.NativeOdbc
                 RETURNCODE rc;
                 short direction = SQL_FETCH_FIRST;
                 // The buffer is 1028 bytes, which is 514 UTF-16 characters. The length passed is
-                // the byte length of this buffer, and the same buffer is reused for every driver.
+                // the character length of this buffer, and the same buffer is reused for every driver.
                 byte[] tmpAttribs = new byte[1024+4];
                 while (true)
                 {
@@ -243,7 +243,7 @@ namespace Quest.Toad.NativeOdbc
                     // The first call uses SQL_FETCH_FIRST and later calls use SQL_FETCH_NEXT. The
                     // driver manager keeps the position on the shared environment handle, so
                     // concurrent enumerations would interleave.
-                    rc = OdbcAPI.SQLDriversW(envHandle, direction, sbDriver, (short)sbDriver.Capacity, out lengthDriver, tmpAttribs, (short)(tmpAttribs.Length), out lengthAttribute);
+                    rc = OdbcAPI.SQLDriversW(envHandle, direction, sbDriver, (short)sbDriver.Capacity, out lengthDriver, tmpAttribs, (short)(tmpAttribs.Length / 2), out lengthAttribute);
                     OdbcDiagnostic.PrintDiagnosticInformation(envHandle, rc);
 
                     // Enumeration stops on the first return code that is neither SUCCESS nor
@@ -254,7 +254,7 @@ namespace Quest.Toad.NativeOdbc
 
                     // lengthAttribute counts UTF-16 characters, so it is doubled to get bytes. For
                     // example, 12 characters decode from 24 bytes of tmpAttribs.
-                    String attribs = System.Text.Encoding.Unicode.GetString(tmpAttribs, 0, lengthAttribute * 2);
+                    String attribs = System.Text.Encoding.Unicode.GetString(tmpAttribs, 0, Math.Min((int)lengthAttribute, tmpAttribs.Length / 2 - 1) * 2);
 
                     // The driver returns attributes as key=value pairs separated by null
                     // characters. Splitting on '\0' and joining with ';' turns "A=1\0B=2" into
@@ -464,9 +464,9 @@ namespace Quest.Toad.NativeOdbc
                         curCol.DataType = curColDesc.NativeDataType;
 
 
-                        i++;
                     }
 
+                    i++;
                 } while (i <= iCols);
 
                 //parseRows here
