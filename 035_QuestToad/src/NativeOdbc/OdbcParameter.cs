@@ -1,6 +1,7 @@
 using System;
 using System.Data;
 using System.Data.Common;
+using System.Globalization;
 using System.Runtime.InteropServices;
 using Quest.Toad.NativeOdbc.OdbcTypes;
 
@@ -160,12 +161,11 @@ namespace Quest.Toad.NativeOdbc
 							Marshal.WriteInt16(valuePtr, Convert.ToInt16(_value));
 						}
 					}
-					dataTypeC = OdbcAPI.SQL_C_DATA_TYPES.SQL_C_TINYINT;
-					dataTypeSQL = OdbcAPI.SQL_DATA_TYPES.SQL_TINYINT;
+					dataTypeC = OdbcAPI.SQL_C_DATA_TYPES.SQL_C_SSHORT;
+					dataTypeSQL = OdbcAPI.SQL_DATA_TYPES.SQL_SMALLINT;
 					break;
 					
-				// The unboxing cast only succeeds when Value is exactly a Byte. Any other boxed
-				// type throws InvalidCastException.
+				// Convert.ToByte and Convert.ToBoolean accept any convertible boxed value.
 				case DbType.Byte:
 					if (!isEmpty)
 					{
@@ -173,7 +173,7 @@ namespace Quest.Toad.NativeOdbc
 						InputOutputType = 0;
 						if (DataDirection.Equals(OdbcAPI.PARAMETER_TYPES.SQL_PARAM_INPUT))
 						{
-							Marshal.WriteByte(valuePtr, (Byte)_value);
+							Marshal.WriteByte(valuePtr, Convert.ToByte(_value));
 						}
 					}
 					dataTypeC = OdbcAPI.SQL_C_DATA_TYPES.SQL_C_UTINYINT;
@@ -186,7 +186,7 @@ namespace Quest.Toad.NativeOdbc
 						InputOutputType = 0;
 						if (DataDirection.Equals(OdbcAPI.PARAMETER_TYPES.SQL_PARAM_INPUT))
 						{
-							Marshal.WriteByte(valuePtr, ((bool)_value == true)? (Byte)1:(Byte)0);
+							Marshal.WriteByte(valuePtr, (Convert.ToBoolean(_value) == true)? (Byte)1:(Byte)0);
 						}
 					}
 					dataTypeC = OdbcAPI.SQL_C_DATA_TYPES.SQL_C_BIT;
@@ -306,13 +306,13 @@ namespace Quest.Toad.NativeOdbc
 						var newvalue = String.Empty;
 						if (_dbType.Equals(DbType.Date))
 						{
-							// Date and Time use the current culture's short format, so the text
-							// the driver receives depends on locale.
-							newvalue = ((DateTime)_value).ToShortDateString();
+							// Date and Time use fixed invariant formats, so the text the driver
+							// receives does not depend on locale.
+							newvalue = ((DateTime)_value).ToString("yyyy-MM-dd", CultureInfo.InvariantCulture);
 						}
 						else if (_dbType.Equals(DbType.Time))
 						{
-							newvalue = ((DateTime)_value).ToShortTimeString();
+							newvalue = ((DateTime)_value).ToString("HH:mm:ss", CultureInfo.InvariantCulture);
 						}
 						else
 						{
