@@ -51,15 +51,15 @@ namespace Quest.Toad.NativeOdbc
 		}
 
 		/// <summary>
-		/// This matches on parameter values, not on parameter objects or names.
+		/// This matches on parameter objects, not on parameter values or names.
 		/// </summary>
 		public override bool Contains(object value)
 		{
 			foreach (OdbcParameter par in _parameters.Values)
 			{
-				if (par.Value != null)
+				if (par != null)
 				{
-					if (par.Value.Equals(value))
+					if (ReferenceEquals(par, value))
 					{
 						return true;
 					}
@@ -70,11 +70,11 @@ namespace Quest.Toad.NativeOdbc
 		}
 
 		/// <summary>
-		/// Looks up the generated key, not ParameterName.
+		/// Looks up ParameterName, not the generated key.
 		/// </summary>
 		public override bool Contains(string value)
 		{
-			return _parameters.Contains(value);
+			return IndexOf(value) != -1;
 		}
 
 		public override void CopyTo(Array array, int index)
@@ -99,41 +99,42 @@ namespace Quest.Toad.NativeOdbc
 		
 		protected override DbParameter GetParameter(string parameterName)
 		{
-			return ((DbParameter)_parameters[parameterName]);
+			int index = IndexOf(parameterName);
+			return index < 0 ? null : ((DbParameter)_parameters[index]);
 		}
 
 		/// <summary>
-		/// When nothing matches, this returns Count instead of -1.
+		/// When nothing matches, this returns -1.
 		/// </summary>
 		public override int IndexOf(object value)
 		{
 			int indice = 0;
 			foreach (OdbcParameter par in _parameters.Values)
 			{
-				if (par.Value != null && par.Value.Equals(value))
+				if (ReferenceEquals(par, value))
 				{
-					break;
+					return indice;
 				}
 				indice++;
 			}
-			return indice;
+			return -1;
 		}
 
 		/// <summary>
-		/// Same as above: Count means not found, and the comparison is against the generated keys.
+		/// Same as above: -1 means not found, and the comparison is against ParameterName.
 		/// </summary>
 		public override int IndexOf(string parameterName)
 		{
 			int indice = 0;
-			foreach (string str in _parameters.Keys)
+			foreach (OdbcParameter par in _parameters.Values)
 			{
-				if (str.Equals(parameterName))
+				if (String.Equals(par.ParameterName, parameterName))
 				{
-					break;
+					return indice;
 				}
 				indice++;
 			}
-			return indice;
+			return -1;
 		}
 		
 		public override void Insert(int index, object value)
@@ -152,13 +153,12 @@ namespace Quest.Toad.NativeOdbc
 		public override void Remove(object value)
 		{
 			string key = "";
-			foreach (OdbcParameter par in _parameters.Values)
+			foreach (DictionaryEntry entry in _parameters)
 			{
-				if (par.Value != null && par.Value.Equals(value))
+				if (ReferenceEquals(entry.Value, value))
 				{
-					// Removal uses ParameterName as the key, but entries are stored under
-					// generated keys.
-					key = par.ParameterName;
+					// Removal uses the generated key under which the entry is stored.
+					key = (string)entry.Key;
 					break;
 				}
 			}
@@ -175,23 +175,23 @@ namespace Quest.Toad.NativeOdbc
 
 		public override void RemoveAt(string parameterName)
 		{
-			_parameters.Remove(parameterName);
+			int index = IndexOf(parameterName);
+			if (index >= 0)
+			{
+				_parameters.RemoveAt(index);
+			}
 		}
 
 		protected override void SetParameter(int index, DbParameter value)
 		{
-			// The parameter stored at this slot gets the passed DbParameter assigned as its Value;
-			// the slot itself is not replaced.
-			DbParameter item = (DbParameter)_parameters[index];
-			item.Value = value;
-			_parameters[index] = item;
+			// The passed DbParameter replaces the parameter stored at this slot.
+			_parameters[index] = value;
 		}
 
 		protected override void SetParameter(string parameterName, DbParameter value)
 		{
-			DbParameter item = (DbParameter)_parameters[parameterName];
-			item.Value = value;
-			_parameters[parameterName] = item;
+			int index = IndexOf(parameterName);
+			SetParameter(index, value);
 		}
 
 		public override int Count
