@@ -700,11 +700,12 @@ namespace Quest.Toad.NativeOdbc
 						return null;
 					}
 
-					// The array is sized from the total length reported by the first call. Each
+					// The array is sized from the total length reported by the first call, and grows
+					// as chunks arrive when that total is unknown. Each
 					// pass copies at most the bytes still reported and advances by a full chunk.
 					// For 2500 bytes, the passes copy 1024, 1024 and then 452 bytes, at offsets 0,
 					// 1024 and 2048.
-					byte[] byteArray = new byte[BlobDataBufferLength];
+					byte[] byteArray = new byte[Math.Max(BlobDataBufferLength, 0)];
 					while (retcode.Equals(OdbcAPI.RETURNCODE.SUCCESS) || retcode.Equals(OdbcAPI.RETURNCODE.SUCCESS_WITH_INFO))
 					{
 						int copySize = blobChunkSize;
@@ -719,6 +720,10 @@ namespace Quest.Toad.NativeOdbc
 							Debug.WriteLine($"blobChunkSize  {blobChunkSize}  ");
 							Debug.WriteLine($"copySize  {copySize}  ");
 							Debug.WriteLine($"offset  {bufferUsed}  ");
+						}
+						if (byteArray.Length < bufferUsed + copySize)
+						{
+							Array.Resize(ref byteArray, bufferUsed + copySize);
 						}
 						Marshal.Copy(this._dataBuffer, byteArray, bufferUsed, copySize);
 
