@@ -83,8 +83,14 @@ namespace Quest.Toad.Odbc
             // the text is matched against these localized strings.
             RefreshIsolationLevelUI();
 
+            // The stored source is read before the checkbox is set, because its change handler
+            // selects a list entry and writes it back to the mediator.
+            bool usesDataSourceName = connectMediator.UsesDataSourceName;
+            string storedDataSourceName = connectMediator.DataSourceName;
+            string storedDriver = connectMediator.Driver;
+
             // general connection information
-            ceDataSource.Checked = connectMediator.UsesDataSourceName;
+            ceDataSource.Checked = usesDataSourceName;
             ceStripComments.Checked = connectMediator.StripComments;
             // These checkboxes show the inverse of the mediator flags: checked means extra result
             // set info is off and multithreading is disabled. SaveChanges inverts them back.
@@ -96,10 +102,10 @@ namespace Quest.Toad.Odbc
             // empty or stale.
             cmbDataSources_Properties_QueryPopUp(this, new System.ComponentModel.CancelEventArgs(false));
 
-            if (connectMediator.UsesDataSourceName)
-                cmbDataSources.SelectedIndex = FindDataSourceIndex(connectMediator.DataSourceName);
+            if (usesDataSourceName)
+                cmbDataSources.SelectedIndex = FindDataSourceIndex(storedDataSourceName);
             else
-                cmbDataSources.SelectedIndex = FindDataSourceIndex(connectMediator.Driver);
+                cmbDataSources.SelectedIndex = FindDataSourceIndex(storedDriver);
             
             editCtrlUser.Text = connectMediator.UserName;
 
@@ -218,8 +224,9 @@ namespace Quest.Toad.Odbc
             mediator.StripComments = ceStripComments.Checked;
             mediator.ReturnExtraResultSetInfo = !ceExtraResultInfo.Checked;
             mediator.DefaultColumnDataType = cmbColDataType.Text;
-            if (!string.IsNullOrEmpty(edColLength.Text))
-                mediator.DefaultColumnLength = Int32.Parse(edColLength.Text);
+            int colLength;
+            if (!string.IsNullOrEmpty(edColLength.Text) && Int32.TryParse(edColLength.Text, out colLength))
+                mediator.DefaultColumnLength = colLength;
             mediator.DefaultBlockCursorSize = UInt16.Parse(blockCursorSpinEdit.Text);
             mediator.IncludeSystemTables = ceShowSystemObjects.Checked;
             mediator.IsMultithreadingEnabled = !ceDisableMultithreading.Checked;
@@ -997,7 +1004,7 @@ namespace Quest.Toad.Odbc
             this.cmbIsolationLevel.Name = "cmbIsolationLevel";
             this.cmbIsolationLevel.Properties.Buttons.AddRange(new DevExpress.XtraEditors.Controls.EditorButton[] {
             new DevExpress.XtraEditors.Controls.EditorButton(((DevExpress.XtraEditors.Controls.ButtonPredefines)(resources.GetObject("cmbIsolationLevel.Properties.Buttons"))))});
-            this.cmbIsolationLevel.Properties.Sorted = true;
+            this.cmbIsolationLevel.Properties.Sorted = false;
             this.cmbIsolationLevel.Properties.TextEditStyle = DevExpress.XtraEditors.Controls.TextEditStyles.DisableTextEditor;
             this.cmbIsolationLevel.SelectedIndexChanged += new System.EventHandler(this.cmbIsolationLevel_SelectedIndexChanged);
             // 
