@@ -127,6 +127,11 @@ namespace Quest.Toad.TextCsv
         protected override bool IsEqualInternal(ConnectMediator mediator)
         {
             bool ret = base.IsEqualInternal(mediator);
+            var other = mediator as TextCsvConnectMediator;
+            ret = ret && other != null &&
+                  this.Delimeter == other.Delimeter &&
+                  (this.Delimeter != CsvDelimiter.Customer || String.Equals(this.CustomerDelimeter, other.CustomerDelimeter)) &&
+                  this.ColNameHeader == other.ColNameHeader;
 
             return ret;
         }
