@@ -95,11 +95,22 @@ namespace RALLEREXService.DBConnector
         public IEnumerable<dynamic> Query(string sql, object param = null, bool buffered = true,
             int? commandTimeout = null, CommandType? commandType = null)
         {
-            // Buffered defaults to true. With buffered false the rows are read after the using
-            // block has already disposed the connection.
+            // Buffered defaults to true. With buffered false the rows are streamed while the
+            // connection stays open during enumeration.
+            if (!buffered)
+                return QueryUnbuffered(sql, param, commandTimeout, commandType);
             using (var conn = GetOpenConnection())
             {
                 return conn.Query(sql, param, null, buffered, commandTimeout, commandType);
+            }
+        }
+
+        private IEnumerable<dynamic> QueryUnbuffered(string sql, object param, int? commandTimeout, CommandType? commandType)
+        {
+            using (var conn = GetOpenConnection())
+            {
+                foreach (var row in conn.Query(sql, param, null, false, commandTimeout, commandType))
+                    yield return row;
             }
         }
 
