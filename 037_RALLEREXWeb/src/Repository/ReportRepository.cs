@@ -148,7 +148,7 @@ namespace RALLEREX.Web.Repository
             if (!string.IsNullOrEmpty(startDT)) parameters.Add("start=" + startDT);
             if (!string.IsNullOrEmpty(endDT)) parameters.Add("end=" + endDT);
             if (!string.IsNullOrEmpty(unit)) parameters.Add("unit=" + unit);
-            if (!string.IsNullOrEmpty(timeZone)) parameters.Add("timezone=" + timeZone);
+            if (!string.IsNullOrEmpty(timeZone)) parameters.Add("timezone=" + HttpUtility.UrlEncode(timeZone));
 
             var body = (JObject)AuthenticatedJsonRestHelper.Send(RallerexServiceURI + "report" + URL_OBJECTS_ACCESS_HISTORY + StringUtils.getURLParamStr(parameters), cred).Body;
 
@@ -295,7 +295,7 @@ namespace RALLEREX.Web.Repository
             if (!string.IsNullOrEmpty(dbName)) parameters.Add("database_name=" + dbName);
             if (!string.IsNullOrEmpty(objName)) parameters.Add("object_name=" + objName);
             if (!string.IsNullOrEmpty(accTime)) parameters.Add("access_time=" + accTime);
-            if (!string.IsNullOrEmpty(timeZone)) parameters.Add("timezone=" + timeZone);
+            if (!string.IsNullOrEmpty(timeZone)) parameters.Add("timezone=" + HttpUtility.UrlEncode(timeZone));
             if (!string.IsNullOrEmpty(deleted)) parameters.Add("deleted=" + deleted);
 
             JsonResponse jsonResponse = AuthenticatedJsonRestHelper.Send(RallerexServiceURI + "report" + URL_OBJECTS_ACCESS_HISTORY_DETAIL + StringUtils.getURLParamStr(parameters), cred);
@@ -393,7 +393,7 @@ namespace RALLEREX.Web.Repository
             if (!string.IsNullOrEmpty(pageNum)) parameters.Add("pagenum=" + pageNum);
             if (!string.IsNullOrEmpty(pageSize)) parameters.Add("pagesize=" + pageSize);
             if (!string.IsNullOrEmpty(objectName)) parameters.Add("object_name=" + objectName);
-            if (!string.IsNullOrEmpty(timeZone)) parameters.Add("timezone=" + timeZone);
+            if (!string.IsNullOrEmpty(timeZone)) parameters.Add("timezone=" + HttpUtility.UrlEncode(timeZone));
             List<ArtifactInfoDetail> res = new List<ArtifactInfoDetail>();
 
             JsonResponse jsonResponse = AuthenticatedJsonRestHelper.Send(url + StringUtils.getURLParamStr(parameters), cred);
