@@ -55,7 +55,7 @@ namespace Quest.Toad.DB2CLP
         m_api.SetDB2CLPEnv();
 
         IDictionary props = new Hashtable();
-        props["typeFilterLevel"] = "Full";
+        props["typeFilterLevel"] = "Low";
         IServerChannelSinkProvider serverSinkProvider = new BinaryServerFormatterSinkProvider(props, null);
         m_api.WriteLog("Server # " + serverNumber);
 
