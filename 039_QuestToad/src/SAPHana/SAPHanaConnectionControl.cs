@@ -233,7 +233,9 @@ namespace Quest.Toad.SAPHana
             {
                 connectMediator.IsolationLevel = (SAPHanaConnectMediator.IsolationLevelEnum)Enum.Parse(typeof(SAPHanaConnectMediator.IsolationLevelEnum), cmbIsolationLevel.Text);
             }
-            mediator.Lifetime = int.Parse(txLifetime.Text);
+            int lifetime = 0;
+            int.TryParse(txLifetime.Text, out lifetime);
+            mediator.Lifetime = lifetime;
 
             mediator.UseSSL = ceUseSSL.Checked;
             mediator.EnableBulkImport = ceEnableBulkImport.Checked;
@@ -349,7 +351,7 @@ namespace Quest.Toad.SAPHana
             // field are rejected, with the error text shown on the editor.
             char[] t = { ':', ';', '@', '$', '#', '&' };
 
-            if (txtHost.Text.Trim().IndexOfAny(t) != -1)
+            if (Convert.ToString(e.NewValue).Trim().IndexOfAny(t) != -1)
             {
                 txtHost.ErrorText = "Enter a valid hostname or IP address without port number.";
                 e.Cancel = true;
