@@ -252,7 +252,7 @@ namespace Scheduler.TdpStarter
                 // Operating Authority
                 FileSystemAccessRule fsar = new FileSystemAccessRule(
                     groupName, FileSystemRights.FullControl, InheritanceFlags.None,
-                    PropagationFlags.NoPropagateInherit, AccessControlType.Allow);
+                    PropagationFlags.None, AccessControlType.Allow);
                 DirectorySecurity ctrlFolder = di.GetAccessControl(AccessControlSections.Access);
                 // setting rights
                 bool makeChange;
