@@ -373,6 +373,7 @@ namespace Scheduler.TdpStarter
             IntPtr psid = IntPtr.Zero;
             bool ok_add_ace_windstation = false;
             bool ok_add_ace_desktop = false;
+            bool toolExited = false;
             try
             {
                 Boolean logonSuccessful = GetLogonUserToken(username, domain, password, out logonToken);
@@ -538,6 +539,8 @@ namespace Scheduler.TdpStarter
                     uint ppid = pi.ProcessId;
                     PInvokeHelper.WaitForSingleObject(pi.Process, PInvokeHelper.INFINITE);
                     PInvokeHelper.GetExitCodeProcess(pi.Process, ref code);
+                    self_defined_error = (int)code;
+                    toolExited = true;
                     LogExecution.WriteLogExtended("Executer.DoAutoScriptExecution: TDP exit code is  " + code.ToString());
 
                     // Handles are closed only after the exit code has been read from pi.Process.
@@ -573,8 +576,12 @@ namespace Scheduler.TdpStarter
             }
             catch (Exception exception)
             {
-                // Reports the last Win32 error at this point as the return value.
-                self_defined_error = Marshal.GetLastWin32Error();
+                // Reports the tool's exit code if it ran, otherwise the last Win32 error at this
+                // point, as the return value.
+                if (!toolExited)
+                {
+                    self_defined_error = Marshal.GetLastWin32Error();
+                }
                 LogExecution.WriteError("Executer.DoAutoScriptExecution: exception WinError - " + self_defined_error, exception);
             }
             finally
