@@ -203,7 +203,7 @@ COMMIT;";
                 }
                 sharedWithCon = sharedWithCon.Remove(0, 3);
 
-                cons.Add("(select 1 from hub_object_shares os where o.database_name=os.database_name and o.object_name=os.object_name and (" + sharedWithCon + "))");
+                cons.Add("exists (select 1 from hub_object_shares os where o.database_name=os.database_name and o.object_name=os.object_name and (" + sharedWithCon + "))");
             }
 
             string sql =
@@ -973,7 +973,7 @@ COMMIT;";
         /// <returns></returns>
         public List<XQueryObjectListEntity> GetArtifactXQueryObjectList(string databaseName, string objectName, string objectType = "VIEW")
         {
-            return this.GetArtifactXQueryObjectList("SELECT * from `@database_name`.`@object_name`", ArtifactUtils.GetArtifactKeyObject(databaseName, objectName));
+            return this.GetArtifactXQueryObjectList("SELECT * from " + QuoteIdentifier(databaseName) + "." + QuoteIdentifier(objectName), ArtifactUtils.GetArtifactKeyObject(databaseName, objectName));
         }
 
         /// <summary>
@@ -1065,16 +1065,9 @@ COMMIT;";
                     {
                         try
                         {
-                            sql = "SELECT COUNT(*) FROM `@database_name`.`@table_name`";
-
-                            Dictionary<string, object> sqlParamters = new Dictionary<string, object>
-                        {
-                            { "@database_name", table.DatabaseName },
-                            { "@table_name", table.TableName }
-                        };
+                            sql = "SELECT COUNT(*) FROM " + QuoteIdentifier(table.DatabaseName) + "." + QuoteIdentifier(table.TableName);
 
                             command.CommandText = sql;
-                            RALLEREXService.DBConnector.DBHelper.SetParameters(command, sqlParamters);
 
                             using (IDataReader reader = command.ExecuteReader())
                             {
@@ -2568,7 +2561,7 @@ COMMIT;";
             if (param.isValidParametersForView)
             {
                 // Apply parameters.
-                sqlBuilder.Append("/*APPLY_PARAMETERS(" + param.view_parameters + ")*/ ");
+                sqlBuilder.Append("/*APPLY_PARAMETERS(" + param.view_parameters.Replace("*/", "*\\/") + ")*/ ");
             }
 
             sqlBuilder.Append("SELECT ");
@@ -2612,7 +2605,7 @@ COMMIT;";
             if (param.isValidParametersForView)
             {
                 // Apply parameters.
-                sqlBuilder.Append("/*APPLY_PARAMETERS(" + param.view_parameters + ")*/ ");
+                sqlBuilder.Append("/*APPLY_PARAMETERS(" + param.view_parameters.Replace("*/", "*\\/") + ")*/ ");
             }
 
             sqlBuilder.Append("SELECT ");
