@@ -64,9 +64,8 @@ namespace RALLEREXService.MySQLDAL.Artifact
             // The anonymous object's property name must match the @object_name placeholder,
             // because Dapper binds by name.
             var ObjectName = new { object_name = objectName };
-            // Version is selected as the literal text 'version', not as the column, so callers
-            // never see the stored version here.
-            var sql = "select database_name as DatabaseName, blob_name as ObjectName, 'version' as 'Version', etag as ETag from hub_get_blobs where blob_name = @object_name";
+            // Version is selected from the stored version column.
+            var sql = "select database_name as DatabaseName, blob_name as ObjectName, version as 'Version', etag as ETag from hub_get_blobs where blob_name = @object_name";
 
             return DBHelper.Query<ArtifactBlob>(sql, ObjectName, "hub_information_schema");
         }
