@@ -50,7 +50,9 @@ namespace RALLEREXService.MySQLDAL.Artifact
             StringBuilder sb = new StringBuilder();
             if (queryParams.IsValidParametersForView && !string.IsNullOrEmpty(queryParams.ViewParameters))
             {
-                sb.Append("/*APPLY_PARAMETERS(" + queryParams.ViewParameters + ")*/ ");
+                // "*/" can only occur inside a JSON string, where "*\/" is the same text and
+                // cannot close the comment.
+                sb.Append("/*APPLY_PARAMETERS(" + queryParams.ViewParameters.Replace("*/", "*\\/") + ")*/ ");
             }
             sb.Append("SELECT ");
 
