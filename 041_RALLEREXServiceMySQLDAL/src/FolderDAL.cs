@@ -280,6 +280,7 @@ namespace RALLEREXService.MySQLDAL
                 {
                     throw new Exception("Unable to delete folder. The folder contains objects that you do not have rights to delete.");
                 }
+                throw;
             }
         }
 
