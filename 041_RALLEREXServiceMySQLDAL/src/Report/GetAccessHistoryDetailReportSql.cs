@@ -58,12 +58,13 @@ namespace RALLEREXService.MySQLDAL.Report
             ReportSqlEntity entity = GetSqlEntityAccessHistory();
             if (PageNumber == 1)
             {
-                // This count uses an inner join on users and none of the file filter or the
-                // PUBLISHED exclusion, so it can differ from the row count of the detail query.
+                // This count uses the same user join, file filter and PUBLISHED exclusion as the
+                // detail query, so it matches its row count.
                 string getTotal = string.Format(@"select oah.object_name from {0}
-                        inner join hub_get_all_users u on u.username = oah.user where 1 = 1", GetHistoryTableSql());
+                        left join hub_get_all_users u on u.username = oah.user where 1 = 1 and oah.operation != 'PUBLISHED'", GetHistoryTableSql());
                 Dictionary<string, object> parameters = new Dictionary<string, object>();
                 getTotal = AddDateParameter("access_time", getTotal, parameters);
+                getTotal += ExtendFilterAssociatedFile.FilterAssociatedFile<GetAccessHistoryDetailReportSql>(this, "oah", queryParams);
                 getTotal = AddQueryConditions(getTotal, parameters);
                 getTotal = "select count(*) from (" + getTotal + ") as re";
                 return new ReportSqlEntity() { Sql = getTotal, Parameters = parameters };
