@@ -122,7 +122,7 @@ select history.database_name as DatabaseName, history.object_name as ObjectName,
 {actionTime}
 from hub_information_schema.hub_get_object_access_history history
 where (history.operation = 'PUBLISHED' or operation = 'QUERY' or operation = 'DOWNLOAD' or operation = 'EXECUTE')
-{this.username}{order_by}";
+{this.username}{this.start_access_time}{order_by}";
 
             return sql;
         }
