@@ -115,7 +115,7 @@ namespace RALLEREXService.MySQLDAL.Report
         /// </summary>
         private string GetRemovedUsedSql()
         {
-            string sql = @"select count(*) from (select * from hub_get_object_access_history oah
+            string sql = @"select count(*) from (select oah.database_name, oah.object_name from hub_get_object_access_history oah
                            where not exists (
                                 select 1 from hub_get_objects o  
                                 where oah.database_name = o.database_name and oah.object_name = o.object_name ";
