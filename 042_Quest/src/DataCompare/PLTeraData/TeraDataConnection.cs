@@ -120,6 +120,7 @@ namespace Quest.DataCompare.PLTeraData
             TdConnectionStringBuilder csb = new TdConnectionStringBuilder();
 
             csb.UserId = this.Parameters.Login;
+            csb.Database = this.CurrentDB;
             csb.ConnectionTimeout = this.Parameters.TimeOut;
             csb.DataSource = this.Parameters.DataSource;
             csb.SessionMode = "TERADATA";
