@@ -241,8 +241,8 @@ namespace Quest.DataCompare.PLTeraData
                     {
                         using (IDataReader dataReader = this.CurrentCommand.ExecuteReader())
                         {
-                            // Only the first row returned by HELP COLUMN is read for each view.
-                            if (dataReader.Read())
+                            // Every row returned by HELP COLUMN is read for each view.
+                            while (dataReader.Read())
                             {
                                 if (plProgress.IsCancellationRequested)
                                 {
@@ -561,9 +561,20 @@ namespace Quest.DataCompare.PLTeraData
                 if (teraDataObjectWithColumns != null)
                 {
                     teraDataColumn.Parent = teraDataObjectWithColumns;
-                    // Columns are keyed by name, so a row repeated by the index join tries to add
-                    // the same key again. What happens then depends on the Columns collection.
-                    teraDataObjectWithColumns.Columns.Add(teraDataColumn.Name, teraDataColumn);
+                    // Columns are keyed by name, so a row repeated by the index join is merged
+                    // into the column already added instead of being added again.
+                    TeraDataColumn existingColumn = (TeraDataColumn)teraDataObjectWithColumns.Columns[teraDataColumn.Name];
+                    if (existingColumn != null)
+                    {
+                        if (teraDataColumn.IsInPrimaryKey)
+                        {
+                            existingColumn.IsInPrimaryKey = true;
+                        }
+                    }
+                    else
+                    {
+                        teraDataObjectWithColumns.Columns.Add(teraDataColumn.Name, teraDataColumn);
+                    }
                 }
             }
             catch (Exception ex)
