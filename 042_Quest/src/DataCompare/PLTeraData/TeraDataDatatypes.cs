@@ -80,6 +80,8 @@ namespace Quest.DataCompare.PLTeraData
                 case "PZ":
                     return "PERIOD(TIME) WITH TIME ZONE";
                 case "PS":
+                    return "PERIOD(TIMESTAMP)";
+                case "PM":
                     return "PERIOD(TIMESTAMP) WITH TIME ZONE";
             }
             return "UNKNOWN TYPE";
