@@ -40,7 +40,7 @@ namespace Quest.DataCompare.PLTeraData
 
             // "AND 1=0" lets the server parse and bind the filter while returning no rows, so
             // checking a filter costs nothing on a large table. The filter text is appended as is.
-            string sqlStatement = "select * from " + NameQuoted + " WHERE " + filterText + " AND 1=0";
+            string sqlStatement = "select * from " + Parent.NameQuoted + "." + NameQuoted + " WHERE " + filterText + " AND 1=0";
 
             try
             {
