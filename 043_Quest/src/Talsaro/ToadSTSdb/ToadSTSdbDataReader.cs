@@ -91,6 +91,8 @@ namespace Quest.Talsaro.ToadSTSdb
             using (var proc = new BackgroundProcess(this))
             {
                 var preload = mDataFact as PreloadedDataSetFact;
+                try
+                {
                 IActiveStorageSource rdr = null;
                 if (preload != null)
                 {
@@ -111,6 +113,8 @@ namespace Quest.Talsaro.ToadSTSdb
                 {
                     ToadDataAdapter.PrePostProcessHandler prePostHandler = null;
                     EventHandler doneHandler = null;
+                    try
+                    {
                     if (rdr != null)
                     {
                         prePostHandler = new ToadDataAdapter.PrePostProcessHandler((sender, e) =>
@@ -202,27 +206,44 @@ namespace Quest.Talsaro.ToadSTSdb
                         processedRows = new List<DBRow>();
                         Monitor.Pulse(lockObj);
                         Monitor.Exit(lockObj);
-                        foreach (var processedRow in prevRows)
+                        try
                         {
-                            _rowsRead++;
-                            yield return processedRow;
+                            foreach (var processedRow in prevRows)
+                            {
+                                _rowsRead++;
+                                yield return processedRow;
+                            }
                         }
-                        // Takes the lock back before checking done and the queue again; the
-                        // enclosing lock block's exit needs the lock to be held.
-                        Monitor.Enter(lockObj);
+                        finally
+                        {
+                            // Takes the lock back before checking done and the queue again; the
+                            // enclosing lock block's exit needs the lock to be held.
+                            Monitor.Enter(lockObj);
+                        }
                     }
                     
+                    }
+                    finally
+                    {
                     if (rdr != null)
                     {
                         rdr.PrePostProcess -= prePostHandler;
                         rdr.Done -= doneHandler;
                     }
+                    // Lets a producer waiting on back-pressure continue; its rows are no longer read.
+                    processedRows = new List<DBRow>();
+                    Monitor.PulseAll(lockObj);
+                    }
                 }
-                // Frees the preloaded rows and reader after the rows are read, so these rows can
+                }
+                finally
+                {
+                // Frees the preloaded rows and reader once enumeration ends, so these rows can
                 // only be enumerated once.
                 if (preload != null)
                 {
                     preload.DestroyPreload();
+                }
                 }
             }
         }
