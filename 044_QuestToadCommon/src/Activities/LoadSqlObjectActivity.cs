@@ -339,8 +339,12 @@ namespace Quest.Toad.Common.Activities
 		/// <param name="itrlSourceAsynchronous"></param>
 		protected virtual void OnObjectLoaded(ActivityExecutionContext activityExecutionContext, ITrlSourceAsynchronous itrlSourceAsynchronous)
 		{
-			// The handlers are raised with plain EventArgs, not ObjectLoadedEventArgs.
-			this.RaiseGenericEvent<EventArgs>(TrlLoadedEvent, this, EventArgs.Empty);
+			// The handlers are raised with ObjectLoadedEventArgs, matching their declared type.
+			this.RaiseGenericEvent<ObjectLoadedEventArgs>(TrlLoadedEvent, this, new ObjectLoadedEventArgs()
+				{
+					Connection = activityExecutionContext.GetService<IConnection>(),
+					WorkflowInstanceID = this.WorkflowInstanceId
+				});
 			#region If a scripting workflow is defined ...
 
 			object objScriptWorkflow = LoadSqlObjectActivity.GetScriptWorkflow(this);
