@@ -16,10 +16,15 @@ namespace RALLEREX.Web.Common
             while (valueIter.MoveNext())
             {
                 JToken jProperty = (JToken)valueIter.Current;
-                // Recursion returns its result directly, so siblings after the first nested object
-                // are never searched.
+                // Recursion returns its result only when found, so siblings after a nested object
+                // are still searched.
                 if ((jProperty is JObject) || ((JProperty)jProperty).Value is JObject)
-                    return GetJsonValue(jProperty.Children(), key);
+                {
+                    string found = GetJsonValue(jProperty.Children(), key);
+                    if (found != null)
+                        return found;
+                    continue;
+                }
 
                 if (((JProperty)jProperty).Name == key)
                 {
