@@ -14,7 +14,7 @@ namespace RALLEREX.Web.Common
         /// <returns>Fully qualified URI string of the application</returns>
         public static string FullyQualifiedApplicationPath(HttpRequest request)
         {
-            string appPath = UriHelper.GetDisplayUrl(request);
+            string appPath = UriHelper.BuildAbsolute(request.Scheme, request.Host, request.PathBase);
             if(!appPath.EndsWith("/"))
             {
                 appPath = string.Concat(appPath, "/");
