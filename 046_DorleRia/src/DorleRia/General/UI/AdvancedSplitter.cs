@@ -106,10 +106,11 @@ namespace DorleRia.General.UI
 		{
 			if (this.Dock == DockStyle.Bottom || this.Dock == DockStyle.Top)
 			{
-				splitImage.RotateFlip(RotateFlipType.Rotate90FlipNone);
+				splitImage=(Image)(resources.GetObject("SplitImage"));
 			}
 			if (this.Dock == DockStyle.Left || this.Dock == DockStyle.Right)
 			{
+				splitImage=(Image)(resources.GetObject("SplitImage"));
 				splitImage.RotateFlip(RotateFlipType.Rotate90FlipNone);
 			}
 			resized=true;
