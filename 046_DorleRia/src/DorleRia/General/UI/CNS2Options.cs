@@ -232,7 +232,7 @@ namespace DorleRia.General.UI
 
             plOption = plNode.SelectSingleNode("IncludeSpecialRegisters");
             if (plOption != null)
-                PLSettings.SetOption(PlOptionIdx.IncludeSpecialRegisters, true);
+                PLSettings.SetOption(PlOptionIdx.IncludeSpecialRegisters, Convert.ToBoolean(plOption.InnerText));
 
             plOption = plNode.SelectSingleNode("IncludeNotExistingTableSpacesInSync");
             if (plOption != null)
