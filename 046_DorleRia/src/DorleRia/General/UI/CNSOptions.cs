@@ -968,6 +968,42 @@ namespace DorleRia.General.UI
                                     {
                                         GeneralPageOptions.MigrateExecutionOptions.Db2TestPath = Convert.ToString(nodeFilter.SelectSingleNode("Db2TestPath").InnerText);
                                     }
+
+                                    v = nodeFilter.SelectSingleNode("OpenScriptInToadEditor");
+                                    if (v != null)
+                                    {
+                                        GeneralPageOptions.MigrateExecutionOptions.OpenScriptInEditor = Convert.ToBoolean(v.InnerText);
+                                    }
+
+                                    v = nodeFilter.SelectSingleNode("GenerateReport");
+                                    if (v != null)
+                                    {
+                                        GeneralPageOptions.MigrateExecutionOptions.GenerateReport = Convert.ToBoolean(v.InnerText);
+                                    }
+
+                                    v = nodeFilter.SelectSingleNode("ReportPath");
+                                    if (v != null)
+                                    {
+                                        GeneralPageOptions.MigrateExecutionOptions.ReportPath = v.InnerText;
+                                    }
+
+                                    v = nodeFilter.SelectSingleNode("ScriptPath");
+                                    if (v != null)
+                                    {
+                                        GeneralPageOptions.MigrateExecutionOptions.ScriptPath = v.InnerText;
+                                    }
+
+                                    v = nodeFilter.SelectSingleNode("SaveScript");
+                                    if (v != null)
+                                    {
+                                        GeneralPageOptions.MigrateExecutionOptions.SaveScript = Convert.ToBoolean(v.InnerText);
+                                    }
+
+                                    v = nodeFilter.SelectSingleNode("AutomaticallyReturnAtCompletion");
+                                    if (v != null)
+                                    {
+                                        GeneralPageOptions.MigrateExecutionOptions.AutoShowFromBackground = Convert.ToBoolean(v.InnerText);
+                                    }
                                 }
                                 catch (Exception) {
                                     //backward compatibility
