@@ -231,7 +231,7 @@ namespace DorleRia.General.UI
         {
           for (int i = 0; i <= view.Columns.Count - 1; i++)
           {
-            str = str + view.Columns[i].Caption + CSV_SEPARATOR;
+            str = str + CsvField(view.Columns[i].Caption, CSV_SEPARATOR) + CSV_SEPARATOR;
           }
         }
 
@@ -244,7 +244,7 @@ namespace DorleRia.General.UI
           {
             for (int j = 0; j <= view.Columns.Count - 1; j++)
             {
-              str = str + view.GetRowCellValue(i, view.Columns[j]) + CSV_SEPARATOR;
+              str = str + CsvField(view.GetRowCellValue(i, view.Columns[j]), CSV_SEPARATOR) + CSV_SEPARATOR;
             }
             str.TrimEnd(CSV_SEPARATOR.ToCharArray()); 
             str += "\n";
@@ -264,6 +264,16 @@ namespace DorleRia.General.UI
         // The Txt choice writes HTML into the chosen file.
         Grid.ExportToHtml(FileName);          
       }
+    }
+
+    private static string CsvField(object value, string separator)
+    {
+      string s = Convert.ToString(value);
+      if (s.IndexOf(separator, StringComparison.Ordinal) >= 0 || s.IndexOf('"') >= 0 || s.IndexOf('\n') >= 0 || s.IndexOf('\r') >= 0)
+      {
+        s = "\"" + s.Replace("\"", "\"\"") + "\"";
+      }
+      return s;
     }
 
     private void ExportTo(string export, string fileName)
