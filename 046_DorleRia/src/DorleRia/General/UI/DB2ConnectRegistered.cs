@@ -792,11 +792,11 @@ namespace DorleRia.General.UI
 			{
 				if (!Refreshing)
 				{
+					// The old items are removed before DoRefresh loads the new ones; the text is
+					// kept so the previous schema can be reselected. m_Login records which login
+					// the load was made for.
+					cbSchema.Properties.Items.Clear();
 					DoRefresh();
-					// Clearing runs after DoRefresh, so the items it just loaded are removed again
-					// and the text reset to "<NONE>". m_Login records which login the load was
-					// made for.
-					ClearSchemasComboBox(cbSchema);
 					m_Login = teLogin.Text;
 				}
 			}
