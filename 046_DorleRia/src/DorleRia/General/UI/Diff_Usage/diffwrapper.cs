@@ -296,14 +296,14 @@ namespace DorleRia.General.UI.Diff_Usage
 					else if( mask == differenceMasktDelete ) 
 					{
 						// A delete has insertedB == 0, so the end line index is StartB - 1.
-						// GetLine still returns a line for that index, and the later len > 0 check
-						// usually filters the span out.
+						// GetLine still returns a line for that index, and the later check
+						// filters the span out.
 						if(SpanIndicatorRequired(deleteStyle)) 
 						{
 							int off = GetLine(editor, diff.StartB).StartOffset;
 							int len = GetLine(editor, diff.StartB + diff.insertedB - 1).EndOffset - off;
-							if( len > 0 )
-								editor.Document.SpanIndicatorLayers["LineDiffLayer"].Add( new ActiproSoftware.SyntaxEditor.HighlightingStyleSpanIndicator(deleteStyle.Key, insertStyle), off, len);
+							if( len > 0 && diff.insertedB > 0 )
+								editor.Document.SpanIndicatorLayers["LineDiffLayer"].Add( new ActiproSoftware.SyntaxEditor.HighlightingStyleSpanIndicator(deleteStyle.Key, deleteStyle), off, len);
 						}
 					}
 					else 
