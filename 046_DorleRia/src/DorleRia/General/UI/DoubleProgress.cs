@@ -263,6 +263,13 @@ namespace DorleRia.General.UI {
     public virtual void Deinit() {
       // Deinit posted from a worker thread is asynchronous, so the form may still be open when
       // this returns.
+      lock (m_syncShown) {
+        if (!m_bShown) {
+          // The dialog is not shown yet; it is closed as soon as it appears.
+          m_bDeinitPending = true;
+          return;
+        }
+      }
       if (InvokeRequired) {
         if (IsInvokeAccepted) {
           // Асинхронный вызов завершения операции (асинхронный, чтобы собственный поток могущий выполняться добавления в список или удаления строк мог 
@@ -473,6 +480,33 @@ namespace DorleRia.General.UI {
     private void RepaintProgress_Do() {
       m_doubleprogressProgress.RepaintProgress();
     }
+
+    protected override void OnVisibleChanged(EventArgs e) {
+      base.OnVisibleChanged(e);
+      if (Visible && IsHandleCreated) {
+        // Comes on every Init (Shown only on the first). The posted call runs once the dialog's
+        // modal loop is up, so a Deinit that came before it closes the dialog there.
+        BeginInvoke(new MethodInvoker(OnDialogShown));
+      }
+      else if (!Visible) {
+        // The form is reused by the next Init, so a Deinit before that dialog appears waits again.
+        lock (m_syncShown) {
+          m_bShown = false;
+        }
+      }
+    }
+
+    private void OnDialogShown() {
+      bool bPending;
+      lock (m_syncShown) {
+        m_bShown = true;
+        bPending = m_bDeinitPending;
+        m_bDeinitPending = false;
+      }
+      if (bPending) {
+        Deinit_Do();
+      }
+    }
     #endregion
   
     private System.ComponentModel.IContainer components;
@@ -511,6 +545,10 @@ namespace DorleRia.General.UI {
     /// Параметр. Элемент, в потоке которого предполагается выполнение запросов.
     /// </summary>
     private Control m_InvokedControl = null;
+
+    private readonly object m_syncShown = new object();
+    private bool m_bShown = false;
+    private bool m_bDeinitPending = false;
 
     private void InitializeComponent()
     {
