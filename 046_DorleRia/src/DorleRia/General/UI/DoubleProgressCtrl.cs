@@ -440,13 +440,17 @@ namespace DorleRia.General.UI
         #region Overriden methods
 
         /// <summary>
-        /// Subscribes OnAbort to the target once the control loads. Init_Do subscribes it again, so
-        /// after both run, one cancel raises Abort twice. Deinit_Do removes only one subscription,
-        /// and Dispose removes the other.
+        /// Subscribes OnAbort to the target once the control loads. OnLoad and Init_Do each
+        /// replace the subscription rather than add a second one, whichever runs first, so one
+        /// cancel raises Abort once. Deinit_Do removes it.
         /// </summary>
         protected override void OnLoad(EventArgs e)
         {
             base.OnLoad(e);
+
+            m_progresswcancelctrlTarget.Abort -=
+                new EventHandlerAdv(
+                OnAbort);
 
             m_progresswcancelctrlTarget.Abort +=
                 new EventHandlerAdv(
@@ -675,14 +679,18 @@ namespace DorleRia.General.UI
         } // ClearErrorText_Do
 
         /// <summary>
-        /// Must run on the UI thread. Each call adds another Abort and ViewDetail subscription, so
-        /// an Init without a matching Deinit makes the handlers fire more than once.
+        /// Must run on the UI thread. Each call adds another ViewDetail subscription, so
+        /// an Init without a matching Deinit makes that handler fire more than once.
         /// </summary>
         private void Init_Do()
         {
             m_progresswcancelctrlSource.Init();
 
             m_progresswcancelctrlTarget.Init();
+
+            m_progresswcancelctrlTarget.Abort -=
+                new EventHandlerAdv(
+                OnAbort);
 
             m_progresswcancelctrlTarget.Abort +=
                 new EventHandlerAdv(
