@@ -178,7 +178,7 @@ namespace DorleRia.General.UI.Filter
 			// 
 			this.gcolCheck.Caption = "Check state";
 			this.gcolCheck.ColumnEdit = this.repositoryItemCheckEdit1;
-			this.gcolCheck.FieldName = "IsChecked";
+			this.gcolCheck.FieldName = "IsItemChecked";
 			this.gcolCheck.Name = "gcolCheck";
 			this.gcolCheck.VisibleIndex = 2;
 			this.gcolCheck.Width = 114;
