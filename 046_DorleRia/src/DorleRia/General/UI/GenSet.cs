@@ -725,7 +725,7 @@ namespace DorleRia.General.UI
 				// and parsing the result, e.g. icon 3 with check state 1 gives 31. The assigned
 				// value is ignored, and SelectedImageIndex gets the same number, so the selected
 				// image always matches the check state.
-				SelectedImageIndex = value = Convert.ToInt32(IconIndex.ToString() + CheckState.ToString());
+				SelectedImageIndex = base.ImageIndex = Convert.ToInt32(IconIndex.ToString() + CheckState.ToString());
 			}
 		}
 
