@@ -66,7 +66,7 @@ namespace DorleRia.General.UI
         public static List<SQLObjectItem> GetDBObjectTypeList(ICNSOptions oOptions, DBInd indDbType, ResourceHelper rsHlp)
         {
             List<SQLObjectItem> items = new List<SQLObjectItem>();
-            // Null for non-DB2 instances, in which case indexing images below throws.
+            // Null for non-DB2 instances, in which case the items below get no image.
             ImageCollection images = GetImageList(oOptions.InstanceType.DBType);
 
             SQLObject[] arTypes = oOptions.FilterObjectTypes;
@@ -76,7 +76,7 @@ namespace DorleRia.General.UI
             foreach (SQLObject so in arTypes)
             {
                 items.Add(new SQLObjectItem(so, switcher.GetTypeName(so),
-                           images.Images[GetIconIndex(so, switcher)]));
+                           images != null ? images.Images[GetIconIndex(so, switcher)] : null));
             }
 
             return items;
@@ -120,10 +120,10 @@ namespace DorleRia.General.UI
             // indexes (0-based within ilDB2) can be shifted by this offset. Example: with 300
             // images already shared, ilDB2 image 5 ends up at 305.
             _imagesOffset = GlobalComponent.Instance.ImageList.Images.Count;
-            // Copies ilDB2 images 0 through Count-2 into the shared list; the last image of the
-            // stream is not copied. Since this adds to a shared list, it must run only once or
+            // Copies all ilDB2 images, 0 through Count-1, into the shared list. Since this adds
+            // to a shared list, it must run only once or
             // every later index would point at a duplicate block.
-            GlobalComponent.Instance.ImageList.Images.AddRange(Enumerable.Range(0, il.Images.Count - 1).Select(i => il.Images[i]).ToArray());
+            GlobalComponent.Instance.ImageList.Images.AddRange(Enumerable.Range(0, il.Images.Count).Select(i => il.Images[i]).ToArray());
             // These values are used as they stand, with no offset added, so they index the shared
             // list directly and must stay valid for it. Types listed here take precedence over the
             // switcher's own icon index.
