@@ -150,8 +150,8 @@ namespace DorleRia.General.UI
         //---------------------------------
         {
             int result = 0;
-            // Each buffer is 256 bytes and is passed as its maximum length. The names are not
-            // used, only the result.
+            // Each buffer is 256 bytes and is passed as its length in wide characters. The names
+            // are not used, only the result.
             int maxlen = 256;
             byte[] currentTheme = new byte[maxlen];
             byte[] colorBuffer = new byte[maxlen];
@@ -160,7 +160,7 @@ namespace DorleRia.General.UI
             {
                 // The catch covers a missing UxTheme.dll or entry point, as on systems without
                 // theming; those count as not themed.
-                result = GetCurrentThemeName(currentTheme, maxlen, colorBuffer, maxlen, sizeBuffer, maxlen);
+                result = GetCurrentThemeName(currentTheme, maxlen / 2, colorBuffer, maxlen / 2, sizeBuffer, maxlen / 2);
             }
             catch
             {
