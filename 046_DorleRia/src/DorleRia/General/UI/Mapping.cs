@@ -214,7 +214,7 @@ namespace DorleRia.General.UI
             
             List<NodeId> extractedCollection;
             // try to extract collection
-            if (!_transformationRules.TryGetValue(key, out extractedCollection))
+            if (!TransformationRules.TryGetValue(key, out extractedCollection))
                 _transformationRules.Add(key, null);
             else
             {
