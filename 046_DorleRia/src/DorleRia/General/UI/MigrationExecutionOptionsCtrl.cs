@@ -187,9 +187,14 @@ namespace DorleRia.General.UI
 
         public void LoadOptions(MigrationExecutionOptions opts)
         {
+            this.cheMigrateObjectsNow.Checked |= opts.MigrateObjectsNow;
+            this.cheOpenScriptInEditor.Checked |= opts.OpenScriptInEditor;
+            this.cheSaveScript.Checked |= opts.SaveScript;
             this.cheMigrateObjectsNow.Checked = opts.MigrateObjectsNow;
             this.cheOpenScriptInEditor.Checked = opts.OpenScriptInEditor;
             this.cheGenerateReport.Checked = opts.GenerateReport;
+            this.checkEditAddCompareDetails.Checked = opts.AddCompareDetailsToReport;
+            this.checkEditIgnoreEqualObjects.Checked = opts.IgnoreEqualObjects;
             this.cheSaveScript.Checked = opts.SaveScript;
             if (opts.ConflictResolution == MigrationExecutionOptions.ConflictResolutionInd.Ignore)
             {
@@ -213,15 +218,22 @@ namespace DorleRia.General.UI
             //---------------- Added for single schema comparison -------------------------
             if (ManageMode == ManageModeInd.Reconcile)
             {
-                // FileInfo throws on an empty or malformed path, so ReportPath and ScriptPath must
-                // hold a usable path when loading in Reconcile mode.
-                FileInfo fi = new FileInfo(tedReportPath.Text);
-                // In Reconcile mode the loaded file names are rewritten for a comparison, e.g.
-                // "C:\out\migration.pdf" becomes "C:\out\comparison.pdf". Replace is case
-                // sensitive and only touches the file name, not the directory.
-                tedReportPath.Text = fi.DirectoryName + Path.DirectorySeparatorChar + fi.Name.Replace("migration", "comparison");
-                fi = new FileInfo(tedScriptPath.Text);
-                tedScriptPath.Text = fi.DirectoryName + Path.DirectorySeparatorChar + fi.Name.Replace("migration", "comparison");
+                // FileInfo throws on an empty or malformed path, so an empty ReportPath or
+                // ScriptPath is left as it is.
+                FileInfo fi;
+                if (!string.IsNullOrEmpty(tedReportPath.Text))
+                {
+                    fi = new FileInfo(tedReportPath.Text);
+                    // In Reconcile mode the loaded file names are rewritten for a comparison, e.g.
+                    // "C:\out\migration.pdf" becomes "C:\out\comparison.pdf". Replace is case
+                    // sensitive and only touches the file name, not the directory.
+                    tedReportPath.Text = fi.DirectoryName + Path.DirectorySeparatorChar + fi.Name.Replace("migration", "comparison");
+                }
+                if (!string.IsNullOrEmpty(tedScriptPath.Text))
+                {
+                    fi = new FileInfo(tedScriptPath.Text);
+                    tedScriptPath.Text = fi.DirectoryName + Path.DirectorySeparatorChar + fi.Name.Replace("migration", "comparison");
+                }
             }
             //-----------------------------------------------------------------------------
         }
