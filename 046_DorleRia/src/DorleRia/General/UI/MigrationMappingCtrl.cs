@@ -156,7 +156,11 @@ namespace DorleRia.General.UI
             riccbeOwners.SelectAllItemVisible = false;
                      
             riCBTarget.Validating += riCBTarget_Validating;
-            riCBSource.Validating += riCBTarget_Validating;
+            riCBSource.Validating += (object sender, CancelEventArgs e) =>
+                                        {
+                                            e.Cancel = !IsValid();
+                                            RaiseIsValidChanged();
+                                        };
             riCBMappingType.EditValueChanged += riCBMappingType_EditValueChanged;
             btnResolve.Click += (a, b) => ResolveConflict();
             ToadGridAppearanceService.RegisterGridControl(gcMapping);
@@ -540,6 +544,7 @@ namespace DorleRia.General.UI
             }
 
             _rootMngr.Mapper.Clear();
+            _isEqualTarget = false;
             
             foreach (MappingItem mi1 in maskItemBindingSource.List)
             {
