@@ -320,7 +320,7 @@ namespace DorleRia.General.UI
 
             // Maps the row back to its index in m_Source, so this filter assumes the grid is bound
             // to m_Source itself.
-            int position = target.GetDataSourceRowIndex(e.ListSourceRow);
+            int position = e.ListSourceRow;
             if (position >= 0 && m_Source[position] != null)
             {
                 var item = m_Source[position];
@@ -448,10 +448,12 @@ namespace DorleRia.General.UI
                 }
             }
 
-            // The Next button state is not updated here, unlike a single tick through the check
+            // The Next button state is updated here, as for a single tick through the check
             // box.
             gcReport.RefreshDataSource();
             UpdateChecksStates();
+            if (WizardControl != null)
+                WizardControl.SetButtonEnabled(WizardButtonType.Next, m_Source.Any(ri => ri.Selected));
         }
 
         private void UpdateChecksStates()
