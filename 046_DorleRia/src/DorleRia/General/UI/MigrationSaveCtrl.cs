@@ -147,20 +147,23 @@ namespace DorleRia.General.UI
                     saveFileDialog1.Filter = "Compare project files|*.db2cprj";
                     saveFileDialog1.DefaultExt = "db2cprj";
 
-                    // The last seven characters are cut off and replaced, so "x.db2mprj" becomes
-                    // "x.db2cprj"; a name shorter than seven characters throws here, and one with
-                    // another extension loses its last seven characters regardless.
-                    textEdit1.Text = textEdit1.Text.Substring(0,textEdit1.Text.Length-7)+ "db2cprj";
                     // Only the capitalised word in the description is swapped, so a lower-case
                     // "migration" in the text stays as it is.
                     memoEdit1.Text= memoEdit1.Text.Replace("Migration","Comparison");
-                    // FileInfo needs a path it can parse; an empty or invalid name from the
-                    // project parameters throws here.
-                    FileInfo fi = new FileInfo(textEdit1.Text);
-                    // Only the file name is searched for lower-case "migration", so a directory
-                    // with that word stays untouched and "Migration" in another case is not
-                    // replaced.
-                    textEdit1.Text = fi.DirectoryName + Path.DirectorySeparatorChar + fi.Name.Replace("migration", "comparison");
+                    // An empty name (a project not saved yet) is left empty.
+                    if (!string.IsNullOrEmpty(textEdit1.Text))
+                    {
+                        // The extension is replaced, so "x.db2mprj" becomes "x.db2cprj"; a name
+                        // without an extension gets one added.
+                        textEdit1.Text = Path.ChangeExtension(textEdit1.Text, "db2cprj");
+                        // FileInfo needs a path it can parse; an invalid name from the project
+                        // parameters throws here.
+                        FileInfo fi = new FileInfo(textEdit1.Text);
+                        // Only the file name is searched for lower-case "migration", so a directory
+                        // with that word stays untouched and "Migration" in another case is not
+                        // replaced.
+                        textEdit1.Text = fi.DirectoryName + Path.DirectorySeparatorChar + fi.Name.Replace("migration", "comparison");
+                    }
                 }
             }
         }
