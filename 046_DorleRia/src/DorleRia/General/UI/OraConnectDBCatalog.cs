@@ -472,6 +472,7 @@ namespace DorleRia.General.UI
             m_ConnectParameters.DBAlias = DBAlias;
             m_ConnectParameters.Security = ConnectAS;
             m_ConnectParameters.CertFileName = ConnectUsing;
+            m_ConnectParameters.CurrentSchema = Schema;
         }
 		public void PrepareConnection(ConnectParams connect)
 		{
