@@ -237,6 +237,8 @@ namespace DorleRia.General.UI.Progress
                 MethodInvoker dCommand = new MethodInvoker(this.ResetInvokedProgress);
                 if (this.Parent.IsHandleCreated)
                     this.Parent.Invoke(dCommand);
+            } else {
+                this.ResetInvokedProgress();
             }
         }
 
@@ -273,6 +275,7 @@ namespace DorleRia.General.UI.Progress
                 ProgressTypeInvoker dCommand = new ProgressTypeInvoker(this.SetProgressType);
                 if (this.Parent.IsHandleCreated)
                     this.Parent.Invoke(dCommand, new object[] { progressIDX });
+                return;
             }
 
             switch (progressIDX) {
