@@ -163,7 +163,8 @@ namespace DorleRia.General.UI.Progress
         {
             // Blocks until the form has loaded. Called on the UI thread before load, this would
             // never return, since OnLoad could not run.
-            initEvent.WaitOne();
+            if (!WaitForInit())
+                return;
 
             if (!IsAborting && Accepted())
             {
@@ -174,7 +175,8 @@ namespace DorleRia.General.UI.Progress
 
         public void Begin()
         {
-            initEvent.WaitOne();
+            if (!WaitForInit())
+                return;
 
             if (!IsAborting && Accepted())
             {
@@ -187,7 +189,8 @@ namespace DorleRia.General.UI.Progress
         #region range changing
         public void SetRange(int minimum, int maximum)
         {
-            initEvent.WaitOne();
+            if (!WaitForInit())
+                return;
 
             if (!IsAborting && Accepted())
             {
@@ -293,6 +296,22 @@ namespace DorleRia.General.UI.Progress
             }
         }
 
+
+        private bool WaitForInit()
+        {
+            System.Threading.ManualResetEvent init = initEvent;
+            if (null == init)
+                return false;
+            try
+            {
+                init.WaitOne();
+            }
+            catch (ObjectDisposedException)
+            {
+                return false;
+            }
+            return true;
+        }
 
         private bool Accepted()
         {
