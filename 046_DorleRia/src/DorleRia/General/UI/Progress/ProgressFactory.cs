@@ -85,7 +85,7 @@ namespace DorleRia.General.UI.Progress
 					// creates a fresh dialog; Progress is set to null.
 					this.ProgressInDialog.Dispose();
 					this.ProgressInDialog = null;
-					this.Progress = this.ProgressInDialog;
+					this.Progress = null;
 					break;
 			}
 		}
