@@ -631,6 +631,7 @@ namespace DorleRia.General.UI
             else
             {
                 this.m_ObjectTypeImageList.Images.Clear();
+                this.riImComboObjType.Items.Clear();
             }
 
             // Each element must be an SQLObjectItem, or the cast in the foreach fails.
@@ -779,6 +780,7 @@ namespace DorleRia.General.UI
         {
             pbError.Visible = false;
             meWarnings.Text = m_sWarnings = string.Empty;
+            m_ReportedWarnings.Clear();
             tpIssues.Text = Properties.Resources.Common_UI_Progress_Issues_DefaultText;
             tpIssues.PageVisible = false;
         }
@@ -787,8 +789,8 @@ namespace DorleRia.General.UI
         {
             get
             {
-                // Both step fields must be assigned, or this getter throws.
-                return this.m_cmdprogressTarget.IsSynchronized && this.m_cmdprogressSource.IsSynchronized;
+                // Both steps must exist, or this getter throws.
+                return ((CommandProgress)this.CmdProgressTarget).IsSynchronized && ((CommandProgress)this.CmdProgressSource).IsSynchronized;
             }
         }
 
@@ -887,16 +889,25 @@ namespace DorleRia.General.UI
                     // A current step of 66 turns the step's message into a warning. It goes to the
                     // issues page, the row gets image 2 and the close button is shown. Otherwise a
                     // non-empty message only replaces the row's status text.
-                    if ((((CommandProgress)m_CommandProgressList[iIndex]).GetCurrentStep() == 66))
+                    CommandProgress cp = (CommandProgress)m_CommandProgressList[iIndex];
+                    if ((cp.GetCurrentStep() == 66))
                     {
-
-                        NewWarning(mess);
+                        string reported;
+                        if (!m_ReportedWarnings.TryGetValue(cp, out reported) || reported != mess)
+                        {
+                            m_ReportedWarnings[cp] = mess;
+                            NewWarning(mess);
+                        }
                         item.DirectionIco = ilStates.Images[2];
                         DoShowCloseButton(true);
                     }
-                    else if (!string.IsNullOrEmpty(mess))
+                    else
                     {
-                        item.StatusText = mess;
+                        m_ReportedWarnings.Remove(cp);
+                        if (!string.IsNullOrEmpty(mess))
+                        {
+                            item.StatusText = mess;
+                        }
                     }
 
                     // These checks run in order, so when Begin equals End the finish icon wins
@@ -916,6 +927,8 @@ namespace DorleRia.General.UI
                 }
             }
         }
+
+        private Dictionary<CommandProgress, string> m_ReportedWarnings = new Dictionary<CommandProgress, string>();
 
         public int SubProgressCount()
         {
