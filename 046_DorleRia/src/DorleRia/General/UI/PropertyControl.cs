@@ -897,11 +897,11 @@ namespace DorleRia.General.UI
         }
 
         /// <summary>
-        /// Execution and LUW categories are shown only in Sync mode. Because this runs at the end
-        /// of LoadUISettings, it overrides the crLUW visibility set by InitMapping.
+        /// The execution category is shown only in Sync mode. The crLUW visibility set by
+        /// InitMapping is left as it is.
         /// </summary>
         private void UpdateControlsVisibility() {
-            crLUW.Visible = crExecution.Visible = UsedBy.ManageMode == ManageModeInd.Sync;
+            crExecution.Visible = UsedBy.ManageMode == ManageModeInd.Sync;
             // The equal-objects row is shown only when add-details holds true. Null counts as
             // false.
             erReportIgnoreEqualObjects.Visible = erReportAddCompareDetails.Properties.Value != null && (bool)erReportAddCompareDetails.Properties.Value;
