@@ -763,7 +763,8 @@ namespace DorleRia.General.UI
 					if(bIgnoreLockSize != m_plsettings.GetBoolean(PlOptionIdx.IGNORE_LOCKSIZE) ||
 					bIgnoreLogging != m_plsettings.GetBoolean(PlOptionIdx.IGNORE_LOGGING) ||
 					bCompareNumContainers != m_plsettings.GetBoolean(PlOptionIdx.COMPARE_NUM_CONTAINERS) ||
-					bIgnoreCollectIndexStats != m_plsettings.GetBoolean(PlOptionIdx.IGNORE_COLLECT_INDEX_STATS))
+					bIgnoreCollectIndexStats != m_plsettings.GetBoolean(PlOptionIdx.IGNORE_COLLECT_INDEX_STATS) ||
+					bIgnoreTableOrganization != m_plsettings.GetBoolean(PlOptionIdx.IGNORE_TABLE_ORGANIZATION))
 						return ChangeState.ChangedDB;
 					return ChangeState.NotChanged;
 				}
@@ -950,17 +951,17 @@ namespace DorleRia.General.UI
 					if(bIncludeTableObjId != m_plsettings.GetBoolean(PlOptionIdx.INCLUDE_TABLE_OBJID))
 						res = ChangeState.Changed;
 					// The remaining options affect the comparison and add ChangedDB. Each stored
-					// string option is turned into text with ToString before it is compared with
-					// the edited value.
+					// string option is read with "as string", as Load does, before it is compared
+					// with the edited value.
 					if(bIgnoreTableAuditing != m_plsettings.GetBoolean(PlOptionIdx.IGNORE_TABLE_AUDITING) ||
 						bIgnoreTableObjId != m_plsettings.GetBoolean(PlOptionIdx.IGNORE_TABLE_OBJID) ||
 						bIgnorePRIQTYSECQTY != m_plsettings.GetBoolean(PlOptionIdx.IGNORE_PRIQTYSECQTY) ||
 						bIgnoreTableProcedures != m_plsettings.GetBoolean(PlOptionIdx.IGNORE_TABLE_PROCEDURE) ||
-						sBind != m_plsettings.GetOption(PlOptionIdx.BIND).ToString() ||
-						sCompiler != m_plsettings.GetOption(PlOptionIdx.COMPILER).ToString() ||
-						sPrecompiler != m_plsettings.GetOption(PlOptionIdx.PRECOMPILER).ToString() ||
-						sPrelink != m_plsettings.GetOption(PlOptionIdx.PRELINK).ToString() ||
-						sLink != m_plsettings.GetOption(PlOptionIdx.LINK).ToString() ||
+						sBind != (m_plsettings.GetOption(PlOptionIdx.BIND) as string) ||
+						sCompiler != (m_plsettings.GetOption(PlOptionIdx.COMPILER) as string) ||
+						sPrecompiler != (m_plsettings.GetOption(PlOptionIdx.PRECOMPILER) as string) ||
+						sPrelink != (m_plsettings.GetOption(PlOptionIdx.PRELINK) as string) ||
+						sLink != (m_plsettings.GetOption(PlOptionIdx.LINK) as string) ||
 						bIgnoreLabels != m_plsettings.GetBoolean(PlOptionIdx.IGNORE_LABELS) ||
 						bIgnorePreserve != m_plsettings.GetBoolean(PlOptionIdx.USE_DATA_PRESERVATION)||
                         bGenerateDEFERForIndexes != m_plsettings.GetBoolean(PlOptionIdx.GENERATE_DEFER_FOR_INDEXES)) 
