@@ -208,12 +208,15 @@ namespace DorleRia.General.UI
         // no mapping exists, not the pair's second node.
         if (isMigrateMode)
         {
-          var migratedSourceId = pair.NodeFirst.RealFullID;
-          migratedSourceId = rootManager.Mapper.GetMappedOrEqual(migratedSourceId);
-          reportitem.TargetName = migratedSourceId.Current.ToString();
-          if (migratedSourceId.Parent != null)
+          if (pair.NodeFirst != null)
           {
-            reportitem.TargetParent = migratedSourceId.Parent.ToString();
+            var migratedSourceId = pair.NodeFirst.RealFullID;
+            migratedSourceId = rootManager.Mapper.GetMappedOrEqual(migratedSourceId);
+            reportitem.TargetName = migratedSourceId.Current.ToString();
+            if (migratedSourceId.Parent != null)
+            {
+              reportitem.TargetParent = migratedSourceId.Parent.ToString();
+            }
           }
         }
         else
