@@ -390,13 +390,21 @@ namespace DorleRia.General.UI
 			barCheckItemFEquals.Enabled = CouldRefresh;
 			barCheckItemFMissing.Enabled = CouldRefresh;
       
-			// Copies the stored filter into the check items. CheckedChanged fires, but
-			// MenuFilterChanged is then false, so no second apply or save follows.
+			// Copies the stored filter into the check items. CheckedChanged fires, but the raised
+			// counter makes UpdateFilter skip, so no apply or save follows.
 			FilterObjects filterObjects = SchemaCompareIntf.Filter.ObjFilter;
-			barCheckItemFEquals.Checked = SchemaCompareIntf.Filter.DiffFilter.Equal;
-			barCheckItemFDifferent.Checked = SchemaCompareIntf.Filter.DiffFilter.Modified;
-			barCheckItemFAdditional.Checked = SchemaCompareIntf.Filter.DiffFilter.Added;
-			barCheckItemFMissing.Checked = SchemaCompareIntf.Filter.DiffFilter.Deleted;
+			FilterUpdating ++;
+			try
+			{
+				barCheckItemFEquals.Checked = SchemaCompareIntf.Filter.DiffFilter.Equal;
+				barCheckItemFDifferent.Checked = SchemaCompareIntf.Filter.DiffFilter.Modified;
+				barCheckItemFAdditional.Checked = SchemaCompareIntf.Filter.DiffFilter.Added;
+				barCheckItemFMissing.Checked = SchemaCompareIntf.Filter.DiffFilter.Deleted;
+			}
+			finally
+			{
+				FilterUpdating --;
+			}
       SchemaCompareIntf.FilteredPanel.UpdateControl();
 
     }
