@@ -1208,6 +1208,12 @@ namespace DorleRia.General.UI
             if (typeCmd == typeof(CNSCmdFillPairTree)
                 || typeCmd.IsSubclassOf(typeof(CNSCmdFillPairTree)))
             {
+                // The tree and the form are touched below, so the handling runs on the UI thread.
+                if (InvokeRequired)
+                {
+                    Invoke(new ThreadStart(() => OnCmdStop(typeCmd, e, oParams)));
+                    return;
+                }
                 if (Callback != null)
                 {
                     Callback.AbortEnable = false;
@@ -1590,6 +1596,9 @@ namespace DorleRia.General.UI
         /// <returns>True if operation complete.</returns>
         public bool ReBuildTree(IProgressStatus callback)
         {
+            // The tree is cleared and filled below, so the build runs on the UI thread.
+            if (InvokeRequired)
+                return (bool)Invoke(new Func<bool>(() => ReBuildTree(callback)));
             ICNSCommander commander = GetCurrentCommander();
             commander.SetCurrentCmdManager(true);
             m_callback = callback;
