@@ -232,6 +232,7 @@ namespace DorleRia.General.UI
             {
                 case "Plain Text" : language = Language.Plain; break;
                 case "SQL" : language =  Language.SQL; break;
+                case "SQL (General)" : language =  Language.SQL; break;
                 case "XML (General)" : language = Language.XML; break;
                 case "VBScript (General)" : language = Language.VBScript; break;
                 case "JScript (General)" : language = Language.JScript; break;
@@ -239,8 +240,11 @@ namespace DorleRia.General.UI
                 case "C# (General)" : language = Language.CSharp; break;
                 case "SQL Common (SQLServer)" : language = Language.SQL_MS_General; break;
                 case "SQL (SQLServer)" : language = Language.SQL_MS; break;
+                case "SQL Common (MySQL)" : language = Language.SQL_My_General; break;
                 case "SQL (MySQL)" : language = Language.SQL_My; break;
+                case "SQL Common (DB2)" : language = Language.SQL_DB2_General; break;
                 case "SQL (DB2)" : language = Language.SQL_DB2; break;
+                case "SQL Common (Oracle)" : language = Language.SQL_ORACLE_General; break;
                 case "SQL (ORACLE)" : language = Language.SQL_ORACLE; break;
                 case "TOAD_LANG" : language = Language.TOAD_LANG; break;
 
