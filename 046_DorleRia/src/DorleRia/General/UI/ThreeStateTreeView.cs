@@ -31,7 +31,7 @@ namespace DorleRia.General.UI
         /// <summary>
         /// Contains information about a tree-view hit test.
         /// </summary>
-        [StructLayout(LayoutKind.Sequential, Pack=1)]
+        [StructLayout(LayoutKind.Sequential)]
         public struct TV_HITTESTINFO
         {
             /// <summary>
@@ -93,7 +93,9 @@ namespace DorleRia.General.UI
 			int iTmp= -1;
 
             // A negative IconIndex leaves the node with no image (-1).
-            if (node.IconIndex >= 0)
+            if (node.IconIndex >= 0 && this.m_checkImages == null)
+                iTmp = node.IconIndex;
+            else if (node.IconIndex >= 0)
             {
                 // Each pair of icon and state gets one composite image, cached in ImageList under
                 // a key such as "3,1" for icon 3 with state value 1. Later nodes with the same
