@@ -177,10 +177,10 @@ namespace DorleRia.General.UI.WizardPages
 
         public void ApplyObjectProperies(bool bWithDependences, bool bWithDescHeaders)
         {
-            // The stored options are the negation of the arguments: passing true for headers
+            // The headers option is stored as the negation of its argument: passing true for headers
             // stores false for PlSkipHeaders.
             LinkParameters.Options.PLSettings.SetOption(PlOptionIdx.PlSkipHeaders, !bWithDescHeaders);
-            LinkParameters.Options.PLSettings.SetOption(PlOptionIdx.PlDependences, !bWithDependences);
+            LinkParameters.Options.PLSettings.SetOption(PlOptionIdx.PlDependences, bWithDependences);
             ICNSCommander cnsmcmder = GetCurrentCommander();
             // The changed settings take effect only once they are pushed to the commander.
             cnsmcmder.SetPLSettings(LinkParameters.Options.PLSettings, LogicalCommandArgs.Empty);
