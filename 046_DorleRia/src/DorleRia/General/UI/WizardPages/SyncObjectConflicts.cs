@@ -337,7 +337,7 @@ namespace DorleRia.General.UI.WizardPages
         public void ApplyObjectProperies(bool bWithDependences, bool bWithDescHeaders)
         {
             LinkParameters.Options.PLSettings.SetOption(PlOptionIdx.PlSkipHeaders, !bWithDescHeaders);
-            LinkParameters.Options.PLSettings.SetOption(PlOptionIdx.PlDependences, !bWithDependences);
+            LinkParameters.Options.PLSettings.SetOption(PlOptionIdx.PlDependences, bWithDependences);
 
             ICNSCommander cnsmcmder = GetCurrentCommander();
             cnsmcmder.SetPLSettings(LinkParameters.Options.PLSettings, LogicalCommandArgs.Empty);
