@@ -294,7 +294,7 @@ namespace DorleRia.General.UI.WizardPages
             LinkParameters.Options.PLSettings.SetOption(PlOptionIdx.CNSMNO_EXCLUDEDESCRIPTIONSHEADERINSCRIPT,
                 !bWithDescHeaders);
             LinkParameters.Options.PLSettings.SetOption(PlOptionIdx.CNSMNO_INCLUDEDEPENDENCIESINDDLSCRIPT,
-                !bWithDependences);
+                bWithDependences);
 
             ICNSCommander cmder = GetCurrentCommander();
             // Settings changed above take effect only once pushed to the commander here.
