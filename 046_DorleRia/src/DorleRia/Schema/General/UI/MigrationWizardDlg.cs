@@ -1483,8 +1483,9 @@ namespace DorleRia.Schema.General.UI
 				m_btnRebuild.Click += m_btnRebuild_Click;
 				m_btnRebuild.Anchor = AnchorStyles.Bottom | AnchorStyles.Left;
 				// Rebuild sits 2 pixels to the right of the To Editor button, so To Editor must
-				// exist first. This button is not added to the panel here.
+				// exist first.
 				m_btnRebuild.Location = new Point(m_btnToEditor.Size.Width + m_btnToEditor.Location.X + 2, btnCaptionControl.Location.Y);
+				panel.Controls.Add(m_btnRebuild);
 				m_btnRebuild.BringToFront();
 				m_btnRebuild.Hide();
 			}
@@ -1699,7 +1700,7 @@ namespace DorleRia.Schema.General.UI
 					bReportProcessFinished = true;
 				}
 			}
-			else if (typeCmd == typeof(CNSCmdFillPairTree) || typeCmd.IsSubclassOf(typeof(CNSCmdGetDependentObjectList)))
+			else if (typeCmd == typeof(CNSCmdFillPairTree) || typeCmd == typeof(CNSCmdGetDependentObjectList) || typeCmd.IsSubclassOf(typeof(CNSCmdGetDependentObjectList)))
 			{
 				if (!bSuccess)
 				{
