@@ -272,7 +272,7 @@ namespace Quest.Windows.UI.Wizard.Controls
         public bool AdvancedLinkShow
         {
             get => 
-                this.lnkAdvanced.Enabled;
+                this.lnkAdvanced.Visible;
             set
             {
                 this.lnkAdvanced.Visible = value;
