@@ -529,8 +529,7 @@ namespace Quest.Windows.UI
         }
 
         /// <summary>
-        /// In New mode a non-null Next text always overwrites the caption, so a Finish caption set
-        /// by InitButtons is replaced on every refresh.
+        /// In New mode the caption reads Finish on the last enabled page and Next elsewhere.
         /// </summary>
         protected virtual void RefreshButtons()
         {
@@ -540,7 +539,11 @@ namespace Quest.Windows.UI
             if(m_wizardMode == WizardMode.New)
             {
                 btnNext.Enabled = m_btnNextEnabled;
-                if (m_btnNextText != null)
+                if (IsLastStep() && m_btnFinishText != null)
+                {
+                    btnNext.Text = m_btnFinishText;
+                }
+                else if (m_btnNextText != null)
                 {
                     btnNext.Text = m_btnNextText;
                     btnNext.DialogResult = DialogResult.None;
@@ -819,7 +822,7 @@ namespace Quest.Windows.UI
                 // handler can receive null arguments.
                 WizardControlEventArgs arguments = GetWizardControlArguments();
                 Canceling(this, arguments);
-                if (arguments.Cancel)
+                if (arguments != null && arguments.Cancel)
                 {
                     e.Cancel = true;
                     return;
@@ -886,9 +889,10 @@ namespace Quest.Windows.UI
             if(DeselectStep(null, WizardDirection.Finish))
             {
                 // DialogResult is set before Close so the host sees OK while closing; Finished
-                // fires after Close and m_wizardFinished is set last, so closing handlers running
-                // inside Close still see the wizard as unfinished.
+                // fires after Close and m_wizardFinished is set before it, so closing handlers
+                // running inside Close see the wizard as finished.
                 DialogResult = DialogResult.OK;
+                m_wizardFinished = true;
                 Close();
                 
                 if(Finished != null)
@@ -898,7 +902,6 @@ namespace Quest.Windows.UI
                     btnNext.Enabled = false;
                     Finished(this, arguments);
                 }
-                m_wizardFinished = true;
                 // Clearing the Cancel lock lets a later close go through even if Cancel was
                 // disabled during the run.
                 m_btnCancelLocked = false;
