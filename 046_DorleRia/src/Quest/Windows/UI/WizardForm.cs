@@ -1545,10 +1545,11 @@ namespace Quest.Windows.UI
                     if (m_btnFinishText != null)
                     {
                         btnNext.Text = m_btnFinishText;
-                        // On the last step btnNext acts as Finish and carries DialogResult.OK, so
-                        // a completed modal run returns OK. Elsewhere it is reset to None so that
-                        // Next does not close the dialog.
-                        btnNext.DialogResult = DialogResult.OK;
+                        // On the last step btnNext acts as Finish but carries no DialogResult.
+                        // FinishWizard sets OK only when the wizard really finishes, so a
+                        // completed modal run returns OK. Elsewhere it is also None so that Next
+                        // does not close the dialog.
+                        btnNext.DialogResult = DialogResult.None;
                     }
                 }
                 else
@@ -1989,6 +1990,7 @@ namespace Quest.Windows.UI
                 // locked disabled.
                 m_wizardFinished = true;
                 m_btnCancelLocked = false;
+                this.DialogResult = DialogResult.OK;
                 this.Close();
             }
         }
