@@ -170,7 +170,7 @@ namespace DorleRia.Schema.DB2.Scripter
             /// </summary>
             public void CreateFakeIfNotExists(DBInd indDB, ICNSVersion iServerVersion)
             {
-                if (m_db2Scripter == null)
+                if (m_db2Scripter == null || m_db2Scripter.ServerFirst == null)
                 {
                     if (iServerVersion == null)
                         iServerVersion = new CNSVersion(8);
@@ -2060,8 +2060,9 @@ namespace DorleRia.Schema.DB2.Scripter
                 
                 var retListItemsDic = input;
                 var createSyncRelationNeeded = new List<CNS2Loader.ActionItem>(retListItemsDic.Count);
-                // Requires at least one linked item, since the first element is read without a
-                // check.
+                // With no linked items, an empty list is returned.
+                if (retListItemsDic.Count == 0)
+                    return createSyncRelationNeeded;
                 CNS2Loader.ActionItem idList = new CNS2Loader.ActionItem(retListItemsDic[0]);
 
                 idList.SubType = ActionObjectType.Schema;
