@@ -32,8 +32,9 @@ namespace DorleRia.Schema.DB2.Scripter.ScripterClasses
                         ,ActionImpactInd indImpactAction
                         ,string           sImpactComment
         ) {
-            // The final impact action and comment are accepted but not stored; ImpactActionFinal
-            // and ImpactCommentFinal return the plain ImpactAction and ImpactComment instead.
+            // The final impact comment is accepted but not stored; ImpactCommentFinal
+            // returns the plain ImpactComment instead.
+            this.impactActionFinal = indImpactActionFinal; // ActionImpactInd
             this.KeyObject         = iKeyObject        ; // NodeId
             this.RefObject         = iRefObject        ; // NodeId
             this.ReferenceKind     = indReferenceKind  ; // ReferencesKindInd
@@ -84,10 +85,11 @@ namespace DorleRia.Schema.DB2.Scripter.ScripterClasses
         public NodeId                KeyObject              {get; set;}
         //-----------------------------------------
         // ImpactActionFinal            
+        private ActionImpactInd      impactActionFinal;
         public ActionImpactInd       ImpactActionFinal { 
-            // Mirrors ImpactAction, so setting ImpactAction also changes what this reports.
+            // Returns the final impact action passed to the constructor.
             get { 
-                return this.ImpactAction ; 
+                return this.impactActionFinal ; 
             } // get
         } // ImpactActionFinal
         //-----------------------------------------
