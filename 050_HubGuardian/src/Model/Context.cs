@@ -54,7 +54,7 @@ namespace HubGuardian.Model
 
         public override string ToString()
         {
-            return JsonConvert.SerializeObject(this, Formatting.Indented);
+            return JsonConvert.SerializeObject(this, new JsonSerializerSettings { Formatting = Formatting.Indented, Error = (sender, args) => args.ErrorContext.Handled = true });
         }
 
 
