@@ -52,15 +52,14 @@ namespace Quest.Talsaro.IMDDB.OperationManager
                     // has none, and an expression without one is treated as "or" further down.
                     if (currfilarr[0].ToUpper() == "AND" || currfilarr[0].ToUpper() == "OR")
                     {
-                        // The "or" check runs second and so wins when the text holds both
-                        // substrings, e.g. "and [Order]..." contains "or" inside "Order" and is
-                        // taken as "or".
-                        if (filter_exp.Contains("and"))
+                        // The connector is taken from the leading word only, so text such as
+                        // "[Order]" elsewhere in the expression does not change it.
+                        if (currfilarr[0].ToUpper() == "AND")
                         {
                             docond = "and";
                         }
 
-                        if (filter_exp.Contains("or"))
+                        if (currfilarr[0].ToUpper() == "OR")
                         {
                             docond = "or";
                         }
@@ -76,18 +75,16 @@ namespace Quest.Talsaro.IMDDB.OperationManager
                     switch (expTokens[0].ToUpper())
                     {
 
-                        // Rows without a value are not returned here, so IS NULL always yields an
-                        // empty set.
+                        // IS NULL returns the rows without a value.
                         case "IS NULL":
 
-                            filterRes = new List<uint>();
+                            filterRes = dbCol.t_existing_fmrbyrow_buffer.Where(p => !p.Value.HasValue).Select(p => p.Key).ToList();
                             break;
 
                         case "IS NOT NULL":
 
-                            // IS NOT NULL keeps every key in the buffer, including rows whose
-                            // value is absent.
-                            filterRes = dbCol.t_existing_fmrbyrow_buffer.Select(p => p.Key).ToList();
+                            // IS NOT NULL keeps every key in the buffer whose value is present.
+                            filterRes = dbCol.t_existing_fmrbyrow_buffer.Where(p => p.Value.HasValue).Select(p => p.Key).ToList();
 
                             break;
 
@@ -194,7 +191,7 @@ namespace Quest.Talsaro.IMDDB.OperationManager
                     }
                     // This test runs for every expression after the switch and replaces its
                     // result, using the column's missing values from the shared filter context.
-                    if (expTokens[1] == "NOT EXISTS IN")
+                    if (expTokens[0].ToUpper() == "NOT EXISTS IN")
                     {
                         if (ObjFilterClass.SharedFCJoiningDS.Count > 0)
                         {
@@ -327,12 +324,12 @@ namespace Quest.Talsaro.IMDDB.OperationManager
 
                         case "IS NULL":
 
-                            filterRes = new List<uint>();
+                            filterRes = dbCol.t_existing_fmrbyrow_buffer.Where(p => !p.Value.HasValue).Select(p => p.Key).ToList();
                             break;
 
                         case "IS NOT NULL":
 
-                            filterRes = dbCol.t_existing_fmrbyrow_buffer.Select(p => p.Key).ToList();
+                            filterRes = dbCol.t_existing_fmrbyrow_buffer.Where(p => p.Value.HasValue).Select(p => p.Key).ToList();
 
                             break;
 
@@ -406,7 +403,7 @@ namespace Quest.Talsaro.IMDDB.OperationManager
 
                         case "IN":
 
-                            var inVals = tokenlist[2].Replace("(", "").Replace(")", "").Replace(",", " ").Split().Select(s =>
+                            var inVals = tokenlist[2].Replace("(", "").Replace(")", "").Replace(",", " ").Split((char[])null, StringSplitOptions.RemoveEmptyEntries).Select(s =>
                             {
                                 return s.GetAsDouble();
                             });
@@ -419,7 +416,7 @@ namespace Quest.Talsaro.IMDDB.OperationManager
 
                         case "NOT IN":
 
-                            var notInVals = tokenlist[2].Replace("(", "").Replace(")", "").Replace(",", " ").Split().Select(s =>
+                            var notInVals = tokenlist[2].Replace("(", "").Replace(")", "").Replace(",", " ").Split((char[])null, StringSplitOptions.RemoveEmptyEntries).Select(s =>
                             {
                                 return s.GetAsDouble();
                             });
@@ -464,7 +461,7 @@ namespace Quest.Talsaro.IMDDB.OperationManager
 
                     }
                     // This combines the expressions the same way as the date part branch; exclude
-                    // is not applied in this branch.
+                    // is applied after the loop.
                     if (i == 0)
                     {
                         res_union.UnionWith(filterRes);
@@ -503,6 +500,14 @@ namespace Quest.Talsaro.IMDDB.OperationManager
                 if (!isFirstAndGroup)
                 {
                     res_union.IntersectWith(res_intersect);
+                }
+
+                if (exclude)
+                {
+                    List<uint> tofilterres = dbCol.t_existing_fmrbyrow_buffer.Where(p => !(res_union).Contains(p.Key)).Select(p => p.Key).ToList();
+                    res_union.Clear();
+                    res_union.UnionWith(tofilterres);
+                    tofilterres.Clear();
                 }
 
             }
