@@ -140,13 +140,12 @@ namespace Quest.Talsaro.IMDDB.OperationManager
                 // matches no case leaves lstResultSet null, so the UnionWith call below throws.
                 switch (lstTokens[1])
                 {
-                    // Every row with a stored entry counts as non-null here, so IS NULL always
-                    // matches nothing.
+                    // A row counts as null when its stored entry has no value.
                     case "IS NULL":
-                        lstResultSet = new List<uint>();
+                        lstResultSet = dbCol.t_existing_fmrbyrow_buffer.Where(p => !p.Value.HasValue).Select(p => p.Key);
                         break;
                     case "IS NOT NULL":
-                        lstResultSet = dbCol.t_existing_fmrbyrow_buffer.Select(p => p.Key);
+                        lstResultSet = dbCol.t_existing_fmrbyrow_buffer.Where(p => p.Value.HasValue).Select(p => p.Key);
                         break;
                     case "BETWEEN":
                         // .Value throws if GetDoubleSmartKey gives no key for the bound.
@@ -299,8 +298,8 @@ namespace Quest.Talsaro.IMDDB.OperationManager
             List<string> expressionValues, List<string> aggregationValues, ValueSelectionType selectionType)
         {
             STSDBTimeColumn dbCol = dbFilterColumn as STSDBTimeColumn;
-            // Legacy nulls are included only when the second IncludeExclude entry for this column
-            // reads "TRUE", in any case.
+            // The second IncludeExclude entry for this column, when it reads "TRUE" in any case,
+            // is passed on as the exclude flag of the expressions.
             bool IncludeLegacyNullForDatePart = false;
             if (ObjFilterClass.IncludeExclude.ContainsKey(factColumn.FilterKeyName()) &&
                 ObjFilterClass.IncludeExclude[factColumn.FilterKeyName()][1].ToUpper().Equals("TRUE"))
