@@ -129,12 +129,12 @@ namespace Quest.Talsaro.IMDDB.OperationManager
                 switch (tokens[1])
                 {
                     case "IS NOT NULL":
-                        // Returns every key in the buffer without checking p.Value.
-                        results = dbCol.t_existing_fmrbyrow_buffer.Select(p => p.Key);
+                        // Returns every key in the buffer whose value is not null.
+                        results = dbCol.t_existing_fmrbyrow_buffer.Where(p => p.Value != null).Select(p => p.Key);
                         break;
                     case "IS NULL":
-                        // Yields no rows, so "IS NULL" never matches anything here.
-                        results = new List<uint>();
+                        // Yields the rows whose value is null.
+                        results = dbCol.t_existing_fmrbyrow_buffer.Where(p => p.Value == null).Select(p => p.Key);
                         break;
                     case "BETWEEN":
                         {
@@ -230,7 +230,7 @@ namespace Quest.Talsaro.IMDDB.OperationManager
                     case "IN":
                         {
                             IEnumerable<double> inVals =
-                             from s in tokens[2].Replace("(", "").Replace(")", "").Replace(",", " ").Split(null)
+                             from s in tokens[2].Replace("(", "").Replace(")", "").Replace(",", " ").Split((char[])null, StringSplitOptions.RemoveEmptyEntries)
                              select Convert.ToDouble(s);
                             results =
                                    from p in dbCol.t_existing_fmrbyrow_buffer
@@ -242,7 +242,7 @@ namespace Quest.Talsaro.IMDDB.OperationManager
                     case "NOT IN":
                         {
                             IEnumerable<double> notInVals =
-                             from s in tokens[2].Replace("(", "").Replace(")", "").Replace(",", " ").Split(null)
+                             from s in tokens[2].Replace("(", "").Replace(")", "").Replace(",", " ").Split((char[])null, StringSplitOptions.RemoveEmptyEntries)
                              select Convert.ToDouble(s);
                             results =
                                    from p in dbCol.t_existing_fmrbyrow_buffer
@@ -315,6 +315,12 @@ namespace Quest.Talsaro.IMDDB.OperationManager
                 finalRowColIndexes.IntersectWith(dbRowColIndexes);
             }
 
+            if (exclude)
+            {
+                List<uint> tofilterres = dbCol.t_existing_fmrbyrow_buffer.Where(p => !finalRowColIndexes.Contains(p.Key)).Select(p => p.Key).ToList();
+                finalRowColIndexes.Clear();
+                finalRowColIndexes.UnionWith(tofilterres);
+            }
 
             return finalRowColIndexes;
         }
