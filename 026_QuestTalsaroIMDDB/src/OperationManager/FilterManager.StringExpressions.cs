@@ -37,14 +37,13 @@ namespace Quest.Talsaro.IMDDB.OperationManager
 
                 // A leading "AND" or "OR" word sets how this condition joins the ones before it;
                 // the word is then removed before tokenizing. Since Contains is checked on the
-                // original text, only lowercase "and"/"or" set opr, so "AND" leaves opr empty and
-                // the condition is treated as "or".
+                // lowercased text, "AND"/"and" and "OR"/"or" set opr in any case.
                 if (valAndOpr[0].ToUpper()=="AND" || valAndOpr[0].ToUpper() == "OR")
                 {
-                    if (valAndOpr[0].Contains("and")) { 
+                    if (valAndOpr[0].ToLower().Contains("and")) { 
                         opr = "and";
                     }
-                    if (valAndOpr[0].Contains("or")) { 
+                    if (valAndOpr[0].ToLower().Contains("or")) { 
                         opr = "or";
                     }
                     valAndOpr[0] = "";
@@ -57,12 +56,12 @@ namespace Quest.Talsaro.IMDDB.OperationManager
 
                 Regex tmpRegEx = new Regex(string.Empty);
 
-                // The regex is built from the raw operand, so in case-sensitive mode CONTAINS
-                // treats the operand as a pattern, while case-insensitive mode does a plain
+                // The regex is built from the escaped operand, so in case-sensitive mode CONTAINS
+                // matches the operand literally, as case-insensitive mode does with a plain
                 // substring search.
                 if (expTokens[1] != null)
                 {
-                    tmpRegEx = new Regex(expTokens[1]);
+                    tmpRegEx = new Regex(Regex.Escape(expTokens[1]));
                 }
 
                 switch (expTokens[0].ToUpper())
@@ -153,12 +152,11 @@ namespace Quest.Talsaro.IMDDB.OperationManager
                             dimKeys = dbCol.t_dimbykey_buffer.Where(p => !p.Value.Equals(expTokens[1], StringComparison.CurrentCultureIgnoreCase)).Select(p => p.Key);
                         }
                         break;
-                    // Quotes are stripped and the list is split on commas with no trimming, so
-                    // "'a', 'b'" yields "a" and " b", and the second only matches values with a
-                    // leading space.
+                    // Quotes are stripped and the list is split on commas with each value
+                    // trimmed, so "'a', 'b'" yields "a" and "b".
                     case "IN":
                         expTokens[1] = expTokens[1].Replace("'","").stripEnclosingParenthesis();
-                        var inVals=Regex.Split(expTokens[1],",");
+                        var inVals=Regex.Split(expTokens[1],",").Select(s => s.Trim()).ToArray();
                         if (ObjFilterClass.CaseSensitive)
                         {
                             dimKeys = dbCol.t_dimbykey_buffer.Where(p => inVals.Contains(p.Value)).Select(p => p.Key);
@@ -172,7 +170,7 @@ namespace Quest.Talsaro.IMDDB.OperationManager
 
                     case "NOT IN":
                         expTokens[1] = expTokens[1].Replace("'","").stripEnclosingParenthesis();
-                        var notInVals=Regex.Split(expTokens[1],",");
+                        var notInVals=Regex.Split(expTokens[1],",").Select(s => s.Trim()).ToArray();
                         if (ObjFilterClass.CaseSensitive)
                         {
                             dimKeys = dbCol.t_dimbykey_buffer.Where(p => !notInVals.Contains(p.Value)).Select(p => p.Key);
