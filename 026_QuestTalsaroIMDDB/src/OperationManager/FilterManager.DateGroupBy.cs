@@ -42,6 +42,7 @@ namespace Quest.Talsaro.IMDDB.OperationManager
 
                     foreach (var kv in effAggValue)
                     {
+                        if (!valueCol.ContainsKey(kv.Key)) continue;
                         if (!groupedVal.ContainsKey(kv.Value))
                             groupedVal[kv.Value] = new LinkedList<double>();
                         // Records are grouped by their date value, and each group collects the
@@ -75,6 +76,7 @@ namespace Quest.Talsaro.IMDDB.OperationManager
 
                     foreach (var kv in effAggValue)
                     {
+                        if (!valueCol.ContainsKey(kv.Key)) continue;
                         if (!groupedValcountd.ContainsKey(kv.Value))
                             groupedValcountd[kv.Value] = new LinkedList<double>();
                         groupedValcountd[kv.Value].AddLast(valueCol[kv.Key]);
@@ -112,6 +114,7 @@ namespace Quest.Talsaro.IMDDB.OperationManager
                         // For example, with aggCount 2 and values dated 3, 5, 5 and 7, it keeps
                         // the buckets holding 3 and 5.
                         if (groupedVal1.Count == aggCount) break;
+                        if (!dateCol.ContainsKey(kv.Key)) continue;
                         if (!groupedVal1.ContainsKey(dateCol[kv.Key]))
                         {
                             groupedVal1[dateCol[kv.Key]] = kv.Value;
@@ -146,6 +149,7 @@ namespace Quest.Talsaro.IMDDB.OperationManager
                         // MAX does the same as MIN in descending date-part order, so each bucket
                         // holds its latest value and only the aggCount latest buckets are kept.
                         if (groupedVal2.Count == aggCount) break;
+                        if (!dateCol.ContainsKey(kv.Key)) continue;
                         if (!groupedVal2.ContainsKey(dateCol[kv.Key]))
                         {
                             groupedVal2[dateCol[kv.Key]] = kv.Value;
