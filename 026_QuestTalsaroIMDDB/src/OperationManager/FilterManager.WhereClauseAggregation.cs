@@ -19,7 +19,8 @@ namespace Quest.Talsaro.IMDDB.OperationManager
         /// Groups rows by their value in the filter column, aggregates the aggregation column
         /// within each group, and tests each group's aggregate against the condition in
         /// aggExpTokens. It returns the ids of the rows whose group passed. Only rows in
-        /// EffectiveFilterFact that have a filter value take part.
+        /// EffectiveFilterFact that have a filter value take part; a row with no aggregation
+        /// value adds nothing to its group's aggregate.
         /// </summary>
         public IEnumerable<UInt32> GetWhereClauseAggResult(STSDBColumn dbFilterCol, STSDBColumn dbAggCol, String AggFunction, List<string> aggExpTokens, HashSet<UInt32> EffectiveFilterFact)
         {
@@ -33,13 +34,15 @@ namespace Quest.Talsaro.IMDDB.OperationManager
 
             IEnumerable<UInt32> selectedProjFacts = null;
 
-            // Rows with no value are dropped from both columns up front. A row that has a filter
-            // value but no aggregation value makes the aggregationFm lookups in the cases below
-            // throw KeyNotFoundException.
-            Dictionary<UInt32, Double> filterFm = dbFilterCol.t_existing_fmrbyrow_buffer.Where(b => b.Value.HasValue)
+            // Rows with no value are dropped from both columns up front. The groups are built only
+            // from rows that also have an aggregation value (filterFm), so the aggregationFm
+            // lookups in the cases below always find their key; rowFilterFm keeps every row with
+            // a filter value for the result.
+            Dictionary<UInt32, Double> rowFilterFm = dbFilterCol.t_existing_fmrbyrow_buffer.Where(b => b.Value.HasValue)
                                                               .ToDictionary(b => b.Key, b => b.Value.Value);
             Dictionary<UInt32, Double> aggregationFm = dbAggCol.t_existing_fmrbyrow_buffer.Where(b => b.Value.HasValue)
                                                                .ToDictionary(b => b.Key, b => b.Value.Value);
+            Dictionary<UInt32, Double> filterFm = rowFilterFm.Where(b => aggregationFm.ContainsKey(b.Key)).ToDictionary(b => b.Key, b => b.Value);
 
             switch (AggFunction)
             {
@@ -345,13 +348,13 @@ namespace Quest.Talsaro.IMDDB.OperationManager
                     }
                 case "IN":
                     {
-                        IEnumerable<double> inVals = aggExpTokens[2].Replace("(", "").Replace(")", "").Replace(",", " ").Split().Select(s => Convert.ToDouble(s));
+                        IEnumerable<double> inVals = aggExpTokens[2].Replace("(", "").Replace(")", "").Replace(",", " ").Split((char[])null, StringSplitOptions.RemoveEmptyEntries).Select(s => Convert.ToDouble(s));
                         dimKeyRange = projectionBuffer.Where(p => inVals.Contains(p.Value)).Select(p => p.Key);
                         break;
                     }
                 case "NOT IN":
                     {
-                        IEnumerable<double> notInVals = aggExpTokens[2].Replace("(", "").Replace(")", "").Replace(",", " ").Split().Select(s => Convert.ToDouble(s));
+                        IEnumerable<double> notInVals = aggExpTokens[2].Replace("(", "").Replace(")", "").Replace(",", " ").Split((char[])null, StringSplitOptions.RemoveEmptyEntries).Select(s => Convert.ToDouble(s));
                         dimKeyRange = projectionBuffer.Where(p => !notInVals.Contains(p.Value)).Select(p => p.Key);
                         break;
                     }
@@ -361,9 +364,9 @@ namespace Quest.Talsaro.IMDDB.OperationManager
             // re-run for every row below.
             List<double> dimKeys = dimKeyRange.ToList();
             // A row is kept when its filter-column value is one of the group keys that passed the
-            // condition. Rows dropped earlier, by EffectiveFilterFact or a missing filter value,
-            // never come back.
-            return selectedProjFacts = effectiveFilFactBuffer.Where(p => dimKeys.Contains(p.Value)).Select(p => p.Key);
+            // condition, also when it has no aggregation value. Rows dropped earlier, by
+            // EffectiveFilterFact or a missing filter value, never come back.
+            return selectedProjFacts = rowFilterFm.Where(p => EffectiveFilterFact.Contains(p.Key) && dimKeys.Contains(p.Value)).Select(p => p.Key);
         }
 
 
@@ -376,7 +379,7 @@ namespace Quest.Talsaro.IMDDB.OperationManager
         public HashSet<UInt32> ApplyStringFilterAggregation(STSDBStringColumn dbFilterCol, String Operator, List<string> aggregationValues, HashSet<UInt32> EffectiveFilterFact)
         {
             HashSet<UInt32> aggregateResult = null;
-            if (aggregationValues.Count > 0 && aggregationValues[0].ToUpper() == "NONE")
+            if (aggregationValues.Count == 0 || aggregationValues[0].ToUpper() == "NONE")
             {
                 return null;
             }
