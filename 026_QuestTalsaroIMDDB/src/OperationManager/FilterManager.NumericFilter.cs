@@ -186,7 +186,7 @@ namespace Quest.Talsaro.IMDDB.OperationManager
             // Parentheses are dropped and commas become spaces, so "(1,2,null)" yields 1, 2 and
             // null. Split() with no arguments splits on whitespace. The literal "null" becomes a
             // null entry.
-            return expTokens[2].Replace("(", "").Replace(")", "").Replace(",", " ").Split().Select(s =>
+            return expTokens[2].Replace("(", "").Replace(")", "").Replace(",", " ").Split((char[])null, StringSplitOptions.RemoveEmptyEntries).Select(s =>
              {
                  if (s == "null")
                      return null;
@@ -204,7 +204,7 @@ namespace Quest.Talsaro.IMDDB.OperationManager
         public HashSet<uint> ApplyNumericFilterAggregation(STSDBNumericColumn dbFilterCol, List<string> aggregationValues, HashSet<uint> EffectiveFilterFact)
         {
             HashSet<uint> filterRecIDs = null;
-            if (aggregationValues.Count > 0 && aggregationValues[0].ToUpper() == "NONE")
+            if (aggregationValues.Count == 0 || aggregationValues[0].ToUpper() == "NONE")
             {
                 return null;
             }
