@@ -64,13 +64,14 @@ namespace Quest.Talsaro.IMDDB.OperationManager
                 // leaves tempOffsetIDs null and the later UnionWith throws.
                 switch (exprTokens[1])
                 {
-                    // Only rows present in the buffer are searched, so this case selects nothing.
+                    // Only rows present in the buffer are searched, so this case selects the
+                    // buffered rows whose value is null.
                     case "IS NULL":
-                        tempOffsetIDs = new List<UInt32>();
+                        tempOffsetIDs = dbCol.t_existing_fmrbyrow_buffer.Where(p => !p.Value.HasValue).Select(p => p.Key);
                         break;
 
                     case "IS NOT NULL":
-                        tempOffsetIDs = dbCol.t_existing_fmrbyrow_buffer.Select(p => p.Key);
+                        tempOffsetIDs = dbCol.t_existing_fmrbyrow_buffer.Where(p => p.Value.HasValue).Select(p => p.Key);
                         break;
 
                     case "BETWEEN":
