@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Text;
 using System.IO;
+using System.Net;
 using Microsoft.AspNetCore.Authorization;
 using Microsoft.AspNetCore.Mvc;
 
@@ -65,7 +66,7 @@ namespace RALLEREX.Web.Controllers
 
             if (!string.IsNullOrEmpty(timeZone))
             {
-                parameters.Add("timezone=" + timeZone);
+                parameters.Add("timezone=" + WebUtility.UrlEncode(timeZone));
             }
 
             int count = reportUserActivityRepository.GetActiveUsersCountByTime(Credential, parameters);
@@ -117,7 +118,7 @@ namespace RALLEREX.Web.Controllers
 
             if (!string.IsNullOrEmpty(timeZone))
             {
-                parameters.Add("timezone=" + timeZone);
+                parameters.Add("timezone=" + WebUtility.UrlEncode(timeZone));
             }
 
             if (!string.IsNullOrEmpty(contentType))
@@ -153,7 +154,7 @@ namespace RALLEREX.Web.Controllers
 
             if (!string.IsNullOrEmpty(timeZone))
             {
-                parameters.Add("timezone=" + timeZone);
+                parameters.Add("timezone=" + WebUtility.UrlEncode(timeZone));
             }
 
             if (!string.IsNullOrEmpty(contentType))
@@ -203,7 +204,7 @@ namespace RALLEREX.Web.Controllers
 
             if (!string.IsNullOrEmpty(timeZone))
             {
-                parameters.Add("timezone=" + timeZone);
+                parameters.Add("timezone=" + WebUtility.UrlEncode(timeZone));
             }
 
             if (!string.IsNullOrEmpty(contentType))
@@ -362,7 +363,7 @@ namespace RALLEREX.Web.Controllers
             }
             if (!string.IsNullOrEmpty(timeZone))
             {
-                parameters.Add("timezone=" + timeZone);
+                parameters.Add("timezone=" + WebUtility.UrlEncode(timeZone));
             }
 
             if (!string.IsNullOrEmpty(contentType))
@@ -404,7 +405,7 @@ namespace RALLEREX.Web.Controllers
             }
             if (!string.IsNullOrEmpty(timeZone))
             {
-                parameters.Add("timezone=" + timeZone);
+                parameters.Add("timezone=" + WebUtility.UrlEncode(timeZone));
             }
 
             var activeUserArtifacts = reportUserActivityRepository.DownloadActiveUserArtifactsReport(Credential, parameters);
