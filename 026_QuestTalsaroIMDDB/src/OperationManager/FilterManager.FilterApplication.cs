@@ -258,8 +258,9 @@ namespace Quest.Talsaro.IMDDB.OperationManager
                 if (ObjFilterClass.AggregationValue.ContainsKey(column.FilterKeyName()))
                 {
                     List<string> aggregationValues = ObjFilterClass.AggregationValue[column.FilterKeyName()];
-                    // Only the first entry is checked; an empty aggregation list would throw here.
-                    if (!aggregationValues[0].Equals("None"))
+                    // Only the first entry is checked; an empty aggregation list means no
+                    // aggregation filter.
+                    if (aggregationValues.Count > 0 && !aggregationValues[0].Equals("None"))
                     {
                         // Only the column at index 0 replaces the starting set; later columns
                         // intersect with it. If column 0 has no aggregation or "None", later
