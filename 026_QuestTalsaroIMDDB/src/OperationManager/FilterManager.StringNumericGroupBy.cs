@@ -193,6 +193,7 @@ namespace Quest.Talsaro.IMDDB.OperationManager
                     }
                     foreach (KeyValuePair<uint, double> pair in bufferFilteredRowsCol)
                     {
+                        if (!BufferColAggValues.ContainsKey(pair.Key)) continue;
                         // Groups are keyed by the filter column's double value, so rows whose
                         // values are exactly equal share one group.
                         if (AggregatedBufferResultsSum.ContainsKey(pair.Value))
@@ -225,6 +226,7 @@ namespace Quest.Talsaro.IMDDB.OperationManager
                     }
                     foreach (var pair in bufferFilteredRowsCol)
                     {
+                        if (!BufferColAggValues.ContainsKey(pair.Key)) continue;
                         // Each group collects its aggregate-column values in row-id order before
                         // the aggregate is computed over the whole list.
                         if (!AggregatedBufferResultsStdev.ContainsKey(pair.Value))
@@ -258,6 +260,7 @@ namespace Quest.Talsaro.IMDDB.OperationManager
                     }
                     foreach (KeyValuePair<uint, double> pair in bufferFilteredRowsCol)
                     {
+                        if (!BufferColAggValues.ContainsKey(pair.Key)) continue;
                         if (!AggregatedBufferResultsMedian.ContainsKey(pair.Value))
                         {
                             AggregatedBufferResultsMedian[pair.Value] = new LinkedList<double>();
@@ -290,6 +293,7 @@ namespace Quest.Talsaro.IMDDB.OperationManager
                     }
                     foreach (var pair in bufferFilteredRowsCol)
                     {
+                        if (!BufferColAggValues.ContainsKey(pair.Key)) continue;
                         if (!AggregatedBufferResultsAverage.ContainsKey(pair.Value))
                         {
                             AggregatedBufferResultsAverage[pair.Value] = new LinkedList<double>();
@@ -322,6 +326,7 @@ namespace Quest.Talsaro.IMDDB.OperationManager
                     }
                     foreach (var pair in bufferFilteredRowsCol)
                     {
+                        if (!BufferColAggValues.ContainsKey(pair.Key)) continue;
                         if (!AggregatedBufferResultsCount.ContainsKey(pair.Value))
                         {
                             AggregatedBufferResultsCount[pair.Value] = new LinkedList<double>();
@@ -354,6 +359,7 @@ namespace Quest.Talsaro.IMDDB.OperationManager
                     }
                     foreach (var pair in bufferFilteredRowsCol)
                     {
+                        if (!BufferColAggValues.ContainsKey(pair.Key)) continue;
                         if (!AggregatedBufferResultsCountDistinct.ContainsKey(pair.Value))
                         {
                             AggregatedBufferResultsCountDistinct[pair.Value] = new LinkedList<double>();
