@@ -133,7 +133,7 @@ namespace Quest.WorkflowUI.ViewModels
                         {
                             // Drops are handled only for dragged report view models. Any other
                             // dragged data is ignored.
-                            if (MouseDragHelper.DraggedObjectData is ReportViewModel)
+                            if (MouseDragHelper.DraggedObjectData is ReportViewModel && IsDraggedObjectSibling)
                             {
                                 MoveAt(MouseDragHelper.DraggedObjectData as ReportViewModel);
                             }
