@@ -46,26 +46,26 @@ namespace Quest.Toad.Oracle.Proxy
 
         public IOraDbCommand GetInsertCommand()
         {
-            // The connection comes from the adapter's existing InsertCommand; when that is null
-            // the wrapper gets a null connection, not an exception.
-            return new OraOracleProxyCommand((OraConnection<OracleProxyConnection>) _adapter.InsertCommand?.Connection, (OracleProxyCommand) _builder.GetInsertCommand());
+            // The connection comes from the adapter's existing InsertCommand, or from its
+            // SelectCommand when that is not set.
+            return new OraOracleProxyCommand((OraConnection<OracleProxyConnection>) (_adapter.InsertCommand?.Connection ?? _adapter.SelectCommand?.Connection), (OracleProxyCommand) _builder.GetInsertCommand());
         }
 
         public IOraDbCommand GetInsertCommand(string[] fields, bool useColumnsForParameterNames)
         {
             // The two arguments go as an object array, and the builder's dispatch picks the
             // (fields, useColumnsForParameterNames) overload because the array length is 2.
-            return new OraOracleProxyCommand((OraConnection<OracleProxyConnection>) _adapter.InsertCommand?.Connection, (OracleProxyCommand) _builder.GetInsertCommand(new object[] { fields, useColumnsForParameterNames }));
+            return new OraOracleProxyCommand((OraConnection<OracleProxyConnection>) (_adapter.InsertCommand?.Connection ?? _adapter.SelectCommand?.Connection), (OracleProxyCommand) _builder.GetInsertCommand(new object[] { fields, useColumnsForParameterNames }));
         }
 
         public IOraDbCommand GetUpdateCommand()
         {
-            return new OraOracleProxyCommand((OraConnection<OracleProxyConnection>) _adapter.UpdateCommand?.Connection, (OracleProxyCommand) _builder.GetUpdateCommand());
+            return new OraOracleProxyCommand((OraConnection<OracleProxyConnection>) (_adapter.UpdateCommand?.Connection ?? _adapter.SelectCommand?.Connection), (OracleProxyCommand) _builder.GetUpdateCommand());
         }
 
         public IOraDbCommand GetDeleteCommand()
         {
-            return new OraOracleProxyCommand((OraConnection<OracleProxyConnection>) _adapter.DeleteCommand?.Connection, (OracleProxyCommand) _builder.GetDeleteCommand());
+            return new OraOracleProxyCommand((OraConnection<OracleProxyConnection>) (_adapter.DeleteCommand?.Connection ?? _adapter.SelectCommand?.Connection), (OracleProxyCommand) _builder.GetDeleteCommand());
         }
     }
 }
