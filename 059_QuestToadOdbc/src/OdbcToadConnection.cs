@@ -540,8 +540,9 @@ namespace Quest.Toad.Odbc {
 				}
 				catch (Exception e) {
 					// The change is retried once, and only when the failure is recognized as a
-					// lost connection that was restarted; any other error is swallowed.
+					// lost connection that was restarted; any other error is rethrown.
 					if (CheckRestartConnectionException(false, e, conn)) nconn.ChangeDatabase(database);
+					else throw;
 				}
 			}
 			finally {
@@ -720,11 +721,13 @@ namespace Quest.Toad.Odbc {
 						base.CommitTransaction(connection, transaction, explicitOrigin);
 			}
 			catch (InvalidOperationException ie) {
-				// This is as designed. Not all drivers support transactions
+				// Logged and rethrown, so a failed commit is not taken for a committed one.
 				NativeOdbc.Debug.WriteLine("Commit Transaction failed or not supported - " + ie.Message);
+				throw;
 			}
 			catch (NativeOdbcException oe) {
 				NativeOdbc.Debug.WriteLine("Commit Transaction failed or not supported - " + oe.Message);
+				throw;
 			}
 		}
 
