@@ -406,8 +406,24 @@ namespace Quest.Toad.Odbc.Scheme.ScriptTab
 
             if (fkTable != null && fkTable.Count > 0)
             {
-                foreach (var row in fkTable.Rows)
+                // Rows of a multi-column key share one FK_NAME, so they are grouped into one constraint.
+                var fkGroups = new List<List<FastRow>>();
+                var fkByName = new Dictionary<string, List<FastRow>>();
+                foreach (FastRow keyRow in fkTable.Rows)
                 {
+                    var keyName = keyRow["FK_NAME"] == null ? string.Empty : keyRow["FK_NAME"].ToString();
+                    List<FastRow> fkGroup;
+                    if (string.IsNullOrEmpty(keyName) || !fkByName.TryGetValue(keyName, out fkGroup))
+                    {
+                        fkGroup = new List<FastRow>();
+                        fkGroups.Add(fkGroup);
+                        if (!string.IsNullOrEmpty(keyName)) fkByName[keyName] = fkGroup;
+                    }
+                    fkGroup.Add(keyRow);
+                }
+                foreach (var fkGroup in fkGroups)
+                {
+                    var row = fkGroup[0];
                     ddl.AppendLine(",");
 
                     var name = row["FK_NAME"] == null ? string.Empty : row["FK_NAME"].ToString();
@@ -426,7 +442,11 @@ namespace Quest.Toad.Odbc.Scheme.ScriptTab
                         ddl.Append("  FOREIGN KEY (");
                     }
 
-                    ddl.Append(GetQuotedName(row["FKCOLUMN_NAME"].ToString()));
+                    for (int c = 0; c < fkGroup.Count; c++)
+                    {
+                        if (c > 0) ddl.Append(", ");
+                        ddl.Append(GetQuotedName(fkGroup[c]["FKCOLUMN_NAME"].ToString()));
+                    }
                     ddl.Append(") REFERENCES ");
                     // The number of schema arguments decides how the referenced table is
                     // qualified: name, schema.name, or catalog.schema.name.
@@ -455,7 +475,11 @@ namespace Quest.Toad.Odbc.Scheme.ScriptTab
                     }
 
                     ddl.Append(" (");
-                    ddl.Append(GetQuotedName(row["PKCOLUMN_NAME"].ToString()));
+                    for (int c = 0; c < fkGroup.Count; c++)
+                    {
+                        if (c > 0) ddl.Append(", ");
+                        ddl.Append(GetQuotedName(fkGroup[c]["PKCOLUMN_NAME"].ToString()));
+                    }
                     ddl.Append(")");
                 }
             }
