@@ -65,5 +65,16 @@ namespace DorleRia.General.UI.Tests
             Assert.Equal("APPM", Report.PrepareReportItems(rm, true).Single().TargetParent);
             Assert.Contains("CREATE TABLE APPM.CUSTOMER", rm.ScriptGenerate2(true).Text);
         }
+
+        /// <summary>The mapping's first list asked for (the source's schemas) is gathered without a prior set-up.</summary>
+        [Fact]
+        public void Mapping_FirstCollectionAskedFor_ListsTheSourceSchemas()
+        {
+            var rm = DdlCompareTests.Load("CREATE TABLE APP.CUSTOMER (ID INTEGER NOT NULL);", "CREATE TABLE APP.CUSTOMER (ID INTEGER NOT NULL);");
+
+            var schemas = new Mapping(rm, null).GetCollection(SQLObject.Schema, true);
+
+            Assert.Contains(schemas, s => s.Name == "APP");
+        }
     }
 }

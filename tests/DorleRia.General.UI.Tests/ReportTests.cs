@@ -132,5 +132,25 @@ namespace DorleRia.General.UI.Tests
             Assert.Contains("<tr><td>Objects only in the source</td></tr><tr><td></td><td>Object type</td><td>Object name</td></tr><tr><td></td><td>Table</td><td>APP.ORDERS</td></tr>", html);
             Assert.DoesNotContain("APP.ITEM", html);
         }
+
+        /// <summary>
+        /// The migration report in the wizard's mode, with missing differences shown, is still made when the target has an
+        /// object the source lacks; the source's objects are listed under their migrated names.
+        /// </summary>
+        [Fact]
+        public void MigrationReportWithMissingDifferences_TargetOnlyObjectDoesNotStopIt()
+        {
+            var rm = DdlCompareTests.Load("CREATE TABLE APP.CUSTOMER (ID INTEGER NOT NULL);",
+                "CREATE TABLE APP.CUSTOMER (ID INTEGER NOT NULL);\nCREATE TABLE APP.OLD_ITEM (ID INTEGER NOT NULL);", r =>
+                {
+                    r.PLSettings.SetOption(PlOptionIdx.AllowDropTarget, true);
+                    r.PLSettings.SetOption(PlOptionIdx.Gen_ShowMissingDifferences, true);
+                });
+
+            var items = Report.PrepareReportItems(rm, true);
+
+            Assert.Equal(2, items.Count);
+            Assert.Contains(items, i => i.SourceName == "CUSTOMER" && i.TargetName == "CUSTOMER");
+        }
     }
 }

@@ -40,6 +40,16 @@ namespace DorleRia.Schema.DB2.Scripter.Tests
         }
 
         [Fact]
+        public void FakeIfNotExists_OnANewFactory_BuildsTheFakeConnection()
+        {
+            var factory = new DB2Scripter.Factory(false);
+            factory.CreateFakeIfNotExists(DBInd.UDB, new CNSVersion(11));
+            var table = factory.CreateAddNode(NodeId.Create("APP", SQLObject.Schema, "T1", SQLObject.Table));
+
+            Assert.True(table.Connection.Parameters.NotExists);
+        }
+
+        [Fact]
         public void ScriptCreate_NewTable_GivesCreateTableWithItsColumns()
         {
             var factory = FakeLuw();

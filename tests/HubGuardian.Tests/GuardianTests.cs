@@ -34,6 +34,16 @@ namespace HubGuardian.Tests
         }
 
         [Fact]
+        public void ContextWithARunningProcessPrintsAsText()
+        {
+            var ctx = new Context(new Options { DataDir = "d" }) { MysqlPort = 3306, GuardianProc = Process.GetCurrentProcess() };
+
+            string text = ctx.ToString();
+
+            Assert.Contains("\"MysqlPort\": 3306", text);
+        }
+
+        [Fact]
         public void OptionsWithoutARequiredOneDoNotParse()
         {
             var parsed = new Parser().ParseArguments<Options>(new[] { "--data-dir", "d", "--conf-dir", "c", "--proxy-path", "p" });

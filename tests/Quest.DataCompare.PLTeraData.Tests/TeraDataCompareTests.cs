@@ -100,6 +100,22 @@ namespace Quest.DataCompare.PLTeraData.Tests
         }
 
         [Fact]
+        public void StoredConnectionOpensInTheSelectedDatabase()
+        {
+            var connection = (TeraDataConnection)new ServerTeraData().ServerConnection;
+            connection.Parameters.OriginalMediatorXML = "<TeradataConnectMediator><DataEncryption>true</DataEncryption></TeradataConnectMediator>";
+            connection.Parameters.DataSource = "tdprod";
+            connection.CurrentDB = "sales";
+
+            var td = (Teradata.Client.Provider.TdConnection)typeof(TeraDataConnection)
+                .GetMethod("CreateConnection", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).Invoke(connection, null);
+            var csb = new Teradata.Client.Provider.TdConnectionStringBuilder(td.ConnectionString);
+
+            Assert.True(csb.DataEncryption);
+            Assert.Equal("sales", csb.Database);
+        }
+
+        [Fact]
         public void LoadingWithoutAServerFailsInTheClient()
         {
             var server = new ServerTeraData();

@@ -43,6 +43,24 @@ public class FilterTests
         Assert.Equal(new[] { 10.0, 5.0 }.OrderBy(x => x), SalesStore.Rows(result).Select(r => Convert.ToDouble(r[1])).OrderBy(x => x));
         Assert.All(SalesStore.Rows(result), r => Assert.Equal("East", r[0]));
     }
+
+    [Fact]
+    public void FilterOnAColumnOutsideTheView_KeepsTheOtherFiltersRows()
+    {
+        var s = new SalesStore();
+        var cols = new MirandaList<FactColumn> { s.Column("Region"), s.Column("Amount") };
+        var filter = new Filter();
+        foreach (var f in new[] { new { Col = s.Column("Day"), Value = "2024-02-06" }, new { Col = s.Column("Region"), Value = "East" } })
+        {
+            string key = f.Col.FilterKeyName();
+            filter.FilterValue[key] = new[] { f.Value };
+            filter.AggregationValue[key] = new List<string>();
+            filter.ExpressionValue[key] = new ExpressionValue(new Dictionary<string, ExpressionType> { { "All", ExpressionType.Expression } });
+        }
+        s.Imdb.SetObjClassFilter(filter);
+        HashSet<uint> rows = s.Imdb.FetchFilterFact(cols, filter);
+        Assert.Equal(2, rows.Count);
+    }
 }
 
 public class SaveOpenTests
@@ -98,6 +116,51 @@ public class FormulaTests
         var evaluator = new Quest.Talsaro.IMDDB.Expressions.ExpressionEvaluator(ExpressionContext.CalculatedField);
         object[] values = evaluator.GetCalculatedData(s.Dataset, "[Amount] * 2 + 1", dt, s.Imdb);
         Assert.Equal(new[] { 21.0, 41.0 }, values.Select(v => Convert.ToDouble(v)));
+    }
+
+    [Fact]
+    public void GroupedSum_LeavesOutEmptyAmounts()
+    {
+        var s = new SalesStore();
+        var dt = new System.Data.DataTable();
+        dt.Columns.Add("Region", typeof(string));
+        dt.Columns.Add("Amount", typeof(double));
+        dt.Rows.Add("East", 10.0);
+        dt.Rows.Add("West", 20.0);
+        dt.Rows.Add("East", DBNull.Value);
+        var evaluator = new Quest.Talsaro.IMDDB.Expressions.ExpressionEvaluator(ExpressionContext.CalculatedField);
+        object[] values = evaluator.GetCalculatedData(s.Dataset, "Sum([Amount]) By([Region])", dt, s.Imdb);
+        Assert.Equal(new[] { 10.0, 20.0, 10.0 }, values.Select(v => Convert.ToDouble(v)));
+    }
+
+    [Fact]
+    public void GroupedSumFollowedByAnotherAggregate_AddsBoth()
+    {
+        var s = new SalesStore();
+        var dt = new System.Data.DataTable();
+        dt.Columns.Add("Region", typeof(string));
+        dt.Columns.Add("Amount", typeof(double));
+        dt.Rows.Add("East", 10.0);
+        dt.Rows.Add("West", 20.0);
+        dt.Rows.Add("East", 5.0);
+        var evaluator = new Quest.Talsaro.IMDDB.Expressions.ExpressionEvaluator(ExpressionContext.CalculatedField);
+        object[] values = evaluator.GetCalculatedData(s.Dataset, "Sum([Amount]) By([Region]) + Max([Amount])", dt, s.Imdb);
+        Assert.Equal(new[] { 35.0, 40.0, 35.0 }, values.Select(v => Convert.ToDouble(v)));
+    }
+
+    [Fact]
+    public void TruncateDateToQuarter_KeepsTheYearOfTheQuarterStart()
+    {
+        // With the fiscal year starting in April, 15 Feb 2021 lies in the quarter that began on 1 Jan 2021.
+        Quest.Talsaro.IMDDB.CatalogManager.CatalogManager.START_OF_YEAR = 4;
+        try
+        {
+            Assert.Equal(new DateTime(2021, 1, 1), new Quest.Talsaro.IMDDB.Expressions.TruncateDate().Evaluate("2021-02-15", "qtr"));
+        }
+        finally
+        {
+            Quest.Talsaro.IMDDB.CatalogManager.CatalogManager.START_OF_YEAR = 1;
+        }
     }
 
     [Fact]

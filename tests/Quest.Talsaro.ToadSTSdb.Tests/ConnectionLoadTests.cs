@@ -126,3 +126,41 @@ public class ConnectionLoadTests : IClassFixture<MariaDbServer>
         Assert.Equal(new[] { "East=15", "West=20" }, rows);
     }
 }
+
+/// <summary>A row source that hands its rows to the reader from a thread of its own.</summary>
+public class ThreadedRowSource : Quest.Toad.LocalStorage.IActiveStorageSource
+{
+    public event ToadDataAdapter.PrePostProcessHandler PrePostProcess;
+    public event EventHandler Done;
+    public Thread Thread;
+    public bool IsAlive { get { return Thread != null && Thread.IsAlive; } }
+
+    public void ReadAllRows()
+    {
+        Thread = new Thread(() =>
+        {
+            for (int i = 0; i < 10000; i++)
+                PrePostProcess?.Invoke(this, new ToadDataAdapter.PrePostProcessArgs(new object[] { i }, null));
+            Done?.Invoke(this, EventArgs.Empty);
+        }) { IsBackground = true };
+        Thread.Start();
+    }
+}
+
+public class DataReaderTests
+{
+    [Fact]
+    public void StoppingAfterTheFirstRowReleasesTheSourceAndThePreload()
+    {
+        var table = new Quest.FastData.FastTable("t");
+        table.Columns.Add("a", typeof(int));
+        var source = new ThreadedRowSource();
+        var fact = new PreloadedDataSetFact(source, table);
+        var reader = new ToadSTSdbDataReader(fact) { FactColumnRow = new DBRow() };
+
+        Assert.Single(reader.DataRows().Take(1).ToList());
+
+        Assert.True(source.Thread.Join(10000));
+        Assert.Null(fact.PreloadedRows);
+    }
+}

@@ -46,6 +46,42 @@ namespace Quest.Toad.Common.Tests
             }
         }
 
+        public class NotifyingLoadActivity : LoadSqlObjectActivity
+        {
+            public LoadSqlObjectActivity.ObjectLoadedEventArgs Loaded;
+
+            public NotifyingLoadActivity()
+            {
+                TrlLoaded += (s, e) => Loaded = e;
+            }
+        }
+
+        public class NotifyingLoadWorkflow : SequentialWorkflowActivity
+        {
+            public NotifyingLoadWorkflow()
+            {
+                Name = "NotifyingLoadWorkflow";
+                Activities.Add(new NotifyingLoadActivity { Name = "load", LoadingId = "TABLES" });
+            }
+        }
+
+        [Fact]
+        public void Loaded_object_is_announced_to_the_TrlLoaded_handlers()
+        {
+            var connection = (IConnection)new ConnectionProxy().GetTransparentProxy();
+            WorkflowRuntime runtime = WorkflowRuntimeManager.RuntimeManager.GetRuntime(connection);
+            Exception terminated = null;
+            runtime.WorkflowTerminated += (s, e) => terminated = e.Exception;
+
+            WorkflowInstance instance = runtime.CreateWorkflow(typeof(NotifyingLoadWorkflow));
+            instance.Start();
+            instance.EnqueueItem("TABLES", new KeyValuePair<string, ITrlSourceAsynchronous>("TABLES", new ReadySource()), null, null);
+
+            Assert.Null(terminated);
+            var load = (NotifyingLoadActivity)instance.GetWorkflowDefinition().GetActivityByName("load");
+            Assert.Equal(instance.InstanceId, load.Loaded.WorkflowInstanceID);
+        }
+
         [Fact]
         public void Workflow_waits_for_the_loaded_object_then_completes()
         {

@@ -44,5 +44,34 @@ namespace Quest.Toad.ETL.Tests
         {
             Assert.Throws<ArgumentException>(() => Eval("[MISSING] + 1"));
         }
+
+        [Fact]
+        public void Empty_column_value_compares_instead_of_throwing()
+        {
+            var row = new Hashtable { { "QTY", null } };
+
+            Assert.Equal(false, Eval("[QTY] = 5", row));
+            Assert.Equal(true, Eval("[QTY] < 5", row));
+        }
+
+        [Fact]
+        public void Instr_gives_0_when_the_occurrence_is_not_there()
+        {
+            Assert.Equal(0, Eval("Instr('banana', 'an', 1, 4)"));
+        }
+
+        [Fact]
+        public void Substr_from_0_starts_at_the_first_character()
+        {
+            Assert.Equal("abc", Eval("Substr('abcdef', 0, 3)"));
+        }
+
+        [Fact]
+        public void Between_compares_dates()
+        {
+            var row = new Hashtable { { "D", new DateTime(2024, 2, 1) }, { "LO", new DateTime(2024, 1, 1) }, { "HI", new DateTime(2024, 3, 1) } };
+
+            Assert.Equal(true, Eval("Between([D], [LO], [HI])", row));
+        }
     }
 }

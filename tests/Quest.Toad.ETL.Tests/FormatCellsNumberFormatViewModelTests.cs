@@ -38,5 +38,12 @@ namespace Quest.Toad.ETL.Tests
             vm.NumberCategory = "Scientific";
             Assert.Equal("0.0E+00", vm.FormatCode);
         }
+
+        [Fact]
+        public void Known_format_codes_map_to_their_category()
+        {
+            Assert.Equal("Percentage", FormatCellsNumberFormatViewModel.FindNumberCategory("0%"));
+            Assert.Equal("Custom", FormatCellsNumberFormatViewModel.FindNumberCategory("0.000;[Red]0.000"));
+        }
     }
 }

@@ -91,6 +91,32 @@ namespace Quest.Toad.Odbc.Tests
             }
         }
 
+        /// <summary>A column of a two-column key removed in the table editor: the key is made again on the column left.</summary>
+        [Fact]
+        public void RemovingAKeyColumnInTheTableEditorKeepsTheRestOfTheKey()
+        {
+            using (Connection conn = OdbcJobsTests.Connect("PostgreSQL", "TOAD_PG"))
+            {
+                conn.ExecuteWithoutTransaction(ConnectionType.Execute, "drop table if exists sales.t93_keyed");
+                conn.ExecuteWithoutTransaction(ConnectionType.Execute, "create table sales.t93_keyed(a int, b int, name text, primary key (a, b))");
+                ITrl table = DesktopStart.PluginLoader.EditTarget(DesktopStart.Batch.Find(conn, "Schemas/sales/Tables/t93_keyed"));
+                using (var form = OdbcJobsTests.Loader().EditorsFor(table).First())
+                {
+                    form.Open(table, true);
+                    form.Show();
+                    Control columns = form.Controls.Find("tableColumnsControl", true).Single();
+                    var grid = ((Quest.Toad.Grid.ToadGridControl)typeof(Quest.Toad.Odbc.Doe.Table.TableColumnsControl).GetField("toadGridControlTableColumns",
+                        BindingFlags.NonPublic | BindingFlags.Instance).GetValue(columns)).GridControl.Controls.OfType<DataGridView>().Single();
+                    grid.CurrentCell = grid.Rows[1].Cells[1];
+                    OdbcJobsTests.Press(columns.Controls.Find("buttonRemoveColumn", true).Single());
+                    string script = form.GetScriptText();
+                    Assert.Contains("DROP COLUMN b", script);
+                    Assert.Contains("ADD PRIMARY KEY (a)", script);
+                }
+                conn.ExecuteWithoutTransaction(ConnectionType.Execute, "drop table sales.t93_keyed");
+            }
+        }
+
         /// <summary>Create like, a database typed into the Schema box (no item of it), OK: the table is made in that database.</summary>
         [Fact]
         public void CreateLikeIntoATypedSchemaMakesTheTableThere()

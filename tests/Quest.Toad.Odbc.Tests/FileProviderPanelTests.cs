@@ -57,6 +57,14 @@ namespace Quest.Toad.Odbc.Tests
         }
 
         [Fact]
+        public void TextCsvConnectionsWithOtherDelimitersDiffer()
+        {
+            var comma = new TextCsvConnectMediator { DataSourceName = "/data/csv/people.csv", Delimeter = CsvDelimiter.Comma };
+            var tab = new TextCsvConnectMediator { DataSourceName = "/data/csv/people.csv", Delimeter = CsvDelimiter.Tab };
+            Assert.False(comma.IsEqual(tab));
+        }
+
+        [Fact]
         public void TextCsvPanelFilledInTheWindowConnectsAndListsTheFile()
         {
             Assert.True(OdbcDriverManager.GetDriverList().Contains("Microsoft Text Driver (*.txt; *.csv)"),

@@ -124,11 +124,77 @@ namespace Quest.Toad.Odbc.Tests
         }
 
         [Fact]
+        public void PostgresPanelKeepsTheSavedKeepAliveIdleTime()
+        {
+            Loader();
+            Provider provider = Provider.Providers.First(p => p.Type == "PostgreSQL");
+            var mediator = (Quest.Toad.Postgres.PostgresConnectMediator)provider.CreateMediator();
+            mediator.Provider = provider;
+            mediator.IsEnabledKeepAlive = true;
+            mediator.KeepAliveIdle = 120;
+            using (var panel = provider.CreateConnectionPanel(provider))
+            {
+                panel.InitUI(mediator, Quest.Toad.ConnectionManager.ConnectionFormStyle.Normal);
+                Assert.Equal(120, mediator.KeepAliveIdle);
+            }
+        }
+
+        [Fact]
         public void OdbcApiListsTheInstalledDrivers()
         {
             var drivers = OdbcDriverManager.GetDriverList();
             Assert.Contains("PostgreSQL Unicode", drivers);
             Assert.Contains("MariaDB Unicode", drivers);
+        }
+
+        private static NativeOdbcConnection OpenPostgres()
+        {
+            var conn = new NativeOdbcConnection("DSN=" + Env("TOAD_PG_DSN") + ";UID=" + Env("TOAD_PG_USER") + ";PWD=" + Env("TOAD_PG_PASSWORD"), false, true);
+            conn.Open();
+            return conn;
+        }
+
+        [Fact]
+        public void OdbcApiBindsASmallintParameterWhole()
+        {
+            using (NativeOdbcConnection conn = OpenPostgres())
+            using (var cmd = new OdbcCommand("select cast(? as integer)", conn))
+            {
+                cmd.Parameters.Add(new OdbcParameter { ParameterName = "n", DbType = System.Data.DbType.Int16, Value = (short)300 });
+                using (var reader = cmd.ExecuteReader())
+                {
+                    Assert.True(reader.Read());
+                    Assert.Equal(300, Convert.ToInt32(reader.GetValue(0)));
+                }
+            }
+        }
+
+        [Fact]
+        public void OdbcApiFindsAParameterByItsName()
+        {
+            var parameters = new OdbcParameterCollection();
+            var first = new OdbcParameter { ParameterName = "a", Value = 1 };
+            var second = new OdbcParameter { ParameterName = "b", Value = 1 };
+            parameters.Add(first);
+            parameters.Add(second);
+            Assert.Equal(1, parameters.IndexOf("b"));
+            Assert.Equal(1, parameters.IndexOf(second));
+            Assert.Same(second, parameters["b"]);
+            parameters.RemoveAt("a");
+            Assert.Equal(new object[] { second }, parameters.Cast<object>());
+        }
+
+        [Fact]
+        public void OdbcApiReopenedConnectionReportsItsDatabase()
+        {
+            using (NativeOdbcConnection conn = OpenPostgres())
+            {
+                string database = conn.DBMSInformation.DatabaseName;
+                Assert.False(string.IsNullOrEmpty(database));
+                conn.Close();
+                conn.Open();
+                Assert.Equal(database, conn.DBMSInformation.DatabaseName);
+            }
         }
 
         [Fact]
@@ -279,6 +345,21 @@ namespace Quest.Toad.Odbc.Tests
                 // its own foreign key, on an indexed plain int column
                 Assert.Contains("customer_id int4 ", script);
                 Assert.Contains("FOREIGN KEY (customer_id) REFERENCES sales.customer (id)", script);
+            }
+        }
+
+        [Fact]
+        public void PostgresTableScriptWritesATwoColumnForeignKeyOnce()
+        {
+            using (Connection conn = Connect("PostgreSQL", "TOAD_PG"))
+            {
+                conn.ExecuteWithoutTransaction(ConnectionType.Execute, "drop table if exists sales.t92_line, sales.t92_head");
+                conn.ExecuteWithoutTransaction(ConnectionType.Execute, "create table sales.t92_head(a int, b int, primary key (a, b))");
+                conn.ExecuteWithoutTransaction(ConnectionType.Execute, "create table sales.t92_line(id int, ha int, hb int, constraint t92_fk foreign key (ha, hb) references sales.t92_head (a, b))");
+                string script = DesktopStart.Batch.Script(DesktopStart.Batch.Find(conn, "Schemas/sales/Tables/t92_line/Script"));
+                Assert.Contains("FOREIGN KEY (ha, hb) REFERENCES sales.t92_head (a, b)", script);
+                Assert.Single(System.Text.RegularExpressions.Regex.Matches(script, "FOREIGN KEY").Cast<System.Text.RegularExpressions.Match>());
+                conn.ExecuteWithoutTransaction(ConnectionType.Execute, "drop table sales.t92_line, sales.t92_head");
             }
         }
 

@@ -137,5 +137,14 @@ namespace Quest.Toad.OracleProvider.Tests
             Assert.Equal(3, ym.Years);
             Assert.Equal(5, ym.Months);
         }
+
+        [Fact]
+        public void NegativeDayToSecondIntervalCrossesTheProxyUnchanged()
+        {
+            OracleProxyConnection.Init();
+            var ds = new OracleIntervalDS(new TimeSpan(-1, -2, -3, -4));
+            var back = (OracleIntervalDS)new FastSerializedParameterValue(ds).GetValue();
+            Assert.Equal(ds.Value, back.Value);
+        }
     }
 }

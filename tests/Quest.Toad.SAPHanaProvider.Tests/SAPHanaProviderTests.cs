@@ -99,5 +99,21 @@ namespace Quest.Toad.SAPHanaProvider.Tests
             }
             Assert.StartsWith("Server=hana1:30015;UID=U;PWD=;", provider.ConnectString(med));
         }
+
+        [Fact]
+        public void PanelWithTheLifetimeClearedSavesLifetimeZero()
+        {
+            var provider = new SAPHana.SAPHanaProvider();
+            var med = (SAPHanaConnectMediator)provider.CreateMediator();
+            using (var panel = provider.CreateConnectionPanel(provider))
+            {
+                panel.InitUI(med, Quest.Toad.ConnectionManager.ConnectionFormStyle.Normal);
+                panel.Controls.Find("txtHost", true).Single().Text = "hana1";
+                panel.Controls.Find("txLifetime", true).Single().Text = string.Empty;
+                panel.SaveChanges(med);
+            }
+            Assert.Equal("hana1", med.Server);
+            Assert.Equal(0, med.Lifetime);
+        }
     }
 }

@@ -56,6 +56,18 @@ namespace Quest.Toad.SqlServer.Tests
         }
 
         [Fact]
+        public void ExplainWithoutConnectionReturnsTheErrorXml()
+        {
+            using (var explain = new SqlServerExplain())
+            {
+                explain.Explain(null, "SELECT 1", null, null);
+
+                XElement plan = XElement.Parse(explain.DataSetAsExplainXML);
+                Assert.Contains("connection", (string)plan.Descendants("PlanElement").Single().Attribute("error_h"));
+            }
+        }
+
+        [Fact]
         public void ConnectStringCarriesServerPortAndDecryptedPassword()
         {
             string text = NoServer.Mediator().GetConnectString();

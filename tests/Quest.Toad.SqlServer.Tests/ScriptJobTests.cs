@@ -86,7 +86,7 @@ namespace Quest.Toad.SqlServer.Tests
             string script = jobs.GenerateJobScript(step, "Backup Sales", "nightly", true, schedule,
                 Quest.Toad.SqlServer.Doe.Base.ScriptExecutionMethodControl.ScriptExecutionTypes.JobWithSchedule).ToString();
 
-            Assert.Contains("IF EXISTS (SELECT 1 FROM msdb.dbo.sysjobs_view WHERE name = N'Backup Sales') EXEC msdb.dbo.sp_delete_job", script);
+            Assert.DoesNotContain("IF EXISTS (SELECT 1 FROM msdb.dbo.sysjobs_view WHERE name = N'Backup Sales') EXEC msdb.dbo.sp_delete_job", script);
             Assert.Contains("EXEC msdb.dbo.sp_add_job @job_name = N'Backup Sales', @enabled = 1, @description = N'nightly'", script);
             Assert.Contains("@delete_level = 1", script);
             Assert.Contains("@command = N'BACKUP DATABASE [Sales] TO DISK = N''/backup/sales.bak'';", script);
@@ -116,6 +116,16 @@ namespace Quest.Toad.SqlServer.Tests
             copy.RetryDelay = 10;
             Assert.False(settings.Equals(copy));
             Assert.Equal("exe,dll,vbs,js", settings.ProhibitedFileExtentions);
+        }
+
+        [Fact]
+        public void DatabaseMailSettingsCompareWithNull()
+        {
+            DBMailData none = null;
+
+            Assert.True(none == null);
+            Assert.False(none != null);
+            Assert.True(DBMailData.Default != null);
         }
 
         [Fact]

@@ -215,6 +215,17 @@ namespace RALLEREX.Web.Tests
             Assert.DoesNotContain("timezone", lastRequest.Url.Query);
         }
 
+        // usage report: the time zone reaches the server with its plus sign
+        [Fact]
+        public void AccessHistoryTimeZoneKeepsItsPlusSign()
+        {
+            AnswerJson("{\"total\":4}");
+
+            new ReportRepository().GetObjectsAccessHistory(string.Empty, string.Empty, "day", "+08:00", cred);
+
+            Assert.Equal("+08:00", lastRequest.QueryString["timezone"]);
+        }
+
         public void Dispose()
         {
             listener.Close();

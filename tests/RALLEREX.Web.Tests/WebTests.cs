@@ -136,5 +136,27 @@ namespace RALLEREX.Web.Tests
             Assert.Equal("5", body.Children().GetJsonValue("unused"));
             Assert.Null(body.Children().GetJsonValue("missing"));
         }
+
+        // usage reports: a value after a nested object is still found
+        [Fact]
+        public void JsonValuesAfterANestedObjectAreFound()
+        {
+            var body = JObject.Parse("{\"range\": {\"unit\": \"day\"}, \"total\": 7}");
+            Assert.Equal("7", body.Children().GetJsonValue("total"));
+            Assert.Equal("day", body.Children().GetJsonValue("unit"));
+        }
+
+        // links: the application path is scheme, host and base path, without the page or query
+        [Fact]
+        public void ApplicationPathIsTheBasePath()
+        {
+            var context = new Microsoft.AspNetCore.Http.DefaultHttpContext();
+            context.Request.Scheme = "http";
+            context.Request.Host = new Microsoft.AspNetCore.Http.HostString("hub.example.com", 8080);
+            context.Request.PathBase = "/rallerex";
+            context.Request.Path = "/Report/Index";
+            context.Request.QueryString = new Microsoft.AspNetCore.Http.QueryString("?id=5");
+            Assert.Equal("http://hub.example.com:8080/rallerex/", PathUtils.FullyQualifiedApplicationPath(context.Request));
+        }
     }
 }
