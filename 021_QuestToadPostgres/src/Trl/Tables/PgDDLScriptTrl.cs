@@ -146,22 +146,7 @@ namespace Quest.Toad.Postgres.Trl.Tables
 
             if (dataForeignKey != null && dataForeignKey.Count > 0)
             {
-                // Rows of a multi-column key share one FK_NAME, so they are grouped into one constraint.
-                var fkGroups = new List<List<FastRow>>();
-                var fkByName = new Dictionary<string, List<FastRow>>();
-                foreach (FastRow keyRow in dataForeignKey.Rows)
-                {
-                    var keyName = keyRow["FK_NAME"] == null ? string.Empty : keyRow["FK_NAME"].ToString();
-                    List<FastRow> fkGroup;
-                    if (string.IsNullOrEmpty(keyName) || !fkByName.TryGetValue(keyName, out fkGroup))
-                    {
-                        fkGroup = new List<FastRow>();
-                        fkGroups.Add(fkGroup);
-                        if (!string.IsNullOrEmpty(keyName)) fkByName[keyName] = fkGroup;
-                    }
-                    fkGroup.Add(keyRow);
-                }
-                foreach (List<FastRow> fkGroup in fkGroups)
+                foreach (List<FastRow> fkGroup in GroupForeignKeyRows(dataForeignKey))
                 {
                     FastRow row = fkGroup[0];
                     script.AppendLine(",");
@@ -179,11 +164,7 @@ namespace Quest.Toad.Postgres.Trl.Tables
                     {
                         script.Append("  FOREIGN KEY (");
                     }
-                    for (int c = 0; c < fkGroup.Count; c++)
-                    {
-                        if (c > 0) script.Append(", ");
-                        script.Append(GetQuotedName(fkGroup[c]["FKCOLUMN_NAME"].ToString()));
-                    }
+                    AppendKeyColumns(script, fkGroup, "FKCOLUMN_NAME");
                     script.Append(") REFERENCES ");
                     // The referenced table is qualified with as many name parts as the driver
                     // uses: table alone, schema.table, or catalog.schema.table.
@@ -206,11 +187,7 @@ namespace Quest.Toad.Postgres.Trl.Tables
                             break;
                     }
                     script.Append(" (");
-                    for (int c = 0; c < fkGroup.Count; c++)
-                    {
-                        if (c > 0) script.Append(", ");
-                        script.Append(GetQuotedName(fkGroup[c]["PKCOLUMN_NAME"].ToString()));
-                    }
+                    AppendKeyColumns(script, fkGroup, "PKCOLUMN_NAME");
                     script.Append(")");
                 }
             }

@@ -406,22 +406,7 @@ namespace Quest.Toad.Odbc.Scheme.ScriptTab
 
             if (fkTable != null && fkTable.Count > 0)
             {
-                // Rows of a multi-column key share one FK_NAME, so they are grouped into one constraint.
-                var fkGroups = new List<List<FastRow>>();
-                var fkByName = new Dictionary<string, List<FastRow>>();
-                foreach (FastRow keyRow in fkTable.Rows)
-                {
-                    var keyName = keyRow["FK_NAME"] == null ? string.Empty : keyRow["FK_NAME"].ToString();
-                    List<FastRow> fkGroup;
-                    if (string.IsNullOrEmpty(keyName) || !fkByName.TryGetValue(keyName, out fkGroup))
-                    {
-                        fkGroup = new List<FastRow>();
-                        fkGroups.Add(fkGroup);
-                        if (!string.IsNullOrEmpty(keyName)) fkByName[keyName] = fkGroup;
-                    }
-                    fkGroup.Add(keyRow);
-                }
-                foreach (var fkGroup in fkGroups)
+                foreach (var fkGroup in GroupForeignKeyRows(fkTable))
                 {
                     var row = fkGroup[0];
                     ddl.AppendLine(",");
@@ -442,11 +427,7 @@ namespace Quest.Toad.Odbc.Scheme.ScriptTab
                         ddl.Append("  FOREIGN KEY (");
                     }
 
-                    for (int c = 0; c < fkGroup.Count; c++)
-                    {
-                        if (c > 0) ddl.Append(", ");
-                        ddl.Append(GetQuotedName(fkGroup[c]["FKCOLUMN_NAME"].ToString()));
-                    }
+                    AppendKeyColumns(ddl, fkGroup, "FKCOLUMN_NAME");
                     ddl.Append(") REFERENCES ");
                     // The number of schema arguments decides how the referenced table is
                     // qualified: name, schema.name, or catalog.schema.name.
@@ -475,11 +456,7 @@ namespace Quest.Toad.Odbc.Scheme.ScriptTab
                     }
 
                     ddl.Append(" (");
-                    for (int c = 0; c < fkGroup.Count; c++)
-                    {
-                        if (c > 0) ddl.Append(", ");
-                        ddl.Append(GetQuotedName(fkGroup[c]["PKCOLUMN_NAME"].ToString()));
-                    }
+                    AppendKeyColumns(ddl, fkGroup, "PKCOLUMN_NAME");
                     ddl.Append(")");
                 }
             }
@@ -504,6 +481,41 @@ namespace Quest.Toad.Odbc.Scheme.ScriptTab
             ddl.Append(";");
 
             this.ddlScript = SqlFormatter.FormatText(((OdbcToadConnection)Connection).Parser, ddl.ToString());
+        }
+
+        /// <summary>
+        /// Groups foreign key rows by FK_NAME, in the order the keys first appear: the rows of a
+        /// multi-column key make one constraint. A row without a name stays a group of its own.
+        /// </summary>
+        protected static List<List<FastRow>> GroupForeignKeyRows(FastTable fkTable)
+        {
+            var fkGroups = new List<List<FastRow>>();
+            var fkByName = new Dictionary<string, List<FastRow>>();
+            foreach (FastRow keyRow in fkTable.Rows)
+            {
+                var keyName = keyRow["FK_NAME"] == null ? string.Empty : keyRow["FK_NAME"].ToString();
+                List<FastRow> fkGroup;
+                if (string.IsNullOrEmpty(keyName) || !fkByName.TryGetValue(keyName, out fkGroup))
+                {
+                    fkGroup = new List<FastRow>();
+                    fkGroups.Add(fkGroup);
+                    if (!string.IsNullOrEmpty(keyName)) fkByName[keyName] = fkGroup;
+                }
+                fkGroup.Add(keyRow);
+            }
+            return fkGroups;
+        }
+
+        /// <summary>
+        /// Appends the quoted names in the given column of a foreign key's rows, comma-separated.
+        /// </summary>
+        protected void AppendKeyColumns(StringBuilder sb, List<FastRow> fkGroup, string column)
+        {
+            for (int c = 0; c < fkGroup.Count; c++)
+            {
+                if (c > 0) sb.Append(", ");
+                sb.Append(GetQuotedName(fkGroup[c][column].ToString()));
+            }
         }
 
         protected string GetQuotedName(string name)
