@@ -263,12 +263,9 @@ namespace DorleRia.General.UI {
     public virtual void Deinit() {
       // Deinit posted from a worker thread is asynchronous, so the form may still be open when
       // this returns.
-      lock (m_syncShown) {
-        if (!m_bShown) {
-          // The dialog is not shown yet; it is closed as soon as it appears.
-          m_bDeinitPending = true;
-          return;
-        }
+      if (m_pendingDeinit.Defer()) {
+        // The dialog is not shown yet; it is closed as soon as it appears.
+        return;
       }
       if (InvokeRequired) {
         if (IsInvokeAccepted) {
@@ -483,29 +480,7 @@ namespace DorleRia.General.UI {
 
     protected override void OnVisibleChanged(EventArgs e) {
       base.OnVisibleChanged(e);
-      if (Visible && IsHandleCreated) {
-        // Comes on every Init (Shown only on the first). The posted call runs once the dialog's
-        // modal loop is up, so a Deinit that came before it closes the dialog there.
-        BeginInvoke(new MethodInvoker(OnDialogShown));
-      }
-      else if (!Visible) {
-        // The form is reused by the next Init, so a Deinit before that dialog appears waits again.
-        lock (m_syncShown) {
-          m_bShown = false;
-        }
-      }
-    }
-
-    private void OnDialogShown() {
-      bool bPending;
-      lock (m_syncShown) {
-        m_bShown = true;
-        bPending = m_bDeinitPending;
-        m_bDeinitPending = false;
-      }
-      if (bPending) {
-        Deinit_Do();
-      }
+      m_pendingDeinit.VisibleChanged(this, Deinit_Do);
     }
     #endregion
   
@@ -546,9 +521,7 @@ namespace DorleRia.General.UI {
     /// </summary>
     private Control m_InvokedControl = null;
 
-    private readonly object m_syncShown = new object();
-    private bool m_bShown = false;
-    private bool m_bDeinitPending = false;
+    private readonly PendingDeinit m_pendingDeinit = new PendingDeinit();
 
     private void InitializeComponent()
     {

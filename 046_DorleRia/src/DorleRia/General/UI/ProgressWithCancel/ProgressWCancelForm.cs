@@ -103,9 +103,7 @@ namespace DorleRia.General.UI.ProgressWithCancel
 
         private ProgressWCancelCtrl m_progresswcancelctrlProgress;
         private Control m_InvokedControl;
-        private readonly object m_syncShown = new object();
-        private bool m_bShown;
-        private bool m_bDeinitPending;
+        private readonly PendingDeinit m_pendingDeinit = new PendingDeinit();
         #endregion
 
         #region Properties
@@ -281,14 +279,10 @@ namespace DorleRia.General.UI.ProgressWithCancel
         /// </summary>
         public virtual void Deinit()
         {
-            lock (m_syncShown)
+            if (m_pendingDeinit.Defer())
             {
-                if (!m_bShown)
-                {
-                    // The dialog is not shown yet; it is hidden as soon as it appears.
-                    m_bDeinitPending = true;
-                    return;
-                }
+                // The dialog is not shown yet; it is hidden as soon as it appears.
+                return;
             }
             if (this.InvokeRequired)
             {
@@ -444,39 +438,10 @@ namespace DorleRia.General.UI.ProgressWithCancel
             this.Hide();
         }
 
-        private void OnDialogShown()
-        {
-            bool bPending;
-            lock (m_syncShown)
-            {
-                m_bShown = true;
-                bPending = m_bDeinitPending;
-                m_bDeinitPending = false;
-            }
-            if (bPending)
-            {
-                this.Deinit_Do();
-            }
-        }
-
         protected override void OnVisibleChanged(EventArgs e)
         {
             base.OnVisibleChanged(e);
-            if (this.Visible && this.IsHandleCreated)
-            {
-                // The posted call runs once the dialog's modal loop is up, so a Deinit that came
-                // before it hides the dialog there.
-                this.BeginInvoke(new MethodInvoker(OnDialogShown));
-            }
-            else if (!this.Visible)
-            {
-                // The form is reused by the next Init, so a Deinit before that dialog appears
-                // waits again.
-                lock (m_syncShown)
-                {
-                    m_bShown = false;
-                }
-            }
+            m_pendingDeinit.VisibleChanged(this, Deinit_Do);
         }
 
         private void RepaintProgress_Do()
