@@ -48,26 +48,35 @@ namespace Quest.Toad.Oracle.Proxy
 		{
 			// The new command takes its connection from the adapter's matching command, or from
 			// the adapter's select command if that command is not set.
-			return new OraOracleCommand((OraConnection<OracleConnection>)(_adapter.InsertCommand?.Connection ?? _adapter.SelectCommand?.Connection), 
+			return new OraOracleCommand(ConnectionFor(_adapter.InsertCommand), 
 				_builder.GetInsertCommand());
 		}
 
 		public IOraDbCommand GetInsertCommand(string[] fields, bool useColumnsForParameterNames)
 		{
-			return new OraOracleCommand((OraConnection<OracleConnection>)(_adapter.InsertCommand?.Connection ?? _adapter.SelectCommand?.Connection), 
+			return new OraOracleCommand(ConnectionFor(_adapter.InsertCommand), 
 				_builder.GetInsertCommand(fields, useColumnsForParameterNames));
 		}
 
 		public IOraDbCommand GetUpdateCommand()
 		{
-			return new OraOracleCommand((OraConnection<OracleConnection>)(_adapter.UpdateCommand?.Connection ?? _adapter.SelectCommand?.Connection), 
+			return new OraOracleCommand(ConnectionFor(_adapter.UpdateCommand), 
 				_builder.GetUpdateCommand());
 		}
 
 		public IOraDbCommand GetDeleteCommand()
 		{
-			return new OraOracleCommand((OraConnection<OracleConnection>)(_adapter.DeleteCommand?.Connection ?? _adapter.SelectCommand?.Connection), 
+			return new OraOracleCommand(ConnectionFor(_adapter.DeleteCommand), 
 				_builder.GetDeleteCommand());
+		}
+
+		/// <summary>
+		/// The connection of the adapter's matching command, or of its select command when that
+		/// command is not set.
+		/// </summary>
+		private OraConnection<OracleConnection> ConnectionFor(IOraDbCommand command)
+		{
+			return (OraConnection<OracleConnection>)(command?.Connection ?? _adapter.SelectCommand?.Connection);
 		}
 	}
 }

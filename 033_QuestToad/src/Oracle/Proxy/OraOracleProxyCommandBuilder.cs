@@ -48,24 +48,33 @@ namespace Quest.Toad.Oracle.Proxy
         {
             // The connection comes from the adapter's existing InsertCommand, or from its
             // SelectCommand when that is not set.
-            return new OraOracleProxyCommand((OraConnection<OracleProxyConnection>) (_adapter.InsertCommand?.Connection ?? _adapter.SelectCommand?.Connection), (OracleProxyCommand) _builder.GetInsertCommand());
+            return new OraOracleProxyCommand(ConnectionFor(_adapter.InsertCommand), (OracleProxyCommand) _builder.GetInsertCommand());
         }
 
         public IOraDbCommand GetInsertCommand(string[] fields, bool useColumnsForParameterNames)
         {
             // The two arguments go as an object array, and the builder's dispatch picks the
             // (fields, useColumnsForParameterNames) overload because the array length is 2.
-            return new OraOracleProxyCommand((OraConnection<OracleProxyConnection>) (_adapter.InsertCommand?.Connection ?? _adapter.SelectCommand?.Connection), (OracleProxyCommand) _builder.GetInsertCommand(new object[] { fields, useColumnsForParameterNames }));
+            return new OraOracleProxyCommand(ConnectionFor(_adapter.InsertCommand), (OracleProxyCommand) _builder.GetInsertCommand(new object[] { fields, useColumnsForParameterNames }));
         }
 
         public IOraDbCommand GetUpdateCommand()
         {
-            return new OraOracleProxyCommand((OraConnection<OracleProxyConnection>) (_adapter.UpdateCommand?.Connection ?? _adapter.SelectCommand?.Connection), (OracleProxyCommand) _builder.GetUpdateCommand());
+            return new OraOracleProxyCommand(ConnectionFor(_adapter.UpdateCommand), (OracleProxyCommand) _builder.GetUpdateCommand());
         }
 
         public IOraDbCommand GetDeleteCommand()
         {
-            return new OraOracleProxyCommand((OraConnection<OracleProxyConnection>) (_adapter.DeleteCommand?.Connection ?? _adapter.SelectCommand?.Connection), (OracleProxyCommand) _builder.GetDeleteCommand());
+            return new OraOracleProxyCommand(ConnectionFor(_adapter.DeleteCommand), (OracleProxyCommand) _builder.GetDeleteCommand());
+        }
+
+        /// <summary>
+        /// The connection of the adapter's matching command, or of its select command when that
+        /// command is not set.
+        /// </summary>
+        private OraConnection<OracleProxyConnection> ConnectionFor(IOraDbCommand command)
+        {
+            return (OraConnection<OracleProxyConnection>)(command?.Connection ?? _adapter.SelectCommand?.Connection);
         }
     }
 }
