@@ -51,7 +51,7 @@ namespace Quest.Talsaro.IMDDB.Expressions
                             break;
                         case "SUM":
                             var sumData = FastTable.GetRowsAsEnumerable().GroupBy(v => v[byCol].ToString())
-                            .Select(gp => new g<string, decimal> (gp.Key.ToString(), gp.Sum(v => v[aggCol] is DBNull ? 0m : Convert.ToDecimal( v[aggCol]))) );
+                            .Select(gp => new g<string, decimal> (gp.Key.ToString(), gp.Sum(v => ValueOrNull(v[aggCol])) ?? 0m) );
 
                                 // For groups whose values are 2, 3 and 5, SUM stores "10", MAX "5"
                                 // and MIN "2".
@@ -63,7 +63,7 @@ namespace Quest.Talsaro.IMDDB.Expressions
                             break;
                         case "MAX":
                             var maxData = FastTable.GetRowsAsEnumerable().GroupBy(v => v[byCol].ToString())
-                            .Select(gp => new g<string, decimal> (gp.Key.ToString(), gp.Max(v => v[aggCol] is DBNull ? (decimal?)null : Convert.ToDecimal( v[aggCol])) ?? 0m) );
+                            .Select(gp => new g<string, decimal> (gp.Key.ToString(), gp.Max(v => ValueOrNull(v[aggCol])) ?? 0m) );
 
                                 var temp2 = maxData.ToList();
                                 foreach (var y in temp2)
@@ -73,7 +73,7 @@ namespace Quest.Talsaro.IMDDB.Expressions
                             break;
                         case "MIN":
                            var minData = FastTable.GetRowsAsEnumerable().GroupBy(v => v[byCol].ToString())
-                            .Select(gp => new g<string, decimal> (gp.Key.ToString(), gp.Min(v => v[aggCol] is DBNull ? (decimal?)null : Convert.ToDecimal( v[aggCol])) ?? 0m) );
+                            .Select(gp => new g<string, decimal> (gp.Key.ToString(), gp.Min(v => ValueOrNull(v[aggCol])) ?? 0m) );
 
                                 var temp3 = minData.ToList();
                                 foreach (var y in temp3)
@@ -83,7 +83,7 @@ namespace Quest.Talsaro.IMDDB.Expressions
                             break;
                         case "AVG":
                             var avgData = FastTable.GetRowsAsEnumerable().GroupBy(v => v[byCol].ToString())
-                            .Select(gp => new g<string, decimal> (gp.Key.ToString(), gp.Average(v => v[aggCol] is DBNull ? (decimal?)null : Convert.ToDecimal( v[aggCol])) ?? 0m) );
+                            .Select(gp => new g<string, decimal> (gp.Key.ToString(), gp.Average(v => ValueOrNull(v[aggCol])) ?? 0m) );
 
                                 var temp4 = avgData.ToList();
                                 foreach (var y in temp4)
@@ -119,7 +119,7 @@ namespace Quest.Talsaro.IMDDB.Expressions
                             // An empty table produces no groups, so every function returns an
                             // empty valueDict rather than zero.
                             var sumData = AllData.AsEnumerable().GroupBy(v => v[byCol].ToString())
-                             .Select(gp => new g<string, decimal>(gp.Key.ToString(), gp.Sum(v => v[aggCol] is DBNull ? 0m : Convert.ToDecimal(v[aggCol]))));
+                             .Select(gp => new g<string, decimal>(gp.Key.ToString(), gp.Sum(v => ValueOrNull(v[aggCol])) ?? 0m));
 
                             var templist = sumData.ToList();
                             foreach (var temp in templist)
@@ -129,7 +129,7 @@ namespace Quest.Talsaro.IMDDB.Expressions
                             break;
                         case "MAX":
                               var maxData = AllData.AsEnumerable().GroupBy(v => v[byCol].ToString())
-                             .Select(gp => new g<string, decimal>(gp.Key.ToString(), gp.Max(v => v[aggCol] is DBNull ? (decimal?)null : Convert.ToDecimal(v[aggCol])) ?? 0m));
+                             .Select(gp => new g<string, decimal>(gp.Key.ToString(), gp.Max(v => ValueOrNull(v[aggCol])) ?? 0m));
 
                             var templist5 = maxData.ToList();
                             foreach (var temp in templist5)
@@ -139,7 +139,7 @@ namespace Quest.Talsaro.IMDDB.Expressions
                             break;
                         case "MIN":
                                var minData = AllData.AsEnumerable().GroupBy(v => v[byCol].ToString())
-                             .Select(gp => new g<string, decimal>(gp.Key.ToString(), gp.Min(v => v[aggCol] is DBNull ? (decimal?)null : Convert.ToDecimal(v[aggCol])) ?? 0m));
+                             .Select(gp => new g<string, decimal>(gp.Key.ToString(), gp.Min(v => ValueOrNull(v[aggCol])) ?? 0m));
 
                             var templist6 = minData.ToList();
                             foreach (var temp in templist6)
@@ -149,7 +149,7 @@ namespace Quest.Talsaro.IMDDB.Expressions
                             break;
                         case "AVG":
                             var avgData = AllData.AsEnumerable().GroupBy(v => v[byCol].ToString())
-                             .Select(gp => new g<string, decimal>(gp.Key.ToString(), gp.Average(v => v[aggCol] is DBNull ? (decimal?)null : Convert.ToDecimal(v[aggCol])) ?? 0m));
+                             .Select(gp => new g<string, decimal>(gp.Key.ToString(), gp.Average(v => ValueOrNull(v[aggCol])) ?? 0m));
 
                             var templist8 = avgData.ToList();
                             foreach (var temp in templist8)
@@ -166,6 +166,15 @@ namespace Quest.Talsaro.IMDDB.Expressions
                 throw exc;
             }
             return wAccumulator;
+        }
+
+        /// <summary>
+        /// An empty (DBNull) cell gives null, which the aggregates skip; other values are
+        /// converted to decimal.
+        /// </summary>
+        private static decimal? ValueOrNull(object value)
+        {
+            return value is DBNull ? (decimal?)null : Convert.ToDecimal(value);
         }
     }
 

@@ -82,8 +82,8 @@ namespace Quest.Analytics.DataStore
 					// The buffer is copied and dropped before inserting, so the field is already
 					// null if InsertDimData throws on cancellation.
 					List<KeyValuePair<long, Nullable<DateTime>>> stored = GetDimData().ToList();
-					if (stored.Count > 0 && NextDimKey <= stored.Max(kv => kv.Key))
-						NextDimKey = stored.Max(kv => kv.Key) + 1;
+					if (stored.Count > 0)
+						NextDimKey = Math.Max(NextDimKey, stored.Max(kv => kv.Key) + 1);
 					HashSet<Nullable<DateTime>> storedValues = new HashSet<Nullable<DateTime>>(stored.Select(kv => kv.Value));
 					List<Nullable<DateTime> > tmp = t_dimbykey_buffer.Where(v => !storedValues.Contains(v)).ToList();
 					t_dimbykey_buffer.Clear();

@@ -187,6 +187,8 @@ namespace DorleRia.General.UI
 
         public void LoadOptions(MigrationExecutionOptions opts)
         {
+            // The loaded boxes are checked first, so unchecking the others below never leaves all
+            // three off, which settingsChanged would undo by checking the box again.
             this.cheMigrateObjectsNow.Checked |= opts.MigrateObjectsNow;
             this.cheOpenScriptInEditor.Checked |= opts.OpenScriptInEditor;
             this.cheSaveScript.Checked |= opts.SaveScript;

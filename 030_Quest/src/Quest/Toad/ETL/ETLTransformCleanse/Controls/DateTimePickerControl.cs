@@ -113,6 +113,13 @@ namespace Quest.Toad.ETL.ETLTransformCleanse.Controls
             listStandardValues.Items.AddRange(GetDateTimeRange());
         }
 
+        /// <summary>
+        /// The untranslated labels, in the order of GetDateTimeRange.
+        /// </summary>
+        private static readonly string[] EnglishDateLabels = { "Today", "Yesterday", "Current week", "Last week",
+            "Last 7 days", "Last 15 days", "Last 30 days", "Current month", "Last month", "Current quarter",
+            "Last quarter", "Current year", "Last year" };
+
         private string[] GetDateTimeRange()
         {
             // The order here is the display order, and IsStandardDate and both switch statements
@@ -143,10 +150,8 @@ namespace Quest.Toad.ETL.ETLTransformCleanse.Controls
 
             // A translated label is first turned back into its English label by its position in
             // GetDateTimeRange, so the switch can compare the raw English labels.
-            string[] englishLabels = { "Today", "Yesterday", "Current week", "Last week", "Last 7 days", "Last 15 days",
-                "Last 30 days", "Current month", "Last month", "Current quarter", "Last quarter", "Current year", "Last year" };
             int labelIndex = Array.IndexOf(GetDateTimeRange(), selectedDateConstant);
-            if (labelIndex >= 0) selectedDateConstant = englishLabels[labelIndex];
+            if (labelIndex >= 0) selectedDateConstant = EnglishDateLabels[labelIndex];
             switch (selectedDateConstant)
             {
                 case "Today":
@@ -308,9 +313,7 @@ namespace Quest.Toad.ETL.ETLTransformCleanse.Controls
 
         private bool IsStandardDate(string standardRange)
         {
-            return ContainsAny(standardRange, "Today","Yesterday", "Current week", "Last week",
-                "Last 7 days","Last 15 days","Last 30 days","Current month","Last month",
-                "Current quarter","Last quarter","Current year","Last year") || ContainsAny(standardRange, GetDateTimeRange());
+            return ContainsAny(standardRange, EnglishDateLabels) || ContainsAny(standardRange, GetDateTimeRange());
         }
 
         /// <summary>
