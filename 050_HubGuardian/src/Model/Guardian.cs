@@ -462,6 +462,8 @@ namespace HubGuardian.Model
                 if (ctx.IsPrimary || stale)
                 {
                     logger.Debug("primary guardian but not started");
+                    ctx.IsPrimary = true;
+                    ctx.GuardianProc = Process.GetCurrentProcess();
                     RemovePidFile();
                     return false;
                 }
