@@ -19,7 +19,10 @@ namespace HubGuardian.Model
             this.debug = debug;
             this.writer = GetStreamWriter(logFile);
             PeriodicTask.Run(() => {
-                this.writer.Flush();
+                lock (this.writer)
+                {
+                    this.writer.Flush();
+                }
             }, new TimeSpan(0, 0, 1));
         }
 
@@ -55,7 +58,10 @@ namespace HubGuardian.Model
         public void Log(string msg, bool console = false)
         {
             var now = DateTime.Now.ToString(TIME_FORMAT);
-            this.writer.WriteLine(now + " " + msg);
+            lock (this.writer)
+            {
+                this.writer.WriteLine(now + " " + msg);
+            }
             if (console && !string.IsNullOrEmpty(msg))
             {
                 Console.WriteLine(msg);
@@ -65,9 +71,12 @@ namespace HubGuardian.Model
         public void Log(string msg, Exception e, bool console = false)
         {
             var now = DateTime.Now.ToString(TIME_FORMAT);
-            this.writer.WriteLine(now + " [ERROR] " + msg);
-            this.writer.WriteLine(e.Message);
-            this.writer.WriteLine(e.StackTrace);
+            lock (this.writer)
+            {
+                this.writer.WriteLine(now + " [ERROR] " + msg);
+                this.writer.WriteLine(e.Message);
+                this.writer.WriteLine(e.StackTrace);
+            }
 
             if (console && !string.IsNullOrEmpty(msg))
             {
