@@ -62,6 +62,7 @@ namespace HubGuardian.Model.Processes
             // Creates root with an empty password, which the later tools rely on by passing
             // --user=root without a password.
             args += "--initialize-insecure ";
+            args += "--lower-case-table-names=2 ";
 
             ProcessUtil.ExecuteCommand(logger, dbHosting, args, null, out _);
 
@@ -182,7 +183,7 @@ namespace HubGuardian.Model.Processes
             logger.Log("begin to install hub engine ...");
             int port;
             System.Diagnostics.Process proc;
-            StartMysqld(out port, out proc, "");
+            StartMysqld(out port, out proc, "--lower-case-table-names=2 ");
             var dbHosting = Path.Combine(ctx.Opts.MysqlPath, @"mysql.exe");
             var args = "--port=" + port.ToString() + " ";
             args += "--user=root ";
@@ -224,6 +225,10 @@ namespace HubGuardian.Model.Processes
                 System.Threading.Thread.Sleep(500);
             }
             logger.Log(string.Format("ping mysqld result: {0}", result));
+            if (!result && proc != null && !proc.HasExited)
+            {
+                proc.Kill();
+            }
 
             return result;
         }
@@ -304,7 +309,7 @@ namespace HubGuardian.Model.Processes
             {
                 logger.Log("restart mysqld after upgraded ...");
                 //restart after upgraded
-                restartMysqld(ref port, ref proc);
+                started = restartMysqld(ref port, ref proc);
             }
             return started;
         }
