@@ -42,7 +42,7 @@ namespace HubGuardian.Model.Processes
 
         public void Stop()
         {
-            if (ctx.ProxyProc != null)
+            if (ctx.ProxyProc != null && !ctx.ProxyProc.HasExited)
             {
                 logger.Log("stopping hubproxy...");
                 ctx.ProxyProc.Kill();
