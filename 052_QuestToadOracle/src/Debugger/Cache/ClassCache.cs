@@ -41,11 +41,11 @@ namespace Quest.Toad.Oracle.Debugger.Cache
         {
             get
             {
-                // Reads type, owner and name straight from the fields. If Name or Type has not
-                // been read yet, the lookup uses unfilled values.
+                // Reads type and name through their properties, so the signature is decoded and
+                // the owner filled before the lookup.
                 if (!sourceExistsRetrieved)
                 {
-                    sourceExists = JdwpHelper.JavaSourceExists(this.type, this.owner, this.name);
+                    sourceExists = JdwpHelper.JavaSourceExists(this.Type, this.owner, this.Name);
                     sourceExistsRetrieved = true;
                 }
                 return sourceExists;
@@ -58,7 +58,8 @@ namespace Quest.Toad.Oracle.Debugger.Cache
             {
                 if (javaNameShort == null)
                 {
-                    javaNameShort = JdwpHelper.JavaShortName(this.owner, this.name);
+                    string decodedName = this.Name;
+                    javaNameShort = JdwpHelper.JavaShortName(this.owner, decodedName);
                 }
                 return javaNameShort;
             }
