@@ -346,9 +346,8 @@ namespace Quest.Toad.Oracle.Debugger.Cache
 
         bool IWatchValue.ReadOnly
         {
-            // This assumes a parent with at least one child, and an item without a parent would
-            // throw here.
-            get { return (this.threadId != -1L && this.frameId != -1L && JdwpHelper.IsObjectTypeTag(this.parent.GetChild(0).TypeTag)); }
+            // Read-only where SetValue drops the write: no thread or frame id, or a reference value.
+            get { return (this.threadId == -1L || this.frameId == -1L || JdwpHelper.IsObjectTypeTag(this.typeTag)); }
         }
 
         string IWatchValue.DatatypeDescription
@@ -402,6 +401,10 @@ namespace Quest.Toad.Oracle.Debugger.Cache
             if (level == nameStack.Length && parent.ChildCount > 0)
             {
                 parent.GetMyInformation();
+                if (parent.FieldCount > 0)
+                {
+                    debugger.GetObjectFieldsValues(parent.refId, parent.myFields, out parent.myFieldValues);
+                }
                 // On a revisit, cached children are refreshed from newly read field values by
                 // index. This relies on children being in field order.
                 for (int i = 0; i < parent.ChildCount && i < parent.myFieldValues.Count; i++)
@@ -409,9 +412,16 @@ namespace Quest.Toad.Oracle.Debugger.Cache
                     parent.children[i].Value = parent.GetFieldValue(i).Value;
                 }
 
-                if (!JdwpHelper.IsObjectTypeTag(parent.GetChild(0).TypeTag))
+                for (int i = Math.Min(parent.FieldCount, parent.ChildCount) - 1; i >= 0; i--)
                 {
-                    return parent.children[0];
+                    if (parent.children[i].Name == "value" || parent.children[i].Name == "_value")
+                    {
+                        return parent.children[i];
+                    }
+                }
+                if (parent.ChildCount > parent.FieldCount && parent.children[parent.FieldCount].Name == debugger.COMPLEX_VALUE_NAME)
+                {
+                    return parent.children[parent.FieldCount];
                 }
             }
             else if (parent.ChildCount == 0)
@@ -441,7 +451,7 @@ namespace Quest.Toad.Oracle.Debugger.Cache
                         long numRefId;
                         // Reference values carry the object id. TryParse leaves 0 when the text is
                         // not numeric.
-                        Int64.TryParse(parent.myFieldValues[i].Value.ToString(), out numRefId);
+                        Int64.TryParse(Convert.ToString(parent.myFieldValues[i].Value), out numRefId);
                         newItem.RefId = numRefId;
                     }
                     else
@@ -513,9 +523,16 @@ namespace Quest.Toad.Oracle.Debugger.Cache
                         // flattened into a single "(a, b, NULL)" string item.
                         if (item.TypeTag == (byte)'[')
                         {
-                            long numArrayId;
-                            Int64.TryParse(item.Value.ToString(), out numArrayId);
-                            result = VariableCacheItem.BuildArrayValue(numArrayId, parent, debugger);
+                            if (item.Value == null)
+                            {
+                                result = item;
+                            }
+                            else
+                            {
+                                long numArrayId;
+                                Int64.TryParse(item.Value.ToString(), out numArrayId);
+                                result = VariableCacheItem.BuildArrayValue(numArrayId, parent, debugger);
+                            }
                         }
                         else if(!JdwpHelper.IsObjectTypeTag(item.TypeTag)) // go to the bottom of invisible nodes.
                         {
@@ -534,7 +551,7 @@ namespace Quest.Toad.Oracle.Debugger.Cache
 
                         // The datatype falls back to the matched item's own runtime type signature
                         // when the result has none.
-                        if (result != null && result.Datatype == null)
+                        if (result != null && result.Datatype == null && JdwpHelper.IsObjectTypeTag(item.TypeTag) && item.RefId != 0)
                         {
                             long lTypeId;
                             byte lTypeTag;
