@@ -59,10 +59,9 @@ namespace Quest.Toad.Oracle.Debugger {
         /// </summary>
         /// <param name="size">Number of bytes to advance the index by</param>
         private void AdvanceIndex(int size) {
-            // Since index is incremented, this works out to 2*index - Position + size. It equals
-            // index + size only while index matches Position, which the write methods keep by
-            // calling this before each write.
-            index += ((index - stream.Position) + size);
+            // The index becomes the position the pending write will end at. The write methods
+            // call this before each write.
+            index = stream.Position + size;
             if (state != null) {
                 // After every write the worker's Size is overwritten with the body length written
                 // so far, which excludes the header.
@@ -267,9 +266,8 @@ namespace Quest.Toad.Oracle.Debugger {
         /// <param name="offset">offset from which to get the data</param>
         /// <param name="size">size of the buffer to write</param>
         public void WriteRawBuffer(byte[] data, int offset, int size) {
-            // The index advances by size minus offset while size bytes are written, so the index
-            // matches the bytes written only when offset is 0.
-            AdvanceIndex(size - offset);
+            // The index advances by the number of bytes written.
+            AdvanceIndex(size);
             stream.Write(data, offset, size);
         }
 
