@@ -47,7 +47,7 @@ namespace Quest.Toad.Oracle.Debugger
         #endregion
         #region  Private Variables 
         /// <summary>
-        /// A manual-reset named handle. It is set when the runner thread finishes, and EndDebug
+        /// A manual-reset handle. It is set when the runner thread finishes, and EndDebug
         /// waits on it.
         /// </summary>
         private EventWaitHandle executionWaitHandle;
@@ -144,7 +144,7 @@ namespace Quest.Toad.Oracle.Debugger
         /// </summary>
         public JdwpDebugger()
         {
-            executionWaitHandle = new EventWaitHandle(false, EventResetMode.ManualReset, "RUNNER_PROCESS_JDWP_" + ToString());
+            executionWaitHandle = new EventWaitHandle(false, EventResetMode.ManualReset);
             settings = JdwpDebuggerSettings.Instance;
             tcpDebugger = new JdwpTcpDebugger(OUTPUT_CATEGORY, logging);
 
@@ -749,6 +749,7 @@ namespace Quest.Toad.Oracle.Debugger
                 pendingStepIntoId = -1;
 
                 DoStepOver();
+                return;
             }
 
             // The class-prepare event suspends the VM, so execution is resumed with the last
