@@ -628,9 +628,8 @@ namespace Quest.Toad.Oracle.Debugger
 
         #region DoubleIEEE(Byte[] array)
         /// <summary>
-        /// The two 4-byte halves are swapped, but the bytes within each half keep their order.
-        /// Input shorter than 8 bytes throws IndexOutOfRangeException, and input longer than 8
-        /// bytes also throws because index i+4 or i-4 goes outside the array.
+        /// The whole array is reversed, so for an 8-byte input this is a full byte-order flip.
+        /// Input shorter than 8 bytes throws ArgumentException from BitConverter.
         /// </summary>
         internal static double DoubleIEEE(byte[] array)
 		{
@@ -640,11 +639,11 @@ namespace Quest.Toad.Oracle.Debugger
 				byte byt = array[i];
 				if (i<4)
 				{
-					shifted[i+4] = byt;
+					shifted[array.Length-1-i] = byt;
 				}
 				else
 				{
-					shifted[i-4] = byt;
+					shifted[array.Length-1-i] = byt;
 				}
 			}
 			return BitConverter.ToDouble(shifted, 0);
