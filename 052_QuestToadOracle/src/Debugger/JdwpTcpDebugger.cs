@@ -111,6 +111,7 @@ namespace Quest.Toad.Oracle.Debugger
         private readonly EventWaitHandle processVMEvent = new EventWaitHandle(true, EventResetMode.AutoReset);
         private readonly List<Worker> workerList = new List<Worker>();
         private int nextRequestId = 10;
+        private readonly string eventNamePrefix = Guid.NewGuid().ToString("N");
         private int isDisposeVMSent;
         private IPAddress localIpAddress;
         private Socket clientSocket;
@@ -1412,7 +1413,18 @@ namespace Quest.Toad.Oracle.Debugger
                 clientConnected.Reset();
                 if (tcpListener == null)
                 {
-                    StartListener();
+                    try
+                    {
+                        StartListener();
+                    }
+                    catch (Exception e)
+                    {
+                        Log(e.Message);
+                    }
+                    finally
+                    {
+                        listenerStarted.Set();
+                    }
                 }
                 try
                 {
@@ -1503,19 +1515,16 @@ namespace Quest.Toad.Oracle.Debugger
             try
             {
                 // Receive may return fewer bytes than asked for, so the header is gathered in a
-                // loop. Only ConnectionAborted ends the loop early; other errors are logged and
-                // the read is retried.
+                // loop. A socket error or a closed connection is logged and ends the loop early.
                 while (bytesReceived < this.sizeOfHeaderPacket)
                 {
-                    bytesReceived += clientSocket.Receive(state.Buffer, bytesReceived, this.sizeOfHeaderPacket - bytesReceived,
+                    int received = clientSocket.Receive(state.Buffer, bytesReceived, this.sizeOfHeaderPacket - bytesReceived,
                         SocketFlags.None, out errorCode);
-                    if (errorCode != SocketError.Success)
+                    bytesReceived += received;
+                    if (errorCode != SocketError.Success || received == 0)
                     {
                         this.Log("ThreadStartReceiver SocketError: {0}", errorCode);
-                        if (errorCode == SocketError.ConnectionAborted)
-                        {
-                            return;
-                        }
+                        return;
                     }
                 }
                 if (bytesReceived < this.sizeOfHeaderPacket)
@@ -1549,21 +1558,23 @@ namespace Quest.Toad.Oracle.Debugger
                 // the whole packet that ProcessState parses from offset 0.
                 while (bytesReceived < tempHeader.Length)
                 {
-                    bytesReceived += clientSocket.Receive(state.Buffer, bytesReceived, tempHeader.Length - bytesReceived,
+                    int received = clientSocket.Receive(state.Buffer, bytesReceived, tempHeader.Length - bytesReceived,
                         SocketFlags.None, out errorCode);
-                    if (errorCode != SocketError.Success)
+                    bytesReceived += received;
+                    if (errorCode != SocketError.Success || received == 0)
                     {
                         this.Log("ThreadStartReceiver SocketError: {0}", errorCode);
-                        if (errorCode == SocketError.ConnectionAborted)
-                        {
-                            return;
-                        }
+                        return;
                     }
                 }
             }
             catch (Exception e)
             {
                 Log(e.Message);
+            }
+            finally
+            {
+                RemoveWorker(state);
             }
 
             // Each receiver thread reads exactly one packet, then starts the next receiver before
@@ -1631,8 +1642,8 @@ namespace Quest.Toad.Oracle.Debugger
         {
             SocketError errorCode = SocketError.Success;
             // The handle is created and named before the bytes go out, so the receiver can open it
-            // by name even if the reply arrives at once. The name joins this instance's ToString
-            // text with the request id, so ids must stay unique while their requests are pending.
+            // by name even if the reply arrives at once. The name joins this instance's unique
+            // prefix with the request id, so ids must stay unique while their requests are pending.
             EventWaitHandle sendHandle = new EventWaitHandle(false, EventResetMode.ManualReset, this.GetEventName(sendState.RequestId));
             try
             {
@@ -1690,6 +1701,7 @@ namespace Quest.Toad.Oracle.Debugger
                 // is handed out only once.
                 receiveState = RemovePending(sendState);
                 sendHandle.Close();
+                RemoveWorker(sendState);
             }
         }
 
@@ -1840,7 +1852,7 @@ namespace Quest.Toad.Oracle.Debugger
                                 // defaults instead of sending to a VM that is gone.
                                 Interlocked.Exchange(ref isDisposeVMSent, 1);
                                 {
-                                    eventTriggeredId = data.ReadIdentifier(this.sizeObjectId);
+                                    eventTriggeredId = 0; // the death event carries only the request id
                                     if (this.EndDebug != null)
                                     {
                                         this.EndDebug(new DebugEventArgs(eventTriggeredId, requestId, suspendPolicy));
@@ -2072,14 +2084,14 @@ namespace Quest.Toad.Oracle.Debugger
         /// </summary>
         private int GetNextRequestId()
         {
-            return nextRequestId++;
+            return Interlocked.Increment(ref nextRequestId) - 1;
         }
 
         private string GetEventName(long myRequestId)
         {
-            // The name contains this instance's ToString text, so the reply handler must build the
+            // The name contains a prefix unique to this instance, so the reply handler must build the
             // same name for the same id.
-            return string.Format("JDWP{0}-{1}", this, myRequestId);
+            return string.Format("JDWP{0}-{1}", this.eventNamePrefix, myRequestId);
         }
 
         private void DataCheck(Worker state)
@@ -2183,8 +2195,8 @@ namespace Quest.Toad.Oracle.Debugger
             {
                 throw new JdwpException(string.Format(this.ERR_UNKNOWN_TYPE_TAG_1, typeTag), null);
             }
-            // Eight bytes hold a double. A float uses the first four, converted through JdwpHelper
-            // from the wire's byte order.
+            // Eight bytes hold a double. A float is read into a four-byte buffer, converted through
+            // JdwpHelper from the wire's byte order.
             byte[] buffer = new byte[8];
             TagType type = (TagType)typeTag;
             switch (type)
@@ -2205,6 +2217,7 @@ namespace Quest.Toad.Oracle.Debugger
                     data.ReadRawBuffer(buffer, 0, 8);
                     return JdwpHelper.DoubleIEEE(buffer);
                 case TagType.Float:
+                    buffer = new byte[4];
                     data.ReadRawBuffer(buffer, 0, 4);
                     return JdwpHelper.SingleIEEE(buffer);
                 case TagType.Int:
@@ -2260,10 +2273,10 @@ namespace Quest.Toad.Oracle.Debugger
                     data.WriteShort((short)(char)value);
                     return;
                 case TagType.Double:
-                    data.WriteRawBuffer(BitConverter.GetBytes((Double)value), 0, 8);
+                    data.WriteInt64(BitConverter.DoubleToInt64Bits((Double)value));
                     return;
                 case TagType.Float:
-                    data.WriteRawBuffer(BitConverter.GetBytes((Single)value), 0, 4);
+                    data.WriteInt(BitConverter.ToInt32(BitConverter.GetBytes((Single)value), 0));
                     return;
                 case TagType.Int:
                     data.WriteInt((int)value);
