@@ -103,6 +103,7 @@ namespace Quest.Toad.Oracle.Debugger
 			config.ConnectionTimeout = decimal.ToInt32(seConnectionTimeout.Value * 1000);
 			config.SocketBuffer = decimal.ToInt32(seSocketBuffer.Value * 1024);
 			config.SocketTimeout = decimal.ToInt32(seSocketTimeout.Value * 1000);
+			config.SinglePort = decimal.ToInt32(seSinglePort.Value);
 			config.DefaultPortRangeMinimum = decimal.ToInt32(seMinimumPort.Value);
 			config.DefaultPortRangeMaximum = decimal.ToInt32(seMaximumPort.Value);
 			config.AllowStepIntoJava = ceAllowJava.Checked;
