@@ -188,7 +188,8 @@ namespace Quest.Toad.Oracle.Doe.Analyze
                 // Location.
                 return lhs.connection == rhs.connection
                     && lhs.indexTrl.Location == rhs.indexTrl.Location
-                    && lhs.partition.Location == rhs.partition.Location
+                    && (lhs.partition == null ? rhs.partition == null
+                        : rhs.partition != null && lhs.partition.Location == rhs.partition.Location)
                     && lhs.estimatePercent == rhs.estimatePercent
                     && lhs.degree == rhs.degree
                     && lhs.granularity == rhs.granularity
@@ -199,8 +200,7 @@ namespace Quest.Toad.Oracle.Doe.Analyze
             }
             catch (Exception)
             {
-                // A null partition on either side throws inside the comparison, so such pairs
-                // compare unequal, even when both partitions are null.
+                // Anything that throws inside the comparison makes the pair compare unequal.
                 return false;
             }
         }
