@@ -193,14 +193,12 @@ namespace Quest.Toad.Oracle.Doe.Analyze {
                 return true; 
             if ((object)lhs == null || (object)rhs == null)
                 return false;
-            // The catch turns any exception from the comparison into "not equal". For example,
-            // partition is null until one is chosen, so comparing two sheets without a partition
-            // ends up here and returns false, even when a sheet is compared with itself through
-            // Equals.
+            // The catch turns any exception from the comparison into "not equal". Partition is
+            // null until one is chosen, and two sheets without a partition compare equal on it.
             try {
                 return (lhs.connection == rhs.connection)
                     && (lhs.tableTrl.Location == rhs.tableTrl.Location) 
-                    && (lhs.partition.Location == rhs.partition.Location) 
+                    && (lhs.partition == null ? rhs.partition == null : (rhs.partition != null && lhs.partition.Location == rhs.partition.Location)) 
                     && (lhs.estimatePercent == rhs.estimatePercent)
                     && (lhs.blockSample == rhs.blockSample)
                     && (lhs.methodOptions == rhs.methodOptions) 
@@ -224,8 +222,7 @@ namespace Quest.Toad.Oracle.Doe.Analyze {
         }
 
         /// <summary>
-        /// Equals delegates to the == operator, so it inherits the same rules, including false when
-        /// no partition is set.
+        /// Equals delegates to the == operator, so it inherits the same rules.
         /// </summary>
         public override bool Equals(object analyzeTableProperties)
         {
