@@ -36,6 +36,9 @@ namespace Quest.Toad.Oracle.Doe.Common.Editors
             int selectedIndex;
             bool cancedClicked;
 
+            _returnAsIs = false;
+            zeroIndexIsCancel = false;
+
             // A value that is not EditorData gets an empty drop-down and is handed back unchanged.
             clData = value as EditorData;
             if (clData == null)
