@@ -283,9 +283,10 @@ namespace Quest.Toad.Oracle.Doe.DBLink
                 ConfirmationForm.Show(ConfirmationButtons.Ok, Global.GetString("DBLink Test Success"), CreateMessage(result,dbLinkName));
 
             }
-            catch(Exception)
+            catch(Exception ex)
             {
-                ConfirmationForm.Show(ConfirmationButtons.Ok, Global.GetString("DBLink Test Failed"), CreateMessage(result,dbLinkName));
+                String failMessage = result != null ? CreateMessage(result,dbLinkName) : ex.Message;
+                ConfirmationForm.Show(ConfirmationButtons.Ok, Global.GetString("DBLink Test Failed"), failMessage);
             }
 
 		}
