@@ -57,7 +57,7 @@ namespace Quest.Toad.Oracle.Doe.DBLink
 		public static bool operator == (DataBaseLinkInfo lhs, DataBaseLinkInfo rhs)
 		{
 			if (((object)lhs == null) || ((object)rhs == null)) return false;
-			if ((object)lhs == (object)rhs) return false;
+			if ((object)lhs == (object)rhs) return true;
 			return (lhs._dbLinkName == rhs._dbLinkName &&
 					lhs._userName   == rhs._userName &&
 					lhs._password   == rhs._password &&
