@@ -462,7 +462,10 @@ namespace Quest.Toad.Oracle.Doe.DBLink
             StringBuilder sb = new StringBuilder(String.Empty);
 
             //Если значение поменялось, ALTER через drop
-            if (_origLinkInfo != _currLinkInfo)
+            if (_origLinkInfo != _currLinkInfo ||
+                _origLinkInfo._authenticatedUser != _currLinkInfo._authenticatedUser ||
+                _origLinkInfo._authenticatedPwd != _currLinkInfo._authenticatedPwd ||
+                _origLinkInfo._connectToCurrent != _currLinkInfo._connectToCurrent)
             {
                 sb.AppendLine(this.GetDropDataBaseLinkCommand());
                 sb.AppendLine();
