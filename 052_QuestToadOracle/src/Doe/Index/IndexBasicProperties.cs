@@ -91,6 +91,8 @@ namespace Quest.Toad.Oracle.Doe.Index
 		  	cluster=indexProperties.cluster;
 		  	indexType=indexProperties.indexType;
 		  	indexUniqueness=indexProperties.indexUniqueness;
+		  	indexPartition=indexProperties.indexPartition;
+		  	altering=indexProperties.altering;
 		  	
 		  	deallocateUnusedSpace=indexProperties.deallocateUnusedSpace;
 		  	keepUnusedSpace=indexProperties.keepUnusedSpace;
@@ -337,7 +339,7 @@ namespace Quest.Toad.Oracle.Doe.Index
 		/// Toggling this shows or hides Compact Only and Cascade.
 		/// </summary>
 		[GlobalizedName("Shrink Space"), GlobalizedCategory("Alter Options")]
-		[PropertyOrder(10)]
+		[PropertyChange(true), PropertyOrder(10)]
 		public bool ShrinkSpace
 		{
 			get{return shrinkSpace;}
@@ -421,10 +423,10 @@ namespace Quest.Toad.Oracle.Doe.Index
 			//compare the variables that we want.
 			try {
 				// tableSchema is compared by Location. The other references are compared by
-				// identity. If either tableSchema is null, the dereference throws and the catch
-				// below returns false, even when both are null. IndexPartition and Altering are
-				// not part of the comparison.
-				return (lhs.connection == rhs.connection) && (lhs.tableSchema.Location == rhs.tableSchema.Location) 
+				// identity. Two null tableSchema values are equal; one null and one set are not.
+				// Altering is not part of the comparison.
+				return (lhs.connection == rhs.connection) && ((lhs.tableSchema == rhs.tableSchema) || (lhs.tableSchema != null && rhs.tableSchema != null && lhs.tableSchema.Location == rhs.tableSchema.Location))
+																	&& (lhs.indexPartition == rhs.indexPartition)
 																	&& (lhs.clusterSchema == rhs.clusterSchema)
 																	&& (lhs.tablespace == rhs.tablespace) 
 																	&& (lhs.table == rhs.table)
