@@ -340,13 +340,14 @@ namespace Quest.Toad.Oracle.Doe.Index
 			{
 				selectedGrid = gridControl;
 				gridControl.DoDragDrop(gridView.FocusedRowHandle, DragDropEffects.Move);
+				selectedGrid = null;
 			}
 		}
 
 		private void gridControl_DragOver(object sender, DragEventArgs e)
 		{
 			// Only allow drops on a different grid
-			if(sender != selectedGrid && ((e.AllowedEffect & DragDropEffects.Move) == DragDropEffects.Move))
+			if(selectedGrid != null && sender != selectedGrid && e.Data.GetDataPresent(typeof(int)) && ((e.AllowedEffect & DragDropEffects.Move) == DragDropEffects.Move))
 				e.Effect = DragDropEffects.Move;
 			else
 				e.Effect = DragDropEffects.None;
