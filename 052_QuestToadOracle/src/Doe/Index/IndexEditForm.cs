@@ -376,9 +376,9 @@ namespace Quest.Toad.Oracle.Doe.Index {
 			properties.IndexType = basicProperties.IndexType;
 
 			if (basicProperties.IndexType == IndexTypeEnum.Table) {
-				return string.Format("CREATE {0}INDEX {1}.{2} ON {3}.{4}\n", uniqueness, DoeUtils.SchemaName(properties.Schema), properties.Name, DoeUtils.SchemaName(basicProperties.IndexTableSchema), DoeUtils.QuoteSql(basicProperties.IndexTable.Name));
+				return string.Format("CREATE {0}INDEX {1}.{2} ON {3}.{4}\n", uniqueness, DoeUtils.SchemaName(properties.Schema), DoeUtils.QuoteSql(properties.Name), DoeUtils.SchemaName(basicProperties.IndexTableSchema), DoeUtils.QuoteSql(basicProperties.IndexTable.Name));
 			} else {
-				return string.Format("CREATE {0}INDEX {1}.{2} ON CLUSTER {3}.{4}\n", uniqueness, DoeUtils.SchemaName(properties.Schema), properties.Name, DoeUtils.SchemaName(basicProperties.ClusterSchema), DoeUtils.QuoteSql(basicProperties.IndexCluster.Name));
+				return string.Format("CREATE {0}INDEX {1}.{2} ON CLUSTER {3}.{4}\n", uniqueness, DoeUtils.SchemaName(properties.Schema), DoeUtils.QuoteSql(properties.Name), DoeUtils.SchemaName(basicProperties.ClusterSchema), DoeUtils.QuoteSql(basicProperties.IndexCluster.Name));
 			}
 		}
 
