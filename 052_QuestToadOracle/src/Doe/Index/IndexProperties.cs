@@ -214,21 +214,22 @@ namespace Quest.Toad.Oracle.Doe.Index
 
             set
             {
-                // The value is stored before it is checked, so a rejected string stays in the
-                // field when the exception leaves the setter.
-                this.columns = value;
+                // The value is checked before it is stored, so a rejected string never reaches the
+                // field.
                 int nValue;
 
                 // A null or empty string and the localized "Default" text are accepted without
                 // parsing. Anything else must parse as an int, so "3" passes and "3a" throws
                 // InformationException.
-                if (!string.IsNullOrEmpty(this.columns) && this.columns != Global.GetString("Default"))
+                if (!string.IsNullOrEmpty(value) && value != Global.GetString("Default"))
                 {
-                    if (!int.TryParse(this.columns, out nValue))
+                    if (!int.TryParse(value, out nValue))
                     {
                         throw new InformationException(Global.GetString("Only integer values allowed"));
                     }
                 }
+
+                this.columns = value;
             }
         }
 
