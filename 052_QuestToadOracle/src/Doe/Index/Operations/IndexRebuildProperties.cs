@@ -194,13 +194,13 @@ namespace Quest.Toad.Oracle.Doe.Index.Operations
 			set
 			{
 				// Accepted values are empty, the localized Default text, or an integer; anything
-				// else raises InformationException. The value is assigned before the check runs.
-				columns = value;
+				// else raises InformationException. The value is assigned only after the check passes.
 				int temp;
-				if (!string.IsNullOrEmpty(columns) && (columns != Global.GetString("Default")) && !int.TryParse(columns, out temp))
+				if (!string.IsNullOrEmpty(value) && (value != Global.GetString("Default")) && !int.TryParse(value, out temp))
 				{
 					throw new InformationException(Global.GetString("Only integer values allowed"));
 				}
+				columns = value;
 			}
 		}
 		#endregion
