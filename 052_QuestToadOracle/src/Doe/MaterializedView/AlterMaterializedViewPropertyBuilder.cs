@@ -79,12 +79,12 @@ namespace Quest.Toad.Oracle.Doe.MaterializedView
             MaterializedViewInfoTrl mviewInfoTrl = _mviewTrl.MaterializedViewProperties;
             TableColumnsInfoTrl mviewColumnInfoTrl = new TableColumnsInfoTrl(_mviewTrl.Location + "/MviewColumnsInfoTrl", _mviewTrl.Connection);
             // For CreateLike the name stays unset so the copy gets a new name; DefineMviewType
-            // then compares against that unset name.
+            // still compares against the source view's name.
             if (EnumActionType.CreateLike != _action)
             {
                 basicProp.Name = DoeUtils.QuoteSql(_mviewTrl.Name);
             }
-            basicProp.MaterializedViewType = DefineMviewType(basicProp.Name, physTrl);
+            basicProp.MaterializedViewType = DefineMviewType(DoeUtils.QuoteSql(_mviewTrl.Name), physTrl);
             basicProp.BuildMode = mviewInfoTrl.BuildMode;
             basicProp.RefreshDate = mviewInfoTrl.Date;
             basicProp.Parallel = mviewInfoTrl.Parallel;
