@@ -311,7 +311,7 @@ namespace Quest.Toad.Oracle.Doe.MaterializedView
 			if (origPhysProp.StorageMaxExtents != currPhysProp.StorageMaxExtents &&
 				currPhysProp.StorageMaxExtents != DoeUtils.DefaultValueString) {
 				hasChanges = true;
-				if (_currPhysicalProp.StorageMaxExtents == DoeUtils.UnlimitedValueString) {
+				if (currPhysProp.StorageMaxExtents == DoeUtils.UnlimitedValueString) {
 					storage.Append(String.Format("   MAXEXTENTS {0}\n", 0x7ffffffd));
 				}
 				else {
@@ -382,9 +382,9 @@ namespace Quest.Toad.Oracle.Doe.MaterializedView
 			}
 
 			if (_currRefreshProp.StartWith != MaterializedViewRefreshStartWithEnum.None) {
-				// The start clause is rebuilt when the short time text of the date or
+				// The start clause is rebuilt when the date part of StartWithDate or
 				// StartWithTime differs from the original. An NA start option emits nothing.
-				if (_currRefreshProp.StartWithDate.ToShortTimeString() != _origRefreshProp.StartWithDate.ToShortTimeString() ||
+				if (_currRefreshProp.StartWithDate.Date != _origRefreshProp.StartWithDate.Date ||
 					_currRefreshProp.StartWithTime != _origRefreshProp.StartWithTime) {
 					refreshProps.AppendLine(FormatDateTime(_currRefreshProp));
 				}
@@ -416,7 +416,7 @@ namespace Quest.Toad.Oracle.Doe.MaterializedView
 		/// <returns>Partition alter script string.</returns>
 		private string AlterPartitionsProperties()
 		{
-			if (_partitionProps.PartitionsList.Count == 0) {
+			if (_partitionProps == null || _partitionProps.PartitionsList.Count == 0) {
 				return string.Empty;
 			}
 
