@@ -63,8 +63,7 @@ namespace Quest.Toad.Oracle.Doe.MaterializedView
         #region Class Interface
         public MaterializedViewRefreshProperties(ITrl mviewTrl, EnumActionType actionType)
         {
-            // A trl that is not a MaterializedViewInfoTrl leaves _mviewInfo null; the == operator
-            // then throws when it reads Location.
+            // A trl that is not a MaterializedViewInfoTrl leaves _mviewInfo null.
             _mviewInfo = mviewTrl as MaterializedViewInfoTrl;
             _action = actionType;
             if (_action != EnumActionType.Create && _mviewInfo != null)
@@ -76,9 +75,8 @@ namespace Quest.Toad.Oracle.Doe.MaterializedView
         }
 
         /// <summary>
-        /// Only the fields that == compares are copied. Start-with choice, rollback segment
-        /// settings and trusted constraints keep their defaults, so a clone differs from its source
-        /// in those.
+        /// Copies every setting, including start-with choice, rollback segment settings and
+        /// trusted constraints.
         /// </summary>
         public MaterializedViewRefreshProperties(MaterializedViewRefreshProperties refreshProps)
         {
@@ -90,6 +88,12 @@ namespace Quest.Toad.Oracle.Doe.MaterializedView
             _startWithDate = refreshProps._startWithDate;
             _startWithTime = refreshProps._startWithTime;
             _next = refreshProps._next;
+            _refreshStartWith = refreshProps._refreshStartWith;
+            _rollBackSegmType = refreshProps._rollBackSegmType;
+            _rollBackSegment = refreshProps._rollBackSegment;
+            _showRollBackSegments = refreshProps._showRollBackSegments;
+            _useDefaultRollBackSegm = refreshProps._useDefaultRollBackSegm;
+            _usingTrustedConstraints = refreshProps._usingTrustedConstraints;
         }
         #endregion
 
@@ -125,8 +129,12 @@ namespace Quest.Toad.Oracle.Doe.MaterializedView
             {
                 return false;
             }
-            // Both _mviewInfo values must be non-null here, or reading Location throws.
-            return (lhs._mviewInfo.Location == rhs._mviewInfo.Location &&
+            // Location is read only when both _mviewInfo values are non-null.
+            return ((((object)lhs._mviewInfo == null || (object)rhs._mviewInfo == null)
+                    ? (object)lhs._mviewInfo == (object)rhs._mviewInfo
+                    : lhs._mviewInfo.Location == rhs._mviewInfo.Location) &&
+                lhs._refreshStartWith == rhs._refreshStartWith &&
+                lhs._usingTrustedConstraints == rhs._usingTrustedConstraints &&
                 lhs._action == rhs._action &&
                 lhs._withClause == rhs._withClause &&
                 lhs._refreshType == rhs._refreshType &&
