@@ -240,7 +240,7 @@ namespace Quest.Toad.Oracle.Doe.MaterializedViewLog
             // No SQL is generated while any validation error exists.
             if (script.Errors.Count == 0)
             {
-                if (this.IsCreate)
+                if (this.IsCreate || this.IsCreateLike)
                 {
                     NotificationInfo createScript = new NotificationInfo(ObjectActivity.Create, this.Trl);
 
@@ -335,13 +335,16 @@ namespace Quest.Toad.Oracle.Doe.MaterializedViewLog
                         {
                             alterScript.Append(string.Format("{0}\n", properties.Cache.ToString()));
                         }
-                        // Only the change to enabled produces a clause. Switching row movement off
-                        // emits nothing here.
+                        // A change in either direction produces an ENABLE or DISABLE clause.
                         if (properties.EnableRowMovement && (properties.EnableRowMovement != properties_original.EnableRowMovement))
                         {
                             alterScript.Append("ENABLE ROW MOVEMENT\n");
                         }
-                        if (properties.Parallel != ParallelEnum.Default && properties.Parallel != properties_original.Parallel)
+                        else if (!properties.EnableRowMovement && (properties.EnableRowMovement != properties_original.EnableRowMovement))
+                        {
+                            alterScript.Append("DISABLE ROW MOVEMENT\n");
+                        }
+                        if (properties.Parallel != ParallelEnum.Default && (properties.Parallel != properties_original.Parallel || (properties.Parallel == ParallelEnum.PARALLEL && properties.ParallelDegree != properties_original.ParallelDegree)))
                         {
                             alterScript.Append(properties.Parallel.ToString());
                             // The degree is added only when it changed too. A switch to PARALLEL
@@ -352,25 +355,25 @@ namespace Quest.Toad.Oracle.Doe.MaterializedViewLog
                             }
                             alterScript.Append("\n");
                         }
-                        // Each flag whose value differs from the loaded one is listed after ADD.
+                        // Each flag that is set now but was not set when loaded is listed after ADD.
                         // The column list is appended when its text changed.
-                        if (properties.WithObjectId != properties_original.WithObjectId || properties.WithPrimaryKey != properties_original.WithPrimaryKey || properties.WithRowId != properties_original.WithRowId || properties.WithSequence != properties_original.WithSequence || properties.WithColumns.ToStringValue != properties_original.WithColumns.ToStringValue)
+                        if ((properties.WithObjectId && !properties_original.WithObjectId) || (properties.WithPrimaryKey && !properties_original.WithPrimaryKey) || (properties.WithRowId && !properties_original.WithRowId) || (properties.WithSequence && !properties_original.WithSequence) || properties.WithColumns.ToStringValue != properties_original.WithColumns.ToStringValue)
                         {
                             alterScript.Append("ADD ");
                             StringCollection withCollection = new StringCollection();
-                            if (properties.WithObjectId != properties_original.WithObjectId)
+                            if (properties.WithObjectId && !properties_original.WithObjectId)
                             {
                                 withCollection.Add("OBJECT ID");
                             }
-                            if (properties.WithPrimaryKey != properties_original.WithPrimaryKey)
+                            if (properties.WithPrimaryKey && !properties_original.WithPrimaryKey)
                             {
                                 withCollection.Add("PRIMARY KEY");
                             }
-                            if (properties.WithRowId != properties_original.WithRowId)
+                            if (properties.WithRowId && !properties_original.WithRowId)
                             {
                                 withCollection.Add("ROWID");
                             }
-                            if (properties.WithSequence != properties_original.WithSequence)
+                            if (properties.WithSequence && !properties_original.WithSequence)
                             {
                                 withCollection.Add("SEQUENCE");
                             }
