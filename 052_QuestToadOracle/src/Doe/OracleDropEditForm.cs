@@ -30,6 +30,10 @@ namespace Quest.Toad.Oracle.Doe
                     var notificationInformation = new NotificationInfo(ObjectActivity.Dropped, item.Trl);
 
                     var dropSql = trl.GetDropSql(item.Options);
+                    if (dropSql.EndsWith(";"))
+                    {
+                        dropSql = dropSql.Substring(0, dropSql.Length - 1);
+                    }
                     notificationInformation.Append(dropSql);
 
                     // Option clauses are appended after the base statement but before the
@@ -65,9 +69,8 @@ namespace Quest.Toad.Oracle.Doe
                         }
                     }
 
-                    // The terminator is added only when the base SQL lacks it; if GetDropSql
-                    // already ends with ";" but an option clause was appended, the clause lands
-                    // after that semicolon.
+                    // A trailing ";" from GetDropSql is removed before the option clauses, so the
+                    // terminator is added here, after any option clause.
                     if (!dropSql.EndsWith(";"))
                     {
                         notificationInformation.Append(";");
