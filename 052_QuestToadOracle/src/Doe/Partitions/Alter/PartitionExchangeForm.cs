@@ -46,7 +46,7 @@ namespace Quest.Toad.Oracle.Doe.Partitions.Alter
 
         private void buttonOK_Click(object sender, EventArgs e)
         {
-            DialogResult = System.Windows.Forms.DialogResult.Cancel;
+            DialogResult = System.Windows.Forms.DialogResult.OK;
             Close();
         }
 
