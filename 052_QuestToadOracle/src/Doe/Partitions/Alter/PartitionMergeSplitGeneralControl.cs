@@ -227,13 +227,13 @@ namespace Quest.Toad.Oracle.Doe.Partitions.Alter
 								columnDataType.DataTypeEnum == EnumBuiltInDatatype.DECIMAL || columnDataType.DataTypeEnum == EnumBuiltInDatatype.DOUBLE__PRECISION || 
 								columnDataType.DataTypeEnum == EnumBuiltInDatatype.REAL))
 							{
-								// Text that fails to parse counts as 0, so a numeric bound such as
-								// MAXVALUE compares as 0 here and loses to any positive bound.
+								// Text that fails to parse counts as 0, but a MAXVALUE bound in the
+								// next partition is always kept as the merged bound.
 								double doubleRecord1 = parseFloat(valueOldUB1);
 								double doubleRecord2 = parseFloat(valueOldUB2);
 								// On a tie the next partition's bound wins, which matches the
 								// default set before this branch.
-								if(doubleRecord1 > doubleRecord2)
+								if(doubleRecord1 > doubleRecord2 && !isMaxValue(valueOldUB2))
 								{
 									valueNewUB = valueOldUB1;
 								}
@@ -244,9 +244,12 @@ namespace Quest.Toad.Oracle.Doe.Partitions.Alter
 							}
 							else
 							{
-								// Non-numeric bounds compare as culture-sensitive strings, not as
-								// dates or numbers, so "9" sorts after "10".
-								if(string.Compare(valueOldUB1, valueOldUB2) > 0)
+								// Bounds that both parse as numbers compare numerically; other
+								// bounds compare as culture-sensitive strings, not as dates. A
+								// MAXVALUE bound in the next partition is always kept.
+								double number1, number2;
+								bool bothNumeric = double.TryParse(valueOldUB1.Trim(), out number1) & double.TryParse(valueOldUB2.Trim(), out number2);
+								if(!isMaxValue(valueOldUB2) && (bothNumeric ? number1 > number2 : string.Compare(valueOldUB1, valueOldUB2) > 0))
 								{
 									valueNewUB = valueOldUB1;
 								}
@@ -341,6 +344,11 @@ namespace Quest.Toad.Oracle.Doe.Partitions.Alter
 			}
 		}
 		//end
+
+		private static bool isMaxValue(string str)
+		{
+			return str != null && string.Equals(str.Trim(), "MAXVALUE", StringComparison.OrdinalIgnoreCase);
+		}
 
 		private double parseFloat(string str)
 		{
