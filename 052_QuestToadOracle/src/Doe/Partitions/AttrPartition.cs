@@ -393,7 +393,7 @@ namespace Quest.Toad.Oracle.Doe.Partitions
                       }
                       if (sqlSubPart.Length > 0) {
                           hasSubPart = true;
-                          textPartition.Append(sqlSubPart);
+                          textPartition.AppendLine(sqlSubPart.TrimEnd());
                       }
                   }
               }
@@ -485,7 +485,7 @@ namespace Quest.Toad.Oracle.Doe.Partitions
                             && partition.PartitionSubPart.SubPartitionsList.Count > 0) {
                             string sqlSubPart = this.CreateListSubPartition(partition.PartitionSubPart);
                             if (sqlSubPart.Length > 0) {
-                                textPartition.Append(sqlSubPart);
+                                textPartition.AppendLine(sqlSubPart.TrimEnd());
                             }
                         }
                     }
@@ -1001,7 +1001,9 @@ namespace Quest.Toad.Oracle.Doe.Partitions
                           textAll.AppendLine(",");
                       }
                       textAll.AppendFormat("SUBPARTITION {0}", elem.SubPartSuffixName);
-                      textAll.AppendFormat(" TABLESPACE {0}", elem.TablespaceName);
+                      if (elem.TablespaceName != null && elem.TablespaceName.Trim().Length > 0) {
+                          textAll.AppendFormat(" TABLESPACE {0}", elem.TablespaceName);
+                      }
                       subPartCounter++;
                   }
                   textAll.AppendLine(");");
@@ -1015,8 +1017,12 @@ namespace Quest.Toad.Oracle.Doe.Partitions
                           textAll.AppendLine(",");
                       }
                       textAll.AppendFormat("SUBPARTITION {0}", elem.SubPartSuffixName);
-                      textAll.AppendFormat(" VALUES ({0})", elem.SubPartValue);
-                      textAll.AppendFormat(" TABLESPACE {0}", elem.TablespaceName);
+                      if (elem.SubPartValue != null && elem.SubPartValue.Trim().Length > 0) {
+                          textAll.AppendFormat(" VALUES ({0})", elem.SubPartValue);
+                      }
+                      if (elem.TablespaceName != null && elem.TablespaceName.Trim().Length > 0) {
+                          textAll.AppendFormat(" TABLESPACE {0}", elem.TablespaceName);
+                      }
                       subPartCounter++;
                   }
                   textAll.AppendLine(");");
