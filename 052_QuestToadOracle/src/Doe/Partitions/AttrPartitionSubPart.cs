@@ -137,12 +137,12 @@ namespace Quest.Toad.Oracle.Doe.Partitions
     }
 
     /// <summary>
-    /// Clears only the list; the quantity keeps its old value until the next add or delete resyncs
-    /// it.
+    /// Clears the list and resets the quantity to match the empty list.
     /// </summary>
     public void ClearAll()
     {
         _subPartitionsList.Clear();
+        _quantity = 0;
     }
 
     /// <summary>
