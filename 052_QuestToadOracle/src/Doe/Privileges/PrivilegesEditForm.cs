@@ -315,7 +315,7 @@ namespace Quest.Toad.Oracle.Doe.Privileges
 
       void RemovePrivilege(int focusedRowHandle)
       {
-         privilegesTable.Rows.RemoveAt(focusedRowHandle);
+         privilegesTable.Rows.RemoveAt(gridViewPrivileges.GetDataSourceRowIndex(focusedRowHandle));
          AcceptChangesAndUpdateGrid();
          EnableButtons();      
       }
@@ -452,7 +452,7 @@ namespace Quest.Toad.Oracle.Doe.Privileges
          {
             if (gridViewPrivileges.FocusedRowHandle >= 0 && gridColumn.Visible && gridColumn.Fixed == DevExpress.XtraGrid.Columns.FixedStyle.None)
             {
-               privilegesTable.Rows[gridViewPrivileges.FocusedRowHandle][gridColumn.FieldName] = no;
+               privilegesTable.Rows[gridViewPrivileges.GetDataSourceRowIndex(gridViewPrivileges.FocusedRowHandle)][gridColumn.FieldName] = no;
             }
          }
       }
@@ -693,7 +693,7 @@ namespace Quest.Toad.Oracle.Doe.Privileges
          {
             // Only users may be given the grayed state, which means "Yes - Grant". For roles the
             // check box can only toggle between "Yes" and "No".
-            repositoryItemCheckEditGrant.AllowGrayed = privilegesTable.Rows[gridViewPrivileges.FocusedRowHandle]["TYPE"].ToString() == "User";
+            repositoryItemCheckEditGrant.AllowGrayed = privilegesTable.Rows[gridViewPrivileges.GetDataSourceRowIndex(gridViewPrivileges.FocusedRowHandle)]["TYPE"].ToString() == "User";
          }
       }
 
@@ -765,7 +765,7 @@ namespace Quest.Toad.Oracle.Doe.Privileges
             {
                string privilege = Global.GetString("Privilege \"{0}\"", hitInfo.Column.Caption);
                string toolTip = Global.GetString("{0} not granted", privilege);
-               string current = privilegesTable.Rows[hitInfo.RowHandle][hitInfo.Column.FieldName].ToString();
+               string current = privilegesTable.Rows[gridViewPrivileges.GetDataSourceRowIndex(hitInfo.RowHandle)][hitInfo.Column.FieldName].ToString();
                if (current == yesGrant)
                {
                   toolTip = Global.GetString("{0} granted with grant option", privilege);
