@@ -2,6 +2,7 @@ using System;
 using System.ComponentModel;
 using System.Drawing;
 using System.Text;
+using System.Globalization;
 using System.Windows.Forms;
 using System.Drawing.Design;
 
@@ -263,7 +264,7 @@ namespace Quest.Toad.Oracle.Doe.Sequence
         }
         /// <summary>
         /// Keeps only digits and '-' from str; if nothing is left or the result does not convert to
-        /// an int, the keyword in pattern is returned instead. E.g. "1,000" becomes "1000", and
+        /// a number, the keyword in pattern is returned instead. E.g. "1,000" becomes "1000", and
         /// "abc" becomes the keyword.
         /// </summary>
         private string grepStringDefault(string str, string pattern)
@@ -279,12 +280,11 @@ namespace Quest.Toad.Oracle.Doe.Sequence
             if (String.IsNullOrEmpty(t))
                 return pattern;
 
-            // Numbers outside the int range fail ConvertableToInt, so such a value falls back to
-            // the keyword.
-            int r = DoeUtils.ConvertToInt(t, -1);
-            bool stest = DoeUtils.ConvertableToInt(t);
+            // Text that does not parse as a number falls back to the keyword.
+            decimal r;
+            bool stest = decimal.TryParse(t, NumberStyles.AllowLeadingSign, CultureInfo.InvariantCulture, out r);
             if (stest)
-                return r.ToString();
+                return r.ToString(CultureInfo.InvariantCulture);
             else
                 return pattern;
         }
