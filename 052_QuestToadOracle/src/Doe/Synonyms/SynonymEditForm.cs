@@ -184,10 +184,10 @@ namespace Quest.Toad.Oracle.Doe.Synonyms {
 
         private void ChangeCurrentDataBaseObject(int rowHandle) {
             var currentRow = ToadGridControl.GetFastRow(gridObjects.GridView, rowHandle);
-            // Only rows with an empty first column (Owner) are applied. That includes the "No
-            // available objects" placeholder, whose Object text would then be taken as the object
+            // Only rows with a non-empty first column (Owner) are applied. That excludes the "No
+            // available objects" placeholder, whose Object text is not an object
             // name.
-            if (currentRow != null && String.IsNullOrEmpty(currentRow[0].ToString())) {
+            if (currentRow != null && !String.IsNullOrEmpty(currentRow[0].ToString())) {
                 _newSynonymsProperties.SetCurrentObjectName((string) currentRow["Object"]);
                 _newSynonymsProperties.ObjectTypeString = (string) currentRow["ObjectType"];
             }
