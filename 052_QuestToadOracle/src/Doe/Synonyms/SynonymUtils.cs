@@ -103,11 +103,19 @@ namespace Quest.Toad.Oracle.Doe.Synonyms
             }
          }
 
-         // The PUBLIC fallback reuses the object name already set on the parser, so with a null
-         // owner no name is set.
+         // The PUBLIC fallback reuses the object name already set on the parser, and with a null
+         // owner the name is set here first.
          if (!specifiedOwner)
          {
             parser.Schema = "PUBLIC";
+            if (objectOwner == null)
+            {
+               parser.DatabaseObject = connection.Scheme.Unquote(connection, objectName, true);
+               if (parser.DatabaseObject.Length == objectName.Length)
+               {
+                  parser.DatabaseObject = objectName.ToUpper();
+               }
+            }
             var objTypeTrl = new Quest.Toad.Oracle.Trl.Synonyms.ObjectTypeTrl(parser.ToString(), connection);
             if (objTypeTrl.FastTable.Rows.Count > 0)
             {
@@ -150,6 +158,10 @@ namespace Quest.Toad.Oracle.Doe.Synonyms
          if (!specifiedOwner)
          {
             parser.Schema = "PUBLIC";
+            if (objectOwner == null)
+            {
+               parser.DatabaseObject = connection.Scheme.Unquote(connection, objectName, true);
+            }
             var objTypeTrl = new Quest.Toad.Oracle.Trl.Synonyms.ObjectTypeTrl(parser.ToString(), connection);
             if (objTypeTrl.FastTable.Rows.Count > 0)
             {
