@@ -61,7 +61,7 @@ namespace Quest.Toad.Oracle.Doe.Table.Additional
         protected override void Dispose(bool disposing)
         {
             // Cleanup resources
-            if (disposing && components != null)
+            if (disposing)
             {
                 // Detach from the table attributes so they do not keep this control alive once it
                 // is disposed.
@@ -70,7 +70,10 @@ namespace Quest.Toad.Oracle.Doe.Table.Additional
                     _tableAttrs.AttributesChanged -= _tableAttrs_AttributesChanged;
                 }
 
-                components.Dispose();
+                if (components != null)
+                {
+                    components.Dispose();
+                }
             }
 
             base.Dispose(disposing);
