@@ -145,7 +145,7 @@ namespace Quest.Toad.Oracle.Doe.Table.Columns
             _attrFieldForGrid = new AttrFieldForGrid(this, null);
             // Runs the length validation once so a new column starts with the VARCHAR2 default
             // length instead of an empty size.
-            Length = String.Empty;
+            validateLength();
             
         }
 
@@ -694,9 +694,9 @@ namespace Quest.Toad.Oracle.Doe.Table.Columns
                         }
                         else
                         {
-                            // A scale without any precision is written with zero in front, e.g.
-                            // scale 2 alone gives "(0, 2)".
-                            length = "(0, " + scale + ")";
+                            // A scale without any precision is written with * in front, e.g.
+                            // scale 2 alone gives "(*, 2)".
+                            length = "(*, " + scale + ")";
                         }
                     }
                     else if (!String.IsNullOrEmpty(prec))
@@ -1242,9 +1242,9 @@ namespace Quest.Toad.Oracle.Doe.Table.Columns
                 AttrConstraint tempAttrConstraint = (AttrConstraint)_tableAttr.TableConstraintList[i];
                 if (IsColumnInDestList(tempAttrConstraint, origColumnName))
                 {
-                    // Replace works on substrings, so every occurrence of the old name is
-                    // replaced, including where it is part of a longer name.
-                    tempAttrConstraint.ChangedColumnList = tempAttrConstraint.ChangedColumnList.Replace(origColumnName, newColumnName);
+                    // Only whole names are replaced, so a longer name that contains the old name
+                    // is kept.
+                    tempAttrConstraint.ChangedColumnList = Regex.Replace(tempAttrConstraint.ChangedColumnList, "(?<![\\w$#\"])" + Regex.Escape(origColumnName) + "(?![\\w$#\"])", m => newColumnName);
                 }
             }
         }
@@ -1489,7 +1489,7 @@ namespace Quest.Toad.Oracle.Doe.Table.Columns
                     {
                         if (!String.IsNullOrEmpty(length))
                         {
-                            attrColumn.Length = length;
+                            attrColumn._length = length;
                         }
 
                         if (dataTypeEnum == EnumBuiltInDatatype.VARCHAR2 || dataTypeEnum == EnumBuiltInDatatype.CHAR)
@@ -1543,12 +1543,12 @@ namespace Quest.Toad.Oracle.Doe.Table.Columns
         private static EnumBuiltInDatatype GetEnumTypeFromString(string type)
         {
             EnumBuiltInDatatype enumType = EnumBuiltInDatatype.None;
-            // Spaces are removed and case ignored on both sides, so the type name matches the enum
-            // member name.
-            string compType = type.ToUpper().Trim().Replace(" ", "");
+            // Spaces and underscores are removed and case ignored on both sides, so the type name
+            // matches the enum member name.
+            string compType = type.ToUpper().Trim().Replace(" ", "").Replace("_", "");
             foreach (EnumBuiltInDatatype currEnumType in Enum.GetValues(typeof(EnumBuiltInDatatype)))
             {
-                if (currEnumType.ToString().ToUpper().Trim().Replace(" ", "") == compType)
+                if (currEnumType.ToString().ToUpper().Trim().Replace(" ", "").Replace("_", "") == compType)
                 {
                     enumType = currEnumType;
                     break;
