@@ -266,14 +266,15 @@ namespace Quest.Toad.Oracle.Doe.Table.Columns
 
         /// <summary>
         /// The focused handle is saved and restored because resynchronizing columns and refreshing
-        /// the data source can move focus. The data source is bound only once, to the live
-        /// ColumnList, so later list changes show after RefreshDataSource.
+        /// the data source can move focus. The data source is bound to the live ColumnList and
+        /// rebound only when that list instance changes, so later list changes show after
+        /// RefreshDataSource.
         /// </summary>
         private void refreshGrid()
         {
             int rowFocused = gridViewColumns.FocusedRowHandle;
 
-            if (gridColumns.DataSource == null)
+            if (gridColumns.DataSource != _tableAttrs.ColumnList)
             {
                 gridColumns.DataSource = _tableAttrs.ColumnList;
             }
