@@ -27,7 +27,7 @@ namespace Quest.Toad.Oracle.Doe.Table.Common.Editors {
         private Panel panel3;
         private DevExpress.XtraEditors.ListBoxControl listBox1;
         private DevExpress.XtraEditors.ListBoxControl listBox2;
-        private ListBox sourceListBox;
+        private DevExpress.XtraEditors.ListBoxControl sourceListBox;
         private Point hitPoint;
 
         public ColumnEnrolmentControl() {
@@ -114,6 +114,11 @@ namespace Quest.Toad.Oracle.Doe.Table.Common.Editors {
         public void RefreshData() {
             string selectedLeftItemName = "";
             string selectedRightItemName = "";
+
+            if (this._sourceColumnList == null) {
+                this.setButtonsEnable();
+                return;
+            }
 
             if (this.listBox1.SelectedIndex >= 0) {
                 selectedLeftItemName = this.listBox1.Items[this.listBox1.SelectedIndex].ToString();
@@ -368,7 +373,7 @@ namespace Quest.Toad.Oracle.Doe.Table.Common.Editors {
         }
 
         private void listBox_MouseMove(object sender, System.Windows.Forms.MouseEventArgs e) {
-            ListBox source = sender as ListBox;
+            DevExpress.XtraEditors.ListBoxControl source = sender as DevExpress.XtraEditors.ListBoxControl;
             if (!this.hitPoint.IsEmpty && source != null && source.SelectedIndex >= 0) {
                 Point dropPoint = new Point(e.X, e.Y);
                 // A drag starts only after the pointer moves more than 5 pixels on either axis.
@@ -391,7 +396,7 @@ namespace Quest.Toad.Oracle.Doe.Table.Common.Editors {
         }
 
         private void listBox_DragDrop(object sender, DragEventArgs e) {
-            ListBox destination = sender as ListBox;
+            DevExpress.XtraEditors.ListBoxControl destination = sender as DevExpress.XtraEditors.ListBoxControl;
             if (destination != null) {
                 // The dropped item is appended to the end of the target and removed from the list
                 // it came from.
