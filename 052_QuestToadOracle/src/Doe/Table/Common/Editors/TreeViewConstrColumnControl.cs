@@ -228,6 +228,10 @@ namespace Quest.Toad.Oracle.Doe.Table.Common.Editors
             // on the destination column list
             TreeListNode
                 focusedNode = _destCoumnlListTree.FocusedNode;
+            if (focusedNode == null)
+            {
+                return;
+            }
             _destCoumnlListTree.BeginInit();
             // Only column nodes are removed; with a schema or table focused, the tree is left as
             // it is.
