@@ -880,6 +880,7 @@ namespace Quest.Toad.Oracle.Doe.Table.Constraint
 			newObj._foreignReferencedColumnsOrder = _foreignReferencedColumnsOrder;
 			newObj._destinationForeignColumnsList = _destinationForeignColumnsList;
 			newObj._constraintTypeString = _constraintTypeString;
+			newObj._constraintType = _constraintType;
 
 			return newObj;
 		}
