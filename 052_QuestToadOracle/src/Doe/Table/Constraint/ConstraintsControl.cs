@@ -196,14 +196,13 @@ namespace Quest.Toad.Oracle.Doe.Table.Constraint
             if (m.Msg == 0x100) // WM_KEYDOWN = 0x0100
             {
                 int keycode = (int)m.WParam;
-                // 96 is accepted here as well as Insert (45), so both key codes start the same add
-                // action.
-                if (keycode == 45 || keycode == 96) // KeyInsert = 45
+                // Only the Insert key code (45) starts the add action.
+                if (keycode == 45) // KeyInsert = 45
                 {
                     _ignoreNextChar = true;
                     isInsert = true;
                 }
-                else if (keycode == 46 || keycode == 110)   // KeyDel = 46
+                else if (keycode == 46 && gridConstraints.ContainsFocus && !gridViewConstraints.IsEditing)   // KeyDel = 46
                 {
                     _ignoreNextChar = true;
                     isDrop = true;
@@ -456,6 +455,7 @@ namespace Quest.Toad.Oracle.Doe.Table.Constraint
                             neuControl.Visible = true;
                             neuControl.Dock = DockStyle.Fill;
                             panel2.Controls.Add(neuControl);
+                            _curConstraintControl = neuControl;
                         }
                     }
                     else if (_tableAttrs.TableConstraintList != null && _tableAttrs.TableConstraintList.Count == 0)
