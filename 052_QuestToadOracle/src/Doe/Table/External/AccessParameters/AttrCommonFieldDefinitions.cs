@@ -235,8 +235,11 @@ namespace Quest.Toad.Oracle.Doe.Table.External.AccessParameters {
 				}
 			}
 
-			// ENCLOSED BY is always written, even when EnclosedBy is empty, giving ENCLOSED BY ''.
-			sb.Append("ENCLOSED BY " + toQuote(EnclosedBy));
+			// ENCLOSED BY is only written when EnclosedBy is non-blank.
+			if (EnclosedBy.Trim().Length > 0)
+			{
+				sb.Append("ENCLOSED BY " + toQuote(EnclosedBy));
+			}
 
 			// The closing delimiter is only used when both delimiters are non-blank.
 			if (EnclosedBy.Trim().Length > 0 && AndEnclosedBy.Trim().Length > 0)
