@@ -6,8 +6,8 @@ using Quest.Toad.Oracle.Doe.Table.Columns;
 namespace Quest.Toad.Oracle.Doe.Table.External.AccessParameters.FieldAttributes
 {
     /// <summary>
-    /// Holds DECIMAL field options; precision and scale are always written, even when both are
-    /// zero.
+    /// Holds DECIMAL field options; precision and scale are written only when a precision is
+    /// set.
     /// </summary>
     internal sealed class AttrFieldDecimal : CommonAttrField
     {
@@ -91,7 +91,7 @@ namespace Quest.Toad.Oracle.Doe.Table.External.AccessParameters.FieldAttributes
 
         /// <summary>
         /// Order is name, position, DECIMAL, EXTERNAL, length, (precision, scale), constraints,
-        /// null or default action, e.g. "AMT DECIMAL EXTERNAL 8 (10, 2)".
+        /// null or default action, e.g. "AMT DECIMAL EXTERNAL (8) (10, 2)".
         /// </summary>
         public override string GetScript()
         {
@@ -111,14 +111,17 @@ namespace Quest.Toad.Oracle.Doe.Table.External.AccessParameters.FieldAttributes
                 res.Append(" ").Append("EXTERNAL");
             }
 
-            // The length is written bare, without parentheses, and skipped when zero or negative.
+            // The length is written in parentheses and skipped when zero or negative.
             if (_length > 0)
             {
-                res.Append(" ").Append(_length);
+                res.Append(" (").Append(_length).Append(")");
             }
 
-            // There is no guard here, so the defaults give "(0, 0)".
-            res.Append(" ").Append(string.Format("({0}, {1})", _precision, _scale));
+            // Precision and scale are skipped while the precision is left at its zero default.
+            if (_precision > 0)
+            {
+                res.Append(" ").Append(string.Format("({0}, {1})", _precision, _scale));
+            }
 
             string constraintAccess = base.GetScript();
             if (!string.IsNullOrEmpty(constraintAccess))
