@@ -65,8 +65,8 @@ namespace Quest.Toad.Oracle.Doe.Table.External.AccessParameters {
 			this.initGrid();
 			this.recordFormatLpg.SelectedObject = this._tableAttributes.TableAttrExternal.CommonFieldDefinitions;
 			this.panel2.Enabled = this._tableAttributes.TableAttrExternal.CommonFieldDefinitions.SpecifyFieldList;
-			// Needs a focused row after binding; with no columns focusedRecord is null.
-			this.fieldAttrsLpg.SelectedObject = this.focusedRecord.AttrField;
+			// Shows the focused row's attributes; with no columns nothing is shown.
+			this.fieldAttrsLpg.SelectedObject = this.focusedRecord != null ? this.focusedRecord.AttrField : null;
 			// Each call to ActivateControl adds another CloseUp handler to the same repository
 			// item.
 			this.repositoryEDataType.CloseUp += new CloseUpEventHandler(repositoryEDataType_CloseUp);
@@ -559,8 +559,8 @@ namespace Quest.Toad.Oracle.Doe.Table.External.AccessParameters {
 			this.panel2.Enabled = this._tableAttributes.TableAttrExternal.CommonFieldDefinitions.SpecifyFieldList;
 			if(this._tableAttributes.TableAttrExternal.CommonFieldDefinitions.SpecifyFieldList) {
 				this.refreshGrid();
-				// Assumes a row is focused; with an empty field list focusedRecord is null here.
-				this.fieldAttrsLpg.SelectedObject = this.focusedRecord.AttrField;
+				// With an empty field list no row is focused and nothing is shown.
+				this.fieldAttrsLpg.SelectedObject = this.focusedRecord != null ? this.focusedRecord.AttrField : null;
 				this.fieldAttrsLpg.Refresh();
 			}
 			else {
