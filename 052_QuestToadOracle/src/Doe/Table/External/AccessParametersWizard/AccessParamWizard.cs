@@ -70,7 +70,7 @@ namespace Quest.Toad.Oracle.Doe.Table.External.AccessParametersWizard {
                     // First pass only finds the widest line so every row gets the same column
                     // count; for lines "a,b" and "c,d,e" this gives three columns.
                     for (int i = 0; i < readTextFromFile.Length; i++) {
-                        string[] strTempListField = readTextFromFile[i].Trim().Split(getFieldSeparator());
+                        string[] strTempListField = readTextFromFile[i].Trim('\r', '\n').Split(getFieldSeparator());
                         if (strTempListField.Length > cntFields) {
                             cntFields = strTempListField.Length;
                         }
@@ -85,7 +85,7 @@ namespace Quest.Toad.Oracle.Doe.Table.External.AccessParametersWizard {
 
                     for (int i = 0; i < readTextFromFile.Length; i++) {
                         DataRow dr = result.NewRow();
-                        string[] strTempListField = readTextFromFile[i].Trim().Trim().Split(getFieldSeparator());
+                        string[] strTempListField = readTextFromFile[i].Trim('\r', '\n').Split(getFieldSeparator());
                         // Lines shorter than the widest one are padded with empty strings, so
                         // "a,b" under three columns becomes a, b, "".
                         for (int j = 0; j < cntFields; j++) {
