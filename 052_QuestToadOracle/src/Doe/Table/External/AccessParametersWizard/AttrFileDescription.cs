@@ -28,7 +28,7 @@ namespace Quest.Toad.Oracle.Doe.Table.External.AccessParametersWizard
         private string _fieldSymbolCustomDelimiter;
         private TableEnumNewLineSymbol _lineDelimiter = TableEnumNewLineSymbol.CRLF;
         private TableEnumTextFieldEdging _textFieldEdging;
-        private string _dateMask = "dd/mm/yyyy hhi24:mi:ss";
+        private string _dateMask = "dd/mm/yyyy hh24:mi:ss";
         #endregion
 
         #region Constructors
