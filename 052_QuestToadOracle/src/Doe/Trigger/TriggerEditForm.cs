@@ -246,12 +246,12 @@ namespace Quest.Toad.Oracle.Doe.Trigger {
 					switch (properties.BaseObjectType) {
 						case TriggerOnEnum.Table:
 						case TriggerOnEnum.View:
-							// An alias pair is emitted only when both are given and both differ
-							// from the defaults. Default or empty pairs produce no clause and no
-							// error.
+							// An alias pair is emitted only when both are given and at least one
+							// differs from its default. Default or empty pairs produce no clause
+							// and no error.
 							if (properties.NewAs.Length > 0 && properties.OldAs.Length > 0
-									&& properties.NewAs != TriggerFireProperties.NewAsDefault
-									&& properties.OldAs != TriggerFireProperties.OldAsDefault) {
+									&& (properties.NewAs != TriggerFireProperties.NewAsDefault
+									|| properties.OldAs != TriggerFireProperties.OldAsDefault)) {
 								retval = string.Format("REFERENCING NEW AS {0} OLD AS {1}\n", properties.NewAs, properties.OldAs);
 							} else if (properties.NewAs.Length > 0 && properties.OldAs.Length == 0) {
 								script.Errors.Add(new ScriptError(Global.GetString("Missing Reference"),
@@ -267,9 +267,9 @@ namespace Quest.Toad.Oracle.Doe.Trigger {
 						case TriggerOnEnum.NestedTableOfView:
 							if (properties.NewAs.Length > 0 && properties.OldAs.Length > 0
 									&& properties.ParentAs.Length > 0
-									&& properties.NewAs != TriggerFireProperties.NewAsDefault
-									&& properties.OldAs != TriggerFireProperties.OldAsDefault
-									&& properties.ParentAs != TriggerFireProperties.ParentAsDefault) {
+									&& (properties.NewAs != TriggerFireProperties.NewAsDefault
+									|| properties.OldAs != TriggerFireProperties.OldAsDefault
+									|| properties.ParentAs != TriggerFireProperties.ParentAsDefault)) {
 								retval = string.Format("REFERENCING NEW AS {0} OLD AS {1} PARENT AS {2}\n", properties.NewAs,
 										properties.OldAs, properties.ParentAs);
 							} else if ((properties.NewAs.Length > 0 && properties.OldAs.Length == 0 && properties.ParentAs.Length == 0)
