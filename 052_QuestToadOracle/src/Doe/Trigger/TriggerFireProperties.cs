@@ -123,8 +123,7 @@ namespace Quest.Toad.Oracle.Doe.Trigger
 
         /// <summary>
         /// TriggerOnTable and TriggerOnView draw their lists from this property by name.
-        /// PropertyFilter hides it when the base object is Table or Database, so a table trigger's
-        /// schema is not edited here.
+        /// PropertyFilter hides it when the base object is Database.
         /// </summary>
         [TrlEditor("SchemaList", TrlDisplayType.Short), Required(typeof(TrlEditor)), Editor(typeof(RequiredEditor), typeof(UITypeEditor)), GlobalizedName("Schema"), GlobalizedCategory(" Trigger"), PropertyOrder(3), GlobalizedDescriptionAttribute("The schema of the object that fires the trigger.")]
         public Quest.Toad.Trl.ITrl TriggerOnSchema
@@ -481,9 +480,9 @@ namespace Quest.Toad.Oracle.Doe.Trigger
                 case "TriggerOnEvent":
                     return triggerOn == TriggerOnEnum.Database || triggerOn == TriggerOnEnum.Schema;
                 case "TriggerOnSchema":
-                    // Visible for an empty type, View, nested table of view, and Schema. It is not
-                    // shown for Table or Database.
-                    return (triggerOn == TriggerOnEnum.Empty || triggerOn == TriggerOnEnum.View || triggerOn == TriggerOnEnum.NestedTableOfView || triggerOn == TriggerOnEnum.Schema);
+                    // Visible for an empty type, Table, View, nested table of view, and Schema. It
+                    // is not shown for Database.
+                    return (triggerOn == TriggerOnEnum.Empty || triggerOn == TriggerOnEnum.Table || triggerOn == TriggerOnEnum.View || triggerOn == TriggerOnEnum.NestedTableOfView || triggerOn == TriggerOnEnum.Schema);
                 // For-each row or statement is offered only for table triggers.
                 case "TriggerForEach":
                 case "TriggerOnTable":
@@ -503,15 +502,15 @@ namespace Quest.Toad.Oracle.Doe.Trigger
                     return triggerOn == TriggerOnEnum.NestedTableOfView;
                 case "WhenClause":
                 case "TriggerWhen":
-                    // The timing and the when clause are hidden for Table, View and nested table
-                    // of view. They show only for an empty type, Database and Schema.
-                    return (triggerOn == TriggerOnEnum.Empty || triggerOn == TriggerOnEnum.Database || triggerOn == TriggerOnEnum.Schema);
+                    // The timing and the when clause are hidden for View and nested table of
+                    // view. They show only for an empty type, Table, Database and Schema.
+                    return (triggerOn == TriggerOnEnum.Empty || triggerOn == TriggerOnEnum.Table || triggerOn == TriggerOnEnum.Database || triggerOn == TriggerOnEnum.Schema);
                 case "Delete":
                 case "Insert":
                 case "Update":
-                    // Delete, Insert and Update are hidden for table triggers here. They show for
-                    // an empty type, View and nested table of view.
-                    return (triggerOn == TriggerOnEnum.Empty || triggerOn == TriggerOnEnum.View || triggerOn == TriggerOnEnum.NestedTableOfView);
+                    // Delete, Insert and Update show for an empty type, Table, View and nested
+                    // table of view.
+                    return (triggerOn == TriggerOnEnum.Empty || triggerOn == TriggerOnEnum.Table || triggerOn == TriggerOnEnum.View || triggerOn == TriggerOnEnum.NestedTableOfView);
                 case "ServerError":
                 case "Logon":
                 case "Startup":
