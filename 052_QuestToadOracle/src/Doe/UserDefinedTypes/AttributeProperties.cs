@@ -190,10 +190,10 @@ namespace Quest.Toad.Oracle.Doe.UserDefinedTypes
                             }
                             else
                             {
-                                // A scale without precision or length is written with a leading 0,
-                                // e.g. Scale "2" alone gives "(0, 2)", while Precision "10" with
+                                // A scale without precision or length is written with a leading *,
+                                // e.g. Scale "2" alone gives "(*, 2)", while Precision "10" with
                                 // Scale "2" gives "(10, 2)".
-                                strLength = "(0, " + scaleText + ")";
+                                strLength = "(*, " + scaleText + ")";
                             }
                         }
                         else
@@ -232,8 +232,8 @@ namespace Quest.Toad.Oracle.Doe.UserDefinedTypes
             ColumnDataType colDT;
             bool isVisible = true;
 
-            // Properties not listed below, including DataTypeBrowsable, fall through with
-            // isVisible left true and are always shown.
+            // Properties not listed below fall through with isVisible left true and are always
+            // shown.
             switch (propertyName)
             {
                 case "AttributeType":
@@ -242,9 +242,8 @@ namespace Quest.Toad.Oracle.Doe.UserDefinedTypes
                         break;
                     }
                 case "DataType":
+                case "DataTypeBrowsable":
                     {
-                        // DataType is also marked Browsable(false), so the value computed here
-                        // does not make it appear.
                         isVisible = AttributeType == EnumObjectTypeAttributeType.OracleBuiltInDatatype;
                         break;
                     }
