@@ -238,15 +238,15 @@ public class MainTypeAttributes : GlobalizedObject
             // удаляем лишние символы конца строки
             string s1;
             // Repeats until a pass changes nothing, because one Replace pass leaves runs behind:
-            // "\n\n\n\n" becomes "\n\n" after one pass and "\n" after two. Spaces collapse the
-            // same way, so four spaces need two passes.
+            // "\n\n\n\n" becomes "\n\n" after one pass and "\n" after two. Runs of spaces outside
+            // quoted literals collapse in a single pass.
             do
             {
                 s1 = SqlBodyTotal;
                 SqlBodyTotal = s1.Replace("\n\n", "\n");
 
                 // удаляем пары пробелов
-                SqlBodyTotal = SqlBodyTotal.Replace("  ", " ");
+                SqlBodyTotal = collapseSpaces(SqlBodyTotal);
             } while (s1 != SqlBodyTotal);
             string s;
             s = SqlBodyTotal;
@@ -365,6 +365,26 @@ public class MainTypeAttributes : GlobalizedObject
     }
 
     /// <summary>
+    /// Collapses runs of spaces to one, except inside single-quoted string literals.
+    /// </summary>
+    private static string collapseSpaces(string source)
+    {
+        var sb = new StringBuilder(source.Length);
+        bool inLiteral = false;
+        for (int i = 0; i < source.Length; i++)
+        {
+            char c = source[i];
+            if (c == '\'')
+                inLiteral = !inLiteral;
+            if (c == ' ' && !inLiteral && sb.Length > 0 && sb[sb.Length - 1] == ' ')
+                continue;
+            sb.Append(c);
+        }
+
+        return sb.ToString();
+    }
+
+    /// <summary>
     /// Returns the source unchanged when beginStr is missing. Otherwise it returns the text after
     /// the first match, ignoring case.
     /// </summary>
@@ -404,10 +424,11 @@ public class MainTypeAttributes : GlobalizedObject
         try
         {
             string str = cutBegin(sourceStr, keyStr);
-            // Tested on the upper-cased text, so any chunk starting with IS or AS counts as a
-            // header leftover. An unquoted method name that starts with those letters, such as
-            // ISVALID, is skipped too.
-            if (str.Trim().ToUpper().StartsWith("IS") || str.Trim().ToUpper().StartsWith("AS"))
+            // Tested on the upper-cased text, so a chunk starting with the keyword IS or AS counts
+            // as a header leftover. An unquoted method name that only starts with those letters,
+            // such as ISVALID, is read as a name.
+            string head = str.Trim().ToUpper();
+            if ((head.StartsWith("IS") || head.StartsWith("AS")) && (head.Length == 2 || char.IsWhiteSpace(head[2])))
             {
                 funcName = "";
             }
