@@ -376,6 +376,7 @@ namespace Quest.Toad.Oracle.Doe.UserDefinedTypes
 				retval = method;
 				break;
 			case "Datatype":
+			case "DataTypeBrowsable":
 				retval = (method && ReturnType == EnumObjectTypeAttributeType.OracleBuiltInDatatype);
 				break;
 			case "SchemaType":
