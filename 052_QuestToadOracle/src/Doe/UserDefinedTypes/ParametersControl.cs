@@ -328,12 +328,11 @@ namespace Quest.Toad.Oracle.Doe.UserDefinedTypes
         } // addRecord
      
      /// <summary>
-     /// Needs a focused row. With no focus the index is -1, and that value reaches RemoveAt
-     /// unchanged.
+     /// Needs a focused row. With no focus the index is -1, and nothing is removed.
      /// </summary>
      private void removeRecord()
         {
-        if ( _currMethod.ParametersList.Count > 0)
+        if ( _currMethod.ParametersList.Count > 0 && focusedRecordIndex >= 0)
            {
            int index = focusedRecordIndex;
            _currMethod.ParametersList.RemoveAt(focusedRecordIndex);
