@@ -158,8 +158,8 @@ namespace Quest.Toad.Oracle.Doe.UserDefinedTypes
             this._typeAttrs = new MainTypeAttributes(Trl, actionType);
             typeControl.ActivateControl(this._typeAttrs);
             nameSchemaControl.Trl = Trl;
-            // Name and schema are editable only for Alter and CreateLike, as the code stands.
-            if (this._typeAttrs.ActionType == EnumActionType.Create)
+            // Name and schema are editable only for Create and CreateLike.
+            if (this._typeAttrs.ActionType == EnumActionType.Alter)
                 nameSchemaControl.Enabled = false;
             else
                 nameSchemaControl.Enabled = true;
