@@ -207,10 +207,13 @@ namespace Quest.Toad.Oracle.Doe.Users
 				{
 					quota = DoeUtils.GetUnitsValue(userGeneralProperties.DefaultTablespaceQuota, userGeneralProperties.DefaultTablespaceQuotaUnits);
 				}
+				String quotaTablespaceName = userGeneralProperties.DefaultTablespace != null
+					? userGeneralProperties.DefaultTablespace.Name
+					: new TablespaceDefaults(connection.SchemaTrl.Location + "/TABLESPACEDEFAULTS", connection).DefaultPermanentTablespace;
 				if (sb.Length > 0 && sb.ToString().StartsWith("ALTER USER"))
-					sb.AppendFormat("\n\tQUOTA {0} ON {1}", quota, userGeneralProperties.DefaultTablespace.Name);
+					sb.AppendFormat("\n\tQUOTA {0} ON {1}", quota, quotaTablespaceName);
 				else
-					sb.AppendFormat("ALTER USER {0} QUOTA {1} ON {2}", DoeUtils.QuoteSql(userGeneralProperties.UserName), quota, userGeneralProperties.DefaultTablespace.Name);
+					sb.AppendFormat("ALTER USER {0} QUOTA {1} ON {2}", DoeUtils.QuoteSql(userGeneralProperties.UserName), quota, quotaTablespaceName);
 			}
 
             // Temp Quota
@@ -223,10 +226,13 @@ namespace Quest.Toad.Oracle.Doe.Users
 				{
 					quota = DoeUtils.GetUnitsValue(userGeneralProperties.TemporaryTablespaceQuota, userGeneralProperties.TemporaryTablespaceQuotaUnits);
 				}
+				String quotaTablespaceName = userGeneralProperties.TemporaryTablespace != null
+					? userGeneralProperties.TemporaryTablespace.Name
+					: new TablespaceDefaults(connection.SchemaTrl.Location + "/TABLESPACEDEFAULTS", connection).DefaultTemporaryTablespace;
 				if (sb.Length > 0 && sb.ToString().StartsWith("ALTER USER"))
-					sb.AppendFormat("\n\tQUOTA {0} ON {1}", quota, userGeneralProperties.TemporaryTablespace.Name);
+					sb.AppendFormat("\n\tQUOTA {0} ON {1}", quota, quotaTablespaceName);
 				else
-					sb.AppendFormat("ALTER USER {0} QUOTA {1} ON {2}", DoeUtils.QuoteSql(userGeneralProperties.UserName), quota, userGeneralProperties.TemporaryTablespace.Name);
+					sb.AppendFormat("ALTER USER {0} QUOTA {1} ON {2}", DoeUtils.QuoteSql(userGeneralProperties.UserName), quota, quotaTablespaceName);
 			}
 
             // Profile
@@ -294,6 +300,8 @@ namespace Quest.Toad.Oracle.Doe.Users
 							bool isAdmin = Boolean.Parse(dataRow["Admin"].ToString());
 							bool isGrantedChanged = dataRow["Granted"].ToString() != originalFastRow["Granted"].ToString();
 							bool isAdminChanged = dataRow["Admin"].ToString() != originalFastRow["Admin"].ToString();
+							if (dataRow["Default"].ToString() != originalFastRow["Default"].ToString())
+								isChanded = true;
 							
 							if (isGrantedChanged)
 							{
@@ -657,7 +665,7 @@ END;
                             }
                             else if (isGrantableChanged|| isInitialChanged)
                             {
-                                sb.AppendFormat(setInitialConsumerGroupScript, this.userName, groupName);
+                                sb.AppendFormat(revokeGroupSwitchScript, this.userName, groupName);
                                 sb.AppendFormat(grantGroupSwitchScript, this.userName, groupName, isGrantable.ToString().ToUpper());
                                 if (isInitial)
                                 {
