@@ -627,6 +627,14 @@ namespace Quest.Toad.Oracle.Doe.Users
 					script.Errors.Add(error);
 					errorProvider.SetError(textEditVerifyPassword, error.Description);
 				}
+
+				if ( IsAlter && oldPasswordNeeded && userGeneralProperties.Authentication == UserAuthenticationEnum.Database
+				     && !string.IsNullOrEmpty(textEditNewPassword.Text) && string.IsNullOrEmpty(textEditOldPassword.Text) )
+				{
+					ScriptError error = new ScriptError(Global.GetString("Missing Password"), Global.GetString("Old password must be provided"), doePageControlGeneral, textEditOldPassword);
+					script.Errors.Add(error);
+					errorProvider.SetError(textEditOldPassword, error.Description);
+				}
 			}
 		}
 
@@ -828,9 +836,9 @@ namespace Quest.Toad.Oracle.Doe.Users
 		{
 			if ( e.Column != gridColumnName )
 			{
-				// The row handle is used directly as the table index. This holds only while the
-				// grid shows rows in table order, unsorted and unfiltered.
-				FastRow handledRow = rolesTable.Rows[e.RowHandle];
+				// The row handle is mapped to its data source index, so sorting the grid does not
+				// change which table row is edited.
+				FastRow handledRow = rolesTable.Rows[gridViewRoles.GetDataSourceRowIndex(e.RowHandle)];
 
 				if ( handledRow["Name"].ToString().Equals(DoeUtils.AllIdentifier) )
 				{
@@ -887,7 +895,7 @@ namespace Quest.Toad.Oracle.Doe.Users
 		{
 			if ( e.Column != gridColumnSysPrivsName )
 			{
-				FastRow handledRow = systemPrivsTable.Rows[e.RowHandle];
+				FastRow handledRow = systemPrivsTable.Rows[gridViewSysPrivs.GetDataSourceRowIndex(e.RowHandle)];
 
 				if ( handledRow["Name"].ToString().Equals(DoeUtils.AllIdentifier) )
 				{
@@ -929,7 +937,7 @@ namespace Quest.Toad.Oracle.Doe.Users
 		{
 			if ( e.Column == gridColumnObjectGrantsReceivedGrantable || e.Column == gridColumnObjectGrantsReceivedGranted )
 			{
-				FastRow handledRow = objectGrantsReceivedTable.Rows[e.RowHandle];
+				FastRow handledRow = objectGrantsReceivedTable.Rows[gridViewObjectGrantsReceived.GetDataSourceRowIndex(e.RowHandle)];
 
 				if ( handledRow["Privilege"].ToString().Equals(DoeUtils.AllIdentifier) )
 				{
@@ -967,7 +975,7 @@ namespace Quest.Toad.Oracle.Doe.Users
 		{
 			if ( e.Column == gridColumnObjectGrantsMadeGrantable || e.Column == gridColumnObjectGrantsMadeGranted )
 			{
-				FastRow handledRow = objectGrantsMadeTable.Rows[e.RowHandle];
+				FastRow handledRow = objectGrantsMadeTable.Rows[gridViewObjectGrantsMade.GetDataSourceRowIndex(e.RowHandle)];
 
 				if ( handledRow["Privilege"].ToString().Equals(DoeUtils.AllIdentifier) )
 				{
@@ -1009,7 +1017,7 @@ namespace Quest.Toad.Oracle.Doe.Users
 		{
 			if ( e.Column != gridColumnUserTablespaceQuotaName )
 			{
-				FastRow handledRow = userTablespaceQuotaTable.Rows[e.RowHandle];
+				FastRow handledRow = userTablespaceQuotaTable.Rows[gridViewUserTablespaceQuota.GetDataSourceRowIndex(e.RowHandle)];
 
 				if ( handledRow["Name"].ToString().Equals(DoeUtils.AllIdentifier) )
 				{
@@ -1065,7 +1073,7 @@ namespace Quest.Toad.Oracle.Doe.Users
 		{
 			if ( e.Column != gridColumnUserResourceGroupsName )
 			{
-				FastRow handledRow = userResourceGroupsTable.Rows[e.RowHandle];
+				FastRow handledRow = userResourceGroupsTable.Rows[gridViewUserResourceGroups.GetDataSourceRowIndex(e.RowHandle)];
 
 				if ( handledRow["Name"].ToString().Equals(DoeUtils.AllIdentifier) )
 				{
