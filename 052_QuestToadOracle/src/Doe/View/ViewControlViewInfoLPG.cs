@@ -60,8 +60,8 @@ namespace Quest.Toad.Oracle.Doe.View
             }
             else
             {
-                // This branch resets the controls only. The change handlers dereference
-                // _viewAttributes, so they must not run here with a null object.
+                // This branch resets the controls only. The change handlers skip the write-back
+                // while _viewAttributes is null.
                 checkBoxObjectView.Checked = false;
                 textBoxTypeOwner.Text = "";
                 textBoxTypeName.Text = "";
@@ -472,19 +472,28 @@ namespace Quest.Toad.Oracle.Doe.View
         {
             // Each keystroke is copied straight to the attributes, and the layout is re-evaluated
             // because Under controls whether the alias group is enabled.
-            _viewAttributes.Under = textBoxUnder.Text;
+            if (_viewAttributes != null)
+            {
+                _viewAttributes.Under = textBoxUnder.Text;
+            }
             validateFields();
         }
 
         private void textBoxTypeOwner_TextChanged(object sender, EventArgs e)
         {
-            _viewAttributes.TypeOwner = textBoxTypeOwner.Text;
+            if (_viewAttributes != null)
+            {
+                _viewAttributes.TypeOwner = textBoxTypeOwner.Text;
+            }
             validateFields();
         }
 
         private void textBoxTypeName_TextChanged(object sender, EventArgs e)
         {
-            _viewAttributes.TypeName = textBoxTypeName.Text;
+            if (_viewAttributes != null)
+            {
+                _viewAttributes.TypeName = textBoxTypeName.Text;
+            }
             validateFields();
         }
     }
