@@ -78,10 +78,11 @@ namespace Quest.Toad.Oracle.Doe.View
 		public object Clone()
 		{
 			// Passing true skips the cast to ViewTrl; the name is copied over afterwards. The
-			// schema is rebuilt from _itrl, so a Schema set through the property is not carried
+			// schema is copied over as well, so a Schema set through the property is carried
 			// into the clone.
 			ViewNameOwnerAttrs newAttrs = new ViewNameOwnerAttrs(_itrl, true);
 			newAttrs.ViewName = _viewName;
+			newAttrs.Schema = _schema;
 			return newAttrs;
 		}
 		#endregion
