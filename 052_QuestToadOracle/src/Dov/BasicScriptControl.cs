@@ -97,8 +97,7 @@ namespace Quest.Toad.Oracle.Dov
 
         /// <summary>
         /// Shared handler for both sources. When both are set, the BaseSqlTrl wins and the script
-        /// source is ignored. Script data that is not a FastTable would make FillEditor fail on a
-        /// null table.
+        /// source is ignored. Script data that is not a FastTable is ignored.
         /// </summary>
         private void TrlUpdated(object sender, EventArgs e)
         {
@@ -107,7 +106,7 @@ namespace Quest.Toad.Oracle.Dov
                 FillEditor(trl.FastTable);
                 SetNavigator();
             }
-            else if (scriptTrl != null && scriptTrl.Data != null)
+            else if (scriptTrl != null && scriptTrl.Data is FastTable)
             {
                 FillEditor(scriptTrl.Data as FastTable);
                 SetNavigator();
