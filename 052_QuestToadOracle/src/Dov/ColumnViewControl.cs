@@ -594,8 +594,8 @@ ORDER BY 1";
       // 
       this.repItemCheckNullable.Name = "repItemCheckNullable";
       this.repItemCheckNullable.ReadOnly = true;
-      this.repItemCheckNullable.ValueChecked = "Y";
-      this.repItemCheckNullable.ValueUnchecked = "N";
+      this.repItemCheckNullable.ValueChecked = "N";
+      this.repItemCheckNullable.ValueUnchecked = "Y";
       // 
       // grid
       // 
