@@ -135,7 +135,7 @@ namespace Quest.Toad.Oracle.Dov
 						return depsViewControl;
 					}
 				}
-				else if (trl2 != null && trl2.GetType() == backgroundCachedTrl.GetType() && depsViewControl.CreateTrlCallback == createTrlCallback)
+				else if (trl2 != null && backgroundCachedTrl != null && trl2.GetType() == backgroundCachedTrl.GetType() && depsViewControl.CreateTrlCallback == createTrlCallback)
 				{
 					return depsViewControl;
 				}
@@ -164,7 +164,7 @@ namespace Quest.Toad.Oracle.Dov
 			DevExpress.XtraTreeList.Nodes.TreeListNode focusedNode = this.treeListDependencies.FocusedNode;
 			if (focusedNode != null)
 			{
-				System.Data.DataRow dataRow = focusedNode.Tag as System.Data.DataRow;
+				FastRow dataRow = focusedNode.Tag as FastRow;
 				if (dataRow != null)
 				{
 					Quest.Toad.Dov.BaseGridViewControl.FollowLink(this.CreateTrlCallback(this.trl, focusedNode.Tag as FastRow));
