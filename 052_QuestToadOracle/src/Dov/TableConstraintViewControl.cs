@@ -41,7 +41,7 @@ namespace Quest.Toad.Oracle.Dov
 		/// ORDER BY 1 sorts the rows by constraint name.
 		/// </summary>
 		static string sqlConstraintDba = "SELECT " +
-			"      CN.NAME constraint_name, decode(c.type#, 1, 'C', 2, 'P', 3, 'P', 4, 'R', 5, 'CV', 6, 'RV', 7, 'C') type,\n" +
+			"      CN.NAME constraint_name, decode(c.type#, 1, 'C', 2, 'P', 3, 'U', 4, 'R', 5, 'CV', 6, 'RV', 7, 'C') type,\n" +
 			"    decode(c.type#, 1, 'Check', 2, 'Primary Key', 3, 'Unique Key', \n" +
 			"                    4, 'Referential Integrity', 5, 'Check Option on a View', 6, 'Read Only Option on a View', 7,'Check', '?') constraint_type, \n" +
 			"             ru.name R_OWNER, rc.name R_CONSTRAINT_NAME, \n" +
@@ -296,6 +296,10 @@ namespace Quest.Toad.Oracle.Dov
 				string refColumnSchema = row["R_OWNER"].ToString();
 				// column names for referenced constraint
 				FastTable refColumnNames = GetIndexColumns(refColumnSchema, row["R_CONSTRAINT_NAME"].ToString());
+				if (refColumnNames == null)
+				{
+					return string.Empty;
+				}
 				string refTableName = GetTableName(this, row["R_OWNER"].ToString(), row["R_CONSTRAINT_NAME"].ToString());
 
 				bool braces = columnNames.Rows.Count > 0;
