@@ -192,6 +192,7 @@ namespace Quest.Toad.Oracle.Dov
 
 				if (trl != null)
 				{
+					type = new TrlParser(trl).Type;
 					trl.Updated += TrlUpdated;
 					// Populate at once from whatever is already cached, instead of waiting for the
 					// next Updated event.
