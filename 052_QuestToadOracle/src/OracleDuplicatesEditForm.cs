@@ -173,6 +173,8 @@ namespace Quest.Toad.Oracle
 		{      
 			// Sorting on all compared columns places identical rows next to each other in the
 			// grid.
+			ToadDataAdapter previousAdapter = dupsAdapter;
+			FastTable previousTable = resultTable;
 			dupsAdapter = connection.Adapter(selectStatement + " ORDER BY " + orderByList, new object[0]);
 			resultTable = new FastTable();
 
@@ -206,6 +208,8 @@ namespace Quest.Toad.Oracle
 				else
                 {
                     dupsAdapter.Cancel();
+                    dupsAdapter = previousAdapter;
+                    resultTable = previousTable;
                     return (-1);
                 }
 			}
