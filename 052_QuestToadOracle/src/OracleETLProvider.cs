@@ -71,7 +71,7 @@ namespace Quest.Toad.Oracle
 					// DBMS_RANDOM.VALUE <= 0.25. The delegate limits SAMPLE to unaliased TABLE
 					// objects outside the SYS schema.
 					string rewritenSql = ETLManager.RewriteSql(conn, error, queryOutput.Sql,
-						string.Format("HAVING DBMS_RANDOM.VALUE <= {0}", (options.SampleSize/100.0).ToString(CultureInfo.InvariantCulture)),
+						string.Format("WHERE DBMS_RANDOM.VALUE <= {0}", (options.SampleSize/100.0).ToString(CultureInfo.InvariantCulture)),
 						string.Format("SAMPLE({0})", options.SampleSize.ToString(CultureInfo.InvariantCulture)), null, delegate(TableName table) { return string.IsNullOrEmpty(table.Alias) && table.Trl.Parser.Type == "TABLE" && table.Trl.Parser.Schema != "SYS"; });
 					if (!string.IsNullOrEmpty(rewritenSql))
 					{
@@ -542,6 +542,7 @@ namespace Quest.Toad.Oracle
 		/// </summary>
 		protected override ETLSqlStatement.SelectItem GenerateStringReplace(Connection connection, ETLSqlStatement.SelectItem selectItem, string search, string replace, bool caseSensitive)
 		{
+			string rawReplace = replace;
 			replace = QuoteBackslash(connection.Scheme.Quote(connection, replace));
 			// A null search means "replace null values", so NVL substitutes the replacement only
 			// where the value is NULL.
@@ -561,7 +562,7 @@ namespace Quest.Toad.Oracle
 
 			// A case-insensitive literal replace goes through the regex path, with the search text
 			// escaped into a regex first.
-			return GenerateRegexReplace(connection, selectItem, PatternConversion.LiteralToRegex(search), replace.Replace(@"\", @"\\"), false);
+			return GenerateRegexReplace(connection, selectItem, PatternConversion.LiteralToRegex(search), rawReplace.Replace(@"\", @"\\"), false);
 		}
 
 		/// <summary>
