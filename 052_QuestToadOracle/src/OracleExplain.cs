@@ -776,6 +776,11 @@ namespace Quest.Toad.Oracle
                 OracleException dbException = e.InnerException as OracleException;
                 if (dbException != null)
                 {
+                    // ORA-00942 is expected when the table is being created for the first time.
+                    if (dbException.Code == 942)
+                    {
+                        return;
+                    }
                     throw dbException;
                 }
 
