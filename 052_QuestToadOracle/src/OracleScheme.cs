@@ -92,7 +92,7 @@ namespace Quest.Toad.Oracle
             string objectName = Unquote(conn, objName, true);
             // An unchanged length means the name had no double quotes, so it folds to upper case
             // like an unquoted Oracle identifier: emp becomes EMP, while "emp" stays emp.
-            if (schemaName.Length == dbName.Length)
+            if (schemaName != null && schemaName.Length == dbName.Length)
                 schemaName = dbName.ToUpper();
 
             if (objectName != null && objectName.Length == objName.Length)
