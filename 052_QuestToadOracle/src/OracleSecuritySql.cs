@@ -13,7 +13,7 @@ namespace Quest.Toad.Oracle
 		public static void Init()
 		{
             // Create user and granting access to SELECT
-            CommonSql.CreateToadDatabaseSql.Add("CREATE USER LORLEFEN IDENTIFIED BY LORLEFEN DEFAULT TABLESPACE USERS QUOTA UNLIMITED ON USERS", "Oracle", "8.1");
+            CommonSql.CreateToadDatabaseSql.Add("CREATE USER LORLEFEN IDENTIFIED BY LORLEFEN DEFAULT TABLESPACE USERS QUOTA UNLIMITED ON USERS ACCOUNT LOCK", "Oracle", "8.1");
             // The "?" is filled with the grantee, giving that account read access to the
             // restriction table.
             CommonSql.GrantToadDatabaseAccess.Add("GRANT SELECT ON LORLEFEN.TOADSECURITY TO ?", "Oracle", "8.1");
