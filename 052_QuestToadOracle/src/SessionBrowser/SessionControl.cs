@@ -143,11 +143,12 @@ namespace Quest.Toad.Oracle.SessionBrowser {
         private void LoadExplainPlan(string currAddress, string currHash, string parsing_User) {
             // Redraw is switched off for the whole reload so the plan control and editor do not
             // repaint part way through. Every path to the end of this method must send the
-            // matching TRUE message; an exception thrown between here and there leaves the control
-            // with redraw off.
+            // matching TRUE message; the finally block sends it even when an exception is thrown
+            // while loading.
             SendMessage(this.Handle, WM_SETREDRAW, new IntPtr(FALSE), IntPtr.Zero);
             this.SuspendLayout();
             this.editorControl1.SuspendLayout();
+            try {
             explainPlan.ColumnsXML = formConnection.ExplainPlanColDefs;
             explainPlan.PlainLanguageXML = formConnection.ExplainPlanMetaData;
 
@@ -158,7 +159,8 @@ namespace Quest.Toad.Oracle.SessionBrowser {
                 explainPlan.XML = explainXML;
             } else {
                 // Explain this sql if cached plan not found
-                explainPlan.XML = formConnection.GenerateExplainPlan(editorControl1.Editor.Text, parsing_User, null);
+                SqlTextTrl sqlTextTrl1 = new SqlTextTrl(formConnection, currAddress, currHash);
+                explainPlan.XML = formConnection.GenerateExplainPlan(sqlTextTrl1.SqlText, parsing_User, null);
             }
 
             explainPlan.UserPreferences = LoadPrefFile();
@@ -168,12 +170,14 @@ namespace Quest.Toad.Oracle.SessionBrowser {
             explainPlan.PlainLanguage = false;
             explainPlan.Select();
             explainPlan.HighlightNumeration(1); 
+            } finally {
             this.editorControl1.ResumeLayout();
             this.ResumeLayout();
             // Turns redraw back on, then Invalidate(true) repaints the control and its children,
             // because nothing was drawn while redraw was off.
             SendMessage(this.Handle, WM_SETREDRAW, new IntPtr(TRUE), IntPtr.Zero);
             this.Invalidate(true);
+            }
         }
         /// <summary>
         /// Writes the default plan display preferences when no file exists. The XML is written
