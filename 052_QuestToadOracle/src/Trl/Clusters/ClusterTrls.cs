@@ -168,7 +168,7 @@ namespace Quest.Toad.Oracle.Trl.Clusters
 		/// <returns>Trl for the schema.</returns>
 		protected override ITrl CreateTrl(FastRow row)
 		{
-			return new ClusterTrl(Location + "/" + TrlParser.Encode(row["OWNER"]), Connection);
+			return new ClusterListTrl(Location + "/" + TrlParser.Encode(row["OWNER"]), Connection);
 		}
 
 		private static readonly Sql ListSchemasWithClusters =
