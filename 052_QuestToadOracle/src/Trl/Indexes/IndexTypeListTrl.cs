@@ -36,9 +36,9 @@ namespace Quest.Toad.Oracle.Trl.Indexes
 
             TrlParser parser = new TrlParser(location);
 
-            // The query used comes from CommonSql.ListIndexes, not the ListIndexTypes object
+            // The query used is the ListIndexTypes object
             // registered in Init. Its only bound parameter is the schema parsed from the location.
-            Sql = CommonSql.ListIndexes;
+            Sql = ListIndexTypes;
             Parameters = new object[] { parser.Schema };
             Description = Global.GetString(@"Index Types {0}", parser.Schema);
             Name = Global.GetString(@"Index Types");
