@@ -178,6 +178,7 @@ namespace Quest.Toad.Oracle.Trl.MaterializedViews
                                 stb.AppendLine(row["TEXT"].ToString());
                                 stb.AppendLine();
                             }
+                            NotificationManager.Exception(sender, new DatabaseException(stb.ToString(), trl.Connection));
                         }
                         else if (string.IsNullOrEmpty(threwException))
                         {
