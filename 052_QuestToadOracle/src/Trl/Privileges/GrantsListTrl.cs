@@ -25,7 +25,7 @@ namespace Quest.Toad.Oracle.Trl.Privileges
 			+ "NVL(b.column_name, ' ') \"Column\", initcap(a.GRANTABLE) \"Grant Option\", a.GRANTOR \"Grantor\" " 
 			+ "from {0}_tab_privs a, {0}_col_privs b "
 			+ "where a.owner = :f1 and a.table_name =:f2 and "
-			+ "a.privilege = b.privilege (+) and a.owner = b.owner (+) and "
+			+ "a.privilege = b.privilege (+) and a.owner = b.owner (+) and a.grantee = b.grantee (+) and "
 			+ "a.table_name = b.table_name (+) order by 1";
 		/// <summary>
 		/// ALL_TAB_PRIVS names the owner as table_schema, so the non-DBA query filters and joins on
@@ -35,7 +35,7 @@ namespace Quest.Toad.Oracle.Trl.Privileges
 			+ "NVL(b.column_name, ' ') \"Column\", initcap(a.GRANTABLE) \"Grant Option\", a.GRANTOR \"Grantor\" " 
 			+ "from {0}_tab_privs a, {0}_col_privs b "
 			+ "where a.table_schema = :f1 and a.table_name =:f2 and "
-			+ "a.privilege = b.privilege (+) and "
+			+ "a.privilege = b.privilege (+) and a.table_schema = b.table_schema (+) and a.grantee = b.grantee (+) and "
 			+ "a.table_name = b.table_name (+) order by 1";
 		private static string grantsOtherSql = "Select GRANTEE \"Granted To\", PRIVILEGE \"Privilege\", "
 			+ "initcap(GRANTABLE) \"Grant Option\", GRANTOR \"Grantor\" "
@@ -75,7 +75,7 @@ namespace Quest.Toad.Oracle.Trl.Privileges
 			listGrantsTableView.Add(String.Format(grantsTableViewSql, "DBA"), "Oracle", "7.3", "DBA");
 			listGrantsTableView.Add(String.Format(grantsTableViewNonDbaSql, "ALL"), "Oracle", "7.3", "NONDBA");
 			listGrantsOther.Add(String.Format(grantsOtherSql, "DBA"), "Oracle", "7.3", "DBA");
-			listGrantsOther.Add(String.Format(grantsOtherSql, "ALL"), "Oracle", "7.3", "NONDBA");
+			listGrantsOther.Add(String.Format(grantsOtherSql.Replace("where owner=", "where table_schema="), "ALL"), "Oracle", "7.3", "NONDBA");
 		}
 
 
