@@ -120,10 +120,10 @@ namespace Quest.Toad.Oracle.Trl.Privileges
 					compareRow = groupRow;
 					newRow = builder.AddRowEmpty();
 					newRow["NAME"] = groupRow;
-					// A grantee not in the user and role list returns no row here, and reading
-					// TYPE then throws.
+					// A grantee not in the user and role list returns no row here, and its
+					// TYPE is left empty.
 					FastRow userAndRoleRow = userAndRole.FindFirstRow("NAME", groupRow);
-					newRow["TYPE"] = userAndRoleRow["TYPE"].ToString();
+					newRow["TYPE"] = userAndRoleRow != null ? userAndRoleRow["TYPE"].ToString() : String.Empty;
 					// Only the grantor of a grantee's first row is kept when several grantors
 					// exist.
 					newRow["GRANTOR"] = r["GRANTOR"].ToString();
