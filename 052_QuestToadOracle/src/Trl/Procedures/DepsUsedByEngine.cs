@@ -86,16 +86,16 @@ namespace Quest.Toad.Oracle.Trl.Procedures {
 
     /// <summary>
     /// Merges the tree position from the levels row with the descriptive columns from the
-    /// dependency row. A null idRow makes the indexer throw.
+    /// dependency row. A null idRow leaves the descriptive columns empty.
     /// </summary>
     private static object[] PopulateRow(FastTable table, FastRow levelsRow, FastRow idRow) {
       object[] parameters = new object[table.Columns.Count];
       parameters[table.Columns.IndexOf("ID")] = (decimal)levelsRow["ID"];
       parameters[table.Columns.IndexOf("PARENTID")] = (decimal)levelsRow["PARENTID"];
-      parameters[table.Columns.IndexOf("Owner")] = (string)idRow["Owner"];
-      parameters[table.Columns.IndexOf("Type")] = (string)idRow["Type"];
-      parameters[table.Columns.IndexOf("Name")] = (string)idRow["Name"];
-      parameters[table.Columns.IndexOf("Status")] = (string)idRow["Status"];
+      parameters[table.Columns.IndexOf("Owner")] = idRow == null ? null : (string)idRow["Owner"];
+      parameters[table.Columns.IndexOf("Type")] = idRow == null ? null : (string)idRow["Type"];
+      parameters[table.Columns.IndexOf("Name")] = idRow == null ? null : (string)idRow["Name"];
+      parameters[table.Columns.IndexOf("Status")] = idRow == null ? null : (string)idRow["Status"];
       parameters[table.Columns.IndexOf("LEVEL")] = (decimal)levelsRow["LEVEL"];
       return parameters;
     }
