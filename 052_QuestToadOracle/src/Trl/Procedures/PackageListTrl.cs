@@ -233,19 +233,19 @@ namespace Quest.Toad.Oracle.Trl.Procedures
 "FROM SYS.{0}_objects a WHERE a.owner = :f1 AND a.object_type = 'PACKAGE') o ORDER BY 2, 1";
 
         /// <summary>
-        /// Reads dba_objects directly whatever {0} is. The owner is selected last so that CreateTrl
+        /// Reads the {0}_objects view chosen by privilege level. The owner is selected last so that CreateTrl
         /// can read it at index 8.
         /// </summary>
         private static string listAllPackages =
                             @"SELECT o.object_name, o.object_type, 
    CASE WHEN (DECODE (NVL (o.status, 'VALID'), 'VALID', 'true', 'false') = 'false') THEN 'false' 
-   WHEN ((SELECT DECODE (NVL (b.status, 'VALID'), 'VALID', 'true', 'false') FROM SYS.dba_objects b WHERE b.object_type(+) =  'PACKAGE BODY' AND o.owner = b.owner(+) 
+   WHEN ((SELECT DECODE (NVL (b.status, 'VALID'), 'VALID', 'true', 'false') FROM SYS.{0}_objects b WHERE b.object_type(+) =  'PACKAGE BODY' AND o.owner = b.owner(+) 
 AND o.object_name = b.object_name(+)) = 'false')   THEN 'false' ELSE 'true' END valid, 
    o.last_ddl_time, o.object_id, o.created, 
    (SELECT DECODE (NVL (c.debuginfo, 'F'), 'T', 'true', 'F', 'false') FROM SYS.all_probe_objects c WHERE c.object_id = o.object_id) debuginfo, 
-   (SELECT distinct NVL (p.AUTHID, 'CURRENT_USER') AUTHID FROM SYS.{0}_procedures p WHERE p.object_name(+) = o.object_name) AUTHID, 
+   (SELECT distinct NVL (p.AUTHID, 'CURRENT_USER') AUTHID FROM SYS.{0}_procedures p WHERE p.owner = o.owner AND p.object_name(+) = o.object_name) AUTHID, 
    owner 
- FROM SYS.dba_objects o 
+ FROM SYS.{0}_objects o 
  WHERE o.object_type = 'PACKAGE' 
  ORDER BY owner, object_type";
     }
