@@ -61,8 +61,7 @@ namespace Quest.Toad.Oracle.Trl.Procedures
         }
 
         /// <summary>
-        /// Compares equal to its own PackageTrl. The reverse comparison and GetHashCode do not
-        /// follow this rule.
+        /// Compares equal to its own PackageTrl. The reverse comparison does not follow this rule.
         /// </summary>
         public override bool Equals(object obj)
         {
@@ -76,7 +75,7 @@ namespace Quest.Toad.Oracle.Trl.Procedures
 
         public override int GetHashCode()
         {
-            return (base.GetHashCode());
+            return (packageTrl.GetHashCode());
         }
 
         #endregion
