@@ -141,7 +141,7 @@ namespace Quest.Toad.Oracle.Trl.RecycleBin
             // Splits owner.name so the restored object can be located under its owner.
             string[] parts = trlp.DatabaseObject.Split(new char[] { '.' });
             trlp.Schema = parts[0];
-            trlp.DatabaseObject = parts[1];
+            trlp.DatabaseObject = newName;
             // Only tables and views get a node after restore; every other type returns null.
             switch (trlp.Extra[0])
             {
