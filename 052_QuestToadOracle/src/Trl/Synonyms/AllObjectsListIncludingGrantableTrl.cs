@@ -27,7 +27,7 @@ namespace Quest.Toad.Oracle.Trl.Synonyms
  SELECT DISTINCT OBJ.OWNER ""Owner"", OBJ.OBJECT_NAME ""Object"", OBJ.OBJECT_TYPE ""ObjectType"" 
  FROM {0} OBJ, {1} PRIV
  WHERE PRIV.GRANTEE = :f4
- AND OBJ.OWNER = PRIV.TABLE_SCHEMA
+ AND OBJ.OWNER = PRIV.{2}
  AND OBJ.OBJECT_NAME = PRIV.TABLE_NAME
  AND OBJ.OBJECT_TYPE IN ('VIEW', 'SYNONYM', 'MATERIALIZED VIEW', 'SNAPSHOT', 'SEQUENCE', 'TABLE', 'FUNCTION', 'JAVA CLASS', 'PACKAGE', 'PROCEDURE', 'TYPE')
  AND (OBJ.OBJECT_NAME LIKE :f5 OR NVL(LENGTH(:f6), 0) < 1)";
@@ -44,13 +44,13 @@ namespace Quest.Toad.Oracle.Trl.Synonyms
         public static void Init()
         {
             AllObjectsListWithGrantable.Add(
-                string.Format(GetAllObjectsList, "SYS.DBA_OBJECTS", "SYS.DBA_TAB_PRIVS"),
+                string.Format(GetAllObjectsList, "SYS.DBA_OBJECTS", "SYS.DBA_TAB_PRIVS", "OWNER"),
                 "Oracle", "8.1", "DBA"
             );
             // The non-DBA form reads ALL_TAB_PRIVS, which exposes the owner as TABLE_SCHEMA, as
             // the join expects.
             AllObjectsListWithGrantable.Add(
-                string.Format(GetAllObjectsList, "SYS.ALL_OBJECTS", "SYS.ALL_TAB_PRIVS"),
+                string.Format(GetAllObjectsList, "SYS.ALL_OBJECTS", "SYS.ALL_TAB_PRIVS", "TABLE_SCHEMA"),
                 "Oracle", "8.1", "NONDBA"
             );
         }
