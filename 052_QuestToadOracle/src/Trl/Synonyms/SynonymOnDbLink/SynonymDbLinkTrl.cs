@@ -426,8 +426,8 @@ namespace Quest.Toad.Oracle.Trl.Synonyms.SynonymOnDbLink
             grid.CurrentView.Columns[3].Caption = grid.CurrentView.Columns[3].FieldName = "Primary Key";
             grid.CurrentView.Columns[3].OptionsColumn.ReadOnly = true;
 
-            // The check editor maps 'Y' and 'N'. It shows the Nullable value under the caption
-            // "Not Null" without inverting it.
+            // The check editor maps 'Y' and 'N'. It inverts the Nullable value so that NOT NULL
+            // columns show checked under the caption "Not Null".
             grid.CurrentView.Columns[4].Caption = "Not Null";
             grid.CurrentView.Columns[4].FieldName = "Nullable";
             grid.CurrentView.Columns[4].ColumnEdit = repItemCheckNullable;
@@ -591,8 +591,8 @@ namespace Quest.Toad.Oracle.Trl.Synonyms.SynonymOnDbLink
             // 
             this.repItemCheckNullable.Name = "repItemCheckNullable";
             this.repItemCheckNullable.ReadOnly = true;
-            this.repItemCheckNullable.ValueChecked = "Y";
-            this.repItemCheckNullable.ValueUnchecked = "N";
+            this.repItemCheckNullable.ValueChecked = "N";
+            this.repItemCheckNullable.ValueUnchecked = "Y";
             // 
             // grid
             // 
