@@ -25,10 +25,10 @@ namespace Quest.Toad.Oracle.Trl
 
         /// <summary>
         /// The owner comes from the session schema id, so the schema binding only takes part
-        /// through the :f1 != '' term.
+        /// through the :f1 is not null term.
         /// </summary>
         private static string queryTextUser =
-            @"SELECT o.name table_name, 'SYS' type_owner, xt.type$ type_name,'SYS' default_directory_owner, xt.default_dir default_directory_name, decode(xt.reject_limit, 2147483647, 'UNLIMITED', xt.reject_limit) reject_limit, decode(xt.par_type, 1, 'BLOB', 2, 'CLOB', 'UNKNOWN') access_type, xt.param_clob access_parameters FROM sys.external_tab$ xt, sys.obj$ o WHERE o.owner# = userenv('SCHEMAID') and o.obj# = xt.obj# and :f1 != '' and o.name = :f2";
+            @"SELECT o.name table_name, 'SYS' type_owner, xt.type$ type_name,'SYS' default_directory_owner, xt.default_dir default_directory_name, decode(xt.reject_limit, 2147483647, 'UNLIMITED', xt.reject_limit) reject_limit, decode(xt.par_type, 1, 'BLOB', 2, 'CLOB', 'UNKNOWN') access_type, xt.param_clob access_parameters FROM sys.external_tab$ xt, sys.obj$ o WHERE o.owner# = userenv('SCHEMAID') and o.obj# = xt.obj# and :f1 is not null and o.name = :f2";
 
         public TableExternalAttrTrl(string uri, IConnection conn)
           : base(uri, conn)
