@@ -20,10 +20,10 @@ namespace Quest.Toad.Oracle.Trl
 
         /// <summary>
         /// The user view only covers the current schema; the schema binding only appears in the :f1
-        /// != '' term, which keeps the :f1/:f2 order shared with the DBA variant.
+        /// IS NOT NULL term, which keeps the :f1/:f2 order shared with the DBA variant.
         /// </summary>
         private static string queryTextUser =
-            @"SELECT location, directory_name, table_name FROM sys.user_external_locations WHERE :f1 != '' AND TABLE_NAME = :f2";
+            @"SELECT location, directory_name, table_name FROM sys.user_external_locations WHERE :f1 IS NOT NULL AND TABLE_NAME = :f2";
 
         public TableExternalLocationsTrl(string uri, IConnection conn)
           : base(uri, conn)
