@@ -16,7 +16,7 @@ namespace Quest.Toad.Oracle.Trl
             @"SELECT TABLE_NAME FROM   SYS.DBA_EXTERNAL_TABLES WHERE  OWNER = :f1 AND TABLE_NAME = :f2";
 
         private static string queryTextUser =
-            @"SELECT TABLE_NAME FROM   SYS.USER_EXTERNAL_TABLES WHERE  :f1 != '' AND TABLE_NAME = :f2";
+            @"SELECT TABLE_NAME FROM   SYS.USER_EXTERNAL_TABLES WHERE  :f1 IS NOT NULL AND TABLE_NAME = :f2";
 
         /// <summary>
         /// This query always returns no rows, so on 8.1 every table reports as not external.
