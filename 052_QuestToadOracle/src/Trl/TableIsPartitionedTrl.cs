@@ -24,7 +24,7 @@ namespace Quest.Toad.Oracle.Trl
         /// The user view has no owner column, so one is added from the current user.
         /// </summary>
         private static string queryTextUser =
-            @"SELECT t.*, user owner FROM sys.user_all_tables t WHERE :f1 != '' AND ((iot_type is null) or (iot_type <> 'IOT_MAPPING')) and (( table_name = :f2 ) or (table_name like 'SYS_IOT_OVER%' and iot_name = :f2))";
+            @"SELECT t.*, user owner FROM sys.user_all_tables t WHERE :f1 is not null AND ((iot_type is null) or (iot_type <> 'IOT_MAPPING')) and (( table_name = :f2 ) or (table_name like 'SYS_IOT_OVER%' and iot_name = :f2))";
 
         public TableIsPartitionedTrl(string uri, IConnection conn)
           : base(uri, conn)
