@@ -14,13 +14,13 @@ namespace Quest.Toad.Oracle.Trl
 
         /// <summary>
         /// The helper tables match AQ$_&lt;queue table&gt; with the suffixes _NR, _H, _I, _T and
-        /// _S; :f2 is compared with QUEUE_TABLE, so only the queue table's own name finds a match.
+        /// _S; :f2 is compared with TABLE_NAME, so the queue table and its helper tables all find a match.
         /// </summary>
         private static string queryTextDba =
-            @"SELECT TABLE_NAME FROM   SYS.DBA_TABLES T, SYS.DBA_QUEUE_TABLES Q WHERE  T.OWNER = :f1 AND Q.OWNER = T.OWNER AND (T.TABLE_NAME = Q.QUEUE_TABLE OR T.TABLE_NAME = 'AQ$_' || Q.QUEUE_TABLE || '_NR' OR T.TABLE_NAME = 'AQ$_' || Q.QUEUE_TABLE || '_H' OR T.TABLE_NAME = 'AQ$_' || Q.QUEUE_TABLE || '_I' OR T.TABLE_NAME = 'AQ$_' || Q.QUEUE_TABLE || '_T' OR T.TABLE_NAME = 'AQ$_' || Q.QUEUE_TABLE || '_S') AND QUEUE_TABLE = :f2";
+            @"SELECT TABLE_NAME FROM   SYS.DBA_TABLES T, SYS.DBA_QUEUE_TABLES Q WHERE  T.OWNER = :f1 AND Q.OWNER = T.OWNER AND (T.TABLE_NAME = Q.QUEUE_TABLE OR T.TABLE_NAME = 'AQ$_' || Q.QUEUE_TABLE || '_NR' OR T.TABLE_NAME = 'AQ$_' || Q.QUEUE_TABLE || '_H' OR T.TABLE_NAME = 'AQ$_' || Q.QUEUE_TABLE || '_I' OR T.TABLE_NAME = 'AQ$_' || Q.QUEUE_TABLE || '_T' OR T.TABLE_NAME = 'AQ$_' || Q.QUEUE_TABLE || '_S') AND T.TABLE_NAME = :f2";
 
         private static string queryTextUser =
-            @"SELECT TABLE_NAME FROM   SYS.USER_TABLES T, SYS.USER_QUEUE_TABLES Q WHERE :f1 != '' AND (T.TABLE_NAME = Q.QUEUE_TABLE OR T.TABLE_NAME = 'AQ$_' || Q.QUEUE_TABLE || '_NR' OR T.TABLE_NAME = 'AQ$_' || Q.QUEUE_TABLE || '_H' OR T.TABLE_NAME = 'AQ$_' || Q.QUEUE_TABLE || '_I' OR T.TABLE_NAME = 'AQ$_' || Q.QUEUE_TABLE || '_T' OR T.TABLE_NAME = 'AQ$_' || Q.QUEUE_TABLE || '_S') AND QUEUE_TABLE = :f2";
+            @"SELECT TABLE_NAME FROM   SYS.USER_TABLES T, SYS.USER_QUEUE_TABLES Q WHERE :f1 IS NOT NULL AND (T.TABLE_NAME = Q.QUEUE_TABLE OR T.TABLE_NAME = 'AQ$_' || Q.QUEUE_TABLE || '_NR' OR T.TABLE_NAME = 'AQ$_' || Q.QUEUE_TABLE || '_H' OR T.TABLE_NAME = 'AQ$_' || Q.QUEUE_TABLE || '_I' OR T.TABLE_NAME = 'AQ$_' || Q.QUEUE_TABLE || '_T' OR T.TABLE_NAME = 'AQ$_' || Q.QUEUE_TABLE || '_S') AND T.TABLE_NAME = :f2";
 
         public TableIsQueueTrl(string uri, IConnection conn)
           : base(uri, conn)
