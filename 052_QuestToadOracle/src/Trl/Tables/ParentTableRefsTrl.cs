@@ -24,8 +24,8 @@ namespace Quest.Toad.Oracle.Trl.Tables
    FROM  (SELECT AO.NAME TABLE_NAME,
                  AU.NAME OWNER,
                  BCN.NAME CONSTRAINT_NAME,
-                 decode(ac.type#, 4,
-                        decode(ac.refact, 1, 'CASCADE', 2, 'SET NULL', 'NO ACTION'),
+                 decode(bc.type#, 4,
+                        decode(bc.refact, 1, 'CASCADE', 2, 'SET NULL', 'NO ACTION'),
                         NULL) delete_rule,
                  BO.NAME TN, BU.NAME R_OWNER
           FROM   SYS.CDEF$ BC, SYS.CON$ BCN, SYS.OBJ$ BO, SYS.USER$ BU,
@@ -56,7 +56,7 @@ namespace Quest.Toad.Oracle.Trl.Tables
 		/// </summary>
 		private static string sqlBottomPaneExpansionNonDba =
 			@"Select A1.TABLE_NAME, InitCap(C1.COLUMN_NAME) COLUMN_NAME, C1.POSITION,
-    b1.CONSTRAINT_NAME, A1.OWNER, a1.delete_rule 
+    b1.CONSTRAINT_NAME, A1.OWNER, b1.delete_rule 
     FROM sys.ALL_CONSTRAINTS A1, sys.ALL_CONSTRAINTS B1, sys.ALL_CONS_COLUMNS C1
      where A1.Constraint_Name = B1.R_Constraint_name
      And A1.Owner=B1.R_Owner
