@@ -8,7 +8,7 @@ namespace Quest.Toad.Oracle.Trl.Tables.TableDetailInfoTrls
 {
     /// <summary>
     /// Runs SQL text supplied by the caller. The placeholder text is registered only so that
-    /// versions exist, and it is then overwritten.
+    /// versions exist, and each instance overwrites its own copy of it.
     /// </summary>
     public sealed class TableDataSelectTrl : SqlTrl
     {
@@ -16,14 +16,16 @@ namespace Quest.Toad.Oracle.Trl.Tables.TableDetailInfoTrls
         public TableDataSelectTrl(string uri, IConnection conn, string sqlText)
             : base(uri, conn)
         {
-            // This writes into the shared static Sql, so every instance runs the text of the last
-            // one constructed.
-            foreach (Sql.SqlVersion version in sqlStatement.Versions)
+            // This writes into an Sql owned by this instance, so each instance runs its own text.
+            Sql instanceStatement = new Sql(typeof(TableDataSelectTrl), "TableDataSelectTrl", "Table data");
+            instanceStatement.Add(queryText, "Oracle", "8.1", "DBA");
+            instanceStatement.Add(queryText, "Oracle", "8.1", "NONDBA");
+            foreach (Sql.SqlVersion version in instanceStatement.Versions)
             {
                 version.Sql = sqlText;
             }
 
-            base.Sql = sqlStatement;
+            base.Sql = instanceStatement;
             this.Parameters = null;
         }
 
