@@ -61,10 +61,9 @@ namespace Quest.Toad.Oracle.Trl.Triggers
 				FastTable table = trl.FastTable;
 				if (table.Columns.Count > 0 && table.Rows.Count > 0)
 				{
-					// Sets source to only the first line, so Source will not rebuild it from all
-					// rows afterwards.
-					this.source = string.Format("CREATE OR REPLACE {0}", trl.FastTable.Rows[0]["Text"]);
-					trl.FastTable.Rows[0]["Text"] = source;
+					// Clears the cached source, so Source rebuilds it from all rows afterwards.
+					this.source = null;
+					trl.FastTable.Rows[0]["Text"] = string.Format("CREATE OR REPLACE {0}", trl.FastTable.Rows[0]["Text"]);
 					trl.FastTable.AcceptChanges();
 				}
 			}
