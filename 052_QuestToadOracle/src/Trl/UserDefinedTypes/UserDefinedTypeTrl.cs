@@ -189,6 +189,7 @@ namespace Quest.Toad.Oracle.Trl.UserDefinedTypes
                                 sb.AppendLine(row["TEXT"].ToString());
                                 sb.AppendLine();
                             }
+                            NotificationManager.Exception(sender, new DatabaseException(sb.ToString(), trl.Connection));
                         }
                         else
                         {
