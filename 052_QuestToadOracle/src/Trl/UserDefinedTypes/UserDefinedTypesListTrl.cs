@@ -34,7 +34,7 @@ namespace Quest.Toad.Oracle.Trl.UserDefinedTypes
             "WHERE O.SUBOBJECT_NAME IS NULL " +
             "AND O.OBJECT_TYPE = 'TYPE' " +
             "AND O.OWNER = :f1 {{Filter}} \n" +
-            "AND O.OBJECT_NAME = T.TYPE_NAME" +
+            "AND O.OBJECT_NAME = T.TYPE_NAME AND O.OWNER = T.OWNER" +
             " \n" +
             "{{Count(Start)}} ORDER BY O.OBJECT_NAME {{Count(End)}}";
 
@@ -49,7 +49,7 @@ namespace Quest.Toad.Oracle.Trl.UserDefinedTypes
             "WHERE O.SUBOBJECT_NAME IS NULL " +
             "AND O.OBJECT_TYPE = 'TYPE' " +
             "AND O.OWNER = :f1 {{Filter}} \n" +
-            "AND O.OBJECT_NAME = T.TYPE_NAME" +
+            "AND O.OBJECT_NAME = T.TYPE_NAME AND O.OWNER = T.OWNER" +
             " \n" +
             "{{Count(Start)}} ORDER BY O.OBJECT_NAME {{Count(End)}}";
 
