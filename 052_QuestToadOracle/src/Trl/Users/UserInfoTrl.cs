@@ -149,7 +149,7 @@ namespace Quest.Toad.Oracle.Trl.Users
                     return UserAuthenticationEnum.Enterprise;
                 else
                 {
-                    if (FastTable.Rows[0]["Password"].ToString().Equals("EXTERNAL"))
+                    if (FastTable.Rows[0]["Password"].ToString().Equals("EXTERNAL", StringComparison.OrdinalIgnoreCase))
                         return UserAuthenticationEnum.System;
                     else
                         return UserAuthenticationEnum.Database;
