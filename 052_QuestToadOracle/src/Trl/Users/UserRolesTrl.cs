@@ -143,8 +143,8 @@ namespace Quest.Toad.Oracle.Trl.Users
             {
                 return;
             }
-            // Each nested call also returns the PUBLIC grants, so these appear again under every
-            // expanded role.
+            // Each nested call also returns the PUBLIC grants; they are skipped below as they are
+            // already listed at the top level.
             Quest.FastData.FastTable tchildroles = this.GetChildRoles(row[0].ToString());
 
             int parent=0;
@@ -155,6 +155,10 @@ namespace Quest.Toad.Oracle.Trl.Users
 
             foreach (Quest.FastData.FastRow roow in tchildroles.Rows)
             {
+                if (roow[3].ToString() == "PUBLIC")
+                {
+                    continue;
+                }
                 this.RowToNewTableRow(parent,  roow);
             }
 
