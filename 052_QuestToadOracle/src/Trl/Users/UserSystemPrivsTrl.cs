@@ -117,7 +117,7 @@ namespace Quest.Toad.Oracle.Trl.Users
 
         /// <summary>
         /// A role row is added first so its privileges can use its ID as parent, then removed when
-        /// the role carries no privileges; IDs already taken are not reused, so gaps appear.
+        /// nothing ends up beneath it; IDs already taken are not reused, so gaps appear.
         /// </summary>
         private void RowToNewTableRow(int parentid, Quest.FastData.FastRow row)
         {
@@ -134,17 +134,17 @@ namespace Quest.Toad.Oracle.Trl.Users
                 return;
             }
 
-            int recordCount = GetSystemPrivsForRole(this.rowid, row[0].ToString());
-            if (recordCount == 0)
-            {
-                this.TreeDataTable.Rows.Remove(dr);
-                return;
-            }
+            int roleid = this.rowid;
+            int recordCount = GetSystemPrivsForRole(roleid, row[0].ToString());
 
             OracleToadConnection oc = this.Connection as OracleToadConnection;                 
             // Without DBA rights nested roles are not walked.
             if (!oc.IsDba)
             {
+                if (recordCount == 0)
+                {
+                    this.TreeDataTable.Rows.Remove(dr);
+                }
                 return;
             }
 
@@ -154,12 +154,21 @@ namespace Quest.Toad.Oracle.Trl.Users
             int parent=0;
             if (tchildroles.Rows.Count > 0)
             {
-                parent = this.rowid;
+                parent = roleid;
             }
 
             foreach (FastRow roow in tchildroles.Rows)
             {
+                if (roow[3].ToString() != row[0].ToString())
+                {
+                    continue;
+                }
                 this.RowToNewTableRow(parent,  roow);
+            }
+
+            if (recordCount == 0 && this.TreeDataTable.Select("ParentID = " + roleid).Length == 0)
+            {
+                this.TreeDataTable.Rows.Remove(dr);
             }
 
 
