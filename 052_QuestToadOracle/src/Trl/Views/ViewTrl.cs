@@ -269,6 +269,7 @@ AS
 								fbuffer.AppendLine(r["TEXT"].ToString());
 								fbuffer.AppendLine();
 							}
+							Notification.NotificationManager.Exception(sender, new Exceptions.DatabaseException(fbuffer.ToString(), t.Connection));
 						}
 						else
 						{
