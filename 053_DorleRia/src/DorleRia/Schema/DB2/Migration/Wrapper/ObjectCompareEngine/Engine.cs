@@ -147,7 +147,7 @@ namespace DorleRia.Schema.DB2.Migration.Wrapper.ObjectCompareEngine
         #region Utility methods
 
         /// <summary>
-        /// Returns false for an empty path or a missing file; other load exceptions propagate. Run
+        /// Returns false for an empty path; load exceptions, including a missing file, propagate. Run
         /// ignores the result and continues with an unloaded root manager.
         /// </summary>
         private bool LoadProject()
@@ -163,10 +163,11 @@ namespace DorleRia.Schema.DB2.Migration.Wrapper.ObjectCompareEngine
 
                 catch ( System.IO.FileNotFoundException )
                 {
-                    // The failure is only recorded as the progress message, not rethrown.
+                    // The failure is recorded as the progress message and rethrown.
                     progress.SetMessage(
                         "Project file not found: " + this.ProjectFile );
                     fLoadOk = false;
+                    throw;
                 }
             }
 
