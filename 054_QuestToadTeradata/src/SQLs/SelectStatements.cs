@@ -276,7 +276,8 @@ namespace Quest.Toad.Teradata.SQLs {
           end ""Protection type"",
           tables.JournalFlag -- changed in QueryDone
        FROM DBC.TablesV tables
-    , DBC.TableSizeV tableSize
+    , (select DatabaseName, TableName, Sum(CurrentPerm) as CurrentPerm, Sum(PeakPerm) as PeakPerm
+         from DBC.TableSizeV group by DatabaseName, TableName) tableSize
        WHERE 
           tables.DatabaseName =  tableSize.DatabaseName
           and tables.TableName = tableSize.TableName  
