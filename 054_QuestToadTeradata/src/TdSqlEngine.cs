@@ -1,5 +1,6 @@
 using System;
 using System.Collections;
+using System.Globalization;
 using Quest.Toad.Db;
 using Quest.Toad.ModelerDrawing.DrawingControls;
 using Quest.Toad.Util;
@@ -24,7 +25,7 @@ namespace Quest.Toad.Teradata
 		public override string FormatDateTime(IConnection connection, DateTime dateTime)
 		{
 			return
-				String.Format("'{0}'", dateTime.ToString("yyyy-MM-dd HH:mm:ss"));
+				String.Format("'{0}'", dateTime.ToString("yyyy-MM-dd HH:mm:ss", CultureInfo.InvariantCulture));
 		}
 
 		/// <summary>
@@ -63,7 +64,7 @@ namespace Quest.Toad.Teradata
 
 		private string FormatDate(DateTime dateTime)
 		{
-			return string.Format("'{0}'", dateTime.ToString("yyyy-MM-dd"));
+			return string.Format("'{0}'", dateTime.ToString("yyyy-MM-dd", CultureInfo.InvariantCulture));
 		}
 
 		private string FormatTime(object dateTime)
@@ -76,7 +77,7 @@ namespace Quest.Toad.Teradata
 				return string.Format("'{0:00}:{1:00}:{2:00}.{3:000}'", t.Hours, t.Minutes, t.Seconds, t.Milliseconds);
 			}
 			DateTime dt = (DateTime)dateTime;
-			return string.Format("'{0}'", dt.ToString("HH:mm:ss"));
+			return string.Format("'{0}'", dt.ToString("HH:mm:ss", CultureInfo.InvariantCulture));
 		}
 
 		private string FormatTimestamp(object dateTime)
@@ -86,14 +87,14 @@ namespace Quest.Toad.Teradata
 			if (dateTime is DateTime)
 			{
 				DateTime dt = (DateTime)dateTime;
-				return string.Format("'{0}'", dt.ToString(format));
+				return string.Format("'{0}'", dt.ToString(format, CultureInfo.InvariantCulture));
 			}
 			if (dateTime is TimeSpan)
 			{
 				TimeSpan ts = (TimeSpan)dateTime;
-				// TimeSpan custom formats differ from DateTime ones, so the same pattern is not
-				// read as a date and time here.
-				return string.Format("'{0}'", ts.ToString(format));
+				// TimeSpan custom formats differ from DateTime ones, so the value is taken as a
+				// date and time counted from the minimum date before applying the pattern.
+				return string.Format("'{0}'", new DateTime(ts.Ticks).ToString(format, CultureInfo.InvariantCulture));
 			}
 			// Any other value type yields this text instead of a quoted literal.
 			return "Unknown Timestamp type";
