@@ -54,6 +54,7 @@ namespace Quest.Toad.Teradata
         private const string LOG_MODULE = "Teradata";
         private FastTable _explainTable;
         private Dictionary<IDbConnection, object> _syncDictonary;
+        private readonly object _syncDictonaryLock = new object();
         private Quest.Toad.Db.ConnectionCapabilities _capabilities;
 
 
@@ -1066,23 +1067,29 @@ namespace Quest.Toad.Teradata
         }
 
         /// <summary>
-        /// This lazily creates one lock object per connection; the dictionary itself is not locked,
-        /// so callers from several threads can race on creation and Add.
+        /// This lazily creates one lock object per connection; the dictionary itself is guarded
+        /// by a private lock, so creation and Add happen once per connection.
         /// </summary>
         public override object SyncObject(IDbConnection dbConnection)
         {
-            if (_syncDictonary == null)
-                _syncDictonary = new Dictionary<IDbConnection, object>();
-            if (!_syncDictonary.ContainsKey(dbConnection))
-                _syncDictonary.Add(dbConnection, new object());
+            lock (_syncDictonaryLock)
+            {
+                if (_syncDictonary == null)
+                    _syncDictonary = new Dictionary<IDbConnection, object>();
+                if (!_syncDictonary.ContainsKey(dbConnection))
+                    _syncDictonary.Add(dbConnection, new object());
 
-            return _syncDictonary[dbConnection];
+                return _syncDictonary[dbConnection];
+            }
         }
 
         public override void RemoveSyncObject(IDbConnection dbConnection)
         {
-            if (dbConnection != null && _syncDictonary != null && _syncDictonary.ContainsKey(dbConnection))
-                _syncDictonary.Remove(dbConnection);
+            lock (_syncDictonaryLock)
+            {
+                if (dbConnection != null && _syncDictonary != null && _syncDictonary.ContainsKey(dbConnection))
+                    _syncDictonary.Remove(dbConnection);
+            }
         }
 
         /// <summary>
