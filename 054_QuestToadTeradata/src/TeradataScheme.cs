@@ -102,6 +102,7 @@ namespace Quest.Toad.Teradata
               return (ITrl) new MacroTrl(trl, conn);
             return (ITrl) new MacroListTrl(trl, conn);
           case "PROCEDURE":
+          case "STOREDPROC":
             if (!string.IsNullOrEmpty(trlParser.DatabaseObject))
               return (ITrl) new ProcedureTrl(trl, conn);
             return (ITrl) new ProcedureListTrl(trl, conn);
@@ -190,7 +191,7 @@ namespace Quest.Toad.Teradata
         case ToadObjectType.Function:
           return "FUNCTION";
         case ToadObjectType.Procedure:
-          // Procedures map to STOREDPROC, not to PROCEDURE, the string ImplementTrl switches on.
+          // Procedures map to STOREDPROC, which ImplementTrl accepts alongside PROCEDURE.
           return "STOREDPROC";
         case ToadObjectType.Trigger:
           return "TRIGGER";
