@@ -167,9 +167,9 @@ namespace Quest.Toad.Teradata.Trl.Functions {
             ColumnTrl.ColumnProperties properties = new ColumnTrl.ColumnProperties();
             properties.DataType = row["Type2"].ToString();
             properties.Key = false;
-            // This cast needs Not Null to hold a bool, but setNull stores null for flags other
-            // than Y or N.
-            properties.AllowNull = !(bool)row["Not Null"];
+            // setNull stores null for flags other than Y or N, so only a stored true marks the
+            // parameter as not null.
+            properties.AllowNull = !(row["Not Null"] is bool && (bool)row["Not Null"]);
             properties.Comment = row["Comment"].ToString();
 
             // The child location is the parameter list path plus the encoded parameter name.
