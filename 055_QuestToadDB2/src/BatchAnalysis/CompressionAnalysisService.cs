@@ -61,6 +61,12 @@ namespace Quest.Toad.DB2.BatchAnalysis
             CompressionInfoTable compressionInfo = new CompressionInfoTable();
             compressionInfo.TableName = Convert.ToString(row["tabname"]);
             compressionInfo.TableSchema = Convert.ToString(row["tabschema"]);
+            compressionInfo.DataLogicalSize = Convert.ToInt64(row["DATA_OBJECT_L_SIZE"]);
+            compressionInfo.DataPhysicalSize = Convert.ToInt64(row["DATA_OBJECT_P_SIZE"]);
+            compressionInfo.LongLogicalSize = Convert.ToInt64(row["LONG_OBJECT_L_SIZE"]);
+            compressionInfo.LongPhysicalSize = Convert.ToInt64(row["LONG_OBJECT_P_SIZE"]);
+            compressionInfo.LOBLogicalSize = Convert.ToInt64(row["LOB_OBJECT_L_SIZE"]);
+            compressionInfo.LOBPhysicalSize = Convert.ToInt64(row["LOB_OBJECT_P_SIZE"]);
             compressionInfo.CompressionMode = Convert.ToString(row["COMPRESSION_MODE"]);
             // Only Static or Adaptive modes count as compressed. None and Other leave Compressed
             // false.
