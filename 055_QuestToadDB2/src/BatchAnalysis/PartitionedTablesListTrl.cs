@@ -19,7 +19,7 @@ namespace Quest.Toad.DB2.BatchAnalysis
             this.Sql = _sql;
             // Supplies one value per placeholder in the query, in order; the query text shown has
             // one placeholder.
-            this.Parameters = new object[] { schema, schema };
+            this.Parameters = new object[] { schema };
         }
 
         public static void Init()
