@@ -161,7 +161,7 @@ namespace Quest.Toad.DB2.DB
                 // The cell is unboxed straight to Int16, so a value of any other boxed type throws
                 // an invalid cast exception here.
                 m_pieceSize = (Int16)row["PIECESIZE"];
-                Padded = (row["MINPCTUSED"].ToString().TrimEnd() == "Y" ? true : false);
+                Padded = (row["PADDED"].ToString().TrimEnd() == "Y" ? true : false);
                 m_bufferpool = row["BPOOL"].ToString().TrimEnd();
                 Remarks = row["REMARKS"].ToString().TrimEnd();
 
