@@ -65,7 +65,7 @@ namespace Quest.Toad.DB2.DB
         private string m_preLinkOpts;
         private string m_linkOpts;
         private string m_bindOpts;
-        private char m_debug;
+        private char m_debug = '0';
 
         private int m_textSize;
         private readonly IConnection m_connection;
@@ -233,6 +233,10 @@ namespace Quest.Toad.DB2.DB
                         }
                         throw res.Exception;
                     }
+                }
+                if (m_dbConnection == null)
+                {
+                    m_connection.CommitConnection(createCon);
                 }
             }
             finally
