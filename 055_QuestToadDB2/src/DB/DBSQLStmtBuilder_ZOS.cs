@@ -235,7 +235,7 @@ namespace Quest.Toad.DB2.DB
                     return ccsid + 20000;   // EBCDIC CP + 20000 = equivalent ASCII CP
                 }
 
-                if (ccsid > currCCSID)
+                if (ccsid < currCCSID)
                 {
                     return ccsid;
                 }
