@@ -82,9 +82,9 @@ namespace Quest.Toad.DB2.DB
             set
             {
                 m_isNeedGetExpression = true;
-                // Advanced flags are recomputed only when the name actually changes, but the
-                // expression is always rebuilt.
-                m_isNeedGetAdvanced = m_typeName != value;
+                // Advanced flags are recomputed when the name actually changes or are still pending,
+                // but the expression is always rebuilt.
+                m_isNeedGetAdvanced = m_isNeedGetAdvanced || m_typeName != value;
                 m_typeName = value;
             }
         }
@@ -283,9 +283,11 @@ namespace Quest.Toad.DB2.DB
             get
             {
                 // Returns a clause only for DATALINK types with link control set. With NO LINK
-                // CONTROL the permission and recovery parts are still appended.
+                // CONTROL only that clause is returned.
                 if (TypeName == "DATALINK" || SourceTypeName == "DATALINK")
-                    if (IsFileLinkControl != BoolOptionValues.Notset)
+                    if (IsFileLinkControl == BoolOptionValues.No)
+                        return " LINKTYPE URL NO LINK CONTROL";
+                    else if (IsFileLinkControl != BoolOptionValues.Notset)
                         return string.Format("{0}{1}{2}{3}{4}{5}",
                             IsFileLinkControl == BoolOptionValues.Yes ? " LINKTYPE URL FILE LINK CONTROL INTEGRITY ALL" : " LINKTYPE URL NO LINK CONTROL",
                             ReadPermission == DataLinkFilePermissions.ByFileSystem ? " READ PERMISSION FS" : " READ PERMISSION DB",
