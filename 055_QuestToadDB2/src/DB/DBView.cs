@@ -3,6 +3,7 @@ using Quest.Toad.Util;
 using System;
 using System.Drawing;
 using System.IO;
+using System.Text.RegularExpressions;
 using System.Xml.Serialization;
 using System.Xml.XPath;
 using Quest.QP5;
@@ -39,6 +40,11 @@ namespace Quest.Toad.DB2.DB {
         }
         #endregion
 
+        private static int FindClause(string script, string pattern) {
+            var match = Regex.Match(script, pattern, RegexOptions.IgnoreCase);
+            return match.Success ? match.Index : -1;
+        }
+
         /// <summary>
         /// Returns the text of the first chunk's CREATE VIEW ... AS expression, with any trailing
         /// check option or row movement clause cut off. Returns an empty string when nothing is
@@ -68,7 +74,7 @@ namespace Quest.Toad.DB2.DB {
                     var exprOffsetEnd = Int32.Parse(itrEnd.Current.Value) + Int32.Parse(itretSize.Current.Value);
                     var script = source.Substring(exprOffsetStart, exprOffsetEnd - exprOffsetStart);
                     //Strip check option
-                    var index = script.IndexOf("WITH CASCADED CHECK OPTION");
+                    var index = FindClause(script, @"WITH\s+CASCADED\s+CHECK\s+OPTION");
                     if (index > -1)
                     {
                         // index - 1 also drops the character just before the WITH clause. A clause
@@ -77,16 +83,16 @@ namespace Quest.Toad.DB2.DB {
                     }
                     else 
                     {
-                        index = script.IndexOf("WITH LOCAL CHECK OPTION");
+                        index = FindClause(script, @"WITH\s+LOCAL\s+CHECK\s+OPTION");
                         if (index > -1)
                             script = script.Substring (0, index-1);
                     }
                     //Strip ROW MOVEMENT
-                    index = script.IndexOf("WITH ROW MOVEMENT");
+                    index = FindClause(script, @"WITH\s+ROW\s+MOVEMENT");
                     // Only one row movement form is cut, and WITH NO ROW MOVEMENT is checked only
                     // when WITH ROW MOVEMENT is absent.
                     if (index < 0)
-                        index = script.IndexOf("WITH NO ROW MOVEMENT");
+                        index = FindClause(script, @"WITH\s+NO\s+ROW\s+MOVEMENT");
                     if (index > -1)
                         script = script.Substring (0, index-1);
 
