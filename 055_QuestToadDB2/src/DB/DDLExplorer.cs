@@ -68,6 +68,19 @@ namespace Quest.Toad.DB2.DB
         }
 
         /// <summary>
+        /// Returns the value attribute of the statement child at the given index, or an empty string.
+        /// </summary>
+        private static string childValue(XmlDocument xmlDoc, int index)
+        {
+            XmlNode statement = xmlDoc.FirstChild == null ? null : xmlDoc.FirstChild.FirstChild;
+            if (statement == null || index >= statement.ChildNodes.Count || statement.ChildNodes[index].Attributes == null) {
+                return string.Empty;
+            }
+            XmlAttribute attribute = statement.ChildNodes[index].Attributes["value"];
+            return attribute == null ? string.Empty : attribute.Value;
+        }
+
+        /// <summary>
         /// Searches the sql text for the constraint (index) script
         /// </summary>
         /// <param name="source">The source.</param>
@@ -82,13 +95,13 @@ namespace Quest.Toad.DB2.DB
                 if (chunk.ContentType == ChunkTypes.ALTER_TABLE) {
                     XmlDocument xmlDoc = chunk.ParseInfo (ParseInfoFlag.PARSEINFO_XPATH);
                     // Child positions are fixed: 2 is the schema, 4 the table, 5 ADD, 6 CONSTRAINT
-                    // and 7 the constraint name. A statement with a different shape can fail this
-                    // test or throw.
-                    if (xmlDoc.FirstChild.FirstChild.ChildNodes[5].Attributes["value"].Value == "ADD"
-                        && xmlDoc.FirstChild.FirstChild.ChildNodes[6].Attributes["value"].Value == "CONSTRAINT"
-                        && xmlDoc.FirstChild.FirstChild.ChildNodes[2].Attributes["value"].Value.Trim("\"".ToCharArray()).TrimEnd() == tableSchema.TrimEnd()
-                        && xmlDoc.FirstChild.FirstChild.ChildNodes[4].Attributes ["value"].Value.Trim ("\"".ToCharArray()).TrimEnd () == tableName.TrimEnd ()
-                        && xmlDoc.FirstChild.FirstChild.ChildNodes[7].Attributes ["value"].Value.Trim ("\"".ToCharArray()).TrimEnd () == constraintName.TrimEnd ()) {
+                    // and 7 the constraint name. A statement with a different shape fails this
+                    // test.
+                    if (childValue(xmlDoc, 5) == "ADD"
+                        && childValue(xmlDoc, 6) == "CONSTRAINT"
+                        && childValue(xmlDoc, 2).Trim("\"".ToCharArray()).TrimEnd() == tableSchema.TrimEnd()
+                        && childValue(xmlDoc, 4).Trim ("\"".ToCharArray()).TrimEnd () == tableName.TrimEnd ()
+                        && childValue(xmlDoc, 7).Trim ("\"".ToCharArray()).TrimEnd () == constraintName.TrimEnd ()) {
                         script = chunk.Text;
                         chunk.Dispose();
                         break;
@@ -114,11 +127,11 @@ namespace Quest.Toad.DB2.DB
             foreach (Chunk chunk in parser.Chunks(source)) {
                 if (chunk.ContentType == ChunkTypes.ALTER_TABLE) {
                     XmlDocument xmlDoc = chunk.ParseInfo (ParseInfoFlag.PARSEINFO_XPATH);
-                    if (xmlDoc.FirstChild.FirstChild.ChildNodes[5].Attributes["value"].Value == "ADD"
-                        && xmlDoc.FirstChild.FirstChild.ChildNodes[6].Attributes["value"].Value == "PRIMARY"
-                        && xmlDoc.FirstChild.FirstChild.ChildNodes[7].Attributes["value"].Value == "KEY"
-                        && xmlDoc.FirstChild.FirstChild.ChildNodes[2].Attributes["value"].Value.Trim("\"".ToCharArray()).TrimEnd() == tableSchema.TrimEnd()
-                        && xmlDoc.FirstChild.FirstChild.ChildNodes[4].Attributes["value"].Value.Trim("\"".ToCharArray()).TrimEnd() == tableName.TrimEnd()) {
+                    if (childValue(xmlDoc, 5) == "ADD"
+                        && childValue(xmlDoc, 6) == "PRIMARY"
+                        && childValue(xmlDoc, 7) == "KEY"
+                        && childValue(xmlDoc, 2).Trim("\"".ToCharArray()).TrimEnd() == tableSchema.TrimEnd()
+                        && childValue(xmlDoc, 4).Trim("\"".ToCharArray()).TrimEnd() == tableName.TrimEnd()) {
                         script = chunk.Text;
                         chunk.Dispose();
                         break;
