@@ -207,6 +207,7 @@ namespace Quest.Toad.DB2
             helpTopicProvider.SetHelpTopic(edtRecoveryDir, "");
             edtRecoveryDir.Name = "edtRecoveryDir";
             edtRecoveryDir.Properties.Buttons.AddRange(new EditorButton[] { new EditorButton() });
+            edtRecoveryDir.ButtonClick += new ButtonPressedEventHandler(edtRecoveryPath_ButtonClick);
             // 
             // btnDefaultFolder
             // 
@@ -215,6 +216,7 @@ namespace Quest.Toad.DB2
             helpTopicProvider.SetHelpFile(btnDefaultFolder, "");
             helpTopicProvider.SetHelpTopic(btnDefaultFolder, "");
             btnDefaultFolder.Name = "btnDefaultFolder";
+            btnDefaultFolder.Click += new EventHandler(btnDefaultFolder_Click);
             // 
             // lblRecoveryDir
             // 
@@ -333,6 +335,7 @@ namespace Quest.Toad.DB2
             resources.ApplyResources(cbAdvancedAlterPreserveData, "cbAdvancedAlterPreserveData");
             cbAdvancedAlterPreserveData.Name = "cbAdvancedAlterPreserveData";
             cbAdvancedAlterPreserveData.Properties.Caption = resources.GetString("cbAdvancedAlterPreserveData.Properties.Caption");
+            cbAdvancedAlterPreserveData.CheckedChanged += new EventHandler(cbAdvancedAlterPreserveData_CheckedChanged);
             // 
             // DB2AdvancedAdminSettings
             // 
