@@ -19,6 +19,9 @@ namespace Quest.Toad.DB2 {
         /// </summary>
         public List<DatabaseMapObjectSetting> SupportedDbObjectNames {
             get {
+                if (objectNamesList != null && objectNamesList.Count > 0) {
+                    return objectNamesList;
+                }
                 if (objectNamesList == null) {
                     objectNamesList = new List<DatabaseMapObjectSetting>();
                 }
