@@ -24,14 +24,15 @@ namespace Quest.Toad.DB2
 		private static void IntializeSQL()
 		{
 			sqlIndexedColumns = new Sql(typeof(IndexTrl), "GetIndexedColumns", "Returns columns with indexes for given table in given schema",
-				@"SELECT sk.COLNAME
+				@"SELECT DISTINCT sk.COLNAME
                                             FROM SYSIBM.SYSKEYS sk,
                                                  SYSIBM.SYSINDEXES si
                                            WHERE sk.IXNAME = si.NAME
+                                             AND sk.IXCREATOR = si.CREATOR
                                              AND si.TBNAME = ?
                                              AND si.CREATOR = ?", "DB2ZOS", "9.1");
 
-			sqlIndexedColumns.Add(@"SELECT ic.COLNAME
+			sqlIndexedColumns.Add(@"SELECT DISTINCT ic.COLNAME
                                       FROM SYSCAT.INDEXES i,
                                            SYSCAT.INDEXCOLUSE ic
                                      WHERE ic.INDSCHEMA = i.INDSCHEMA
