@@ -126,7 +126,7 @@ namespace Quest.Toad.DB2
                     return DB2Blob.Null;
 
                 default:
-                    return new DB2Binary(inStream.ReadBytes(size));
+                    return new DB2Blob(inStream.ReadBytes(size));
             }
         }
 
@@ -1109,7 +1109,7 @@ namespace Quest.Toad.DB2
                     return new DB2ToadDecimalFloat(DB2DecimalFloat.Null);
 
                 case XformToadDecimalFloatDecimal:
-                    return new DB2ToadDecimal(inStream.ReadDecimal());
+                    return new DB2ToadDecimalFloat(new DB2DecimalFloat(inStream.ReadDecimal()));
 
                 case XformToadDecimalFloatString:
                     return new DB2ToadDecimalFloat(DB2DecimalFloat.Parse(inStream.ReadString()));
