@@ -527,8 +527,12 @@ namespace Quest.Toad.DB2
                     {
                         if (isString)
                         {
-                            // The literal is quoted but not escaped, so quotes inside the value
-                            // reach the script as they are.
+                            // CLOB and XML literals come back unescaped, so their quotes are doubled
+                            // before the literal is quoted.
+                            if ((dataValue is DB2Clob || dataValue is DB2Xml) && literalString != null && literalString.IndexOf(optionsQuoteChar) != -1)
+                            {
+                                literalString = literalString.Replace(optionsQuoteChar, optionsQuoteChar + optionsQuoteChar);
+                            }
                             columns.AppendFormat("{0}{1}{0}", optionsQuoteChar, literalString);
                         }
                         else
