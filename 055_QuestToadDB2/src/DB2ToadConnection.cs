@@ -133,7 +133,7 @@ namespace Quest.Toad.DB2
             listDSNChunks.Sort();
 
             listCmdChunks = new List<QP5.ChunkTypes>(ZOSDB2CmdChunks);
-            listDSNChunks.Sort();
+            listCmdChunks.Sort();
 
             listUtilChunks = new List<QP5.ChunkTypes>(ZOSUtilChunks);
             listUtilChunks.Sort();
@@ -225,10 +225,9 @@ namespace Quest.Toad.DB2
         /// <param name="e"></param>
         void conn_InfoMessage(object sender, DB2InfoMessageEventArgs e)
         {
-            // This early return skips every message, including the SQL0220N text that would
-            // otherwise be appended to connectionExplainErrors.
-            if (!Global.Settings.OutputShowConnection)
-                return;
+            // When connection output is turned off, messages are still scanned so that SQL0220N
+            // text is kept in connectionExplainErrors, but nothing is sent to output.
+            bool showOutput = Global.Settings.OutputShowConnection;
 
             System.Drawing.Image image = Global.GetImageListImage(330);
             Quest.Toad.Notification.OutputEventArgs.OutputCategory category = new
@@ -274,10 +273,11 @@ namespace Quest.Toad.DB2
                         image = Quest.Toad.Util.Global.GetImageListImage(199) ;
                     }
                 }
-                // Each message is sent once, with the warning image if the check above matched and
-                // the default image otherwise.
-                Notification.NotificationManager.SendOutput(this, image, category,
-                    string.Format("{0}: {1}", error.NativeError, error.Message));
+                // When output is shown, each message is sent once, with the warning image if the
+                // check above matched and the default image otherwise.
+                if (showOutput)
+                    Notification.NotificationManager.SendOutput(this, image, category,
+                        string.Format("{0}: {1}", error.NativeError, error.Message));
             }
 
         }
