@@ -1211,8 +1211,8 @@ namespace Quest.Toad.DB2 {
 				E.PopupContainerEdit container = sender as E.PopupContainerEdit;
 				if (container != null && container.Properties.PopupControl.Controls.Count > 0) {
 					BlobEditControl blobEditControl = container.Properties.PopupControl.Controls[0] as BlobEditControl;
-					// A null value leaves the popup showing whatever it held from its last use.
-					if (blobEditControl != null && container.EditValue != null) {
+					// A null value clears the popup, so it never shows data from its last use.
+					if (blobEditControl != null) {
 						if (container.EditValue is DB2Blob) {
 							blobEditControl.EditValue = (((DB2Blob)container.EditValue).IsNull ? null : ((DB2Blob)container.EditValue).Value);
 						} else {
