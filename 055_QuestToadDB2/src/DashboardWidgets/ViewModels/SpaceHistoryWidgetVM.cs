@@ -71,7 +71,7 @@ namespace Quest.Toad.DB2.DashboardWidgets.ViewModels
         private void LoadData()
         {
             // With no collection nothing is loaded and no warning is shown. A non-null but empty
-            // collection still fails at Trls[0] below.
+            // collection ends with the warning below.
             if (Trls == null)
             {
                 return;
@@ -79,6 +79,11 @@ namespace Quest.Toad.DB2.DashboardWidgets.ViewModels
             const bool conRestrictToGraphedData = false;
 
             Tablespaces.Clear();
+            if (Trls.Count <= 0)
+            {
+                ConfirmationForm.Show(Confirmations.Ok, ConfirmationButtons.OK, System.Drawing.SystemIcons.Warning, Global.ApplicationTitle, Global.GetString("Unable to obtain Tablespace information"));
+                return;
+            }
             // The first entry supplies the connection used for the object check, the processing
             // and the snapshot query.
             m_conn = Trls[0].Connection;
@@ -164,7 +169,7 @@ namespace Quest.Toad.DB2.DashboardWidgets.ViewModels
                     using (System.Data.IDataReader rdr = cmd.ExecuteReader())
                     {
                         string currentTsName = string.Empty;
-                        short currentNumParts = 1;
+                        short currentNumParts = 0;
                         // Reads columns by position, so this loop depends on the column order of
                         // SH_TABLESPACES returned by SELECT *.
                         while (rdr.Read())
@@ -192,6 +197,14 @@ namespace Quest.Toad.DB2.DashboardWidgets.ViewModels
                             snap.TBSP_PAGE_TOP = rdr.GetInt64(17);
                             snap.TBSP_MAX_PAGE_TOP = rdr.GetInt64(18);
 
+                            // Resets the counter on the first row of a new name, before any new
+                            // partition of that name is counted.
+                            if(currentTsName != _tsname)
+                            {
+                                currentTsName = _tsname;
+                                currentNumParts = 0;
+                            }
+
                             //find or create
                             CaptureSpaceTsObject current = m_tablespaces.Find(_obj => _obj.TablespaceName == _tsname && _obj.TablespacePartition == _dbPartitionNum);
                             if (current == null)
@@ -203,9 +216,8 @@ namespace Quest.Toad.DB2.DashboardWidgets.ViewModels
                                 m_tablespaces.Add(current);
                                 // NumParts is raised for every new partition of a name seen in a
                                 // row. With rows ordered by timestamp, name and member, a name
-                                // with members 0, 1 and 2 gets 2, 3 and then 4 during the first
-                                // timestamp. The count then resets below, so any name that is seen
-                                // again or that starts the reader always gets at least 2.
+                                // with members 0, 1 and 2 gets 1, 2 and then 3 during the first
+                                // timestamp. The count is reset above whenever the name changes.
                                 AddNumParts(++currentNumParts, _tsname);
                             }
                             // Set on every row, including ones found by the search, so page size
@@ -214,13 +226,6 @@ namespace Quest.Toad.DB2.DashboardWidgets.ViewModels
                             current.PageSize = _pageSize;
                             current.Type = _tsType;
                             current.Snapshots.Add(snap);
-                            // Resets the counter only after the first row of a new name, which is
-                            // why the first new partition of that name receives 2 rather than 1.
-                            if(currentTsName != current.TablespaceName)
-                            {
-                                currentTsName = current.TablespaceName;
-                                currentNumParts = 1;
-                            }
                         }
                     }
                 }
