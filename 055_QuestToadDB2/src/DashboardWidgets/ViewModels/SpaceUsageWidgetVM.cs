@@ -145,11 +145,11 @@ namespace Quest.Toad.DB2.DashboardWidgets.ViewModels
 
         if (TsFreeSMS == 0)
         {
-          return TsReservedPercent + TsFreePercent + TsUsedPercent + TsFreeSMS;
+          return TsReservedPercent + TsFreeSMS;
         }
         else
         {
-          return TsReservedPercent + TsFreePercent + TsUsedPercent + Math.Round((TsFreeSMS / (total / 100.0)) / 100, 2);
+          return TsReservedPercent + Math.Round((TsFreeSMS / (total / 100.0)) / 100, 2);
         }
       }
     }
@@ -189,11 +189,11 @@ namespace Quest.Toad.DB2.DashboardWidgets.ViewModels
 
         if (TsReserved == 0)
         {
-          return TsFreePercent + TsUsedPercent + TsReserved;
+          return TsUsedPercent + TsReserved;
         }
         else
         {
-          return TsFreePercent + TsUsedPercent + (Math.Round((TsReserved / (total / 100.0)) / 100, 2));
+          return TsUsedPercent + (Math.Round((TsReserved / (total / 100.0)) / 100, 2));
         }
       }
     }
@@ -656,10 +656,10 @@ namespace Quest.Toad.DB2.DashboardWidgets.ViewModels
             ts.OriginalUsedPages += Convert.ToInt64(row["USED_PAGES"]);
 
             // For SMS tablespaces free pages come from total minus used. Because the totals are
-            // running sums, a second row adds the whole cumulative difference again.
+            // running sums, the free pages are set from the summed totals rather than added.
             if (ts.SMS)
             {
-              ts.FreePages += ts.TotalPages - ts.UsedPages;
+              ts.FreePages = ts.TotalPages - ts.UsedPages;
             }
             else
             {
