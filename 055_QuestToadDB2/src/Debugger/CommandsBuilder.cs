@@ -264,7 +264,7 @@ namespace Quest.Toad.DB2.Debugger
         {
 
             XmlNode rootchild, conchild;
-            string strenabled = "1";
+            string strenabled = enabled ? "1" : "0";
             // The line number is sent one higher than it is received, so line 0 becomes "1".
             line += 1;
             //update line breaks only to UD DB2
@@ -284,8 +284,7 @@ namespace Quest.Toad.DB2.Debugger
                 conchild.Attributes.Append(xmlDoc.CreateAttribute("rid")).Value = rid;
             }
             nodeName = "AddLineBreakPt";
-            // The state attribute is always "1", because strenabled is never changed. The enabled
-            // argument does not affect the unified message.
+            // The state attribute follows the enabled argument: "1" when enabled, "0" otherwise.
             conchild = rootchild.SelectSingleNode(string.Format("//{0} [@bid=\"{1}\"] [@line=\"{2}\"] [@state=\"{3}\"] ",
                 nodeName, bid, line, strenabled));
             if (conchild == null)
@@ -562,9 +561,8 @@ namespace Quest.Toad.DB2.Debugger
                         binary = newbinary;
                     }
                     child.Attributes.Append(xmlDoc.CreateAttribute("boffset")).Value = offset.ToString();
-                    // In the unified format bsize is the character count of the string, not the
-                    // UTF-8 byte count. For "héllo" this gives 5, although 6 bytes were appended.
-                    child.Attributes.Append(xmlDoc.CreateAttribute("bsize")).Value = value.Length.ToString();
+                    // In the unified format bsize is the UTF-8 byte count, so "héllo" gives 6.
+                    child.Attributes.Append(xmlDoc.CreateAttribute("bsize")).Value = valbytes.Length.ToString();
                     // The start offset is written back to the variable.
                     var.BOffset = offset;
                     // Only the unified path sets the message type. In the classic path the
