@@ -1545,7 +1545,11 @@ namespace Quest.Toad.DB2.Debugger
 					// Send terminate (only paused requests will be answered)
 					// kill the runner thread
 					// wait for runner thread to serialize
-					if (!Monitor.TryEnter(running))
+					if (Monitor.TryEnter(running))
+					{
+						Monitor.Exit(running);
+					}
+					else
 					{
 						Logging("Cancel unable to lock running object");
 						if ((UnifiedDebugger(connection.Version, connection.Type) && clientID != string.Empty) ||
@@ -1660,9 +1664,9 @@ namespace Quest.Toad.DB2.Debugger
 				{
 					foreach (CodeLocation location in new IterIsolate(breakpoints))
 					{
-						// Queued entries are stored with the editor line, so this +1 comparison
-						// matches a queued breakpoint only when the lines differ by one.
-						if (location.CodeTrl.Equals(breakpoint.CodeTrl) && location.Line == breakpoint.Line + 1)
+						// Queued entries are stored with the editor line, so the lines are
+						// compared directly.
+						if (location.CodeTrl.Equals(breakpoint.CodeTrl) && location.Line == breakpoint.Line)
 						{
 							breakpoints.Remove(location);
 							return true;
@@ -1711,7 +1715,7 @@ namespace Quest.Toad.DB2.Debugger
 				}
                 // Pending breakpoints must be sent before the run command is queued.
                 SendBreakpoints();  // Do not move this- needed at least for DB2ZOS starts with debug
-                Logging(System.Environment.NewLine + "ContinueExecuteImplementation state is " + state.ToString() + " line is " + reportParser.CurrentLocation.Line.ToString());
+                Logging(System.Environment.NewLine + "ContinueExecuteImplementation state is " + state.ToString() + " line is " + (reportParser.CurrentLocation == null ? "<null>" : reportParser.CurrentLocation.Line.ToString()));
                 if (state != ExecutionState.Uninitialized)
                 {
                     // Before 8.2, stepping from line 0 is turned into run-to-breakpoint.
@@ -1722,7 +1726,7 @@ namespace Quest.Toad.DB2.Debugger
 					CommandsBuilder commands = new CommandsBuilder(Connection.Version, isVersionAtLeast82, reportParser.IsZos);
 					commands.ClientID = clientID;
 					commands.ConnectionID = replyConnID;
-					if (routineList.ContainsKey(reportParser.CurrentLocation.CodeTrl.Parser.DatabaseObject))
+					if (reportParser.CurrentLocation != null && routineList.ContainsKey(reportParser.CurrentLocation.CodeTrl.Parser.DatabaseObject))
 					{
 						Routine routine = Trl2Routine(reportParser.CurrentLocation.CodeTrl);
 						if (UnifiedDebugger(connection.Version, connection.Type))
@@ -2096,10 +2100,10 @@ namespace Quest.Toad.DB2.Debugger
                     case DbType.Date:
                     case DbType.DateTime:
                     case DbType.Time:
-                        // Time values are written unquoted; other date and time values are quoted.
+                        // Date and time values are quoted.
                         if (db2Param.DB2Type == DB2Type.Time)
                         {
-                            sbExpr.Append(db2Param.Value.ToString());
+                            sbExpr.Append(scheme.Quote(location.CodeTrl.Connection, db2Param.Value.ToString(), false));
                         }
                         else
                         {
@@ -2198,7 +2202,7 @@ namespace Quest.Toad.DB2.Debugger
 						{
 							if (db2Param.DB2Type == DB2Type.Time)
 							{
-								sbStmt.Append(db2Param.Value.ToString());
+								sbStmt.Append(scheme.Quote(location.CodeTrl.Connection, db2Param.Value.ToString(), false));
 							}
 							else
 							{
