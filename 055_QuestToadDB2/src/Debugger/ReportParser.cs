@@ -585,7 +585,7 @@ namespace Quest.Toad.DB2.Debugger
 								}
 								else if (updateNode.Name.IndexOf("Visibility") != -1)
 								{
-									string value = updateNode.Value;
+									string value = updateNode.InnerText;
 									Variable var = routine.GetVariable(variableId);
 									if (var != null)
 									{
@@ -629,8 +629,11 @@ namespace Quest.Toad.DB2.Debugger
 					routine = provider.GetRoutine(Replyrid.Value);
 				}
 			
-				routine = provider.GetRoutine(Replyrid.Value);
-				provider.Logging(Environment.NewLine + "Replyrid.Value = " + Replyrid.Value);
+				if(Replyrid != null)
+				{
+					routine = provider.GetRoutine(Replyrid.Value);
+					provider.Logging(Environment.NewLine + "Replyrid.Value = " + Replyrid.Value);
+				}
 				foreach (XmlNode node in nodes)
 				{
 					XmlNode vidNode = node.Attributes.GetNamedItem("vid");
@@ -639,7 +642,10 @@ namespace Quest.Toad.DB2.Debugger
                         vidNode = node.Attributes.GetNamedItem("vid");
                     }
 					string variableId = vidNode.Value;
-					this.ProcessVariableDefineNode(routine, node);
+					if(routine != null)
+					{
+						this.ProcessVariableDefineNode(routine, node);
+					}
 				}
 			}
 			
@@ -1045,7 +1051,7 @@ namespace Quest.Toad.DB2.Debugger
 
 				}
 			}
-			else if (node.Attributes.GetNamedItem("null").Value == "1")
+			else if (node.Attributes.GetNamedItem("null") != null && node.Attributes.GetNamedItem("null").Value == "1")
 			{
 				var.Data = null;
 			}
