@@ -289,8 +289,8 @@ namespace Quest.Toad.DB2.Debugger
 				sub2.Attributes.Append(xmlDoc.CreateAttribute("clientID")).Value = clientID;
 				sub2.Attributes.Append(xmlDoc.CreateAttribute("timeout")).Value = timeout.ToString();
 			}
-			// This returns the node's type name, not its XML; XMLText holds the request text.
-			return node.ToString();
+			// This returns the request XML, the same text that XMLText holds.
+			return XMLText;
 		}
 		/// <summary>
 		/// This will return the Xml string that represents the content of the object
