@@ -449,10 +449,13 @@ namespace Quest.Toad.DB2.Doe.AuxTable
 
 		public object Clone()
 		{
-			return new AuxTableProperties(this.connection,
+			AuxTableProperties clone = new AuxTableProperties(this.connection,
 					this.name, this.schema,
 					this.baseTableSchema, this.baseTable, this.baseColumn, this.basePartition,
 					this.auxDB, this.auxTS, this.comment);
+			clone.baseTS = this.baseTS;
+			clone.baseDB = this.baseDB;
+			return clone;
 		}
 
 		#endregion
