@@ -89,9 +89,6 @@ namespace Quest.Toad.DB2.Doe.Bufferpool {
 
 		protected override object GetObjectProperties() {
             properties.Connection = Connection; // Need to pass the connection to properties so that the mode DB2 works with.
-            // All is reset to Yes each time the properties are handed out, whatever the user chose
-            // before.
-            properties.All = YesNoEnum.Yes;
 		    return properties;
 		}
 
