@@ -144,6 +144,7 @@ namespace Quest.Toad.DB2.Doe.Constraint
 				m_connection = value;
 				schemaTableControl.Connection = Connection;
 				constraintOrIndexListControl.Connection = Connection;
+				UpdateTrustedState();
 				// A null connection also gets the "Constraint:" label. Any type other than "DB2"
 				// picks the parent key by index, which matches LoadConstraintColumns.
 				lblConstraint.Text = (m_connection == null || m_connection.Type == "DB2") ? Global.GetString("Constraint:") : Global.GetString("Index:");
