@@ -149,6 +149,7 @@ namespace Quest.Toad.DB2.Doe.CursorType
             cmbType.Properties.Items.Add(sAnchoredRowType);
 
 
+            if (properties != null)
             switch (properties.CursorResultSetType)
             {
                 case ResultSetType.RowType:
@@ -375,11 +376,12 @@ namespace Quest.Toad.DB2.Doe.CursorType
 
         /// <summary>
         /// The incoming object is tried both as a DBCursorType and as CursorTypeProperties.
-        /// Whichever cast succeeds is applied, and the other field ends up null.
+        /// Whichever cast succeeds is applied. A failed DBCursorType cast leaves newCursorType null,
+        /// while a failed CursorTypeProperties cast keeps the current properties.
         /// </summary>
         protected override void SetObjectProperties(object properties)
         {
-            newCursorType = (DB.DBCursorType)properties;
+            newCursorType = properties as DB.DBCursorType;
             if (newCursorType != null)
             {
                 newCursorType.Connection = Connection;
@@ -387,14 +389,15 @@ namespace Quest.Toad.DB2.Doe.CursorType
                 LoadEditorData(newCursorType);
             }
 
-            this.properties = properties as CursorTypeProperties;
-            if (this.properties != null)
+            CursorTypeProperties newProperties = properties as CursorTypeProperties;
+            if (newProperties != null)
             {
-                this.properties.Connection = Connection;
+                newProperties.Connection = Connection;
 
-                // The grid object is unregistered before the grid is rebound and registered again
-                // afterwards, so change tracking follows the new instance.
-                UnregisterObject(this.properties);
+                // The previous grid object is unregistered before the grid is rebound and the new
+                // one is registered afterwards, so change tracking follows the new instance.
+                if (this.properties != null) UnregisterObject(this.properties);
+                this.properties = newProperties;
                 textName.Text = NameToUI(this.properties.Name);
                 propertyGrid.SelectedObject = this.properties;
                 RegisterObject(this.properties);
