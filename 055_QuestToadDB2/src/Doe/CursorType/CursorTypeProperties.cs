@@ -323,7 +323,11 @@ namespace Quest.Toad.DB2.Doe.CursorType
     /// </summary>
     public object Clone()
     {
-      return new CursorTypeProperties(Connection, Schema, Module, Name, BaseObjectSchema, BaseObjectName, BaseObjectType, Anchored, Comment, Published);
+      CursorTypeProperties clone = new CursorTypeProperties(Connection, Schema, Module, Name, BaseObjectSchema, BaseObjectName, BaseObjectType, Anchored, Comment, Published);
+      clone.CursorResultSetType = CursorResultSetType;
+      clone.BaseObjectClass = BaseObjectClass;
+      clone._isAlter = _isAlter;
+      return clone;
     }
 
     [Browsable(false)]        public string Schema                   { get; set; }
