@@ -66,6 +66,7 @@ namespace Quest.Toad.DB2.Doe
 
         private static readonly List<DB2BaseDoeForm> currentForms = new List<DB2BaseDoeForm>();
         private ScriptState scriptstate;
+        private ScriptState? stateBeforeDrop;
         private System.ComponentModel.IContainer components;
         private readonly Dictionary<QualifierTypeEnum, Control> _qualifierControls = new Dictionary<QualifierTypeEnum, Control>();
 
@@ -421,6 +422,11 @@ namespace Quest.Toad.DB2.Doe
             // directly.
             bool isDrop = false;
             this.OKButtonText = Global.GetString("&Execute");
+            if (stateBeforeDrop.HasValue)
+            {
+                Scriptstate = stateBeforeDrop.Value;
+                stateBeforeDrop = null;
+            }
 
             if (Global.Settings.AlwaysPreviewScript)
             {
@@ -437,6 +443,7 @@ namespace Quest.Toad.DB2.Doe
                 {
                     if (this.OKButtonText != Global.GetString("Send to Editor"))
                     {
+                        stateBeforeDrop = Scriptstate;
                         Scriptstate = ScriptState.Run;
                         this.OKButtonText = Global.GetString("Send to Editor");
                     }
@@ -818,7 +825,7 @@ namespace Quest.Toad.DB2.Doe
                 // LoadingTemplate is true only while the file is being read. It is already false
                 // again when SetObjectProperties applies the values.
                 loadingTemplate = true;
-                xmlFile = new FileStream(fileName, FileMode.Open);
+                xmlFile = new FileStream(fileName, FileMode.Open, FileAccess.Read);
 
                 if (properties is CNSNode)
                 {
