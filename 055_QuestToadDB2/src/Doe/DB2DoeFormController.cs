@@ -245,7 +245,7 @@ namespace Quest.Toad.DB2.Doe
             // resets it.
             _loadingTemplate = true;
 
-            using (Stream stream = new FileStream(filePath, FileMode.Open))
+            using (Stream stream = new FileStream(filePath, FileMode.Open, FileAccess.Read))
             {
                 // The serializer is typed by the current node, so a template saved for another
                 // node type fails to read.
@@ -260,6 +260,7 @@ namespace Quest.Toad.DB2.Doe
                 {
                     if (isDefaultTemplate)
                     {
+                        _loadingTemplate = false;
                         return false;
                     }
                     throw new InformationException(Confirmations.None,
