@@ -126,9 +126,9 @@ namespace Quest.Toad.DB2.Doe
             {
                 LoadedNodes.Remove(id);
 
-                // The notification shows the inner exception, which may be null, unless the error
-                // is the system-object denial below.
-                Exception ex = retObject.Exception.InnerException;
+                // The notification shows the inner exception when there is one, else the error
+                // itself, unless the error is the system-object denial below.
+                Exception ex = retObject.Exception.InnerException ?? retObject.Exception;
 
                 if (retObject.Exception is SystemObjectAlterException)
                 {
