@@ -402,6 +402,8 @@ namespace Quest.Toad.DB2.Doe
                     {
                         lock (locking)
                         {
+                            try
+                            {
                             InitLockPanel = new DelegateLockPanel(this.SetPanelEnabled);
                             // The page list and editor UI are disabled first, so the user cannot
                             // leave the page or edit values while the script and pair list are
@@ -427,6 +429,19 @@ namespace Quest.Toad.DB2.Doe
                             // list is filled, so the user never sees a partly filled list.
                             SelectPageList.Invoke(InitLockPanel, true);
                             this.Invoke(EnableProgressProcess, false);
+                            }
+                            catch (Exception ex)
+                            {
+                                if (this.IsHandleCreated && !this.IsDisposed)
+                                {
+                                    this.BeginInvoke(new MethodInvoker(() =>
+                                    {
+                                        this.InitializeWaitingPanel(false);
+                                        this.SetPanelEnabled(true);
+                                        NotificationManager.SendOutput(this, new OutputCategory(Global.GetString("Statusbar")), ex.Message);
+                                    }));
+                                }
+                            }
                         }
                     });
                     this.thread.Start();
@@ -447,7 +462,7 @@ namespace Quest.Toad.DB2.Doe
             Dispose();
             if (this.thread != null)
             {
-                if ((this.thread.ThreadState == ThreadState.Running) || (this.thread.ThreadState == ThreadState.Background))
+                if (this.thread.IsAlive)
                 {
                     this.thread.Abort();
                 }
