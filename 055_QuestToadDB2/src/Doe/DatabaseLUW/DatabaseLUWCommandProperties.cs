@@ -439,10 +439,10 @@ namespace Quest.Toad.DB2.Doe.DatabaseLUW
                         restoreProps.RestoreType != RestoreCmdProps.eRestoreType.ABORT
                        )
                     {
-                        // The USER clause is built even when m_userID is empty, giving a bare
-                        // "USER " before the restore options. The same text is reused for the
+                        // The USER clause is built only when m_userID is set, and goes before
+                        // the restore options. The same text is reused for the
                         // chained ROLLFORWARD so both commands run under one identity.
-                        string extraOptions = itemSep + "USER " + m_userID;
+                        string extraOptions = String.IsNullOrEmpty(m_userID) ? String.Empty : itemSep + "USER " + m_userID;
                         if (!String.IsNullOrEmpty(m_userID) && !String.IsNullOrEmpty(m_password))
                         {
                             extraOptions += " USING ";
@@ -485,8 +485,8 @@ namespace Quest.Toad.DB2.Doe.DatabaseLUW
                     break;
                 case CommandTypeEnum.BackupDB:
                 case CommandTypeEnum.RollForwardDB:
-                    // Without a user ID, BACKUP and ROLLFORWARD get neither credentials nor their
-                    // options. Only the bare command from GetCommand is emitted.
+                    // Without a user ID, BACKUP and ROLLFORWARD get no credentials, but their
+                    // options are still appended to the command from GetCommand.
                     if (!String.IsNullOrEmpty(m_userID))
                     {
 
@@ -505,15 +505,15 @@ namespace Quest.Toad.DB2.Doe.DatabaseLUW
                             }
                         }
                         sSQL += extraOptions;
+                    }
 
-                        if( m_command == CommandTypeEnum.BackupDB)
-                        {
-                            sSQL += GetBackupOptions();
-                        }
-                        else if( m_command == CommandTypeEnum.RollForwardDB)
-                        {
-                            sSQL += rollforwardProps.GetRollForwardOptions();
-                        }
+                    if( m_command == CommandTypeEnum.BackupDB)
+                    {
+                        sSQL += GetBackupOptions();
+                    }
+                    else if( m_command == CommandTypeEnum.RollForwardDB)
+                    {
+                        sSQL += rollforwardProps.GetRollForwardOptions();
                     }
                    break;
                 case CommandTypeEnum.QuiesceDB:
