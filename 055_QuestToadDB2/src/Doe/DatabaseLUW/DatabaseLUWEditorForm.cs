@@ -1090,7 +1090,7 @@ namespace Quest.Toad.DB2.Doe.DatabaseLUW
                 // and 3; at the first row the index is -1 and nothing happens.
                 int index = newPaths.Nodes.IndexOf(newPaths.FocusedNode) - 1;
                 if (index >= 0)
-                    moveIndex(newPaths, currentNode.Id - 1, index);
+                    moveIndex(newPaths, index, index);
             }
         }
         private void btnPathMoveDown_Click(object sender, EventArgs e)
@@ -1102,7 +1102,7 @@ namespace Quest.Toad.DB2.Doe.DatabaseLUW
                 // and 4.
                 int index = newPaths.Nodes.IndexOf(newPaths.FocusedNode);
                 if (index >= 0)
-                    moveIndex(newPaths, currentNode.Id + 1, index);
+                    moveIndex(newPaths, index + 1, index);
             }
         }
 
@@ -1165,7 +1165,7 @@ namespace Quest.Toad.DB2.Doe.DatabaseLUW
             {
                 int index = pathsV97.Nodes.IndexOf(pathsV97.FocusedNode) - 1;
                 if (index >= 0)
-                    moveIndex(pathsV97, currentNode.Id - 1, index);
+                    moveIndex(pathsV97, index, index);
             }
         }
         private void btnPathMoveDownV97_Click(object sender, EventArgs e)
@@ -1175,7 +1175,7 @@ namespace Quest.Toad.DB2.Doe.DatabaseLUW
             {
                 int index = pathsV97.Nodes.IndexOf(pathsV97.FocusedNode);
                 if (index >= 0)
-                    moveIndex(pathsV97, currentNode.Id + 1, index);
+                    moveIndex(pathsV97, index + 1, index);
             }
         }
 
