@@ -201,9 +201,8 @@ namespace Quest.Toad.DB2.Doe.DatabaseZOS
         }
 
         /// <summary>
-        /// Used only by Clone. Connection is not set here, so CheckDataShare returns false and
-        /// IsDataShare is false in the copy; the databaseUseType passed in is then overwritten with
-        /// Standard.
+        /// Used only by Clone. Connection is not set here, so IsDataShare and the database type are
+        /// taken from the arguments.
         /// </summary>
         private DatabaseProperty(string databaseUseType, ITrl trlDataShareMember, TablespaceEncodingEnum tablespaceEncoding,
             ITrl trlTablespaceBufferpool, ITrl trlIndexBufferpool, ITrl trlStorageGroup, bool isDataShare)
@@ -214,8 +213,8 @@ namespace Quest.Toad.DB2.Doe.DatabaseZOS
             this.trlTablespaceBufferpool = trlTablespaceBufferpool;
             this.trlIndexBufferpool = trlIndexBufferpool;
             this.trlStorageGroup = trlStorageGroup;
-            this.IsDataShare = CheckDataShare();
-            this.DatabaseUseType = DatabaseUseTypeStandard;
+            this.IsDataShare = isDataShare;
+            this.DatabaseUseType = databaseUseType;
         }
 
         public DatabaseProperty()
@@ -619,8 +618,7 @@ namespace Quest.Toad.DB2.Doe.DatabaseZOS
 
         /// <summary>
         /// Copies references to the lookups, not the lookups themselves. DatabaseName, IsAlter,
-        /// CCSID, Connection and the name strings are not copied, and the constructor sets the type
-        /// back to Standard.
+        /// CCSID, Connection and the name strings are not copied.
         /// </summary>
         public object Clone()
         {
