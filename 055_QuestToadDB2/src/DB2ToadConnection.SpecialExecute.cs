@@ -168,6 +168,7 @@ namespace Quest.Toad.DB2
 				if (((IDbDataAdapter)adapter).SelectCommand.Connection == null)
 				{
 					UpdateDataAdapter(adapter, dB2CommandBuilder, (DB2Connection)(object)Db());
+					return dB2CommandBuilder;
 				}
 				// The commands are derived under the connection's sync object, so another thread
 				// cannot run on the same connection while the catalog is read.
@@ -318,7 +319,10 @@ namespace Quest.Toad.DB2
 							// or negative number leaves -1, which removes any stored value for
 							// this connection. A value of 0 or more adds or replaces it.
 							int syncpointValue = -1;
-							int.TryParse(context.Sql.Substring(strSyncStatement.Length).Trim(), out syncpointValue);
+							if (!int.TryParse(context.Sql.Substring(strSyncStatement.Length).Trim(), out syncpointValue))
+							{
+								syncpointValue = -1;
+							}
 							if (connectionSyncpoints.ContainsKey(dbConnection))
 							{
 								if (syncpointValue < 0)
