@@ -253,10 +253,13 @@ namespace Quest.Toad.DB2
 				if (tableName.Length != 0 && unquotedSchema.Length != 0)
 				{
 					// Strips the schema, quotes and dots to leave the bare table name. For
-					// example, "\"S1\".\"T1\"" with schema S1 becomes "T1". Every occurrence of
-					// the schema text is removed, including one inside the table name.
-					tableName = tableName.Replace(unquotedSchema, string.Empty);
+					// example, "\"S1\".\"T1\"" with schema S1 becomes "T1". Only a leading schema
+					// qualifier is removed, so schema text inside the table name is kept.
 					tableName = tableName.Replace("\"", string.Empty);
+					if (tableName.StartsWith(unquotedSchema + ".", StringComparison.Ordinal))
+					{
+						tableName = tableName.Substring(unquotedSchema.Length + 1);
+					}
 					tableName = tableName.Replace(".", string.Empty);
 				}
 				string whereClause = string.Empty;
