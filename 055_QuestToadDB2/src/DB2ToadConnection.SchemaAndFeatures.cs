@@ -79,11 +79,10 @@ namespace Quest.Toad.DB2
       // quotes are doubled, so a value like O'X becomes 'O''X'.
       string stmt = String.Format("SET CURRENT SQLID = '{0}'", sqlID.ToUpper().Replace("'", "''"));
       ExecuteSetStatement(connection, stmt);
-      // The schema is moved to match the SQL ID. The original casing of sqlID goes to
-      // SetCurrentSchema, and that name is then double-quoted, so a lower-case ID sets a
-      // lower-case schema.
+      // The schema is moved to match the SQL ID. The upper-cased sqlID goes to
+      // SetCurrentSchema, and that name is then double-quoted, so the schema matches the SQL ID.
       m_lastZosSchemaChange = sqlID.ToUpper();
-      SetCurrentSchema(connection, sqlID);
+      SetCurrentSchema(connection, sqlID.ToUpper());
     }
 
     /// <summary>
