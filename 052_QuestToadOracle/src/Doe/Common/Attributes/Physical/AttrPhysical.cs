@@ -733,6 +733,8 @@ namespace Quest.Toad.Oracle.Doe.Common.Attributes.Physical
 			retval._initialTrans = this._initialTrans;
 			retval._maxTrans = this._maxTrans;
 			retval._tablespace = this._tablespace;
+			retval._logging = this._logging;
+			retval._compressing = this._compressing;
 			retval._initialExtent = this._initialExtent;
 			retval._nextExtent = _nextExtent;
 			retval._pctIncrease = this._pctIncrease;
@@ -763,6 +765,8 @@ namespace Quest.Toad.Oracle.Doe.Common.Attributes.Physical
 			if (attrPhysicalCompare._percentUsed != this._percentUsed) retval = true;
 			if (attrPhysicalCompare._initialTrans != this._initialTrans) retval = true;
 			if (attrPhysicalCompare._maxTrans != this._maxTrans) retval = true;
+			if (attrPhysicalCompare._logging != this._logging) retval = true;
+			if (attrPhysicalCompare._compressing != this._compressing) retval = true;
 			// For a table's common attributes on create, a tablespace difference is ignored.
 			// GetCreateSql does not write TABLESPACE on create, so that difference would produce
 			// no SQL.
@@ -971,17 +975,18 @@ namespace Quest.Toad.Oracle.Doe.Common.Attributes.Physical
 				sbAttrPhysical.AppendLine("TABLESPACE " + this.Tablespace.ToString().Trim());
 			}
 
-			// Logging and compress are considered only for non-partition attributes. getInScript
+			// Logging and compress are considered only for partition attributes. getInScript
 			// also requires the property to be visible, and calculatePropertyVisible shows these
-			// two only for partitions.
-			if (this.PhysicalAttrType != EnumPhysicalAttributeType.Partition)
+			// two only for partitions. On create only a set option is written, so a new partition
+			// keeps the object's defaults; NOLOGGING and NOCOMPRESS are written only on alter.
+			if (this.PhysicalAttrType == EnumPhysicalAttributeType.Partition)
 			{
 				// Logging
 				if (getInScript("Logging", this.Logging))
 				{
 					if (this.Logging)
 						sbAttrPhysical.AppendLine("LOGGING");
-					else
+					else if (_actionType == EnumActionType.Alter)
 						sbAttrPhysical.AppendLine("NOLOGGING");
 				}
 
@@ -990,7 +995,7 @@ namespace Quest.Toad.Oracle.Doe.Common.Attributes.Physical
 				{
 					if (this.Compress)
 						sbAttrPhysical.AppendLine("COMPRESS");
-					else
+					else if (_actionType == EnumActionType.Alter)
 						sbAttrPhysical.AppendLine("NOCOMPRESS");
 				}
 			}
