@@ -3367,8 +3367,8 @@ namespace Quest.Toad.Oracle.Doe.Table.Common
                         if (ac.DefaultValue != acOriginal.DefaultValue)
                         {
                             // The default is emitted whenever it differs. An emptied default
-                            // produces "DEFAULT " with nothing after it.
-                            alterScript.AppendFormat(" DEFAULT {0}", ac.DefaultValue);
+                            // is written as DEFAULT NULL.
+                            alterScript.AppendFormat(" DEFAULT {0}", string.IsNullOrEmpty(ac.DefaultValue) ? "NULL" : ac.DefaultValue);
                         }
 
                         if (ac.NotNull != acOriginal.NotNull && TableType != TableEnumTableType.External)
@@ -3395,7 +3395,6 @@ namespace Quest.Toad.Oracle.Doe.Table.Common
                     if (acOriginal != null)
                     {
                         if (ac.DataTypeWithLength != acOriginal.DataTypeWithLength ||
-                            ac.DefaultValue != acOriginal.DefaultValue ||
                             ac.NotNull != acOriginal.NotNull && TableType != TableEnumTableType.External)
                         {
                             alterScript.AppendLine();
@@ -3418,7 +3417,7 @@ namespace Quest.Toad.Oracle.Doe.Table.Common
                         if (ac.DefaultValue != acOriginal.DefaultValue)
                         {
                             alterScript.AppendLine();
-                            alterScript.Append("ALTER TABLE " + this.TableNameWithSchema + " MODIFY (" + ac.ColumnName + " DEFAULT " + ac.DefaultValue + ");");
+                            alterScript.Append("ALTER TABLE " + this.TableNameWithSchema + " MODIFY (" + ac.ColumnName + " DEFAULT " + (string.IsNullOrEmpty(ac.DefaultValue) ? "NULL" : ac.DefaultValue) + ");");
                         }
                     }
                 }
