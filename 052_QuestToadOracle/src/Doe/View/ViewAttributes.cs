@@ -651,7 +651,7 @@ namespace Quest.Toad.Oracle.Doe.View
 
 				if (!string.IsNullOrEmpty(_under))
 				{
-					createStr = createStr + "UNDER SYSTEM." + _under.ToUpper() + Environment.NewLine;
+					createStr = createStr + "UNDER " + _viewOwner + "." + _under.ToUpper() + Environment.NewLine;
 				}
 				else if (_columnAliases != null && _columnAliases.Count > 0)
 				{
@@ -937,9 +937,9 @@ namespace Quest.Toad.Oracle.Doe.View
 		}
 
 		/// <summary>
-		/// Trims the text, normalises line breaks to Environment.NewLine, and collapses runs of
-		/// spaces and blank lines until nothing more changes. For example, "a  \n\n b" becomes "a"
-		/// + NewLine + "b".
+		/// Trims the text, and outside single-quoted string literals normalises line breaks to
+		/// Environment.NewLine and collapses runs of spaces and blank lines until nothing more
+		/// changes. For example, "a  \n\n b" becomes "a" + NewLine + "b".
 		/// </summary>
 		private static string Squeeze(string str)
 		{
@@ -948,24 +948,32 @@ namespace Quest.Toad.Oracle.Doe.View
 				return str;
 			}
 
-			string squeezed = str.Trim().Replace("\r", "").Replace("\n", Environment.NewLine);
-			string previous = "";
+			string[] parts = str.Trim().Split('\'');
 
 			string StNl = Environment.NewLine + Environment.NewLine;
 			string StsNl = " " + Environment.NewLine;
 			string NlSt = Environment.NewLine + " ";
 
-			while (squeezed != previous)
+			// Even parts lie outside literals; odd parts are literal text and are kept as they are.
+			for (int i = 0; i < parts.Length; i += 2)
 			{
-				previous = squeezed;
+				string squeezed = parts[i].Replace("\r", "").Replace("\n", Environment.NewLine);
+				string previous = "";
 
-				squeezed = previous.Replace("  ", " ");
-				squeezed = squeezed.Replace(StNl, Environment.NewLine);
-				squeezed = squeezed.Replace(StsNl, Environment.NewLine);
-				squeezed = squeezed.Replace(NlSt, Environment.NewLine);
+				while (squeezed != previous)
+				{
+					previous = squeezed;
+
+					squeezed = previous.Replace("  ", " ");
+					squeezed = squeezed.Replace(StNl, Environment.NewLine);
+					squeezed = squeezed.Replace(StsNl, Environment.NewLine);
+					squeezed = squeezed.Replace(NlSt, Environment.NewLine);
+				}
+
+				parts[i] = squeezed;
 			}
 
-			return squeezed;
+			return string.Join("'", parts);
 		}
 
 		private static string ParseToString(object o)
