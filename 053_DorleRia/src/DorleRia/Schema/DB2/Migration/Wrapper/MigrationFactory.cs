@@ -87,6 +87,8 @@ namespace DorleRia.Schema.DB2.Migration.Wrapper
         public static void Entry(object sender, ITrl[] trls)
         {
             var factory = new MigrationFactory(ManageModeInd.Full, MigrationModeInd.Migration);
+            if (factory.migrationWizard == null)
+                return;
             Plugin.BeginInvoke(new ThreadStart(factory.migrationWizard.Start));
         }
 
@@ -447,6 +449,8 @@ namespace DorleRia.Schema.DB2.Migration.Wrapper
             // the constructor reads connection settings from it; trls must not be empty.
             Plugin.CurrentConnection = trls[0].Connection;
             var wrapper = new MigrationFactory(mode, migrationEntry);
+            if (wrapper.migrationWizard == null)
+                return;
             var param = (CNS2Parameters)wrapper.migrationWizard.WizardArgs.Parameters;
             param.PluginOptions.MigratedIDCollection = imageList;
             Plugin.BeginInvoke(new ThreadStart(wrapper.migrationWizard.Start));
@@ -638,6 +642,8 @@ namespace DorleRia.Schema.DB2.Migration.Wrapper
 
             // migrationEntry mode should be set here
             var wrapper = new MigrationFactory(mode, migrationEntry);
+            if (wrapper.migrationWizard == null)
+                return;
             var param = (CNS2Parameters)wrapper.migrationWizard.WizardArgs.Parameters;
             param.PluginOptions.MigratedIDCollection = imageList;
             // Display names are set only when at least one routine had Extra text, leaving the
@@ -782,8 +788,8 @@ namespace DorleRia.Schema.DB2.Migration.Wrapper
 
         /// <summary>
         /// Builds the wizard arguments from the current connection and stored settings; a return
-        /// before InitializeMigrationWizardDialog leaves migrationWizard null, which callers that
-        /// start the wizard do not check.
+        /// before InitializeMigrationWizardDialog leaves migrationWizard null, which callers check
+        /// before starting the wizard.
         /// </summary>
         public MigrationFactory(ManageModeInd mode, MigrationModeInd migrationEntry)
         {
