@@ -55,7 +55,7 @@ namespace Quest.Toad.Oracle.Doe.Table.External.AccessParameters.FieldAttributes
 
         /// <summary>
         /// Order is name, position, INTEGER, EXTERNAL, length, constraints, null or default action,
-        /// e.g. "N INTEGER EXTERNAL 4".
+        /// e.g. "N INTEGER EXTERNAL (4)".
         /// </summary>
         public override string GetScript()
         {
@@ -75,10 +75,10 @@ namespace Quest.Toad.Oracle.Doe.Table.External.AccessParameters.FieldAttributes
                 res.Append(" ").Append("EXTERNAL");
             }
 
-            // The length is written bare and omitted when zero or negative.
+            // The length is written in parentheses and omitted when zero or negative.
             if (_length > 0)
             {
-                res.Append(" ").Append(_length);
+                res.Append(" (").Append(_length).Append(")");
             }
 
             string constraintAccess = base.GetScript();
