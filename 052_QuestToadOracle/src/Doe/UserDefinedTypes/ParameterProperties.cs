@@ -271,6 +271,7 @@ namespace Quest.Toad.Oracle.Doe.UserDefinedTypes
 					retval = true;
 					break;
 				case "DataType":
+				case "DataTypeBrowsable":
 					retval = (ParameterType == EnumObjectTypeAttributeType.OracleBuiltInDatatype);
 					break;
 				case "Schema":
