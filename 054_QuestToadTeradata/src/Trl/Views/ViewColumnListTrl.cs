@@ -256,9 +256,9 @@ namespace Quest.Toad.Teradata.Trl.Views
                prop.UniqueKey = row["Unique?"].ToString().Equals("Y");
             }
 
-            // This cast throws when setNull left Not Null empty, so Nullable must be "N" or "Y"
-            // here.
-            prop.AllowNull = !(bool) row["Not Null"];
+            // setNull leaves Not Null empty for flags other than "N" or "Y", so only a stored
+            // true marks the column as not null.
+            prop.AllowNull = !(row["Not Null"] is bool && (bool) row["Not Null"]);
             ColumnTrl t = new ColumnTrl(parent.Location + "/" + TrlParser.Encode(ColumnName), parent.Connection, prop);
             return t;
         }
