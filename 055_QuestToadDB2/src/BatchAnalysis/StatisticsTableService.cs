@@ -25,8 +25,8 @@ namespace Quest.Toad.DB2.BatchAnalysis
         public StatisticsTableService(IConnection connection, string schema) : base($"{connection.TypeTrl.Location}TABLE/STATSINFO", connection)
         {
             Sql = _sql;
-            // The query has one placeholder, but the schema is passed twice.
-            Parameters = new object[] { schema, schema };
+            // The query has one placeholder, so the schema is passed once.
+            Parameters = new object[] { schema };
         }
 
         public static TableExceptions Read(IFastRow row)
