@@ -449,13 +449,11 @@ namespace Quest.Toad.DB2.SpaceAdmin.SpaceUsage
                         ts.OriginalTotalPages += Convert.ToInt64(row["TOTAL_PAGES"]);
                         ts.OriginalUsedPages += Convert.ToInt64(row["USED_PAGES"]);
                         // For SMS tablespaces the free count comes from the running totals, not
-                        // from the FREE_PAGES column. Because it is added again for every row, the
-                        // earlier rows are counted more than once. For example, rows with
-                        // total/used 100/40 and then 50/10 give free = 60 + (150 - 50) = 160, not
-                        // 100.
+                        // from the FREE_PAGES column, so it is set rather than added. For example,
+                        // rows with total/used 100/40 and then 50/10 give free = 150 - 50 = 100.
                         if (ts.SMS)
                         {   // virtual free pages
-                            ts.FreePages += (ts.TotalPages - ts.UsedPages);
+                            ts.FreePages = (ts.TotalPages - ts.UsedPages);
                         }
                         else
                         {
