@@ -43,8 +43,12 @@ namespace Quest.Toad.Db
 
         public SqlVersion Add(string sql, string dbType, string minVersion, string category)
         {
-            var v = Add(sql, dbType, minVersion);
-            v.Category = category;
+            var v = new SqlVersion(this, sql, dbType, minVersion) { Category = category };
+            lock (_versions)
+            {
+                _versions.RemoveAll(x => string.Equals(x.DbType, dbType, StringComparison.OrdinalIgnoreCase) && string.Equals(x.MinVersionText, minVersion) && x.Category == category);
+                _versions.Add(v);
+            }
             return v;
         }
 
@@ -53,13 +57,13 @@ namespace Quest.Toad.Db
             var v = new SqlVersion(this, sql, dbType, minVersion);
             lock (_versions)
             {
-                _versions.RemoveAll(x => string.Equals(x.DbType, dbType, StringComparison.OrdinalIgnoreCase) && string.Equals(x.MinVersionText, minVersion));
+                _versions.RemoveAll(x => string.Equals(x.DbType, dbType, StringComparison.OrdinalIgnoreCase) && string.Equals(x.MinVersionText, minVersion) && x.Category == null);
                 _versions.Add(v);
             }
             return v;
         }
 
-        /// <summary>The text for the connection: a plug-in's dynamic text first, then the registered version for the connection's type (or base type) with the highest minimum version the server meets.</summary>
+        /// <summary>The text for the connection: a plug-in's dynamic text first, then the registered version for the connection's type (or base type) with the highest minimum version the server meets, of the session's most preferred SQL category.</summary>
         public SqlVersion Version(IConnection connection, bool throwIfMissing)
         {
             var conn = connection as Connection;
@@ -91,7 +95,9 @@ namespace Quest.Toad.Db
                 return _versions
                     .Where(x => string.Equals(x.DbType, type, StringComparison.OrdinalIgnoreCase))
                     .Where(x => serverVersion == null || x.MinVersion <= serverVersion || serverVersion.Major == 0)
+                    .Where(x => x.Category == null || conn.SqlCategory.Count == 0 || conn.SqlCategory.Contains(x.Category))
                     .OrderByDescending(x => x.MinVersion)
+                    .ThenBy(x => x.Category == null ? int.MaxValue : conn.SqlCategory.IndexOf(x.Category))
                     .FirstOrDefault();
             }
         }
