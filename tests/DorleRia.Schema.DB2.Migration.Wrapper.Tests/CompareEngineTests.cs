@@ -55,6 +55,16 @@ namespace DorleRia.Schema.DB2.Migration.Wrapper.Tests
             }
         }
 
+        /// <summary>The wrapper's project job with a project file that is not there fails instead of giving a script.</summary>
+        [Fact]
+        public void MissingProject_FailsTheRun()
+        {
+            using (var activity = new CompareActivityInterface(Temp(".prj", null)))
+            {
+                Assert.Throws<FileNotFoundException>(() => activity.LoadProjectAndExecute());
+            }
+        }
+
         /// <summary>
         /// The wrapper's report job: the report of a DDL compare holds, per object, its compare
         /// details (type, name and both sides' scripts).

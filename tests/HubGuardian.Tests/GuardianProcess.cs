@@ -21,10 +21,16 @@ namespace HubGuardian.Tests
         public int MysqlPort { get; }
         public string LockFile { get { return Path.Combine(Root, "guardian.lock"); } }
 
-        public GuardianProcess(params string[] extraArgs)
+        public GuardianProcess(params string[] extraArgs) : this(null, extraArgs)
+        {
+        }
+
+        /// <summary>prepareRoot gets the new folder before the guardian starts, e.g. to leave a lock file there.</summary>
+        public GuardianProcess(Action<string> prepareRoot, params string[] extraArgs)
         {
             Root = Path.Combine(Path.GetTempPath(), "hubguardian-test-" + Guid.NewGuid().ToString("N").Substring(0, 8));
             Directory.CreateDirectory(Root);
+            if (prepareRoot != null) prepareRoot(Root);
             string bin = AppDomain.CurrentDomain.BaseDirectory;
             string command = string.Format(
                 "mono '{0}' --data-dir '{1}' --conf-dir '{2}' --proxy-path '{3}' --mysql-path '{4}' {5} & exec >/dev/null; read x",

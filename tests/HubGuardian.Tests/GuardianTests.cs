@@ -82,6 +82,34 @@ namespace HubGuardian.Tests
             }
         }
 
+        /// <summary>
+        /// A lock file left naming a live process as guardian, while its mysqld and proxy are gone: the
+        /// new guardian takes the lock over as its own and, stopping, leaves that process's children alone.
+        /// </summary>
+        [Fact]
+        public void StaleLockFileOfALiveGuardianIsTakenOver()
+        {
+            using (var other = Process.Start(new ProcessStartInfo("/bin/sh", "-c \"sleep 300; true\"") { UseShellExecute = false }))
+            {
+                try
+                {
+                    string stale = string.Format("{{\"guardian\": {0}, \"mysqld\": [2147483000, 1], \"proxy\": [2147483001, 2], \"parents\": [{0}]}}", other.Id);
+                    using (var guardian = new GuardianProcess(root => File.WriteAllText(Path.Combine(root, "guardian.lock"), stale)))
+                    {
+                        var id = System.Text.RegularExpressions.Regex.Match(File.ReadAllText(guardian.LockFile), "\"guardian\":\\s*(\\d+)");
+                        Assert.True(id.Success);
+                        Assert.NotEqual(other.Id.ToString(), id.Groups[1].Value);
+                    }
+                    Assert.False(other.WaitForExit(2000));
+                }
+                finally
+                {
+                    Process.Start("pkill", "-P " + other.Id).WaitForExit();
+                    other.WaitForExit(5000);
+                }
+            }
+        }
+
         [Fact]
         public void SecondLaunchSharesTheRunningGuardian()
         {

@@ -4,6 +4,10 @@ using System.Windows.Forms;
 using Quest.Toad.Db;
 using Quest.Toad.Grid;
 using Quest.Toad.Oracle.Doe.Table;
+using Quest.Toad.Oracle.Doe.Table.Columns;
+using Quest.Toad.Oracle.Doe.Table.Common;
+using Quest.Toad.Oracle.Doe.Table.Enums;
+using Quest.Toad.Oracle.Doe.Table.External.AccessParameters;
 using Quest.Toad.Oracle.Trl.Tables;
 using Xunit;
 
@@ -86,6 +90,45 @@ namespace Quest.Toad.Oracle.Tests
                 Assert.Equal("NUMBER(12)", grid.Rows[0].Cells[2].FormattedValue);
                 Assert.Equal("CREATE TABLE SCOTT.ORDERS\n(\nORDER_ID NUMBER(12),\nCUSTOMER_ID DATE)\n\nNOLOGGING\nNOCACHE;\nCOMMENT ON TABLE SCOTT.ORDERS IS 'Orders of the day';\n",
                     form.GetScript().ToString().Replace("\r\n", "\n"));
+            }
+        }
+
+        /// <summary>
+        /// The access parameters of an external table whose column is read as an unsigned integer of length 4: no
+        /// enclosure is set, so none is written, and the length is in brackets.
+        /// </summary>
+        [Fact]
+        public void TableEditor_ScriptsExternalFieldList()
+        {
+            using (var form = OpenNewTable())
+            {
+                var tableAttrs = Field<TableAttributes>(form, "_tableAttrs");
+                var field = ((AttrColumn)tableAttrs.TableColumnsList[0]).ExternalFieldAttr;
+                field.ExternalFieldDatatype = TableEnumExternalFieldDatatype.UnsignedInteger;
+                field.Order = 1;
+                field.AttrField.GetType().GetProperty("IsExternal").SetValue(field.AttrField, true);
+                field.AttrField.GetType().GetProperty("Length").SetValue(field.AttrField, 4);
+
+                string script = new AttrCommonFieldDefinitions(tableAttrs) { TerminatedBy = "," }.GetScript();
+
+                Assert.Equal("FIELDS TERMINATED BY ','\n\nMISSING FIELD VALUES ARE NULL\nREJECT ROWS WITH ALL NULL FIELDS\n(\nCOLUMN_1 UNSIGNED INTEGER EXTERNAL (4)\n)\n",
+                    script.Replace("\r\n", "\n"));
+            }
+        }
+
+        /// <summary>A NUMBER column given a scale and no precision: the precision is written as *, the database's maximum.</summary>
+        [Fact]
+        public void TableEditor_ScriptsNumberColumnWithScaleOnly()
+        {
+            using (var form = OpenNewTable())
+            {
+                Field<Control>(Field<object>(form, "tableNameOwnerType"), "textBoxTableName").Text = "ORDERS";
+                var column = (AttrColumn)Field<TableAttributes>(form, "_tableAttrs").TableColumnsList[0];
+                column.DataType = "NUMBER";
+                column.Precision = "";
+                column.Scale = "2";
+
+                Assert.StartsWith("CREATE TABLE SCOTT.ORDERS\n(\nCOLUMN_1 NUMBER(*, 2))\n", form.GetScript().ToString().Replace("\r\n", "\n"));
             }
         }
 

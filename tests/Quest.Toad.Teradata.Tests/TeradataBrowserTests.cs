@@ -96,6 +96,40 @@ namespace Quest.Toad.Teradata.Tests
         }
 
         [Fact]
+        public void ProcedureLocatorsOpenProcedureNodes()
+        {
+            var scheme = new TeradataScheme();
+            string type = scheme.ResolveTrlName(null, ToadObjectType.Procedure);
+            Assert.IsType<ProcedureTrl>(scheme.ImplementTrl(Base + "/" + type + "/sales/p_load", null));
+        }
+
+        [Fact]
+        public void DateLiteralsKeepTheirShapeUnderAnyCulture()
+        {
+            var culture = (System.Globalization.CultureInfo)System.Globalization.CultureInfo.InvariantCulture.Clone();
+            culture.DateTimeFormat.TimeSeparator = ".";
+            var saved = System.Threading.Thread.CurrentThread.CurrentCulture;
+            System.Threading.Thread.CurrentThread.CurrentCulture = culture;
+            try
+            {
+                Assert.Equal("'2024-01-02 03:04:05'", new TdSqlEngine().FormatDateTime(null, new DateTime(2024, 1, 2, 3, 4, 5)));
+            }
+            finally
+            {
+                System.Threading.Thread.CurrentThread.CurrentCulture = saved;
+            }
+        }
+
+        [Fact]
+        public void TimeValueForATimestampColumnGivesALiteral()
+        {
+            var column = new Quest.FastData.FastColumn("Changed", typeof(DateTime));
+            column.ExtendedProperties["DatabaseType"] = "Timestamp";
+            string literal = new TdSqlEngine().FormatDateTime(null, new TimeSpan(0, 2, 3, 4, 5), column);
+            Assert.EndsWith(" 02:03:04.005'", literal);
+        }
+
+        [Fact]
         public void CreateTableAsKeepsTheQuery()
         {
             string sql = new TdSqlEngine().GetCreateTableAsStatement(null, "SELECT * FROM sales.orders");

@@ -13,5 +13,16 @@ namespace ToadDB2.Tests
             Assert.Equal("V1", Routine.UnifiedRidVersion("0.SCHEMA.PROC.V1"));
             Assert.Null(Routine.UnifiedRidVersion("0.SCHEMA.PROC"));
         }
+
+        [Fact]
+        public void SetTextVariable_SendsTheUtf8ByteCount()
+        {
+            CommandsBuilder commands = new CommandsBuilder(new Quest.Toad.Db.DatabaseVersion(11, 5), true, false);
+
+            commands.SetTextVars(new Variable(null, "V1"), "h\u00e9llo");
+
+            Assert.Equal(6, commands.Binary.Length);
+            Assert.Contains("bsize=\"6\"", commands.XMLText);
+        }
     }
 }

@@ -1,5 +1,6 @@
 using DevExpress.XtraTreeList.Nodes;
 using Quest.Toad.DB2.Doe;
+using Quest.Toad.DB2.Doe.DatabaseLUW;
 using Quest.Toad.DB2.Doe.Tablespace;
 using Quest.Toad.Doe;
 using Xunit;
@@ -110,6 +111,37 @@ namespace ToadDB2.Tests
                 Assert.Equal(string.Empty, dialog.Unit);
                 Assert.Equal(0L, dialog.Amount);
             }
+        }
+
+        [Fact]
+        public void DatabaseCommand_BackupWithoutUser_KeepsItsOptions()
+        {
+            var command = new DatabaseLUWCommandProperties(DatabaseLUWCommandProperties.CommandTypeEnum.BackupDB)
+            {
+                Name = "SAMPLE",
+                BackupOptions = new Quest.Toad.DB2.Utilities.Backup.BackupCmdProps()
+            };
+
+            string script = command.GetScript(false)[0].Command;
+
+            Assert.StartsWith("BACKUP DATABASE", script);
+            Assert.Contains("ON ALL DBPARTITIONNUMS", script);
+            Assert.DoesNotContain("USER", script);
+        }
+
+        [Fact]
+        public void DatabaseCommand_RestoreWithoutUser_HasNoUserClause()
+        {
+            var command = new DatabaseLUWCommandProperties(DatabaseLUWCommandProperties.CommandTypeEnum.RestoreDB)
+            {
+                Name = "SAMPLE",
+                RestoreOptions = new Quest.Toad.DB2.Utilities.Restore.RestoreCmdProps()
+            };
+
+            string script = command.GetScript(false)[0].Command;
+
+            Assert.StartsWith("RESTORE DATABASE", script);
+            Assert.DoesNotContain("USER", script);
         }
     }
 }

@@ -20,5 +20,21 @@ namespace ToadDB2.Tests
             Assert.Equal("DOC CLOB (1048576) LOGGED NOT COMPACT", doc.GetDefinitionClause());
             Assert.Equal("ADDR \"APP\".\"ADDRESS_T\"", addr.GetDefinitionClause());
         }
+
+        [Fact]
+        public void DatalinkWithoutLinkControlCarriesOnlyThatClause()
+        {
+            var link = new AttributeProperties("LINK", new DBTypeOptions("SYSIBM", "DATALINK") { IsFileLinkControl = BoolOptionValues.No });
+
+            Assert.Equal("LINK DATALINK LINKTYPE URL NO LINK CONTROL", link.GetDefinitionClause());
+        }
+
+        [Fact]
+        public void TypeNameSetAgainKeepsAFixedTypeWithoutSize()
+        {
+            var count = new AttributeProperties("CNT", new DBTypeOptions("SYSIBM", "INTEGER") { TypeName = "INTEGER" });
+
+            Assert.Equal("CNT INTEGER", count.GetDefinitionClause());
+        }
     }
 }
