@@ -637,14 +637,7 @@ namespace Quest.Toad.Oracle.Debugger
 			for (int i=0; i<array.Length; i++)
 			{
 				byte byt = array[i];
-				if (i<4)
-				{
-					shifted[array.Length-1-i] = byt;
-				}
-				else
-				{
-					shifted[array.Length-1-i] = byt;
-				}
+				shifted[array.Length-1-i] = byt;
 			}
 			return BitConverter.ToDouble(shifted, 0);
 		}

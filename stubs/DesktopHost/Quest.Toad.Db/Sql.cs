@@ -52,16 +52,7 @@ namespace Quest.Toad.Db
             return v;
         }
 
-        public SqlVersion Add(string sql, string dbType, string minVersion)
-        {
-            var v = new SqlVersion(this, sql, dbType, minVersion);
-            lock (_versions)
-            {
-                _versions.RemoveAll(x => string.Equals(x.DbType, dbType, StringComparison.OrdinalIgnoreCase) && string.Equals(x.MinVersionText, minVersion) && x.Category == null);
-                _versions.Add(v);
-            }
-            return v;
-        }
+        public SqlVersion Add(string sql, string dbType, string minVersion) { return Add(sql, dbType, minVersion, null); }
 
         /// <summary>The text for the connection: a plug-in's dynamic text first, then the registered version for the connection's type (or base type) with the highest minimum version the server meets, of the session's most preferred SQL category.</summary>
         public SqlVersion Version(IConnection connection, bool throwIfMissing)

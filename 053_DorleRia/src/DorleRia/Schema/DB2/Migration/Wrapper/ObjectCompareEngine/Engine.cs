@@ -166,7 +166,6 @@ namespace DorleRia.Schema.DB2.Migration.Wrapper.ObjectCompareEngine
                     // The failure is recorded as the progress message and rethrown.
                     progress.SetMessage(
                         "Project file not found: " + this.ProjectFile );
-                    fLoadOk = false;
                     throw;
                 }
             }
