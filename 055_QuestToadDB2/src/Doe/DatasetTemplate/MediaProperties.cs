@@ -347,7 +347,7 @@ namespace Quest.Toad.DB2.Doe.DatasetTemplate
 					case "Volumes":
 						// Volumes is shown for any chosen media, disk or tape, and hidden only
 						// when no media is chosen.
-						if (this.TypeEnum == MediaEnum.None) return false;
+						if (this.TypeEnum == MediaEnum.Unspecified) return false;
 						break;
 				}
 			}
