@@ -458,6 +458,10 @@ namespace Quest.Toad.DB2.Doe.Function
       set
       {
         distinctTypeNameTrl = value;
+        // The locator option is only kept while the chosen distinct type is LOB-based.
+        SubroutineParamTypeTrl currentTypeTrl = datatypeTrl as SubroutineParamTypeTrl;
+        if (currentTypeTrl != null && currentTypeTrl.Name == "Distinct Type" && currentTypeTrl.SupportsAttribute(SubroutineParamTypeTrl.attribAslocator))
+          currentTypeTrl.Supports = new StringDictionary();
 
         if (distinctTypeNameTrl != null)
         {
@@ -1005,8 +1009,10 @@ namespace Quest.Toad.DB2.Doe.Function
           retVal += "(" + columnPrecision.ToString() + ")";
           break;
         case "TIMESTAMP":
-          // Precision 0 and 6 both produce bare TIMESTAMP with no precision suffix.
-          if (this.m_Precision > 0 && this.m_Precision != 6)
+          // Precision 6 produces bare TIMESTAMP with no precision suffix; precision 0 is written
+          // only where the type takes a precision.
+          SubroutineParamTypeTrl tsParam = datatypeTrl as SubroutineParamTypeTrl;
+          if (this.m_Precision != 6 && (this.m_Precision > 0 || (tsParam != null && tsParam.SupportsAttribute(SubroutineParamTypeTrl.attribPrecision))))
             retVal += "(" + columnPrecision.ToString() + ")";
           // else nothing -- default 6) 
           break;
