@@ -539,7 +539,7 @@ namespace Quest.Toad.DB2.Doe.Function
         /// <summary>
         /// Specifies the programming language as viewed by the designer in the IDE.
         /// </summary>
-        [TypeConverter(typeof(EnumConverter))]
+        [TypeConverter(typeof(EnumFilteredConverter))]
         [EnumFilter("FilterLanguage")]
         [GlobalizedName("Language")]
         [GlobalizedCategory("\tGeneral")]
