@@ -344,7 +344,7 @@ namespace Quest.Toad.DB2.Doe.Function {
 		[Browsable (false)]
 		public string RowTypeSchemaTrlLocation {
 			get {
-				if (m_Datatype == null || m_Datatype.ToUpperInvariant () != "ROWTYPE")
+				if (m_Datatype == null || m_Datatype.ToUpperInvariant () != "ROW TYPE")
 					return null;
 
 				return m_rowTypeSchemaTrlLocation;
@@ -359,7 +359,7 @@ namespace Quest.Toad.DB2.Doe.Function {
 		[Browsable (false)]
 		public string RowTypeNameTrlLocation {
 			get {
-				if (m_Datatype == null || m_Datatype.ToUpperInvariant () != "ROWTYPE")
+				if (m_Datatype == null || m_Datatype.ToUpperInvariant () != "ROW TYPE")
 					return null;
 
 				return m_rowTypeNameTrlLocation;
@@ -666,6 +666,10 @@ namespace Quest.Toad.DB2.Doe.Function {
 			}
 			set {
 				distinctTypeNameTrl = value;
+				// The locator option is only kept while the chosen distinct type is LOB-based.
+				SubroutineParamTypeTrl currentTypeTrl = datatypeTrl as SubroutineParamTypeTrl;
+				if (currentTypeTrl != null && currentTypeTrl.Name == "Distinct Type" && currentTypeTrl.SupportsAttribute (SubroutineParamTypeTrl.attribAslocator))
+					currentTypeTrl.Supports = new StringDictionary ();
 				if (distinctTypeNameTrl != null) {
 					int schemaIndex, nameIndex;
 
@@ -983,7 +987,7 @@ namespace Quest.Toad.DB2.Doe.Function {
 		[XmlIgnore]
 		public ITrl RowTypeName {
 			get {
-				// This reads "ROW TYPE" while the location properties test "ROWTYPE".
+				// This reads "ROW TYPE", as the location properties do.
 				if (m_Datatype.ToUpperInvariant () != "ROW TYPE")
 					return DummyTrl;
 
@@ -1898,8 +1902,10 @@ namespace Quest.Toad.DB2.Doe.Function {
 					break;
 
 				case "TIMESTAMP":
-					// Precision 0 and 6 write bare TIMESTAMP; for example 9 gives TIMESTAMP(9).
-					if (paramPrecision > 0 && paramPrecision != 6)
+					// Precision 6 writes bare TIMESTAMP, and 0 does too where the type takes no
+					// precision; for example 9 gives TIMESTAMP(9).
+					SubroutineParamTypeTrl tsParam = datatypeTrl as SubroutineParamTypeTrl;
+					if (paramPrecision != 6 && (paramPrecision > 0 || (tsParam != null && tsParam.SupportsAttribute (SubroutineParamTypeTrl.attribPrecision))))
 						columnSQL += "(" + paramPrecision.ToString () + ")";
 					break;
 
