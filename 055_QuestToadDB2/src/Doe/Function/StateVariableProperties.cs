@@ -803,6 +803,10 @@ namespace Quest.Toad.DB2.Doe.Function
             set
             {
                 distinctTypeNameTrl = value;
+                // The locator option is only kept while the chosen distinct type is LOB-based.
+                SubroutineParamTypeTrl currentTypeTrl = datatypeTrl as SubroutineParamTypeTrl;
+                if (currentTypeTrl != null && currentTypeTrl.Name == "Distinct Type" && currentTypeTrl.SupportsAttribute(SubroutineParamTypeTrl.attribAslocator))
+                    currentTypeTrl.Supports = new StringDictionary();
                 if (distinctTypeNameTrl != null)
                 {
                     int whichColumn = 0;
@@ -1959,7 +1963,7 @@ namespace Quest.Toad.DB2.Doe.Function
 
             switch (propertyName)
             {
-                case "paramMode":
+                case "stateVarMode":
                     // m_functionForm is null when the parameterless constructor finds no function
                     // form loading a template, so this line then throws.
                     return m_functionForm.ShowDirection;
@@ -1985,16 +1989,16 @@ namespace Quest.Toad.DB2.Doe.Function
                     }
                     else
                         return false;
-                case "paramPrecision":
+                case "stateVarPrecision":
                     return (trl != null
                         && trl.Supports.ContainsKey(SubroutineParamTypeTrl.attribPrecision));
-                case "paramScale":
+                case "stateVarScale":
                     return (trl != null
                         && trl.Supports.ContainsKey(SubroutineParamTypeTrl.attribScale));
-                case "paramSize":
+                case "stateVarSize":
                     return (trl != null
                         && trl.Supports.ContainsKey(SubroutineParamTypeTrl.attribLength));
-                case "paramBitData":
+                case "stateVarBitData":
                     return ((type == "CHARACTER") || (type == "VARCHAR"));
                 case "paramDefaultType":
                     return defaultAllowed;
@@ -2092,9 +2096,10 @@ namespace Quest.Toad.DB2.Doe.Function
                     break;
 
                 case "TIMESTAMP":
-                    // TIMESTAMP omits the precision when it is 0 or 6, so the default timestamp
-                    // text stays unqualified.
-                    if (stateVarPrecision > 0 && stateVarPrecision != 6)
+                    // TIMESTAMP omits the precision when it is 6, or 0 where the type takes no
+                    // precision, so the default timestamp text stays unqualified.
+                    SubroutineParamTypeTrl tsParam = datatypeTrl as SubroutineParamTypeTrl;
+                    if (stateVarPrecision != 6 && (stateVarPrecision > 0 || (tsParam != null && tsParam.SupportsAttribute(SubroutineParamTypeTrl.attribPrecision))))
                     {
                         paramText += "(" + stateVarPrecision.ToString() + ")";
                     }
