@@ -608,7 +608,7 @@ SET PASSTHRU RESET;
 		        for fetch only with UR;";
 
 			const string strLocalQueryZOS = @"{0}select
-		          C.NAME,
+		          C.NAME as COLNAME,
 		          C.COLNO,
 		          C.Length,
 		          C.Scale,
@@ -637,6 +637,10 @@ SET PASSTHRU RESET;
 		                || CHR(34) || SYSIBM.rtrim(C.TYPENAME) || CHR(34)
 		          end as DATATYPE,
 		          C.NULLS,
+		          case
+		            when C.FOREIGNKEY = 'B' THEN 'Y'
+		            else 'N'
+		          end as FOR_BIT_DATA,
 		          /*C.IDENTITY,
 		          C.GENERATED,
 		          case
