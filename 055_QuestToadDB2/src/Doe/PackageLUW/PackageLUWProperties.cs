@@ -250,7 +250,7 @@ namespace Quest.Toad.DB2.Doe.PackageLUW
 					++pos;
 				}
 				int endpos = bindFile.LastIndexOf('.');
-				if (endpos < 0)
+				if (endpos < pos)
 				{
 					endpos = bindFile.Length;
 				}
