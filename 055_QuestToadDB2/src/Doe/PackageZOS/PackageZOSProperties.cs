@@ -2181,7 +2181,7 @@ namespace Quest.Toad.DB2.Doe.PackageZOS
                         break;
                 }
                 aPCompare = AccessPathCompareEnum.None;
-                aPRetainDup = cnsPackageZOS.APRetainDup ? DefaultYesNoEnum.No : DefaultYesNoEnum.Yes;
+                aPRetainDup = cnsPackageZOS.APRetainDup ? DefaultYesNoEnum.Yes : DefaultYesNoEnum.No;
                 aPReuse = cnsPackageZOS.APReuse == CNS2Package_ZOS.AccessPathReuse.ERROR ? AccessPathReuseEnum.Error : AccessPathReuseEnum.None;
                 extendedIndicator = cnsPackageZOS.ExtendedIndicator ? DefaultYesNoEnum.Yes : DefaultYesNoEnum.No;
             }
