@@ -213,6 +213,7 @@ namespace Quest.Toad.DB2.Doe.PackageZOS
 					pathSchemaList.FocusedNode = node.PrevVisibleNode;
 
 				pathSchemaList.Nodes.Remove(node);
+				pathSchemaList_FocusedNodeChanged(null, null);
 
 				pathSchemaList.Focus();
 			}
