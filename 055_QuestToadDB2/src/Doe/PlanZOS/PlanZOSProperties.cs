@@ -1209,7 +1209,7 @@ namespace Quest.Toad.DB2.Doe.PlanZOS
 			path = plan.FuncPath;
 			release = (((int)plan.ReleaseAtCommit == 1) ? ReleaseEnum.Commit : ReleaseEnum.Deallocate);
 			sqlRules = (plan.SQLRulesDB2 ? SQLRulesEnum.DB2 : SQLRulesEnum.STD);
-			validate = ((!plan.ValidateOnBind) ? ValidateEnum.Bind : ValidateEnum.Run);
+			validate = (plan.ValidateOnBind ? ValidateEnum.Bind : ValidateEnum.Run);
 			InitCacheSize(plan.CacheSize);
 			InitDisconnect(plan.Disconnect);
 			InitImmedWrite(plan.ImmediateWrite);
