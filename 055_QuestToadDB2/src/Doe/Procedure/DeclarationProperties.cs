@@ -508,7 +508,7 @@ namespace Quest.Toad.DB2.Doe.Procedure
                 m_Length = value;
                 // For DECIMAL the entered length also becomes the precision, without the clamping
                 // applied by the declPrecision setter.
-                if (m_Datatype.ToUpperInvariant().StartsWith("DECIMAL"))
+                if (m_Datatype != null && m_Datatype.ToUpperInvariant().StartsWith("DECIMAL"))
                     m_Precision = m_Length;
                 this.OnCommonUpdated(this, null);
             }
@@ -525,7 +525,7 @@ namespace Quest.Toad.DB2.Doe.Procedure
             set
             {
                 m_Precision = value;
-                switch (this.m_Datatype.ToUpperInvariant())
+                switch ((this.m_Datatype ?? string.Empty).ToUpperInvariant())
                 {
                     case "DECIMAL":
                     case "NUMBER":
@@ -588,7 +588,7 @@ namespace Quest.Toad.DB2.Doe.Procedure
             {
                 m_Scale = value;
 
-                switch (this.m_Datatype.ToUpperInvariant())
+                switch ((this.m_Datatype ?? string.Empty).ToUpperInvariant())
                 {
                     case "DECIMAL":
                     case "NUMBER":
