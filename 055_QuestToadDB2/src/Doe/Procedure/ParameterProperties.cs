@@ -755,6 +755,10 @@ namespace Quest.Toad.DB2.Doe.Procedure
 			set
 			{
 				distinctTypeNameTrl = value;
+				// The locator option is only kept while the chosen distinct type is LOB-based.
+				Toad.DB2.Trl.Subroutine.SubroutineParamTypeTrl currentTypeTrl = datatypeTrl as Toad.DB2.Trl.Subroutine.SubroutineParamTypeTrl;
+				if (currentTypeTrl != null && currentTypeTrl.Name == "Distinct Type" && currentTypeTrl.SupportsAttribute(Toad.DB2.Trl.Subroutine.SubroutineParamTypeTrl.attribAslocator))
+					currentTypeTrl.Supports = new StringDictionary();
 				if (distinctTypeNameTrl != null)
 				{
 					Toad.DB2.Trl.DistinctType.DistinctTypePropertyTrl propertyTrl = new Toad.DB2.Trl.DistinctType.DistinctTypePropertyTrl(distinctTypeNameTrl.Location + "/PROPERTIES", m_conn);
@@ -2075,7 +2079,8 @@ namespace Quest.Toad.DB2.Doe.Procedure
 					{
 						// Precision 6 is left out because it is the default, so TIMESTAMP(6) is
 						// written as plain TIMESTAMP.
-						if (paramPrecision > 0 && paramPrecision != 6)
+						Toad.DB2.Trl.Subroutine.SubroutineParamTypeTrl timestampTypeTrl = this.datatypeTrl as Toad.DB2.Trl.Subroutine.SubroutineParamTypeTrl;
+						if (paramPrecision != 6 && (paramPrecision > 0 || (timestampTypeTrl != null && timestampTypeTrl.SupportsAttribute(Toad.DB2.Trl.Subroutine.SubroutineParamTypeTrl.attribPrecision))))
 						{
 							column += "(" + paramPrecision.ToString() + ")";
 						}
