@@ -876,8 +876,8 @@ namespace Quest.Toad.DB2.Doe.Procedure
         }
 
 		/// <summary>
-		/// Converts a LOB size and unit to bytes. The result is cast to int, so values above
-		/// int.MaxValue do not survive the cast. For example, 2 GBytes (2147483648) exceeds it.
+		/// Converts a LOB size and unit to bytes. Values above int.MaxValue, such as 2 GBytes
+		/// (2147483648), are capped before the cast to int.
 		/// </summary>
 		private int XlateLength(long specLength, SelectTypeControl.LOBUnits specSizeType)
 		{
@@ -893,6 +893,10 @@ namespace Quest.Toad.DB2.Doe.Procedure
 				case SelectTypeControl.LOBUnits.GBytes:
 					multPart *= 1073741824L;
 					break;
+			}
+			if (multPart > int.MaxValue)
+			{
+				multPart = int.MaxValue;
 			}
 			return (int)multPart;
 		}
@@ -926,11 +930,11 @@ namespace Quest.Toad.DB2.Doe.Procedure
 			isV97 = Connection.Version >= Constants.Versions.V97;
 			BuildProcedureTypeCombo();
 			GetProcedureInformation(); // init cnsprocedure, properties
-			// When properties is null here, the object could not be loaded. The warning is shown
-			// and the dialog cancels.
+			// When no definition was loaded here, the object could not be found. The warning is
+			// shown and the dialog cancels.
 			if (isAlter || IsCreateLike)
 			{
-				if (properties != null)
+				if (properties != null && m_origcnsProcedure != null)
 				{
 					schemaListControl.SchemaName = properties.Schema;
 					if (isAlter)
@@ -1660,7 +1664,12 @@ namespace Quest.Toad.DB2.Doe.Procedure
 					//Should never happen but must be here to ensure logic is consistent
 					return;
 				}
-				ParameterProperties prevParam = (ParameterProperties)gridViewParam.GetRow(selectedRow - 1);
+				ParameterProperties prevParam = null;
+				foreach (ParameterProperties param in properties.Parameters)
+				{
+					if (param.paramOrdinal == firstParam.paramOrdinal - 1)
+						prevParam = param;
+				}
 				prevParam.paramOrdinal++;
 				firstParam.paramOrdinal--;
 			}
@@ -1682,17 +1691,18 @@ namespace Quest.Toad.DB2.Doe.Procedure
 				return;
 			List<int> selRows = new List<int>(selectedRows);
 			selRows.Sort();
+			selRows.Reverse();
 			foreach (int selectedRow in selRows)
 			{
 				ParameterProperties firstParam = (ParameterProperties)gridViewParam.GetRow(selectedRow);
-				// The last row cannot move down. Returning here leaves any earlier swaps in this
-				// loop applied but unsorted.
+				// The last row cannot move down. Rows are handled bottom-up, so this returns before
+				// any swap is made.
 				if (selectedRow >= (gridViewParam.RowCount - 1))
 				{
 					//Should never happen but must be here to ensure logic is consistent
 					return;
 				}
-				ParameterProperties nextParam = (ParameterProperties)gridViewParam.GetRow(selectedRow + 1);
+				ParameterProperties nextParam = properties.Parameters.Find(p => p.paramOrdinal == firstParam.paramOrdinal + 1);
 				nextParam.paramOrdinal--;
 				firstParam.paramOrdinal++;
 			}
@@ -1712,8 +1722,10 @@ namespace Quest.Toad.DB2.Doe.Procedure
 			int[] selectedRows = gridViewParam.GetSelectedRows();
 			if (selectedRows == null)
 				return;
+			// Rows are removed bottom-up so the remaining handles still point at their parameters.
 			List<int> selRows = new List<int>(selectedRows);
 			selRows.Sort();
+			selRows.Reverse();
 			foreach (int selectedRow in selRows)
 			{
 				ParameterProperties param = (ParameterProperties)gridViewParam.GetRow(selectedRow);
