@@ -423,10 +423,16 @@ namespace Quest.Toad.DB2.Doe.Procedure
             get { return this.paramStyleType; }
             set
             {
-                // Values that the current language does not allow are dropped without error: JAVA
+                // While a template is loading, the value is taken as saved, since the language may
+                // not have been read yet. Otherwise, values that the current language does not allow
+                // are dropped without error: JAVA
                 // and DB2GENERAL need language JAVA, DB2SQL and SQL need a non-JAVA language, and
                 // GENERAL WITH NULLS needs C, COBOL or CLR. The stored style then stays unchanged.
-                if (this.paramStyleType != value)
+                if (this.owner != null && this.owner.LoadingTemplate)
+                {
+                    this.paramStyleType = value;
+                }
+                else if (this.paramStyleType != value)
                 {
                     if (value == ParamStyle.DB2GENERAL || value == ParamStyle.JAVA)
                     {
