@@ -699,8 +699,8 @@ namespace Quest.Toad.DB2.Doe.RowType
 					sResult += "(" + fieldSize.ToString() + ")";
 					break;
 				case "TIMESTAMP":
-					// Precision 6 and 0 add no clause, so a plain TIMESTAMP is written for them.
-					if (fieldPrecision > 0 && fieldPrecision != 6)
+					// Precision 6 adds no clause, so a plain TIMESTAMP is written for it.
+					if (fieldPrecision >= 0 && fieldPrecision != 6)
 					{
 						sResult += "(" + fieldPrecision.ToString() + ")";
 					}
@@ -839,10 +839,12 @@ namespace Quest.Toad.DB2.Doe.RowType
 
 		public object Clone()
 		{
-			return new FieldProperties(this.Conn, this.m_OriginalName, this.m_Name, this.m_Datatype, this.m_Length,
+			FieldProperties clone = new FieldProperties(this.Conn, this.m_OriginalName, this.m_Name, this.m_Datatype, this.m_Length,
 								this.m_Precision, this.m_Scale, this.m_Ordinal, this.m_PlaneID, this.m_Unit,
 								this.m_LobUnit, this.m_ForBitData, this.m_IsNew,
 								this.datatypeTrl, this.distinctTypeSchemaTrl, this.distinctTypeNameTrl);
+			clone.isAlter = this.isAlter;
+			return clone;
 		}
 
 		object System.ICloneable.Clone()
@@ -852,7 +854,7 @@ namespace Quest.Toad.DB2.Doe.RowType
 
 		#endregion
 
-		private readonly bool isAlter;
+		private bool isAlter;
 		private string m_OriginalName;
 		private string m_Name;
 		private string m_Datatype;
