@@ -43,9 +43,9 @@ namespace Quest.Toad.DB2.Doe
             // IncludeClones switches between two list locations. The IncludeViews,
             // IncludeCGTTables and IncludeMQT flags are stored but never read by any loader.
             string type = (includeClones ? "TABLESWITHCLONES" : "TABLE");
-			// This location is the only one built from the untrimmed schema name. Every other
-			// loader calls TrimEnd first, so trailing blanks stay in the table path here.
-			string loc = parent.Location + type + "/" + TrlParser.Encode(SchemaName);
+			// Like every other loader, this location is built from the schema name after TrimEnd,
+			// so trailing blanks do not reach the table path.
+			string loc = parent.Location + type + "/" + TrlParser.Encode(SchemaName.TrimEnd());
 			TrlParser parser = new TrlParser(loc);
             TableListTrl trl = new TableListTrl(loc, parser, Connection);
 			cbTable.Trl = trl;
