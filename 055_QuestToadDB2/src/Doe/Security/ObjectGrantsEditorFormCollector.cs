@@ -208,7 +208,7 @@ namespace Quest.Toad.DB2.Doe.Security
                     GridColumnCollection cols = _permissionsGridViewControl.Grid.GridView.Columns;
                     // The grantor column is hidden for "DB2" connections because rows were merged
                     // across grantors by CondenseLUWGrants.
-                    if (_connection.Type == "DB2" && table.Columns.Contains("GRANTOR"))
+                    if (_connection.Type == "DB2" && table != null && table.Columns.Contains("GRANTOR"))
                         cols["GRANTOR"].Visible = false;
 
                     // From V11 these authority columns are hidden; the check on cols[column]
@@ -298,12 +298,13 @@ namespace Quest.Toad.DB2.Doe.Security
         #region ctors
 
         /// <summary>
-        /// The private constructor wires the change guard on the CONTROL editor; the public
+        /// The private constructor wires the change guard on the CONTROL and general editors; the public
         /// constructor chains to it so the handler is always attached.
         /// </summary>
         private ObjectGrantsEditorFormCollector()
         {
             repositoryControlComboBox.EditValueChanging += GrantEditValueChanging;
+            repositoryItemComboBox.EditValueChanging += GrantEditValueChanging;
         }
 
         public ObjectGrantsEditorFormCollector(Control viewParent, ObjectTrl objectTrl, ITrlShowCopy trl, IConnection conn)
