@@ -349,12 +349,16 @@ namespace Quest.Toad.DB2.Doe.Security
                     // as edits.
                     _permissionsGridViewControl.Grid.DataSource = table;
 
+                    int sourceRowNumber = 0;
                     for (int rowNumber = 0; rowNumber < table.Rows.Count; rowNumber++)
                     {
+                        // Source rows removed from the copy are skipped so both indices refer to the same row.
+                        while (m_isRole && fastTable.Rows[sourceRowNumber][0].ToString().StartsWith("SYS")) sourceRowNumber++;
                         foreach (int editableColumn in editableColumnNumbers)
                         {
-                            table.Rows[rowNumber][editableColumn] = fastTable.Rows[rowNumber][editableColumn];
+                            table.Rows[rowNumber][editableColumn] = fastTable.Rows[sourceRowNumber][editableColumn];
                         }
+                        sourceRowNumber++;
                     }
                 }
             }
