@@ -256,9 +256,8 @@ namespace Quest.Toad.DB2.Doe
 			// Each button is enabled only when its action can do something and the control itself
 			// is enabled.
 			buttonSelect.Enabled = listAvailable.SelectedIndex > -1 && Enabled;
-			// Before any available list has been assigned, Select All is enabled only by the
-			// control's Enabled state.
-			buttonSelectAll.Enabled = m_availableObjects == null ? Enabled : (m_availableObjects.Count > 0 && Enabled);
+			// Before any available list has been assigned, Select All stays disabled.
+			buttonSelectAll.Enabled = m_availableObjects != null && m_availableObjects.Count > 0 && Enabled;
 			buttonDeselect.Enabled = listSelected.SelectedIndex > -1 && Enabled;
 			buttonDeselectAll.Enabled = m_selectedObjects == null ? Enabled : m_selectedObjects.Count > 0 && Enabled;
 			LabelAvailable.Enabled = Enabled;
