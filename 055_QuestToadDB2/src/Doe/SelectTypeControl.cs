@@ -519,9 +519,10 @@ namespace Quest.Toad.DB2.Doe
 
 				UDSDListControl type = new UDSDListControl();
 				type.IsContainEmptyType = builtinListControl.IsContainEmptyType;
+				type.ExcludedTypesList = builtinListControl.ExcludedTypesList;
 				type.RetrieveTypes(m_connection, string.Empty, UDSDListControl.TypeTypes.BuiltIn);
 
-				int index = getTypeIndexByName(builtinListControl, value);
+				int index = getTypeIndexByName(type, value);
 
 				if (index > -1)
 				{
@@ -543,7 +544,7 @@ namespace Quest.Toad.DB2.Doe
 
 				// Without a schema, user-defined types cannot be found, so an unknown name leaves
 				// the selection unchanged.
-				if (m_selectedTypeOptions.TypeSchema == null || m_selectedTypeOptions.TypeSchema.Length == 0)
+				if (m_selectedTypeOptions == null || m_selectedTypeOptions.TypeSchema == null || m_selectedTypeOptions.TypeSchema.Length == 0)
 					return;
 
 				string typeSchema = m_selectedTypeOptions.TypeSchema;
