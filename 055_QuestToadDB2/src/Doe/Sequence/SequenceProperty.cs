@@ -493,10 +493,10 @@ namespace Quest.Toad.DB2.Doe.Sequence
 					}
 					try
 					{
-						// Values longer than 20 characters do not fit in a long, so the two halves
+						// Values longer than 18 characters may not fit in a long, so the two halves
 						// are parsed separately; this only checks that every character is a digit.
 						// For example, 24 digits are split into 12 and 12.
-						if (len > 20)
+						if (len > 18)
 						{
 							string value1 = value.Substring(0, len/2);
 							long longvalue = long.Parse(value1);
