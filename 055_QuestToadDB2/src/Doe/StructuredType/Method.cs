@@ -485,7 +485,7 @@ namespace Quest.Toad.DB2.Doe.StructuredType
 			// e.g. "S1.ADDR SELF AS RESULT".
 			string typeStr = string.Format("{0}.{1}", schemaStr, typeNameStr);
 			result.AppendFormat("{0}RETURNS {1}{2}", Environment.NewLine,
-				(IsSelfAsResult) ? string.Format("{0} SELF AS RESULT", typeStr) : ReturnTypeOptions.TypeExpression,
+				(IsSelfAsResult) ? string.Format("{0} SELF AS RESULT", typeStr) : ((ReturnTypeOptions != null) ? ReturnTypeOptions.TypeExpression : string.Empty),
 				(m_returnTypeIsAsLocator == BoolOptionValues.Yes) ? " AS LOCATOR" : string.Empty);
 
 			if (m_specificName.Length != 0)
