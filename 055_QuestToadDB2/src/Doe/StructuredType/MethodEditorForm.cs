@@ -215,7 +215,7 @@ namespace Quest.Toad.DB2.Doe.StructuredType
 		{
 			// Both arguments must be non-null, or the method is left unchanged.
 			if (method == null || props == null) return;
-			m_method.SQLAction = props.Access == "CONTAINS SQL" ? SQLActions.ContainsSql : props.Access == "NO SQL" ? SQLActions.NoSql : SQLActions.ReadsSqlData;
+			m_method.SQLAction = props.Access == "CONTAINS SQL" ? SQLActions.ContainsSql : props.Access == "NO SQL" ? SQLActions.NoSql : props.Access == "MODIFIES SQL DATA" ? SQLActions.ModifiesSqlData : SQLActions.ReadsSqlData;
 			m_method.ParameterCCSID = props.CCSID == "ASCII" ? ParameterCCSIDs.ASCII : ParameterCCSIDs.UNICODE;
 			// This must use the same index order as the combo items in init().
 			method.Language= comboLanguages.SelectedIndex == 0 ? MethodLanguages.C 
