@@ -240,9 +240,9 @@ namespace Quest.Toad.DB2.Doe.StructuredType
             {
                 // The leading empty entry is a plain string, so selecting it yields null rather
                 // than a wrapper.
-                if (CmbTypes.SelectedItem is string) return null;
+                if (CmbTypes.SelectedItem is string || CmbTypes.SelectedItem == null) return null;
                 if (!CmbTypes.Enabled) return null;
-                // With no selection (index -1) SelectedItem is null and this dereference throws.
+                // With no selection (index -1) SelectedItem is null and null is returned above.
                 return (CmbTypes.SelectedItem as TrlWrapper).Trl;
             }
         }
