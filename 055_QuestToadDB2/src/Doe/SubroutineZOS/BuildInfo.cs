@@ -122,14 +122,15 @@ namespace Quest.Toad.DB2.Doe.SubroutineZOS
 			sqlProcedure.BuildName = defaultBuildProcedure;
 			buildSchema = new SchemaTrl(connection.SchemaTrl.Location + "/" + defaultBuildSchema, connection);
 			supposedBuildProcedure = findBuildProcedure(defaultBuildSchema, defaultBuildProcedure);
+			buildName = supposedBuildProcedure;
 			if (!string.IsNullOrEmpty(procSchema)) {
 				buildOwner = new SchemaTrl(connection.SchemaTrl.Location + "/" + TrlParser.Encode(procSchema), connection);
 			}
 		}
 
 		/// <summary>
-		/// Used only by Clone. buildProcedureSchema and buildProcedureName must be non-null, and
-		/// the name must be a SubroutineTrl, or the cast and Parser access throw. Options are
+		/// Used only by Clone. buildProcedureSchema and buildProcedureName may be null; a non-null
+		/// name must be a SubroutineTrl, or the cast throws. Options are
 		/// copied, but procSchema, procName, debug, the dates and the function selections are not.
 		/// </summary>
 		private BuildInfo(IConnection connection, BuildAction buildType, string bindOptions, string compilerOptions, string precompilerOptions, string prelinkOptions, string linkOptions, ITrl buildProcedureSchema, ITrl buildProcedureName, ITrl buildOwner)
@@ -145,8 +146,8 @@ namespace Quest.Toad.DB2.Doe.SubroutineZOS
 			this.buildName = buildProcedureName;
 			this.buildOwner = buildOwner;
 			this.sqlProcedure = new DBSQLProcedure_ZOS(string.Empty, string.Empty, connection);
-			this.sqlProcedure.BuildSchema = buildProcedureSchema.Parser.DatabaseObject;
-			this.sqlProcedure.BuildName = ((SubroutineTrl)buildProcedureName).TrueName;
+			this.sqlProcedure.BuildSchema = buildProcedureSchema?.Parser.DatabaseObject;
+			this.sqlProcedure.BuildName = ((SubroutineTrl)buildProcedureName)?.TrueName;
 		}
 
 		public object Clone()
