@@ -265,6 +265,7 @@ namespace Quest.Toad.DB2.Doe.SubroutineZOS
       set
       {
         distinctTypeNameTrl = value;
+        bool lobBased = false;
         if (distinctTypeNameTrl != null)
         {
           // Get the source type of this DT, chance to add AS LOCATOR
@@ -287,9 +288,18 @@ namespace Quest.Toad.DB2.Doe.SubroutineZOS
                 // This will add the AS LOCATOR checkbox to the Properties window, only in this one case
                 si.Supports = new StringDictionary();
                 si.Supports.Add(SubroutineParamTypeTrl.attribAslocator, null);
+                lobBased = true;
               }
             }
           }
+        }
+        SubroutineParamTypeTrl cur = datatypeTrl as SubroutineParamTypeTrl;
+        if (!lobBased && cur != null && cur.Name == "Distinct Type" && cur.SupportsAttribute(SubroutineParamTypeTrl.attribAslocator))
+        {
+          // The locator option is only kept while the chosen distinct type is LOB-based. The set
+          // is replaced, not edited, since type entries share their Supports sets.
+          cur.Supports = new StringDictionary();
+          asLocator = false;
         }
         OnCommonUpdated(this, null);
       }
