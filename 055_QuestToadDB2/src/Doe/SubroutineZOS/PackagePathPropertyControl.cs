@@ -256,6 +256,7 @@ namespace Quest.Toad.DB2.Doe.SubroutineZOS
 				}
 
 				pathCollectionList.Nodes.Remove(removeNode);
+				pathCollectionList_FocusedNodeChanged(null, null);
 				pathCollectionList.Focus();
 			}
 		}
