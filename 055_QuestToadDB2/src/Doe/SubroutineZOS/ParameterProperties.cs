@@ -229,7 +229,8 @@ namespace Quest.Toad.DB2.Doe.SubroutineZOS
 					}
 					else if (paramtypetrl.DTLengthType == SubroutineParamTypeTrl.LengthType.Length)
 					{
-						length = paramtypetrl.DTLength;
+						if (length == 0)
+							length = paramtypetrl.DTLength;
 					}
 					else if (paramtypetrl.DTLengthType != SubroutineParamTypeTrl.LengthType.NA)
 					{
@@ -368,6 +369,7 @@ namespace Quest.Toad.DB2.Doe.SubroutineZOS
 			set
 			{
 				distinctTypeNameTrl = value;
+				bool lobBased = false;
 				if (distinctTypeNameTrl != null)
 				{
 					DistinctTypePropertyTrl distinctTypePropertiesTrl = new DistinctTypePropertyTrl(distinctTypeNameTrl.Location + "/PROPERTIES", connection);
@@ -388,11 +390,19 @@ namespace Quest.Toad.DB2.Doe.SubroutineZOS
 								{
 									subroutinetrl.Supports = new System.Collections.Specialized.StringDictionary();
 									subroutinetrl.Supports.Add(SubroutineParamTypeTrl.attribAslocator, null);
+									lobBased = true;
 								}
 							}
 						}
 					}
 
+				}
+				// The locator option is only kept while the chosen distinct type is LOB-based.
+				SubroutineParamTypeTrl current = datatypeTrl as SubroutineParamTypeTrl;
+				if (!lobBased && current != null && current.Name == "Distinct Type" && current.SupportsAttribute(SubroutineParamTypeTrl.attribAslocator))
+				{
+					current.Supports = new System.Collections.Specialized.StringDictionary();
+					asLocator = false;
 				}
 				OnCommonUpdated(this, null);
 			}
@@ -853,10 +863,12 @@ namespace Quest.Toad.DB2.Doe.SubroutineZOS
 				this.distinctTypeSchemaTrl = new Toad.DB2.Trl.Schema.SchemaTrl(distinctTypeSchemaTrl.Location, connection); // Make a copy; otherwise, ??? may show up in the PropertyGrid if the old copy gets destroyed
 			if (distinctTypeNameTrl != null)
 			{
-				// Only real distinct types are copied. A placeholder, or an array type, leaves the
-				// copy's name null.
+				// Real distinct types are copied and a chosen array type name is kept. A placeholder
+				// leaves the copy's name null.
 				if (distinctTypeNameTrl is DistinctTypeTrl)
 					this.distinctTypeNameTrl = new DistinctTypeTrl(distinctTypeNameTrl.Location, connection); // Make a copy; otherwise, ??? may show up in the PropertyGrid if the old copy gets destroyed
+				else if (distinctTypeNameTrl is Toad.DB2.Trl.ArrayType.ArrayTypeTrl)
+					this.distinctTypeNameTrl = new Toad.DB2.Trl.ArrayType.ArrayTypeTrl(distinctTypeNameTrl.Location, connection);
 			}
 
 			if (tableLikeCreator != null && tableLikeCreator is Toad.DB2.Trl.Schema.SchemaTrl)
@@ -964,7 +976,7 @@ namespace Quest.Toad.DB2.Doe.SubroutineZOS
 
 			// Only procedures put IN, OUT or INOUT before a parameter, and columns of a TABLE LIKE
 			// parameter never get one.
-			if (owner.SpecificType == SpecificTypeEnum.ExternalProcedure || owner.SpecificType == SpecificTypeEnum.ExternalSQLProcedure)
+			if (owner.SpecificType == SpecificTypeEnum.ExternalProcedure || owner.SpecificType == SpecificTypeEnum.ExternalSQLProcedure || owner.SpecificType == SpecificTypeEnum.NativeSQLProcedure)
 			{
 				if (!tableColumn)
 				{
