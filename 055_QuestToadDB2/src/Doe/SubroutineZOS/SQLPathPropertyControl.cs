@@ -237,6 +237,7 @@ namespace Quest.Toad.DB2.Doe.SubroutineZOS
                     pathSchemaList.FocusedNode = node.PrevVisibleNode;
                 }
                 pathSchemaList.Nodes.Remove(node);
+                this.pathSchemaList_FocusedNodeChanged(sender, null);
 
                 this.pathSchemaList.Focus();
             }
