@@ -159,8 +159,10 @@ namespace Quest.Toad.DB2.Doe.SubroutineZOS
                 GetReturnInfo();
             }
 
+            properties.PackageOwnerLocation = null;
             if (properties.PackageOwner != null)
                 properties.PackageOwnerLocation = properties.PackageOwner.Location;
+            properties.QualifierLocation = null;
             if (properties.Qualifier != null)
                 properties.QualifierLocation = properties.Qualifier.Location;
 
