@@ -398,7 +398,7 @@ namespace Quest.Toad.DB2.Doe.Table
     private void repositoryComboBoxDataType_EditValueChanged(object sender, EventArgs e)
     {
       ImageComboBoxEdit editor = sender as ImageComboBoxEdit;
-      var trl = editor.EditValue as ITrl;
+      var trl = editor?.EditValue as ITrl;
       if (trl != null)
       {
         LuwExternalTableColumnProperties selectedProp = columnPropertyGrid.SelectedObject as LuwExternalTableColumnProperties;
