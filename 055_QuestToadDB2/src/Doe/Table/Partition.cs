@@ -138,8 +138,8 @@ namespace Quest.Toad.DB2.Doe.Table
       {
         string ret = string.Empty;
         int ix = 0;
-        // Throws if no start values were ever set, because the lists start out null.
-        foreach (string col in m_startvals)
+        // Gives an empty string if no start values were ever set, because the lists start out null.
+        foreach (string col in m_startvals ?? new List<string>())
         {
           if (ix > 0)
           {
@@ -183,7 +183,7 @@ namespace Quest.Toad.DB2.Doe.Table
         string ret = string.Empty;
 
         int ix = 0;
-        foreach (string col in m_endvals)
+        foreach (string col in m_endvals ?? new List<string>())
         {
           if (ix > 0)
           {
@@ -235,7 +235,7 @@ namespace Quest.Toad.DB2.Doe.Table
       {
         string strRet = string.Empty;
 
-        // The null check comes first because reading Start on a null list would throw.
+        // A null list means no start bound was given.
         if (m_startvals != null && !string.IsNullOrEmpty(Start))
         {
           strRet = "STARTING FROM (";
