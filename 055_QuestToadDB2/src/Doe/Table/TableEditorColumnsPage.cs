@@ -516,7 +516,7 @@ namespace Quest.Toad.DB2.Doe.Table
             var comboBox = sender as DevExpress.XtraEditors.ImageComboBoxEdit;
             // The edit value is the ITrl stored as the item Value in ReloadDataTypesEditor. Any
             // other value is ignored.
-            var trl = comboBox.EditValue as ITrl;
+            var trl = comboBox?.EditValue as ITrl;
             if (trl != null)
             {
                 var propColumn = this.columnPropertyGrid.SelectedObject as LuwTableColumnProperties;
@@ -614,8 +614,8 @@ namespace Quest.Toad.DB2.Doe.Table
         private void repositoryPartitioned_CheckedChanged(object sender, EventArgs e)
         {
             var selectedRows = this.gridViewColumns.GetSelectedRows();
-            // Multi-selection is ignored, but zero selected rows still reach GetValue(0) below.
-            if (selectedRows.Length > 1)
+            // Only a single selected row is handled. Multi-selection and no selection are ignored.
+            if (selectedRows.Length != 1)
                 return;
 
             var selectedColumn = TableProperties.TableColumns[(int)selectedRows.GetValue(0)];
