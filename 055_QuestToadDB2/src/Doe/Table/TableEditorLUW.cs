@@ -989,7 +989,7 @@ namespace Quest.Toad.DB2.Doe.Table
                             }
                             if (column.ScopeTable == null)
                             {
-                                tableColumn.ScopeTable = referencedTypeSchema.Name;
+                                tableColumn.ScopeTable = referencedTypeSchema != null ? referencedTypeSchema.Name : null;
                                 tableColumn.ScopeTable = null;
                             }
                             else
