@@ -362,7 +362,7 @@ namespace Quest.Toad.DB2.Doe.Table
         #region ICloneable Members
 
         /// <summary>
-        /// Copies only the editable values. The connection, the counts and the row compression mode
+        /// Copies only the editable values. The connection and the counts
         /// are not copied, so a clone keeps the default connection of the parameterless constructor
         /// and zero counts.
         /// </summary>
@@ -375,6 +375,7 @@ namespace Quest.Toad.DB2.Doe.Table
             tableProps.m_isIncludeLongvarColumns = this.m_isIncludeLongvarColumns;
             tableProps.m_isValueCompression = this.m_isValueCompression;
             tableProps.m_isDataCompression = this.m_isDataCompression;            
+            tableProps._rowCompressionMode = this._rowCompressionMode;
             tableProps.m_isRestrictOnDrop = this.m_isRestrictOnDrop;
             tableProps.m_volatile = this.m_volatile;
             tableProps.m_pctfree = this.m_pctfree;
