@@ -89,7 +89,7 @@ namespace Quest.Toad.DB2.Doe.TableZOS.RotatePartition
             Partitions.Rows.Clear();
             for (int iPart = 1; iPart <= numPartitions; ++iPart)
             {
-                Partitions.Rows.Add(new object[] {iPart, iPart.ToString() });
+                Partitions.Rows.Add(new object[] {iPart, iPart.ToString(), "", false });
                 foreach (System.Data.DataRow dr in columns)
                 {                       
                     Columns.Rows.Add(new object[] { null, iPart.ToString(), dr["COLUMN"].ToString(), dr["VALUE"].ToString(), dr["ORDER"].ToString() });
