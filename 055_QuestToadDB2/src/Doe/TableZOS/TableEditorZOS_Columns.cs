@@ -376,10 +376,10 @@ namespace Quest.Toad.DB2.Doe.TableZOS
 					j++;
 				}
 
-				// Only the last removed column's UseInParts decides the partition refresh.
+				// Any removed column with UseInParts set triggers the partition refresh.
 				foreach (ZosTableColumnProperties selected in columnstoremove)
 				{
-					usedInParts = selected.UseInParts;
+					usedInParts |= selected.UseInParts;
 					this._tableProps.Columns.Remove(selected);
 				}
 
@@ -790,9 +790,9 @@ namespace Quest.Toad.DB2.Doe.TableZOS
 				this.TSImplicitTrl = new TSImplicitZOS(trlString, parser, this.Connection);
 				this.TSImplicitTrl.Parameters = new object[] { database, tableSpace };
 				FastTable ft = this.TSImplicitTrl.FastTable;
-				if (ft != null)
+				if (ft != null && ft.Rows.Count > 0)
 				{
-					// A non-null result is assumed to hold at least one row.
+					// The first row holds the implicit flag.
 					var fr = ft.Rows[0];
 					implicitQueryResult = fr["IMPLICIT"].ToString().ToUpperInvariant();
 				}
