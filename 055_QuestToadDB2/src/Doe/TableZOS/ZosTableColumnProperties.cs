@@ -634,7 +634,7 @@ namespace Quest.Toad.DB2.Doe.TableZOS
                         Regex parser = new Regex(@"([^,]*[^,\s])(?:(?:\s*,\s*)|$)");
                         for (Match match = parser.Match(values); match.Success; match = match.NextMatch())
                         {
-                            sb.Append("'" + match.Groups[1].Value.Replace("\\", "\\\\").Replace("'", "\\'") + "'");
+                            sb.Append((sb.Length > 1 ? "," : "") + "'" + match.Groups[1].Value.Replace("\\", "\\\\").Replace("'", "\\'") + "'");
                         }
                     }
                     sb.Append(")");
