@@ -150,13 +150,22 @@ namespace Quest.Toad.DB2.Doe.Tablespace
 
 		public object Clone()
 		{
-			// The parameterless constructor runs with m_trl still null, so the copy's Partitions
-			// is bound to no trl. Action, ReduceBy and the chosen partitions keep their defaults
-			// rather than this object's values.
+			// The copy takes this object's trl, Action, ReduceBy and chosen partitions; its
+			// Partitions is rebuilt against the same trl.
 			TablespaceActionProperties clonedObject = new TablespaceActionProperties();
 			clonedObject.m_connection = m_connection;
 			clonedObject.m_trl = m_trl;
 			clonedObject.m_TSActionType = m_TSActionType;
+			clonedObject.m_action = m_action;
+			clonedObject.m_reduceBy = m_reduceBy;
+			clonedObject.Partitions = (Partitions == null) ? null : new TablespaceActionPartitions(m_trl);
+			if (Partitions != null && Partitions.PartitionList != null)
+			{
+				foreach (ITrl trlPart in Partitions.PartitionList)
+				{
+					clonedObject.Partitions.Add(trlPart.Name);
+				}
+			}
 
 			return clonedObject;
 		}
