@@ -885,6 +885,12 @@ namespace Quest.Toad.DB2.Doe.Tablespace
                     if (combinedContainer != null)
                     {
                         combinedContainer.Partitions.Add(iPart.ToString());
+                        if (this.IsAlter)
+                        {
+                            combinedContainer.Partitions.AddOrig(iPart.ToString());
+                            m_ContainerActions.Add(new ContainerAction(this, combinedContainer.Type, combinedContainer.Name,
+                                stripeSetKey, iPart.ToString(), combinedContainer.Size));
+                        }
                     }
                     else
                     {
@@ -2513,6 +2519,8 @@ namespace Quest.Toad.DB2.Doe.Tablespace
         {
             long pageSize = TablespaceProperties.XlatePageSize(m_tablespaceProperties.PageSize);
             long extentSize = TablespaceProperties.XlateSizeText(m_tablespaceProperties.ExtentSize, m_tablespaceProperties.PageSize);
+            if (IsDMS && extentSize == 0)
+                return;
             long lCalcSpace = doSpaceCalculation(pageSize, extentSize);
 
             if (lCalcSpace > 0)
@@ -2534,7 +2542,14 @@ namespace Quest.Toad.DB2.Doe.Tablespace
                         foreach (ContainerProperties container in containerList)
                         {
                             container.Size = sizeString;
-                            ContainerPropertiesUpdated(container, null);
+                            if (container.Tag != null)
+                                ContainerPropertiesUpdated(container, null);
+                            else if (!container.IsNew && this.doePageControlStorage.ShowPage)
+                            {
+                                foreach (Quest.Toad.Trl.ITrl trlPartition in container.Partitions.PartitionList)
+                                    this.RecordContainerAction(container, trlPartition.Name, CNS2Tablespace_UDB.TSContainer.ChangeSizeInd.Resize, sizeString);
+                                this.SetStorage();
+                            }
                         }
                     }
 
