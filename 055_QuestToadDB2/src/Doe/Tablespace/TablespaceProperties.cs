@@ -401,7 +401,7 @@ namespace Quest.Toad.DB2.Doe.Tablespace
     [BrowsableAttribute(false), XmlIgnore()]
     public ITrl StorageGroupList
     {
-      get{ return new StorageGroupListTrl( Connection.TypeTrl.Location + @"STOGROUPQUEST_SCHEMA_PLACE_HOLDER", Connection ); }
+      get{ return new StorageGroupListTrl( Connection.TypeTrl.Location + @"STOGROUP/QUEST_SCHEMA_PLACE_HOLDER", Connection ); }
     }
 
 
@@ -841,7 +841,7 @@ namespace Quest.Toad.DB2.Doe.Tablespace
         {
           m_autoResize = false;
         }
-        else if ( ( TSDataType == TSType.USER_TEMPORARY ) && ( ManagedByAuto == TSManagedByAuto.AUTOMATIC ) )
+        else if ( ( TSDataType == TSType.USER_TEMPORARY || TSDataType == TSType.SYSTEM_TEMPORARY ) && ( ManagedByAuto == TSManagedByAuto.AUTOMATIC ) )
         {
           m_autoResize = false;
         }
