@@ -153,16 +153,16 @@ namespace Quest.Toad.DB2.Doe.TypeMapping
 				_serverVersion = fastRow["SERVERVERSION"] as string;
 				_remoteTypeSchema = fastRow["REMOTE_TYPESCHEMA"] as string;
 				_remoteTypeName = fastRow["REMOTE_TYPENAME"] as string;
-				// A missing or non-int catalog value loads as 0, not -1, so after loading,
-				// RemoteLowerLen and the other remote bounds read back as 0 rather than null.
-				_remoteLowerLen = fastRow["REMOTE_LOWER_LEN"] is int ? (int)fastRow["REMOTE_LOWER_LEN"] : 0;
-				_remoteUpperLen = fastRow["REMOTE_UPPER_LEN"] is int ? (int)fastRow["REMOTE_UPPER_LEN"] : 0;
+				// A missing or non-int catalog value loads as -1, so after loading,
+				// RemoteLowerLen and the other remote bounds read back as null.
+				_remoteLowerLen = fastRow["REMOTE_LOWER_LEN"] is int ? (int)fastRow["REMOTE_LOWER_LEN"] : -1;
+				_remoteUpperLen = fastRow["REMOTE_UPPER_LEN"] is int ? (int)fastRow["REMOTE_UPPER_LEN"] : -1;
 				_remoteLowerScale = fastRow["REMOTE_LOWER_SCALE"] is short
 					? (short)fastRow["REMOTE_LOWER_SCALE"]
-					: (short)0;
+					: (short)-1;
 				_remoteUpperScale = fastRow["REMOTE_UPPER_SCALE"] is short
 					? (short)fastRow["REMOTE_UPPER_SCALE"]
-					: (short)0;
+					: (short)-1;
 				// An operator text that is not recognised loads as Unknown.
 				_remoteOperationType = String2OperationType(fastRow["REMOTE_S_OPR_P"] as string);
 				_remoteIsForBitData = fastRow["REMOTE_BIT_DATA"] as string == "Y";
