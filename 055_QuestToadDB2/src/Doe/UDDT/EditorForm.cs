@@ -501,6 +501,8 @@ namespace Quest.Toad.DB2.Doe.UDDT
                     
                     NotificationInfo notificationInfo = new NotificationInfo(ObjectActivity.Alter, new BaseTrl(parser.Trl, Connection));
 
+                    _propertiesZos.UseTemporaryTables = UseTempTables;
+
                     bool valid;
                     string sql = DDLScriptAdapter.GetAlterDDLScript(Connection, _propertiesZos, out valid);
                     if (!valid)
