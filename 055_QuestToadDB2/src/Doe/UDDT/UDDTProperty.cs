@@ -197,7 +197,7 @@ namespace Quest.Toad.DB2.Doe.UDDT
 		}
 
 		/// <summary>
-		/// Used only by Clone. This is also the only place _originalLength is set from the length.
+		/// Used only by Clone.
 		/// </summary>
 		private UDDTProperty(IConnection connection, string name, string schema, string module, BuildInType sourceDataType, Int32 length, Int32 precision, Int32 scale, bool forBitData, SizeUnit unit, string comment, bool published, string metaType, int arrayLength, BuildInAssociativeType sourceArrayDataType, int sourceAssosArrayLength, TypeRulesInd typeRules, bool nulls, string constraint)
 		{
@@ -247,11 +247,11 @@ namespace Quest.Toad.DB2.Doe.UDDT
 					// Converts Length to bytes for the selected unit. For example, 2 Kb gives
 					// 2048.
 					case SizeUnit.Kb:
-						return Length * 1024;
+						return (int)Math.Min((long)Length * 1024, Int32.MaxValue);
 					case SizeUnit.Mb:
-						return Length * 1024 * 1024;
+						return (int)Math.Min((long)Length * 1024 * 1024, Int32.MaxValue);
 					case SizeUnit.Gb:
-						return Length * 1024 * 1024 * 1024;
+						return (int)Math.Min((long)Length * 1024 * 1024 * 1024, Int32.MaxValue);
 					default:
 						return Length;
 				}
@@ -816,10 +816,9 @@ namespace Quest.Toad.DB2.Doe.UDDT
 				case "SourceDataTypeV9":
 					return (Connection.Version >= Constants.Versions.V9);
 				case "Length":
-					// Every time the editor asks about Length, Length is reset from
-					// _originalLength before clamping. _originalLength is assigned only in the
-					// cloning constructor, so edits to Length are replaced by that value here.
-					Length = _originalLength;
+					// Every time the editor asks about Length, the length as it stands before
+					// clamping is kept in _originalLength.
+					_originalLength = Length;
 					// The clamps below cap Length at the per-type maximum so the grid never shows
 					// a value that CheckLength would reject. Only types listed here are capped.
 					if (dataType == BuildInType.CHARACTER && Length > DatatypeLimits.MaxCharSize(Connection.Version))
@@ -936,12 +935,13 @@ namespace Quest.Toad.DB2.Doe.UDDT
 		}
 
 		/// <summary>
-		/// Copies every editable setting. SourceDataTypeV9 is derived again from SourceDataType
-		/// rather than copied.
+		/// Copies every editable setting, including SourceDataTypeV9.
 		/// </summary>
 		public object Clone()
 		{
-			return new UDDTProperty(Connection, Name, Schema, Module, SourceDataType, Length, PrecisionInt, ScaleInt, ForBitData, Unit, Comment, Published, MetaType, ArrayLength, ArrayIndexDataTypeV97, ArrayIndexTypeLength, TypeRules, Nulls, ConstraintText);
+			UDDTProperty copy = new UDDTProperty(Connection, Name, Schema, Module, SourceDataType, Length, PrecisionInt, ScaleInt, ForBitData, Unit, Comment, Published, MetaType, ArrayLength, ArrayIndexDataTypeV97, ArrayIndexTypeLength, TypeRules, Nulls, ConstraintText);
+			copy.SourceDataTypeV9 = SourceDataTypeV9;
+			return copy;
 		}
 	}
 }
