@@ -126,6 +126,7 @@ namespace Quest.Toad.DB2.Doe.UDDT
 				this.ArrayLength = trlObject.ArrayLength;
 			}
 			this.Length = int.Parse(trlObject.Length);
+			this._originalLength = this.Length;
 			// Precision starts as the catalog length; the source-type switch below replaces it for
 			// DECFLOAT and timestamp types.
 			this._precision = int.Parse(trlObject.Length);
@@ -227,8 +228,7 @@ namespace Quest.Toad.DB2.Doe.UDDT
 		}
 
 		/// <summary>
-		/// Used only by Clone. _originalLength takes the copied length, so the Length filter resets
-		/// to it.
+		/// Used only by Clone.
 		/// </summary>
 		private UDDTPropertyZOS(IConnection connection, string name, string schema, string sourceDataType,
 				int length, int precision, int scale, int arrayLength, zOS_EncodingScheme encodingScheme, zOS_SubType subType, 
@@ -272,15 +272,15 @@ namespace Quest.Toad.DB2.Doe.UDDT
 					case SizeUnit.Kb:
 						{
 							// Converts Length to bytes by Unit; for example, 2 with Kb gives 2048.
-							return this.Length * 1024;
+							return (int)Math.Min((long)this.Length * 1024, MAX_LOB);
 						}
 					case SizeUnit.Mb:
 						{
-							return this.Length * 1024 * 1024;
+							return (int)Math.Min((long)this.Length * 1024 * 1024, MAX_LOB);
 						}
 					case SizeUnit.Gb:
 						{
-							return this.Length * 1024 * 1024 * 1024;
+							return (int)Math.Min((long)this.Length * 1024 * 1024 * 1024, MAX_LOB);
 						}
 					default:
 						{
@@ -531,9 +531,9 @@ namespace Quest.Toad.DB2.Doe.UDDT
 						this._precision = 34;
 						Length = 16;
 					}
-					this._precision = this.GetInt(value) > MAX_DECFLOAT_PRECISION
+					this._precision = this._precision > MAX_DECFLOAT_PRECISION
 										? MAX_DECFLOAT_PRECISION
-										: this.GetInt(value);
+										: this._precision;
 				}
 				else
 				{
@@ -604,10 +604,10 @@ namespace Quest.Toad.DB2.Doe.UDDT
 					}
 				case "Length":
 					{
-						// Length is rebuilt from _originalLength on every filter call and then
-						// clamped to the limit of the current source type, so this filter changes
-						// state as well as visibility.
-						this.Length = this._originalLength;
+						// The length as it stands is kept in _originalLength and then clamped to
+						// the limit of the current source type, so this filter changes state as
+						// well as visibility.
+						this._originalLength = this.Length;
 						if (this.SourceDataType.Name == "BINARY" && this.Length > MAX_CHAR)
 							this.Length = MAX_CHAR;
 						if (this.SourceDataType.Name == "DBCLOB" && this.Length > MAX_DBCLOB)
