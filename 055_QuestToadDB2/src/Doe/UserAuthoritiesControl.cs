@@ -204,8 +204,7 @@ namespace Quest.Toad.DB2.Doe
                 CheckWLMAdmin.Checked = (fr[m_fields[14]].ToString() == "No") ? false : true;
 
             // disable the DBADM grant for PUBLIC group
-            if(isGroupPublic)
-                CheckAdminAuth.Enabled = false;
+            CheckAdminAuth.Enabled = !isGroupPublic;
 
             // disable Privileges for DB2 Versions < DB2 V97
             if (m_connection.Version < Constants.Versions.V97)
@@ -216,10 +215,13 @@ namespace Quest.Toad.DB2.Doe
                 CheckSQLAdmin.Enabled = false;
                 CheckWLMAdmin.Enabled = false;
             }
-            else if (isGroupPublic)
+            else
             {
-                CheckDataAccess.Enabled = false;
-                CheckAccessControl.Enabled = false;
+                CheckDataAccess.Enabled = !isGroupPublic;
+                CheckAccessControl.Enabled = !isGroupPublic;
+                CheckExplain.Enabled = true;
+                CheckSQLAdmin.Enabled = true;
+                CheckWLMAdmin.Enabled = true;
             }
 
             // Security Administrator Authority only from version 9 on and only for a user or group grantee
