@@ -228,8 +228,8 @@ namespace Quest.Toad.DB2.Doe.Variable
                                            + NodeId.Create(
                                                TypeName,
                                                _dataType.TypeInd == DataTypeInd.REF || _dataType.TypeInd == DataTypeInd.STRUCTURED
-                                                   ? SQLObject.Distinct
-                                                   : SQLObject.StructuredType,
+                                                   ? SQLObject.StructuredType
+                                                   : SQLObject.Distinct,
                                                String.Empty);
                     }
                 }
