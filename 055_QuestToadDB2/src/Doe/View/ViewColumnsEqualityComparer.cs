@@ -15,7 +15,7 @@ namespace Quest.Toad.DB2.Doe.View
 
       public int GetHashCode(CNS2Column obj)
       {
-         return obj.GetHashCode();
+         return ((obj.Name == null) ? 0 : obj.Name.GetHashCode()) ^ ((obj.Comments == null) ? 0 : obj.Comments.GetHashCode());
       }
    }
 }
