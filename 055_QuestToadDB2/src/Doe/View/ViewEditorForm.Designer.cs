@@ -593,7 +593,7 @@ namespace Quest.Toad.DB2.Doe.View
                 for (int i = view.SelectedRowsCount; i > 0; i--)
                 {
                     int rowIndex = view.GetSelectedRows()[0];
-                    columns.RemoveAt(rowIndex);
+                    columns.RemoveAt(view.GetDataSourceRowIndex(rowIndex));
                 }
             }
         }
