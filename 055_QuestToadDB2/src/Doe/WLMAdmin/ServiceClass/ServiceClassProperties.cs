@@ -344,9 +344,9 @@ namespace Quest.Toad.DB2.Doe.WLMAdmin.ServiceClass
                 return true;
             }
 
-            // Version strings are compared as text against "9.7". A lower version hides the two
+            // Versions are compared numerically against 9.7. A lower version hides the two
             // detailed options.
-            if (this.Connection.Version.CompareTo("9.7") < 0)
+            if (this.Connection.Version < Constants.Versions.V97)
             {
                 return false;
             }
@@ -392,8 +392,8 @@ namespace Quest.Toad.DB2.Doe.WLMAdmin.ServiceClass
                 case "BufferpoolPriority":
                 case "CollectRequestMetrics":
                     // Bufferpool priority and request metrics are shown only when the version
-                    // string compares at or above "9.7".
-                    return (this.Connection.Version.CompareTo("9.7") >= 0);
+                    // is at or above 9.7.
+                    return (this.Connection.Version >= Constants.Versions.V97);
                 case "AgentPriority":
                     bool visible = (AgentPriorityBase != CNS2ServiceClass.AgentPriorityBase.Default);
                     // Hiding the custom priority also resets it. Whenever the base is Default,
