@@ -258,7 +258,7 @@ namespace Quest.Toad.DB2.Doe.WLMAdmin.WorkActionSet
             m_actionSetName = e.ActionSetName;
 
             // These will need to be reset because the Trl editor list will need to be updated
-            this.WorkClassName = null;
+            this.RefObject = null;
             // Allowed action types depend on the action set's target, so the type is reset to the
             // null entry, which the type filter hides.
             this.ActionType = ActionTypeInd.None;
@@ -295,7 +295,7 @@ namespace Quest.Toad.DB2.Doe.WLMAdmin.WorkActionSet
 
                 case ActionTypeInd.When:
                     // only for database, and for workload in 9.7 or higher
-                    if (m_conn.Version.CompareTo("9.7") < 0)
+                    if (m_conn.Version.CompareTo(Constants.Versions.V97) < 0)
                     {
                         if (m_actionSetType == ActionSetTargetInd.Database)
                             return true;
@@ -322,7 +322,7 @@ namespace Quest.Toad.DB2.Doe.WLMAdmin.WorkActionSet
                 case ActionTypeInd.Collect_Activity_Data_With_Details_And_Section:
                 case ActionTypeInd.Collect_Activity_Data_With_Details_And_Section_And_Values:
                     // 9.7 or higher only
-                    if (m_conn.Version.CompareTo("9.7") >= 0)
+                    if (m_conn.Version.CompareTo(Constants.Versions.V97) >= 0)
                         return true;
                     else
                         return false;
@@ -348,7 +348,7 @@ namespace Quest.Toad.DB2.Doe.WLMAdmin.WorkActionSet
                     return true;
                 case ActionTypeInd.Collect_Activity_Data_With_Details_And_Section:
                 case ActionTypeInd.Collect_Activity_Data_With_Details_And_Section_And_Values:
-                    if (m_conn.Version.CompareTo("9.7") >= 0)
+                    if (m_conn.Version.CompareTo(Constants.Versions.V97) >= 0)
                         return true;
                     else
                         return false;
@@ -387,7 +387,7 @@ namespace Quest.Toad.DB2.Doe.WLMAdmin.WorkActionSet
                     return true;
                 case CNS2Threshold.PredicateInd.ConcurrentDBCoordActivitiesIsNotNULL:
                 case CNS2Threshold.PredicateInd.ConcurrentWorkloadOccurrencesIsNotNULL:
-                    if (m_conn.Version.CompareTo("9.7") >= 0)
+                    if (m_conn.Version.CompareTo(Constants.Versions.V97) >= 0)
                         return true;
                     else
                         return false;
