@@ -359,7 +359,7 @@ namespace Quest.Toad.DB2.Doe.WLMAdmin.Workload
         {
             if (type == indCollectData.WithDetails || type == indCollectData.WithDetailsAndValues)
             {
-                return m_conn.Version.CompareTo("9.7") >= 0;
+                return m_conn.Version >= Constants.Versions.V97;
             }
             return true;
         }
@@ -434,8 +434,7 @@ namespace Quest.Toad.DB2.Doe.WLMAdmin.Workload
 
         /// <summary>
         /// Hides properties the server cannot support. Everything listed here needs a server
-        /// version of 9.7 or later. The version is compared as a string through CompareTo, not as a
-        /// number.
+        /// version of 9.7 or later. The version is compared by its numeric major and minor parts.
         /// </summary>
         protected override bool PropertyFilter(PropertyDescriptor property)
         {
@@ -452,7 +451,7 @@ namespace Quest.Toad.DB2.Doe.WLMAdmin.Workload
                 case "LockWaitUnitOfTime":
                     // Dereferences Connection without a null check, so a grid shown without a
                     // connection fails here.
-                    return Connection.Version.CompareTo("9.7") >= 0;
+                    return Connection.Version >= Constants.Versions.V97;
             }
             return true;
         }
