@@ -297,12 +297,13 @@ namespace Quest.Toad.DB2.Dov
                         int year; int days;
                         // CREATED is read as a year at characters 1-4 and a day of year at 5-7,
                         // with character 0 skipped. For example, "x2019045" gives 2019 and day 45,
-                        // which is 14 Feb 2019. If the string is shorter than 8 characters,
-                        // Substring throws rather than falling back to "?".
-                        if (int.TryParse(row["CREATED"].ToString().Substring(1, 4), out year) && int.TryParse(row["CREATED"].ToString().Substring(5, 3), out days))
+                        // which is 14 Feb 2019. If the string is shorter than 8 characters, or the
+                        // year or day is out of range, the date falls back to "?".
+                        if (row["CREATED"].ToString().Length >= 8 && int.TryParse(row["CREATED"].ToString().Substring(1, 4), out year) && int.TryParse(row["CREATED"].ToString().Substring(5, 3), out days)
+                            && year >= 1 && year <= 9999 && days >= 1 && days <= 366)
                         {
-                            // Day-of-year is 1-based, so the date is January 1 plus (days - 1). An
-                            // out-of-range year makes the DateTime constructor throw.
+                            // Day-of-year is 1-based, so the date is January 1 plus (days - 1). The
+                            // year has already been checked to be in range.
                             DateTime dt = new DateTime(year, 1, 1);
                             dateCreated = dt.AddDays(days - 1).ToShortDateString();
                         }
