@@ -710,6 +710,7 @@ namespace Quest.Toad.DB2.Dov
             // refreshTimer
             // 
             this.refreshTimer.Interval = 1000;
+            this.refreshTimer.Tick += new System.EventHandler(this.refreshTimer_Tick);
             // 
             // MonitorViewControl
             // 
@@ -718,6 +719,7 @@ namespace Quest.Toad.DB2.Dov
             this.helpTopicProvider.SetHelpTopic(this, "");
             this.Name = "MonitorViewControl";
             resources.ApplyResources(this, "$this");
+            this.VisibleChanged += new System.EventHandler(this.ClientApplicationsViewControl_VisibleChanged);
             ((System.ComponentModel.ISupportInitialize)(this.splitHorizontal)).EndInit();
             this.splitHorizontal.ResumeLayout(false);
             ((System.ComponentModel.ISupportInitialize)(this.splitTopVertical)).EndInit();
@@ -800,7 +802,7 @@ namespace Quest.Toad.DB2.Dov
             get { return dbaseAllDataset1; }
             set
             {
-                if (dbaseAllDataset1 != null)
+                if (dbaseAllDataset1 != null && !ReferenceEquals(dbaseAllDataset1, value))
                 {
                     dbaseAllDataset1.Clear();
                 }
@@ -857,7 +859,7 @@ namespace Quest.Toad.DB2.Dov
                             refreshTime = DateTime.Now;
                             lblRefreshTime.Text = Global.GetString("Data fetched at: ") + refreshTime.ToLocalTime();
                             // Going through CurrDataSet clears the outgoing set before replacing
-                            // it. Here it clears and reassigns the set just taken from the trl.
+                            // it. Here the set just taken from the trl is already bound, so it is kept.
                             CurrDataSet = dbaseAllDataset1;
                             // A zero or negative interval keeps the timer off, so the view
                             // refreshes only on demand.
