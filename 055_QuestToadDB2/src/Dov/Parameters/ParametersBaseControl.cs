@@ -890,9 +890,8 @@ namespace Quest.Toad.DB2.Dov.Parameters
 
             case "DIAGSIZE":
                editor.Properties.MinValue = 2;
-               // The maximum comes from DIAGPATH's cell. A path does not parse as a number, so
-               // this is 0 unless that cell holds digits.
-               editor.Properties.MaxValue = this.getNum("DIAGPATH");
+               // No upper limit is applied here beyond the widest unsigned value.
+               editor.Properties.MaxValue = uint.MaxValue;
                break;
 
             case "RSTRT_LIGHT_MEM":
