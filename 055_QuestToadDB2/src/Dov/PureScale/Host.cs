@@ -173,12 +173,18 @@ namespace Quest.Toad.DB2.Dov.PureScale
             MemoryVirtualFree = Convert.IsDBNull(row["VIRTUAL_MEM_FREE"]) ? (int?)null : Convert.ToInt32(row["VIRTUAL_MEM_FREE"]);
             MemoryVirtualReserved = Convert.IsDBNull(row["VIRTUAL_MEM_RESERVED"]) ? (int?)null : Convert.ToInt32(row["VIRTUAL_MEM_RESERVED"]);
 
-            // A null alert becomes the text "0" and so is never empty; HasAlert is only ever reset
-            // to null and is never set true here.
+            // A null alert becomes the text "0" and so is never empty; it then reads as no alert.
             string alert = Convert.ToString(Convert.IsDBNull(row["ALERT"]) ? 0 : row["ALERT"]);
             if (string.IsNullOrEmpty(alert))
             {
                 HasAlert = null;
+            }
+            else
+            {
+                alert = alert.Trim();
+                HasAlert = alert == "1"
+                    || alert.Equals("YES", StringComparison.OrdinalIgnoreCase)
+                    || alert.Equals("TRUE", StringComparison.OrdinalIgnoreCase);
             }
         }
         /// <summary>
