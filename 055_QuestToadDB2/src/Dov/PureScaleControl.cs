@@ -459,7 +459,7 @@ namespace Quest.Toad.DB2.Dov
 
 			int colorIndex;
 			if(_versionColors.TryGetValue(cellVersion, out colorIndex))
-				return _versionColorPalette[colorIndex];
+				return _versionColorPalette[colorIndex % _versionColorPalette.Count];
 
 			return Color.Transparent;
 		}
@@ -509,6 +509,9 @@ namespace Quest.Toad.DB2.Dov
         #region Helper Methods
 		protected override void Dispose(bool disposing)
 		{
+			if(disposing && components != null)
+				components.Dispose();
+			base.Dispose(disposing);
 		}
         #endregion
 
