@@ -381,9 +381,9 @@ namespace Quest.Toad.DB2.Dov
       // The edition is inferred from the data's shape: a COLNAME column marks LUW data, and
       // anything else is treated as z/OS.
       var isLUW = fastTable.Columns.Contains("COLNAME");
-      // Visibility is recomputed on the first load and again when LUW data arrives after a z/OS
-      // layout was applied. Any other switch keeps the layout already set.
-      if (isLUW && m_lastDbType == "zOS")
+      // Visibility is recomputed on the first load and again whenever the data's edition differs
+      // from the layout last applied.
+      if (m_lastDbType != (isLUW ? "LUW" : "zOS"))
       {
         m_setColumnsVisibility = true;
       }
@@ -411,7 +411,7 @@ namespace Quest.Toad.DB2.Dov
           }
         }
 
-        // Recorded so that a later LUW load can tell a z/OS layout is still showing.
+        // Recorded so that a later load can tell which edition's layout is still showing.
         m_lastDbType = isLUW ? "LUW" : "zOS";
 
         m_setColumnsVisibility = false;
