@@ -282,6 +282,7 @@ namespace Quest.Toad.DB2.Dov
 					this.detailGrid.DataSource = colTable;
 					this.grpDetail.Text = "Parent Key [" + rcreator + "." + rtable + "." + fkKeyName + "] Columns";
 					grpDetail.ShowCaption = true;
+					detailGrid.Visible = true;
 					grpDetail.Visible = true;
 				}
 			}
@@ -301,6 +302,7 @@ namespace Quest.Toad.DB2.Dov
 			}
 
 			control.Trl = trl;
+			control.ScriptTrl = null;
 			control.grid.DataSource = trl.FastTable;
 
 			if (trl.Parser.Type == "KEYPRIMARY" ||
