@@ -376,6 +376,7 @@ namespace Quest.Toad.DB2.Dov
 
             // A reused control may still show the last script, so the editor is cleared before the
             // new trl is bound.
+            ctrl.ScriptTrl = null;
             ctrl.editorControl.Editor.Text = string.Empty;
 
 			ctrl.grid.ColumnAutoWidth = false;
