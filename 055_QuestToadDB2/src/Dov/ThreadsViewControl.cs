@@ -299,8 +299,8 @@ namespace Quest.Toad.DB2.Dov
             this.tabActive.PageVisible = false;
             inactiveThreads.Clear();
             this.tabInactive.PageVisible = false;
-            // Only the inactive tab is also disabled here, and nothing in this method enables it
-            // again.
+            // Only the inactive tab is also disabled here. It is enabled again below when inactive
+            // threads are shown.
             this.tabInactive.Enabled = false;
             indoubtThreads.Clear();
             this.tabIndoubt.PageVisible = false;
@@ -320,6 +320,7 @@ namespace Quest.Toad.DB2.Dov
                 {
                     inactiveThreads.GetTable();
                     this.tabInactive.PageVisible = true;
+                    this.tabInactive.Enabled = true;
                 }
                 if (this.trl.ShowIndoubt == true)
                 {
