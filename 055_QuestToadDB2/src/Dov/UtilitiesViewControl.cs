@@ -239,11 +239,11 @@ namespace Quest.Toad.DB2.Dov
 					// and are removed from ft, so pos++ moves to the next utility.
 					while (
 					    pos2 < ft.Rows.Count &&
-					    ft.Rows[ pos2 ][ "UTILITY_ID" ] == row[ "UTILITY_ID" ] &&
-					    ft.Rows[ pos2 ][ "DBPARTITIONNUM" ] == row[ "DBPARTITIONNUM" ] )
+					    object.Equals( ft.Rows[ pos2 ][ "UTILITY_ID" ], row[ "UTILITY_ID" ] ) &&
+					    object.Equals( ft.Rows[ pos2 ][ "DBPARTITIONNUM" ], row[ "DBPARTITIONNUM" ] ) )
 					{
 						FastRow prevrow = ft.Rows[ pos2 ];
-						AddProgressDetailV9( row, progressDataTable );
+						AddProgressDetailV9( prevrow, progressDataTable );
 
 						// Remove this row
 						ft.Rows.RemoveAt( pos2 );
@@ -437,7 +437,7 @@ namespace Quest.Toad.DB2.Dov
 			}
 
 			// Fencepost case
-			if (!string.IsNullOrEmpty( utilityID ) && dbName.Equals( this.conn.Location, StringComparison.InvariantCulture )) {
+			if (!string.IsNullOrEmpty( utilityID )) {
 
 				utilityDataTable.AddRowAccepted(
 				    dbName,
