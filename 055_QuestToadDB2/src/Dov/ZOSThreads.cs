@@ -290,9 +290,8 @@ namespace Quest.Toad.DB2.Dov
 			}
 			else
 			{
-				// Indented lines that did not qualify as detail are ignored. An empty line would
-				// throw here, because strText[0] is read without a length check.
-				if (strText[0] != ' ' && header)
+				// Indented lines that did not qualify as detail are ignored, as are empty lines.
+				if (strText.Length > 0 && strText[0] != ' ' && header)
 				{
 					EndData();
 					AddRow(strText);
