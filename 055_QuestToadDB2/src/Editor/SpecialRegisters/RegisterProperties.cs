@@ -1005,10 +1005,10 @@ namespace Quest.Toad.DB2.Editor.SpecialRegisters
                         break;
                     case "CURRENT EXPLAIN MODE":
                         // Explain mode and explain snapshot are parsed without a fallback, so
-                        // unknown text here makes InitRegistry throw. The names with blanks, such
-                        // as "RECOMMEND INDEXES", do not match their enum members, which use
-                        // underscores.
-                        CurrentExplainMode = (ExplainModeEnum)Enum.Parse(typeof(ExplainModeEnum), r["VALUE"].ToString().TrimEnd());
+                        // unknown text here makes InitRegistry throw. Blanks in names such as
+                        // "RECOMMEND INDEXES" are turned into the underscores their enum members
+                        // use.
+                        CurrentExplainMode = (ExplainModeEnum)Enum.Parse(typeof(ExplainModeEnum), r["VALUE"].ToString().TrimEnd().Replace(' ', '_'));
                         break;
                     case "CURRENT EXPLAIN SNAPSHOT":
                         CurrentExplainSnapshot = (ExplainSnapshotEnum)Enum.Parse(typeof(ExplainSnapshotEnum), r["VALUE"].ToString().TrimEnd());
@@ -1071,7 +1071,7 @@ namespace Quest.Toad.DB2.Editor.SpecialRegisters
                         CurrentMaintainedTableTypesForOptimization = r["VALUE"].ToString();
                         break;
                     case "CURRENT MDC ROLLOUT MODE":
-                        try { currentMDCRolloutMode = (MDCRolloutModeEnum)Enum.Parse(typeof(MDCRolloutModeEnum), r["VALUE"].ToString().TrimEnd()); }
+                        try { currentMDCRolloutMode = (MDCRolloutModeEnum)Enum.Parse(typeof(MDCRolloutModeEnum), r["VALUE"].ToString().TrimEnd(), true); }
                             catch { currentMDCRolloutMode = MDCRolloutModeEnum.None; }
                         break;
                     case "CURRENT MEMBER":
@@ -1137,7 +1137,7 @@ namespace Quest.Toad.DB2.Editor.SpecialRegisters
                         currentTimeZone = r["VALUE"].ToString();
                         break;
                     case "CURRENT QUERY ACCELERATION":
-                        try { currentQueryAcceleration = (CurrentQueryAccelerationEnum)Enum.Parse(typeof(CurrentQueryAccelerationEnum), r["VALUE"].ToString().TrimEnd()); }
+                        try { currentQueryAcceleration = (CurrentQueryAccelerationEnum)Enum.Parse(typeof(CurrentQueryAccelerationEnum), r["VALUE"].ToString().TrimEnd().Replace(' ', '_')); }
                             catch { currentQueryAcceleration = CurrentQueryAccelerationEnum.NONE; }
                         break;
                     case "CURRENT USER":
