@@ -126,7 +126,9 @@ namespace Quest.Toad.DB2.Filter.CmdStringFilter_ZOS
 		{ }
 
 		public CmdStringFilterInfo1_ZOS(CmdStringFilterInfo1_ZOS copy) : this(copy.criteriaType)
-		{ }
+		{
+			this.values = copy.values == null ? null : (string[])copy.values.Clone();
+		}
 
 		public CmdStringFilterInfo1_ZOS(SerializationInfo sinfo, StreamingContext sc)
 		{
@@ -335,7 +337,9 @@ namespace Quest.Toad.DB2.Filter.CmdStringFilter_ZOS
 		{ }
 
 		public CmdStringFilterInfo2_ZOS(CmdStringFilterInfo2_ZOS copy) : this(copy.criteriaType)
-		{ }
+		{
+			this.values = copy.values == null ? null : (string[])copy.values.Clone();
+		}
 
 		public CmdStringFilterInfo2_ZOS(SerializationInfo sinfo, StreamingContext sc)
 		{
@@ -548,7 +552,9 @@ namespace Quest.Toad.DB2.Filter.CmdStringFilter_ZOS
 		{ }
 
 		public CmdStringFilterInfo3_ZOS(CmdStringFilterInfo3_ZOS copy) : this(copy.criteriaType)
-		{ }
+		{
+			this.values = copy.values == null ? null : (string[])copy.values.Clone();
+		}
 
 		public CmdStringFilterInfo3_ZOS(SerializationInfo sinfo, StreamingContext sc)
 		{
