@@ -16,9 +16,9 @@ namespace Quest.Toad.DB2.Filter
     {
         protected DB2SqlFilterInfo() 
         { 
-            // The value is the inverse of the browser setting, taken once at construction; copies
+            // The value follows the browser setting, taken once at construction; copies
             // and deserialized filters do not read it here.
-            CaseSensitive = !BrowserSettings.Instance.UseCaseSensitiveFiltering; 
+            CaseSensitive = BrowserSettings.Instance.UseCaseSensitiveFiltering; 
         }
 
         protected DB2SqlFilterInfo(SqlFilterInfo copy)
