@@ -26,18 +26,18 @@ namespace Quest.Toad.DB2.Filter
         }
 
         public DBPartitionGroupFilterInfo() { }
+        public DBPartitionGroupFilterInfo(DBPartitionGroupFilterInfo copy) : base(copy) { }
         public DBPartitionGroupFilterInfo(SerializationInfo sinfo, StreamingContext sc)
         {
             ModuleSettings.CustomDeserializer(this, sinfo, sc);
         }
 
         /// <summary>
-        /// Returns a fresh filter with default settings. Nothing is carried over from this
-        /// instance.
+        /// Returns a deep copy of this filter, carrying over its settings.
         /// </summary>
         public override object Clone()
         {
-            return new DBPartitionGroupFilterInfo();
+            return new DBPartitionGroupFilterInfo(this);
         }
         public override void GetObjectData(SerializationInfo info, StreamingContext context)
         {
