@@ -219,7 +219,7 @@ namespace Quest.Toad.DB2.Filter
 			detail = copy.detail;
 			rrsurid = (CmdStringFilter_ZOS.CmdStringFilterInfo3_ZOS)copy.rrsurid.Clone();
 			limitType = copy.limitType;
-			limitCount = copy.limitCount;
+			limitCount = (NumberFilterInfo)copy.limitCount.Clone();
 			Connection = copy.Connection;
 			luwid.PropertiesUpdated += threadFilterInfo_PropertiesUpdated;
 			location.PropertiesUpdated += threadFilterInfo_PropertiesUpdated;
