@@ -28,17 +28,21 @@ namespace Quest.Toad.DB2.Filter
 		{
 		}
 
+		public UserFilterInfo(UserFilterInfo copy) : base(copy)
+		{
+		}
+
 		public UserFilterInfo(SerializationInfo sinfo, StreamingContext sc)
 		{
 			ModuleSettings.CustomDeserializer(this, sinfo, sc);
 		}
 
 		/// <summary>
-		/// Returns a new default instance. The current settings are not passed to it.
+		/// Returns a deep copy of this filter, carrying over its settings.
 		/// </summary>
 		public override object Clone()
 		{
-			return new UserFilterInfo();
+			return new UserFilterInfo(this);
 		}
 		#endregion Constructors
 		
