@@ -20,10 +20,10 @@ namespace Quest.Toad.DB2.Filter
 		private readonly StringFilterInfo remarks = new StringFilterInfo();
 
 		/// <summary>
-		/// The lowered column expression is used when matching is not case sensitive.
+		/// The column is compared as stored, since the type literals are upper-case.
 		/// </summary>
 		[GlobalizedNameAttribute("Wraptype")]
-		[SqlFilterColumnAttribute("WRAPTYPE", "LOWER(WRAPTYPE)")]
+		[SqlFilterColumnAttribute("WRAPTYPE")]
 		[GlobalizedCategoryAttribute("Additional Fields")]
 		public WraptypeEnum Wraptype 
 		{
