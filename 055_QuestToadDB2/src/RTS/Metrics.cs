@@ -43,19 +43,20 @@ namespace Quest.Toad.DB2.RTS {
         }
 
         /// <summary>
-        /// This clears the reorg, copy and statistics levels here and all per-metric levels in the
-        /// attached metrics object. The counts and dates stored in the metrics object are left as
-        /// they are.
+        /// This clears the reorg, copy, statistics and row levels here and all per-metric levels in
+        /// the attached metrics object. The counts and dates stored in the metrics object are left
+        /// as they are.
         /// </summary>
         public void ResetStatus() {
             m_reorgStatus = RtsUtilityStatus.Normal;
             m_copyStatus = RtsUtilityStatus.Normal;
             m_statsStatus = RtsUtilityStatus.Normal;
+            m_RowStatus = RtsUtilityStatus.Normal;
 
             // Metrics is cast by Type, so it must already hold an RTSTablespace when Type is
             // Tablespace and an RTSIndexspace for any other type. If Metrics is null the call
             // throws NullReferenceException, and if it holds the other type the cast throws
-            // InvalidCastException. The three fields above are cleared before the cast, so a throw
+            // InvalidCastException. The four fields above are cleared before the cast, so a throw
             // here still leaves them at Normal.
             if (m_type == RtsObjectType.Tablespace) {
                 ((RTSTablespace)m_metrics).ResetStatus();
