@@ -349,9 +349,12 @@ namespace Quest.Toad.DB2.ScriptGeneration
                                 return NodeId.Create(schema.TrimEnd(), SQLObject.Schema, dbObject, cnsType);
                             }
                         }
-                        // A non-null Extra[0] is passed as an extra part of the alias node. Here
-                        // schema is trimmed without a null check, so a placeholder or missing
-                        // schema throws NullReferenceException.
+                        // A non-null Extra[0] is passed as an extra part of the alias node. A
+                        // placeholder or missing schema leaves out the schema level.
+                        if (string.IsNullOrEmpty(schema))
+                        {
+                            return NodeId.Create(dbObject, cnsType, parser.Extra[0]);
+                        }
                         return NodeId.Create(schema.TrimEnd(), SQLObject.Schema)
                             + NodeId.Create(dbObject, cnsType, parser.Extra[0]);
                     }
