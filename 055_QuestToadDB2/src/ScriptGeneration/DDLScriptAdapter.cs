@@ -532,8 +532,8 @@ namespace Quest.Toad.DB2.ScriptGeneration
             {
                 // Only the first row is used. Catalog names can be blank-padded, so they are
                 // trimmed; for example "DB1     " becomes "DB1".
-                return NodeId.Create(data.Rows[0][dbNameIndex].ToString().TrimEnd(null), SQLObject.SCHEMA, 
-                    data.Rows[0][tsNameIndex].ToString().TrimEnd(null), SQLObject.TABLE);
+                return NodeId.Create(data.Rows[0][dbNameIndex].ToString().TrimEnd(null), SQLObject.DATABASE, 
+                    data.Rows[0][tsNameIndex].ToString().TrimEnd(null), SQLObject.TABLESPACE);
             }
             return null;
         }
@@ -1915,10 +1915,12 @@ namespace Quest.Toad.DB2.ScriptGeneration
                     oldFK.CopyTo(newFK);
                     newFK.RefTable = NodeId.Create(foreignKeyProperties.ParentSchema, SQLObject.SCHEMA, foreignKeyProperties.ParentTable, SQLObject.TABLE);
                     newFK.Comments = foreignKeyProperties.Comment;
+                    newFK.KeyColumns.Clear();
                     foreach (var col in foreignKeyProperties.Columns)
                     {
                         newFK.KeyColumns.Add(col);
                     }
+                    newFK.RefColumns.Clear();
                     foreach (var col in foreignKeyProperties.ParentColumns)
                     {
                         newFK.RefColumns.Add(col);
@@ -2028,8 +2030,10 @@ namespace Quest.Toad.DB2.ScriptGeneration
         {
             var retVal = string.Empty;
             // The schema and table names are double-quoted before they go into the node id.
-            var branchID = NodeId.Create(DB2TrlParser.DoubleQuote(checkConstraintProperties.TableSchema), 
-                SQLObject.SCHEMA, DB2TrlParser.DoubleQuote(checkConstraintProperties.TableName), SQLObject.CHECK);
+            var branchID = NodeId.Create(
+                NodeId.Create(DB2TrlParser.DoubleQuote(checkConstraintProperties.TableSchema), SQLObject.SCHEMA,
+                    DB2TrlParser.DoubleQuote(checkConstraintProperties.TableName), SQLObject.TABLE),
+                NodeId.Create(checkConstraintProperties.Name, SQLObject.CHECK));
             // The node is disposed as soon as the script text is produced.
             using (var type = (CNS2Constraint)factory.CreateAddNode(branchID))
             {
