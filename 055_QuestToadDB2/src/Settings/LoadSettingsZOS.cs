@@ -6,7 +6,7 @@ using Quest.Toad.Settings;
 namespace Quest.Toad.DB2.Settings
 {
 	[Serializable]
-	public sealed class LoadSettingsZOS
+	public sealed class LoadSettingsZOS : ISerializable
 	{
 		/// <summary>
 		/// Each value set here must match the property's DefaultValue attribute. The attribute only
