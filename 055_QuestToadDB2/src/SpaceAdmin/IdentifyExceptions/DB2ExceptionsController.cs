@@ -415,7 +415,7 @@ for fetch only with ur";
                 }
             }
 
-            if (ts.SMS)
+            if (ts.SMS || ts.TSType == "AUTO" || ts.AutoResize == "Enabled")
             {
                 if (ts.FsFreePct < m_excsettings.TSFSFreeSizePct)
                 {
