@@ -61,6 +61,7 @@ namespace Quest.Toad.DB2.SpaceAdmin.ViewGrowth
 
             bool bTablesOK = true;
             bool bTablesFound = false;
+            int nTablesFound = 0;
             bool bProcFound = false;
 
             IDbConnection conn = connection.DbWithoutTransaction();
@@ -76,6 +77,7 @@ namespace Quest.Toad.DB2.SpaceAdmin.ViewGrowth
                         while (reader.Read())
                         {
                             bTablesFound = true;
+                            nTablesFound = nTablesFound + 1;
                             // Each row overwrites the flag. The break below stops at the first
                             // table that fails, so a later good table cannot turn the result back
                             // to true.
@@ -114,9 +116,9 @@ namespace Quest.Toad.DB2.SpaceAdmin.ViewGrowth
                 connection.Release(conn);
             }
 
-            // If the tables were not found, then assume they are not OK, even if the procedure was found.
+            // If any of the tables were not found, then assume they are not OK, even if the procedure was found.
             // This can happen if a user accidentally deleted the tables.
-            if (bTablesFound == false)
+            if (bTablesFound == false || nTablesFound < m_spaceHistoryRepoTableNames.Length)
             {
                 // No rows means none of the three tables exist. Without this, bTablesOK would keep
                 // its initial true and only the procedure would be offered.
@@ -354,9 +356,9 @@ ALTER TABLE QUEST.SH_INDEXES
 ------------------------------
 -- Grant Access to PUBLIC
 ------------------------------
-GRANT CONTROL ON TABLE QUEST.SH_TABLESPACES TO PUBLIC{1}
-GRANT CONTROL ON TABLE QUEST.SH_TABLES TO PUBLIC{1}
-GRANT CONTROL ON TABLE QUEST.SH_INDEXES TO PUBLIC{1}";
+GRANT SELECT, INSERT, UPDATE, DELETE ON TABLE QUEST.SH_TABLESPACES TO PUBLIC{1}
+GRANT SELECT, INSERT, UPDATE, DELETE ON TABLE QUEST.SH_TABLES TO PUBLIC{1}
+GRANT SELECT, INSERT, UPDATE, DELETE ON TABLE QUEST.SH_INDEXES TO PUBLIC{1}";
         #endregion
 
         #region Procedure_DDL
