@@ -159,7 +159,7 @@ namespace Quest.Toad.DB2.SpaceAdminZOS
   /// </summary>
   public object ConvertBytesToUnit(long _value, long _pagesize)
   {
-   object result = 0;
+   object result = 0L;
    this.PageSize = _pagesize;
    if (_value > 0)
    {
