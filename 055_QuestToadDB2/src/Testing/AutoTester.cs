@@ -294,8 +294,8 @@ namespace Quest.Toad.DB2.Testing
         /// <summary>Закрывает диалоги ошибок.</summary>
         private static void ErrorDialogsKiller()
         {
-            // With dialog closing turned off the thread ends at once. _killerCheck is then never
-            // set, so the wait in GenerateDoeScript blocks.
+            // With dialog closing turned off the thread ends at once and GenerateDoeScript does
+            // not wait on _killerCheck.
             if (!_settings.CloseErrorDialogs) return;
 
             while (true)
@@ -708,8 +708,11 @@ namespace Quest.Toad.DB2.Testing
             WaitForCondition(exitCondition);
 
             // проверяем killer thread перед тем как посмотреть на результаты его работы
-            _killerCheck.Reset();
-            _killerCheck.WaitOne();
+            if (_settings.CloseErrorDialogs)
+            {
+                _killerCheck.Reset();
+                _killerCheck.WaitOne();
+            }
 
             // "No changes" means the edit produced nothing, which fails an advanced alter test.
             if (script == null || script.Trim() == "-- No changes detected")
