@@ -95,7 +95,10 @@ select sysibm.rtrim(Name) as name, 'T' as Alias_Type, type as db2type
             switch (row["DB2TYPE"].ToString())
             {
                 case "V":
+                case "W":
                     return new ViewTrl(Location + "/" + TrlParser.Encode(row[0].ToString().TrimEnd()), Connection);
+                case "N":
+                    return new NicknameTrl(Location + "/" + TrlParser.Encode(row[0].ToString().TrimEnd()), Connection);
                 case "C":
                     return new CloneTableTrl(Location + "/" + TrlParser.Encode(row[0].ToString().TrimEnd()), Connection);
                 case "G":
