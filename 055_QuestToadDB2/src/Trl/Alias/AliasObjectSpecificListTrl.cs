@@ -21,10 +21,10 @@ namespace Quest.Toad.DB2.Trl.Alias
 	{
 		private static Sql sqlAliasTargetList;
         /// <summary>
-        /// This field is static, so its value is shared by all instances. When a schema has no
-        /// "(X)" suffix, it keeps whatever type an earlier instance parsed.
+        /// The alias target type parsed from this instance's schema segment. When a schema has no
+        /// "(X)" suffix, it stays null.
         /// </summary>
-        private static string sAliasTargetType;
+        private string sAliasTargetType;
 
 		public AliasObjectSpecificListTrl(string trl, TrlParser parser, IConnection conn)
 			: base(trl, conn)
