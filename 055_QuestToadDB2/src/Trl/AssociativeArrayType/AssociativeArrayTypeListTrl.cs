@@ -106,7 +106,7 @@ namespace Quest.Toad.DB2.Trl.AssociativeArrayType {
         }
 
         /// <summary>
-        /// Indexes are positions in the result row; "2" (METATYPE on DB2, SCHEMA on z/OS) is never
+        /// Indexes are positions in the result row; METATYPE ("2" on DB2, "3" on z/OS) is never
         /// offered. Any other connection type gets an empty list.
         /// </summary>
         public List<TrlExtraColumn> ExtraColumnsAvailable {
@@ -120,11 +120,11 @@ namespace Quest.Toad.DB2.Trl.AssociativeArrayType {
                     result.Add(new SimpleExtraColumn(Quest.Toad.DB2.Common.GlobalString.Remarks, "6", false));
                 } else {
                     if (Connection.Type == "DB2ZOS") {
-                        result.Add(new SimpleExtraColumn(Quest.Toad.DB2.Common.GlobalString.Schema, "1", false));
-                        result.Add(new SimpleExtraColumn(Global.GetString("Source Schema"), "3", false));
-                        result.Add(new SimpleExtraColumn(Global.GetString("Source Name"), "4", false));
-                        result.Add(new SimpleExtraColumn(Global.GetString("Length"), "5", false));
-                        result.Add(new SimpleExtraColumn(Quest.Toad.DB2.Common.GlobalString.Remarks, "6", false));
+                        result.Add(new SimpleExtraColumn(Quest.Toad.DB2.Common.GlobalString.Schema, "2", false));
+                        result.Add(new SimpleExtraColumn(Global.GetString("Source Schema"), "4", false));
+                        result.Add(new SimpleExtraColumn(Global.GetString("Source Name"), "5", false));
+                        result.Add(new SimpleExtraColumn(Global.GetString("Length"), "6", false));
+                        result.Add(new SimpleExtraColumn(Quest.Toad.DB2.Common.GlobalString.Remarks, "7", false));
                     }
                 }
                 return result;
