@@ -209,7 +209,7 @@ namespace Quest.Toad.DB2.Trl.BufferPool
                     // the line itself is dropped.
                     if (row[0].ToString().ToUpperInvariant().Contains("DSN9016I"))
                     {
-                        string sqlRes = "Attempted -DISPLAY BUFFERPOOL(*)\r\n\r\n" + row[2];
+                        string sqlRes = "Attempted -DISPLAY BUFFERPOOL(*)\r\n\r\n" + row[0];
 
                         NotificationManager.Exception(this, new DatabaseException(sqlRes, Connection));
                     }
