@@ -31,7 +31,7 @@ namespace Quest.Toad.DB2.Trl.BufferPool
                 FastRow row = this.FastTable.Rows[0];
                 // The value is matched before or after ReplaceRowValue rewrites Y to Yes, so both
                 // spellings are accepted.
-                return (
+                return this.FastTable.Columns.Contains("ESTORE") && (
                     string.Compare(((Object)(this.FastTable.Rows[0]["ESTORE"])).ToString(), "Y", true, CultureInfo.InvariantCulture) == 0 ||
                     string.Compare(((Object)(this.FastTable.Rows[0]["ESTORE"])).ToString(), "YES", true, CultureInfo.InvariantCulture) == 0);
             }
@@ -165,9 +165,10 @@ namespace Quest.Toad.DB2.Trl.BufferPool
             sb.Append(DB2TrlParser.DoubleQuote(((Object)(row1["BPNAME"])).ToString()) + " ");
             sb.Append(Environment.NewLine);
             sb.Append("SIZE " + ((Object)(row1["NPAGES"]))?.ToString() + " PAGESIZE " + ((Object)(row1["PAGESIZE"]))?.ToString());
-            // The V9 query has no ESTORE column, so this indexing relies on the pre-9 query.
-            if (string.Compare(((Object)(row1["ESTORE"])).ToString(), "Y", true, CultureInfo.InvariantCulture) == 0 ||
-                (string.Compare(((Object)(row1["ESTORE"])).ToString(), "YES", true, CultureInfo.InvariantCulture) == 0))
+            // The V9 query has no ESTORE column, so the column is only read when present.
+            if (this.FastTable.Columns.Contains("ESTORE") &&
+                (string.Compare(((Object)(row1["ESTORE"])).ToString(), "Y", true, CultureInfo.InvariantCulture) == 0 ||
+                (string.Compare(((Object)(row1["ESTORE"])).ToString(), "YES", true, CultureInfo.InvariantCulture) == 0)))
             {
                 sb.Append(" EXTENDED STORAGE ");
             }
