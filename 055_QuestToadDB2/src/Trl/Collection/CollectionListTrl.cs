@@ -90,12 +90,12 @@ namespace Quest.Toad.DB2.Trl.Collection
 		protected override string FilterString { get { return "WHERE"; } }
 
 		private static string strCollections =
-"WITH collections (Name) AS (" +
-"(SELECT SYSIBM.RTRIM(COLLID) AS Name FROM SYSIBM.SYSPACKAGE)" +
+"WITH collections (Name, Pkg) AS (" +
+"(SELECT SYSIBM.RTRIM(COLLID) AS Name, 1 AS Pkg FROM SYSIBM.SYSPACKAGE)" +
 " UNION ALL" +
-"(SELECT SYSIBM.RTRIM(Name) AS Name FROM SYSIBM.SYSRESAUTH WHERE OBTYPE = 'C')" +
+"(SELECT SYSIBM.RTRIM(Name) AS Name, 0 AS Pkg FROM SYSIBM.SYSRESAUTH WHERE OBTYPE = 'C')" +
 ")" +
-" SELECT {{Count(Start)}} Name, Count(*) AS Packages {{Count(End)}}" +
+" SELECT {{Count(Start)}} Name, SUM(Pkg) AS Packages {{Count(End)}}" +
 " FROM collections" +
 " {{Filter}}" +
 " {{Count(Start)}}" +
