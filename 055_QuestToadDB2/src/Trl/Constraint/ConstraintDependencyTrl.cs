@@ -115,7 +115,7 @@ namespace Quest.Toad.DB2.Trl.Constraint
                  " (c.IXName IS not NULL AND C.type = 'P' and " +
                  " RefTbName = c.TbName and RefTbCreator = c.TbCreator)) " +
 
-                 " where c.CONSTNAME = ? and c.Creator = ? and c.TbName = ? " +
+                 " where c.CONSTNAME = ? and c.TbCreator = ? and c.TbName = ? " +
                  " for fetch only with UR", "DB2ZOS", "8.1");
 
             }
