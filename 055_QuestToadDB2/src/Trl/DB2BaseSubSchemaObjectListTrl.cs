@@ -53,9 +53,9 @@ namespace Quest.Toad.DB2.Trl
 
         protected override string FilterString
         {
-            // A non-null schema means the SQL already has a WHERE clause for the schema parameter,
+            // A non-empty schema means the SQL already has a WHERE clause for the schema parameter,
             // so the filter is appended with AND.
-            get { return (Parser.Schema != null) ? "AND" : "WHERE"; }
+            get { return !string.IsNullOrEmpty(Parser.Schema) ? "AND" : "WHERE"; }
         }
 
 
