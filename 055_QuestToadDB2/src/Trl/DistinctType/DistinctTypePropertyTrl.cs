@@ -113,9 +113,9 @@ namespace Quest.Toad.DB2.Trl.DistinctType
             TrlParser parser = new TrlParser(uri);
             retVal.Sql = sqlDistinctTypeProperty;
             retVal.Name = GlobalString.Properties;
-            // This list view passes only schema and name, without the module parameter used by the
+            // This list view passes schema, name and the module parameter, like the
             // constructor.
-            retVal.Parameters = new object[] { parser.Schema, parser.DatabaseObject };
+            retVal.Parameters = new object[] { parser.Schema, parser.DatabaseObject, parser.TryGetNotEmptyExtra(0) };
             return retVal;
         } //CreateDistinctTypePropertiesTrl
 
@@ -166,7 +166,7 @@ namespace Quest.Toad.DB2.Trl.DistinctType
                 // On the workstation edition the array index captions are set only when the first
                 // row's raw METATYPE code is "A". This runs before ReplaceRowValue turns the code
                 // into a display name.
-                if ((FastTable.Rows[0]["METATYPE"]).ToString().TrimEnd() == "A")
+                if (FastTable.Rows.Count > 0 && (FastTable.Rows[0]["METATYPE"]).ToString().TrimEnd() == "A")
                 {
                     TrlUtil.SetColumnCaption(table, "ARRAY_LENGTH", DB2Captions.ArrayLength);
                     TrlUtil.SetColumnCaption(table, "ARRAYINDEXTYPENAME", DB2Captions.ArrayIndexTypeName);
