@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using Quest.FastData;
 using Quest.Toad.DB2.Dov;
 using Quest.Toad.DB2.DB;
@@ -79,7 +80,7 @@ namespace Quest.Toad.DB2.Trl.FederatedSystem
 
                 // When the location carries extra segments, the second one is taken as the server
                 // name in preference to DatabaseObject.
-                return Global.GetString("Server {0}", (parser.Extra != null ? parser.Extra[1] : parser.DatabaseObject));
+                return Global.GetString("Server {0}", (parser.Extra != null && parser.Extra.Count() > 1 ? parser.Extra[1] : parser.DatabaseObject));
             }
             // Ignored on purpose; the text is always rebuilt from Location.
             set { }
