@@ -432,7 +432,7 @@ FOR FETCH ONLY WITH UR";
 
 		/// <summary>
 		/// The column keys "1" to "4" are positions in the wrappers query: 0 is WRAPNAME, then
-		/// WRAPTYPE, LIBRARY, WRAPVERSION and REMARKS. The indexes must change if that select list
+		/// WRAPTYPE, WRAPVERSION, LIBRARY and REMARKS. The indexes must change if that select list
 		/// is reordered.
 		/// </summary>
 		public System.Collections.Generic.List<TrlExtraColumn> ExtraColumnsAvailable
@@ -441,8 +441,8 @@ FOR FETCH ONLY WITH UR";
 			{
 				System.Collections.Generic.List<TrlExtraColumn> list = new System.Collections.Generic.List<TrlExtraColumn>();
 				list.Add(new SimpleExtraColumn(DB2Captions.Type, "1", false));
-				list.Add(new SimpleExtraColumn(DB2Captions.Library, "2", false));
-				list.Add(new SimpleExtraColumn(DB2Captions.Version, "3", false));
+				list.Add(new SimpleExtraColumn(DB2Captions.Library, "3", false));
+				list.Add(new SimpleExtraColumn(DB2Captions.Version, "2", false));
 				list.Add(new SimpleExtraColumn(DB2Captions.Comment, "4", false));
 				return list;
 			}
