@@ -94,8 +94,8 @@ namespace Quest.Toad.DB2.Trl.GlobalVariable
 
         /// <summary>
         /// Extra columns are offered only for the "DB2" connection type. Each index string is the
-        /// zero-based position in the SELECT list, so "1" is NAME... wait, "1" is the second
-        /// column. Keep these in step with both queries.
+        /// zero-based position in the SELECT list, so "0" is SCHEMA and "1" is NAME. Keep these in
+        /// step with both queries.
         /// </summary>
         public List<TrlExtraColumn> ExtraColumnsAvailable
         {
@@ -105,13 +105,13 @@ namespace Quest.Toad.DB2.Trl.GlobalVariable
 
                 if (Connection.Type == "DB2")
                 {
-                    columns.Add(new SimpleExtraColumn(GlobalString.Schema, "1", false));
-                    columns.Add(new SimpleExtraColumn(DB2Captions.Owner, "3", false));
-                    columns.Add(new SimpleExtraColumn(DB2Captions.CreationTime, "4", false));
-                    columns.Add(new SimpleExtraColumn(DB2Captions.Valid, "5", false));
-                    columns.Add(new SimpleExtraColumn(DB2Captions.Published, "6", false));
-                    columns.Add(new SimpleExtraColumn(DB2Captions.ReadOnly, "7", false));
-                    columns.Add(new SimpleExtraColumn(GlobalString.Remarks, "8", false));
+                    columns.Add(new SimpleExtraColumn(GlobalString.Schema, "0", false));
+                    columns.Add(new SimpleExtraColumn(DB2Captions.Owner, "2", false));
+                    columns.Add(new SimpleExtraColumn(DB2Captions.CreationTime, "3", false));
+                    columns.Add(new SimpleExtraColumn(DB2Captions.Valid, "4", false));
+                    columns.Add(new SimpleExtraColumn(DB2Captions.Published, "5", false));
+                    columns.Add(new SimpleExtraColumn(DB2Captions.ReadOnly, "6", false));
+                    columns.Add(new SimpleExtraColumn(GlobalString.Remarks, "7", false));
                 }
 
                 return columns;
