@@ -149,9 +149,10 @@ namespace Quest.Toad.DB2.Trl.Index
                 + this.m_ixsname.TrimEnd() + ".*0001.*";
 		    BaseSqlTrl LcTrl = new DatasetListCatTrl(this.parser.BaseTrl + "/DATASET/" + pattern + "/LISTCAT", this.Connection);
 
-		    // Returning early skips CompletelyDone, so no rows are added in that case.
+		    // Returning early adds no rows in that case.
 		    if (LcTrl.FastTable.Count < 1)
 		    {
+                CompletelyDone();
                 return;
             }
             
