@@ -45,8 +45,8 @@ namespace Quest.Toad.DB2.Trl.Index
 
       protected override ITrl CreateTrl(FastRow row)
       {
-         // Uses the trimmed, encoded table schema from the first column as the next path segment.
-         return new ColumnTrl(Location + "/" + TrlParser.Encode(row[0].ToString().TrimEnd()), Connection);
+         // Uses the trimmed, encoded table name from the second column as the next path segment.
+         return new ColumnTrl(Location + "/" + TrlParser.Encode(row[1].ToString().TrimEnd()), Connection);
       }
    }		// IndexTableTrl
 
