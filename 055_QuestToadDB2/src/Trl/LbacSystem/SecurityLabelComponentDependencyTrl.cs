@@ -19,9 +19,9 @@ namespace Quest.Toad.DB2.Trl.LbacSystem
 		{
 			if (sqlUsedSecLabDep == null)
 			{
-				// The query filters on the policy name and then the component name, and rows
+				// The query filters on the component name, and rows
 				// follow the rule ordinal within each policy.
-				sqlUsedSecLabDep = new Sql(typeof(SecurityLabelDependencyTrl), "UsedSecLabCompDep", "SecLabComp Uses", "SELECT p.SECPOLICYNAME AS \"NAME\", 'SecurLabToPolicie' AS \"OBJECT TYPE\", c.COMPNAME FROM SYSCAT.SECURITYPOLICIES p INNER JOIN SYSCAT.SECURITYPOLICYCOMPONENTRULES r ON r.SECPOLICYID = p.SECPOLICYID INNER JOIN SYSCAT.SECURITYLABELCOMPONENTS c ON c.COMPID = r.COMPID WHERE p.SECPOLICYNAME = ? and c.COMPNAME = ? ORDER BY p.SECPOLICYNAME, r.ORDINAL ", "DB2", "9");
+				sqlUsedSecLabDep = new Sql(typeof(SecurityLabelDependencyTrl), "UsedSecLabCompDep", "SecLabComp Uses", "SELECT p.SECPOLICYNAME AS \"NAME\", 'SecurLabToPolicie' AS \"OBJECT TYPE\", c.COMPNAME FROM SYSCAT.SECURITYPOLICIES p INNER JOIN SYSCAT.SECURITYPOLICYCOMPONENTRULES r ON r.SECPOLICYID = p.SECPOLICYID INNER JOIN SYSCAT.SECURITYLABELCOMPONENTS c ON c.COMPID = r.COMPID WHERE c.COMPNAME = ? ORDER BY p.SECPOLICYNAME, r.ORDINAL ", "DB2", "9");
 			}
 		}
 
@@ -31,9 +31,8 @@ namespace Quest.Toad.DB2.Trl.LbacSystem
 			base.HelpFile = "Toad.chm";
 			base.HelpTopic = "1003";
 			TrlParser trlParser = new TrlParser(trl);
-			// The first extra path segment is read without a length check; parameters are in query
-			// order, the policy and then the component.
-			parameters = new object[2] { base.Parser.Extra[0], trlParser.DatabaseObject };
+			// The only query parameter is the component name.
+			parameters = new object[1] { trlParser.DatabaseObject };
 			Description = "Security Label Component" + trlParser.Schema + '.' + trlParser.DatabaseObject;
 		}
 
