@@ -42,7 +42,7 @@ where ViewName = ? and ViewSchema = ?
 			// that order to rebuild the statement.
 			sqlScript.Add(
 				@"
-select sysibm.rtrim(text)text
+select text
   from SysIbm.SysViews  
  where Name = ? and Creator = ? 
  order by SeqNo
