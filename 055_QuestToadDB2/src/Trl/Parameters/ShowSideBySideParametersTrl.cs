@@ -232,10 +232,9 @@ namespace Quest.Toad.DB2.Trl.Parameters
 				                        resultRow.Add(parameter.Token);
 
 				                        // paramNode can still be null here when neither lookup
-				                        // matched, so this row is never finished and is not added;
-				                        // the catch below swallows the failure and the parameter
-				                        // is skipped.
-				                        XmlNode descNode = paramNode.SelectSingleNode("Description");
+				                        // matched; the row then gets an empty description and
+				                        // default flags.
+				                        XmlNode descNode = paramNode != null ? paramNode.SelectSingleNode("Description") : null;
 				                        if (descNode != null)
 				                        {
 				                            resultRow.Add(descNode.InnerText);
@@ -254,7 +253,7 @@ namespace Quest.Toad.DB2.Trl.Parameters
 				                            resultRow.Add("N");
 				                        }
 
-				                        XmlAttribute paramAttr2 = paramNode.Attributes["Online"];
+				                        XmlAttribute paramAttr2 = paramNode != null ? paramNode.Attributes["Online"] : null;
 				                        if (paramAttr2 != null && paramAttr2.Value.Length > 0)
 				                        {
 				                            // Only the first character is kept, turning a value
@@ -267,7 +266,7 @@ namespace Quest.Toad.DB2.Trl.Parameters
 				                        }
                                         // The Auto attribute's presence alone marks the parameter
                                         // as allowing automatic values; its content is not read.
-                                        paramAttr2 = paramNode.Attributes["Auto"];
+                                        paramAttr2 = paramNode != null ? paramNode.Attributes["Auto"] : null;
                                         if (paramAttr2 != null)
                                         {
                                             resultRow.Add("Y");
