@@ -79,8 +79,9 @@ namespace Quest.Toad.DB2.Trl.Plan
 			PlanTrl planTrl = new PlanTrl(parser.ToString(), row[remarksIndex].ToString(), Connection);
 			planTrl.Owner = row[creatorIndex].ToString();
 			// EXPLAN may already have been replaced with the localized Yes text by ProcessNewRow,
-			// so a test for "Y" works only where that text starts with Y.
-			planTrl.Explain = row[explainIndex].ToString().StartsWith("Y");
+			// so both the raw code and that text are accepted.
+			string explain = row[explainIndex].ToString();
+			planTrl.Explain = explain.TrimEnd() == "Y" || explain == GlobalString.Yes;
 
 			return planTrl;
 		}
