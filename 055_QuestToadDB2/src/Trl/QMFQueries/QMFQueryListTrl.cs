@@ -108,9 +108,9 @@ FOR FETCH ONLY WITH UR";
 
     protected override string FilterString
     {
-      // The all-owners SQL has no WHERE clause of its own for the filter to join, so the filter
-      // text starts one. The owner SQL already has one, so it continues with AND.
-      get { return Parser.Schema == null ? "WHERE" : "AND"; }
+      // Both the all-owners SQL and the owner SQL already have a WHERE clause, so the filter
+      // text continues it with AND.
+      get { return "AND"; }
     }
 
     #region ITrlWithSources
