@@ -20,7 +20,7 @@ namespace Quest.Toad.DB2.Trl.QMFQueries
     {
       TrlParser parser = new TrlParser(Location);
       TrlCollection col = new TrlCollection();
-      parser.Schema = parser.DatabaseObject;
+      parser.Schema = Parser.Schema;
       parser.DatabaseObject = null;
       parser.Type = "QMFQUERY";
       col.Add(new QMFQueryListTrl(parser.Trl, parser, Connection));
