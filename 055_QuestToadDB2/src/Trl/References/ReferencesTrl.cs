@@ -114,10 +114,10 @@ namespace Quest.Toad.DB2.Trl.References
           }
           if (string.CompareOrdinal(trl.Connection.Type, "DB2ZOS")==0)
           {
-            // The test reads row, which is reassigned inside the body, so grouping stops at the
-            // first row of a different constraint. Only index is advanced afterwards, though, so
-            // the later rows of the same constraint are visited again by the outer loop.
-            for (int i = index; (i < table.Rows.Count) && (lastFKName == row["FKNAME"].ToString().TrimEnd(null)) && (tabschema == row["REFTABSCHEMA"].ToString().TrimEnd(null)) && (tabname == row["REFTABNAME"].ToString().TrimEnd(null)); ++i)
+            // The test reads the row at i, so grouping stops at the first row of a different
+            // constraint. index is then moved past all rows of this constraint.
+            int i = index;
+            for (; (i < table.Rows.Count) && (lastFKName == table.Rows[i]["FKNAME"].ToString().TrimEnd(null)) && (tabschema == table.Rows[i]["REFTABSCHEMA"].ToString().TrimEnd(null)) && (tabname == table.Rows[i]["REFTABNAME"].ToString().TrimEnd(null)); ++i)
             {
               row = table.Rows[i];
               fkName = row["PKCOLNAME"].ToString().TrimEnd(null);
@@ -127,7 +127,7 @@ namespace Quest.Toad.DB2.Trl.References
               pktrl.Extra = new string[] { "COLUMNS", fkName };
               pkRelations.Add(new BaseTrl(pktrl.ToString()));
             }
-            index++;
+            index = i;
           }
           else
           {
@@ -221,7 +221,7 @@ namespace Quest.Toad.DB2.Trl.References
           {
             // Unlike getReferedBy, this loop advances index itself. When the outer loop resumes,
             // it starts at the first row of the next group.
-            for (; (index < table.Rows.Count) && ((lastFKName == row["FKNAME"].ToString().TrimEnd(null)) && (tabschema == row["REFTABSCHEMA"].ToString().TrimEnd(null)) && (tabname == row["REFTABNAME"].ToString().TrimEnd(null))); ++index)
+            for (; (index < table.Rows.Count) && ((lastFKName == table.Rows[index]["FKNAME"].ToString().TrimEnd(null)) && (tabschema == table.Rows[index]["REFTABSCHEMA"].ToString().TrimEnd(null)) && (tabname == table.Rows[index]["REFTABNAME"].ToString().TrimEnd(null))); ++index)
             {
               row = table.Rows[index];
               pkName = row["FKCOLNAME"].ToString().TrimEnd(null);
