@@ -166,10 +166,10 @@ FOR FETCH ONLY WITH UR", "DB2", "10");
 			{
 				trl.SystemObject = true;
 			}
-			// Any ENABLE value other than YES (case-insensitive), including an empty one, gets the
-			// disabled icon.
+			// Done may already have replaced the Y code with the localized Yes, so any ENABLE value
+			// other than either (case-insensitive), including an empty one, gets the disabled icon.
 			var enabled = row["ENABLE"].ToString().ToUpper();
-			if (enabled != "YES")
+			if (enabled != "Y" && enabled != GlobalString.Yes.ToUpper())
 			{
 				trl.ImageIndex = 972;
 			}
