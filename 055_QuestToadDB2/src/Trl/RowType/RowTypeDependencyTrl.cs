@@ -222,6 +222,7 @@ namespace Quest.Toad.DB2.Trl.RowType
             {
 
                 TrlUtil.SetColumnName(ft, "SPECIFICNAME", "SPECIFIC NAME", DB2Captions.SpecificName);
+                TrlUtil.SetColumnName(ft, "OBJTYPE", "OBJECT TYPE", DB2Captions.ObjectType);
                 ft.AcceptChanges();
 
                 TrlUtil.HideColumn(ft, "SPECIFIC NAME");
