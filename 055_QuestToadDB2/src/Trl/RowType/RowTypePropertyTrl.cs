@@ -81,6 +81,7 @@ namespace Quest.Toad.DB2.Trl.RowType
             TrlUtil.SetColumnCaption(table, "CREATE_TIME", DB2Captions.Created);
             TrlUtil.SetColumnCaption(table, "ALTER_TIME", DB2Captions.Altered);
             TrlUtil.SetColumnCaption(table, "REMARKS", DB2Captions.Remarks);
+            TrlUtil.SetColumnCaption(table, "LENGTH", DB2Captions.Length);
         }
 
         protected override Control GetControl(Control previous)
@@ -95,8 +96,7 @@ namespace Quest.Toad.DB2.Trl.RowType
         /// </summary>
         public string Comment => FastTable.Rows[0]["REMARKS"].ToString().Trim();
         /// <summary>
-        /// The property query selects no LENGTH column, so this lookup depends on the table having
-        /// one from elsewhere.
+        /// The property query selects the LENGTH column of the data type, which this lookup reads.
         /// </summary>
         public string Length => FastTable.Rows[0]["LENGTH"].ToString().Trim();
         public string Schema => m_schema;
@@ -113,7 +113,7 @@ namespace Quest.Toad.DB2.Trl.RowType
            ELSE 'No' END AS ANCHORED,
       CASE T.VALID WHEN 'Y' THEN 'Yes'
                    ELSE 'No' END AS VALID,      
-      T.CREATE_TIME, T.ALTER_TIME, T.REMARKS
+      T.CREATE_TIME, T.ALTER_TIME, T.REMARKS, T.LENGTH
       FROM SYSCAT.DATATYPES T
       LEFT OUTER JOIN SYSCAT.DATATYPEDEP D ON D.TYPEMODULENAME is NULL AND T.TYPESCHEMA = D.TYPESCHEMA AND T.TYPENAME = D.TYPENAME AND D.BTYPE <> '*'
       LEFT OUTER JOIN SYSCAT.DATATYPEDEP A ON A.TYPEMODULENAME is NULL AND T.TYPESCHEMA = A.TYPESCHEMA AND T.TYPENAME = A.TYPENAME AND A.BTYPE = '*'
