@@ -109,7 +109,7 @@ With Schemas (SchemaName) as
     union
     select SYSIBM.RTRIM(schemaname) from syscat.schemata
 )
-select {{Count(Start)}} distinct SchemaName {{Count(End)}}
+select {{Count(SurroundStart)}} distinct SchemaName {{Count(SurroundEnd)}}
 from Schemas
 {{Filter}}  
 {{Count(Start)}} order by SchemaName {{Count(End)}}
