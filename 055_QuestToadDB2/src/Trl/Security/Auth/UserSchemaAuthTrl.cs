@@ -159,11 +159,10 @@ FOR FETCH ONLY WITH UR", "DB2ZOS", "9");
 
         private void ProcessDone(FastTable table)
         {
-            // Grants are condensed by NAME, though the schema queries return SCHEMA and no NAME
-            // column.
+            // Grants are condensed by SCHEMA, the column the schema queries return.
             if (Connection.Type == "DB2ZOS")
             {
-                 DBUtil.CondenseGrants(table, true, true, "NAME");
+                 DBUtil.CondenseGrants(table, true, true, "SCHEMA");
                 table.AcceptChanges(); //need this so row state is unchanged and the user can't apply data from the gird
                 TrlUtil.HideColumn(table, "GRANTEE"); //we only need this for link up as datatable with stored proc
             }
