@@ -45,13 +45,16 @@ namespace Quest.Toad.DB2.Trl.Security.Auth
     /// <summary>
     /// Must match the query's column names so a copied empty grid matches a loaded one.
     /// </summary>
-    private static readonly FastColumn[] ServerAuthColumns = new FastColumn[]
+    private static FastColumn[] NewServerAuthColumns()
     {
-      new FastColumn("NAME", typeof (string)),
-      new FastColumn("GRANTOR", typeof (string)),
-      new FastColumn("GRANTEE", typeof (string)),
-      new FastColumn("PASSTHRU", typeof (string))
-    };
+      return new FastColumn[]
+      {
+        new FastColumn("NAME", typeof (string)),
+        new FastColumn("GRANTOR", typeof (string)),
+        new FastColumn("GRANTEE", typeof (string)),
+        new FastColumn("PASSTHRU", typeof (string))
+      };
+    }
 
     public UserServerAuthTrl(string trl, IConnection conn)
       : base(trl, conn)
@@ -121,7 +124,7 @@ namespace Quest.Toad.DB2.Trl.Security.Auth
       else if (IsNew)
       {
         var table = new FastTable();
-        table.Columns.AddRange(ServerAuthColumns);
+        table.Columns.AddRange(NewServerAuthColumns());
         ProcessDone(table);
         grdView.Grid.DataSource = table;
       }
