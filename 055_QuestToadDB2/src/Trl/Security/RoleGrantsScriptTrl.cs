@@ -74,6 +74,7 @@ from SYSIBM.SYSROUTINEAUTH
 where GRANTOR NOT IN ('SYSIBM', 'SYSADM', 'IBMUSER')
 and SYSIBM.RTRIM(GRANTEE) = ?
 and GRANTEETYPE = 'L'
+and ROUTINETYPE = 'F'
 UNION ALL
 select 'PROCEDURE' as OBJ_TYPE, GRANTOR, GRANTORTYPE, GRANTEE, GRANTEETYPE, SYSIBM.RTRIM(SCHEMA) as OBJ_SCHEMA, SYSIBM.RTRIM(SPECIFICNAME) as NAME,
 '' as ALTERAUTH, '' as DELETEAUTH, '' as INDEXAUTH, '' as INSERTAUTH,
@@ -90,6 +91,7 @@ from SYSIBM.SYSROUTINEAUTH
 where GRANTOR NOT IN ('SYSIBM', 'SYSADM', 'IBMUSER')
 and SYSIBM.RTRIM(GRANTEE) = ?
 and GRANTEETYPE = 'L'
+and ROUTINETYPE = 'P'
 UNION ALL
 select 'PACKAGE' as OBJ_TYPE, GRANTOR, GRANTORTYPE, GRANTEE, GRANTEETYPE, SYSIBM.RTRIM('') as OBJ_SCHEMA, SYSIBM.RTRIM(NAME) as NAME,
 '' as ALTERAUTH, '' as DELETEAUTH, '' as INDEXAUTH, '' as INSERTAUTH,
@@ -509,7 +511,7 @@ FOR FETCH ONLY WITH UR", "DB2", "9.7");
                     foreach (string item in toRemove)
                     {
                         // Every name in the list must exist in the mainframe result, or Remove may
-                        // fail and the bare catch below will leave the script truncated.
+                        // fail and the script build will stop with an error.
                         ftTableGrants.Columns.Remove(item);
                     }
 
@@ -821,8 +823,8 @@ FOR FETCH ONLY WITH UR", "DB2", "9.7");
                 #endregion Extract and process Function grants
 
                 #region Extract and process Procedure grants
-                // The mainframe query fills FUNCTION and PROCEDURE from the same catalog table
-                // with identical filters, so each routine grant there shows up in both sections.
+                // The mainframe query fills FUNCTION and PROCEDURE from the same catalog table,
+                // filtered by routine type, so each routine grant there shows up in one section.
                 foreach (FastRow row in ft.Rows)
                 {
                     if (row["OBJ_TYPE"].ToString().TrimEnd() == "PROCEDURE")
@@ -1196,81 +1198,79 @@ FOR FETCH ONLY WITH UR", "DB2", "9.7");
                     }
                     else
                     {
-                        // The mainframe branch reads these flags from the first database row, not
-                        // from the current row, so every iteration emits the first row's
-                        // privileges.
-                        if (ftDBGrants.Rows[0]["DBCTRLAUTH"].ToString() == "Y")
+                        // The mainframe branch reads these flags from the current database row,
+                        // so every iteration emits that database's own privileges.
+                        if (row["DBCTRLAUTH"].ToString() == "Y")
                         { authorizationList.Add("DBCTRL"); }
-                        else if (ftDBGrants.Rows[0]["DBCTRLAUTH"].ToString() == "G")
+                        else if (row["DBCTRLAUTH"].ToString() == "G")
                         { grantOptionList.Add("DBCTRL"); }
 
-                        if (ftDBGrants.Rows[0]["DBMAINTAUTH"].ToString() == "Y")
+                        if (row["DBMAINTAUTH"].ToString() == "Y")
                         { authorizationList.Add("DBMAINT"); }
-                        else if (ftDBGrants.Rows[0]["DBMAINTAUTH"].ToString() == "G")
+                        else if (row["DBMAINTAUTH"].ToString() == "G")
                         { grantOptionList.Add("DBMAINT"); }
 
-                        if (ftDBGrants.Rows[0]["CREATETSAUTH"].ToString() == "Y")
+                        if (row["CREATETSAUTH"].ToString() == "Y")
                         { authorizationList.Add("CREATETS"); }
-                        else if (ftDBGrants.Rows[0]["CREATETSAUTH"].ToString() == "G")
+                        else if (row["CREATETSAUTH"].ToString() == "G")
                         { grantOptionList.Add("CREATETS"); }
 
-                        if (ftDBGrants.Rows[0]["DISPLAYDBAUTH"].ToString() == "Y")
+                        if (row["DISPLAYDBAUTH"].ToString() == "Y")
                         { authorizationList.Add("DISPLAYDB"); }
-                        else if (ftDBGrants.Rows[0]["DISPLAYDBAUTH"].ToString() == "G")
+                        else if (row["DISPLAYDBAUTH"].ToString() == "G")
                         { grantOptionList.Add("DISPLAYDB"); }
 
-                        if (ftDBGrants.Rows[0]["DROPAUTH"].ToString() == "Y")
+                        if (row["DROPAUTH"].ToString() == "Y")
                         { authorizationList.Add("DROP"); }
-                        else if (ftDBGrants.Rows[0]["DROPAUTH"].ToString() == "G")
+                        else if (row["DROPAUTH"].ToString() == "G")
                         { grantOptionList.Add("DROP"); }
 
-                        if (ftDBGrants.Rows[0]["IMAGCOPYAUTH"].ToString() == "Y")
+                        if (row["IMAGCOPYAUTH"].ToString() == "Y")
                         { authorizationList.Add("IMAGCOPY"); }
-                        else if (ftDBGrants.Rows[0]["IMAGCOPYAUTH"].ToString() == "G")
+                        else if (row["IMAGCOPYAUTH"].ToString() == "G")
                         { grantOptionList.Add("IMAGCOPY"); }
 
-                        if (ftDBGrants.Rows[0]["RECOVERDBAUTH"].ToString() == "Y")
+                        if (row["RECOVERDBAUTH"].ToString() == "Y")
                         { authorizationList.Add("RECOVERDB"); }
-                        else if (ftDBGrants.Rows[0]["RECOVERDBAUTH"].ToString() == "G")
+                        else if (row["RECOVERDBAUTH"].ToString() == "G")
                         { grantOptionList.Add("RECOVERDB"); }
 
-                        if (ftDBGrants.Rows[0]["REORGAUTH"].ToString() == "Y")
+                        if (row["REORGAUTH"].ToString() == "Y")
                         { authorizationList.Add("REORG"); }
-                        else if (ftDBGrants.Rows[0]["REORGAUTH"].ToString() == "G")
+                        else if (row["REORGAUTH"].ToString() == "G")
                         { grantOptionList.Add("REORG"); }
 
-                        if (ftDBGrants.Rows[0]["REPAIRAUTH"].ToString() == "Y")
+                        if (row["REPAIRAUTH"].ToString() == "Y")
                         { authorizationList.Add("REPAIR"); }
-                        else if (ftDBGrants.Rows[0]["REPAIRAUTH"].ToString() == "G")
+                        else if (row["REPAIRAUTH"].ToString() == "G")
                         { grantOptionList.Add("REPAIR"); }
 
-                        if (ftDBGrants.Rows[0]["STARTDBAUTH"].ToString() == "Y")
+                        if (row["STARTDBAUTH"].ToString() == "Y")
                         { authorizationList.Add("STARTDB"); }
-                        else if (ftDBGrants.Rows[0]["STARTDBAUTH"].ToString() == "G")
+                        else if (row["STARTDBAUTH"].ToString() == "G")
                         { grantOptionList.Add("STARTDB"); }
 
-                        if (ftDBGrants.Rows[0]["STATSAUTH"].ToString() == "Y")
+                        if (row["STATSAUTH"].ToString() == "Y")
                         { authorizationList.Add("STATS"); }
-                        else if (ftDBGrants.Rows[0]["STATSAUTH"].ToString() == "G")
+                        else if (row["STATSAUTH"].ToString() == "G")
                         { grantOptionList.Add("STATS"); }
 
-                        if (ftDBGrants.Rows[0]["STOPAUTH"].ToString() == "Y")
+                        if (row["STOPAUTH"].ToString() == "Y")
                         { authorizationList.Add("STOPDB"); }
-                        else if (ftDBGrants.Rows[0]["STOPAUTH"].ToString() == "G")
+                        else if (row["STOPAUTH"].ToString() == "G")
                         { grantOptionList.Add("STOPDB"); }
                     }
 
-                    // LOAD, CREATETAB and DBADM test "Y" on the current row but "G" on the first
-                    // row. With several database rows, the two outcomes can come from different
-                    // rows.
+                    // LOAD, CREATETAB and DBADM test "Y" and "G" on the current row, so both
+                    // outcomes come from the same database row.
                     if (row["LOADAUTH"].ToString() == "Y")
                     { authorizationList.Add("LOAD"); }
-                    else if (ftDBGrants.Rows[0]["LOADAUTH"].ToString() == "G")
+                    else if (row["LOADAUTH"].ToString() == "G")
                     { grantOptionList.Add("LOAD"); }
 
                     if (row["CREATETABAUTH"].ToString() == "Y")
                     { authorizationList.Add("CREATETAB"); }
-                    else if (ftDBGrants.Rows[0]["CREATETABAUTH"].ToString() == "G")
+                    else if (row["CREATETABAUTH"].ToString() == "G")
                     { grantOptionList.Add("CREATETAB"); }
 
                     // DBADM can carry its own modifiers in the other edition. When DATAACCESSAUTH
@@ -1290,22 +1290,22 @@ FOR FETCH ONLY WITH UR", "DB2", "9.7");
                         }
                         authorizationList.Add("DBADM" + withOptionHandler);
                     }
-                    else if (ftDBGrants.Rows[0]["DBADMAUTH"].ToString() == "G")
+                    else if (row["DBADMAUTH"].ToString() == "G")
                     { grantOptionList.Add("DBADM"); }
 
-                    // The database name is taken from the first row on the mainframe, and the
+                    // The database name is taken from the current row on the mainframe, and the
                     // other edition leaves it out of the statement.
                     if (authorizationList.Count > 0)
                     {
                         sb.Append(string.Format(privilegeList, String.Join(", ", authorizationList),
-                        isDB2 ? string.Empty : DBUtil.DoubleQuoteIfNotStandard(ftDBGrants.Rows[0]["NAME"].ToString()) + " ",
+                        isDB2 ? string.Empty : DBUtil.DoubleQuoteIfNotStandard(row["NAME"].ToString()) + " ",
                         DBUtil.DoubleQuoteIfNotStandard(roleName),
                         System.String.Empty, commSeparator));
                     }
                     if (grantOptionList.Count > 0)
                     {
                         sb.Append(string.Format(privilegeList, String.Join(", ", grantOptionList),
-                        isDB2 ? string.Empty : DBUtil.DoubleQuoteIfNotStandard(ftDBGrants.Rows[0]["NAME"].ToString()) + " ",
+                        isDB2 ? string.Empty : DBUtil.DoubleQuoteIfNotStandard(row["NAME"].ToString()) + " ",
                         DBUtil.DoubleQuoteIfNotStandard(roleName),
                         WITH_GR_OPT, commSeparator));
                     }
@@ -1313,7 +1313,7 @@ FOR FETCH ONLY WITH UR", "DB2", "9.7");
                 #endregion Extract and process Database grants
             }
             catch
-            { }
+            { throw; }
             finally
             {
                 // The connection is released even when the query or the script build fails, so no
@@ -1322,7 +1322,7 @@ FOR FETCH ONLY WITH UR", "DB2", "9.7");
             }
 
             // StringBuilder.ToString never returns null, so the result is always the text built so
-            // far. If an exception is swallowed partway, that may be a partial script.
+            // far. An exception raised partway is passed on to the caller.
             return sb.ToString() ?? string.Empty;
         }
 
