@@ -91,9 +91,11 @@ namespace Quest.Toad.DB2.Trl.SpecialRegisters
       // z/OS texts are registered under "DB2ZOS", separately from the LUW "DB2" tag. The same
       // version strings on the two platforms therefore do not collide.
       sqlSpecialRegisters.Add(specialRegistersSqlZOSv8, "DB2ZOS", "8.1");
-      // Init registers z/OS texts only up to "9.0". The v10 and v11 z/OS texts are reached only
-      // through SpecialRegistersSqlZOS.
+      // Init registers z/OS texts up to "11.0". SpecialRegistersSqlZOS picks among the same
+      // texts by version.
       sqlSpecialRegisters.Add(specialRegistersSqlZOSv9, "DB2ZOS", "9.0");
+      sqlSpecialRegisters.Add(specialRegistersSqlZOSv10, "DB2ZOS", "10.0");
+      sqlSpecialRegisters.Add(specialRegistersSqlZOSv11, "DB2ZOS", "11.0");
     }
 
     /// <summary>
