@@ -834,10 +834,9 @@ WHERE
         this.parameters2 = new object[] { parser.Schema, parser.DatabaseObject };
         this.parameters3 = new object[] { parser.Schema, parser.DatabaseObject };
 
-        // parameters4 feeds the native SQL procedure queries, whose third marker is the routine
-        // version. When the trl carries no second extra part, an empty string is bound, so those
-        // queries then match only rows whose version equals the empty string.
-        this.parameters4 = new object[] { parser.Schema, parser.DatabaseObject, (parser.Extra.Length > 1 ? parser.Extra[1] : string.Empty) };
+        // parameters4 and parameters5 feed the native SQL procedure queries, whose third marker is
+        // the routine version, the first extra part of the location (see SubroutineTrl.Version).
+        this.parameters4 = new object[] { parser.Schema, parser.DatabaseObject, parser.Extra[0] };
         this.parameters5 = new object[] { parser.Schema, parser.DatabaseObject, parser.Extra[0] };
         // parameters6 repeats schema and object because sqlRoutineUsesTypesInBody is a UNION with
         // two pairs of markers, one pair for the dependency branch and one for the parameter
@@ -873,12 +872,10 @@ WHERE
         collection.AddRange( TrlUtil.CreateDependencyCollection( this.Location+"/USEDBY/SQL1", this.Connection, sqlFunctionUsedByFunction, parameters3, new QueryDoneProcessing(this.QueryDone_ZOS) ));
         collection.AddRange( TrlUtil.CreateDependencyCollection( this.Location+"/USEDBY/SQL2", this.Connection, sqlFunctionUsedByPackage, parameters3, new QueryDoneProcessing(this.QueryDone_ZOS) ));
         collection.AddRange( TrlUtil.CreateDependencyCollection( this.Location+"/USEDBY/SQL3", this.Connection, sqlFunctionUsedByPlan, parameters3, new QueryDoneProcessing(this.QueryDone_ZOS) ));
-        // On zOS the native flag comes from the procedure origin passed to the constructor, so for
-        // a function it stays false unless a caller passes Native.
-        if (!isNativeSQLProcedure)
-          collection.AddRange( TrlUtil.CreateDependencyCollection( this.Location+"/USEDBY/SQL4", this.Connection, sqlFunctionUsedByProcedure, parameters3, new QueryDoneProcessing(this.QueryDone_ZOS) ));
-        else
-          collection.AddRange( TrlUtil.CreateDependencyCollection( this.Location+"/USEDBY/SQL4", this.Connection, sqlFunctionUsedByNativeSQLProcedure, parameters4, new QueryDoneProcessing(this.QueryDone_ZOS) ));
+        // Both SQL procedures found through their external package name and native SQL procedures
+        // found through their versioned package are listed.
+        collection.AddRange( TrlUtil.CreateDependencyCollection( this.Location+"/USEDBY/SQL4", this.Connection, sqlFunctionUsedByProcedure, parameters3, new QueryDoneProcessing(this.QueryDone_ZOS) ));
+        collection.AddRange( TrlUtil.CreateDependencyCollection( this.Location+"/USEDBY/SQL8", this.Connection, sqlFunctionUsedByNativeSQLProcedure, parameters3, new QueryDoneProcessing(this.QueryDone_ZOS) ));
         collection.AddRange( TrlUtil.CreateDependencyCollection( this.Location+"/USEDBY/SQL5", this.Connection, sqlFunctionUsedByTable, parameters3, new QueryDoneProcessing(this.QueryDone_ZOS) ));
         collection.AddRange( TrlUtil.CreateDependencyCollection( this.Location+"/USEDBY/SQL6", this.Connection, sqlFunctionUsedByTrigger, parameters3, new QueryDoneProcessing(this.QueryDone_ZOS) ));
         collection.AddRange( TrlUtil.CreateDependencyCollection( this.Location+"/USEDBY/SQL7", this.Connection, sqlFunctionUsedByView, parameters2, new QueryDoneProcessing(this.QueryDone_ZOS) ));
