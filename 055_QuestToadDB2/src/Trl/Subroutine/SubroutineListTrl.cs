@@ -279,7 +279,7 @@ namespace Quest.Toad.DB2.Trl.Subroutine {
                     // The Active flag is read for z/OS functions only from V10 on, even though the
                     // V9 function queries already select r.Active.
                     if (Connection.Version >= Constants.Versions.V10 && activeIndex >= 0) {
-                        newTrl.Active = row[activeIndex].ToString().StartsWith("Y");
+                        newTrl.Active = row[activeIndex].ToString() == GlobalString.Yes;
                     }
                 }
                 else if (parser.Type[0] == 'P') {
@@ -293,7 +293,7 @@ namespace Quest.Toad.DB2.Trl.Subroutine {
                     newTrl.TypeSummary = row[origIndex]?.ToString() + @" " +parmlang;
                     newTrl.Owner = row[ownerIndex].ToString();
                     if (activeIndex >= 0)
-                        newTrl.Active = row[activeIndex].ToString().StartsWith("Y");
+                        newTrl.Active = row[activeIndex].ToString() == GlobalString.Yes;
                     newTrl.ShowSchema = (Parser.Schema == null);
                     // Version_Count is populated by DBUtil.CountProcedureVersions in Done; a
                     // procedure with more than one version is put in a subfolder named after
