@@ -354,7 +354,7 @@ ORDER BY p.Ordinal FOR FETCH ONLY WITH UR";
 				if (nSourceTypeID != 0)
 					param.SourceType = DBUtil.GetDB2ZOSBuiltInDT(nSourceTypeID, (int)row["LENGTH"]);
 			}
-			else if (row["SOURCENAME"] != DBNull.Value)
+			else if (FastTable.Columns.IndexOf("SOURCENAME") >= 0 && row["SOURCENAME"] != DBNull.Value)
 				param.SourceType = row["SOURCENAME"].ToString();
 
 			return param;
