@@ -191,8 +191,7 @@ namespace Quest.Toad.DB2.Trl.Subsystem
         private void AddMissingInstallUsers(List<string> Users)
         {
             List<string> newUsers = new List<string>();
-            // Null or empty authids are also added when absent, so an unset parameter can produce
-            // a row with a blank user.
+            // Null or empty authids are skipped, so an unset parameter adds no row.
             this.CheckAndAddUser(Users, newUsers, m_Install_SYSADM);
             this.CheckAndAddUser(Users, newUsers, m_Install_SYSADM2);
             this.CheckAndAddUser(Users, newUsers, m_Install_SYSOPR1);
@@ -246,7 +245,7 @@ namespace Quest.Toad.DB2.Trl.Subsystem
         /// </summary>
         private void CheckAndAddUser(List<string> Users, List<string> NewUsers, string m_Install_SYSADM)
         {
-            if (!Users.Contains(m_Install_SYSADM) && !NewUsers.Contains(m_Install_SYSADM))
+            if (!string.IsNullOrEmpty(m_Install_SYSADM) && !Users.Contains(m_Install_SYSADM) && !NewUsers.Contains(m_Install_SYSADM))
             {
                 NewUsers.Add(m_Install_SYSADM);
             }
