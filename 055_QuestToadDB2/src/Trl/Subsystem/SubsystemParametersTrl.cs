@@ -21,7 +21,7 @@ namespace Quest.Toad.DB2.Trl.Subsystem
 	public sealed class SubsystemParametersTrl : 
 		DB2BaseSqlTrl, ITrlHelpTopic
 	{
-		private static readonly string adminCommand = "CALL SYSPROC.ADMIN_INFO_SYSPARM(NULL, ?, ?))";
+		private static readonly string adminCommand = "CALL SYSPROC.ADMIN_INFO_SYSPARM(NULL, ?, ?)";
 		private readonly IConnection m_conn;
 
 		public SubsystemParametersTrl(string trl, IConnection conn) : base(trl, conn)
@@ -95,15 +95,14 @@ namespace Quest.Toad.DB2.Trl.Subsystem
 							// match the procedure's result layout or GetString throws.
 							string macro = dr.GetString(1).TrimEnd();
 							string parameterName = dr.GetString(2).TrimEnd();
-							string installField = dr.GetString(3).TrimEnd();
-							string installPanel = dr.GetString(4).TrimEnd();
+							string installPanel = dr.GetString(3).TrimEnd();
+							string installField = dr.GetString(4).TrimEnd();
 							string theValue = dr.GetString(6).TrimEnd();
 							string info = dr.GetString(7).TrimEnd();
 
-							// Install panel comes before install field here, but the column list
-							// below names field before panel, so each value lands under the
-							// other's column name.
-							object[] o = new object[] { macro, parameterName, installPanel, installField, theValue, info };
+							// Install field comes before install panel here, matching the column
+							// list below.
+							object[] o = new object[] { macro, parameterName, installField, installPanel, theValue, info };
 							// Columns are created only when the first row arrives, so an empty
 							// result leaves the table with no columns at all.
 							if (FastTable.Columns.Count == 0)
