@@ -172,7 +172,7 @@ namespace Quest.Toad.DB2.Trl.Subsystem
 			// if we need to support caret or double caret command prefixing on multiple lines as well as single we should add that 
 			// cross-check processing here.
 			if ((FastTable.Rows.Count > 0)
-				&& (FastTable.Rows[0].ToString().ToUpperInvariant().Contains("DSN9016I")))
+				&& (FastTable.Rows[0][2].ToString().ToUpperInvariant().Contains("DSN9016I")))
 			{
 				// either multi-line display thread, or a multi-line command is not possible...
 				// Display error based on such:  display 'bad command'.
