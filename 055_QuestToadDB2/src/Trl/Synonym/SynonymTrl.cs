@@ -38,9 +38,9 @@ namespace Quest.Toad.DB2.Trl.Synonym {
       TrlParser parser = new Quest.Toad.Trl.TrlParser(this.Location);
       Quest.Toad.Trl.TrlCollection trlCollection = new Quest.Toad.Trl.TrlCollection();
 
-      // Moves the synonym's schema into the Schema slot and clears the object, so the list entry
+      // Keeps the synonym's schema in the Schema slot and clears the object, so the list entry
       // addresses all synonyms of that schema rather than this one synonym.
-      parser.Schema = parser.DatabaseObject;
+      parser.Schema = this.Parser.Schema;
       parser.DatabaseObject = null;
       parser.Type = "SYNONYM";
 
