@@ -48,7 +48,7 @@ FOR FETCH ONLY with UR
 select {{Count(Start)}} TYPE_NAME as TypeName, 'SYSIBM' as TypeSchema, DATA_TYPE {{Count(End)}}
 FROM SYSIBM.SQLTYPEINFO
 {{Count(Start)}} ORDER BY TYPESCHEMA, TYPENAME {{Count(End)}}
-FOR FETCH ONLY with UR;
+FOR FETCH ONLY with UR
 ";
 
         /// <summary>
