@@ -105,9 +105,9 @@ namespace Quest.Toad.DB2.Doe.Function {
 						case "CHAR":
 							scalarProperties.ScalarDatatypeCast = "CHARACTER";
 							break;
-						// This case is written with a space, while the return-type switch uses
-						// "USER_DEFINED". The two switches do not match the same names.
-						case "USER DEFINED":
+						// This case is written with an underscore, as the return-type switch uses
+						// "USER_DEFINED". The two switches match the same names.
+						case "USER_DEFINED":
 							scalarProperties.ScalarDatatypeCast = "Distinct Type";
 							break;
 						case "STRUCTURED":
