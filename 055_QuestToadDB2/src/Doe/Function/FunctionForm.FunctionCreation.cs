@@ -81,9 +81,14 @@ namespace Quest.Toad.DB2.Doe.Function
 				case SelectTypeControl.LOBUnits.KBytes: length *= 1024; break;
 				case SelectTypeControl.LOBUnits.MBytes: length *= 1024 * 1024; break;
 				// The multiplier is int arithmetic (1024 * 1024 * 1024 fits in int); the product
-				// is held in a long, so overflow can only occur at the final cast to int, which
-				// keeps the low 32 bits.
+				// is held in a long, and values above int.MaxValue are capped before the final
+				// cast to int.
 				case SelectTypeControl.LOBUnits.GBytes: length *= 1024 * 1024 * 1024; break;
+			}
+
+			if (length > int.MaxValue)
+			{
+				length = int.MaxValue;
 			}
 
 			// Should be ok for 0 and negatives
