@@ -588,9 +588,9 @@ namespace Quest.Toad.DB2.Doe.Function
                return;
             }
 
-            ParameterProperties aboveParam = (ParameterProperties)gridViewParam.GetRow(rowHandle - 1);
+            ParameterProperties aboveParam = FindParamByOrdinal(param.paramOrdinal - 1);
 
-            // Swap ordinals with the row above; the Sort afterwards reorders the list so row
+            // Swap ordinals with the parameter currently above; the Sort afterwards reorders the list so row
             // handles match ordinals again. Rows are handled top-down so a block of adjacent
             // selected rows moves up by one as a whole.
             aboveParam.paramOrdinal++;
@@ -618,6 +618,7 @@ namespace Quest.Toad.DB2.Doe.Function
 
          List<int> sortedSelRows = new List<int>(selRows);
          sortedSelRows.Sort();
+         sortedSelRows.Reverse();
          foreach (int rowHandle in sortedSelRows)
          {
             ParameterProperties param = (ParameterProperties)gridViewParam.GetRow(rowHandle);
@@ -630,9 +631,9 @@ namespace Quest.Toad.DB2.Doe.Function
                return;
             }
 
-            ParameterProperties belowParam = (ParameterProperties)gridViewParam.GetRow(rowHandle + 1);
+            ParameterProperties belowParam = FindParamByOrdinal(param.paramOrdinal + 1);
 
-            // Mirror of the move-up swap. Rows are handled in ascending order, so with several
+            // Mirror of the move-up swap. Rows are handled in descending order, so with several
             // adjacent rows selected the ordinals are swapped pairwise in that order before the
             // single Sort.
             belowParam.paramOrdinal--;
@@ -648,6 +649,16 @@ namespace Quest.Toad.DB2.Doe.Function
          gridViewParam.FocusedRowHandle = selRows[0] + 1;
       }
 
+      private ParameterProperties FindParamByOrdinal(int ordinal)
+      {
+         foreach (ParameterProperties p in properties.Parameters)
+         {
+            if (p.paramOrdinal == ordinal)
+               return p;
+         }
+         return null;
+      }
+
       private void btnRemoveParam_Click(object sender, EventArgs e)
       {
          int[] selRows = gridViewParam.GetSelectedRows();
@@ -656,8 +667,10 @@ namespace Quest.Toad.DB2.Doe.Function
             return;
          }
 
+         // Rows are removed bottom-up so the remaining handles still point at their parameters.
          List<int> sortedSelRows = new List<int>(selRows);
          sortedSelRows.Sort();
+         sortedSelRows.Reverse();
          foreach (int rowHandle in sortedSelRows)
          {
             ParameterProperties param = (ParameterProperties)gridViewParam.GetRow(rowHandle);
