@@ -39,11 +39,12 @@ namespace Quest.Toad.DB2.Doe.Function
                 return;
             }
 
-            // Rows are sorted ascending so the objects are read by handle in a stable order; each
-            // is unhooked and unregistered before removal so it stops raising updates to this
-            // form.
+            // Rows are handled in descending order so the remaining handles still point at their
+            // objects as rows are removed; each is unhooked and unregistered before removal so it
+            // stops raising updates to this form.
             List<int> rowsList = new List<int>(selectedRows);
             rowsList.Sort();
+            rowsList.Reverse();
 
             foreach (int row in rowsList)
             {
@@ -78,7 +79,7 @@ namespace Quest.Toad.DB2.Doe.Function
 
             List<int> rowsList = new List<int>(selectedRows);
             // Rows are handled top-down so a block of adjacent selected rows moves up as one: each
-            // row swaps ordinals with the row above it in the grid.
+            // row swaps ordinals with the state variable currently above it.
             rowsList.Sort();
 
             foreach (int row in rowsList)
@@ -92,7 +93,7 @@ namespace Quest.Toad.DB2.Doe.Function
                     return;
                 }
 
-                StateVariableProperties p_above = (StateVariableProperties)this.gridViewStateVar.GetRow(row - 1);
+                StateVariableProperties p_above = this.properties.StateVariables.Find(v => v.StateVarOrdinal == p.StateVarOrdinal - 1);
                 p_above.StateVarOrdinal++;
                 p.StateVarOrdinal--;
             }
@@ -118,8 +119,10 @@ namespace Quest.Toad.DB2.Doe.Function
             }
 
             List<int> rowsList = new List<int>(selectedRows);
-            // Rows are sorted ascending, and each swaps ordinals with the row below it.
+            // Rows are handled bottom-up, and each swaps ordinals with the state variable
+            // currently below it.
             rowsList.Sort();
+            rowsList.Reverse();
 
             foreach (int row in rowsList)
             {
@@ -130,7 +133,7 @@ namespace Quest.Toad.DB2.Doe.Function
                     return;
                 }
 
-                StateVariableProperties p_below = (StateVariableProperties)this.gridViewStateVar.GetRow(row + 1);
+                StateVariableProperties p_below = this.properties.StateVariables.Find(v => v.StateVarOrdinal == p.StateVarOrdinal + 1);
                 p_below.StateVarOrdinal--;
                 p.StateVarOrdinal++;
             }
@@ -440,7 +443,7 @@ namespace Quest.Toad.DB2.Doe.Function
                     return;
                 }
 
-                ColumnProperties p_above = (ColumnProperties)this.gridViewReturn.GetRow(row - 1);
+                ColumnProperties p_above = this.properties.Columns.Find(c => c.columnOrdinal == p.columnOrdinal - 1);
                 p_above.columnOrdinal++;
                 p.columnOrdinal--;
             }
@@ -466,6 +469,7 @@ namespace Quest.Toad.DB2.Doe.Function
             // Same as moving state variables down, applied to returned columns.
             List<int> rowsList = new List<int>(selectedRows);
             rowsList.Sort();
+            rowsList.Reverse();
 
             foreach (int row in rowsList)
             {
@@ -475,7 +479,7 @@ namespace Quest.Toad.DB2.Doe.Function
                     return;
                 }
 
-                ColumnProperties p_below = (ColumnProperties)this.gridViewReturn.GetRow(row + 1);
+                ColumnProperties p_below = this.properties.Columns.Find(c => c.columnOrdinal == p.columnOrdinal + 1);
                 p_below.columnOrdinal--;
                 p.columnOrdinal++;
             }
@@ -501,6 +505,7 @@ namespace Quest.Toad.DB2.Doe.Function
 
             List<int> rowsList = new List<int>(selectedRows);
             rowsList.Sort();
+            rowsList.Reverse();
 
             foreach (int row in rowsList)
             {
@@ -687,7 +692,7 @@ namespace Quest.Toad.DB2.Doe.Function
                 else
                     DDLScriptAdapter.setFactorySettingsForAlter(factory, Connection);
                 CNS2Function_UDB cnsFunction = (CNS2Function_UDB)this.factory.CreateAddNode(nodeId);
-                if (IsAlter)
+                if (IsAlter && m_origcnsFunction != null)
                     m_origcnsFunction.CopyTo(cnsFunction);
                 else
                 {
