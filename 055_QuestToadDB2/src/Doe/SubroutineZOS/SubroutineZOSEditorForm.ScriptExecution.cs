@@ -344,10 +344,10 @@ namespace Quest.Toad.DB2.Doe.SubroutineZOS {
         /// </summary>
         public override bool Execute() {
             BuildInfo buildInfo = properties.BuildInfo;
-            // Only a create or alter of a procedure with a build function chosen goes through the
-            // build utility; an alter of an external SQL procedure, a missing BuildInfo, or a
+            // Only a create or alter of an external SQL procedure with a build function chosen goes
+            // through the build utility; any other type, a missing BuildInfo, or a
             // build function of None falls back to the plain base execution.
-            if ((properties.SpecificType == SpecificTypeEnum.ExternalSQLProcedure && IsAlter) || buildInfo == null || ((IsAlter && buildInfo.AlterFunction == BuildInfo.BuildFunction.None) || (IsCreate && buildInfo.CreateFunction == BuildInfo.BuildFunction.None))) {
+            if (properties.SpecificType != SpecificTypeEnum.ExternalSQLProcedure || buildInfo == null || ((IsAlter && buildInfo.AlterFunction == BuildInfo.BuildFunction.None) || (IsCreate && buildInfo.CreateFunction == BuildInfo.BuildFunction.None))) {
                 return base.Execute();
             }
             // these are required for the FOR CREATE|ALTER IN clause
