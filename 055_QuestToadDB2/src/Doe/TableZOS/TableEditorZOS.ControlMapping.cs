@@ -246,10 +246,10 @@ namespace Quest.Toad.DB2.Doe.TableZOS
 								col.Datatype.Precision = column.Length * 1024;
 								break;
 							case LOBSizeTypeEnum.Megabytes:
-								col.Datatype.Precision = column.Length * 1024 * 1024;
+								col.Datatype.Precision = (int)Math.Min(column.Length * 1048576L, int.MaxValue);
 								break;
 							case LOBSizeTypeEnum.Gigabytes:
-								col.Datatype.Precision = column.Length * 1024 * 1024 * 1024;
+								col.Datatype.Precision = (int)Math.Min(column.Length * 1073741824L, int.MaxValue);
 								break;
 						}
 						// An inline length is stored in Scale only from V10 onward.
@@ -598,7 +598,7 @@ namespace Quest.Toad.DB2.Doe.TableZOS
 					// MAXVALUE, e.g. "10,,20" becomes "10,MAXVALUE,20". Trailing commas are
 					// trimmed first so they never turn into MAXVALUE.
 					sValue = CNSTextHelper.TrimEndCommas(sValue);
-					if(sValue.Contains(",,"))
+					while(sValue.Contains(",,"))
 					{
 						sValue = sValue.Replace(",,", ",MAXVALUE,");
 					}
