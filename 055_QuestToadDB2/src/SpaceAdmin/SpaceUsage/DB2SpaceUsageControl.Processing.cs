@@ -450,13 +450,8 @@ namespace Quest.Toad.DB2.SpaceAdmin.SpaceUsage
                                             modified = true;
                                             goto case ObjectStatusEnum.New;
                                         }
-                                        // Unaltered existing indexes also feed the diffs, adding
-                                        // their total pages to free space and their used pages to
-                                        // used space. Unaltered existing tables add nothing.
-                                        if (index.TotalPages > 0L)
-                                            ixtotaldiff += index.TotalPages;
-                                        if (index.UsedPages > 0L)
-                                            ixuseddiff += index.UsedPages;
+                                        // Unaltered existing indexes, like unaltered existing
+                                        // tables, add nothing.
                                         break;
                                     case ObjectStatusEnum.Removed:
                                         if (index.TotalPages > 0L)
@@ -486,9 +481,9 @@ namespace Quest.Toad.DB2.SpaceAdmin.SpaceUsage
                         // altered object adds its used pages to used space and takes its total
                         // pages away from free space; a removed object does the reverse.
                         tsfree = tsfree + tbtotaldiff + ixtotaldiff;
-                        // The total is raised to the used figure so the pie and the allocation
-                        // check below never show more used space than the whole.
-                        if (tstotal < tsused)
+                        // For SMS tablespaces the total is raised to the used figure so the pie
+                        // never shows more used space than the whole.
+                        if (Tablespaces[TS_IDX].SMS && tstotal < tsused)
                             tstotal = tsused;
                         if (tsfree < 0)
                             tsfree = 0;
@@ -639,9 +634,9 @@ namespace Quest.Toad.DB2.SpaceAdmin.SpaceUsage
                             if (!tslist.ContainsKey(cont.FileSystemID))
                                 tslist.Add(cont.FileSystemID, cont.FileSystemFree / ts.PageSize);
                         }
-                        else
-                            tsfree += ts.FreePages;
                     }
+                    if (!ts.SMS)
+                        tsfree += ts.FreePages;
                 }
                 tsused += ts.UsedPages;
                 // Reserved is the rest of each tablespace after free and used pages. A negative
