@@ -69,7 +69,7 @@ namespace Quest.Toad.DB2.SpaceAdmin.SpaceUsage
                 if (container != null)
                 {
                     // Title slot 1 is created on demand; the code after the loop writes Titles[1],
-                    // so it must exist beforehand. With no container rows that later write fails.
+                    // so it must exist beforehand. With no container rows that later write is skipped.
                     if (CntrChart.Titles.Count < 2)
                         CntrChart.Titles.Add(new ChartTitle());
                     CntrChart.Titles[1].Font = new Font(TSChart.Titles[0].Font.Name, 10);
@@ -118,7 +118,8 @@ namespace Quest.Toad.DB2.SpaceAdmin.SpaceUsage
                 diagram.AxisY.Title.Visibility = DevExpress.Utils.DefaultBoolean.False;
             }
 
-           CntrChart.Titles[1].Text = "";
+           if (CntrChart.Titles.Count > 1)
+               CntrChart.Titles[1].Text = "";
            CntrChart.ResumeLayout();
 
         }
