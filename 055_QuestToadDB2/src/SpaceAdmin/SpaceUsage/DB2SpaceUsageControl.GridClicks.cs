@@ -394,11 +394,11 @@ namespace Quest.Toad.DB2.SpaceAdmin.SpaceUsage
         {
             GridView gridView = gridContainers.FocusedView as GridView;
             int[] rows = gridView.GetSelectedRows();
-            foreach (var i in rows)
+            foreach (var obj in rows.Select(r => gridviewCntr.GetRow(r)).ToList())
             {
                 // Rows are read through gridviewCntr while the handles come from the focused view.
                 // This only works when the two are the same view.
-                SpaceAdminContainer rem = gridviewCntr.GetRow(i) as SpaceAdminContainer;
+                SpaceAdminContainer rem = obj as SpaceAdminContainer;
                 if (rem != null)
                 {
                     
@@ -553,9 +553,9 @@ namespace Quest.Toad.DB2.SpaceAdmin.SpaceUsage
         {
             GridView gridView = gridTables.FocusedView as GridView;
             int[] rows = gridView.GetSelectedRows();
-            foreach (var i in rows)
+            foreach (var obj in rows.Select(r => gridView.GetRow(r)).ToList())
             {
-                SpaceAdminTable rem = gridView.GetRow(i) as SpaceAdminTable;
+                SpaceAdminTable rem = obj as SpaceAdminTable;
                 if (rem != null)
                 {
                     switch (rem.Status)
@@ -563,8 +563,8 @@ namespace Quest.Toad.DB2.SpaceAdmin.SpaceUsage
                         case ObjectStatusEnum.New:
                             Tablespaces[TS_IDX].Tables.Remove(rem);
                             // The view is refreshed straight after each removal from the list.
-                            // GetSelectedRows was captured before the loop, so later handles can
-                            // then point at shifted rows.
+                            // The selected row objects are read before the loop, so the refresh
+                            // does not change which rows are visited.
                             gridView.RefreshData();
                             break;
                         case ObjectStatusEnum.Existing:
@@ -777,9 +777,9 @@ namespace Quest.Toad.DB2.SpaceAdmin.SpaceUsage
         {
             GridView gridView = (GridView)gridIndexes.FocusedView;
             int[] rows = gridView.GetSelectedRows();
-            foreach (var i in rows)
+            foreach (var obj in rows.Select(r => gridView.GetRow(r)).ToList())
             {
-                SpaceAdminIndex rem = gridView.GetRow(i) as SpaceAdminIndex;
+                SpaceAdminIndex rem = obj as SpaceAdminIndex;
                 if (rem != null)
                 {
                     switch (rem.Status)
