@@ -431,10 +431,10 @@ namespace Quest.Toad.DB2.SpaceAdmin.SpaceUsage
 
                 if (((GridSummaryItem)e.Item).FieldName == "TotalPages")
                 {
-                    // Row handles index the selected tablespace's table list directly; only
+                    // Each row is read from the view by its handle; only
                     // existing and new tables count, so rows in other states stay out of the
                     // footer.
-                    SpaceAdminTable t = Tablespaces[TS_IDX].Tables[e.RowHandle];
+                    SpaceAdminTable t = (SpaceAdminTable)((GridView)sender).GetRow(e.RowHandle);
                     if (t.Status == ObjectStatusEnum.Existing || t.Status == ObjectStatusEnum.New)
                     { 
                         // Values are summed as 32-bit integers, so a very large page total would
@@ -444,7 +444,7 @@ namespace Quest.Toad.DB2.SpaceAdmin.SpaceUsage
                 }
                 if (((GridSummaryItem)e.Item).FieldName == "UsedPages")
                 {
-                    SpaceAdminTable t = Tablespaces[TS_IDX].Tables[e.RowHandle];
+                    SpaceAdminTable t = (SpaceAdminTable)((GridView)sender).GetRow(e.RowHandle);
                     if (t.Status == ObjectStatusEnum.Existing || t.Status == ObjectStatusEnum.New)
                     { 
                         m_iUsedTablePagesSum += Convert.ToInt32(e.FieldValue);
@@ -482,7 +482,7 @@ namespace Quest.Toad.DB2.SpaceAdmin.SpaceUsage
                 {
                     // Same rule as for tables: only existing and new indexes count toward the
                     // footer totals.
-                    SpaceAdminIndex ix = Tablespaces[TS_IDX].Indexes[e.RowHandle];
+                    SpaceAdminIndex ix = (SpaceAdminIndex)((GridView)sender).GetRow(e.RowHandle);
                     if (ix.Status == ObjectStatusEnum.Existing || ix.Status == ObjectStatusEnum.New)
                     { 
                         m_iTotalIndexPagesSum += Convert.ToInt32(e.FieldValue);
@@ -490,7 +490,7 @@ namespace Quest.Toad.DB2.SpaceAdmin.SpaceUsage
                 }
                 if (((GridSummaryItem)e.Item).FieldName == "UsedPages")
                 {
-                    SpaceAdminIndex ix = Tablespaces[TS_IDX].Indexes[e.RowHandle];
+                    SpaceAdminIndex ix = (SpaceAdminIndex)((GridView)sender).GetRow(e.RowHandle);
                     if (ix.Status == ObjectStatusEnum.Existing || ix.Status == ObjectStatusEnum.New)
                     { 
                         m_iUsedIndexPagesSum += Convert.ToInt32(e.FieldValue);
