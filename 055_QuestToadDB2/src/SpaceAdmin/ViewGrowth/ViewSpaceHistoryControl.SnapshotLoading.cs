@@ -208,6 +208,13 @@ namespace Quest.Toad.DB2.SpaceAdmin.ViewGrowth
         /// </summary>
         private void StartLoadSnapshotThread()
         {
+            // The grids and lists are owned by the UI thread, so a call from the background
+            // thread runs the load there.
+            if (InvokeRequired)
+            {
+                Invoke(new MethodInvoker(StartLoadSnapshotThread));
+                return;
+            }
             // The selection handlers are detached while the grids are unbound and refilled, so
             // clearing and resetting DataSource does not run selection logic against half-loaded
             // lists. They are attached again at the end of this method.
