@@ -452,7 +452,7 @@ namespace Quest.Toad.DB2.SpaceAdmin.ViewGrowth
                     }
 
                     // Points
-                    XYDiagram diag = (XYDiagram)TSChart.Diagram;
+                    XYDiagram diag = TSChart.Diagram as XYDiagram;
                     TSChart.Series[lastUsedPartitionValue].Points.AddRange(usedChartData2[chartGroup].Values.ToArray());
                     TSChart.Series[lastTotalPartitionValue].Points.AddRange(totalTsChartData2[chartGroup].Values.ToArray());
                     if (diag != null)
@@ -463,7 +463,7 @@ namespace Quest.Toad.DB2.SpaceAdmin.ViewGrowth
                     TSChart.Series[lastFreePartitionValue].Points.AddRange(totalFreeChartData2[chartGroup].Values.ToArray());
                 }
 
-                if (TSChart.Diagram != null)
+                if (TSChart.Diagram is XYDiagram)
                 {
                     List<Axis2D> ys2 = ((XYDiagram2D)(XYDiagram)TSChart.Diagram).GetAllAxesY();
                     // Expresses the used maximum as a percentage of the total maximum, then adds 5
@@ -585,7 +585,6 @@ namespace Quest.Toad.DB2.SpaceAdmin.ViewGrowth
 
                             try
                             {
-                                DateTime dt = DateTime.FromOADate(predictionMax);
                                 // A chosen date before the last snapshot gives no prediction.
                                 if (minDateValue_double > dateEditorTS.DateTime.ToOADate())
                                 {
@@ -652,7 +651,7 @@ namespace Quest.Toad.DB2.SpaceAdmin.ViewGrowth
                             }
                         }
 
-                        if (TSChart.Diagram != null)
+                        if (TSChart.Diagram is XYDiagram)
                         {
                             List<Axis2D> ys2 = ((XYDiagram2D)(XYDiagram)TSChart.Diagram).GetAllAxesY();
                             // The secondary axis is reset to 0..110 percent, overriding the range
