@@ -79,12 +79,12 @@ namespace Quest.Toad.DB2.SpaceAdmin.ViewGrowth
                             DayOfWeek firstDayOfWeek = CultureInfo.CurrentCulture.DateTimeFormat.FirstDayOfWeek;
                             CalendarWeekRule calendarWeekRule = CultureInfo.CurrentCulture.DateTimeFormat.CalendarWeekRule;
 
-                            // Only the week number is compared, not the year, so the same week of
-                            // different years falls into one bucket.
+                            // The week number and the calendar year are both compared, so the same
+                            // week of different years stays in separate buckets.
                             int weekNumberSeriesPoint = cal.GetWeekOfYear(seriesPoint.DateTimeArgument, calendarWeekRule, firstDayOfWeek);
                             int weekNumberNewSeriesPoint = cal.GetWeekOfYear(newSeriesPoint.DateTimeArgument, calendarWeekRule, firstDayOfWeek);
 
-                            if (weekNumberSeriesPoint == weekNumberNewSeriesPoint)
+                            if (weekNumberSeriesPoint == weekNumberNewSeriesPoint && cal.GetYear(seriesPoint.DateTimeArgument) == cal.GetYear(newSeriesPoint.DateTimeArgument))
                             {
                                 foundPoint = newSeriesPoint;
                             }
@@ -265,11 +265,10 @@ namespace Quest.Toad.DB2.SpaceAdmin.ViewGrowth
                                 currentDbPartitionNum = snapshot.DbPartitionNum;
                                 currentDataPartitionId = snapshot.DataPartitionId;
 
-                                // A new series starts only when both the database partition and
-                                // the data partition change compared with the previous snapshot.
-                                // If only one of them changes, the point joins the current series,
+                                // A new series starts when either the database partition or the
+                                // data partition changes compared with the previous snapshot,
                                 // so this relies on snapshots being ordered by partition.
-                                if (currentDbPartitionNum != lastDbPartitionNum && currentDataPartitionId != lastDataPartitionId)
+                                if (currentDbPartitionNum != lastDbPartitionNum || currentDataPartitionId != lastDataPartitionId)
                                 {
                                     try
                                     {
@@ -499,7 +498,7 @@ namespace Quest.Toad.DB2.SpaceAdmin.ViewGrowth
                                         value = usageAlgorithm.GetMaximalYAxisParameter(this.dateEditorTB.DateTime.ToOADate());
                                         try
                                         {
-                                            xAxisLine = DateTime.FromOADate(value);
+                                            xAxisLine = this.dateEditorTB.DateTime;
 
                                             // A target date before the last sample gives no
                                             // prediction.
