@@ -98,10 +98,10 @@ namespace Quest.Toad.DB2.SpaceAdmin.ViewGrowth
                                     snapshotTimeStamp > m_dateRangeMax
                                  )) 
                                 {
-                                // A new series starts only when both the database partition and
-                                // the data partition differ from the previous snapshot. Otherwise
+                                // A new series starts when either the database partition or the
+                                // data partition differs from the previous snapshot. Otherwise
                                 // the snapshot is added as a point to the current series.
-                                if (currentDbPartition != prevDbPartition && currentDataPartitionId != prevDataPartitionId)
+                                if (currentDbPartition != prevDbPartition || currentDataPartitionId != prevDataPartitionId)
                                 {
                                     try
                                     {
@@ -339,7 +339,7 @@ namespace Quest.Toad.DB2.SpaceAdmin.ViewGrowth
 
                                     try
                                     {
-                                        forcastedDate = DateTime.FromOADate(xValue);
+                                        forcastedDate = dateEditorIX.DateTime;
                                         // A chosen date earlier than the last observed snapshot
                                         // yields no prediction point, and no message is shown.
                                         if (lastX > dateEditorIX.DateTime.ToOADate()) calculationOK = false;
@@ -530,15 +530,24 @@ namespace Quest.Toad.DB2.SpaceAdmin.ViewGrowth
             // diagram exist.
             if (objectType == GraphObjectType.Tablespace && TSChart != null && TSChart.Diagram != null)
             {
-                (TSChart.Diagram as XYDiagram).AxisX.Label.TextPattern = "{A:" + argumentScaleTypeFormat + "}";
+                if (TSChart.Diagram is XYDiagram)
+                    (TSChart.Diagram as XYDiagram).AxisX.Label.TextPattern = "{A:" + argumentScaleTypeFormat + "}";
+                else if (TSChart.Diagram is XYDiagram3D)
+                    (TSChart.Diagram as XYDiagram3D).AxisX.Label.TextPattern = "{A:" + argumentScaleTypeFormat + "}";
             }
             else if (objectType == GraphObjectType.Table && TBChart != null && TBChart.Diagram != null)
             {
-                (TBChart.Diagram as XYDiagram).AxisX.Label.TextPattern = "{A:" + argumentScaleTypeFormat + "}";
+                if (TBChart.Diagram is XYDiagram)
+                    (TBChart.Diagram as XYDiagram).AxisX.Label.TextPattern = "{A:" + argumentScaleTypeFormat + "}";
+                else if (TBChart.Diagram is XYDiagram3D)
+                    (TBChart.Diagram as XYDiagram3D).AxisX.Label.TextPattern = "{A:" + argumentScaleTypeFormat + "}";
             }
             else if (objectType == GraphObjectType.Index && IXChart != null && IXChart.Diagram != null)
             {                 
-                (IXChart.Diagram as XYDiagram).AxisX.Label.TextPattern = "{A:" + argumentScaleTypeFormat + "}";
+                if (IXChart.Diagram is XYDiagram)
+                    (IXChart.Diagram as XYDiagram).AxisX.Label.TextPattern = "{A:" + argumentScaleTypeFormat + "}";
+                else if (IXChart.Diagram is XYDiagram3D)
+                    (IXChart.Diagram as XYDiagram3D).AxisX.Label.TextPattern = "{A:" + argumentScaleTypeFormat + "}";
             }
         }
         #endregion
