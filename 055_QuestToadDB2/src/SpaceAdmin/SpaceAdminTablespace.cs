@@ -38,8 +38,8 @@ namespace Quest.Toad.DB2.SpaceAdmin
 		}
 		public long FreePages { get; set; }
 		/// <summary>
-		/// DMS gives the plain free share, e.g. 250 free of 1000 usable is 25. The SMS branch
-		/// divides usable by free instead, so it can come out negative.
+		/// DMS gives the plain free share, e.g. 250 free of 1000 usable is 25. For SMS the free
+		/// pages (file-system space) come on top of the usable ones, e.g. 250 free beside 750 is 25.
 		/// </summary>
 		public long FreePagePct
 		{
@@ -50,7 +50,7 @@ namespace Quest.Toad.DB2.SpaceAdmin
 				{
 					if (this.SMS)
 					{
-						freePct = Convert.ToInt64(100.0 - (double)this.UsablePages / (double)this.FreePages * 100.0);
+						freePct = Convert.ToInt64((double)this.FreePages / (double)(this.UsablePages + this.FreePages) * 100.0);
 					}
 					else
 					{
