@@ -543,6 +543,11 @@ namespace Quest.Toad.DB2.SpaceAdmin.SpaceUsage
         /// <param name="args">Event arguments</param>
         private void DPFTrlUpdated(object sender, EventArgs args)
         {
+            if (this.InvokeRequired)
+            {
+                this.BeginInvoke(new EventHandler(this.DPFTrlUpdated), sender, args);
+                return;
+            }
             
             this.m_bIsPartitioned = false;
             var updatable = (ITrlUpdate)this.m_spaceusageDPFTrl;
