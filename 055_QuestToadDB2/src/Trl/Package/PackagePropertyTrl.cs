@@ -781,11 +781,10 @@ namespace Quest.Toad.DB2.Trl.Package
 		}
 
 		/// <summary>
-		/// This is false for any connection other than z/OS. The check runs against the stored
-		/// text, so if the EXPLAIN cell has already been replaced by a localized "Yes", it works
-		/// only when that word also begins with "Y".
+		/// This is false for any connection other than z/OS. The EXPLAIN cell may hold the raw
+		/// code or, once replaced, the localized "Yes"; both are accepted.
 		/// </summary>
-		public bool Explain => Connection.Type == "DB2ZOS" && base.FastTable.Rows[0]["EXPLAIN"].ToString().StartsWith("Y");
+		public bool Explain => Connection.Type == "DB2ZOS" && (base.FastTable.Rows[0]["EXPLAIN"].ToString().TrimEnd() == "Y" || base.FastTable.Rows[0]["EXPLAIN"].ToString() == Quest.Toad.DB2.Common.GlobalString.Yes);
 
 		/// <summary>
 		/// This returns the same column as Requester on each platform.
@@ -938,7 +937,7 @@ namespace Quest.Toad.DB2.Trl.Package
 		}
 
 		/// <summary>
-		/// This builds a list view over the same shared Sql object, with only schema and name as
+		/// This builds a list view over the same shared Sql object, with schema, name and token as
 		/// parameters.
 		/// </summary>
 		public static ITrl CreatePackagePropertiesTrl(string uri, IConnection conn, string description)
@@ -949,11 +948,7 @@ namespace Quest.Toad.DB2.Trl.Package
 			};
 			TrlParser trlParser = new TrlParser(uri);
 			propertiesTrl.Name = Quest.Toad.DB2.Common.GlobalString.Properties;
-			propertiesTrl.Parameters = new object[2]
-			{
-				trlParser.Schema,
-				trlParser.DatabaseObject
-			};
+			propertiesTrl.Parameters = new PackagePropertyTrl(uri, conn).Parameters;
 			return propertiesTrl;
 		}
 
@@ -1298,8 +1293,8 @@ namespace Quest.Toad.DB2.Trl.Package
 					replaceRowValue(row, "DEGREE", degreeValuesZOS, degreeReplZOS);
 					replaceRowValue(row, "DYNAMICRULES", dynRulesValuesZOS, dynRulesReplZOS);
 					replaceRowValue(row, "ENCODING_CCSID", encodingValuesZOS, encodingReplZOS);
-					// After this call EXPLAIN holds the localized word, which is the value the
-					// Explain property then tests with StartsWith("Y").
+					// After this call EXPLAIN holds the localized word, which the Explain property
+					// accepts.
 					replaceRowValue(row, "EXPLAIN", yesnoValues, yesnoRepl);
 					replaceRowValue(row, "IMMEDWRITE", immedWriteValuesZOS, immedWriteReplZOS);
 					replaceRowValue(row, "KEEPDYNAMIC", yesnoValues, yesnoRepl);
