@@ -803,6 +803,10 @@ namespace Quest.Toad.DB2.Doe.Function
             set
             {
                 distinctTypeNameTrl = value;
+                // The locator option is only kept while the chosen distinct type is LOB-based.
+                SubroutineParamTypeTrl currentTypeTrl = datatypeTrl as SubroutineParamTypeTrl;
+                if (currentTypeTrl != null && currentTypeTrl.Name == "Distinct Type" && currentTypeTrl.SupportsAttribute(SubroutineParamTypeTrl.attribAslocator))
+                    currentTypeTrl.Supports = new StringDictionary();
                 if (distinctTypeNameTrl != null)
                 {
                     int schemaIndex, typeIndex;
@@ -1408,6 +1412,10 @@ namespace Quest.Toad.DB2.Doe.Function
             set
             {
                 distinctTypeNameCastTrl = value;
+                // The locator option is only kept while the chosen distinct type is LOB-based.
+                SubroutineParamTypeTrl currentTypeTrl = datatypeCastTrl as SubroutineParamTypeTrl;
+                if (currentTypeTrl != null && currentTypeTrl.Name == "Distinct Type" && currentTypeTrl.SupportsAttribute(SubroutineParamTypeTrl.attribAslocator))
+                    currentTypeTrl.Supports = new StringDictionary();
                 if (distinctTypeNameCastTrl != null)
                 {
                     int schemaIndex, typeIndex;
