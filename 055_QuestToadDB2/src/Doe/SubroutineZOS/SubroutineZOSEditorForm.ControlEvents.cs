@@ -188,6 +188,7 @@ namespace Quest.Toad.DB2.Doe.SubroutineZOS
                 UnregisterObject(col);
                 col.CommonUpdated -= ColumnPropertiesUpdated;
                 columnList.Nodes.Remove(node);
+                columnList_FocusedNodeChanged(null, null);
 
                 // A null new location reports a removal; a column that never had a name has no
                 // location to report.
