@@ -826,7 +826,7 @@ namespace Quest.Toad.DB2.Doe.Table
 
 								if (column.ScopeTable == null)
 								{
-									tableColumn.ScopeTable = crule.Name;
+									tableColumn.ScopeTable = crule != null ? crule.Name : null;
 									tableColumn.ScopeTable = null;
 								}
 								else
