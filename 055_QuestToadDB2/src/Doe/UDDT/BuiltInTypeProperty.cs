@@ -36,9 +36,9 @@ namespace Quest.Toad.DB2.Doe.Uddt
             {
                 switch (Measure.ToString())
                 {
-                    case "Kb": return Length * 1024;
-                    case "Mb": return Length * 1024 * 1024;
-                    case "Gb": return Length * 1024 * 1024 * 1024;
+                    case "Kb": return (int)Math.Min((long)Length * 1024, int.MaxValue);
+                    case "Mb": return (int)Math.Min((long)Length * 1024 * 1024, int.MaxValue);
+                    case "Gb": return (int)Math.Min((long)Length * 1024 * 1024 * 1024, int.MaxValue);
                     default: return Length;
                 }
             }
