@@ -415,7 +415,7 @@ namespace Quest.Toad.DB2.Doe.WLMAdmin.Threshold
         }
 
         /// <summary>
-        /// Both special executions need version 9.7 or later by string comparison. Each is then
+        /// Both special executions need version 9.7 or later. Each is then
         /// tied to specific predicates. With a null predicate neither is offered, and other
         /// executions are always offered.
         /// </summary>
@@ -424,9 +424,7 @@ namespace Quest.Toad.DB2.Doe.WLMAdmin.Threshold
             switch (type)
             {
                 case CNS2Threshold.ExecutionInd.S:
-                    // CompareTo here is an ordinal-culture string comparison against "9.7", not
-                    // the Versions constants used elsewhere.
-                    if (m_conn.Version.CompareTo("9.7") < 0)
+                    if (m_conn.Version.CompareTo(Constants.Versions.V97) < 0)
                     {
                         return false;
                     }
@@ -435,7 +433,7 @@ namespace Quest.Toad.DB2.Doe.WLMAdmin.Threshold
                         return (this.Predicate == CNS2Threshold.PredicateInd.COORDPARTITIONNUM);
                     }
                 case CNS2Threshold.ExecutionInd.COLLECT_AND_CONTINUE:
-                    if (m_conn.Version.CompareTo("9.7") < 0)
+                    if (m_conn.Version.CompareTo(Constants.Versions.V97) < 0)
                     {
                         return false;
                     }
@@ -462,7 +460,7 @@ namespace Quest.Toad.DB2.Doe.WLMAdmin.Threshold
                 {
                     case CNS2Threshold.CollectDataInd.COLLECT_HISTOGRAM:
                     case CNS2Threshold.CollectDataInd.D:
-                        return !(m_conn.Version.CompareTo("9.7") < 0);
+                        return !(m_conn.Version.CompareTo(Constants.Versions.V97) < 0);
                     default:
                         return true;
                 }
@@ -491,11 +489,11 @@ namespace Quest.Toad.DB2.Doe.WLMAdmin.Threshold
                                 && this.Connection.Version >= Constants.Versions.V10);
                     case CNS2Threshold.PredicateInd.CONNIDLETIME:
                         return (this.Enforcement == CNS2Threshold.EnforcementInd.D
-                                && !(m_conn.Version.CompareTo("9.7") < 0));
+                                && !(m_conn.Version.CompareTo(Constants.Versions.V97) < 0));
                     case CNS2Threshold.PredicateInd.CPUTIME:
                         return (this.Domain == CNS2Threshold.DomainInd.SB
                                 && this.Enforcement == CNS2Threshold.EnforcementInd.D
-                                && !(m_conn.Version.CompareTo("9.7") < 0));
+                                && !(m_conn.Version.CompareTo(Constants.Versions.V97) < 0));
                     case CNS2Threshold.PredicateInd.ESTSQLCOST:
                         return (this.Domain == CNS2Threshold.DomainInd.DB
                                 && this.Enforcement == CNS2Threshold.EnforcementInd.D
@@ -522,15 +520,15 @@ namespace Quest.Toad.DB2.Doe.WLMAdmin.Threshold
                     case CNS2Threshold.PredicateInd.SQLROWSREADPERSECOND:
                         return (this.Domain == CNS2Threshold.DomainInd.SB
                                 && this.Enforcement == CNS2Threshold.EnforcementInd.D
-                                && !(m_conn.Version.CompareTo("9.7") < 0));
+                                && !(m_conn.Version.CompareTo(Constants.Versions.V97) < 0));
                     case CNS2Threshold.PredicateInd.SQLROWSRETURNEDPERSECOND:
                         return (this.Domain != CNS2Threshold.DomainInd.SP
                                 && this.Enforcement == CNS2Threshold.EnforcementInd.D
-                                && !(m_conn.Version.CompareTo("9.7") < 0));
+                                && !(m_conn.Version.CompareTo(Constants.Versions.V97) < 0));
                     case CNS2Threshold.PredicateInd.SQLROWSWRITTEN:
                         return (this.Domain == CNS2Threshold.DomainInd.SB
                                 && this.Enforcement == CNS2Threshold.EnforcementInd.D
-                                && !(m_conn.Version.CompareTo("9.7") < 0));
+                                && !(m_conn.Version.CompareTo(Constants.Versions.V97) < 0));
                     case CNS2Threshold.PredicateInd.TEMPSPACE:
                         return (this.Domain == CNS2Threshold.DomainInd.WD
                                 && this.Enforcement == CNS2Threshold.EnforcementInd.STOP);
@@ -545,7 +543,7 @@ namespace Quest.Toad.DB2.Doe.WLMAdmin.Threshold
                             || this.Domain == CNS2Threshold.DomainInd.SP
                             || this.Domain == CNS2Threshold.DomainInd.WD)
                             if (this.Enforcement == CNS2Threshold.EnforcementInd.NONE)
-                                return (m_conn.Version.CompareTo("9.7") < 0) ? false : true;
+                                return (m_conn.Version.CompareTo(Constants.Versions.V97) < 0) ? false : true;
                         return false;
                     case CNS2Threshold.PredicateInd.CARDINALITY:
                         return (this.Domain == CNS2Threshold.DomainInd.WD

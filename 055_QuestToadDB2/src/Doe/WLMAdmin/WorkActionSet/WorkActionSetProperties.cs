@@ -156,15 +156,15 @@ namespace Quest.Toad.DB2.Doe.WLMAdmin.WorkActionSet
 		public string Name { get; set; }
 
 		/// <summary>
-		/// Filter for the Type drop-down: WORKLOAD is offered only when the server version compares
-		/// at or above "9.7"; every other target type is always offered. Requires Connection to be
+		/// Filter for the Type drop-down: WORKLOAD is offered only when the server version is
+		/// 9.7 or later; every other target type is always offered. Requires Connection to be
 		/// set.
 		/// </summary>
 		public bool ForFilter(ActionSetTargetInd type)
 		{
 			return
 				type != ActionSetTargetInd.Workload ||
-				Connection.Version.CompareTo("9.7") >= 0;
+				Connection.Version.CompareTo(Constants.Versions.V97) >= 0;
 		}
 		#endregion non-UI properties
 
