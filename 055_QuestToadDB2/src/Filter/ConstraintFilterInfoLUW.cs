@@ -96,7 +96,7 @@ namespace Quest.Toad.DB2.Filter
 	/// </summary>
 	[GlobalizedCategory(" Table")]
 	[GlobalizedName("Table Status")]
-	[SqlFilterColumn("STATUS", "LOWER(STATUS)")]
+	[SqlFilterColumn("STATUS")]
 	public TableStatusEnum TableStatus
 	{
 	    get { return tableStatus; }
@@ -136,7 +136,7 @@ namespace Quest.Toad.DB2.Filter
 	/// </summary>
 	[GlobalizedCategory("Additional Fields")]
 	[GlobalizedName("Enforced")]
-	[SqlFilterColumn("ENFORCED", "LOWER(ENFORCED)")]
+	[SqlFilterColumn("ENFORCED")]
 	public YesNoAnyEnum Enforced
 	{
 	    get { return enforced; }
@@ -148,7 +148,7 @@ namespace Quest.Toad.DB2.Filter
 	/// </summary>
 	[GlobalizedCategory("Additional Fields")]
 	[GlobalizedName("Check Existing Data")]
-	[SqlFilterColumn("CHECKEXISTINGDATA", "LOWER(CHECKEXISTINGDATA)")]
+	[SqlFilterColumn("CHECKEXISTINGDATA")]
 	public CheckExistingDataEnum CheckExistingData
 	{
 	    get { return checkExistingData; }
@@ -160,7 +160,7 @@ namespace Quest.Toad.DB2.Filter
 	/// </summary>
 	[GlobalizedCategory("Additional Fields")]
 	[GlobalizedName("Enable Query Optimization")]
-	[SqlFilterColumn("ENABLEQUERYOPT", "LOWER(ENABLEQUERYOPT)")]
+	[SqlFilterColumn("ENABLEQUERYOPT")]
 	public YesNoAnyEnum EnableQueryOpt
 	{
 	    get { return enableQueryOpt; }

@@ -68,7 +68,7 @@ namespace Quest.Toad.DB2.Filter {
         ValidEnum valid;
 
         [GlobalizedName("Valid")]
-        [SqlFilterColumnAttribute("VALID", "LOWER(VALID)")]
+        [SqlFilterColumnAttribute("VALID")]
         [PropertyOrder(4)]
         [GlobalizedCategory("Additional Fields")]
         public ValidEnum Valid {
@@ -96,7 +96,7 @@ namespace Quest.Toad.DB2.Filter {
         AnyNoYesEnum operative;
 
         [GlobalizedName("Operative")]
-        [SqlFilterColumnAttribute("OPERATIVE", "LOWER(OPERATIVE)")]
+        [SqlFilterColumnAttribute("OPERATIVE")]
         [PropertyOrder(5)]
         [GlobalizedCategory("Additional Fields")]
         public AnyNoYesEnum Operative {
@@ -145,7 +145,7 @@ namespace Quest.Toad.DB2.Filter {
         ValidateEnum validate;
 
         [GlobalizedName("Validate Plan")]
-        [SqlFilterColumnAttribute("VALIDATE", "LOWER(VALIDATE)")]
+        [SqlFilterColumnAttribute("VALIDATE")]
         [PropertyOrder(7)]
         [GlobalizedCategory("Additional Fields")]
         public ValidateEnum Validate {
@@ -175,7 +175,7 @@ namespace Quest.Toad.DB2.Filter {
         IsolationEnum isolation;
 
         [GlobalizedName("Isolation Level")]
-        [SqlFilterColumnAttribute("ISOLATION", "LOWER(ISOLATION)")]
+        [SqlFilterColumnAttribute("ISOLATION")]
         [PropertyOrder(8)]
         [GlobalizedCategory("Additional Fields")]
         public IsolationEnum Isolation {
@@ -199,7 +199,7 @@ namespace Quest.Toad.DB2.Filter {
         AcquireEnum acquire;
 
         [GlobalizedName("Acquire Resources")]
-        [SqlFilterColumnAttribute("ACQUIRE", "LOWER(ACQUIRE)")]
+        [SqlFilterColumnAttribute("ACQUIRE")]
         [PropertyOrder(9)]
         [GlobalizedCategory("Additional Fields")]
         public AcquireEnum Acquire {
@@ -223,7 +223,7 @@ namespace Quest.Toad.DB2.Filter {
         ReleaseEnum release;
 
         [GlobalizedName("Release Resources")]
-        [SqlFilterColumnAttribute("RELEASE", "LOWER(RELEASE)")]
+        [SqlFilterColumnAttribute("RELEASE")]
         [PropertyOrder(10)]
         [GlobalizedCategory("Additional Fields")]
         public ReleaseEnum Release {
@@ -234,7 +234,7 @@ namespace Quest.Toad.DB2.Filter {
         AnyNoYesEnum explan;
 
         [GlobalizedName("Explain")]
-        [SqlFilterColumnAttribute("EXPLAN", "LOWER(EXPLAN)")]
+        [SqlFilterColumnAttribute("EXPLAN")]
         [PropertyOrder(11)]
         [GlobalizedCategory("Additional Fields")]
         public AnyNoYesEnum Explan {
@@ -261,7 +261,7 @@ namespace Quest.Toad.DB2.Filter {
         CurrentDataEnum expredicate;
 
         [GlobalizedName("CURRENTDATA option")]
-        [SqlFilterColumnAttribute("EXPREDICATE", "LOWER(EXPREDICATE)")]
+        [SqlFilterColumnAttribute("EXPREDICATE")]
         [PropertyOrder(12)]
         [GlobalizedCategory("Additional Fields")]
         public CurrentDataEnum Expredicate {
@@ -272,7 +272,7 @@ namespace Quest.Toad.DB2.Filter {
         AnyNoYesEnum deferprep;
 
         [GlobalizedName("DEFER(PREPARE) option")]
-        [SqlFilterColumnAttribute("DEFERPREP", "LOWER(DEFERPREP)")]
+        [SqlFilterColumnAttribute("DEFERPREP")]
         [PropertyOrder(13)]
         [GlobalizedCategory("Additional Fields")]
         public AnyNoYesEnum Deferprep {
@@ -310,7 +310,7 @@ namespace Quest.Toad.DB2.Filter {
         DegreeEnum degree;
 
         [GlobalizedName("DEGREE option")]
-        [SqlFilterColumnAttribute("DEGREE", "LOWER(DEGREE)")]
+        [SqlFilterColumnAttribute("DEGREE")]
         [PropertyOrder(14)]
         [GlobalizedCategory("Additional Fields")]
         public DegreeEnum Degree {
@@ -341,7 +341,7 @@ namespace Quest.Toad.DB2.Filter {
         SQLRulesEnum sqlrules;
 
         [GlobalizedName("SQLRULES option")]
-        [SqlFilterColumnAttribute("SQLRULES", "LOWER(SQLRULES)")]
+        [SqlFilterColumnAttribute("SQLRULES")]
         [PropertyOrder(19)]
         [GlobalizedCategory("Additional Fields")]
         public SQLRulesEnum Sqlrules {
@@ -371,7 +371,7 @@ namespace Quest.Toad.DB2.Filter {
         DisconnectEnum disconnect;
 
         [GlobalizedName("DISCONNECT option")]
-        [SqlFilterColumnAttribute("DISCONNECT", "LOWER(DISCONNECT)")]
+        [SqlFilterColumnAttribute("DISCONNECT")]
         [PropertyOrder(15)]
         [GlobalizedCategory("Additional Fields")]
         public DisconnectEnum Disconnect {
@@ -406,7 +406,7 @@ namespace Quest.Toad.DB2.Filter {
         DynamicRulesEnum dynamicrules;
 
         [GlobalizedName("DYNAMICRULES option")]
-        [SqlFilterColumnAttribute("DYNAMICRULES", "LOWER(DYNAMICRULES)")]
+        [SqlFilterColumnAttribute("DYNAMICRULES")]
         [PropertyOrder(16)]
         [GlobalizedCategory("Additional Fields")]
         public DynamicRulesEnum Dynamicrules {
@@ -433,7 +433,7 @@ namespace Quest.Toad.DB2.Filter {
         ReoptVarEnum reoptvar;
 
         [GlobalizedName("REOPT option")]
-        [SqlFilterColumnAttribute("REOPTVAR", "LOWER(REOPTVAR)")]
+        [SqlFilterColumnAttribute("REOPTVAR")]
         [PropertyOrder(18)]
         [GlobalizedCategory("Additional Fields")]
         public ReoptVarEnum Reoptvar {
@@ -460,7 +460,7 @@ namespace Quest.Toad.DB2.Filter {
         AnyNoYesEnum keepdynamic;
 
         [GlobalizedName("KEEPDYNAMIC option")]
-        [SqlFilterColumnAttribute("KEEPDYNAMIC", "LOWER(KEEPDYNAMIC)")]
+        [SqlFilterColumnAttribute("KEEPDYNAMIC")]
         [PropertyOrder(17)]
         [GlobalizedCategory("Additional Fields")]
         public AnyNoYesEnum Keepdynamic {
