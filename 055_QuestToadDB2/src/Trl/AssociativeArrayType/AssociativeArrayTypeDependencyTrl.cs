@@ -310,11 +310,11 @@ S.DATATYPEID = D.DATATYPEID
             if (ft.Columns.Contains("SPECIFICNAME"))
             {
                 TrlUtil.SetColumnName(ft, "SPECIFICNAME", "SPECIFIC NAME", DB2Captions.SpecificName);
-                // The rename is committed before the column is hidden and combined into the name,
-                // and the later steps look it up under the new name "SPECIFIC NAME".
+                TrlUtil.SetColumnName(ft, "OBJTYPE", "OBJECT TYPE", DB2Captions.ObjectType);
+                // The renames are committed before the column is hidden and combined into the name,
+                // and the later steps look them up under the new names.
                 ft.AcceptChanges();
                 TrlUtil.HideColumn(ft, "SPECIFIC NAME");
-                // This step reads "OBJECT TYPE", but OBJTYPE is only renamed to that below.
                 TrlUtil.BuildNameWithSpecificID(ft, "NAME", "NAME", "SPECIFIC NAME", "OBJECT TYPE");
             }
 
