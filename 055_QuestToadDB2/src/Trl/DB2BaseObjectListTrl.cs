@@ -141,7 +141,7 @@ namespace Quest.Toad.DB2.Trl
             const string schemaEnd = "{{Schema(End)}}";
             if (sqlStatement.Contains(schemaStart))
             {
-                if (Parser.Schema != null)
+                if (!string.IsNullOrEmpty(Parser.Schema))
                 {
                     sqlStatement = sqlStatement.Replace(schemaStart, " ").Replace(schemaEnd, "");                    
                 }
