@@ -116,11 +116,11 @@ FOR FETCH ONLY WITH UR", "DB2", "10");
         {
             var mask = (MaskTrl)base.CreateTrl(row);
 
-            // Any ENABLE value other than "YES", including an empty value, leaves Enable false and
-            // gets the disabled image.
+            // Done may already have replaced the Y code with the localized Yes; any other ENABLE
+            // value, including an empty one, leaves Enable false and gets the disabled image.
             string enable = row["ENABLE"].ToString().ToUpper();
 
-            if (enable == "YES")
+            if (enable == "Y" || enable == GlobalString.Yes.ToUpper())
             {
                 mask.Enable = true;
             }

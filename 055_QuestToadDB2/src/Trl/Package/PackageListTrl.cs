@@ -293,7 +293,8 @@ namespace Quest.Toad.DB2.Trl.Package
                 trlPackage.Owner = row[ownerIndex].ToString();
                 // This row has already passed through ProcessNewRow, so EXPLAIN holds the
                 // translated text rather than the raw code.
-                trlPackage.Explain = row[explainIndex].ToString().StartsWith("Y");
+                string explain = row[explainIndex].ToString();
+                trlPackage.Explain = explain.TrimEnd() == "Y" || explain == GlobalString.Yes;
                 trlPackage.Type = PackageTrl.XlateType(row[typeIndex].ToString());
                 return trlPackage;
             }

@@ -369,8 +369,9 @@ namespace Quest.Toad.DB2.Trl.Plan
 			get
 			{
 				// By the time this is read, Done may have replaced 'Y'/'N' with localized text, so
-				// only the leading character is tested.
-				return FastTable.Rows[0]["EXPLAN"].ToString().StartsWith("Y");
+				// both the raw code and that text are accepted.
+				string explain = FastTable.Rows[0]["EXPLAN"].ToString();
+				return explain.TrimEnd() == "Y" || explain == GlobalString.Yes;
 			}
 		}
 
