@@ -41,6 +41,7 @@ namespace Quest.Toad.DB2.Trl.Tablespace
         WHERE OBTYPE =  'R' 
           AND (TS.NAME = ? and TA.DBNAME = ?)
           AND TA.NAME = TS.NAME                          
+          AND TS.QUALIFIER = TA.DBNAME
         GROUP BY TS.GRANTEE, TS.GRANTOR, TS.GRANTEETYPE,TS.USEAUTH
         ORDER BY TS.GRANTOR, TS.GRANTEE
         FOR FETCH ONLY with UR";
