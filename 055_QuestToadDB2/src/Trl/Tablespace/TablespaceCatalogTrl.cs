@@ -163,10 +163,12 @@ namespace Quest.Toad.DB2.Trl.Tablespace
 			string dsname = m_vcatname.TrimEnd() + ".DSNDBD." + m_dbname.TrimEnd() + "." + m_tsname.TrimEnd() + ".*0001.*";
 
 			BaseSqlTrl trlList = new DatasetListCatTrl(parser.BaseTrl + "/DATASET/" + dsname + "/LISTCAT", Connection);
-			// No matching datasets leaves only the column headers, and CompletelyDone is not
-			// called on this path.
+			// No matching datasets leaves only the column headers.
 			if (trlList.FastTable.Count < 1)
+			{
+				CompletelyDone();
 				return;
+			}
 			foreach (FastRow row in trlList.FastTable.Rows)
 			{
 				object[] rowarr = { row[0], row[1], row[2], row[3], row[4], row[5], row[6], row[7],
