@@ -1,7 +1,6 @@
 using System;
 using System.ComponentModel;
 using System.Data;
-using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
@@ -16,17 +15,10 @@ namespace ToadDB2.Tests
 {
     public class DB2EditorTests
     {
-        private static DesktopStart.PluginLoader loader;
-
         /// <summary>The program's start (its loader on plugins.txt), once: the plug-ins' schemes and editors.</summary>
         private static DesktopStart.PluginLoader Start()
         {
-            if (loader == null)
-            {
-                loader = new DesktopStart.PluginLoader();
-                loader.Load(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "plugins.txt"));
-            }
-            return loader;
+            return DB2AnsweringConnection.Start();
         }
 
         [Fact]
