@@ -188,11 +188,12 @@ namespace Quest.Toad.DB2.Doe.SubroutineZOS
             switch (specSizeType)
             {
                 // The length is multiplied by the chosen unit. Example: 4 Kilobytes gives 4 * 1024
-                // = 4096, and 2 Megabytes gives 2097152.
+                // = 4096, and 2 Megabytes gives 2097152. A length above int.MaxValue, such as 2
+                // Gigabytes, is capped.
                 case SizeTypeEnum.Bytes: return specLength;
                 case SizeTypeEnum.Kilobytes: return specLength * 1024;
-                case SizeTypeEnum.Megabytes: return specLength * 1024 * 1024;
-                case SizeTypeEnum.Gigabytes: return specLength * 1024 * 1024 * 1024;
+                case SizeTypeEnum.Megabytes: return (int)Math.Min(specLength * 1048576L, int.MaxValue);
+                case SizeTypeEnum.Gigabytes: return (int)Math.Min(specLength * 1073741824L, int.MaxValue);
             }
             return specLength;
         }
@@ -695,6 +696,7 @@ namespace Quest.Toad.DB2.Doe.SubroutineZOS
                 ParameterProperties parmProperties = toBeRemoved.Tag as ParameterProperties;
                 base.UnregisterObject(parmProperties);
                 this.parmList.Nodes.Remove(toBeRemoved);
+                parmList_FocusedNodeChanged(null, null);
                 if (!String.IsNullOrEmpty(parmProperties.Name))
                 {
                     // A rename to null reports the removal of a named parameter. Parameters
