@@ -273,13 +273,12 @@ namespace Quest.Toad.DB2.Trl.ArrayType
             if (table.Columns.Contains("SPECIFICNAME"))
             {
                 TrlUtil.SetColumnName(table, "SPECIFICNAME", "SPECIFIC NAME", DB2Captions.SpecificName);
-                // Changes are accepted after the rename so the new column name holds before hiding
-                // it.
+                TrlUtil.SetColumnName(table, "OBJTYPE", "OBJECT TYPE", DB2Captions.ObjectType);
+                // Changes are accepted after the renames so the new column names hold before hiding
+                // and reading them.
                 table.AcceptChanges();
 
                 TrlUtil.HideColumn(table, "SPECIFIC NAME");
-                // Runs before OBJTYPE is renamed, yet refers to "OBJECT TYPE", so the order of
-                // these steps matters.
                 TrlUtil.BuildNameWithSpecificID(table, "NAME", "NAME", "SPECIFIC NAME", "OBJECT TYPE");
             }
 
