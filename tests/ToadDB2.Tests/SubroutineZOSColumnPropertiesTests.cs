@@ -1,10 +1,6 @@
 using System;
 using System.Data;
-using System.Data.Common;
 using System.Linq;
-using System.Reflection;
-using IBM.Data.DB2;
-using Quest.Toad.Db;
 using Quest.Toad.DB2;
 using Quest.Toad.DB2.Doe.SubroutineZOS;
 using Quest.Toad.DB2.Trl.DistinctType;
@@ -24,11 +20,18 @@ namespace ToadDB2.Tests
         private static DB2ToadConnection Zos()
         {
             DB2AnsweringConnection.Start();
-            var conn = new DB2ToadConnection(new DB2Provider(), new DB2ConnectMediator { Database = "DSNA", UserName = "APP" });
-            typeof(DB2ToadConnection).GetField("type", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(conn, "DB2ZOS");
-            typeof(Connection).GetField("_version", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(conn, new DatabaseVersion("12.1.0"));
-            typeof(Connection).GetField("_db", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(conn, new Session());
-            return conn;
+            return DB2AnsweringConnection.Connect("DB2ZOS", "12.1.0", command =>
+            {
+                var table = new DataTable();
+                if (command.CommandText.Contains("SYSDATATYPES"))
+                {
+                    table.Columns.Add("NAME");
+                    table.Columns.Add("SOURCETYPEID", typeof(int));
+                    string name = command.Parameters.Cast<IDataParameter>().Select(p => Convert.ToString(p.Value)).FirstOrDefault(v => v == "PHOTO" || v == "MONEY");
+                    if (name != null) table.Rows.Add(name, name == "PHOTO" ? 404 : 500);
+                }
+                return table;
+            });
         }
 
         [Fact]
@@ -49,53 +52,6 @@ namespace ToadDB2.Tests
             // A plain INTEGER column is offered no locator either.
             var count = new ColumnProperties(owner, conn) { Name = "CNT", AsLocator = true };
             Assert.Equal("CNT INTEGER", count.ToString());
-        }
-
-        /// <summary>The session: the distinct type properties query is answered from the two types above.</summary>
-        private sealed class Session : IDbConnection
-        {
-            public string ConnectionString { get; set; }
-            public int ConnectionTimeout { get { return 0; } }
-            public string Database { get { return string.Empty; } }
-            public ConnectionState State { get { return ConnectionState.Open; } }
-            public IDbTransaction BeginTransaction() { throw new NotSupportedException(); }
-            public IDbTransaction BeginTransaction(IsolationLevel il) { throw new NotSupportedException(); }
-            public void ChangeDatabase(string databaseName) { }
-            public void Close() { }
-            public void Open() { }
-            public void Dispose() { }
-            public IDbCommand CreateCommand() { return new Command(); }
-        }
-
-        private sealed class Command : DbCommand
-        {
-            private readonly DB2ParameterCollection parameters = new DB2ParameterCollection();
-            public override string CommandText { get; set; }
-            public override int CommandTimeout { get; set; }
-            public override CommandType CommandType { get; set; }
-            public override bool DesignTimeVisible { get; set; }
-            public override UpdateRowSource UpdatedRowSource { get; set; }
-            protected override DbConnection DbConnection { get; set; }
-            protected override DbParameterCollection DbParameterCollection { get { return parameters; } }
-            protected override DbTransaction DbTransaction { get; set; }
-            public override void Cancel() { }
-            public override void Prepare() { }
-            protected override DbParameter CreateDbParameter() { return new DB2Parameter(); }
-            public override int ExecuteNonQuery() { return 0; }
-            public override object ExecuteScalar() { return null; }
-
-            protected override DbDataReader ExecuteDbDataReader(CommandBehavior behavior)
-            {
-                var table = new DataTable();
-                if (CommandText.Contains("SYSDATATYPES"))
-                {
-                    table.Columns.Add("NAME");
-                    table.Columns.Add("SOURCETYPEID", typeof(int));
-                    string name = parameters.Cast<DbParameter>().Select(p => Convert.ToString(p.Value)).FirstOrDefault(v => v == "PHOTO" || v == "MONEY");
-                    if (name != null) table.Rows.Add(name, name == "PHOTO" ? 404 : 500);
-                }
-                return table.CreateDataReader();
-            }
         }
     }
 }

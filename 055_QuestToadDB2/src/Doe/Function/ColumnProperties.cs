@@ -459,9 +459,7 @@ namespace Quest.Toad.DB2.Doe.Function
       {
         distinctTypeNameTrl = value;
         // The locator option is only kept while the chosen distinct type is LOB-based.
-        SubroutineParamTypeTrl currentTypeTrl = datatypeTrl as SubroutineParamTypeTrl;
-        if (currentTypeTrl != null && currentTypeTrl.Name == "Distinct Type" && currentTypeTrl.SupportsAttribute(SubroutineParamTypeTrl.attribAslocator))
-          currentTypeTrl.Supports = new StringDictionary();
+        SubroutineParamTypeTrl.DropLocator(datatypeTrl);
 
         if (distinctTypeNameTrl != null)
         {

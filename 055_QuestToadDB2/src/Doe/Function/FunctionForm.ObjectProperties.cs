@@ -588,7 +588,7 @@ namespace Quest.Toad.DB2.Doe.Function
                return;
             }
 
-            ParameterProperties aboveParam = FindParamByOrdinal(param.paramOrdinal - 1);
+            ParameterProperties aboveParam = properties.Parameters.Find(p => p.paramOrdinal == param.paramOrdinal - 1);
 
             // Swap ordinals with the parameter currently above; the Sort afterwards reorders the list so row
             // handles match ordinals again. Rows are handled top-down so a block of adjacent
@@ -631,7 +631,7 @@ namespace Quest.Toad.DB2.Doe.Function
                return;
             }
 
-            ParameterProperties belowParam = FindParamByOrdinal(param.paramOrdinal + 1);
+            ParameterProperties belowParam = properties.Parameters.Find(p => p.paramOrdinal == param.paramOrdinal + 1);
 
             // Mirror of the move-up swap. Rows are handled in descending order, so with several
             // adjacent rows selected the ordinals are swapped pairwise in that order before the
@@ -647,16 +647,6 @@ namespace Quest.Toad.DB2.Doe.Function
             gridViewParam.SelectRow(rowHandle + 1);
          }
          gridViewParam.FocusedRowHandle = selRows[0] + 1;
-      }
-
-      private ParameterProperties FindParamByOrdinal(int ordinal)
-      {
-         foreach (ParameterProperties p in properties.Parameters)
-         {
-            if (p.paramOrdinal == ordinal)
-               return p;
-         }
-         return null;
       }
 
       private void btnRemoveParam_Click(object sender, EventArgs e)

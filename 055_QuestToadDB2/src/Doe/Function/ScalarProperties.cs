@@ -804,9 +804,7 @@ namespace Quest.Toad.DB2.Doe.Function
             {
                 distinctTypeNameTrl = value;
                 // The locator option is only kept while the chosen distinct type is LOB-based.
-                SubroutineParamTypeTrl currentTypeTrl = datatypeTrl as SubroutineParamTypeTrl;
-                if (currentTypeTrl != null && currentTypeTrl.Name == "Distinct Type" && currentTypeTrl.SupportsAttribute(SubroutineParamTypeTrl.attribAslocator))
-                    currentTypeTrl.Supports = new StringDictionary();
+                SubroutineParamTypeTrl.DropLocator(datatypeTrl);
                 if (distinctTypeNameTrl != null)
                 {
                     int schemaIndex, typeIndex;
@@ -1413,9 +1411,7 @@ namespace Quest.Toad.DB2.Doe.Function
             {
                 distinctTypeNameCastTrl = value;
                 // The locator option is only kept while the chosen distinct type is LOB-based.
-                SubroutineParamTypeTrl currentTypeTrl = datatypeCastTrl as SubroutineParamTypeTrl;
-                if (currentTypeTrl != null && currentTypeTrl.Name == "Distinct Type" && currentTypeTrl.SupportsAttribute(SubroutineParamTypeTrl.attribAslocator))
-                    currentTypeTrl.Supports = new StringDictionary();
+                SubroutineParamTypeTrl.DropLocator(datatypeCastTrl);
                 if (distinctTypeNameCastTrl != null)
                 {
                     int schemaIndex, typeIndex;

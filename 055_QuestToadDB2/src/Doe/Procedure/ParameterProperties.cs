@@ -756,9 +756,7 @@ namespace Quest.Toad.DB2.Doe.Procedure
 			{
 				distinctTypeNameTrl = value;
 				// The locator option is only kept while the chosen distinct type is LOB-based.
-				Toad.DB2.Trl.Subroutine.SubroutineParamTypeTrl currentTypeTrl = datatypeTrl as Toad.DB2.Trl.Subroutine.SubroutineParamTypeTrl;
-				if (currentTypeTrl != null && currentTypeTrl.Name == "Distinct Type" && currentTypeTrl.SupportsAttribute(Toad.DB2.Trl.Subroutine.SubroutineParamTypeTrl.attribAslocator))
-					currentTypeTrl.Supports = new StringDictionary();
+				Toad.DB2.Trl.Subroutine.SubroutineParamTypeTrl.DropLocator(datatypeTrl);
 				if (distinctTypeNameTrl != null)
 				{
 					Toad.DB2.Trl.DistinctType.DistinctTypePropertyTrl propertyTrl = new Toad.DB2.Trl.DistinctType.DistinctTypePropertyTrl(distinctTypeNameTrl.Location + "/PROPERTIES", m_conn);

@@ -1664,12 +1664,7 @@ namespace Quest.Toad.DB2.Doe.Procedure
 					//Should never happen but must be here to ensure logic is consistent
 					return;
 				}
-				ParameterProperties prevParam = null;
-				foreach (ParameterProperties param in properties.Parameters)
-				{
-					if (param.paramOrdinal == firstParam.paramOrdinal - 1)
-						prevParam = param;
-				}
+				ParameterProperties prevParam = properties.Parameters.Find(p => p.paramOrdinal == firstParam.paramOrdinal - 1);
 				prevParam.paramOrdinal++;
 				firstParam.paramOrdinal--;
 			}

@@ -293,14 +293,9 @@ namespace Quest.Toad.DB2.Doe.SubroutineZOS
             }
           }
         }
-        SubroutineParamTypeTrl cur = datatypeTrl as SubroutineParamTypeTrl;
-        if (!lobBased && cur != null && cur.Name == "Distinct Type" && cur.SupportsAttribute(SubroutineParamTypeTrl.attribAslocator))
-        {
-          // The locator option is only kept while the chosen distinct type is LOB-based. The set
-          // is replaced, not edited, since type entries share their Supports sets.
-          cur.Supports = new StringDictionary();
+        // The locator option is only kept while the chosen distinct type is LOB-based.
+        if (!lobBased && SubroutineParamTypeTrl.DropLocator(datatypeTrl))
           asLocator = false;
-        }
         OnCommonUpdated(this, null);
       }
     }

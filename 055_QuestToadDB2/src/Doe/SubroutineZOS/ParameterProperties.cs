@@ -398,12 +398,8 @@ namespace Quest.Toad.DB2.Doe.SubroutineZOS
 
 				}
 				// The locator option is only kept while the chosen distinct type is LOB-based.
-				SubroutineParamTypeTrl current = datatypeTrl as SubroutineParamTypeTrl;
-				if (!lobBased && current != null && current.Name == "Distinct Type" && current.SupportsAttribute(SubroutineParamTypeTrl.attribAslocator))
-				{
-					current.Supports = new System.Collections.Specialized.StringDictionary();
+				if (!lobBased && SubroutineParamTypeTrl.DropLocator(datatypeTrl))
 					asLocator = false;
-				}
 				OnCommonUpdated(this, null);
 			}
 		}

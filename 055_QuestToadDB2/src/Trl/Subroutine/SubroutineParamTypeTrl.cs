@@ -114,5 +114,19 @@ namespace Quest.Toad.DB2.Trl.Subroutine
             if (supports == null) return false;
             return supports.ContainsKey(attribute);
         }
+
+        /// <summary>
+        /// Drops the AS LOCATOR option from a "Distinct Type" entry that offers it, once the chosen
+        /// distinct type is not LOB-based. The set is replaced, not edited, since type entries
+        /// share their Supports sets. Returns whether the option was dropped.
+        /// </summary>
+        public static bool DropLocator(ITrl typeTrl)
+        {
+            SubroutineParamTypeTrl entry = typeTrl as SubroutineParamTypeTrl;
+            if (entry == null || entry.Name != "Distinct Type" || !entry.SupportsAttribute(attribAslocator))
+                return false;
+            entry.Supports = new StringDictionary();
+            return true;
+        }
     }
 }
