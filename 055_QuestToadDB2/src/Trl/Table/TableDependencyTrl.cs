@@ -1106,6 +1106,8 @@ for fetch only with UR", "DB2ZOS", "11.0");
 		{
 			partitionedChecked = bCheck;
 			isPartitioned = bIs;
+			TrlParser p = new TrlParser(trl);
+			parameters = new object[] { p.Schema, p.DatabaseObject };
 		}
 
         public object Clone()
