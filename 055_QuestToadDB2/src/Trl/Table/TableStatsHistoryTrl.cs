@@ -17,14 +17,14 @@ namespace Quest.Toad.DB2.Trl.Table
         {
             // Schema then table name, passed on to the control when it loads.
             Parameters = new object[] { parser.Schema, parser.DatabaseObject };
+            m_connection = conn;
         }
 
         public TableStatsHistoryTrl(string trl, IConnection conn)
             : this(trl, new Quest.Toad.Trl.TrlParser(trl), conn)
         {
             Name = Quest.Toad.DB2.DB.DB2Captions.Statistics;
-            // m_connection is set only by this constructor; the one taking a parser leaves it
-            // null.
+            // m_connection is also set by the constructor taking a parser.
             m_connection = conn;
         }
 
