@@ -1938,8 +1938,8 @@ WITH
                       "DB2ZOS",
                       "11.1"
                       );
-            // The union has three parts, each taking name and creator, so the statement needs four
-            // name/schema pairs in total. TableConstraintsTrlzOS passes 4 for that reason.
+            // The union has three parts, each taking name and creator, so the statement needs three
+            // name/schema pairs in total. TableConstraintsTrlzOS passes 3 for that reason.
             CommonSql.DescribeTableConstraints.Add(@"
 select ConstName as Name, SYSIBM.RTRIM(Creator) as Creator, 
        Type,
@@ -2440,7 +2440,7 @@ select CheckName as Name, SYSIBM.RTRIM(Creator) as Creator,
         /// <param name="description">Description of the TRL</param>
         public static ITrl TableConstraintsTrlzOS(string uri, IConnection conn, string description)
         {
-            return CreateShowTrlUnion(uri, conn, description, GlobalString.Constraints, CommonSql.DescribeTableConstraints, new ShowTrlCallback(TableTriggerViewControl.CreateControl), new CreateTrlCallback(TableTriggerViewControl.CreateConstraintTrl), new EventHandler(TableConstraintsQueryDoneZOS), 4);
+            return CreateShowTrlUnion(uri, conn, description, GlobalString.Constraints, CommonSql.DescribeTableConstraints, new ShowTrlCallback(TableTriggerViewControl.CreateControl), new CreateTrlCallback(TableTriggerViewControl.CreateConstraintTrl), new EventHandler(TableConstraintsQueryDoneZOS), 3);
         }
         /// <summary>
         /// Creates a TRL for a table object
