@@ -26,7 +26,7 @@ namespace Quest.Toad.DB2.Trl.Tablespace {
 			m_sqlIndexes = new Sql(typeof(TablespaceIndexesTrl), "TablespaceIndexes", "List of indexes in the provided tablespace",
 				@"select
 sysibm.rtrim(name) as NAME, sysibm.rtrim(creator) as CREATOR, sysibm.rtrim(tbname) as TABNAME, sysibm.rtrim(tbcreator) as TABCREATOR
-from sysibm.sysindexes where indexspace = ? for fetch only with ur",
+from sysibm.sysindexes i where exists (select 1 from sysibm.systables t where t.creator = i.tbcreator and t.name = i.tbname and t.dbname = ? and t.tsname = ?) for fetch only with ur",
 				"DB2ZOS", "8.1");
 
 		}
