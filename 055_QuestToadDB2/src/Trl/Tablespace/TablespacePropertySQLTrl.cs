@@ -164,9 +164,8 @@ namespace Quest.Toad.DB2.Trl.Tablespace
                 Int64 numContainers = (Int64)tsInfo["NUM_CONTAINERS"];
                 UInt64 tablespaceState;
                 // The state may arrive as a non-numeric string; it then counts as 0 so that it
-                // adds no bits to the OR below.
-                if (!UInt64.TryParse(tsInfo["TABLESPACE_STATE"].ToString().Trim(), out tablespaceState)) // BackUpPending etc
-                    tablespaceState = 0;
+                // adds no bits to the OR below, and row 0 keeps its own state text.
+                bool stateIsNumeric = UInt64.TryParse(tsInfo["TABLESPACE_STATE"].ToString().Trim(), out tablespaceState); // BackUpPending etc
                 while(table.Rows.Count > 1)
                 {
                     row2 = table.Rows[1];
@@ -193,7 +192,8 @@ namespace Quest.Toad.DB2.Trl.Tablespace
                 tsInfo["NUM_CONTAINERS"] = numContainers;
                 // Stored back as a decimal string so ReplaceRowValue can parse it again and format
                 // it as hex with a detailed description.
-                tsInfo["TABLESPACE_STATE"] = tablespaceState.ToString(); // Handle tablespace state detailed via replaceRowValue func below.
+                if (stateIsNumeric)
+                    tsInfo["TABLESPACE_STATE"] = tablespaceState.ToString(); // Handle tablespace state detailed via replaceRowValue func below.
             }
             catch {; }
         }
