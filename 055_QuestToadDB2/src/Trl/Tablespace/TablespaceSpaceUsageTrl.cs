@@ -97,9 +97,8 @@ namespace Quest.Toad.DB2.Trl.Tablespace {
                                     order by ts.tablespace_name
                                     for fetch only with ur", "DB2", "8.1");
 
-               // Here FS_TOTAL_SIZE is grouped by size alone and not summed, so two different file
-               // system sizes for one tablespace would make the scalar subquery return more than
-               // one row.
+               // Here too the container subqueries group by FS_ID first, so each file system of a
+               // tablespace is summed once.
                m_snapshotSqlPureScale.Add(
 @"select ts.tbsp_name as TSNAME, 
 ts.TBSP_ID as TSID, 
@@ -128,11 +127,20 @@ case when ts.tbsp_using_auto_storage = 0
 ts.TBSP_FREE_PAGES as MON_FREE_PAGES, 
 ts.TBSP_USABLE_PAGES as MON_USABLE_PAGES, 
 ts.TBSP_PAGE_TOP as MON_PAGE_TOP,
-(select fs1.FS_TOTAL_SIZE from table(sysproc.mon_get_container('', -1)) as fs1 
-  where fs1.TBSP_NAME = ts.tbsp_name
-  group by fs1.FS_TOTAL_SIZE) as FS_TOTAL_SIZE,
-(select sum(fs2.FS_USED_SIZE) as FS_USED_SIZE from table(sysproc.mon_get_container('', -1)) as fs2 
-  where fs2.TBSP_NAME = ts.tbsp_name) as FS_USED_SIZE,
+(SELECT SUM(gts.FS_TOTAL_SIZE)
+ FROM TABLE (
+ SELECT fs1.FS_ID, fs1.FS_TOTAL_SIZE
+ FROM TABLE(sysproc.mon_get_container('', -1)) AS fs1
+ WHERE fs1.TBSP_NAME = ts.tbsp_name
+ GROUP BY fs1.FS_ID, fs1.FS_TOTAL_SIZE
+ ) AS gts) AS FS_TOTAL_SIZE,
+(SELECT SUM(gts2.FS_USED_SIZE)
+ FROM TABLE (
+ SELECT fs2.FS_ID, fs2.FS_USED_SIZE AS FS_USED_SIZE
+ FROM TABLE(sysproc.mon_get_container('', -1)) AS fs2
+ WHERE fs2.TBSP_NAME = ts.tbsp_name
+ GROUP BY fs2.FS_ID, fs2.FS_USED_SIZE
+ ) AS gts2) AS FS_USED_SIZE,
 ts.TBSP_CONTENT_TYPE from syscat.tablespaces tsx right outer join table(sysproc.mon_get_tablespace('', -1)) as ts on tsx.tbspaceid = ts.TBSP_ID
 where ts.tbsp_name = ? and ts.tbsp_name = tsx.tbspace
 order by ts.tbsp_name
