@@ -97,9 +97,9 @@ namespace Quest.Toad.DB2.Trl.Tablespace {
                         TrlUtil.HideColumn(table, "LIMITKEY");
                         TrlUtil.HideColumn(table, "LIMITKEY_INTERNAL");
                     }
-                    // The query maps STORTYPE 'E' to 'VCAT', so this compare never matches the
-                    // returned text and STORNAME is never hidden here.
-                    if(row["STORTYPE"].ToString() == "E") {
+                    // The query maps STORTYPE 'E' to 'VCAT', so the compare uses the returned
+                    // text; VCAT-defined storage has no storage group name to show.
+                    if(row["STORTYPE"].ToString() == "VCAT") {
                         TrlUtil.HideColumn(table, "STORNAME");
                     } else {
                         // Every other storage type hides the catalog name column.
