@@ -266,7 +266,7 @@ WHERE (D.DNAME, D.DCOLLID) in (select objNAME, objQUALIFIER from Params)
             // in the join conditions.
             sqlUsesProcedure = new Sql(typeof(TriggerDependencyTrl), "UsesProcedure", "Uses Procedure", @" with Params (objQUALIFIER, objNAME ) 
   as (select cast(? as varchar(128)), cast(? as varchar(128)) from sysibm.sysdummy1)
-SELECT 
+SELECT DISTINCT
   SYSIBM.RTRIM(R.SCHEMA) as SCHEMA, 
   cast(SYSIBM.RTRIM(R.NAME) as varchar(254)) as NAME, 
   SYSIBM.RTRIM(R.SPECIFICNAME) as ""SPECIFIC NAME"", 
