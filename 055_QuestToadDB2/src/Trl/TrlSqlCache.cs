@@ -13,12 +13,15 @@ namespace Quest.Toad.DB2.Trl
         {
             var type = trl.GetType();
             Toad.Db.Sql sql;
-            // The dictionary has no locking, so concurrent first calls for a type may each
-            // generate and overwrite.
-            if (!SqlByType.TryGetValue(type, out sql))
+            // Access to the dictionary is locked, so concurrent first calls for a type
+            // generate once.
+            lock (SqlByType)
             {
-                sql = trl.GenerateSql();
-                SqlByType[type] = sql;
+                if (!SqlByType.TryGetValue(type, out sql))
+                {
+                    sql = trl.GenerateSql();
+                    SqlByType[type] = sql;
+                }
             }
 
             return sql;
@@ -28,10 +31,13 @@ namespace Quest.Toad.DB2.Trl
         {
             var type = trl.GetType();
             Toad.Db.Sql sql;
-            if (!SqlByType.TryGetValue(type, out sql))
+            lock (SqlByType)
             {
-                sql = trl.GenerateSql();
-                SqlByType[type] = sql;
+                if (!SqlByType.TryGetValue(type, out sql))
+                {
+                    sql = trl.GenerateSql();
+                    SqlByType[type] = sql;
+                }
             }
 
             return sql;
