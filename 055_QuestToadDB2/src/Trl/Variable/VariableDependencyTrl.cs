@@ -174,8 +174,8 @@ namespace Quest.Toad.DB2.Trl.Variable
 			+ " for fetch only with UR";
 
 		/// <summary>
-		/// The routine is matched by specific name, which is unique, so overloads each resolve to
-		/// one row.
+		/// The routine is matched by schema and specific name, which together are unique, so
+		/// overloads each resolve to one row.
 		/// </summary>
 		private static string _sqlUsesRoutine = @"SELECT
       SYSIBM.RTRIM(vd.BSCHEMA) as SCHEMA, cast(rt.ROUTINENAME as varchar(254)) as NAME,
@@ -184,6 +184,8 @@ namespace Quest.Toad.DB2.Trl.Variable
       FROM SYSCAT.VARIABLEDEP vd, SYSCAT.ROUTINES rt
       WHERE vd.VARSCHEMA = ?
       AND vd.VARNAME = ?
+      AND vd.BTYPE = 'F'
+      AND vd.BSCHEMA = rt.ROUTINESCHEMA
       AND vd.BNAME = rt.SPECIFICNAME
       ";
 
@@ -219,6 +221,7 @@ namespace Quest.Toad.DB2.Trl.Variable
 
                 from Syscat.RoutineDep rd, syscat.routines r
                 where rd.ROUTINEMODULENAME is null --NO SYSCATALOGS
+                and r.ROUTINESCHEMA = rd.ROUTINESCHEMA
                 and r.SPECIFICNAME = rd.SPECIFICNAME
                 and rd.BTYPE='v'
                 and rd.BSCHEMA=? and rd.BNAME=?
