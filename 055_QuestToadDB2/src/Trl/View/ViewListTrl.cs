@@ -115,8 +115,10 @@ namespace Quest.Toad.DB2.Trl.View
 			{
 				viewTrl.Type = row["TYPE"].ToString();
 			}
-			// Only the raw N marks a view invalid; this reads the VALID column of the row.
-			if (row["VALID"].ToString() == "N")
+			// The VALID column may hold the raw N or X, the rewritten text for X, or the z/OS
+			// Invalid text; any of these marks a view invalid.
+			string valid = row["VALID"].ToString().TrimEnd(new char[0]);
+			if (valid == "N" || valid == "X" || valid == GlobalString.No || valid == "Invalid")
 			{
 				viewTrl.Invalid = true;
 			}
