@@ -88,7 +88,7 @@ namespace Quest.Toad.DB2.Trl
             TrlUtil.SetColumnCaption(FastTable, "ONLINE", DB2.Common.GlobalString.Online);
             TrlUtil.SetColumnCaption(FastTable, "VOLSTORTYPE", DB2.Common.GlobalString.StorageType);
             TrlUtil.SetColumnCaption(FastTable, "TOTALSPACE", DB2.Common.GlobalString.TotalSpace);
-            TrlUtil.SetColumnCaption(FastTable, "PCTUSED", DB2.Common.GlobalString.Name);
+            TrlUtil.SetColumnCaption(FastTable, "PCTUSED", DB2.Common.GlobalString.PctUsed);
             TrlUtil.SetColumnCaption(FastTable, "FREESPACE", DB2.Common.GlobalString.FreeSpace);
             TrlUtil.SetColumnCaption(FastTable, "LARGESTSPACE", DB2.Common.GlobalString.LargestSpace);
             TrlUtil.SetColumnCaption(FastTable, "TRKSPERCYL", DB2.Common.GlobalString.TrksCylinder);
@@ -165,7 +165,7 @@ namespace Quest.Toad.DB2.Trl
             TrlUtil.SetColumnCaption(FastTable, "ONLINE", DB2.Common.GlobalString.Online);
             TrlUtil.SetColumnCaption(FastTable, "VOLSTORTYPE", DB2.Common.GlobalString.StorageType);
             TrlUtil.SetColumnCaption(FastTable, "TOTALSPACE", DB2.Common.GlobalString.TotalSpace);
-            TrlUtil.SetColumnCaption(FastTable, "PCTUSED", DB2.Common.GlobalString.Name);
+            TrlUtil.SetColumnCaption(FastTable, "PCTUSED", DB2.Common.GlobalString.PctUsed);
             TrlUtil.SetColumnCaption(FastTable, "FREESPACE", DB2.Common.GlobalString.FreeSpace);
             TrlUtil.SetColumnCaption(FastTable, "LARGESTSPACE", DB2.Common.GlobalString.LargestSpace);
             TrlUtil.SetColumnCaption(FastTable, "TRKSPERCYL", DB2.Common.GlobalString.TrksCylinder);
