@@ -38,7 +38,7 @@ namespace Quest.Toad.DB2.Trl.WLMAdmin.Histogram
             : this(trl, conn)
         {
             // Only this constructor sets the ID; nodes built with the two-argument constructor
-            // pass a null TEMPLATEID to the usage queries.
+            // pass a null TEMPLATEID, so their usage queries find the template by name.
             m_histogramID = histogramId;
         }
         protected internal override TrlCollection CreateTlrCollection()
@@ -48,7 +48,7 @@ namespace Quest.Toad.DB2.Trl.WLMAdmin.Histogram
             children.Add(propertiesTrl);
 
             // One usage child per OBJECTTYPE code: "b" for service classes, "k" for work actions,
-            // "w" for workloads. The code string is bound as the second query parameter, and any
+            // "w" for workloads. The code string is bound as the third query parameter, and any
             // other value gets no name and no column handler.
             ITrl useTrltrl = CreateUseTrl(Location + "/Usageb", Connection, Description, "b");
             children.Add(useTrltrl);
@@ -74,8 +74,8 @@ namespace Quest.Toad.DB2.Trl.WLMAdmin.Histogram
             trl.Description = description;
             trl.HelpFile = "TS90.chm";
             trl.HelpTopic = GetHelpTopic(conn);
-            // Order must match the placeholders in sqlUsage: TEMPLATEID first, then OBJECTTYPE.
-            trl.Parameters = new object[] { m_histogramID, objectType}; 
+            // Order must match the placeholders in sqlUsage: TEMPLATEID first, then TEMPLATENAME, then OBJECTTYPE.
+            trl.Parameters = new object[] { m_histogramID, Parser.DatabaseObject, objectType}; 
             if (objectType == "b")
             {
                 trl.QueryDone += UsagebQueryDone;
@@ -318,14 +318,14 @@ namespace Quest.Toad.DB2.Trl.WLMAdmin.Histogram
             sqlUsage = new Sql(typeof(HistogramTrl), "ShowHistogramUsage", "Show Histogram Usage",
                               @"SELECT HISTOGRAMTYPE, SERVICECLASSNAME, PARENTSERVICECLASSNAME, WORKACTIONNAME, WORKACTIONSETNAME
                       FROM SYSCAT.HISTOGRAMTEMPLATEUSE 
-                      WHERE TEMPLATEID = ? and OBJECTTYPE = ?
+                      WHERE (TEMPLATEID = ? OR TEMPLATEID = (SELECT TEMPLATEID FROM SYSCAT.HISTOGRAMTEMPLATES WHERE TEMPLATENAME = ?)) and OBJECTTYPE = ?
                       FOR READ ONLY WITH UR",
                       "DB2", "9.5");
             // From version 9.7 the usage query also returns WORKLOADNAME, which the workload view
             // captions.
             sqlUsage.Add(@"SELECT HISTOGRAMTYPE, SERVICECLASSNAME, PARENTSERVICECLASSNAME, WORKACTIONNAME, WORKACTIONSETNAME, WORKLOADNAME 
                      FROM SYSCAT.HISTOGRAMTEMPLATEUSE 
-                     WHERE TEMPLATEID = ? and OBJECTTYPE = ?
+                     WHERE (TEMPLATEID = ? OR TEMPLATEID = (SELECT TEMPLATEID FROM SYSCAT.HISTOGRAMTEMPLATES WHERE TEMPLATENAME = ?)) and OBJECTTYPE = ?
                      FOR READ ONLY WITH UR", "DB2", "9.7");
             
         }
