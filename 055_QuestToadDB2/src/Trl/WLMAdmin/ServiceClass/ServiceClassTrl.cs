@@ -357,10 +357,15 @@ namespace Quest.Toad.DB2.Trl.WLMAdmin.ServiceClass
             if (dt.Rows.Count > 0 && dt.Columns.Count > 0)
             {
                 FastRow drow = dt.Rows[0];
-                sTemplateName = DB2TrlParser.DoubleQuote(drow["TEMPLATENAME"].ToString().Trim());
-                sBinValueNumber = drow["NUMBINS"].ToString().Trim();
+                string sParent = drow["PARENTSERVICECLASSNAME"].ToString().Trim();
+                sbScript.Append("CREATE " + sDB2ObjectType.ToUpper() + " " + DB2TrlParser.DoubleQuote(drow["SERVICECLASSNAME"].ToString().Trim()));
+                if (sParent.Length > 0)
+                {
+                    sbScript.Append(" UNDER " + DB2TrlParser.DoubleQuote(sParent));
+                }
+                sbScript.Append(drow["ENABLED"].ToString().Trim() == "N" ? " DISABLE" : " ENABLE");
                 // The statement terminator follows the user's DB2 settings, not a fixed character.
-                sbScript.Append("CREATE " + sDB2ObjectType.ToUpper() + " " + sTemplateName + " HIGH BIN VALUE " + sBinValueNumber + DB2Settings.Instance.StatementTerminator);
+                sbScript.Append(DB2Settings.Instance.StatementTerminator);
             }
             else
             {
