@@ -204,8 +204,8 @@ namespace Quest.Toad.DB2.Trl.WLMAdmin.Threshold
                 cols.Add(new SimpleExtraColumn(Global.GetString("Enabled"), "4", false));
                 cols.Add(new SimpleExtraColumn(Global.GetString("Max Value"), "7", false));
                 cols.Add(new SimpleExtraColumn(Global.GetString("Queue Size"), "9", false));
-                cols.Add(new SimpleExtraColumn(Global.GetString("Create Time"), "14", false));
-                cols.Add(new SimpleExtraColumn(Global.GetString("Alter Time"), "13", false));
+                cols.Add(new SimpleExtraColumn(Global.GetString("Create Time"), "13", false));
+                cols.Add(new SimpleExtraColumn(Global.GetString("Alter Time"), "14", false));
                 cols.Add(new SimpleExtraColumn(Quest.Toad.DB2.Common.GlobalString.Remarks, "11", false));
 
                 return cols;
