@@ -364,8 +364,8 @@ namespace Quest.Toad.DB2.Trl.WLMAdmin.Threshold
             {
                 FastRow row = (FastRow)dt.Rows[0];
 
-                thresholdName = DB2TrlParser.DoubleQuote(row["TEMPLATENAME"].ToString().Trim());
-                highBinValue = row["NUMBINS"].ToString().Trim();
+                thresholdName = DB2TrlParser.DoubleQuote(row["THRESHOLDNAME"].ToString().Trim());
+                highBinValue = row["MAXVALUE"].ToString().Trim();
 
                 script.Append(
                     "CREATE " + sDB2ObjectType.ToUpper()
