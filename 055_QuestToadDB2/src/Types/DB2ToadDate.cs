@@ -111,8 +111,8 @@ namespace Quest.Toad.DB2.Types
 
         public override int GetHashCode()
         {
-            // Requires a non-null date.
-            return this.date.Value.GetHashCode();
+            // A null date hashes as zero, matching Equals treating two nulls as equal.
+            return this.date.GetHashCode();
         }
 
         public override string ToString()
