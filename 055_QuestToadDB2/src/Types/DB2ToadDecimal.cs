@@ -88,11 +88,11 @@ namespace Quest.Toad.DB2.Types
 
         #region Object Base Overrides
         /// <summary>
-        /// Orders two decimal strings by sign, then by the first ten characters, then by the rest,
-        /// each read as a .NET decimal. For example, "123456789012345678901234567890123" splits
-        /// into "1234567890" and "12345678901234567890123". A string of ten characters or fewer
-        /// reads as zero in both parts. Any index or parse failure, including an empty string, is
-        /// rethrown as ApplicationException.
+        /// Orders two decimal strings by sign, then pads both with zeros so their decimal points
+        /// line up, then compares the first ten characters read as a .NET decimal, then the rest as
+        /// text. For example, "123456789012345678901234567890123" splits into "1234567890" and
+        /// "12345678901234567890123". A string of ten characters or fewer is compared whole.
+        /// Any index or parse failure, including an empty string, is rethrown as ApplicationException.
         /// </summary>
         internal static int CompareDecimalsByParts(string value1, string value2)
         {
@@ -123,9 +123,16 @@ namespace Quest.Toad.DB2.Types
                     isNegativeValue = false; // both are positive
                 }
 
+                // line up the decimal points so that equal positions hold equal place values
+                int point1 = str1.IndexOf('.') < 0 ? str1.Length : str1.IndexOf('.');
+                int point2 = str2.IndexOf('.') < 0 ? str2.Length : str2.IndexOf('.');
+                int fractionWidth = Math.Max(Math.Max(str1.Length - point1 - 1, str2.Length - point2 - 1), 0);
+                str1 = AlignDecimalText(str1, point1, Math.Max(point1, point2), fractionWidth);
+                str2 = AlignDecimalText(str2, point2, Math.Max(point1, point2), fractionWidth);
+
                 // compare the leading ten characters
-                string whole1 = str1.Length > 10 ? str1.Substring(0, 10) : "0";
-                string whole2 = str2.Length > 10 ? str2.Substring(0, 10) : "0";
+                string whole1 = str1.Length > 10 ? str1.Substring(0, 10) : str1;
+                string whole2 = str2.Length > 10 ? str2.Substring(0, 10) : str2;
 
                 decimal decimalPart1 = decimal.Parse(whole1);
                 decimal decimalPart2 = decimal.Parse(whole2);
@@ -136,12 +143,10 @@ namespace Quest.Toad.DB2.Types
                 {
                     // Only reached when the leading ten characters tie. The tail may hold the
                     // decimal point and fraction.
-                    whole1 = str1.Length > 10 ? str1.Substring(10) : "0";
-                    whole2 = str2.Length > 10 ? str2.Substring(10) : "0";
+                    whole1 = str1.Length > 10 ? str1.Substring(10) : "";
+                    whole2 = str2.Length > 10 ? str2.Substring(10) : "";
 
-                    decimalPart1 = decimal.Parse(whole1);
-                    decimalPart2 = decimal.Parse(whole2);
-                    result = decimalPart1.CompareTo(decimalPart2);
+                    result = Math.Sign(string.CompareOrdinal(whole1, whole2));
                 }
                 // For two negatives, the larger magnitude is the smaller value.
                 return isNegativeValue ? -result : result;               
@@ -150,6 +155,14 @@ namespace Quest.Toad.DB2.Types
             {
                 throw new ApplicationException("Error comparing DB2Decimal values.", ex);
             }
+        }
+
+        private static string AlignDecimalText(string text, int point, int wholeWidth, int fractionWidth)
+        {
+            string whole = text.Substring(0, point).PadLeft(wholeWidth, '0');
+            if (fractionWidth == 0)
+                return whole;
+            return whole + "." + text.Substring(Math.Min(point + 1, text.Length)).PadRight(fractionWidth, '0');
         }
 
         /// <summary>
@@ -169,7 +182,12 @@ namespace Quest.Toad.DB2.Types
 
         public override int GetHashCode()
         {
-            return _value.Value.GetHashCode();
+            if (this.IsNull)
+                return 0;
+            string text = _value.ToString();
+            if (text.IndexOf('.') >= 0)
+                text = text.TrimEnd('0').TrimEnd('.');
+            return text.GetHashCode();
         }
 
         /// <summary>
