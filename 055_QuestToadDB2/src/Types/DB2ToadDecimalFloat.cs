@@ -151,11 +151,17 @@ namespace Quest.Toad.DB2.Types
                 int res;
                 int totalPrecision;
 
+                // a differing sign decides the order before any digit count
+                bool negative1 = value1.ToString().StartsWith("-");
+                bool negative2 = value2.ToString().StartsWith("-");
+                if (negative1 != negative2)
+                    return negative1 ? -1 : 1;
+
                  // peek at precision first
                 totalPrecision = value1.Precision - value1.Scale;                  
                 res = totalPrecision.CompareTo(value2.Precision - value2.Scale);  
                 if (res != 0) 
-                    return res;
+                    return negative1 ? -res : res;
 
                 string str1 = value1.ToString();            
                 string str2 = value2.ToString();
@@ -196,7 +202,7 @@ namespace Quest.Toad.DB2.Types
 
         public override int GetHashCode()
         {
-            return _value.Value.GetHashCode();
+            return _value.ValueApproximate.GetHashCode();
         }
 
         /// <summary>
