@@ -110,8 +110,8 @@ namespace Quest.Toad.DB2.Types
 
         public override int GetHashCode()
         {
-            // Requires a non-null time.
-            return this.time.Value.GetHashCode();
+            // A null time hashes to zero.
+            return this.time.HasValue ? this.time.Value.GetHashCode() : 0;
         }
 
         /// <summary>
