@@ -135,6 +135,12 @@ namespace Quest.Toad.DB2.Types
         {
             m_fraction = fractionDefault;
             m_precision = offset.Precision;
+            if (offset.IsNull)
+            {
+                _dateTime = null;
+                _offSet = null;
+                return;
+            }
             _dateTime = ConvertDB2Midnight(offset.ToString(), out m_fraction);
             try
             {
@@ -471,9 +477,9 @@ namespace Quest.Toad.DB2.Types
             {
                 return DTValue.ToString();
             }
-            // Only formats containing "f" that sort after "f" are checked, which leaves out the
-            // standard single-letter "f" pattern.
-            bool isFSpecified = format.Contains("f") && string.Compare(format, "f") > 0;
+            // Only formats containing "f" other than the standard single-letter "f" pattern are
+            // checked.
+            bool isFSpecified = format.Contains("f") && format != "f";
             string frac = string.Empty;
             if (isFSpecified)
             {
