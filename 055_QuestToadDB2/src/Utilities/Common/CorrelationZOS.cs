@@ -346,12 +346,12 @@ namespace Quest.Toad.DB2.Utilities.Common
         {
             var btn = (System.Windows.Forms.Button)sender;
             var form = (CollectionEditor.CollectionForm)btn.FindForm();
-            var edited = (List<TFreqval>)form.EditValue;
+            var edited = GetItems(form);
             var maxCols = edited.Max(itm => itm.FreqvalNumcols);
-            // The new item is assumed to be the last in the list and gets one more than the
+            // The new item is assumed to be the last in the list box and gets one more than the
             // highest column count, so adding never creates a duplicate by itself. Max throws on
-            // an empty list, which cannot happen here because the new item is already added; the
-            // Int16 cast wraps past 32767.
+            // an empty list, which cannot happen here because the new item is already in the list
+            // box; the Int16 cast wraps past 32767.
             edited.Last().FreqvalNumcols = (Int16)(++maxCols);
             ValidateEditValue(form);
         }
