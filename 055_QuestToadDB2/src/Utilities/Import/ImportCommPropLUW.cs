@@ -78,14 +78,14 @@ namespace Quest.Toad.DB2.Utilities.Import
     [Browsable(false)]
     public string SchemaName
     {
-      // The name is read from the current SchemaTrl, not from the stored string. A null Trl yields
-      // an empty string.
+      // The name is read from the current SchemaTrl. A null Trl yields the stored string, or an
+      // empty string when none was stored.
       get
       {
         if (m_schemaTrl != null)
           return m_schemaTrl.Name;
         else
-          return string.Empty;
+          return m_schemaName ?? string.Empty;
       }
       set
       { 
@@ -472,13 +472,14 @@ namespace Quest.Toad.DB2.Utilities.Import
     [Browsable(false)]
     public string SchemaNameNew
     {
-      // Same as SchemaName: the name comes from SchemaNew, or is empty when none is chosen.
+      // Same as SchemaName: the name comes from SchemaNew, or from the stored string when none
+      // is chosen.
       get
       {
         if (m_schemaTrlNew != null)
           return m_schemaTrlNew.Name;
         else
-          return string.Empty;
+          return m_schemaNameNew ?? string.Empty;
       }
       set
       {
@@ -517,13 +518,13 @@ namespace Quest.Toad.DB2.Utilities.Import
     [Browsable(false)]
     public string TablespaceName
     {
-      // The name comes from Tablespace, or is empty when none is chosen.
+      // The name comes from Tablespace, or from the stored string when none is chosen.
       get
       {
         if (m_tablespaceTrl != null)
           return m_tablespaceTrl.Name;
         else
-          return string.Empty;
+          return m_tablespaceName ?? string.Empty;
       }
       set
       {
@@ -567,13 +568,13 @@ namespace Quest.Toad.DB2.Utilities.Import
     [Browsable(false)]
     public string IndexTablespace
     {
-      // The name comes from TablespaceForIndexes, or is empty when none is chosen.
+      // The name comes from TablespaceForIndexes, or from the stored string when none is chosen.
       get
       {
         if (m_tablespaceForIndexesTrl != null)
           return m_tablespaceForIndexesTrl.Name;
         else
-          return string.Empty;
+          return m_indexTablespace ?? string.Empty;
       }
       set
       {
@@ -617,13 +618,13 @@ namespace Quest.Toad.DB2.Utilities.Import
     [Browsable(false)]
     public string LongTablespace
     {
-      // The name comes from TablespaceForLongData, or is empty when none is chosen.
+      // The name comes from TablespaceForLongData, or from the stored string when none is chosen.
       get
       {
         if (m_tablespaceForLongDataTrl != null)
           return m_tablespaceForLongDataTrl.Name;
         else
-          return string.Empty;
+          return m_longTablespace ?? string.Empty;
       }
       set
       {
@@ -743,9 +744,9 @@ namespace Quest.Toad.DB2.Utilities.Import
             CompoundCount = 0;
           }
           // CompoundCount is shown only when the mode is not INSERT_UPDATE and ColumnIdentity is
-          // X. With any other identity setting it is hidden and, per the step above, held at 0.
+          // Default. With any other identity setting it is hidden and, per the step above, held at 0.
           Dependencies = ImportMode != ImportObjPropLUW.ImpModeEnum.INSERT_UPDATE
-          && ColumnIdentity == ImportObjPropLUW.ColIdentityEnum.X;
+          && ColumnIdentity == ImportObjPropLUW.ColIdentityEnum.Default;
           break;
 
         case "Schema":
