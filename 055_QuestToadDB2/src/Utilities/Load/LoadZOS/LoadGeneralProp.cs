@@ -19,6 +19,7 @@ namespace Quest.Toad.DB2.Utilities.Load.LoadZOS
         {
             Connection = _conn;
             Enforce = true;
+            CopyDictionary = 1;
             NoCopyPend = false;
             Parallel = YesNoEnum.No;
         }
