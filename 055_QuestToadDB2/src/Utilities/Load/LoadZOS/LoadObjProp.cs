@@ -72,13 +72,14 @@ namespace Quest.Toad.DB2.Utilities.Load.LoadZOS
         }
 
         /// <summary>
-        /// Appends partitions numbered from 1, each selected, but replaces the count rather than
-        /// adding to it. For example, MakePartitions(3) on an empty object gives parts 1, 2 and 3
-        /// and NumParts 3; calling it twice leaves 6 parts and NumParts 3.
+        /// Replaces any existing partitions with new ones numbered from 1, each selected, and sets
+        /// the count to match. For example, MakePartitions(3) gives parts 1, 2 and 3
+        /// and NumParts 3; calling it twice still leaves 3 parts and NumParts 3.
         /// </summary>
         internal void MakePartitions(int NumParts)
         {
             m_NumParts = NumParts;
+            m_partitions.Clear();
             for (int i = 0; i < NumParts; i++)
             {
                 LoadPartZOS part = new LoadPartZOS();
