@@ -240,7 +240,12 @@ namespace Quest.Toad.DB2.Utilities.Load.LoadZOS
 					.ContinueWith(t =>
 						{
 							// IsCompleted is also true for a faulted or cancelled task, so the
-							// grid is refreshed even when the load failed.
+							// grid is refreshed even when the load failed. A failed load leaves an
+							// empty text so that the refresh does not start another load.
+							if (t.Exception != null)
+							{
+								profileText = string.Empty;
+							}
 							if (t.IsCompleted)
 							{
 								OnPropertiesUpdated(this, EventArgs.Empty);
