@@ -306,9 +306,9 @@ namespace Quest.Toad.DB2.Utilities.Recover
                     catch { return (UInt64)0; }
                 }
             }
-            // Cancel also returns 0 rather than the prior value, so cancelling clears an existing
+            // Cancel returns the prior value, so cancelling keeps an existing
             // RBA or log point.
-            return (UInt64)0;
+            return value;
         }
     }
 }
