@@ -283,13 +283,13 @@ namespace Quest.Toad.DB2.Utilities.Reorg
 					return ((this.UnloadType == UnloadTypeEnum.External && this.ReorgMode == ReorgModeEnum.Tablespace) ? true : false);
 
 				case "OffPosLimit":
-					// This reads as the inverse of what the switch name suggests: the limit value
-					// is shown while UseOffPosLimit is No and hidden once it is Yes.
-					return ((this.UseOffPosLimit == YesNoEnum.No && this.ReorgMode == ReorgModeEnum.Tablespace) ? true : false);
+					// The limit value is shown while UseOffPosLimit is Yes and hidden while it is
+					// No.
+					return ((this.UseOffPosLimit == YesNoEnum.Yes && this.ReorgMode == ReorgModeEnum.Tablespace) ? true : false);
 
 				case "IndRefLimit":
-					// The same inverse test as OffPosLimit, here driven by UseIndRefLimit.
-					return ((this.UseIndRefLimit == YesNoEnum.No && this.ReorgMode == ReorgModeEnum.Tablespace) ? true : false);
+					// The same test as OffPosLimit, here driven by UseIndRefLimit.
+					return ((this.UseIndRefLimit == YesNoEnum.Yes && this.ReorgMode == ReorgModeEnum.Tablespace) ? true : false);
 
 				case "UseOffPosLimit":
 				case "UseIndRefLimit":
@@ -306,9 +306,9 @@ namespace Quest.Toad.DB2.Utilities.Reorg
 
 				case "ReportOnly":
 					// Example: in Tablespace mode with UseOffPosLimit Yes and UseIndRefLimit No,
-					// this is shown, because only one of the two switches has to be No. In Index
+					// this is shown, because only one of the two switches has to be Yes. In Index
 					// mode it follows UseLeafDistLimit instead.
-					return ((((this.ReorgMode == ReorgModeEnum.Tablespace) && (this.UseOffPosLimit == YesNoEnum.No || this.UseIndRefLimit == YesNoEnum.No)) || (this.ReorgMode == ReorgModeEnum.Index && UseLeafDistLimit == YesNoEnum.Yes)) ? true : false);
+					return ((((this.ReorgMode == ReorgModeEnum.Tablespace) && (this.UseOffPosLimit == YesNoEnum.Yes || this.UseIndRefLimit == YesNoEnum.Yes)) || (this.ReorgMode == ReorgModeEnum.Index && UseLeafDistLimit == YesNoEnum.Yes)) ? true : false);
 
 				case "Clone":
                     // With no connection, Version is never read and the option stays hidden;
