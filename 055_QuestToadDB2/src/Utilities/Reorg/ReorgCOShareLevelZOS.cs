@@ -160,9 +160,9 @@ namespace Quest.Toad.DB2.Utilities.Reorg
 
                 TrlParser parser = new TrlParser(location);
 
-                // A null table name is used as the signal to create a new SqlTrl. This happens on
-                // the first read and after every creator change.
-                if (m_maptablename == null)
+                // A null table name, or a missing SqlTrl, is used as the signal to create a new
+                // SqlTrl. This happens on the first read and after every creator change.
+                if (m_maptablename == null || m_maptablenameTrl == null)
                 {
                     // The schema appears both in the location path and as the single query
                     // parameter, in that order, matching the one "?" marker in the query.
