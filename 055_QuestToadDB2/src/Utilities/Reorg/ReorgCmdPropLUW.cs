@@ -189,7 +189,7 @@ namespace Quest.Toad.DB2.Utilities.Reorg
 					return this.ExecutionMode == ReorgExecutionMode.Offline;
 				case "EnumInplaceCommands":
 				case "NoTruncate":
-					return this.ExecutionMode == ReorgExecutionMode.Offline  && this.ObjectType != DB2ObjTypeEnum.Index;
+					return this.ExecutionMode == ReorgExecutionMode.Online  && this.ObjectType != DB2ObjTypeEnum.Index;
 				case "Cleanup":
 					// Cleanup and Convert each hide the other while set; both carry PropertyChange
 					// so the grid refreshes when either one changes.
