@@ -920,9 +920,8 @@ namespace Quest.Toad.DB2.Utilities.Restore
 				sb.Append(strNL + Indent2 + "REDIRECT");
 			}
 
-			// The GENERATE SCRIPT clause is not tied to Redirect here. It relies on the property
-			// filter hiding the option unless Redirect is Yes.
-			if (GenRedirectScript == NoYesEnum.Yes)
+			// The GENERATE SCRIPT clause is only written together with REDIRECT.
+			if (Redirect == NoYesEnum.Yes && GenRedirectScript == NoYesEnum.Yes)
 			{
 				sb.Append(strNL + Indent2 + Indent2 + "GENERATE SCRIPT '" + this.RedirectScriptName + "'");
 			}
