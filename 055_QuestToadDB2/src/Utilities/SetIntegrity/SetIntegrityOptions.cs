@@ -334,11 +334,11 @@ namespace Quest.Toad.DB2.Utilities.SetIntegrity
 				// ExceptionTable is not a property of this class; the case takes effect only if a
 				// property of that name is present.
 				case "ExceptionTable":
-					return IntegrityMode != IntegrityModeEnum.Immediate;
+					return IntegrityMode != IntegrityModeEnum.Checked;
 				case "RefreshAgeAny":
 					// Refresh age any is editable only for an immediate checked run that uses the
 					// refresh deferred table.
-					return ((IntegrityMode != IntegrityModeEnum.Immediate)
+					return ((IntegrityMode != IntegrityModeEnum.Checked)
 						|| QueryOptimization != QueryOptimizationEnum.UsingRefreshDeferredTable);
 				case "IntegrityOptions":
 				case "FullAccessUnchecked":
@@ -348,8 +348,8 @@ namespace Quest.Toad.DB2.Utilities.SetIntegrity
 				case "DescendentTypeFKTables":
 				case "DescendentTypeStagingTables":
 					// Descendent choices are editable only when integrity is off and cascading is
-					// deferred.
-					return CascadeMode != CascadeModeEnum.Deferred || IntegrityMode != IntegrityModeEnum.Off;
+					// immediate.
+					return CascadeMode != CascadeModeEnum.Immediate || IntegrityMode != IntegrityModeEnum.Off;
 				default:
 					return false;
 			}
