@@ -523,7 +523,7 @@ namespace Quest.Toad.DB2.Utilities.Templates
 					{
 						// The template named in LIMIT must match the label that GetLimitScript
 						// gives to the extra statement. That is DDNameLimit when it is set (it is
-						// upper-cased here but not there), otherwise LimitNew.
+						// upper-cased in both places), otherwise LimitNew.
 						var limitTemplateName = template.LimitNew;
 						if (!string.IsNullOrEmpty(_templates[i].DDNameLimit))
 						{
@@ -571,7 +571,7 @@ namespace Quest.Toad.DB2.Utilities.Templates
 				string templateName = name;
 				if (!string.IsNullOrEmpty(ddnameLimit))
 				{
-					templateName = ddnameLimit;
+					templateName = ddnameLimit.ToUpper();
 				}
 				generated += $"TEMPLATE {templateName}";
 				if (!string.IsNullOrEmpty(template.Mask))
