@@ -401,7 +401,8 @@ namespace Quest.Toad.DB2.Utilities.Unload
             }
          }
 
-         return "";
+         var inst = (UnloadCOGeneralPropZos) context.Instance;
+         return inst.Dataset + "|" + inst.VolSer + "|" + inst.SeqNo;
       }
    }
 }
