@@ -908,7 +908,7 @@ namespace Quest.Toad.DB2.Wizards.AuxTableCreate {
 
 				//Create the script.  This requires an ICNSTable that represents the
 				//auxiliary table.
-				NODEId auxTableId = NODEId.Create(DB2BaseDoeForm.NameToModel(baseTableSchemaControl.SchemaName), SQLObject.Table, DB2BaseDoeForm.NameToModel(txtAuxTableName.Text.TrimEnd()), SQLObject.Database, null);
+				NODEId auxTableId = NODEId.Create(DB2BaseDoeForm.NameToModel(AuxTableSchemaControl.SchemaName), SQLObject.Table, DB2BaseDoeForm.NameToModel(txtAuxTableName.Text.TrimEnd()), SQLObject.Database, null);
 				CNS2Table_ZOS auxTableNode = (CNS2Table_ZOS)auxFactory.CreateAddNode(auxTableId);
 				auxTableNode.Type = CNS2Table.TypeInd.Auxilary;
 
