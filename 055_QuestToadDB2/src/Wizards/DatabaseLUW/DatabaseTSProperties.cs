@@ -380,6 +380,7 @@ namespace Quest.Toad.DB2.Wizards.DatabaseLUW
                 this.m_extentSize != p.ExtentSize ||
 				this.m_prefetchSize != p.PrefetchSize ||
 				this.m_transferRate != p.TransferRate ||
+				this.m_overhead != p.Overhead ||
                 this.m_fsCaching != p.FSCaching ||
 				false)
             {
