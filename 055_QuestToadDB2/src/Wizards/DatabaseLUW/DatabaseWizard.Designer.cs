@@ -556,6 +556,7 @@ namespace Quest.Toad.DB2.Wizards.DatabaseLUW
             this.btnTempTSMoveUp.Name = "btnTempTSMoveUp";
             this.btnTempTSMoveUp.TabStop = false;
             this.btnTempTSMoveUp.ToolTipController = this.toolTip;
+            this.btnTempTSMoveUp.Click += new System.EventHandler(this.btnTempTSMoveUp_Click);
             // 
             // lblTempTSContainers
             // 
