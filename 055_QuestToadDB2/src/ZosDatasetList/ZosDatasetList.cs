@@ -330,8 +330,8 @@ namespace Quest.Toad.DB2.ZosDatasetList
 							return false;
 						}
 
-						// OneAsterisk is never reset between nodes, so a second asterisk anywhere
-						// in the mask fails.
+						// OneAsterisk is reset each time a node is consumed, so it only tracks
+						// the current node.
 						if (!OneAsterisk)
 						{
 							astPos = -1;
@@ -362,6 +362,7 @@ namespace Quest.Toad.DB2.ZosDatasetList
 
 					dsn = dsn + tempNode;
 					tempNode = "";
+					OneAsterisk = false;
 				}
 				else
 				{
