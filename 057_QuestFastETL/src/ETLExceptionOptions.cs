@@ -156,7 +156,7 @@ namespace Quest.FastETL
         {
             writer.WriteElementString("ExportExceptionOutput", this.ExportExceptionOutput.ToString());
             writer.WriteElementString("OutputFolder", this.OutputFolder.ToString());
-            writer.WriteElementString("NumberErrorDefault", this.NumberErrorDefault.ToString());
+            writer.WriteElementString("NumberErrorDefault", this.NumberErrorDefault.HasValue ? this.NumberErrorDefault.Value.ToString(System.Globalization.CultureInfo.InvariantCulture) : string.Empty);
             writer.WriteElementString("DateTimeErrorDefault", this.DateTimeErrorDefault.ToString());
             writer.WriteElementString("TextErrorDefault", this.TextErrorDefault);
         }
