@@ -46,10 +46,8 @@ namespace Quest.FastETL.Format
             }
             if (obj != null && (x == null || !x.IsNull))
             {
-                // This is a direct cast, so a value that is not IFormattable throws
-                // InvalidCastException here; the else branch is reached only if the cast gives
-                // null.
-                var v = (IFormattable)obj;
+                // A value that is not IFormattable gives null here and takes the else branch.
+                var v = obj as IFormattable;
                 if (v != null)
                 {
                     ret = v.ToString(FormatString, FormatProvider);
@@ -60,9 +58,10 @@ namespace Quest.FastETL.Format
                     if (valueProp != null)
                     {
                         obj = valueProp.GetValue(obj, null);
+                        // The unwrapped "Value" is formatted again by the same rules.
+                        return GetFormatedString(obj);
                     }
-                    // The unwrapped "Value" is formatted again by the same rules.
-                    return GetFormatedString(obj);
+                    ret = obj.ToString();
                 }
             }
 
