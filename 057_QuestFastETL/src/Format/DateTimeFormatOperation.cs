@@ -11,6 +11,8 @@ namespace Quest.FastETL.Format
     {
         private DateTimeFormatInfo dateTimeFormatInfo = null;
 
+        private static XmlSerializer cachedSerializer = null;
+
         public override IFormatProvider FormatProvider
         {
             get
@@ -36,8 +38,12 @@ namespace Quest.FastETL.Format
         /// </summary>
         protected static XmlSerializer GetSerializer() 
         {
-            Type[] xmlTypes = { typeof(GregorianCalendar) };
-            return new XmlSerializer(typeof(DateTimeFormatInfo), xmlTypes);
+            if (cachedSerializer == null)
+            {
+                Type[] xmlTypes = { typeof(GregorianCalendar) };
+                cachedSerializer = new XmlSerializer(typeof(DateTimeFormatInfo), xmlTypes);
+            }
+            return cachedSerializer;
         }
 
         public override void AddFormatInfoAttribute(XElement ret)
@@ -103,15 +109,16 @@ namespace Quest.FastETL.Format
         /// </summary>
         public override string GetFormatedString(object obj) {
             if (obj != null && this.FormatType == FormatType.TimeOnly && obj is TimeSpan) {
+                DateTimeFormatInfo dateTimeFormatInfo = (DateTimeFormatInfo)this.FormatProvider;
                 switch (this.FormatString) { 
                     case "T":
-                        // This reads the field, not FormatProvider, so the provider must have been
-                        // set or read beforehand. Otherwise the field is still null.
-                        return (DateTime.Today + ((TimeSpan)obj)).ToString(this.dateTimeFormatInfo.LongTimePattern, this.dateTimeFormatInfo);
+                        // The provider is read through FormatProvider, so it is built first if
+                        // it has not been set or read beforehand.
+                        return (DateTime.Today + ((TimeSpan)obj)).ToString(dateTimeFormatInfo.LongTimePattern, dateTimeFormatInfo);
                     case "t":
-                        return (DateTime.Today + ((TimeSpan)obj)).ToString(this.dateTimeFormatInfo.ShortTimePattern, this.dateTimeFormatInfo);
+                        return (DateTime.Today + ((TimeSpan)obj)).ToString(dateTimeFormatInfo.ShortTimePattern, dateTimeFormatInfo);
                     default:
-                        return (DateTime.Today + ((TimeSpan)obj)).ToString(this.FormatString, this.dateTimeFormatInfo);
+                        return (DateTime.Today + ((TimeSpan)obj)).ToString(this.FormatString, dateTimeFormatInfo);
                 }
             }
             return base.GetFormatedString(obj);
@@ -122,6 +129,7 @@ namespace Quest.FastETL.Format
         /// </summary>
         public override string GetDotNetFormatString()
         {
+            DateTimeFormatInfo dateTimeFormatInfo = (DateTimeFormatInfo)this.FormatProvider;
             switch (this.FormatType)
             {
                 case FormatType.DateOnly:
