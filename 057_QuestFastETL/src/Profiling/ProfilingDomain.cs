@@ -221,7 +221,7 @@ namespace Quest.FastETL.Profiling {
 		/// Create a hash code for this filter
 		/// </summary>
 		public override int GetHashCode() {
-			return Domain.GetHashCode() + GroupByMatchGroup.GetHashCode() + RegExpPattern.GetHashCode() + Options.GetHashCode();
+			return (Domain == null ? 0 : Domain.GetHashCode()) + GroupByMatchGroup.GetHashCode() + (RegExpPattern == null ? 0 : RegExpPattern.GetHashCode()) + Options.GetHashCode();
 		}
 	}
 }
