@@ -261,7 +261,11 @@ namespace Quest.FastETL.Profiling {
 			};
 
 			if (columnExclusions != null) {
-				cp.ColumnExclusions = columnExclusions.Clone() as ProfilingColumnExclusions[];
+				var excl = new ProfilingColumnExclusions[columnExclusions.Length];
+				for (int i = 0; i < columnExclusions.Length; i++) {
+					excl[i] = new ProfilingColumnExclusions(columnExclusions[i].ColumnName, columnExclusions[i].ExcludedFlags);
+				}
+				cp.ColumnExclusions = excl;
 			}
 			if (ProfilingDomains != null) {
 				cp.ProfilingDomains = new ProfilingDomain[ProfilingDomains.Length];
