@@ -51,7 +51,7 @@ namespace Quest.FastETL.Steps
             }
             else
             {
-                table.Columns[columnIndex].DataType = typeof(object);
+                temporaryTable.Columns[columnIndex].DataType = typeof(object);
             }
 
             return null;
