@@ -1052,9 +1052,10 @@ namespace RALLEREXService.BLL.ActiveDirectory
                     {
                         foreach (ADGroup group in AdGroupList)
                         {
-                            // Unlike the user seeding above, this Add has no duplicate check and
-                            // throws if two groups share a GroupId.
-                            this.GroupsMap.Add(group.GroupId, group);
+                            // As with the user seeding above, the first group for each GroupId
+                            // wins and duplicates are dropped.
+                            if (!this.GroupsMap.ContainsKey(group.GroupId))
+                                this.GroupsMap.Add(group.GroupId, group);
                         }
                     }
 
@@ -1627,22 +1628,31 @@ namespace RALLEREXService.BLL.ActiveDirectory
             int count = 0;
             // A ticket that has never been stored yields 0, because TryGetValue leaves count at
             // its default on a miss.
-            dictionaryUser.TryGetValue(authTicket, out count);
+            lock (dictionaryUser)
+            {
+                dictionaryUser.TryGetValue(authTicket, out count);
+            }
 
             return count;
         }
 
         public void SetCacheADUserDataCount(string authTicket, int count)
         {
-            if (!dictionaryUser.ContainsKey(authTicket))
-                dictionaryUser.Add(authTicket, count);
-            else
-                dictionaryUser[authTicket] = count;
+            lock (dictionaryUser)
+            {
+                if (!dictionaryUser.ContainsKey(authTicket))
+                    dictionaryUser.Add(authTicket, count);
+                else
+                    dictionaryUser[authTicket] = count;
+            }
         }
 
         public void RemoveCacheADUserDataCount(string authTicket)
         {
-            dictionaryUser.Remove(authTicket);
+            lock (dictionaryUser)
+            {
+                dictionaryUser.Remove(authTicket);
+            }
         }
 
         public void CleanCacheADUserDataCount()
@@ -1650,42 +1660,54 @@ namespace RALLEREXService.BLL.ActiveDirectory
             // one group in domain group manage module contains AD users more than 'G_MAX_LOADED_COUNT',
             // the flag G_MAX_LOADED_COUNT means once double-click open the the group, it will be load all users and cache it in program memory.
             // user is hardly to open one group in the same time in domain group manage module.
-            List<string> cleanList = new List<string>();
-            foreach (KeyValuePair<string, int> entry in dictionaryUser)
+            lock (dictionaryUser)
             {
-                // Entries whose count has reached 10000 or more are dropped, so that fully loaded
-                // large sets are not kept per ticket. Keys are gathered first because removing
-                // from a Dictionary while enumerating it throws.
-                if (entry.Value >= G_MAX_LOADED_COUNT)
+                List<string> cleanList = new List<string>();
+                foreach (KeyValuePair<string, int> entry in dictionaryUser)
                 {
-                    cleanList.Add(entry.Key);
+                    // Entries whose count has reached 10000 or more are dropped, so that fully loaded
+                    // large sets are not kept per ticket. Keys are gathered first because removing
+                    // from a Dictionary while enumerating it throws.
+                    if (entry.Value >= G_MAX_LOADED_COUNT)
+                    {
+                        cleanList.Add(entry.Key);
+                    }
                 }
-            }
-            foreach (string key in cleanList)
-            {
-                dictionaryUser.Remove(key);
+                foreach (string key in cleanList)
+                {
+                    dictionaryUser.Remove(key);
+                }
             }
         }
 
         public int GetCacheADGroupDataCount(string authTicket)
         {
             int count = 0;
-            dictionaryGroup.TryGetValue(authTicket, out count);
+            lock (dictionaryGroup)
+            {
+                dictionaryGroup.TryGetValue(authTicket, out count);
+            }
 
             return count;
         }
 
         public void SetCacheADGroupDataCount(string authTicket, int count)
         {
-            if (!dictionaryGroup.ContainsKey(authTicket))
-                dictionaryGroup.Add(authTicket, count);
-            else
-                dictionaryGroup[authTicket] = count;
+            lock (dictionaryGroup)
+            {
+                if (!dictionaryGroup.ContainsKey(authTicket))
+                    dictionaryGroup.Add(authTicket, count);
+                else
+                    dictionaryGroup[authTicket] = count;
+            }
         }
 
         public void RemoveCacheADGroupDataCount(string authTicket)
         {
-            dictionaryGroup.Remove(authTicket);
+            lock (dictionaryGroup)
+            {
+                dictionaryGroup.Remove(authTicket);
+            }
         }
 
         public void CleanCacheADGroupDataCount()
@@ -1693,19 +1715,22 @@ namespace RALLEREXService.BLL.ActiveDirectory
             // one group in domain group manage module contains AD groups more than 'G_MAX_LOADED_COUNT',
             // the flag G_MAX_LOADED_COUNT means once double-click open the the group, it will be load all groups and cache it in program memory.
             // user is hardly to open one group in the same time in domain group manage module.
-            List<string> cleanList = new List<string>();
-            foreach (KeyValuePair<string, int> entry in dictionaryGroup)
+            lock (dictionaryGroup)
             {
-                // Same 10000 threshold as for users. Keys are collected before removal so the
-                // dictionary is not modified while it is being enumerated.
-                if (entry.Value >= G_MAX_LOADED_COUNT)
+                List<string> cleanList = new List<string>();
+                foreach (KeyValuePair<string, int> entry in dictionaryGroup)
                 {
-                    cleanList.Add(entry.Key);
+                    // Same 10000 threshold as for users. Keys are collected before removal so the
+                    // dictionary is not modified while it is being enumerated.
+                    if (entry.Value >= G_MAX_LOADED_COUNT)
+                    {
+                        cleanList.Add(entry.Key);
+                    }
                 }
-            }
-            foreach (string key in cleanList)
-            {
-                dictionaryGroup.Remove(key);
+                foreach (string key in cleanList)
+                {
+                    dictionaryGroup.Remove(key);
+                }
             }
         }
 
