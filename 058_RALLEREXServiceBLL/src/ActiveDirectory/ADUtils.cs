@@ -855,16 +855,13 @@ using RALLEREXService.Common.Exception;
         }
 
         /// <summary>
-        /// This builds a new ADGroupMembers and assigns it to the parameter only. The object the
-        /// caller holds keeps the Count values FillModel set.
+        /// This replaces the Members and SubGroups of the given ADGroupMembers, with Count values
+        /// taken from the lists passed in.
         /// </summary>
         private static void FillADGroupMembers(List<ADUser> users, ADGroupMembers members, List<ADGroup> groups)
         {
-            members = new ADGroupMembers()
-            {
-                Members = new ADUserList() { Count = (users == null) ? 0 : users.Count, Users = users },
-                SubGroups = new ADGroupList() { Count = (groups == null) ? 0 : groups.Count, Groups = groups }
-            };
+            members.Members = new ADUserList() { Count = (users == null) ? 0 : users.Count, Users = users };
+            members.SubGroups = new ADGroupList() { Count = (groups == null) ? 0 : groups.Count, Groups = groups };
         }
 
         #endregion FillModel
