@@ -55,8 +55,8 @@ namespace RALLEREXService.BLL.ActiveDirectory.V1
         protected override void DoProcess()
         {
             const string key = "LDAP://";
-            // The distinguished name is encoded before it is put into the LDAP path.
-            string ldapPath = Microsoft.Security.Application.Encoder.LdapDistinguishedNameEncode(adUserParam.UserDN);
+            // The distinguished name is put into the LDAP path as given.
+            string ldapPath = adUserParam.UserDN;
             
             // Binds as the logged-in directory user, so that user must be able to read the target
             // entry.
