@@ -236,9 +236,9 @@ namespace RALLEREXService.BLL.Artifact
         protected virtual void StartTask()
         {
             this.cancelToken = new CancellationTokenSource();
-            // The token is also passed to the Task, so a cancel before the task runs stops it from
-            // starting and DoExecution never runs.
-            this.executionTask = new Task(() => this.DoExecution(cancelToken.Token), this.cancelToken.Token);
+            // The token is not passed to the Task, so a cancel before the task runs still reaches
+            // DoExecution, which then sets the final status.
+            this.executionTask = new Task(() => this.DoExecution(cancelToken.Token));
             this.executionTask.Start();
         }
 
@@ -250,6 +250,7 @@ namespace RALLEREXService.BLL.Artifact
             {
                 try
                 {
+                    t.ThrowIfCancellationRequested();
                     this.Execute(t);
                 }
                 catch (OperationCanceledException opC)
