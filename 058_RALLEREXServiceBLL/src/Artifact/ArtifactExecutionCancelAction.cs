@@ -39,7 +39,7 @@ namespace RALLEREXService.BLL.Artifact
 
         protected override bool Validate()
         {
-            // If base.Validate returns false, the method still returns true. The running check
+            // If base.Validate returns false, the method returns false. The running check
             // only applies when the base check passes.
             if (base.Validate())
             {
@@ -47,8 +47,9 @@ namespace RALLEREXService.BLL.Artifact
                 {
                     throw new RALLEREXException(string.Format(CultureInfo.CurrentCulture, "The {0} {1} is not running. It can't be canceled.", objectType.ToLower(CultureInfo.InvariantCulture), objectName), System.Net.HttpStatusCode.Forbidden);
                 }
+                return true;
             }
-            return true;
+            return false;
         }
 
         protected override void DoProcess()
