@@ -35,6 +35,8 @@ namespace RALLEREXService.BLL.Artifact
 
         private ScriptParameters scriptParams;
 
+        private CancellationToken prepareToken;
+
         private string AutomationServiceURL = string.Empty;
 
         public ArtifactScriptExecution(IUserContext userContext, IArtifactDAL artifactDal, string artifactKey,
@@ -119,11 +121,12 @@ namespace RALLEREXService.BLL.Artifact
         }
 
         /// <summary>
-        /// Cancellation is checked between the two waits; the prepare wait itself does not observe
-        /// the token.
+        /// The token is kept so the prepare wait can observe it, and is checked again between the
+        /// two waits.
         /// </summary>
         protected override void Execute(CancellationToken t)
         {
+            this.prepareToken = t;
             WaitScriptPrepareRun();
             t.ThrowIfCancellationRequested();
             WaitScriptRunFinish(t);
@@ -183,11 +186,12 @@ namespace RALLEREXService.BLL.Artifact
         {
             int seconds = 2;
             int total = seconds;
-            // Loops with no upper limit; it ends only when one of the checks below moves
-            // RealStatus to RUNNING.
+            // Loops until one of the checks below moves RealStatus to RUNNING, or the task is
+            // canceled.
             while (RealStatus == ExecutionStatus.PREPARE)
             {
                 Thread.Sleep(SecondsTimeout);
+                this.prepareToken.ThrowIfCancellationRequested();
                 total = total + seconds;
                 if (IsScriptRunning())
                 {
@@ -295,9 +299,9 @@ namespace RALLEREXService.BLL.Artifact
                 {
                     try
                     {
-                        // Adds the handler to a process-wide callback, and does so again each time
-                        // a client is created, so it also applies to other HTTPS calls in the
-                        // process.
+                        // Adds the handler once to a process-wide callback, so it also applies to
+                        // other HTTPS calls in the process.
+                        ServicePointManager.ServerCertificateValidationCallback -= new RemoteCertificateValidationCallback(bypassAllCertificateStuff);
                         ServicePointManager.ServerCertificateValidationCallback += new RemoteCertificateValidationCallback(bypassAllCertificateStuff);
                         log.InfoFormat("Toad automation service create from:{0}", AutomationServiceURL);
                         ToadAutomationServiceClient client = new ToadAutomationServiceClient();
@@ -339,9 +343,11 @@ namespace RALLEREXService.BLL.Artifact
             catch (Exception ex)
             {
                 log.Error("Call Toad Automation Service Client IsScriptRunning Error.", ex);
-                // When the service cannot be reached, a database status other than PREPARE is
-                // taken as running, so polling does not stop on a transient fault.
-                return IsScriptAlreadyRan();
+                // When the service cannot be reached, a database status that has left PREPARE but
+                // is not yet final is taken as running, so polling does not stop on a transient fault.
+                ExecutionStatus dbStatus = GetExecutionStatusFromDB();
+                return dbStatus != ExecutionStatus.PREPARE && dbStatus != ExecutionStatus.NONE
+                    && dbStatus != ExecutionStatus.DONE && dbStatus != ExecutionStatus.ERROR;
             }
         }
 
