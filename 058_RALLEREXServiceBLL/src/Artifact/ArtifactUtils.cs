@@ -283,6 +283,11 @@ namespace RALLEREXService.BLL.Artifact
             {
                 JObject.Parse(viewParameters);
             }
+            catch (Newtonsoft.Json.JsonReaderException)
+            {
+                throw new RALLEREXException(string.Format(CultureInfo.CurrentCulture, "The value of request parameter '{0}' is invalid.", "view_parameters"),
+                    HttpStatusCode.BadRequest);
+            }
             catch (FormatException)
             {
                 throw new RALLEREXException(string.Format(CultureInfo.CurrentCulture, "The value of request parameter '{0}' is invalid.", "view_parameters"),
