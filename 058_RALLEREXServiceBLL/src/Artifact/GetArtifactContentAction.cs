@@ -143,7 +143,8 @@ namespace RALLEREXService.BLL.Artifact
             Result.ContentType = "application/octet-stream";
             if (!string.IsNullOrEmpty(artifactScriptDataContent.ScriptName))
             {
-                Result.FileName = (!string.IsNullOrEmpty(artifact.DisplayName) ? artifact.DisplayName : artifact.Key) + artifactScriptDataContent.ScriptName.Substring(artifactScriptDataContent.ScriptName.LastIndexOf("."));
+                int extensionIndex = artifactScriptDataContent.ScriptName.LastIndexOf(".");
+                Result.FileName = (!string.IsNullOrEmpty(artifact.DisplayName) ? artifact.DisplayName : artifact.Key) + (extensionIndex >= 0 ? artifactScriptDataContent.ScriptName.Substring(extensionIndex) : string.Empty);
             }
             FileStream artifactFileStream = Utils.GetTempFileStream();
             artifactFileStream.Write(artifactScriptDataContent.DataBuf, 0, artifactScriptDataContent.DataBuf.Length);
