@@ -205,6 +205,7 @@ namespace RALLEREXService.BLL.Artifact
                         ObjectName = objName,
                         ObjectType = "DATASET",
                     };
+                    dict.Add(key, columnAndSource);
                 }
                 columnAndSource.Source = numlist;
 
