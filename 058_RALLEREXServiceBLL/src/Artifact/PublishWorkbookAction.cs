@@ -20,8 +20,8 @@ namespace RALLEREXService.BLL.Artifact
 {
     /// <summary>
     /// Publishes a workbook: Validate checks the request, folder rights and name clashes, then
-    /// DoProcess creates any subfolder and the workbook and applies the remaining properties on a
-    /// background task.
+    /// DoProcess creates any subfolder and the workbook and applies the remaining properties
+    /// before returning.
     /// </summary>
     public class PublishWorkbookAction : BaseAction<object>
     {
@@ -277,11 +277,9 @@ namespace RALLEREXService.BLL.Artifact
 
                 CreateWorkbook();
 
-                // The property updates run on a separate task that is not awaited. Their
-                // exceptions never reach the catch below and trigger no roll-back, and the request
-                // may return before tags, schedules, sharing and folder links are saved.
-                Task taskProc = new Task(UpdateWorkbookProperties);
-                taskProc.Start();
+                // The property updates run in this call, so their exceptions reach the catch
+                // below and trigger the roll-back.
+                UpdateWorkbookProperties();
             }
             catch (Exception ex)
             {
@@ -344,7 +342,7 @@ namespace RALLEREXService.BLL.Artifact
 
         private void UpdateWorkbookProperties()
         {
-            // Runs on the background task; a step that throws stops every later step in this list.
+            // Runs within DoProcess; a step that throws stops every later step in this list.
             AddFolderObject();
             AddArtifactTags();
             UpdateWorkbookSchedule();
