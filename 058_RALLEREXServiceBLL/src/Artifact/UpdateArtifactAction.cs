@@ -453,7 +453,7 @@ namespace RALLEREXService.BLL.Artifact
         /// </summary>
         private void UpdatePermissionSharedSelf()
         {
-            if (newArtifact.Visibility != "SHARED") return;
+            if (newArtifact.Visibility != "SHARED" && !removeSelfAtLast) return;
             System.Collections.Generic.Dictionary<string, object> conditionsDic = new System.Collections.Generic.Dictionary<string, object>();
             if (addSelfWithoutManager)
             {
@@ -583,7 +583,7 @@ namespace RALLEREXService.BLL.Artifact
             if (!NeedToUpdateVisibilityAndSharedWith) return true;
             // Visibility and sharing cannot be edited directly once the object sits in a secured
             // folder. That folder dictates them.
-            if (FolderDal.GetSingle(databaseName, objectName).IsSecured) throw new RALLEREXException("The object was moved into a secured folder. Please refresh Home page to reflect the change", HttpStatusCode.Forbidden);
+            if (FolderDal.GetSingle(databaseName, objectName)?.IsSecured == true) throw new RALLEREXException("The object was moved into a secured folder. Please refresh Home page to reflect the change", HttpStatusCode.Forbidden);
             return true;
         }
 
@@ -716,7 +716,7 @@ namespace RALLEREXService.BLL.Artifact
         /// </summary>
         private bool CheckAndChangePermissionForMoveFolder()
         {
-            if (NeedToUpdateVisibilityAndSharedWith) return true;
+            if (NeedToUpdateVisibilityAndSharedWith || !NeedToChangeFolder) return true;
             GetAndSetOldFolder();
             GetAndSetNewFolder();
             if (newFolder == null || oldFolder == null) throw new RALLEREXException("The specified folder path does not exist", HttpStatusCode.Forbidden);
@@ -833,12 +833,14 @@ namespace RALLEREXService.BLL.Artifact
 
         private bool CheckFolderObjectNameExitst()
         {
-            // The name clash is checked only when the name actually changes and the folder changes
-            // too. The check uses the target folder and the object type.
+            // The name clash is checked only when the name actually changes. The check uses the
+            // target folder, or the current folder when no move is requested, and the object type.
             if (newArtifact.Name == null || newArtifact.Name == oldArtifact.Name) return true;
-            if (old_folder_parent_id == folder_parent_id) return true;
+            int targetFolderId = NeedToChangeFolder ? folder_parent_id : GetOldFolderParent();
+            // A change of case only, within the same folder, would match the object itself.
+            if ((!NeedToChangeFolder || folder_parent_id == old_folder_parent_id) && newArtifact.Name.EqualsIgnoreCase(oldArtifact.Name ?? oldArtifact.Key)) return true;
             string name = newArtifact.Name == null ? oldArtifact.Name : newArtifact.Name;
-            if (FolderDal.CheckFolderObjectNameExists(folder_parent_id, oldArtifact.Type, name)) throw new RALLEREXException("Artifact with same name already exists", HttpStatusCode.Conflict);
+            if (FolderDal.CheckFolderObjectNameExists(targetFolderId, oldArtifact.Type, name)) throw new RALLEREXException("Artifact with same name already exists", HttpStatusCode.Conflict);
             return true;
         }
 
