@@ -187,7 +187,7 @@ namespace RALLEREXService.BLL.Artifact
 
         private void SetFileNameAndMediaType(ArtifactBlob artifactBlob  )
         {
-            const string attachIdentifier = "attachment; *filename=(.+)";// for getting the value after "attachment;" and "filename="
+            const string attachIdentifier = "attachment; *(?:[^;]*; *)*filename=\"?([^\";]+)";// for getting the value after "attachment;" and "filename="
             if (!string.IsNullOrWhiteSpace(this.artifactContentParams.ContentDisposition))
             {
                 Match match = Regex.Match(this.artifactContentParams.ContentDisposition, attachIdentifier, RegexOptions.IgnoreCase);
