@@ -226,7 +226,7 @@ namespace RALLEREXService.BLL.Artifact
         {
             //Replace credentials name with user name private name "john@<database_name>.<artifact_name>.<L1.L2.name>"
             string privateName = $"{userName}@{dbName}.{objName}.{remoteObjName}";
-            Regex r = new Regex(@"(\w)+@(\w)+.(\w)+.(\w)+");
+            Regex r = new Regex(@"(\w)+@(\w)+.(\w)+.(\w)+(\.(\w)+)*");
             string result = r.Replace(olaKeyInfo.Credentials, privateName);
 
             log.InfoFormat("Apply to other views key '{0}':'{1}'.", olaKeyInfo.DatabaseName, privateName);
