@@ -33,7 +33,7 @@ namespace RALLEREXService.BLL.DBConfigProvider
                 authValue.Value = boolVal ? "Integrated" : "SqlServer";
             }
 
-            return XmlTdp.ToString();
+            return XmlTdp == null ? string.Empty : XmlTdp.ToString();
         }
 
         public override DBProviderType DBType
@@ -87,8 +87,9 @@ namespace RALLEREXService.BLL.DBConfigProvider
             get
             {
                 string winAuthExtraPart = string.Empty;
-                // bool.Parse throws when WinAuth is null or not "true"/"false".
-                if (bool.Parse(WinAuth))
+                // A WinAuth value that is null or not "true"/"false" counts as false.
+                bool isWinAuth;
+                if (bool.TryParse(WinAuth, out isWinAuth) && isWinAuth)
                 {
                     winAuthExtraPart = " odbcExtra='Integrated Security = SSPI'";
                 }
