@@ -84,6 +84,10 @@ namespace RALLEREXService.BLL.DBConfigProvider
         public virtual string TransferToTDPConfigXML(ScriptConnectionInfo connInfo)
         {
             this.connInfo = connInfo;
+            if (XmlTdp == null)
+            {
+                return string.Empty;
+            }
             var windowsNode = GetElement(XmlTdp, "WinAuth");
             if (windowsNode != null)
             {
