@@ -335,6 +335,10 @@ namespace RALLEREXService.BLL.Email
 					break;
 				case "AUTOMATION_SCRIPT_ERROR":
 					ArtifactEntity artifact = SpecialArtifactDal.GetSingleForAutomation(databaseName, objectName);
+					if (artifact == null)
+					{
+						return;
+					}
 					string scriptName = string.Empty;
 					
 					// If the artifact type is neither TOR_APP nor SCRIPT, objectType keeps the
