@@ -173,15 +173,22 @@ namespace RALLEREXService.BLL.Email
             foreach (var attach in email.EmailAttachs)
             {
                 System.Net.Mime.ContentType ct = new System.Net.Mime.ContentType("text/plain");
-                // Attachments read straight from the caller's stream, which is read only when the
-                // message is sent.
-                Attachment attchment = new Attachment(attach.Value, ct);
+                // Attachments read from the caller's stream, or from a copy of it when that stream
+                // is to be closed; the stream is read only when the message is sent.
+                Stream attachStream = attach.Value;
+                if (email.CloseEmailAttachsStream)
+                {
+                    attachStream = new MemoryStream();
+                    attach.Value.CopyTo(attachStream);
+                    attachStream.Position = 0;
+                }
+                Attachment attchment = new Attachment(attachStream, ct);
                 // Every attachment is sent as text/plain, with ".txt" added to its key to form the
                 // file name.
                 attchment.ContentDisposition.FileName = attach.Key + ".txt";
                 message.Attachments.Add(attchment);
 
-                // With this flag set, the stream is closed before the Send call that reads it.
+                // With this flag set, the caller's stream is closed once its content has been copied.
                 if (email.CloseEmailAttachsStream)
                 {
                     attach.Value.Close();
@@ -277,7 +284,8 @@ namespace RALLEREXService.BLL.Email
                             return 1;
 
                         // 如果响应是以2开头，继续读取，直到最后一行
-                        LoopReadToEnd(streamReader);
+                        if (res.Length > 3 && res[3] == '-')
+                            LoopReadToEnd(streamReader);
 
                         if (config.SmtpAuthRequired)
                         {
@@ -331,7 +339,8 @@ namespace RALLEREXService.BLL.Email
                                     return 1;
 
                                 // 如果响应是以2开头，继续读取，直到最后一行
-                                LoopReadToEnd(sr);
+                                if (res.Length > 3 && res[3] == '-')
+                                    LoopReadToEnd(sr);
 
                                 if (config.SmtpAuthRequired)
                                 {
@@ -386,7 +395,8 @@ namespace RALLEREXService.BLL.Email
                         return 1;
 
                     // 如果响应是以2开头，继续读取，直到最后一行
-                    LoopReadToEnd(streamReader);
+                    if (res.Length > 3 && res[3] == '-')
+                        LoopReadToEnd(streamReader);
 
                     // send 'STARTTLS' to smtp server
                     sw.WriteLine("STARTTLS");
@@ -406,6 +416,17 @@ namespace RALLEREXService.BLL.Email
                     {
                         using (StreamReader sr2 = new StreamReader(sslStream))
                         {
+                            // 'ehlo' again after tls established
+                            sw2.WriteLine("EHLO " + config.SmtpHost);
+
+                            res = sr2.ReadLine();
+                            log.Info(" \r\n  Response EHLO: " + res);
+
+                            if (!CheckResponse(res, 250))
+                                return 1;
+
+                            if (res.Length > 3 && res[3] == '-')
+                                LoopReadToEnd(sr2);
                             if (config.SmtpAuthRequired)
                             {
                                 if (!string.IsNullOrWhiteSpace(config.SmtpUserKey))
