@@ -210,11 +210,11 @@ namespace RALLEREXService.BLL.Folder
 
         void SetOldSharedWithInfo()
         {
-            usersSharedWith = new Dictionary<string, SharedMember>();
-            usersSharedWith_to_delete = new Dictionary<string, bool>();
+            usersSharedWith = new Dictionary<string, SharedMember>(StringComparer.OrdinalIgnoreCase);
+            usersSharedWith_to_delete = new Dictionary<string, bool>(StringComparer.OrdinalIgnoreCase);
 
-            groupsSharedWith = new Dictionary<string, SharedMember>();
-            groupsSharedWith_to_delete = new Dictionary<string, bool>();
+            groupsSharedWith = new Dictionary<string, SharedMember>(StringComparer.OrdinalIgnoreCase);
+            groupsSharedWith_to_delete = new Dictionary<string, bool>(StringComparer.OrdinalIgnoreCase);
 
             foreach (var shared in oldFolder.SharedWith)        // Note: The collection SharedWith doesn't include self
             {
