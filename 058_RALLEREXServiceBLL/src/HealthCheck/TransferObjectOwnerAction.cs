@@ -53,6 +53,11 @@ namespace RALLEREXService.BLL.HealthCheck
             BaseValidate();
 
             UserEntity userEntity = this.UserDal.GetSingle(this.username);
+            if (userEntity == null)
+            {
+                throw new RALLEREXException(string.Format("User '{0}' for transfer owner does not exist.", this.username), HttpStatusCode.BadRequest);
+            }
+
             if (userEntity.Enabled == false)
             {
                 throw new RALLEREXException(string.Format("Cannot transfer object owner to a disabled user '{0}'. Please enable the user first.", this.username), HttpStatusCode.Forbidden);
