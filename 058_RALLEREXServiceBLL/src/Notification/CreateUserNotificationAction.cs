@@ -47,6 +47,11 @@ namespace RALLEREXService.BLL.Notification
                 throw new RALLEREXException("Request body contains values for both 'recipient' and 'recipients' parameters. Please provide only one.", HttpStatusCode.BadRequest);
             }
 
+            if (jNotification["data"] == null)
+            {
+                throw new RALLEREXException("Please provide a value for 'data' parameter.", HttpStatusCode.BadRequest);
+            }
+
             // The list is built during validation and reused in DoProcess, so Validate must run
             // first.
             recipientsList = GetRecipientsList();
