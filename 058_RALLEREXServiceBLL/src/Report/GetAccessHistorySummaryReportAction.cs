@@ -161,6 +161,13 @@ namespace RALLEREXService.BLL.Report
 			List<Int64> details = new List<Int64>();
 
 			Dictionary<string, Int64> rows = new Dictionary<string, Int64>();
+			// With an end date but no start date, every unit walks from the earliest access
+			// rather than from the minimum date.
+			if (string.IsNullOrEmpty(start) && !string.IsNullOrEmpty(end))
+			{
+				ArtifactsAccessTimeSpanEntity span = ReportDal.GetAccessHistorySummaryReportDataArtifactsAccessTimeSpanEntity(queryParams);
+				start = span == null || string.IsNullOrEmpty(span.MinDate) ? end : span.MinDate;
+			}
 			if ("DAY".Equals(unit, StringComparison.OrdinalIgnoreCase))
 			{
 				List<AccessHistorySummaryDetailDayEntity> dayList = ReportDal.GetAccessHistorySummaryReportDataDayList(queryParams);
@@ -275,10 +282,12 @@ namespace RALLEREXService.BLL.Report
 		private int WeekCompare(DateTime d1, DateTime d2)
 		{
 			int compareResult = -1;
-			if (d1.Year == d2.Year)
+			int w1 = CultureInfo.InvariantCulture.Calendar.GetWeekOfYear(d1, CalendarWeekRule.FirstFourDayWeek, DayOfWeek.Monday);
+			int w2 = CultureInfo.InvariantCulture.Calendar.GetWeekOfYear(d2, CalendarWeekRule.FirstFourDayWeek, DayOfWeek.Monday);
+			int y1 = d1.Year + (d1.Month == 12 && w1 == 1 ? 1 : 0) - (d1.Month == 1 && w1 > 50 ? 1 : 0);
+			int y2 = d2.Year + (d2.Month == 12 && w2 == 1 ? 1 : 0) - (d2.Month == 1 && w2 > 50 ? 1 : 0);
+			if (y1 == y2)
 			{
-				int w1 = CultureInfo.InvariantCulture.Calendar.GetWeekOfYear(d1, CalendarWeekRule.FirstFourDayWeek, DayOfWeek.Monday);
-				int w2 = CultureInfo.InvariantCulture.Calendar.GetWeekOfYear(d2, CalendarWeekRule.FirstFourDayWeek, DayOfWeek.Monday);
 				if (w1 > w2)
 				{
 					compareResult = 1;
@@ -288,7 +297,7 @@ namespace RALLEREXService.BLL.Report
 					compareResult = 0;
 				}
 			}
-			else if (d1.Year > d2.Year)
+			else if (y1 > y2)
 			{
 				compareResult = 1;
 			}
