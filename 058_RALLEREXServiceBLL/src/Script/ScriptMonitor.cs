@@ -158,9 +158,9 @@ namespace RALLEREXService.BLL.Script
                 // is skipped.
                 if (newDate <= baseTime)
                 {
-                    // The first schedule overwrites the baseTime seed only when it qualifies;
+                    // The first qualifying schedule overwrites the baseTime seed;
                     // later ones replace the result only when they are later.
-                    if (i == 0)
+                    if (result == baseTime)
                     {
                         result = newDate;
                     }
@@ -238,11 +238,10 @@ namespace RALLEREXService.BLL.Script
 
         public static IToadAutomationService ConstructAutomationServiceClient(string serviceUrl)
         {
-            // Accept only certificates that pass validation
-            ServicePointManager.ServerCertificateValidationCallback += new RemoteCertificateValidationCallback((sender, cert, chain, error) =>
-            {
-                return error == SslPolicyErrors.None;
-            });
+            // Accept only certificates that pass validation; the handler is added once to the
+            // process-wide callback, however often a client is built.
+            ServicePointManager.ServerCertificateValidationCallback -= AcceptValidCertificate;
+            ServicePointManager.ServerCertificateValidationCallback += AcceptValidCertificate;
 
             ToadAutomationServiceClient client = new ToadAutomationServiceClient();
             // Credentials are set only when an explicit URL is given; otherwise the client keeps
@@ -255,6 +254,11 @@ namespace RALLEREXService.BLL.Script
             }
 
             return client;
+        }
+
+        private static bool AcceptValidCertificate(object sender, X509Certificate cert, X509Chain chain, SslPolicyErrors error)
+        {
+            return error == SslPolicyErrors.None;
         }
         
     }
