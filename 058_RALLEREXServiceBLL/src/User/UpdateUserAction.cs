@@ -120,10 +120,9 @@ namespace RALLEREXService.BLL.User
         {
             UserDal.Update(user);
 
-            // Role changes are applied only for admin callers, through the full role action with
-            // its checks and mail updates; an empty role throws there after the details are
-            // already saved.
-            if (IsLoginUserAdmin())
+            // Role changes are applied only for admin callers that supply a role, through the full
+            // role action with its checks and mail updates.
+            if (IsLoginUserAdmin() && !string.IsNullOrEmpty(user.Role))
             {
                 var userRoleParam = new UserRoleParam
                 {
