@@ -448,6 +448,7 @@ namespace Quest.Toad.Odbc.Doe.Table
 			this.scaleVisible = scaleVisible;
 			this.checkExpression = checkExpression;
 			this.pkName = pkName;
+			isImpala = connection is OdbcToadConnection && ((OdbcToadConnection)connection).OdbcDBType.Equals("Impala", StringComparison.InvariantCultureIgnoreCase);
 		}
 
 		#endregion
@@ -456,10 +457,13 @@ namespace Quest.Toad.Odbc.Doe.Table
 
 		public object Clone()
 		{
-			// secondaryPrecision and the Excel/Impala flags are not passed, so a clone goes back
-			// to secondary precision 4, shows Not Null and applies no Impala rules.
-			return new ColumnProperties(connection, trl, name, dataType, notNull, unique, primaryKey, length,
+			// secondaryPrecision and Not Null visibility are copied after construction; the Impala
+			// flag is derived from the connection.
+			ColumnProperties clone = new ColumnProperties(connection, trl, name, dataType, notNull, unique, primaryKey, length,
 				precision, scale, defaultValue, lengthVisible, precisionVisible, secondaryPrecisionVisible, scaleVisible, checkExpression, pkName);
+			clone.secondaryPrecision = secondaryPrecision;
+			clone.notnullVisible = notnullVisible;
+			return clone;
 		}
 
 		#endregion
