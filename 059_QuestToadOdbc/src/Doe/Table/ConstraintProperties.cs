@@ -131,11 +131,11 @@ namespace Quest.Toad.Odbc.Doe.Table
                   columns.Add(column.Name);
                }
 
-               // With no reference columns the result is empty, so a missing schema or table is
-               // never read here.
-               if (columns.Count > 0)
+               // With no reference columns, or a missing schema or table, the result is empty, so a
+               // missing schema or table is never read here.
+               if (columns.Count > 0 && referenceSchema != null && referenceTable != null)
                {
-                  // Once columns exist, both referenceSchema and referenceTable are dereferenced.
+                  // Once columns, schema and table all exist, referenceSchema and referenceTable are dereferenced.
                   // For example, schema s, table t and columns x and y give "s.t(x,y)".
                   return string.Format("{0}.{1}({2})", referenceSchema.Name, referenceTable.Name, columns);
                }
