@@ -272,13 +272,14 @@ namespace Quest.Toad.Odbc.Doe.Table
                 // a serial column's default is its own new sequence (PostgreSQL refuses a second default)
                 if (!string.IsNullOrEmpty(col.DefaultValue) && !data.EndsWith("serial", StringComparison.InvariantCultureIgnoreCase))
                 {
-                    if (data.StartsWith("Char", StringComparison.InvariantCultureIgnoreCase) || data.StartsWith("Varchar", StringComparison.InvariantCultureIgnoreCase))
+                    // a default read from the server is already a quoted literal ('abc')
+                    if ((data.StartsWith("Char", StringComparison.InvariantCultureIgnoreCase) || data.StartsWith("Varchar", StringComparison.InvariantCultureIgnoreCase)) && !col.DefaultValue.StartsWith("'"))
                     {
-                        ninfo.Append(string.Format(" DEFAULT '{0}'", col.DefaultValue));
+                        ninfo.Append(string.Format(" DEFAULT '{0}'", col.DefaultValue.Replace("'", "''")));
                     }
                     else
                     {
-                        ninfo.Append(string.Format(" DEFAULT '{0}'", col.DefaultValue));
+                        ninfo.Append(string.Format(" DEFAULT {0}", col.DefaultValue));
                     }
                 }
                 if (col.NotNull)
