@@ -169,7 +169,7 @@ namespace Quest.Toad.Odbc.Dov
       //get the text (Text column) from the rows in the text table
       StringBuilder sb = new StringBuilder();
       // Only the Text column of the first row is shown. An empty table gives empty text.
-      if (table.Count > 0 && table.Rows[0] != null)
+      if (table != null && table.Count > 0 && table.Rows[0] != null)
       {
         sb.Append(table.Rows[0]["Text"]);
       }
