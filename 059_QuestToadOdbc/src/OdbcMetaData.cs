@@ -233,9 +233,8 @@ namespace Quest.Toad.Odbc
         /// <returns>All data type names supported by the ODBC driver.</returns>
         public static string[] GetDataTypeNames(OdbcToadConnection conn)
         {
-            // When the DBMS kind is known, the shared static list from DataTypeSupport is used
-            // directly, so driver-reported names added below accumulate in it across calls and
-            // connections; it is not a copy.
+            // When the DBMS kind is known, a copy of the shared static list from DataTypeSupport is
+            // used, so driver-reported names added below do not change the shared list.
             EasyList<string> resultList;
 
             // OdbcDBType is matched case-insensitively because DataTypeSupport uses
@@ -243,7 +242,7 @@ namespace Quest.Toad.Odbc
             // driver-reported names.
             if (DataTypeSupport.ContainsKey(conn.OdbcDBType))
             {
-                resultList = DataTypeSupport[conn.OdbcDBType];
+                resultList = new EasyList<string>(DataTypeSupport[conn.OdbcDBType]);
             }
             else
             {
