@@ -211,7 +211,7 @@ namespace Quest.Toad.Odbc {
                     }
                     else
                     {
-                        return new ColumnTrl(trl, null, string.Empty, string.Empty, string.Empty, false, false, 0, 0, 0, null, null, conn);
+                        return new ColumnTrl(trl, parser.Extra[1], string.Empty, string.Empty, string.Empty, false, false, 0, 0, 0, null, null, conn);
                     }
                 }
                 return new ViewTrl(trl, null, null, conn);
@@ -572,6 +572,7 @@ namespace Quest.Toad.Odbc {
             var conn = trl.Connection as OdbcToadConnection;
             if (conn != null) {
 		        var nativeConn = (NativeOdbcConnection)conn.Db(ConnectionType.Trl);
+                try {
                 // numArgs decides the prefix. With 1 there is no prefix, with 2 it is
                 // schema.object, and with 3 it is schema.owner.object. The owner part is skipped
                 // when it equals the schema.
@@ -600,6 +601,10 @@ namespace Quest.Toad.Odbc {
                     }
                     if (!string.IsNullOrEmpty(parsedTrl.DatabaseObject))
                         sb.Append(".");
+                }
+                }
+                finally {
+                    conn.Release(nativeConn);
                 }
             }
 
