@@ -51,7 +51,7 @@ namespace Quest.Toad.Odbc.Scheme.BasicTab
 					Dictionary<string, object> subst = new Dictionary<string, object>();
 					subst["Schema"] = Parser.Schema;
 					subst["Object"] = Parser.DatabaseObject;
-					subst["Owner"] = Parser.Extra[0];
+					subst["Owner"] = Parser.Extra != null && Parser.Extra.Length > 0 ? Parser.Extra[0] : null;
 					return version.GetParameters(subst);
 				}
 			}
