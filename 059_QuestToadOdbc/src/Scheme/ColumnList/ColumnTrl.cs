@@ -199,7 +199,7 @@ namespace Quest.Toad.Odbc.Scheme.ColumnList
                             {
                                 while (reader.Read())
                                 {
-                                    var comment = reader.GetString(0);
+                                    var comment = reader.IsDBNull(0) ? null : reader.GetString(0);
                                     var table = reader.GetString(1);
 
                                     columnComments.Add(table, comment);
