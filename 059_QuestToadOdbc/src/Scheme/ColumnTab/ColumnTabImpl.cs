@@ -63,7 +63,7 @@ namespace Quest.Toad.Odbc.Scheme.ColumnTab
                 // the result are skipped.
                 foreach (string hiddenColumn in _definition.HiddenColumns)
                 {
-                    if (retValue.Columns.Contains(hiddenColumn))
+                    if (retValue != null && retValue.Columns.Contains(hiddenColumn))
                     {
                         retValue.Columns[hiddenColumn].Caption = null;
                     }
