@@ -68,7 +68,12 @@ namespace Quest.Toad.Odbc.Scheme.ColumnTab
             bool primaryKey = SchemeDefinition.GetBooleanValue(BaseTrlDefinition.FindColumnData(row, columndefinition.PrimaryKeyColumn));
             // int.Parse throws on text that is not a whole number, so a size cell that is not
             // numeric fails this row's callback.
-            int columnSize = int.Parse(BaseTrlDefinition.FindColumnString(row, columndefinition.ColumnSizeColumn));
+            string columnSizeText = BaseTrlDefinition.FindColumnString(row, columndefinition.ColumnSizeColumn);
+            int columnSize = 0;
+            if (!string.IsNullOrEmpty(columnSizeText))
+            {
+                columnSize = int.Parse(columnSizeText);
+            }
             // Precision and scale stay 0 when the driver returns no value for them.
             int precision = 0;
             if (null != row["COLUMN_SIZE"])
