@@ -507,7 +507,10 @@ namespace Quest.Toad.Odbc.Scheme.Editor
         if (n == insertBefore)
           found = true;
         if (n == node)
+        {
+          GetUpdatedDefinition(n);
           nodes.Remove(n);
+        }
         else if (found && n.Tag is BaseTrlDefinition)
         {
           BaseTrlDefinition insertNode = GetUpdatedDefinition(n);
