@@ -38,7 +38,7 @@ namespace Quest.Toad.Odbc.Scheme.ProcedureList
 					// The OID column exists only after GenerateData matched PostgreSQL ids.
 					// Procedures that share a name then get separate children, each with its own
 					// OID.
-					if (table.Columns.Contains("OID"))
+					if (table.Columns.Contains("OID") && row["OID"] is int)
 					{
 						int oid = (int) row["OID"];
 						childTrl = new ProcedureTrl(Location, oid, procedureName, owner, Connection);
@@ -57,10 +57,10 @@ namespace Quest.Toad.Odbc.Scheme.ProcedureList
 
 		public override int GetTrlCount()
 		{
-			IDictionary<string, string> lst = Data as IDictionary<string, string>;
+			var lst = Data as FastTable;
 			if (lst != null)
 			{
-				return (lst.Count);
+				return (lst.Rows.Count);
 			}
 			return (0);
 		}
@@ -80,14 +80,15 @@ namespace Quest.Toad.Odbc.Scheme.ProcedureList
 				// Vertica connections are labelled "Functions" and never read the driver's
 				// ProcedureTerm.
 				var connection = (NativeOdbcConnection) Connection.Db();
-				if (connection.IsVertica)
-				{
-					return ("Functions");
-				}
 
 				string p;
 				try
 				{
+					if (connection.IsVertica)
+					{
+						return ("Functions");
+					}
+
 					p = connection.DataSourceInformation.ProcedureTerm;
 				}
 				finally
@@ -111,13 +112,20 @@ namespace Quest.Toad.Odbc.Scheme.ProcedureList
 			get
 			{
 				var connection = (NativeOdbcConnection) Connection.Db();
-				// Vertica gets its own image to match the "Functions" label.
-				if (connection.IsVertica)
+				try
 				{
-					return (87);
-				}
+					// Vertica gets its own image to match the "Functions" label.
+					if (connection.IsVertica)
+					{
+						return (87);
+					}
 
-				return (96);
+					return (96);
+				}
+				finally
+				{
+					Connection.Release(connection);
+				}
 			}
 		}
 		public int SelectedImageIndex
@@ -125,13 +133,20 @@ namespace Quest.Toad.Odbc.Scheme.ProcedureList
 			get
 			{
 				var connection = (NativeOdbcConnection) Connection.Db();
-				if (connection.IsVertica)
+				try
 				{
-					return (87);
+					if (connection.IsVertica)
+					{
+						return (87);
+					}
+					else
+					{
+						return (96);
+					}
 				}
-				else
+				finally
 				{
-					return (96);
+					Connection.Release(connection);
 				}
 			}
 		}
