@@ -310,9 +310,17 @@ namespace Quest.Toad.Odbc.Scheme.ProcedureList
 			get
 			{
 				var conn = (NativeOdbcConnection)Connection.Db(ConnectionType.Shared);
-				if (conn.IsVertica)
-					return (87);
-				return (96);
+				try
+				{
+					if (conn.IsVertica)
+						return (87);
+					return (96);
+				}
+				finally
+				{
+					Connection.RollbackConnection(conn);
+					Connection.Release(conn);
+				}
 			}
 		}
 
@@ -321,9 +329,17 @@ namespace Quest.Toad.Odbc.Scheme.ProcedureList
 			get
 			{
 				var conn = (NativeOdbcConnection)Connection.Db(ConnectionType.Shared);
-				if (conn.IsVertica)
-					return (87);
-				return (96);
+				try
+				{
+					if (conn.IsVertica)
+						return (87);
+					return (96);
+				}
+				finally
+				{
+					Connection.RollbackConnection(conn);
+					Connection.Release(conn);
+				}
 			}
 		}
 
