@@ -49,10 +49,15 @@ namespace Quest.Toad.Odbc.Scheme.ProjectionList
 
 		public override int GetTrlCount()
 		{
-			IDictionary<string, string> lst = Data as IDictionary<string, string>;
+			FastTable lst = Data as FastTable;
 			if (lst != null)
 			{
-				return (lst.Count);
+				int count = 0;
+				foreach (FastRow row in lst)
+				{
+					count++;
+				}
+				return (count);
 			}
 			return (0);
 		}
@@ -70,6 +75,8 @@ namespace Quest.Toad.Odbc.Scheme.ProjectionList
 			get
 			{
 				var connection = (NativeOdbcConnection) Connection.Db();
+				Connection.RollbackConnection(connection);
+				Connection.Release(connection);
 				return ("Projections");
 			}
 		}
@@ -104,6 +111,8 @@ namespace Quest.Toad.Odbc.Scheme.ProjectionList
 			get
 			{
 				var connection = (NativeOdbcConnection) Connection.Db();
+				Connection.RollbackConnection(connection);
+				Connection.Release(connection);
 				// Same image index as ProjectionTrl, so the list and its items share an icon.
 				return (277);
 			}
@@ -113,6 +122,8 @@ namespace Quest.Toad.Odbc.Scheme.ProjectionList
 			get
 			{
 				var connection = (NativeOdbcConnection) Connection.Db();
+				Connection.RollbackConnection(connection);
+				Connection.Release(connection);
 				return (277);
 			}
 		}
