@@ -49,12 +49,8 @@ namespace Quest.Toad.Odbc.Scheme.QueryList
 
 		public override int GetTrlCount()
 		{
-			ListDictionary data = Data as ListDictionary;
-			if (data != null)
-			{
-				return data.Count;
-			}
-			return 0;
+			// The views and procedures GetTrls lists, not the two kinds of them.
+			return GetTrls().Count;
 		}
 
 		public override string Description
@@ -113,9 +109,9 @@ namespace Quest.Toad.Odbc.Scheme.QueryList
 								schema = dataRow["PROCEDURE_SCHEM"].ToString();
 							}
 							
-							// Dictionary.Add throws ArgumentException when two procedures share a
-							// name, for example in different schemas.
-							procedureList.Add(dataRow["PROCEDURE_NAME"].ToString(), schema);
+							// Procedures that share a name, for example in different schemas,
+							// are listed once under that name.
+							procedureList[dataRow["PROCEDURE_NAME"].ToString()] = schema;
 						}
 						result.Add(procedureKey, procedureList);
 
