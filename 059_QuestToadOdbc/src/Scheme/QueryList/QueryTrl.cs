@@ -49,12 +49,12 @@ namespace Quest.Toad.Odbc.Scheme.QueryList
 		}
 
 		/// <summary>
-		/// The drop statement is "DROP VIEW" followed by the object name from TrlScheme.
+		/// The drop statement is "DROP VIEW" or "DROP PROCEDURE", by query type, followed by the object name from TrlScheme.
 		/// </summary>
 		public string GetDropSql(object options)
 		{
 			var sql = new StringBuilder();
-			sql.Append("DROP VIEW ");
+			sql.Append(_type == QueryTypeEnum.Procedure ? "DROP PROCEDURE " : "DROP VIEW ");
 			sql.Append(TrlScheme.ObjectName(this));
 			var dropOptions = options as TableDropOptions;
 			// Constraints is appended, after a space, only when options is a TableDropOptions with
