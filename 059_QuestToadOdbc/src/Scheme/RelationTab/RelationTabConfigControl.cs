@@ -67,6 +67,10 @@ namespace Quest.Toad.Odbc.Scheme.RelationTab
                 dataDefinitions.Add(new DataDefinitionItem(definition.SourceColumnsDefinition, "SOURCECOLUMNS", Global.GetString("Source Columns")));
                 dataDefinitions.Add(new DataDefinitionItem(definition.DestinationColumnsDefinition, "DESTINATIONCOLUMNS", Global.GetString("Destination Columns")));
                 dataDefinitionControl.DataDefinitions = dataDefinitions;
+                // Write pending edits back to the previous definition, then forget its item so
+                // the handler below does not copy them into the new definition.
+                SaveItem();
+                currentItem = null;
                 // Set after the item list so the handler below finds the new definition and the
                 // new selected item when it refills the combos.
                 base.Definition = value;
