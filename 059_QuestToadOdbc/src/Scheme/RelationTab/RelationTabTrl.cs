@@ -46,11 +46,11 @@ namespace Quest.Toad.Odbc.Scheme.RelationTab
 
                 DataVersion version = definition.ReferencedByDefinition.GetVersion(Connection);
                 var pars = new Dictionary<string, object>();
-                // Parameters are taken from this Trl's own path. Parser.Extra must have at least
-                // one element, which is used as the owner.
+                // Parameters are taken from this Trl's own path. The first Parser.Extra element,
+                // when there is one, is used as the owner.
                 pars["Schema"] = Parser.Schema;
                 pars["Object"] = Parser.DatabaseObject;
-                pars["Owner"] = Parser.Extra[0];
+                pars["Owner"] = Parser.Extra != null && Parser.Extra.Length > 0 ? Parser.Extra[0] : null;
 
                 // The ReferencedBy query fills ReferedTo (referedTo = true), and the References
                 // query fills ReferedBy (referedTo = false).
@@ -112,7 +112,7 @@ namespace Quest.Toad.Odbc.Scheme.RelationTab
                     var rparser = new TrlParser(this);
                     // Keeps only the first Extra element, the owner slot, which is overwritten for
                     // the other table below.
-                    rparser.Extra = new String[] { rparser.Extra[0] };
+                    rparser.Extra = new String[] { rparser.Extra != null && rparser.Extra.Length > 0 ? rparser.Extra[0] : null };
                     // The first lookup uses this table. rparser.Trl must be read here, before the
                     // parser is moved to the related table.
                     ResolveEntryColumns(connection, rparser, entry, !referedTo);
@@ -169,7 +169,7 @@ namespace Quest.Toad.Odbc.Scheme.RelationTab
 
             if (version.SetSchemaFirst)
             {
-                Connection.ChangeSchema(conn, Parser.Schema);
+                Connection.ChangeSchema(conn, parser.Schema);
             }
 
             IFastDataAdapter adapter = Connection.Adapter(conn, version.SqlOrSchema, version.GetParameters(pars));
