@@ -141,7 +141,7 @@ namespace Quest.Toad.Odbc.Scheme
 							{
 								// The download overwrites the local file for this type; the
 								// definition already cached in memory is not reloaded here.
-								string filename = Path.Combine(DefinitionDirectory, type + ".tsd");
+								string filename = Path.Combine(DefinitionDirectory, SanitizeType(type) + ".tsd");
 								webrequest = WebRequest.Create(ToadResolver.ResolveLink("toad://toadodbcdownload/" + ((SchemeDefinitionItem)combo.EditValue).Id));
 								webresp = webrequest.GetResponse();
 								if ((string)webresp.ContentType == "x-application/toad-scheme-definition")
@@ -706,15 +706,21 @@ namespace Quest.Toad.Odbc.Scheme
 				SchemaType = tables;
 				UpdateTypes();
 			}
-			// Whichever branch ran, the cache key and Type end up as the sanitized name, while
-			// GetDefinition looks up the raw OdbcDBType; the two match only when the type has no
-			// invalid file characters.
+			// Whichever branch ran, the cache key and Type end up as the sanitized name, which is
+			// also the key GetDefinition looks up.
 			this.type = type;
 			// Registering here means that even a definition built in memory and never saved is
 			// reused by GetDefinition for later connections of the same type.
 			definitions[this.type] = this;
 		}
 
+
+		private static string SanitizeType(string type)
+		{
+			string invalidFileChars = Regex.Escape(new string(Path.GetInvalidFileNameChars()));
+			string invalidReStr = string.Format(@"([{0}]*\.+$)|([{0}]+)", invalidFileChars);
+			return Regex.Replace(type, invalidReStr, "_");
+		}
 
 		/// <summary>
 		/// Returns true for any non-Impala type. For Impala it returns true only when the driver
@@ -908,7 +914,7 @@ namespace Quest.Toad.Odbc.Scheme
 			// builds defaults inside the lock, and the constructor registers the instance itself.
 			lock (definitions)
 			{
-				string type = ((OdbcToadConnection)connection).OdbcDBType;
+				string type = SanitizeType(((OdbcToadConnection)connection).OdbcDBType);
 				if (definitions.ContainsKey(type))
 					return definitions[type];
 				else
