@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Data;
+using System.Linq;
 using System.Text;
 using System.Windows.Forms;
 
@@ -56,9 +57,9 @@ namespace Quest.Toad.Odbc.Scheme.ScriptTab
                 var dict = new Dictionary<string, object>();
                 dict["Schema"] = Parser.Schema;
                 dict["Object"] = Parser.DatabaseObject;
-                // Owner is taken from the first extra trl part, so this path needs that part to be
-                // present.
-                dict["Owner"] = Parser.Extra[0];
+                // Owner is taken from the first extra trl part, or left null when that part is
+                // absent.
+                dict["Owner"] = Parser.Extra?.FirstOrDefault();
                 return version.GetParameters(dict);
             }
             set { base.Parameters = value; }
