@@ -491,11 +491,14 @@ namespace Toad.Scheduler.Helpers
                 if (!string.IsNullOrEmpty(clientPrivateKeyData))
                 {
                     var folderName = this.GetClientPrivateKeyFileName();
+                    folderName = Path.Combine(
+                        Path.GetDirectoryName(folderName),
+                        Path.GetFileNameWithoutExtension(folderName) + Guid.NewGuid().ToString("N") + Path.GetExtension(folderName));
                     var ftpPrivateKeyBytes = Convert.FromBase64String(clientPrivateKeyData);
                     File.WriteAllBytes(folderName, ftpPrivateKeyBytes);
                     // The inline base64 key is replaced by the path of the file it was written to.
-                    // Every FTP connection for this job writes to the same file name, so the last
-                    // key written wins.
+                    // Every FTP connection for this job writes to its own file name, so each
+                    // connection keeps its own key.
                     node.InnerText = folderName;
                 }
             }
@@ -721,9 +724,12 @@ namespace Toad.Scheduler.Helpers
         internal void DeleteFtpPrivateKeyFile()
         {
             string fileName = this.GetClientPrivateKeyFileName();
-            if (File.Exists(fileName))
+            foreach (var keyFile in Directory.GetFiles(
+                Path.GetDirectoryName(fileName),
+                Path.GetFileNameWithoutExtension(fileName) + "*" + Path.GetExtension(fileName),
+                SearchOption.TopDirectoryOnly))
             {
-                File.Delete(fileName);
+                File.Delete(keyFile);
             }
         }
     }
