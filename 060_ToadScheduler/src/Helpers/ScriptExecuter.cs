@@ -468,9 +468,9 @@ namespace Toad.Scheduler.Helpers
                     }
                 }
 
-                // FINISHED means exit code 0, or an unreadable exit code together with a log that
+                // FINISHED means exit code 0 or an unreadable exit code, together with a log that
                 // does not end in failure. Every other result is ERROR.
-                status = exitCode == 0 || (exitCodeIsValid && exitCode == (int)ExecuterExitCode.ExitCodeIsInaccess && !isLogFail) 
+                status = (exitCode == 0 && !isLogFail) || (exitCodeIsValid && exitCode == (int)ExecuterExitCode.ExitCodeIsInaccess && !isLogFail) 
                     ? Script.Status.DONE : Script.Status.ERROR;
 
                 StoreLog(scriptOwner,
@@ -480,7 +480,7 @@ namespace Toad.Scheduler.Helpers
                     exitCode,
                     message.ToString());
 
-                if (exitCode != 0)
+                if (exitCode != 0 || isLogFail)
                 {
                     CreateNotification(
                         scriptOwner,
@@ -797,10 +797,10 @@ namespace Toad.Scheduler.Helpers
                         LogExecution.WriteLog("ScriptExecuter.BackgroundWorkerDoWork: started - " + process.Script.FullName);
                         using (StreamReader sr = new StreamReader(process_output))
                         {
-                            // The pipe is polled once a second until the starter exits. A line of
-                            // the form "exitcode=<n>" carries the real tool exit code, because the
-                            // starter's own exit code is not that value.
-                            while (!process.WaitForExit(1000))
+                            // The pipe is polled once a second until the starter exits and the
+                            // pipe is drained. A line of the form "exitcode=<n>" carries the real
+                            // tool exit code, because the starter's own exit code is not that value.
+                            while (!process.WaitForExit(1000) || !sr.EndOfStream)
                             {
                                 string exit_code_line = sr.ReadLine();
                                 if (exit_code_line != null && exit_code_line.StartsWith(TDP_EXIT_CODE_PROTOCOL))
