@@ -542,7 +542,7 @@ namespace Toad.Scheduler.Helpers
             }
             finally
             {
-                con.Close();
+                con?.Close();
             }
         }
 
@@ -568,7 +568,7 @@ namespace Toad.Scheduler.Helpers
             }
             finally
             { 
-                connection.Close();
+                connection?.Close();
             }
         }
 
