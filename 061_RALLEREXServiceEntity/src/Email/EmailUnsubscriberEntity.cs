@@ -25,9 +25,9 @@ namespace RALLEREXService.Entity.Email
         /// </summary>
         public bool IsPersonalDigestUnsubscribed()
         {
-            // .Value throws InvalidOperationException if the nullable was deserialized as null;
-            // the constructor sets it to false only for objects built in code.
-            if (UserUnsubscribed.Value)
+            // A null value (possible after deserialization, where the constructor does not run)
+            // is treated as false; the constructor sets it to false only for objects built in code.
+            if (UserUnsubscribed == true)
                 return true;
 
             // This is a case-insensitive substring match, so any type name that contains this
@@ -40,7 +40,7 @@ namespace RALLEREXService.Entity.Email
 
         public bool IsDailyAdminDigestUnsubscribed()
         {
-            if (UserUnsubscribed.Value)
+            if (UserUnsubscribed == true)
                 return true;
 
             if (!string.IsNullOrWhiteSpace(UnsubscribedEmailTypes) && UnsubscribedEmailTypes.IndexOf("DAILY_ADMIN", StringComparison.OrdinalIgnoreCase) > -1)
@@ -51,7 +51,7 @@ namespace RALLEREXService.Entity.Email
 
         public bool IsWeeklyAdminDigestUnsubscribed()
         {
-            if (UserUnsubscribed.Value)
+            if (UserUnsubscribed == true)
                 return true;
 
             if (!string.IsNullOrWhiteSpace(UnsubscribedEmailTypes) && UnsubscribedEmailTypes.IndexOf("WEEKLY_ADMIN", StringComparison.OrdinalIgnoreCase) > -1)
@@ -62,7 +62,7 @@ namespace RALLEREXService.Entity.Email
 
         public bool IsErrorAlertUnsubscribed()
         {
-            if (UserUnsubscribed.Value)
+            if (UserUnsubscribed == true)
                 return true;
 
             if (!string.IsNullOrWhiteSpace(UnsubscribedEmailTypes) && UnsubscribedEmailTypes.IndexOf("ERROR_ALERT", StringComparison.OrdinalIgnoreCase) > -1)
