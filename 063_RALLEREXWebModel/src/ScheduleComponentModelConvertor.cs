@@ -12,9 +12,10 @@ namespace RALLEREX.Web.Model
     public class ScheduleComponentModelConvertor
     {
         /// <summary>
-        /// Shared static state set by each call to ConvertToScheduleInfo, so calls made at the same
-        /// time from several threads can mix up their sequence numbers.
+        /// Per-thread static state set by each call to ConvertToScheduleInfo, so calls made at the
+        /// same time from several threads keep their own sequence numbers.
         /// </summary>
+        [ThreadStatic]
         private static int _defaultStartSequence = 0;
 
         /// <summary>
