@@ -142,13 +142,14 @@ namespace Quest.Toad.SAP
                 sb.Append("User ID=").Append(sm.UserName).Append(";");
                 // The password is stored encrypted and only decrypted here, at the point where the
                 // driver string is built.
-                sb.Append("Password=").Append(Encryption.Decrypt(sm.Password)).Append(";");
+                var password = Encryption.Decrypt(sm.Password);
+                sb.Append("Password=").Append(password != null && password.Contains(";") ? "'" + password + "'" : password).Append(";");
                 sb.Append("EncryptPassword=").Append(sm.EnableEncryptionPassword ? 1 : 0).Append(";");
             }
             else
             {
-                // Values are added without escaping, so a ';' inside a server, principal or
-                // password would break the key=value list.
+                // Values are added without escaping, so a ';' inside a server or principal
+                // would break the key=value list.
                 sb.AppendFormat("AuthenticationClient={0};", sm.KerberosClient.ToLower());
                 sb.AppendFormat("ServerPrincipal={0};", sm.ServerPrincipal);
                 if(!string.IsNullOrEmpty(sm.UserPrincipal))
