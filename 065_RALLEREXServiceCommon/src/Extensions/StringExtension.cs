@@ -21,8 +21,12 @@ namespace RALLEREXService.Common.Extensions
 		public static int ToInt(this string input, int defaultOutput = 0, bool throwExceptionIfFailed = false)
 		{
 			var output = defaultOutput;
-			if (!int.TryParse(input, out output) && throwExceptionIfFailed)
-				throw new FormatException($"'{input}' cannot be converted as int");
+			if (!int.TryParse(input, out output))
+			{
+				if (throwExceptionIfFailed)
+					throw new FormatException($"'{input}' cannot be converted as int");
+				output = defaultOutput;
+			}
 			return output;
 		}
 
