@@ -577,14 +577,13 @@ namespace RALLEREXService.Common
                 return "";
             }
             // Backslashes are doubled first, so the later replaces only see text that has already
-            // been escaped. The \b, \n, \r and \t replaces look for a backslash followed by a
-            // letter, not for control characters.
+            // been escaped. The \b, \n, \r and \t replaces look for the control characters.
             return input.Replace("\\", "\\\\")
                 .Replace("\"", "\\\"")
-                .Replace("\\b", "\\\\b")
-                .Replace("\\n", "\\\\n")
-                .Replace("\\r", "\\\\r")
-                .Replace("\\t", "\\\\t");
+                .Replace("\b", "\\b")
+                .Replace("\n", "\\n")
+                .Replace("\r", "\\r")
+                .Replace("\t", "\\t");
         }
 
         //#################### Domain Functions ####################
