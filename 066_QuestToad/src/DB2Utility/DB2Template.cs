@@ -159,7 +159,7 @@ namespace Quest.Toad.DB2Utility
             string old_mask = DSNMask;
             string dbName = null;
 
-            JulianCalendar jc = new JulianCalendar();
+            GregorianCalendar jc = new GregorianCalendar();
             String timeval;
 
             DateTime date = DateTime.Now;
@@ -204,7 +204,7 @@ namespace Quest.Toad.DB2Utility
                 if (DB2UtilParms.Reverse == ReverseToBackup.Yes)
                 {
                     currentDBAttribute = IX.Old.IndexSpaceDB;
-                    spaceName = IX.Old.Name;
+                    spaceName = IX.Old.IndexSpace;
                 }
                 else
                 {
@@ -260,7 +260,7 @@ namespace Quest.Toad.DB2Utility
                             // for a culture using '/' with month/day/year, 3/7/2024 becomes
                             // "030724". Part order follows the current culture.
                             string dateVal = date.ToShortDateString();
-                            string[] dateValComponents = dateVal.Split('/');
+                            string[] dateValComponents = dateVal.Split('/', '.', '-');
                             string dsnSafeString = string.Empty;
 
                             foreach (string component in dateValComponents)
@@ -316,8 +316,8 @@ namespace Quest.Toad.DB2Utility
                             // concatenated with trailing 3 numeric
                             // char representation of Julian Day
                             //---------------------------------
-                            timeval = jc.GetYear(date).ToString(); ;
-                            timeval += jc.GetDayOfYear(date).ToString();
+                            timeval = (jc.GetYear(date) % 100).ToString("00");
+                            timeval += jc.GetDayOfYear(date).ToString("000");
                             old_mask = MarkandSetNodes(nextElement, old_mask, key, timeval);
                             continue;
                         case "&JD":
@@ -412,10 +412,10 @@ namespace Quest.Toad.DB2Utility
                             continue;
                         case "&UQ":
                         case "&UNIQ":
-                            // Connection is dereferenced here without the null check used by &SSID
-                            // and &USERID. For server major version 8 or lower the token is left
+                            // As with &SSID and &USERID, the token is left in place when there is
+                            // no connection. For server major version 8 or lower the token is left
                             // in place.
-                            if (Connection.ServerMajorVersion <= 8) //--- V9
+                            if (Connection == null || Connection.ServerMajorVersion <= 8) //--- V9
                                 continue;
                             old_mask = MarkandSetNodes(nextElement, old_mask, key,
                                 "B" + dateVar); 
@@ -466,8 +466,9 @@ namespace Quest.Toad.DB2Utility
                 {
                     // Each piece after an '&' is a leftover token; the text up to its first '.' is
                     // the token name, and it is rewritten as "&NAME." so it survives as a symbolic
-                    // reference. A piece with no '.' gives IndexOf -1 and Substring throws.
-                    string token = dsnParts[j].Substring(0, dsnParts[j].IndexOf('.'));
+                    // reference. A piece with no '.' is taken whole as the token name.
+                    int dotIndex = dsnParts[j].IndexOf('.');
+                    string token = dotIndex == -1 ? dsnParts[j] : dsnParts[j].Substring(0, dotIndex);
                     dsnParts[j] = dsnParts[j].Replace(token, "&" + token + ".");
                 }
 
@@ -545,7 +546,8 @@ namespace Quest.Toad.DB2Utility
 
                     GetGdgParenIndexes(tempFilename, out openParen, out closeParen);
 
-                    if (openParen != -1 && closeParen != -1)
+                    if (openParen != -1 && closeParen != -1
+                        && int.TryParse(tempFilename.Substring(openParen + 1, closeParen - openParen - 1), out _))
                     {
                         tempFilename = tempFilename.Remove(openParen, closeParen - openParen + 1);
                         // The (0) is put where the old parenthesised part began. Example:
@@ -785,7 +787,7 @@ namespace Quest.Toad.DB2Utility
                 TemplateStmt += DB2UtilParms.StatementDelimiter;
                 // The overflow template's text is appended after this statement's delimiter, so
                 // the template that names it in LIMIT comes first. It reads the repository through
-                // TS, so for an index with LIMIT enabled TS is null here.
+                // TS, or through IX for an index.
                 TemplateStmt += GetLimitTemplateStmt(TS);
             }
         }
@@ -852,7 +854,9 @@ namespace Quest.Toad.DB2Utility
                 if (LimitNew.Length > 0)
                 {
 
-                    IDictionary<string, string> values = state.GetMemberTemplateMember(LimitNew);
+                    IDictionary<string, string> values = state != null
+                        ? state.GetMemberTemplateMember(LimitNew)
+                        : IX.GetMemberTemplateMember(LimitNew);
                     if (values == null)
                         throw new DatasetsRepositoryNotInstalled();
                     if (values.Count > 1)
