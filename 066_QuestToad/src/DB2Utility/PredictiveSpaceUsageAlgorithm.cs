@@ -140,10 +140,10 @@ namespace Quest.Toad.DB2Utility
         /// <returns>Parameter of maximal Y-axis.</returns>
         public double GetMaximalYAxisParameter(double maxXAxis)
         {
-            // This returns 0 for a flat fit even though B0 still holds the mean of y.
+            // A flat fit returns B0, which holds the mean of y.
             if (B1 == 0)
             {
-                return 0;
+                return B0;
             }
                 
             return B0 + B1 * maxXAxis;
