@@ -56,8 +56,8 @@ namespace Quest.Toad.DB2Utility
 		}
 
 		/// <summary>
-		/// Accumulates the whole script for one UtilGenStmt call. ProcessLoadLuw can replace it
-		/// with an empty builder, which throws away everything generated earlier in the same call.
+		/// Accumulates the whole script for one UtilGenStmt call. ProcessLoadLuw can drop the text
+		/// it added for a table with no loadable columns, but keeps everything generated earlier.
 		/// </summary>
 		public StringBuilder UtilStmt
 		{
@@ -117,6 +117,8 @@ namespace Quest.Toad.DB2Utility
             utiltyName = db2UtilParms.Utility.ToString();
             UtilStmt = new StringBuilder();
             DB2UtilParms = db2UtilParms;
+            CurrentDB = String.Empty;
+            CurrentTS = String.Empty;
 
             this.ProcessObjectLists();
             
@@ -252,9 +254,9 @@ namespace Quest.Toad.DB2Utility
 
 			bool bModifierStarted = false;
 			// The MODIFIED BY clause is opened when length checking is ignored or when there is no
-			// identity/generated-always column. COMPOUND is added only when there is neither an
-			// identity column nor an XML column.
-			if (templsettings.ImportIgnoreColLengthChecking || (bIdentity==false))
+			// identity/generated-always column and no XML column. COMPOUND is added only when there
+			// is neither an identity column nor an XML column.
+			if (templsettings.ImportIgnoreColLengthChecking || ((bIdentity==false) && (bXML == false)))
 			{
 				bModifierStarted = true;
 				UtilStmt.Append("\r\n  MODIFIED BY ");
@@ -408,9 +410,9 @@ namespace Quest.Toad.DB2Utility
 			}
 			
 			string fileExt;
-			// The partition check uses the second connection, while import and load check conn.
+			// The partition check uses conn, as import and load do.
 			// Both must agree, or the DEL/IXF choice will differ between export and import.
-			if(DBIsPartitioned((DB2Connection)DB2UtilParms.ConnectionSecond) && UsingLoad()==true)
+			if(DBIsPartitioned(conn) && UsingLoad()==true)
 			{
 				fileExt = GetFileExtension("EXPORTDEL");
 			}
@@ -908,6 +910,7 @@ namespace Quest.Toad.DB2Utility
 		/// </summary>
 		private void ProcessLoadLuw()
 		{
+			int loadStart = UtilStmt.Length;
 			string fileExt;
 			string sName;
 			string strTempName = String.Empty;
@@ -1023,23 +1026,23 @@ namespace Quest.Toad.DB2Utility
 						if(col.New.Name.CompareTo(col.New.Name.ToUpper()) != 0 || col.New.Name.CompareTo(col.New.Name.ToLower()) != 0)
 						{
 							strLoadStart = String.Format("{0}\r\n  {1},", strLoadStart, DoubleQuote(col.New.Name));
-							strLoadMethod = String.Format("{0}\r\n  {1},", strLoadMethod, DoubleQuote(col.New.Name));
+							strLoadMethod = String.Format("{0}\r\n  {1},", strLoadMethod, DoubleQuote((col.Old ?? col.New).Name));
 							colCount++;
 						}
 						else
 						{
 							strLoadStart = String.Format("{0}\r\n  {1},", strLoadStart, col.New.Name);
-							strLoadMethod = String.Format("{0}\r\n  {1},", strLoadMethod, col.New.Name);
+							strLoadMethod = String.Format("{0}\r\n  {1},", strLoadMethod, (col.Old ?? col.New).Name);
 							colCount++;
 						}
 					}
 				}
 			}
-			// With no loadable columns no LOAD is emitted, and the whole builder is replaced.
-			// Output from earlier objects in this call is lost as well.
+			// With no loadable columns no LOAD is emitted, and the text already added for this
+			// table is removed.
 			if(colCount==0)
 			{
-				UtilStmt = new StringBuilder();
+				UtilStmt.Length = loadStart;
 				return;
 			}
 			if(strLoadStart[strLoadStart.Length-1]==',')
@@ -2059,7 +2062,7 @@ namespace Quest.Toad.DB2Utility
 				{
 					secvdd_template = new DB2Template(conn, DB2UtilParms);
 					secvdd_template.bSupportLimit = true;
-					secvdd_template.ProcessTemplate(TS, TS.Type, templsettings.PrimaryRemoteTemplate, DB2DDType_ZOS.SYSRCPY2);
+					secvdd_template.ProcessTemplate(TS, TS.Type, templsettings.SecondaryRemoteTemplate, DB2DDType_ZOS.SYSRCPY2);
 					UtilStmt.Append(secvdd_template.TemplateStmt);
 				}
 
