@@ -964,7 +964,7 @@ namespace Quest.Toad.DB2Utility
 		/// Builds a new template by assigning properties one at a time. Only the properties
 		/// assigned below carry over. Any other option keeps the default of a fresh instance:
 		/// false, 0, null, or the field initialiser. The options left at default include
-		/// UseCheckLob, UseImportExport, UNLOAD_Template, the LOAD image-copy flags and templates,
+		/// UNLOAD_Template, the LOAD image-copy flags and templates,
 		/// WorkTemplate, ReorgValidatePages, the ReorgDoCopy and ImageCopy options, the
 		/// RebuildIndex options, BackupType, OutputMedia, DirPath, NumSessions, UseLoadUtil and
 		/// UseIxfFormat. A new property must be added here explicitly to survive a copy.
@@ -982,8 +982,8 @@ namespace Quest.Toad.DB2Utility
 			utilSetting.UseRebind = this.UseRebind;
 			utilSetting.UseRunStats = this.UseRunStats;
 			utilSetting.UseTempTables = this.UseTempTables;
-			// UseCheckLob and UseImportExport sit with these flags but are not assigned, so a copy
-			// starts with both false.
+			utilSetting.UseCheckLob = this.UseCheckLob;
+			utilSetting.UseImportExport = this.UseImportExport;
 			utilSetting.UseReorg = this.UseReorg;
 
 			utilSetting.CkData_Enable = this.CkData_Enable;
