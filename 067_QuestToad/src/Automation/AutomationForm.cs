@@ -663,7 +663,7 @@ namespace Quest.Toad.Automation {
                                 entryControl.LoadActivityValues();
                             }
                         }
-                        if (this.tabProperties.Controls.Count > 0)
+                        if (this.tabActivity.Controls.Count > 0)
                         {
                             BaseEntryControl entryControl = this.tabActivity.Controls[0] as BaseEntryControl;
                             if (entryControl != null)
