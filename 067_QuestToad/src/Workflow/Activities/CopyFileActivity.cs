@@ -147,24 +147,24 @@ namespace Quest.Toad.Workflow.Activities
 		}
 
 		/// <summary>
-		/// Copies or moves every matched file into destFolder. Missing folders are created first,
-		/// and the current directory is switched to the script folder so relative paths resolve
-		/// against the script.
+		/// Copies or moves every matched file into destFolder. The current directory is switched
+		/// to the script folder first so relative paths resolve against the script, and missing
+		/// folders are then created.
 		/// </summary>
 		private void DoCopy(ToadWorkflowService service, string sourceFileName, string destFolder, string destFile)
 		{
+			//swith current directory to the directory of the script file
+			if (!string.IsNullOrEmpty(ToadFile.CurrentScriptPath))
+			{
+				Directory.SetCurrentDirectory(ToadFile.CurrentScriptPath);
+			}
+
 			//create destination folder
 
 			if (!Directory.Exists(destFolder))
 			{
 				Directory.CreateDirectory(destFolder);
 				service.LogMessage(487, Global.GetString("Folder '{0}' didn't exist. Created.", destFolder));
-			}
-
-			//swith current directory to the directory of the script file
-			if (!string.IsNullOrEmpty(ToadFile.CurrentScriptPath))
-			{
-				Directory.SetCurrentDirectory(ToadFile.CurrentScriptPath);
 			}
 
 			string fileName = string.Empty;
@@ -178,9 +178,8 @@ namespace Quest.Toad.Workflow.Activities
 			{
 				IsRegExpSearch = true;
 
-				// With no directory part this path is empty and DirectoryInfo rejects it, so a
-				// wildcard source needs a folder.
-				DirectoryInfo startFolder = new DirectoryInfo(Path.GetDirectoryName(sourceFileName));
+				// With no directory part the search runs in the current directory.
+				DirectoryInfo startFolder = new DirectoryInfo(Path.GetDirectoryName(Path.Combine(".", sourceFileName)));
 				foreach (FileInfo info in startFolder.GetFiles(Path.GetFileName(sourceFileName)))
 				{
 					files.Add(info);
