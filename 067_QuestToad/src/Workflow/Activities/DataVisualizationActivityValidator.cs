@@ -98,12 +98,25 @@ namespace Quest.Toad.Workflow.Activities
                         XmlDocument doc = new XmlDocument();
                         // External entities and DTDs are not resolved while loading the document.
                         doc.XmlResolver = null;
-                        doc.Load(activity.VisualizationDocument);
+                        try
+                        {
+                            doc.Load(activity.VisualizationDocument);
+                        }
+                        catch (XmlException ex)
+                        {
+                            errors.Add(new ValidationError(ex.Message, 200, false, pi.Name));
+                            doc = new XmlDocument();
+                        }
+                        XmlNode queryNode = doc.SelectSingleNode("//query");
+                        if (queryNode == null && doc.DocumentElement != null)
+                        {
+                            errors.Add(new ValidationError(Global.GetString("Visualization document contains no query"), 200, false, pi.Name));
+                        }
                         // When the query node is empty its text lives in another element named by
                         // the href attribute; a leading "#" is dropped before matching that
                         // element's id, so "#q1" finds the node whose id is "q1".
-                        query = doc.SelectSingleNode("//query").InnerText;
-                        if (string.IsNullOrEmpty(query)) // get inner resource
+                        query = queryNode == null ? null : queryNode.InnerText;
+                        if (string.IsNullOrEmpty(query) && queryNode != null) // get inner resource
                         {
                             string value = doc.SelectSingleNode("//query").Attributes.GetNamedItem("href").Value;
                             if (value.StartsWith("#"))
