@@ -774,7 +774,7 @@ namespace Quest.Toad.Workflow.Activities.Database
                         }
                     }
                     File.Move(exportedFile, fileName);
-                    Items[0].FileName = fileName;
+                    Items[1].FileName = fileName;
 
                     // will populate hyper link for the task view
                     service.LogMessage(LogMessageID.Info,
@@ -1342,7 +1342,7 @@ namespace Quest.Toad.Workflow.Activities.Database
                 // file. Otherwise the method throws, unless XML is already embedded.
                 if (!string.IsNullOrEmpty(this.DataCleansingFileName) && BindVariableCheck.VariableNameList(this.DataCleansingFileName).Count == 0 && File.Exists(ToadFile.GenerateFullPath(this.DataCleansingFileName)))
                 {
-                    this.DataCleansingXml = this.EmbedDataCleansingProject(this.DataCleansingFileName);
+                    this.DataCleansingXml = this.EmbedDataCleansingProject(ToadFile.GenerateFullPath(this.DataCleansingFileName));
 
                     return;
                 }
@@ -1519,7 +1519,7 @@ namespace Quest.Toad.Workflow.Activities.Database
                 string file = !string.IsNullOrEmpty(fileName) ? fileName : this.DataCleansingFileName;
                 if (File.Exists(file))
                 {
-                    using (var stream = new FileStream(file, FileMode.Open))
+                    using (var stream = new FileStream(file, FileMode.Open, FileAccess.Read))
                     {
                         // The first 3 bytes are skipped, which assumes a UTF-8 byte order mark. A
                         // file that starts with "<?xml" after the BOM is the ETL format, anything
@@ -1554,7 +1554,7 @@ namespace Quest.Toad.Workflow.Activities.Database
                 }
                 else if (!string.IsNullOrWhiteSpace(file) && File.Exists(file))
                 {
-                    using (FileStream stream = new FileStream(file, FileMode.Open))
+                    using (FileStream stream = new FileStream(file, FileMode.Open, FileAccess.Read))
                     {
                         doc = XDocument.Load(stream);
                     }
