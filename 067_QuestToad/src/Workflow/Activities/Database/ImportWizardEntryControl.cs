@@ -391,7 +391,9 @@ namespace Quest.Toad.Workflow.Activities.Database
             // The handler is detached while the box text is replaced by the chosen file's full
             // name, so the assignment does not re-enter this method.
             cbeeImportTemplate.SelectedValueChanged -= new EventHandler(cbeeImportTemplate_SelectedValueChanged);
-            cbeeImportTemplate.Text = (properties.Items[cbeeImportTemplate.SelectedIndex] as FileDescription).FileName;
+            FileDescription selected = cbeeImportTemplate.SelectedIndex >= 0 ? properties.Items[cbeeImportTemplate.SelectedIndex] as FileDescription : null;
+            if (selected != null)
+                cbeeImportTemplate.Text = selected.FileName;
             cbeeImportTemplate.SelectedValueChanged += new EventHandler(cbeeImportTemplate_SelectedValueChanged);
 		}
 
