@@ -615,7 +615,7 @@ namespace Quest.Toad.Workflow.Activities
                                         {
                                             int startIndex = par1.Length + pos;
                                             while ((startIndex = par1.LastIndexOf(par2, startIndex)) != -1 && ++occurencesCount < occurences)
-                                                startIndex--;
+                                                if (--startIndex < 0) break;
                                             if (occurencesCount == occurences)
                                                 Result = startIndex + 1;
                                             else
@@ -1029,7 +1029,9 @@ namespace Quest.Toad.Workflow.Activities
                     // parameters and handlers, so it can refer to other parameters and custom
                     // functions.
                     par.Parameters = Parameters;
+                    par.EvaluateFunction -= EvaluateFunction;
                     par.EvaluateFunction += EvaluateFunction;
+                    par.EvaluateParameter -= EvaluateParameter;
                     par.EvaluateParameter += EvaluateParameter;
                     Result = ((Expression)Parameters[parameter.Name]).Evaluate(this);
                 }
