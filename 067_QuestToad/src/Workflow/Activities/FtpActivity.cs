@@ -44,6 +44,7 @@ namespace Quest.Toad.Workflow.Activities
         private string conditionRemoteDirectory = string.Empty;
         private string conditionRemoteWildcard = string.Empty;
         private FtpOperationOptions ftpOperationOptions = new FtpOperationOptions();
+        private readonly List<FtpFileDescription> movedEntries = new List<FtpFileDescription>();
 
         #endregion
 
@@ -109,7 +110,7 @@ namespace Quest.Toad.Workflow.Activities
                 {
                     foreach (FtpFileDescription file in FtpOperationOptions.FileList)
                     {
-                        if (file.Operation.Equals("Upload"))
+                        if (file.Operation.Equals("Upload") && !movedEntries.Contains(file))
                         {
                             string fileName = string.Empty;
                             string upload = string.Empty;
@@ -132,13 +133,15 @@ namespace Quest.Toad.Workflow.Activities
                                     if (FtpOperationOptions.MoveFiles)
                                     {
                                         DeleteLocalFile(fileName);
+                                        movedEntries.Add(file);
                                     }
                                 }
                                 else
                                 {
                                     // A missing file stops the whole upload with an exception.
                                     // Entries already uploaded stay uploaded, and the retry loop
-                                    // runs the whole list again from the start.
+                                    // runs the list again from the start, skipping entries
+                                    // already moved.
                                     throw new ApplicationException(Global.GetString("File not found: {0}", fileName));
                                 }
                             }
@@ -162,6 +165,7 @@ namespace Quest.Toad.Workflow.Activities
                                     if (FtpOperationOptions.MoveFiles)
                                     {
                                         DeleteLocalFile(fileName);
+                                        movedEntries.Add(file);
                                     }
                                 }
                                 else
@@ -326,7 +330,7 @@ namespace Quest.Toad.Workflow.Activities
                 {
                     foreach (FtpFileDescription file in FtpOperationOptions.FileList)
                     {
-                        if (file.Operation.Equals("Download"))
+                        if (file.Operation.Equals("Download") && !movedEntries.Contains(file))
                         {
                             string fileName = BindVariableCheck.SubstituteVarsAndCheck(this, file.FileName, false);
                             string download = Path.Combine(BindVariableCheck.SubstituteVarsAndCheck(this,file.LocalDirectory,false),
@@ -342,6 +346,7 @@ namespace Quest.Toad.Workflow.Activities
                                 // The remote file is deleted only after DownloadFile has returned
                                 // without an exception.
                                 secureFTPConn.DeleteFile(BindVariableCheck.SubstituteVarsAndCheck(this,file.RemoteDirectory,false) + "/" + fileName);
+                                movedEntries.Add(file);
                             }
                         }
                     }
@@ -352,6 +357,7 @@ namespace Quest.Toad.Workflow.Activities
                     // The server directory is changed first, so the bare file names used by the
                     // date-range path below resolve inside RemoteDirectory.
                     secureFTPConn.ServerDirectory = FtpOperationOptions.RemoteDirectory;
+                    string remoteDirectory = secureFTPConn.ServerDirectory;
                     bool customRange = false;
                     DateTime today = DateTime.Now;
                     string fileMask = BindVariableCheck.SubstituteVarsAndCheck(this, FtpOperationOptions.FileMask, false);
@@ -362,10 +368,10 @@ namespace Quest.Toad.Workflow.Activities
                             // DownloadMultiple and DeleteMultipleFiles each apply the mask
                             // separately. A file that arrives between the two calls is deleted
                             // without having been downloaded.
-                            secureFTPConn.DownloadMultiple(FtpOperationOptions.LocalDirectory, FtpOperationOptions.RemoteDirectory, fileMask, false);
+                            secureFTPConn.DownloadMultiple(FtpOperationOptions.LocalDirectory, remoteDirectory, fileMask, false);
                             if (FtpOperationOptions.MoveFiles)
                             {
-                                secureFTPConn.DeleteMultipleFiles(FtpOperationOptions.RemoteDirectory, fileMask, false);
+                                secureFTPConn.DeleteMultipleFiles(remoteDirectory, fileMask, false);
                             }
                             break;
                         case DateOptions.LastWeek:
@@ -393,7 +399,7 @@ namespace Quest.Toad.Workflow.Activities
                     {
                         service.LogMessage(592, Global.GetString("Downloading files using mask {0} and date range {1} to {2}", fileMask, FtpOperationOptions.FromDate,
                             FtpOperationOptions.ToDate));
-                        FTPFile[] fileInfos = secureFTPConn.GetFileInfos(FtpOperationOptions.RemoteDirectory, false);
+                        FTPFile[] fileInfos = secureFTPConn.GetFileInfos(remoteDirectory, false);
 
                         // Only "*" is turned into a wildcard. "?" and every other character are
                         // escaped and matched literally, and the match ignores case. For example,
@@ -481,10 +487,10 @@ namespace Quest.Toad.Workflow.Activities
                     return false;
 
                 case FtpCondition.RemoteFileExists:
-                    // The remote file check joins the remote directory of the operation
-                    // (UploadDirectory), not ConditionRemoteDirectory, with the wildcard, and the
-                    // result is passed to Exists as a single path.
-                    if (secureFTPConn.Exists(UploadDirectory + "/" + ConditionRemoteWildcard))
+                    // The remote file check lists ConditionRemoteDirectory and matches each
+                    // name against the wildcard.
+                    var remoteWildcardRegex = new Regex("^" + Regex.Escape(ConditionRemoteWildcard).Replace("\\*", ".*").Replace("\\?", ".") + "$", RegexOptions.IgnoreCase | RegexOptions.CultureInvariant);
+                    if (secureFTPConn.GetFileInfos(ConditionRemoteDirectory, false).Any(x => !x.Dir && remoteWildcardRegex.IsMatch(x.Name)))
                     {
                         service.LogMessage(592, Global.GetString("Remote file found, continuing execution."));
                         return true;
@@ -539,6 +545,7 @@ namespace Quest.Toad.Workflow.Activities
                 secureFTPConn.ReadXml(LoadSettings());
 
                 const int logError = 487;
+                movedEntries.Clear();
                 Exception exception = null;
                 int i = 0;
                 bool retry;
