@@ -116,6 +116,7 @@ namespace Quest.Toad.Workflow.Activities
 
                         if (openSqlFile.ShowDialog() == DialogResult.OK)
                         {
+                            sqlfilename = openSqlFile.FileName;
                             value = ToadFile.GenerateRelativePath(openSqlFile.FileName); //Generate the relative path
                             AutomationSettings.Instance.LastFileOpenPath = Path.GetDirectoryName(openSqlFile.FileName);
                         }
