@@ -56,7 +56,7 @@ namespace Quest.Toad.Workflow.Activities
                     ListBoxControl dataListBox = new ListBoxControl();
                     dataListBox.MouseClick += new System.Windows.Forms.MouseEventHandler(this.fileListControl_MouseClick);
                     dataListBox.Items.AddRange(LocalStorage.LocalStorage.ObjectList("SNAPSHOT", connection).ToArray());
-                    dataListBox.SelectedIndex = 0;
+                    dataListBox.SelectedIndex = value == null ? -1 : dataListBox.Items.IndexOf(value);
                     service.DropDownControl(dataListBox);
 
                     if (dataListBox.SelectedIndex > -1)
