@@ -52,7 +52,7 @@ namespace Quest.Toad.Workflow.Activities
 
                     RefreshSnapshotActivity activity = context.Instance as RefreshSnapshotActivity;
                     dataListBox.Items.AddRange(PublishingEngineFactory.CreatePublishingEngine().SnapshotList(activity.DatasourceTSName).ToArray());
-                    dataListBox.SelectedIndex = 0;
+                    dataListBox.SelectedIndex = value == null ? -1 : dataListBox.Items.IndexOf(value);
                     service.DropDownControl(dataListBox);
 
                     if (dataListBox.SelectedIndex > -1)
