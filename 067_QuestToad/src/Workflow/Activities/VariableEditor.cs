@@ -66,9 +66,20 @@ namespace Quest.Toad.Workflow.Activities
                         }
                     }
 
-                    fileListControl.SelectedIndex = 0;
+                    fileListControl.SelectedIndex = string.IsNullOrEmpty(value as string) ? 0 : -1;
+                    for (int i = 1; i < fileListControl.Items.Count; i++)
+                    {
+                        if (string.Equals(((ListBoxItem)fileListControl.Items[i]).Value as string, value as string))
+                        {
+                            fileListControl.SelectedIndex = i;
+                            break;
+                        }
+                    }
                     service.DropDownControl(fileListControl);
-                    value = (((ListBoxItem)fileListControl.Items[fileListControl.SelectedIndex]).Value as string);
+                    if (fileListControl.SelectedIndex >= 0)
+                    {
+                        value = (((ListBoxItem)fileListControl.Items[fileListControl.SelectedIndex]).Value as string);
+                    }
                 }
             }
             catch
