@@ -93,7 +93,7 @@ namespace Quest.Toad.Workflow.Activities
                 dlg.CheckFileExists = !AutomationSettings.Instance.UseEmbeddedSQL;
                 // When the current value has no directory part, the dialog starts in the last used
                 // folder, or the project manager folder if none was recorded.
-                if (file.FileName.Equals(currentPath))
+                if (string.Equals(file.FileName, currentPath))
                 {
                     dlg.InitialDirectory = string.IsNullOrEmpty(AutomationSettings.Instance.LastFileOpenPath) ? AnalystSettings.Instance.ProjectManagerDirectory : AutomationSettings.Instance.LastFileOpenPath;
                 }
