@@ -1730,8 +1730,8 @@ namespace Quest.Toad.Workflow.UI
 
 			// When a composite or branch was selected before the drop, the activity is moved into
 			// it. Grouping activities take children directly, and other composites take them in
-			// their first sequence.
-			if (droppedActivity != null && !(droppedActivity is ToadAutomationScript) && (selectedIsComposite || selectedIsBranch))
+			// their first sequence. Database activities are placed by AddDatabaseActivity below.
+			if (droppedActivity != null && !(droppedActivity is ToadAutomationScript) && !(droppedActivity is IDatabaseActivity) && (selectedIsComposite || selectedIsBranch))
 			{
 				if (IsComposite(droppedActivity) || IsBranch(droppedActivity))
 					return;
@@ -1766,10 +1766,7 @@ namespace Quest.Toad.Workflow.UI
 
 			// Need special handling for Database Activities to
 			//ensure they are children of DatabaseConnectionActivity container
-			if (droppedActivity != null && droppedActivity is IDatabaseActivity &&
-				previousSelectedObjects != null &&
-				previousSelectedObjects.Count > 0 &&
-				previousSelectedObjects[0] is DatabaseConnectionActivity)
+			if (droppedActivity != null && droppedActivity is IDatabaseActivity)
 			{
 				AddDatabaseActivity(droppedActivity);
 			}
