@@ -21,8 +21,8 @@ namespace Quest.Analytics.Utils
         public static void CsvFileWriter( DataTable datatTable , string filePath )
         {
             int counter = datatTable.Columns.Count;
-            // The header is written first by CreateSchemaForCSVFile. Values are written unquoted,
-            // so commas or newlines inside a value shift columns on reading.
+            // The header is written first by CreateSchemaForCSVFile. Values containing commas,
+            // quotes or newlines are written quoted.
             using (StreamWriter sw = CreateSchemaForCSVFile(filePath, datatTable))
             {
                 foreach (DataRow row in datatTable.Rows)
@@ -30,7 +30,7 @@ namespace Quest.Analytics.Utils
                     for (int i = 0; i < counter; i++)
                     {
                         if (!Convert.IsDBNull(row[i]))
-                            sw.Write(row[i].ToString());                        
+                            sw.Write(EscapeCsvValue(row[i].ToString()));
                         if (i < counter - 1)
                             sw.Write(",");
                     }
@@ -51,16 +51,22 @@ namespace Quest.Analytics.Utils
             // GetSchemaTable has one row per result column, so its row count is the field count.
             DataTable schemaTable = dataReader.GetSchemaTable();
             int counter = schemaTable.Rows.Count;
-            // The schema table's own columns are passed here, so the header row holds the schema's
-            // metadata names, not the reader's column names.
-            using (StreamWriter sw = CreateSchemaForCSVFile(filePath, schemaTable))
+            // The header row holds the reader's column names.
+            using (StreamWriter sw = new StreamWriter(filePath, false))
             {
+                for (int i = 0; i < counter; i++)
+                {
+                    sw.Write(dataReader.GetName(i));
+                    if (i < counter - 1)
+                        sw.Write(",");
+                }
+                sw.Write(sw.NewLine);
                 while(dataReader.Read())
                 { 
                     for (int i = 0; i < counter; i++)
                     {
                         if (!Convert.IsDBNull(dataReader[i]))
-                            sw.Write(dataReader[i].ToString());
+                            sw.Write(EscapeCsvValue(dataReader[i].ToString()));
                         if (i < counter - 1)
                             sw.Write(",");
                     }
@@ -113,7 +119,7 @@ namespace Quest.Analytics.Utils
                 for (int i = 0; i < counter; i++)
                 {
                     if (!Convert.IsDBNull(dataRow[i]))
-                        sw.Write(dataRow[i].ToString());
+                        sw.Write(EscapeCsvValue(dataRow[i].ToString()));
 
                     if (i < counter - 1)
                         sw.Write(",");
@@ -129,6 +135,13 @@ namespace Quest.Analytics.Utils
         {
             if (sw != null)
                 sw.Close();
+        }
+
+        private static string EscapeCsvValue(string value)
+        {
+            if (value.IndexOfAny(new[] { ',', '"', '\r', '\n' }) < 0)
+                return value;
+            return "\"" + value.Replace("\"", "\"\"") + "\"";
         }
 
 
@@ -147,15 +160,19 @@ namespace Quest.Analytics.Utils
             // driver guesses column types from the leading rows.
             connBuilder["Extended Properties"] = "Text;HDR=YES;FMT=Delimited";
             string connString = connBuilder.ConnectionString;
-            OleDbConnection oConn = new OleDbConnection(connString);
-            oConn.Open();
-            // The file name is the table name. Brackets are escaped by doubling ']'.
-            String csvSQL = "SELECT * FROM [" + Path.GetFileName(filePath).Replace("]", "]]") + "]";
-            OleDbDataAdapter oda = new OleDbDataAdapter(csvSQL, oConn);
-            DataSet ds = new DataSet("CSV File");
-            oda.Fill(ds);
-            // Only the table is returned. The connection and adapter are not disposed here.
-            return ds.Tables[0]; 
+            using (OleDbConnection oConn = new OleDbConnection(connString))
+            {
+                oConn.Open();
+                // The file name is the table name. Brackets are escaped by doubling ']'.
+                String csvSQL = "SELECT * FROM [" + Path.GetFileName(filePath).Replace("]", "]]") + "]";
+                using (OleDbDataAdapter oda = new OleDbDataAdapter(csvSQL, oConn))
+                {
+                    DataSet ds = new DataSet("CSV File");
+                    oda.Fill(ds);
+                    // Only the table is returned. The connection and adapter are disposed on leaving.
+                    return ds.Tables[0];
+                }
+            }
         }
 
 
