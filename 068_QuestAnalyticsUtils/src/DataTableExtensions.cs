@@ -383,13 +383,19 @@ namespace Quest.Analytics.Utils
                     newVal = newVal.Trim().Substring(0, 61);
                 }
 
-                c.ColumnName = names.getValidFriendlyColumnName(newVal);
+                // Names of columns not yet processed are also taken, so the rename cannot clash
+                // with a later column.
+                List<string> taken = new List<string>(names);
+                for (int i = c.Ordinal + 1; i < dt.Columns.Count; i++)
+                    taken.Add(dt.Columns[i].ColumnName);
+
+                c.ColumnName = taken.getValidFriendlyColumnName(newVal.parseForFriendlyName().Replace(" ", "_"));
 
                 //If there are spaces in the column name, replace with _ so to handle any odd ball cases when building the mda 
                 if (c.ColumnName.Contains(" "))
                 {
-                    // Spaces are replaced after the uniqueness check, so the final names are only
-                    // checked against one another after this step.
+                    // Spaces are also replaced before the uniqueness check; this step only
+                    // handles any space the check itself introduces.
                     c.ColumnName = c.ColumnName.Replace(" ", "_");
                 }
 
