@@ -150,14 +150,14 @@ namespace Quest.Analytics.Utils.Observers
             WebEventCommandMapping._data.Add(WebEventType.UpdateRefLine, WebEventCommand.editaxis);
             WebEventCommandMapping._data.Add(WebEventType.SwapColumn, WebEventCommand.schemaupdate);
             WebEventCommandMapping._data.Add(WebEventType.ReOrderAxis, WebEventCommand.schemaupdate);
+            WebEventCommandMapping._data.Add(WebEventType.BindDatasetToView, WebEventCommand.binddatasettoview);
         }
 
         /// <summary>
         /// For an unmapped type the search finds no entry, so FirstOrDefault returns a default pair
-        /// and its Value is the enum's zero member, schemaupdate. For example, BindDatasetToView,
-        /// ApplySort, ShowContinuousLine, SetHierarchyposition and Updatemarks all give
-        /// schemaupdate even though binddatasettoview exists. The search is linear over the
-        /// entries.
+        /// and its Value is the enum's zero member, schemaupdate. For example, ApplySort,
+        /// ShowContinuousLine, SetHierarchyposition and Updatemarks all give schemaupdate. The
+        /// search is linear over the entries.
         /// </summary>
         public static WebEventCommand GetCommand(WebEventType EventType)
         {
