@@ -36,14 +36,18 @@ namespace Quest.Analytics.Utils {
             if (!ListenerThread.IsAlive) {
                 ListenerThread.Start();
             }
-           
+            if (startPing && !PingThread.IsAlive) {
+                PingThread.Start();
+            }
         }
         public bool SendCommand(PipeCommand cmd, Action<PipeCommand> CallBack) {
             string key=Randomizer.GetRandomString(5)+DateTimeExtensions.GetTimeStamp(DateTime.Now);
             var  ActionCallBack = new ActionCallBack(cmd, CallBack);
             cmd.Params["callbackkey"] = key;
            
-                PipeCallBackLookup[key] = ActionCallBack;
+                lock (PipeCallBackLookup) {
+                    PipeCallBackLookup[key] = ActionCallBack;
+                }
             
             return SendCommand(cmd);
         }
@@ -157,11 +161,15 @@ namespace Quest.Analytics.Utils {
                 if (cmd.Params.ContainsKey("callbackkey"))
                 {
                     string key = cmd.Params["callbackkey"].ToString();
-                    if (PipeCallBackLookup.ContainsKey(key))
+                    ActionCallBack aback;
+                    bool found;
+                    lock (PipeCallBackLookup)
                     {
-                        ActionCallBack aback = PipeCallBackLookup[key];
-
-                        PipeCallBackLookup.Remove(key);
+                        found = PipeCallBackLookup.TryGetValue(key, out aback);
+                        if (found) PipeCallBackLookup.Remove(key);
+                    }
+                    if (found)
+                    {
                         if (aback != null)
                         {
                            if (isError)
@@ -190,18 +198,25 @@ namespace Quest.Analytics.Utils {
         }
         void CheckForTimeOutCallback() {
             List<string> keysToRemove = new List<string>();
-            foreach (var pipe in PipeCallBackLookup)
+            List<ActionCallBack> timedOut = new List<ActionCallBack>();
+            lock (PipeCallBackLookup)
             {
-                ActionCallBack aback =pipe.Value;
-                if ((DateTime.Now - aback.Command.SendTime).TotalMilliseconds > 8000)
+                foreach (var pipe in PipeCallBackLookup)
                 {
-                    aback.CallbackAction.Invoke(null);
-                    keysToRemove.Add(pipe.Key);
+                    ActionCallBack aback =pipe.Value;
+                    if ((DateTime.Now - aback.Command.SendTime).TotalMilliseconds > 8000)
+                    {
+                        timedOut.Add(aback);
+                        keysToRemove.Add(pipe.Key);
+                    }
+                }
+
+                foreach (var key in keysToRemove) {
+                    PipeCallBackLookup.Remove(key);
                 }
             }
-
-            foreach (var key in keysToRemove) {
-                PipeCallBackLookup.Remove(key);
+            foreach (var aback in timedOut) {
+                aback.CallbackAction.Invoke(null);
             }
         
             
