@@ -35,6 +35,8 @@ namespace Quest.Analytics.Utils
             // The attribute is looked up on the enum field whose name equals ToString(). When
             // there is no DescriptionAttribute, the name itself is returned.
             FieldInfo fieldInfo = value.GetType().GetField(description);
+            if (fieldInfo == null)
+                return description;
 
             System.ComponentModel.DescriptionAttribute[] attributes = (System.ComponentModel.DescriptionAttribute[])fieldInfo.GetCustomAttributes(typeof(System.ComponentModel.DescriptionAttribute), false);
 
