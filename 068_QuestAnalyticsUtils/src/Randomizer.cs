@@ -16,10 +16,13 @@ namespace Quest.Analytics.Utils
 
         public static Random rnd = new Random();
 
+        private static readonly object rndLock = new object();
+
         public static string GetRandomString(int length)
         {
 
-             rnd = new Random();
+            lock (rndLock)
+            {
             string validStr = "qwertyuiopasdfghjklzxcvbnm";
 
             StringBuilder builder = new StringBuilder();
@@ -29,6 +32,7 @@ namespace Quest.Analytics.Utils
                 builder.Append(validStr.Substring(rnd.Next(0, validStr.Length), 1));
 
             return builder.ToString();
+            }
 
         }      
 
@@ -37,7 +41,10 @@ namespace Quest.Analytics.Utils
        public static int GetRendomNumber(int min, int max)
         {
 
+            lock (rndLock)
+            {
             return rnd.Next(min, max);
+            }
 
         }
 
