@@ -531,6 +531,11 @@ namespace Quest.Analytics.Utils
                 ret[0] = min;
                 ret[1] = vals[2].replaceIgnoreCase("'", "");
             }
+            else if (op.Contains("<>"))
+            {
+                ret[0] = min;
+                ret[1] = max;
+            }
             else if (op.Contains(">"))
             {
                 //from val1 to max
@@ -1365,8 +1370,8 @@ namespace Quest.Analytics.Utils
                     if (IsAggregateFunction(inner.function) == true)
                         isAggregateFunction = true;
                 }
-                else
-                    isAggregateFunction = ContainsAggregateFunctions(inner.subexpression);
+                else if (IsAggregateFunction(inner.function) || ContainsAggregateFunctions(inner.subexpression))
+                    isAggregateFunction = true;
             }
 
             return isAggregateFunction;
