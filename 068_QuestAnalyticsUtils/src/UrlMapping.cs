@@ -86,7 +86,12 @@ namespace Quest.Analytics.Utils
         public static void SetMappedUrl(String url, String value)
         {
 
-            MappedUrl[url] = value;
+            lock (MappedUrl)
+            {
+
+                MappedUrl[url] = value;
+
+            }
 
         }
 
