@@ -140,7 +140,11 @@ namespace Quest.Analytics.Utils
 
                     bitmap.Save(stream, ImageFormat.Png);
 
-                    imageList.Add(Image.FromStream(stream));
+                    stream.Position = 0;
+
+                    using (Image loaded = Image.FromStream(stream))
+
+                        imageList.Add(new Bitmap(loaded));
 
                     graphics.Dispose();
 
