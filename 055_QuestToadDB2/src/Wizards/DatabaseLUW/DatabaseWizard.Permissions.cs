@@ -259,6 +259,7 @@ namespace Quest.Toad.DB2.Wizards.DatabaseLUW
 						name = row["GRANTEE"].ToString();
 						if (!string.IsNullOrEmpty(TrlUtil.RealObjectName(name)))
 						{
+							string scriptBefore = grantsScript;
 							if (!string.IsNullOrEmpty(grantsScript))
 							{
 								// Each GRANT after the first is separated from the one before it
@@ -284,6 +285,11 @@ namespace Quest.Toad.DB2.Wizards.DatabaseLUW
 									}
 								}
 							}
+							if (c == 0)
+							{
+								grantsScript = scriptBefore;
+								continue;
+							}
 							grantsScript += " ON DATABASE TO ";
 							// PUBLIC is written bare, without the USER or GROUP keyword.
 							if (TrlUtil.RealObjectName(name) == "PUBLIC")
@@ -305,7 +311,10 @@ namespace Quest.Toad.DB2.Wizards.DatabaseLUW
 						}
 					}
 					// A single COMMIT closes the whole block of GRANT statements.
-					grantsScript += Environment.NewLine + Environment.NewLine + "COMMIT" + terminator;
+					if (!string.IsNullOrEmpty(grantsScript))
+					{
+						grantsScript += Environment.NewLine + Environment.NewLine + "COMMIT" + terminator;
+					}
 				}
 			}
 			e.Page = pageScript;
