@@ -625,7 +625,7 @@ namespace Quest.Toad.DB2.Wizards.DatabaseLUW
                 int moveToIndex = treeList.Nodes.IndexOf(treeList.FocusedNode) - 1;
                 // The first node cannot move up.
                 if (moveToIndex >= 0)
-                    moveIndex(treeList, selectedNode.Id - 1, moveToIndex);
+                    moveIndex(treeList, moveToIndex, moveToIndex);
             }
         }
 
@@ -636,7 +636,7 @@ namespace Quest.Toad.DB2.Wizards.DatabaseLUW
             {
                 int moveToIndex = treeList.Nodes.IndexOf(treeList.FocusedNode);
                 if (moveToIndex >= 0)
-                    moveIndex(treeList, selectedNode.Id + 1, moveToIndex);
+                    moveIndex(treeList, moveToIndex + 1, moveToIndex);
             }
         }
 
