@@ -280,7 +280,7 @@ namespace Quest.Toad.Automation
                     // read xml from file
                     if (!string.IsNullOrWhiteSpace(raac.AutomationScript) && File.Exists(raac.AutomationScript))
                     {
-                        using (FileStream rs = new FileStream(raac.AutomationScript, FileMode.Open))
+                        using (FileStream rs = new FileStream(raac.AutomationScript, FileMode.Open, FileAccess.Read))
                         {
                             xml = ((ScriptDocument)xs.Deserialize(rs)).Xoml.Source;
                         }
@@ -342,7 +342,7 @@ namespace Quest.Toad.Automation
                         // below adds only its bullet under that heading.
                         relativePathEmbedded = false;
                     }
-                    var linkFile = string.Empty;
+                    var linkFile = Boolean.FalseString;
                     using (XmlReader reader = XmlReader.Create(new StringReader(xml), xrs))
                     {
                         var isPositioned = reader.ReadToFollowing("ta1:SelectToExcelActivity");
@@ -355,9 +355,8 @@ namespace Quest.Toad.Automation
                             }
                         }
                     }
-                    // Each later search runs only while no "True" value has been found. An empty
-                    // result from a missing element also stops the chain, because it is not
-                    // "False".
+                    // Each later search runs only while no "True" value has been found. A missing
+                    // element or attribute leaves the value at "False", so the chain continues.
                     if (linkFile == Boolean.FalseString)
                     {
                         using (XmlReader reader = XmlReader.Create(new StringReader(xml), xrs))
