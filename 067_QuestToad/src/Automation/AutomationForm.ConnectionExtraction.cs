@@ -199,6 +199,7 @@ namespace Quest.Toad.Automation
                 }
 
                 var containsNoCnns = false;
+                cnnsContainedInSql = new List<string>();
                 var sql = string.Empty;
                 string rawSql = null;
                 if (MapValidation.IsAnalystsApp())
@@ -286,7 +287,8 @@ namespace Quest.Toad.Automation
                         // Extraction recurses into the child script with the same project-file
                         // preference. The child's mediators are appended without removing
                         // duplicates.
-                        var childMediators = ExtractConnections(toadAutomationScriptInternal, useProjectFiles, out notFoundConnections);
+                        var childMediators = ExtractConnections(toadAutomationScriptInternal, useProjectFiles, out var childNotFoundConnections);
+                        notFoundConnections.AddRange(childNotFoundConnections);
                         if (childMediators != null)
                         {
                             connectMediators.AddRange(childMediators);
@@ -460,7 +462,14 @@ namespace Quest.Toad.Automation
                             }
 
                             var xmlDoc = new XmlDocument();
-                            xmlDoc.LoadXml(ewa.ExportTemplateXml);
+                            if (string.IsNullOrEmpty(ewa.ExportTemplateXml))
+                            {
+                                xmlDoc.Load(ewa.ExportTemplate);
+                            }
+                            else
+                            {
+                                xmlDoc.LoadXml(ewa.ExportTemplateXml);
+                            }
                             // The ExportList children are walked. An entry with a Queries node is
                             // resolved through its query's connection type, and any other entry
                             // through the name under its second child.
@@ -758,7 +767,7 @@ namespace Quest.Toad.Automation
 
             var workflowSerializer = new XmlSerializer(typeof(ScriptDocument));
             string tempXoml;
-            using (var workflowReader = new FileStream(file, FileMode.Open))
+            using (var workflowReader = new FileStream(file, FileMode.Open, FileAccess.Read))
             {
                 var loadedDoc = (ScriptDocument)workflowSerializer.Deserialize(workflowReader);
                 var baseDirectory = Path.GetDirectoryName(Path.GetFullPath(file));
