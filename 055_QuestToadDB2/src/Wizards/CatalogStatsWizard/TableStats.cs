@@ -468,6 +468,7 @@ for fetch only with ur",
 			copy.nPages            = this.nPages;
 			copy.overflow          = this.overflow;
 			copy.activeBlocks      = activeBlocks;
+			copy.clustered         = clustered;
 			copy.avgCompressedRowSize = avgCompressedRowSize;
 			copy.avgCompressionRatio  = avgCompressionRatio;
 			copy.pctRowsCompressed    = pctRowsCompressed;
