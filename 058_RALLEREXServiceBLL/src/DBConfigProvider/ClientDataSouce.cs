@@ -235,7 +235,7 @@ namespace RALLEREXService.BLL.DBConfigProvider
                                 {
                                     int separatorIndex = path.IndexOf(";");
                                     string tempPath;
-                                    if (separatorIndex > 0)
+                                    if (separatorIndex >= 0)
                                     {
                                         tempPath = path.Substring(0, separatorIndex).Trim();
                                         path = path.Substring(separatorIndex + 1, path.Length - separatorIndex - 1);
@@ -288,7 +288,7 @@ namespace RALLEREXService.BLL.DBConfigProvider
                 {
                     int separatorIndex = remainingPath.IndexOf(";");
                     string tempPath;
-                    if (separatorIndex > 0)
+                    if (separatorIndex >= 0)
                     {
                         tempPath = remainingPath.Substring(0, separatorIndex).Trim();
                         remainingPath = remainingPath.Substring(separatorIndex + 1, remainingPath.Length - separatorIndex - 1);
@@ -504,9 +504,9 @@ namespace RALLEREXService.BLL.DBConfigProvider
                     string key = setting[0].ToUpper().Trim();
                     string value = setting[1].Trim();
 
-                    if (!value.Contains("(") && _KeysName.Contains(key))
+                    if (!value.Contains("(") && _KeysName.Contains(key) && !result.ContainsKey(key))
                     {
-                        // Add throws if the same key appears twice, for example in an entry with
+                        // Only the first value of a key is kept, for example in an entry with
                         // several addresses.
                         result.Add(key, value);
                         log.InfoFormat("Get TNSNames '{0}'='{1}'", key, value);
