@@ -36,6 +36,8 @@ namespace Quest.Analytics.Utils.Web
 
         private readonly List<string> _namespaces = new List<string>();
         private readonly List<string> _assemblies = new List<string>();
+        private static readonly Dictionary<string, Assembly> _compiledAssemblies = new Dictionary<string, Assembly>();
+        private static readonly object _compiledAssembliesLock = new object();
         private readonly string StartTag;
         private readonly string EndTag;
         public string BaseFolder = String.Empty;
@@ -195,21 +197,32 @@ namespace Quest.Analytics.Utils.Web
 
                 using (CSharpCodeProvider provider = new CSharpCodeProvider())
                 {
-                    CompilerResults compile = provider.CompileAssemblyFromSource(compilerparams, sb.ToString());
-
-                    if (compile.Errors.HasErrors)
+                    string source = sb.ToString();
+                    Assembly compiled;
+                    lock (_compiledAssembliesLock)
                     {
-                        String errorMessage = "Compile error: ";
-                        foreach (CompilerError ce in compile.Errors)
+                        if (!_compiledAssemblies.TryGetValue(source, out compiled))
                         {
-                            errorMessage += ce.ErrorText;
-                        }
+                            CompilerResults compile = provider.CompileAssemblyFromSource(compilerparams, source);
 
-                        throw new Exception(errorMessage);
+                            if (compile.Errors.HasErrors)
+                            {
+                                String errorMessage = "Compile error: ";
+                                foreach (CompilerError ce in compile.Errors)
+                                {
+                                    errorMessage += ce.ErrorText;
+                                }
+
+                                throw new Exception(errorMessage);
+                            }
+
+                            compiled = compile.CompiledAssembly;
+                            _compiledAssemblies[source] = compiled;
+                        }
                     }
 
-                    object t = compile.CompiledAssembly.CreateInstance(ClassName);
-                    Module mod = compile.CompiledAssembly.GetModules()[0];
+                    object t = compiled.CreateInstance(ClassName);
+                    Module mod = compiled.GetModules()[0];
 
                     Type mt = null;
                     MethodInfo mi = null;
