@@ -59,6 +59,7 @@ namespace Quest.Toad.DB2.Trl.Index
                 + "  ON TS.DBNAME = DB.NAME "
                 + "LEFT OUTER JOIN SYSIBM.SYSTABSTATS STATS "
                 + "  ON TBPART.DBNAME = STATS.DBNAME AND TBPART.TSNAME = STATS.TSNAME AND TBPART.PARTITION = STATS.PARTITION "
+                + "  AND TB.CREATOR = STATS.OWNER AND TB.NAME = STATS.NAME "
                 + "WHERE (IX.NAME = ? AND IX.CREATOR = ? ) "
                 + "ORDER BY TS.DBNAME, TS.NAME, TBPART.PARTITION "
                 + "FOR FETCH ONLY WITH UR",

@@ -135,6 +135,7 @@ namespace Quest.Toad.DB2.Trl.RowType
                    + "R.ROUTINETYPE AS OBJTYPE\r\n"
                    + "  FROM SYSCAT.ROUTINEDEP D, SYSCAT.ROUTINES R\r\n"
                    + " WHERE     D.SPECIFICNAME = R.SPECIFICNAME\r\n"
+                   + "       AND D.ROUTINESCHEMA = R.ROUTINESCHEMA\r\n"
                    + "       AND D.BSCHEMA = ?\r\n"
                    + "       AND D.BNAME = ?\r\n"
                    + "       AND (R.ROUTINETYPE = 'F' OR R.ROUTINETYPE = 'P')\r\n"

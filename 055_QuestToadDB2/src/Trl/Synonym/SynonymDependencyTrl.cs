@@ -64,7 +64,7 @@ namespace Quest.Toad.DB2.Trl.Synonym
 					+ " WHERE bcreator = ? and bname = ? AND btype = 'S' "
 					+ " order by 3, 1, 2 for fetch only with ur", "DB2ZOS", "8.1");
 
-				sqlUsedByProcedure = new Sql(typeof(SynonymDependencyTrl), "UsedByProcedure", "Used By Procedure", " SELECT SYSIBM.RTRIM(p.schema) as objcreator, SYSIBM.RTRIM(p.name) as objname, 'Procedure' as objtype "
+				sqlUsedByProcedure = new Sql(typeof(SynonymDependencyTrl), "UsedByProcedure", "Used By Procedure", " SELECT DISTINCT SYSIBM.RTRIM(p.schema) as objcreator, SYSIBM.RTRIM(p.name) as objname, 'Procedure' as objtype "
 					+ "FROM sysibm.sysroutines P "
 					+ "join sysibm.sysroutines_opts O on p.schema = o.schema and p.name = o.routinename "
 					+ " LEFT OUTER JOIN sysibm.sysparms PP on p.schema = pp.schema and p.specificname = pp.specificname "
