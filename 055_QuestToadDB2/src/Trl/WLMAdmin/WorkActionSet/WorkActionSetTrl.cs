@@ -15,8 +15,8 @@ namespace Quest.Toad.DB2.Trl.WLMAdmin.WorkActionSet
     {
         /// <summary>
         /// Only the four-argument constructor sets these IDs. With the two-argument one they stay
-        /// null, and null is what the work-class and work-action lists then receive as their query
-        /// parameter.
+        /// null, and the work-class and work-action lists then find the set by its name, their
+        /// second query parameter.
         /// </summary>
         private readonly string m_WorkClassSetID, m_WorkActionSetID;
         private static Sql sqlProperties;
@@ -339,8 +339,8 @@ namespace Quest.Toad.DB2.Trl.WLMAdmin.WorkActionSet
             trl.Description = description;
             trl.HelpFile = "Toad.chm";
             trl.HelpTopic = "1003";
-            // Work classes are selected by work class set ID, not by name.
-            trl.Parameters = new object[] { m_WorkClassSetID };
+            // Work classes are selected by work class set ID, or by this set's name without one.
+            trl.Parameters = new object[] { m_WorkClassSetID, Parser.DatabaseObject };
             trl.QueryDone += new EventHandler(WorkClassesQueryDone);
 
             return trl;
@@ -358,7 +358,7 @@ namespace Quest.Toad.DB2.Trl.WLMAdmin.WorkActionSet
             trl.HelpTopic = "151";
             // Work actions are selected by action set ID. This list uses a different help file and
             // topic from the others.
-            trl.Parameters = new object[] { m_WorkActionSetID };
+            trl.Parameters = new object[] { m_WorkActionSetID, Parser.DatabaseObject };
             trl.QueryDone += new EventHandler(WorkActionsQueryDone);
 
             return trl;
@@ -458,7 +458,7 @@ namespace Quest.Toad.DB2.Trl.WLMAdmin.WorkActionSet
            "rangeunits, fromvalue, tovalue, \r\n" +
            "                           evaluationorder, create_time, alter_time \r\n" +
            "                           from syscat.workclasses  \r\n" +
-           "                           where WORKCLASSSETID = ? \r\n" +
+           "                           where (WORKCLASSSETID = ? OR WORKCLASSSETID = (SELECT WORKCLASSSETID FROM SYSCAT.WORKACTIONSETS WHERE ACTIONSETNAME = ?)) \r\n" +
            "                           for fetch only with UR", "DB2", "9.5");
 
             sqlWorkClasses.Add("select workclassname,\r\n" +
@@ -474,7 +474,7 @@ namespace Quest.Toad.DB2.Trl.WLMAdmin.WorkActionSet
            "rangeunits, fromvalue, tovalue, \r\n" +
            "                           initialsqldatapriority, evaluationorder, create_time, alter_time \r\n" +
            "                           from syscat.workclasses  \r\n" +
-           "                           where WORKCLASSSETID = ? \r\n" +
+           "                           where (WORKCLASSSETID = ? OR WORKCLASSSETID = (SELECT WORKCLASSSETID FROM SYSCAT.WORKACTIONSETS WHERE ACTIONSETNAME = ?)) \r\n" +
            "                           for fetch only with UR", "DB2", "9.7");
 
             // Each scalar subquery must match at most one attribute row per work class, or DB2
@@ -498,14 +498,14 @@ namespace Quest.Toad.DB2.Trl.WLMAdmin.WorkActionSet
            "  (select value3 from SYSCAT.WORKCLASSATTRIBUTES where type = 'ROUTINE SCHEMA' and workclassid = wc.WORKCLASSID) as RoutineSchema,\r\n" +
            "  wc.evaluationorder, wc.create_time, wc.alter_time\r\n" +
            "from SYSCAT.WORKCLASSES wc  \r\n" +
-           "                           where wc.WORKCLASSSETID = ? \r\n" +
+           "                           where (wc.WORKCLASSSETID = ? OR wc.WORKCLASSSETID = (SELECT WORKCLASSSETID FROM SYSCAT.WORKACTIONSETS WHERE ACTIONSETNAME = ?)) \r\n" +
            "                           for fetch only with UR", "DB2", "10.0");
 
 
             sqlWorkActions = new Sql(typeof(WorkActionSetTrl), "ShowWorkActionsSetScript", "Show Work Actions Script",
            "select ACTIONNAME, ENABLED, ACTIONTYPE, CREATE_TIME, ALTER_TIME \r\n" +
            "                            from SYSCAT.WORKACTIONS \r\n" +
-           "                            WHERE ACTIONSETID = ? \r\n" +
+           "                            WHERE (ACTIONSETID = ? OR ACTIONSETID = (SELECT ACTIONSETID FROM SYSCAT.WORKACTIONSETS WHERE ACTIONSETNAME = ?)) \r\n" +
            "                            FOR FETCH ONLY WITH UR", "DB2", "9.5");
             #endregion
 

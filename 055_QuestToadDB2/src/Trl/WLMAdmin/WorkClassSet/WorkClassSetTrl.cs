@@ -39,7 +39,7 @@ namespace Quest.Toad.DB2.Trl.WLMAdmin.WorkClassSet
 		
 		/// <summary>
 		/// The set ID is needed only by the work classes query, which filters syscat.workclasses by
-		/// WORKCLASSSETID rather than by name.
+		/// WORKCLASSSETID; a node built without it finds the set by name.
 		/// </summary>
 		public WorkClassSetTrl(string trl, IConnection conn, string workClassSetId)
 			: this(trl, conn)
@@ -251,14 +251,14 @@ namespace Quest.Toad.DB2.Trl.WLMAdmin.WorkClassSet
 				"select workclassname, \r\ncase worktype\r\n  when 1 then 'ALL'\r\n  when 2 then 'READ'\r\n  when 3 then 'WRITE'\r\n  when 4 then 'CALL'\r\n  when 5 then 'DML'\r\n  when 6 then 'DDL'\r\n  when 7 then 'LOAD'\r\nend as worktype, rangeunits, fromvalue, tovalue, \r\n" +
 "                           evaluationorder, create_time, alter_time \r\n" +
 "                           from syscat.workclasses  \r\n" +
-"                           where WORKCLASSSETID = ? \r\n" +
+"                           where (WORKCLASSSETID = ? OR WORKCLASSSETID = (SELECT WORKCLASSSETID FROM SYSCAT.WORKCLASSSETS WHERE WORKCLASSSETNAME = ?)) \r\n" +
 "                           for fetch only with UR", "DB2", "9.5");
 
 			//9.7 work classes
 			sqlWorkClasses.Add("select workclassname, \r\ncase worktype\r\n  when 1 then 'ALL'\r\n  when 2 then 'READ'\r\n  when 3 then 'WRITE'\r\n  when 4 then 'CALL'\r\n  when 5 then 'DML'\r\n  when 6 then 'DDL'\r\n  when 7 then 'LOAD'\r\nend as worktype, rangeunits, fromvalue, tovalue, \r\n" +
 "initialsqldatapriority, evaluationorder, create_time, alter_time \r\n" +
 "from syscat.workclasses   \r\n" +
-"                          where WORKCLASSSETID = ? \r\n" +
+"                          where (WORKCLASSSETID = ? OR WORKCLASSSETID = (SELECT WORKCLASSSETID FROM SYSCAT.WORKCLASSSETS WHERE WORKCLASSSETNAME = ?)) \r\n" +
 "                          for fetch only with UR", "DB2", "9.7");
 
 
@@ -273,7 +273,7 @@ namespace Quest.Toad.DB2.Trl.WLMAdmin.WorkClassSet
 "  (select value3 from SYSCAT.WORKCLASSATTRIBUTES where type = 'ROUTINE SCHEMA' and workclassid = wc.WORKCLASSID) as RoutineSchema,\r\n" +
 "  wc.evaluationorder, wc.create_time, wc.alter_time\r\n" +
 "from SYSCAT.WORKCLASSES wc\r\n" +
-"where wc.WORKCLASSSETID = ? \r\n" +
+"where (wc.WORKCLASSSETID = ? OR wc.WORKCLASSSETID = (SELECT WORKCLASSSETID FROM SYSCAT.WORKCLASSSETS WHERE WORKCLASSSETNAME = ?)) \r\n" +
 "                          for fetch only with UR", "DB2", "10.0");
 		}
 
@@ -328,7 +328,7 @@ namespace Quest.Toad.DB2.Trl.WLMAdmin.WorkClassSet
 			trl.Description = description;
 			trl.HelpFile = "Toad.chm";
 			trl.HelpTopic = "1003";
-			trl.Parameters = new object[] { m_WorkClassSetID };
+			trl.Parameters = new object[] { m_WorkClassSetID, Parser.DatabaseObject };
 			trl.QueryDone += WorkClassesQueryDone;
 			return trl;
 		}

@@ -50,18 +50,18 @@ namespace Quest.Toad.DB2.Trl.WLMAdmin.Workload
                               FOR READ ONLY WITH UR", "DB2", "9.5");
 
 
-            // Keyed by workload id rather than name, so it takes m_workloadID, which only the
-            // three-argument constructor sets.
+            // Keyed by workload id, which only the three-argument constructor sets; without it the
+            // workload is found by its name, the second parameter.
             sqlConnectionAttributes = new Sql(typeof(WorkloadTrl), "ShowWorkloadConnectionAttributes", "Show Workload Connection Attributes",
                               @"SELECT  wl.CONNATTRTYPE, wl.CONNATTRVALUE
                               FROM syscat.WORKLOADCONNATTR wl
-                              WHERE wl.workloadid = ?
+                              WHERE (wl.workloadid = ? OR wl.workloadid = (SELECT workloadid FROM syscat.workloads WHERE workloadname = ?))
                               FOR READ ONLY WITH UR", "DB2", "9.5");
 
             sqlGrants = new Sql(typeof(WorkloadTrl), "ShowWorkloadGrants", "Show Workload Grants",
                               @"SELECT  wl.grantor, wl.grantortype, wl.grantee, wl.granteetype, wl.usageauth
                               FROM syscat.workloadauth wl
-                              WHERE wl.workloadid = ?
+                              WHERE (wl.workloadid = ? OR wl.workloadid = (SELECT workloadid FROM syscat.workloads WHERE workloadname = ?))
                               FOR READ ONLY WITH UR", "DB2", "9.5");
 
         }
@@ -108,8 +108,8 @@ namespace Quest.Toad.DB2.Trl.WLMAdmin.Workload
         }
 
         /// <summary>
-        /// Use this constructor when the connection attributes or grants children are needed,
-        /// because their queries are bound to the id given here.
+        /// The connection attributes and grants queries are bound to the id given here; a node
+        /// built without it finds the workload by name.
         /// </summary>
         public WorkloadTrl(string trl, IConnection conn, string workloadId):this(trl,conn) {
             m_workloadID = workloadId;
@@ -164,9 +164,9 @@ namespace Quest.Toad.DB2.Trl.WLMAdmin.Workload
             connAttributesTrl.Description = description;
             connAttributesTrl.HelpFile = "Toad.chm";
             connAttributesTrl.HelpTopic = "1003";
-            // Bound when the child is created, so a node built without an id passes null and the
-            // query is keyed on null.
-            connAttributesTrl.Parameters = new Object[] { m_workloadID };
+            // Bound when the child is created; a node built without an id passes null and the
+            // query finds the workload by name.
+            connAttributesTrl.Parameters = new Object[] { m_workloadID, Parser.DatabaseObject };
             connAttributesTrl.QueryDone +=
                 new EventHandler(ConnectionAttrQueryDone);
             TrlRet = connAttributesTrl;
@@ -193,7 +193,7 @@ namespace Quest.Toad.DB2.Trl.WLMAdmin.Workload
             grantsTrl.Description = description;
             grantsTrl.HelpFile = "Toad.chm";
             grantsTrl.HelpTopic = "1003";
-            grantsTrl.Parameters = new Object[] { m_workloadID };
+            grantsTrl.Parameters = new Object[] { m_workloadID, Parser.DatabaseObject };
             grantsTrl.QueryDone +=
                 new EventHandler(GrantsQueryDone);
             TrlRet = grantsTrl;
