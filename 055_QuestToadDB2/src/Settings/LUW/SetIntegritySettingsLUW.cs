@@ -416,9 +416,9 @@ namespace Quest.Toad.DB2.Settings.LUW
                 case "DescendentTypeMQTable":
                 case "DescendentTypeFKTables":
                 case "DescendentTypeStagingTables":
-                    // Descendent type choices apply only when Off mode cascades, so either a
-                    // non-cascaded mode or a mode other than Off locks them.
-                    return ((CascadeMode != CascadeModeEnum.Cascaded)
+                    // Descendent type choices apply only when Off mode cascades immediately, so
+                    // either another cascade mode or a mode other than Off locks them.
+                    return ((CascadeMode != CascadeModeEnum.Immediate)
                         || (IntegrityMode != IntegrityModeEnum.Off));
                 // Everything else, including IntegrityMode itself, stays editable so the user can
                 // always change mode.

@@ -299,8 +299,8 @@ namespace Quest.Toad.DB2.Utilities.Recover
                     else
                         return "";
             }
-            // Cancel returns an empty string, clearing any dataset already entered.
-            return "";
+            // Cancel returns the prior value, so a dataset already entered is kept.
+            return value;
         }
     }
 

@@ -15,9 +15,7 @@ namespace Quest.Toad.DB2.Utilities.SetIntegrity
         [GlobalizedNameAttribute("Immediate")]
         Immediate = 0,
         [GlobalizedNameAttribute("Deferred")]
-        Deferred = 1,
-        // names the DB2 plug-in uses
-        Cascaded,
+        Deferred = 1
     }
 
     /// <summary>
@@ -61,8 +59,6 @@ namespace Quest.Toad.DB2.Utilities.SetIntegrity
         Prune = 3,
         [GlobalizedNameAttribute("Off")]
         Off = 4,
-        // names the DB2 plug-in uses
-        Immediate,
 
     }
     /// <summary>

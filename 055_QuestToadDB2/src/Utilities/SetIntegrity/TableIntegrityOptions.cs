@@ -148,12 +148,12 @@ namespace Quest.Toad.DB2.Utilities.SetIntegrity
 			switch (property.Name)
 			{
 				case "UseExceptionTable":
-					return IntegrityMode != IntegrityModeEnum.Immediate;
+					return IntegrityMode != IntegrityModeEnum.Checked;
 				case "ExceptionTableNameTrl":
 				case "ExceptionTableSchemaTrl":
 					// Exception table fields are editable only for an immediate checked run with
 					// Use exception table ticked.
-					if (IntegrityMode != IntegrityModeEnum.Immediate)
+					if (IntegrityMode != IntegrityModeEnum.Checked)
 					{
 						return true;
 					}
