@@ -36,6 +36,10 @@ namespace RALLEREXService.BLL.Notification
             // CheckRequestParamNotNull before ToUpper could fail.
             var recipient = (string)jNotification["recipient"];
             CheckRequestParamNotNull("recipient");
+            if (jNotification["data"] == null)
+            {
+                throw new RALLEREXException("Please provide a value for 'data' parameter.", HttpStatusCode.BadRequest);
+            }
             bool validValue = false;
 
             var recipientVal = recipient.ToUpper();
@@ -55,7 +59,6 @@ namespace RALLEREXService.BLL.Notification
 
         protected override void DoProcess()
         {
-            // "data" is not validated, so a request without it fails here rather than in Validate.
             NotificationDal.CreateNotificationForRoles((string)jNotification["event_type"], jNotification["data"].ToString(), (string)jNotification["recipient"], LoginUserContext.UserName);
         }
     }
