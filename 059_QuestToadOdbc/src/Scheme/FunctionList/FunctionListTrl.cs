@@ -37,9 +37,8 @@ namespace Quest.Toad.Odbc.Scheme.FunctionList
         }
         public override int GetTrlCount()
         {
-            // The count is nonzero only when the cached data is a string dictionary, so a
-            // FastTable result gives 0 here even though GetTrls lists its rows.
-            return Data is IDictionary<string, string> list ? list.Count : 0;
+            // The count of the rows GetTrls lists.
+            return Data is FastTable list ? list.Rows.Count : 0;
         }
         public override string Description => "List of Functions";
         public override string Name => "Functions";

@@ -113,6 +113,7 @@ namespace Quest.Toad.Odbc.Scheme.ProcedureList
 					// Rolls back the shared connection so the extra query leaves no transaction
 					// open on it.
 					Connection.RollbackConnection(conn);
+					Connection.Release(conn);
 					if (ft != null)
 					{
 						foreach (FastRow fr in ft.Rows)
@@ -129,6 +130,7 @@ namespace Quest.Toad.Odbc.Scheme.ProcedureList
 					NativeOdbcConnection conn = (NativeOdbcConnection)Connection.Db(ConnectionType.Shared);
 					FastTable ft = conn.GetProcedureColumns(parser.Schema, parser.DatabaseObject);
 					Connection.RollbackConnection(conn);
+					Connection.Release(conn);
 					sb.Append("CREATE PROCEDURE ");
 					sb.Append(Parser.DatabaseObject);
 					sb.Append(" (");
