@@ -85,7 +85,8 @@ namespace Quest.Toad.SAP
 
             builder.AppendFormat("UID={0};", options.UserName);
             // The stored password is decrypted, so the returned string holds it in plain text.
-            builder.AppendFormat("PWD={0};", Encryption.Decrypt(options.Password));
+            string password = Encryption.Decrypt(options.Password);
+            builder.AppendFormat("PWD={0};", password != null && password.Contains(";") ? "'" + password + "'" : password);
 
             // The default database placeholder is left out, so the server picks the database.
             if (!string.IsNullOrEmpty(options.Database) && !options.Database.Equals(ConnectMediator.DatabaseDefault))

@@ -67,7 +67,8 @@ namespace Quest.Toad.SAP
             connectionString.AppendFormat("UID={0};", connOptions.UserName);
             // The password is stored encrypted in the mediator and is decrypted only here, so it
             // sits in the returned string as plain text.
-            connectionString.AppendFormat("PWD={0};", Encryption.Decrypt(connOptions.Password));
+            string password = Encryption.Decrypt(connOptions.Password);
+            connectionString.AppendFormat("PWD={0};", password != null && password.Contains(";") ? "'" + password + "'" : password);
 
 
             // DBN is left out for an empty or default database, so the server picks its default
