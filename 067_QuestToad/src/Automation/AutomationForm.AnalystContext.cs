@@ -273,7 +273,7 @@ namespace Quest.Toad.Automation
             AutomationLogging.LogName = Path.GetFileNameWithoutExtension(filename);
             XmlSerializer s = new XmlSerializer(typeof(ScriptDocument));
             string path;
-            using (FileStream fs = new FileStream(filename, FileMode.Open))
+            using (FileStream fs = new FileStream(filename, FileMode.Open, FileAccess.Read))
             {
                 var doc = (ScriptDocument)s.Deserialize(fs);
                 string folder = Path.GetDirectoryName(filename);

@@ -98,7 +98,7 @@ namespace Quest.Toad.Automation
 
 			string xomlFileName;
 			// The Deserialize method returns the Script XML data to be used in the XOML filename generation
-			using (FileStream stream = new FileStream(file, FileMode.Open))
+			using (FileStream stream = new FileStream(file, FileMode.Open, FileAccess.Read))
 			{
 				ScriptDocument scriptDocument = (ScriptDocument)s.Deserialize(stream);
 

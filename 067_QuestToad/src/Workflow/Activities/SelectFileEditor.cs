@@ -77,9 +77,9 @@ namespace Quest.Toad.Workflow.Activities
                     else if (fileListControl.SelectedIndex > 0)
                         fileName = ToadFile.GenerateRelativePath((((ListBoxItem)fileListControl.Items[fileListControl.SelectedIndex]).Value as FileDescription).FileName);
 
-                    // This is passed the previous value, not the newly chosen file name.
+                    // The newly chosen file is added, made full against the script folder.
                     if (AutomationSettings.Instance.UseProjectManager)
-						AddToProjectManager(value as string);
+						AddToProjectManager(ToadFile.GenerateFullPath(fileName));
 				}
 				else
 					fileName = GetFile(act, context.PropertyDescriptor, (string)value);
