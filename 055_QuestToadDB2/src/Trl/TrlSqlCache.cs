@@ -11,7 +11,16 @@ namespace Quest.Toad.DB2.Trl
     {
         public static Toad.Db.Sql GetSql(DB2BaseSqlTrl trl)
         {
-            var type = trl.GetType();
+            return GetSql(trl.GetType(), trl.GenerateSql);
+        }
+
+        public static Toad.Db.Sql GetSql(DB2BaseObjectListTrl trl)
+        {
+            return GetSql(trl.GetType(), trl.GenerateSql);
+        }
+
+        private static Toad.Db.Sql GetSql(Type type, Func<Toad.Db.Sql> generateSql)
+        {
             Toad.Db.Sql sql;
             // Access to the dictionary is locked, so concurrent first calls for a type
             // generate once.
@@ -19,23 +28,7 @@ namespace Quest.Toad.DB2.Trl
             {
                 if (!SqlByType.TryGetValue(type, out sql))
                 {
-                    sql = trl.GenerateSql();
-                    SqlByType[type] = sql;
-                }
-            }
-
-            return sql;
-        }
-
-        public static Toad.Db.Sql GetSql(DB2BaseObjectListTrl trl)
-        {
-            var type = trl.GetType();
-            Toad.Db.Sql sql;
-            lock (SqlByType)
-            {
-                if (!SqlByType.TryGetValue(type, out sql))
-                {
-                    sql = trl.GenerateSql();
+                    sql = generateSql();
                     SqlByType[type] = sql;
                 }
             }

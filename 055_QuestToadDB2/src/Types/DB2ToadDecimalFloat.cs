@@ -151,9 +151,12 @@ namespace Quest.Toad.DB2.Types
                 int res;
                 int totalPrecision;
 
+                string str1 = value1.ToString();
+                string str2 = value2.ToString();
+
                 // a differing sign decides the order before any digit count
-                bool negative1 = value1.ToString().StartsWith("-");
-                bool negative2 = value2.ToString().StartsWith("-");
+                bool negative1 = str1.StartsWith("-");
+                bool negative2 = str2.StartsWith("-");
                 if (negative1 != negative2)
                     return negative1 ? -1 : 1;
 
@@ -163,8 +166,6 @@ namespace Quest.Toad.DB2.Types
                 if (res != 0) 
                     return negative1 ? -res : res;
 
-                string str1 = value1.ToString();            
-                string str2 = value2.ToString();
                 // Identical text is equal without parsing. That covers forms that the
                 // ten-character split could not parse.
                 if (str1 == str2) 

@@ -24,8 +24,6 @@ namespace Quest.Toad.DB2.Trl.Table
             : this(trl, new Quest.Toad.Trl.TrlParser(trl), conn)
         {
             Name = Quest.Toad.DB2.DB.DB2Captions.Statistics;
-            // m_connection is also set by the constructor taking a parser.
-            m_connection = conn;
         }
 
         public override string Name

@@ -259,23 +259,16 @@ namespace Quest.Toad.DB2.Wizards.DatabaseLUW
 						name = row["GRANTEE"].ToString();
 						if (!string.IsNullOrEmpty(TrlUtil.RealObjectName(name)))
 						{
-							string scriptBefore = grantsScript;
-							if (!string.IsNullOrEmpty(grantsScript))
-							{
-								// Each GRANT after the first is separated from the one before it
-								// by a blank line.
-								grantsScript += Environment.NewLine + Environment.NewLine;
-							}
-							grantsScript += "GRANT ";
+							string privileges = string.Empty;
 							for (int i = permissionsTable.Columns.Count, j = 2; j < i; j++)
 							{
 								if (row[j].ToString() == DbConstant.GrantYes)
 								{
 									if (c++ > 0)
 									{
-										grantsScript += ", ";
+										privileges += ", ";
 									}
-									grantsScript += permissionsTable.Columns[j].ColumnName;
+									privileges += permissionsTable.Columns[j].ColumnName;
 									if (permissionsTable.Columns[j].ColumnName == "DBADM")
 									{
 										// Once DBADM is granted, the loop bound drops to 4, so
@@ -287,10 +280,15 @@ namespace Quest.Toad.DB2.Wizards.DatabaseLUW
 							}
 							if (c == 0)
 							{
-								grantsScript = scriptBefore;
 								continue;
 							}
-							grantsScript += " ON DATABASE TO ";
+							if (!string.IsNullOrEmpty(grantsScript))
+							{
+								// Each GRANT after the first is separated from the one before it
+								// by a blank line.
+								grantsScript += Environment.NewLine + Environment.NewLine;
+							}
+							grantsScript += "GRANT " + privileges + " ON DATABASE TO ";
 							// PUBLIC is written bare, without the USER or GROUP keyword.
 							if (TrlUtil.RealObjectName(name) == "PUBLIC")
 							{
