@@ -12,13 +12,6 @@ namespace RALLEREX.Web.Model
     public class ScheduleComponentModelConvertor
     {
         /// <summary>
-        /// Per-thread static state set by each call to ConvertToScheduleInfo, so calls made at the
-        /// same time from several threads keep their own sequence numbers.
-        /// </summary>
-        [ThreadStatic]
-        private static int _defaultStartSequence = 0;
-
-        /// <summary>
         /// Builds the form model from stored schedules; any parse error returns the defaults filled
         /// in so far and does not throw.
         /// </summary>
@@ -190,7 +183,7 @@ namespace RALLEREX.Web.Model
 
             ArtifactSchedule scheduleInfo = null;
             // A one-off run takes sequence 0, so repeating entries start at 1.
-            _defaultStartSequence = detail.once.on_time ? 1 : 0;
+            int defaultStartSequence = detail.once.on_time ? 1 : 0;
 
             // If the frequency is not one of the five known values, scheduleInfo stays null and
             // the lines below throw.
@@ -201,19 +194,19 @@ namespace RALLEREX.Web.Model
             }
             else if (frequency == "DAY")
             {
-                scheduleInfo = SetDaylyScheduleInfo(detail);
+                scheduleInfo = SetDaylyScheduleInfo(detail, defaultStartSequence);
             }
             else if (frequency == "WEEK")
             {
-                scheduleInfo = SetWeeklyScheduleInfo(detail);
+                scheduleInfo = SetWeeklyScheduleInfo(detail, defaultStartSequence);
             }
             else if (frequency == "MONTH")
             {
-                scheduleInfo = SetMonthlyScheduleInfo(detail);
+                scheduleInfo = SetMonthlyScheduleInfo(detail, defaultStartSequence);
             }
             else if (frequency == "OTHER")
             {
-                scheduleInfo = SetOtherScheduleInfo(detail);
+                scheduleInfo = SetOtherScheduleInfo(detail, defaultStartSequence);
             }
 
             // The one-off entry is added last, and the sort below moves it to the front.
@@ -261,7 +254,7 @@ namespace RALLEREX.Web.Model
             return GetEndTimeString(detail.end_at.ToDateTime(), time);
         }
 
-        private static ArtifactSchedule SetDaylyScheduleInfo(ArtifactScheduleDetail detail)
+        private static ArtifactSchedule SetDaylyScheduleInfo(ArtifactScheduleDetail detail, int defaultStartSequence)
         {
             var scheduleInfo = CreateArtifactScheduleInfo();
             DateTime startTime = detail.dayly.time.ToDateTime();
@@ -269,13 +262,13 @@ namespace RALLEREX.Web.Model
             string startString = GetStartTimeString(GetStartTime(detail), startTime);
             string endString = GetEndTimeString(detail, startTime);
 
-            var scheduleItem = SetSchedule(_defaultStartSequence, detail.dayly.quantity, detail.frequency, startString, endString);
+            var scheduleItem = SetSchedule(defaultStartSequence, detail.dayly.quantity, detail.frequency, startString, endString);
             scheduleInfo.schedules.Add(scheduleItem);
 
             return scheduleInfo;
         }
 
-        private static ArtifactSchedule SetWeeklyScheduleInfo(ArtifactScheduleDetail detail)
+        private static ArtifactSchedule SetWeeklyScheduleInfo(ArtifactScheduleDetail detail, int defaultStartSequence)
         {
             var scheduleInfo = CreateArtifactScheduleInfo();
             DateTime startTime = detail.weekly.time.ToDateTime();
@@ -299,7 +292,7 @@ namespace RALLEREX.Web.Model
             // The strings are sorted as ISO text, which puts them in date order when they all
             // share one offset.
             startStrings.Sort();
-            int index = _defaultStartSequence;
+            int index = defaultStartSequence;
             foreach (var item in startStrings)
             {
                 var scheduleItem = SetSchedule(index++, detail.weekly.quantity, detail.frequency, item, endString);
@@ -309,7 +302,7 @@ namespace RALLEREX.Web.Model
             return scheduleInfo;
         }
 
-        private static ArtifactSchedule SetMonthlyScheduleInfo(ArtifactScheduleDetail detail)
+        private static ArtifactSchedule SetMonthlyScheduleInfo(ArtifactScheduleDetail detail, int defaultStartSequence)
         {
             var scheduleInfo = CreateArtifactScheduleInfo();
             int repeatQuantity = detail.monthly.quantity;
@@ -319,7 +312,7 @@ namespace RALLEREX.Web.Model
             startDate = GetStartTime(startDate, startTime);
             string endString = GetEndTimeString(detail, startTime);
 
-            int startSequence = _defaultStartSequence;
+            int startSequence = defaultStartSequence;
 
             // Check whether repeat every month in a year
             bool everyMonth = string.Equals(detail.monthly.repeat, "true", StringComparison.OrdinalIgnoreCase);
@@ -361,13 +354,13 @@ namespace RALLEREX.Web.Model
             return scheduleInfo;
         }
 
-        private static ArtifactSchedule SetOtherScheduleInfo(ArtifactScheduleDetail detail)
+        private static ArtifactSchedule SetOtherScheduleInfo(ArtifactScheduleDetail detail, int defaultStartSequence)
         {
             var scheduleInfo = CreateArtifactScheduleInfo();
             DateTime startTime = detail.other.time.ToDateTime();
 
             string startString = GetStartTimeString(GetStartTime(detail), startTime);
-            int startSequence = _defaultStartSequence;
+            int startSequence = defaultStartSequence;
             string endString = GetEndTimeString(detail, startTime);
             var scheduleItem = SetSchedule(startSequence,
                 detail.other.quantity, detail.other.frequency, startString, endString);

@@ -35,8 +35,6 @@ namespace RALLEREXService.BLL.Artifact
 
         private ScriptParameters scriptParams;
 
-        private CancellationToken prepareToken;
-
         private string AutomationServiceURL = string.Empty;
 
         public ArtifactScriptExecution(IUserContext userContext, IArtifactDAL artifactDal, string artifactKey,
@@ -121,13 +119,11 @@ namespace RALLEREXService.BLL.Artifact
         }
 
         /// <summary>
-        /// The token is kept so the prepare wait can observe it, and is checked again between the
-        /// two waits.
+        /// The prepare wait observes the token, and it is checked again between the two waits.
         /// </summary>
         protected override void Execute(CancellationToken t)
         {
-            this.prepareToken = t;
-            WaitScriptPrepareRun();
+            WaitScriptPrepareRun(t);
             t.ThrowIfCancellationRequested();
             WaitScriptRunFinish(t);
         }
@@ -182,7 +178,7 @@ namespace RALLEREXService.BLL.Artifact
         /// total passes 20, i.e. after about ten polls, which gives the service time to pick the
         /// script up first.
         /// </summary>
-        private void WaitScriptPrepareRun()
+        private void WaitScriptPrepareRun(CancellationToken t)
         {
             int seconds = 2;
             int total = seconds;
@@ -191,7 +187,7 @@ namespace RALLEREXService.BLL.Artifact
             while (RealStatus == ExecutionStatus.PREPARE)
             {
                 Thread.Sleep(SecondsTimeout);
-                this.prepareToken.ThrowIfCancellationRequested();
+                t.ThrowIfCancellationRequested();
                 total = total + seconds;
                 if (IsScriptRunning())
                 {

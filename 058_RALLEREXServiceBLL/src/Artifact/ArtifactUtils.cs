@@ -283,12 +283,7 @@ namespace RALLEREXService.BLL.Artifact
             {
                 JObject.Parse(viewParameters);
             }
-            catch (Newtonsoft.Json.JsonReaderException)
-            {
-                throw new RALLEREXException(string.Format(CultureInfo.CurrentCulture, "The value of request parameter '{0}' is invalid.", "view_parameters"),
-                    HttpStatusCode.BadRequest);
-            }
-            catch (FormatException)
+            catch (Exception ex) when (ex is Newtonsoft.Json.JsonReaderException || ex is FormatException)
             {
                 throw new RALLEREXException(string.Format(CultureInfo.CurrentCulture, "The value of request parameter '{0}' is invalid.", "view_parameters"),
                     HttpStatusCode.BadRequest);

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Globalization;
 using System.Net;
 using System.Reflection;
-using System.Threading.Tasks;
 using log4net;
 using ToadBIIdentityService;
 using Unity.Attributes;

@@ -284,8 +284,7 @@ namespace RALLEREXService.BLL.Email
                             return 1;
 
                         // 如果响应是以2开头，继续读取，直到最后一行
-                        if (res.Length > 3 && res[3] == '-')
-                            LoopReadToEnd(streamReader);
+                        LoopReadToEnd(streamReader, res);
 
                         if (config.SmtpAuthRequired)
                         {
@@ -339,8 +338,7 @@ namespace RALLEREXService.BLL.Email
                                     return 1;
 
                                 // 如果响应是以2开头，继续读取，直到最后一行
-                                if (res.Length > 3 && res[3] == '-')
-                                    LoopReadToEnd(sr);
+                                LoopReadToEnd(sr, res);
 
                                 if (config.SmtpAuthRequired)
                                 {
@@ -395,8 +393,7 @@ namespace RALLEREXService.BLL.Email
                         return 1;
 
                     // 如果响应是以2开头，继续读取，直到最后一行
-                    if (res.Length > 3 && res[3] == '-')
-                        LoopReadToEnd(streamReader);
+                    LoopReadToEnd(streamReader, res);
 
                     // send 'STARTTLS' to smtp server
                     sw.WriteLine("STARTTLS");
@@ -425,8 +422,7 @@ namespace RALLEREXService.BLL.Email
                             if (!CheckResponse(res, 250))
                                 return 1;
 
-                            if (res.Length > 3 && res[3] == '-')
-                                LoopReadToEnd(sr2);
+                            LoopReadToEnd(sr2, res);
                             if (config.SmtpAuthRequired)
                             {
                                 if (!string.IsNullOrWhiteSpace(config.SmtpUserKey))
@@ -496,8 +492,11 @@ namespace RALLEREXService.BLL.Email
             return false;
         }
             
-        private static void LoopReadToEnd(StreamReader reader)
+        private static void LoopReadToEnd(StreamReader reader, string firstLine)
         {
+            // A multiline reply marks every line but the last with '-' after the code.
+            if (firstLine.Length <= 3 || firstLine[3] != '-')
+                return;
             do
             {
                 

@@ -72,12 +72,6 @@ namespace RALLEREXService.BLL.Folder
 
         protected override void DoProcess()
         {
-            if (IsTargetInsideFolder(targetFolderList, folderId))
-            {
-                throw new RALLEREXException("The target path cannot be inside the folder being moved.",
-                    HttpStatusCode.BadRequest);
-            }
-
             int target_parent_id = this.GetAndCreateParentFolder(targetFolderList);
             string target_folder_name = targetFolderList[targetFolderList.Count - 1];
 
@@ -139,28 +133,6 @@ namespace RALLEREXService.BLL.Folder
             return ((int)(folder_ent.FolderId) == source_folder_id);
         }
 
-        private bool IsTargetInsideFolder(List<string> dest_folders_list, int source_folder_id)
-        {
-            int parent_id = -1;
-            for (int i = 0; i < dest_folders_list.Count - 1; ++i)
-            {
-                var dest_folder_ent = SpecialFolderDal.GetSingle(dest_folders_list[i], parent_id, "");
-                if (null == dest_folder_ent)
-                {
-                    return false;
-                }
-
-                if ((int)(dest_folder_ent.FolderId) == source_folder_id)
-                {
-                    return true;
-                }
-
-                parent_id = (int)dest_folder_ent.FolderId;
-            }
-
-            return false;
-        }
-
         private int GetAndCreateParentFolder(List<string> targetFolderList)
         {
             int parent_id = -1;
@@ -169,6 +141,14 @@ namespace RALLEREXService.BLL.Folder
                 var dest_folder_ent = SpecialFolderDal.GetSingle(targetFolderList[i], parent_id, "");
                 if (null != dest_folder_ent)
                 {
+                    // Existing folders come before any that are created, so this check runs
+                    // before anything is written.
+                    if ((int)(dest_folder_ent.FolderId) == folderId)
+                    {
+                        throw new RALLEREXException("The target path cannot be inside the folder being moved.",
+                            HttpStatusCode.BadRequest);
+                    }
+
                     parent_id = (int)dest_folder_ent.FolderId;
                     continue;
                 }

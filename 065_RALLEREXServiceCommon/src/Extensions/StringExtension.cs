@@ -20,7 +20,7 @@ namespace RALLEREXService.Common.Extensions
 		/// </summary>
 		public static int ToInt(this string input, int defaultOutput = 0, bool throwExceptionIfFailed = false)
 		{
-			var output = defaultOutput;
+			int output;
 			if (!int.TryParse(input, out output))
 			{
 				if (throwExceptionIfFailed)
