@@ -376,14 +376,7 @@ namespace Quest.Toad.Odbc.Scheme
 			if (connection == null)
 				throw new ArgumentNullException("connection");
 
-			string type = ((OdbcToadConnection)connection).OdbcDBType;
-
-			string invalidFileChars = Regex.Escape(new string(Path.GetInvalidFileNameChars()));
-			// Characters that are invalid in file names, and any run of them followed by trailing
-			// dots, are replaced with "_" so the type can name the .tsd file; e.g. "DB2/400 SQL"
-			// becomes "DB2_400 SQL".
-			string invalidReStr = string.Format(@"([{0}]*\.+$)|([{0}]+)", invalidFileChars);
-			type = Regex.Replace(type, invalidReStr, "_");
+			string type = SanitizeType(((OdbcToadConnection)connection).OdbcDBType);
 
 			string browserDef = Path.Combine(DefinitionDirectory, type + ".tsd");
 			if (File.Exists(browserDef))
@@ -718,6 +711,9 @@ namespace Quest.Toad.Odbc.Scheme
 		private static string SanitizeType(string type)
 		{
 			string invalidFileChars = Regex.Escape(new string(Path.GetInvalidFileNameChars()));
+			// Characters that are invalid in file names, and any run of them followed by trailing
+			// dots, are replaced with "_" so the type can name the .tsd file; e.g. "DB2/400 SQL"
+			// becomes "DB2_400 SQL".
 			string invalidReStr = string.Format(@"([{0}]*\.+$)|([{0}]+)", invalidFileChars);
 			return Regex.Replace(type, invalidReStr, "_");
 		}

@@ -470,7 +470,7 @@ namespace Toad.Scheduler.Helpers
 
                 // FINISHED means exit code 0 or an unreadable exit code, together with a log that
                 // does not end in failure. Every other result is ERROR.
-                status = (exitCode == 0 && !isLogFail) || (exitCodeIsValid && exitCode == (int)ExecuterExitCode.ExitCodeIsInaccess && !isLogFail) 
+                status = !isLogFail && (exitCode == 0 || (exitCodeIsValid && exitCode == (int)ExecuterExitCode.ExitCodeIsInaccess))
                     ? Script.Status.DONE : Script.Status.ERROR;
 
                 StoreLog(scriptOwner,

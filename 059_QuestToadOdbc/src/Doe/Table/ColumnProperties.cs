@@ -38,7 +38,7 @@ namespace Quest.Toad.Odbc.Doe.Table
 		private bool secondaryPrecisionVisible;
 		private bool scaleVisible;
 		private readonly string checkExpression;
-		private readonly bool isImpala;
+		private bool isImpala;
 		private bool notnullVisible = true;
 		private string pkName;
 		#endregion
@@ -448,7 +448,6 @@ namespace Quest.Toad.Odbc.Doe.Table
 			this.scaleVisible = scaleVisible;
 			this.checkExpression = checkExpression;
 			this.pkName = pkName;
-			isImpala = connection is OdbcToadConnection && ((OdbcToadConnection)connection).OdbcDBType.Equals("Impala", StringComparison.InvariantCultureIgnoreCase);
 		}
 
 		#endregion
@@ -457,12 +456,12 @@ namespace Quest.Toad.Odbc.Doe.Table
 
 		public object Clone()
 		{
-			// secondaryPrecision and Not Null visibility are copied after construction; the Impala
-			// flag is derived from the connection.
+			// secondaryPrecision, Not Null visibility and the Impala flag are copied after construction.
 			ColumnProperties clone = new ColumnProperties(connection, trl, name, dataType, notNull, unique, primaryKey, length,
 				precision, scale, defaultValue, lengthVisible, precisionVisible, secondaryPrecisionVisible, scaleVisible, checkExpression, pkName);
 			clone.secondaryPrecision = secondaryPrecision;
 			clone.notnullVisible = notnullVisible;
+			clone.isImpala = isImpala;
 			return clone;
 		}
 

@@ -52,12 +52,7 @@ namespace Quest.Toad.Odbc.Scheme.ProjectionList
 			FastTable lst = Data as FastTable;
 			if (lst != null)
 			{
-				int count = 0;
-				foreach (FastRow row in lst)
-				{
-					count++;
-				}
-				return (count);
+				return (lst.Rows.Count);
 			}
 			return (0);
 		}
