@@ -16,8 +16,9 @@ namespace Quest.Analytics.Utils
 
         public static Color FromHTMLColor(string colorcode)
         {
-            int namedColor = Int32.Parse(colorcode.Replace("#", ""), NumberStyles.HexNumber);
-            if (colorcode.Replace("#", "").Length == 6) namedColor |= unchecked((int)0xFF000000);
+            string hex = colorcode.Replace("#", "");
+            int namedColor = Int32.Parse(hex, NumberStyles.HexNumber);
+            if (hex.Length == 6) namedColor |= unchecked((int)0xFF000000);
             // FromArgb(int) takes alpha from the top byte. An eight-digit code supplies alpha in
             // its first two digits; a six-digit code is given full alpha.
             Color ret = Color.FromArgb(namedColor);

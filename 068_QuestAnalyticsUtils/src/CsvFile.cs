@@ -137,9 +137,11 @@ namespace Quest.Analytics.Utils
                 sw.Close();
         }
 
+        private static readonly char[] CsvReservedChars = { ',', '"', '\r', '\n' };
+
         private static string EscapeCsvValue(string value)
         {
-            if (value.IndexOfAny(new[] { ',', '"', '\r', '\n' }) < 0)
+            if (value.IndexOfAny(CsvReservedChars) < 0)
                 return value;
             return "\"" + value.Replace("\"", "\"\"") + "\"";
         }

@@ -389,15 +389,8 @@ namespace Quest.Analytics.Utils
                 for (int i = c.Ordinal + 1; i < dt.Columns.Count; i++)
                     taken.Add(dt.Columns[i].ColumnName);
 
-                c.ColumnName = taken.getValidFriendlyColumnName(newVal.parseForFriendlyName().Replace(" ", "_"));
-
                 //If there are spaces in the column name, replace with _ so to handle any odd ball cases when building the mda 
-                if (c.ColumnName.Contains(" "))
-                {
-                    // Spaces are also replaced before the uniqueness check; this step only
-                    // handles any space the check itself introduces.
-                    c.ColumnName = c.ColumnName.Replace(" ", "_");
-                }
+                c.ColumnName = taken.getValidFriendlyColumnName(newVal.parseForFriendlyName().Replace(" ", "_"));
 
                 // Caption is kept equal to the published name.
                 c.Caption = c.ColumnName;

@@ -1363,14 +1363,11 @@ namespace Quest.Analytics.Utils
                 var expString = @".*?" + Regex.Escape("(") + ".*?" + Regex.Escape(")") + ".*?";
                 MatchCollection result = Regex.Matches(inner.subexpression, expString);
 
-                if (result.Count == 0)
-                {
-                    //Check if the string is a valid aggregate function
-                    //if yes, then return true, if not, continue
-                    if (IsAggregateFunction(inner.function) == true)
-                        isAggregateFunction = true;
-                }
-                else if (IsAggregateFunction(inner.function) || ContainsAggregateFunctions(inner.subexpression))
+                //Check if the string is a valid aggregate function
+                //if yes, then return true, if not, continue
+                if (IsAggregateFunction(inner.function) == true)
+                    isAggregateFunction = true;
+                else if (result.Count > 0 && ContainsAggregateFunctions(inner.subexpression))
                     isAggregateFunction = true;
             }
 

@@ -86,12 +86,7 @@ namespace Quest.Analytics.Utils
         public static void SetMappedUrl(String url, String value)
         {
 
-            lock (MappedUrl)
-            {
-
-                MappedUrl[url] = value;
-
-            }
+            AddMapping(url, value);
 
         }
 

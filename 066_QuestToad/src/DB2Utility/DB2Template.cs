@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 
 using IBM.Data.DB2;
-using System.Globalization;
 using System.Collections;
 using System.Runtime.CompilerServices;
 
@@ -159,7 +158,6 @@ namespace Quest.Toad.DB2Utility
             string old_mask = DSNMask;
             string dbName = null;
 
-            GregorianCalendar jc = new GregorianCalendar();
             String timeval;
 
             DateTime date = DateTime.Now;
@@ -316,13 +314,13 @@ namespace Quest.Toad.DB2Utility
                             // concatenated with trailing 3 numeric
                             // char representation of Julian Day
                             //---------------------------------
-                            timeval = (jc.GetYear(date) % 100).ToString("00");
-                            timeval += jc.GetDayOfYear(date).ToString("000");
+                            timeval = (date.Year % 100).ToString("00");
+                            timeval += date.DayOfYear.ToString("000");
                             old_mask = MarkandSetNodes(nextElement, old_mask, key, timeval);
                             continue;
                         case "&JD":
                         case "&JDAY":
-                            old_mask = MarkandSetNodes(nextElement, old_mask, key, jc.GetDayOfYear(date).ToString());
+                            old_mask = MarkandSetNodes(nextElement, old_mask, key, date.DayOfYear.ToString());
                             continue;
                         case "&JO":
                         case "&JOBNAME":

@@ -126,7 +126,6 @@ namespace Quest.Toad.Automation
         {
             var connectMediators = new List<ConnectMediator>();
             notFoundConnections = new List<string>();
-            var cnnsContainedInSql = new List<string>();
 
             foreach (var activity in BindVariableCheck.GetAllScriptActivities(toadAutomationScript))
             {
@@ -199,7 +198,7 @@ namespace Quest.Toad.Automation
                 }
 
                 var containsNoCnns = false;
-                cnnsContainedInSql = new List<string>();
+                var cnnsContainedInSql = new List<string>();
                 var sql = string.Empty;
                 string rawSql = null;
                 if (MapValidation.IsAnalystsApp())

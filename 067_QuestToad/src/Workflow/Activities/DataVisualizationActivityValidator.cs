@@ -118,7 +118,7 @@ namespace Quest.Toad.Workflow.Activities
                         query = queryNode == null ? null : queryNode.InnerText;
                         if (string.IsNullOrEmpty(query) && queryNode != null) // get inner resource
                         {
-                            string value = doc.SelectSingleNode("//query").Attributes.GetNamedItem("href").Value;
+                            string value = queryNode.Attributes.GetNamedItem("href").Value;
                             if (value.StartsWith("#"))
                             {
                                 value = value.Substring(1);
