@@ -535,11 +535,11 @@ namespace RALLEREXService.Common
                 string BadStuff1 = @"((\%27)|(\'))(\-\-)";
                 string BadStuff2 = @"((\%27)|(\'))\s*((\%6F)|o|(\%4F))((\%72)|r|(\%52))";
                 string BadStuff3 = @"\s+exec(\s|\+)+(s|x)p\w+";
-                // The match is case-sensitive and needs whitespace after the keyword, so "delete "
-                // is not caught but "DELETE " is.
-                string BadStuff4 = @"(INSERT|UPDATE|ALTER|DELETE|UPDATE|DROP|CREATE|TRUNCATE)\s";
+                // The keyword is matched in any case, as a whole word followed by whitespace, so
+                // "delete " is caught but "last_update " is not.
+                string BadStuff4 = @"\b(INSERT|UPDATE|ALTER|DELETE|UPDATE|DROP|CREATE|TRUNCATE)\s";
 
-                return (Regex.IsMatch(sql, BadStuff1) || Regex.IsMatch(sql, BadStuff2) || Regex.IsMatch(sql, BadStuff3) || Regex.IsMatch(sql, BadStuff4));
+                return (Regex.IsMatch(sql, BadStuff1) || Regex.IsMatch(sql, BadStuff2) || Regex.IsMatch(sql, BadStuff3) || Regex.IsMatch(sql, BadStuff4, RegexOptions.IgnoreCase));
             }
             return false;
         }

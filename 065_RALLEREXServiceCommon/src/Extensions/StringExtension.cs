@@ -220,11 +220,11 @@ namespace RALLEREXService.Common.Extensions
 		{
 			if (string.IsNullOrEmpty(sql)) return false;
 
-			// Returns true if either pattern matches. Both are case-sensitive, and r2 needs
-			// whitespace after the keyword.
+			// Returns true if either pattern matches. r1 is case-sensitive; r2 matches the keyword
+			// in any case, as a whole word followed by whitespace.
 			string r1 = @"\s+exec(\s|\+)+(s|x)p\w+";
-			string r2 = @"(INSERT|UPDATE|ALTER|DELETE|UPDATE|DROP|CREATE|TRUNCATE)\s";
-			return Regex.IsMatch(sql, r1) || Regex.IsMatch(sql, r2);
+			string r2 = @"\b(INSERT|UPDATE|ALTER|DELETE|UPDATE|DROP|CREATE|TRUNCATE)\s";
+			return Regex.IsMatch(sql, r1) || Regex.IsMatch(sql, r2, RegexOptions.IgnoreCase);
 		}
 
 		/// <summary>
