@@ -102,6 +102,9 @@ namespace Quest.FastETL.Profiling {
 							if (ixv < 0) throw;
 							type = Type.GetType(assem.Substring(0, ixv));
 						}
+						// Only the program's own source types are read back.
+						if (type == null || type.Namespace == null || !type.Namespace.StartsWith("Quest.", StringComparison.Ordinal))
+							throw new XmlException("Unexpected source information type: " + assem);
 						var ser = new XmlSerializer(type);
 						reader.Read();
 						sourceInformation = ser.Deserialize(reader);
