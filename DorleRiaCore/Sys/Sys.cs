@@ -55,7 +55,10 @@ namespace DorleRia.General.SysInterfaces
 
 namespace DorleRia.General.Sys
 {
-    /// <summary>Binds the types of a saved model only to the assemblies a subclass names.</summary>
+    /// <summary>
+    /// Binds the types of a saved model to the assemblies a subclass names; outside them only plain values, the engine's
+    /// own types and collections of them are bound, and a file naming any other type is refused.
+    /// </summary>
     public abstract class DeserializationBinderAbstract : SerializationBinder
     {
         protected abstract Assembly[] Assemblies { get; }
@@ -67,7 +70,23 @@ namespace DorleRia.General.Sys
                 var t = a.GetType(typeName, false);
                 if (t != null) return t;
             }
-            return Type.GetType(typeName + ", " + assemblyName, false);
+            var type = Type.GetType(typeName + ", " + assemblyName, false);
+            if (type == null || !IsAllowed(type))
+                throw new SerializationException("Unexpected type in saved file: " + typeName);
+            return type;
+        }
+
+        private static bool IsAllowed(Type t)
+        {
+            if (t.IsArray) return IsAllowed(t.GetElementType());
+            if (t.IsGenericType)
+                return (t.Namespace == "System.Collections.Generic" || t.GetGenericTypeDefinition() == typeof(Nullable<>) ||
+                        t.GetGenericTypeDefinition() == typeof(System.ComponentModel.BindingList<>)) && t.GetGenericArguments().All(IsAllowed);
+            // Quest.Toad.DB2.Settings: the DB2 plug-in's utility settings the migration wizard keeps in a project's options.
+            return t.IsPrimitive || t.IsEnum || t == typeof(object) || t == typeof(string) || t == typeof(decimal) ||
+                   t == typeof(DateTime) || t == typeof(TimeSpan) || t == typeof(Guid) || t == typeof(Version) ||
+                   (t.Namespace != null && (t.Namespace.StartsWith("DorleRia.", StringComparison.Ordinal) ||
+                                            t.Namespace.StartsWith("Quest.Toad.DB2.Settings", StringComparison.Ordinal)));
         }
     }
 }

@@ -6,6 +6,7 @@ using DorleRia.Schema.Common.PlInterfaces;
 
 namespace DorleRia.General.UI
 {
+    [System.Serializable]
     public class MappingItem
     {
         public MappingItem()
