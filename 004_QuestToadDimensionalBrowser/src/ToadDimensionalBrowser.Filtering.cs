@@ -303,8 +303,8 @@ namespace Quest.Toad.DimensionalBrowser
             List<object> values;
             FactColumn focusedColumn;
 
-            // Holding the lock keeps the duplicate check and the add together, so two quick clicks
-            // cannot add the same filter twice.
+            // The lock serialises the workers. The add itself runs later on the UI thread, which
+            // checks again for a duplicate, so two quick clicks cannot add the same filter twice.
             lock (_lockObj)
             {
                 var node = o as TreeListNode;
@@ -338,14 +338,24 @@ namespace Quest.Toad.DimensionalBrowser
                 }
 
                 values = _engine.GetUniqueData(focusedColumn);
-                // The filter control has to be built on the UI thread. Invoke blocks until it has
-                // been added, so ApplyCurrentFilters below sees it in _filters.
-                Global.Invoke((Action)(() =>
+                // The filter control has to be built on the UI thread. BeginInvoke does not wait for
+                // it, as the UI thread takes this lock too (closing a filter). The UI thread repeats
+                // the duplicate check under the lock, since another click may have queued the same
+                // filter meanwhile, and applies the filters once the new one is in _filters.
+                Global.BeginInvoke((Action)(() =>
                 {
-                    AddFilter(values, focusedColumn, true, null);
-                    UpdateFilterPanelVisibility(true);
+                    lock (_lockObj)
+                    {
+                        if (_filters.Any(filter => filter.Column.IMDBColumnName == focusedColumn.IMDBColumnName && filter.Column.DateViewOption == focusedColumn.DateViewOption))
+                        {
+                            return;
+                        }
+
+                        AddFilter(values, focusedColumn, true, null);
+                        UpdateFilterPanelVisibility(true);
+                        ApplyCurrentFilters();
+                    }
                 }));
-                ApplyCurrentFilters();
             }
         }
 

@@ -199,7 +199,8 @@ namespace Quest.Toad.DimensionalBrowser
 
             /// <summary>
             /// Unlike a group, a function cannot lose an argument and stay meaningful. One removed
-            /// operand nulls the whole call, and a function with no operands is dropped as well.
+            /// operand nulls the whole call. A function with no operands, such as Today(), refers to
+            /// no field and is kept as it is.
             /// </summary>
             public CriteriaOperator Visit(FunctionOperator theOperator)
             {
@@ -216,7 +217,7 @@ namespace Quest.Toad.DimensionalBrowser
                 }
 
                 if (operands.Count == 0)
-                    return null;
+                    return theOperator;
 
                 return new FunctionOperator(theOperator.OperatorType, operands);
             }
