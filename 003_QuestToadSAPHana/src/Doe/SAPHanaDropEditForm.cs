@@ -36,16 +36,15 @@ namespace Quest.Toad.SAPHana.Doe
             }
             set
             {
-                // A true value hides the panel, the reverse of what Initialize does, where the
-                // flag and the visibility are set to the same value.
+                // The panel is shown exactly when the option is on, as in Initialize.
                 m_contranDropOption = value;
                 if (m_contranDropOption)
                 {
-                    this.panelControl1.Visible = false;
+                    this.panelControl1.Visible = true;
                 }
                 else
                 {
-                    this.panelControl1.Visible = true;
+                    this.panelControl1.Visible = false;
                 }
             }
         }

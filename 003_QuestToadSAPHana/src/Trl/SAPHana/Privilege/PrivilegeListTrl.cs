@@ -17,7 +17,7 @@ namespace Quest.Toad.SAPHana.Trl.SAPHana.Privilege
 
 		public PrivilegeListTrl(IConnection conn, PrivilegeType type) : base(TrlStrings.CreateNewStringTrl(typeof(PrivilegeListTrl), null, null, null, null, conn), conn)
 		{
-			// ALL selects AllPrivilegeListSql, which Init never registers here.
+			// ALL selects AllPrivilegeListSql, the same list without the TYPE filter.
 			if (type == PrivilegeType.ALL)
 			{
 				Sql = AllPrivilegeListSql;
@@ -27,7 +27,7 @@ namespace Quest.Toad.SAPHana.Trl.SAPHana.Privilege
 				Sql = PrivilegeListSql;
 			}
 			
-			// The type name is the only parameter and fills the TYPE filter.
+			// The type name is the only parameter and fills the TYPE filter (the ALL text has none).
 			Parameters = new object[] { System.Enum.GetName(typeof(PrivilegeType), type) };
 		}
 
@@ -67,6 +67,8 @@ namespace Quest.Toad.SAPHana.Trl.SAPHana.Privilege
 			builder.Append("                              ORDER BY TYPE, NAME DESC ");
 
 			PrivilegeListSql.Add(builder.ToString(), "SAP Hana", "1.0");
+			// ALL lists every type: the same text with the TYPE filter taken out.
+			AllPrivilegeListSql.Add(builder.ToString().Replace("WHERE     TYPE = {{StringQuote(?)}}\r\n                                     AND", "WHERE"), "SAP Hana", "1.0");
 
 		}
 

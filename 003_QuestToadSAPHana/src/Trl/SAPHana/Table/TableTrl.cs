@@ -440,6 +440,11 @@ namespace Quest.Toad.SAPHana.Trl.SAPHana.Table
 
 		public string GetTrlSource(bool setuser)
 		{
+			// A table built without its data (GetObjectTrl, a referenced table) takes it from its
+			// schema's table list.
+			if (m_TableData == null)
+				m_TableData = ((TableTrl)new TableListTrl(Parser.Schema, Connection).GetTrls().Single(s => s.Name == Name)).TableData;
+
 			// A virtual table whose remote data is known is scripted as CREATE VIRTUAL TABLE only,
 			// with no columns or constraints.
 			if (TableData != null && TableData.IsVirtaulTable && TableData.VirtualTableData != null)
