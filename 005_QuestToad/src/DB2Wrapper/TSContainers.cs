@@ -121,8 +121,8 @@ namespace Quest.Toad.DB2Wrapper
                                     {
                                         DataRow dtRow = m_table.NewRow();
                                         int i = 0;
-                                        // i advances only for Value elements that have content, so
-                                        // an empty Value shifts later values one column left.
+                                        // i advances for every Value element, so an empty Value
+                                        // leaves its column DBNull and later values keep their columns.
                                         foreach (XmlElement val in row.ChildNodes)
                                         {
                                             if (val.Name == "Value")
@@ -148,8 +148,8 @@ namespace Quest.Toad.DB2Wrapper
                                                     {
                                                         dtRow[i] = node.Value;
                                                     }
-                                                    i += 1;
                                                 }
+                                                i += 1;
                                             }
                                         }
                                         m_table.Rows.Add(dtRow);

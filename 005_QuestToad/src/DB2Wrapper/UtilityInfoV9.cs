@@ -112,11 +112,11 @@ namespace Quest.Toad.DB2Wrapper
                                                 {
                                                     dtRow[i] = node.Value;
                                                 }
-                                                // i advances only for Value elements with content,
-                                                // so an empty Value shifts later values one column
-                                                // left.
-                                                i+= 1;
                                             }
+                                            // i advances for every Value element, so an empty
+                                            // Value leaves its column DBNull and later values keep
+                                            // their columns.
+                                            i+= 1;
                                         }
                                     }
                                     m_dt.Rows.Add(dtRow);
