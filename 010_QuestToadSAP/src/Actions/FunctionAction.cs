@@ -280,12 +280,9 @@ namespace Quest.Toad.SAP.Actions
                         functionScript.Append(" ");
                         functionScript.AppendLine(procParam.Direction.ToString());
                     }
-
-                    // The closing of the header comment is written only when there are parameters.
-                    // With none, the comment opened above stays unclosed.
-                    functionScript.AppendLine("*/");
-                    functionScript.AppendLine(" ");
                 }
+                functionScript.AppendLine("*/");
+                functionScript.AppendLine(" ");
 
                 if (trl.Connection.Provider is SybaseProvider)
                 {
