@@ -645,8 +645,8 @@ namespace Quest.Toad.DB2.Actions
                 pw = Quest.Toad.Util.Encryption.Decrypt(conn.ConnectOptions.Password);
 
                 // The current user name and the decrypted password are passed on the command line
-                // for automatic logon.
-                parms = "/userid:" + uid + " /password:" + pw + " /subsysid:" + sysid + " /autologon";
+                // for automatic logon, each value in quotes so that a space does not split it.
+                parms = "/userid:\"" + uid + "\" /password:\"" + pw + "\" /subsysid:\"" + sysid + "\" /autologon";
             }
 
             LaunchEXE.Run(exe, parms, 5000);
@@ -747,10 +747,10 @@ namespace Quest.Toad.DB2.Actions
 
                 if (conn != null)
                 {
-                    // The arguments are built as " /a <database> /u <user> /p <password>".
-                    args = " /a " + conn.ConnectOptions.Database;
-                    args = args + " /u " + conn.ConnectOptions.UserName;
-                    args = args + " /p " + Util.Encryption.Decrypt(conn.ConnectOptions.Password);
+                    // The arguments are built as " /a "<database>" /u "<user>" /p "<password>"".
+                    args = " /a \"" + conn.ConnectOptions.Database + "\"";
+                    args = args + " /u \"" + conn.ConnectOptions.UserName + "\"";
+                    args = args + " /p \"" + Util.Encryption.Decrypt(conn.ConnectOptions.Password) + "\"";
                 }
                 LaunchEXE.Run(exe, args, 100);
             }
