@@ -346,7 +346,7 @@ namespace Quest.Toad.DimensionalBrowser
                 {
                     lock (_lockObj)
                     {
-                        if (_filters.Any(filter => filter.Column.IMDBColumnName == focusedColumn.IMDBColumnName && filter.Column.DateViewOption == focusedColumn.DateViewOption))
+                        if (DoesFilterExist(focusedColumn))
                         {
                             return;
                         }

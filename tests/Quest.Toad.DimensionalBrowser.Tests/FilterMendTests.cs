@@ -17,33 +17,6 @@ using Xunit;
 /// </summary>
 public class FilterMendTests
 {
-    private static readonly BindingFlags Any = BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public;
-
-    private static object Field(object o, string name) { return o.GetType().GetField(name, Any).GetValue(o); }
-
-    private static object Call(object o, string name, params object[] args)
-    {
-        return o.GetType().GetMethods(Any).First(m => m.Name == name && m.GetParameters().Length == args.Length).Invoke(o, args);
-    }
-
-    private static void Pump(int ms)
-    {
-        DateTime end = DateTime.Now.AddMilliseconds(ms);
-        while (DateTime.Now < end) { Application.DoEvents(); Thread.Sleep(20); }
-    }
-
-    private static T Wait<T>(Func<T> get) where T : class
-    {
-        DateTime end = DateTime.Now.AddSeconds(60);
-        while (DateTime.Now < end)
-        {
-            T v = get();
-            if (v != null) return v;
-            Pump(100);
-        }
-        throw new TimeoutException();
-    }
-
     [Fact]
     public void RemovingAFieldKeepsAComparisonWithAFunctionWithoutArguments()
     {
@@ -63,51 +36,51 @@ public class FilterMendTests
         {
             Quest.Toad.Util.Global.MainForm = main;
             main.Show();
-            Pump(300);
+            ViewerWindowTests.Pump(300);
             var dt = new System.Data.DataTable("sent");
             dt.Columns.Add("region", typeof(string));
             dt.Columns.Add("product", typeof(string));
             dt.Rows.Add("East", "Apple");
             dt.Rows.Add("West", "Pear");
             DimEngine.StartLoad(new FastTable(dt));
-            viewer = Wait(() => Application.OpenForms.OfType<ToadDimensionalBrowser>().LastOrDefault());
-            var tree = (TreeList)Field(viewer, "toadTreeList1");
+            viewer = ViewerWindowTests.Wait(() => Application.OpenForms.OfType<ToadDimensionalBrowser>().LastOrDefault());
+            var tree = (TreeList)ViewerWindowTests.Field(viewer, "toadTreeList1");
             Func<string, TreeListNode> column = name => tree.Nodes.Cast<TreeListNode>().First(n => Convert.ToString(n.GetValue(0)) == "Columns")
                 .Nodes.Cast<TreeListNode>().FirstOrDefault(n => string.Equals(Convert.ToString(n.GetValue(0)), name, StringComparison.OrdinalIgnoreCase));
-            Wait(() => column("product"));
-            var filters = (IList)Field(viewer, "_filters");
+            ViewerWindowTests.Wait(() => column("product"));
+            var filters = (IList)ViewerWindowTests.Field(viewer, "_filters");
 
             tree.FocusedNode = column("region");
-            Call(viewer, "barButtonItem1_ItemClick", null, null);
-            object region = Wait(() => filters.Cast<object>().FirstOrDefault());
+            ViewerWindowTests.Call(viewer, "barButtonItem1_ItemClick", null, null);
+            object region = ViewerWindowTests.Wait(() => filters.Cast<object>().FirstOrDefault());
 
             // A filter on product is added on its worker thread while the UI thread, busy for a moment, then closes
             // the region filter, which takes the viewer's lock. TryEnter stands for that lock, so a worker holding it
             // while it waits for the UI thread fails the test instead of hanging it.
             tree.FocusedNode = column("product");
-            Call(viewer, "barButtonItem1_ItemClick", null, null);
+            ViewerWindowTests.Call(viewer, "barButtonItem1_ItemClick", null, null);
             Thread.Sleep(1000);
-            object lockObj = Field(viewer, "_lockObj");
+            object lockObj = ViewerWindowTests.Field(viewer, "_lockObj");
             bool locked = Monitor.TryEnter(lockObj, 5000);
             try
             {
                 Assert.True(locked, "the filter worker holds the viewer's lock while it waits for the UI thread");
-                Call(viewer, "DoFilterClose", region, true);
+                ViewerWindowTests.Call(viewer, "DoFilterClose", region, true);
             }
             finally
             {
                 if (locked) Monitor.Exit(lockObj);
             }
 
-            Wait(() => filters.Count == 1 && filters[0] != region ? filters : null);
-            Assert.Equal("product", ((Quest.Analytics.Model.FactColumn)Field(filters[0], "Column")).Name, true);
+            ViewerWindowTests.Wait(() => filters.Count == 1 && filters[0] != region ? filters : null);
+            Assert.Equal("product", ((Quest.Analytics.Model.FactColumn)ViewerWindowTests.Field(filters[0], "Column")).Name, true);
         }
         finally
         {
-            Pump(500);
+            ViewerWindowTests.Pump(500);
             if (viewer != null) viewer.CloseForce();
             main.Dispose();
-            Pump(200);
+            ViewerWindowTests.Pump(200);
         }
     }
 }

@@ -70,13 +70,13 @@ public class ViewerWindowTests : IDisposable
         return v;
     }
 
-    private static void Pump(int ms)
+    internal static void Pump(int ms)
     {
         DateTime end = DateTime.Now.AddMilliseconds(ms);
         while (DateTime.Now < end) { Application.DoEvents(); Thread.Sleep(20); }
     }
 
-    private static T Wait<T>(Func<T> get) where T : class
+    internal static T Wait<T>(Func<T> get) where T : class
     {
         DateTime end = DateTime.Now.AddSeconds(60);
         while (DateTime.Now < end)
@@ -88,9 +88,9 @@ public class ViewerWindowTests : IDisposable
         throw new TimeoutException();
     }
 
-    private static object Field(object o, string name) { return o.GetType().GetField(name, Any).GetValue(o); }
+    internal static object Field(object o, string name) { return o.GetType().GetField(name, Any).GetValue(o); }
 
-    private static object Call(object o, string name, params object[] args)
+    internal static object Call(object o, string name, params object[] args)
     {
         return o.GetType().GetMethods(Any).First(m => m.Name == name && m.GetParameters().Length == args.Length).Invoke(o, args);
     }

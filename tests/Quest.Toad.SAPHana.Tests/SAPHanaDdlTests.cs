@@ -12,7 +12,7 @@ namespace Quest.Toad.SAPHana.Tests
     public class SAPHanaDdlTests
     {
         /// <summary>A HANA session object as the editors get it (never opened: the builders need no server).</summary>
-        private static SAPHanaConnection NewConnection()
+        internal static SAPHanaConnection NewConnection()
         {
             Quest.Toad.SAPHana.Loading.SAPHanaSchemeRegistration.Register();
             // The connection checks that the bundled driver assembly is loaded.

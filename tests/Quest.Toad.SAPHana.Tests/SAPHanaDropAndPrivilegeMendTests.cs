@@ -7,18 +7,6 @@ namespace Quest.Toad.SAPHana.Tests
 {
     public class SAPHanaDropAndPrivilegeMendTests
     {
-        /// <summary>A HANA session object as the editors get it (never opened).</summary>
-        private static SAPHanaConnection NewConnection()
-        {
-            Quest.Toad.SAPHana.Loading.SAPHanaSchemeRegistration.Register();
-            System.Type driver = typeof(Sap.Data.Hana.HanaConnection);
-            var med = new SAPHanaConnectMediator { Server = "hana1", PortNum = "30015", UserName = "SYSTEM" };
-            var conn = new SAPHanaConnection(new SAPHana.SAPHanaProvider(), med);
-            typeof(Quest.Toad.Db.Connection).GetField("_version", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic)
-                .SetValue(conn, new Quest.Toad.Db.DatabaseVersion("2.00.040.00"));
-            return conn;
-        }
-
         [Fact]
         public void DropForm_ShowDropOptionShowsTheCascadeRestrictPanel()
         {
@@ -36,7 +24,7 @@ namespace Quest.Toad.SAPHana.Tests
         [Fact]
         public void PrivilegeList_AllTypeHasItsSqlWithoutTypeFilter()
         {
-            var conn = NewConnection();
+            var conn = SAPHanaDdlTests.NewConnection();
             PrivilegeListTrl.Init();
             string sql = new PrivilegeListTrl(conn, PrivilegeType.ALL).Sql.String(conn);
             Assert.Contains("FROM PRIVILEGES", sql);
