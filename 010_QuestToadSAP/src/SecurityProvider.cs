@@ -36,7 +36,7 @@ namespace Quest.Toad.SAP
                 Global.GetString( "Dependencies" ) ) );
       securityClasses.Add( new Quest.Toad.Security.SecurityClass( "Browser", "TABLE.PERMISSIONS", Global.GetString( "List of Tables browser tab Permissions" ),
                 Global.GetString( "Permissions" ) ) );
-      securityClasses.Add( new Quest.Toad.Security.SecurityClass( "Browser", "TABLE.SCRIPT", Global.GetString( "List of Tables browser tab Size Estimate" ),
+      securityClasses.Add( new Quest.Toad.Security.SecurityClass( "Browser", "TABLE.SIZEESTIMATE", Global.GetString( "List of Tables browser tab Size Estimate" ),
                 Global.GetString( "Size Estimate" ) ) );
       securityClasses.Add( new Quest.Toad.Security.SecurityClass( "Browser", "TABLE.PRIMARYKEYS", Global.GetString( "List of Tables browser tab Primary Keys" ),
                 Global.GetString( "Primary Keys" ) ) );

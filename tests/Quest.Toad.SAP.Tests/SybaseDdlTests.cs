@@ -18,7 +18,7 @@ namespace Quest.Toad.SAP.Tests
     public class SybaseDdlTests
     {
         /// <summary>A session object as the editors get it (never opened: the builders need no server).</summary>
-        private static SybaseConnection NewConnection(Provider provider, ConnectMediator med, string version)
+        internal static SybaseConnection NewConnection(Provider provider, ConnectMediator med, string version)
         {
             SybaseSchemeRegistration.Register();
             med.HostName = "ase1";

@@ -139,7 +139,7 @@ namespace Quest.Toad.SAP.SQL {
 			return this;
 		}
 
-		public AseSqlBuilder SetConfigureOption(string option, string stringValue, float intValue)
+		public AseSqlBuilder SetConfigureOption(string option, string stringValue, decimal intValue)
 		{  
 			// A non-empty string value takes precedence and is quoted. Otherwise the numeric value
 			// is written unquoted, formatted with the current culture.

@@ -122,9 +122,9 @@ namespace Quest.Toad.SAP.Doe.ASE.ServerConfiguration
 				// hold "True" or "False", or the parse throws.
 				if (row["Pending Value"] != DBNull.Value && !Boolean.Parse(row["Read Only"].ToString()))
 				{
-					// The value is parsed as a float, so the numeric mask in the editor must yield
-					// text that Convert.ToSingle can parse.
-					sql.SetConfigureOption(row["Name"].ToString(), null, Convert.ToSingle(row["Pending Value"].ToString()));
+					// The value is parsed as a decimal, so the numeric mask in the editor must yield
+					// text that Convert.ToDecimal can parse.
+					sql.SetConfigureOption(row["Name"].ToString(), null, Convert.ToDecimal(row["Pending Value"].ToString()));
 					found = true;
 				}
 			}

@@ -212,9 +212,9 @@ namespace Quest.Toad.SAP.Trl.ASE.Index
                 IsCompressed = isCompressed
             };
             IndexTrl indexTrl = new IndexTrl(_database, indexName, tableOwner, tableName, indexData, Connection);
-            // Reads by position, not by name: column 4 is so.type in the 12.5 query but si.status
-            // in the 15.0 query, so the "S" test only marks system objects for the older query.
-            if (row[4] != null && row[4].ToString().Trim().Equals("S", StringComparison.InvariantCultureIgnoreCase))
+            // Reads so.type by name, since its position differs between the 12.5 and 15.0 queries;
+            // only the 12.5 query lists system tables, whose type "S" marks system objects.
+            if (row.Table.Columns.Contains("type") && row["type"] != null && row["type"].ToString().Trim().Equals("S", StringComparison.InvariantCultureIgnoreCase))
             {
                 indexTrl.SystemObject = true;
             }
@@ -225,7 +225,7 @@ namespace Quest.Toad.SAP.Trl.ASE.Index
         /// Registers one query for each server version. The 12.5 query includes system tables and
         /// index_order, while the 15.0 and 16.0 queries keep only user tables (type 'U') and add
         /// is_localindex. Changing the column order here would change the column positions used in
-        /// CreateTrl and ExtraColumnsAvailable.
+        /// ExtraColumnsAvailable.
         /// </summary>
         public static void Init()
         {

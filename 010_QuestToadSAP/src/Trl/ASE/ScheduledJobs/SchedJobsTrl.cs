@@ -146,8 +146,9 @@ namespace Quest.Toad.SAP.Trl.ASE.ScheduledJobs
         public ITrl GetRenamedTrl(string newName)
         {
             SybaseTrlParser trp = new SybaseTrlParser(Parser.ToString());
-            // The new node reuses the old SchedJobData, so its JobName and ScheduleName keep the
-            // values from before the rename.
+            // The new node reuses the SchedJobData, whose JobName takes the name the rename sets,
+            // so Name shows the schedule with the new job name.
+            this.SchedJobData.JobName = newName;
             return new SchedJobsTrl(Parser.Schema, Connection, newName, _owner, this.SchedJobData);
         }
 

@@ -175,9 +175,9 @@ namespace Quest.Toad.SAP.Trl.ASE.Tabs
 
             IndexTrl indexTrl = new IndexTrl(parent.Parser.Schema, indexName, owner, tableName, indexData, parent.Connection);
 
-            // Column 4 is read by position, not by name, so the column order of every query used
-            // here matters. A trimmed "S", case ignored, marks the index as a system object.
-            if (row[4] != null && row[4].ToString().Trim().Equals("S", StringComparison.InvariantCultureIgnoreCase))
+            // The type column is read by name, as the queries used here place it differently. A
+            // trimmed "S", case ignored, marks the index as a system object.
+            if (row.Table.Columns.Contains("type") && row["type"] != null && row["type"].ToString().Trim().Equals("S", StringComparison.InvariantCultureIgnoreCase))
             {
                 indexTrl.SystemObject = true;
             }

@@ -83,20 +83,8 @@ namespace Quest.Toad.SAP.Trl.SA.DBSpaces
             // From IQ 16 the stored procedure sp_iqfile supplies the file list in place of the
             // join.
             DBSpacesFileInfo.Add("sp_iqfile {{StringQuote(?)}}", "IQ", "16.0.0");
-            DBSpacesFileInfo.Add(@" select 
-           sdb.dbspace_name as [DBSpaceName],
-           sdbfile.dbfile_name as DBFileName,
-           sdbfile.file_name as Path,
-           iqdbfile.online as Online,
-           iqdbfile.reserve_size /128 as [Reserve],
-           iqdbfile.block_count/128 as DBFileSize,
-           case iqdbfile.read_write when 'T' then 'RW' else 'RO' end as RWMode
-           from 
-           sysdbspace sdb
-           join sysiqdbspace siqdb on sdb.dbspace_id = siqdb.dbspace_id
-           join sysdbfile sdbfile on sdb.dbspace_id = sdbfile.dbspace_id
-           join sysiqdbfile iqdbfile on sdbfile.dbfile_id = iqdbfile.dbfile_id
-           where sdb.dbspace_name = {{StringQuote(?)}}", "SQLAnywhere", "9.0.0");
+            // SQL Anywhere has no IQ space or file tables, so its files come from SYS.SYSFILE.
+            DBSpacesFileInfo.Add(@"SELECT dbspace_name AS [DBSpaceName], file_name AS Path FROM SYS.SYSFILE where dbspace_name = {{StringQuote(?)}}", "SQLAnywhere", "9.0.0");
 
             DBSpacesFileInfo2.Add(@"SELECT 
                   D.dbspace_name,
