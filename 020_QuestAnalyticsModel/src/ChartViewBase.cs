@@ -160,11 +160,10 @@ namespace Quest.Analytics.Model
                 {
                     if (oldFc.DataType == DataType.Dimension && newFc.DataType == DataType.Numeric)
                     {
-                        newFc.IsTreatAsDim = true;
-                        // IsTreatAsDim is set on the caller's column before cloning, so both the
-                        // caller's object and the clone carry the flag. Every other branch clones
-                        // first and leaves the caller's column unchanged.
+                        // Like every other branch, this clones first, so only the clone is
+                        // treated as a dimension and the caller's column stays unchanged.
                         newFc = (FactColumn)newFc.Clone();
+                        newFc.IsTreatAsDim = true;
                     }
                     else if ((oldFc.DataType == DataType.Numeric && oldFc.IsTreatAsDim) && newFc.DataType == DataType.Dimension || (oldFc.DataType == DataType.Date && newFc.DataType == DataType.Dimension) || (oldFc.DataType == DataType.Time && newFc.DataType == DataType.Dimension))
                     {

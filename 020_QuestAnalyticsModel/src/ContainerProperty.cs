@@ -188,8 +188,7 @@ namespace Quest.Analytics.Model
         #endregion
 
         /// <summary>
-        /// Colours are written as signed ARGB integers; for example, opaque white is -1. Top is not
-        /// written, so Load does not restore it.
+        /// Colours are written as signed ARGB integers; for example, opaque white is -1.
         /// </summary>
         public virtual XmlElement GetXml(XmlDocument xDoc)
         {
@@ -210,6 +209,7 @@ namespace Quest.Analytics.Model
             objXmlEleRootComponent.SetAttribute("ZIndex", this.ZIndex.ToString());
             objXmlEleRootComponent.SetAttribute("DashboardLayout", this.DashboardLayout.ToString());
             objXmlEleRootComponent.SetAttribute("Left", this.Left.ToString());
+            objXmlEleRootComponent.SetAttribute("Top", this.Top.ToString());
             objXmlEleRootComponent.SetAttribute("TextAlign", this.TextAlign);
             if (!string.IsNullOrEmpty(this.BorderColor))
             {
@@ -230,7 +230,7 @@ namespace Quest.Analytics.Model
 
 
         /// <summary>
-        /// Every attribute except BorderColor and SelectionColor must be present. A missing one
+        /// Every attribute except Top, BorderColor and SelectionColor must be present. A missing one
         /// throws NullReferenceException, and a non-numeric value throws FormatException.
         /// </summary>
         public virtual void Load(XmlElement objXmlEleComponent)
@@ -262,6 +262,8 @@ namespace Quest.Analytics.Model
                 this.DashboardLayout = ardLayout;
             }
             this.Left = Int32.Parse(objXmlEleComponent.Attributes["Left"].Value);
+            if (objXmlEleComponent.Attributes["Top"] != null)
+                this.Top = Int32.Parse(objXmlEleComponent.Attributes["Top"].Value);
             this.TextAlign = (objXmlEleComponent.Attributes["TextAlign"].Value).ToString();
             this.Padding = new ElementPadding();
             // Padding and Margin each load from the first child element, matching the layout

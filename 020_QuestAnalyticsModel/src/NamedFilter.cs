@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Xml;
 using Quest.Analytics.Utils;
+using Quest.Analytics.Model.Enums;
 
 namespace Quest.Analytics.Model
 {
@@ -156,9 +157,8 @@ namespace Quest.Analytics.Model
 
                 //Expression Value
                 var objXmlLstColNameExpressionValue = objXmlNodeNamedFilter.SelectNodes("./Filter/ExpressionFilterValues/ColumnName");
-                // Expression values and types are read into local lists here, but nothing is
-                // stored on FilterClass. The query also looks for "ValueType" elements, while
-                // GetXml writes "valueType", and XML names are case-sensitive.
+                // Each Value is paired with the "valueType" sibling GetXml writes after it. A
+                // missing type defaults to ExpressionType.Value.
                 foreach (XmlNode expColName in objXmlLstColNameExpressionValue)
                 {
                     
@@ -172,15 +172,20 @@ namespace Quest.Analytics.Model
                         }
                     }
 
-                    XmlNodeList objXmlNodeLstype = expColName.SelectNodes("./ValueType");
+                    XmlNodeList objXmlNodeLstype = expColName.SelectNodes("./valueType");
                     List<string> expressionTypeList = new List<string>();
                     foreach (XmlNode objXmlNode in objXmlNodeLstype)
                     {
                         if (objXmlNode.Attributes["ValueType"] != null)
                         {
-                            expressionTypeList.Add(objXmlNode.Attributes["ValueType"].ToString());
+                            expressionTypeList.Add(objXmlNode.Attributes["ValueType"].Value);
                         }
                     }
+                    ExpressionValue exValue = new ExpressionValue();
+                    for (int i = 0; i < expressionValueList.Count; i++)
+                        exValue.ExpressionList.Add(expressionValueList[i], i < expressionTypeList.Count ? (ExpressionType)Enum.Parse(typeof(ExpressionType), expressionTypeList[i]) : ExpressionType.Value);
+                    if (expColName.Attributes["Name"] != null)
+                        this.FilterClass.ExpressionValue.Add(expColName.Attributes["Name"].Value, exValue);
 
                 }
 
