@@ -185,10 +185,10 @@ namespace Quest.Talsaro.IMDDB.OperationManager
                 itr++;
             }
 
-            // Every record id whose date equals one of the chosen buckets is returned, so one
-            // bucket can give many ids. This is a lazy query over dateCol, run each time the
-            // result is enumerated.
-            return FinalResult = dateCol.Where(p => keys.Contains(p.Value)).Select(p => p.Key);
+            // Every record id in the current filter set whose date equals one of the chosen
+            // buckets is returned, so one bucket can give many ids. This is a lazy query over
+            // dateCol, run each time the result is enumerated.
+            return FinalResult = dateCol.Where(p => EffectiveFilterFact.Contains(p.Key) && keys.Contains(p.Value)).Select(p => p.Key);
         }
 
     }

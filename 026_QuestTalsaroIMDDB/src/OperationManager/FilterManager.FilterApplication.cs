@@ -81,10 +81,11 @@ namespace Quest.Talsaro.IMDDB.OperationManager
                         STSDBDateColumn dbSharedCol = DbSharedCol as STSDBDateColumn;
                         if (filterValues.Count != 0)
                         {
-                            List<int> vals = filterValues.Select(v => Convert.ToInt32(v)).ToList();
-                            // Every other date part is also extracted with the Year option, then
-                            // compared as an integer.
-                            rows = dbSharedCol.t_existing_fmrbyrow_buffer.Where(f => vals.Contains(Convert.ToInt32(DataAccess.getDatePartfromKey(f.Value.Value, DateOptionView.DateValue_Year)))).Select(f => f.Key);
+                            List<string> vals = filterValues.Select(v => Convert.ToString(v)).ToList();
+                            // Every other date part is extracted with the column's own view option
+                            // and compared as text, the form the shared values are listed in (a
+                            // quarter reads "Q1").
+                            rows = dbSharedCol.t_existing_fmrbyrow_buffer.Where(f => vals.Contains(Convert.ToString(DataAccess.getDatePartfromKey(f.Value.Value, sharedFc.DateViewOption)))).Select(f => f.Key);
                         }
                         else
                             rows = new HashSet<uint>(dbSharedCol.t_existing_fmrbyrow_buffer.Keys.ToList());
@@ -96,8 +97,8 @@ namespace Quest.Talsaro.IMDDB.OperationManager
                     if (filterValues.Count != 0)
                     {
                         List<int> vals = filterValues.Select(v => Convert.ToInt32(v)).ToList();
-                        // Time parts are extracted with the date Year option, like the date branch
-                        // above.
+                        // Time parts are extracted with the date Year option and compared as
+                        // integers.
                         rows = dbSharedCol.t_existing_fmrbyrow_buffer.Where(f => vals.Contains(Convert.ToInt32(DataAccess.getDatePartfromKey(f.Value.Value, DateOptionView.DateValue_Year)))).Select(f => f.Key);
                     }
                     else

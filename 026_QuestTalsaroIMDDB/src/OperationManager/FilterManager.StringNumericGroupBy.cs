@@ -390,10 +390,11 @@ namespace Quest.Talsaro.IMDDB.OperationManager
                         }
                     }
                     // MIN and MAX do not go through the shared list-building step. They walk the
-                    // filtered rows sorted by filter value and keep at most aggCount distinct
-                    // filter values, and the stored value is the row's filter-column value. With
-                    // values 5, 3, 3, 9 and aggCount 2, ascending order keeps 3 and 5.
-                    foreach (KeyValuePair<uint, double> pair in from x in bufferFilteredRowsCol orderby x.Value select x)
+                    // filtered rows that have an aggregate value, sorted by that value, and keep at
+                    // most aggCount distinct filter values; the first row seen for a group holds
+                    // its minimum, which is the stored value. With groups A (5, 3), B (9) and C (4)
+                    // and aggCount 2, ascending order keeps A at 3 and C at 4.
+                    foreach (KeyValuePair<uint, double> pair in from x in bufferFilteredRowsCol where BufferColAggValues.ContainsKey(x.Key) orderby BufferColAggValues[x.Key] select x)
                     {
                         // Checking the count before adding means aggCount 0 keeps nothing.
                         if (AggregatedFinalResultsMin.Count == aggCount)
@@ -402,7 +403,7 @@ namespace Quest.Talsaro.IMDDB.OperationManager
                         }
                         if (!AggregatedFinalResultsMin.ContainsKey(BufferColValues[pair.Key]))
                         {
-                            AggregatedFinalResultsMin[BufferColValues[pair.Key]] = pair.Value;
+                            AggregatedFinalResultsMin[BufferColValues[pair.Key]] = BufferColAggValues[pair.Key];
                         }
                     }
                     if (IsOrderDSC)
@@ -423,8 +424,9 @@ namespace Quest.Talsaro.IMDDB.OperationManager
                             bufferFilteredRowsCol.Add(pair.Key, pair.Value);
                         }
                     }
-                    // Same as MIN but walks from the largest filter value down.
-                    foreach (KeyValuePair<uint, double> pair in from x in bufferFilteredRowsCol orderby x.Value descending select x)
+                    // Same as MIN but walks from the largest aggregate value down, so each group
+                    // holds its maximum.
+                    foreach (KeyValuePair<uint, double> pair in from x in bufferFilteredRowsCol where BufferColAggValues.ContainsKey(x.Key) orderby BufferColAggValues[x.Key] descending select x)
                     {
                         if (AggregatedFinalResultsMax.Count == aggCount)
                         {
@@ -432,7 +434,7 @@ namespace Quest.Talsaro.IMDDB.OperationManager
                         }
                         if (!AggregatedFinalResultsMax.ContainsKey(BufferColValues[pair.Key]))
                         {
-                            AggregatedFinalResultsMax[BufferColValues[pair.Key]] = pair.Value;
+                            AggregatedFinalResultsMax[BufferColValues[pair.Key]] = BufferColAggValues[pair.Key];
                         }
                     }
                     if (IsOrderDSC)

@@ -601,14 +601,15 @@ namespace Quest.Talsaro.IMDDB.OperationManager
         /// <summary>
         /// A value counts as an expression when it has an operator, bracket or slash. For date
         /// types a value that contains '-' or '/' and parses as a date is a date literal, so
-        /// 2020-01-31 returns false while Today()-1 returns true.
+        /// 2020-01-31 returns false while Today()-1 returns true. For string types '-' and '/'
+        /// do not count, so a code such as AB-12/3 stays a literal.
         /// </summary>
         public static bool ContainsExpression(string value,DataType sourceExpressionType)
         {
             DateTime checkDate = DateTime.MinValue;
             // Parentheses inside a string literal also count here, so such a value is treated as
             // an expression and is not quoted.
-            if (Regex.Match(value, @"[-*()+\[\]\/]", RegexOptions.IgnoreCase).Success)
+            if (Regex.Match(value, sourceExpressionType == DataType.String ? @"[*()+\[\]]" : @"[-*()+\[\]\/]", RegexOptions.IgnoreCase).Success)
             {
                 if (sourceExpressionType == DataType.Date)
                 {
