@@ -273,6 +273,14 @@ namespace Quest.Analytics.DataStore
 				}
 			}
 
+			public override IEnumerable<Nullable<double>> GetDimKeysInFmrTable()
+			{
+				// The fmr table is keyed by time, so its keys are given in the same numeric form
+				// as ConvertToDouble.
+				foreach (var kvp in this.GetFmrData())
+					yield return this.ConvertToDouble(kvp.Key);
+			}
+
 			public override void CacheLoadKeyBuffer()
 			{
 				// Reloads only when the buffer is missing or empty, so an empty buffer is read
@@ -564,7 +572,7 @@ namespace Quest.Analytics.DataStore
 					}
 					//Remove unused dim keys
 					var keysToRemove = from p in tableby_dmKey
-									   where !inUseDimKeys.Contains(p.Key)
+									   where !inUseDimKeys.Contains(this.ConvertToDouble(p.Value))
 									   select p.Key;
 					foreach (long key in keysToRemove.ToList())
 					{
