@@ -20,6 +20,12 @@ namespace DevExpress.XtraTreeList
             node.Tag = tag;
             return node;
         }
+        public TreeListNode AppendNode(object nodeData, TreeListNode parentNode, CheckState checkState)
+        {
+            var node = AppendNode(nodeData, parentNode);
+            node.CheckState = checkState;
+            return node;
+        }
         public void SetFocusedNode(TreeListNode node) { FocusedNode = node; }
         public void CheckAll() { foreach (TreeListNode n in AllNodes()) n.Checked = true; }
         public void UncheckAll() { foreach (TreeListNode n in AllNodes()) n.Checked = false; }
