@@ -47,9 +47,9 @@ namespace DorleRia.Schema.DB2.DBModel
 			if (HasUDT && Datatype.Custom != null)
 			{
 				CNS2Schema udtholder;
-				// A type with no custom type information cannot be resolved. Otherwise the
+				// A type with no owner is looked up in the field's own schema. Otherwise the
 				// owner's schema is created or obtained from the database.
-				if (Datatype.Custom == null)
+				if (Datatype.Custom.Owner == null)
 					udtholder = ParentSchema;
 				else
 					udtholder = ((CNS2Database)ParentSchema.Parent).CreateSchema(Datatype.Custom.Owner);

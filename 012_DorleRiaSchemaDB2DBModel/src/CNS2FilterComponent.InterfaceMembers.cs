@@ -79,6 +79,7 @@ namespace DorleRia.Schema.DB2.DBModel
                     filterCriterias[0] = new BinaryOperator(FIELD_SCHEMA_NAME, m_iRootMngr.ServerFirst.Connection.Parameters.Login.ToUpperInvariant(), BinaryOperatorType.Equal);
                     break;
             }
+            FilterString = filterCriterias[0]?.ToString();
             DependenciesKind = this.DefaultDependenciesKind;
             IncludeStatistic = this.DefaultIncludeStatistic;
             MigrateData = this.DefaultMigrateData;

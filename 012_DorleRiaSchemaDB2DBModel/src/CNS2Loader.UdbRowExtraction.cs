@@ -1390,9 +1390,7 @@ namespace DorleRia.Schema.DB2.DBModel
                   break;
               }
               node.ExtTableEscapeChar = ((String)row["ISESCAPE"])[0];
-              // ISFILLRECORD is written to ExtTableIsControlCharacters, replacing the value read
-              // from ISCTRLCHARS above.
-              node.ExtTableIsControlCharacters = (((String)row["ISFILLRECORD"]) == "Y");
+              node.ExtTableIsFillRecord = (((String)row["ISFILLRECORD"]) == "Y");
               switch (((String)row["ISIGNOREZERO"]).TrimEnd())
               {
                 case "Y":

@@ -96,9 +96,10 @@ namespace DorleRia.Schema.DB2.DBModel
         {
             if (!HasUDT || Datatype.Custom == null)
                 return null;
-            // A type with no custom type information cannot be resolved;
-            // otherwise the owner schema comes from CreateSchema on the parent database.
-            CNS2Schema oOwnerSchema = Datatype.Custom == null ? ParentSchema : ((CNS2Database)ParentSchema.Parent).CreateSchema(Datatype.Custom.Owner);
+            // A type with no custom type information cannot be resolved; a type with no owner is
+            // looked up in the own schema, otherwise the owner schema comes from CreateSchema on
+            // the parent database.
+            CNS2Schema oOwnerSchema = Datatype.Custom.Owner == null ? ParentSchema : ((CNS2Database)ParentSchema.Parent).CreateSchema(Datatype.Custom.Owner);
             switch (Datatype.TypeInd)
             {
                 case DataTypeInd.DISTINCT:

@@ -396,8 +396,6 @@ namespace DorleRia.Schema.DB2.DBModel
       if (oNodeTarget == null)
         return;
 
-      // ParameterInfo, the aggregate procedure and function names with their specific flags are
-      // not copied here, so a target keeps its own values for them.
       oNodeTarget.m_bInvalid = m_bInvalid;
       oNodeTarget.m_SubjectType = m_SubjectType;
       oNodeTarget.m_bThreadsafe = m_bThreadsafe;
@@ -411,6 +409,15 @@ namespace DorleRia.Schema.DB2.DBModel
       oNodeTarget.m_sSourceServer = m_sSourceServer;
       oNodeTarget.m_SourceWithReturn = m_SourceWithReturn;
       oNodeTarget.m_sSourceReturnedResultSets = m_sSourceReturnedResultSets;
+      oNodeTarget.m_ParameterInfo = m_ParameterInfo;
+      oNodeTarget.m_sInitializeProcName = m_sInitializeProcName;
+      oNodeTarget.m_sAccumulateProcName = m_sAccumulateProcName;
+      oNodeTarget.m_sMergeProcName = m_sMergeProcName;
+      oNodeTarget.m_sFinalizeFuncName = m_sFinalizeFuncName;
+      oNodeTarget.m_bInitializeProcSpecific = m_bInitializeProcSpecific;
+      oNodeTarget.m_bAccumulateProcSpecific = m_bAccumulateProcSpecific;
+      oNodeTarget.m_bMergeProcSpecific = m_bMergeProcSpecific;
+      oNodeTarget.m_bFinalizeFuncSpecific = m_bFinalizeFuncSpecific;
       oNodeTarget.m_sModuleName = this.m_sModuleName;
     }
 

@@ -204,26 +204,22 @@ namespace DorleRia.Schema.DB2.DBModel
             if (Connection.ServerVersion.CompareTo(CNSVersion.V9_5) >= 0) //supports automatic revalidation for UDB
             {
                 //the only possibility is adding new Component, other properties are preserved by Automatic revalidation
-                if (oNodeTarget.m_ilistComponents.Count != m_ilistComponents.Count)
+                if (oNodeTarget.m_ilistComponents.Count < m_ilistComponents.Count)
                 {
-                    if (oNodeTarget.m_ilistComponents.Count < m_ilistComponents.Count)
+                    return CNSNode.InnerCompareStatusInd.NonEqual_RecreationNeeds;
+                }
+                // The target is at least as long here, so index i is valid in both lists.
+                for (int i = 0; i < m_ilistComponents.Count; i++)
+                {
+                    if (oNodeTarget.m_ilistComponents[i] != m_ilistComponents[i])
                     {
                         return CNSNode.InnerCompareStatusInd.NonEqual_RecreationNeeds;
                     }
-                    // This runs only when the counts differ and the target is longer, so index i
-                    // is valid in both lists.
-                    for (int i = 0; i < m_ilistComponents.Count; i++)
-                    {
-                        if (oNodeTarget.m_ilistComponents[i] != m_ilistComponents[i])
-                        {
-                            return CNSNode.InnerCompareStatusInd.NonEqual_RecreationNeeds;
-                        }
-                    }
+                }
 
-                    if (oNodeTarget.m_ilistComponents.Count > m_ilistComponents.Count)
-                    {
-                        return CNSNode.InnerCompareStatusInd.NonEqual_AlterNeeds;
-                    }
+                if (oNodeTarget.m_ilistComponents.Count > m_ilistComponents.Count)
+                {
+                    return CNSNode.InnerCompareStatusInd.NonEqual_AlterNeeds;
                 }
                 if (
                     oNodeTarget.m_bRestrictNotAuthWriteSecLabel != m_bRestrictNotAuthWriteSecLabel

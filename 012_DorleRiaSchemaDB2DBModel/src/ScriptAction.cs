@@ -190,6 +190,9 @@ namespace DorleRia.Schema.DB2.DBModel
                         // always throws.
                         throw new ApplicationException("It's wrong way to generate utilities [RUNSTATS]");
                     case ScriptActionType.Export:
+                        scriptBuilder.Append(((IScriptData)_pair).ScriptExportFromTarget());
+                        break;
+                    case ScriptActionType.Import:
                         scriptBuilder.Append(((IScriptData)_pair).ScriptImportFromTarget());
                         break;
 

@@ -200,7 +200,9 @@ namespace DorleRia.Schema.DB2.DBModel
 					}
 
 					var retChild = ndChild.Generate(GetFields(qp, false).Select(f => f.Field).ToArray(), qp.Strong).ToArray();
-					var wherePart = new[] { retBase, retChild }.JoinEnum(" OR ");
+					// When the first child row did not fit, the base batch goes alone and the
+					// child ids get their own batches below.
+					var wherePart = retChild.Any() ? new[] { retBase, retChild }.JoinEnum(" OR ") : retBase;
 					if (needBarckets)
 					{
 						wherePart = wherePart.Wrap("(", ")");

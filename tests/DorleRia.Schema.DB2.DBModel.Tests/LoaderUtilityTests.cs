@@ -14,7 +14,7 @@ namespace DorleRia.Schema.DB2.DBModel.Tests
     public class LoaderUtilityTests
     {
         /// <summary>Records the given query results (table name = query name) as a 10.5 LUW catalog and loads them.</summary>
-        private static CNS2Database LoadCatalog(params DataTable[] queries)
+        internal static CNS2Database LoadCatalog(params DataTable[] queries)
         {
             string path = Path.Combine(Path.GetTempPath(), "cat-" + Guid.NewGuid().ToString("N") + ".snp");
             var options = new ConnectionOptions { ConnectionType = ConnectionTypeInd.Capture, Path = path, IsFake = true, DbType = "DB2/LINUXX8664" };
@@ -35,7 +35,7 @@ namespace DorleRia.Schema.DB2.DBModel.Tests
             return db;
         }
 
-        private static DataTable Query(string name, string[] columns, params object[][] rows)
+        internal static DataTable Query(string name, string[] columns, params object[][] rows)
         {
             var table = new DataTable(name);
             foreach (var column in columns)

@@ -68,9 +68,10 @@ LEFT OUTER JOIN syscat.hierarchies hi
                {
                   // Metatypes 'T', 'R', 'A' and 'L' match the cases in DatatypesExtractor; any
                   // other metatype throws there. With a schema filter applied, only types outside
-                  // modules are returned.
+                  // modules are returned. From 10.5 on the distinct type columns the extractor
+                  // reads are added after REMARKS.
                   String sql1 = 
-DatatypeLoaderLuw.DatatypeLoaderQuery + @"
+DatatypeLoaderLuw.DatatypeLoaderQuery.Replace("dt.remarks", "dt.remarks" + (version.CompareTo("10.5") >= 0 ? ", dt.typerules, dt.nulls, dt.constraint_text" : "")) + @"
 WHERE dt.metatype IN ('T', 'R', 'A', 'L')
 --#>v97part
   AND COALESCE(M.MODULETYPE, 'M')='M'

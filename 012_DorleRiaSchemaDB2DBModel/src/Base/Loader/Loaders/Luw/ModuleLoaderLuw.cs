@@ -144,7 +144,7 @@ SELECT
   sysibm.smallint(CASE WHEN dt.instantiable = 'Y' THEN 1 ELSE 0 END) AS instantiable,
   sysibm.smallint(CASE WHEN dt.with_func_access = 'Y' THEN 1 ELSE 0 END) AS with_func_access,
   sysibm.smallint(CASE WHEN dt.final = 'Y' THEN 1 ELSE 0 END) AS final,
-  dt.inline_length, dt.natural_inline_length, dt.remarks
+  dt.inline_length, dt.natural_inline_length, dt.remarks" + (version.CompareTo("10.5") >= 0 ? ", dt.typerules, dt.nulls, dt.constraint_text" : "") + @"
 --#>v95part
   ,dt.ARRAY_LENGTH
 --#<v95part
