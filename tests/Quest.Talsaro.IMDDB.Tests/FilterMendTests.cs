@@ -39,7 +39,31 @@ public class FilterManagerMendTests
     }
 
     [Fact]
-    public void BottomOneByMin_PicksTheGroupWithTheSmallestMinimum()
+    public void SharedFilterOnAnHour_KeepsTheRowsOfThatHour()
+    {
+        var s = new SalesStore();
+        var hour = (FactColumn)s.Column("Day").Clone();
+        hour.InternalName = "shift";
+        hour.DataType = DataType.Time;
+        hour.DateViewOption = DateOptionView.Hour;
+        var col = s.Imdb.stsdbConnector.InitDBColumn(hour);
+        col.Register();
+        col.Open(OpenMode.ReadWrite);
+        col.StartTransaction();
+        col.AddNewDimValue(new DateTime(2024, 1, 5, 10, 30, 0), new uint[] { 1, 2 });
+        col.AddNewDimValue(new DateTime(2024, 1, 5, 14, 0, 0), new uint[] { 3 });
+        col.CommitTransaction();
+        col.Close(true);
+        var filter = new Filter();
+        filter.SetViewFilterFact(Guid.NewGuid(), s.Dataset.Name);
+        s.Imdb.UpdateSharedFilterFacts(filter, hour, new List<string> { "14" }, "other_shift_Hour", false);
+        Assert.Equal(new uint[] { 3 }, ((STSDBConnector)s.Imdb.stsdbConnector).GetFilterFact(filter.ViewFilterFact).OrderBy(r => r));
+    }
+
+    [Theory]
+    [InlineData("BOTTOM", 2u)]
+    [InlineData("TOP", 1u)]
+    public void OneByMin_PicksTheGroupWithTheSmallestOrLargestMinimum(string rank, uint row)
     {
         var s = new SalesStore();
         var t = new FastTable("groups");
@@ -51,8 +75,8 @@ public class FilterManagerMendTests
         var area = ds.FactColumnsConfigured.First(c => c.FriendlyName == "Area");
         var score = ds.FactColumnsConfigured.First(c => c.FriendlyName == "Score");
         var rows = Manager(s, score).ApplyStringFilterAggregation((STSDBStringColumn)Cached(s, area), "",
-            new List<string> { "BOTTOM 1 Area GROUP BY MIN Score" }, new HashSet<uint> { 1, 2 });
-        Assert.Equal(new uint[] { 2 }, rows.OrderBy(r => r));
+            new List<string> { rank + " 1 Area GROUP BY MIN Score" }, new HashSet<uint> { 1, 2 });
+        Assert.Equal(new[] { row }, rows.OrderBy(r => r));
     }
 
     [Fact]

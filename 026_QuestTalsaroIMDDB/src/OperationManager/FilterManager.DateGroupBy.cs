@@ -110,10 +110,10 @@ namespace Quest.Talsaro.IMDDB.OperationManager
                     {
                         // MIN keeps the earliest value for each date bucket. Records are walked in
                         // ascending date-part order of their value, and only the first one per
-                        // bucket is stored. The walk stops once aggCount distinct buckets exist.
-                        // For example, with aggCount 2 and values dated 3, 5, 5 and 7, it keeps
-                        // the buckets holding 3 and 5.
-                        if (groupedVal1.Count == aggCount) break;
+                        // bucket is stored. For a bottom ranking the walk stops once aggCount
+                        // distinct buckets exist: with aggCount 2 and values dated 3, 5, 5 and 7,
+                        // it keeps the buckets holding 3 and 5. A top ranking needs every bucket.
+                        if (!IsOrderDSC && groupedVal1.Count == aggCount) break;
                         if (!dateCol.ContainsKey(kv.Key)) continue;
                         if (!groupedVal1.ContainsKey(dateCol[kv.Key]))
                         {
@@ -147,8 +147,8 @@ namespace Quest.Talsaro.IMDDB.OperationManager
                     foreach (var kv in effAggValue.OrderByDescending(x => DataAccess.getDatePartfromKey(x.Value, DateOptionView.Date)))
                     {
                         // MAX does the same as MIN in descending date-part order, so each bucket
-                        // holds its latest value and only the aggCount latest buckets are kept.
-                        if (groupedVal2.Count == aggCount) break;
+                        // holds its latest value, and it stops early only for a top ranking.
+                        if (IsOrderDSC && groupedVal2.Count == aggCount) break;
                         if (!dateCol.ContainsKey(kv.Key)) continue;
                         if (!groupedVal2.ContainsKey(dateCol[kv.Key]))
                         {

@@ -96,10 +96,10 @@ namespace Quest.Talsaro.IMDDB.OperationManager
                     STSDBTimeColumn dbSharedCol = DbSharedCol as STSDBTimeColumn;
                     if (filterValues.Count != 0)
                     {
-                        List<int> vals = filterValues.Select(v => Convert.ToInt32(v)).ToList();
-                        // Time parts are extracted with the date Year option and compared as
-                        // integers.
-                        rows = dbSharedCol.t_existing_fmrbyrow_buffer.Where(f => vals.Contains(Convert.ToInt32(DataAccess.getDatePartfromKey(f.Value.Value, DateOptionView.DateValue_Year)))).Select(f => f.Key);
+                        List<string> vals = filterValues.Select(v => Convert.ToString(v)).ToList();
+                        // Time parts are read from the HHmmss key with the column's own view option
+                        // and compared as text, the form the shared values are listed in.
+                        rows = dbSharedCol.t_existing_fmrbyrow_buffer.Where(f => vals.Contains(Convert.ToString(FilterExtensions.getTimePartfromKey(f.Value, sharedFc.DateViewOption)))).Select(f => f.Key);
                     }
                     else
                         rows = new HashSet<uint>(dbSharedCol.t_existing_fmrbyrow_buffer.Keys.ToList());

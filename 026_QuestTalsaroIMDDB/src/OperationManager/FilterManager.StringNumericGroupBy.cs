@@ -396,8 +396,9 @@ namespace Quest.Talsaro.IMDDB.OperationManager
                     // and aggCount 2, ascending order keeps A at 3 and C at 4.
                     foreach (KeyValuePair<uint, double> pair in from x in bufferFilteredRowsCol where BufferColAggValues.ContainsKey(x.Key) orderby BufferColAggValues[x.Key] select x)
                     {
-                        // Checking the count before adding means aggCount 0 keeps nothing.
-                        if (AggregatedFinalResultsMin.Count == aggCount)
+                        // Checking the count before adding means aggCount 0 keeps nothing. The walk
+                        // stops early only for a bottom ranking: a top one needs every group.
+                        if (!IsOrderDSC && AggregatedFinalResultsMin.Count == aggCount)
                         {
                             break;
                         }
@@ -425,10 +426,10 @@ namespace Quest.Talsaro.IMDDB.OperationManager
                         }
                     }
                     // Same as MIN but walks from the largest aggregate value down, so each group
-                    // holds its maximum.
+                    // holds its maximum; it stops early only for a top ranking.
                     foreach (KeyValuePair<uint, double> pair in from x in bufferFilteredRowsCol where BufferColAggValues.ContainsKey(x.Key) orderby BufferColAggValues[x.Key] descending select x)
                     {
-                        if (AggregatedFinalResultsMax.Count == aggCount)
+                        if (IsOrderDSC && AggregatedFinalResultsMax.Count == aggCount)
                         {
                             break;
                         }

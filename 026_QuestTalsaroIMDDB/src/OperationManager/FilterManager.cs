@@ -327,7 +327,8 @@ namespace Quest.Talsaro.IMDDB.OperationManager
             else if (otherDSFsharedFc.DataType == DataType.Time)
             {
                 var dbColShared = otherDSFsharedfc_buffer as STSDBTimeColumn;
-                var t_res = dbColShared.t_dimbykey_buffer.Where(d => filtersharedfcDimKeys_test.Contains(dbColShared.ConvertToDouble(d).Value)).Select(d => DataAccess.getDatePartfromKey(dbColShared.ConvertToDouble(d).Value, otherDSFsharedFc.DateViewOption));
+                // Time keys hold HHmmss, so their parts are read as times.
+                var t_res = dbColShared.t_dimbykey_buffer.Where(d => filtersharedfcDimKeys_test.Contains(dbColShared.ConvertToDouble(d).Value)).Select(d => FilterExtensions.getTimePartfromKey(dbColShared.ConvertToDouble(d), otherDSFsharedFc.DateViewOption));
                 return t_res;
             }
 
