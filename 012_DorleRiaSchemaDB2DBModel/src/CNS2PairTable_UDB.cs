@@ -599,8 +599,8 @@ namespace DorleRia.Schema.DB2.DBModel
 					}
 					sbTabOptionsExTab.Append($"\r\n  BOOLSTYLE {sTmpResult}");
 					sbTabOptionsExTab.Append($"\r\n  COMPRESS {((!oTableTarget.ExtTableIsCompress) ? "NO" : "GZIP")}");
-					sbTabOptionsExTab.Append($"\r\n  CRINSTRING {((!oTableTarget.ExtTableIsCompress) ? "OFF" : "ON")}");
-					sbTabOptionsExTab.Append($"\r\n  CTRLCHARS {((!oTableTarget.ExtTableIsCompress) ? "OFF" : "ON")}");
+					sbTabOptionsExTab.Append($"\r\n  CRINSTRING {((!oTableTarget.ExtTableIsCRInString) ? "OFF" : "ON")}");
+					sbTabOptionsExTab.Append($"\r\n  CTRLCHARS {((!oTableTarget.ExtTableIsControlCharacters) ? "OFF" : "ON")}");
 					sbTabOptionsExTab.Append($"\r\n  DATEDELIM '{oTableTarget.ExtTableDateDelimiter}'");
 					sbTabOptionsExTab.Append($"\r\n  DATESTYLE {oTableTarget.ExtTableDateStyle}");
 					sbTabOptionsExTab.Append($"\r\n  DECIMALDELIM '{oTableTarget.ExtTableDecimalDelimiter}'");
