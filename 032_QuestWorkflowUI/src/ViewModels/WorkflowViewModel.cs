@@ -1288,7 +1288,7 @@ namespace Quest.WorkflowUI.ViewModels
 
         /// <summary>
         /// For cross-connections, the generic dialog is opened because ShowConnections throws for
-        /// them.
+        /// them; the connection chosen there is applied as ShowConnections applies its own.
         /// </summary>
         protected override void PostProcessNotification(IWorkflowNotification notification)
         {
@@ -1297,7 +1297,8 @@ namespace Quest.WorkflowUI.ViewModels
                 case NotificationTypeEnum.MakeReconnect:
                     if (IsCrossConnection)
                     {
-                        ShowConnectionDialog();
+                        IConnection chosen = ShowConnectionDialog();
+                        Task.Run(() => SetConnection(chosen));
                     }
                     else
                     {
