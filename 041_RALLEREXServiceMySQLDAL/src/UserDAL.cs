@@ -175,11 +175,11 @@ namespace RALLEREXService.MySQLDAL
         }
 
         /// <summary>
-        /// The value returned is that of hub_is_user_inactive for the user name.
+        /// The value returned is the negation of hub_is_user_inactive for the user name.
         /// </summary>
         public bool IsUserActive(string userName)
         {
-            return DBHelper.ExecuteScalar<bool>("SELECT hub_is_user_inactive(@username)", new { username = userName });
+            return !DBHelper.ExecuteScalar<bool>("SELECT hub_is_user_inactive(@username)", new { username = userName });
         }
 
         public string GetUserRole(string userName)

@@ -25,14 +25,13 @@ namespace RALLEREXService.MySQLDAL.Report
         public abstract string GetQuery(string from, string to);
 
         /// <summary>
-        /// Only one bound is applied: if from is set, the to bound is never added.
+        /// Each bound that is set is added, so from and to together keep the rows between them.
         /// </summary>
         protected string AddDateParameter(string from, string to, string sql)
         {
             if (!string.IsNullOrEmpty(from))
             {
                 sql = sql + " and o.created_at >= @start";
-                return sql;
             }
 
             if (!string.IsNullOrEmpty(to))

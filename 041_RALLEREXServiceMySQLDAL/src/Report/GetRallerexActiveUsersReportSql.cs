@@ -29,6 +29,7 @@ namespace RALLEREXService.MySQLDAL.Report
         {
             string sql = string.Empty;
             sql = GetActiveUsersSql();
+            sql = AddPagingToSQL(sql, "");
             Dictionary<string, object> parameters = new Dictionary<string, object>();
             var entity = new ReportSqlEntity()
             {
@@ -41,8 +42,10 @@ namespace RALLEREXService.MySQLDAL.Report
         public ReportSqlEntity GetSqlEntityTotalPages()
         {
             Dictionary<string, object> parameters = new Dictionary<string, object>();
-            // The row count is only built for the first page; every other page gets null, so the
-            // caller must keep the total from page one.
+            // The paged query is built first for PageNumber and PageSize. The row count is only
+            // built for the first page; every other page gets null, so the caller must keep the
+            // total from page one.
+            this.GetSqlEntityActiveUsers();
             if (this.PageNumber == 1)
             {
                 var ilsSql = GetActiveUsersSql();
