@@ -64,8 +64,7 @@ namespace Quest.Toad.Oracle.Debugger.Cache
 
             if (!shortNameMap.ContainsKey(sourceFile))
             {
-                // The query result is stored per source file, but GetJavaShortName returns the
-                // first result it ever got.
+                // The query result is stored per source file.
                 shortNameMap.Add(sourceFile, GetJavaShortName(sourceFile));
             }
 
@@ -88,25 +87,18 @@ namespace Quest.Toad.Oracle.Debugger.Cache
         }
 
         /// <summary>
-        /// Keeps a single value across all unit names: the first query's answer is returned for
-        /// every later name.
+        /// Queries the name for each unit name; the caller's map keeps the answer per name.
         /// </summary>
         private string GetJavaLongName (string unitName)
         {
-            if (javaLongName == null)
-            {
-                javaLongName = debugger.QueryJavaLongName(unitName);
-            }
+            javaLongName = debugger.QueryJavaLongName(unitName);
 
             return javaLongName;
         }
 
         private string GetJavaShortName(string sourceFile)
         {
-            if (javaShortName == null)
-            {
-                javaShortName = debugger.QueryJavaShortName(sourceFile);
-            }
+            javaShortName = debugger.QueryJavaShortName(sourceFile);
 
             return javaShortName;
         }

@@ -186,11 +186,11 @@ namespace Quest.Toad.Oracle.Doe.MaterializedView
             string result = string.Empty;
             if (_refreshParams.RefreshMethod == Enums.MaterializedViewRefreshMethodsEnum.FastRefresh)
             {
-                result = " METHOD               => '?',\n";
+                result = " METHOD               => 'F',\n";
             }
             else if (_refreshParams.RefreshMethod == Enums.MaterializedViewRefreshMethodsEnum.ForceRefresh)
             {
-                result = " METHOD               => 'F',\n";
+                result = " METHOD               => '?',\n";
             }
             else if (_refreshParams.RefreshMethod == Enums.MaterializedViewRefreshMethodsEnum.CompleteRefresh)
             {

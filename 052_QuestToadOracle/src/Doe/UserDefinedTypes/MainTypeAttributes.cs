@@ -1,6 +1,7 @@
 using System.Collections;
 using System.ComponentModel;
 using System.Text;
+using System.Text.RegularExpressions;
 using Quest.FastData;
 using Quest.Toad.GlobalizedProperties;
 using Quest.Toad.Oracle.Doe.Common.Enums;
@@ -278,9 +279,15 @@ public class MainTypeAttributes : GlobalizedObject
                 {
                     // Keeps only the text after the first BEGIN, and cutTail then removes the
                     // method's own END. For "foo(a NUMBER) IS BEGIN x := 1; END;" this leaves " x
-                    // := 1; ".
+                    // := 1; ". The script writes the body after its own BEGIN, so a method that
+                    // declares locals between IS or AS and BEGIN keeps them in a DECLARE block:
+                    // "foo IS v NUMBER; BEGIN x := v; END;" gives "DECLARE v NUMBER; BEGIN x := v; END;".
+                    Match header = Regex.Match(str, @"\b(IS|AS)\b", RegexOptions.IgnoreCase);
+                    string declared = header.Success ? str.Substring(header.Index + header.Length) : string.Empty;
                     str = cutBegin(str, "BEGIN");
                     str = cutTail(str);
+                    if (!Regex.IsMatch(declared, @"^\s*BEGIN\b", RegexOptions.IgnoreCase) && Regex.IsMatch(declared, @"\bBEGIN\b", RegexOptions.IgnoreCase))
+                        str = "DECLARE\n" + cutTail(declared).Trim() + "\nEND;";
                     // Overloaded methods share a name, so only the first chunk seen for a name is
                     // kept. Later overloads with that name get no body here.
                     if (!hbody.ContainsKey(sFunctionName))

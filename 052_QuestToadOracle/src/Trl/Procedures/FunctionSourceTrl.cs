@@ -57,10 +57,10 @@ namespace Quest.Toad.Oracle.Trl.Procedures
         private void CreateScriptTrlQueryDone(object sender, EventArgs e)
         {
             // Prepends CREATE OR REPLACE to the first source line only, turning the stored text
-            // into a runnable script. It reads Rows[0] unconditionally, so an empty result throws
-            // here.
+            // into a runnable script. With no rows there is no first line and the table is left
+            // untouched.
             var sqlTrl = sender as BaseSqlTrl;
-            if (sqlTrl != null)
+            if (sqlTrl != null && sqlTrl.FastTable.Rows.Count > 0)
             {
                 string text = string.Format("CREATE OR REPLACE {0}", (sqlTrl.FastTable.Rows[0]["Text"]).ToString());
                 sqlTrl.FastTable.Rows[0]["Text"] = text;

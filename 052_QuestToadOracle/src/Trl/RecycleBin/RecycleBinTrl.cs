@@ -175,7 +175,7 @@ namespace Quest.Toad.Oracle.Trl.RecycleBin
             ITrlCache trlcache = this;
             if (trlcache != null)
             {
-                trlcache.InvalidateCache();
+                base.InvalidateCache();
             }
         }
         #endregion

@@ -120,18 +120,20 @@ namespace Quest.Toad.Oracle.Trl.Sequences
 
         private void CreateNextVal()
         {
-            // Draws NEXTVAL until it reaches last number plus cache, then draws once more. With
-            // CYCLE set, that extra draw wraps the sequence back to its minimum.
+            // Draws NEXTVAL until it reaches last number plus cache, or until the next draw would
+            // pass it, then draws once more. With CYCLE set, that extra draw wraps the sequence
+            // back to its minimum.
             int max = Convert.ToInt32(FastTable.Rows[0][1]) + Convert.ToInt32(FastTable.Rows[0][4]);
+            int increment = Convert.ToInt32(FastTable.Rows[0][0]);
             int value=-1;
 
-            // If no fetched value ever equals the maximum exactly, the loop ends only once a value
-            // reaches or passes it.
+            // An increment that does not divide the cache size never fetches the maximum itself, so
+            // the draw before the one that would pass it counts as reaching it.
             while (value < max)
             {
                 var command = Connection.CreateCommand(string.Format(GetNextVal, Parameters[0],Parameters[1]), null);
                 value = Convert.ToInt32(command.ExecuteScalar());
-                if (value == max)
+                if (value == max || value + increment > max)
                 {
                     value = Convert.ToInt32(command.ExecuteScalar());
                     break;

@@ -238,7 +238,10 @@ where oa.obj# = o.obj#
 
             foreach (FastRow r in subtable.Rows)
             {
-                RowToNewTableRow(newparentid, r);
+                // The query also lists PUBLIC's roles, which belong under the schema, not under
+                // this role; following them would reach this role again without end.
+                if (r[2].ToString() != "PUBLIC")
+                    RowToNewTableRow(newparentid, r);
             }
 
         }

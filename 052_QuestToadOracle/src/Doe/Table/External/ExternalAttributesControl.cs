@@ -80,9 +80,9 @@ namespace Quest.Toad.Oracle.Doe.Table.External
             this._tableAttrs = tableAttrs;
             this.externalPropGrid.SelectedObject = (object) this._tableAttrs.TableAttrExternal;
             this.gridLocations.DataSource = (object) this._tableAttrs.TableAttrExternal.DtLocations;
-            // Only the access parameters are loaded into an editor here; the subquery editor keeps
-            // whatever text it already holds.
+            // Both editors are loaded from the new table, so the copy-back writes its own text.
             this.actiProEditorAccessParameters.Text = this._tableAttrs.TableAttrExternal.OpaqueFormatSpec;
+            this.actiProSubQuery.Text = this._tableAttrs.TableAttrExternal.DataPumpSubquery;
             this._tableAttrs.AttributesChanged += this._tableAttrs_AttributesChanged;
             this.InitGrid();
         }
