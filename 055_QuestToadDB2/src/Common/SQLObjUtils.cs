@@ -110,8 +110,8 @@ namespace Quest.Toad.DB2.Common
                 m_SQLObjectCaption.Add(SQLObject.RowType, Global.GetString("Row Types"));
                 m_SQLObjectCaption.Add(SQLObject.Threshold, Global.GetString("Threshhold Types"));
                 m_SQLObjectCaption.Add(SQLObject.Workload, Global.GetString("Workload Types"));
-                m_SQLObjectCaption.Add(SQLObject.HistogramTemplate, Global.GetString("ServiceClass Types"));
-                m_SQLObjectCaption.Add(SQLObject.ServiceClass, Global.GetString("Histogram Types"));
+                m_SQLObjectCaption.Add(SQLObject.HistogramTemplate, Global.GetString("Histogram Types"));
+                m_SQLObjectCaption.Add(SQLObject.ServiceClass, Global.GetString("ServiceClass Types"));
                 m_SQLObjectCaption.Add(SQLObject.WorkClassSet, Global.GetString("WorkClassSet Types"));
                 m_SQLObjectCaption.Add(SQLObject.WorkActionSet, Global.GetString("WorkActionSet Types"));
                 m_SQLObjectCaption.Add(SQLObject.SecurityLabel, Global.GetString("Security Label Types"));

@@ -1055,13 +1055,13 @@ namespace Quest.Toad.DB2.Doe
 									bucketNode = cascadeNode;
 									break;
 								case ActionImpactInd.DropImpactInoperative:
-									bucketNode = autoRevalidateNode;
-									break;
-								case ActionImpactInd.DropImpactInvalid:
 									bucketNode = inoperativeNode;
 									break;
-								case ActionImpactInd.DropImpactRebind:
+								case ActionImpactInd.DropImpactInvalid:
 									bucketNode = invalidateNode;
+									break;
+								case ActionImpactInd.DropImpactRebind:
+									bucketNode = autoRevalidateNode;
 									break;
 								case ActionImpactInd.DropFailure:
 									bucketNode = restrictNode;

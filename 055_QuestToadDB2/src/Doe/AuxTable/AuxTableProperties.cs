@@ -327,9 +327,14 @@ namespace Quest.Toad.DB2.Doe.AuxTable
 			// A null object, or a table whose type is not AUXIN, is treated as not found. The user
 			// is warned, both the full and the per-schema auxiliary table list caches are
 			// invalidated so the stale entry disappears, and the object stays invalid with no
-			// fields set.
+			// fields set other than a given table's schema and name.
 			if (tableObject == null || (tableObject as CNS2Table).Type != CNS2Table.TypeInd.Auxilary)
 			{
+				if (tableObject != null)
+				{
+					schema = tableObject.RealFullID.SchemaName;
+					name = tableObject.Name;
+				}
 				var schemaInSQL = connection.Scheme.NeedsQuoteInSql(connection, schema) ? DB2TrlParser.DoubleQuote(schema) : schema;
 				var tableName = connection.Scheme.NeedsQuoteInSql(connection, name) ? DB2TrlParser.DoubleQuote(name) : name;
 				var message = string.Format(Global.GetString("Unable to locate Table {0}.{1}."), schemaInSQL, tableName) + Environment.NewLine;

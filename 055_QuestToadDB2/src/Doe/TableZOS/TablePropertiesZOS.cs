@@ -209,9 +209,9 @@ namespace Quest.Toad.DB2.Doe.TableZOS
                         databaseChanged = strDatabase != value.Name;
                         strDatabase = value.Name;
                     }
+                    trlDatabase = value;
                     if (databaseChanged)
                     {
-                        trlDatabase = value;
                         TrlTablespace = null;
                     }
                 }

@@ -279,9 +279,9 @@ namespace Quest.Toad.DB2.Doe.TablespaceZOS {
                     // Number of partitions is hidden for partition-by-growth, where maximum
                     // partitions is used instead; every other kind shows it.
                     if (this.IsUniversalTS && this.UniversalTSType == UniversalTSTypeEnum.PartByGrowth) {
-                        return true;
+                        return false;
                     }
-                    return false;
+                    return true;
                 case "Logged":
                     if ((Connection.Version.Major < 9) || this.IsLobTS || this.IsImplicitForXmlTS) {
                         return false;

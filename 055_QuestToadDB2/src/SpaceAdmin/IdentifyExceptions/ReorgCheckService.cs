@@ -35,10 +35,10 @@ namespace Quest.Toad.DB2.SpaceAdmin.IdentifyExceptions
       return collection;
     }
 
-    public List<IndexExceptions> GetIndexExceptions(string schema, string indexName = null)
+    public List<IndexExceptions> GetIndexExceptions(string schema, string tableName = null)
     {
       List<IndexExceptions> collection = new List<IndexExceptions>();
-      using (FastTable table = this.ExecReorgChkCommand(schema, indexName, false))
+      using (FastTable table = this.ExecReorgChkCommand(schema, tableName, false))
       {
         for (int i = table.Rows.Count - 1; i >= 0; i--)
         {

@@ -295,10 +295,9 @@ FOR FETCH ONLY WITH UR ",
             if (ft.Columns.Contains("SPECIFICNAME"))
             {
                 TrlUtil.SetColumnName(ft, "SPECIFICNAME", "SPECIFIC NAME", DB2Captions.SpecificName);
+                TrlUtil.SetColumnName(ft, "OBJTYPE", "OBJECT TYPE", DB2Captions.ObjectType);
                 ft.AcceptChanges();
                 TrlUtil.HideColumn(ft, "SPECIFIC NAME");
-                // This runs before OBJTYPE is renamed, while "OBJECT TYPE" only exists in the
-                // anchor query, which already names it that way and has no SPECIFICNAME column.
                 TrlUtil.BuildNameWithSpecificID(ft, "NAME", "NAME", "SPECIFIC NAME", "OBJECT TYPE");
             }
 

@@ -533,14 +533,14 @@ namespace Quest.Toad.DB2.Trl.DistinctType
       if (ft.Columns.Contains("SPECIFICNAME"))
       {
         TrlUtil.SetColumnName(ft, "SPECIFICNAME", "SPECIFIC NAME", DB2Captions.SpecificName);
-        // Changes are accepted after the rename and before hiding, so the hidden column and the
-        // built name see the renamed column.
+        TrlUtil.SetColumnName(ft, "OBJTYPE", "OBJECT TYPE", DB2Captions.ObjectType);
+        // Changes are accepted after the renames and before hiding, so the hidden column and the
+        // built name see the renamed columns.
         ft.AcceptChanges();
         TrlUtil.HideColumn(ft, "SPECIFIC NAME");
 
-        // This runs while the type column is still OBJTYPE and before the trigger query's own
-        // column, so the type argument refers to a column that exists only in the trigger result;
-        // the name is built from the hidden specific name.
+        // The type column is already OBJECT TYPE here, as the trigger query names it; the name is
+        // built from the hidden specific name.
         TrlUtil.BuildNameWithSpecificID(ft, "NAME", "NAME", "SPECIFIC NAME", "OBJECT TYPE");
       }
       // The trigger query already returns OBJECT TYPE, so only the other queries are renamed here

@@ -228,7 +228,7 @@ namespace Quest.Toad.DB2.Trl.LUWDatabase
 					row = dataset.Tables["SQL"].NewRow();
 					row["agent_id"] = dbQueryResult.Rows[i]["AGENT_ID"].ToString();
 					row["Operation"] = dbQueryResult.Rows[i]["OPERATION"].ToString();
-					row["Statement"] = dbQueryResult.Rows[i]["DYNAMIC_SQL_STMTS"].ToString();
+					row["Statement"] = dbQueryResult.Rows[i]["STMT_TEXT"].ToString();
 					dataset.Tables["SQL"].Rows.Add(row);
 				}
 			}

@@ -186,12 +186,8 @@ namespace Quest.Toad.DB2.Trl.RowType
             //Give each a default length type
             foreach (RowTypeFieldTypeTrl r in basic)
             {
-                // DOUBLE is the only entry here whose DTName is set, so only its later DTPrecision
-                // writes are clamped by type. The others keep the name set by their base class.
-                if (r.Name == "DOUBLE")
-                {
-                    r.DTName = r.Name;
-                }
+                // DTName is set before DTPrecision, whose writes are clamped by type name.
+                r.DTName = r.Name;
 
                 switch (r.Name)
                 {
