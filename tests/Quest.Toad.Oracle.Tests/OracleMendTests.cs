@@ -24,21 +24,24 @@ namespace Quest.Toad.Oracle.Tests
         /// <summary>
         /// A non-DBA session with no server: every query it is given is noted and answered with the rows the test gives for it.
         /// </summary>
-        private sealed class AnsweringConnection : Connection
+        internal sealed class AnsweringConnection : Connection
         {
             public readonly List<string> Queries = new List<string>();
             private readonly Func<string, object[], DataTable> answer;
+            private readonly IDbConnection session;
 
-            public AnsweringConnection(Func<string, object[], DataTable> answer)
+            /// <param name="session">what commands run on; none by default</param>
+            public AnsweringConnection(Func<string, object[], DataTable> answer, IDbConnection session = null)
                 : base(new OracleProvider(), new OracleConnectMediator { UserName = "SCOTT" })
             {
                 this.answer = answer;
+                this.session = session;
                 SqlCategory.Add("NONDBA");
             }
 
             protected override IDbConnection CreateConnection() { return null; }
 
-            public override IDbConnection Db(ConnectionType type) { return null; }
+            public override IDbConnection Db(ConnectionType type) { return session; }
 
             public override IDataParameter CreateParameter(string datatype, string other) { return new Devart.Data.Oracle.OracleParameter(); }
 
@@ -49,7 +52,7 @@ namespace Quest.Toad.Oracle.Tests
             }
         }
 
-        private static DataTable Rows(string[] columns, params string[][] rows)
+        internal static DataTable Rows(string[] columns, params string[][] rows)
         {
             var table = new DataTable();
             foreach (string column in columns)

@@ -16,31 +16,23 @@ namespace Quest.Toad.Oracle.Tests
     public class OracleTrlMendTests
     {
         /// <summary>
-        /// A session with no server: queries answer the rows it was made with, and each scalar command draws the next
-        /// value of a sequence that counts from 1 by 3 and, cycling, wraps back to 1 past 21.
+        /// A session with no server whose scalar commands draw the next value of a sequence that counts from 1 by 3
+        /// and, cycling, wraps back to 1 past 21.
         /// </summary>
-        private sealed class CannedConnection : Connection
+        private sealed class Session : IDbConnection
         {
             public readonly List<int> Drawn = new List<int>();
-            private readonly DataTable rows;
-            private readonly Session session;
-
-            public CannedConnection(DataTable rows)
-                : base(new OracleProvider(), new OracleConnectMediator { UserName = "SCOTT" })
-            {
-                this.rows = rows;
-                session = new Session(this);
-                SqlCategory.Add("NONDBA");
-            }
-
-            protected override IDbConnection CreateConnection() { return null; }
-
-            public override IDbConnection Db(ConnectionType type) { return session; }
-
-            public override ProxyDataReader Query(IDbConnection db, string sql, params object[] parameters)
-            {
-                return new ProxyDataReader(rows.CreateDataReader());
-            }
+            public string ConnectionString { get; set; }
+            public int ConnectionTimeout { get { return 0; } }
+            public string Database { get { return string.Empty; } }
+            public ConnectionState State { get { return ConnectionState.Open; } }
+            public IDbTransaction BeginTransaction() { throw new NotSupportedException(); }
+            public IDbTransaction BeginTransaction(IsolationLevel il) { throw new NotSupportedException(); }
+            public void ChangeDatabase(string databaseName) { }
+            public void Close() { }
+            public void Open() { }
+            public void Dispose() { }
+            public IDbCommand CreateCommand() { return new Command(this); }
 
             public int NextVal()
             {
@@ -53,27 +45,10 @@ namespace Quest.Toad.Oracle.Tests
             }
         }
 
-        private sealed class Session : IDbConnection
-        {
-            private readonly CannedConnection owner;
-            public Session(CannedConnection owner) { this.owner = owner; }
-            public string ConnectionString { get; set; }
-            public int ConnectionTimeout { get { return 0; } }
-            public string Database { get { return string.Empty; } }
-            public ConnectionState State { get { return ConnectionState.Open; } }
-            public IDbTransaction BeginTransaction() { throw new NotSupportedException(); }
-            public IDbTransaction BeginTransaction(IsolationLevel il) { throw new NotSupportedException(); }
-            public void ChangeDatabase(string databaseName) { }
-            public void Close() { }
-            public void Open() { }
-            public void Dispose() { }
-            public IDbCommand CreateCommand() { return new Command(owner); }
-        }
-
         private sealed class Command : DbCommand
         {
-            private readonly CannedConnection owner;
-            public Command(CannedConnection owner) { this.owner = owner; }
+            private readonly Session owner;
+            public Command(Session owner) { this.owner = owner; }
             public override string CommandText { get; set; }
             public override int CommandTimeout { get; set; }
             public override CommandType CommandType { get; set; }
@@ -90,14 +65,9 @@ namespace Quest.Toad.Oracle.Tests
             protected override DbDataReader ExecuteDbDataReader(CommandBehavior behavior) { throw new NotSupportedException(); }
         }
 
-        private static DataTable Rows(string[] columns, params object[][] values)
+        private static OracleMendTests.AnsweringConnection Answering(DataTable rows, Session session = null)
         {
-            var table = new DataTable();
-            foreach (string column in columns)
-                table.Columns.Add(column, typeof(string));
-            foreach (object[] row in values)
-                table.Rows.Add(row);
-            return table;
+            return new OracleMendTests.AnsweringConnection((sql, p) => rows, session);
         }
 
         /// <summary>A function whose source the user cannot read (no rows) shows an empty script.</summary>
@@ -105,7 +75,7 @@ namespace Quest.Toad.Oracle.Tests
         public void FunctionScriptWithoutSourceRowsIsEmpty()
         {
             FunctionSourceTrl.Init();
-            var conn = new CannedConnection(Rows(new[] { "Text" }));
+            var conn = Answering(OracleMendTests.Rows(new[] { "Text" }));
             var script = new FunctionSourceTrl(conn.TypeTrlPath + "FUNCTION/SCOTT/GET_SAL/SCRIPT", conn);
 
             script.ReadData();
@@ -116,7 +86,7 @@ namespace Quest.Toad.Oracle.Tests
         [Fact]
         public void RecycleBinNodeInvalidatedThroughItsCacheDropsItsData()
         {
-            var conn = new CannedConnection(Rows(new[] { "Text" }));
+            var conn = Answering(OracleMendTests.Rows(new[] { "Text" }));
             var dropped = new RecycleBinTrl(conn.TypeTrlPath + "RECYCLEBIN/SCOTT/SCOTT.EMP/TABLE/USER/" + TrlParser.Encode("BIN$kX1/AbC==$0"), conn);
             dropped.CacheData("rows");
 
@@ -133,14 +103,15 @@ namespace Quest.Toad.Oracle.Tests
         public void SequenceResetWhoseIncrementSkipsTheMaximumStopsOnceWrapped()
         {
             SequencesInfoTrl.Init();
-            var conn = new CannedConnection(Rows(new[] { "Increment By", "Last Number", "Min Value", "Max Value", "Cache Size", "Cycled", "Ordered" },
-                new object[] { "3", "1", "1", "9999", "20", "N", "N" }));
+            var session = new Session();
+            var conn = Answering(OracleMendTests.Rows(new[] { "Increment By", "Last Number", "Min Value", "Max Value", "Cache Size", "Cycled", "Ordered" },
+                new[] { "3", "1", "1", "9999", "20", "N", "N" }), session);
             var info = new SequencesInfoTrl(conn.TypeTrlPath + "SEQUENCE/SCOTT/EMP_SEQ/PROPERTIES", conn);
             info.ReadData();
 
             typeof(SequencesInfoTrl).GetMethod("CreateNextVal", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(info, null);
 
-            Assert.Equal(new[] { 1, 4, 7, 10, 13, 16, 19, 1 }, conn.Drawn);
+            Assert.Equal(new[] { 1, 4, 7, 10, 13, 16, 19, 1 }, session.Drawn);
         }
     }
 }

@@ -129,7 +129,7 @@ namespace ToadBIAppServer.Tests
             return port;
         }
 
-        private static string FindRepo()
+        internal static string FindRepo()
         {
             var dir = new DirectoryInfo(AppDomain.CurrentDomain.BaseDirectory);
             while (dir != null && !Directory.Exists(Path.Combine(dir.FullName, "025_ToadBI")))

@@ -13,13 +13,8 @@ namespace ToadBIAppServer.Tests
     {
         private static Assembly Load(string name)
         {
-            var dir = new DirectoryInfo(AppDomain.CurrentDomain.BaseDirectory);
-            while (dir != null && !Directory.Exists(Path.Combine(dir.FullName, "025_ToadBI")))
-            {
-                dir = dir.Parent;
-            }
             string config = new DirectoryInfo(AppDomain.CurrentDomain.BaseDirectory).Parent.Name;
-            return Assembly.LoadFrom(Path.Combine(dir.FullName, "025_ToadBI", "bin", config, "net48", name + ".dll"));
+            return Assembly.LoadFrom(Path.Combine(AppServerFixture.FindRepo(), "025_ToadBI", "bin", config, "net48", name + ".dll"));
         }
 
         private static string BuildSql(string queryParamsType, string builderType, string method, params (string Name, string Value)[] values)

@@ -26,9 +26,6 @@ namespace Quest.Toad.Oracle.Debugger.Cache
 
         private JdwpDebugger debugger;
 
-        private string javaShortName = null;
-        private string javaLongName = null;
-
         public DebugCache (JdwpDebugger debugger)
         {
             this.debugger = debugger;
@@ -91,16 +88,12 @@ namespace Quest.Toad.Oracle.Debugger.Cache
         /// </summary>
         private string GetJavaLongName (string unitName)
         {
-            javaLongName = debugger.QueryJavaLongName(unitName);
-
-            return javaLongName;
+            return debugger.QueryJavaLongName(unitName);
         }
 
         private string GetJavaShortName(string sourceFile)
         {
-            javaShortName = debugger.QueryJavaShortName(sourceFile);
-
-            return javaShortName;
+            return debugger.QueryJavaShortName(sourceFile);
         }
 
         /// <summary>
