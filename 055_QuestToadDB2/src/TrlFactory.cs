@@ -24,6 +24,10 @@ namespace Quest.Toad.DB2
 		/// </summary>
 		public static ITrl ToTrl(this NodeId nodeId, IConnection connection)
 		{
+			if (connection != null)
+			{
+				DBType = connection.Type;
+			}
 			string nodeType = ObjectTypeToTrlType(nodeId.Type);
 			string schemaName = string.IsNullOrEmpty(nodeId.SchemaName) ? "QUEST_SCHEMA_PLACE_HOLDER" : nodeId.SchemaName;
 			string nodeName = nodeId.Name;
@@ -33,10 +37,6 @@ namespace Quest.Toad.DB2
 			string suffix = string.Empty;
 			string objectType = string.Empty;
 
-			if (connection != null)
-			{
-				DBType = connection.Type;
-			}
 			switch (nodeId.Type)
 			{
 				case SQLObject.ALIAS:
@@ -180,7 +180,7 @@ namespace Quest.Toad.DB2
 					return "MODULE";
 				case SQLObject.BUFFERPOOL:
 					// On z/OS connections buffer pools use the BUFFER type name; this relies on
-					// the static DBType left by an earlier ToTrl call.
+					// the static DBType, which ToTrl sets from its connection first.
 					if (DBType == "DB2ZOS")
 						return "BUFFER";
 					return "BUFFERPOOL";

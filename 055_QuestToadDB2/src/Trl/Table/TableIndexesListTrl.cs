@@ -98,12 +98,9 @@ namespace Quest.Toad.DB2.Trl.Table
 
         protected override ITrl CreateTrl ( Quest.FastData.FastRow row )
         {
-            // Trailing blanks are trimmed so the encoded child path does not carry padding from
-            // fixed-width catalog text.
-            return new ColumnTrl(
-                Location + "/" + TrlParser.Encode(row[0].ToString().TrimEnd()),
-                Connection
-                );
+            // The single row holds only the index count, which names no object, so it makes no
+            // child.
+            return null;
         }
     }
 }

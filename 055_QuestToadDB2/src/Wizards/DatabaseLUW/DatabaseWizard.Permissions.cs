@@ -695,142 +695,148 @@ namespace Quest.Toad.DB2.Wizards.DatabaseLUW
 		{
 			try
 			{
-				if (!string.IsNullOrEmpty(TrlUtil.RealObjectName(txtCatalogAs.Text)))
+				CNS2Database dB2Database = null;
+				// The wizard's controls are read on the window thread; only the scripting below
+				// runs on this one.
+				Global.Invoke(new Action(() =>
 				{
-					dbAlias = TrlUtil.RealObjectName(txtCatalogAs.Text);
-				}
-				else
-				{
-					dbAlias = TrlUtil.RealObjectName(txtDBName.Text);
-				}
-				NodeId nodeId = NodeId.Create(dbAlias, SQLObject.Database);
-				// The factory is created once and reused, and the terminator option is set only at
-				// creation time.
-				if (factory == null)
-				{
-					factory = new DB2Scripter.Factory();
-					factory.PLSettings.SetOption(DorleRia.Schema.Common.PlInterfaces.Scripter.ScripterOptionInd.TerminationString, terminator);
-				}
-				factory.CreateFakeConnection(DBInd.UDB);
-				CNS2Database dB2Database = factory.CreateAddNode(nodeId) as CNS2Database;
-				//parms
-				dB2Database.DBName = TrlUtil.RealObjectName(txtDBName.Text);
-				dB2Database.LocalAlias = TrlUtil.RealObjectName(txtCatalogAs.Text);
-				dB2Database.AtDBPartitionNum = false;
-
-				if (!string.IsNullOrEmpty(fbDBPath.ButtonEdit.Text))
-				{
-					// Trailing path separators are trimmed. For example, /db2/data/ becomes
-					// /db2/data.
-					dB2Database.DBPath = fbDBPath.ButtonEdit.Text.TrimEnd(pathChar);
-				}
-				// The flag is assigned and tested in one step; storage paths are collected only
-				// when automatic storage is on.
-				if (dB2Database.AutomaticStorage = ckeAutomaticStorage.Checked)
-				{
-					List<string> paths = new List<string>();
-					string path;
-					foreach (TreeListNode pathNode in pathList.Nodes)
+					if (!string.IsNullOrEmpty(TrlUtil.RealObjectName(txtCatalogAs.Text)))
 					{
-						// Paths are compared after trimming, so /a and /a/ are added only once, in
-						// the order they first appear.
-						path = pathNode[0].ToString().TrimEnd(pathChar);
-						if (!paths.Contains(path))
+						dbAlias = TrlUtil.RealObjectName(txtCatalogAs.Text);
+					}
+					else
+					{
+						dbAlias = TrlUtil.RealObjectName(txtDBName.Text);
+					}
+					NodeId nodeId = NodeId.Create(dbAlias, SQLObject.Database);
+					// The factory is created once and reused, and the terminator option is set only at
+					// creation time.
+					if (factory == null)
+					{
+						factory = new DB2Scripter.Factory();
+						factory.PLSettings.SetOption(DorleRia.Schema.Common.PlInterfaces.Scripter.ScripterOptionInd.TerminationString, terminator);
+					}
+					factory.CreateFakeConnection(DBInd.UDB);
+					dB2Database = factory.CreateAddNode(nodeId) as CNS2Database;
+					//parms
+					dB2Database.DBName = TrlUtil.RealObjectName(txtDBName.Text);
+					dB2Database.LocalAlias = TrlUtil.RealObjectName(txtCatalogAs.Text);
+					dB2Database.AtDBPartitionNum = false;
+
+					if (!string.IsNullOrEmpty(fbDBPath.ButtonEdit.Text))
+					{
+						// Trailing path separators are trimmed. For example, /db2/data/ becomes
+						// /db2/data.
+						dB2Database.DBPath = fbDBPath.ButtonEdit.Text.TrimEnd(pathChar);
+					}
+					// The flag is assigned and tested in one step; storage paths are collected only
+					// when automatic storage is on.
+					if (dB2Database.AutomaticStorage = ckeAutomaticStorage.Checked)
+					{
+						List<string> paths = new List<string>();
+						string path;
+						foreach (TreeListNode pathNode in pathList.Nodes)
 						{
-							paths.Add(path);
+							// Paths are compared after trimming, so /a and /a/ are added only once, in
+							// the order they first appear.
+							path = pathNode[0].ToString().TrimEnd(pathChar);
+							if (!paths.Contains(path))
+							{
+								paths.Add(path);
+							}
+						}
+						if (paths.Count > 0)
+						{
+							dB2Database.Paths.AddRange(paths);
 						}
 					}
-					if (paths.Count > 0)
+					if (!string.IsNullOrEmpty(txtCodeset.Text))
 					{
-						dB2Database.Paths.AddRange(paths);
+						dB2Database.Codeset = txtCodeset.Text;
 					}
-				}
-				if (!string.IsNullOrEmpty(txtCodeset.Text))
-				{
-					dB2Database.Codeset = txtCodeset.Text;
-				}
-				if (!string.IsNullOrEmpty(txtTerritory.Text))
-				{
-					dB2Database.Territory = txtTerritory.Text;
-				}
-				if (!string.IsNullOrEmpty(cbxCollate.Text))
-				{
-					dB2Database.CollateUsing = cbxCollate.Text;
-				}
-				// tablespace
-				switch (properties.Pagesize)
-				{
-					case TSPageSize._4KB:
-						dB2Database.PageSize = new SizeExt(4, SizeMarkerInd.K);
-						break;
-					case TSPageSize._8KB:
-						dB2Database.PageSize = new SizeExt(8, SizeMarkerInd.K);
-						break;
-					case TSPageSize._16KB:
-						dB2Database.PageSize = new SizeExt(16, SizeMarkerInd.K);
-						break;
-					case TSPageSize._32KB:
-						dB2Database.PageSize = new SizeExt(32, SizeMarkerInd.K);
-						break;
-				}
-				dB2Database.NumSegs = properties.Numsegs;
-				int result;
-				// A non-numeric extent size leaves DftExtentSz unset rather than failing.
-				if (int.TryParse(properties.Extentsize, out result))
-				{
-					dB2Database.DftExtentSz = result;
-				}
-				dB2Database.Restrictive = properties.Restictive;
-				if (properties.Comment != null)
-				{
-					dB2Database.Comments = properties.Comment;
-				}
-				if (ckeAutoconfigure.Checked)
-				{
-					Dictionary<string, string> autoconfigure = autoconfigureGridControl.UsingDictionary;
-					// Keys and values are copied in the dictionary's own enumeration order, so
-					// index i pairs them correctly.
-					string[] keys = new string[autoconfigure.Count];
-					string[] Values = new string[autoconfigure.Count];
-					autoconfigure.Keys.CopyTo(keys, 0);
-					autoconfigure.Values.CopyTo(Values, 0);
-					for (int i = 0; i < autoconfigure.Count; i++)
+					if (!string.IsNullOrEmpty(txtTerritory.Text))
 					{
-						dB2Database.AutoUsings.Add(keys[i], Values[i]);
+						dB2Database.Territory = txtTerritory.Text;
+					}
+					if (!string.IsNullOrEmpty(cbxCollate.Text))
+					{
+						dB2Database.CollateUsing = cbxCollate.Text;
+					}
+					// tablespace
+					switch (properties.Pagesize)
+					{
+						case TSPageSize._4KB:
+							dB2Database.PageSize = new SizeExt(4, SizeMarkerInd.K);
+							break;
+						case TSPageSize._8KB:
+							dB2Database.PageSize = new SizeExt(8, SizeMarkerInd.K);
+							break;
+						case TSPageSize._16KB:
+							dB2Database.PageSize = new SizeExt(16, SizeMarkerInd.K);
+							break;
+						case TSPageSize._32KB:
+							dB2Database.PageSize = new SizeExt(32, SizeMarkerInd.K);
+							break;
+					}
+					dB2Database.NumSegs = properties.Numsegs;
+					int result;
+					// A non-numeric extent size leaves DftExtentSz unset rather than failing.
+					if (int.TryParse(properties.Extentsize, out result))
+					{
+						dB2Database.DftExtentSz = result;
+					}
+					dB2Database.Restrictive = properties.Restictive;
+					if (properties.Comment != null)
+					{
+						dB2Database.Comments = properties.Comment;
+					}
+					if (ckeAutoconfigure.Checked)
+					{
+						Dictionary<string, string> autoconfigure = autoconfigureGridControl.UsingDictionary;
+						// Keys and values are copied in the dictionary's own enumeration order, so
+						// index i pairs them correctly.
+						string[] keys = new string[autoconfigure.Count];
+						string[] Values = new string[autoconfigure.Count];
+						autoconfigure.Keys.CopyTo(keys, 0);
+						autoconfigure.Values.CopyTo(Values, 0);
+						for (int i = 0; i < autoconfigure.Count; i++)
+						{
+							dB2Database.AutoUsings.Add(keys[i], Values[i]);
+						}
+
+						// Combo positions 0, 1 and 2 map to DB, Dictionary and Both. Any other index
+						// leaves Apply at its default.
+						switch (cbxApply.SelectedIndex)
+						{
+							case 0:
+								dB2Database.Apply = CNS2Database.ApplyInd.DB_ONLY;
+								break;
+							case 1:
+								dB2Database.Apply = CNS2Database.ApplyInd.Dictionary;
+								break;
+							case 2:
+								dB2Database.Apply = CNS2Database.ApplyInd.DB_AND_DBM;
+								break;
+						}
 					}
 
-					// Combo positions 0, 1 and 2 map to DB, Dictionary and Both. Any other index
-					// leaves Apply at its default.
-					switch (cbxApply.SelectedIndex)
+					//tablespaces
+					if (specifyCatTS)
 					{
-						case 0:
-							dB2Database.Apply = CNS2Database.ApplyInd.DB_ONLY;
-							break;
-						case 1:
-							dB2Database.Apply = CNS2Database.ApplyInd.Dictionary;
-							break;
-						case 2:
-							dB2Database.Apply = CNS2Database.ApplyInd.DB_AND_DBM;
-							break;
+						dB2Database.CatalogTS = FillCNS2DBTS(catTSProperties, catTSContainerList);
 					}
-				}
-
-				//tablespaces
-				if (specifyCatTS)
-				{
-					dB2Database.CatalogTS = FillCNS2DBTS(catTSProperties, catTSContainerList);
-				}
-				if (specifyUserTS)
-				{
-					dB2Database.UserTS = FillCNS2DBTS(userTSProperties, userTSContainerList);
-				}
-				if (specifyTempTS)
-				{
-					dB2Database.TempTS = FillCNS2DBTS(tempTSProperties, tempTSContainerList);
-					// The temporary flag is set after FillCNS2DBTS has built the object it applies
-					// to.
-					dB2Database.TempTS.IsTemporaryTS = true;
-				}
+					if (specifyUserTS)
+					{
+						dB2Database.UserTS = FillCNS2DBTS(userTSProperties, userTSContainerList);
+					}
+					if (specifyTempTS)
+					{
+						dB2Database.TempTS = FillCNS2DBTS(tempTSProperties, tempTSContainerList);
+						// The temporary flag is set after FillCNS2DBTS has built the object it applies
+						// to.
+						dB2Database.TempTS.IsTemporaryTS = true;
+					}
+				}));
 				createScript = factory.ScriptCreate(dB2Database);
 			}
 			catch (System.Exception e)

@@ -28,8 +28,8 @@ namespace Quest.Toad.DB2.Doe.WLMAdmin.WorkActionSet
         public WorkActionProperties()
         {
             Enable = true;
-            // Static events: each instance subscribes and is never unsubscribed here, so every
-            // work action ever built keeps receiving parent changes.
+            // Static events: each instance subscribes here and unsubscribes in Dispose, so a work
+            // action keeps receiving parent changes until it is disposed.
             WorkActionSetProperties.WCSNChange += new WorkActionSetProperties.WCSNChanged(WCSNChanged);
             WorkActionSetProperties.ActionSetChange += new WorkActionSetProperties.ActionSetChanged(ActionSetChanged);
         }
@@ -273,6 +273,13 @@ namespace Quest.Toad.DB2.Doe.WLMAdmin.WorkActionSet
 
             // This one should too since it will need to be updated
             this.WorkClassName = null;
+        }
+
+        protected override void Dispose(bool disposing)
+        {
+            WorkActionSetProperties.WCSNChange -= new WorkActionSetProperties.WCSNChanged(WCSNChanged);
+            WorkActionSetProperties.ActionSetChange -= new WorkActionSetProperties.ActionSetChanged(ActionSetChanged);
+            base.Dispose(disposing);
         }
 
         /// <summary>
