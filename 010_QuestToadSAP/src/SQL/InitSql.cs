@@ -1481,8 +1481,8 @@ where (type='D' OR type='R') and name={{StringQuote(?)}}) ", "ASE", MIN_DB_VERSI
 
             // One row per index key column of a single named index, with arguments table, owner
             // and index name. For tables using the allpages scheme (sysstat2 8192), clustered
-            // comes from status bit 16; for datapages tables (16384) it comes from status2 bit
-            // 512. Otherwise it is null.
+            // comes from status bit 16; for datapages (16384) and datarows (32768) tables it comes
+            // from status2 bit 512. Otherwise it is null.
             StringBuilder sbIndexST1 = new StringBuilder();
             sbIndexST1.AppendLine(@"select 
                             si.name as index_name, 
@@ -1496,6 +1496,7 @@ where (type='D' OR type='R') and name={{StringQuote(?)}}) ", "ASE", MIN_DB_VERSI
                             case
                             when so.sysstat2 & 8192 = 8192 then convert (bit, si.status & 16) 
                             when   sysstat2   &   16384=   16384 then convert (bit, si.status2 & 512)
+                            when so.sysstat2 & 32768 = 32768 then convert (bit, si.status2 & 512)
                             end clustered_index,
                             convert (bit, si.status & 2048) on_primary_key,
                             convert (bit, si.status & 32768) suspect_index,
@@ -1583,6 +1584,7 @@ where (type='D' OR type='R') and name={{StringQuote(?)}}) ", "ASE", MIN_DB_VERSI
                             case
                             when so.sysstat2 & 8192 = 8192 then convert (bit, si.status & 16)
                             when  sysstat2  &  16384 =  16384 then convert (bit, si.status2 & 512)
+                            when so.sysstat2 & 32768 = 32768 then convert (bit, si.status2 & 512)
                             end clustered_index,
                             convert(bit, si.status & 2048) on_primary_key, 
                             convert(bit, si.status & 32768) suspect_index, 
@@ -1681,6 +1683,7 @@ where (type='D' OR type='R') and name={{StringQuote(?)}}) ", "ASE", MIN_DB_VERSI
                        case
                        when so.sysstat2 & 8192 = 8192 then convert (bit, si.status & 16) 
                        when   sysstat2   &   16384=   16384 then convert (bit, si.status2 & 512)
+                       when so.sysstat2 & 32768 = 32768 then convert (bit, si.status2 & 512)
                        end clustered_index,
                        convert (bit, si.status & 2048) on_primary_key,
                        convert (bit, si.status & 32768) suspect_index,
@@ -1718,6 +1721,7 @@ where (type='D' OR type='R') and name={{StringQuote(?)}}) ", "ASE", MIN_DB_VERSI
                             case
                             when so.sysstat2 & 8192 = 8192 then convert (bit, si.status & 16) 
                             when   sysstat2   &   16384=   16384 then convert (bit, si.status2 & 512)
+                            when so.sysstat2 & 32768 = 32768 then convert (bit, si.status2 & 512)
                             end clustered_index,
                             convert (bit, si.status & 2048) on_primary_key,
                             convert (bit, si.status & 32768) suspect_index,

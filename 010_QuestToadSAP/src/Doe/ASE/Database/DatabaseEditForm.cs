@@ -443,9 +443,9 @@ namespace Quest.Toad.SAP.Doe.ASE.Database
 			}
 
 			sql.AppendLine(optionsSql.ToString());
-			// In alter mode, no option changes, no added devices and no encryption statement mean
-			// nothing to run, so only a notice is shown in place of the script.
-			if (IsAlter && string.IsNullOrEmpty(optionsSql.ToString()) && _deviceConfigs.Count == 0 && encryptSql.Length <= 0)
+			// In alter mode, no option changes, no added devices, no master password and no
+			// encryption statement mean nothing to run, so only a notice is shown in place of the script.
+			if (IsAlter && string.IsNullOrEmpty(optionsSql.ToString()) && _deviceConfigs.Count == 0 && string.IsNullOrEmpty(masterPassword) && encryptSql.Length <= 0)
 			{
 				notificationInfo.Append(Global.GetString("-- No changes detected."));
 			}

@@ -317,9 +317,9 @@ namespace Quest.Toad.SAP.Doe.ASE.ScheduleJob
 					}
 				}
 				// The unit is compared and sent by its first character only. A unit of "Minutes"
-				// is sent as 'M' and matches stored data of "M". Substring runs before the
-				// null-or-empty check, so the unit must be non-empty here.
-				if (this.scheduleCreateStep31.TriggerEveryIntervalUnit.Substring(0, 1) != sTrl.SchedJobData.TriggerEveryIntervalUnit)
+				// is sent as 'M' and matches stored data of "M". An empty unit is not compared.
+				if (!string.IsNullOrEmpty(this.scheduleCreateStep31.TriggerEveryIntervalUnit) &&
+					this.scheduleCreateStep31.TriggerEveryIntervalUnit.Substring(0, 1) != sTrl.SchedJobData.TriggerEveryIntervalUnit)
 				{
 					if (!string.IsNullOrEmpty(this.scheduleCreateStep31.TriggerEveryIntervalUnit))
 					{

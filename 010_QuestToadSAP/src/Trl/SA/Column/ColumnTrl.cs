@@ -85,11 +85,12 @@ namespace Quest.Toad.SAP.Trl.SA.Column
 
 				if (!_columnData.Variable && !IsUserDefindedtype)
 				{
-					// As filled by ColumnListTrl, Precision always has a value, so this branch
-					// does not run for those columns.
-					if (!_columnData.Precision.HasValue && _columnData.Scale.HasValue)
+					// Numeric and decimal columns show precision and scale, e.g. "numeric(10, 2)";
+					// other fixed types are shown bare.
+					if (_columnData.Precision.HasValue && _columnData.Scale.HasValue
+						&& _columnData.Datatype.In(new[] { "numeric", "decimal" }, StringComparison.InvariantCultureIgnoreCase))
 					{
-						return _columnData.Datatype + "(" + _columnData.Length.ToString() + ", " + _columnData.Scale.ToString() + ")";
+						return _columnData.Datatype + "(" + _columnData.Precision.ToString() + ", " + _columnData.Scale.ToString() + ")";
 					}
 				}
 

@@ -74,8 +74,11 @@ namespace Quest.Toad.SAP.Trl.SA.User {
         }
 
         protected override string GetTrlSource() {
-            // The name is not quoted, so it must be a valid plain identifier.
-            return string.Format("create user {0}", Name);
+            // The name is quoted; a group is then granted group status, as the group node does.
+            if (UserData != null && UserData.IsGroup) {
+                return string.Format("create user \"{0}\"{1}grant group to \"{0}\"", Name, System.Environment.NewLine);
+            }
+            return string.Format("create user \"{0}\"", Name);
         }
 
         public string GetDropSql(object options) {
