@@ -346,11 +346,7 @@ namespace DorleRia.Schema.DB2.DBModel
 			JIS = 4,
 			LOC = 5,
 			USA = 1,
-			/// <summary>
-			/// Undefined shares the value 2 with EUR, so the two compare equal and cannot be told
-			/// apart.
-			/// </summary>
-			Undefined = 2,
+			Undefined = 6,
 		}
 
 		#endregion

@@ -1306,10 +1306,10 @@ namespace DorleRia.Schema.DB2.DBModel
             var oSourceCol = GetSource(bDirection);
             var oTargetCol = GetTarget(bDirection);
 
-            // The message is raised when a nullable column goes to a NOT NULL target that has a
+            // The message is raised when a nullable column goes to a NOT NULL target that has no
             // default.
             if (oSourceCol != null && oTargetCol != null)
-                if (oSourceCol.NotNullable == false && oTargetCol.NotNullable && oTargetCol.DataDefault != null)
+                if (oSourceCol.NotNullable == false && oTargetCol.NotNullable && oTargetCol.DataDefault == null)
                 {
                     lMessages.Add(
                         new CNS2SyncMessage(

@@ -108,9 +108,9 @@ namespace DorleRia.Schema.DB2.DBModel
                 if (packageTarget.Clipkg >= 3 && packageTarget.Clipkg <= 30)
                     iSB.Append(PkgBlock.Clipkg, "  CLIPKG " + packageTarget.Clipkg.ToString() + "\r\n");
                 iSB.Append(PkgBlock.Collection, "  COLLECTION " + Quote(sCreator) + "\r\n");
-                // EUR is treated as the value that needs no DATETIME clause, so only other formats
+                // DEF is the value that needs no DATETIME clause, so only other formats
                 // are emitted.
-                if (packageTarget.Datetime != CNS2Package_UDB.PkgDatetimeFormat.EUR)
+                if (packageTarget.Datetime != CNS2Package_UDB.PkgDatetimeFormat.DEF)
                     iSB.Append(PkgBlock.DateFormat, "  DATETIME " + packageTarget.Datetime.ToString() + "\r\n");
                 if (!String.IsNullOrEmpty(packageTarget.Degree))
                     iSB.Append(PkgBlock.Degree, "  DEGREE " + packageTarget.Degree + "\r\n");

@@ -1505,10 +1505,7 @@ namespace DorleRia.Schema.DB2.DBModel
 
 				if (oTableSource.Auditing != oTableTarget.Auditing && !RootManager.PLSettings.GetBoolean(PlOptionIdx.AlterBasedOnAuditing))
 				{
-					if (oTableTarget.ValidProc == null || oTableTarget.ValidProc.Trim() == string.Empty)
-					{
-						sbAlter.Append(prefix + "  AUDIT " + oTableTarget.Auditing.ToString() + suffix);
-					}
+					sbAlter.Append(prefix + "  AUDIT " + oTableTarget.Auditing.ToString() + suffix);
 				}
 
 				if (RootManager.ServerForExecute.Connection.ServerVersion.Major > 11 && oTableTarget.PageNum != 0 && oTableTarget.PageNum != oTableSource.PageNum)

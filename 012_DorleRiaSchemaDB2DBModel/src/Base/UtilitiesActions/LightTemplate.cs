@@ -391,7 +391,7 @@ namespace DorleRia.Schema.DB2.DBModel.Base.UtilitiesActions {
                     space = string.Format("{0}\tMAXPRIME {1}\r\n", space, priMax);
                 }
 
-                var secNum = int.Parse(GetTemplateValues(template)["MAXPRIMARY"]);
+                var secNum = int.Parse(GetTemplateValues(template)["NBRSECONDARY"]);
                 if (secNum > 0) {
                     space = string.Format("{0}\tNBRSECND {1}\r\n", space, secNum);
                 }
