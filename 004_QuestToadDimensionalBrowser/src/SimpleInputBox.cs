@@ -176,8 +176,8 @@ namespace Quest.Toad.DimensionalBrowser
         /// <param name="e"></param>
         private void btnOK_Click(object sender, EventArgs e)
         {
-            // None accepts any text, including blank text, without checks.
-            if (InputType == InputTypes.None)
+            // None and GroupName accept any text, including blank text, without checks.
+            if (InputType == InputTypes.None || InputType == InputTypes.GroupName)
             {
                 DialogResult = DialogResult.OK;
                 // Setting DialogResult ends a modal ShowDialog. Hide leaves the form undisposed,
@@ -462,8 +462,7 @@ namespace Quest.Toad.DimensionalBrowser
         public enum InputTypes
         {
             /// <summary>
-            /// GroupName has no branch in btnOK_Click or SimpleInputBox_Load apart from the default
-            /// length limit.
+            /// GroupName is accepted in btnOK_Click as None is, and keeps the default length limit.
             /// </summary>
             None, HierarchyName, GroupName, Password, EditValue, RenameDatasetFact, UniqueValue
         }

@@ -443,29 +443,36 @@ namespace Quest.Toad.DimensionalBrowser
                 return;
             }
 
-            var currentFilter = PrepareCurrentFilter();
-
+            Filter currentFilter;
             var initial = true;
             var filterString = new StringBuilder();
 
-            foreach (var filterControl in _filters)
+            // The shared filter is emptied and refilled under the lock, so two passes on different
+            // threads cannot interleave. The label update below waits for the UI thread and stays
+            // outside it.
+            lock (_lockObj)
             {
-                var factColumn = filterControl.Column;
-                // Only the exact text "Include selected" counts as include. Any other value counts
-                // as exclude.
-                var include = filterControl.IncludeExclude == "Include selected";
-                var checkedValues = filterControl.CheckedValues;
-                var allSelected = filterControl.AllSelected;
+                currentFilter = PrepareCurrentFilter();
 
-                //Test if column is DateTime. If so, replace empty values with "null" to batch them into one record when IMDB aggregates filter
-                if (factColumn.DataType == DataType.DateTimeName)
+                foreach (var filterControl in _filters)
                 {
-                    // For example, values {"", "2020-01-01", ""} become {"null", "2020-01-01",
-                    // "null"}.
-                    checkedValues = checkedValues.Select(c => string.IsNullOrEmpty(c) ? "null" : c).ToList();
-                }
+                    var factColumn = filterControl.Column;
+                    // Only the exact text "Include selected" counts as include. Any other value counts
+                    // as exclude.
+                    var include = filterControl.IncludeExclude == "Include selected";
+                    var checkedValues = filterControl.CheckedValues;
+                    var allSelected = filterControl.AllSelected;
 
-                initial = AddFilterParameter(filterString, initial, factColumn, include, checkedValues, allSelected, currentFilter);
+                    //Test if column is DateTime. If so, replace empty values with "null" to batch them into one record when IMDB aggregates filter
+                    if (factColumn.DataType == DataType.DateTimeName)
+                    {
+                        // For example, values {"", "2020-01-01", ""} become {"null", "2020-01-01",
+                        // "null"}.
+                        checkedValues = checkedValues.Select(c => string.IsNullOrEmpty(c) ? "null" : c).ToList();
+                    }
+
+                    initial = AddFilterParameter(filterString, initial, factColumn, include, checkedValues, allSelected, currentFilter);
+                }
             }
 
             var filterTextString = filterString.ToString();
