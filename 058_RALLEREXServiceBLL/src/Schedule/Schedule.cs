@@ -63,8 +63,8 @@ namespace RALLEREXService.BLL.Schedule
         }
 
         /// <summary>
-        /// Re-applies each job's current trigger so Quartz recomputes its next fire time. This is
-        /// async void, so failures are not seen by the caller.
+        /// Re-applies each job's current trigger so Quartz recomputes its next fire time; a job
+        /// with no trigger is passed by. This is async void, so failures are not seen by the caller.
         /// </summary>
         public static async void RescheduleJobs(List<string> jobNames, string groupName)
         {
@@ -79,6 +79,10 @@ namespace RALLEREXService.BLL.Schedule
             {
                 tKey = new TriggerKey(job, groupName);
                 ITrigger oldTrigger = sched.GetTrigger(tKey).Result;
+                if (oldTrigger == null)
+                {
+                    continue;
+                }
 
                 await sched.RescheduleJob(tKey, oldTrigger);
             }

@@ -68,9 +68,10 @@ namespace RALLEREXService.BLL.ActiveDirectory.V1
 
                     int startIndex = domain.GetCacheADGroupDataCount(userAuthKey);
                     // Pages are 100 groups, with the end capped at the list size. For example,
-                    // start 200 with 250 groups gives 200 to 250.
+                    // start 200 with 250 groups gives 200 to 250. A list being loaded again below
+                    // the start leaves the end at the start, so the saved position does not move back.
                     int endIndex = startIndex + 100;
-                    endIndex = endIndex > domain.AdGroupList.Count ? domain.AdGroupList.Count : endIndex;
+                    endIndex = endIndex > domain.AdGroupList.Count ? Math.Max(startIndex, domain.AdGroupList.Count) : endIndex;
                     //update cache and return
                     domain.SetCacheADGroupDataCount(userAuthKey, endIndex);
 

@@ -72,9 +72,10 @@ namespace RALLEREXService.BLL.ActiveDirectory.V1
 
                     int startIndex = domain.GetCacheADUserDataCount(userAuthKey);
                     // Page size is 100. For example, with 130 users the first call returns 0 to
-                    // 100 and the second 100 to 130.
+                    // 100 and the second 100 to 130. A list being loaded again below the start
+                    // leaves the end at the start, so the saved position does not move back.
                     int endIndex = startIndex + 100;
-                    endIndex = endIndex > domain.AdUserList.Count ? domain.AdUserList.Count : endIndex;
+                    endIndex = endIndex > domain.AdUserList.Count ? Math.Max(startIndex, domain.AdUserList.Count) : endIndex;
                         
                     //Update with the endex
                     //Note: in V1 implementation url's the authtick and backend cache is same
