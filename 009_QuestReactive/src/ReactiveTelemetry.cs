@@ -422,9 +422,10 @@ namespace Quest.Reactive
 
 		/// <summary>
 		/// Get up to 20 events in transmit queue, send the queue to the target service.
-		/// If request success, remove the events from the transmit queue.
+		/// If the request fails, put the events back into the transmit queue.
 		/// </summary>
-		private void ServiceTheQueue()
+		/// <returns>False when the request failed and the events were put back</returns>
+		private bool ServiceTheQueue()
 		{
 			string batchEventsJson;
 			List<Event> batchEvents = new List<Event>();
@@ -441,9 +442,8 @@ namespace Quest.Reactive
 							break;
 						}
 
-						// Events leave the queue before the upload is attempted. Whatever the
-						// outcome of the request below, these events are no longer in the queue or
-						// in the data file.
+						// Events leave the queue before the upload is attempted. If the request
+						// below fails, they are put back at the end of the queue and the data file.
 						Event currentEventJson = transmitQueue.Dequeue();
 
 						try
@@ -496,8 +496,11 @@ namespace Quest.Reactive
 				catch (Exception e)
 				{
 					log.Error($"{GetType().FullName}.ServiceTheQueue send failed.", e);
+					batchEvents.ForEach(Enqueue);
+					return false;
 				}
 			}
+			return true;
 		}
 
         /// <summary>
@@ -650,13 +653,16 @@ namespace Quest.Reactive
 					Thread.Sleep(100);
 				}
 
-				// The flush drains the queue in batches of 20 until it is empty, and it only runs
-				// when the stop asked for it.
+				// The flush drains the queue in batches of 20 until it is empty or a batch fails,
+				// and it only runs when the stop asked for it.
 				if (transmitQueue.Count > 0 && queueFlushOnThreadStop)
 				{
 					while (transmitQueue.Count > 0)
 					{
-						ServiceTheQueue();
+						if (!ServiceTheQueue())
+						{
+							break;
+						}
 					}
 				}
 			}
