@@ -157,6 +157,7 @@ namespace Quest.Toad.CloudDB
                 catch (Exception ex)
                 {
                     DebugLogging.Error(LOGMODULE, "error: HubGuardian.StartGuardian(): {0}", ex.Message);
+                    throw;
                 }
             }
         }
