@@ -138,6 +138,7 @@ namespace Quest.Toad.Oracle
       public string Name
       {
          get { return name; }
+         set { name = value; }
       }
 
       /// <summary>
@@ -146,6 +147,7 @@ namespace Quest.Toad.Oracle
       public string Path
       {
          get { return path; }
+         set { path = value; }
       }
 
       /// <summary>
