@@ -19,7 +19,7 @@ namespace Quest.FastETL
         public ETLExceptionOptions()
         {
             this.ExportExceptionOutput = true;
-            this.OutputFolder = Environment.SpecialFolder.Personal.ToString();
+            this.OutputFolder = Environment.GetFolderPath(Environment.SpecialFolder.Personal);
             this.NumberErrorDefault = 0M;
             this.DateTimeErrorDefault = DateTime.MinValue;
             this.TextErrorDefault = string.Empty;

@@ -8,6 +8,12 @@ namespace Quest.FastETL.Tests
     public class ETLExceptionOptionsMendTests
     {
         [Fact]
+        public void NewOptions_ExportToTheDocumentsFolder()
+        {
+            Assert.Equal(System.Environment.GetFolderPath(System.Environment.SpecialFolder.Personal), new ETLExceptionOptions().OutputFolder);
+        }
+
+        [Fact]
         public void NumberErrorDefault_SurvivesSaveAndLoadUnderCommaDecimalCulture()
         {
             CultureInfo culture = Thread.CurrentThread.CurrentCulture;
