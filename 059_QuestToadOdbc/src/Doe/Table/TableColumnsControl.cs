@@ -67,8 +67,8 @@ namespace Quest.Toad.Odbc.Doe.Table {
          repositoryComboBoxColumnDataType = new RepositoryItemComboBox { Name = "repositoryComboBoxColumnDataType" };
          components.Add(repositoryComboBoxColumnDataType);
          gridView = (GridView)toadGridControlTableColumns.GridControl.MainView;
-         gridView.SynchronizeData(baseView);
          baseView = new GridView();
+         gridView.SynchronizeData(baseView);
          components.Add(baseView);
          baseView.Columns.AddRange(new[] {
             new GridColumn(), new GridColumn(), new GridColumn(), new GridColumn()});
