@@ -58,10 +58,12 @@ namespace Quest.Toad.Workflow.Activities
 					fileListControl.Items.Add("True");
 					fileListControl.Items.Add("False");
                     // No item is selected at first, so closing the drop-down without a click
-                    // returns an empty string.
+                    // leaves the value and the link as they were.
                     fileListControl.SelectedIndex = -1;
 					this.service.DropDownControl(fileListControl);
-					// The returned value becomes the string "True", "False" or "" even though the
+					if (fileListControl.SelectedIndex < 0)
+						return value;
+					// The returned value becomes the string "True" or "False" even though the
 					// incoming value was a bool or null.
 					value = fileListControl.Text;
                     updateProps((string)value);
@@ -86,8 +88,7 @@ namespace Quest.Toad.Workflow.Activities
             PropertyDescriptorCollection linkPropsCol = TypeDescriptor.GetProperties(currentActivity);
             linkProp = linkPropsCol.Find("SqlScriptEmbed", false);
 
-            // Any value other than "True", including "" from a dismissed drop-down, takes the
-            // unlink branch and clears the path.
+            // Any value other than "True" takes the unlink branch and clears the path.
             if (value.Equals("True"))
             {
                 // If the linked file is missing, the embedded text is set to empty rather than
