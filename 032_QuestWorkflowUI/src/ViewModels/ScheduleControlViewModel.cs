@@ -124,6 +124,12 @@ namespace Quest.WorkflowUI.ViewModels
             WorkflowScheduler.JobsUpdated += WorkflowScheduler_JobsUpdated;
             _workbookScheduler = workbookScheduler;
         }
+
+        /// <summary>Stops following the scheduler's job changes when the workbook view closes.</summary>
+        internal void Close()
+        {
+            WorkflowScheduler.JobsUpdated -= WorkflowScheduler_JobsUpdated;
+        }
         #endregion
 
         #region BaseEditorViewModel Overrides

@@ -1093,6 +1093,7 @@ namespace Quest.WorkflowUI.ViewModels
                 // Destroy workflow list
                 CloseEngine();
             }
+            scheduleViewModel.Close();
 
             // After Close, WorkbookMainModel is null until CreateWorkbookViewModel is called
             // again.
