@@ -23,10 +23,12 @@ namespace Quest.Analytics.Application
             _log = new System.Collections.Generic.List<string>();
             _warnings = new System.Collections.Generic.List<string>();
             _errors = new System.Collections.Generic.List<string>();
+            _errorCodes = new System.Collections.Generic.List<string>();
             runSequence = 0;
         }
 
         private readonly System.Collections.Generic.List<string> _errors;
+        private readonly System.Collections.Generic.List<string> _errorCodes;
         private readonly System.Collections.Generic.List<string> _warnings;
 
         public int runSequence { get; set; }
@@ -72,9 +74,8 @@ namespace Quest.Analytics.Application
 
         public bool hasErrorCode(string ecode)
         {
-            // Compares against the stored messages, not the codes passed to logIt, so this only
-            // matches when the message text equals ecode.
-            var matches = System.Linq.Enumerable.Where(System.Linq.Enumerable.Cast<string>(_errors), c => c == ecode);
+            // Compares against the codes passed to logIt with the errors.
+            var matches = System.Linq.Enumerable.Where(System.Linq.Enumerable.Cast<string>(_errorCodes), c => c == ecode);
             return System.Linq.Enumerable.Count(matches) > 0;
         }
 
@@ -85,6 +86,7 @@ namespace Quest.Analytics.Application
         public void clearLogs()
         {
             _errors.Clear();
+            _errorCodes.Clear();
             _log.Clear();
             _warnings.Clear();
         }
@@ -111,6 +113,7 @@ namespace Quest.Analytics.Application
             if (logType == DataStepLogType.Error)
             {
                 _errors.Add(msg);
+                _errorCodes.Add(ecode);
             }
             else if (logType == DataStepLogType.Warning)
             {
