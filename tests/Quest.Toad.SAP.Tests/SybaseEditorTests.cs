@@ -10,7 +10,7 @@ namespace Quest.Toad.SAP.Tests
 {
     public class SybaseEditorTests
     {
-        private static T Field<T>(object form, string name)
+        internal static T Field<T>(object form, string name)
         {
             return (T)form.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(form);
         }

@@ -13,11 +13,6 @@ namespace Quest.Toad.SAP.Tests
 {
     public class SybaseObjectsMendTests
     {
-        private static T Field<T>(object form, string name)
-        {
-            return (T)form.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(form);
-        }
-
         /// <summary>A session never opened: the catalog lists it reads come back empty.</summary>
         private static SybaseConnection Unopened(SybaseConnection conn, System.Data.IDbConnection db)
         {
@@ -41,8 +36,8 @@ namespace Quest.Toad.SAP.Tests
                 form.Connection = conn;
                 form.Trl = new DatabaseTrl(conn, "sales", null, "dbo");
                 form.IsAlter = true;
-                Field<TextEdit>(form, "databaseEdit").Text = "sales";
-                var options = Field<DatabaseOption>(form, "_dbOptions");
+                SybaseEditorTests.Field<TextEdit>(form, "databaseEdit").Text = "sales";
+                var options = SybaseEditorTests.Field<DatabaseOption>(form, "_dbOptions");
                 options.EncryptDatabase = true;
                 typeof(DatabaseEditForm).GetField("_originalOptions", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(form, options.Clone());
                 options.MasterPassword = "secret";
@@ -60,7 +55,7 @@ namespace Quest.Toad.SAP.Tests
             using (var form = new ScheduleEditForm())
             {
                 form.Open(new ScheduleTrl("sybmgmtdb", conn, "nightly", "sa", data), true);
-                Field<ScheduleCreateStep1>(form, "scheduleCreateStep11").ScheduleDescription = "new";
+                SybaseEditorTests.Field<ScheduleCreateStep1>(form, "scheduleCreateStep11").ScheduleDescription = "new";
 
                 var script = form.GetScript();
                 Assert.Empty(script.Errors);

@@ -1,7 +1,6 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Threading.Tasks;
@@ -16,14 +15,8 @@ namespace ToadBIAppServer.Tests
     /// </summary>
     public class ADPagingAndScheduleMendTests
     {
-        private static Assembly Load(string name)
-        {
-            string config = new DirectoryInfo(AppDomain.CurrentDomain.BaseDirectory).Parent.Name;
-            return Assembly.LoadFrom(Path.Combine(AppServerFixture.FindRepo(), "025_ToadBI", "bin", config, "net48", name + ".dll"));
-        }
-
-        private static readonly Assembly Bll = Load("RALLEREXService.BLL");
-        private static readonly Assembly Entity = Load("RALLEREXService.Entity");
+        private static readonly Assembly Bll = MySQLDALMendTests.Load("RALLEREXService.BLL");
+        private static readonly Assembly Entity = MySQLDALMendTests.Load("RALLEREXService.Entity");
 
         /// <summary>
         /// A V1 domain whose list is being loaded again (by another client's new listing) and has

@@ -11,7 +11,7 @@ namespace ToadBIAppServer.Tests
     /// </summary>
     public class MySQLDALMendTests
     {
-        private static Assembly Load(string name)
+        internal static Assembly Load(string name)
         {
             string config = new DirectoryInfo(AppDomain.CurrentDomain.BaseDirectory).Parent.Name;
             return Assembly.LoadFrom(Path.Combine(AppServerFixture.FindRepo(), "025_ToadBI", "bin", config, "net48", name + ".dll"));
